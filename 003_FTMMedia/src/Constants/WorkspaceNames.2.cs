@@ -1,0 +1,9 @@
+namespace FTM.Media.Constants
+{
+	/// <summary>
+	/// Media-module alias of the shared workspace names.
+	/// </summary>
+	class WorkspaceNames : FTM.Shared.Constants.WorkspaceNames
+	{
+	}
+}

@@ -1,0 +1,12 @@
+namespace FTM.Media.Views.CropMediaDialog.Enums
+{
+    /// <summary>
+    /// Crop dialog display modes: edit, show cached copy, or media not found.
+    /// </summary>
+    internal enum ViewState
+    {
+        Edit,
+        ShowCache,
+        MediaNotFound
+    }
+}

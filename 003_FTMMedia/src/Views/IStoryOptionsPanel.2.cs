@@ -1,0 +1,10 @@
+namespace FTM.Media.Views
+{
+    /// <summary>
+    /// Options panel for stories.
+    /// </summary>
+    public interface IStoryOptionsPanel
+    {
+        void InitView();
+    }
+}

@@ -1,0 +1,10 @@
+namespace FTM.Media.Views
+{
+    public interface IStoryOptionsPanel
+    {
+        /// <summary>
+        /// The panel's only member, its setup call.
+        /// </summary>
+        void InitView();
+    }
+}

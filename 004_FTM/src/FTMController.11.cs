@@ -1,0 +1,551 @@
+namespace FTM
+{
+	using FTM.Shared;
+	using FTM.Shared.Extensions;
+	using FTM.Shared.Utils;
+	using Microsoft.Practices.CompositeUI;
+	using Microsoft.Practices.CompositeUI.Commands;
+	using Microsoft.Practices.CompositeUI.Collections;
+	using Microsoft.Practices.CompositeUI.EventBroker;
+	using FTM.Data;
+	using System;
+	using Microsoft.Practices.SmartClient.Library;
+	using FTM.Data.DB;
+	using System.Collections.Generic;
+	using System.Linq;
+	using FTM.UI.Common;
+	using FTM.UI;
+	using TaldaTor.Shared.Interfaces;
+	using FTM.Data.Commands.Person;
+	using FTM.Data.NextDB;
+	using Microsoft.Practices.SmartClient.Library.ViewModel;
+	using System.Windows.Forms;
+	using FTM.Data.Commands.CommandCreators;
+	using FTM.Data.DB.SQLite.DatabaseManagement;
+	using FTM.Data.NextDB.ReferenceResolution;
+	using TaldaTor.Shared.Interfaces.Plm;
+	using TaldaTor.Shared.Interfaces.Sources;
+	using Sync.SMK;
+	using System.IO;
+	using FTM.Data.NextDB.Queries;
+	using FTM.Data.NextDB.Utils;
+	using FTM.Shared.Services;
+	using FTM.UI.CustomMessageBoxes;
+	using FTM.Shared.Eula;
+	using FTM.Services.Data.Wrappers;
+	using FTM.UI.Common.Services;
+	using TaldaTor.Database.Maintenance;
+	using FTM.Data.DB.SQLite.Queries;
+	using FTM.FamilySearch.Menu;
+	using TaldaTor.Shared.Interfaces.Brm;
+    using System.Diagnostics;
+	using FTM.CleanupTool;
+	using FTM.DNA.Services;
+	using FamilySearch.DNA.Utilities.Helpers;
+	using FTM.DataTransferPackages;
+	using FTM.DataTransferPackages.PackageServices;
+	using FTM.Data.NextDB.Definitions;
+	using FTM.Data.Config;
+	using FTM.Configuration.Models.DbSettings;
+
+	public partial class FTMController : WorkItemController, IMsgLoopProcessor
+	{
+		#region Launch People
+
+		[CommandHandler(NavigationCommands.EditManageFacts)]
+		public void ShowEditManageFactsDialog(object sender, EventArgs e)
+		{
+			InstrumentationTracer.TraceEvent(TraceEventType.Information, 7, "General.ManageFacts", null);
+
+			var currentActiveWorkItem = this.WorkItem.Services.Get<IWorkItemActivationService>(true) as WorkItemActivationService;
+
+			var fact = (IFact)this.WorkItem.RootWorkItem.State[ApplicationState.SelectedPersonFact];
+
+			currentActiveWorkItem.ActiveWorkItem.WorkItems.AddNew<ControlledWorkItem<MasterFactsViewController>>().Run();
+
+			if (fact != null && IsDbManagerAvailable)
+			{
+				// Re-read by ID; if the fact no longer exists after the dialog, the person's name
+				// fact is selected instead.
+				fact = _dbManager.Facts.Get(fact.ID);
+				if(fact != null)
+					this.PersonFactSelected.Raise(this, new EventArgs<IFact>(fact));
+				else
+					this.PersonFactSelected.Raise(this, new EventArgs<IFact>(_dbManager.People.Get(_dbManager.CurrentPerson).Name as IFact)); // If deleted was selected fact - select person_name fact
+			}
+		}
+
+		#region People UI Launchers
+		[CommandHandler( NavigationCommands.LaunchManageHistoricalEvents)]
+		public void LaunchManageHistoricalEventsDialog(object sender, EventArgs e)
+		{
+			InstrumentationTracer.TraceEvent(TraceEventType.Information, 7, "General.ManageHistoricalEvents", null);
+
+			using (var q = new ManageHistoricalFactsDialog())
+			{
+				// Adding the dialog to the work item's items lets the composite UI framework wire
+				// its services and events. It is removed before the using block disposes it.
+				this.WorkItem.Items.Add(q);
+				q.ShowDialog(FTMApplicationContext.Instance.MainForm);
+				this.WorkItem.Items.Remove(q);
+			}
+            // Raised however the dialog was closed, since events may have changed.
+            this.GlobalRefresh.Raise(this, EventArgs.Empty);
+        }
+
+        [CommandHandler( NavigationCommands.LaunchRelationshipCalculator)]
+		public void LaunchRelationshipCalculator(object sender, EventArgs e)
+		{
+			InstrumentationTracer.TraceEvent(TraceEventType.Information, 1, "People.RelationshipCalculator", null);
+
+			// The dialog is cached between invocations and rebuilt only after it has been
+			// disposed.
+			if (_relationshipCalculatorDlg == null || _relationshipCalculatorDlg.IsDisposed)
+			{
+				_relationshipCalculatorDlg = new RelationshipCalculatorDialog(this.WorkItem.Services.Get<IDataService>(), this.WorkItem);
+			}
+
+			this.WorkItem.Items.Add(_relationshipCalculatorDlg);
+			// Shown only when enabled, but it is removed from the work item's items either way.
+			if (_relationshipCalculatorDlg.Enabled)
+			{
+				_relationshipCalculatorDlg.ShowDialog();
+			}
+
+			this.WorkItem.Items.Remove(_relationshipCalculatorDlg);
+		}
+
+		[CommandHandler(NavigationCommands.LaunchSoundexCalculator)]
+		public void LaunchSoundexCalculator(object sender, EventArgs e)
+		{
+			// Returns before tracing, so nothing is traced without an open database.
+			if (!IsDbManagerAvailable)
+				return;
+
+			InstrumentationTracer.TraceEvent(TraceEventType.Information, 7, "General.SoundexCalculator", null);
+
+			var aWorkItem = this.WorkItem.Services.Get<IWorkItemActivationService>(true) as WorkItemActivationService;
+			var soundexCalculatorDialogControllerWorkItem = aWorkItem.ActiveWorkItem.WorkItems.AddNew<ControlledWorkItem<SoundexCalculatorDialogController>>();
+
+			var person = (TaldaTor.Shared.Interfaces.IPerson)this.WorkItem.State[ApplicationState.SelectedPerson];
+
+			if (person != null)
+			{
+				person = _dbManager.People.Get(person.ID); // get person from people manager to have Properties filled
+				// With no family name the controller is not initialised and the dialog opens
+				// empty.
+				if (person.Name.FamilyName != null)
+				{
+					string lastName = person.Name.FamilyName.ToString();
+					soundexCalculatorDialogControllerWorkItem.Controller.InitSoundexController(lastName);
+				}
+			}
+
+			soundexCalculatorDialogControllerWorkItem.Run();
+		}
+
+		[CommandHandler(NavigationCommands.LaunchAgeCalculator)]
+		public void LaunchAgeCalculator(object sender, EventArgs e)
+		{
+			if (!IsDbManagerAvailable)
+				return;
+
+			InstrumentationTracer.TraceEvent(TraceEventType.Information, 7, "General.DateCalculator", null);
+
+			var person = (TaldaTor.Shared.Interfaces.IPerson)this.WorkItem.State[ApplicationState.SelectedPerson];
+			person = _dbManager.People.Get(person.ID); // get person from people manager to have Properties filled
+
+			if (_dateCalculatorDlg == null || _dateCalculatorDlg.IsDisposed)
+			{
+				_dateCalculatorDlg = new DateCalculatorDlg();
+			}
+			// Cleared when there is no birth date, so a reused dialog does not keep the previous
+			// person's date.
+			if ((person != null) && (person.Birth != null) && (person.Birth.Date != null))
+			{
+				_dateCalculatorDlg.BirthDate = person.Birth.Date;
+			}
+			else
+			{
+				_dateCalculatorDlg.BirthDate = null;
+			}
+			if (_dateCalculatorDlg.Enabled)
+			{
+				_dateCalculatorDlg.ShowDialog();
+			}
+		}
+		#endregion
+
+		/// <summary>
+		/// PlaceAuthority Dialog
+		/// </summary>
+		[CommandHandler("LaunchPlaceAuthority")]
+		public void LaunchPlaceAuthority(object sender, EventArgs e)
+		{
+			InstrumentationTracer.TraceEvent(TraceEventType.Information, 2, "Places.ResolveAllPlaceNames", null);
+
+			// The backup offer comes first; declining it does not stop place resolution.
+			if (Settings.Default.ShowBackupWarningDialog)
+			{
+				if (FTMMessageBoxServiceExtensions.ShowBackupWarningDialog(this.WorkItem.Services.Get<IFTMMessageBoxService>()))
+				{
+					this.WorkItem.Commands["BackupFtmDatabase"].Execute();
+				}
+			}
+
+			var c = this.WorkItem.Services.Get<IFileSyncSmkCloudService>();
+			try
+			{
+				// Sync is paused while places are loaded and edited; the finally block resumes it
+				// even if an exception is thrown. Either call is skipped when no sync service is
+				// registered.
+				c?.SuspendSync();
+				if (_placeAuthorityDlg == null || _placeAuthorityDlg.IsDisposed)
+				{
+					_placeAuthorityDlg = new PlaceAuthorityDialog(this.WorkItem.Services.Get<IDataService>(), this.WorkItem);
+				}
+
+				this.WorkItem.Items.Add(_placeAuthorityDlg);
+				FTMForm.Instance.Cursor = Cursors.WaitCursor;
+				_placeAuthorityDlg.Size = Settings.Default.PlaceAuthorityDialogSize;
+				_placeAuthorityDlg.LoadPlaces();
+
+				// On OK, the selected person is re-raised and a place change with no specific
+				// place is published, so views reload their place names.
+				if (_placeAuthorityDlg.Enabled && _placeAuthorityDlg.ShowDialog() == DialogResult.OK)
+				{
+					var person = (TaldaTor.Shared.Interfaces.IPerson)this.WorkItem.State[ApplicationState.SelectedPerson];
+					this.PersonSelected.Raise(this, new EventArgs<Tuple<TaldaTor.Shared.Interfaces.IPerson, bool>>(Tuple.Create(person, false)));
+					this.PlaceNameChanged.Raise(this, new EventArgs<TaldaTor.Shared.Interfaces.IPlace>(null));
+				}
+				// Disposed after every use, so the IsDisposed check creates a fresh dialog next
+				// time.
+				_placeAuthorityDlg.Dispose();
+
+				this.WorkItem.Items.Remove(_placeAuthorityDlg);
+				FTMForm.Instance.Cursor = Cursors.Default;
+			}
+			finally
+			{
+				c?.ResumeSync();
+			}
+		}
+
+		#region
+		[CommandHandler(PersonTreeCommands.DeletePerson)]
+		public void DeletePerson(object sender, EventArgs e)
+		{
+			//Person storied in state may be edited: ID persists
+			var activePerson = (TaldaTor.Shared.Interfaces.IPerson)this.WorkItem.State[ApplicationState.SelectedPerson];
+			// Goes through the same confirmation and cleanup as a multi-person delete.
+			DeletePersons(new IPerson[] { activePerson });
+		}
+
+		/// <summary>
+		/// Raised to request the ordinance list of a person.
+		/// </summary>
+		[EventPublication(EventConstants.ViewFamilySearchOrdinanceRequestSelected)]
+		public event EventHandler<EventArgs<PersonID>> FamilySearchOrdinanceRequestSelected;
+
+		/// <summary>
+		/// Opens the research view and requests the ordinance list of the selected person.
+		/// </summary>
+		/// <param name="sender">Object that triggered the event.</param>
+		/// <param name="e">Additional details, if any could be sent to system.</param>
+		[CommandHandler("ViewFamilySearchOrdinanceMenuRequest")]
+		public void OnViewFamilySearchOrdinanceMenuRequest(object sender, EventArgs e)
+		{
+			// Open FSO PA
+			this.WorkItem.Commands["Research_View"].Execute();
+
+			// Open FSO person ordinance list for selected person
+			var person = this.WorkItem.State[ApplicationState.SelectedPerson] as TaldaTor.Shared.Interfaces.IPerson;
+			// With no selected person the research view still opens, but no ordinance list is
+			// requested.
+			if (person != null)
+			{
+				FamilySearchOrdinanceRequestSelected.Raise(this, new EventArgs<PersonID>(person.ID));
+			}
+		}
+
+		/// <summary>
+		/// Activated when a person has been deleted.
+		/// </summary>
+		/// <param name="sender">Object that triggered the event.</param>
+		/// <param name="e">Additional details, if any could be sent to system.</param>
+		[CommandHandler(PersonTreeCommands.DeletePersonSilent)]
+		public void DeletePersonSilent(object sender, EventArgs e)
+		{
+			if (!IsDbManagerAvailable)
+				return;
+
+			// Person storied in state may be edited: ID persists
+			var person = (TaldaTor.Shared.Interfaces.IPerson)this.WorkItem.State[ApplicationState.SelectedPerson];
+			person = _dbManager.People.Get(person.ID); // get person from people manager to have Properties filled
+
+			// Silent path: no confirmation, no orphan cleanup and no last-person check. The
+			// command stays open around the delete and both events.
+			using (var deleteCommand = PersonCommandCreator.Create<CommandDeletePerson>(person.ToString(), (int)person.ID))
+			{
+				var deletedPersonData = _dbManager.People.Delete(person);
+                _dbManager.DynamicFilter.CheckPersonsColorCoding(new List<IPerson> { person });
+                // Preview is raised before PersonDeleted so listeners see the deletion in that
+                // order.
+                this.PreviewPersonDeleted.Raise(this, new EventArgs<PersonData>(deletedPersonData));
+                this.PersonDeleted.Raise(this, new EventArgs<PersonData>(deletedPersonData));
+            }
+
+            UpdatePersonMru(person, false);
+		}
+
+		/// <summary>
+		/// Activated when multiple persons have been deleted.
+		/// </summary>
+		/// <param name="sender">Object that triggered the event.</param>
+		/// <param name="e">Additional details, if any could be sent to system.</param>
+		[CommandHandler(PersonTreeCommands.DeleteSelectedPersonsSilent)]
+		public void DeleteSelectedPersonsSilent(object sender, EventArgs e)
+		{
+			if (!IsDbManagerAvailable)
+				return;
+
+			//Person storied in state may be edited: ID persists
+			IList<TaldaTor.Shared.Interfaces.IPerson> personsToDelete = this.WorkItem.RootWorkItem.State[ApplicationState.SelectedPersons] as IList<TaldaTor.Shared.Interfaces.IPerson>;
+
+			// Cleared before deleting, so the selection is consumed even if nothing ends up
+			// deleted.
+			this.WorkItem.RootWorkItem.State[ApplicationState.SelectedPersons] = null;
+
+			if (personsToDelete != null && personsToDelete.Any())
+			{
+				int totalToDelete = personsToDelete.Count;
+				// If the selection covers everyone, nothing is deleted and no message is shown.
+				if ((_dbManager.People.Count - totalToDelete) > 0) // at least one person should stay after deletion
+				{
+					// Create list of Person-Data objects
+					var deletedPersonDatum = new List<PersonData>();
+					// Up to two people, the command is described by the first person's name and
+					// ID. Above that it is described by a count, passed as total minus one; for 5
+					// people that is 4.
+					using (var deleteCommandsWrapper = totalToDelete <= 2 ? // single message if deleting up to two persons
+						PersonCommandCreator.Create<CommandDeletePerson>(personsToDelete[0].ToString(), (int)personsToDelete[0].ID) :
+						PersonCommandCreator.Create<CommandDeletePerson>(totalToDelete - 1)) // aggregate when deleting more than two persons
+					{
+						foreach (var p in personsToDelete)
+						{
+							// Re-checked on every pass so the last remaining person is never
+							// deleted, even if the count check above passed.
+							if (_dbManager.People.Count != 1)
+							{
+								var deletedPersonData = _dbManager.People.Delete(p);
+                                _dbManager.DynamicFilter.CheckPersonsColorCoding(new List<IPerson> { p });
+                                deletedPersonDatum.Add(deletedPersonData);
+                                UpdatePersonMru(p, false);
+							}
+						}
+					}
+
+					// Raised once for the whole batch, after the command is disposed, even when
+					// the list is empty.
+					this.ManyPersonsDeleted.Raise(this, new EventArgs<IList<PersonData>>(deletedPersonDatum));
+				}
+			}
+		}
+
+		/// <summary>
+		/// Activated when multiple persons have been deleted.
+		/// </summary>
+		/// <param name="sender">Object that triggered the event.</param>
+		/// <param name="e">Additional details, if any could be sent to system.</param>
+		[CommandHandler(PersonTreeCommands.DeleteSelectedPersons)]
+		public void DeleteSelectedPersons(object sender, EventArgs e)
+		{
+			if (!IsDbManagerAvailable)
+				return;
+
+			//Person storied in state may be edited: ID persists
+			IList<TaldaTor.Shared.Interfaces.IPerson> personsToDelete = this.WorkItem.RootWorkItem.State[ApplicationState.SelectedPersons] as IList<TaldaTor.Shared.Interfaces.IPerson>;
+			this.DeletePersons(personsToDelete);
+
+			// Cleared after the call whether the user confirmed or cancelled.
+			this.WorkItem.RootWorkItem.State[ApplicationState.SelectedPersons] = null;
+		}
+
+		private void DeletePersons(IList<TaldaTor.Shared.Interfaces.IPerson> persons)
+		{
+			if (!IsDbManagerAvailable || persons == null)
+				return;
+
+			var dataManager = this.WorkItem.Services.Get<IDataService>() as DataManager;
+
+			// Refuses to delete every person in the tree; the file must keep at least one.
+			if (dataManager.People.Count == persons.Count) // At least one person should stay after deletion
+			{
+				CustomMessageBoxHelper.CreateStandardDialog(this.WorkItem.Services.Get<IFTMMessageBoxService>(), Shared.GlobalStrings.ProductName, Shared.GlobalStrings.DeleteLastPersonWarningTitle, Shared.GlobalStrings.DeleteLastPersonWarning, MessageBoxService.Image.Information).ShowDialog();
+				return;
+			}
+
+
+            foreach (var person in persons)
+            {
+                UpdatePersonMru(person, false);
+            }
+
+            // Check if person deleted is home person
+            var homePerson = _dbManager.People.Get(_dbManager.HomePerson);
+
+            // Get orphaned data
+            var (facts, persona, cont) = _dbManager.NextDB.DbPersonManager.GetOrphanedReferencesData(persons.Select(p => (long)p.ID)); // Returns tuple of facts, persona and cont counts
+
+            // Fetch data for C2 scans
+            var personRelatedData = GetPersonRelatedData(persons);
+            // Stays all false unless the orphan dialog is shown. Items 1–3 feed the cleanup that
+            // runs after a person is deleted, items 4–6 the cleanup that runs before, and Item1
+            // also decides whether deletion goes ahead.
+            var result = (false, false, false, false, false, false);
+
+            // Stays None on the orphan-dialog path, so there only result.Item1 lets deletion
+            // continue; on the simple path only Yes does.
+            var dr = DialogResult.None;
+
+            // Has orphaned data (Cleanup Now / Normal delete option) or request task deletion
+            if (facts + persona + cont + personRelatedData.Tasks.Count > 0)
+            {
+                result = this.WorkItem.Services.Get<IFTMMessageBoxService>().ShowDeleteOrphanedItemsDialog(persons.Count == 1 ? persons.FirstOrDefault()?.Name.ToString() : null, (int)facts, (int)persona, (int)cont, personRelatedData.Tasks.Count);
+            }
+            else
+            {
+                // Normal very simple dialog for very base deletions
+                dr = MessageBox.Show(persons.Count == 1 ? String.Format(Shared.GlobalStrings.ConfirmDeletePerson, persons.FirstOrDefault().Name) : Shared.GlobalStrings.ConfirmDeletePersons, GlobalStrings.ConfirmDeletePersonTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
+            }
+
+            // Quit if user didn't chose Delete (whatever it means) or Cleanup or Task deletion
+            if (!result.Item1 && dr != DialogResult.Yes)
+            {
+                return;
+            }
+
+            if (persons.Count == 1)
+			{
+				var dataService = this.WorkItem.Services.Get<IDataService>(true);
+
+				// use this code only if only one person is selected
+				var tempPerson = persons.First();
+				// Compared before deletion; afterwards the new home person is read back from the
+				// data service.
+				var householdPersonSelected = tempPerson.Equals(homePerson);
+
+				using (var deleteCommand = PersonCommandCreator.Create<CommandDeletePerson>(tempPerson.ToString(), (int)tempPerson.ID))
+				{
+					PersonData deletedPersonData;
+
+					using (CommandDescription.DefaultCommandOwnerTitleScope.OpenPersonScope(tempPerson.Name))
+					{
+						// Order matters: this cleanup runs before the person is deleted and inside
+						// the person's title scope, while the list-based cleanup runs after the
+						// deletion, outside that scope but still inside the delete command.
+						HandleOrphanData(result.Item4, result.Item5, result.Item6, personRelatedData);
+                        deletedPersonData = _dbManager.DeletePerson(tempPerson);
+                        _dbManager.DynamicFilter.CheckPersonsColorCoding(new List<IPerson> { tempPerson });
+                    }
+                    
+					(this as FTMController).HandleOrphanData(new List<IPerson> { tempPerson }, result.Item1, result.Item2, result.Item3);
+
+					this.PreviewPersonDeleted.Raise(this, new EventArgs<PersonData>(deletedPersonData));
+                    this.PersonDeleted.Raise(this, new EventArgs<PersonData>(deletedPersonData));
+                    if (householdPersonSelected)
+						this.HomePersonChanged.Raise(this, new EventArgs<TaldaTor.Shared.Interfaces.IPerson>(dataService.People.Get(dataService.HomePerson)));
+				}
+			}
+			else
+			{
+				// Deletion runs in the progress dialog, which receives the same two cleanup steps
+				// as the single-person path.
+				var deletePersonDlg = new DeleteSelectedPersonsProgressDialog(persons, dataManager, homePerson, 
+					(x) => (this as FTMController).HandleOrphanData(x, result.Item1, result.Item2, result.Item3), () => HandleOrphanData(result.Item4, result.Item5, result.Item6, personRelatedData));
+				using (deletePersonDlg)
+				{
+					deletePersonDlg.ShowDialog(FTMApplicationContext.Instance.MainForm);
+
+					// An empty result means nothing was deleted, so no events are raised.
+					if (deletePersonDlg.DeletedPersonsDatum.Count == 0)
+						return;
+
+					this.ManyPersonsDeleted.Raise(this, new EventArgs<IList<PersonData>>(deletePersonDlg.DeletedPersonsDatum));
+
+					// The dialog's current person becomes the new selection, and also the new home
+					// person if the home person was deleted.
+					var newSelectedPerson = deletePersonDlg.CurrentPerson;
+
+					if (deletePersonDlg.HomePersonDeleted)
+					{
+						this.HomePersonChanged.Raise(this, new EventArgs<TaldaTor.Shared.Interfaces.IPerson>(newSelectedPerson));
+					}
+
+					// This is needed to fix JIRA issue #9026, which
+					// appears after deletion of multiple people.
+					// By handling this event, we fix the issue with
+					// invalid field states in the facts panel.
+					this.PersonSelected.Raise(this, new EventArgs<Tuple<TaldaTor.Shared.Interfaces.IPerson, bool>>(Tuple.Create(newSelectedPerson, true)));
+				}
+			}
+		}
+
+		#endregion
+
+		#endregion
+
+
+		#region Plm Ui Launchers
+		/// <summary>
+		/// Show FindAndReplace dialog
+		/// </summary>
+		[CommandHandler(PlmCommands.FindReplace)]
+		public void LaunchFindReplaceDialog(object sender, EventArgs e)
+		{
+			InstrumentationTracer.TraceEvent(TraceEventType.Information, 7, "General.FindReplace", null);
+
+			using (var q = new FindAndReplaceDialog(_findAndReplaceViewModel))
+			{
+				this.WorkItem.Items.Add(q);
+				q.ShowDialog(FTMApplicationContext.Instance.MainForm);
+				this.WorkItem.Items.Remove(q);
+			}
+		}
+
+		/// <summary>
+		/// Run Find Individual dialog
+		/// </summary>
+		[CommandHandler(PlmCommands.FindIndividual)]
+		public void LaunchFindIndividualDialog(object sender, EventArgs e)
+		{
+			InstrumentationTracer.TraceEvent(TraceEventType.Information, 1, "People.FindIndividual", null);
+
+			using (var q = new FindIndividual())
+			{
+				this.WorkItem.Items.Add(q);
+				q.ShowDialog(FTMApplicationContext.Instance.MainForm);
+				this.WorkItem.Items.Remove(q);
+			}
+		}
+
+		/// <summary>
+		/// Run Global Spell Check dialog.
+		/// </summary>
+		[CommandHandler(PlmCommands.GlobalSpellCheck)]
+		public void LaunchGlobalSpellCheck(object sender, EventArgs e)
+		{
+			InstrumentationTracer.TraceEvent(TraceEventType.Information, 7, "General.GlobalSpellCheck", null);
+
+			using (var addWord = new GlobalSpellCheck())
+			{
+				this.WorkItem.Items.Add(addWord);
+				addWord.ShowDialog(FTMApplicationContext.Instance.MainForm);
+				this.WorkItem.Items.Remove(addWord);
+			}
+            // Raised after the dialog closes because corrections may touch any record.
+            this.GlobalRefresh.Raise(this, EventArgs.Empty);
+        }
+		#endregion
+	}
+}

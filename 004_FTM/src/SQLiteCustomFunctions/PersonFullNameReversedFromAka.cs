@@ -1,0 +1,26 @@
+using FTM.Data.DF.Utils;
+using TaldaTor.Shared;
+using TaldaTor.Shared.Interfaces;
+using System;
+using System.Data.SQLite;
+
+namespace FTM.SQLiteCustomFunctions
+{
+    [SQLiteFunction(Name = "PERSON_FULL_NAME_REVERSED_FROM_AKA", Arguments = 1, FuncType = FunctionType.Scalar)]
+    public class PersonFullNameReversedFromAka : SQLiteFunction
+    {
+        public override object Invoke(object[] args)
+        {
+            var akaName = Convert.ToString(args[0]);
+            if (string.IsNullOrWhiteSpace(akaName))
+                return akaName;
+
+            // Same as PERSON_FULL_NAME_FROM_AKA, but formatted with "R".
+            var nameAuthority = new NameAuthority();
+            nameAuthority.ParseFailure += (sender, e) => { };
+
+            return ((IFormattableEx)nameAuthority.ParseName(akaName))
+                .ToString("R");
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using VELBELIO.BaseWPF.Reports.Document;
+using System.Drawing.Drawing2D;
+
+namespace VELBELIO.Reports.Export.PDF
+{
+    /// <summary>
+    /// Supplies a System.Drawing GraphicsPath through SDPath.
+    /// </summary>
+    public interface ISDPathProvider
+    {
+        GraphicsPath SDPath
+        {
+            get;
+        }
+    }
+}

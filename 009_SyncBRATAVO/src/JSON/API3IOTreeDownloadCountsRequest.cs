@@ -1,0 +1,64 @@
+namespace Sync.BRATAVO.JSON
+{
+    using System;
+    using Newtonsoft.Json;
+    using Sync.BRATAVO;
+    using Sync.BRATAVO.Model;
+
+    /// <summary>
+    /// API 3.1 IO Tree download counts.
+    /// </summary>
+    public class API3IOTreeDownloadCountsRequest : IOTreeDownloadCountsRequest, IRestRequest
+    {
+        #region IRestRequest
+        /// <summary>
+        /// HTTP method (GET, POST, PUT)
+        /// </summary>
+        [JsonIgnore]
+        public string Method
+        {
+            // Sends the IOTreeDownloadCountsRequest data as a JSON POST body. The transport
+            // members carry JsonIgnore.
+            get { return "POST"; }
+        }
+
+        /// <summary>
+        /// Timeout
+        /// </summary>
+        [JsonIgnore]
+        public int Timeout
+        {
+            // Milliseconds: 180 * 1000 is 180000, which is three minutes.
+            get { return 180 * 1000; }
+        }
+
+        /// <summary>
+        /// The Accept request HTTP header.
+        /// </summary>
+        [JsonIgnore]
+        public string Accept
+        {
+            get { return "application/json"; }
+        }
+
+        /// <summary>
+        /// The Content-Type request HTTP header.
+        /// </summary>
+        [JsonIgnore]
+        public string ContentType
+        {
+            get { return "application/json; charset=utf-8"; }
+        }
+
+        /// <summary>
+        /// Specifies end point.
+        /// </summary>
+        [JsonIgnore]
+        public string EndPoint
+        {
+            // Built from the shared base address. The mixed-case path is sent exactly as written.
+            get { return ATM3Settings.Fenbera_API_URL + "/btas/io/GetTreeDownloadCounts"; }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,64 @@
+using FTM.Shared;
+using FTM.Data.NextDB.Objects;
+using TaldaTor.Shared;
+using TaldaTor.Shared.Utils;
+using Newtonsoft.Json;
+
+namespace FTM.Export
+{
+    public class ExtraDataProperties
+    {
+        public ExtraDataFileFormat Format { get; set; }
+        public string FTMVersion { get; set; }
+        public ExtraDataOS FTMOs { get; set; }
+    }
+
+    public enum ExtraDataFileFormat
+    {
+        XML,
+        Both
+    }
+
+    public enum ExtraDataOS
+    {
+        Windows,
+        Mac
+    }
+
+    /// <summary>
+    /// None is 0, so a default-initialised value means no error.
+    /// </summary>
+    public enum ExportErrorType
+    {
+        None,
+        Unknown,
+        NotEnoughDiskSpace
+    }
+
+    internal enum FactSourceType
+    {
+        Person,
+        Relationship
+    }
+
+    /// <summary>
+    /// Other is 0, so an unset value reads as Other.
+    /// </summary>
+    public enum GedcomDest
+    {
+        Other,
+        Ftm16,
+        Ftm2008,
+        Ftm2009,
+        Ftm2010,
+        Ftm2011,
+        Ftm2012,
+        Ftm2014
+    }
+
+    public enum GedcomTarget
+    {
+        Standard,
+        FTW
+    }
+}

@@ -1,0 +1,54 @@
+namespace FTM.UI.Common
+{
+	public enum ButtonLayoutType
+	{
+		LongNormal,
+		Side,
+		Bottom
+	}
+
+	public enum DateDisplayFullFormat
+	{
+		dayMonthYear,
+		monthDayYear
+	}
+
+	public enum DateDisplayDayFormat
+	{
+		nonLeadingZero,
+		leadingZero,
+		nonLeadingZeroDot,
+		leadingZeroDot
+	}
+
+	public enum DateAncientFormat
+	{
+		ancientDateBC,
+		ancientDateBCE
+	}
+
+	public enum ColorScheme
+	{
+		Fenbera,
+		Windows,
+		Classic
+	}
+
+	/// <summary>
+	/// This selects how place and description are moved when a fact's type is changed.
+	/// </summary>
+	internal enum ChangeFactMoveDataAction
+	{
+		DoNothing,
+		MovePlaceToDescription,
+		MoveDescriptionToPlace,
+		SwapPlaceAndDescription
+	}
+
+	internal enum ChangeFactPrivateAction
+	{
+		DoNothing,
+		SetPrivate,
+		SetNotPrivate
+	}
+}

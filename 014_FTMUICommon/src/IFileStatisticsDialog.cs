@@ -1,0 +1,11 @@
+using System.IO;
+
+namespace FTM.UI.Common
+{
+	public interface IFileStatisticsDialog
+	{
+		void DisplayFileInfo(FileInfo info);
+		void LoadFileStatistics();
+		void FinalizeStatistics();
+	}
+}

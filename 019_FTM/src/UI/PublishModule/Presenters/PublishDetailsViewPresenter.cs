@@ -1,0 +1,26 @@
+using Microsoft.Practices.CompositeUI.EventBroker;
+using Microsoft.Practices.SmartClient.Library;
+using FTM.Shared.Command;
+using FTM.UI.PublishModule.Models.ReportOptions;
+using FTM.UI.PublishModule.Views;
+using DX = DevExpress.XtraPrinting;
+using FTM.Shared;
+using FTM.UI.PublishModule.Interfaces;
+
+namespace FTM.UI.PublishModule.Presenters
+{
+    /// <summary>
+    /// Carries no state of its own. It gives the details view access to its work item and commands.
+    /// </summary>
+    class PublishDetailsViewPresenter : Presenter<IPublishDetailsView>
+    {
+        #region constructors
+
+        public PublishDetailsViewPresenter()
+        {
+        }
+
+        #endregion
+    }
+
+}

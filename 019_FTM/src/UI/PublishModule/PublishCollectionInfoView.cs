@@ -1,0 +1,550 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using FTM.Charting.Shared.Models;
+
+using FTM.Shared;
+using TaldaTor.Shared.Interfaces;
+using FTM.Shared.Forms;
+using FTM.UI.Common;
+using FTM.UI.PublishModule.Models;
+using Microsoft.Practices.ObjectBuilder;
+
+namespace FTM.UI.PublishModule
+{
+    [System.ComponentModel.ToolboxItem(false)]
+    [Microsoft.Practices.CompositeUI.SmartParts.SmartPart]
+    public partial class PublishCollectionInfoView : UserControl, IPublishCollectionInfoView
+    {
+        /// <summary>
+        /// Descriptions keyed by BasePublicationType.TypeString. The same key selects the picture
+        /// in imageListChartExamples, so every type needs matching entries in both. Dictionary.Add
+        /// throws on a repeated key, so each type may be added only once.
+        /// </summary>
+        Dictionary<string, string> dicChartDesc;
+        ChartReportTypesList _chartList;
+        PublishCollectionInfoViewPresenter _presenter;
+
+        public PublishCollectionInfoView()
+        {
+            InitializeComponent();
+            dicChartDesc = new Dictionary<string, string>();
+            // Unknown reuses the pedigree description but has its own picture. The key is produced
+            // by TypeString like every other type's key.
+            dicChartDesc.Add(
+                BasePublicationType.TypeString(ChartReportType.Unknown), ChartTypeDescriptions.Chart_Pedigree);
+            imageListChartExamples.Images.Add(
+                BasePublicationType.TypeString(ChartReportType.Unknown), GlobalResources.publish_unknown);
+            // chart types
+            dicChartDesc.Add(
+                BasePublicationType.TypeString(ChartReportType.PedigreeChart), ChartTypeDescriptions.Chart_Pedigree);
+            dicChartDesc.Add(
+                BasePublicationType.TypeString(ChartReportType.DescendantChart), ChartTypeDescriptions.Chart_Descendant);
+            dicChartDesc.Add(
+                BasePublicationType.TypeString(ChartReportType.HourglassChart), ChartTypeDescriptions.Chart_Hourglass);
+            dicChartDesc.Add(
+                BasePublicationType.TypeString(ChartReportType.RelationshipChart), ChartTypeDescriptions.Chart_Relationship);
+            dicChartDesc.Add(
+                BasePublicationType.TypeString(ChartReportType.VerticalPedigreeChart), ChartTypeDescriptions.Chart_VerticalPedigree);
+            dicChartDesc.Add(
+                BasePublicationType.TypeString(ChartReportType.HorizontalHourglassChart), ChartTypeDescriptions.Chart_HorizontalHourglass);
+            dicChartDesc.Add(
+                BasePublicationType.TypeString(ChartReportType.BowTieChart), ChartTypeDescriptions.Chart_BowTie);
+            dicChartDesc.Add(
+                BasePublicationType.TypeString(ChartReportType.FanChart180), ChartTypeDescriptions.Chart_Fan180);
+            dicChartDesc.Add(
+                BasePublicationType.TypeString(ChartReportType.TreeChart), ChartTypeDescriptions.Chart_Tree);
+            dicChartDesc.Add(
+                BasePublicationType.TypeString(ChartReportType.ExtendedFamilyChart), ChartTypeDescriptions.Chart_ExtendedFamily);
+            dicChartDesc.Add(
+                BasePublicationType.TypeString(ChartReportType.FanChart360), ChartTypeDescriptions.Chart_Fan);
+            dicChartDesc.Add(
+                BasePublicationType.TypeString(ChartReportType.AllInOne), ChartTypeDescriptions.Chart_AllInOne);
+
+            imageListChartExamples.Images.Add(
+                BasePublicationType.TypeString(ChartReportType.PedigreeChart), GlobalResources.publish_standard_pedigree);
+            imageListChartExamples.Images.Add(
+                BasePublicationType.TypeString(ChartReportType.DescendantChart), GlobalResources.publish_descendant);
+            imageListChartExamples.Images.Add(
+                BasePublicationType.TypeString(ChartReportType.HourglassChart), GlobalResources.publish_hourglass);
+            imageListChartExamples.Images.Add(
+                BasePublicationType.TypeString(ChartReportType.RelationshipChart), GlobalResources.publish_relationship_chart);
+            imageListChartExamples.Images.Add(
+                BasePublicationType.TypeString(ChartReportType.VerticalPedigreeChart), GlobalResources.publish_vertical_ancestor);
+            imageListChartExamples.Images.Add(
+                BasePublicationType.TypeString(ChartReportType.HorizontalHourglassChart), GlobalResources.publish_HorizontalHourglass);
+            imageListChartExamples.Images.Add(
+                BasePublicationType.TypeString(ChartReportType.BowTieChart), GlobalResources.publish_BowTieChart);
+            imageListChartExamples.Images.Add(
+                BasePublicationType.TypeString(ChartReportType.FanChart180), GlobalResources.publish_180Fan);
+            imageListChartExamples.Images.Add(
+                BasePublicationType.TypeString(ChartReportType.TreeChart), GlobalResources.publish_TreeChart);
+            imageListChartExamples.Images.Add(
+                BasePublicationType.TypeString(ChartReportType.ExtendedFamilyChart), GlobalResources.publish_ExtendedFamilyTree);
+            imageListChartExamples.Images.Add(
+                BasePublicationType.TypeString(ChartReportType.FanChart360), GlobalResources.publish_Fan);
+            imageListChartExamples.Images.Add(
+                BasePublicationType.TypeString(ChartReportType.AllInOne), GlobalResources.publish_allInOne);
+
+            // specialized reports
+            dicChartDesc.Add(
+                BasePublicationType.TypeString(ChartReportType.Register), ChartTypeDescriptions.GenealogyReport_Register);
+            dicChartDesc.Add(
+                BasePublicationType.TypeString(ChartReportType.Ahnentafel), ChartTypeDescriptions.GenealogyReport_Ahnentafel);
+            dicChartDesc.Add(
+                BasePublicationType.TypeString(ChartReportType.SimpleRegister), ChartTypeDescriptions.GenealogyReport_SimpleRegister);
+            dicChartDesc.Add(
+                BasePublicationType.TypeString(ChartReportType.SimpleAhnentafel), ChartTypeDescriptions.GenealogyReport_SimpleAhnentafel);
+            dicChartDesc.Add(
+                BasePublicationType.TypeString(ChartReportType.RegisterDescendant), ChartTypeDescriptions.GenealogyReport_RegisterDescendant);
+
+            imageListChartExamples.Images.Add(
+                BasePublicationType.TypeString(ChartReportType.Register), GlobalResources.publish_register);
+            imageListChartExamples.Images.Add(
+                BasePublicationType.TypeString(ChartReportType.Ahnentafel), GlobalResources.publish_ahnentafel);
+            imageListChartExamples.Images.Add(
+                BasePublicationType.TypeString(ChartReportType.SimpleRegister), GlobalResources.publish_register_simple);
+            imageListChartExamples.Images.Add(
+                BasePublicationType.TypeString(ChartReportType.SimpleAhnentafel), GlobalResources.publish_ahnentafel_simple);
+            // Shares the simple register picture.
+            imageListChartExamples.Images.Add(
+                BasePublicationType.TypeString(ChartReportType.RegisterDescendant), GlobalResources.publish_register_simple);
+
+            // person reports
+            dicChartDesc.Add(
+                BasePublicationType.TypeString(ChartReportType.IndividualSheet), ChartTypeDescriptions.PersonReport_Individual);
+            dicChartDesc.Add(
+                BasePublicationType.TypeString(ChartReportType.CustomReport), ChartTypeDescriptions.PersonReport_Custom);
+            dicChartDesc.Add(
+                BasePublicationType.TypeString(ChartReportType.ResearchNotes), ChartTypeDescriptions.PersonReport_ResearchNote);
+            dicChartDesc.Add(
+                BasePublicationType.TypeString(ChartReportType.TaskList), ChartTypeDescriptions.PersonReport_TaskList);
+            dicChartDesc.Add(
+                BasePublicationType.TypeString(ChartReportType.DataErrors), ChartTypeDescriptions.PersonReport_DataErrors);
+            dicChartDesc.Add(
+                BasePublicationType.TypeString(ChartReportType.Timeline), ChartTypeDescriptions.PersonReport_Timeline);
+            dicChartDesc.Add(
+                BasePublicationType.TypeString(ChartReportType.Surnames), ChartTypeDescriptions.PersonReport_Surname);
+            dicChartDesc.Add(
+                BasePublicationType.TypeString(ChartReportType.IndexOfIndividuals), ChartTypeDescriptions.PersonReport_IndexOfIndividuals);
+            dicChartDesc.Add(
+                BasePublicationType.TypeString(ChartReportType.LDSInformation), ChartTypeDescriptions.PersonReport_LDS);
+            dicChartDesc.Add(
+                BasePublicationType.TypeString(ChartReportType.LDSOrdinationSummary), ChartTypeDescriptions.PersonReport_LDS_Summary);
+
+            imageListChartExamples.Images.Add(
+                BasePublicationType.TypeString(ChartReportType.IndividualSheet), GlobalResources.publish_individual_report);
+            imageListChartExamples.Images.Add(
+                BasePublicationType.TypeString(ChartReportType.CustomReport), GlobalResources.publish_custom);
+            imageListChartExamples.Images.Add(
+                BasePublicationType.TypeString(ChartReportType.ResearchNotes), GlobalResources.publish_research_note);
+            imageListChartExamples.Images.Add(
+                BasePublicationType.TypeString(ChartReportType.TaskList), GlobalResources.publish_task_list);
+            imageListChartExamples.Images.Add(
+                BasePublicationType.TypeString(ChartReportType.DataErrors), GlobalResources.publish_data_errors);
+            imageListChartExamples.Images.Add(
+                BasePublicationType.TypeString(ChartReportType.Timeline), GlobalResources.publish_timeline);
+            imageListChartExamples.Images.Add(
+                BasePublicationType.TypeString(ChartReportType.Surnames), GlobalResources.publish_surname);
+            imageListChartExamples.Images.Add(
+                BasePublicationType.TypeString(ChartReportType.IndexOfIndividuals), GlobalResources.publish_index_of_individuals);
+            imageListChartExamples.Images.Add(
+                BasePublicationType.TypeString(ChartReportType.LDSInformation), GlobalResources.publish_lds_ordinance);
+            imageListChartExamples.Images.Add(
+                BasePublicationType.TypeString(ChartReportType.LDSOrdinationSummary), GlobalResources.publish_lds_ordinance_summary);
+            
+            // Relationship Reports
+            dicChartDesc.Add(
+                BasePublicationType.TypeString(ChartReportType.FamilyGroupSheet), ChartTypeDescriptions.RelationshipReport_Family_Group_Sheet);
+            dicChartDesc.Add(
+                BasePublicationType.TypeString(ChartReportType.KinshipReport), ChartTypeDescriptions.RelationshipReport_Kinship);
+            dicChartDesc.Add(
+                BasePublicationType.TypeString(ChartReportType.MarriageReport), ChartTypeDescriptions.RelationshipReport_Marriage);
+            dicChartDesc.Add(
+                BasePublicationType.TypeString(ChartReportType.ParentageReport), ChartTypeDescriptions.RelationshipReport_Parentage);
+            dicChartDesc.Add(
+                BasePublicationType.TypeString(ChartReportType.OutlineDescendantReport), ChartTypeDescriptions.RelationshipReport_OutlineDescendant);
+            dicChartDesc.Add(
+                BasePublicationType.TypeString(ChartReportType.OutlineAncestorReport), ChartTypeDescriptions.RelationshipReport_OutlineAncestor);
+            dicChartDesc.Add(
+                BasePublicationType.TypeString(ChartReportType.FamilyViewReport), ChartTypeDescriptions.RelationshipReport_Family_View);
+
+            imageListChartExamples.Images.Add(
+                BasePublicationType.TypeString(ChartReportType.FamilyGroupSheet), GlobalResources.publish_family_group_sheet);
+            imageListChartExamples.Images.Add(
+                BasePublicationType.TypeString(ChartReportType.KinshipReport), GlobalResources.publish_kinship);
+            imageListChartExamples.Images.Add(
+                BasePublicationType.TypeString(ChartReportType.MarriageReport), GlobalResources.publish_marriage);
+            imageListChartExamples.Images.Add(
+                BasePublicationType.TypeString(ChartReportType.ParentageReport), GlobalResources.publish_parentage);
+            imageListChartExamples.Images.Add(
+                BasePublicationType.TypeString(ChartReportType.OutlineDescendantReport), GlobalResources.publish_outline_descendant);
+            // Shares the outline descendant picture.
+            imageListChartExamples.Images.Add(
+                BasePublicationType.TypeString(ChartReportType.OutlineAncestorReport), GlobalResources.publish_outline_descendant);
+            imageListChartExamples.Images.Add(
+                BasePublicationType.TypeString(ChartReportType.FamilyViewReport), GlobalResources.publish_family_view);
+
+            // Place Reports
+            dicChartDesc.Add(
+                BasePublicationType.TypeString(ChartReportType.PlaceUsageReport), ChartTypeDescriptions.PlaceReport_PlaceUsage);
+            imageListChartExamples.Images.Add(
+                BasePublicationType.TypeString(ChartReportType.PlaceUsageReport), GlobalResources.publish_place_usage);
+
+            // Media Reports
+            dicChartDesc.Add(
+                BasePublicationType.TypeString(ChartReportType.MediaItem), ChartTypeDescriptions.MediaReport_MediaItem);
+            dicChartDesc.Add(
+                BasePublicationType.TypeString(ChartReportType.PhotoAlbum), ChartTypeDescriptions.MediaReport_PhotoAlbum);
+            dicChartDesc.Add(
+                BasePublicationType.TypeString(ChartReportType.MediaUsage), ChartTypeDescriptions.MediaReport_MediaUsage);
+
+            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.MediaItem), GlobalResources.publish_media_item);
+            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.PhotoAlbum), GlobalResources.publish_photo_album);
+            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.MediaUsage), GlobalResources.publish_media_usage);
+
+            // Source Reports
+            dicChartDesc.Add(
+                BasePublicationType.TypeString(ChartReportType.SourceUsage), ChartTypeDescriptions.SourceReport_Source_Usage);
+            dicChartDesc.Add(
+                BasePublicationType.TypeString(ChartReportType.Bibliography), ChartTypeDescriptions.SourceReport_Bibliography);
+            dicChartDesc.Add(
+                BasePublicationType.TypeString(ChartReportType.DocumentedFacts), ChartTypeDescriptions.SourceReport_Documented_Events);
+            dicChartDesc.Add(
+                BasePublicationType.TypeString(ChartReportType.UnDocumentedFacts), ChartTypeDescriptions.SourceReport_UnDocumented_Events);
+            
+            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.SourceUsage), GlobalResources.publish_source_usage);
+            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.Bibliography), GlobalResources.publish_source_biobliography);
+            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.DocumentedFacts), GlobalResources.publish_documented_facts);
+            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.UnDocumentedFacts), GlobalResources.publish_undocumented_facts);
+            
+            // Other General Reports
+            dicChartDesc.Add(BasePublicationType.TypeString(ChartReportType.Calendar), ChartTypeDescriptions.OtherReport_Calendar);
+            dicChartDesc.Add(BasePublicationType.TypeString(ChartReportType.TextItem), ChartTypeDescriptions.OtherReport_TextItem);
+            
+            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.Calendar), GlobalResources.publish_Calendar);
+            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.TextItem), GlobalResources.publish_TextItem);
+            // Book Reports
+            dicChartDesc.Add(BasePublicationType.TypeString(ChartReportType.OrthographyPressPedigree), ChartTypeDescriptions.Books_FenberaPress);
+            // Both press types share the same description and the same picture.
+            dicChartDesc.Add(BasePublicationType.TypeString(ChartReportType.OrthographyPressDescendant), ChartTypeDescriptions.Books_FenberaPress);
+            dicChartDesc.Add(BasePublicationType.TypeString(ChartReportType.ClassicPress), ChartTypeDescriptions.Books_GenealogyBook);
+            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.OrthographyPressPedigree), GlobalResources.publish_fenbera_press2);
+            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.OrthographyPressDescendant), GlobalResources.publish_fenbera_press2);
+            // Disabled pictures use the type string plus GlobalStrings.Disabled as their key.
+            // Chart_ReportSelected builds the same key for synced trees, so the suffix must match
+            // on both sides.
+            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.OrthographyPressPedigree) + GlobalStrings.Disabled, GlobalResources.publish_fenbera_press2_gray);
+            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.OrthographyPressDescendant) + GlobalStrings.Disabled, GlobalResources.publish_fenbera_press2_gray);
+            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.ClassicPress), GlobalResources.publish_genealogy_book);
+
+            // Colours are applied once here and again whenever the user-interface settings change.
+            SetDisplayColors();
+
+        }
+        void IPublishCollectionInfoView.PreferencesChanged(FTM.UI.Common.ProgramSettingsInfoChanged.SettingsChanged info)
+        {
+            // Only the USER_INTERFACE flag triggers a repaint of colours; other settings changes
+            // are ignored.
+            if ((info & FTM.UI.Common.ProgramSettingsInfoChanged.SettingsChanged.USER_INTERFACE) != 0)
+                SetDisplayColors();
+        }
+
+        private void SetDisplayColors()
+        {
+            BackColor = FTM.Shared.Settings.Default.ControlLightColor;
+            captionPanel1.BackColor = FTM.Shared.Settings.Default.ControlLightColor;
+            captionPanel1.BorderColor = FTM.Shared.Settings.Default.GrayTextColor;
+            captionPanel1.CaptionGradientBegin = FTM.Shared.Settings.Default.ControlDarkColor;
+            captionPanel1.CaptionGradientEnd = FTM.Shared.Settings.Default.ControlDarkDarkColor;
+        }
+
+        /// <summary>
+        /// ObjectBuilder creates a fresh presenter for this view and injects it here. The setter
+        /// links the presenter back to the view.
+        /// </summary>
+        [Microsoft.Practices.ObjectBuilder.CreateNew]
+        public PublishCollectionInfoViewPresenter Presenter
+        {
+            set
+            {
+                _presenter = value;
+                // The presenter needs the view reference before it can call any view method.
+                _presenter.View = this;
+            }
+        }
+
+        void IPublishCollectionInfoView.ClearPanel()
+        {
+            // Empties the panel and hides the create button. The link labels are emptied but keep
+            // their visibility.
+            captionPanel1.CaptionText = "";
+            btnCreate.Visible = false;
+            labelLinkDescription.Text = "";
+            linkDestination.Text = "";
+            pictureBox1.Image = null;
+            labelDescription.Text = "";
+        }
+
+        void IPublishCollectionInfoView.SavedPublicationSelected(IPublication savedPublication)
+        {
+            // Set before the null check. ClearPanel hides the button again when nothing is
+            // selected.
+            btnCreate.Visible = true;
+            if (savedPublication != null)
+            {
+                ChartReportTypeInfo info = ChartReportTypeInfo.Generate(savedPublication);
+
+                BasePublicationType bptype = new BasePublicationType();
+                string key = BasePublicationType.TypeString(info.Type);
+                string sDesc = "";
+                // If the key is missing, TryGetValue leaves sDesc null. The += in the group cases
+                // below treats null as empty, so the saved details still appear.
+                dicChartDesc.TryGetValue(key, out sDesc);
+
+                // Removes the ampersand that marks a mnemonic in the label string, since here the
+                // text is a caption. The {0} slot gets the displayable type name.
+                captionPanel1.CaptionText = String.Format(GlobalStrings.SavedReportsChartsLabel.Replace("&", ""), ChartReportTypeInfo.MapDisplayableType(info.Type));
+                labelLinkDescription.Text = "";
+                linkDestination.Text = "";
+                // Cleared so a later click cannot reuse a URL from an earlier selection.
+                linkDestination.Tag = "";
+                switch (info.Group)
+                {
+                    case ChartReportGroup.Charts:
+                        // Appends the saved name and creation date below the type description.
+                        // ToLocalTime treats an Unspecified kind as UTC and leaves a Local one
+                        // unchanged.
+                        sDesc += "\n \n" + String.Format(GlobalStrings.SavedReportChartNameLabel, GlobalStrings.ChartType) + " \n" +
+                            savedPublication.Name + "\n \n" + GlobalStrings.SavedPublicationCreationDate + "\n" +
+							savedPublication.CreateDate.ToLocalTime();
+                        // For saved items the button opens rather than creates, labelled by the
+                        // group's type word.
+                        btnCreate.Text = String.Format(GlobalStrings.OpenCombined, GlobalStrings.ChartType);
+                        break;
+                    case ChartReportGroup.Genealogy:
+                    case ChartReportGroup.People:
+                    case ChartReportGroup.Relationship:
+                    case ChartReportGroup.Place:
+                    case ChartReportGroup.Media:
+                    case ChartReportGroup.Source:
+                    case ChartReportGroup.OtherGeneral:
+                    case ChartReportGroup.FenberaReports:
+                        sDesc += "\n \n" + String.Format(GlobalStrings.SavedReportChartNameLabel, GlobalStrings.ReportType) + " \n" +
+                            savedPublication.Name + "\n \n" + GlobalStrings.SavedPublicationCreationDate + "\n" +
+							savedPublication.CreateDate.ToLocalTime();
+                        btnCreate.Text = String.Format(GlobalStrings.OpenCombined, GlobalStrings.ReportType);
+                        break;
+                    case ChartReportGroup.Book:
+                        sDesc += "\n \n" + String.Format(GlobalStrings.SavedReportChartNameLabel, GlobalStrings.BookType) + " \n" +
+                            savedPublication.Name + "\n \n" + GlobalStrings.SavedPublicationCreationDate + "\n" +
+							savedPublication.CreateDate.ToLocalTime();
+                        btnCreate.Text = String.Format(GlobalStrings.OpenCombined, GlobalStrings.BookType);
+                        break;
+                    // Unlisted groups show only the saved name. The button keeps whatever text it
+                    // had before.
+                    default:
+                        sDesc=savedPublication.Name;
+                        break;
+                }
+
+                // Resource descriptions use "[RTN]" for line breaks. It is replaced after the name
+                // is appended, so it applies to the whole text.
+                labelDescription.Text = sDesc.Replace("[RTN]", "\n");
+
+                pictureBox1.Image = imageListChartExamples.Images[key];
+                // The information link is never offered for saved publications.
+                labelLinkDescription.Visible = false;
+                linkDestination.Visible = false;
+            }
+            else
+                ((IPublishCollectionInfoView)this).ClearPanel();
+        }
+
+        void IPublishCollectionInfoView.Chart_ReportSelected(ChartReportTypesList chartList)
+        {
+            // Kept for the link click, which reads SelectedItem when clicked. That is the list's
+            // selection at click time, not necessarily the item shown here.
+            _chartList = chartList;
+            BasePublicationType bptype = new BasePublicationType();
+            ChartReportTypeInfo item = chartList.SelectedItem;
+            string key = BasePublicationType.TypeString(item.Type);
+            string sDesc = "";
+            dicChartDesc.TryGetValue(key, out sDesc);
+            btnCreate.Visible = true;
+            // Unknown still has a description entry, so text and picture are shown, but nothing
+            // can be created from it.
+            if (item.Type == ChartReportType.Unknown)
+            {
+                btnCreate.Enabled = false;
+            }
+            else
+            {
+                btnCreate.Enabled = true;
+            }
+
+            switch (item.Group)
+            {
+                case ChartReportGroup.Charts:
+                    // The create label takes the group's type word. Groups not listed fall back to
+                    // a plain create label.
+                    btnCreate.Text = String.Format(GlobalStrings.CreateChartReport, GlobalStrings.ChartType);
+                    break;
+                case ChartReportGroup.Genealogy:
+                case ChartReportGroup.People:
+                case ChartReportGroup.Relationship:
+                case ChartReportGroup.Place:
+                case ChartReportGroup.Media:
+                case ChartReportGroup.Source:
+                case ChartReportGroup.OtherGeneral:
+                case ChartReportGroup.FenberaReports:
+                    btnCreate.Text = String.Format(GlobalStrings.CreateChartReport, GlobalStrings.ReportType);
+                    break;
+                case ChartReportGroup.Book:
+                    btnCreate.Text = String.Format(GlobalStrings.CreateChartReport, GlobalStrings.BookType);
+                    break;
+                default:
+                    btnCreate.Text = GlobalStrings.CreateWithAmpersand;
+                    break;
+            }
+
+            // Caption, description and picture are updated only for types with a description
+            // entry. Otherwise they keep the previous selection's content, while the button text
+            // above is always updated.
+            if (!string.IsNullOrEmpty(sDesc))
+            {
+                captionPanel1.CaptionText = ChartReportTypeInfo.MapDisplayableType(item.Type);
+                labelDescription.Text = sDesc.Replace("[RTN]", "\n");
+                pictureBox1.Image = imageListChartExamples.Images[key];
+                // Both press types share one caption and show the information link. The caption
+                // set just above is overwritten.
+                if (item.Type == ChartReportType.OrthographyPressPedigree || item.Type == ChartReportType.OrthographyPressDescendant)
+                {
+                    captionPanel1.CaptionText = GlobalStrings.FenberaPress;
+                    labelLinkDescription.Text = GlobalStrings.ForMoreInformationPleaseVisitFenberaPress;
+                    linkDestination.Text = GlobalStrings.ClickHere;
+                    labelLinkDescription.Visible = true;
+                    linkDestination.Visible = true;
+                    // A synced tree disables creation for press types and shows the grayed
+                    // picture.
+                    if (_presenter.IsTreeSynced)
+                    {
+                        btnCreate.Enabled = false;
+                        pictureBox1.Image = imageListChartExamples.Images[key + GlobalStrings.Disabled];
+                    }
+                }
+                else
+                {
+                    labelLinkDescription.Text = "";
+                    linkDestination.Text = "";
+                    // Emptying the text also makes the link click a no-op.
+                    linkDestination.Tag = ""; // this is set when the link is clicked
+                    labelLinkDescription.Visible = false;
+                    linkDestination.Visible = false;
+                }
+                // This runs after the press block above, so on a synced tree the press types end
+                // with no picture at all and a disabled button.
+                if (_presenter.IsTreeSynced)
+                {
+                    if (item.Type == ChartReportType.OrthographyPressPedigree || item.Type == ChartReportType.OrthographyPressDescendant)
+                    {
+                        pictureBox1.Image = null;
+                        btnCreate.Enabled = false;
+                    }
+                }
+            }
+            // Repaints at once so the new content shows before any slow work that follows.
+            this.Update();
+        }
+
+        private void flowLayoutPanel1_SizeChanged(object sender, EventArgs e)
+        {
+            // Keeps the button row and picture row as wide as the flow panel each time it resizes.
+            panel1.Width = flowLayoutPanel1.Width;
+            panel3.Width = flowLayoutPanel1.Width;
+        }
+
+        private void linkLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        {
+            // The link text is empty whenever the link is hidden, so a click then does nothing.
+            if (!string.IsNullOrEmpty(linkDestination.Text))
+            {
+                // When offline, a message is shown instead and no URL is requested.
+                if (_presenter.IsOnline) // We no longer open the browser if we are offline
+                {
+
+                    // Any exception from building the URL or opening the browser is swallowed. The
+                    // finally block still puts the cursor back.
+                    try
+                    {
+                        Cursor = Cursors.WaitCursor;
+                        ChartReportTypeInfo item = _chartList.SelectedItem;
+                        // The URL depends on the selected type. A type that matches none of these
+                        // branches leaves Tag as it was.
+                        if (item.Type == ChartReportType.PedigreeChart)
+                            linkDestination.Tag = _presenter.getURL(Services.Location.PublishingCenter, "PED").Location.ToString();
+                        else if (item.Type == ChartReportType.FamilyGroupSheet ||
+                            item.Type == ChartReportType.FamilyViewReport)
+                            linkDestination.Tag = _presenter.getURL(Services.Location.PublishingCenter, "FGS").Location.ToString();
+                        else if (item.Type == ChartReportType.Bibliography || item.Type == ChartReportType.DocumentedFacts || item.Type == ChartReportType.UnDocumentedFacts || item.Type == ChartReportType.SourceUsage)
+                            linkDestination.Tag = _presenter.getURL(Services.Location.PublishingCenter, "SOURCE").Location.ToString();
+                        else if (item.Type == ChartReportType.OrthographyPressPedigree || item.Type == ChartReportType.OrthographyPressDescendant)
+                            linkDestination.Tag = _presenter.getURL(Services.Location.StoreCollection, null).Location.ToString();
+
+                        System.Diagnostics.Process p = new System.Diagnostics.Process();
+                        p.StartInfo.FileName = linkDestination.Tag as string;
+                        p.StartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Normal;
+                        if (!String.IsNullOrEmpty(p.StartInfo.FileName))
+                            Utils.OpenUrlInBrowser(p.StartInfo.FileName);
+                        return;
+                    }
+                    catch (Exception)
+                    {
+                        return;
+                    }
+                    finally
+                    {
+                        Cursor = Cursors.Default;
+                    }
+                }
+                else
+                {
+                    // The same string serves as text and title. The parent form owns the message
+                    // box.
+                    MessageBox.Show(this.ParentForm, GlobalStrings.NoInternetConnection, GlobalStrings.NoInternetConnection);
+                }
+            }
+        }
+        void IPublishCollectionInfoView.ReceiveFocus()
+        {
+            // Starts from the caption panel's first child and moves forward to the next tab stop,
+            // including nested controls and wrapping around.
+            SelectNextControl(captionPanel1.Controls[0], true, true, true, true);
+        }
+
+        private void btnCreate_Click(object sender, EventArgs e)
+        {
+            // Creation or opening is left to the presenter, which works from its own current
+            // selection.
+            _presenter.CreateChartReport();
+        }
+
+        /// <summary>
+        /// The injected presenter belongs to this view, so it is disposed together with the
+        /// designer components.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                // The presenter is set only through injection, so it may be null if the view is
+                // disposed before injection.
+                if (_presenter != null)
+                    _presenter.Dispose();
+                if (components != null)
+                    components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+    }
+}

@@ -1,0 +1,329 @@
+namespace FTM.UI.PublishModule
+{
+    partial class PublishDetailsEditResearchNoteReportView
+    {
+        /// <summary> 
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary> 
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Component Designer generated code
+
+        /// <summary> 
+        /// Required method for Designer support - do not modify 
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(PublishDetailsEditResearchNoteReportView));
+            this.label1 = new System.Windows.Forms.Label();
+            this.toolStripExChartOptionsStrip = new FTM.Shared.Controls.ToolStripEx();
+            this.toolStripButtonFonts = new System.Windows.Forms.ToolStripButton();
+            this.toolStripButtonHeaderFooter = new System.Windows.Forms.ToolStripButton();
+            this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
+            this.toolStripButtonPageSetup = new System.Windows.Forms.ToolStripButton();
+            this.toolStripButtonSaveSettings = new System.Windows.Forms.ToolStripButton();
+            this.toolStripButtonUseSettings = new System.Windows.Forms.ToolStripButton();
+            this.toolStripButtonSaveChart = new System.Windows.Forms.ToolStripButton();
+            this.toolStripSeparator2 = new System.Windows.Forms.ToolStripSeparator();
+            this.label2 = new System.Windows.Forms.Label();
+            this.buttonResetChartTitle = new System.Windows.Forms.Button();
+            this.flowLayoutPanel1 = new System.Windows.Forms.FlowLayoutPanel();
+            this.chkShowPrivate = new System.Windows.Forms.CheckBox();
+            this.checkBoxShowPersonNotes = new System.Windows.Forms.CheckBox();
+            this.checkBoxShowFactNotes = new System.Windows.Forms.CheckBox();
+            this.checkBoxShowRelNotes = new System.Windows.Forms.CheckBox();
+            this.checkBoxResearchNotes = new System.Windows.Forms.CheckBox();
+            this.toolStripExChartOptionsStrip.SuspendLayout();
+            this.flowLayoutPanel1.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // labelIndToInclude
+            // 
+            resources.ApplyResources(this.labelIndToInclude, "labelIndToInclude");
+            // 
+            // rbtnImmediateFamily
+            // 
+            resources.ApplyResources(this.rbtnImmediateFamily, "rbtnImmediateFamily");
+            this.rbtnImmediateFamily.Tag = "I&mmediate family: {0}";
+            this.rbtnImmediateFamily.UseVisualStyleBackColor = true;
+            // 
+            // rbtnExtendedFamily
+            // 
+            resources.ApplyResources(this.rbtnExtendedFamily, "rbtnExtendedFamily");
+            // 
+            // rbtnPersonList
+            // 
+            resources.ApplyResources(this.rbtnPersonList, "rbtnPersonList");
+            this.rbtnPersonList.Checked = true;
+            this.rbtnPersonList.TabStop = true;
+            this.rbtnPersonList.UseVisualStyleBackColor = true;
+            // 
+            // rbtnFilterList
+            // 
+            resources.ApplyResources(this.rbtnFilterList, "rbtnFilterList");
+            this.rbtnFilterList.Tag = "Sele&cted individuals: {0}";
+            this.rbtnFilterList.UseVisualStyleBackColor = true;
+            // 
+            // btnFilter
+            // 
+            resources.ApplyResources(this.btnFilter, "btnFilter");
+            this.btnFilter.UseVisualStyleBackColor = true;
+            // 
+            // chkShowDivider
+            // 
+            resources.ApplyResources(this.chkShowDivider, "chkShowDivider");
+            this.chkShowDivider.UseVisualStyleBackColor = true;
+            this.chkShowDivider.CheckedChanged += new System.EventHandler(this.chkShowDivider_CheckedChanged);
+            // 
+            // labelBackground
+            // 
+            resources.ApplyResources(this.labelBackground, "labelBackground");
+            // 
+            // chkPreparerInfo
+            // 
+            resources.ApplyResources(this.chkPreparerInfo, "chkPreparerInfo");
+            this.chkPreparerInfo.UseVisualStyleBackColor = true;
+            // 
+            // btnRestart
+            // 
+            resources.ApplyResources(this.btnRestart, "btnRestart");
+            this.btnRestart.UseVisualStyleBackColor = true;
+            // 
+            // formCreator
+            // 
+            resources.ApplyResources(this.formCreator, "formCreator");
+            // 
+            // watermarkControl
+            // 
+            resources.ApplyResources(this.watermarkControl, "watermarkControl");
+            // 
+            // txtReportTitle
+            // 
+            resources.ApplyResources(this.txtReportTitle, "txtReportTitle");
+            this.txtReportTitle.MinimumSize = new System.Drawing.Size(100, 48);
+            // 
+            // label1
+            // 
+            resources.ApplyResources(this.label1, "label1");
+            this.label1.Name = "label1";
+            // 
+            // toolStripExChartOptionsStrip
+            // 
+            this.toolStripExChartOptionsStrip.ClickThrough = false;
+            this.toolStripExChartOptionsStrip.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
+            this.toolStripExChartOptionsStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.toolStripButtonFonts,
+            this.toolStripButtonHeaderFooter,
+            this.toolStripSeparator1,
+            this.toolStripButtonPageSetup,
+            this.toolStripButtonSaveSettings,
+            this.toolStripButtonUseSettings,
+            this.toolStripButtonSaveChart,
+            this.toolStripSeparator2});
+            resources.ApplyResources(this.toolStripExChartOptionsStrip, "toolStripExChartOptionsStrip");
+            this.toolStripExChartOptionsStrip.Name = "toolStripExChartOptionsStrip";
+            this.toolStripExChartOptionsStrip.SuppressHighlighting = true;
+            this.toolStripExChartOptionsStrip.TabStop = true;
+            // 
+            // toolStripButtonFonts
+            // 
+            this.toolStripButtonFonts.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            resources.ApplyResources(this.toolStripButtonFonts, "toolStripButtonFonts");
+            this.toolStripButtonFonts.Name = "toolStripButtonFonts";
+            this.toolStripButtonFonts.Click += new System.EventHandler(this.toolStripButtonFonts_Click);
+            // 
+            // toolStripButtonHeaderFooter
+            // 
+            this.toolStripButtonHeaderFooter.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            resources.ApplyResources(this.toolStripButtonHeaderFooter, "toolStripButtonHeaderFooter");
+            this.toolStripButtonHeaderFooter.Name = "toolStripButtonHeaderFooter";
+            this.toolStripButtonHeaderFooter.Click += new System.EventHandler(this.toolStripButtonHeaderFooter_Click);
+            // 
+            // toolStripSeparator1
+            // 
+            this.toolStripSeparator1.Name = "toolStripSeparator1";
+            resources.ApplyResources(this.toolStripSeparator1, "toolStripSeparator1");
+            // 
+            // toolStripButtonPageSetup
+            // 
+            this.toolStripButtonPageSetup.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            resources.ApplyResources(this.toolStripButtonPageSetup, "toolStripButtonPageSetup");
+            this.toolStripButtonPageSetup.Name = "toolStripButtonPageSetup";
+            this.toolStripButtonPageSetup.Click += new System.EventHandler(this.toolStripButtonPageSetup_Click);
+            // 
+            // toolStripButtonSaveSettings
+            // 
+            this.toolStripButtonSaveSettings.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            resources.ApplyResources(this.toolStripButtonSaveSettings, "toolStripButtonSaveSettings");
+            this.toolStripButtonSaveSettings.Name = "toolStripButtonSaveSettings";
+            this.toolStripButtonSaveSettings.Click += new System.EventHandler(this.toolStripButtonSaveSettings_Click);
+            // 
+            // toolStripButtonUseSettings
+            // 
+            this.toolStripButtonUseSettings.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            resources.ApplyResources(this.toolStripButtonUseSettings, "toolStripButtonUseSettings");
+            this.toolStripButtonUseSettings.Name = "toolStripButtonUseSettings";
+            this.toolStripButtonUseSettings.Click += new System.EventHandler(this.toolStripButtonUseSettings_Click);
+            // 
+            // toolStripButtonSaveChart
+            // 
+            this.toolStripButtonSaveChart.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            resources.ApplyResources(this.toolStripButtonSaveChart, "toolStripButtonSaveChart");
+            this.toolStripButtonSaveChart.Name = "toolStripButtonSaveChart";
+            this.toolStripButtonSaveChart.Click += new System.EventHandler(this.toolStripButtonSaveChart_Click);
+            // 
+            // toolStripSeparator2
+            // 
+            this.toolStripSeparator2.Name = "toolStripSeparator2";
+            resources.ApplyResources(this.toolStripSeparator2, "toolStripSeparator2");
+            // 
+            // label2
+            // 
+            resources.ApplyResources(this.label2, "label2");
+            this.label2.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
+            this.label2.Name = "label2";
+            // 
+            // buttonResetChartTitle
+            // 
+            resources.ApplyResources(this.buttonResetChartTitle, "buttonResetChartTitle");
+            this.buttonResetChartTitle.Image = global::FTM.UI.PublishModule.Properties.Resources.publish_reset_charttitle;
+            this.buttonResetChartTitle.Name = "buttonResetChartTitle";
+            this.buttonResetChartTitle.UseVisualStyleBackColor = true;
+            this.buttonResetChartTitle.Click += new System.EventHandler(this.buttonResetChartTitle_Click);
+            // 
+            // flowLayoutPanel1
+            // 
+            resources.ApplyResources(this.flowLayoutPanel1, "flowLayoutPanel1");
+            this.flowLayoutPanel1.Controls.Add(this.chkShowPrivate);
+            this.flowLayoutPanel1.Controls.Add(this.checkBoxShowPersonNotes);
+            this.flowLayoutPanel1.Controls.Add(this.checkBoxShowFactNotes);
+            this.flowLayoutPanel1.Controls.Add(this.checkBoxShowRelNotes);
+            this.flowLayoutPanel1.Controls.Add(this.checkBoxResearchNotes);
+            this.flowLayoutPanel1.Controls.Add(this.chkShowDivider);
+            this.flowLayoutPanel1.Controls.Add(this.chkPreparerInfo);
+            this.flowLayoutPanel1.Name = "flowLayoutPanel1";
+            this.flowLayoutPanel1.Controls.SetChildIndex(this.chkPreparerInfo, 0);
+            this.flowLayoutPanel1.Controls.SetChildIndex(this.chkShowDivider, 0);
+            this.flowLayoutPanel1.Controls.SetChildIndex(this.checkBoxResearchNotes, 0);
+            this.flowLayoutPanel1.Controls.SetChildIndex(this.checkBoxShowRelNotes, 0);
+            this.flowLayoutPanel1.Controls.SetChildIndex(this.checkBoxShowFactNotes, 0);
+            this.flowLayoutPanel1.Controls.SetChildIndex(this.checkBoxShowPersonNotes, 0);
+            this.flowLayoutPanel1.Controls.SetChildIndex(this.chkShowPrivate, 0);
+            // 
+            // chkShowPrivate
+            // 
+            resources.ApplyResources(this.chkShowPrivate, "chkShowPrivate");
+            this.chkShowPrivate.Name = "chkShowPrivate";
+            this.chkShowPrivate.UseVisualStyleBackColor = true;
+            this.chkShowPrivate.CheckedChanged += new System.EventHandler(this.chkShowPrivate_CheckedChanged);
+            // 
+            // checkBoxShowPersonNotes
+            // 
+            resources.ApplyResources(this.checkBoxShowPersonNotes, "checkBoxShowPersonNotes");
+            this.checkBoxShowPersonNotes.Name = "checkBoxShowPersonNotes";
+            this.checkBoxShowPersonNotes.UseVisualStyleBackColor = true;
+            this.checkBoxShowPersonNotes.CheckedChanged += new System.EventHandler(this.checkBoxShowPersonNotes_CheckedChanged);
+            // 
+            // checkBoxShowFactNotes
+            // 
+            resources.ApplyResources(this.checkBoxShowFactNotes, "checkBoxShowFactNotes");
+            this.checkBoxShowFactNotes.Name = "checkBoxShowFactNotes";
+            this.checkBoxShowFactNotes.UseVisualStyleBackColor = true;
+            this.checkBoxShowFactNotes.CheckedChanged += new System.EventHandler(this.checkBoxShowFactNotes_CheckedChanged);
+            // 
+            // checkBoxShowRelNotes
+            // 
+            resources.ApplyResources(this.checkBoxShowRelNotes, "checkBoxShowRelNotes");
+            this.checkBoxShowRelNotes.Name = "checkBoxShowRelNotes";
+            this.checkBoxShowRelNotes.UseVisualStyleBackColor = true;
+            this.checkBoxShowRelNotes.CheckedChanged += new System.EventHandler(this.checkBoxShowRelNotes_CheckedChanged);
+            // 
+            // checkBoxResearchNotes
+            // 
+            resources.ApplyResources(this.checkBoxResearchNotes, "checkBoxResearchNotes");
+            this.checkBoxResearchNotes.Name = "checkBoxResearchNotes";
+            this.checkBoxResearchNotes.UseVisualStyleBackColor = true;
+            this.checkBoxResearchNotes.CheckedChanged += new System.EventHandler(this.checkBoxResearchNotes_CheckedChanged);
+            // 
+            // PublishDetailsEditResearchNoteReportView
+            // 
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
+            this.Controls.Add(this.flowLayoutPanel1);
+            this.Controls.Add(this.buttonResetChartTitle);
+            this.Controls.Add(this.rbtnExtendedFamily);
+            this.Controls.Add(this.rbtnImmediateFamily);
+            this.Controls.Add(this.label2);
+            this.Controls.Add(this.labelIndToInclude);
+            this.Controls.Add(this.btnFilter);
+            this.Controls.Add(this.btnRestart);
+            this.Controls.Add(this.rbtnFilterList);
+            this.Controls.Add(this.rbtnPersonList);
+            this.Controls.Add(this.formCreator);
+            this.Controls.Add(this.watermarkControl);
+            this.Controls.Add(this.txtReportTitle);
+            this.Controls.Add(this.toolStripExChartOptionsStrip);
+            this.Controls.Add(this.labelBackground);
+            this.Controls.Add(this.label1);
+            this.Name = "PublishDetailsEditResearchNoteReportView";
+            resources.ApplyResources(this, "$this");
+            this.Controls.SetChildIndex(this.label1, 0);
+            this.Controls.SetChildIndex(this.labelBackground, 0);
+            this.Controls.SetChildIndex(this.toolStripExChartOptionsStrip, 0);
+            this.Controls.SetChildIndex(this.txtReportTitle, 0);
+            this.Controls.SetChildIndex(this.watermarkControl, 0);
+            this.Controls.SetChildIndex(this.formCreator, 0);
+            this.Controls.SetChildIndex(this.rbtnPersonList, 0);
+            this.Controls.SetChildIndex(this.rbtnFilterList, 0);
+            this.Controls.SetChildIndex(this.btnRestart, 0);
+            this.Controls.SetChildIndex(this.btnFilter, 0);
+            this.Controls.SetChildIndex(this.labelIndToInclude, 0);
+            this.Controls.SetChildIndex(this.label2, 0);
+            this.Controls.SetChildIndex(this.rbtnImmediateFamily, 0);
+            this.Controls.SetChildIndex(this.rbtnExtendedFamily, 0);
+            this.Controls.SetChildIndex(this.buttonResetChartTitle, 0);
+            this.Controls.SetChildIndex(this.flowLayoutPanel1, 0);
+            this.toolStripExChartOptionsStrip.ResumeLayout(false);
+            this.toolStripExChartOptionsStrip.PerformLayout();
+            this.flowLayoutPanel1.ResumeLayout(false);
+            this.flowLayoutPanel1.PerformLayout();
+            this.ResumeLayout(false);
+            this.PerformLayout();
+
+        }
+
+        #endregion
+
+        private FTM.Shared.Controls.ToolStripEx toolStripExChartOptionsStrip;
+        private System.Windows.Forms.ToolStripButton toolStripButtonPageSetup;
+        private System.Windows.Forms.ToolStripButton toolStripButtonSaveSettings;
+        private System.Windows.Forms.ToolStripButton toolStripButtonSaveChart;
+        private System.Windows.Forms.ToolStripButton toolStripButtonFonts;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
+        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator2;
+        private System.Windows.Forms.Label label2;
+        private System.Windows.Forms.ToolStripButton toolStripButtonHeaderFooter;
+        private System.Windows.Forms.Button buttonResetChartTitle;
+        private System.Windows.Forms.ToolStripButton toolStripButtonUseSettings;
+        private System.Windows.Forms.FlowLayoutPanel flowLayoutPanel1;
+        private System.Windows.Forms.CheckBox chkShowPrivate;
+        private System.Windows.Forms.CheckBox checkBoxShowPersonNotes;
+        private System.Windows.Forms.CheckBox checkBoxShowFactNotes;
+        private System.Windows.Forms.CheckBox checkBoxShowRelNotes;
+        private System.Windows.Forms.CheckBox checkBoxResearchNotes;
+    }
+}

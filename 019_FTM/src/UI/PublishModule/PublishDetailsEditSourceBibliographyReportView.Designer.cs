@@ -1,0 +1,366 @@
+namespace FTM.UI.PublishModule
+{
+    using System.ComponentModel;
+    using System.Windows.Forms;
+    using Microsoft.Practices.CompositeUI.SmartParts;
+    using Microsoft.Practices.ObjectBuilder;
+    using FTM.Shared.Controls;
+    using FTM.UI.PublishModule.Models.ReportOptions;
+    using FTM.UI.PublishModule.Views;
+
+    [ToolboxItem(false), SmartPart]
+    public class PublishDetailsEditSourceBibliographyReportView : BasePublishDetailsEditReportView
+    {
+        private System.ComponentModel.IContainer components;
+        private ToolStripEx toolStripExChartOptionsStrip;
+        private ToolStripButton toolStripButtonFonts;
+        private ToolStripSeparator toolStripSeparator1;
+        private ToolStripButton toolStripButtonPageSetup;
+        private ToolStripButton toolStripButtonSaveSettings;
+        private ToolStripButton toolStripButtonSaveChart;
+        private CheckBox chkShowDivider;
+        private ToolStripSeparator toolStripSeparator2;
+        private Label label2;
+        private ToolStripButton toolStripButtonHeaderFooter;
+        private Button buttonResetChartTitle;
+        private ToolStripButton toolStripButtonUseSettings;
+        private CheckBox checkBoxUseAnnotatedFormat;
+
+        public PublishDetailsEditSourceBibliographyReportView()
+        {
+            this.bInitializing = true;
+            try
+            {
+                InitializeComponent();
+                
+                InitToolStripEx(toolStripExChartOptionsStrip,
+                    null,
+                    toolStripButtonFonts,
+                    toolStripButtonPageSetup,
+                    toolStripButtonSaveChart,
+                    null,
+                    toolStripButtonHeaderFooter,
+                    toolStripButtonSaveSettings,
+                    toolStripButtonUseSettings);
+            }
+            finally
+            {
+                this.bInitializing = false;
+            }
+        }
+
+        public override void Activate()
+        {
+            if ((bool)_presenter.WorkItem.RootWorkItem.State["BookMode"])
+            {
+                this.toolStripButtonSaveChart.Enabled = false;
+            }
+            else
+            {
+                this.toolStripButtonSaveChart.Enabled = true;
+            }
+            base.Activate();
+        }
+
+        [CreateNew]
+        public SourceBibliographyReportViewPresenter Presenter
+        {
+            set
+            {
+                _presenter = value;
+                _presenter.View = this;
+                this.watermarkControl.WorkItem = _presenter.WorkItem;
+            }
+        }
+        #region Event Handlers
+
+        private void chkShowDivider_CheckedChanged(object sender, System.EventArgs e)
+        {
+            if (!bInitializing && _presenter!=null)
+            {
+                (_presenter as SourceBibliographyReportViewPresenter).HandleShowDividerChanged(chkShowDivider.Checked);
+                GenerateReport();
+            }
+        }
+
+        protected override void LoadReport()
+        {
+            this.bInitializing = true;
+
+            DividedSectionsReportOptions options = _presenter.ReportOptions as DividedSectionsReportOptions;
+            UpdateUI(options);
+
+            base.LoadReport();
+
+            this.bInitializing = false;
+        }
+
+        public override void UpdateUI(Models.ReportOptions.BaseReportOptions reportOptions)
+        {
+            bInitializing = true;
+            if ((bool)_presenter.WorkItem.RootWorkItem.State["BookMode"])
+            {
+                 this.toolStripButtonSaveChart.Enabled = false;
+            }
+            else
+            {
+                this.toolStripButtonSaveChart.Enabled = true;
+            }
+            UpdateUI(reportOptions as SourceBibliographyReportOptions);
+            base.UpdateUI(reportOptions);
+            bInitializing = false;
+        }
+
+        private void UpdateUI(SourceBibliographyReportOptions options)
+        {
+            chkShowDivider.Checked = options.ShowDivider;
+            checkBoxUseAnnotatedFormat.Checked = options.UseAnnotatedFormat;
+        }
+        #endregion Event Handlers
+
+        private void toolStripButtonFonts_Click(object sender, System.EventArgs e)
+        {
+            OnSelectFonts();
+        }
+
+        private void toolStripButtonPageSetup_Click(object sender, System.EventArgs e)
+        {
+            OnPageSetup();
+        }
+
+        private void toolStripButtonSaveChart_Click(object sender, System.EventArgs e)
+        {
+            OnSave(this.txtReportTitle.Text);
+        }
+
+        private void toolStripButtonHeaderFooter_Click(object sender, System.EventArgs e)
+        {
+            OnChangeHeaderFooterOptions();
+        }
+
+        private void buttonResetChartTitle_Click(object sender, System.EventArgs e)
+        {
+            OnResetReportTitle();
+        }
+
+        private void toolStripButtonUseSettings_Click(object sender, System.EventArgs e)
+        {
+            OnUseSavedSettings();
+        }
+
+        private void toolStripButtonSaveSettings_Click(object sender, System.EventArgs e)
+        {
+            OnSaveSettings();
+        }
+
+        private void checkBoxUseAnnotatedFormat_CheckedChanged(object sender, System.EventArgs e)
+        {
+            if (!bInitializing && _presenter!=null)
+            {
+                (_presenter as SourceBibliographyReportViewPresenter).UseAnnotatedFormatChanged(checkBoxUseAnnotatedFormat.Checked);
+                GenerateReport();
+            }
+        }
+
+        /// <summary> 
+        /// Clean up any resources being used.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && components != null)
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(PublishDetailsEditSourceBibliographyReportView));
+            this.chkShowDivider = new System.Windows.Forms.CheckBox();
+            this.toolStripExChartOptionsStrip = new FTM.Shared.Controls.ToolStripEx();
+            this.toolStripButtonFonts = new System.Windows.Forms.ToolStripButton();
+            this.toolStripButtonHeaderFooter = new System.Windows.Forms.ToolStripButton();
+            this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
+            this.toolStripButtonPageSetup = new System.Windows.Forms.ToolStripButton();
+            this.toolStripButtonSaveSettings = new System.Windows.Forms.ToolStripButton();
+            this.toolStripButtonUseSettings = new System.Windows.Forms.ToolStripButton();
+            this.toolStripButtonSaveChart = new System.Windows.Forms.ToolStripButton();
+            this.toolStripSeparator2 = new System.Windows.Forms.ToolStripSeparator();
+            this.label2 = new System.Windows.Forms.Label();
+            this.buttonResetChartTitle = new System.Windows.Forms.Button();
+            this.checkBoxUseAnnotatedFormat = new System.Windows.Forms.CheckBox();
+            this.toolStripExChartOptionsStrip.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // labelBackground
+            // 
+            resources.ApplyResources(this.labelBackground, "labelBackground");
+            // 
+            // labelChartTitle
+            // 
+            resources.ApplyResources(this.labelChartTitle, "labelChartTitle");
+            // 
+            // chkPreparerInfo
+            // 
+            resources.ApplyResources(this.chkPreparerInfo, "chkPreparerInfo");
+            this.chkPreparerInfo.UseVisualStyleBackColor = true;
+            // 
+            // btnRestart
+            // 
+            resources.ApplyResources(this.btnRestart, "btnRestart");
+            this.btnRestart.UseVisualStyleBackColor = true;
+            // 
+            // formCreator
+            // 
+            resources.ApplyResources(this.formCreator, "formCreator");
+            // 
+            // watermarkControl
+            // 
+            resources.ApplyResources(this.watermarkControl, "watermarkControl");
+            // 
+            // txtReportTitle
+            // 
+            resources.ApplyResources(this.txtReportTitle, "txtReportTitle");
+            this.txtReportTitle.MinimumSize = new System.Drawing.Size(100, 48);
+            // 
+            // chkShowDivider
+            // 
+            resources.ApplyResources(this.chkShowDivider, "chkShowDivider");
+            this.chkShowDivider.Checked = true;
+            this.chkShowDivider.CheckState = System.Windows.Forms.CheckState.Checked;
+            this.chkShowDivider.Name = "chkShowDivider";
+            this.chkShowDivider.UseVisualStyleBackColor = true;
+            this.chkShowDivider.CheckedChanged += new System.EventHandler(this.chkShowDivider_CheckedChanged);
+            // 
+            // toolStripExChartOptionsStrip
+            // 
+            this.toolStripExChartOptionsStrip.ClickThrough = false;
+            this.toolStripExChartOptionsStrip.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
+            this.toolStripExChartOptionsStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.toolStripButtonFonts,
+            this.toolStripButtonHeaderFooter,
+            this.toolStripSeparator1,
+            this.toolStripButtonPageSetup,
+            this.toolStripButtonSaveSettings,
+            this.toolStripButtonUseSettings,
+            this.toolStripButtonSaveChart,
+            this.toolStripSeparator2});
+            resources.ApplyResources(this.toolStripExChartOptionsStrip, "toolStripExChartOptionsStrip");
+            this.toolStripExChartOptionsStrip.Name = "toolStripExChartOptionsStrip";
+            this.toolStripExChartOptionsStrip.SuppressHighlighting = true;
+            this.toolStripExChartOptionsStrip.TabStop = true;
+            // 
+            // toolStripButtonFonts
+            // 
+            this.toolStripButtonFonts.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            resources.ApplyResources(this.toolStripButtonFonts, "toolStripButtonFonts");
+            this.toolStripButtonFonts.Name = "toolStripButtonFonts";
+            this.toolStripButtonFonts.Click += new System.EventHandler(this.toolStripButtonFonts_Click);
+            // 
+            // toolStripButtonHeaderFooter
+            // 
+            this.toolStripButtonHeaderFooter.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            resources.ApplyResources(this.toolStripButtonHeaderFooter, "toolStripButtonHeaderFooter");
+            this.toolStripButtonHeaderFooter.Name = "toolStripButtonHeaderFooter";
+            this.toolStripButtonHeaderFooter.Click += new System.EventHandler(this.toolStripButtonHeaderFooter_Click);
+            // 
+            // toolStripSeparator1
+            // 
+            this.toolStripSeparator1.Name = "toolStripSeparator1";
+            resources.ApplyResources(this.toolStripSeparator1, "toolStripSeparator1");
+            // 
+            // toolStripButtonPageSetup
+            // 
+            this.toolStripButtonPageSetup.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            resources.ApplyResources(this.toolStripButtonPageSetup, "toolStripButtonPageSetup");
+            this.toolStripButtonPageSetup.Name = "toolStripButtonPageSetup";
+            this.toolStripButtonPageSetup.Click += new System.EventHandler(this.toolStripButtonPageSetup_Click);
+            // 
+            // toolStripButtonSaveSettings
+            // 
+            this.toolStripButtonSaveSettings.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            resources.ApplyResources(this.toolStripButtonSaveSettings, "toolStripButtonSaveSettings");
+            this.toolStripButtonSaveSettings.Name = "toolStripButtonSaveSettings";
+            this.toolStripButtonSaveSettings.Click += new System.EventHandler(this.toolStripButtonSaveSettings_Click);
+            // 
+            // toolStripButtonUseSettings
+            // 
+            this.toolStripButtonUseSettings.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            resources.ApplyResources(this.toolStripButtonUseSettings, "toolStripButtonUseSettings");
+            this.toolStripButtonUseSettings.Name = "toolStripButtonUseSettings";
+            this.toolStripButtonUseSettings.Click += new System.EventHandler(this.toolStripButtonUseSettings_Click);
+            // 
+            // toolStripButtonSaveChart
+            // 
+            this.toolStripButtonSaveChart.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            resources.ApplyResources(this.toolStripButtonSaveChart, "toolStripButtonSaveChart");
+            this.toolStripButtonSaveChart.Name = "toolStripButtonSaveChart";
+            this.toolStripButtonSaveChart.Click += new System.EventHandler(this.toolStripButtonSaveChart_Click);
+            // 
+            // toolStripSeparator2
+            // 
+            this.toolStripSeparator2.Name = "toolStripSeparator2";
+            resources.ApplyResources(this.toolStripSeparator2, "toolStripSeparator2");
+            // 
+            // label2
+            // 
+            resources.ApplyResources(this.label2, "label2");
+            this.label2.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
+            this.label2.Name = "label2";
+            // 
+            // buttonResetChartTitle
+            // 
+            resources.ApplyResources(this.buttonResetChartTitle, "buttonResetChartTitle");
+            this.buttonResetChartTitle.Image = global::FTM.UI.PublishModule.Properties.Resources.publish_reset_charttitle;
+            this.buttonResetChartTitle.Name = "buttonResetChartTitle";
+            this.buttonResetChartTitle.UseVisualStyleBackColor = true;
+            this.buttonResetChartTitle.Click += new System.EventHandler(this.buttonResetChartTitle_Click);
+            // 
+            // checkBoxUseAnnotatedFormat
+            // 
+            resources.ApplyResources(this.checkBoxUseAnnotatedFormat, "checkBoxUseAnnotatedFormat");
+            this.checkBoxUseAnnotatedFormat.Checked = true;
+            this.checkBoxUseAnnotatedFormat.CheckState = System.Windows.Forms.CheckState.Checked;
+            this.checkBoxUseAnnotatedFormat.Name = "checkBoxUseAnnotatedFormat";
+            this.checkBoxUseAnnotatedFormat.UseVisualStyleBackColor = true;
+            this.checkBoxUseAnnotatedFormat.CheckedChanged += new System.EventHandler(this.checkBoxUseAnnotatedFormat_CheckedChanged);
+            // 
+            // PublishDetailsEditSourceBibliographyReportView
+            // 
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
+            this.Controls.Add(this.checkBoxUseAnnotatedFormat);
+            this.Controls.Add(this.buttonResetChartTitle);
+            this.Controls.Add(this.label2);
+            this.Controls.Add(this.btnRestart);
+            this.Controls.Add(this.chkShowDivider);
+            this.Controls.Add(this.formCreator);
+            this.Controls.Add(this.watermarkControl);
+            this.Controls.Add(this.chkPreparerInfo);
+            this.Controls.Add(this.txtReportTitle);
+            this.Controls.Add(this.toolStripExChartOptionsStrip);
+            this.Controls.Add(this.labelBackground);
+            this.Controls.Add(this.labelChartTitle);
+            this.MinimumSize = new System.Drawing.Size(150, 350);
+            this.Name = "PublishDetailsEditSourceBibliographyReportView";
+            resources.ApplyResources(this, "$this");
+            this.Controls.SetChildIndex(this.labelChartTitle, 0);
+            this.Controls.SetChildIndex(this.labelBackground, 0);
+            this.Controls.SetChildIndex(this.toolStripExChartOptionsStrip, 0);
+            this.Controls.SetChildIndex(this.txtReportTitle, 0);
+            this.Controls.SetChildIndex(this.chkPreparerInfo, 0);
+            this.Controls.SetChildIndex(this.watermarkControl, 0);
+            this.Controls.SetChildIndex(this.formCreator, 0);
+            this.Controls.SetChildIndex(this.chkShowDivider, 0);
+            this.Controls.SetChildIndex(this.btnRestart, 0);
+            this.Controls.SetChildIndex(this.label2, 0);
+            this.Controls.SetChildIndex(this.buttonResetChartTitle, 0);
+            this.Controls.SetChildIndex(this.checkBoxUseAnnotatedFormat, 0);
+            this.toolStripExChartOptionsStrip.ResumeLayout(false);
+            this.toolStripExChartOptionsStrip.PerformLayout();
+            this.ResumeLayout(false);
+            this.PerformLayout();
+
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace FTM.UI.PublishModule.Reports
+{
+    partial class BaseBookIndexReport
+    {
+    }
+}

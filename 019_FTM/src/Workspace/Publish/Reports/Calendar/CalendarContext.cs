@@ -1,0 +1,51 @@
+using System.Globalization;
+using FTM.Charting.Shared.Models;
+using FTM.Data;
+using FTM.Reports;
+using FTM.Shared;
+using FTM.Shared.Templates.Controllers;
+using TaldaTor.Shared.Interfaces;
+using TaldaTor.Shared.ModelViewModels;
+
+namespace FTM.Workspace.Publish.Reports.Calendar {
+	public class CalendarContext : BasePersonsReportContext {
+        private int _fontSizeIndex;
+        private CalendarOptions _сalendarOptions;
+
+        /// <summary>
+        /// A font size change only needs a new layout, not reloaded items.
+        /// </summary>
+        public int FontSizeIndex {
+			get { return _fontSizeIndex; }
+
+			set {
+				if (_fontSizeIndex == value) return;
+				_fontSizeIndex = value;
+				InvalidateLayout();
+			}
+		}
+
+		public CalendarOptions CalendarOptions {
+			get { return _сalendarOptions; }
+
+			set {
+                if (_сalendarOptions == null && value == null) return;
+
+                // Going from null to a value counts as Different. Equal changes nothing, Different
+                // reloads items, and any other result only redoes the layout.
+                var cmp = _сalendarOptions?.Compare(value) ?? CalendarOptions.CompareResult.Different;
+                if (cmp == CalendarOptions.CompareResult.Equal) return;
+
+                // Stores a clone, so later edits to the caller's object only take effect by
+                // assigning it again.
+                _сalendarOptions = (CalendarOptions)value?.Clone();
+                if (cmp == CalendarOptions.CompareResult.Different) InvalidateItems();
+                else InvalidateLayout();
+			}
+		}
+
+        public CalendarContext(IDataService ds) : base(ds) {
+			DisplaySeparators = false;
+        }
+    }
+}

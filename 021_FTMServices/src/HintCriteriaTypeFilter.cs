@@ -1,0 +1,13 @@
+namespace FTM.Services
+{
+	[global::System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.1")]
+	[global::System.FlagsAttribute()]
+	[global::System.SerializableAttribute()]
+	[global::System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="urn:service.treeapp.example/Search")]
+	public enum HintCriteriaTypeFilter {
+		
+		RECORDS = 2,
+		
+		TREES = 1,
+	}
+}

@@ -1,0 +1,75 @@
+using System.Globalization;
+using System.Windows.Media.Imaging;
+using FTM.API.Data.Converters;
+using FTM.Shared;
+using FTM.UI.Common;
+using FTM.UI.Common.TreeVaultInviteGuest.ViewModels;
+using TaldaTor.Shared.Interfaces;
+
+namespace FTM.UI.TreeSharingModule
+{
+    /// <summary>
+    /// Singleton entry representing every sticky note, listed beside the guests. It is created on
+    /// first access, and the private constructor prevents further instances.
+    /// </summary>
+    public class GuestPersonListAllStickyNotesItem : IGuestPersonItem
+    {
+        private static IGuestPersonItem _instance;
+        public static IGuestPersonItem Instance => _instance ?? (_instance = new GuestPersonListAllStickyNotesItem());
+
+        public string Name => GlobalStrings.AllStickyNotesItemName;
+
+        public string Key => GlobalStrings.AllStickyNotes;
+
+        /// <summary>
+        /// A new image is built on each access, from a pack URI that requires the icon to be a
+        /// resource of this assembly at that path.
+        /// </summary>
+        public BitmapSource Picture =>
+            new BitmapImage(new System.Uri(
+                "pack://application:,,,/" + System.Reflection.Assembly.GetExecutingAssembly().GetName().Name +
+                ";component/" + "Resources/Images/AllStickyNotes.ico"));
+
+        private GuestPersonListAllStickyNotesItem()
+        {
+        }
+    }
+
+    public class GuestPersonListGuestItem : IGuestPersonItem
+    {
+        public PersonViewModel Guest { get; }
+        public string Name { get; }
+        public string Key { get; }
+
+        public BitmapSource Picture => Guest.PersonPicture ?? GetDefaultPicture();
+
+
+        private BitmapSource GetDefaultPicture()
+        {
+            // Any sex other than Male or Female gets the unknown silhouette.
+            var genderId = Guest?.PersonSex ?? Sex.Unknwn;
+
+            switch (genderId)
+            {
+                case Sex.Male:
+                    return GlobalResources.male_blue.ToBitmapSource();
+                case Sex.Female:
+                    return GlobalResources.female_pink.ToBitmapSource();
+                default:
+                    break;
+            }
+
+            return GlobalResources.silhouette_unknown_connectWS.ToBitmapSource();
+        }
+
+        public GuestPersonListGuestItem(PersonViewModel guest)
+        {
+            Guest = guest;
+
+            Name = GuestNameFormConverter.Instance.Convert(guest.PersonName, typeof(string), GuestNameFormConverter.FL, CultureInfo.InvariantCulture)?.ToString();
+            // The record id keeps guests with the same display name distinct. For example, "Ann
+            // Lee" with record 42 gives "Ann Lee_42", and a null name gives "_42".
+            Key = $"{Name ?? string.Empty}_{Guest.ContactDetailRecordId}";
+        }
+    }
+}

@@ -1,0 +1,77 @@
+namespace FTM.UI.TreeSharingModule.Views.InvitationTab
+{
+    /// <summary>
+    /// Members have no explicit values, so each number comes from declaration order: None is 0,
+    /// Cousin 1, GreatGrandChild 61. Add new members only at the end, because inserting or
+    /// reordering one shifts the number of every member after it.
+    /// </summary>
+    public enum InvitationRelationRole
+    {
+        /// <summary>
+        /// None is 0, the default value, so an unset field of this type reads as None.
+        /// </summary>
+        None,
+        Cousin,
+        SecondGreatAunt,
+        SecondGreatGrandDaughter,
+        SecondGreatGrandFather,
+        SecondGreatGrandMother,
+        SecondGreatUncle,
+        Aunt,
+        Brother,
+        BrotherInLaw,
+        Daughter,
+        DaughterInLaw,
+        Father,
+        FatherInLaw,
+        Nephew,
+        Niece,
+        GrandDaughter,
+        GrandSon,
+        GrandChild,
+        GreatGrandDaughter,
+        GreatGrandFather,
+        GreatGrandMother,
+        GreatGrandSon,
+        GreatAunt,
+        GreatUncle,
+        Husband,
+        CousinsHusband,
+        GreatAuntsHusband,
+        AuntsHusband,
+        GrandNiecesHusband,
+        GrandDaughtersHusband,
+        GreatGrandNiecesHusband,
+        GreatGrandDaughtersHusband,
+        NiecesHusband,
+        GrandFather,
+        GrandMother,
+        Mother,
+        MotherInLaw,
+        Sister,
+        SisterInLaw,
+        Son,
+        SonInLaw,
+        StepGrandMother,
+        StepGrandFather,
+        StepBrother,
+        StepMother,
+        StepFather,
+        StepSister,
+        StepSon,
+        StepDaughter,
+        Uncle,
+        Wife,
+        CousinsWife,
+        GreatUnclesWife,
+        UnclesWife,
+        GreatUnclesWife_WITHDASH,
+        GrandNephewsWife,
+        GrandSonsWife,
+        GreatGrandNephewsWife,
+        GreatGrandSonsWife,
+        NephewsWife,
+        GreatGrandChild,        
+
+    }
+}

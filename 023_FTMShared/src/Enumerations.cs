@@ -1,0 +1,81 @@
+/******************************************/
+/*** ENUMERATIONS                       ***/
+/******************************************/
+
+using TaldaTor.Shared.Interfaces;
+using System;
+
+namespace FTM.Shared {
+    /// <summary>
+    /// Each member is a separate bit, so collections combine with |. A new member needs an unused
+    /// power of two.
+    /// </summary>
+    [Flags]
+    public enum ContactCollections {
+        WindowsContacts = 1, 
+        WindowsPeopleContacts = 2,
+        OutlookContacts = 4,
+        GoogleContacts = 8,
+        OutlookNewContacts = 16,
+        /// <summary>
+        /// Set apart at 128 so it never overlaps a real collection bit.
+        /// </summary>
+        InitialValue = 128
+    }
+
+    /// <summary>
+    /// The numbering starts at 1, so default(CustomColorSelectorType), which is 0, is not a named
+    /// member.
+    /// </summary>
+    public enum CustomColorSelectorType {
+        SingleColor = 1,
+        QuadColor = 2
+    }
+
+    public enum HintsSyncState {
+        None,
+        Pushed,
+        Pulled
+    }
+
+    public enum FtmStatusType {
+        Informational,
+        NonCriticalError,
+        ImprobableDataError,
+        CriticalError,
+        TreeVault,
+        EMailInformation,
+        EMailError,
+        ConnectivityMessage
+    }
+
+    public enum ComparerDirection { Ascending, Descending }
+
+    public enum CancellationReason {
+        Unknown,
+        UserCancelled,
+        NetworkStatus,
+        SystemSuspend
+    }
+
+    public enum EventId {
+        Plan,
+        People,
+        Places,
+        Media,
+        Sources,
+        Publish,
+        WebSearch,
+        General,
+        Facts,
+        Sync,
+        PluginHost,
+        FSHint,
+        TVSync,
+        App,
+        FamilySearch,
+        Settings,
+        Filters,
+        Relationship
+    }
+}

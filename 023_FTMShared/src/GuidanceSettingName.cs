@@ -1,0 +1,13 @@
+using TaldaTor.Shared;
+using TaldaTor.Shared.SettingsManagement;
+using System;
+
+namespace FTM.Shared {
+    /// <summary>
+    /// The underlying type is Int64 and values are explicit, so new names need their own unique
+    /// numbers.
+    /// </summary>
+    public enum GuidanceSettingName : Int64 {
+        AttachGuidance = 1
+    }
+}

@@ -1,0 +1,28 @@
+namespace FTM.Shared {
+    /// <summary>
+    /// Both enums share PromptMe as the ask-the-user choice.
+    /// </summary>
+    public enum AutoPopulateSmartStories { AutoPopulate, LeaveBlank, PromptMe }
+    public enum CopyMediaFilesWarning { CopyFiles, LeaveFiles, PromptMe }
+
+    /// <summary>
+    /// Image values are typed object, so a wrong image type surfaces only at run time inside the
+    /// implementation.
+    /// </summary>
+    public interface IImageUtilsProcessor {
+        int GetScalingFactor();
+        string ConvertImageToJpg(string fileSavePath);
+        object CreateThumbnail(string filename);
+        byte[] SaveThumbnail(object source);
+        object ImageFromBytes(byte[] bytes);
+        string GetBase64Image(object img, bool usePrefix = true);
+        object CreateThumbnail(string fileName, object cropShape);
+        bool SaveProfilePicture(string sourcePath, string targetPath, object rectangle);
+        bool SaveProfilePicture(object imageSource, string targetPath, object rectangle);
+        System.IO.Stream GetProfilePictureStream(string sourcePath);
+        System.IO.Stream GetHomePersonThumbnailStream(long personID);
+        bool TryGetImageSize(string fileName, out int width, out int height);
+        bool IsPngImage(object img);
+        object SafeCloneImageToBitmap(object srcImage);
+    }
+}

@@ -1,0 +1,46 @@
+using System.Diagnostics;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Navigation;
+using FTM.UI.Extra.Registration.ViewModels;
+
+namespace FTM.UI.Extra.Registration.Views
+{
+    /// <summary>
+    /// Interaction logic for LoginView.xaml
+    /// </summary>
+    public partial class LoginView : UserControl
+    {
+        private LoginVM viewModel;
+
+        public LoginView()
+        {
+            this.InitializeComponent();
+            Loaded += LoginView_Loaded;
+        }
+
+        private void LoginView_Loaded(object sender, RoutedEventArgs e)
+        {
+            login.Focus();
+            viewModel = DataContext as LoginVM;
+            passwordBox.Password = viewModel.Password;
+        }
+
+        private void Hyperlink_RequestNavigate(object sender, RequestNavigateEventArgs e)
+        {
+            try
+            {
+                Process.Start(e.Uri.AbsoluteUri);
+            }
+            catch
+            {
+            }
+        }
+
+        private void PasswordBox_PasswordChanged(object sender, RoutedEventArgs e)
+        {
+            if (viewModel != null)
+                viewModel.Password = passwordBox.Password;
+        }
+    }
+}

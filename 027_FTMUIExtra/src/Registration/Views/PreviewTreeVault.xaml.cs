@@ -1,0 +1,19 @@
+using FTM.LanguageStringManager;
+using FTM.UI.Common.Pane;
+using FTM.UI.Extra.Registration.ViewModels;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace FTM.UI.Extra.Registration.Views
+{
+    public partial class PreviewTreeVault : UserControl
+    {
+        /// <summary>
+        /// No code-behind logic; the layout comes from XAML and bindings.
+        /// </summary>
+        public PreviewTreeVault()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using FTM.LanguageStringManager;
+using FTM.UI.Extra.Registration.ViewModels;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace FTM.UI.Extra.Registration.Views
+{
+    public partial class TreeVaultAfterCreateAccountView : UserControl
+    {
+        /// <summary>
+        /// No code-behind logic; the layout comes from XAML and bindings.
+        /// </summary>
+        public TreeVaultAfterCreateAccountView()
+        {
+            InitializeComponent();
+        }
+    }
+}

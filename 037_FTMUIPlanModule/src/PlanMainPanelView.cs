@@ -1,0 +1,52 @@
+using System;
+using System.Windows.Forms;
+using TaldaTor.Shared.Interfaces;
+using Microsoft.Practices.CompositeUI.Commands;
+using Microsoft.Practices.CompositeUI.UIElements;
+using Fenbera.Familytree.Next.Model.Families;
+using Fenbera.Familytree.Next.Model.Person;
+using Fenbera.Familytree.Next.Model.Views;
+using FTM.Data;
+using FTM.Shared;
+using FTM.Shared.Controls;
+using FTM.Shared.Utils;
+using FTM.UI.Common;
+using FTM.UI.ImportModule;
+using Fenbera.Data.Contracts.TreeClient.DataCollectors;
+using Fenbera.Data.Contracts.TreeClient.Exceptions;
+using FTM.DataModel.NextDataModel.MediaFile;
+
+namespace FTM.UI.PlanModule
+{
+    public partial class PlanMainPanelView : BaseView, IPrintChart
+    {
+        public PlanMainPanelView()
+        {
+            InitializeComponent();
+            // Ties F1 help for this view to the Plan help topic.
+            HelpContext = HelpReferenceUtility.GetHelpContext(HelpReferenceUtility.GenericHelpContexts.PlanView);
+        }
+
+        #region Private
+
+        private void OnShown(object sender, EventArgs e)
+        {
+            // Fill is set once the view is shown, so the details panel takes up whatever space the
+            // container has at that point.
+            DetailsPanel.Dock = DockStyle.Fill;
+        }
+        #endregion
+
+        #region Public
+
+        /// <summary>
+        /// Exposes the details panel as the area where charts are hosted.
+        /// </summary>
+        public Panel ChartMainPanel
+        {
+            get { return DetailsPanel; }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,19 @@
+namespace FTM.Data
+{
+    public enum FtmPersonSortOrder
+    {
+        /// <summary>
+        /// The values count up from zero in this order, so adding a member in the middle shifts the
+        /// numbers of the later ones.
+        /// </summary>
+        FamilyName = 0,
+        GivenName,
+        BirthDate,
+        MarrDate,
+        DeathDate,
+        FullName,
+        FullNameReversed,
+        PersonNameFormatterFunction,
+        PersonNameFormatterFunctionReversed,
+    }
+}

@@ -1,0 +1,12 @@
+namespace FTM.Data.PersonModel
+{
+	/// <summary>
+	/// How a merged value is chosen during a record merge.
+	/// </summary>
+	public enum MergeAction
+	{
+		Replace,
+		Primary,
+		Alternate
+	}
+}

@@ -1,0 +1,11 @@
+namespace FTM.Data.PersonModel
+{
+	/// <summary>
+	/// Which side of a merge a record comes from.
+	/// </summary>
+	public enum MergeEntity
+	{
+		Source,
+		Destination
+	}
+}

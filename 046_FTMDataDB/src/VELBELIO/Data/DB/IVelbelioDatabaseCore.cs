@@ -1,0 +1,22 @@
+using System;
+
+namespace VELBELIO.Data.DB
+{
+    /// <summary>
+    /// Members shared by every database front end: file, media folder and open state.
+    /// </summary>
+    public interface IVelbelioDatabaseCore
+    {
+        IVelbelioFileDatabase Storage { get; }
+
+        bool IsOpen { get; }
+
+        bool CompactAndRepairDatabase();
+
+        void Close();
+
+        String FileName { get; }
+
+        String MediaDirectory { get; }
+    }
+}

@@ -1,0 +1,29 @@
+using FTM.Shared;
+using FTM.Shared.Utils;
+using FTM.Shared.Logging;
+using FTM.Data.DB;
+using FTM.Data.NextDB;
+using FTM.Data.DF.Utils;
+using FTM.Data.DF.Info;
+
+namespace FTM.Data.DB.SQLite
+{
+    /// <summary>
+    /// Contract for the single-file family-tree store; compaction and journaling are exposed
+    /// alongside the inherited file-database operations.
+    /// </summary>
+    public interface ISQLiteStorageProviderNext : IFtmFileDatabase, ICompactible
+    {
+        bool CompactDatabase();
+
+        void StartJournaling();
+
+        void FinishJournaling();
+
+        FTM.Data.DF.Utils.IDQTransaction BeginTransaction();
+
+        void StartLogging(ILogStream logStream, string extendedInfo = null);
+
+        void StopLogging(string extendedInfo = null);
+    }
+}

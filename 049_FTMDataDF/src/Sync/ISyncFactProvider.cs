@@ -1,0 +1,39 @@
+using System;
+using System.Collections.Generic;
+using FTM.Data.DF.Sync.DataObjects;
+
+namespace FTM.Data.DF.Sync
+{
+    /// <summary>
+    /// Maps local fact ids to online fact ids, with deletes keyed by either side.
+    /// </summary>
+    public interface ISyncFactProvider : ISyncProvider
+    {
+        string GetFactAmtId(string ftmId);
+        System.Threading.Tasks.Task<string> GetFactAmtIdAsync(string ftmId);
+        string GetFactFtmId(string amtId);
+        List<Fact> GetFactsForOwner(long ownerId);
+        System.Threading.Tasks.Task<List<Fact>> GetFactsForOwnerAsync(long ownerId);
+
+        void DeleteFactByAmtID(string amtID);
+        void DeleteFactByFtmID(string ftmID);
+        void DeleteFactByFactID(long factId);
+        void DeleteFactsForPerson(long ownerId);
+
+        /// <summary>
+        /// Takes an int while other fact ids are long or string, so callers must narrow the value.
+        /// </summary>
+        List<string> GetFactAmtIdByFtmFactId(int ftmFactId);
+        Fact GetFactForAmtId(string amtId);
+
+        bool UpdateFactWithBadFtmId(string ftmId, string amtId, long ownerId, DateTime newCreateDate, DateTime newModifyDate);
+        void AddFact(string ftmId, string amtId, long ownerId, DateTime createDate, DateTime modifyDate);
+        /// <summary>
+        /// Temporary owner index for bulk owner lookups; create it before heavy passes and drop it
+        /// afterwards.
+        /// </summary>
+        void CreateTemporaryIndexForOwnerId();
+        void DeleteTemporaryIndexForOwnerId();
+        void DropTemporaryIndexForOwnerId();
+    }
+}

@@ -1,0 +1,11 @@
+namespace TaldaTor.Shared
+{
+	/// <summary>
+	/// Whether all conditions or any one must hold.
+	/// </summary>
+	public enum FilterMatch : int
+	{
+		All,
+		Any
+	}
+}

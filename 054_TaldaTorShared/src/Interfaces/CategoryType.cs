@@ -1,0 +1,11 @@
+namespace TaldaTor.Shared.Interfaces
+{
+	/// <summary>
+	/// The kinds of item that can be given categories.
+	/// </summary>
+	public enum CategoryType
+	{
+		Media,
+		Task
+	}
+}

@@ -1,0 +1,17 @@
+using System;
+
+namespace TaldaTor.Shared.Interfaces
+{
+	/// <summary>
+	/// Bit flags that can be combined. None is 0 and each option takes its own bit.
+	/// </summary>
+	[Flags]
+	public enum CitationInfo : int
+	{
+		None,
+		IncludeCitationTextInFootnote = 1 << 0,
+		AutoGenerateFootnote = 1 << 1,
+		AutoGenerateAbbreviation = 1 << 2,
+		IncludeWebLinkInFootnote = 1 << 3
+	}
+}

@@ -1,0 +1,49 @@
+using System;
+
+namespace TaldaTor.Shared.Interfaces
+{
+	[Flags]
+	public enum FactTypeInfo : int
+	{
+		None		= 0x00,
+
+		/// <summary>
+		/// All sets every bit except the sign bit, so it includes bits that no named flag uses.
+		/// </summary>
+		All			= 0x00000000 | ( int.MaxValue ),
+		HasText		= 0x00000001,
+		HasDate		= 0x00000002,
+		HasPlace	= 0x00000004,
+		HasStatus	= 0x00000008,
+		LDS			= 0x00000010,
+		LDSOrdinance = 0x00000020,
+		Person		= 0x00000100,
+		Union		= 0x00000200,
+		Place		= 0x00000400,
+		Custom		= 0x00008000,
+		Private		= 0x00010000,
+
+		/// <summary>
+		/// Every flag except the two other owner kinds. For example, AllPerson keeps Person and
+		/// every Has flag but clears Union and Place.
+		/// </summary>
+		AllPerson	= All & ~Union & ~Place,
+		AllUnion	= All & ~Person & ~Place,
+		AllPlace	= All & ~Person & ~Union,
+
+		/// <summary>
+		/// Owner kind combined with what the fact carries: T is text, D is date, P is place.
+		/// </summary>
+		PersonT		= Person | HasText,
+		PersonDP	= Person | HasDate | HasPlace,
+		PersonTDP	= Person | HasText | HasDate | HasPlace,
+
+		UnionT		= Union | HasText,
+		UnionDP		= Union | HasDate | HasPlace,
+		UnionTDP	= Union | HasText | HasDate | HasPlace,
+
+		PlaceT		= Place | HasText,
+		PlaceD		= Place | HasDate,
+		PlaceTD		= Place | HasText | HasDate
+	}
+}

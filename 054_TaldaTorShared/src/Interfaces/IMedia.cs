@@ -1,0 +1,56 @@
+using System;
+using System.Drawing;
+
+namespace TaldaTor.Shared.Interfaces
+{
+    /// <summary>
+    /// Defines an item that references a multimedia object on disk.
+    /// </summary>
+    public interface IMedia : IIdentifiable<MediaID>, ICategorized<string>
+    {
+        /// <summary>
+        /// PID is kept alongside ID, which comes from IIdentifiable.
+        /// </summary>
+        MediaID PID { get; }
+
+        /// <summary>
+        /// Gets or sets the name of the file.
+        /// </summary>
+        string Filename { get; set; }
+
+        /// <summary>
+        /// Gets or sets the thumbnail version of the image.
+        /// </summary>
+        Image Thumbnail { get; set; }
+
+        string Caption { get; set; }
+
+        string Date { get; set; }
+
+        string Description { get; set; }
+
+        /// <summary>
+        /// Last-write time of the file, which can be used to detect changes on disk.
+        /// </summary>
+        DateTime FileModifiedTime { get; set; }
+
+        string Type { get; set; }
+
+        bool IsPrivate { get; set; }
+
+        /// <summary>
+        /// Whether the referenced media item is usable.
+        /// </summary>
+        bool IsValid { get; }
+
+        /// <summary>
+        /// Notifies the item that the file on disk has changed.
+        /// </summary>
+        void MediaFileContentChanged();
+
+        /// <summary>
+        /// Resets the creation date to the current UTC time.
+        /// </summary>
+        void MediaItemUpdateCreationDateToNowUtc();
+    }
+}

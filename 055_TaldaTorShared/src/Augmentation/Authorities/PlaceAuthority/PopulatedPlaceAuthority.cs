@@ -1,0 +1,16 @@
+using System;
+using Augmentation.Basic.Interfaces;
+using Augmentation.Basic.JsonModels;
+using Augmentation.Basic;
+using Augmentation.Authorities.BasicAuthority;
+using Augmentation.Data.Sqlite;
+
+namespace Augmentation.Authorities.PlaceAuthority
+{
+    #region Index builder
+    /// <summary>
+    /// Callback that receives a text and a count while the index is built; it returns nothing.
+    /// </summary>
+    public delegate void PlaceAuthorityIndexBuilderDelegate(string text, int count);
+    #endregion
+}
