@@ -9,17 +9,15 @@ namespace PostPatchCleanup
 		}
 		private static void DeleteProcessTempFiles()
 		{
-			try
+			foreach (string path in Directory.GetFiles(Path.GetTempPath(), "FTMProcess*.tmp"))
 			{
-				// Enumeration is lazy, so one failed delete stops the loop and leaves later files
-				// in place.
-				foreach (string path in Directory.EnumerateFiles(Path.GetTempPath(), "FTMProcess*.tmp"))
+				try
 				{
 					File.Delete(path);
 				}
-			}
-			catch
-			{
+				catch
+				{
+				}
 			}
 		}
 	}
