@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using GlobalStrings = Sync.Data.GlobalStrings;
 using TaldaTor.Shared.Interfaces;
 
 namespace FTM.Shared
@@ -81,7 +80,7 @@ namespace FTM.Shared
             combinationLookup.Add("DPT", GlobalStrings.In + " p d (t)");
             combinationLookup.Add("DT", "d (t)");
             combinationLookup.Add("P", GlobalStrings.In + " p");
-            combinationLookup.Add("PT", GlobalStrings.In + "p (t)");
+            combinationLookup.Add("PT", GlobalStrings.In + " p (t)");
             combinationLookup.Add("T", "t");
             lookupTable.Add(factPatternThree, combinationLookup);
 

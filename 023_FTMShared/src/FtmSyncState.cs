@@ -1,7 +1,6 @@
 using FTM.Services;
 using System;
 using System.Runtime.Serialization;
-using Sync.Data;
 
 namespace FTM.Shared
 {

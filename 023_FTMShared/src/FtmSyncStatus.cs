@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using Sync.Data;
 
 namespace FTM.Shared
 {

@@ -1,5 +1,4 @@
 using TaldaTor.Shared;
-using TaldaTor.Shared.SettingsManagement;
 using System;
 
 namespace FTM.Shared {

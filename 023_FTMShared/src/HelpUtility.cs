@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
-using FTM.Services.Domain;
 
 namespace FTM.Shared
 {

@@ -1,5 +1,4 @@
 using TaldaTor.Shared;
-using TaldaTor.Shared.Cache;
 
 namespace FTM.Shared {
     public interface IDetailedMicroCommandEntry

@@ -1,6 +1,5 @@
 using FTM.Services;
 using TaldaTor.Shared;
-using TaldaTor.Shared.SettingsManagement;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using Springboard.InLib;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using FTM.Shared.LibrariesAndComponents;
 
 namespace FTM.Shared {
     public interface IMyWebBrowser {

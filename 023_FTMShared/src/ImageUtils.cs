@@ -1,13 +1,6 @@
 using TaldaTor.Shared;
-using TaldaTor.Shared.Attributes;
 using TaldaTor.Shared.Data;
 using TaldaTor.Shared.Interfaces;
-using TaldaTor.Shared.Win32;
-using Shared.ExternalCompression;
-using Shared.FileSystem;
-using Shared.RestOperations;
-using Sync.Data;
-using Sync.DataEngine.HelperObjects;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -23,9 +16,6 @@ using Newtonsoft.Json;
 using FTM.Shared.AlbumWalk;
 using FTM.Shared.AlbumWalk.Interfaces;
 using FTM.Shared.AlbumWalk.SerializationModels;
-using InLib;
-using FTM.Services.Data;
-using BraleVex.ExtensionMethods;
 
 namespace FTM.Shared
 {
@@ -834,7 +824,7 @@ namespace FTM.Shared
             try
             {
                 var shinfo = new SHFILEINFO();
-                SHGFI flags = (SHGFI)(SHGFI.SHGFI_ICON | (largeIcon ? 0 : SHGFI.SHGFI_SMALLICON));
+                SHGFI flags = (SHGFI)(SHGFI.Icon | (largeIcon ? 0 : SHGFI.SmallIcon));
                 SafeNativeMethods.SHGetFileInfo(path, 0, ref shinfo, (uint)Marshal.SizeOf(shinfo), flags);
                 iconHandle = shinfo.hIcon;
             }

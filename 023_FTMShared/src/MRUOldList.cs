@@ -1,7 +1,4 @@
 using System.Collections.Generic;
-using FTM.Services.Data;
-using FTM.Services.Domain;
-using FTM.Services.Data.Providers;
 using System.Xml;
 using System.Xml.Serialization;
 using System;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Text;
-using Sync.Logging;
 using System.Management;
 
 using TaldaTor.Shared;

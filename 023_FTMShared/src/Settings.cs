@@ -7,7 +7,6 @@ namespace FTM.Shared
     using System.Drawing;
     using System.Linq;
 
-    using FTM.Services.Interface;
     using TaldaTor.Shared;
     using TaldaTor.Shared.DateAuthority;
     using TaldaTor.Shared.Interfaces;

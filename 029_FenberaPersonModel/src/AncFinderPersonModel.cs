@@ -103,6 +103,7 @@ namespace Fenbera.PersonModel
         WebLink = 82,
         Weight = 83,
         Will = 84,
+        EntityAttribute = 85,
     }
     /// <summary>
     /// EnumMember values are the short serialized codes; changing them breaks stored data.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
 using System.Text;
-using Fenbera.PersonModel.StringProcessor;
 using LINQPad;
 using Newtonsoft.Json;
 

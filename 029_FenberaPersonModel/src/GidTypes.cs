@@ -1,4 +1,3 @@
-using Fenbera.PersonModel.StringProcessor;
 
 namespace Fenbera.PersonModel
 {

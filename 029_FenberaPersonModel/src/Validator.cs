@@ -1,5 +1,4 @@
 using System;
-using Fenbera.PersonModel.Json;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Diagnostics.CodeAnalysis;

@@ -623,7 +623,7 @@ namespace InstallerLib
 			return fte;
 		}
 
-		public FTMInstallEntry GetFTMInstallEntry(bool createIfMissing)
+		public FTMInstallEntry GetFTMInstallEntry(bool createIfMissing = false)
 		{
 			if (!RegistryAccess.OpenSubkey(RegistryHive.LocalMachine, RegistryView.Registry32,
 							GetFTMSubKey()))

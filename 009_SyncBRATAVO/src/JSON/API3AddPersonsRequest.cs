@@ -59,6 +59,11 @@ namespace Sync.BRATAVO.JSON
             // redirects this request too.
             get { return ATM3Settings.Fenbera_API_URL + "/btas/person/addpersons"; }
         }
+        [JsonIgnore]
+        public string RedirectedURL { get; set; }
+
+        [JsonIgnore]
+        public bool NeedAcceptLanguage { get { return false; } }
         #endregion
     }
 }

@@ -59,6 +59,11 @@ namespace Sync.BRATAVO.JSON
             // changes.
             get { return ATM3Settings.Fenbera_API_URL + "/searchformmetadata/getcategorysearchformmetadata"; }
         }
+        [JsonIgnore]
+        public string RedirectedURL { get; set; }
+
+        [JsonIgnore]
+        public bool NeedAcceptLanguage { get { return false; } }
         #endregion
     }
 }

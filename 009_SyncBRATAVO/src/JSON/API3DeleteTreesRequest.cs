@@ -60,6 +60,11 @@ namespace Sync.BRATAVO.JSON
             // redirects this request too.
             get { return ATM3Settings.Fenbera_API_URL + "/btas/person/deletetrees"; }
         }
+        [JsonIgnore]
+        public string RedirectedURL { get; set; }
+
+        [JsonIgnore]
+        public bool NeedAcceptLanguage { get { return false; } }
         #endregion
     }
 }

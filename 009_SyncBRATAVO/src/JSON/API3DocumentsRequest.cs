@@ -59,6 +59,11 @@ namespace Sync.BRATAVO.JSON
         {
             get { return ATM3Settings.Fenbera_API_URL + "/recordservice/getrecords"; }
         }
+        [JsonIgnore]
+        public string RedirectedURL { get; set; }
+
+        [JsonIgnore]
+        public bool NeedAcceptLanguage { get { return false; } }
         #endregion
     }
 }

@@ -58,6 +58,11 @@ namespace Sync.BRATAVO.JSON
             // Built from the shared base address in ATM3Settings.
             get { return ATM3Settings.Fenbera_API_URL + "/collectioninfo/getcategorynames"; }
         }
+        [JsonIgnore]
+        public string RedirectedURL { get; set; }
+
+        [JsonIgnore]
+        public bool NeedAcceptLanguage { get { return false; } }
         #endregion
     }
 }

@@ -69,6 +69,11 @@ namespace Sync.BRATAVO.JSON
             get { return "https://gateway.fenbera.com/recordservice/imageservice/getimageid"; }
         }
 
+    [JsonIgnore]
+    public string RedirectedURL { get; set; }
+
+    [JsonIgnore]
+    public bool NeedAcceptLanguage { get { return false; } }
     #endregion
     }
 }

@@ -74,6 +74,11 @@ namespace Sync.BRATAVO.JSON
         {
             get { return ATM3Settings.Fenbera_API_URL + "/mediaservice/image/namespaces/" + _collectionId + "/media/" + _mediaId; }
         }
+        [JsonIgnore]
+        public string RedirectedURL { get; set; }
+
+        [JsonIgnore]
+        public bool NeedAcceptLanguage { get { return false; } }
         #endregion
     }
 }

@@ -81,6 +81,11 @@ namespace Sync.BRATAVO.JSON
             // ".../thumbnail/namespaces/c1/media/m9?maxSide=160".
             get { return ATM3Settings.Fenbera_API_URL + "/mediaservice/thumbnail/namespaces/" + _collectionId + "/media/" + _mediaId + string.Format("?maxSide={0}", _maxSide); }
         }
+        [JsonIgnore]
+        public string RedirectedURL { get; set; }
+
+        [JsonIgnore]
+        public bool NeedAcceptLanguage { get { return false; } }
         #endregion
     }
 }

@@ -69,6 +69,11 @@ namespace Sync.BRATAVO.JSON
             // against ATM3Settings.
             get { return _url; }
         }
+        [JsonIgnore]
+        public string RedirectedURL { get; set; }
+
+        [JsonIgnore]
+        public bool NeedAcceptLanguage { get { return false; } }
         #endregion
     }
 }

@@ -6,7 +6,6 @@ using System.Runtime.Serialization;
 using System.ComponentModel.DataAnnotations;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
-using Sync.BRATAVO.Client;
 
 namespace Sync.BRATAVO.Model {
     /// <summary>

@@ -5,7 +5,6 @@ using System.Runtime.Serialization;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using System.ComponentModel.DataAnnotations;
-using Sync.BRATAVO.Utilities;
 
 namespace Sync.BRATAVO.Model
 {

@@ -1,5 +1,4 @@
 using FTM.Shared.AlbumWalk.Interfaces;
-using FTM.Services.Interfaces;
 using TaldaTor.Shared.Interfaces;
 using System;
 using System.Collections.Generic;

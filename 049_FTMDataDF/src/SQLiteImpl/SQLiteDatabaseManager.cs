@@ -1032,7 +1032,7 @@ namespace FTM.Data.DF.SQLiteImpl
 			return _familySearchHintProvider.Value;
 		}
 
-		public ISyncProvider GetSyncProvider()
+		public FTM.Data.DF.DataObjectProvider.ISyncProvider GetSyncProvider()
 		{
 			if (IsDisposed)
 				throw new ObjectDisposedException("SQLiteDatabaseManager");

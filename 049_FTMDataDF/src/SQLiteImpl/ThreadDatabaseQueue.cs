@@ -1,4 +1,3 @@
-using FTM.Data.DF.Interfaces;
 using FTM.Data.DF.Utils;
 using System;
 using System.Collections.Concurrent;

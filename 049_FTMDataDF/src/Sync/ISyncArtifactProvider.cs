@@ -8,10 +8,10 @@ namespace FTM.Data.DF.Sync
     /// <summary>
     /// Manages the artifact map between the local IDs and the online tree.
     /// </summary>
-    public interface ISyncArtifactProvider : DataObjectProvider.ISyncProvider
+    public interface ISyncArtifactProvider : ISyncProvider
     {
         /// <summary>
-        /// ftmId is a string here, while ISyncProvider uses a numeric local ID.
+        /// ftmId is a string here, as in ISyncProvider's lookups.
         /// </summary>
         void AddArtifact(string ftmId, string amtId, long size, DateTime createDate, DateTime modifyDate);
         List<Artifact> GetAllArtifacts();

@@ -6,10 +6,8 @@ using FTM.Data.DF.SQLiteImpl;
 using FTM.Data.DF.SQLiteImpl.Sync;
 using FTM.Data.DF.Utils;
 using FTM.Services;
-using FTM.Services.Data;
 using FTM.Shared;
 using TaldaTor.Shared;
-using Sync.Data;
 
 namespace FTM.Data.DF.Sync
 {

@@ -6,7 +6,7 @@ namespace FTM.Data.DF.Utils
 	/// Provides several unboxing methods into integral types
 	/// will throw ArgumentNullException if boxedVal is null
 	/// </summary>
-	public class IntegralUnboxing
+	public static class IntegralUnboxing
 	{
 		/*
 		Type              Precision Signed              Suffix     Example
@@ -22,7 +22,7 @@ namespace FTM.Data.DF.Utils
 		/// <summary>
 		/// Converts a boxed value into Int64 with throwing ArgumentNullException if boxedVal is null
 		/// </summary>
-		public static long ToInt64(object boxedVal)
+		public static long ToInt64(this object boxedVal)
 		{
 			// Can box 64 bit ints (long) to int64
 			if (boxedVal == null)
@@ -55,7 +55,7 @@ namespace FTM.Data.DF.Utils
 		/// <summary>
 		/// Converts a boxed value into UInt64 with throwing ArgumentNullException if boxedVal is null
 		/// </summary>
-		public static ulong ToUInt64(object boxedVal)
+		public static ulong ToUInt64(this object boxedVal)
 		{
 			// Can box 64 bit uints (ulong) to UInt64
 			if (boxedVal == null)
@@ -84,7 +84,7 @@ namespace FTM.Data.DF.Utils
 		/// Converts a boxed value into Int32 with throwing ArgumentNullException if boxedVal is null
 		/// Does wrap
 		/// </summary>
-		public static int ToInt32(object boxedVal)
+		public static int ToInt32(this object boxedVal)
 		{
 			// Can box 32 bit ints (int), 16b-2b 64b
 			if (boxedVal == null)
@@ -119,7 +119,7 @@ namespace FTM.Data.DF.Utils
 		/// Converts a boxed value into UInt32 with throwing ArgumentNullException if boxedVal is null
 		/// Does wrap
 		/// </summary>
-		public static uint ToUInt32(object boxedVal)
+		public static uint ToUInt32(this object boxedVal)
 		{
 			// Can box 32 bit uints (uint), 16b-2b 64b
 			if (boxedVal == null)
@@ -154,7 +154,7 @@ namespace FTM.Data.DF.Utils
 		/// Converts a boxed value into Int16 with throwing ArgumentNullException if boxedVal is null
 		/// Does wrap
 		/// </summary>
-		public static short ToInt16(object boxedVal)
+		public static short ToInt16(this object boxedVal)
 		{
 			// Can box 16 bit ints (short), 8b-2b 16b 32b-2b 64b
 			if (boxedVal == null)
@@ -187,7 +187,7 @@ namespace FTM.Data.DF.Utils
 		/// Converts a boxed value into UInt16 with throwing ArgumentNullException if boxedVal is null
 		/// Does wrap
 		/// </summary>
-		public static ushort ToUInt16(object boxedVal)
+		public static ushort ToUInt16(this object boxedVal)
 		{
 			// Can box 16 bit uints (ushort), 8b-2b 16b 32b-2b 64b
 			if (boxedVal == null)
@@ -220,7 +220,7 @@ namespace FTM.Data.DF.Utils
 		/// Converts a boxed value into sbyte with throwing ArgumentNullException if boxedVal is null
 		/// Does wrap
 		/// </summary>
-		public static sbyte ToSByte(object boxedVal)
+		public static sbyte ToSByte(this object boxedVal)
 		{
 			// Can box 8 bit ints (sbyte), 3b- 2b 8b 16b 32b 64b
 			if (boxedVal == null)
@@ -253,7 +253,7 @@ namespace FTM.Data.DF.Utils
 		/// Converts a boxed value into Byte with throwing ArgumentNullException if boxedVal is null
 		/// Does wrap
 		/// </summary>
-		public static byte ToByte(object boxedVal)
+		public static byte ToByte(this object boxedVal)
 		{
 			// Can box 8 bit uints (byte), 3b- 2b 8b 16b 32b 64b
 			if (boxedVal == null)
@@ -287,7 +287,7 @@ namespace FTM.Data.DF.Utils
 		/// Wrapper for ToInt64 that allows to pass null and return null rather. It does not check to make sure 
 		/// that boxedVal is a value type but it is expected to convert the boxedVal into Int64 without exceptions otherwise
 		/// </summary>
-		public static long? ToNInt64(object boxedVal)
+		public static long? ToNInt64(this object boxedVal)
 		{
 			// Only a real null maps to null. DBNull.Value is passed on and throws
 			// InvalidCastException.
@@ -302,7 +302,7 @@ namespace FTM.Data.DF.Utils
 		/// Wrapper for ToUInt64 that allows to pass null and return null rather. It does not check to make sure 
 		/// that boxedVal is a value type but it is expected to convert the boxedVal into UInt64 without exceptions otherwise
 		/// </summary>
-		public static ulong? ToNUInt64(object boxedVal)
+		public static ulong? ToNUInt64(this object boxedVal)
 		{
 			// Same null rule as ToNInt64. Negative values throw from ToUInt64.
 			if (boxedVal == null)
@@ -317,7 +317,7 @@ namespace FTM.Data.DF.Utils
 		/// Wrapper for ToInt32 that allows to pass null and return null rather. It does not check to make sure 
 		/// that boxedVal is a value type but it is expected to convert the boxedVal into Int32 without exceptions otherwise
 		/// </summary>
-		public static int? ToNInt32(object boxedVal)
+		public static int? ToNInt32(this object boxedVal)
 		{
 			// Same null rule. Non-null values wrap as described for ToInt32.
 			if (boxedVal == null)
@@ -332,7 +332,7 @@ namespace FTM.Data.DF.Utils
 		/// Wrapper for ToUInt32 that allows to pass null and return null rather. It does not check to make sure 
 		/// that boxedVal is a value type but it is expected to convert the boxedVal into UInt32 without exceptions otherwise
 		/// </summary>
-		public static uint? ToNUInt32(object boxedVal)
+		public static uint? ToNUInt32(this object boxedVal)
 		{
 			if (boxedVal == null)
 			{
@@ -346,7 +346,7 @@ namespace FTM.Data.DF.Utils
 		/// Wrapper for ToInt16 that allows to pass null and return null rather. It does not check to make sure 
 		/// that boxedVal is a value type but it is expected to convert the boxedVal into Int16 without exceptions otherwise
 		/// </summary>
-		public static short? ToNInt16(object boxedVal)
+		public static short? ToNInt16(this object boxedVal)
 		{
 			if (boxedVal == null)
 			{
@@ -359,7 +359,7 @@ namespace FTM.Data.DF.Utils
 		/// Wrapper for ToUInt16 that allows to pass null and return null rather. It does not check to make sure 
 		/// that boxedVal is a value type but it is expected to convert the boxedVal into UInt16 without exceptions otherwise
 		/// </summary>
-		public static uint? ToNUInt16(object boxedVal)
+		public static uint? ToNUInt16(this object boxedVal)
 		{
 			if (boxedVal == null)
 			{
@@ -373,7 +373,7 @@ namespace FTM.Data.DF.Utils
 		/// Wrapper for ToSByte that allows to pass null and return null rather. It does not check to make sure 
 		/// that boxedVal is a value type but it is expected to convert the boxedVal into SByte without exceptions otherwise
 		/// </summary>
-		public static sbyte? ToNSByte(object boxedVal)
+		public static sbyte? ToNSByte(this object boxedVal)
 		{
 			if (boxedVal == null)
 			{
@@ -387,7 +387,7 @@ namespace FTM.Data.DF.Utils
 		/// Wrapper for ToByte that allows to pass null and return null rather. It does not check to make sure 
 		/// that boxedVal is a value type but it is expected to convert the boxedVal into Byte without exceptions otherwise
 		/// </summary>
-		public static byte? ToNByte(object boxedVal)
+		public static byte? ToNByte(this object boxedVal)
 		{
 			if (boxedVal == null)
 			{

@@ -48,12 +48,13 @@ namespace FTM.Data.DF.Utils
 		/// то указывать commandsProvider <b>категорически нельга</b>, так как предварительно созданные комманды
 		/// <b>должны быть проиницилизированны, а при удалении таблицы они очищаются</b>. После очистки комманды <b>невалидны</b>.
 		/// </remarks>
-		public static void WriteListIntoTemporaryTable<T>(SQLiteConnection conn,
+		public static void WriteListIntoTemporaryTable<T>(this SQLiteConnection conn,
 			IList<T> itemsToWrite,
 			string tempTableName,
 			Func<string, SQLiteCommand> commandsProvider = null,
 			bool createIndex = false,
-			bool createPrimaryKey = false)
+			bool createPrimaryKey = false,
+			bool writeNullIfEmpty = false)
 		{
 			using (SQLiteCommand createTable = new SQLiteCommand(conn))
 			{
@@ -68,6 +69,14 @@ namespace FTM.Data.DF.Utils
 			// Rows are inserted before the index is built, so the index is created once over the
 			// full data instead of being updated row by row.
 			InsertBunchOfItems(conn, itemsToWrite, tempTableName, "ID", commandsProvider);
+			// An empty list may leave one NULL row, so the table is never read as "no filter".
+			if (writeNullIfEmpty && (itemsToWrite == null || itemsToWrite.Count == 0))
+			{
+				using (SQLiteCommand insertNull = new SQLiteCommand(string.Format("INSERT INTO {0} (ID) VALUES (NULL)", tempTableName), conn))
+				{
+					insertNull.ExecuteNonQuery();
+				}
+			}
 
 			SQLiteCommand createIndexCommand = null;
 			try
@@ -146,7 +155,7 @@ namespace FTM.Data.DF.Utils
 
 		#region Internal Members
 
-		internal static string[] GetColumnsTextDescription(SQLiteConnection conn, string tableName)
+		internal static string[] GetColumnsTextDescription(this SQLiteConnection conn, string tableName)
 		{
 			string tableCreationStmt = GetCreationStatement(conn, tableName);
 
@@ -243,7 +252,7 @@ namespace FTM.Data.DF.Utils
 		/// <summary>
 		/// Вставляет значения перечисления itemsToWrite в таблицу tableName, значения которой вставляются в колонке columnName
 		/// </summary>       
-		internal static void InsertBunchOfItems<T>(SQLiteConnection conn,
+		internal static void InsertBunchOfItems<T>(this SQLiteConnection conn,
 			IList<T> itemsToWrite,
 			string tableName,
 			string columnName,

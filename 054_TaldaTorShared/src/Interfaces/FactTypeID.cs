@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using TaldaTor.Shared.Classes;
 
 namespace TaldaTor.Shared.Interfaces
 {
@@ -10,7 +9,7 @@ namespace TaldaTor.Shared.Interfaces
 	/// </summary>
 	[Serializable]
 	[TypeConverter( typeof( FactTypeIDConverter ) )]
-	public struct FactTypeID : IEquatable<FactTypeID>, IEquatable<int>
+	public partial struct FactTypeID : IEquatable<FactTypeID>, IEquatable<int>
 	{
 		/// <summary>
 		/// Numbering has gaps (10, 36-37, 68-73, 79-80, 84); values are fixed identifiers, so

@@ -8,6 +8,11 @@ namespace TaldaTor.Shared.Interfaces
     public interface IFormattableEx : IFormattable
     {
         /// <summary>
+        /// Returns the string representation of this item in its default format.
+        /// </summary>
+        string ToString();
+
+        /// <summary>
         /// Returns the string representation of this item with
         /// the specified <paramref name="format"/>.
         /// </summary>

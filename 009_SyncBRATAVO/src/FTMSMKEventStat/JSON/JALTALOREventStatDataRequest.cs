@@ -1,5 +1,3 @@
-using ATMApp3.Request.TreeSyncService.JSON;
-using ATMApp3.Response.TreeSyncService;
 using Newtonsoft.Json;
 using Sync.BRATAVO.FTMSMKEventStat.Model;
 
@@ -44,5 +42,11 @@ namespace Sync.BRATAVO.FTMSMKEventStat.JSON
                 return "https://events.statscloud.example/events/statistics";
             }
         }
+        
+        [JsonIgnore]
+        public string RedirectedURL { get; set; }
+
+        [JsonIgnore]
+        public bool NeedAcceptLanguage { get { return false; } }
     }
 }

@@ -1,4 +1,3 @@
-using FTM.Services.Interfaces;
 using TaldaTor.Shared.Interfaces;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-namespace VELBELIO.Shared {
+namespace FTM.Shared {
     public partial class GlobalStrings {
         
         public static string ReportCancelled {

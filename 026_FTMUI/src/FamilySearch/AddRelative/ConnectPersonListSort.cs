@@ -31,6 +31,6 @@ namespace FTM.UI.FamilySearch.AddRelative
     {
         ListSortDirection SortDirection { get; set; }
         ListSortColumn SortColumn { get; set; }
-        Container DataContextContainer { get; set; }
+        Fenbera.PersonModel.Container DataContextContainer { get; set; }
     }
 }

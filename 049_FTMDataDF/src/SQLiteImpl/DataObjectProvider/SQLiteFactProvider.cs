@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.Common;
 using System.Data.SQLite;
 using System.Linq;
-using TaldaTor.Azure;
 using FTM.Data.DF.DataObjectProvider;
 using FTM.Data.DF.DataObjects;
 using FTM.Data.DF.Utils;
@@ -14,7 +13,7 @@ namespace FTM.Data.DF.SQLiteImpl.DataObjectProvider
 {
     using Utils;
 
-    internal class SQLiteFactProvider : SQLiteDataObjectProvider, IFactProvider, IDataObjectProvider, IFactProviderForReports
+    internal partial class SQLiteFactProvider : SQLiteDataObjectProvider, IFactProvider, IDataObjectProvider, IFactProviderForReports
     {
         private const string LookupIDstr = "LookupID";
 
@@ -144,7 +143,7 @@ namespace FTM.Data.DF.SQLiteImpl.DataObjectProvider
                     (conn) =>
                     {
                         if (conn == null) return;
-                        string commandText = $"SELECT LinkID FROM Fact WHERE LinkID > 0 AND LinkTableID = {(int)FTM.Data.DF.DataObjectProvider.TableIndexes.Person} AND FactTypeID = {(int)FTM.Data.DF.DataObjectProvider.FactTypes.AlsoKnownAs}";
+                        string commandText = $"SELECT LinkID FROM Fact WHERE LinkID > 0 AND LinkTableID = {(int)FTM.Data.DF.DataObjectProvider.TableIndexes.Person} AND FactTypeID = {(int)FactTypeIDs.AKA}";
                         using (var reader = GetSQLiteCommand(commandText).ExecuteReader())
                         {
                             if (reader.HasRows && retVal == null)
@@ -1003,7 +1002,7 @@ namespace FTM.Data.DF.SQLiteImpl.DataObjectProvider
                         // Facts with no text and the listed fact types are excluded from spell
                         // checking.
                         string commandText =
-                            $@"SELECT ID, Text FROM {TableName} WHERE Text is not null and FactTypeID not in (48, {(int)FactTypes.Name}, 85, {(int)FactTypes.AlsoKnownAs})";
+                            $@"SELECT ID, Text FROM {TableName} WHERE Text is not null and FactTypeID not in (48, {(int)FactTypeIDs.Name}, 85, {(int)FactTypeIDs.AKA})";
 
                         using (var reader = GetSQLiteCommand(commandText).ExecuteReader())
                         {

@@ -6,8 +6,6 @@ using System.Drawing;
 using System.Text;
 using FTM.Data.DF.DataObjectProvider;
 using FTM.Data.DF.Utils;
-using TaldaTor.Shared.SQLite.DataObjects;
-using Sync.Data.v2;
 
 namespace FTM.Data.DF.SQLiteImpl.DataObjectProvider
 {

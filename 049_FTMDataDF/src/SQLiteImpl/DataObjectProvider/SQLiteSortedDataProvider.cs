@@ -401,7 +401,7 @@ namespace FTM.Data.DF.SQLiteImpl.DataObjectProvider
                         if (reader.HasRows)
                         {
                             reader.Read();
-                            ret = _sqliteDataProvider.CreateDataObjectFromSQLReader(reader);
+                            ret = _sqliteDataProvider.CreateDataObjectFromSQLReader(reader, false);
                         }
                     }
                 });

@@ -359,7 +359,7 @@ namespace FTM.Data.DF.SQLiteImpl.DataObjectProvider
                         // Only the preferred AKA fact of a person is used, matching how the AKA
                         // fact table was built during sorting.
                         string fromWhereTail = "FROM Fact " +
-                                    string.Format("WHERE Fact.FactTypeID = {0} AND Fact.LinkTableID = {1} ", (int)FactTypeId.PersonAlsoKnownAs, (int)SQLiteIndividualIdentMgr.IndividualLinkTypeIdForPerson) +
+                                    string.Format("WHERE Fact.FactTypeID = {0} AND Fact.LinkTableID = {1} ", (int)FactTypeIDs.AKA, (int)TableIndexes.Person) +
                                     "AND Fact.Preferred = 1 " +
                                     "AND Fact.LinkID = " + _akaFactTempTableName + ".ID";
 
@@ -907,7 +907,7 @@ namespace FTM.Data.DF.SQLiteImpl.DataObjectProvider
                     // No filter
                     command.CommandText = string.Format("CREATE TEMPORARY TABLE IF NOT EXISTS {0} AS {1}",
                         _akaFactTempTableName, string.Format(fromClause, null, null, 
-                                (int)FactTypeId.PersonAlsoKnownAs, (int)SQLiteIndividualIdentMgr.IndividualLinkTypeIdForPerson));
+                                (int)FactTypeIDs.AKA, (int)TableIndexes.Person));
 
                 }
                 else if (FilterMode == FilterMode.IncludeFilteredIDs)
@@ -915,7 +915,7 @@ namespace FTM.Data.DF.SQLiteImpl.DataObjectProvider
                     // Include filter
                     command.CommandText = string.Format("CREATE TEMPORARY TABLE IF NOT EXISTS {0} AS {1}",
                         _akaFactTempTableName, string.Format(fromClause, string.Format("INNER JOIN {0} ON Fact.LinkID = {0}.ID", _filteredIds.TempTableName), null, 
-                            (int)FactTypeId.PersonAlsoKnownAs, (int)SQLiteIndividualIdentMgr.IndividualLinkTypeIdForPerson));
+                            (int)FactTypeIDs.AKA, (int)TableIndexes.Person));
 				}
                 else
                 {
@@ -923,7 +923,7 @@ namespace FTM.Data.DF.SQLiteImpl.DataObjectProvider
                     command.CommandText = string.Format("CREATE TEMPORARY TABLE IF NOT EXISTS {0} AS {1}",
                         _akaFactTempTableName, string.Format(fromClause, string.Format("LEFT JOIN {0} ON Fact.LinkID = {0}.ID", _filteredIds.TempTableName),
 						string.Format("AND {0}.ID IS NULL", _filteredIds.TempTableName),
-                                (int)FactTypeId.PersonAlsoKnownAs, (int)SQLiteIndividualIdentMgr.IndividualLinkTypeIdForPerson));
+                                (int)FactTypeIDs.AKA, (int)TableIndexes.Person));
                 }
 
                 command.ExecuteNonQuery();

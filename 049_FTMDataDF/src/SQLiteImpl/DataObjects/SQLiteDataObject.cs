@@ -1,6 +1,5 @@
 using FTM.Data.DF.DataObjectProvider;
 using FTM.Data.DF.DataObjects;
-using FTM.Data.DF.Loggers;
 using FTM.Data.DF.SQLiteImpl.DataObjectProvider;
 using FTM.Data.DF.Utils;
 using System;

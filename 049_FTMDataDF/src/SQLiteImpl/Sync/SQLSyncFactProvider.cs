@@ -82,7 +82,7 @@ namespace FTM.Data.DF.SQLiteImpl.Sync
             {
                 // Any failure, including one from the query, reaches callers only as
                 // DataIsNotAvailableException with the original as inner exception.
-                throw new DataObjectProvider.DataIsNotAvailableException("", ex);
+                throw new FTM.Data.DF.DataObjectProvider.DataIsNotAvailableException("", ex);
             }
 
             return res;
@@ -104,7 +104,7 @@ namespace FTM.Data.DF.SQLiteImpl.Sync
             }
             catch (Exception ex)
             {
-                throw new DataObjectProvider.DataIsNotAvailableException("", ex);
+                throw new FTM.Data.DF.DataObjectProvider.DataIsNotAvailableException("", ex);
             }
 
             return res;
@@ -181,7 +181,7 @@ namespace FTM.Data.DF.SQLiteImpl.Sync
             }
             catch (Exception ex)
             {
-                throw new DataObjectProvider.DataIsNotAvailableException("", ex);
+                throw new FTM.Data.DF.DataObjectProvider.DataIsNotAvailableException("", ex);
             }
 
             return res;
@@ -250,7 +250,7 @@ namespace FTM.Data.DF.SQLiteImpl.Sync
             }
             catch (Exception ex)
             {
-                throw new DataObjectProvider.DataIsNotAvailableException("", ex);
+                throw new FTM.Data.DF.DataObjectProvider.DataIsNotAvailableException("", ex);
             }
 
             return updated;
@@ -291,7 +291,7 @@ namespace FTM.Data.DF.SQLiteImpl.Sync
             }
             catch (Exception ex)
             {
-                throw new DataObjectProvider.DataIsNotAvailableException("", ex);
+                throw new FTM.Data.DF.DataObjectProvider.DataIsNotAvailableException("", ex);
             }
         }
 
@@ -370,7 +370,7 @@ namespace FTM.Data.DF.SQLiteImpl.Sync
             }
             catch (Exception ex)
             {
-                throw new DataObjectProvider.DataIsNotAvailableException("", ex);
+                throw new FTM.Data.DF.DataObjectProvider.DataIsNotAvailableException("", ex);
             }
 
             return fact;

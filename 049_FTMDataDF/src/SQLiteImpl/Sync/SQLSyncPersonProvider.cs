@@ -62,7 +62,7 @@ namespace FTM.Data.DF.SQLiteImpl.Sync
             }
             catch (Exception ex )
             {
-                throw new DataObjectProvider.DataIsNotAvailableException("", ex);
+                throw new FTM.Data.DF.DataObjectProvider.DataIsNotAvailableException("", ex);
             }
         }
 
@@ -97,7 +97,7 @@ namespace FTM.Data.DF.SQLiteImpl.Sync
             }
             catch (Exception ex)
             {
-                throw new DataObjectProvider.DataIsNotAvailableException("", ex);
+                throw new FTM.Data.DF.DataObjectProvider.DataIsNotAvailableException("", ex);
             }
         }
 
@@ -154,7 +154,7 @@ namespace FTM.Data.DF.SQLiteImpl.Sync
             }
             catch (Exception ex)
             {
-                throw new DataObjectProvider.DataIsNotAvailableException("", ex);
+                throw new FTM.Data.DF.DataObjectProvider.DataIsNotAvailableException("", ex);
             }
 
         }
@@ -193,7 +193,7 @@ namespace FTM.Data.DF.SQLiteImpl.Sync
             }
             catch (Exception ex)
             {
-                throw new DataObjectProvider.DataIsNotAvailableException("", ex);
+                throw new FTM.Data.DF.DataObjectProvider.DataIsNotAvailableException("", ex);
             }
 
         }
@@ -226,7 +226,7 @@ namespace FTM.Data.DF.SQLiteImpl.Sync
             }
             catch (Exception ex)
             {
-                throw new DataObjectProvider.DataIsNotAvailableException("", ex);
+                throw new FTM.Data.DF.DataObjectProvider.DataIsNotAvailableException("", ex);
             }
         }
         
@@ -258,7 +258,7 @@ namespace FTM.Data.DF.SQLiteImpl.Sync
             }
             catch (Exception ex)
             {
-                throw new DataObjectProvider.DataIsNotAvailableException("", ex);
+                throw new FTM.Data.DF.DataObjectProvider.DataIsNotAvailableException("", ex);
             }
         }
     }

@@ -12,7 +12,7 @@ namespace FTM.Data.DF.SQLiteImpl.Sync
     /// Shared lookup, delete and index helpers for the sync tables; every query runs through the
     /// database queue.
     /// </summary>
-    internal abstract class SQLSyncProvider : ISyncProvider
+    internal abstract class SQLSyncProvider : FTM.Data.DF.Sync.ISyncProvider
     {
         private IDatabaseQueue _dbQueue;
 

@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using Newtonsoft.Json;
+
+namespace Sync.BRATAVO.Model
+{
+    /// <summary>
+    /// A citation source of an online tree.
+    /// </summary>
+    [DataContract]
+    public class CitationSource : EntityBase
+    {
+        /// <summary>
+        /// Initializes a new instance of the <see cref="CitationSource" /> class.
+        /// </summary>
+        public CitationSource(Gid Gid = default(Gid)) : base()
+        {
+            this.Gid = Gid;
+        }
+
+        /// <summary>
+        /// Gets or Sets Gid
+        /// </summary>
+        [DataMember(Name="gid", EmitDefaultValue=false)]
+        public Gid Gid { get; set; }
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using Newtonsoft.Json;
+
+namespace Sync.BRATAVO.Model
+{
+    /// <summary>
+    /// A typed detail of an event.
+    /// </summary>
+    [DataContract]
+    public class Detail
+    {
+        /// <summary>
+        /// Initializes a new instance of the <see cref="Detail" /> class.
+        /// </summary>
+        public Detail()
+        {
+        }
+    }
+}

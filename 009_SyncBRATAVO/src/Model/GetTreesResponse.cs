@@ -1,0 +1,21 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using Newtonsoft.Json;
+
+namespace Sync.BRATAVO.Model
+{
+    /// <summary>
+    /// Reply of the get trees call.
+    /// </summary>
+    [DataContract]
+    public class GetTreesResponse : BaseResponse
+    {
+        /// <summary>
+        /// Initializes a new instance of the <see cref="GetTreesResponse" /> class.
+        /// </summary>
+        public GetTreesResponse() : base(null, null, null, null, null)
+        {
+        }
+    }
+}

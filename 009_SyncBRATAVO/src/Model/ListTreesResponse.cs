@@ -1,0 +1,21 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using Newtonsoft.Json;
+
+namespace Sync.BRATAVO.Model
+{
+    /// <summary>
+    /// Reply of the list trees call.
+    /// </summary>
+    [DataContract]
+    public class ListTreesResponse : BaseResponse
+    {
+        /// <summary>
+        /// Initializes a new instance of the <see cref="ListTreesResponse" /> class.
+        /// </summary>
+        public ListTreesResponse() : base(null, null, null, null, null)
+        {
+        }
+    }
+}

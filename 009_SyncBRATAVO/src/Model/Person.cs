@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using Newtonsoft.Json;
+
+namespace Sync.BRATAVO.Model
+{
+    /// <summary>
+    /// A person of an online tree.
+    /// </summary>
+    [DataContract]
+    public class Person : EntityBase
+    {
+        /// <summary>
+        /// Initializes a new instance of the <see cref="Person" /> class.
+        /// </summary>
+        public Person(Gid Gid = default(Gid)) : base()
+        {
+            this.Gid = Gid;
+        }
+
+        /// <summary>
+        /// Gets or Sets Gid
+        /// </summary>
+        [DataMember(Name="gid", EmitDefaultValue=false)]
+        public Gid Gid { get; set; }
+    }
+}

@@ -1,0 +1,291 @@
+namespace FTM.Shared
+{
+    using System;
+    using System.Diagnostics;
+    using System.Globalization;
+    using System.IO;
+    using System.Linq;
+    using System.Reflection;
+    using System.Runtime.CompilerServices;
+    using System.Text;
+    using System.Text.RegularExpressions;
+    using System.Threading;
+    using System.Windows.Forms;
+
+    using FTM.Shared.Instrumentation;
+
+    /// <summary>
+    /// Helpers shared by every part: the application's tracer, language, folders, file names and
+    /// the browser.
+    /// </summary>
+    public static partial class Utils
+    {
+        private const string HelpFileName = "FTM.chm";
+        private const string ProjectFolderName = "Family Tree Maker";
+        private const string CefFolderName = "CEF";
+
+        /// <summary>
+        /// The one host of the program's tracers.
+        /// </summary>
+        public static readonly InstrumentationTracerHost InstrumentationTracer = new InstrumentationTracerHost();
+
+        /// <summary>
+        /// The LCID of the language the user interface runs in.
+        /// </summary>
+        public static int GetApplicationUILanguageCode()
+        {
+            return Thread.CurrentThread.CurrentUICulture.LCID;
+        }
+
+        /// <summary>
+        /// The LCID of the regional format, which picks the search site of the user's country.
+        /// </summary>
+        public static int GetSearchPriorityID()
+        {
+            return Thread.CurrentThread.CurrentCulture.LCID;
+        }
+
+        /// <summary>
+        /// True when the user interface language is the given two-letter language ("en", "de").
+        /// </summary>
+        public static bool CurrentLangIsEnglish(string lang)
+        {
+            return string.Equals(Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName, lang, StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
+        /// The time the assembly was linked, read from the time stamp of its PE header.
+        /// </summary>
+        public static DateTime GetLinkTimeUTC(Assembly assembly)
+        {
+            const int peHeaderOffset = 60;
+            const int linkerTimestampOffset = 8;
+            var buffer = new byte[2048];
+            using (var stream = new FileStream(assembly.Location, FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                stream.Read(buffer, 0, buffer.Length);
+            }
+            int header = BitConverter.ToInt32(buffer, peHeaderOffset);
+            int secondsSince1970 = BitConverter.ToInt32(buffer, header + linkerTimestampOffset);
+            return new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds(secondsSince1970);
+        }
+
+        /// <summary>
+        /// The folder of the browser runtime for this process's architecture, beside the executable.
+        /// </summary>
+        public static string GetCEFLocationFolder()
+        {
+            return Path.Combine(Application.StartupPath, CefFolderName, Environment.Is64BitProcess ? "x64" : "x86");
+        }
+
+        /// <summary>
+        /// The file version of the browser runtime installed in the folder, or null when none is there.
+        /// </summary>
+        public static Version GetInstalledCEFVersion(string cefFolder)
+        {
+            var dll = Path.Combine(cefFolder ?? string.Empty, "libcef.dll");
+            if (!File.Exists(dll))
+                return null;
+            var info = FileVersionInfo.GetVersionInfo(dll);
+            return new Version(info.FileMajorPart, info.FileMinorPart, info.FileBuildPart, info.FilePrivatePart);
+        }
+
+        public static string GetHelpFilePath()
+        {
+            return Path.Combine(Application.StartupPath, HelpFileName);
+        }
+
+        /// <summary>
+        /// The user's documents folder holds the trees by default.
+        /// </summary>
+        public static string GetDefaultProjectFolder()
+        {
+            return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), ProjectFolderName);
+        }
+
+        public static bool IsOSVistaOrNewer()
+        {
+            return Environment.OSVersion.Platform == PlatformID.Win32NT && Environment.OSVersion.Version.Major >= 6;
+        }
+
+        /// <summary>
+        /// Opens the address in the default browser; a failure to start one is traced, not thrown.
+        /// </summary>
+        public static void OpenUrlInBrowser(string url)
+        {
+            try
+            {
+                Process.Start(new ProcessStartInfo(url) { UseShellExecute = true });
+            }
+            catch (Exception ex)
+            {
+                Trace.TraceWarning("Cannot open {0}: {1}", url, ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Copies the files and sub folders of one folder into another, creating it; files already
+        /// there are overwritten.
+        /// </summary>
+        public static void CopyFolder(string sourceFolder, string destinationFolder)
+        {
+            Directory.CreateDirectory(destinationFolder);
+            foreach (var file in Directory.GetFiles(sourceFolder))
+            {
+                File.Copy(file, Path.Combine(destinationFolder, Path.GetFileName(file)), true);
+            }
+            foreach (var folder in Directory.GetDirectories(sourceFolder))
+            {
+                CopyFolder(folder, Path.Combine(destinationFolder, Path.GetFileName(folder)));
+            }
+        }
+
+        public static string GetCallerMemberName([CallerMemberName] string memberName = null)
+        {
+            return memberName;
+        }
+
+        public static string FileNameWithoutExtension(string path)
+        {
+            return Path.GetFileNameWithoutExtension(path);
+        }
+
+        public static string PathRemoveSeparator(string path)
+        {
+            return path?.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
+        }
+
+        /// <summary>
+        /// Creates the folder of the file when it is missing (with create set); returns whether it exists.
+        /// </summary>
+        public static bool CheckIfPathForFileExists(string filePath, bool create)
+        {
+            var folder = Path.GetDirectoryName(filePath);
+            if (string.IsNullOrEmpty(folder) || Directory.Exists(folder))
+                return true;
+            if (create)
+                Directory.CreateDirectory(folder);
+            return create;
+        }
+
+        /// <summary>
+        /// folder\name + extension, or, when that file exists, the first free
+        /// folder\name + separator + number + extension (numbers from 1).
+        /// </summary>
+        public static string FindNextAvailableFileName(string folder, string name, string extension, string separator = "_", string numberFormat = null, bool alwaysNumber = false, Func<string, bool> isTaken = null)
+        {
+            Func<string, bool> taken = isTaken ?? (p => File.Exists(p) || Directory.Exists(p));
+            var path = Path.Combine(folder, name + extension);
+            if (!alwaysNumber && !taken(path))
+                return path;
+            for (int i = 1; ; i++)
+            {
+                path = Path.Combine(folder, name + separator + (numberFormat == null ? i.ToString() : i.ToString(numberFormat)) + extension);
+                if (!taken(path))
+                    return path;
+            }
+        }
+
+        /// <summary>
+        /// The path itself when free, else the next free path named after it (or after the name the
+        /// default-name function gives when the path has none).
+        /// </summary>
+        public static string GetUniqueFilename(string filePath, Func<string> defaultName)
+        {
+            var name = Path.GetFileNameWithoutExtension(filePath);
+            if (string.IsNullOrEmpty(name) && defaultName != null)
+                name = defaultName();
+            return FindNextAvailableFileName(Path.GetDirectoryName(filePath) ?? string.Empty, name, Path.GetExtension(filePath));
+        }
+
+        /// <summary>
+        /// Replaces every character not allowed in a file name with "_".
+        /// </summary>
+        public static string CleanFileName(string fileName)
+        {
+            return CleanFileName2(fileName, int.MaxValue, out _);
+        }
+
+        /// <summary>
+        /// Replaces characters not allowed in a file name with "_" and cuts the result to maxLength.
+        /// invalidChars lists the characters found, comma separated; with skipSpaces set, spaces are
+        /// dropped too.
+        /// </summary>
+        public static string CleanFileName2(string fileName, int maxLength, out string invalidChars, bool skipSpaces = false)
+        {
+            var invalid = Path.GetInvalidFileNameChars();
+            var found = new StringBuilder();
+            var result = new StringBuilder();
+            foreach (var c in fileName ?? string.Empty)
+            {
+                if (invalid.Contains(c))
+                {
+                    if (found.ToString().Split(',').All(s => s != c.ToString()))
+                        found.Append(found.Length > 0 ? "," : string.Empty).Append(c);
+                    result.Append('_');
+                }
+                else if (!(skipSpaces && c == ' '))
+                {
+                    result.Append(c);
+                }
+            }
+            invalidChars = found.ToString();
+            return result.Length > maxLength ? result.ToString(0, maxLength) : result.ToString();
+        }
+
+        /// <summary>
+        /// A file name is valid when it is not blank, has no invalid characters and is not a
+        /// reserved device name.
+        /// </summary>
+        public static bool IsFileNameValid(string name)
+        {
+            if (string.IsNullOrWhiteSpace(name) || name.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0)
+                return false;
+            return !Regex.IsMatch(name, @"^(CON|PRN|AUX|NUL|COM[1-9]|LPT[1-9])(\..*)?$", RegexOptions.IgnoreCase);
+        }
+
+        public static bool IsValidMail(string mail)
+        {
+            return !string.IsNullOrWhiteSpace(mail) && Regex.IsMatch(mail.Trim(), @"^[^@\s]+@[^@\s]+\.[^@\s]+$");
+        }
+
+        /// <summary>
+        /// Null and empty strings count as equal.
+        /// </summary>
+        public static bool AreEqual(string a, string b, StringComparison comparison)
+        {
+            return string.Equals(a ?? string.Empty, b ?? string.Empty, comparison);
+        }
+
+        public static void Swap<T>(ref T a, ref T b)
+        {
+            T t = a;
+            a = b;
+            b = t;
+        }
+
+        public static bool Between(DateTime value, DateTime from, DateTime to)
+        {
+            return value >= from && value <= to;
+        }
+
+        /// <summary>
+        /// Breaks the text into lines of at most width characters, at spaces where it can.
+        /// </summary>
+        public static string WrapString(string text, int width)
+        {
+            var result = new StringBuilder();
+            var line = new StringBuilder();
+            foreach (var word in (text ?? string.Empty).Split(' '))
+            {
+                if (line.Length > 0 && line.Length + 1 + word.Length > width)
+                {
+                    result.Append(line).Append(Environment.NewLine);
+                    line.Clear();
+                }
+                line.Append(line.Length > 0 ? " " : string.Empty).Append(word);
+            }
+            return result.Append(line).ToString();
+        }
+    }
+}

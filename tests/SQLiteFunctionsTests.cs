@@ -1,0 +1,179 @@
+using System;
+using System.Data.SQLite;
+using System.IO;
+using FTM.Data.DB.SQLite;
+using FTM.Data.DF.SQLiteImpl.DataObjectProvider.CustomFunctions;
+using FTM.Data.DF.Utils.CustomFunctions;
+using TaldaTor.Shared;
+using Xunit;
+
+namespace FTM.Tests
+{
+    /// <summary>
+    /// The custom SQLite functions of the data parts, registered as FTMApplication.RegisterCustomSQLiteFunctions
+    /// does (SQLiteFunction.RegisterFunction) and called from SQL on an in-memory database.
+    /// </summary>
+    public class SQLiteFunctionsTests
+    {
+        static SQLiteFunctionsTests()
+        {
+            foreach (var type in new[]
+            {
+                typeof(GenerateUID), typeof(TrimFunction),
+                typeof(SyncCitationOwnderIdFromFtmId), typeof(SyncRelationshipOwnerIdFromFtmId),
+                typeof(SyncRelationshipPersonIdFromFtmId), typeof(SyncFactOwnerIdFromFtmId),
+                typeof(IsFileExistFunction), typeof(ProcessCompactOperation), typeof(AddOperationInJournal),
+                typeof(IsFileNotEmptyAndExistFunction), typeof(SearchBytesFunction), typeof(GroupFactsForPrivacyTable),
+                typeof(AreFileNamesEqualFunction), typeof(CalculateAgeFunction),
+            })
+            {
+                SQLiteFunction.RegisterFunction(type);
+            }
+        }
+
+        private static SQLiteConnection Open()
+        {
+            var conn = new SQLiteConnection("Data Source=:memory:");
+            conn.Open();
+            return conn;
+        }
+
+        private static object Scalar(SQLiteConnection conn, string sql, params object[] values)
+        {
+            using (var cmd = new SQLiteCommand(sql, conn))
+            {
+                foreach (var value in values)
+                {
+                    cmd.Parameters.Add(new SQLiteParameter { Value = value });
+                }
+                var result = cmd.ExecuteScalar();
+                return result is DBNull ? null : result;
+            }
+        }
+
+        [Fact]
+        public void GenerateUidAndTrimUnicode()
+        {
+            using (var conn = Open())
+            {
+                var first = (string)Scalar(conn, "SELECT GENERATE_UID()");
+                var second = (string)Scalar(conn, "SELECT GENERATE_UID()");
+                Assert.True(Guid.TryParse(first, out _));
+                Assert.NotEqual(first, second);
+
+                Assert.Equal("name", Scalar(conn, "SELECT TRIM_UNICODE(?)", "\u00A0\tname\u2003"));
+                Assert.Null(Scalar(conn, "SELECT TRIM_UNICODE(NULL)"));
+            }
+        }
+
+        [Fact]
+        public void SyncIdsAreTakenFromCompositeFtmIds()
+        {
+            using (var conn = Open())
+            {
+                Assert.Equal(7L, Scalar(conn, "SELECT SYNC_RELATIONSHIP_PERSONID_FROM_FTMID('7_8_9_10')"));
+                Assert.Equal(8L, Scalar(conn, "SELECT SYNC_CITATION_OWNERID_FROM_FTMID('7_8_9_10')"));
+                Assert.Equal(9L, Scalar(conn, "SELECT SYNC_FACT_OWNERID_FROM_FTMID('7_8_9_10')"));
+                Assert.Equal(10L, Scalar(conn, "SELECT SYNC_RELATIONSHIP_OWNERID_FROM_FTMID('7_8_9_10')"));
+                // A missing item gives 0, except for the relationship owner, which stays NULL.
+                Assert.Equal(0L, Scalar(conn, "SELECT SYNC_FACT_OWNERID_FROM_FTMID('7_8')"));
+                Assert.Null(Scalar(conn, "SELECT SYNC_RELATIONSHIP_OWNERID_FROM_FTMID('7_8_9')"));
+                Assert.Null(Scalar(conn, "SELECT SYNC_FACT_OWNERID_FROM_FTMID(NULL)"));
+            }
+        }
+
+        [Fact]
+        public void FileFunctionsCheckTheDisk()
+        {
+            var empty = Path.GetTempFileName();
+            var full = Path.GetTempFileName();
+            File.WriteAllText(full, "x");
+            try
+            {
+                using (var conn = Open())
+                {
+                    Assert.Equal(1L, Scalar(conn, "SELECT IS_FILE_EXIST(?)", empty));
+                    Assert.Equal(0L, Scalar(conn, "SELECT IS_FILE_EXIST(?)", empty + ".missing"));
+                    Assert.Equal(0L, Scalar(conn, "SELECT IS_FILE_EXIST(NULL)"));
+
+                    Assert.Equal(1L, Scalar(conn, "SELECT IS_FILE_NOT_EMPTY_AND_EXIST(?)", full));
+                    Assert.Equal(0L, Scalar(conn, "SELECT IS_FILE_NOT_EMPTY_AND_EXIST(?)", empty));
+
+                    Assert.Equal(1L, Scalar(conn, "SELECT ARE_FILE_NAMES_EQUAL('C:\\Media\\Photo.JPG', 'c:/media/photo.jpg ')"));
+                    Assert.Equal(0L, Scalar(conn, "SELECT ARE_FILE_NAMES_EQUAL('C:\\Media\\a.jpg', 'C:\\Media\\b.jpg')"));
+                    Assert.Equal(0L, Scalar(conn, "SELECT ARE_FILE_NAMES_EQUAL(NULL, 'a')"));
+                }
+            }
+            finally
+            {
+                File.Delete(empty);
+                File.Delete(full);
+            }
+        }
+
+        [Fact]
+        public void SearchBytesFindsAPatternInABlob()
+        {
+            using (var conn = Open())
+            {
+                Assert.Equal(1L, Scalar(conn, "SELECT SEARCH_BYTES(?, ?)", new byte[] { 1, 2, 3, 4 }, new byte[] { 3, 4 }));
+                Assert.Equal(0L, Scalar(conn, "SELECT SEARCH_BYTES(?, ?)", new byte[] { 1, 2, 3, 4 }, new byte[] { 4, 5 }));
+                Assert.Equal(1L, Scalar(conn, "SELECT SEARCH_BYTES(?, 'PNG')", new byte[] { 0x89, 0x50, 0x4E, 0x47 }));
+                Assert.Equal(0L, Scalar(conn, "SELECT SEARCH_BYTES(NULL, 'a')"));
+            }
+        }
+
+        [Fact]
+        public void JournalOperationsCombineAndCompact()
+        {
+            const long insert = 0, delete = 1, update = 2;
+            using (var conn = Open())
+            {
+                Assert.Equal(insert, Scalar(conn, "SELECT ADD_OPERATION_IN_JOURNAL(?, ?)", insert, update));
+                Assert.Null(Scalar(conn, "SELECT ADD_OPERATION_IN_JOURNAL(?, ?)", insert, delete));
+                Assert.Equal(update, Scalar(conn, "SELECT ADD_OPERATION_IN_JOURNAL(?, ?)", delete, insert));
+                Assert.Equal(delete, Scalar(conn, "SELECT ADD_OPERATION_IN_JOURNAL(?, ?)", update, delete));
+                Assert.Equal(update, Scalar(conn, "SELECT ADD_OPERATION_IN_JOURNAL(NULL, ?)", update));
+
+                using (var cmd = new SQLiteCommand("CREATE TABLE Ops (UID TEXT, Seq INTEGER, Type INTEGER);" +
+                    "INSERT INTO Ops VALUES ('a',1,0),('a',2,2),('a',3,2),('b',1,0),('b',2,1),('c',1,2),('c',2,1),('c',3,0)", conn))
+                {
+                    cmd.ExecuteNonQuery();
+                }
+                const string compact = "SELECT PROCESS_COMPACT_OPERATION(Type) FROM (SELECT * FROM Ops WHERE UID = ? ORDER BY Seq)";
+                Assert.Equal(insert, Scalar(conn, compact, "a"));
+                Assert.Null(Scalar(conn, compact, "b"));
+                Assert.Equal(update, Scalar(conn, compact, "c"));
+            }
+        }
+
+        [Fact]
+        public void GroupFactsForPrivacyTableListsPrivateFacts()
+        {
+            using (var conn = Open())
+            {
+                using (var cmd = new SQLiteCommand("CREATE TABLE F (ID INTEGER, PersonID INTEGER, Private INTEGER);" +
+                    "INSERT INTO F VALUES (5,1,1),(3,1,1),(4,1,0),(3,1,1),(9,2,0)", conn))
+                {
+                    cmd.ExecuteNonQuery();
+                }
+                Assert.Equal("3,5", Scalar(conn, "SELECT GROUP_FACTS_FOR_PRIVACY_TABLE(ID, Private) FROM F WHERE PersonID = 1"));
+                Assert.Null(Scalar(conn, "SELECT GROUP_FACTS_FOR_PRIVACY_TABLE(ID, Private) FROM F WHERE PersonID = 2"));
+            }
+        }
+
+        [Fact]
+        public void CalculateAgeCountsWholeYears()
+        {
+            var birth = SDNDate.Encode(1900, 3, 12).ToString();
+            using (var conn = Open())
+            {
+                Assert.Equal(49L, Scalar(conn, "SELECT CALCULATE_AGE(?, ?)", birth, SDNDate.Encode(1950, 3, 11).ToString()));
+                Assert.Equal(50L, Scalar(conn, "SELECT CALCULATE_AGE(?, ?)", birth, SDNDate.Encode(1950, 3, 12).ToString()));
+                Assert.Equal(50L, Scalar(conn, "SELECT CALCULATE_AGE(?, ?)", birth, SDNDate.Encode(1950, null, null).ToString()));
+                Assert.Null(Scalar(conn, "SELECT CALCULATE_AGE(?, ?)", birth, SDNDate.Encode(1899, 1, 1).ToString()));
+                Assert.Null(Scalar(conn, "SELECT CALCULATE_AGE(NULL, ?)", birth));
+            }
+        }
+    }
+}

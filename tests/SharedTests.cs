@@ -1,0 +1,121 @@
+using System;
+using System.Drawing;
+using FTM.Shared;
+using FTM.Shared.PersonFormatUtilities;
+using Xunit;
+
+namespace FTM.Tests
+{
+    /// <summary>
+    /// FTM.Shared: its embedded resources read back through the strongly typed classes.
+    /// </summary>
+    public class SharedResourcesTests
+    {
+        [Fact]
+        public void GlobalStringsReadBackFromEveryPieceWithTheirPlaceholders()
+        {
+            Assert.Equal("Sex Fact Exists Caption", GlobalStrings.SexFactExistsCaption);
+            // A key of the piece kept under VELBELIO\Shared reads from the same resource.
+            Assert.Equal("Report Cancelled", GlobalStrings.ReportCancelled);
+            Assert.Equal("2 GB Used Out Of 5 GB", string.Format(GlobalStrings._0_GBUsedOutOf_1_GB, 2, 5));
+        }
+
+        [Fact]
+        public void BioSentencesTakeTheNamesTheReportsPass()
+        {
+            Assert.Equal("He married Ann Lee.", string.Format(BioSentences.Bio_MarriageMale, "Ann Lee"));
+            Assert.Equal("Notes for Ann and Bob:", string.Format(BioSentences.Bio_Relationship_NotesForCouple, "Ann", "Bob"));
+            // Fact sentences carry the marker that the fact's date, place and text replace.
+            Assert.Contains("FP1", BioSentences.Bio_Birth_Female);
+        }
+
+        [Fact]
+        public void GlobalResourcesGiveBlankImagesIconsAndSounds()
+        {
+            using (Bitmap add = GlobalResources.add)
+                Assert.Equal(new Size(1, 1), add.Size);
+            using (Icon icon = GlobalResources.FtmIcon)
+                Assert.Equal(1, icon.Width);
+            using (var sound = GlobalResources.statusbar_info)
+                Assert.True(sound.Length > 0);
+            Assert.NotNull(PeCoEditNavResources.FactsUp);
+            Assert.Equal("Command", FTM.Shared.Properties.Resources.CommandStringGeneric);
+        }
+    }
+
+    /// <summary>
+    /// FTM.Shared: the names of a tree's companion files, derived from the tree's path.
+    /// </summary>
+    public class SharedFileUtilsTests
+    {
+        [Fact]
+        public void MediaFolderAndSyncFileAreNamedAfterTheTree()
+        {
+            var tree = System.IO.Path.Combine("Trees", "Smith.ftm");
+            Assert.Equal(System.IO.Path.Combine("Trees", "Smith Media"), FileUtils.GetMediaDirectory(tree));
+            Assert.Equal(System.IO.Path.Combine("Trees", "Smith.sync"), FileUtils.GetSyncMappingsDbFilePath(tree));
+        }
+
+        [Fact]
+        public void SyncFileFallsBackToTheOpenTreeOnlyWhenNoPathIsGiven()
+        {
+            var old = FileUtils.FtmTreeDataFilePath;
+            try
+            {
+                FileUtils.FtmTreeDataFilePath = "Open.ftm";
+                Assert.Equal("Open.sync", FileUtils.GetSyncMappingsDbFilePath());
+                Assert.Null(FileUtils.GetSyncMappingsDbFilePath(string.Empty));
+                Assert.Null(FileUtils.GetMediaDirectory(string.Empty));
+            }
+            finally
+            {
+                FileUtils.FtmTreeDataFilePath = old;
+            }
+        }
+    }
+
+    /// <summary>
+    /// FTM.Shared: undo and redo through the command manager.
+    /// </summary>
+    public class SharedCommandManagerTests
+    {
+        private class AddCommand : FTM.Shared.Commands.FTMCommand
+        {
+            private readonly int[] _total;
+            private readonly int _amount;
+
+            public AddCommand(int[] total, int amount)
+            {
+                _total = total;
+                _amount = amount;
+            }
+
+            protected override void DoExecute() => _total[0] += _amount;
+
+            protected override void DoUnexecute() => _total[0] -= _amount;
+        }
+
+        [Fact]
+        public void UndoRedoMoveCommandsBetweenTheStacksAndANewCommandDropsRedo()
+        {
+            // No tree is open: the scope gets no transaction to commit.
+            FtmTransactionScope.SetTransactionInitiationAction((boundary, checkKeys, tableId) => null);
+            var manager = new FTM.Shared.Commands.CommandManager();
+            var total = new int[1];
+
+            manager.Execute(new AddCommand(total, 2));
+            manager.Execute(new AddCommand(total, 3));
+            manager.Undo();
+            Assert.Equal(2, total[0]);
+            Assert.True(manager.CanRedo);
+
+            manager.Redo();
+            Assert.Equal(5, total[0]);
+            manager.Undo();
+            manager.Execute(new AddCommand(total, 10));
+            Assert.Equal(12, total[0]);
+            Assert.False(manager.CanRedo);
+        }
+    }
+}
+
