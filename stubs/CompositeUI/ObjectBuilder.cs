@@ -1,0 +1,34 @@
+// Stand-in for the ObjectBuilder attributes and build-up contract of the composite UI application
+// block (Microsoft.Practices.ObjectBuilder), written from the callers in this project.
+using System;
+
+namespace Microsoft.Practices.ObjectBuilder
+{
+    /// <summary>A property or parameter gets a new object of its type, built in the same WorkItem.</summary>
+    [AttributeUsage(AttributeTargets.Property | AttributeTargets.Parameter)]
+    public class CreateNewAttribute : Attribute
+    {
+    }
+
+    /// <summary>Marks the constructor the builder uses.</summary>
+    [AttributeUsage(AttributeTargets.Constructor)]
+    public class InjectionConstructorAttribute : Attribute
+    {
+    }
+
+    /// <summary>
+    /// A property or parameter gets the service of its type from the WorkItem (searching up the
+    /// parents); when there is none, a new object of that type is built.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Property | AttributeTargets.Parameter)]
+    public class DependencyAttribute : Attribute
+    {
+    }
+
+    /// <summary>Objects told when the builder has finished injecting them and when they are torn down.</summary>
+    public interface IBuilderAware
+    {
+        void OnBuiltUp(string id);
+        void OnTearingDown();
+    }
+}
