@@ -117,5 +117,83 @@ namespace FTM.Tests
             Assert.False(manager.CanRedo);
         }
     }
-}
 
+    /// <summary>
+    /// FTM.Shared: the word order of a fact in a biography sentence, chosen by which of date,
+    /// place and text the fact has.
+    /// </summary>
+    public class SharedBioSentencePatternTests
+    {
+        [Fact]
+        public void PlaceFirstPatternPutsThePlaceBeforeDateAndText()
+        {
+            var place = new TaldaTor.Shared.Place();
+            var text = new TaldaTor.Shared.Text("farmer");
+            var date = new TaldaTor.Shared.KeywordDate(TaldaTor.Shared.DateKeyword.Young);
+            Assert.Equal(GlobalStrings.In + " p d", BioSentenceFormatLookupTable.LookupFormat("FP3", date, place, null));
+            // Place and text without a date: the word and the place stay apart.
+            Assert.Equal(GlobalStrings.In + " p (t)", BioSentenceFormatLookupTable.LookupFormat("FP3", null, place, text));
+            Assert.Equal("t " + GlobalStrings.In + " p", BioSentenceFormatLookupTable.LookupFormat("FP2", null, place, text));
+        }
+
+        [Fact]
+        public void EmptyTextCountsAsNoTextAndAnUnknownPatternGivesNothing()
+        {
+            var place = new TaldaTor.Shared.Place();
+            Assert.Equal(GlobalStrings.In + " p", BioSentenceFormatLookupTable.LookupFormat("FP3", null, place, new TaldaTor.Shared.Text(string.Empty)));
+            Assert.Equal(string.Empty, BioSentenceFormatLookupTable.LookupFormat("FP3", null, null, null));
+            Assert.Equal(string.Empty, BioSentenceFormatLookupTable.LookupFormat("FP9", null, place, null));
+        }
+    }
+
+    /// <summary>
+    /// FTM.Shared: the program's settings, written to the user's settings file and read back.
+    /// </summary>
+    public class SharedSettingsTests
+    {
+        [Fact]
+        public void SavedSettingsReadBackAfterReloadAndUnsavedChangesAreDropped()
+        {
+            var settings = Settings.Default;
+            var old = settings.DefaultExportLocation;
+            try
+            {
+                settings.DefaultExportLocation = "Exports";
+                Assert.True(settings.TrySave());
+                settings.DefaultExportLocation = "Not saved";
+                settings.Reload();
+                Assert.Equal("Exports", settings.DefaultExportLocation);
+            }
+            finally
+            {
+                settings.DefaultExportLocation = old;
+                settings.Save();
+            }
+        }
+
+        [Fact]
+        public void WhileNotPersistentSavedValuesStayInMemoryOnly()
+        {
+            var settings = Settings.Default;
+            var old = settings.DefaultExportLocation;
+            try
+            {
+                FtmSettingsProvider.Persistent = false;
+                settings.DefaultExportLocation = "In memory";
+                settings.Save();
+                settings.Reload();
+                Assert.Equal("In memory", settings.DefaultExportLocation);
+                // Settings of other types read too, an enum from its default text and a date that
+                // has no default.
+                Assert.Equal(SyncValidateErrorType.Unknown, settings.SyncValidateError);
+                Assert.Equal(default(DateTime), settings.AssessTime);
+            }
+            finally
+            {
+                FtmSettingsProvider.Persistent = true;
+            }
+            settings.Reload();
+            Assert.Equal(old, settings.DefaultExportLocation);
+        }
+    }
+}

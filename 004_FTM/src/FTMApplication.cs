@@ -1375,7 +1375,7 @@ namespace FTM
         private void SplashThreadMain()
         {
             splashForm.EnqueueStatusText(GlobalStrings.ApplicationInitializing);
-            Rectangle windowBounds = Settings.Default.WindowBounds;
+            string windowBounds = Settings.Default.WindowBounds;
             splashForm.StartPosition = FormStartPosition.CenterScreen;
             splashForm.ShowDialog();
         }

@@ -199,6 +199,7 @@ namespace FTM
 			SetCommandState("ManageTreeVault", e.CurrentState == ConnectionState.Online);
 		}
 
+		[Microsoft.Practices.CompositeUI.EventBroker.EventSubscription("OpenFtmFile", Microsoft.Practices.CompositeUI.EventBroker.ThreadOption.UserInterface)]
 		public void OnOpenFtmFile(object sender, Shared.EventArgs<Tuple<string, bool>> e)
 		{
 			try

@@ -190,54 +190,6 @@ namespace FTM
 
         #region event handlers implementation
 
-        [EventSubscription("OpenFtmFile", ThreadOption.UserInterface)]
-        public void OnOpenFtmFile(object sender, EventArgs<Tuple<string, bool>> e)
-        {
-            var cms = WorkItem.Services.Get<ISmkCloudTreeUploadService>();
-
-            // The sync check comes before the argument check. If the user declines to stop the
-            // upload, the current tree stays open.
-            if (!CheckFileSyncState.CheckSyncAndAskUserToCancel(WorkItem, _workingSyncService, GlobalStrings.OpenFile, GlobalStrings.CancelUploading_Message, GlobalStrings.StopAndOpen, cms, false))
-                return;
-
-            if (e == null || e.Data == null)
-                return;
-
-            // This is an ordinal, case-sensitive string comparison. The same file named with
-            // different case or path form is not treated as already open.
-            if (_dbStorage != null && e.Data.Item1 == _dbStorage.FileName)
-            {
-                MessageBox.Show(FTMApplication.splashForm,
-                        string.Format(GlobalStrings.PlanOpenDB_FileAlreadyOpen, _dbStorage.FileName),
-                        GlobalStrings.ProductName);
-                // No open follows, so the main panel and cursor are restored here.
-                FTMForm.Instance._mainPanel.Visible = true;
-                FTMForm.Instance.Cursor = Cursors.Default;
-
-                return;
-            }
-
-            // Only one tree is open at a time, so the current one is closed before the new one
-            // opens.
-            if (_dbStorage != null)
-            {
-                CloseFtmDatabase(false);
-            }
-
-            Action openFileAction = () => OpenFtmDatabase(e.Data.Item1, false, true, false, false, isReadOnly: e.Data.Item2);
-
-            // On a first search run before the main form exists, the open waits until the splash
-            // closes.
-            if (Settings.Default.IsSearchFirstRun && !FTMForm.Instance.Created)
-            {
-                FTMForm.Instance.OpenDbAfterSplashCloseAction = openFileAction;
-            }
-            else
-            {
-                openFileAction();
-            }
-        }
-
         [EventSubscription("ReopenFtmFile", ThreadOption.UserInterface)]
         public void OnReopenFtmFile(object sender, EventArgs<string> e)
         {

@@ -3,6 +3,7 @@ using System.IO;
 using System.Net;
 using System.Threading;
 using FTM.Services;
+using Authorization = FTM.Services.Authorization;
 
 namespace FTM.Shared
 {

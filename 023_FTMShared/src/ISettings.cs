@@ -1,5 +1,5 @@
 using System.Drawing;
-using TaldaTor.Shared.DateAuthority;
+using static TaldaTor.Shared.DateAuthority;
 
 namespace FTM.Shared
 {

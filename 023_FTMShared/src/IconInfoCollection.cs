@@ -21,6 +21,13 @@ namespace FTM.Shared
 
     public class IconResourceCollection : List<IconResource>
     {
+        /// <summary>
+        /// Drops the names; they point into the module's resources, which the extractor frees.
+        /// </summary>
+        public void ReleaseItems()
+        {
+            Clear();
+        }
     }
 
     /// <summary>

@@ -37,7 +37,11 @@ namespace FTM.Shared
                 // Type.GetType with a name that has no assembly part resolves only types from the
                 // calling assembly or mscorlib. When it returns null, only SerializedValue is set
                 // below.
+                // ChangeType cannot make an enum or a type that is not IConvertible from text; those
+                // are left to SettingsPropertyValue, which deserializes SerializedValue itself.
                 System.Type propType = System.Type.GetType(property.PropertyType.FullName);
+                if (propType != null && (propType.IsEnum || !typeof(System.IConvertible).IsAssignableFrom(propType)))
+                    propType = null;
                 // If the value is not in storage, the default value for the property is used.
                 if ((sectionToLook != null && sectionToLook.TryGetValue(name, out object valueToSet)))
                 {
@@ -55,10 +59,11 @@ namespace FTM.Shared
                     }
                     else
                     {
-                        // With no stored value and no default, both fields become an empty string
-                        // whatever the property type is.
+                        // With no stored value and no default, a string setting reads as empty and
+                        // any other as its type's default.
                         value.SerializedValue = string.Empty;
-                        value.PropertyValue = string.Empty;
+                        value.PropertyValue = property.PropertyType == typeof(string) ? (object)string.Empty
+                            : property.PropertyType.IsValueType ? System.Activator.CreateInstance(property.PropertyType) : null;
                     }
                 }
 

@@ -305,7 +305,7 @@ namespace FTM.Shared {
                 if (marriageFact != null) {
                     string spouseName = spouse == null ? "" : spouse.Name.ToString();
 
-                    if (nature.Equals(RelationshipNature.Marriage)) {
+                    if (nature.Equals(RelationshipNature.Spouse)) {
                         if (sex == Sex.Male || sex == Sex.Unknown) {
                             resultSentence = String.Format(PersonFormatUtilities.BioSentences.Bio_Marriage_Male_Legacy_D, spouseName);
                         } else {
@@ -319,7 +319,7 @@ namespace FTM.Shared {
                         }
                     }
                 } else if (spouse != null) {
-                    if (nature == RelationshipNature.Marriage) {
+                    if (nature == RelationshipNature.Spouse) {
                         if (sex == Sex.Male || sex == Sex.Unknown) {
                             resultSentence = String.Format(PersonFormatUtilities.BioSentences.Bio_MarriageMale, spouse.Name);
                         } else {

@@ -8,7 +8,7 @@ namespace FTM.Shared
     using System.Linq;
 
     using TaldaTor.Shared;
-    using TaldaTor.Shared.DateAuthority;
+    using static TaldaTor.Shared.DateAuthority;
     using TaldaTor.Shared.Interfaces;
     using Newtonsoft.Json;
     using SharedFTMSecure;
@@ -105,8 +105,10 @@ namespace FTM.Shared
             {
                 // Context, Properties, Providers and PropertyValues all return the wrapped
                 // object's collections. Code using the ApplicationSettingsBase members therefore
-                // sees the same properties as the typed accessors.
-                return this._settings.Context;
+                // sees the same properties as the typed accessors. Mono's base constructor reads
+                // Context, Properties and Providers before the wrapped object is set, so it gets
+                // null there.
+                return this._settings?.Context;
             }
         }
 
@@ -117,7 +119,7 @@ namespace FTM.Shared
         {
             get
             {
-                return this._settings.Properties;
+                return this._settings?.Properties;
             }
         }
 
@@ -128,7 +130,7 @@ namespace FTM.Shared
         {
             get
             {
-                return this._settings.Providers;
+                return this._settings?.Providers;
             }
         }
 

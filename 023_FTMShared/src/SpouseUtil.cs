@@ -49,7 +49,7 @@ namespace FTM.Shared
 				foreach (var rel in rels)
 				{
 					if (rel.Nature == RelationshipNature.Spouse
-						|| rel.Nature == RelationshipNature.Longterm)
+						|| rel.Nature == RelationshipNature.Partner)
 					{
 						cntSpouses++;
 					}

@@ -287,5 +287,117 @@ namespace FTM.Shared
             }
             return result.Append(line).ToString();
         }
+
+        public static TaldaTor.Shared.Interfaces.IPerson GetSpouse(TaldaTor.Shared.Interfaces.IPerson person, TaldaTor.Shared.Interfaces.IRelationship rel)
+        {
+            return SpouseUtil.GetSpouse(person, rel);
+        }
+
+        /// <summary>
+        /// Whether the fact is the preferred one of its type among the container's facts.
+        /// </summary>
+        public static bool FactIsPreferred(TaldaTor.Shared.Interfaces.IFactContainer container, TaldaTor.Shared.Interfaces.IFact fact)
+        {
+            return fact != null && container != null && fact.Equals(container.Facts.GetPreferred(fact.Type.ID));
+        }
+
+        /// <summary>
+        /// Whether the fact's date is one of the enumerated keyword dates (stillborn, never
+        /// married, ...), which the sentences word on their own instead of as a date.
+        /// </summary>
+        public static bool FactHasSupportedDateTypeEnumeration(TaldaTor.Shared.Interfaces.IFact fact)
+        {
+            return fact?.Date is TaldaTor.Shared.KeywordDate;
+        }
+
+        public static string FastRtfToText(string rtf)
+        {
+            return TaldaTor.Shared.Data.RtfFormatInfo.FastRtfToText(rtf);
+        }
+
+        public static bool IsCEFInstalled()
+        {
+            return GetInstalledCEFVersion(GetCEFLocationFolder()) != null;
+        }
+
+        /// <summary>
+        /// The per-user folder the program keeps its own data and logs in.
+        /// </summary>
+        public static string GetAppUserSettingsRootPath()
+        {
+            return FileUtils.FtmApplicationData;
+        }
+
+        /// <summary>
+        /// Opens the tree file in another instance of the program.
+        /// </summary>
+        public static void StartFTMFileInNewProcess(string fileName)
+        {
+            Process.Start(Application.ExecutablePath, "\"" + fileName + "\"");
+        }
+
+        public static string GetComputerName()
+        {
+            return Environment.MachineName;
+        }
+
+        /// <summary>
+        /// Free bytes for the user on the drive that holds the path.
+        /// </summary>
+        public static ulong AvailableDiskSpace(string path)
+        {
+            var root = Path.GetPathRoot(Path.GetFullPath(path));
+            return (ulong)new DriveInfo(root).AvailableFreeSpace;
+        }
+
+        /// <summary>
+        /// Whether a file can be created (and removed) in the folder.
+        /// </summary>
+        public static bool TestFileCreation(string folder)
+        {
+            try
+            {
+                var file = Path.Combine(folder, Guid.NewGuid().ToString("N") + ".tmp");
+                File.WriteAllBytes(file, new byte[0]);
+                File.Delete(file);
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Starts count tasks that each run the action (the action takes its own work from a
+        /// shared queue); the caller waits for them.
+        /// </summary>
+        public static System.Threading.Tasks.Task[] RunParallelTasksWithAction(Action action, int count)
+        {
+            return Enumerable.Range(0, count)
+                .Select(i => System.Threading.Tasks.Task.Factory.StartNew(action, System.Threading.Tasks.TaskCreationOptions.LongRunning))
+                .ToArray();
+        }
+
+        /// <summary>
+        /// True for an absolute web address; one typed without a scheme ("www.example.com") is
+        /// read as http.
+        /// </summary>
+        public static bool IsValidUrl(string text, out Uri uri)
+        {
+            uri = null;
+            text = (text ?? string.Empty).Trim();
+            if (text.Length == 0)
+                return false;
+            if (!Uri.TryCreate(text, UriKind.Absolute, out uri) || uri.IsFile)
+            {
+                if (!Uri.TryCreate("http://" + text, UriKind.Absolute, out uri) || uri.Host.IndexOf('.') < 0)
+                {
+                    uri = null;
+                    return false;
+                }
+            }
+            return uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps || uri.Scheme == Uri.UriSchemeFtp || uri.Scheme == Uri.UriSchemeMailto;
+        }
     }
 }

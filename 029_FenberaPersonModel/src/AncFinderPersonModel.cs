@@ -104,6 +104,11 @@ namespace Fenbera.PersonModel
         Weight = 83,
         Will = 84,
         EntityAttribute = 85,
+        BaptismLds = 86,
+        Endowment = 87,
+        SealedToParents = 88,
+        SealedToSpouse = 89,
+        BiologicalFather = 90,
     }
     /// <summary>
     /// EnumMember values are the short serialized codes; changing them breaks stored data.
@@ -134,7 +139,9 @@ namespace Fenbera.PersonModel
         [EnumMember(Value = "H")]
         Husband = 4,
         [EnumMember(Value = "W")]
-        Wife = 5
+        Wife = 5,
+        BiologicalChild = 6,
+        Spouse = 7
     }
     /// <summary>
     /// Values 1–8 are parent/child modifiers and 9–14 spouse modifiers, as grouped by the regions.

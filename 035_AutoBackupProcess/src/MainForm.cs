@@ -289,7 +289,7 @@ namespace AutoBackupProcess
 				name = name.Substring(0, maxLength);
 			}
 
-			string DestinationFile = string.Format("{0}\\{1}{2}", path, name, ext);
+			string DestinationFile = string.Format("{0}" + Path.DirectorySeparatorChar + "{1}{2}", path, name, ext);
 
 			//We will try to delete file with same name if there is, so we can use the same name
 			if (File.Exists(DestinationFile))
@@ -321,14 +321,14 @@ namespace AutoBackupProcess
 				{
 					appendedNumberCount++;
 
-					DestinationFile = string.Format("{0}\\{1}({2}){3}", path, newName, appendedNumberCount, ext);
+					DestinationFile = string.Format("{0}" + Path.DirectorySeparatorChar + "{1}({2}){3}", path, newName, appendedNumberCount, ext);
 					exist = File.Exists(DestinationFile);
 
 					// The caller's check runs last and only for names not taken on disk; returning
 					// false skips that number too.
 					if (additionalCheckWithoutExt != null && !exist)
 					{
-						exist = !additionalCheckWithoutExt(string.Format("{0}\\{1}({2})", path, newName, appendedNumberCount));
+						exist = !additionalCheckWithoutExt(string.Format("{0}" + Path.DirectorySeparatorChar + "{1}({2})", path, newName, appendedNumberCount));
 					}
 
 				} while (exist);

@@ -1,6 +1,3 @@
-using FTM.GEDCOM.Entity;
-using FTM.GedcomEntity;
-using FTM.Import.FTW.CompoundFile.Reader;
 using FTM.Import.FTW.CompoundFile.Storage;
 using System;
 using System.Drawing;
@@ -76,7 +73,7 @@ namespace FTM.Import.FTW
         [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.ByValArray, SizeConst = 3)]
         public CBtrBranchEntry[] bbeBranchEntry;
         public ushort uEntries;
-        public CBtrBranch(CompoundFile.Storage.FileObject srcfileobj, uint idx)
+        public CBtrBranch(FileObject srcfileobj, uint idx)
         {
             byte[] bytes = new byte[1024];
             // Pages are fixed at 1024 bytes, so page idx starts at byte idx * 1024. For example,
@@ -108,7 +105,7 @@ namespace FTM.Import.FTW
         /// </summary>
         public ushort uEntries;
 
-        public CBtrLeaf(CompoundFile.Storage.FileObject srcfileobj, uint btsBts)
+        public CBtrLeaf(FileObject srcfileobj, uint btsBts)
         {
             byte[] bytes = new byte[1024];
             srcfileobj.Seek(btsBts * 1024, System.IO.SeekOrigin.Begin);

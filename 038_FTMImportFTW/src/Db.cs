@@ -8,9 +8,10 @@ using System.Text;
 
 using FTM.Import.FTW.CompoundFile;
 using FTM.Import.FTW.CompoundFile.Storage;
-using FTM.Import.FTW.CompoundFile.Interop;
 
 namespace FTM.Import.FTW {
+using Interop = TaldaTor.FTM.Import.FTW.CompoundFile.Storage.ComTypes.Interop;
+
 public class Db
 {
 	public uint	ulSpare;	//Just purely for structure alignment
@@ -573,7 +574,7 @@ public class Db
 				return fc;
 			}
 
-			if (FIELDINFO.FieldTable[(int)fc].dbcClass == DBCLASS.dbcIndiv) {
+			if (FIELDINFO.FieldTable[(int)fc].dbcClass == TaldaTor.FTM.Import.FTW.DBCLASS.DBCLASS_IND) {
 				if (fcType == FIELDTYPE.FIELD_DATE) {
 					return fc;
 				}

@@ -111,7 +111,7 @@ namespace FTM.Import.FTW
 
             // Only the first readable file named IND.DB, matched case-insensitively, is written.
             // If none is found, nothing is written.
-            foreach (CompoundFile.Storage.FileObject fileobj in this.m_db.m_isw.foCollection.Values)
+            foreach (FileObject fileobj in this.m_db.m_isw.foCollection.Values)
             {
                 if (fileobj.CanRead && fileobj.FileName.Equals("IND.DB", System.StringComparison.OrdinalIgnoreCase))
                 {

@@ -14,7 +14,6 @@ using System.Xml.Linq;
 using System.Reflection;
 using System.Security.Cryptography;
 using System.ComponentModel;
-using UpdaterAgent;
 using System.Drawing;
 
 #endregion
@@ -571,7 +570,7 @@ namespace FTMUpdater
             }
             
 
-            if (this._totalBytesDownloaded == _totalBytesToDownload)
+            if (_progressInfo.UpdateProgressState != UpdateProgressState.DownloadError && this._totalBytesDownloaded == _totalBytesToDownload)
             {
                 DownloadFinished = true;
                 _progressInfo.UpdateProgressState = UpdateProgressState.ReadyToInstall;
@@ -779,7 +778,7 @@ namespace FTMUpdater
                     _progressInfo = new UpdateProgressInfo();
                     _progressInfo.Serialize(null);
                 }
-                else if (_progressInfo.UpdateInfo.UpdateArchiveType == UpdateArchiveType.Zip)
+                else if (_progressInfo.UpdateInfo.UpdateArchiveType == UpdateArchiveType.ZipAndRunExecutable)
                 {
                     string filepath = Path.Combine(_progressInfo.Directory, _progressInfo.FileName);
                     string installDirectory = Path.GetDirectoryName(filepath);

@@ -1,8 +1,8 @@
 using FTM.Shared;
 using FTM.Shared.Win32;
 using FTMUpdater.Properties;
+using Settings = FTMUpdater.Properties.Settings;
 using Ionic.Zip;
-using TaldaTor.Shared.ApplicationInfo;
 using TaldaTor.Shared.LocationConfiguration;
 using System;
 using System.Diagnostics;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 using FTM.Shared;
 using FTM.Shared.Commands;
-using FTM.Shared.Utils;
+using static FTM.Shared.Utils;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using System.Diagnostics;

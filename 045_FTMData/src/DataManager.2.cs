@@ -10,23 +10,18 @@ namespace FTM.Data
   using System.Linq;
 
   using TaldaTor.Shared;
-  using TaldaTor.Shared.Copernicus;
   using TaldaTor.Shared.Interfaces;
-  using TaldaTor.Shared.LookupLists;
 
   using FTM.Data.DB;
-  using FTM.Data.DB.Filter;
   using FTM.Data.Kinship;
   using FTM.Data.NextDB;
   using FTM.Data.NextDB.ViewHelpers;
-  using FTM.Data.Interfaces;
 
   using FTM.Data.Commands.ColorCoding;
 
   using FTM.Shared;
   using FTM.Shared.Commands;
   using FTM.Shared.Utilities;
-  using FTM.Data.Utils;
   using System.Windows.Forms;
   using FTM.Data.DF.DataObjectProvider;
 

@@ -6,7 +6,6 @@ using TaldaTor.Shared.Interfaces;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Data;
 using FTM.Shared;
-using FTM.Shared.Utility;
 
 namespace FTM.Data
 {

@@ -1,17 +1,13 @@
 using FTM.Data.DB;
-using FTM.Data.Extension;
 using FTM.Data.Kinship;
 using FTM.Data.NextDB;
 using FTM.Data.NextDB.Objects;
 using FTM.Shared;
-using FTM.Shared.Collections;
 using FTM.Shared.Commands;
 using FTM.Shared.Logging;
 using FTM.Data.NextDB.Source;
 using TaldaTor.Shared;
-using TaldaTor.Shared.Collections;
 using TaldaTor.Shared.Interfaces;
-using TaldaTor.Shared.Extension;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -6,7 +6,6 @@ using FTM.Data.NextDB;
 using FTM.Data.NextDB.Managers;
 using FTM.Shared;
 using TaldaTor.Shared;
-using TaldaTor.Shared.BL;
 using TaldaTor.Shared.Interfaces;
 using FactManager = TaldaTor.Shared.FactManager;
 

@@ -2,14 +2,11 @@ using System;
 using System.ComponentModel.Design;
 using FTM.Data.DB;
 using FTM.Data.DF;
-using FTM.Data.DF.SuperSave;
-using FTM.Data.DF.CollectionDeclarations;
 using FTM.Shared;
 using FTM.Data.NextDB.Managers;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using TaldaTor.Shared.Migration;
-using TaldaTor.Shared.Cache;
 
 namespace FTM.Data
 {

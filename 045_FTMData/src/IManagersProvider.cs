@@ -1,7 +1,6 @@
 using FTM.Data.NextDB;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
-using TaldaTor.Shared.PM;
 
 namespace FTM.Data
 {

@@ -3,19 +3,15 @@ using System.Collections.Generic;
 using System.Linq;
 using FTM.Data.DB;
 using FTM.Data.DF;
-using FTM.Data.DF.SuperSave;
 using TaldaTor.Shared.Migration;
 using FTM.Data.NextDB.Managers;
 using FTM.Data.NextDB.Migration;
 using FTM.Shared;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
-using TaldaTor.Shared.Cache;
-using TaldaTor.Shared.FamilyGraph;
-using QuickGraph;
+using QuikGraph;
 using FTM.Data.NextDB;
 using System.Threading.Tasks;
-using FTM.Data.Store.Sqlite;
 
 namespace FTM.Data
 {
@@ -284,7 +280,7 @@ namespace FTM.Data
             if (pl.Name == null)
                 return true;
 
-            return true;
+            return false;
         }
 
         /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace FTM.Data.DB
 {
@@ -25,8 +26,22 @@ namespace FTM.Data.DB
             _newValues = newValues;
         }
 
+        /// <summary>
+        /// Row values keyed by column name, as the record managers report a save: old values
+        /// only for a delete, new values only for an insert, both for an edit.
+        /// </summary>
+        public DataEventArgs(IDbDataObject data, object[] oldValues, object[] newValues,
+            IDictionary<string, object> oldValuesDictionary, IDictionary<string, object> newValuesDictionary)
+            : this(data, oldValues, newValues)
+        {
+            OldValuesDictionary = oldValuesDictionary;
+            NewValuesDictionary = newValuesDictionary;
+        }
+
         public IDbDataObject Data { get { return _data; } }
         public object[] OldValues { get { return _oldValues; } }
         public object[] NewValues { get { return _newValues; } }
+        public IDictionary<string, object> OldValuesDictionary { get; }
+        public IDictionary<string, object> NewValuesDictionary { get; }
     }
 }

@@ -12,7 +12,7 @@ namespace FTM.Data.DB
         /// <summary>
         /// MaxLength is set only for String columns; the other types keep the DataColumn default.
         /// </summary>
-        public DbColumn(string columnName, ColumnType columnType, int size, IndexType index, LoadType load)
+        public DbColumn(string columnName, ColumnType columnType, int size, IndexType index, LoadType load = LoadType.NoDelay)
         {
             ColumnName = columnName;
             this._type = columnType;

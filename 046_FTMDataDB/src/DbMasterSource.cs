@@ -13,7 +13,7 @@ namespace FTM.Data.DB
   /// A master source record. Text setters other than Title store null for empty input, and every
   /// text getter turns null back into an empty string.
   /// </summary>
-  public class DbMasterSource : DbRecord, IDbMasterSource
+  public class DbMasterSource : DbRecord, IDbMasterSource, IDbMediaCounter
 {
     /// <summary>
     /// Indexes into _data. They must follow the column order in TableData. ColumnData maps to the

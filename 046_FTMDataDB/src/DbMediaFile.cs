@@ -437,12 +437,12 @@ namespace FTM.Data.DB
             if (_szThumbnail.Width > 1 && thumbnail.Width != _szThumbnail.Width)
             {
               // we must reread from the media file and compute thumbnail
-              thumbnail = FTM.Shared.ImageUtils.CreateThumbnail(((IDbMediaFile)this).FileName);
+              thumbnail = FTM.Shared.ImageUtils.CreateThumbnail(((IDbMediaFile)this).FileName) as Image;
             }
             else if (_szThumbnail.Height > 1 && thumbnail.Height != _szThumbnail.Height)
             {
               // we must reread from the media file and compute thumbnail
-              thumbnail = FTM.Shared.ImageUtils.CreateThumbnail(((IDbMediaFile)this).FileName);
+              thumbnail = FTM.Shared.ImageUtils.CreateThumbnail(((IDbMediaFile)this).FileName) as Image;
             }
           }
         }
@@ -450,7 +450,7 @@ namespace FTM.Data.DB
         {
           // Any failure while reading or measuring the stored bitmap, such as a damaged image
           // header, falls back to rebuilding the thumbnail from the media file.
-          thumbnail = FTM.Shared.ImageUtils.CreateThumbnail(((IDbMediaFile)this).FileName);
+          thumbnail = FTM.Shared.ImageUtils.CreateThumbnail(((IDbMediaFile)this).FileName) as Image;
         }
 
         // A 1x1 bitmap is the placeholder that the constructors and the setter store for "no

@@ -4,6 +4,7 @@ using System.Text;
 using System.Xml;
 using FTM.Data.DF;
 using FTM.Shared;
+using TaldaTor.Shared.Interfaces;
 
 namespace FTM.Data.DB
 {

@@ -24,7 +24,7 @@ namespace FTM.Data.DB
         /// and a table that adds meta data to describe the fields 
         /// that building it
         /// </summary>
-        internal DbRecord(IFtmDatabase db, object[] data)
+        internal DbRecord(IFtmDatabase db, params object[] data)
         {
             if (data == null)
                 throw new FtmDbException("Null Data parameter");
@@ -148,6 +148,32 @@ namespace FTM.Data.DB
             }
 
             return GetObjDelta(oldData, newData, out delta1, out delta2);
+        }
+
+        /// <summary>
+        /// As above for a save reported with its row values by column index and by column name;
+        /// ignoreColumns gives each ignored column's index and name. The callers' arrays and
+        /// dictionaries are left unchanged.
+        /// </summary>
+        public static bool AreDifferent(object[] oldData, object[] newData, IDictionary<string, object> oldValues,
+            IDictionary<string, object> newValues, IDictionary<int, string> ignoreColumns)
+        {
+            if (oldData != null && newData != null
+                && AreDifferent((object[])oldData.Clone(), (object[])newData.Clone(), new List<int>(ignoreColumns.Keys).ToArray()))
+                return true;
+
+            if (oldValues != null && newValues != null)
+            {
+                foreach (var pair in newValues)
+                {
+                    object oldValue;
+                    if (!ignoreColumns.Values.Contains(pair.Key)
+                        && (!oldValues.TryGetValue(pair.Key, out oldValue) || !Equals(oldValue, pair.Value)))
+                        return true;
+                }
+            }
+
+            return false;
         }
 
         /// <summary>

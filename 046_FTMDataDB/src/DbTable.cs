@@ -16,7 +16,7 @@ namespace FTM.Data.DB
     private IDictionary<string, int> _sortedColumnNames;
     public static byte[] bytes;
 
-    public DbTable(string tableName, string xmlGroup, DbColumn[] columns)
+    public DbTable(string tableName, string xmlGroup, params DbColumn[] columns)
     {
       _tableName = tableName;
       _columns = columns;

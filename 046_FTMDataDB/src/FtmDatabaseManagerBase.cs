@@ -336,7 +336,7 @@ namespace FTM.Data.DB
             {
                 // Only facts whose type id is 1 raise NameFactSaved. Those facts still raise
                 // FactSaved further down as well.
-                if ((int)obj.Data[Fact.Columns.FactTypeID] == 1)
+                if ((int)obj.Data[DbFact.ColumnFactTypeID] == 1)
                 {
                     NameFactSaved(this, args);
                 }
@@ -1128,7 +1128,7 @@ namespace FTM.Data.DB
         IList<IDbSourceLink> IFtmDatabase.GetSourceLinks(IDbSource source)
         {
             KeyValuePair<int, int>[] values = new KeyValuePair<int, int>[] {
-                new KeyValuePair<int, int>(DbSourceLink.Columns.SourceID, source.ID)
+                new KeyValuePair<int, int>(DbSourceLink.ColumnSourceID, source.ID)
             };
             return ((IFtmDatabase)this).GetAll<IDbSourceLink>(DbUtil.SourceLink, values);
         }
@@ -1179,7 +1179,7 @@ namespace FTM.Data.DB
         IList<IDbMediaLink> IFtmDatabase.GetMediaLinks(IDbMediaFile mediaFile)
         {
             return this.GetAll<IDbMediaLink>(DbUtil.MediaLink, new KeyValuePair<int, int>[] {
-                new KeyValuePair<int, int>(DbMediaLink.Columns.FileId, mediaFile.ID) });
+                new KeyValuePair<int, int>(DbMediaLink.ColumnMediaFileID, mediaFile.ID) });
         }
 
         IDbMediaFile IFtmDatabase.GetMediaFile(int id)
@@ -1229,7 +1229,7 @@ namespace FTM.Data.DB
             // returned.
             if (!this.ObjectLinkedToMediaFile(dataObject, mediaFile))
             {
-                var mediaLink = new DbMediaLink((IFtmDatabase)this, ++MaxIds[DbMediaLink.Table.TableName],
+                IDbMediaLink mediaLink = new DbMediaLink((IFtmDatabase)this, ++MaxIds[DbMediaLink.Table.TableName],
                     dataObject.ID, dataObject.Table.LinkTableID, mediaFile.ID);
 
                 // An order of -1 means "keep the link's default file order".
@@ -1319,7 +1319,7 @@ namespace FTM.Data.DB
         IList<IDbTag> IFtmDatabase.GetAllTags(int tableId)
         {
             var values = new KeyValuePair<int, int>[]{
-                new KeyValuePair<int, int>(DbTag.Columns.TableId, tableId)
+                new KeyValuePair<int, int>(DbTag.ColumnTableId, tableId)
             };
 
             return this.GetAll<IDbTag>(DbUtil.Tag, values);
@@ -1351,8 +1351,8 @@ namespace FTM.Data.DB
         IList<IDbFact> IFtmDatabase.GetFacts(IDbDataObject dataObject)
         {
             KeyValuePair<int, int>[] values = new KeyValuePair<int, int>[] {
-                new KeyValuePair<int, int>(Fact.Columns.LinkID, dataObject.ID),
-                new KeyValuePair<int, int>(Fact.Columns.TableID, dataObject.Table.LinkTableID)
+                new KeyValuePair<int, int>(DbFact.ColumnLinkID, dataObject.ID),
+                new KeyValuePair<int, int>(DbFact.ColumnLinkTableID, dataObject.Table.LinkTableID)
             };
 
             return this.GetAll<IDbFact>(DbUtil.Fact, values);
@@ -1371,7 +1371,7 @@ namespace FTM.Data.DB
         IList<IDbFact> IFtmDatabase.GetAllFactsOfType(int factType)
         {
             return this.GetAll<IDbFact>(DbUtil.Fact, new KeyValuePair<int, int>[] {
-                new KeyValuePair<int, int>(Fact.Columns.FactTypeID, factType) });
+                new KeyValuePair<int, int>(DbFact.ColumnFactTypeID, factType) });
         }
 
         bool IFtmDatabase.SetFactPreferred(IDbDataObject dataObject, IDbFact fact)
@@ -1589,7 +1589,7 @@ namespace FTM.Data.DB
         IList<IDbChildRelationship> IFtmDatabase.GetChildRelationships(IDbRelationship relationship)
         {
             KeyValuePair<int, int>[] values = new KeyValuePair<int, int>[] {
-                new KeyValuePair<int, int>(ChildRelationship.Columns.RelationshipID, relationship.ID)
+                new KeyValuePair<int, int>(DbChildRelationship.ColumnRelationshipId, relationship.ID)
             };
 
             return this.GetAll<IDbChildRelationship>(DbUtil.ChildRelationship, values);
@@ -1598,7 +1598,7 @@ namespace FTM.Data.DB
         IList<IDbChildRelationship> IFtmDatabase.GetChildRelationships(IDbPerson person)
         {
             KeyValuePair<int, int>[] values = new KeyValuePair<int, int>[] {
-                new KeyValuePair<int, int>(ChildRelationship.Columns.PersonID, person.ID)
+                new KeyValuePair<int, int>(DbChildRelationship.ColumnPersonId, person.ID)
             };
 
             return this.GetAll<IDbChildRelationship>(DbUtil.ChildRelationship, values);
@@ -1607,8 +1607,8 @@ namespace FTM.Data.DB
         IDbChildRelationship IFtmDatabase.GetPreferredChildRelationship(IDbPerson person)
         {
             KeyValuePair<int, int>[] values = new KeyValuePair<int, int>[] {
-                new KeyValuePair<int, int>(ChildRelationship.Columns.PersonID, person.ID),
-                new KeyValuePair<int, int>(ChildRelationship.Columns.Preferred, 1),
+                new KeyValuePair<int, int>(DbChildRelationship.ColumnPersonId, person.ID),
+                new KeyValuePair<int, int>(DbChildRelationship.ColumnPreferred, 1),
             };
 
             var children = this.GetAll<IDbChildRelationship>(DbUtil.ChildRelationship, values);
@@ -1626,7 +1626,7 @@ namespace FTM.Data.DB
             int childID = childRelationship == null ? 0 : childRelationship.ID;
 
             KeyValuePair<int, int>[] values = new KeyValuePair<int, int>[] {
-                new KeyValuePair<int, int>(ChildRelationship.Columns.PersonID, person.ID)
+                new KeyValuePair<int, int>(DbChildRelationship.ColumnPersonId, person.ID)
             };
 
             var children = this.GetAll<IDbChildRelationship>(DbUtil.ChildRelationship, values);
@@ -1797,7 +1797,7 @@ namespace FTM.Data.DB
             if (!this.ObjectLinkedToSource(dataObject, source))
             {
                 // Pre-increment the cached max so the link id is fresh before Insert.
-                var sourceLink = new DbSourceLink((IFtmDatabase)this, ++MaxIds[DbSourceLink.Table.TableName]);
+                IDbSourceLink sourceLink = new DbSourceLink((IFtmDatabase)this, ++MaxIds[DbSourceLink.Table.TableName]);
                 sourceLink.SourceID = source.ID;
                 sourceLink.LinkId = dataObject.ID;
                 sourceLink.TableId = dataObject.Table.LinkTableID;
@@ -2102,7 +2102,7 @@ namespace FTM.Data.DB
         IList<DbPersonExternal> IFtmDatabase.GetExternalPeople(int providerId)
         {
             return GetAll<DbPersonExternal>(DbUtil.PersonExternal, new KeyValuePair<int, int>[] {
-                new KeyValuePair<int, int>(DbPersonExternal.Columns.ProviderID, providerId) });
+                new KeyValuePair<int, int>(DbPersonExternal.ColumnProviderID, providerId) });
         }
         #endregion
     }

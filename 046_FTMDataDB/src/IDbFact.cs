@@ -6,7 +6,7 @@ namespace FTM.Data.DB
     /// A fact can be attached to a person or a relationship through IDbLinkObject; notes, media and
     /// sources hang off it.
     /// </summary>
-    public interface IDbFact : System.IComparable, IDbDataObject, IDbDataObjectMetaData, IDbLinkObject
+    public interface IDbFact : System.IComparable, IDbDataObject, IDbDataObjectMetaData, IDbLinkObject, IDbMediaCounter, IDbSourceCounter
     {
         bool IsPreferred { get; set; }
         IDbFactType FactType { get; set; }

@@ -7,7 +7,7 @@ namespace FTM.Data.DB
     /// <summary>
     /// Person contract; the vital-event properties are read-only and come from the preferred facts.
     /// </summary>
-    public interface IDbPerson : System.IComparable, IDbDataObject, IDbDataObjectMetaData
+    public interface IDbPerson : System.IComparable, IDbDataObject, IDbDataObjectMetaData, IDbMediaCounter, IDbSourceCounter
     {
         System.Guid Guid { get; }
         bool Private { get; set; }

@@ -1,10 +1,8 @@
 using FTM.Shared;
-using FTM.Shared.Utils;
 using FTM.Shared.Logging;
 using FTM.Data.DB;
 using FTM.Data.NextDB;
 using FTM.Data.DF.Utils;
-using FTM.Data.DF.Info;
 
 namespace FTM.Data.DB.SQLite
 {

@@ -22,7 +22,7 @@ namespace FTM.Data.DB.SQLite
 		{
 			// Journaling and sync are turned off, so writes to this export file are not protected
 			// against a crash.
-			return new SQLiteConnection((new SQLiteConnectionStringBuilder { DataSource = FTM.Data.NextDB.NextDbUtil.PrepareDataSourceFilePath(filename), ForeignKeys = true, JournalMode = SQLiteJournalModeEnum.Off, Pooling = false, Password = FTM.Data.NextDB.NextDbUtil.GetB(7), DateTimeFormat = SQLiteDateFormats.UnixEpoch, SyncMode = SynchronizationModes.Off, CollateSettings = Utils.GetCollateSettingsForConnectionString() }).ConnectionString);
+			return new SQLiteConnection((new SQLiteConnectionStringBuilder { DataSource = FTM.Data.NextDB.NextDbUtil.PrepareDataSourceFilePath(filename), ForeignKeys = true, JournalMode = SQLiteJournalModeEnum.Off, Pooling = false, Password = FTM.Data.NextDB.NextDbUtil.GetB(7), DateTimeFormat = SQLiteDateFormats.UnixEpoch, SyncMode = SynchronizationModes.Off, ["CollateSettings"] = Utils.GetCollateSettingsForConnectionString() }).ConnectionString);
 		}
 
 		#region IDataExportProvider Members

@@ -90,7 +90,7 @@ namespace FTM.Data.DB.SQLite
 			long fixeReferences = 0;
 			try
 			{
-				this.AnalyzeImplementation(storage);
+				fixeReferences = this.AnalyzeImplementation(storage);
 			}
 			catch (SQLiteException ex)
 			{
@@ -102,7 +102,7 @@ namespace FTM.Data.DB.SQLite
 					string fileName = storage.FileName;
 					var cursor = NextDbUtil.GetB(7);
 					if (NextDbUtil.FixFile(fileName, cursor))
-					{ this.AnalyzeImplementation(storage); }
+					{ fixeReferences = this.AnalyzeImplementation(storage); }
 				}
 				else
 				{ throw ex; }

@@ -9,6 +9,7 @@ using FTM.Data.DF.SQLiteImpl;
 using FTM.Data.DF.Utils;
 using FTM.Data.NextDB;
 using FTM.Shared.Logging;
+using DataObjectProvider = FTM.Data.DF.DataObjectProvider;
 
 namespace FTM.Data.DB.SQLite
 {
@@ -99,7 +100,7 @@ namespace FTM.Data.DB.SQLite
                 SQLiteException inner = error.InnerException as SQLiteException;
                 if (inner != null)
                 {
-                    if (inner.ErrorCode == (int)SQLiteErrorCode.NotADatabase)
+                    if (inner.ErrorCode == (int)SQLiteErrorCode.NotADb)
                     {
                         throw new FileFormatException(Properties.Resources.DBErrorInvalidFileFormat, error);
                     }

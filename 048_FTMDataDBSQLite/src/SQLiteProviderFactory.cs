@@ -137,7 +137,7 @@ namespace FTM.Data.DB.SQLite
             {
                 // A NotADatabase error becomes FileFormatException. Every other SQLite error
                 // becomes FtmDbException.
-                if (error.ErrorCode == (int)SQLiteErrorCode.NotADatabase)
+                if (error.ErrorCode == (int)SQLiteErrorCode.NotADb)
                 {
                     throw new FileFormatException(Properties.Resources.DBErrorInvalidFileFormat, error);
                 }
@@ -157,7 +157,7 @@ namespace FTM.Data.DB.SQLite
             sd.Pooling = false;
             sd.JournalMode = SQLiteJournalModeEnum.Memory;
             sd.Password = password;
-            sd.CollateSettings = FTM.Shared.Utils.GetCollateSettingsForConnectionString();
+            sd["CollateSettings"] = FTM.Shared.Utils.GetCollateSettingsForConnectionString();
 
             return new SQLiteConnection(sd.ConnectionString);
         }

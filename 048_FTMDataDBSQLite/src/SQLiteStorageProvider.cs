@@ -66,7 +66,7 @@ namespace FTM.Data.DB.SQLite
                 ForeignKeys = foreignkeys,
                 Password = NextDbUtil.GetB(6), DateTimeKind = DateTimeKind.Utc,
                 DateTimeFormat = SQLiteDateFormats.UnixEpoch,
-                CollateSettings = Utils.GetCollateSettingsForConnectionString()
+                ["CollateSettings"] = Utils.GetCollateSettingsForConnectionString()
             };
 
             return new SQLiteConnection(builder.ConnectionString);

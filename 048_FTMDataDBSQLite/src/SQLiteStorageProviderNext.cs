@@ -172,14 +172,14 @@ namespace FTM.Data.DB.SQLite
                 var exSQLite = ex.InnerException as SQLiteException;
                 if (exSQLite != null)
                 {
-                    if (exSQLite.ErrorCode == (int)SQLiteErrorCode.NotADatabase)
+                    if (exSQLite.ErrorCode == (int)SQLiteErrorCode.NotADb)
                     {
                         throw new FileFormatException(FTM.Data.DB.SQLite.Properties.Resources.DBErrorInvalidFileFormat, ex);
                     }
 
                     // CannotOpen usually means the path cannot be reached, so it is reported as a
                     // missing directory.
-                    if (exSQLite.ErrorCode == (int)SQLiteErrorCode.CannotOpen)
+                    if (exSQLite.ErrorCode == (int)SQLiteErrorCode.CantOpen)
                     {
                         throw new DirectoryNotFoundException(FTM.Data.DB.SQLite.Properties.Resources.DBErrorUnknown, ex);
                     }

@@ -22,7 +22,7 @@ namespace ImportHelper
             this._writer = writer;
             // Only this constructor takes the debug flag. Writers built from a file name log debug
             // lines only if IsDebugMode is set.
-            this._isDebugging = MainForm.IsDebuggingAndStandAlone;
+            this._isDebugging = ImportWorker.IsDebuggingAndStandAlone;
         }
 
         public WriterUtility(String fileName)

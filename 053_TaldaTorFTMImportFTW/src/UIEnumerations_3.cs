@@ -114,6 +114,8 @@ namespace TaldaTor.FTM.Import.FTW
         /// 0xFFFF sits apart from the small values.
         /// </summary>
         FACT_BASE = 0xFFFF,
+        /// <summary>No fact type (FactConst.FACT_NONE).</summary>
+        FACT_NONE = 0xFFFE,
     };
 
 
@@ -528,6 +530,48 @@ namespace TaldaTor.FTM.Import.FTW
         /// <summary>
         /// End marker, not a real code.
         /// </summary>
-        FIELDCODE_LAST
+        FIELDCODE_LAST,
+
+        // Names the fact mapping and the marriage reader use for the same codes.
+        IND_BIRTH_DATE = IND_DATE_0,
+        IND_EVENT_2_DATE = IND_DATE_14,
+        IND_BIRTH_LOCATION = IND_LINE_0,
+        IND_EVENT_2_LOCATION = IND_LINE_14,
+        IND_BIRTH_SOURCE = IND_SOURCE_0,
+        IND_EVENT_2_SOURCE = IND_SOURCE_14,
+        MRG_MARR_DATE = MRG_DATE_0,
+        MRG_MARR_DATE2 = MRG_DATE_2,
+        MRG_MARR_LOCATION = MRG_LINE_0,
+        MRG_MARR_LOCATION2 = MRG_LINE_2,
+        MRG_PLACE_2 = MRG_LINE_2,
+        MRG_MARR_SOURCE = MRG_SOURCE_0,
+        MRG_MARR_SOURCE2 = MRG_SOURCE_2,
+        MRG_LAST_MRG_FC = MRG_LINE_2,
+        // Names the other reader version (038) uses: facts 0-14 and the three marriage facts, by
+        // date ("internal"), line ("external") and source codes.
+        FACT0_DATE = IND_DATE_0,
+        FACT9_DATE = IND_DATE_14,
+        FACT0_LOC = IND_LINE_0,
+        FACT9_LOC = IND_LINE_14,
+        FACT0_CITE = IND_SOURCE_0,
+        FACT9_CITE = IND_SOURCE_14,
+        NEW_INDNAME_DATE = MRG_DATE_0,
+        NEW_INDNAME_DATE1 = MRG_DATE_2,
+        NEW_INDNAME_LOC = MRG_LINE_0,
+        NEW_INDNAME_LOC1 = MRG_LINE_2,
+        NEW_INDNAME_CITE = MRG_SOURCE_0,
+        NEW_INDNAME_CITE1 = MRG_SOURCE_2,
+        IND_FIRST_INTERNAL = IND_DATE_0,
+        IND_LAST_INTERNAL = IND_DATE_14,
+        IND_FIRST_EXTERNAL = IND_LINE_0,
+        IND_LAST_EXTERNAL = IND_LINE_14,
+        IND_FIRST_SRC_EXTERNAL = IND_SOURCE_0,
+        IND_LAST_SRC_EXTERNAL = IND_SOURCE_14,
+        FAM_FIRST_INTERNAL = MRG_DATE_0,
+        FAM_LAST_INTERNAL = MRG_DATE_2,
+        FAM_FIRST_EXTERNAL = MRG_LINE_0,
+        FAM_LAST_EXTERNAL = MRG_LINE_2,
+        FAM_FIRST_SRC_EXTERNAL = MRG_SOURCE_0,
+        FAM_LAST_SRC_EXTERNAL = MRG_SOURCE_2,
     };
 }

@@ -80,6 +80,22 @@ namespace TaldaTor.Shared
             get { return DateModifier.None; }
         }
 
+        /// <summary>
+        /// The modifier kept beside the sort value: -1 for a date before (or about), 1 for a date
+        /// after, else 0.
+        /// </summary>
+        public int SortModifier
+        {
+            get
+            {
+                if ((Modifier & DateModifier.Before) != 0)
+                    return -1;
+                if ((Modifier & DateModifier.After) != 0)
+                    return 1;
+                return 0;
+            }
+        }
+
         public virtual int? Year
         {
             get { return null; }

@@ -20,6 +20,10 @@ namespace TaldaTor.Shared
 
         protected Dictionary<FactTypeID, FactID> _preferred =
             new Dictionary<FactTypeID, FactID>();
+        public FactManager(DelegateCreate createFunc, DelegateDelete deleteFunc)
+            : this(createFunc, deleteFunc, null)
+        {
+        }
         public FactManager(DelegateCreate createFunc, DelegateDelete deleteFunc, Func<int> getCountFunc)
             : base(createFunc, deleteFunc)
         {

@@ -16,6 +16,22 @@ namespace TaldaTor.Shared
 		Exists,
 		DoesNotExist,
 		GreaterThan,
-		LessThan
+		LessThan,
+		/// <summary>
+		/// Names the data providers use for the same operators. A value filter collects the equal
+		/// values and HasValue inverts that set, so NoValue is Equal and HasValue is NotEqual.
+		/// </summary>
+		NoValue = Equal,
+		HasValue = NotEqual,
+		Matches = Contains,
+		DoesNotMatch = DoesNotContain,
+		HasNoText = Blank,
+		IsEmpty = Blank,
+		HasText = NotBlank,
+		IsNotEmpty = NotBlank,
+		AnyText = Exists,
+		NoText = DoesNotExist,
+		DoesNotExists = DoesNotExist,
+		MoreThan = GreaterThan
 	}
 }

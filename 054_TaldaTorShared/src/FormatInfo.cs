@@ -75,6 +75,15 @@ namespace TaldaTor.Shared
             set { _cache = value; }
         }
 
+        /// <summary>
+        /// Empties this formatter's string cache, if it has one.
+        /// </summary>
+        public void FlushCache()
+        {
+            if (_cache != null)
+                _cache.Flush();
+        }
+
         public string DefaultFormat
         {
             get { return defaultFormat; }

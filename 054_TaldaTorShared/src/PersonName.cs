@@ -35,6 +35,14 @@ namespace TaldaTor.Shared
         {
         }
 
+        /// <summary>
+        /// The name stored as text; text without slashes is all given names.
+        /// </summary>
+        public static PersonName Decode(string text)
+        {
+            return new PersonName(text);
+        }
+
         public static void Decode(string text, out string given, out string family, out string suffix)
         {
             text = text ?? string.Empty;
@@ -65,9 +73,20 @@ namespace TaldaTor.Shared
             return given.Length == 0 && family.Length == 0;
         }
 
-        public string GivenName { get { return _given; } }
-        public string FamilyName { get { return _family; } }
-        public string NameSuffix { get { return _suffix; } }
+        /// <summary>
+        /// Each part can be set alone; Text then encodes the parts anew.
+        /// </summary>
+        public string GivenName { get { return _given; } set { _given = value ?? string.Empty; } }
+        public string FamilyName { get { return _family; } set { _family = value ?? string.Empty; } }
+        public string NameSuffix { get { return _suffix; } set { _suffix = value ?? string.Empty; } }
+
+        /// <summary>
+        /// Given names, family name and suffix in reading order.
+        /// </summary>
+        public string FullName
+        {
+            get { return ToString("G"); }
+        }
 
         public string FullNameReversed
         {

@@ -62,6 +62,23 @@ namespace TaldaTor.Shared
         public string Geo2 { get { return _geo2; } }
         public string Geo3 { get { return _geo3; } }
         public string Geo4 { get { return _geo4; } }
+        /// <summary>
+        /// The five levels from country down: country, Geo1 (state), Geo2 (county), Geo3 (city)
+        /// and Geo4 (township). Reading gives a copy; setting replaces all five.
+        /// </summary>
+        public string[] Parts
+        {
+            get { return new[] { _country, _geo1, _geo2, _geo3, _geo4 }; }
+            set
+            {
+                _country = value[0];
+                _geo1 = value[1];
+                _geo2 = value[2];
+                _geo3 = value[3];
+                _geo4 = value[4];
+            }
+        }
+
         public int? Code { get; set; }
         public float? Latitude { get; set; }
         public float? Longitude { get; set; }

@@ -4,7 +4,8 @@ using TaldaTor.Shared.Interfaces;
 namespace TaldaTor.Shared
 {
     /// <summary>
-    /// Formats place names. "G" gives the whole name; "S" gives its first (smallest) part. A name
+    /// Formats place names. "G" gives the whole name; "S" gives its first (smallest) part; "FN"
+    /// gives the whole name without its country. A name
     /// that ends with HomeCountry is written without it.
     /// </summary>
     public class PlaceNameFormatInfo : FormatInfo
@@ -12,6 +13,11 @@ namespace TaldaTor.Shared
         public static readonly PlaceNameFormatInfo Default = FormatInfo.GetDefault<IPlaceName, PlaceNameFormatInfo>();
 
         public const string ShortName = "S";
+
+        /// <summary>
+        /// The whole name without its country.
+        /// </summary>
+        public const string FullName = "FN";
 
         private static string s_homeCountry;
 
@@ -48,6 +54,11 @@ namespace TaldaTor.Shared
                 case ShortName:
                     int comma = text.IndexOf(',');
                     return (comma < 0 ? text : text.Substring(0, comma)).Trim();
+                case FullName:
+                    string country = name.Country;
+                    if (!string.IsNullOrEmpty(country) && text.EndsWith(", " + country, StringComparison.Ordinal))
+                        text = text.Substring(0, text.Length - country.Length - 2);
+                    return text;
                 default:
                     return base.InnerFormat(format, name, formatProvider);
             }

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text;
 using System.Xml.Serialization;
 using System.Xml;
+using System.Xml.Linq;
 using System.IO;
 using TaldaTor.Shared.Interfaces;
 
@@ -232,7 +233,7 @@ namespace TaldaTor.Shared
 			else
 			{
 				var encoded = Date.Encode((Date)fDate);
-				newDate.enc1 = encoded.Value;
+				newDate.enc1 = encoded.GetValueOrDefault();
 				newDate.enc1Specified = encoded.HasValue;
 				var dt = new tDateText();
 				dt.Value = fDate.ToString();

@@ -153,6 +153,24 @@ namespace TaldaTor.Shared
             set;
         }
 
+        /// <summary>
+        /// The date, place and text read straight from the fact, as when it is saved.
+        /// </summary>
+        public IDate Date
+        {
+            get { return _date; }
+        }
+
+        public IPlace Place
+        {
+            get { return _place; }
+        }
+
+        public string Text
+        {
+            get { return _text.Text; }
+        }
+
         #region IText Members
 
         string IText.Text

@@ -15,25 +15,25 @@ using WindowInteropHelper = System.Windows.Interop.WindowInteropHelper;
 
 namespace FTM.Sync
 {
-    // SMKWeatherChecker implements the FTM.Shared.IWeatherChecker interface for using in the SMK.Sync classes
-    public class SMKWeatherChecker : IWeatherChecker
+    // JALTALORWeatherChecker implements the FTM.Shared.IWeatherChecker interface for using in the SMK.Sync classes
+    public class JALTALORWeatherChecker : IWeatherChecker
     {
         /// <summary>
-        /// Lazy singleton. Until InitSMKWeatherChecker sets the work item, there is no notify
+        /// Lazy singleton. Until InitJALTALORWeatherChecker sets the work item, there is no notify
         /// manager, no status is fetched, and CanContinueSync returns true.
         /// </summary>
-        private static Lazy<SMKWeatherChecker> _instance = new Lazy<SMKWeatherChecker>(() => new SMKWeatherChecker());
+        private static Lazy<JALTALORWeatherChecker> _instance = new Lazy<JALTALORWeatherChecker>(() => new JALTALORWeatherChecker());
 
         private WorkItem _workItem;
 
-        public static void InitSMKWeatherChecker(WorkItem workItem)
+        public static void InitJALTALORWeatherChecker(WorkItem workItem)
         {
             Instance.SetWorkItem(workItem);
         }
 
-        public static SMKWeatherChecker Instance => _instance.Value;
+        public static JALTALORWeatherChecker Instance => _instance.Value;
 
-        private SMKWeatherChecker()
+        private JALTALORWeatherChecker()
         {
         }
 

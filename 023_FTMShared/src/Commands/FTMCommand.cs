@@ -91,6 +91,12 @@ namespace FTM.Shared.Commands
             GlobalRefresh_RefreshTypeMedia = 2 + 4,
             ColorCodingRefresh = 8,
             AllEvents = PersonSelected + GlobalRefresh,
+            // The names other parts use for the same bits.
+            NoEvent = None,
+            ActiveDataObjectChanged = PersonSelected,
+            DataObjectListChanged = GlobalRefresh,
+            GlobalNotification = GlobalRefresh,
+            ColorCodingResfresh = ColorCodingRefresh,
         }
 
         public event EventHandler<EventArgs<FTMCommand>> Executed;

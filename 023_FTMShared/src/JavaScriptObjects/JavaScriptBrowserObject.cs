@@ -110,6 +110,6 @@ namespace FTM.Shared.JavaScriptObjects
 		/// so a missing member, mismatched arguments or a null provider throws
 		/// RuntimeBinderException back to the calling script.
 		/// </summary>
-		public object ScriptProvider { get; set; }
+		public dynamic ScriptProvider { get; set; }
 	}
 }

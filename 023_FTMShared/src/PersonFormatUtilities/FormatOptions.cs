@@ -5,6 +5,7 @@ namespace FTM.Shared.PersonFormatUtilities {
    /// </summary>
    public enum FormatOptions {
       Default = 0x0,
+      None = Default,
       Pronoun = 0x1,
       IsForChild = 0x2,
       AddParentage = 0x10,

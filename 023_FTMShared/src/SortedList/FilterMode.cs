@@ -13,6 +13,12 @@ namespace FTM.Shared.SortedList
       /// Include is 0, so it is the value of an unset FilterMode.
       /// </summary>
       Include,
-      Exclude
+      Exclude,
+      /// <summary>
+      /// The names the data-object providers use: only the filtered IDs (Include), or the
+      /// unfiltered rows, those not in the filter (Exclude).
+      /// </summary>
+      IncludeFilteredIDs = Include,
+      UnfilteredFirst = Exclude
    }
 }

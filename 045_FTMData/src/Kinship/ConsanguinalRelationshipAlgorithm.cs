@@ -1,19 +1,19 @@
 using System;
 using System.Collections.Generic;
-using QuickGraph;
-using QuickGraph.Algorithms;
-using QuickGraph.Algorithms.ShortestPath;
-using QuickGraph.Algorithms.Observers;
-using QuickGraph.Algorithms.Search;
-using QuickGraph.Algorithms.Services;
-using QuickGraph.Collections;
+using QuikGraph;
+using QuikGraph.Algorithms;
+using QuikGraph.Algorithms.ShortestPath;
+using QuikGraph.Algorithms.Observers;
+using QuikGraph.Algorithms.Search;
+using QuikGraph.Algorithms.Services;
+using QuikGraph.Collections;
 
 namespace FTM.Data.Kinship
 {
 	/** <summary>An algorithm to compute shortest path in a undirected graph.</summary>
     */
 	[Serializable]
-	internal class ConsanguinalRelationshipAlgorithm : ShortestPathAlgorithmBase<KinshipVertex, KinshipEdge, IVertexListGraph<KinshipVertex, KinshipEdge>>, IVertexColorizerAlgorithm<KinshipVertex, KinshipEdge>
+	internal class ConsanguinalRelationshipAlgorithm : ShortestPathAlgorithmBase<KinshipVertex, KinshipEdge, IVertexListGraph<KinshipVertex, KinshipEdge>>, IVertexColorizerAlgorithm<KinshipVertex>
 	{
 		/// <summary>
 		/// Ordered by each vertex's entry in Distances, so the search always takes the nearest
@@ -38,7 +38,7 @@ namespace FTM.Data.Kinship
 			IAlgorithmComponent host,
 			IVertexListGraph<KinshipVertex, KinshipEdge> visitedGraph,
 			bool chooseClosest)
-			: base(host, visitedGraph, e => 1, ShortestDistanceRelaxer.Instance)
+			: base(host, visitedGraph, e => 1, DistanceRelaxers.ShortestDistance)
 		{
 			this.chooseClosest = chooseClosest;
 		}
@@ -47,12 +47,12 @@ namespace FTM.Data.Kinship
 
 		public IDictionary<KinshipVertex, KinshipEdge> VertexPredecessors
 		{
-			get { return this.observer.VertexPredecessors; }
+			get { return this.observer.VerticesPredecessors; }
 		}
 
 		private void ComputeFromRoot(KinshipVertex rooKinshipVertex)
 		{
-			this.VertexColors[rooKinshipVertex] = GraphColor.Gray;
+			this.VerticesColors[rooKinshipVertex] = GraphColor.Gray;
 			this.Distances[rooKinshipVertex] = 0;
 
 			this.ComputeNoInit(rooKinshipVertex);
@@ -62,28 +62,29 @@ namespace FTM.Data.Kinship
 		{
 			BreadthFirstSearchAlgorithm<KinshipVertex, KinshipEdge> bfs =
 				 null;
+			IDisposable attached = null;
 			try
 			{
 				// The predecessor record must be live during the search, because the road-block
 				// check walks it back.
-				this.observer.Attach(this);
+				attached = this.observer.Attach(this);
 
 				// The search shares this object's colour map and distance queue, so a vertex
 				// painted Black here is treated as already finished.
-				bfs = new BreadthFirstSearchAlgorithm<KinshipVertex, KinshipEdge>(this, this.VisitedGraph, this.vertexQueue, this.VertexColors);
+				bfs = new BreadthFirstSearchAlgorithm<KinshipVertex, KinshipEdge>(this, this.VisitedGraph, this.vertexQueue, this.VerticesColors);
 				bfs.DiscoverVertex += this.DiscoverVertex;
 				bfs.ExamineEdge += InternalExamineEdge;
 				bfs.TreeEdge += InternalTreeEdge;
 				bfs.GrayTarget += InternalGrayTarget;
 
-				bfs.Visit(s);
+				bfs.Compute(s);
 			}
 			finally
 			{
 				// Only unhook if the search was built; the constructor may have thrown first.
 				if (bfs != null)
 				{
-					observer.Detach(this);
+					attached.Dispose();
 					bfs.DiscoverVertex -= this.DiscoverVertex;
 					bfs.ExamineEdge -= InternalExamineEdge;
 					bfs.TreeEdge -= InternalTreeEdge;
@@ -101,7 +102,7 @@ namespace FTM.Data.Kinship
 			double inf = this.DistanceRelaxer.InitialDistance;
 			foreach (KinshipVertex v in this.VisitedGraph.Vertices)
 			{
-				this.VertexColors.Add(v, GraphColor.White);
+				this.VerticesColors.Add(v, GraphColor.White);
 				this.Distances.Add(v, inf);
 			}
 			this.vertexQueue = new FibonacciQueue<KinshipVertex, double>(DistancesIndexGetter());
@@ -119,7 +120,7 @@ namespace FTM.Data.Kinship
 			if (this.TryGetRootVertex(out root))
 				ComputeFromRoot(root);
 			else foreach (KinshipVertex v in this.VisitedGraph.Vertices)
-					if (this.VertexColors[v] == GraphColor.White)
+					if (this.VerticesColors[v] == GraphColor.White)
 						ComputeFromRoot(v);
 		}
 
@@ -134,7 +135,7 @@ namespace FTM.Data.Kinship
 				// the path it was set for.
 				if (roadBlocks.ContainsKey(edge.Target))
 				{
-					this.VertexColors[edge.Target] = roadBlocks[edge.Target];
+					this.VerticesColors[edge.Target] = roadBlocks[edge.Target];
 					roadBlocks.Remove(edge.Target);
 				}
 
@@ -159,15 +160,15 @@ namespace FTM.Data.Kinship
 
 					prev_char = current_edge.Tag;
 					// The root has no predecessor, so the walk ends there.
-					current_edge = observer.VertexPredecessors.ContainsKey(current_edge.Source) ? observer.VertexPredecessors[current_edge.Source] : null;
+					current_edge = observer.VerticesPredecessors.ContainsKey(current_edge.Source) ? observer.VerticesPredecessors[current_edge.Source] : null;
 				} while (current_edge != null);
 
 				// Block if two back-to-back E steps occur more than once, or if a C step comes
 				// before a P step on the path.
 				if (consecutive_Children > 1 || ( parent_edge && directed_child_edge ))
 				{
-					roadBlocks.Add(edge.Target, this.VertexColors[edge.Target]);
-					this.VertexColors[edge.Target] = GraphColor.Black;
+					roadBlocks.Add(edge.Target, this.VerticesColors[edge.Target]);
+					this.VerticesColors[edge.Target] = GraphColor.Black;
 				}
 			}
 		}

@@ -1,4 +1,3 @@
-using FTM.Data.FtmModel;
 using TaldaTor.Shared.Interfaces;
 
 namespace FTM.Data.Kinship

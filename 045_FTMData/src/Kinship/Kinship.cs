@@ -6,7 +6,7 @@ using FTM.Data;
 using FTM.Data.Kinship;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
-using QuickGraph;
+using QuikGraph;
 
 namespace FTM.Data.Kinship
 {

@@ -3,10 +3,11 @@ using System.Diagnostics;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using QuickGraph;
-using QuickGraph.Algorithms.Search;
-using QuickGraph.Algorithms.ShortestPath;
-using QuickGraph.Algorithms.Observers;
+using QuikGraph;
+using QuikGraph.Algorithms.Search;
+using QuikGraph.Algorithms.ShortestPath;
+using QuikGraph.Algorithms.Observers;
+using QuikGraph.Algorithms.RankedShortestPath;
 using System.Collections.Concurrent;
 using TaldaTor.Shared.Interfaces;
 using TaldaTor.Shared;
@@ -698,8 +699,8 @@ namespace FTM.Data.Kinship
             if (kinship._ego == kinship._other) return null;
 
             var vep = GetKinshipPath(kinship, false);
-            var vTarget = kinship.Ego;
-            var vSource = kinship.Other;
+            var vTarget = ((IKinship)kinship).Ego;
+            var vSource = ((IKinship)kinship).Other;
             // n1 counts leading parent steps up from ego and n2 counts trailing child steps down
             // to the other person. Example: first cousins are P,P,C,C, so n1=2, n2=2, apex is the
             // grandparent, canon 2 and civil 4.
@@ -769,7 +770,7 @@ namespace FTM.Data.Kinship
         internal object GetKinshipPivot(Kinship kinship)
         {
             var path = GetKinshipPath(kinship, false);
-            var pivot = kinship.Ego;
+            var pivot = ((IKinship)kinship).Ego;
             for (var i = 0; i < path.Length; i++)
             {
                 if (Kinship.UnGenderize(path[i].Role) == "C")
@@ -827,11 +828,11 @@ namespace FTM.Data.Kinship
             {
                 if (e.Tag == 'P')
                 {
-                    dfs.VertexColors[e.Target] = GraphColor.Black;
+                    dfs.VerticesColors[e.Target] = GraphColor.Black;
                 } 
                 else if (!includeAffines && e.Source is RelationshipVertex && e.Tag == 'E')
                     {
-                    dfs.VertexColors[e.Target] = GraphColor.Black;
+                    dfs.VerticesColors[e.Target] = GraphColor.Black;
                 }
             };
             EdgeAction<KinshipVertex, KinshipEdge> fTreeEdge = e =>
@@ -878,11 +879,11 @@ namespace FTM.Data.Kinship
             {
                 if (e.Tag == 'C')
                 {
-                    dfs.VertexColors[e.Target] = GraphColor.Black;
+                    dfs.VerticesColors[e.Target] = GraphColor.Black;
                 }
                 else if (!includeAffines && e.Source is PersonVertex && e.Tag == 'E')
                     {
-                    dfs.VertexColors[e.Target] = GraphColor.Black;
+                    dfs.VerticesColors[e.Target] = GraphColor.Black;
                 }
             };
             dfs.TreeEdge += e =>
@@ -967,14 +968,14 @@ namespace FTM.Data.Kinship
 
             var dfs = new DepthFirstSearchAlgorithm<KinshipVertex, KinshipEdge>(graph);
             var pre = new VertexPredecessorPathRecorderObserver<KinshipVertex, KinshipEdge>();
-            pre.Attach(dfs);
+            var preAttached = pre.Attach(dfs);
             dfs.BackEdge += e =>
             {
-                if (!pre.VertexPredecessors.ContainsKey(e.Target))
+                if (!pre.VerticesPredecessors.ContainsKey(e.Target))
                 {
-                    pre.VertexPredecessors.Add(e.Target, e);
+                    pre.VerticesPredecessors.Add(e.Target, e);
                 }
-                pre.VertexPredecessors.TryGetPath(e.Target, out var path);
+                pre.VerticesPredecessors.TryGetPath(e.Target, out var path);
                 cycles.Add(new Kinship(_data, e.Target, e.Target, path));
 
 
@@ -989,7 +990,7 @@ namespace FTM.Data.Kinship
             }
             finally
             {
-                pre.Detach(dfs);
+                preAttached.Dispose();
             }
 
             return cycles.ToArray();
@@ -1039,11 +1040,11 @@ namespace FTM.Data.Kinship
             // Shortest-path search over a DAG with the critical (longest) relaxer, so the
             // distances are the longest hop counts. A cycle in the filtered graph makes the
             // topological sort throw, and that is rethrown.
-            var ex = new DagShortestPathAlgorithm<KinshipVertex, KinshipEdge>(dag, e => 1, CriticalDistanceRelaxer.Instance);
+            var ex = new DagShortestPathAlgorithm<KinshipVertex, KinshipEdge>(dag, e => 1, QuikGraph.Algorithms.DistanceRelaxers.CriticalDistance);
             var vpr = new VertexPredecessorRecorderObserver<KinshipVertex, KinshipEdge>();
             var vdr = new VertexDistanceRecorderObserver<KinshipVertex, KinshipEdge>(e => 1);
-            vdr.Attach(ex);
-            vpr.Attach(ex);
+            var vdrAttached = vdr.Attach(ex);
+            var vprAttached = vpr.Attach(ex);
             try
             {
                 ex.Compute(ego);
@@ -1051,7 +1052,7 @@ namespace FTM.Data.Kinship
                 if (vFurthest != null)
                 {
                     IEnumerable<KinshipEdge> path;
-                    vpr.VertexPredecessors.TryGetPath(vFurthest, out path);
+                    vpr.VerticesPredecessors.TryGetPath(vFurthest, out path);
                     return new Kinship(_data, ego, vFurthest, path);
                 }
                 return null;
@@ -1061,8 +1062,8 @@ namespace FTM.Data.Kinship
             }
             finally
             {
-                vdr.Detach(ex);
-                vpr.Detach(ex);
+                vdrAttached.Dispose();
+                vprAttached.Dispose();
             }
         }
 
@@ -1112,7 +1113,7 @@ namespace FTM.Data.Kinship
         private void ReportKinship(Kinship k)
         {
             Trace.WriteLine("KINSHIP:");
-            Trace.WriteLine(string.Format("  Ego: {0}\n  Target: {1}\n  Kinship: {2} ({3})", k._ego.Data, k._other.Data, k, k.Role));
+            Trace.WriteLine(string.Format("  Ego: {0}\n  Target: {1}\n  Kinship: {2} ({3})", k._ego.Data, k._other.Data, k, ((IKinship)k).Role));
             var path = GetKinshipPath(k, true);
             for (int i = 0; i < path.Length; i++)
             {

@@ -1,5 +1,4 @@
 using System;
-using FTM.Data.CompareSortValues;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 

@@ -183,11 +183,10 @@ namespace FTM.Data.DF.SQLiteImpl
             }
             try
             {
-                // Native wait on the event handle; the expected interruption here is
-                // ThreadAbortException, which marks this entry so a later run skips it.
-                WaitForSingleObject(
-                    toExecuteEvent.SafeWaitHandle,
-                    Int32.MaxValue);
+                // Wait on the event (kernel32's wait can't take the runtime's handle under Mono); the
+                // expected interruption here is ThreadAbortException, which marks this entry so a later
+                // run skips it.
+                toExecuteEvent.WaitOne(Int32.MaxValue);
             }
             catch (ThreadAbortException)
             {
@@ -369,7 +368,7 @@ namespace FTM.Data.DF.SQLiteImpl
                 DateTimeFormat = SQLiteDateFormats.UnixEpoch,
                 FailIfMissing = !createNewIfAbsend,
                 ReadOnly = readOnly,
-                CollateSettings = FTM.Shared.Utils.GetCollateSettingsForConnectionString()
+                ["CollateSettings"] = FTM.Shared.Utils.GetCollateSettingsForConnectionString()
             }.ConnectionString;
         }
         #endregion GetConnectionString

@@ -13,7 +13,7 @@ using FTM.Shared.Logging;
 
 namespace FTM.Data.DF.SQLiteImpl
 {
-	public class SQLiteDatabaseManager:ISQLiteDatabaseManager, ISyncDbLogHelper
+	public class SQLiteDatabaseManager:ISQLiteDatabaseManager, ISyncDbLogHelper, IDatabaseManager
 	{
 		private readonly bool _isReadOnly;
 		private const int cDatabaseVersion = 20170913;

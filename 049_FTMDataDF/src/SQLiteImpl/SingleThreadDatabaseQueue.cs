@@ -9,7 +9,7 @@ using FTM.Shared.Logging;
 namespace FTM.Data.DF.SQLiteImpl
 {
         // Класс DQ (DatabaseQueue) для SQLite, работающий в вызывающем потоке
-    internal class SingleThreadDatabaseQueue : ISQLiteDatabaseQueue
+    internal class SingleThreadDatabaseQueue : ISQLiteDatabaseQueue, ISQLiteCommandCacheManager
     {
         #region Fields
 

@@ -14,7 +14,7 @@ namespace FTM.Data.DF.SQLiteImpl
     /// DQ (DatabaseQueue, 1-я версия)
     /// </summary>
     #region DQ
-    internal class ThreadDatabaseQueue : ISQLiteDatabaseQueue
+    internal class ThreadDatabaseQueue : ISQLiteDatabaseQueue, ISQLiteCommandCacheManager
     {
         #region Private Fields
 
@@ -224,7 +224,7 @@ namespace FTM.Data.DF.SQLiteImpl
             {
                 // Waits effectively without a timeout. If the worker has stopped, because the
                 // queue was disposed, this call never returns.
-                DatabaseQueue.WaitForSingleObject(toExecuteEvent.SafeWaitHandle, int.MaxValue);
+                toExecuteEvent.WaitOne(int.MaxValue);
                 FreeEvent(ref toExecuteEvent);
             }
 

@@ -50,6 +50,7 @@ namespace TaldaTor.Shared.Interfaces
 		public const int UNION_SEPARATION          = Separation;
 		public const int WILL                      = Will;
 		public const int PERSON_TITLE              = Title;
+		public const int AlsoKnownAs               = AKA;
 		public const int PERSON_GENDER             = Sex;
 		public const int PERSON_ADDRESS            = Address;
 		public const int PERSON_EMAIL              = Email;

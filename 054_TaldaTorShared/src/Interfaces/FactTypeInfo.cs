@@ -24,6 +24,14 @@ namespace TaldaTor.Shared.Interfaces
 		Private		= 0x00010000,
 
 		/// <summary>
+		/// Date is the name for HasDate; Builtin marks a type the program defines itself (not
+		/// Custom) and Event a type that happens at a time rather than describes a person.
+		/// </summary>
+		Date		= HasDate,
+		Builtin		= 0x00020000,
+		Event		= 0x00040000,
+
+		/// <summary>
 		/// Every flag except the two other owner kinds. For example, AllPerson keeps Person and
 		/// every Has flag but clears Union and Place.
 		/// </summary>

@@ -1,10 +1,10 @@
 namespace TaldaTor.Shared.Interfaces
 {
     /// <summary>
-    /// Anything that refers to a master source.
+    /// Anything that refers to a master source (a citation or a reference to one); each names
+    /// its own Master.
     /// </summary>
     public interface IMasterSourceContainer
     {
-        IMasterSource Master { get; set; }
     }
 }

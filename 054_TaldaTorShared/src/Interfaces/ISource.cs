@@ -16,6 +16,14 @@ namespace TaldaTor.Shared.Interfaces
 
         string Title { get; set; }
 
+        string Author { get; set; }
+
+        string PublisherName { get; set; }
+
+        string PublisherLocation { get; set; }
+
+        string PublishDate { get; set; }
+
         string CallNumber { get; set; }
 
         string Comments { get; set; }

@@ -6,7 +6,7 @@ namespace TaldaTor.Shared.Data
 	/// <summary>
 	/// Summary description for Fact.
 	/// </summary>
-	public class Fact : IFact
+	public class Fact : IFact, IMediaContainer, INoteContainer
 	{
 		#region Class Members
 
@@ -58,7 +58,7 @@ namespace TaldaTor.Shared.Data
         /// <summary>
         /// Gets the date associated with the life event.
         /// </summary>
-		public IDate Date							{ get { return _date; } set { _date = (Data.Date)value; Formatter.FlushCache(); } }
+		public IDate Date							{ get { return _date; } set { _date = (Shared.Date)value; Formatter.FlushCache(); } }
         /// <summary>
         /// Gets the place associated with the life event.
         /// </summary>

@@ -7,7 +7,7 @@ namespace TaldaTor.Shared.Data
 	/// <summary>
 	/// Copies the note data's values at construction; later edits change only this object.
 	/// </summary>
-	public class Note : INote
+	public class Note : INote, IOwned
 	{
 		private object _owner;
 		private NoteID _id;

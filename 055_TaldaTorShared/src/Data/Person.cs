@@ -5,7 +5,7 @@ using TaldaTor.Shared.Interfaces;
 
 namespace TaldaTor.Shared.Data
 {
-	public class Person : IPerson
+	public class Person : IPerson, IPersonName, INoteContainer, IMediaContainer, ICitationContainer
 	{
 		/// <summary>
 		/// This field is public and can be changed from outside after construction.

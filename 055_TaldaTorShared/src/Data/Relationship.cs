@@ -4,7 +4,7 @@ using TaldaTor.Shared.Interfaces;
 
 namespace TaldaTor.Shared.Data
 {
-    public class Relationship : IRelationship
+    public class Relationship : IRelationship, INoteContainer, ICitationContainer, IMediaContainer
     {
         private IPerson _primary;
         private IPerson _secondary;

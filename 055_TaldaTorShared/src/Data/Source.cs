@@ -4,7 +4,7 @@ using TaldaTor.Shared.Interfaces;
 
 namespace TaldaTor.Shared.Data
 {
-    public class Source : IMasterSource, ITemplatized
+    public class Source : IMasterSource, ITemplatized, ISource, IMediaContainer
     {
         TemplatizedSourceData _data;
         Repository _repository;

@@ -210,7 +210,7 @@ namespace TaldaTor.Shared.Data
 			/// <summary>
 			/// Created on first access, so this getter never returns null.
 			/// </summary>
-			MediaManager IMediaContainer.Media
+			public MediaManager Media
 			{
 				get
 				{
@@ -259,7 +259,7 @@ namespace TaldaTor.Shared.Data
 			/// <summary>
 			/// Created on first access, so this getter never returns null.
 			/// </summary>
-			NoteManager INoteContainer.Notes
+			public NoteManager Notes
 			{
 				get
 				{
@@ -275,43 +275,43 @@ namespace TaldaTor.Shared.Data
 
 			#region IEvidence Members
 
-			Int32 IEvidence.Score
+			public Int32 Score
 			{
 				get { return _data.Score; }
 				set { _data.Score = value; }
 			}
 
-			Boolean IEvidence.Calculated
+			public Boolean Calculated
 			{
 				get { return _data.Calculated; }
 				set { _data.Calculated = value; }
 			}
 
-			String IEvidence.Justification
+			public String Justification
 			{
 				get { return _data.Justification; }
 				set { _data.Justification = value; }
 			}
 
-			System.Nullable<Boolean> IEvidence.Original
+			public System.Nullable<Boolean> Original
 			{
 				get { return _data.Original; }
 				set { _data.Original = value; }
 			}
 
-			System.Nullable<Boolean> IEvidence.Clear
+			public System.Nullable<Boolean> Clear
 			{
 				get { return _data.Clear; }
 				set { _data.Clear = value; }
 			}
 
-			System.Nullable<Boolean> IEvidence.Primary
+			public System.Nullable<Boolean> Primary
 			{
 				get { return _data.Primary; }
 				set { _data.Primary = value; }
 			}
 
-			System.Nullable<Boolean> IEvidence.Direct
+			public System.Nullable<Boolean> Direct
 			{
 				get { return _data.Direct; }
 				set { _data.Direct = value; }

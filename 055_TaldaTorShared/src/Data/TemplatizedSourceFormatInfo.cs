@@ -217,6 +217,38 @@ namespace TaldaTor.Shared.Data
         }
       }
 
+      string ISource.Author
+      {
+        get => string.Empty;
+        set
+        {
+        }
+      }
+
+      string ISource.PublisherName
+      {
+        get => string.Empty;
+        set
+        {
+        }
+      }
+
+      string ISource.PublisherLocation
+      {
+        get => string.Empty;
+        set
+        {
+        }
+      }
+
+      string ISource.PublishDate
+      {
+        get => string.Empty;
+        set
+        {
+        }
+      }
+
       string ISource.CallNumber
       {
         get => string.Empty;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Augmentation.Basic.Interfaces;
 
 namespace TaldaTor.Shared.Translators
 {

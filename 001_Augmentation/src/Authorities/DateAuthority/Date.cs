@@ -94,6 +94,8 @@ namespace Augmentation.Authorities.DateAuthority
 		public const sbyte UnknownDay=0;
 		public const sbyte UnknownMonth=0;
 		public const short UnknownYear=-32768;
+		// The name the date parser uses for an unknown year.
+		public const short NoYear=UnknownYear;
 		//Regex groups that are used
 		public const string YearGroup="year";
 		public const string MonthGroup="month";

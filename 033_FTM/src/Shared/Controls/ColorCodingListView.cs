@@ -13,7 +13,7 @@ namespace FTM.Shared.Controls
     /// with three dots when not all of them fit.
     /// </summary>
     [System.ComponentModel.ToolboxItem(false)]
-    public class ColorCodingListView : ThemedListView
+    public partial class ColorCodingListView : ThemedListView
     {
         public virtual int NameColumnIndex
         {

@@ -17,7 +17,7 @@ namespace FTM.Shared.Controls
         private bool _readyForFill = false;
         private int _fillBeginPos = 0;
         private string _fillBegin = null;
-        private FastFillMode _fillMode = FastFillMode.FillWord;
+        private FastFillMode _fillMode = FastFillMode.AfterFirstWord;
         private bool _hasSpace = false;
         private Keys _keyData = Keys.None;
         private bool _charValid = false;

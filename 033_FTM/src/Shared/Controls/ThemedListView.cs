@@ -8,7 +8,7 @@ namespace FTM.Shared.Controls
     /// Extends standard ListView functionality to support easier custom drawing and theme colours
     /// </summary>
     [ToolboxItem(false)]
-    public class ThemedListView : System.Windows.Forms.ListView
+    public partial class ThemedListView : System.Windows.Forms.ListView
     {
         /// <summary>
         /// The requested value only; UseThemedColor also requires ColorScheme to be 0.

@@ -63,7 +63,7 @@ namespace FTM.Reports {
 
             var addResult = layout.TryAddWithAvailableHeight(_availableHeight, forceLayout, out var height,
                                                              out var deltaY, out var range);
-            if(addResult == SerializableRenderer.AddResult.DidntFit) {
+            if(addResult == SerializableRenderer.AddResult.CanNotFit) {
                 if (forceLayout) {
                     // A forced item is reported as a full fit even though it exceeds the space.
                     addResult = SerializableRenderer.AddResult.CompletelyFit;

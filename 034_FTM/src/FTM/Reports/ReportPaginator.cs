@@ -199,10 +199,10 @@ namespace FTM.Reports
 
 				ItemsPool pool = new ItemsPool(
 						src: src,
-						pActionLayoutItem: this.LayoutItem,
-						pActionLayoutItemId: (id, ctx, tok) => this.PaginateItemLayout(src, id, ctx, tok),
-						pActionFinalizeItemLayout: (s, ctx, tok) => this.PaginationComplete(s, ctx, tok),
-						pLoadResources: src.LoadResources
+						layoutCB: this.LayoutItem,
+						paginateCB: (id, ctx, tok) => this.PaginateItemLayout(src, id, ctx, tok),
+						paginationCompleteCB: (s, ctx, tok) => this.PaginationComplete(s, ctx, tok),
+						resourceCreator: src.LoadResources
 						);
 
 				await pool.StartProcessing(
@@ -352,7 +352,7 @@ namespace FTM.Reports
 					ReportItemLayout.ParseLayout(_pagePlaceholder.ContentWidth, el, header);
 					header.PrepareForAdd();
 
-					if (_currentPage.TryAddLayout(header) == SerializableRenderer.AddResult.NotFit)
+					if (_currentPage.TryAddLayout(header) == SerializableRenderer.AddResult.CanNotFit)
 					{
 						//no sense to add without header
 						PushCurrentPage(src, token);
@@ -361,7 +361,7 @@ namespace FTM.Reports
 				}
 
 				var tryAdd = _currentPage.TryAddLayout(sr);
-				if (tryAdd == SerializableRenderer.AddResult.NotFit)
+				if (tryAdd == SerializableRenderer.AddResult.CanNotFit)
 				{
 					PushCurrentPage(src, token);
 				}
@@ -407,7 +407,7 @@ namespace FTM.Reports
 
 			if (_currentPage != null)
 			{
-				nextPage.ConsumeTailItems(src: _currentPage);
+				nextPage.ConsumeTailItems(prevPage: _currentPage);
 				_currentPage.DeleteLastSeparators();
 			}
 			_currentPage = nextPage;

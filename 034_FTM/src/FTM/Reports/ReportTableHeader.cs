@@ -1,5 +1,6 @@
 using FTM.Shared;
 using FTM.Themes;
+using PersonFormatUtilities = FTM.Shared.PersonFormatUtilities;
 
 namespace FTM.Reports {
     /// <summary>

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Media;
 using FTM.Shared.PersonFormatUtilities;
 using FTM.BaseWPF;
-using FTM.Shared.UsableUtilities;
 using System.Collections.Concurrent;
 using FTM.Reports.Interfaces;
 

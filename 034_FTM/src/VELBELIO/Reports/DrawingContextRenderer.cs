@@ -1,17 +1,17 @@
 using System.Linq;
 using System.Windows;
 using System.Windows.Media;
-using VELBELIO.Charting.Shared.Drawing;
-using VELBELIO.Reports.Interfaces;
-using FormatExtras = VELBELIO.Shared.PersonFormatUtilities.FormatExtras;
+using FTM.Charting.Shared.Drawing;
+using FTM.Reports.Interfaces;
+using FormatExtras = FTM.Shared.PersonFormatUtilities.FormatExtras;
 
-namespace VELBELIO.Reports {
+namespace FTM.Reports {
 	/// <summary>
 	/// Draws report primitives onto a WPF DrawingContext. Each PushTransform, PushClip and
 	/// StartPage must be matched by Pop or ClosePage because they share the context's stack.
 	/// </summary>
 	public class DrawingContextRenderer
-		: VELBELIO.Reports.Interfaces.IPrimitivesRenderer {
+		: FTM.Reports.Interfaces.IPrimitivesRenderer {
 
 		DrawingContext _dc;
 
@@ -105,13 +105,13 @@ namespace VELBELIO.Reports {
 						var geom = new PathGeometry();
 						var fig = new PathFigure();
 						geom.Figures.Add(fig);
-						arc.GetStartPoint(ref x, ref y);
+						arc.GetStartPoint(out x, out y);
 						fig.StartPoint = new Point(x, y);
 						var seg = new ArcSegment();
 						fig.Segments.Add(seg);
-						arc.GetEndPoint(ref x, ref y);
+						arc.GetEndPoint(out x, out y);
 						seg.Point = new Point(x, y);
-						arc.GetSize(ref x, ref y);
+						arc.GetSize(out x, out y);
 						seg.Size = new Size(x, y);
 						seg.SweepDirection = arc.IsClockwise ? SweepDirection.Clockwise : SweepDirection.Counterclockwise;
 						// Frozen geometry skips change tracking and can be shared across threads.
@@ -160,7 +160,7 @@ namespace VELBELIO.Reports {
 				{
 					var arc = it as PathDecomposedArc;
 					if (arc != null) {
-						arc.GetStartPoint(ref x, ref y);
+						arc.GetStartPoint(out x, out y);
 						var start = new Point(x, y);
 						if (pFigure == null) {
 							pFigure = new PathFigure();
@@ -176,9 +176,9 @@ namespace VELBELIO.Reports {
 						}
 						var seg = new ArcSegment();
 						pFigure.Segments.Add(seg);
-						arc.GetEndPoint(ref x, ref y);
+						arc.GetEndPoint(out x, out y);
 						seg.Point = new Point(x, y);
-						arc.GetSize(ref x, ref y);
+						arc.GetSize(out x, out y);
 						seg.Size = new Size(x, y);
 						seg.SweepDirection = arc.IsClockwise ? SweepDirection.Clockwise : SweepDirection.Counterclockwise;
 					}

@@ -2,7 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Media;
 
-namespace VELBELIO.Reports {
+namespace FTM.Reports {
 
 	/// <summary>
 	/// Информация о странице, доступная до ее построения
@@ -28,7 +28,7 @@ namespace VELBELIO.Reports {
 				_pageSize = value;
 				// The event is raised through the main thread so UI subscribers can touch their
 				// elements. It fires only when the size actually changes.
-				VELBELIO.Shared.Controls.MainThread.GetCurrent(). Invoke(() => {
+				FTM.Shared.Controls.MainThread.GetCurrent(). Invoke(() => {
 					var handler = PageSizeChanged;
 					if (handler != null) {
 						handler.Invoke(_pageSize, this);
@@ -109,7 +109,7 @@ namespace VELBELIO.Reports {
 			}
 		}
 
-		public void Render(VELBELIO.Reports.Interfaces.IPrimitivesRenderer renderer, LayoutsContainer layouts, PageLayout page) {
+		public void Render(FTM.Reports.Interfaces.IPrimitivesRenderer renderer, LayoutsContainer layouts, PageLayout page) {
 			var id = LayoutIdForPageAtIndex(page.PageIndex);
 			var layout = layouts?.LayoutWithId(id);
 			layout.Render(renderer,

@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 
-namespace VELBELIO.Reports {
+namespace FTM.Reports {
 	#region FAKE PAGE COLLECTION
 
 	/// <summary>

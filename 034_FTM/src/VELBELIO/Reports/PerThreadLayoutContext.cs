@@ -1,13 +1,13 @@
 using System.Collections.Generic;
 using System.Windows;
 
-namespace VELBELIO.Reports {
+namespace FTM.Reports {
 	/// <summary>
 	/// Данный класс кэширует FrameworkElement'ы шаблонов, чтобы не повторять их загрузку заново для каждого оформления отчета
 	/// </summary>
 	public class PerThreadLayoutContext {
 
-		public VELBELIO.BaseWPF.XAMLResource Resources { get; }
+		public FTM.BaseWPF.XAMLResource Resources { get; }
 		/// <summary>
 		/// Keyed by template key. Each template is loaded once per context, and every later call
 		/// returns the same shared element. WPF elements belong to the thread that created them, so
@@ -15,7 +15,7 @@ namespace VELBELIO.Reports {
 		/// </summary>
 		Dictionary<string, FrameworkElement> _rootObjects;
 
-		public PerThreadLayoutContext(VELBELIO.BaseWPF.XAMLResource resources) {
+		public PerThreadLayoutContext(FTM.BaseWPF.XAMLResource resources) {
 			Resources = resources;
 			_rootObjects = new Dictionary<string, FrameworkElement>();
 		}

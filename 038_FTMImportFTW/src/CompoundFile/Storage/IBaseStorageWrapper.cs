@@ -6,6 +6,8 @@ using ComTypes = System.Runtime.InteropServices.ComTypes;
 
 namespace FTM.Import.FTW.CompoundFile.Storage
 {
+    using Interop = TaldaTor.FTM.Import.FTW.CompoundFile.Storage.ComTypes.Interop;
+
     /// <summary>
     /// Wraps an open compound-file storage and caches its storages and streams in foCollection,
     /// keyed by FileObject.GetFullPath(path, name). Each lookup below checks that cache before it

@@ -6,6 +6,8 @@ using ComTypes = System.Runtime.InteropServices.ComTypes;
 
 namespace FTM.Import.FTW.CompoundFile.Storage
 {
+    using Interop = TaldaTor.FTM.Import.FTW.CompoundFile.Storage.ComTypes.Interop;
+
     /// <summary>
     /// Opens a compound file by path and can cache its whole tree.
     /// </summary>
@@ -134,7 +136,14 @@ namespace FTM.Import.FTW
         ATTCHTYPE_OLE_LINK = 5,
         ATTCHTYPE_PCD = 6,
         ATTCHTYPE_24CLIPIMG = 7,
-        ATTCHTYPE_J2K = 8
+        ATTCHTYPE_J2K = 8,
+        // Picture and scan attachments, linked on disk, kept in the file or on a server.
+        ATTCHTYPE_PICTURE = 9,
+        ATTCHTYPE_PICTURE_DISK = 10,
+        ATTCHTYPE_PICTURE_DB = 11,
+        ATTCHTYPE_SCAN_DISK = 12,
+        ATTCHTYPE_SCAN_DB = 13,
+        ATTCHTYPE_SCAN_INSERVER = 14
     }
 
     /// <summary>
@@ -277,6 +286,10 @@ namespace FTM.Import.FTW
         FACT_NOTE = 3,
         FACT_HOLD1 = 4,
         FACT_HOLD2 = 5,
-        FACT_BASE = 0xFFFF
+        FACT_BASE = 0xFFFF,
+        /// <summary>First value past the six per-fact slots.</summary>
+        FACT_EMPTY = 6,
+        /// <summary>No fact type (as FactConst.FACT_NONE).</summary>
+        FACT_INVALID = 0xFFFE
     };
 }

@@ -4,7 +4,7 @@ using FTM.Shared.Commands;
 
 using FTM.Data.DB;
 using TaldaTor.Shared.Interfaces;
-using FTM.Shared.Utils;
+using static FTM.Shared.Utils;
 
 namespace FTM.Data.Commands.Fact
 {

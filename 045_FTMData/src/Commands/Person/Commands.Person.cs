@@ -4,7 +4,7 @@ using FTM.Data.DB;
 using FTM.Data.Commands.Fact;
 using FTM.Shared;
 using FTM.Shared.Commands;
-using FTM.Shared.Utils;
+using static FTM.Shared.Utils;
 
 namespace FTM.Data.Commands.Person
 {

@@ -1,7 +1,7 @@
 using TaldaTor.Shared;
 
 using FTM.Shared.Commands;
-using FTM.Shared.Utils;
+using static FTM.Shared.Utils;
 
 using FTM.Data.DB;
 

@@ -1,4 +1,4 @@
-using FTM.Shared.Utils;
+using static FTM.Shared.Utils;
 
 using FTM.Shared.Commands;
 

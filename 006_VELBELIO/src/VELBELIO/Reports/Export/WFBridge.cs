@@ -24,13 +24,13 @@ using SDFont = System.Drawing.Font;
 using SDFontStyle = System.Drawing.FontStyle;
 using SDStringFormat = System.Drawing.StringFormat;
 using SDStringTrimming = System.Drawing.StringTrimming;
-using VELBELIO.Reports.Interfaces;
+using FTM.Reports.Interfaces;
 using System.Windows.Media;
 
 using MediaFontFamily = System.Windows.Media.FontFamily;
-using VELBELIO.Charting.Shared.Drawing;
+using FTM.Charting.Shared.Drawing;
 
-namespace VELBELIO.Reports.Export
+namespace FTM.Reports.Export
 {
 	public class WFBridge : IDisposable
 	{
@@ -424,7 +424,7 @@ namespace VELBELIO.Reports.Export
 						endPt = new System.Windows.Point (0.5, 1);
 						break;
 					default:
-					case GradientChartBrush.Mode.Diagonal:
+					case GradientChartBrush.Mode.ForwardDiagonal:
 						startPt = new System.Windows.Point (0, 0);
 						endPt = new System.Windows.Point (1, 1);
 						break;
@@ -539,7 +539,7 @@ namespace VELBELIO.Reports.Export
 				);
 		}
 
-		public static SDStringFormat SDStringFormatFromAttributes (VELBELIO.Reports.Interfaces.TextAttributes attrs)
+		public static SDStringFormat SDStringFormatFromAttributes (FTM.Reports.Interfaces.TextAttributes attrs)
 		{
 			// Cloned because GenericDefault is a shared instance; the caller owns and disposes the
 			// result. GDI+ has no justify, so Justify aligns near. Unlisted values throw
@@ -582,7 +582,7 @@ namespace VELBELIO.Reports.Export
 		/// Only Bold and Italic are read from the font style. With no format, text is left-aligned
 		/// and untrimmed.
 		/// </summary>
-		public VELBELIO.Reports.Interfaces.TextAttributes GetAttributes (SDFont font, SDBrush brush, SDStringFormat fmt, float sizeScale)
+		public FTM.Reports.Interfaces.TextAttributes GetAttributes (SDFont font, SDBrush brush, SDStringFormat fmt, float sizeScale)
 		{
 			var style = System.Windows.FontStyles.Normal;
 			var weight = System.Windows.FontWeights.Normal;
@@ -617,7 +617,7 @@ namespace VELBELIO.Reports.Export
 
 			// Only the family name is carried over.
 			var fontFamily = new System.Windows.Media.FontFamily (font.FontFamily.Name);
-			return new VELBELIO.Reports.Interfaces.TextAttributes (
+			return new FTM.Reports.Interfaces.TextAttributes (
 				this.BrushFromSDBrush (brush),
 				font.Size * sizeScale,
 				fontFamily,

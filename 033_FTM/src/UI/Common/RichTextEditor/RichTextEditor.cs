@@ -87,7 +87,7 @@ namespace FTM.UI.Common.RichTextEditor
       }
     }
 
-    void IRichTextEditor.PreferencesChanged(FTM.Shared.ProgramSettingsInfoChanged.SettingsChanged info)
+    void IRichTextEditor.PreferencesChanged(ProgramSettingsInfoChanged.SettingsChanged info)
     {
       if ((info & FTM.Shared.ProgramSettingsInfoChanged.SettingsChanged.DisplayOptions) == FTM.Shared.ProgramSettingsInfoChanged.SettingsChanged.DisplayOptions)
       {

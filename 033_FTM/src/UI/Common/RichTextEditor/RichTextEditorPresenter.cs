@@ -45,7 +45,7 @@ namespace FTM.UI.Common.RichTextEditor
         /// touch its controls directly.
         /// </summary>
         [EventSubscription("ProgramSettingsChanged", ThreadOption.UserInterface)]
-        public void OnProgramSettingsChanged(object sender, EventArgs<FTM.ProgramSettingsInfoChanged.SettingsChanged> e)
+        public void OnProgramSettingsChanged(object sender, EventArgs<ProgramSettingsInfoChanged.SettingsChanged> e)
         {
             View.PreferencesChanged(e.Data);
         }

@@ -1,4 +1,4 @@
-namespace VELBELIO.Data.DB
+namespace FTM.Data.DB
 {
     /// <summary>
     /// Kinds of row change a trigger records, and which row image a value is taken from.

@@ -4,12 +4,11 @@ using System.Collections.Generic;
 #if !PocketPC 
 using System.Data.SqlClient;
 #endif
-using TaldaTor.Shared.Classes;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
-using VELBELIO.Data.DF;
+using FTM.Data.DF;
 
-namespace VELBELIO.Data.DB
+namespace FTM.Data.DB
 {
     public delegate void ProgressDelegate(int pos, int max);
 
@@ -20,7 +19,7 @@ namespace VELBELIO.Data.DB
         Both
     }
 
-    public interface IVelbelioDatabase : IVelbelioDatabaseCore
+    public interface IFtmDatabase : IFtmDatabaseCore
     {
         event EventHandler<DataEventArgs> Saving;
         event EventHandler<DataEventArgs> Saved;
@@ -237,7 +236,7 @@ namespace VELBELIO.Data.DB
         I GetDataObject<I>(I interfaceType, int id) where I : class, IDbDataObject;
         I CreateDataObject<I>(I interfaceType, object[] data) where I : class, IDbDataObject;
 
-        void CopyDatabase(IVelbelioDatabase database, ProgressDelegate progressDelegate);
+        void CopyDatabase(IFtmDatabase database, ProgressDelegate progressDelegate);
 
         bool PersonFilterMatch(IDbPerson person, PersonFilterParameters parameters);
         void ResetFilter();

@@ -3,13 +3,13 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using TaldaTor.Shared.Interfaces;
 
-namespace VELBELIO.Data.DB
+namespace FTM.Data.DB
 {
     /// <summary>
     /// Batch iteration and sorting over people and relationships, keyed by ID types rather than
     /// loaded objects.
     /// </summary>
-    public interface IVelbelioDatabase2
+    public interface IFtmDatabase2
     {
         void IteratePerson (Action<PersonID> callback);
         void IterateRelationship(Action<RelationshipID, PersonID, PersonID> callback);

@@ -1,13 +1,13 @@
 using System;
 
-namespace VELBELIO.Data.DB
+namespace FTM.Data.DB
 {
     /// <summary>
     /// Members shared by every database front end: file, media folder and open state.
     /// </summary>
-    public interface IVelbelioDatabaseCore
+    public interface IFtmDatabaseCore
     {
-        IVelbelioFileDatabase Storage { get; }
+        IFtmFileDatabase Storage { get; }
 
         bool IsOpen { get; }
 

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
-using VELBELIO.Data.DF;
+using FTM.Data.DF;
 using TaldaTor.Shared.Interfaces;
 
-namespace VELBELIO.Data.DB
+namespace FTM.Data.DB
 {
     public enum LinkRemove
     {
@@ -24,7 +24,7 @@ namespace VELBELIO.Data.DB
         DoDelay
     }
 
-    public interface IVelbelioFileDatabase
+    public interface IFtmFileDatabase
     {
         String FileName { get; }
 

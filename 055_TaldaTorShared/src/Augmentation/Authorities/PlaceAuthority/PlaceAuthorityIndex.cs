@@ -8,7 +8,6 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
 using Augmentation.Authorities.PlaceAuthority;
-using Augmentation.TreeBase;
 
 namespace Augmentation.Authorities.PlaceAuthority
 {
@@ -36,7 +35,7 @@ namespace Augmentation.Authorities.PlaceAuthority
         /// <summary>
         /// Deserializes a place from its stored bytes. The culture loop walks from the current UI
         /// culture up through its parents and stops at the first culture that has localized names,
-        /// or at the invariant culture. The names it finds are not passed to the Place constructor.
+        /// or at the invariant culture, and the place and its parents take those names.
         /// </summary>
         private Place GetPlace(byte[] bytes)
         {
@@ -49,7 +48,7 @@ namespace Augmentation.Authorities.PlaceAuthority
                     break;
                 ci = ci.Parent;
             }
-            return new Place(reader);
+            return new Place(reader, names);
         }
 
         private SQLiteConnection GetConnection()
@@ -68,7 +67,6 @@ namespace Augmentation.Authorities.PlaceAuthority
                 DataSource = fileName,
                 SyncMode = SynchronizationModes.Off,
                 Pooling = false,
-                SingleThreadMode = true,
                 JournalMode = SQLiteJournalModeEnum.Wal,
                 Password = "aes128:" + password,
                 DateTimeKind = DateTimeKind.Utc,

@@ -1,9 +1,4 @@
 using System;
-using Augmentation.Basic.Interfaces;
-using Augmentation.Basic.JsonModels;
-using Augmentation.Basic;
-using Augmentation.Authorities.BasicAuthority;
-using Augmentation.Data.Sqlite;
 
 namespace Augmentation.Authorities.PlaceAuthority
 {

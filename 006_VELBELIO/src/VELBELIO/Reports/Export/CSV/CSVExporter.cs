@@ -1,12 +1,12 @@
-using VELBELIO.BaseWPF.Reports.Document;
-using VELBELIO.Reports.Export.HTML;
+using FTM.BaseWPF.Reports.Document;
+using FTM.Reports.Export.HTML;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
 
-namespace VELBELIO.Reports.Export.CSV
+namespace FTM.Reports.Export.CSV
 {
     /// <summary>
     /// Flattens the document into one list of rows, whether they come from tables or plain

@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 
-using VELBELIO.BaseWPF.Reports.Document;
+using FTM.BaseWPF.Reports.Document;
 
 using System.IO;
 
-namespace VELBELIO.Reports.Export.HTML
+namespace FTM.Reports.Export.HTML
 {
     /// <summary>
     /// Writes one CSS class rule per style id. Inheritance comes from the class lists built in
@@ -118,7 +118,7 @@ namespace VELBELIO.Reports.Export.HTML
     }
     
     
-    internal class ParagraphImp : BaseElementImp, IParagraph
+    internal class ParagraphImp : BaseElementImp, IParagraph, IParagraphFormat
     {
 		internal ParagraphImp (Stream stream, HTMLDocPart part)
 		{

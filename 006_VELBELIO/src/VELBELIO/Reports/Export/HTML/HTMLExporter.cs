@@ -4,11 +4,11 @@ using System.Text;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 
-using VELBELIO.BaseWPF.Reports.Document;
+using FTM.BaseWPF.Reports.Document;
 using System.IO;
 using System.Linq;
 
-namespace VELBELIO.Reports.Export.HTML
+namespace FTM.Reports.Export.HTML
 {
 	/// <summary>
 	/// Renders a report into one HTML page. Every part request returns the same HTMLDocPart, so all

@@ -1,8 +1,8 @@
 using System.IO;
-using VELBELIO.BaseWPF.Reports.Document;
+using FTM.BaseWPF.Reports.Document;
 
 
-namespace VELBELIO.Reports.Export.HTML
+namespace FTM.Reports.Export.HTML
 {
     /// <summary>
     /// The table is streamed: the open tag goes out before the first row, each row is written when

@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using System.Text;
 
-using VELBELIO.BaseWPF.Reports.Document;
+using FTM.BaseWPF.Reports.Document;
 
-namespace VELBELIO.Reports.Export.HTML
+namespace FTM.Reports.Export.HTML
 {
     /// <summary>
     /// Collects paragraphs in memory; HTMLDocPart writes header paragraphs at the top of the page.

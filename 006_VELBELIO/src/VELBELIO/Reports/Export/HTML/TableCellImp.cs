@@ -1,7 +1,7 @@
-using VELBELIO.BaseWPF.Reports.Document;
+using FTM.BaseWPF.Reports.Document;
 using System;
 
-namespace VELBELIO.Reports.Export.HTML
+namespace FTM.Reports.Export.HTML
 {
     /// <summary>
     /// Cell of an HTML table row; a cell hidden by an earlier cell's column span stays in the row's

@@ -7,7 +7,7 @@ using WMedia = System.Windows.Media;
 using WMediaImaging = System.Windows.Media.Imaging;
 using Drawing = System.Drawing;
 
-namespace VELBELIO.Reports.Export.Image
+namespace FTM.Reports.Export.Image
 {
     /// <summary>
     /// Renders pages into WPF bitmaps. In combined mode all pages are stacked top to bottom in one

@@ -1,14 +1,14 @@
 using System;
 using DXAttr = DocumentFormat.OpenXml.Packaging;
 using DXWord = DocumentFormat.OpenXml.Wordprocessing;
-using VELBELIO.BaseWPF.Reports.Document;
+using FTM.BaseWPF.Reports.Document;
 using System.Collections.Generic;
 using DocumentFormat.OpenXml;
 using DXChartAttr = DocumentFormat.OpenXml.Drawing.Charts;
 using DXDrawing = DocumentFormat.OpenXml.Drawing;
 using System.Linq;
 
-namespace VELBELIO.Reports.Export.OpenXML {
+namespace FTM.Reports.Export.OpenXML {
     /// <summary>
     /// Numbers parts from 1 in creation order; the number becomes each part's style suffix.
     /// </summary>

@@ -1,8 +1,8 @@
-using VELBELIO.BaseWPF.Reports.Document;
+using FTM.BaseWPF.Reports.Document;
 using System;
-using VELBELIODoc = VELBELIO.BaseWPF.Reports.Document;
+using FTMDoc = FTM.BaseWPF.Reports.Document;
 
-namespace VELBELIO.Reports.Export.OpenXML {
+namespace FTM.Reports.Export.OpenXML {
     public class OpenXMLExporter {
         /// <summary>
         /// Returns true only once the file is saved and closed; an IOException at any point gives
@@ -23,7 +23,7 @@ namespace VELBELIO.Reports.Export.OpenXML {
                     OpenXMLDocPartsContainer container = new OpenXMLDocPartsContainer(mainPart, body);
                     // Sections, styles, headers and footers are set up here, before any content is
                     // streamed.
-                    VELBELIODoc.DocumentPartsInfo partsInfo = renderer.SetupDocumentParts(container);
+                    FTMDoc.DocumentPartsInfo partsInfo = renderer.SetupDocumentParts(container);
                     StreamingExporterElement el = new StreamingExporterElement(renderer, container, partsInfo, context);
                     // Nothing is rendered yet: this element writes its content only when the
                     // package is saved on dispose, so RenderDocument runs as the using block ends.

@@ -1,7 +1,7 @@
 using System;
 using DXWord=DocumentFormat.OpenXml.Wordprocessing;
 
-namespace VELBELIO.Reports.Export.OpenXML {
+namespace FTM.Reports.Export.OpenXML {
     class OpenXMLUtils {
         /// <summary>
         /// Example: 10.4 gives round(124.8) = 125.
@@ -24,14 +24,14 @@ namespace VELBELIO.Reports.Export.OpenXML {
         /// <summary>
         /// Pixel maps to dxa using ×12, and Percent maps to pct using ×50.
         /// </summary>
-        internal static DXWord.TableCellWidth GetTableCellWidth(double w, VELBELIO.BaseWPF.Reports.Document.SizeUnit u) {
+        internal static DXWord.TableCellWidth GetTableCellWidth(double w, FTM.BaseWPF.Reports.Document.SizeUnit u) {
             switch (u) {
-                case VELBELIO.BaseWPF.Reports.Document.SizeUnit.Pixel:
+                case FTM.BaseWPF.Reports.Document.SizeUnit.Pixel:
                     DXWord.TableCellWidth pixelWidth = new DXWord.TableCellWidth();
                     pixelWidth.Type = DXWord.TableWidthUnitValues.Dxa;
                     pixelWidth.Width = DXASizeFromDouble(w);
                     return pixelWidth;
-                case VELBELIO.BaseWPF.Reports.Document.SizeUnit.Percent:
+                case FTM.BaseWPF.Reports.Document.SizeUnit.Percent:
                     DXWord.TableCellWidth percentWidth = new DXWord.TableCellWidth();
                     percentWidth.Type = DXWord.TableWidthUnitValues.Pct;
                     percentWidth.Width = PercentSizeFromDouble(w);

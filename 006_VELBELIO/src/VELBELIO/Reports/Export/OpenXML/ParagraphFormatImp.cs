@@ -3,11 +3,11 @@ using System.Collections.Generic;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Wordprocessing;
 
-namespace VELBELIO.Reports.Export.OpenXML {
+namespace FTM.Reports.Export.OpenXML {
     /// <summary>
-    /// <see cref="VELBELIO.BaseWPF.Reports.Document.IParagraphFormat"/>の実装クラスです。
+    /// <see cref="FTM.BaseWPF.Reports.Document.IParagraphFormat"/>の実装クラスです。
     /// </summary>
-    internal class ParagraphFormatImp : VELBELIO.BaseWPF.Reports.Document.IParagraphFormat {
+    internal class ParagraphFormatImp : FTM.BaseWPF.Reports.Document.IParagraphFormat {
         /// <summary>
         /// パラグラフ書式を取得します。
         /// </summary>
@@ -45,18 +45,18 @@ namespace VELBELIO.Reports.Export.OpenXML {
             }
         }
 
-        public void SetTextAlignment(VELBELIO.BaseWPF.Reports.Document.HorizontalAlignment? val) {
+        public void SetTextAlignment(FTM.BaseWPF.Reports.Document.HorizontalAlignment? val) {
             if (val.HasValue) {
                 // Values not listed in the switch fall back to Start.
                 var just = JustificationValues.Start;
                 switch (val) {
-                    case VELBELIO.BaseWPF.Reports.Document.HorizontalAlignment.Left:
+                    case FTM.BaseWPF.Reports.Document.HorizontalAlignment.Left:
                         just = JustificationValues.Left;
                         break;
-                    case VELBELIO.BaseWPF.Reports.Document.HorizontalAlignment.Center:
+                    case FTM.BaseWPF.Reports.Document.HorizontalAlignment.Center:
                         just = JustificationValues.Center;
                         break;
-                    case VELBELIO.BaseWPF.Reports.Document.HorizontalAlignment.Right:
+                    case FTM.BaseWPF.Reports.Document.HorizontalAlignment.Right:
                         just = JustificationValues.Right;
                         break;
                 }
@@ -77,18 +77,18 @@ namespace VELBELIO.Reports.Export.OpenXML {
             }
         }
 
-        public void SetVerticalAlignment(VELBELIO.BaseWPF.Reports.Document.VerticalAlignment? val) {
+        public void SetVerticalAlignment(FTM.BaseWPF.Reports.Document.VerticalAlignment? val) {
             if (val.HasValue) {
                 // Values not listed in the switch fall back to Auto.
                 var just = VerticalTextAlignmentValues.Auto;
                 switch (val) {
-                    case VELBELIO.BaseWPF.Reports.Document.VerticalAlignment.Top:
+                    case FTM.BaseWPF.Reports.Document.VerticalAlignment.Top:
                         just = VerticalTextAlignmentValues.Top;
                         break;
-                    case VELBELIO.BaseWPF.Reports.Document.VerticalAlignment.Middle:
+                    case FTM.BaseWPF.Reports.Document.VerticalAlignment.Middle:
                         just = VerticalTextAlignmentValues.Center;
                         break;
-                    case VELBELIO.BaseWPF.Reports.Document.VerticalAlignment.Bottom:
+                    case FTM.BaseWPF.Reports.Document.VerticalAlignment.Bottom:
                         just = VerticalTextAlignmentValues.Bottom;
                         break;
                 }
@@ -212,17 +212,17 @@ namespace VELBELIO.Reports.Export.OpenXML {
             }
         }
 
-        public void SetContentsLevel(VELBELIO.BaseWPF.Reports.Document.ContentsLevel? level) {
+        public void SetContentsLevel(FTM.BaseWPF.Reports.Document.ContentsLevel? level) {
             if (level.HasValue) {
                 OutlineLevel ol = null;
                 // None leaves the element null, and assigning null drops it, so the result matches
                 // passing null.
-                if (level != VELBELIO.BaseWPF.Reports.Document.ContentsLevel.None) {
+                if (level != FTM.BaseWPF.Reports.Document.ContentsLevel.None) {
                     int v = 0;
                     switch (level) {
-                        case VELBELIO.BaseWPF.Reports.Document.ContentsLevel.Level1: v = 0; break;
-                        case VELBELIO.BaseWPF.Reports.Document.ContentsLevel.Level2: v = 1; break;
-                        case VELBELIO.BaseWPF.Reports.Document.ContentsLevel.Level3: v = 2; break;
+                        case FTM.BaseWPF.Reports.Document.ContentsLevel.Level1: v = 0; break;
+                        case FTM.BaseWPF.Reports.Document.ContentsLevel.Level2: v = 1; break;
+                        case FTM.BaseWPF.Reports.Document.ContentsLevel.Level3: v = 2; break;
                     }
                     // Outline levels are zero-based, so Level1 becomes 0 and Level3 becomes 2.
                     ol = new OutlineLevel { Val = v };

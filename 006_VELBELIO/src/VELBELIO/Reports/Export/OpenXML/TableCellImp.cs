@@ -1,10 +1,10 @@
-using VELBELIO.BaseWPF.Reports.Document;
+using FTM.BaseWPF.Reports.Document;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using W = DocumentFormat.OpenXml.Wordprocessing;
 
-namespace VELBELIO.Reports.Export.OpenXML
+namespace FTM.Reports.Export.OpenXML
 {
     /// <summary>
     /// Handler for one W.TableCell at grid column _idx of its row.

@@ -1,7 +1,7 @@
-using VELBELIO.BaseWPF.Reports.Document;
+using FTM.BaseWPF.Reports.Document;
 using System.Drawing.Drawing2D;
 
-namespace VELBELIO.Reports.Export.PDF
+namespace FTM.Reports.Export.PDF
 {
     /// <summary>
     /// Supplies a System.Drawing GraphicsPath through SDPath.

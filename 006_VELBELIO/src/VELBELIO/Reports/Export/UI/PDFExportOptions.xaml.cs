@@ -1,9 +1,9 @@
-using VELBELIO.Reports.Core;
+using FTM.Reports.Core;
 using System.CodeDom.Compiler;
 using System.Windows;
 using System.Windows.Controls;
 
-namespace VELBELIO.Reports.Export.UI
+namespace FTM.Reports.Export.UI
 {
     /// <summary>
     /// Interaction logic for PDFExportOptions.xaml

@@ -1,0 +1,10 @@
+namespace FTM.Sync.Data
+{
+    /// <summary>
+    /// One tree's data as sync moves it between the local tree and the online tree. Its members
+    /// come with the sync parts that fill and read it.
+    /// </summary>
+    public class Project
+    {
+    }
+}

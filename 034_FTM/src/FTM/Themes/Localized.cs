@@ -1,0 +1,14 @@
+namespace FTM.Themes
+{
+    /// <summary>
+    /// Localizes a UI string given by its English text. The program carries its English strings
+    /// only, so the text is returned as given.
+    /// </summary>
+    public static class Localized
+    {
+        public static string Get(string text)
+        {
+            return text;
+        }
+    }
+}

@@ -1,0 +1,64 @@
+using System;
+using System.Collections.Generic;
+
+using FTM.Data.DB;
+using FTM.Data.DF.DataObjectProvider.Journal;
+using FTM.Data.DF.Utils;
+using FTM.Data.NextDB.Managers;
+using FTM.Shared;
+using FTM.Shared.Logging;
+
+namespace FTM.Data.NextDB
+{
+    /// <summary>
+    /// The open tree file as the program sees it: its record managers (through
+    /// IDbManagersProvider), transactions, change tracking, journaling and logging.
+    /// </summary>
+    public interface IFtmDatabaseNext : IFtmDatabaseCore, IDbManagersProvider
+    {
+        IDQTransaction BeginTransaction();
+
+        /// <summary>
+        /// tableId names the table the transaction writes to, or null for any.
+        /// </summary>
+        IDQTransaction BeginTransaction(bool openCommandBoundary, bool checkForeignKeysBeforeCommit, int? tableId);
+
+        void SaveAllChanges();
+
+        /// <summary>
+        /// Pair with ResumeUpdateOperations.
+        /// </summary>
+        void SuspendUpdateOperations();
+        void ResumeUpdateOperations();
+
+        bool HasChanged(DateTime since);
+        DateTime GetLatestChange();
+        long GetLatestVersion();
+        ICollection<DataChangeEntry> GetChanges(DateTime begin, DateTime end);
+
+        ISyncVersionManager SyncVersionManager { get; }
+        ITreeVaultJournalProvider TreeVaultJournalJournalProvider { get; }
+
+        /// <summary>
+        /// Every record manager, in no set order; entries may be null.
+        /// </summary>
+        IList<IDbDataManager> DbManagersList { get; }
+
+        void SetCustomSyncManager(IDbSyncManager syncManager);
+
+        void SetExceptionNotifyee(IExceptionNotifyee notifyee);
+        IExceptionNotifyee GetExceptionNotifyee();
+
+        void InitializePrivitization();
+
+        void GenerateAllMediaThumbnailsThreaded();
+
+        IMediaConsolidator CreateMediaConsolidator();
+
+        void StartJournaling();
+        void FinishJournaling();
+
+        void StartLogging(ILogStream logStream, string extendedInfo);
+        void StopLogging(string extendedInfo);
+    }
+}

@@ -1,0 +1,36 @@
+using System;
+using System.Collections.Generic;
+
+using FTM.Data.DB;
+using TaldaTor.Shared;
+using TaldaTor.Shared.Interfaces;
+
+namespace FTM.Data.NextDB.Managers
+{
+    /// <summary>
+    /// Manages the facts of people and relationships of the tree file.
+    /// </summary>
+    public interface IDbFactManager : IDbDataManager<IDbFact>
+    {
+        /// <summary>
+        /// Copies the fact under another fact type.
+        /// </summary>
+        IDbDataObject CreateFactByOriginalWithNewFactType(IDbFact original, int factTypeId);
+        IList<IDbFact> GetFacts(IDbDataObject dataObject, int factTypeId);
+        IList<int> GetFactIDs(IDbDataObject dataObject);
+        IDbDataObject GetAssociatedObject(IDbFact fact);
+        bool SetFactPreferred(IDbDataObject dataObject, IDbFact fact);
+        /// <summary>
+        /// Fact types listed in excludeFactTypes are left out of the result.
+        /// </summary>
+        IDictionary<string, int> GetFactDescriptions(int[] excludeFactTypes);
+        /// <summary>
+        /// Each tuple holds the owner id, the fact id and the citation id.
+        /// </summary>
+        IList<Tuple<long, long, long>> FindFactAndCitationsForPeople(IList<long> peopleFilter, bool amongPreferedFactsOnly, bool longOperation = true);
+        IList<Tuple<long, long, long>> FindFactAndCitationsForRelationships(IList<long> peopleFilter, bool amongPreferedFactsOnly, bool longOperation = true);
+        bool PersonHasAKA(int id);
+        IEnumerable<int> PeopleWithAKA { get; }
+        event EventHandler<DataEventArgs> FactSaved;
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+
+using FTM.Data.DB;
+using TaldaTor.Shared;
+using TaldaTor.Shared.Interfaces;
+
+namespace FTM.Data.NextDB.Managers
+{
+    /// <summary>
+    /// Manages the notes of the tree file.
+    /// </summary>
+    public interface IDbNoteManager : IDbDataManager<IDbNote>
+    {
+        IDbNote CreateNote(IDbDataObject dataObject);
+        IDbNote CreateNote(IDbDataObject dataObject, string category);
+        IList<IDbNote> GetNotes(IDbDataObject dataObject);
+    }
+}

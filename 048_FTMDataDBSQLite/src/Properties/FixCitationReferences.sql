@@ -1,0 +1,1 @@
+DELETE FROM [Sync_CitationReference] WHERE [CitationId] NOT IN (SELECT [ID] FROM [Source]) OR [PersonId] NOT IN (SELECT [ID] FROM [Person]);

@@ -1,0 +1,1 @@
+DELETE FROM [Sync_Note] WHERE [FtmId] NOT IN (SELECT [ID] FROM [Note]);

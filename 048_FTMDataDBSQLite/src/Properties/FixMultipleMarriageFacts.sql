@@ -1,0 +1,1 @@
+UPDATE [Fact] SET [Preferred] = 0 WHERE [FactTypeID] = 4 AND [LinkTableID] = 7 AND [Preferred] = 1 AND [ID] <> (SELECT MIN(f.[ID]) FROM [Fact] f WHERE f.[FactTypeID] = 4 AND f.[LinkTableID] = 7 AND f.[Preferred] = 1 AND f.[LinkID] = [Fact].[LinkID]);

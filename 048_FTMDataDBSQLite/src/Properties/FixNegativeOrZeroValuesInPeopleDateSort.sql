@@ -1,0 +1,3 @@
+UPDATE [Person] SET [BirthDateSort1] = SORT1_FROM_DATE([BirthDate]), [BirthDateModifier1] = MODIFIER1_FROM_DATE([BirthDate]), [BirthDateYear] = YEAR_FROM_DATE([BirthDate]) WHERE [BirthDateSort1] <= 0;
+UPDATE [Person] SET [DeathDateSort1] = SORT1_FROM_DATE([DeathDate]), [DeathDateModifier1] = MODIFIER1_FROM_DATE([DeathDate]), [DeathDateYear] = YEAR_FROM_DATE([DeathDate]) WHERE [DeathDateSort1] <= 0;
+UPDATE [Person] SET [MarriageDateSort1] = SORT1_FROM_DATE([MarriageDate]), [MarriageDateModifier1] = MODIFIER1_FROM_DATE([MarriageDate]), [MarriageDateYear] = YEAR_FROM_DATE([MarriageDate]) WHERE [MarriageDateSort1] <= 0;

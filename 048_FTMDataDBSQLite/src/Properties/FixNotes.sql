@@ -1,0 +1,1 @@
+UPDATE [Note] SET [NoteText] = '' WHERE [NoteText] IS NULL;

@@ -1,0 +1,1 @@
+UPDATE [Person] SET [PreferredRelID] = NULL WHERE [PreferredRelID] IS NOT NULL AND [PreferredRelID] NOT IN (SELECT r.[ID] FROM [Relationship] r WHERE r.[Person1ID] = [Person].[ID] OR r.[Person2ID] = [Person].[ID]);

@@ -1,0 +1,48 @@
+namespace TaldaTor.Shared.Interfaces
+{
+	/// <summary>
+	/// The event names of the fact type ids, by which the chronological order and the event grid
+	/// know them; each is the same number as its name in FactTypeID.cs. Wedding, children count and
+	/// other have no fact type of their own in this numbering: they get negative numbers, which no
+	/// fact carries, so they keep their place in an order without matching a real type.
+	/// </summary>
+	public partial struct FactTypeID
+	{
+		public const int BirthEvent                = Birth;
+		public const int DeathEvent                = Death;
+		public const int ChristeningEvent          = Christening;
+		public const int BaptismEvent              = Baptism;
+		public const int CremationEvent            = Cremation;
+		public const int EngagementEvent           = Engagement;
+		public const int MarriageBannsEvent        = MarriageBann;
+		public const int MarriageContractEvent     = MarriageContract;
+		public const int MarriageLicenseEvent      = MarriageLicense;
+		public const int MarriageSettlementEvent   = MarriageSettlement;
+		public const int MarriageEvent             = Marriage;
+		public const int SeparationEvent           = Separation;
+		public const int ImmigrationEvent          = Immigration;
+		public const int EmigrationEvent           = Emigration;
+		public const int ConfirmationEvent         = Confirmation;
+		public const int OccupationEvent           = Occupation;
+		public const int WeddingEvent              = -2;
+		public const int ChildrenCountEvent        = -3;
+		public const int OtherEvent                = -4;
+
+		// The GEDCOM tags of the same types, by which the data checker knows them.
+		public const int BIRT                      = Birth;
+		public const int CHR                       = Christening;
+		public const int BAPM                      = Baptism;
+		public const int CONF                      = Confirmation;
+		public const int DEAT                      = Death;
+		public const int BURI                      = Burial;
+		public const int CREM                      = Cremation;
+		public const int CENS                      = Census;
+		public const int MARR                      = Marriage;
+		public const int DIVO                      = Divorce;
+		public const int EMIG                      = Emigration;
+		public const int IMMI                      = Immigration;
+		public const int GRAD                      = Graduation;
+		public const int NATU                      = Naturalization;
+		public const int PROB                      = Probate;
+	}
+}

@@ -1,0 +1,9 @@
+namespace TaldaTor.Shared.LocationConfiguration
+{
+	/// <summary>
+	/// The location set the program reads its web addresses from (see LocationProvider.Current).
+	/// </summary>
+	public interface ILocationProvider : ILocationSet
+	{
+	}
+}

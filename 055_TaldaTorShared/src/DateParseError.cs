@@ -1,0 +1,67 @@
+using System;
+
+namespace TaldaTor.Shared
+{
+	/// <summary>
+	/// Why a date text did not parse, how bad that is, and the text itself.
+	/// </summary>
+	public class DateParseError
+	{
+		/// <summary>
+		/// Critical is the name some callers give Error: the text gives no date.
+		/// </summary>
+		public enum SeverityLevel
+		{
+			NoError,
+			Information,
+			Warning,
+			Error,
+			Critical = Error
+		}
+
+		public readonly DateParseErrorType Reason;
+		public readonly SeverityLevel Severity;
+		public readonly string Text;
+
+		internal DateParseError(DateParseErrorType reason, SeverityLevel severity, string text)
+		{
+			Reason = reason;
+			Severity = severity;
+			Text = text;
+		}
+	}
+
+	public class DateParseEventArgs : EventArgs
+	{
+		private readonly DateParseError _error;
+
+		internal DateParseEventArgs(DateParseError error)
+		{
+			_error = error;
+		}
+
+		public DateParseError Error
+		{
+			get { return _error; }
+		}
+	}
+
+	/// <summary>
+	/// Thrown by DateAuthority when a date text does not parse and nobody listens to ParseFailure.
+	/// </summary>
+	public class DateParseException : Exception
+	{
+		private readonly DateParseError _error;
+
+		internal DateParseException(DateParseError error)
+			: base(string.Format("Date Error: {0} in \"{1}\"", error.Reason, error.Text))
+		{
+			_error = error;
+		}
+
+		public DateParseError Error
+		{
+			get { return _error; }
+		}
+	}
+}

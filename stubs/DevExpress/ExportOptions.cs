@@ -1,0 +1,126 @@
+// Stand-in for DevExpress printing's export options (DevExpress.XtraPrinting): the printing
+// system the exporters use to hold their options, and the options tool, which here takes the
+// options as they are instead of showing the vendor's dialog.
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraPrinting
+{
+    public class Page { }
+
+    public class PrintingSystem
+    {
+        public List<Page> Pages { get; } = new List<Page>();
+        public ExportOptions ExportOptions { get; } = new ExportOptions();
+
+        public Page CreatePage() => new Page();
+    }
+
+    public enum ExportOptionKind
+    {
+        TextEncoding,
+        TextSeparator,
+        ImagePageRange,
+        PdfPageRange
+    }
+
+    public class ExportOptions
+    {
+        readonly HashSet<ExportOptionKind> _hidden = new HashSet<ExportOptionKind>();
+
+        public CsvExportOptions Csv { get; } = new CsvExportOptions();
+        public ImageExportOptions Image { get; } = new ImageExportOptions();
+
+        public void SetOptionsVisibility(ExportOptionKind[] kinds, bool visible)
+        {
+            foreach (var kind in kinds)
+                SetOptionVisibility(kind, visible);
+        }
+
+        public void SetOptionVisibility(ExportOptionKind kind, bool visible)
+        {
+            if (visible)
+                _hidden.Remove(kind);
+            else
+                _hidden.Add(kind);
+        }
+    }
+
+    public class ExportOptionsBase { }
+
+    public class PageByPageExportOptionsBase : ExportOptionsBase
+    {
+        /// <summary>
+        /// Pages as the user types them, e.g. "1-3,5"; empty means all pages.
+        /// </summary>
+        public string PageRange { get; set; } = string.Empty;
+    }
+
+    public class CsvExportOptions : ExportOptionsBase
+    {
+        public string Separator { get; set; } = ",";
+    }
+
+    public enum ImageExportMode
+    {
+        SingleFile,
+        SingleFilePageByPage,
+        DifferentFiles
+    }
+
+    public class ImageExportOptions : PageByPageExportOptionsBase
+    {
+        public static List<string> ImageFormats { get; } = new List<string> { ".bmp", ".gif", ".jpg", ".png", ".emf", ".wmf", ".tiff" };
+
+        public int Resolution { get; set; } = 96;
+        public ImageFormat Format { get; set; } = ImageFormat.Png;
+        public int PageBorderWidth { get; set; } = 1;
+        public Color PageBorderColor { get; set; } = Color.Black;
+        public ImageExportMode ExportMode { get; set; } = ImageExportMode.SingleFile;
+    }
+
+    public static class ExportOptionsTool
+    {
+        /// <summary>
+        /// Accepts the options with their current values.
+        /// </summary>
+        public static DialogResult EditExportOptions(ExportOptionsBase options, PrintingSystem printingSystem)
+        {
+            return DialogResult.OK;
+        }
+    }
+}
+
+namespace DevExpress.Printing.Native
+{
+    using System;
+
+    public static class PageRangeParser
+    {
+        /// <summary>
+        /// Turns a 1-based range such as "1-3,5" into 0-based page indices below count, in order
+        /// and without repeats; parts that are not numbers are skipped.
+        /// </summary>
+        public static int[] GetIndices(string range, int count)
+        {
+            var result = new List<int>();
+            foreach (var part in (range ?? string.Empty).Split(new[] { ',', ';' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                var bounds = part.Split('-');
+                if (!int.TryParse(bounds[0].Trim(), out var from))
+                    continue;
+                var to = from;
+                if (bounds.Length > 1 && !int.TryParse(bounds[1].Trim(), out to))
+                    continue;
+                for (int page = Math.Max(from, 1); page <= Math.Min(to, count); page++)
+                {
+                    if (!result.Contains(page - 1))
+                        result.Add(page - 1);
+                }
+            }
+            return result.ToArray();
+        }
+    }
+}

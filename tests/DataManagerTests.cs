@@ -1,0 +1,152 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using FTM.Data.Commands;
+using FTM.Data.Kinship;
+using FTM.Shared;
+using FTM.Shared.Commands;
+using TaldaTor.Shared;
+using TaldaTor.Shared.Interfaces;
+using Xunit;
+
+namespace FTM.Tests
+{
+    /// <summary>
+    /// FTM.Data kinship: the graph of people and couples that DataManager keeps in step with the
+    /// tree, and the roles read from the shortest path between two people. The people here have no
+    /// recorded sex, so the roles use the neutral letters (P parent, C child, G sibling, E spouse).
+    /// </summary>
+    public class DataManagerKinshipTests
+    {
+        // Grandparents 1+2 (couple 10) have Father 3 and Uncle 4; Father 3 + Mother 5 (couple 20)
+        // have Ego 6 and Sibling 7; Uncle 4 + Aunt 8 (couple 30) have Cousin 9; 11 is a stranger.
+        private static MyKinshipManager Family()
+        {
+            var kinship = new MyKinshipManager(NoPeopleDataService.Create());
+            for (int id = 1; id <= 11; id++) kinship.AddPerson((PersonID)id);
+            kinship.AddRelationship((RelationshipID)10, (PersonID)1, (PersonID)2);
+            kinship.AddRelationship((RelationshipID)20, (PersonID)3, (PersonID)5);
+            kinship.AddRelationship((RelationshipID)30, (PersonID)4, (PersonID)8);
+            kinship.AddChild((RelationshipID)10, (PersonID)3);
+            kinship.AddChild((RelationshipID)10, (PersonID)4);
+            kinship.AddChild((RelationshipID)20, (PersonID)6);
+            kinship.AddChild((RelationshipID)20, (PersonID)7);
+            kinship.AddChild((RelationshipID)30, (PersonID)9);
+            return kinship;
+        }
+
+        private static string Role(MyKinshipManager kinship, int ego, int other)
+        {
+            return kinship.CalculateKinship((PersonID)ego, (PersonID)other).Role;
+        }
+
+        [Fact]
+        public void RolesFollowTheShortestLineBetweenRelatives()
+        {
+            var kinship = Family();
+
+            Assert.Equal("P", Role(kinship, 6, 3));
+            Assert.Equal("C", Role(kinship, 3, 6));
+            Assert.Equal("G", Role(kinship, 6, 7));
+            Assert.Equal("PP", Role(kinship, 6, 1));
+            Assert.Equal("PG", Role(kinship, 6, 4));
+            Assert.Equal("PGC", Role(kinship, 6, 9));
+        }
+
+        [Fact]
+        public void StrangerHasNoRoleAndUnknownPersonHasNoKinship()
+        {
+            var kinship = Family();
+
+            Assert.Equal(string.Empty, Role(kinship, 6, 11));
+            Assert.Null(kinship.CalculateKinship((PersonID)6, (PersonID)99));
+        }
+
+        [Fact]
+        public void RemovingAChildDropsTheCachedPathThroughIt()
+        {
+            var kinship = Family();
+            Assert.Equal("G", Role(kinship, 6, 7));
+
+            kinship.RemoveChild((RelationshipID)20, (PersonID)7);
+
+            Assert.Equal(string.Empty, Role(kinship, 6, 7));
+        }
+
+        [Fact]
+        public void AncestorAndDescendantTermsIgnoreSex()
+        {
+            Assert.True(Kinship.IsAncestor("FM"));
+            Assert.False(Kinship.IsAncestor("PGC"));
+            Assert.True(Kinship.IsDescendant("SD"));
+            Assert.False(Kinship.IsDescendant(string.Empty));
+        }
+
+        /// <summary>
+        /// An IDataService whose person manager knows nobody, so every person reads as of unknown
+        /// sex; any other member fails the test.
+        /// </summary>
+        private class NoPeopleDataService : RealProxy
+        {
+            private readonly PersonManager _people = new NoPeople();
+
+            private NoPeopleDataService() : base(typeof(IDataService)) { }
+
+            public static IDataService Create() => (IDataService)new NoPeopleDataService().GetTransparentProxy();
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                if (call.MethodName == "get_People")
+                    return new ReturnMessage(_people, null, 0, call.LogicalCallContext, call);
+                throw new NotSupportedException(call.MethodName);
+            }
+
+            private class NoPeople : PersonManager
+            {
+                public override int Count => 0;
+                protected override IPerson InnerInflate(int id, object data) => null;
+                protected override IList<IPerson> InnerGetAll() => new List<IPerson>();
+                protected override IPerson InnerCreate(PersonData data) => null;
+                protected override PersonData InnerDelete(IPerson item) => null;
+                protected override IPerson InnerGet(int id) => null;
+            }
+        }
+    }
+
+    /// <summary>
+    /// FTM.Data undoable file command: renaming a media file is undone and redone through the
+    /// command manager's stacks.
+    /// </summary>
+    public class DataManagerFileCommandTests
+    {
+        [Fact]
+        public void RenameFileIsUndoneAndRedone()
+        {
+            FtmTransactionScope.SetTransactionInitiationAction((boundary, checkKeys, tableId) => null);
+            string dir = Path.Combine(Path.GetTempPath(), "RenameCmd" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                string src = Path.Combine(dir, "a.jpg"), dest = Path.Combine(dir, "b.jpg");
+                File.WriteAllText(src, "photo");
+                var manager = new CommandManager();
+
+                manager.Execute(new CommandRenameFile(src, dest));
+                Assert.True(File.Exists(dest) && !File.Exists(src));
+
+                manager.Undo();
+                Assert.True(File.Exists(src) && !File.Exists(dest));
+
+                manager.Redo();
+                Assert.Equal("photo", File.ReadAllText(dest));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+    }
+}

@@ -1,0 +1,63 @@
+using System;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using FTM.Sync.Shared;
+using Xunit;
+
+namespace FTM.Tests
+{
+    [Collection("WinFormsPrograms")]
+    public class SyncErrorReportingTests
+    {
+        [Fact]
+        public void AutoPackage_ZipsTreeFilesAndLogsToDesktop()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "SyncReport" + Guid.NewGuid().ToString("N"));
+            string logs = Path.Combine(dir, "logs");
+            Directory.CreateDirectory(Path.Combine(logs, "CompletedLog"));
+            File.WriteAllText(Path.Combine(dir, "Smith.ftm"), "tree");
+            File.WriteAllText(Path.Combine(dir, "Smith.sync"), "map");
+            File.WriteAllText(Path.Combine(logs, "CompletedLog", "1log.txt"), "log");
+            ErrorReportingHelper.FtmLogFolder = logs;
+            ErrorReportingHelper.FtmApplicationData = dir;
+            string zip = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Desktop), "SyncReport.zip");
+            byte[] kept = File.Exists(zip) ? File.ReadAllBytes(zip) : null;
+
+            try
+            {
+                // On a thread of its own, so the quit that AutoPackage posts stays there; the
+                // success message box is closed as soon as it shows.
+                var thread = new Thread(() =>
+                {
+                    var timer = new System.Windows.Forms.Timer { Interval = 200 };
+                    timer.Tick += (s, e) => { foreach (Form form in Application.OpenForms.Cast<Form>().ToList()) form.Close(); };
+                    timer.Start();
+                    SyncErrorReporting.Program.AutoPackage("F1", "S2", "T3", Path.Combine(dir, "Smith.ftm"));
+                    timer.Stop();
+                });
+                thread.SetApartmentState(ApartmentState.STA);
+                thread.Start();
+                thread.Join();
+
+                using (var archive = ZipFile.OpenRead(zip))
+                {
+                    var names = archive.Entries.Select(e => e.FullName).ToList();
+                    Assert.Contains("Smith.ftm", names);
+                    Assert.Contains("Smith.sync", names);
+                    Assert.Contains("Logs/CompletedLog/1log.txt", names);
+                    using (var reader = new StreamReader(archive.GetEntry(ErrorReportingHelper.ReportInfoFileName).Open()))
+                        Assert.Contains("TreeId: T3", reader.ReadToEnd());
+                }
+            }
+            finally
+            {
+                File.Delete(zip);
+                if (kept != null) File.WriteAllBytes(zip, kept);
+                Directory.Delete(dir, true);
+            }
+        }
+    }
+}
