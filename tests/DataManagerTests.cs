@@ -149,4 +149,33 @@ namespace FTM.Tests
             }
         }
     }
+
+    /// <summary>
+    /// FTM.Data merge: a shared ordinance of two records counts as the same only when the people it
+    /// points at carry the same FamilySearch id.
+    /// </summary>
+    public class DataManagerMergeTests
+    {
+        private static Fenbera.PersonModel.Event OrdinanceFor(Fenbera.PersonModel.Container container, string gid, string familySearchId)
+        {
+            var person = new Fenbera.PersonModel.Person { Gid = new Fenbera.PersonModel.GID(gid) };
+            person.Identifiers.Add(new Fenbera.PersonModel.Identifier(Fenbera.PersonModel.IdentifierType.FamilySearch, familySearchId));
+            container.Persons.Add(person);
+            return new Fenbera.PersonModel.Event { TargetGid = person.Gid };
+        }
+
+        [Fact]
+        public void OrdinancesMatchOnlyOnTheSameFamilySearchId()
+        {
+            var utils = new FTM.Data.PersonModel.FamilySearchUtilities();
+            var treeA = new Fenbera.PersonModel.Container();
+            var treeB = new Fenbera.PersonModel.Container();
+            var a = OrdinanceFor(treeA, "1", "KW1-ABC");
+            var same = OrdinanceFor(treeB, "2", "KW1-ABC");
+            var other = OrdinanceFor(treeB, "3", "KW9-XYZ");
+
+            Assert.Same(a, utils.CheckForMatchingFsId(a, same, treeA, treeB));
+            Assert.Null(utils.CheckForMatchingFsId(a, other, treeA, treeB));
+        }
+    }
 }

@@ -3,16 +3,15 @@ using System.IO;
 using System.IO.MemoryMappedFiles;
 using System.Reflection;
 using System.Collections.Generic;
-using VELBELIO.Data.NextDB;
-using VELBELIO.Data.NextDB.Converters;
+using FTM.Data.NextDB;
+using FTM.Data.NextDB.Converters;
 using System.Diagnostics;
 using System.Security.AccessControl;
-using QuickGraph;
-using QuickGraph.Algorithms;
+using QuikGraph;
+using QuikGraph.Algorithms;
 using System.Data.SQLite;
 using VELBELIO.Converter.Properties;
-using DDA = VELBELIO.Data.DB.DDA;
-using SQLite = VELBELIO.Data.DB.SQLite;
+using SQLite = FTM.Data.DB.SQLite;
 
 namespace VELBELIO.Converter
 {
@@ -37,51 +36,56 @@ namespace VELBELIO.Converter
         // Initialize all the file converters that we know about...
         static readonly List<FileConverter> Converters = new List<FileConverter>()
         {
-            new DDA.FileConverter20070723To20070723_1(),
-            new DDA.FileConverter20070723_1To20090330(),
-            new DDA.FileConverter20090204To20090211(),
-            new DDA.FileConverter20090211To20090330(),
-            new DDA.FileConverter20090330To20100406(),
-            new DDA.FileConverter20100406To20110721(),
+            // The commented converters (the VistaDB formats and the SQLite formats before 2019) have
+            // no class in the project; the 2019-2020 SQLite converters of 024 are the known routes.
+            new SQLite.FileConverter20190522To20190614(),
+            new SQLite.FileConverter20190614To20190522(),
+            new SQLite.FileConverter20200615To20190708(),
+            // new DDA.FileConverter20070723To20070723_1(),
+            // new DDA.FileConverter20070723_1To20090330(),
+            // new DDA.FileConverter20090204To20090211(),
+            // new DDA.FileConverter20090211To20090330(),
+            // new DDA.FileConverter20090330To20100406(),
+            // new DDA.FileConverter20100406To20110721(),
 
-            new DDA.FileConverter20110721To20110721_1(),
-            new DDA.FileConverter20110721_1To20130101(),
+            // new DDA.FileConverter20110721To20110721_1(),
+            // new DDA.FileConverter20110721_1To20130101(),
             
             // Converters to move the files forward
-            new SQLite.FileConverter20130101To20130320(),
-            new SQLite.FileConverter20130320To20130328(),
-            new SQLite.FileConverter20130328To20130717(),
-            new SQLite.FileConverter20130429To20130717(),
-            new SQLite.FileConverter20130717To20140204(),
-            new SQLite.FileConverter20140204To20160222(),
-            new SQLite.FileConverter20160222To20160317(),
-            new SQLite.FileConverter20160317To20160500(),
-            new SQLite.FileConverter20160500To20160921(),
-            new SQLite.FileConverter20160921To20170413(),
-            new SQLite.FileConverter20170413To20170505(),
-            new SQLite.FileConverter20170505To20170913(),
-            new SQLite.FileConverter20170913To20180117(),
+            // new SQLite.FileConverter20130101To20130320(),
+            // new SQLite.FileConverter20130320To20130328(),
+            // new SQLite.FileConverter20130328To20130717(),
+            // new SQLite.FileConverter20130429To20130717(),
+            // new SQLite.FileConverter20130717To20140204(),
+            // new SQLite.FileConverter20140204To20160222(),
+            // new SQLite.FileConverter20160222To20160317(),
+            // new SQLite.FileConverter20160317To20160500(),
+            // new SQLite.FileConverter20160500To20160921(),
+            // new SQLite.FileConverter20160921To20170413(),
+            // new SQLite.FileConverter20170413To20170505(),
+            // new SQLite.FileConverter20170505To20170913(),
+            // new SQLite.FileConverter20170913To20180117(),
 
             // And converters to move them back.
-            new SQLite.FileConverter20160500To20160317(),
-            new SQLite.FileConverter20160317To20160222(),
-            new SQLite.FileConverter20160222To20140204(),
-            new SQLite.FileConverter20140204To20130717(),
-            new SQLite.FileConverter20130717To20130328(),
-            new SQLite.FileConverter20130328To20130320(),
-            new SQLite.FileConverter20130320To20130101(),
-            new DDA.FileConverter20130101To20110721_1(),
+            // new SQLite.FileConverter20160500To20160317(),
+            // new SQLite.FileConverter20160317To20160222(),
+            // new SQLite.FileConverter20160222To20140204(),
+            // new SQLite.FileConverter20140204To20130717(),
+            // new SQLite.FileConverter20130717To20130328(),
+            // new SQLite.FileConverter20130328To20130320(),
+            // new SQLite.FileConverter20130320To20130101(),
+            // new DDA.FileConverter20130101To20110721_1(),
 
-            new DDA.FileConverter20110721_1To20110721(),
-            new DDA.FileConverter20110721To20100406(),
-            new DDA.FileConverter20100406To20090330(),
-            new DDA.FileConverter20090330To20070723_1(),
-            new DDA.FileConverter20070723_1To20070723(),
-            new SQLite.FileConverter20160921To20160500(),
-            new SQLite.FileConverter20170413To20160921(),
-            new SQLite.FileConverter20170505To20170413(),
-            new SQLite.FileConverter20170913To20170505(),
-            new SQLite.FileConverter20180117To20170913(),
+            // new DDA.FileConverter20110721_1To20110721(),
+            // new DDA.FileConverter20110721To20100406(),
+            // new DDA.FileConverter20100406To20090330(),
+            // new DDA.FileConverter20090330To20070723_1(),
+            // new DDA.FileConverter20070723_1To20070723(),
+            // new SQLite.FileConverter20160921To20160500(),
+            // new SQLite.FileConverter20170413To20160921(),
+            // new SQLite.FileConverter20170505To20170413(),
+            // new SQLite.FileConverter20170913To20170505(),
+            // new SQLite.FileConverter20180117To20170913(),
         };
 
         // And some command line parameters:

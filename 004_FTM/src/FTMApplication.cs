@@ -17,7 +17,6 @@ using Microsoft.Practices.EnterpriseLibrary.Caching;
 using Microsoft.Practices.EnterpriseLibrary.ExceptionHandling;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Text;
-using FTM.Configuration;
 using Microsoft.Practices.CompositeUI.Commands;
 using FTM.Data;
 using System.Data.SQLite;
@@ -27,11 +26,9 @@ using Microsoft.Practices.CompositeUI.UIElements.SmartMenu;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Translators;
 using FTM.Sync.Shared;
-using FTM.Shared.Log;
 using Microsoft.Win32;
 using System.Xml;
 using System.Xml.Serialization;
-using FTM.Services.Data;
 using FTM.Services;
 using FTM.Data.DF;
 using FTM.Data.DF.SQLiteImpl;
@@ -42,8 +39,6 @@ using System.Security.Authentication;
 using Microsoft.Practices.CompositeUI.Services;
 using Microsoft.Practices.CompositeUI.Utility;
 using Microsoft.Practices.SmartClient;
-using Connectivity;
-using FTM.UI.PersonModule.MergeWizard;
 using System.Threading.Tasks;
 using FTM.UI.Common;
 using System.Drawing;
@@ -546,7 +541,7 @@ namespace FTM
                                 betaPeriod.Reset();
                                 if (noBetaKey())
                                 {
-                                    var renewalWindow = new UI.Extra.TimeBombDialog.CoPilotWindow2019
+                                    var renewalWindow = new UI.Extra.TimeBombDialog.TimeBombWindow
                                     {
                                         DataContext = new UI.Extra.TimeBombDialog.TimeBombDialogVM
                                         (UI.Extra.TimeBombDialog.TimeBombDialogVM.Launch.RelaunchingApp, ver, deviceId, trialDuration)
@@ -595,7 +590,7 @@ namespace FTM
             {
                 // This window is modal and runs before settings migration and before the main
                 // application is created.
-                var timeBomb = new UI.Extra.TimeBombDialog.CoPilotWindow2019
+                var timeBomb = new UI.Extra.TimeBombDialog.TimeBombWindow
                 {
                     DataContext = new UI.Extra.TimeBombDialog.TimeBombDialogVM
                         (UI.Extra.TimeBombDialog.TimeBombDialogVM.Launch.Automatic, ver, deviceId, trialDuration)

@@ -19,9 +19,9 @@ namespace FTM.UI.Common
 			DrawMode = DrawMode.OwnerDrawFixed;
 			DropDownStyle = ComboBoxStyle.DropDownList;
 			driveImages = new Dictionary<DriveType?,Bitmap>();
-			driveImages[DriveType.Fixed] = Resources.HardDrive;
-			driveImages[DriveType.Removable] = Resources.HardDrive;
-			driveImages[DriveType.CDRom] = Resources.CDRom;
+			driveImages[DriveType.Fixed] = Resource.HardDrive;
+			driveImages[DriveType.Removable] = Resource.HardDrive;
+			driveImages[DriveType.CDRom] = Resource.CDRom;
 
 		}
 
@@ -40,7 +40,7 @@ namespace FTM.UI.Common
 					// whatever its drive type.
 					if (item.DriveStr.Substring(0, 2).Equals("a:", StringComparison.CurrentCultureIgnoreCase))
 					{
-						ea.Graphics.DrawImage(Resources.FloppyDrive, itemBounds.Left, itemBounds.Top);
+						ea.Graphics.DrawImage(Resource.FloppyDrive, itemBounds.Left, itemBounds.Top);
 					}
 					else
 					{

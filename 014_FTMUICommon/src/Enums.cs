@@ -51,4 +51,45 @@ namespace FTM.UI.Common
 		SetPrivate,
 		SetNotPrivate
 	}
+
+	/// <summary>
+	/// How a ListItemLabel marks its item.
+	/// </summary>
+	public enum ListItemStyle
+	{
+		Bullet,
+		Circle,
+		NumberedList
+	}
+
+	public enum LineOrientation
+	{
+		Horizontal,
+		Vertical
+	}
+
+	/// <summary>
+	/// Month display choices, in the order of the Dates tab's list (its index is stored).
+	/// </summary>
+	public enum DateDisplayMonthFormat
+	{
+		full,
+		abbreviated,
+		nonLeadingZeroDigit,
+		leadingZeroDigit
+	}
+
+	public enum DateDisplaySeperator
+	{
+		space,
+		slash,
+		dash,
+		period
+	}
+
+	public enum DateInputFormat
+	{
+		dayMonthYear,
+		monthDayYear
+	}
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Text.RegularExpressions;
 using System.Web;
 using FTM.Shared;

@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using FTM.Shared;
-using Telerik.WinControls.UI;
 
 namespace FTM.UI.Common {
     [ToolboxItem(false)]

@@ -8,6 +8,21 @@ namespace FTM.UI.Common
 	public class ProgramSettingsController:Microsoft.Practices.SmartClient.Library.WorkItemController
 	{
 		ProgramSettingsView _programSettings=null;
+
+		/// <summary>
+		/// Set by the Preferences command when the TreeVault tab was asked for. No part holds that
+		/// tab, so the window opens on its first tab.
+		/// </summary>
+		public bool ActivateTreeVault { get; set; }
+
+		/// <summary>
+		/// Brings an open Preferences window to the front.
+		/// </summary>
+		public void ActivateView()
+		{
+			if(_programSettings!=null)
+				_programSettings.ActivateView();
+		}
 		
 		public override void Run()
 		{

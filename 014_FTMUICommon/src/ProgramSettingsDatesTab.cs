@@ -3,13 +3,10 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using TaldaTor.Shared.Translation;
 using TaldaTor.Shared;
-using TaldaTor.Shared.Data.Attributes;
 using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.CompositeUI.WinForms;
 using Microsoft.Practices.ObjectBuilder;
-using Library.UI.Events.Common;
 using FTM.Shared;
 
 namespace FTM.UI.Common

@@ -1,7 +1,7 @@
 using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.CompositeUI.WinForms;
 using Microsoft.Practices.ObjectBuilder;
-using TaldaTor.Shared.DateAuthority;
+using static TaldaTor.Shared.DateAuthority;
 using System;
 using System.ComponentModel;
 using System.Drawing;

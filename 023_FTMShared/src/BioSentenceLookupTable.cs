@@ -218,10 +218,10 @@ namespace FTM.Shared
             bioSentenceLookup.Add(femaleKeyPrefix + ((int)FactTypeID.Will).ToString(), PersonFormatUtilities.BioSentences.Bio_Will_Female);
 
             //46: AKA Sentence
-            bioSentenceLookup.Add(maleKeyPrefix + ((int)FactTypeID.AKA).ToString(), PersonFormatUtilities.BioSentences.Bio_AKA_Male);
-            // AKA and AlsoKnownAs are separate fact types with separate keys. Each one needs its
-            // own pair of entries.
-            bioSentenceLookup.Add(femaleKeyPrefix + ((int)FactTypeID.AKA).ToString(), PersonFormatUtilities.BioSentences.Bio_AKA_Female);
+            bioSentenceLookup[maleKeyPrefix + ((int)FactTypeID.AKA).ToString()] = PersonFormatUtilities.BioSentences.Bio_AKA_Male;
+            // AKA and AlsoKnownAs are one fact type (46), so the AKA sentences replace the
+            // alternate-name ones added first.
+            bioSentenceLookup[femaleKeyPrefix + ((int)FactTypeID.AKA).ToString()] = PersonFormatUtilities.BioSentences.Bio_AKA_Female;
 
             //47: Title Sentence
             bioSentenceLookup.Add(maleKeyPrefix + ((int)FactTypeID.Title).ToString(), PersonFormatUtilities.BioSentences.Bio_Title_Male);

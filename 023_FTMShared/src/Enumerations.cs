@@ -78,4 +78,12 @@ namespace FTM.Shared {
         Filters,
         Relationship
     }
+
+    /// <summary>
+    /// Usage event codes passed as trace event ids. Each is the code InstrumentationStrings gives
+    /// the event's name: 100 times its area plus its place in that area's list.
+    /// </summary>
+    public enum InstrumentationMsg {
+        PLACES_MOVE_TO_DESCRIPTION = 100 * (int)EventId.Places + 6
+    }
 }

@@ -1254,6 +1254,74 @@ namespace FTM.Shared
 			return Path.Combine(mediaDirectory, GetValidatedFilePath(fileName.Substring(@"~\".Length)));
 		}
 
+		private const string DarkroomBackupDirectoryName = "Darkroom Backup";
+
+		/// <summary>
+		/// Originals of photos changed in the darkroom are kept in a subfolder of the open tree's
+		/// media folder (of the application data folder when no tree is open), so they travel
+		/// with the tree's media.
+		/// </summary>
+		public static string DarkroomBackupDirectory
+		{
+			get
+			{
+				return Path.Combine(GetMediaDirectory(FtmTreeDataFilePath) ?? FtmApplicationData, DarkroomBackupDirectoryName);
+			}
+		}
+
+		/// <summary>
+		/// A backup is found by the photo's file name alone, so a stored "~\a.jpg" and its expanded
+		/// path name the same backup. Gives null when the photo has no backup.
+		/// </summary>
+		public static string GetDarkroomBackupPhotoPath(string filePath)
+		{
+			var backupPath = GetDarkroomBackupFilePath(filePath);
+			return Exists(backupPath) ? backupPath : null;
+		}
+
+		public static bool DarkroomBackupPhotoExists(string filePath)
+		{
+			return GetDarkroomBackupPhotoPath(filePath) != null;
+		}
+
+		/// <summary>
+		/// Copies the photo as it is now over any earlier backup.
+		/// </summary>
+		public static void BackupDarkroomPhoto(string filePath)
+		{
+			var backupPath = GetDarkroomBackupFilePath(filePath);
+			if (backupPath == null)
+				return;
+			CreateDirectory(DarkroomBackupDirectory);
+			Copy(filePath, backupPath, true);
+		}
+
+		/// <summary>
+		/// With ignoreErrors false a failed delete throws.
+		/// </summary>
+		public static void DeleteDarkroomPhotoBackup(string filePath, bool ignoreErrors)
+		{
+			var backupPath = GetDarkroomBackupPhotoPath(filePath);
+			if (backupPath == null)
+				return;
+			try
+			{
+				File.SetAttributes(backupPath, FileAttributes.Normal);
+				File.Delete(backupPath);
+			}
+			catch
+			{
+				if (!ignoreErrors)
+					throw;
+			}
+		}
+
+		private static string GetDarkroomBackupFilePath(string filePath)
+		{
+			var fileName = GetFileName(filePath);
+			return string.IsNullOrEmpty(fileName) ? null : Path.Combine(DarkroomBackupDirectory, fileName);
+		}
+
         public static string GetMediaPathInMediaFolder(string fileName)
         {
             // Drops any directory part, so "C:\pics\a.jpg" becomes "~\a.jpg".

@@ -7,6 +7,9 @@ namespace FTM.Shared {
     public class PersonList : ManagedSortedList<PersonID> {
         public PersonList(IComparer<PersonID> comparer) : base(comparer) { }
 
+        // Without a comparer the people keep the order given, as a recently-used list needs.
+        public PersonList(IEnumerable<PersonID> collection) : base(collection, null, true) { }
+
         public PersonList(IEnumerable<PersonID> collection, IComparer<PersonID> comparer) : base(collection, comparer) { }
 
         public PersonList(IEnumerable<PersonID> collection, IComparer<PersonID> comparer, bool preSorted) :

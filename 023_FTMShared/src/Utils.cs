@@ -46,6 +46,16 @@ namespace FTM.Shared
         }
 
         /// <summary>
+        /// The value of the CollateSettings key of a tree's SQLite connection string: the name of the
+        /// regional format ("en-US") under which the localized collations compare text, so that every
+        /// connection to a tree sorts names the same way. The invariant format gives "".
+        /// </summary>
+        public static string GetCollateSettingsForConnectionString()
+        {
+            return Thread.CurrentThread.CurrentCulture.Name;
+        }
+
+        /// <summary>
         /// True when the user interface language is the given two-letter language ("en", "de").
         /// </summary>
         public static bool CurrentLangIsEnglish(string lang)
@@ -291,6 +301,14 @@ namespace FTM.Shared
         public static TaldaTor.Shared.Interfaces.IPerson GetSpouse(TaldaTor.Shared.Interfaces.IPerson person, TaldaTor.Shared.Interfaces.IRelationship rel)
         {
             return SpouseUtil.GetSpouse(person, rel);
+        }
+
+        /// <summary>
+        /// Whether the fact belongs to a relationship, so that both people of it share the fact.
+        /// </summary>
+        public static bool IsSharedFact(TaldaTor.Shared.Interfaces.IFact fact)
+        {
+            return (fact as TaldaTor.Shared.Interfaces.IOwned)?.Owner is TaldaTor.Shared.Interfaces.IRelationship;
         }
 
         /// <summary>

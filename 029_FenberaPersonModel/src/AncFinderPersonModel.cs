@@ -241,7 +241,10 @@ namespace Fenbera.PersonModel
         Facebook = 2,
         Uid = 3,
         Afn = 4,
-        FamilySearch = 5
+        FamilySearch = 5,
+        // Another name for FamilySearch; its text stays "FamilySearch".
+        [EnumMember(Value = "FamilySearch")]
+        FamilySearchId = FamilySearch
     }
     public enum MediaType
     {

@@ -562,14 +562,14 @@ namespace FTM.Data
 				// A weak handler lets the database manager keep no strong reference to this
 				// manager, unlike the direct subscription in MySourceManager. Dispose still
 				// removes it.
-				WeakEventManagerHelper.AddHandler(_dbMediaFileManager, nameof(IDbMediaFileManager.MediaSaved), DB_MediaSaved);
+				WeakEventManagerHelper.AddHandler<IDbMediaFileManager, DataEventArgs>(_dbMediaFileManager, nameof(IDbMediaFileManager.MediaSaved), DB_MediaSaved);
 			}
 
 			protected override void Dispose(bool disposing)
 			{
 				if(disposing)
 				{
-					WeakEventManagerHelper.RemoveHandler(_dbMediaFileManager, nameof(IDbMediaFileManager.MediaSaved), DB_MediaSaved);
+					WeakEventManagerHelper.RemoveHandler<IDbMediaFileManager, DataEventArgs>(_dbMediaFileManager, nameof(IDbMediaFileManager.MediaSaved), DB_MediaSaved);
 				}
 
 				base.Dispose(disposing);

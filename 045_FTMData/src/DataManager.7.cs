@@ -288,7 +288,7 @@ namespace FTM.Data
 				_dbCitationManager = managersProvider.NextDB.DbCitationManager;
 				_dbCitationLinkManager = managersProvider.NextDB.DbCitationLinkManager;
 				Initialize();
-				WeakEventManagerHelper.AddHandler(_dbCitationManager, "CitationSaved", DB_CitationSaved);
+				WeakEventManagerHelper.AddHandler<IDbCitationManager, DataEventArgs>(_dbCitationManager, "CitationSaved", DB_CitationSaved);
 			}
 
 			private void DB_CitationSaved(object sender, DataEventArgs e)
@@ -316,7 +316,7 @@ namespace FTM.Data
 			{
 				if (disposing)
 				{
-					WeakEventManagerHelper.RemoveHandler(_dbCitationManager, "CitationSaved", DB_CitationSaved);
+					WeakEventManagerHelper.RemoveHandler<IDbCitationManager, DataEventArgs>(_dbCitationManager, "CitationSaved", DB_CitationSaved);
 				}
 				base.Dispose(disposing);
 			}

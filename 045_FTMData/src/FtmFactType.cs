@@ -1,5 +1,6 @@
 using System;
 using TaldaTor.Shared.Interfaces;
+using TaldaTor.Shared;
 using FormatInfo = TaldaTor.Shared.FormatInfo;
 using FactTypeFormatInfo = TaldaTor.Shared.FactTypeFormatInfo;
 

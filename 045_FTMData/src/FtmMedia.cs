@@ -18,7 +18,7 @@ namespace FTM.Data
 	/// Wraps one media file record, with its notes and tags, and keeps saving a no-op whenever the
 	/// tree is read-only.
 	/// </summary>
-	public class FtmMedia : BaseManaged23<IDbMediaFile>, IMedia, ICloneable
+	public class FtmMedia : BaseManaged23<IDbMediaFile>, IMedia, ICloneable, INoteContainer, ITaggable, IEquatable<IMedia>
 	{
 		private NoteManager _notes;
 		private TagManager _tags;

@@ -129,14 +129,14 @@ namespace FTM.Data
         /// <summary>
         /// Enumeration reads by index, so each step inflates one object through the list indexer.
         /// </summary>
-        public static IEnumerable<T> ToEnumerable<T>(this IFtmSortedList<T> ftmSortedList)
+        public static IEnumerable<T> ToEnumerable<T>(this IFtmSortedList<T> ftmSortedList) where T : class
         {
             return new FtmSortedEnumerable<T>(ftmSortedList);
         }
         #endregion
 
         #region Enumerator
-        private class FtmSortedEnumerator<T> : IEnumerator<T>
+        private class FtmSortedEnumerator<T> : IEnumerator<T> where T : class
         {
             #region Constructor
             internal FtmSortedEnumerator(IFtmSortedList<T> ftmSortedList)
@@ -217,7 +217,7 @@ namespace FTM.Data
         #endregion
 
         #region Enumerable
-        private class FtmSortedEnumerable<T> : IEnumerable<T>
+        private class FtmSortedEnumerable<T> : IEnumerable<T> where T : class
         {
             #region Constructor
             readonly IFtmSortedList<T> _ftmSortedList;

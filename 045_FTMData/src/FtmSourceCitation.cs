@@ -11,7 +11,7 @@ using TaldaTor.Shared.Interfaces;
 
 namespace FTM.Data
 {
-    internal class FtmSourceCitation : BaseManaged23<IDbSource>, ICitation
+    internal class FtmSourceCitation : BaseManaged23<IDbSource>, ICitation, INoteContainer, IMediaContainer, IWebLinkContainer
     {
         #region Member Variables
 

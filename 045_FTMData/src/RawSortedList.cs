@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace FTM.Data
 {
-    internal class RawSortedList<T> : IFtmSortedList<T>
+    internal class RawSortedList<T> : IFtmSortedList<T> where T : class
     {
         /// <summary>
         /// Throws on null so every forwarding member can rely on the wrapped list.

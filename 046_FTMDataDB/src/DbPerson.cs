@@ -7,7 +7,7 @@ using TaldaTor.Shared;
 
 namespace FTM.Data.DB
 {
-    public sealed class DbPerson : DbRecord, IDbPerson, IComparable
+    public class DbPerson : DbRecord, IDbPerson, IComparable
     {
         #region TABLE DEFINITION
         #region COLUMN POSITION CONST
@@ -408,7 +408,7 @@ namespace FTM.Data.DB
         }
 
 #region "obsolete"
-        private void SetPreferredNameFact(IDbFact fact)
+        protected virtual void SetPreferredNameFact(IDbFact fact)
         {
             throw new NotSupportedException("Mustn't be called by old implementation");
         }

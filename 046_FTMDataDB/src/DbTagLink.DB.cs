@@ -7,7 +7,7 @@ namespace FTM.Data.DB
     /// <summary>
     /// Attaches a tag to any record, identified by the record's id and its link table id.
     /// </summary>
-    public class DbTagLink : DbRecord, IDbLinkObject
+    public class DbTagLink : DbRecord, IDbLinkObject, IDbTagLink
     {
         public const int ColumnId = 0;
         public const int ColumnTagID = 1;

@@ -71,7 +71,7 @@ namespace FTM.Data.DB
                 }
             }
 
-            T dataObject = default(T);
+            T dataObject = (T)((DbRecord)(object)prototype).NewInstance(this, data);
             ((IFtmDatabase)this).Insert(dataObject);
 
             ((dataObject as DbRecord)).IsValid = true;

@@ -86,17 +86,17 @@ namespace FTM.Data.DB.SQLite
 		{
 			using (var command = _connection.CreateCommand())
 			{
-				command.CommandText = string.Format("UPDATE {0} SET {1} = 0", DbPerson.Table.TableName, nameof(DbPerson.MediaLinkedCounts));
+				command.CommandText = string.Format("UPDATE {0} SET {1} = 0", DbPerson.Table.TableName, DbPerson.Table.ColumnName(DbPerson.ColumnMediaLinkedCounts));
 				command.ExecuteNonQuery();
 			}
 			using (var command = _connection.CreateCommand())
 			{
-				command.CommandText = string.Format("UPDATE {0} SET {1} = 0", DbFact.Table.TableName, nameof(DbFact.MediaLinkedCounts));
+				command.CommandText = string.Format("UPDATE {0} SET {1} = 0", DbFact.Table.TableName, DbFact.Table.ColumnName(DbFact.ColumnMediaLinkedCounts));
 				command.ExecuteNonQuery();
 			}
 			using (var command = _connection.CreateCommand())
 			{
-				command.CommandText = string.Format("UPDATE {0} SET {1} = 0", DbSource.Table.TableName, nameof(DbSource.MediaLinkedCounts));
+				command.CommandText = string.Format("UPDATE {0} SET {1} = 0", DbSource.Table.TableName, DbSource.Table.ColumnName(DbSource.ColumnMediaLinkedCounts));
 				command.ExecuteNonQuery();
 			}
 		}

@@ -23,6 +23,7 @@ namespace TaldaTor.Shared
         private static readonly string[] s_tokens = { "mod", "yyyy", "Mmmm", "Mmm", "mm", "m", "dd", "d" };
 
         private bool _commonEra;
+        private bool _suppressModifier;
         private string _fuzzinessText = "Abt";
 
         public DateFormatInfo()
@@ -40,6 +41,16 @@ namespace TaldaTor.Shared
         }
 
         /// <summary>
+        /// True leaves out the modifier words (abt, bef, aft, cal, bet) for callers that write their
+        /// own, as biography sentences do ("born about 1850").
+        /// </summary>
+        public bool SuppressModifier
+        {
+            get { return _suppressModifier; }
+            set { _suppressModifier = value; }
+        }
+
+        /// <summary>
         /// The text written for an about date.
         /// </summary>
         public string FuzzinessText
@@ -53,7 +64,7 @@ namespace TaldaTor.Shared
             Date date = obj as Date;
             uint? code = Date.Encode(date);
             if (code.HasValue && !(date is DateRange))
-                return code.Value.ToString(CultureInfo.InvariantCulture);
+                return (_suppressModifier ? "s" : string.Empty) + code.Value.ToString(CultureInfo.InvariantCulture);
             return base.GetCacheKey(obj);
         }
 
@@ -66,6 +77,8 @@ namespace TaldaTor.Shared
             if (obj is DateRange)
             {
                 DateRange range = (DateRange)obj;
+                if (_suppressModifier)
+                    return string.Format("{0} - {1}", FormatDate(format, range.Begin), FormatDate(format, range.End));
                 return string.Format("{0} {1} - {2}", Resources.DateBetween,
                     FormatDate(format, range.Begin), FormatDate(format, range.End));
             }
@@ -154,7 +167,7 @@ namespace TaldaTor.Shared
             switch (token)
             {
                 case "mod":
-                    return FormatModifier(date.Modifier);
+                    return _suppressModifier ? null : FormatModifier(date.Modifier);
                 case "yyyy":
                     return date.Year.HasValue ? FormatYear(date.Year.Value, date.Modifier) : null;
                 case "Mmmm":

@@ -26,6 +26,11 @@ namespace TaldaTor.Shared
 		Young,
 		Unknown,
 		Private,
-		NotMarried
+		NotMarried,
+		/// <summary>
+		/// The keywords biography sentences write with the word "date" before or after them.
+		/// </summary>
+		Date,
+		People
 	}
 }

@@ -18,6 +18,18 @@ namespace TaldaTor.Shared
 		/// </summary>
 		Unknown,	//when an exception is encountered that is not from Date.cs
 		UnknownContent,	//When the string contains incomparable characters
-		RangeError
+		RangeError,
+		/// <summary>
+		/// A range whose second date is missing.
+		/// </summary>
+		RangeMissingToDate,
+		/// <summary>
+		/// A range whose second year is written short ("1850-55"), so its century is a guess.
+		/// </summary>
+		AmbiguousRange,
+		// Other names callers give the members above.
+		AmbiguousYear = TwoDigitYear,
+		DoubleYear = DoubleDateAmbiguous,
+		InvalidDoubleYear = InvalidDoubleDate
 	}
 }

@@ -22,6 +22,11 @@ namespace TaldaTor.Shared
         public const string Spouse = "E";   // spouSE
         public const string Husband = "H";
         public const string Wife = "W";
+        /// <summary>
+        /// The spouse role a new union gives a person; the neutral spouse code, so Genderize turns
+        /// it into Husband or Wife.
+        /// </summary>
+        public const string PreferredSpouse = Spouse;
 
         public const string Sibling = "G";  // GROUP
         public const string Brother = "B";

@@ -149,7 +149,11 @@ namespace TaldaTor.Shared
 				int y, m, d;
 				SDNDate.FromSdn(SDNDate.ToSdn(year ?? 2000, month.Value, day.Value), out y, out m, out d);
 				if (m != month.Value || d != day.Value)
-					throw Error(year.HasValue && month.Value == 2 && day.Value == 29 ? DateParseErrorType.NotLeapYear : DateParseErrorType.DayOutOfRange, text);
+				{
+					if (year.HasValue && month.Value == 2 && day.Value == 29)
+						throw new DateParseException(new DateParseError(DateParseErrorType.NotLeapYear, DateParseError.SeverityLevel.Error, text, year.Value.ToString()));
+					throw Error(DateParseErrorType.DayOutOfRange, text);
+				}
 			}
 			return Date.CreateInstance(SDNDate.Encode(year, month, day, modifier));
 		}

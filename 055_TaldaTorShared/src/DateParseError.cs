@@ -22,12 +22,22 @@ namespace TaldaTor.Shared
 		public readonly DateParseErrorType Reason;
 		public readonly SeverityLevel Severity;
 		public readonly string Text;
+		/// <summary>
+		/// The part of the text the error is about (the year of a day that is not in a leap year), or null.
+		/// </summary>
+		public readonly string Data;
 
 		internal DateParseError(DateParseErrorType reason, SeverityLevel severity, string text)
+			: this(reason, severity, text, null)
+		{
+		}
+
+		internal DateParseError(DateParseErrorType reason, SeverityLevel severity, string text, string data)
 		{
 			Reason = reason;
 			Severity = severity;
 			Text = text;
+			Data = data;
 		}
 	}
 

@@ -20,6 +20,9 @@ namespace TaldaTor.Shared
         NickNameFound = 8,
         FamilyNameMissing = 16,
         GivenNameMissing = 32,
+        // The names the data checker gives the two flags above.
+        FoundTitle = TitleFound,
+        FoundNickname = NickNameFound,
     }
     #endregion
 }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace FTM.Sync.Data
 {
     /// <summary>
@@ -6,5 +8,11 @@ namespace FTM.Sync.Data
     /// </summary>
     public class Project
     {
+        /// <summary>
+        /// The media records of the tree as sync carries them.
+        /// </summary>
+        public List<Artifact> Artifacts { get; set; }
+
+        public Statistics Statistics { get; set; }
     }
 }

@@ -150,6 +150,16 @@ namespace FTM.Shared.Commands
         /// </remarks>
         public bool Executing { get { return _inner.Executing; } }
 
+        public CommandBoundary(string name)
+            : this(name, CommandManager.Current)
+        {
+        }
+
+        public CommandBoundary(string name, CommandManager manager, bool notify = false)
+            : this(name, manager, null, null, null, true, notify)
+        {
+        }
+
         public CommandBoundary(string name, CommandOwner? owner, int? ownerId, CommandOperationType? commandType)
             : this(name, CommandManager.Current, owner, ownerId, commandType, true)
         {
@@ -195,6 +205,20 @@ namespace FTM.Shared.Commands
         {
             get => _inner.Description;
             internal set => _inner.Description = value;
+        }
+
+        /// <summary>
+        /// The name given at construction, which the macro takes as both title and description;
+        /// commands that work out their history text after the base call set it here.
+        /// </summary>
+        public string Name
+        {
+            get => _inner.Description;
+            set
+            {
+                _inner.Title = value;
+                _inner.Description = value;
+            }
         }
 
         public int? OwnerId

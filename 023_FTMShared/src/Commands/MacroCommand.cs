@@ -35,6 +35,8 @@ namespace FTM.Shared.Commands
 
         public bool IsRootCommand => Parent == null;
 
+        public bool IsEmpty => _commands.Count == 0;
+
         public void Add(FTMCommand cmd)
         {
             if (cmd == null)

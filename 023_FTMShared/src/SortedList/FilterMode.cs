@@ -19,6 +19,12 @@ namespace FTM.Shared.SortedList
       /// unfiltered rows, those not in the filter (Exclude).
       /// </summary>
       IncludeFilteredIDs = Include,
-      UnfilteredFirst = Exclude
+      UnfilteredFirst = Exclude,
+      /// <summary>
+      /// The names the media lists use: no mode given (None) keeps the default, Include, and
+      /// Contains shows the items whose IDs the filter contains.
+      /// </summary>
+      None = Include,
+      Contains = Include
    }
 }

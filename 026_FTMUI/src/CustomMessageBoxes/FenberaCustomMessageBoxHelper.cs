@@ -4,7 +4,7 @@ using FTM.Shared.Helpers;
 using FTM.UI.CustomMessageBoxes;
 using TaldaTor.Shared.LocationConfiguration;
 using ButtonInfo = FTM.Shared.Services.MessageBoxService.ButtonInfo;
-using static FTM.Shared.Services.MessageBoxService;
+using FTM.Shared.Services.MessageBoxService;
 
 namespace FTM.UI.CustomMessageBoxes
 {

@@ -21,7 +21,11 @@ namespace FTM.UI.Extra.TimeBombDialog
         {
             FirstLaunch,
             Hours48Launch,
-            LastLaunch
+            LastLaunch,
+            // The names the start-up check uses: shown on its own at a build's first start, and on
+            // relaunch once its 48-hour period has run out.
+            Automatic = FirstLaunch,
+            RelaunchingApp = Hours48Launch
         }
 
         private RelayCommand<Window> _okCommand;

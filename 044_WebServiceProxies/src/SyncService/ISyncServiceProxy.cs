@@ -41,7 +41,7 @@ namespace WebServiceProxies.SyncService
 	   /// Citations map to a pair of strings, while sources, repositories and media each map to a
 	   /// single string.
 	   /// </summary>
-	   IDictionary<string, (string, string)> GetCitationsTitles(long treeId, IEnumerable<string> citationsList);
+	   IDictionary<string, (string title, string trans)> GetCitationsTitles(long treeId, IEnumerable<string> citationsList);
 	   IDictionary<string, string> GetSourcesTitles(long treeId, IEnumerable<string> sourcesList);
 	   IDictionary<string, string> GetRepositoriesTitles(long treeId, IEnumerable<string> repositoriesList);
 	   IDictionary<string, string> GetMediasTitles(long treeId, IEnumerable<string> artifactList);

@@ -7,6 +7,8 @@ namespace FTM.Data.PersonModel
 	{
 		Replace,
 		Primary,
-		Alternate
+		Alternate,
+		// Each source value is merged into its match, or added when it has none.
+		Set
 	}
 }

@@ -6,6 +6,8 @@ namespace FTM.Data.PersonModel
 	public enum MergeEntity
 	{
 		Source,
-		Destination
+		Destination,
+		// Neither side wins: the records' events are merged.
+		None
 	}
 }

@@ -11,6 +11,7 @@ namespace TaldaTor.Shared.Interfaces
         private int _id;
         private DateTime _dt;
         private string _desc;
+        private string _actionTitle;
         private HistoryEntryType _type;
 
         /// <summary>
@@ -18,13 +19,23 @@ namespace TaldaTor.Shared.Interfaces
         /// after it is built.
         /// </summary>
         public HistoryEntry(int id, string desc, HistoryEntryType type, DateTime time)
+            : this(id, string.Empty, desc, type, time)
+        {
+        }
+
+        /// <summary>
+        /// actionTitle names what was changed (a person's name, a media file) above the description.
+        /// </summary>
+        public HistoryEntry(int id, string actionTitle, string desc, HistoryEntryType type, DateTime time)
         {
             _id = id;
             _dt = time;
+            _actionTitle = actionTitle;
             _desc = desc;
             _type = type;
         }
         public int ID { get { return _id; } }
+        public string ActionTitle { get { return _actionTitle; } }
         public DateTime Time { get { return _dt; } }
         public string Description { get { return _desc; } }
         public HistoryEntryType Type { get { return _type; } }

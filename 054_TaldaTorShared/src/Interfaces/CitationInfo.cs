@@ -12,6 +12,10 @@ namespace TaldaTor.Shared.Interfaces
 		IncludeCitationTextInFootnote = 1 << 0,
 		AutoGenerateFootnote = 1 << 1,
 		AutoGenerateAbbreviation = 1 << 2,
-		IncludeWebLinkInFootnote = 1 << 3
+		IncludeWebLinkInFootnote = 1 << 3,
+		/// <summary>
+		/// Set on a citation that carries citation text.
+		/// </summary>
+		HasCitationText = 1 << 4
 	}
 }

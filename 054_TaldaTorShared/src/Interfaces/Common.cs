@@ -375,6 +375,14 @@ namespace TaldaTor.Shared.Interfaces
             _id = id;
         }
 
+        /// <summary>
+        /// The number the ID wraps, as the int conversion gives it.
+        /// </summary>
+        public int Value
+        {
+            get { return _id; }
+        }
+
         public static implicit operator int(PlaceID id)
         {
             return id._id;
@@ -447,7 +455,7 @@ namespace TaldaTor.Shared.Interfaces
         public static readonly RelationshipID None = 0;
         public static readonly RelationshipID Any = int.MaxValue;
 
-        private RelationshipID(int id)
+        public RelationshipID(int id)
         {
             _id = id;
         }

@@ -26,6 +26,25 @@ namespace TaldaTor.Shared.Interfaces
 		/// day of SDNDate.MaxYear), which sorts like an exact date.
 		/// </summary>
 		Exact			= None,
-		SpaceNone		= None
+		SpaceNone		= None,
+		/// <summary>
+		/// On is the name biography sentences give an exact date. The modifiers after it come
+		/// from rounded and estimated dates of other date models; no date read here carries
+		/// them, so each has a bit of its own above the ones dates are encoded with.
+		/// </summary>
+		On				= None,
+		AboutAfter		= 0x1000,
+		AboutBefore		= 0x2000,
+		AboutBetween	= 0x4000,
+		RoundedAfter	= 0x8000,
+		RoundedBefore	= 0x10000,
+		RoundedBetween	= 0x20000,
+		RoundedBetweenAfter		= 0x40000,
+		RoundedBetweenBefore	= 0x80000,
+		RoundedBetweenHalfAfter	= 0x100000,
+		RoundedBetweenHalfBefore	= 0x200000,
+		RoundedFormerlyBetween	= 0x400000,
+		RoundedFormerlyDeduced	= 0x800000,
+		RoundedFormerlyCalculated	= 0x1000000
 	}
 }

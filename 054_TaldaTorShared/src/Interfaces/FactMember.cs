@@ -14,6 +14,9 @@ namespace TaldaTor.Shared.Interfaces
 		Place = 0x0004,
 		Privacy = 0x0008,
 		Type = 0x0010,
-		All = Text | Date | Place | Privacy | Type
+		All = Text | Date | Place | Privacy | Type,
+		kText = Text,
+		kDate = Date,
+		kPlace = Place
 	}
 }

@@ -44,5 +44,28 @@ namespace TaldaTor.Shared.Interfaces
 		public const int GRAD                      = Graduation;
 		public const int NATU                      = Naturalization;
 		public const int PROB                      = Probate;
+		// The names by which the biography sentences know the same types.
+		public const int Alias                     = AKA;
+		public const int BaptismLDS                = BaptismLds;
+		public const int ChristeningAdult          = AdultChristening;
+		public const int ConfirmationLDS           = ConfirmationLds;
+		public const int DNAMarkers                = DNA;
+		public const int EndowmentLDS              = EndowmentLds;
+		public const int FamilyReferenceNumber     = UnionReferenceID;
+		public const int MedicalCondition          = Medical;
+		public const int MilitarySerialNumber      = MilitaryID;
+		public const int MilitaryService           = Military;
+		public const int MissionLDS                = Mission;
+		public const int ReferenceNumber           = PersonReferenceID;
+		public const int SealedToParentsLDS        = SealToParentsLds;
+		public const int SealedToSpouseLDS         = SealToSpouseLds;
+		public const int SocialSecurityNumber      = SSN;
+		public const int BirthDate                 = Birth;
+		public const int DeathDate                 = Death;
+		public const int PersonName                = Name;
+
+		// A tag the data checker lists that no type in this numbering carries: like the events
+		// above it gets a negative number, which no fact carries.
+		public const int _2DY                      = -5;
 	}
 }

@@ -30,6 +30,26 @@ namespace TaldaTor.Shared.Interfaces
 		Date		= HasDate,
 		Builtin		= 0x00020000,
 		Event		= 0x00040000,
+		/// <summary>
+		/// Each fact of the type belongs to its own owner (a person or a relationship): two of them
+		/// under different owners are never one event repeated.
+		/// </summary>
+		CreateOwned	= 0x00200000,
+
+		/// <summary>
+		/// Standard is the name for Builtin (a type that is not Custom). A relationship keeps the facts
+		/// of Union types and the person events moved onto it (kProxyEvent); either bit marks a type
+		/// a relationship may create.
+		/// </summary>
+		Standard	= Builtin,
+		ManagedByRelationship = Union | kProxyEvent,
+
+		/// <summary>
+		/// kShowInEventFact marks a type whose text some report formats show with the event;
+		/// kProxyEvent a person event that is kept on the person's preferred spouse relationship.
+		/// </summary>
+		kShowInEventFact = 0x00080000,
+		kProxyEvent	= 0x00100000,
 
 		/// <summary>
 		/// Every flag except the two other owner kinds. For example, AllPerson keeps Person and

@@ -8,6 +8,10 @@ namespace TaldaTor.Shared.Interfaces
         /// </summary>
         General, 
         Research,
-        Unknown
+        Unknown,
+        /// <summary>
+        /// Note is the name for General, the plain note a note with no category is.
+        /// </summary>
+        Note = General
     }
 }

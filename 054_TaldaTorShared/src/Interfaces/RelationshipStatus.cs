@@ -35,6 +35,11 @@ namespace TaldaTor.Shared.Interfaces
         /// matches no single status and has to be tested for explicitly. The underlying type is
         /// short, so values persisted elsewhere must stay within that range.
         /// </summary>
-        Any = Unknown | Ongoing | Divorced | Deceased | Separated | Annulled | Private | Other | None
+        Any = Unknown | Ongoing | Divorced | Deceased | Separated | Annulled | Private | Other | None,
+        /// <summary>
+        /// Public is the status a new relationship starts with. It has its own number (the
+        /// status converter needs one text per value) and is not part of Any.
+        /// </summary>
+        Public = 9
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Diagnostics.CodeAnalysis;
 using System.Text.RegularExpressions;
+using NameParsingError = TaldaTor.Shared.NameParseErrorType;
 
 namespace TaldaTor.Shared
 {
@@ -160,6 +161,43 @@ namespace TaldaTor.Shared
             NameParseError parseError)
         {
             return (CheckPersonForErrors(ImprobableName.FromUI, person, newName, parseError));
+        }
+
+        /// <summary>
+        /// Runs the checks whose bits are set in errorChecks, in the order of the enum. newName is
+        /// the name being checked (a name typed in before it is saved); without it the person's
+        /// own name is checked. Checks that need the person are skipped without one.
+        /// </summary>
+        public List<ImprobableName> CheckPersonForErrors(
+            ImprobableName errorChecks,
+            TaldaTor.Shared.Interfaces.IPerson person,
+            TaldaTor.Shared.Interfaces.IPersonName newName,
+            NameParseError parseError)
+        {
+            TaldaTor.Shared.Interfaces.IPersonName personName = newName ?? person?.Name;
+            List<ImprobableName> result = new List<ImprobableName>();
+            result.AddRange(CheckPersonNameHasTitle(errorChecks, personName, parseError));
+            result.AddRange(CheckPersonNameHasNickname(errorChecks, personName, parseError));
+            result.AddRange(CheckPersonSurnameSameAsSpouse(errorChecks, person, personName));
+            result.AddRange(CheckPersonNameHasMisplacedDash(errorChecks, personName));
+            result.AddRange(CheckPersonNameContainsIllegalCharacters(errorChecks, personName));
+            if (person != null)
+            {
+                Lazy<IList<TaldaTor.Shared.Interfaces.IRelationship>> spouses =
+                    new Lazy<IList<TaldaTor.Shared.Interfaces.IRelationship>>(() => person.GetRelationships());
+                Lazy<IList<TaldaTor.Shared.Interfaces.IRelationship>> parents =
+                    new Lazy<IList<TaldaTor.Shared.Interfaces.IRelationship>>(() => person.GetParents());
+                Lazy<IList<TaldaTor.Shared.Interfaces.IChild>> children =
+                    new Lazy<IList<TaldaTor.Shared.Interfaces.IChild>>(() => person.GetChildren());
+                result.AddRange(CheckPersonIsUnattached(errorChecks, person, spouses, parents, children));
+                result.AddRange(CheckPersonChildrenOutOfOrder(errorChecks, person));
+                result.AddRange(CheckPersonBirthDateMissing(errorChecks, person));
+                result.AddRange(CheckPersonMarriageDateMissing(errorChecks, person));
+                result.AddRange(CheckPersonSexIsUnknown(errorChecks, person));
+                result.AddRange(CheckPersonPreferedParentsNotSet(errorChecks, person, parents));
+                result.AddRange(CheckPersonPreferedSpouseNotSet(errorChecks, person, spouses));
+            }
+            return (result);
         }
 
         /// <summary>
@@ -404,7 +442,7 @@ namespace TaldaTor.Shared
             List<ImprobableName> result = new List<ImprobableName>();
             if ((errorChecks & ImprobableName.PersonSexIsUnknown) == ImprobableName.PersonSexIsUnknown)
             {
-                if (person != null && person.Sex == TaldaTor.Shared.Interfaces.Sex.unknown)
+                if (person != null && person.Sex == TaldaTor.Shared.Interfaces.Sex.Unknown)
                 {
                     result.Add(ImprobableName.PersonSexIsUnknown);
                 }
@@ -498,6 +536,78 @@ namespace TaldaTor.Shared
                                             ImprobableDate.PossibleDuplicateEvent | ImprobableDate.DivorceBeforeMarriage |
                                             ImprobableDate.BirthAfterAnyEvent,
                                             person, owner, fact, factDate));
+        }
+
+        /// <summary>
+        /// Runs the checks whose bits are set in errorChecks on one fact of the person, dated
+        /// factDate (the date being entered, which may differ from fact.Date). owner is the fact as
+        /// owned: when its owner is a relationship, the other party of it is the spouse checked.
+        /// </summary>
+        public List<ImprobableDate> CheckPersonFactForErrors(
+            ImprobableDate errorChecks,
+            TaldaTor.Shared.Interfaces.IPerson person,
+            TaldaTor.Shared.Interfaces.IOwned owner,
+            TaldaTor.Shared.Interfaces.IFact fact,
+            TaldaTor.Shared.Interfaces.IDate factDate)
+        {
+            List<ImprobableDate> result = new List<ImprobableDate>();
+            if (fact == null)
+            {
+                return (result);
+            }
+            bool isBirth = (int)fact.Type.ID == (int)TaldaTor.Shared.Interfaces.FactTypeID.BIRT;
+            bool isDeath = (int)fact.Type.ID == (int)TaldaTor.Shared.Interfaces.FactTypeID.DEAT;
+            bool isMarriage = (int)fact.Type.ID == (int)TaldaTor.Shared.Interfaces.FactTypeID.MARR;
+            Lazy<TaldaTor.Shared.Interfaces.IPerson> spouse =
+                new Lazy<TaldaTor.Shared.Interfaces.IPerson>(() => person == null ? null : GetPersonSpouse(person, owner));
+            Lazy<IEnumerable<TaldaTor.Shared.Interfaces.IChild>> children =
+                new Lazy<IEnumerable<TaldaTor.Shared.Interfaces.IChild>>(() =>
+                    (IEnumerable<TaldaTor.Shared.Interfaces.IChild>)person?.GetChildren() ?? new TaldaTor.Shared.Interfaces.IChild[0]);
+
+            result.AddRange(CheckFactBirthAfterDeath(errorChecks, person, fact, factDate));
+            result.AddRange(CheckFactBirthBeforeMomWasOfAge(errorChecks, person, fact, factDate));
+            result.AddRange(CheckFactBirthBeforeDadWasOfAge(errorChecks, person, fact, factDate));
+            result.AddRange(CheckFactBirthAfterMomWasOfAge(errorChecks, person, fact, factDate));
+            result.AddRange(CheckFactBirthAfterDadWasOfAge(errorChecks, person, fact, factDate));
+            result.AddRange(CheckFactBirthAfterMomDied(errorChecks, person, fact, factDate));
+            result.AddRange(CheckFactBirthAfterDadDied(errorChecks, person, fact, factDate));
+            result.AddRange(CheckFactBirthAfterAnyEvent(errorChecks, person, fact, factDate));
+            // The fact is the birth or the marriage of the pair; the other one is the person's.
+            result.AddRange(CheckFactMarriageBeforeOfAge(errorChecks, person,
+                new Lazy<TaldaTor.Shared.Interfaces.IFact>(() => isMarriage ? person?.Birth : fact),
+                new Lazy<TaldaTor.Shared.Interfaces.IFact>(() => isMarriage ? fact : person?.Marriage),
+                isMarriage ? null : factDate, isMarriage ? factDate : null));
+            result.AddRange(CheckFactMarriageSpouseNotOfAge(errorChecks, person, spouse, fact, factDate));
+            result.AddRange(CheckFactMarriageAfterDeath(errorChecks, person, fact, factDate));
+            result.AddRange(CheckFactDeathBeforeMarriage(errorChecks, person, fact, factDate));
+            result.AddRange(CheckFactMarriageAfterSpouseDeath(errorChecks, person, spouse, fact, factDate));
+            result.AddRange(CheckFactMarriageAfterDivorce(errorChecks, person, spouse, fact, factDate));
+            result.AddRange(CheckFactDivorceBeforeMarriage(errorChecks, person, spouse, fact, factDate));
+            // The fact is the birth or the death of the pair; the other one is the person's.
+            result.AddRange(CheckFactDeathAgeGreaterThanExpected(errorChecks, person,
+                new Lazy<TaldaTor.Shared.Interfaces.IFact>(() => isDeath ? person?.Birth : fact),
+                new Lazy<TaldaTor.Shared.Interfaces.IFact>(() => isDeath ? fact : person?.Death),
+                isDeath ? null : factDate, isDeath ? factDate : null));
+            result.AddRange(CheckFactBurialBeforeDeath(errorChecks, person, fact, factDate));
+            result.AddRange(CheckFactDeathAfterBurial(errorChecks, person, fact, factDate));
+            if (!isBirth)
+            {
+                result.AddRange(CheckFactOccurredBeforeBirth(errorChecks, person, fact, factDate));
+            }
+            result.AddRange(CheckFactDateIsNotValid(errorChecks, person, fact, factDate));
+            result.AddRange(CheckFactsForChildren(errorChecks, children, person, fact, factDate));
+            result.AddRange(CheckFactIsMissingData(errorChecks, person, fact));
+            if (person != null)
+            {
+                // The fact is checked against the other facts of its own owner.
+                TaldaTor.Shared.Interfaces.IFactContainer container =
+                    (owner?.Owner as TaldaTor.Shared.Interfaces.IFactContainer) ?? person;
+                if (CheckFactsForPossibleDuplicates(errorChecks, person, container.Facts.GetAll()).Contains(fact.Type.ID))
+                {
+                    result.Add(ImprobableDate.PossibleDuplicateEvent);
+                }
+            }
+            return (result);
         }
 
         /// <summary>
@@ -1055,7 +1165,7 @@ namespace TaldaTor.Shared
                 {
                     // Only a male parent gets the DeathFatherBeforeChild grace. Female and unknown
                     // sex use 0, so any birth after their death is flagged.
-                    int daysToCheck = ((person.Sex == TaldaTor.Shared.Interfaces.Sex.male) ? _deathFatherBeforeChild : 0);
+                    int daysToCheck = ((person.Sex == TaldaTor.Shared.Interfaces.Sex.Male) ? _deathFatherBeforeChild : 0);
                     if (IsFact1BeforeFact2(factDeathDate, child.Person.Birth.Date, daysToCheck))
                     {
                         result.Add(ImprobableDate.DeathBeforeChildBirth);

@@ -170,7 +170,7 @@ namespace FTM.UI.Common
                     bExists = true;
                 }
             }
-            else if (_activeNoteItem.NoteOwner == NoteOwner.Relationship)
+            else if (_activeNoteItem.NoteOwner == NoteOwner.Union)
             {
                 if (_dbManager.Relationships.Get(_activeNoteItem.Relationship.ID) != null)
                 {
@@ -184,7 +184,7 @@ namespace FTM.UI.Common
                     bExists = true;
                 }
             }
-            else if (_activeNoteItem.NoteOwner == NoteOwner.Citation)
+            else if (_activeNoteItem.NoteOwner == NoteOwner.Source)
             {
                 if (_dbManager.Citations.Get(_activeNoteItem.Source.ID) != null)
                 {

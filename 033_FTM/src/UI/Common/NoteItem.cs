@@ -89,7 +89,7 @@ namespace FTM.UI.Common
         // for citations
         public NoteItem(ICitation source, INote note, NoteType noteType)
         {
-            _owner = NoteOwner.Citation;
+            _owner = NoteOwner.Source;
             _source = source;
             _note = note;
             _noteType = noteType;
@@ -117,7 +117,7 @@ namespace FTM.UI.Common
         public NoteItem(IRelationship rel, INote note)
         {
             // The note type is fixed to General because this constructor takes none.
-            _owner = NoteOwner.Relationship;
+            _owner = NoteOwner.Union;
             _relationship = rel;
             _note = note;
             _noteType = NoteType.General;
@@ -147,7 +147,7 @@ namespace FTM.UI.Common
         // for relationship facts
         public NoteItem(IRelationship rel, IFact fact, INote note)
         {
-            _owner = NoteOwner.RelationshipFact;
+            _owner = NoteOwner.UnionFact;
             _relationship = rel;
             _fact = fact;
             _note = note;
@@ -166,7 +166,7 @@ namespace FTM.UI.Common
                 return string.Format(GlobalStrings.NotePersonFactLabelFormat, _fact.Type.ToString(), _fact.ToString());
             }
 
-            if (_owner == NoteOwner.RelationshipFact)
+            if (_owner == NoteOwner.UnionFact)
             {
                 StringBuilder sb = new StringBuilder(desc);
                 // Uses the same format as person facts, with the indent in front.
@@ -183,7 +183,7 @@ namespace FTM.UI.Common
                 return GlobalStrings.NotePersonGeneralNoteLabel;
             }
 
-            if (_owner == NoteOwner.Relationship)
+            if (_owner == NoteOwner.Union)
             {
                 if (_noteType == NoteType.Research)
                 {
@@ -198,7 +198,7 @@ namespace FTM.UI.Common
                 return GlobalStrings.NoteArtifactGeneralNoteLabel;
             }
 
-            if (_owner == NoteOwner.Citation)
+            if (_owner == NoteOwner.Source)
             {
                 return GlobalStrings.NoteArtifactGeneralNoteLabel;
             }

@@ -112,7 +112,7 @@ namespace FTM.UI.Common
 /// now it also has formatting.
 /// </summary>
     [ToolboxItem(false)]
-    public class RichTextBoxEx : RichTextBox
+    public partial class RichTextBoxEx : RichTextBox
     {
         #region Member Variables
         /// <summary>

@@ -14,7 +14,6 @@ namespace FTM.Data.NextDB.Objects
     public class NextDbMediaFile { public static IDbDataObjectMetaData MetaData { get { return DbUtil.MediaFile; } } }
     public class NextDbMediaLink { public static IDbDataObjectMetaData MetaData { get { return DbUtil.MediaLink; } } }
     public class NextDbNote { public static IDbDataObjectMetaData MetaData { get { return DbUtil.Note; } } }
-    public class NextDbPerson { public static IDbDataObjectMetaData MetaData { get { return DbUtil.Person; } } }
     public class NextDbPersonExternal { public static IDbDataObjectMetaData MetaData { get { return DbUtil.PersonExternal; } } }
     public class NextDbPlace { public static IDbDataObjectMetaData MetaData { get { return DbUtil.Place; } } }
     public class NextDbPublication { public static IDbDataObjectMetaData MetaData { get { return DbUtil.Publication; } } }

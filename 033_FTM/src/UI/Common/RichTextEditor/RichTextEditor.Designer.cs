@@ -56,7 +56,7 @@ namespace FTM.UI.Common.RichTextEditor
       this.tsbColor = new System.Windows.Forms.ToolStripButton();
       this.tsbSpellCheck = new System.Windows.Forms.ToolStripButton();
       this.tsbPrint = new System.Windows.Forms.ToolStripButton();
-      this.rtb = new FTM.UI.Common.RichTextEditor.RichTextBoxEx();
+      this.rtb = new RichTextBoxEx();
       ((System.ComponentModel.ISupportInitialize)(this.tbarZoomFactor)).BeginInit();
       this.panelTrackBar.SuspendLayout();
       this.panelSize.SuspendLayout();

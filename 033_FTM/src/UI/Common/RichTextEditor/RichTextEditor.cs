@@ -89,7 +89,7 @@ namespace FTM.UI.Common.RichTextEditor
 
     void IRichTextEditor.PreferencesChanged(ProgramSettingsInfoChanged.SettingsChanged info)
     {
-      if ((info & FTM.Shared.ProgramSettingsInfoChanged.SettingsChanged.DisplayOptions) == FTM.Shared.ProgramSettingsInfoChanged.SettingsChanged.DisplayOptions)
+      if ((info & ProgramSettingsInfoChanged.SettingsChanged.DisplayOptions) == ProgramSettingsInfoChanged.SettingsChanged.DisplayOptions)
       {
         SetDisplayColors();
       }
@@ -1096,7 +1096,7 @@ namespace FTM.UI.Common.RichTextEditor
       title = GlobalStrings.NoteArtifactGeneralNoteLabel;
       data = String.Empty;
 
-      if (_ownerType == NoteOwner.PersonNote)
+      if (_ownerType == NoteOwner.Person)
       {
         IPerson person = _owner as TaldaTor.Shared.Interfaces.IPerson;
 
@@ -1109,7 +1109,7 @@ namespace FTM.UI.Common.RichTextEditor
           _ = GlobalStrings.PersonNameUnknown;
         }
       }
-      else if (_ownerType == NoteOwner.FactNote || _ownerType == NoteOwner.FactCitationNote)
+      else if (_ownerType == NoteOwner.PersonFact || _ownerType == NoteOwner.UnionFact)
       {
         IFact fact = _owner as TaldaTor.Shared.Interfaces.IFact;
         if (fact != null)
@@ -1121,7 +1121,7 @@ namespace FTM.UI.Common.RichTextEditor
 
           data = fact.ToString();
 
-          if ((fact.Type.Info & FactTypeInfo.IsRoleInRelFact) == FactTypeInfo.IsRoleInRelFact)
+          if ((fact.Type.Info & FactTypeInfo.Union) == FactTypeInfo.Union)
           {
             IRelationship rel = ((fact as IOwned)?.Owner as TaldaTor.Shared.Interfaces.IRelationship);
             if (rel != null)
@@ -1138,7 +1138,7 @@ namespace FTM.UI.Common.RichTextEditor
           }
         }
       }
-      else if (_ownerType == NoteOwner.RelationshipNote)
+      else if (_ownerType == NoteOwner.Union)
       {
         IRelationship relationship = _owner as TaldaTor.Shared.Interfaces.IRelationship;
 
@@ -1147,7 +1147,7 @@ namespace FTM.UI.Common.RichTextEditor
           title = string.Format(GlobalStrings.NotePrintRelationshipFormat, relationship.ToString());
         }
       }
-      else if (_ownerType == NoteOwner.MediaNote)
+      else if (_ownerType == NoteOwner.Media)
       {
         IMedia media = _owner as TaldaTor.Shared.Interfaces.IMedia;
 
@@ -1157,7 +1157,7 @@ namespace FTM.UI.Common.RichTextEditor
           data = !string.IsNullOrEmpty(media.Caption) ? media.Caption : Path.GetFileName(media.Filename);
         }
       }
-      else if (_ownerType == NoteOwner.CitationNote)
+      else if (_ownerType == NoteOwner.Source)
       {
         ICitation citation = _owner as TaldaTor.Shared.Interfaces.ICitation;
 
@@ -1167,7 +1167,7 @@ namespace FTM.UI.Common.RichTextEditor
           data = citation.ToString();
         }
       }
-      else if (_ownerType == NoteOwner.PlaceNote)
+      else if (_ownerType == NoteOwner.Place)
       {
         IPlace place = _owner as TaldaTor.Shared.Interfaces.IPlace;
 

@@ -93,7 +93,7 @@ public abstract class SqLiteSourceFileConverterBase : SQLiteSourceFileConverter
             ForeignKeys = false,
             DateTimeKind = DateTimeKind.Utc,
             DateTimeFormat = SQLiteDateFormats.Ticks,
-            CollateSettings = NextDbUtil.GetCollateSettingsForConnectionString(),
+            ["CollateSettings"] = FTM.Shared.Utils.GetCollateSettingsForConnectionString(),
         }.ConnectionString);
     }
 

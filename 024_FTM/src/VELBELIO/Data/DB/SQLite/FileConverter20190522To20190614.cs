@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Data.SQLite;
 
-namespace VELBELIO.Data.DB.SQLite
+namespace FTM.Data.DB.SQLite
 {
     /// <summary>
     /// Конвертер базы данных с 20190522 на 20190614

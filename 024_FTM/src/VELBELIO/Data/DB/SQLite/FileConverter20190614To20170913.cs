@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using System.Data.SQLite;
-using VELBELIO.Data.DF.Utils;
+using FTM.Data.DF.Utils;
 
-namespace VELBELIO.Data.DB.SQLite
+namespace FTM.Data.DB.SQLite
 {
     /// <summary>
     /// Конвертер базы данных с версии 20190614 на 20170913

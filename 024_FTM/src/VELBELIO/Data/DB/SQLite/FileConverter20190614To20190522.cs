@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Data.SQLite;
-using VELBELIO.Data.DF.Utils;
+using FTM.Data.DF.Utils;
 
-namespace VELBELIO.Data.DB.SQLite
+namespace FTM.Data.DB.SQLite
 {
     /// <summary>
     /// Конвертер базы данных с 20190614 на 20190522

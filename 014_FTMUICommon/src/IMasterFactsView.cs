@@ -1,0 +1,6 @@
+namespace FTM.UI.Common
+{
+    public interface IMasterFactsView
+    {
+    }
+}

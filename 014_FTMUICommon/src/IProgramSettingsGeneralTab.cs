@@ -1,0 +1,9 @@
+namespace FTM.UI.Common
+{
+    public interface IProgramSettingsGeneralTab
+    {
+        void GeneralTabInit();
+
+        void GeneralTabSave();
+    }
+}

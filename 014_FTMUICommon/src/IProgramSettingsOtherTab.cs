@@ -1,0 +1,7 @@
+namespace FTM.UI.Common
+{
+    public interface IProgramSettingsOtherTab
+    {
+        void GeneralTabInit();
+    }
+}

@@ -1,0 +1,8 @@
+using Microsoft.Practices.SmartClient.Library;
+
+namespace FTM.UI.Common
+{
+    public class ProgramSettingsOtherTabPresenter : Presenter<IProgramSettingsOtherTab>
+    {
+    }
+}

@@ -1,0 +1,113 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Threading;
+using System.Windows.Forms;
+using FTM.Shared;
+
+namespace FTM.UI.Common
+{
+    /// <summary>
+    /// Modal progress for work done on a worker thread: the thread is started when the dialog is
+    /// shown, and the worker closes the dialog (DialogResult) when it ends. Each label spec
+    /// ("name|...|text") adds a status line; its last part is the line's first text. The update
+    /// methods may be called from the worker thread.
+    /// </summary>
+    [ToolboxItem(false)]
+    public class ProgressDialog : Form
+    {
+        private readonly Thread _worker;
+        private readonly ProgressBar _progressBar = new ProgressBar();
+        private readonly Button _cancelButton = new Button();
+        private readonly List<Label> _labels = new List<Label>();
+        private volatile int _position;
+
+        public event EventHandler Canceled;
+
+        public ProgressDialog(string title, bool canCancel, int maximum, Thread worker, params string[] labels)
+        {
+            _worker = worker;
+            Text = title;
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            MaximizeBox = MinimizeBox = ShowInTaskbar = false;
+            StartPosition = FormStartPosition.CenterParent;
+            ClientSize = new Size(360, 80 + 20 * (labels == null ? 0 : labels.Length));
+
+            int y = 12;
+            foreach (string spec in labels ?? new string[0])
+            {
+                string[] parts = spec.Split('|');
+                var label = new Label { Name = parts[0], AutoSize = false, Location = new Point(12, y), Size = new Size(336, 18) };
+                label.Text = parts[parts.Length - 1];
+                _labels.Add(label);
+                Controls.Add(label);
+                y += 20;
+            }
+            _progressBar.SetBounds(12, y, 336, 20);
+            _progressBar.Maximum = Math.Max(maximum, 0);
+            _cancelButton.SetBounds(273, y + 28, 75, 23);
+            _cancelButton.Text = GlobalStrings.Cancel;
+            _cancelButton.Click += (s, e) => Canceled?.Invoke(this, EventArgs.Empty);
+            Controls.Add(_progressBar);
+            Controls.Add(_cancelButton);
+            CanCancel = canCancel;
+        }
+
+        public bool CanCancel
+        {
+            get { return _cancelButton.Enabled; }
+            set { _cancelButton.Enabled = value; }
+        }
+
+        public void SetCancellable(bool cancellable)
+        {
+            CanCancel = cancellable;
+        }
+
+        public int Position
+        {
+            get { return _position; }
+        }
+
+        public void StepTo(int position)
+        {
+            SetPosition(position);
+        }
+
+        public void SetPosition(int position)
+        {
+            _position = position;
+            OnUi(() => _progressBar.Value = Math.Max(_progressBar.Minimum, Math.Min(position, _progressBar.Maximum)));
+        }
+
+        public void SetRange(int minimum, int maximum)
+        {
+            OnUi(() =>
+            {
+                _progressBar.Minimum = minimum;
+                _progressBar.Maximum = maximum;
+            });
+        }
+
+        public void SetText(int index, string text)
+        {
+            OnUi(() => _labels[index].Text = text);
+        }
+
+        protected override void OnShown(EventArgs e)
+        {
+            base.OnShown(e);
+            if (_worker != null && _worker.ThreadState == ThreadState.Unstarted)
+                _worker.Start();
+        }
+
+        private void OnUi(MethodInvoker action)
+        {
+            if (InvokeRequired)
+                BeginInvoke(action);
+            else
+                action();
+        }
+    }
+}

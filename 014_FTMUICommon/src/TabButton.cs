@@ -1,0 +1,49 @@
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using System.Windows.Forms.VisualStyles;
+
+namespace FTM.UI.Common
+{
+    /// <summary>
+    /// A button drawn as a tab: Pressed is the selected tab (open towards the page below it),
+    /// any other state an unselected one.
+    /// </summary>
+    [ToolboxItem(false)]
+    public class TabButton : Button
+    {
+        private PushButtonState state = PushButtonState.Normal;
+
+        public TabButton()
+        {
+            SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer, true);
+        }
+
+        public PushButtonState State
+        {
+            get { return state; }
+            set { state = value; Invalidate(); }
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            bool selected = state == PushButtonState.Pressed;
+            Rectangle rc = ClientRectangle;
+            using (var brush = new SolidBrush(selected ? SystemColors.Window : BackColor))
+                e.Graphics.FillRectangle(brush, rc);
+            using (var pen = new Pen(FTM.Shared.Settings.Default.ControlDarkColor))
+            {
+                e.Graphics.DrawLine(pen, 0, 0, rc.Width - 1, 0);
+                e.Graphics.DrawLine(pen, 0, 0, 0, rc.Height - 1);
+                e.Graphics.DrawLine(pen, rc.Width - 1, 0, rc.Width - 1, rc.Height - 1);
+                if (!selected)
+                    e.Graphics.DrawLine(pen, 0, rc.Height - 1, rc.Width - 1, rc.Height - 1);
+            }
+            TextFormatFlags flags = TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.SingleLine;
+            if (AutoEllipsis)
+                flags |= TextFormatFlags.EndEllipsis;
+            using (var font = selected ? new Font(Font, FontStyle.Bold) : null)
+                TextRenderer.DrawText(e.Graphics, Text, font ?? Font, rc, Enabled ? ForeColor : SystemColors.GrayText, flags);
+        }
+    }
+}

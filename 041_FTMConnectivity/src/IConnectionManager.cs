@@ -1,0 +1,8 @@
+namespace FTM.Connectivity {
+	/// <summary>
+	/// The shell's view of the network: modules read the current state from it.
+	/// </summary>
+	public interface IConnectionManager {
+		ConnectionState ConnectionState { get; }
+	}
+}

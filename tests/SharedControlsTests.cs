@@ -1,0 +1,55 @@
+using System.ComponentModel;
+using FTM.Shared;
+using FTM.Shared.Controls.RichTextEditor;
+using Xunit;
+using RichTextEditorControl = FTM.UI.Common.RichTextEditor.RichTextEditor;
+
+namespace FTM.Tests
+{
+    /// <summary>
+    /// FTM.Shared.Controls: the rich-text note editor loads a note from its content provider and
+    /// writes every edit back to it as RTF.
+    /// </summary>
+    public class SharedControlsNotesEditorTests
+    {
+        private class NoteProvider : IRichTextEditorContentProvider
+        {
+            public event PropertyChangedEventHandler PropertyChanged;
+            public string Note { get; set; }
+            public bool IsPrivate { get; set; }
+            public bool IsParentNotePrivate => false;
+            public void ShowIsPrivateCannotBeChanged() { }
+            public void RaisePrivateChanged() => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("IsPrivate"));
+        }
+
+        [Fact]
+        public void EditorKeepsTheRichTextAndReturnsEditsAsRtf()
+        {
+            var provider = new NoteProvider { Note = @"{\rtf1\ansi{\fonttbl{\f0 Arial;}}\f0 Plain \b Bold\b0  end\par}" };
+            using (var editor = new RichTextEditorControl())
+            {
+                editor.InitNotesEditor(NoteOwner.Person, provider);
+                editor.InsertText(" more");
+
+                Assert.StartsWith(@"{\rtf", provider.Note);
+                Assert.Contains(@"\b", provider.Note);
+                Assert.Contains("Bold", provider.Note);
+                Assert.Contains("more", provider.Note);
+            }
+        }
+
+        [Fact]
+        public void TextThatIsNotRtfIsKeptAsPlainText()
+        {
+            var provider = new NoteProvider { Note = "just words" };
+            using (var editor = new RichTextEditorControl())
+            {
+                editor.InitNotesEditor(NoteOwner.Person, provider);
+                editor.InsertText("!");
+
+                Assert.StartsWith(@"{\rtf", provider.Note);
+                Assert.Contains("just words", provider.Note);
+            }
+        }
+    }
+}
