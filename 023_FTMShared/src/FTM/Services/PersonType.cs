@@ -1,0 +1,10 @@
+namespace FTM.Services
+{
+    /// <summary>
+    /// A person as the search service exchanges it.
+    /// </summary>
+    public class PersonType
+    {
+        public string ID { get; set; }
+    }
+}

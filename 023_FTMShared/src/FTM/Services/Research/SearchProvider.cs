@@ -1,0 +1,9 @@
+namespace FTM.Services.Research
+{
+    /// <summary>
+    /// A search provider as listed by ISearchService.GetProviders.
+    /// </summary>
+    public class SearchProvider
+    {
+    }
+}
