@@ -1,6 +1,6 @@
 // Stand-in for the WinForms layer of the composite UI application block
-// (Microsoft.Practices.CompositeUI.WinForms): the deck workspace, window smart-part info and the
-// form-shell application. Written from the callers in this project.
+// (Microsoft.Practices.CompositeUI.WinForms): the deck and tab workspaces, window and tab smart-part
+// info and the form-shell application. Written from the callers in this project.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -102,6 +102,77 @@ namespace Microsoft.Practices.CompositeUI.WinForms
         static Control AsControl(object smartPart)
         {
             return smartPart as Control ?? throw new ArgumentException("A deck workspace shows controls only.");
+        }
+    }
+
+    /// <summary>How a tab workspace shows a smart part: the tab's title, and whether showing it selects it.</summary>
+    public class TabSmartPartInfo : SmartPartInfo
+    {
+        public bool ActivateTab { get; set; } = true;
+    }
+
+    /// <summary>Shows each smart part on its own tab page, titled from its smart-part info.</summary>
+    public class TabWorkspace : TabControl, IWorkspace
+    {
+        readonly Dictionary<Control, TabPage> _pages = new Dictionary<Control, TabPage>();
+
+        public TabWorkspace()
+        {
+            SelectedIndexChanged += (s, e) =>
+            {
+                if (SelectedTab != null && SelectedTab.Controls.Count > 0)
+                    SmartPartActivated?.Invoke(this, new WorkspaceEventArgs(SelectedTab.Controls[0]));
+            };
+        }
+
+        public object ActiveSmartPart => SelectedTab != null && SelectedTab.Controls.Count > 0 ? SelectedTab.Controls[0] : null;
+
+        public ReadOnlyCollection<object> SmartParts => new ReadOnlyCollection<object>(_pages.Keys.Cast<object>().ToList());
+
+        public event EventHandler<WorkspaceEventArgs> SmartPartActivated;
+        public event EventHandler<WorkspaceCancelEventArgs> SmartPartClosing;
+
+        public void Show(object smartPart)
+        {
+            Show(smartPart, (smartPart as ISmartPartInfoProvider)?.GetSmartPartInfo(typeof(TabSmartPartInfo)));
+        }
+
+        public void Show(object smartPart, ISmartPartInfo smartPartInfo)
+        {
+            Control control = smartPart as Control ?? throw new ArgumentException("A tab workspace shows controls only.");
+            if (!_pages.TryGetValue(control, out TabPage page))
+            {
+                page = new TabPage(smartPartInfo?.Title ?? control.Name) { ToolTipText = smartPartInfo?.Description };
+                control.Dock = DockStyle.Fill;
+                page.Controls.Add(control);
+                _pages.Add(control, page);
+                TabPages.Add(page);
+            }
+            if ((smartPartInfo as TabSmartPartInfo)?.ActivateTab ?? true)
+                Activate(control);
+        }
+
+        public void Activate(object smartPart)
+        {
+            if (smartPart is Control control && _pages.TryGetValue(control, out TabPage page))
+                SelectedTab = page;
+        }
+
+        public void Hide(object smartPart)
+        {
+        }
+
+        public void Close(object smartPart)
+        {
+            if (!(smartPart is Control control) || !_pages.TryGetValue(control, out TabPage page))
+                return;
+            var args = new WorkspaceCancelEventArgs(control);
+            SmartPartClosing?.Invoke(this, args);
+            if (args.Cancel)
+                return;
+            page.Controls.Remove(control);
+            TabPages.Remove(page);
+            _pages.Remove(control);
         }
     }
 
