@@ -531,6 +531,8 @@ namespace FTM.Data.NextDB
 
         bool IDbManagersProvider.IsPrivitized => IsPrivitized;
 
+        bool IDbManagersProvider.IsReadOnly => Providers.IsReadOnly;
+
         public IDbPersonManager DbPersonManager { get; }
         public IDbRelationshipManager DbRelationshipManager { get; }
         public IDbChildRelationshipManager DbChildRelationshipManager { get; }

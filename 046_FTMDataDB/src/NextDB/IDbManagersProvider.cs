@@ -9,6 +9,11 @@ namespace FTM.Data.NextDB
     {
         bool IsPrivitized { get; }
 
+        /// <summary>
+        /// True when the tree file cannot be written.
+        /// </summary>
+        bool IsReadOnly { get; }
+
         IDbPersonManager DbPersonManager { get; }
         IDbRelationshipManager DbRelationshipManager { get; }
         IDbChildRelationshipManager DbChildRelationshipManager { get; }

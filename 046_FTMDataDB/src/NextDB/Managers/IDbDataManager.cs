@@ -47,4 +47,13 @@ namespace FTM.Data.NextDB.Managers
 
         bool RemoveObject(T dataObject);
     }
+
+    /// <summary>
+    /// A record manager seen without its record type: fetches a record of its table by id
+    /// (null when no record has this id). Managed wrappers keep one to load their record lazily.
+    /// </summary>
+    public abstract class DbDataManager
+    {
+        public abstract IDbDataObject GetDataObject(int id);
+    }
 }

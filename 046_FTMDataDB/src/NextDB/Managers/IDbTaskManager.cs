@@ -12,6 +12,7 @@ namespace FTM.Data.NextDB.Managers
     /// </summary>
     public interface IDbTaskManager : IDbDataManager<IDbTask>
     {
+        IDbTask CreateTask();
         IList<IDbTask> GetTasks(IDbDataObject dataObject);
         IList<IDbTask> GetUnlinkedTasks();
     }

@@ -24,7 +24,7 @@ namespace FTM.Data.NextDB.Managers
         void RaiseSaved(DataEventArgs args);
     }
 
-    internal class NextDbManager<T> : IDbDataManager<T>, INextDbEvents where T : class, IDbDataObject
+    internal class NextDbManager<T> : DbDataManager, IDbDataManager<T>, INextDbEvents where T : class, IDbDataObject
     {
         protected readonly FtmNextDatabaseManagerBase Owner;
         protected readonly T Prototype;
@@ -52,6 +52,8 @@ namespace FTM.Data.NextDB.Managers
         public IList<int> GetAllIDs() { return Owner.IdsWhere(Table, null); }
 
         public T Get(int id) { return Owner.ToRecord(Prototype, Provider.GetObject(id)); }
+
+        public override IDbDataObject GetDataObject(int id) { return Get(id); }
 
         public IList<T> GetAll() { return Owner.Records(Prototype, Provider.EnumerateAllObjects()); }
 
@@ -291,6 +293,11 @@ namespace FTM.Data.NextDB.Managers
         }
 
         public IList<IDbNote> GetNotes(IDbDataObject dataObject) { return Db.GetNotes(dataObject); }
+
+        /// <summary>
+        /// Counts what GetNotes shows (none for living people in a privatized file).
+        /// </summary>
+        public int GetNotesCount(IDbDataObject dataObject) { return GetNotes(dataObject).Count; }
     }
 
     internal sealed class NextDbCitationManager : NextDbManager<IDbSource>, IDbCitationManager
@@ -426,6 +433,7 @@ namespace FTM.Data.NextDB.Managers
     internal sealed class NextDbTaskManager : NextDbManager<IDbTask>, IDbTaskManager
     {
         public NextDbTaskManager(FtmNextDatabaseManagerBase owner) : base(owner, DbUtil.Task) { }
+        public IDbTask CreateTask() { Owner.LoadMaxIds(); return Db.CreateTask(); }
         public IList<IDbTask> GetTasks(IDbDataObject dataObject) { return Db.GetTasks(dataObject); }
         public IList<IDbTask> GetUnlinkedTasks() { return Db.GetUnlinkedTasks(); }
     }
