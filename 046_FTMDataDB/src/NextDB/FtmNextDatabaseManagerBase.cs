@@ -54,6 +54,7 @@ namespace FTM.Data.NextDB
             _managers.Add(DbHistoryListManager = new NextDbHistoryListManager(this));
             _managers.Add(DbDeletedManager = new NextDbDeletedManager(this));
             _managers.Add(DbPersonExternalManager = new NextDbPersonExternalManager(this));
+            DbPersonGroupManager = new NextDbPersonGroupManager(this);
         }
 
         internal IFtmDatabase Database
@@ -555,6 +556,7 @@ namespace FTM.Data.NextDB
         public IDbHistoryListManager DbHistoryListManager { get; }
         public IDbDeletedManager DbDeletedManager { get; }
         public IDbPersonExternalManager DbPersonExternalManager { get; }
+        public IDbPersonGroupManager DbPersonGroupManager { get; }
 
         #endregion
 

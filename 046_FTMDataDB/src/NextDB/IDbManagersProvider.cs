@@ -36,5 +36,6 @@ namespace FTM.Data.NextDB
         IDbHistoryListManager DbHistoryListManager { get; }
         IDbDeletedManager DbDeletedManager { get; }
         IDbPersonExternalManager DbPersonExternalManager { get; }
+        IDbPersonGroupManager DbPersonGroupManager { get; }
     }
 }

@@ -41,7 +41,18 @@ namespace FTM.Data.DF.DataObjectProvider
         Ancestors,
         Descenders,
         FourColorAncestors,
-        FourColorSubgroups
+        FourColorSubgroups,
+        // Other names the callers use for the same groups.
+        Self = SinglePerson,
+        CommonGroup = SinglePerson,
+        Ancestor = Ancestors,
+        AncestorsGroup = Ancestors,
+        Descendant = Descenders,
+        DescendantsGroup = Descenders,
+        DescendantsColorGroup = Descenders,
+        FourColor = FourColorAncestors,
+        FourColorGroup = FourColorAncestors,
+        FourColorAncestorGroup = FourColorAncestors
     }
     /// <summary>
     /// One group summary. groupColor is null when no colour is set.

@@ -24,5 +24,24 @@ namespace TaldaTor.Shared.Interfaces
 		FourColorFM = FourColorSubgroupFM,
 		FourColorMF = FourColorSubgroupMF,
 		FourColorMM = FourColorSubgroupMM,
+		/// <summary>
+		/// Names the colour-coding code uses for the same kinds. The four-colour roles follow the
+		/// order of the quarter lists (FF, FM, MF, MM): root, mother, father, son. The person-adding
+		/// code names FM back-to-back (B2B) and MF face-to-face (F2F). None is no group.
+		/// </summary>
+		None = -1,
+		Ancestor = Ancestors,
+		AncestorsColorGroup = Ancestors,
+		Descendant = Descendants,
+		DescendantsColorGroup = Descendants,
+		FourColorAncestorGroup = FourColorAnsectors,
+		FourColorRootGroup = FourColorSubgroupFF,
+		FourColorMotherGroup = FourColorSubgroupFM,
+		FourColorFatherGroup = FourColorSubgroupMF,
+		FourColorSonGroup = FourColorSubgroupMM,
+		ColorGroup_FF = FourColorSubgroupFF,
+		ColorGroup_B2B = FourColorSubgroupFM,
+		ColorGroup_F2F = FourColorSubgroupMF,
+		ColorGroup_MM = FourColorSubgroupMM,
 	}
 }

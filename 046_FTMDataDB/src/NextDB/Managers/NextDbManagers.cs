@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 
 using FTM.Data.DB;
 using FTM.Data.DF.DataObjectProvider;
 using FTM.Data.NextDB.Objects;
+using FTM.Data.NextDB.Sort;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 
@@ -306,6 +308,40 @@ namespace FTM.Data.NextDB.Managers
         public IDbSource CreateSource() { Owner.LoadMaxIds(); return Db.CreateSource(); }
         public IList<IDbSource> GetAssociatedSources(IDbMasterSource masterSource) { return Where("MasterSourceID = ?", masterSource.ID); }
         public int SourceCount { get { return ObjectsCount; } }
+
+        private const string InRepository = "MasterSourceID IN (SELECT ID FROM MasterSource WHERE RepositoryID = ?)";
+        public IList<IDbSource> GetAssociatedSources(IDbRepository repository) { return Where(InRepository, repository.ID); }
+        public long GetAssociatedSourcesCount(IDbRepository repository) { return Provider.GetNumberOfObjectsByFilter(InRepository, repository.ID); }
+
+        public Task<IDbCitationsTextSortedList> CreatePrepareCitationSortedList(IDictionary<int, string> preparedData)
+        {
+            return Task.Run<IDbCitationsTextSortedList>(() => new DbCitationsTextSortedList(preparedData));
+        }
+
+        public int FindCitation(string pid, string comment, string pageNumber, string url, string masterSourceStrRepres, string masterSourcePID, int? masterSourceId, object masterSourceFormatter)
+        {
+            return (int)Owner.Providers.GetSourceProvider().FindCitation(pid, comment, pageNumber, url, masterSourceStrRepres, masterSourcePID, masterSourceId, masterSourceFormatter);
+        }
+
+        public void InitializeDbSourceWithCitationData(IDbSource dest, CitationData src)
+        {
+            if (src.PID.IsValid)
+                dest.PID = src.PID.ToString();
+            dest.MasterSourceID = src.MasterSourceID;
+            dest.Comment = src.CitationText ?? string.Empty;
+            dest.PageNumber = src.Location ?? string.Empty;
+            dest.Footnote = src.Footnote;
+            dest.Abbreviated = src.Abbreviation ?? string.Empty;
+            dest.IncludeComment = ((int)src.Info & 0x01) > 0;
+            dest.IncludeWebLink = ((int)src.Info & 0x8) > 0;
+            SaveObject(dest);
+            if (!string.IsNullOrEmpty(src.Url))
+            {
+                var link = dest.CreateWebLink();
+                link.Url = src.Url;
+                Db.Save(link);
+            }
+        }
     }
 
     internal sealed class NextDbCitationLinkManager : NextDbManager<IDbSourceLink>, IDbCitationLinkManager
@@ -325,6 +361,27 @@ namespace FTM.Data.NextDB.Managers
     {
         public NextDbMasterSourceManager(FtmNextDatabaseManagerBase owner) : base(owner, DbUtil.MasterSource) { }
         public IDbMasterSource CreateMasterSource() { Owner.LoadMaxIds(); return Db.CreateMasterSource(); }
+
+        public event EventHandler<DataEventArgs> SourceSaved;
+        protected override void OnSaved(DataEventArgs args) { SourceSaved?.Invoke(this, args); }
+
+        /// <summary>
+        /// A data PID that names no source keeps the record's own PID.
+        /// </summary>
+        public void InitializeDbMasterSourceWithMasterSourceData(IDbMasterSource dest, MasterSourceData src)
+        {
+            if (src.PID.IsValid)
+                dest.PID = src.PID.ToString();
+            dest.RepositoryID = src.RepositoryID.HasValue ? (int)src.RepositoryID.Value : 0;
+            dest.Title = src.Title;
+            dest.Author = src.Author;
+            dest.PublisherName = src.PublisherName;
+            dest.PublisherLocation = src.PublisherLocation;
+            dest.PublishDate = src.PublishDate;
+            dest.CallNumber = src.CallNumber;
+            dest.Comments = src.Comment;
+            SaveObject(dest);
+        }
 
         public IDbMasterSource CreateMasterSource(string title)
         {
@@ -352,6 +409,29 @@ namespace FTM.Data.NextDB.Managers
         public NextDbRepositoryManager(FtmNextDatabaseManagerBase owner) : base(owner, DbUtil.Repository) { }
         public IDbRepository CreateRepository() { Owner.LoadMaxIds(); return Db.CreateRepository(); }
         public int RepositoryCount { get { return ObjectsCount; } }
+
+        public Task<IDbUpdatableRepositorySortedList> GetSortedByName(bool ascending)
+        {
+            return Task.Run<IDbUpdatableRepositorySortedList>(() => new DbRepositorySortedList(() =>
+            {
+                var ids = GetAll().OrderBy(r => r.Name ?? string.Empty, StringComparer.CurrentCultureIgnoreCase).Select(r => r.ID).ToList();
+                if (!ascending)
+                    ids.Reverse();
+                return ids;
+            }, Get, (id, reversed) => Get(id)?.Name));
+        }
+
+        public event EventHandler<DataEventArgs> RepositorySaved;
+        protected override void OnSaved(DataEventArgs args) { RepositorySaved?.Invoke(this, args); }
+
+        public void InitializeDbRepositoryWithRepositoryData(IDbRepository dest, RepositoryData src)
+        {
+            dest.Name = src.Name;
+            dest.Address = src.Address;
+            dest.Phone = src.Phone;
+            dest.Email = src.Email;
+            SaveObject(dest);
+        }
     }
 
     internal sealed class NextDbMediaFileManager : NextDbManager<IDbMediaFile>, IDbMediaFileManager
@@ -444,12 +524,30 @@ namespace FTM.Data.NextDB.Managers
 
         public event EventHandler<DataEventArgs> WebLinkSaved;
         protected override void OnSaved(DataEventArgs args) { WebLinkSaved?.Invoke(this, args); }
+
+        public void InitializeDbWebLinkWithWebLinkData(IDbWebLink dest, WebLinkData src)
+        {
+            dest.Title = src.Name;
+            dest.Url = src.URL;
+            SaveObject(dest);
+        }
     }
 
     internal sealed class NextDbPublicationManager : NextDbManager<IDbPublication>, IDbPublicationManager
     {
         public NextDbPublicationManager(FtmNextDatabaseManagerBase owner) : base(owner, DbUtil.Publication) { }
         public IDbPublication CreatePublication() { Owner.LoadMaxIds(); return Db.CreatePublication(); }
+
+        public void InitializeDbPublicationWithPublicationData(IDbPublication dest, PublicationData src)
+        {
+            dest.Category = (int)src.Category;
+            dest.Type = src.Type;
+            dest.Name = src.Name;
+            dest.Attributes = (int)src.Attributes;
+            dest.Context = src.Context;
+            dest.Xml = src.Xml;
+            SaveObject(dest);
+        }
     }
 
     internal sealed class NextDbSettingsManager : NextDbManager<IDbSetting>, IDbSettingsManager
@@ -521,5 +619,58 @@ namespace FTM.Data.NextDB.Managers
     {
         public NextDbPersonExternalManager(FtmNextDatabaseManagerBase owner) : base(owner, DbUtil.PersonExternal) { }
         public int FindPersonExternal(int providerId, long internalId) { return Db.FindPersonExternal(providerId, internalId); }
+    }
+}
+
+namespace FTM.Data.NextDB.Managers
+{
+    /// <summary>
+    /// The colour groups of the open tree file, kept by the storage's person-group provider.
+    /// </summary>
+    internal sealed class NextDbPersonGroupManager : IDbPersonGroupManager
+    {
+        private readonly FtmNextDatabaseManagerBase _owner;
+
+        public NextDbPersonGroupManager(FtmNextDatabaseManagerBase owner) { _owner = owner; }
+
+        private IPersonGroupProvider Provider { get { return _owner.Providers.GetPersonGroupProvider(); } }
+
+        public int ObjectsCount { get { return (int)Provider.GetCount(); } }
+
+        public List<System.Drawing.Color> GetColorsForPerson(long personID) { return Provider.GetColorsForPerson(personID); }
+        public List<PersonGroup> GetGroups(long personID, System.Drawing.Color color) { return Provider.GetGroups(personID, color); }
+        public List<long> GetGroups(long personID) { return Provider.GetGroups(personID); }
+        public List<PersonGroup> GetAllGroups(bool countPersons = false) { return Provider.GetAllGroups(countPersons); }
+        public PersonGroup GetPersonGroup(long groupID) { return Provider.GetPersonGroup(groupID); }
+        public void GetGroupsForFourColor(long rootPerson, List<long> groupFFIDs, List<long> groupFMIDs, List<long> groupMFIDs, List<long> groupMMIDs) { Provider.GetGroupsForFourColor(rootPerson, groupFFIDs, groupFMIDs, groupMFIDs, groupMMIDs); }
+        public List<long> GetPersonsForGroup(long groupID) { return Provider.GetPersonsForGroup(groupID); }
+        public System.Drawing.Color? ColorForGroup(long rootPersonID, PersonGroupType type) { return Provider.ColorForGroup(rootPersonID, type); }
+        public List<System.Drawing.Color> ColorsForFourColorGroup(long rootPersonID) { return Provider.ColorsForFourColorGroup(rootPersonID); }
+        public long CreateGroup(long personID, System.Drawing.Color color) { return Provider.CreateGroup(personID, color); }
+        public long CreateGroup(List<long> persons, System.Drawing.Color color, long rootPerson, PersonGroupType type) { return Provider.CreateGroup(persons, color, rootPerson, type); }
+        public long CreateGroup(List<long> persons, System.Drawing.Color? color, string name) { return Provider.CreateGroup(persons, color, name); }
+        public long CreateGroup(List<long> group1, System.Drawing.Color color1, List<long> group2, System.Drawing.Color color2, List<long> group3, System.Drawing.Color color3, List<long> group4, System.Drawing.Color color4, long rootPerson)
+        {
+            return Provider.CreateGroup(group1, color1, group2, color2, group3, color3, group4, color4, rootPerson);
+        }
+        public void DeleteGroup(long rootPersonID, PersonGroupType type) { Provider.DeleteGroup(rootPersonID, type); }
+        public void DeleteGroup(long groupID, string deletionID) { Provider.DeleteGroup(groupID, deletionID); }
+        public void DeleteAllGroups(string deletionID) { Provider.DeleteAllGroups(deletionID); }
+        public void DeleteGroups(long rootPersonID, string deletionID) { Provider.DeleteGroups(rootPersonID, deletionID); }
+        public void RestoreAllGroups(string deletionID, bool clearCustomGroupDescriptions = false) { Provider.RestoreAllGroups(deletionID, clearCustomGroupDescriptions); }
+        public void DeletePersonAllGroups(long personID) { Provider.DeletePersonAllGroups(personID); }
+        public void AddPersonToGroup(long groupID, long personID, GroupType groupType) { Provider.AddPersonToGroup(groupID, personID, groupType); }
+        public void AddPersonToGroup(long groupID, long personID) { Provider.AddPersonToGroup(groupID, personID); }
+        public void DeletePersonFromAllGroups(long personID) { Provider.DeletePersonFromAllGroups(personID); }
+        public void DeleteGroupRecord(long groupID) { Provider.DeleteGroupRecord(groupID); }
+        public void UpdateCustomGroup(long groupID, List<long> persons, System.Drawing.Color? color, string name, string updateID) { Provider.UpdateCustomGroup(groupID, persons, color, name, updateID); }
+        public void UpdateCustomGroup(long groupID, System.Drawing.Color? color, string name) { Provider.UpdateCustomGroup(groupID, color, name); }
+        public List<long> RootPersonsInFourColorGroup(long personID) { return Provider.RootPersonsInFourColorGroup(personID); }
+        public void UpdateFourColorGroup(long personID, List<long> group1, List<long> group2, List<long> group3, List<long> group4, string deletionID = null) { Provider.UpdateFourColorGroup(personID, group1, group2, group3, group4, deletionID); }
+        public List<Tuple<long, long>> GetGroupsForPerson(long personID, PersonGroupType groupType) { return Provider.GetGroupsForPerson(personID, groupType); }
+        public List<Tuple<long, long, long>> GetGroupsForPersonFourColors(long personID) { return Provider.GetGroupsForPersonFourColors(personID); }
+        public void UpdateGroup(long group, List<long> persons, string deletionID) { Provider.UpdateGroup(group, persons, deletionID); }
+        public void RecalculateCustomGroups(List<long> deletedPersons, string deletionID) { Provider.RecalculateCustomGroups(deletedPersons, deletionID); }
+        public void CheckGroup(long groupId) { Provider.CheckGroup(groupId); }
     }
 }
