@@ -1,10 +1,14 @@
 using System;
+using System.Collections.Generic;
 using System.Data.SQLite;
 using System.IO;
 using FTM.Data.DB.SQLite;
 using FTM.Data.DF.SQLiteImpl.DataObjectProvider.CustomFunctions;
+using FTM.Data.DF.Utils;
 using FTM.Data.DF.Utils.CustomFunctions;
+using FTM.SQLiteCustomFunctions;
 using TaldaTor.Shared;
+using TaldaTor.Shared.Interfaces;
 using Xunit;
 
 namespace FTM.Tests
@@ -25,6 +29,13 @@ namespace FTM.Tests
                 typeof(IsFileExistFunction), typeof(ProcessCompactOperation), typeof(AddOperationInJournal),
                 typeof(IsFileNotEmptyAndExistFunction), typeof(SearchBytesFunction), typeof(GroupFactsForPrivacyTable),
                 typeof(AreFileNamesEqualFunction), typeof(CalculateAgeFunction),
+                // FTMApplication.RegisterCustomSQLiteFunctions: the program's own and FTM.Data.DB's.
+                typeof(RegexpFunction), typeof(NocaseStartsWithFunction), typeof(PartialEquality), typeof(ToLowerFunction),
+                typeof(FTMArrayAddFunction), typeof(FTMArrayContainsFunction), typeof(FTMArrayDropFunction),
+                typeof(PersonFullNameFromAka), typeof(PersonFullNameReversedFromAka), typeof(FactTypeLocalizeFunction),
+                typeof(PlaceNameFormattingSimpleFunction), typeof(IsByteSequenceValidForUTF8Decoding), typeof(PredicateIntFunction),
+                typeof(RegexpFunction).Assembly.GetType("FTM.SQLiteCustomFunctions.FactFormat.FactDateFormatFunction"),
+                typeof(Modifier1FromDateConverter), typeof(Sort1FromDateConverter), typeof(YearFromDate), typeof(PlaceNameMaker),
             })
             {
                 SQLiteFunction.RegisterFunction(type);
@@ -173,6 +184,126 @@ namespace FTM.Tests
                 Assert.Equal(50L, Scalar(conn, "SELECT CALCULATE_AGE(?, ?)", birth, SDNDate.Encode(1950, null, null).ToString()));
                 Assert.Null(Scalar(conn, "SELECT CALCULATE_AGE(?, ?)", birth, SDNDate.Encode(1899, 1, 1).ToString()));
                 Assert.Null(Scalar(conn, "SELECT CALCULATE_AGE(NULL, ?)", birth));
+            }
+        }
+
+        // The program's start registers these (FTMApplication.RegisterCustomSQLiteFunctions).
+        [Fact]
+        public void StartFunctionsMatchAndCompareText()
+        {
+            using (var conn = Open())
+            {
+                Assert.Equal(1L, Scalar(conn, "SELECT 'Smith' REGEXP '^sm'"));
+                Assert.Equal(0L, Scalar(conn, "SELECT 'Smith' REGEXP '^x'"));
+                Assert.Equal(1L, Scalar(conn, "SELECT STARTSWITH('sm', 'Smith')"));
+                Assert.Equal(1L, Scalar(conn, "SELECT STARTSWITH(NULL, 'Smith')"));
+                Assert.Equal(1L, Scalar(conn, "SELECT PARTIAL_EQUALITY('Smith', 'Smithson')"));
+                Assert.Equal(0L, Scalar(conn, "SELECT PARTIAL_EQUALITY('Smith', 'smithson')"));
+                Assert.Equal(0L, Scalar(conn, "SELECT PARTIAL_EQUALITY(NULL, 'Smith')"));
+                Assert.Equal("smith", Scalar(conn, "SELECT TO_LOWER('SMITH')"));
+            }
+        }
+
+        [Fact]
+        public void StartFunctionsKeepIdSetsUntilDropped()
+        {
+            using (var conn = Open())
+            {
+                Assert.Equal(1L, Scalar(conn, "SELECT FTM_ArrayAdd('start-set', 5)"));
+                Assert.Equal(1L, Scalar(conn, "SELECT FTM_ArrayContains('start-set', 5)"));
+                Assert.Equal(0L, Scalar(conn, "SELECT FTM_ArrayContains('start-set', 6)"));
+                Assert.Null(Scalar(conn, "SELECT FTM_ArrayAdd('', 5)"));
+                Assert.Equal(1L, Scalar(conn, "SELECT FTM_ArrayDrop('start-set')"));
+                Assert.Equal(0L, Scalar(conn, "SELECT FTM_ArrayDrop('start-set')"));
+                Assert.Equal(0L, Scalar(conn, "SELECT FTM_ArrayContains('start-set', 5)"));
+            }
+        }
+
+        [Fact]
+        public void StartFunctionsFormatNamesPlacesAndFactTypes()
+        {
+            using (var conn = Open())
+            {
+                Assert.Equal("John Smith", Scalar(conn, "SELECT PERSON_FULL_NAME_FROM_AKA('John Smith')"));
+                Assert.Equal("Smith, John", Scalar(conn, "SELECT PERSON_FULL_NAME_REVERSED_FROM_AKA('John Smith')"));
+                Assert.Equal(" ", Scalar(conn, "SELECT PERSON_FULL_NAME_FROM_AKA(' ')"));
+                // Built-in types (below 1000) take their label; others keep the given text.
+                Assert.Equal(FactTypeData.GetDefault((FactTypeID)1).Label, Scalar(conn, "SELECT FACT_TYPE_LOCALIZE(1, 'ignored')"));
+                Assert.Equal("Custom", Scalar(conn, "SELECT FACT_TYPE_LOCALIZE(1001, 'Custom')"));
+                Assert.Equal("Paris", Scalar(conn, "SELECT FORMAT_PLACE_NAME_SIMPLE('/Paris|5//')"));
+                Assert.Equal(1L, Scalar(conn, "SELECT IsByteSequenceValidForUTF8Decoding(X'C3A9')"));
+                Assert.Equal(0L, Scalar(conn, "SELECT IsByteSequenceValidForUTF8Decoding(X'C328')"));
+            }
+        }
+
+        [Fact]
+        public void PredicateIntIsCachedForTheSameRowId()
+        {
+            int calls = 0;
+            Predicate<int> even = i => { calls++; return i % 2 == 0; };
+            var parameter = (FormattingFunctionParameter)Activator.CreateInstance(typeof(FormattingFunctionParameter),
+                System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic, null,
+                new object[] { new List<string> { "ID" }, even }, null);
+            var guid = Guid.NewGuid();
+            CustomFunctionParameterProvider.Instance.AddParameter(guid, parameter);
+            try
+            {
+                using (var conn = Open())
+                {
+                    Assert.Equal(1L, Scalar(conn, "SELECT PREDICATE_INT(?, 4)", guid.ToString()));
+                    Assert.Equal(1L, Scalar(conn, "SELECT PREDICATE_INT(?, 4)", guid.ToString()));
+                    Assert.Equal(1, calls);
+                    Assert.Equal(0L, Scalar(conn, "SELECT PREDICATE_INT(?, 3)", guid.ToString()));
+                    Assert.Null(Scalar(conn, "SELECT PREDICATE_INT(?, 4)", Guid.NewGuid().ToString()));
+                }
+            }
+            finally
+            {
+                CustomFunctionParameterProvider.Instance.RemoveParameter(guid);
+            }
+        }
+
+        [Fact]
+        public void FactDateIsFormattedOncePerFactId()
+        {
+            var parameter = (FormattingFunctionParameterBase)Activator.CreateInstance(typeof(FormattingFunctionParameterBase),
+                System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic, null, new object[] { null }, null);
+            var guid = Guid.NewGuid();
+            CustomFunctionParameterProvider.Instance.AddParameter(guid, parameter);
+            try
+            {
+                using (var conn = Open())
+                {
+                    const string sql = "SELECT FORMAT_FACT_DATE(?, ?, ?, 'text', NULL, ?)";
+                    string date = SDNDate.Encode(1900, 3, 12).ToString();
+                    var formatted = (string)Scalar(conn, sql, guid.ToString(), 7, 0, date);
+                    Assert.Contains("1900", formatted);
+                    // The same fact id gives the cached text; date type 1 gives no text.
+                    Assert.Equal(formatted, Scalar(conn, sql, guid.ToString(), 7, 0, SDNDate.Encode(1950, 1, 1).ToString()));
+                    Assert.Null(Scalar(conn, sql, guid.ToString(), 8, 1, date));
+                    Assert.Contains("1950", (string)Scalar(conn, sql, guid.ToString(), 9, 0, SDNDate.Encode(1950, 1, 1).ToString()));
+                }
+            }
+            finally
+            {
+                CustomFunctionParameterProvider.Instance.RemoveParameter(guid);
+            }
+        }
+
+        [Fact]
+        public void DateAndPlaceKeyFunctions()
+        {
+            string birth = SDNDate.Encode(1900, 3, 12).ToString();
+            using (var conn = Open())
+            {
+                Assert.Equal(1900L, Scalar(conn, "SELECT YEAR_FROM_DATE(?)", birth));
+                Assert.Equal((long)SDNDate.MaxYear, Scalar(conn, "SELECT YEAR_FROM_DATE(NULL)"));
+                Assert.True((long)Scalar(conn, "SELECT SORT1_FROM_DATE(?)", birth)
+                    < (long)Scalar(conn, "SELECT SORT1_FROM_DATE(?)", SDNDate.Encode(1900, 3, 13).ToString()));
+                Assert.Equal((long)SDNDate.Encode(SDNDate.MaxYear, 12, 31, DateModifier.SpaceNone), Scalar(conn, "SELECT SORT1_FROM_DATE(NULL)"));
+                Assert.Equal((long)DateModifier.SpaceNone, Scalar(conn, "SELECT MODIFIER1_FROM_DATE(NULL)"));
+                Assert.Equal(Scalar(conn, "SELECT FTM_PLACENAMEKEY('/Paris|7//')"), Scalar(conn, "SELECT FTM_PLACENAMEKEY('/Paris|5/1.5/2')"));
+                Assert.NotEqual(Scalar(conn, "SELECT FTM_PLACENAMEKEY('/Paris|5//')"), Scalar(conn, "SELECT FTM_PLACENAMEKEY('/Lyon|5//')"));
             }
         }
     }

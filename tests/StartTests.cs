@@ -67,5 +67,20 @@ namespace FTM.Tests
             Assert.False(DateTime.UtcNow > read.EndTime);
             Assert.True(open < read);
         }
+
+        // Module loading: the plug-in manager loads only plug-ins signed with the host's own key.
+        [Fact]
+        public void PluginSecurity_RefusesUnsignedAndOtherPublishersAssemblies()
+        {
+            string name;
+            Assert.False(FTM.Plugins.PluginSecurityManager.IsAuthorized(typeof(StartTests).Assembly, out name, out bool old, out string message,
+                out var pluginList, out var assemblyList));
+            Assert.Equal(typeof(StartTests).Assembly.GetName().Name, name);
+            Assert.False(old);
+            Assert.Null(pluginList);
+
+            Assert.False(FTM.Plugins.PluginSecurityManager.IsAuthorized(typeof(object).Assembly, out name, out old, out message,
+                out pluginList, out assemblyList));
+        }
     }
 }

@@ -1,7 +1,12 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
+using WebServiceProxies.API3.Authorization;
+using WebServiceProxies.API3.ServiceProvider;
 using WebServiceProxies.FamilySearch.ServiceAsyncProvider;
 using Xunit;
 
@@ -40,6 +45,59 @@ namespace FTM.Tests
             manager.ReadHeaders(new HeaderResponse("1000", "1300"));
             using (var cts = new CancellationTokenSource(5000))
                 await manager.Delay(cts.Token);
+        }
+
+        // Online tree list: pages are asked for from 1 in the given order, and the trees of every
+        // page are joined until a page comes back empty.
+        [Fact]
+        public void TreeListJoinsPagesUntilAnEmptyPage()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            var bodies = new List<string>();
+            var server = new HttpListener();
+            server.Prefixes.Add($"http://127.0.0.1:{port}/");
+            server.Start();
+            var serving = Task.Run(() =>
+            {
+                for (int page = 1; page <= 3; page++)
+                {
+                    var context = server.GetContext();
+                    using (var reader = new StreamReader(context.Request.InputStream))
+                        bodies.Add(context.Request.Url.AbsolutePath + " " + reader.ReadToEnd());
+                    string trees = page == 3 ? "" : $"{{\"Gid\":{{\"V\":\"tree{page}\"}}}}";
+                    var reply = System.Text.Encoding.UTF8.GetBytes($"{{\"Container\":{{\"Trees\":[{trees}]}}}}");
+                    context.Response.ContentType = "application/json";
+                    context.Response.OutputStream.Write(reply, 0, reply.Length);
+                    context.Response.Close();
+                }
+            });
+            string oldUrl = global::Sync.BRATAVO.ATM3Settings.Fenbera_API_URL;
+            try
+            {
+                global::Sync.BRATAVO.ATM3Settings.Fenbera_API_URL = $"http://127.0.0.1:{port}";
+                var token = new API3Token { access_token = "token", token_type = "Bearer", expires_in = "3600", refresh_expires_in = "90000" };
+                WebServiceProxies.FTMSecurity.SetCredentials(new WebServiceProxies.FTMSecurityContext(
+                    new System.IdentityModel.Tokens.UserNameSecurityToken("member", "secret"), token));
+
+                var response = new TreeListServiceProvider("Date").SendRequest();
+
+                Assert.True(serving.Wait(10000));
+                Assert.Equal(new[] { "tree1", "tree2" }, response.Container.Trees.ConvertAll(t => t.Gid.V));
+                Assert.Equal(3, bodies.Count);
+                Assert.StartsWith("/btas/person/listtrees ", bodies[0]);
+                Assert.Contains("\"Order\":\"Date\"", bodies[0]);
+                Assert.Contains("\"Page\":\"1\"", bodies[0]);
+                Assert.Contains("\"Page\":\"2\"", bodies[1]);
+            }
+            finally
+            {
+                global::Sync.BRATAVO.ATM3Settings.Fenbera_API_URL = oldUrl;
+                WebServiceProxies.FTMSecurity.SetCredentials(WebServiceProxies.FTMSecurity.DefaultCredentials);
+                server.Close();
+            }
         }
     }
 }

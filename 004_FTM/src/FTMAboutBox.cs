@@ -6,11 +6,9 @@ using System.Reflection;
 using FTM.Shared;
 using FTM.Properties;
 using System.IO;
-using Common.Vendor;
 using InstallerLib;
 
 using System.Diagnostics.CodeAnalysis;
-using TaldaTor.Shared.Diagnostics;
 using TaldaTor.Shared.LocationConfiguration;
 
 namespace FTM

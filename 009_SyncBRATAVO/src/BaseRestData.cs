@@ -15,6 +15,13 @@ namespace Sync.BRATAVO
         /// К-тор
         /// </summary>
         /// <param name="value">Данные в виде строки</param>
+        /// <summary>
+        /// No body: HasValue is false and nothing is sent.
+        /// </summary>
+        public BaseRestData() : this(null)
+        {
+        }
+
         public BaseRestData(string value)
         {
             _encoding = Encoding.UTF8;

@@ -47,6 +47,57 @@ namespace Sync.BRATAVO
         }
 
         /// <summary>
+        /// Takes the status and the server's Date header from the response and reads the body from
+        /// the stream the caller opened.
+        /// </summary>
+        public RestResponse(HttpWebResponse webResponse, Stream stream) : this(stream)
+        {
+            SetStatus(webResponse);
+        }
+
+        /// <summary>
+        /// Takes the status and the server's Date header from the response, with a body already
+        /// read (see GetResponseString).
+        /// </summary>
+        public RestResponse(HttpWebResponse webResponse, string content)
+        {
+            _result = content;
+            SetStatus(webResponse);
+        }
+
+        /// <summary>
+        /// Reads the whole body of the response as text.
+        /// </summary>
+        public static async System.Threading.Tasks.Task<string> GetResponseString(HttpWebResponse webResponse)
+        {
+            using (var stream = webResponse.GetResponseStream())
+            {
+                using (var reader = new StreamReader(stream))
+                {
+                    return await reader.ReadToEndAsync().ConfigureAwait(false);
+                }
+            }
+        }
+
+        private void SetStatus(HttpWebResponse webResponse)
+        {
+            _statusCode = webResponse.StatusCode;
+            _statusDescription = webResponse.StatusDescription;
+
+            DateTime serverDateTime;
+            if (DateTime.TryParse(webResponse.Headers[HttpResponseHeader.Date], System.Globalization.CultureInfo.InvariantCulture,
+                System.Globalization.DateTimeStyles.AdjustToUniversal | System.Globalization.DateTimeStyles.AssumeUniversal, out serverDateTime))
+            {
+                ServerDateTime = serverDateTime;
+            }
+        }
+
+        /// <summary>
+        /// The server's time (UTC) from the Date header; null when it sent none.
+        /// </summary>
+        public DateTime? ServerDateTime { get; private set; }
+
+        /// <summary>
         /// Response content
         /// </summary>
         public string Content

@@ -783,7 +783,7 @@ namespace FTM.UI.Common
                             IFactType type = fact.Type;
                             // Marks the event's fact type as descriptive, since its events now
                             // carry text instead of a place.
-                            type.Info |= FactTypeInfo.Descriptive;
+                            type.Info |= FactTypeInfo.HasText;
                             _changedFactType = type;
                         }
                     }

@@ -222,12 +222,7 @@ namespace FTM.UI.Common {
                     // SetupPlaceOptions reads a code below -1 back as such. Coordinates are
                     // cleared, so the result holds none from the matched place.
                     int? code = _placeName.Code == null ? (int?)null : -_placeName.Code.Value;
-                    _placeName = new PlaceName(_placeName) {
-                        Geo4 = det,
-                        Code = code,
-                        Latitude = null,
-                        Longitude = null
-                    };
+                    _placeName = new PlaceName(_placeName.Country, _placeName.Geo1, _placeName.Geo2, _placeName.Geo3, det, code, null, null);
                 }
             }
 

@@ -10,9 +10,9 @@ namespace FTM.Shared
     public class FTMApplicationContext : ApplicationContext
     {
         /// <summary>
-        /// Created without a main form and exposed as the base ApplicationContext type.
+        /// Created without a main form; the start sets its MainForm and SplashWindow.
         /// </summary>
-        public static readonly ApplicationContext Instance = new FTMApplicationContext();
+        public static readonly FTMApplicationContext Instance = new FTMApplicationContext();
 
         private static bool? _isChartCreatingAndPrintingAccelerateEnabled;
 

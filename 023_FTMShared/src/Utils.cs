@@ -180,17 +180,23 @@ namespace FTM.Shared
 
         /// <summary>
         /// folder\name + extension, or, when that file exists, the first free
-        /// folder\name + separator + number + extension (numbers from 1).
+        /// folder\name + separator + number + extension (numbers from 1). A candidate is also
+        /// passed over when additionalCheckWithoutExt, given its path without the extension, says false.
+        /// With cleanName set, characters not allowed in a file name are replaced first and the
+        /// name is cut to 100 characters.
         /// </summary>
-        public static string FindNextAvailableFileName(string folder, string name, string extension, string separator = "_", string numberFormat = null, bool alwaysNumber = false, Func<string, bool> isTaken = null)
+        public static string FindNextAvailableFileName(string folder, string name, string extension, string separator = "_", Predicate<string> additionalCheckWithoutExt = null, bool cleanName = false, Func<string, bool> isTaken = null)
         {
-            Func<string, bool> taken = isTaken ?? (p => File.Exists(p) || Directory.Exists(p));
+            Func<string, bool> exists = isTaken ?? (p => File.Exists(p) || Directory.Exists(p));
+            Func<string, bool> taken = p => exists(p) || (additionalCheckWithoutExt != null && !additionalCheckWithoutExt(p.Substring(0, p.Length - extension.Length)));
+            if (cleanName)
+                name = CleanFileName2(name, 100, out _);
             var path = Path.Combine(folder, name + extension);
-            if (!alwaysNumber && !taken(path))
+            if (!taken(path))
                 return path;
             for (int i = 1; ; i++)
             {
-                path = Path.Combine(folder, name + separator + (numberFormat == null ? i.ToString() : i.ToString(numberFormat)) + extension);
+                path = Path.Combine(folder, name + separator + i + extension);
                 if (!taken(path))
                     return path;
             }

@@ -5,7 +5,6 @@ using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Media;
 using FTM.Shared;
-using FTM.SharedWin;
 using Application = System.Windows.Forms.Application;
 using ICommand = System.Windows.Input.ICommand;
 using MessageBox = System.Windows.Forms.MessageBox;

@@ -307,6 +307,11 @@ namespace Fenbera.PersonModel
         Delete,
         [EnumMember(Value = "u")]
         Update,
+        // The merge of local records names the added and the changed states so.
+        [EnumMember(Value = "a")]
+        New = Add,
+        [EnumMember(Value = "u")]
+        Cached = Update,
     }
     public enum AlternateSourceType
     {

@@ -1,5 +1,4 @@
 using FTM.Shared;
-using FTM.Shared.Utils;
 using TaldaTor.Shared;
 using System;
 using System.Collections.Generic;
@@ -636,7 +635,7 @@ namespace WebServiceProxies
                 }
                 if (!IsLoggedIn)
                 {
-                    InstrumentationTracer.TraceEvent(System.Diagnostics.TraceEventType.Information, 9, "Sync.LoggedOut", null);
+                    Utils.InstrumentationTracer.TraceEvent(System.Diagnostics.TraceEventType.Information, 9, "Sync.LoggedOut");
                 }
             }
             catch

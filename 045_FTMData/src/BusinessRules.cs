@@ -381,7 +381,7 @@ namespace FTM.Data
 			/// </summary>
 			public static IFact MovePlaceToDescription(bool changeAll, String description, IFact fact, IDataService dbManager)
 			{
-				InstrumentationTracer.TraceEvent(
+				Utils.InstrumentationTracer.TraceEvent(
 					TraceEventType.Information,
 					(int)InstrumentationMsg.PLACES_MOVE_TO_DESCRIPTION,
 					"Places.MoveToDescription");

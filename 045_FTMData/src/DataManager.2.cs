@@ -15,7 +15,6 @@ namespace FTM.Data
   using FTM.Data.DB;
   using FTM.Data.Kinship;
   using FTM.Data.NextDB;
-  using FTM.Data.NextDB.ViewHelpers;
 
   using FTM.Data.Commands.ColorCoding;
 
@@ -477,7 +476,7 @@ namespace FTM.Data
             else
               toSave.Add(new Tuple<long, long, GroupType>(pair.Item1, person.ID, GroupType.ColorGroup_F2F));
           }
-          else if (targetPerson.GetChildren().Find((c) => c.Person == rootPerson) != null)
+          else if (targetPerson.GetChildren().FirstOrDefault((c) => c.Person == rootPerson) != null)
           {
             // targetPerson is root person's parent
             if (targetPerson.Sex == Sex.Male)

@@ -17,10 +17,7 @@ using static TaldaTor.Shared.Logger;
 using FTM.Data.NextDB.Managers;
 using FTM.Data.NextDB;
 using FTM.Data.NextDB.Objects;
-using FTM.Data.NextDB.Queries.BinaryTree;
 using System.Threading.Tasks;
-using FTM.Data.NextDB.Queries;
-using FTM.Data.NextDB.Collections;
 using FTM.Data.DB;
 using TaldaTor.Shared;
 using System.Windows.Forms;
@@ -28,8 +25,6 @@ using TaldaTor.Shared.Data;
 using TaldaTor.Shared.Interfaces;
 using FTM.Data.NextDB.Managers;
 using FTM.Data.NextDB.Objects;
-using FTM.Data.NextDB.Queries;
-using FTM.Data.NextDB.Collections;
 using System.Threading.Tasks;
 
 namespace FTM.Data
@@ -145,7 +140,7 @@ namespace FTM.Data
 				// Column 8 holds the description and column 3 the fact type. The old description
 				// is decremented only when its type was counted, so a type change out of the
 				// excluded set still removes the old entry.
-				if(e.OldValues != null && ((NextDbRecord)e.Data).IsColumnChanging(8, e.OldValues, e.NewValues))
+				if(e.OldValues != null && ((DbRecord)e.Data).IsColumnChanging(8, e.OldValues, e.NewValues))
 				{
 					if(IncludeDescription((int)e.OldValues[3]))
 					{
@@ -159,7 +154,7 @@ namespace FTM.Data
 				// OldValues may be null here for a new record, and NewValues is null for a delete.
 				// The old and new halves run independently, so an edit that changes the text moves
 				// one count from the old key to the new key.
-				if(e.NewValues != null && ((NextDbRecord)e.Data).IsColumnChanging(8, e.OldValues, e.NewValues))
+				if(e.NewValues != null && ((DbRecord)e.Data).IsColumnChanging(8, e.OldValues, e.NewValues))
 				{
 					if(IncludeDescription((int)e.NewValues[3]))
 					{

@@ -180,7 +180,7 @@ namespace FTM.Data
             /// </summary>
             public Task<IFtmMediaSortedList> GetSortedPhotosMedia() {
 
-                var sortOrder = Settings.Default.UseMediaCaptionInsteadOfFilename ? MediaFileSortOrder.MediaCaption : MediaFileSortOrder.Filename;
+                var sortOrder = FTM.Shared.Settings.Default.UseMediaCaptionInsteadOfFilename ? MediaFileSortOrder.MediaCaption : MediaFileSortOrder.Filename;
                 return _dbMediaFileManager
                             .GetSortedPhotosMedia(sortOrder, null, true)
                             .IgnoreExceptions()
@@ -193,7 +193,7 @@ namespace FTM.Data
 
             public Task<IFtmMediaSortedList/*!*/> GetSortedStoriesMedia()
             {
-                var sortOrder = Settings.Default.UseMediaCaptionInsteadOfFilename ? MediaFileSortOrder.MediaCaption : MediaFileSortOrder.Filename;
+                var sortOrder = FTM.Shared.Settings.Default.UseMediaCaptionInsteadOfFilename ? MediaFileSortOrder.MediaCaption : MediaFileSortOrder.Filename;
                 return _dbMediaFileManager
                     .GetSortedStoriesMedia(sortOrder, null, true)
                     .IgnoreExceptions()
@@ -211,7 +211,7 @@ namespace FTM.Data
                 // that tag.
                 var tag = _managersProvider.NextDB.DbTagManager.GetTag(categoryName, NextDbUtil.MediaFile);
 
-                var sortOrder = Settings.Default.UseMediaCaptionInsteadOfFilename ? MediaFileSortOrder.MediaCaption : MediaFileSortOrder.Filename;
+                var sortOrder = FTM.Shared.Settings.Default.UseMediaCaptionInsteadOfFilename ? MediaFileSortOrder.MediaCaption : MediaFileSortOrder.Filename;
                 return _dbMediaFileManager
                         .GetSortedForSpecificObjectBySortOrder(sortOrder, tag, false, true)
                         .IgnoreExceptions()
@@ -224,7 +224,7 @@ namespace FTM.Data
 
             public Task<IFtmMediaSortedList/*!*/> GetSortedUncategorizedMedia()
             {
-                var sortOrder = Settings.Default.UseMediaCaptionInsteadOfFilename ? MediaFileSortOrder.MediaCaption : MediaFileSortOrder.Filename;
+                var sortOrder = FTM.Shared.Settings.Default.UseMediaCaptionInsteadOfFilename ? MediaFileSortOrder.MediaCaption : MediaFileSortOrder.Filename;
                 return _dbMediaFileManager
                         .GetSortedUncategorizedMedia(sortOrder, true)
                         .IgnoreExceptions()
@@ -237,7 +237,7 @@ namespace FTM.Data
 
             public Task<IFtmMediaSortedList> GetSortedUnlinkedPersonMedia()
             {
-                var sortOrder = Settings.Default.UseMediaCaptionInsteadOfFilename ? MediaFileSortOrder.MediaCaption : MediaFileSortOrder.Filename;
+                var sortOrder = FTM.Shared.Settings.Default.UseMediaCaptionInsteadOfFilename ? MediaFileSortOrder.MediaCaption : MediaFileSortOrder.Filename;
                 return _dbMediaFileManager
                         .GetSortedUnlinkedPersonMedia(sortOrder, true)
                         .IgnoreExceptions()
@@ -249,7 +249,7 @@ namespace FTM.Data
             }
 
             public Task<IFtmMediaSortedList> GetSortedUnlinkedMasterSourceMedia() {
-                var sortOrder = Settings.Default.UseMediaCaptionInsteadOfFilename ? MediaFileSortOrder.MediaCaption : MediaFileSortOrder.Filename;
+                var sortOrder = FTM.Shared.Settings.Default.UseMediaCaptionInsteadOfFilename ? MediaFileSortOrder.MediaCaption : MediaFileSortOrder.Filename;
                 return _dbMediaFileManager
                         .GetSortedUnlinkedMasterSourceMedia(sortOrder, true)
                         .IgnoreExceptions()

@@ -5,7 +5,6 @@ using FTM.Data.NextDB.Objects;
 using FTM.Shared;
 using FTM.Shared.Commands;
 using FTM.Shared.Logging;
-using FTM.Data.NextDB.Source;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using System;

@@ -15,6 +15,7 @@ using FTM.Data.Sort;
 using FTM.Data.NextDB.Sort;
 using FTM.Data.DF.Utils;
 using FtmSettings = FTM.Shared.Settings;
+using PersonFormatOption = TaldaTor.Shared.PersonFormatInfo.FormatOptions;
 
 namespace FTM.Data
 {

@@ -784,7 +784,7 @@ namespace FTM.Data
                 if (deep)
                 {
                     var facts = (_container as IFactContainer).Facts;
-                    foreach (IFact fact in facts.GetAll())
+                    foreach (IMediaContainer fact in facts.GetAll())
                     {
                         list.AddRange(fact.Media.GetAll(deep));
                     }

@@ -12,6 +12,7 @@ using TaldaTor.Shared.Interfaces;
 using QuikGraph;
 using FTM.Data.NextDB;
 using System.Threading.Tasks;
+using DataObjectProvider = FTM.Data.DF.DataObjectProvider;
 
 namespace FTM.Data
 {
@@ -751,6 +752,6 @@ namespace FTM.Data
             }
         }
 
-        FtmSortedList<IPlace, IDbPlace> _listSortedByName = null;
+        IFtmSortedList<IPlace> _listSortedByName = null;
     }
 }

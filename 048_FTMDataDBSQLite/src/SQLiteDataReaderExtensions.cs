@@ -33,7 +33,7 @@ public static partial class SQLiteDataReaderExtensions
                    return  reader.GetBlobString(columnIndex);
                 }
 
-            case ColumnType.Bool:
+            case ColumnType.Boolean:
                 {
                     return reader.GetBoolean(columnIndex);
                 }
@@ -48,7 +48,7 @@ public static partial class SQLiteDataReaderExtensions
                     return reader.GetGuid(columnIndex);
                 }
 
-            case ColumnType.Int:
+            case ColumnType.Integer:
                 {
                    return reader.GetInteger(columnIndex);
                 }
@@ -87,6 +87,18 @@ public static partial class SQLiteDataReaderExtensions
             return reader.GetInt32(columnIndex);
         }
         return 0;
+    }
+
+  /// <summary>
+  /// The whole blob as bytes; NULL reads as null.
+  /// </summary>
+  public static byte[] GetBlobBinary(this SQLiteDataReader reader, int columnIndex)
+  {
+        if (reader.IsDBNull(columnIndex))
+        {
+            return null;
+        }
+        return (byte[])reader.GetValue(columnIndex);
     }
 
   public static string GetStringEx(this SQLiteDataReader reader, int columnIndex)

@@ -40,6 +40,7 @@ namespace TaldaTor.Shared
             Married = IncludeMarriedNames,
             MarriedName = IncludeMarriedNames,
             UseMarriedNameForWives = IncludeMarriedNames,
+            ShowMarriageInfo = IncludeMarriedNames,
         }
 
         protected bool _caps;

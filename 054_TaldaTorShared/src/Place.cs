@@ -15,6 +15,14 @@ namespace TaldaTor.Shared
         {
         }
 
+        /// <summary>
+        /// A place known by its name and place-authority code only.
+        /// </summary>
+        public Place(PlaceName name, int? code)
+            : this(name, null, null, code)
+        {
+        }
+
         public Place(PlaceName name, float? latitude, float? longitude, int? code)
         {
             Name = name;

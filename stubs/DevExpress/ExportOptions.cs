@@ -32,6 +32,7 @@ namespace DevExpress.XtraPrinting
 
         public CsvExportOptions Csv { get; } = new CsvExportOptions();
         public ImageExportOptions Image { get; } = new ImageExportOptions();
+        public PdfExportOptions Pdf { get; } = new PdfExportOptions();
 
         public void SetOptionsVisibility(ExportOptionKind[] kinds, bool visible)
         {
@@ -79,6 +80,76 @@ namespace DevExpress.XtraPrinting
         public int PageBorderWidth { get; set; } = 1;
         public Color PageBorderColor { get; set; } = Color.Black;
         public ImageExportMode ExportMode { get; set; } = ImageExportMode.SingleFile;
+    }
+
+    public enum PrintingPermissions
+    {
+        None,
+        LowResolution,
+        HighResolution
+    }
+
+    public enum ChangingPermissions
+    {
+        None,
+        InsertingDeletingRotating,
+        FillingSigning,
+        CommentingFillingSigning,
+        AnyExceptExtractingPages
+    }
+
+    public enum PdfJpegImageQuality
+    {
+        Lowest = 10,
+        Low = 25,
+        Medium = 50,
+        High = 75,
+        Highest = 100
+    }
+
+    public class PdfDocumentOptions
+    {
+        public string Title { get; set; } = string.Empty;
+        public string Author { get; set; } = string.Empty;
+        public string Application { get; set; } = string.Empty;
+        public string Keywords { get; set; } = string.Empty;
+        public string Subject { get; set; } = string.Empty;
+    }
+
+    public class PdfSignatureOptions
+    {
+        public System.Security.Cryptography.X509Certificates.X509Certificate2 Certificate { get; set; }
+    }
+
+    public class PdfPermissionsOptions
+    {
+        public PrintingPermissions PrintingPermissions { get; set; } = PrintingPermissions.None;
+        public ChangingPermissions ChangingPermissions { get; set; } = ChangingPermissions.None;
+        public bool EnableCopying { get; set; } = true;
+        public bool EnableScreenReaders { get; set; } = true;
+    }
+
+    public class PdfPasswordSecurityOptions
+    {
+        /// <summary>
+        /// Empty means the file opens without a password.
+        /// </summary>
+        public string OpenPassword { get; set; } = string.Empty;
+        /// <summary>
+        /// Empty means no permission restrictions.
+        /// </summary>
+        public string PermissionsPassword { get; set; } = string.Empty;
+        public PdfPermissionsOptions PermissionsOptions { get; } = new PdfPermissionsOptions();
+    }
+
+    public class PdfExportOptions : PageByPageExportOptionsBase
+    {
+        public PdfDocumentOptions DocumentOptions { get; } = new PdfDocumentOptions();
+        public PdfSignatureOptions SignatureOptions { get; } = new PdfSignatureOptions();
+        public PdfPasswordSecurityOptions PasswordSecurityOptions { get; } = new PdfPasswordSecurityOptions();
+        public bool PdfACompatible { get; set; }
+        public bool ConvertImagesToJpeg { get; set; } = true;
+        public PdfJpegImageQuality ImageQuality { get; set; } = PdfJpegImageQuality.Highest;
     }
 
     public static class ExportOptionsTool

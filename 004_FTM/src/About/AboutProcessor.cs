@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interop;
-using FamilyTreeMarkerLib;
 
 namespace FTM.About
 {

@@ -163,7 +163,7 @@ namespace FTM.SQLiteCustomFunctions
                     {
                         // A NotImplementedException from a proxy member leaves result null, and it
                         // is cached. Other exceptions propagate.
-                        result = info.Format(null, source);
+                        result = info.Format(null, source, null);
                     }
                     catch (NotImplementedException)
                     {
@@ -354,7 +354,7 @@ namespace FTM.SQLiteCustomFunctions
                     {
                         // A NotImplementedException keeps the raw title as the result, and it is
                         // cached.
-                        result = info.Format(null, masterSource);
+                        result = info.Format(null, masterSource, null);
                     }
                     catch (NotImplementedException)
                     {

@@ -89,7 +89,7 @@ namespace FTM.SQLiteCustomFunctions
                         // The formatter may touch a proxy member that throws
                         // NotImplementedException. The result then stays null and is cached. Any
                         // other exception reaches SQLite.
-                        result = info.Format(null, relationship);
+                        result = info.Format(null, relationship, null);
                     }
                     catch (NotImplementedException)
                     {

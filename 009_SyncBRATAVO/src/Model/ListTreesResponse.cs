@@ -17,5 +17,11 @@ namespace Sync.BRATAVO.Model
         public ListTreesResponse() : base(null, null, null, null, null)
         {
         }
+
+        /// <summary>
+        /// The listed trees, in Container.Trees
+        /// </summary>
+        [DataMember(Name="Container", EmitDefaultValue=false)]
+        public Container Container { get; set; }
     }
 }

@@ -24,5 +24,11 @@ namespace Sync.BRATAVO.Model
         /// </summary>
         [DataMember(Name="gid", EmitDefaultValue=false)]
         public Gid Gid { get; set; }
+
+        /// <summary>
+        /// The owner's user id
+        /// </summary>
+        [DataMember(Name="own", EmitDefaultValue=false)]
+        public string Own { get; set; }
     }
 }

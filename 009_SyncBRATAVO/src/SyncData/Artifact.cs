@@ -3,11 +3,11 @@ namespace FTM.Sync.Data
     /// <summary>
     /// A media record as sync carries it between the local tree and the online tree.
     /// </summary>
-    public class Artifact
+    public class Artifact : Identity
     {
         /// <summary>
-        /// The id of the media item online.
+        /// The size of the media file, as text.
         /// </summary>
-        public string AmtId { get; set; }
+        public string Size { get; set; }
     }
 }

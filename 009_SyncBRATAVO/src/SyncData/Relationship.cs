@@ -4,7 +4,8 @@ namespace FTM.Sync.Data
     /// A relationship as sync carries it between the local tree and the online tree. Its members
     /// come with the sync parts that fill and read it.
     /// </summary>
-    public class Relationship
+    public class Relationship : Identity
     {
+        public Role Role { get; set; }
     }
 }

@@ -18,6 +18,14 @@ namespace FTM.Sync.Shared
             Write(data == null ? message : message + " " + data);
         }
 
+        /// <summary>
+        /// A request or response of the web services, in the same log.
+        /// </summary>
+        public static void AddServiceLogEntry(string message)
+        {
+            Write("[Service] " + message);
+        }
+
         public static void AddLogEntry(Exception ex, string message, object data = null)
         {
             Write(message + (data == null ? "" : " " + data) + Environment.NewLine + ex);

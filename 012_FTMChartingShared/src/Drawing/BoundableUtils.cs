@@ -58,7 +58,7 @@ namespace FTM.Charting.Shared.Drawing
 				if (objects[i] is IBoundable)
 					boundables.Add((IBoundable) objects[i]);
 			}
-			return Bounds(boundables);
+			return Bounds((IList<IBoundable>)boundables);
 		}
         #endregion
 

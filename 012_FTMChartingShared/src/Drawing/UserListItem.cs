@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using FTM.Charting.Shared.Containers.EventArgs;
-using FTM.Charting.Shared.Containers.Iteration;
 
 namespace FTM.Charting.Shared.Drawing
 {

@@ -487,7 +487,7 @@ namespace FTM.Charting.Shared.Gadgets
         {
             // A border applies only to paged layout with a line colour that is neither empty nor
             // None.
-            return (chartOptions.Layout == ChartImageLayout.paged) &&
+            return (chartOptions.Layout == ChartLayoutTypes.Book) &&
                     chartOptions.ChartLineColor != string.Empty &&
                     chartOptions.ChartLineColor != FTM.Shared.GlobalStrings.None;
         }

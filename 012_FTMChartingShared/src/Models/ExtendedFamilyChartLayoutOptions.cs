@@ -1,5 +1,4 @@
 using TaldaTor;
-using FTM.Data.FTMCharting;
 
 namespace FTM.Charting.Shared.Models
 {

@@ -182,11 +182,11 @@ namespace FTM.Charting.Shared.Models
             string s = "?";
             if (key >= 1000)
             {
-                if (TaldaTor.Shared.Data.DataServiceManager.DataService != null)
+                if (DataServiceManager.DataService != null)
                 {
                     // Removes the 1000 offset, e.g. key 1005 becomes FactTypeID 5.
                     FactTypeID id = (FactTypeID)(key - 1000);
-                    IFactType factType = TaldaTor.Shared.Data.DataServiceManager.DataService.FactTypes.Get(id);
+                    IFactType factType = DataServiceManager.DataService.FactTypes.Get(id);
                     if (factType != null)
                         s = factType.ToString();
                 }

@@ -17,6 +17,11 @@ namespace SharedFTMSecure
             return null;
         }
 
+        public static string UnPrivatizeJALTALOR(string value, bool useMachineIndependentKey = true, bool onlyUseDes = false)
+        {
+            return null;
+        }
+
         public static string UnPrivatize(string value)
         {
             return null;

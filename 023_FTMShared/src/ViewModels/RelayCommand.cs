@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Input;
 
-namespace FTM.Shared.ViewModels
+namespace FTM.Shared
 {
     /// <summary>
     /// A command that runs the given action; the optional predicate decides whether it can run.

@@ -36,6 +36,17 @@ namespace FTM.Shared.ViewModels
             return true;
         }
 
+        /// <summary>
+        /// Builds the command of a command property and keeps it under that property's name, so
+        /// that the property's Get finds it on the next read.
+        /// </summary>
+        protected RelayCommand CreateCommand(Action execute, Func<bool> canExecute = null, [CallerMemberName] string propertyName = null)
+        {
+            var command = new RelayCommand(execute, canExecute);
+            _values[propertyName] = command;
+            return command;
+        }
+
         protected virtual void RaisePropertyChanged([CallerMemberName] string propertyName = null)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));

@@ -4,6 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using FTM.Shared;
+using FTM.Shared.ViewModels;
 using FTM.Shared.Controls.WPFExtensions;
 
 namespace FTM.UI.Controls

@@ -240,9 +240,9 @@ namespace FTM.UI.PersonNameEditing
 
                 // Reason is a set of flags, so both the title and the nickname lines can appear
                 // together.
-                if ((_parseError.Reason & NameParseError.BadNameReason.TitleInName) == NameParseError.BadNameReason.TitleInName)
+                if ((_parseError.Reason & NameParseErrorType.TitleFound) == NameParseErrorType.TitleFound)
                     sb.AppendFormat("\n  - {0}", GlobalStrings.TheNameMayContainATitle);
-                if ((_parseError.Reason & NameParseError.BadNameReason.NicknameInName) == NameParseError.BadNameReason.NicknameInName)
+                if ((_parseError.Reason & NameParseErrorType.NickNameFound) == NameParseErrorType.NickNameFound)
                     sb.AppendFormat("\n  - {0}", GlobalStrings.TheNameMayContainANickname);
 
                 if (sb.Length > 0)

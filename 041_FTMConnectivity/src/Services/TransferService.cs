@@ -4,7 +4,6 @@ using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.ObjectBuilder;
 using WebServiceProxies;
 using WebServiceProxies.TransferService;
-using TaldaTor.Shared.BusinessEntities;
 using Microsoft.Practices.SmartClient.Library.Commands;
 using FTM.Services;
 

@@ -1,5 +1,4 @@
 using FTM.Shared.Controls.ResearchService;
-using FTM.Shared.Controls.Search;
 
 namespace WebServiceProxies.FamilySearch
 {

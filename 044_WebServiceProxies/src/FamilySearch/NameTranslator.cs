@@ -1,7 +1,6 @@
 using Fenbera.PersonModel;
 using TaldaTor.Shared.Data;
 using TaldaTor.Shared.Interfaces;
-using TaldaTor.Shared.Service;
 using TaldaTor.Shared.Translators;
 using PersonName = Fenbera.PersonModel.Name;
 

@@ -1,6 +1,5 @@
 using Fenbera.PersonModel;
 using TaldaTor.Shared.Interfaces;
-using TaldaTor.Shared.Service;
 using TaldaTor.Shared.Translators;
 using SexENum = TaldaTor.Shared.Interfaces.Sex;
 

@@ -9,6 +9,6 @@ namespace WebServiceProxies.FenberaWebSite
         /// <summary>
         /// Reads the stored credentials again on each access rather than keeping them.
         /// </summary>
-        public UserNameSecurityToken UserName => FTM.Shared.FTMSecurity.GetCredentials().UserName;
+        public UserNameSecurityToken UserName => FTMSecurity.GetCredentials().UserName;
     }
 }

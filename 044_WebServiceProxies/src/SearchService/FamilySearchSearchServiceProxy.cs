@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using Microsoft.Practices.SmartClient.Library;
 using Microsoft.Practices.SmartClient.Library.Commands;
 using WebServiceProxies.SearchService.Commands.FamilySearch;
-using FTM.Logging;
-using WebServiceProxies.SearchService.Cache;
 
 namespace WebServiceProxies.SearchService
 {

@@ -13,7 +13,7 @@ namespace WebServiceProxies.TransferService
 	/// Decides media access locally from the signed-in user's token scope and makes no service
 	/// call. Both Authorize methods throw SecurityAccessDeniedException when the scope is absent.
 	/// </summary>
-	public class ClientTransferAPI3Service : ClientService, FTM.Services.Wcf.ITransferService {
+	public class ClientTransferAPI3Service : ClientService, ITransferService, FTM.Services.Wcf.ITransferService {
 		public ClientTransferAPI3Service() {
 		}
 

@@ -14,7 +14,7 @@ namespace WebServiceProxies.TransferService
 	/// Forwards each call to the WCF transfer service on a new channel per call, after establishing
 	/// credentials and checking the login.
 	/// </summary>
-	public class ClientTransferService : ClientService, FTM.Services.Wcf.ITransferService {
+	public class ClientTransferService : ClientService, ITransferService, FTM.Services.Wcf.ITransferService {
 		public ClientTransferService() {
 		}
 

@@ -10,14 +10,14 @@ namespace WebServiceProxies.TransferService
 {
 	public class FileTransferUploadAPI3 : FileUploader
 	{
-		private Authorization _authz;
+		private FTM.Services.Authorization _authz;
 		public  string        MimeType { get; set; }
 
 		/// <summary>
 		/// Blocks the caller, polling every 100 ms, until the upload and then its finalize step
 		/// finish. Returns false at once when svc is null. Cancelling ends only the first wait.
 		/// </summary>
-		public bool GetAuthorization(Destination dest, ITransferService svc)
+		public bool GetAuthorization(Destination dest, FTM.Services.ITransferService svc)
 		{
 			if (svc == null)
 			{
@@ -31,7 +31,7 @@ namespace WebServiceProxies.TransferService
 			long lengthOfLocalFileBeingUploaded = new FileInfo(LocalFilePath).Length;
 			// On success the callback runs the whole upload through OnDoWork, which sets the
 			// completion flags polled below.
-			svc.AuthorizeUpload(dest, lengthOfLocalFileBeingUploaded, (bool success, Authorization auth) =>
+			svc.AuthorizeUpload(dest, lengthOfLocalFileBeingUploaded, (bool success, FTM.Services.Authorization auth) =>
 			{
 				if (success)
 				{
@@ -98,7 +98,7 @@ namespace WebServiceProxies.TransferService
 			return _uploadSucceeded;
 		}
 
-		public Authorization AuthorizationInfo { get { return _authz; } }
+		public FTM.Services.Authorization AuthorizationInfo { get { return _authz; } }
 
 		public string ImageAMTGuid     { get; protected set; }
 

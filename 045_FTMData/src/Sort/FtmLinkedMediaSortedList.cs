@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using TaldaTor.Shared;
 using FTM.Data.DB;
-using FTM.Data.NextDB.Data;
 using FTM.Data.NextDB.Sort;
 using TaldaTor.Shared.Interfaces;
 using FTM.Shared.SortedList;

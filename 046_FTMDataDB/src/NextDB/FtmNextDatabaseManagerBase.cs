@@ -142,6 +142,13 @@ namespace FTM.Data.NextDB
             var manager = _managers.OfType<INextDbEvents>().FirstOrDefault(m => m.Table.TableName == obj.Table.TableName);
             if (manager == null || UpdatesSuspended)
                 return;
+            // Rows compared by the handlers are at least as long as the table's columns.
+            if (newRow != null && newRow.Length < obj.Table.Columns.Length)
+            {
+                var full = new object[obj.Table.Columns.Length];
+                Array.Copy(newRow, full, newRow.Length);
+                newRow = full;
+            }
             var args = new DataEventArgs(obj, oldRow, newRow);
             if (saving)
                 manager.RaiseSaving(args);
@@ -197,7 +204,8 @@ namespace FTM.Data.NextDB
 
         internal IList<int> IdsWhere(DbTable table, string whereClause, params object[] parameters)
         {
-            return ProviderFor(table).GetIdOfObjectsByFilter(whereClause, false, parameters).Select(id => (int)id).ToList();
+            // The provider gives null when no row matches.
+            return (ProviderFor(table).GetIdOfObjectsByFilter(whereClause, false, parameters) ?? new List<long>()).Select(id => (int)id).ToList();
         }
 
         private void WriteRow(IDataObject target, IDbDataObject record)
@@ -516,6 +524,8 @@ namespace FTM.Data.NextDB
         protected override IDbMediaFile CreateMediaFile(IDbDataObject dataObject, MediaData mediaData, int order)
         {
             var mediaFile = CreateAndInsertDataObject<IDbMediaFile>(DbUtil.MediaFile, new DbMediaFile(this, 0).Data);
+            if (mediaData != null)
+                Managers.DbMediaFileManager.InitializeDbMediaWithMediaData(mediaFile, mediaData);
             if (dataObject != null)
                 ((IFtmDatabase)this).AddMediaFile(dataObject, mediaFile, order);
             return mediaFile;
@@ -689,6 +699,20 @@ namespace FTM.Data.NextDB
         public void InitializePrivitization()
         {
             ((IFtmDatabase)this).InitializePrivitization();
+        }
+
+        /// <summary>
+        /// Set while a sync (Syncing) or a full import (Importing) writes the file.
+        /// </summary>
+        public bool Syncing { get; set; }
+
+        public bool Importing { get; set; }
+
+        /// <summary>
+        /// The file keeps no person filter results between calls, so there is nothing to drop.
+        /// </summary>
+        public void ResetFilter()
+        {
         }
 
         #endregion

@@ -51,6 +51,17 @@ namespace FTM.Data.NextDB
 
         void InitializePrivitization();
 
+        /// <summary>
+        /// Set while a sync (Syncing) or a full import (Importing) writes the file.
+        /// </summary>
+        bool Syncing { get; set; }
+        bool Importing { get; set; }
+
+        /// <summary>
+        /// Drops what person filters kept of earlier matches.
+        /// </summary>
+        void ResetFilter();
+
         void GenerateAllMediaThumbnailsThreaded();
 
         IMediaConsolidator CreateMediaConsolidator();

@@ -18,7 +18,7 @@ namespace FTM.Data.NextDB
         /// Prototypes with no database, used to name a table (e.g. as the prototype of a tag).
         /// </summary>
         public static readonly IDbDataObject Fact = DbUtil.Fact;
-        public static readonly IDbDataObject Person = DbUtil.Person;
+        public static readonly IDbPerson Person = DbUtil.Person;
         public static readonly IDbDataObject Relationship = DbUtil.Relationship;
         public static readonly IDbDataObject Task = DbUtil.Task;
         public static readonly IDbDataObject MasterSource = DbUtil.MasterSource;

@@ -13,7 +13,9 @@ namespace InstallerLib.Registration
         FSLogin,
         GotoFenbera,
         GotoFamilySearch,
-        Done
+        Done,
+        Welcome,
+        LoginAttempt
     }
 
     public enum RegistrationResult

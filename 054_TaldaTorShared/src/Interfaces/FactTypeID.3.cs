@@ -46,6 +46,7 @@ namespace TaldaTor.Shared.Interfaces
 		public const int PROB                      = Probate;
 		// The names by which the biography sentences know the same types.
 		public const int Alias                     = AKA;
+		public const int Nickname                  = AKA;
 		public const int BaptismLDS                = BaptismLds;
 		public const int ChristeningAdult          = AdultChristening;
 		public const int ConfirmationLDS           = ConfirmationLds;

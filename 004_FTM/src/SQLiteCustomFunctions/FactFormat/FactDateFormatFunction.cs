@@ -109,7 +109,7 @@ namespace FTM.SQLiteCustomFunctions.FactFormat
             {
                 // A NotImplementedException from the proxy leaves the result null, and that null
                 // is still cached.
-                result = formatInfo.Format("d", proxy);
+                result = formatInfo.Format("d", proxy, null);
             }
             catch(NotImplementedException)
             {

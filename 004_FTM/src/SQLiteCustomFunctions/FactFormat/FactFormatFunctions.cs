@@ -108,7 +108,7 @@ namespace FTM.SQLiteCustomFunctions.FactFormat
             try
             {
                 // A formatter that throws NotImplementedException leaves the result null.
-                result = formatInfo.Format(null, personnprox);
+                result = formatInfo.Format(null, personnprox, null);
             }
             catch (NotImplementedException) { }
 
@@ -195,7 +195,7 @@ namespace FTM.SQLiteCustomFunctions.FactFormat
 
             FormatInfo factPlaceFormatInfo = FactFormatInfo.Default;
 
-            try { result = factPlaceFormatInfo.Format("p", factIn); }
+            try { result = factPlaceFormatInfo.Format("p", factIn, null); }
             catch (NotImplementedException) { }
 
             // fid is always non-null here, because a null ID returned earlier.
@@ -281,7 +281,7 @@ namespace FTM.SQLiteCustomFunctions.FactFormat
 
             FormatInfo factPlaceFormatInfo = FactFormatInfo.Default;
 
-            try { result = factPlaceFormatInfo.Format("psn", factIn); }
+            try { result = factPlaceFormatInfo.Format("psn", factIn, null); }
             catch (NotImplementedException) { }
 
             if (fid != null)
@@ -358,7 +358,7 @@ namespace FTM.SQLiteCustomFunctions.FactFormat
             string result = null;
             // This proxy gets the raw place ID instead of a PlaceProxy.
             IFact factInput = new FactDateFormatFunction.FactProxy((long)fid, incomplete, factDescriptionInactivePlaceDescription, pid, factDescriptionDescription);
-            try { result = textFormatInfo.Format("t", factInput); }
+            try { result = textFormatInfo.Format("t", factInput, null); }
             catch (NotImplementedException) { }
 
             if (fid != null)

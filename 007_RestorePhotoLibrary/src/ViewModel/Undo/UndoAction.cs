@@ -7,6 +7,8 @@ namespace RestorePhotoLibrary.ViewModel
     {
         CropViewModel Cropping { get; }
 
+        IPhotoEffectProperties EffectProperties { get; }
+
         void ApplyCropMask();
     }
 

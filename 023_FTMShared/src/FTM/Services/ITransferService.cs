@@ -11,7 +11,8 @@ namespace FTM.Services
 		FENBERAPRESS,
 		SYNC,
 		MEDIA,
-		INSTRUMENTATION
+		INSTRUMENTATION,
+		VAULT
 	}
 
 	public interface ITransferService

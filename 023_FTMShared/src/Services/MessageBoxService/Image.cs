@@ -17,6 +17,7 @@ namespace FTM.Shared.Services.MessageBoxService {
         TreeVaultAlert,
         TreeVaultInfo,
         TreeVaultInfo2X,
-        FenberaSyncWarning
+        FenberaSyncWarning,
+        FenberaToPersonal
     }
 }

@@ -59,7 +59,7 @@ namespace FTM.Shared.Controls
             }
         }
 
-        public bool UseOneColor { get { return ColorSelectorType == CustomColorSelectorType.OneColor; } }
+        public bool UseOneColor { get { return ColorSelectorType == CustomColorSelectorType.SingleColor; } }
 
         public Brush this[int i]
         {

@@ -8,10 +8,8 @@ using System.Threading.Tasks;
 using FTM.Shared;
 using FTM.Sync.Shared;
 using Sync.BRATAVO;
-using Sync.BRATAVO.Exceptions;
 using WebServiceProxies.API3.Authorization;
 using WebServiceProxies.API3.Exception;
-using WebServiceProxies.API3.Util;
 
 namespace WebServiceProxies.API3.AsyncServiceProvider
 {

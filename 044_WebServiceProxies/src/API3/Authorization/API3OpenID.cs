@@ -1,6 +1,3 @@
-using FTM.Services.Shared.Interfaces;
-using FTM.Services.Shared.OpenIdShared;
-using FTM.Services.Shared.Services.TokenManagement;
 using Newtonsoft.Json;
 using System;
 using System.IO.Compression;

@@ -1,5 +1,4 @@
 using FTM.Shared;
-using FTM.Services.Shared.Authorization;
 using Microsoft.Practices.CompositeUI.Utility;
 using TaldaTor.Shared;
 using TaldaTor.Shared.LocationConfiguration;
@@ -15,7 +14,6 @@ using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading.Tasks;
 using System.Web;
-using FTM.Services.Data.DTOs;
 
 namespace WebServiceProxies.API3.Authorization {
 	public class API3OpenIDTokenProvider : BaseOAuthProvider {
@@ -160,8 +158,8 @@ namespace WebServiceProxies.API3.Authorization {
 				context,
 				PreconditionStringURL,
 				responseUrl,
-				useHeaderCookies: false,
-				formLogin: true);
+				isFamilySearch: false,
+				refreshOnFirstStart: true);
 
 			var result = dialog.GetResult();
 

@@ -296,7 +296,7 @@ namespace WebServiceProxies.API3.Authorization
         /// </summary>
         /// <param name="request">current HTTPWebRequest</param>
         /// <returns>The response from currect request</returns>
-        protected HttpWebResponse SendRequest(HttpWebRequest request, System.Threading.CancellationToken cancellationToken)
+        protected HttpWebResponse SendRequest(HttpWebRequest request, System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken))
         {
             try
             {

@@ -1,7 +1,6 @@
 using System;
 using System.Net;
 
-using FTM.Services.Data.Services.Exceptions;
 
 namespace WebServiceProxies.API3.Exception
 {
@@ -64,6 +63,13 @@ namespace WebServiceProxies.API3.Exception
     public class API3ResponseException : FTM.Shared.ResponseException
     {
         public Sync.BRATAVO.Model.BaseResponse Response { get; }
+
+        public API3ResponseException(Sync.BRATAVO.Model.BaseResponse response)
+            : base(response?.ErrorCode?.ToString(), response?.ErrorMessage)
+        {
+            Response = response;
+            InnerExceptions = response?.Errors;
+        }
 
         public System.Collections.Generic.Dictionary<string, Sync.BRATAVO.Model.Error> InnerExceptions { get; }
     }

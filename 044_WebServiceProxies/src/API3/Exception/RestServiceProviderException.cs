@@ -10,7 +10,7 @@ namespace WebServiceProxies.API3.Exception
     {
         public string Content { get; }
 
-        public RestServiceProviderException(System.Exception exception, string content = "") : base(exception?.Message, exception)
+        public RestServiceProviderException(System.Exception exception = null, string content = "") : base(exception?.Message, exception)
         {
             Content = content;
         }

@@ -42,7 +42,7 @@ namespace WebServiceProxies.API3.ServiceProvider
                 {
                     responseObj = Newtonsoft.Json.JsonConvert.DeserializeObject<AddTreesResponse>(restResponse.Content);
                 }
-                catch (Exception ex)
+                catch (System.Exception ex)
                 {
                     // Logs the raw reply, then rethrows with the original stack trace.
                     SyncLog.AddLogEntry(ex, "Error creating tree request (Content): " + restResponse.Content);

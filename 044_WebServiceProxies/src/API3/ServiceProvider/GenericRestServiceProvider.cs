@@ -3,10 +3,8 @@ using FTM.Shared;
 using FTM.Shared.Logging;
 using Newtonsoft.Json;
 using Sync.BRATAVO;
-using Sync.BRATAVO.ATMServices;
 using Sync.BRATAVO.JSON;
 using Sync.BRATAVO.Model;
-using Sync.Shared;
 
 namespace WebServiceProxies.API3.ServiceProvider
 {

@@ -4,7 +4,6 @@ using FTM.Sync.Shared;
 using Sync.BRATAVO;
 using Sync.BRATAVO.JSON;
 using Newtonsoft.Json;
-using FTM.Shared.DFCommon;
 using Person = Sync.BRATAVO.Model.Person;
 using Sync.BRATAVO.Model;
 

@@ -1,6 +1,5 @@
 using Sync.BRATAVO;
 using Sync.BRATAVO.JSON;
-using FTM.Shared.DFCommon;
 using System;
 using System.Collections.Generic;
 using Sync.BRATAVO.Model;

@@ -5,15 +5,9 @@ using System.Net;
 using System.IO.Compression;
 using System.Net.Http;
 using System.Text;
-using ATMCacheLib;
-using FTM.Data.API;
 using FTM.Data.NextDB;
-using FTM.Services.Data;
-using FTM.Services.Contracts.NextDB;
 using FTM.Shared;
 using FTM.Sync.Shared;
-using Library;
-using Library.Configuration;
 using Microsoft.Practices.CompositeUI.Utility;
 using Newtonsoft.Json;
 using Sync.BRATAVO.JSON;
@@ -21,7 +15,6 @@ using WebServiceProxies.API3.Authorization;
 using WebServiceProxies.API3.Exception;
 
 #pragma warning disable 0618
-using SettingsArchive = Library.Configuration.Settings;
 #pragma warning restore 0618
 using System.Windows;
 using System.Net.Security;
@@ -92,7 +85,7 @@ namespace WebServiceProxies.API3.ServiceProvider
         /// The first send starts with both counters at zero. Retries recurse with the counters
         /// carried forward.
         /// </summary>
-        protected void ProcessResponseStream(Action<HttpWebResponse, Stream> action, Guid logGuid)
+        protected void ProcessResponseStream(Action<HttpWebResponse, Stream> action, Guid logGuid = default(Guid))
         {
             ProcessResponseStream(action, logGuid, (0, 0));
         }

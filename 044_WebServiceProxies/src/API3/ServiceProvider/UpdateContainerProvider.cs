@@ -6,7 +6,6 @@ using FTM.Sync.Shared;
 using Sync.BRATAVO;
 using Sync.BRATAVO.JSON;
 using Sync.BRATAVO.Model;
-using ATMCacheLib;
 using WebServiceProxies.API3.Exception;
 
 namespace WebServiceProxies.API3.ServiceProvider

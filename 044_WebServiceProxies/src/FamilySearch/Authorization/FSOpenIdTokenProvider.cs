@@ -1,7 +1,5 @@
 using FTM.Shared;
-using TaldaTor.Shared.ATMUpdate;
 using Newtonsoft.Json;
-using Sync.BRATAVO.Channel;
 using System;
 using System.IdentityModel.Tokens.Jwt;
 using System.IO;
@@ -15,7 +13,6 @@ using System.Web;
 using WebServiceProxies.API3;
 using WebServiceProxies.API3.Authorization;
 using WebServiceProxies.API3.Exception;
-using WebServiceProxies.FamilySearch.Exception;
 
 namespace WebServiceProxies.FamilySearch.Authorization
 {

@@ -1,4 +1,3 @@
-using Sync.Shared;
 using System;
 using System.IdentityModel.Tokens;
 using WebServiceProxies.API3.Authorization;

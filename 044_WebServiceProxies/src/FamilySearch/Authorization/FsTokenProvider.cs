@@ -1,6 +1,5 @@
 using FTM.Shared;
 using Newtonsoft.Json;
-using Sync.BRATAVO.Channel;
 using System.IO;
 using System.Net;
 using System.Security.Cryptography.X509Certificates;

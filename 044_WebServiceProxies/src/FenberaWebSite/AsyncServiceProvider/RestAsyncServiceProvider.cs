@@ -1,4 +1,3 @@
-using FTM.Services.Contracts;
 using FTM.Shared;
 using FTM.Sync.Shared;
 using Sync.BRATAVO;

@@ -19,7 +19,7 @@ namespace FTM.Data.Commands.Person
             Name = string.Format(FTM.Data.Properties.Resources.CreateChildCommandString, cData.Name);
 
             // Instrumentation
-            InstrumentationTracer.TraceEvent(System.Diagnostics.TraceEventType.Information, 1,
+            Utils.InstrumentationTracer.TraceEvent(System.Diagnostics.TraceEventType.Information, 1,
                 "People.AddPerson");
         }
     }
@@ -33,7 +33,7 @@ namespace FTM.Data.Commands.Person
             Name = string.Format(FTM.Data.Properties.Resources.CreatePersonCommandString, pData.Name);
 
             // Instrumentation
-            InstrumentationTracer.TraceEvent(System.Diagnostics.TraceEventType.Information, 1,
+            Utils.InstrumentationTracer.TraceEvent(System.Diagnostics.TraceEventType.Information, 1,
                 "People.AddPerson");
         }
     }
@@ -46,7 +46,7 @@ namespace FTM.Data.Commands.Person
             Name = string.Format(FTM.Data.Properties.Resources.CreatePersonCommandString, pData.Name);
 
             // Instrumentation
-            InstrumentationTracer.TraceEvent(System.Diagnostics.TraceEventType.Information, 1,
+            Utils.InstrumentationTracer.TraceEvent(System.Diagnostics.TraceEventType.Information, 1,
                 "People.AddPerson");
         }
     }
@@ -59,7 +59,7 @@ namespace FTM.Data.Commands.Person
             Name = string.Format(FTM.Data.Properties.Resources.CreateSpouseCommandString, sData.Name);
 
             // Instrumentation
-            InstrumentationTracer.TraceEvent(System.Diagnostics.TraceEventType.Information, 1,
+            Utils.InstrumentationTracer.TraceEvent(System.Diagnostics.TraceEventType.Information, 1,
                 "People.AddPerson");
         }
     }
@@ -75,7 +75,7 @@ namespace FTM.Data.Commands.Person
             Name = string.Format( FTM.Data.Properties.Resources.DeletePersonCommandString, person.Name );
 
             // Instrumentation
-            InstrumentationTracer.TraceEvent(System.Diagnostics.TraceEventType.Information, 1,
+            Utils.InstrumentationTracer.TraceEvent(System.Diagnostics.TraceEventType.Information, 1,
                 "People.DeletePerson");
         }
     }

@@ -35,6 +35,11 @@ namespace FTM.Data.NextDB.Managers
         /// Writes the citation data into the source record (and its web link) and saves it.
         /// </summary>
         void InitializeDbSourceWithCitationData(IDbSource dest, CitationData src);
+        event EventHandler<DataEventArgs> CitationSaved;
+        /// <summary>
+        /// The citations no record cites.
+        /// </summary>
+        IList<IDbSource> GetUnlinkedSources(SourceListFilterType filterType);
     }
 
     /// <summary>

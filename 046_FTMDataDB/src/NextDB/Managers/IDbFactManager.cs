@@ -32,5 +32,26 @@ namespace FTM.Data.NextDB.Managers
         bool PersonHasAKA(int id);
         IEnumerable<int> PeopleWithAKA { get; }
         event EventHandler<DataEventArgs> FactSaved;
+        IList<IDbFact> GetAllFactsOfType(int factTypeId);
+        /// <summary>
+        /// The facts of each person (relationship) by its id, of the given types only when some are given.
+        /// </summary>
+        IDictionary<int, IEnumerable<IDbFact>> GetFactsForPeople(IList<int> peopleIds, IList<int> factTypeIds = null, bool onlyPreferred = false);
+        IDictionary<int, IEnumerable<IDbFact>> GetFactsForRelationships(IList<int> relationshipsIds, IList<int> factTypeIds = null, bool onlyPreferred = false);
+        /// <summary>
+        /// Each person's fact held at one of the places.
+        /// </summary>
+        IList<Tuple<IDbPerson, IDbFact>> GetPersonsFactsForPlace(IEnumerable<long> placeIds);
+    }
+
+    /// <summary>
+    /// Fact lookups of the reports.
+    /// </summary>
+    public interface IDbFactManagerForRepors
+    {
+        /// <summary>
+        /// The facts of the people that no citation documents, with their person ids.
+        /// </summary>
+        IEnumerable<Tuple<int, IDbFact>> GetPersonFactsForUnDocumentedFactsReport(IEnumerable<int> personIds, bool preferredOnly);
     }
 }

@@ -13,5 +13,10 @@ namespace FTM.Data.NextDB.Managers
     public interface IDbFactTypeManager : IDbDataManager<IDbFactType>
     {
         IDbFactType CreateFactType();
+        event EventHandler<DataEventArgs> FactTypeSaved;
+        /// <summary>
+        /// The fact types of the info's category and class (a null part matches any).
+        /// </summary>
+        IList<IDbFactType> FindAllWithFactTypeInfo(FactTypeInfo info);
     }
 }

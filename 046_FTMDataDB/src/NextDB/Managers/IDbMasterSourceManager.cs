@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using FTM.Data.DB;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
+using System.Threading.Tasks;
+using FTM.Data.NextDB.Sort;
 
 namespace FTM.Data.NextDB.Managers
 {
@@ -18,6 +20,11 @@ namespace FTM.Data.NextDB.Managers
         IList<long> GetObjectIDsWhichContainsMedia(long mediaFileID);
         int MasterSourceCount { get; }
         event EventHandler<DataEventArgs> SourceSaved;
+        /// <summary>
+        /// The master sources sorted by title, built off the calling thread; formatInfo is the
+        /// source format the list shows titles in.
+        /// </summary>
+        Task<IDbUpdatableMasterSourceSortedList> GetSortedByTitle(object formatInfo, bool ascending);
         /// <summary>
         /// Writes the master source data into the record and saves it.
         /// </summary>

@@ -16,5 +16,6 @@ namespace FTM.Data.NextDB.Managers
         IDbNote CreateNote(IDbDataObject dataObject, string category);
         IList<IDbNote> GetNotes(IDbDataObject dataObject);
         int GetNotesCount(IDbDataObject dataObject);
+        event EventHandler<DataEventArgs> NoteSaved;
     }
 }

@@ -4,6 +4,9 @@ using System.Collections.Generic;
 using FTM.Data.DB;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
+using System.Threading.Tasks;
+using FTM.Data.DF.DataObjectProvider;
+using FTM.Data.NextDB.Sort;
 
 namespace FTM.Data.NextDB.Managers
 {
@@ -25,5 +28,34 @@ namespace FTM.Data.NextDB.Managers
         IList<int> GetPersonIdsByPreferedMediaId(int mediaId);
         int PersonCount { get; }
         event EventHandler<DataEventArgs> PersonSaved;
+        IPersonProvider PersonProvider { get; }
+        /// <summary>
+        /// People sorted by each order in turn (order, ascending, name format), built off the calling thread.
+        /// </summary>
+        Task<IDbUpdatablePersonSortedList> GetSortedBySortOrder(IEnumerable<Tuple<PersonSortOrder, bool, PersonFormatInfo>> sortOrders);
+        /// <summary>
+        /// As GetSortedBySortOrder, with one more row for each person who has an also-known-as name.
+        /// </summary>
+        Task<IPersonWithAKAEntitiesSortedList> GetSortedPeopleWithAKAEntities(IEnumerable<Tuple<PersonSortOrder, bool, PersonFormatInfo>> sortOrders);
+        /// <summary>
+        /// The distinct years of the people's birth (death, marriage) dates, of the people in idFilter when one is given.
+        /// </summary>
+        List<int> GetAllSortedBirthDateYears(bool ascending = true, bool addAka = false, IList<int> idFilter = null);
+        List<int> GetAllSortedDeathDateYears(bool ascending = true, bool addAka = false, IList<int> idFilter = null);
+        List<int> GetAllSortedMarriageDateYears(bool ascending = true, bool addAka = false, IList<int> idFilter = null);
+        /// <summary>
+        /// The ids of every descendant of the person (not the person itself).
+        /// </summary>
+        List<long> GetAllDescendants(long parentId);
+    }
+
+    /// <summary>
+    /// The people the person reports read, in the order the reports list them.
+    /// </summary>
+    public interface IDbPersonManagerForReports
+    {
+        IList<IDbPerson> GetAllPersonsForSurmaneReport();
+        IList<IDbPerson> GetAllPersonsForListOfIndividualsReport();
+        IList<IDbPerson> GetAllPersonsForDataErrorsReport();
     }
 }

@@ -103,7 +103,7 @@ namespace FTM.Data.NextDB.Managers
         }
     }
 
-    internal sealed class NextDbPersonManager : NextDbManager<IDbPerson>, IDbPersonManager
+    internal sealed partial class NextDbPersonManager : NextDbManager<IDbPerson>, IDbPersonManager
     {
         public NextDbPersonManager(FtmNextDatabaseManagerBase owner) : base(owner, NextDbPerson.Prototype) { }
 
@@ -150,7 +150,7 @@ namespace FTM.Data.NextDB.Managers
         public int PersonCount { get { return ObjectsCount; } }
     }
 
-    internal sealed class NextDbRelationshipManager : NextDbManager<IDbRelationship>, IDbRelationshipManager
+    internal sealed partial class NextDbRelationshipManager : NextDbManager<IDbRelationship>, IDbRelationshipManager
     {
         public NextDbRelationshipManager(FtmNextDatabaseManagerBase owner) : base(owner, DbUtil.Relationship) { }
 
@@ -198,7 +198,7 @@ namespace FTM.Data.NextDB.Managers
         public void IterateChildRelationship(Action<RelationshipID, PersonID> callback) { foreach (var c in EnumerateAllObjects()) callback(c.RelationshipId, c.PersonId); }
     }
 
-    internal sealed class NextDbFactManager : NextDbManager<IDbFact>, IDbFactManager
+    internal sealed partial class NextDbFactManager : NextDbManager<IDbFact>, IDbFactManager
     {
         public NextDbFactManager(FtmNextDatabaseManagerBase owner) : base(owner, DbUtil.Fact) { }
 
@@ -268,20 +268,20 @@ namespace FTM.Data.NextDB.Managers
         }
     }
 
-    internal sealed class NextDbFactTypeManager : NextDbManager<IDbFactType>, IDbFactTypeManager
+    internal sealed partial class NextDbFactTypeManager : NextDbManager<IDbFactType>, IDbFactTypeManager
     {
         public NextDbFactTypeManager(FtmNextDatabaseManagerBase owner) : base(owner, DbUtil.FactType) { }
         public IDbFactType CreateFactType() { Owner.LoadMaxIds(); return Db.CreateFactType(); }
     }
 
-    internal sealed class NextDbPlaceManager : NextDbManager<IDbPlace>, IDbPlaceManager
+    internal sealed partial class NextDbPlaceManager : NextDbManager<IDbPlace>, IDbPlaceManager
     {
         public NextDbPlaceManager(FtmNextDatabaseManagerBase owner) : base(owner, DbUtil.Place) { }
         public IDbPlace CreatePlace(PlaceName name) { Owner.LoadMaxIds(); return Db.CreatePlace(name); }
         public int PlaceCount { get { return ObjectsCount; } }
     }
 
-    internal sealed class NextDbNoteManager : NextDbManager<IDbNote>, IDbNoteManager
+    internal sealed partial class NextDbNoteManager : NextDbManager<IDbNote>, IDbNoteManager
     {
         public NextDbNoteManager(FtmNextDatabaseManagerBase owner) : base(owner, DbUtil.Note) { }
         public IDbNote CreateNote(IDbDataObject dataObject) { Owner.LoadMaxIds(); return Db.CreateNote(dataObject); }
@@ -302,7 +302,7 @@ namespace FTM.Data.NextDB.Managers
         public int GetNotesCount(IDbDataObject dataObject) { return GetNotes(dataObject).Count; }
     }
 
-    internal sealed class NextDbCitationManager : NextDbManager<IDbSource>, IDbCitationManager
+    internal sealed partial class NextDbCitationManager : NextDbManager<IDbSource>, IDbCitationManager
     {
         public NextDbCitationManager(FtmNextDatabaseManagerBase owner) : base(owner, DbUtil.Source) { }
         public IDbSource CreateSource() { Owner.LoadMaxIds(); return Db.CreateSource(); }
@@ -357,7 +357,7 @@ namespace FTM.Data.NextDB.Managers
         public IList<IDbSourceLink> GetAssociatedSourceLinks(IDbPerson person) { return Db.GetAssociatedSourceLinks(person); }
     }
 
-    internal sealed class NextDbMasterSourceManager : NextDbManager<IDbMasterSource>, IDbMasterSourceManager
+    internal sealed partial class NextDbMasterSourceManager : NextDbManager<IDbMasterSource>, IDbMasterSourceManager
     {
         public NextDbMasterSourceManager(FtmNextDatabaseManagerBase owner) : base(owner, DbUtil.MasterSource) { }
         public IDbMasterSource CreateMasterSource() { Owner.LoadMaxIds(); return Db.CreateMasterSource(); }
@@ -434,7 +434,7 @@ namespace FTM.Data.NextDB.Managers
         }
     }
 
-    internal sealed class NextDbMediaFileManager : NextDbManager<IDbMediaFile>, IDbMediaFileManager
+    internal sealed partial class NextDbMediaFileManager : NextDbManager<IDbMediaFile>, IDbMediaFileManager
     {
         public NextDbMediaFileManager(FtmNextDatabaseManagerBase owner) : base(owner, DbUtil.MediaFile) { }
 
@@ -458,7 +458,7 @@ namespace FTM.Data.NextDB.Managers
         public int MediaCount { get { return ObjectsCount; } }
     }
 
-    internal sealed class NextDbMediaLinkManager : NextDbManager<IDbMediaLink>, IDbMediaLinkManager
+    internal sealed partial class NextDbMediaLinkManager : NextDbManager<IDbMediaLink>, IDbMediaLinkManager
     {
         public NextDbMediaLinkManager(FtmNextDatabaseManagerBase owner) : base(owner, DbUtil.MediaLink) { }
         public bool AddMediaFile(IDbDataObject dataObject, IDbMediaFile mediaFile, int order) { Owner.LoadMaxIds(); return Db.AddMediaFile(dataObject, mediaFile, order); }
@@ -533,8 +533,16 @@ namespace FTM.Data.NextDB.Managers
         }
     }
 
-    internal sealed class NextDbPublicationManager : NextDbManager<IDbPublication>, IDbPublicationManager
+    internal sealed class NextDbPublicationManager : NextDbManager<IDbPublication>, IDbPublicationManager, IPublicationInfoManager
     {
+        public IEnumerable<IPublicationInfo> EnumeratePublicationInfo() { return EnumerateAllObjects().Select(p => (IPublicationInfo)new DbPublicationInfo(p)); }
+
+        public IPublicationInfo GetPublicationInfo(PublicationID id)
+        {
+            var record = Get((int)id);
+            return record == null ? null : new DbPublicationInfo(record);
+        }
+
         public NextDbPublicationManager(FtmNextDatabaseManagerBase owner) : base(owner, DbUtil.Publication) { }
         public IDbPublication CreatePublication() { Owner.LoadMaxIds(); return Db.CreatePublication(); }
 

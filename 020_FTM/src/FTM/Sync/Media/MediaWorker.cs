@@ -10,6 +10,7 @@ using WebServiceProxies;
 using WebServiceProxies.API3.Exception;
 using WebServiceProxies.API3.ServiceProvider;
 using WebServiceProxies.TransferService;
+using ITransferService = FTM.Services.ITransferService;
 using FTM.Shared.Controls.ImageProcessing;
 using FTM.Sync.Mapping;
 using FTM.Sync.Shared;

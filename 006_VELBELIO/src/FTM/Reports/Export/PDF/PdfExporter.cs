@@ -3,7 +3,6 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using DevExpress.Pdf;
 using DevExpress.XtraPrinting;
-using DevExpress.XtraPrinting.Native;
 using System;
 using System.Drawing.Printing;
 using System.Net;
@@ -12,18 +11,14 @@ using System.Windows.Controls;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Drawing.Drawing2D;
-using DevExpress.XtraPrinting.Drawing;
 using FTM.Shared;
 using FTM.BaseWPF.Reports.Document;
 using System.IO;
 using FTM.Reports.Interfaces;
 using FTM.Charting.Shared.Drawing;
-using FTM.Shared.Controls.RTF.TextFilters;
-using FTM.Reports.Export.Html;
 using FTM.Reports.Utils;
 using FTM.Shared.Win32;
 using FTM.Shared.PersonFormatUtilities;
-using FTM.Reports.Core;
 
 using Rectangle = System.Windows.Rect;
 using PdfGraphics = DevExpress.Pdf.PdfGraphics;
@@ -375,7 +370,7 @@ namespace FTM.Reports.Export.PDF
 
         public void DrawText(string text, TextAttributes attrs, FormatExtras extras, Rect frame)
         {
-            var font = _bridge.SDFontFromAttributes(attrs);
+            var font = _bridge.SDFontFromAttributes(attrs, 1);
             var fmt = GetStringFormat(attrs);
             using (var brush = _bridge.SDBrushFromBrush(attrs.Color, _convertImagesToJpeg, _jpegImageQuality))
             {
@@ -385,7 +380,7 @@ namespace FTM.Reports.Export.PDF
 
         public void DrawTextOutlined(string text, TextAttributes attrs, Color color, FormatExtras extras, Rect frame)
         {
-            var font = _bridge.SDFontFromAttributes(attrs);
+            var font = _bridge.SDFontFromAttributes(attrs, 1);
             var fmt = GetStringFormat(attrs);
             // The outline is built at 144 times the final size and then scaled back by 1/144, so
             // the glyph geometry is computed at high resolution.
@@ -451,7 +446,7 @@ namespace FTM.Reports.Export.PDF
                         var gb = brush as GradientChartBrush;
                         if (gb != null)
                         {
-                            using (var image = gb.ToImage((float)rect.Width, (float)rect.Height, path))
+                            using (var image = gb.ToImage((float)rect.Width, (float)rect.Height, path, 1))
                             {
                                 _gr.DrawImage(image, r);
                             }
@@ -483,7 +478,7 @@ namespace FTM.Reports.Export.PDF
                     var gb = brush as GradientChartBrush;
                     if (gb != null)
                     {
-                        using (var image = gb.ToImage((float)rect.Width, (float)rect.Height))
+                        using (var image = gb.ToImage((float)rect.Width, (float)rect.Height, 1))
                         {
                             _gr.DrawImage(image, r);
                         }

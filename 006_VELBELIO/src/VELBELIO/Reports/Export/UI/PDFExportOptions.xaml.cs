@@ -1,4 +1,3 @@
-using FTM.Reports.Core;
 using System.CodeDom.Compiler;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,0 +1,12 @@
+using System.Runtime.Serialization;
+
+namespace Sync.BRATAVO.Model
+{
+    /// <summary>
+    /// Reply of the delete media tags call: only the errors of the base reply.
+    /// </summary>
+    [DataContract]
+    public class DeleteMediaTagsResponse : BaseResponse
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace FTM.Sync.Data
+{
+    public class CitationReference : Identity
+    {
+    }
+}

@@ -1,0 +1,21 @@
+namespace FTM.Shared
+{
+    public static partial class Utils
+    {
+        /// <summary>
+        /// The base address of the tree web API (the one the API3 requests use).
+        /// </summary>
+        public static string Fenbera_API_URL
+        {
+            get { return global::Sync.BRATAVO.ATM3Settings.Fenbera_API_URL; }
+        }
+
+        /// <summary>
+        /// True when the install's run options ask for FamilySearch's test servers (for testing only).
+        /// </summary>
+        public static bool IsUseDebugFSServer()
+        {
+            return InstallerLib.RegistryManager.Default.UseDebugFSServer;
+        }
+    }
+}

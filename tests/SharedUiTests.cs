@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using FTM.Reports.Utils;
+using Xunit;
+
+namespace FTM.Tests
+{
+    /// <summary>
+    /// Rich-text notes in reports: FormatUtils reads a note's RTF into paragraphs and formatted
+    /// runs, the way report chunks and custom items take it in.
+    /// </summary>
+    public class ReportRichTextTests
+    {
+        static List<string> Parse(string rtf)
+        {
+            var calls = new List<string>();
+            FormatUtils.ParseRTF(rtf, (action, text, flags, color) =>
+                calls.Add(action == FormatUtils.RTFAction.StartParagraph ? "<p>" : $"{text}|{(int)flags}|{color}"));
+            return calls;
+        }
+
+        [Fact]
+        public void ParseRtfGivesParagraphsAndRunsWithTheirFormatting()
+        {
+            var calls = Parse(@"{\rtf1\ansi{\fonttbl{\f0 Arial;}}{\colortbl;\red255\green0\blue0;}\f0\fs24 Born {\b\i 1850}\tab in {\cf1 Leeds}\par\par Died 1900}");
+
+            Assert.Equal(new[]
+            {
+                "<p>", "Born |0|", "1850|3|", "\t|0|", "in |0|", "Leeds|0|FF0000",
+                "<p>", " |0|",
+                "<p>", "Died 1900|0|"
+            }, calls);
+        }
+
+        [Fact]
+        public void TextThatIsNotRtfBecomesOneParagraphPerNonBlankLine()
+        {
+            var calls = Parse("First line\r\n   \r\nSecond line");
+
+            Assert.Equal(new[] { "<p>", "First line|0|", "<p>", "Second line|0|" }, calls);
+            Assert.Equal("Born 1850", FormatUtils.TextFromRTF(@"{\rtf1\ansi Born {\b 1850}}"));
+        }
+    }
+}
