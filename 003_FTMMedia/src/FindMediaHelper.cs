@@ -9,7 +9,7 @@ using TaldaTor.Shared.Interfaces;
 
 using FTM.Shared;
 using FTM.UI.Common;
-using FTM.Data.BusinessRules;
+using static FTM.Data.BusinessRules;
 
 namespace FTM.Media
 {

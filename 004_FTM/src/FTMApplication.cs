@@ -10,6 +10,7 @@ using Microsoft.Practices.SmartClient.Library.Commands;
 using System.IO;
 using System.Reflection;
 using FTM.Shared;
+using Settings = FTM.Shared.Settings;
 using FTM.Data.DB;
 using System.Configuration;
 using Microsoft.Practices.CompositeUI.Configuration;
@@ -1560,6 +1561,8 @@ namespace FTM
             }
 
             RootWorkItem.Services.AddNew<NavigationManager, NavigationManager>();
+            // The modules and the controller read the network state from this service.
+            RootWorkItem.Services.AddNew<FTM.Connectivity.ConnectionManager, FTM.Connectivity.IConnectionManager>();
             RootWorkItem.Services.AddNew<EntityTranslatorService, IEntityTranslatorService>();
             RootWorkItem.Services.AddNew<FTM.Connectivity.Services.LocatorAPI3Service, FTM.Services.ILocatorService>();
             RootWorkItem.Services.AddNew<FTM.Sync.Composite.SyncManager, FTM.Shared.Services.ISyncService>();

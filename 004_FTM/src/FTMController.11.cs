@@ -1,8 +1,11 @@
 namespace FTM
 {
 	using FTM.Shared;
-	using FTM.Shared.Extensions;
-	using FTM.Shared.Utils;
+	using Settings = FTM.Shared.Settings;
+using static FTM.Shared.Utils;
+	using NavigationCommands = FTM.UI.Common.Constants.CommandNames;
+	using PersonTreeCommands = FTM.UI.Common.Constants.CommandNames;
+	using PlmCommands = FTM.UI.Common.Constants.CommandNames;
 	using Microsoft.Practices.CompositeUI;
 	using Microsoft.Practices.CompositeUI.Commands;
 	using Microsoft.Practices.CompositeUI.Collections;
@@ -20,33 +23,12 @@ namespace FTM
 	using FTM.Data.NextDB;
 	using Microsoft.Practices.SmartClient.Library.ViewModel;
 	using System.Windows.Forms;
-	using FTM.Data.Commands.CommandCreators;
-	using FTM.Data.DB.SQLite.DatabaseManagement;
-	using FTM.Data.NextDB.ReferenceResolution;
-	using TaldaTor.Shared.Interfaces.Plm;
-	using TaldaTor.Shared.Interfaces.Sources;
-	using Sync.SMK;
+	using global::Sync.SMK;
 	using System.IO;
-	using FTM.Data.NextDB.Queries;
-	using FTM.Data.NextDB.Utils;
 	using FTM.Shared.Services;
 	using FTM.UI.CustomMessageBoxes;
-	using FTM.Shared.Eula;
-	using FTM.Services.Data.Wrappers;
 	using FTM.UI.Common.Services;
-	using TaldaTor.Database.Maintenance;
-	using FTM.Data.DB.SQLite.Queries;
-	using FTM.FamilySearch.Menu;
-	using TaldaTor.Shared.Interfaces.Brm;
     using System.Diagnostics;
-	using FTM.CleanupTool;
-	using FTM.DNA.Services;
-	using FamilySearch.DNA.Utilities.Helpers;
-	using FTM.DataTransferPackages;
-	using FTM.DataTransferPackages.PackageServices;
-	using FTM.Data.NextDB.Definitions;
-	using FTM.Data.Config;
-	using FTM.Configuration.Models.DbSettings;
 
 	public partial class FTMController : WorkItemController, IMsgLoopProcessor
 	{

@@ -14,7 +14,6 @@ using FTM.Shared.Services;
 using FTM.Sync;
 using FTM.Sync.Composite;
 using FTM.UI.Common;
-using FTM.UI.Common.ChangeLogControl;
 using FTM.UI.Common.Services;
 using FTM.UI.PlanModule.Views.PlanNewProjectPanel.CloudSyncUI.ViewModel;
 using FTM.UI.PlanModule.Views.PlanNewProjectPanel.DownloadTreePanel;

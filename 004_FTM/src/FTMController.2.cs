@@ -12,14 +12,11 @@ using Microsoft.Practices.SmartClient.Library;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Data;
 using TaldaTor.Shared.Interfaces;
-using FTM.Configuration;
 using FTM.Data;
 using FTM.Data.DF;
 using FTM.Import;
 using FTM.Shared;
 using FTM.Shared.Controls;
-using Library;
-using InLib;
 
 namespace FTM
 {

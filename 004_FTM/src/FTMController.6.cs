@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using FTM.Data.Commands.RelativeHints;
 using FTM.Data.DB;
 using FTM.Data.DF.Utils;
 using FTM.Data.NextDB;
-using FTM.Data.NextDB.Commands;
 using FTM.Data.NextDB.Managers;
 using FTM.Data.NextDB.Objects;
 using FTM.Shared;

@@ -11,7 +11,6 @@ using TaldaTor.Shared.Data;
 using TaldaTor.Shared.Interfaces;
 using FTM.Data;
 using FTM.Data.DB;
-using FTM.Services.Data;
 using FTM.Shared;
 using FTM.Shared.Controls.ImageProcessing;
 using FTM.Import;

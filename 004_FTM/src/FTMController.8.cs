@@ -6,16 +6,13 @@ using System.Windows.Forms;
 using FTM.Charting.Shared;
 using FTM.Data;
 using FTM.Data.DB;
-using FTM.Data.DF.Exceptions;
-using FTM.Data.DF.Interfaces;
 using FTM.Data.DF.Utils;
 using FTM.Data.NextDB;
 using FTM.Data.NextDB.Objects;
 using FTM.Import;
 using FTM.Shared;
+using Settings = FTM.Shared.Settings;
 using FTM.Shared.Controls.ImageProcessing;
-using FTM.Shared.Controls.Xml;
-using FTM.Shared.MediumTrust;
 using FTM.Shared.Services;
 using FTM.UI;
 using FTM.UI.Common.Properties;
@@ -41,8 +38,7 @@ using SourceID = TaldaTor.Shared.Interfaces.SourceID;
 using TaskID = TaldaTor.Shared.Interfaces.TaskID;
 using WebLinkID = TaldaTor.Shared.Interfaces.WebLinkID;
 using FTM.TreeVault;
-using FTM.Data.Queries.Text;
-using FTM.Data.Queries;
+using CommandNames = FTM.UI.Common.Constants.CommandNames;
 
 namespace FTM
 {
@@ -455,7 +451,7 @@ namespace FTM
             ((FormatInfo)DateFormatInfo.Default).DefaultFormat = format;
             // CommonEra is set only when the ancient format setting is exactly 1.
             DateFormatInfo.Default.CommonEra = (DateSettings.Default.DateAncientFormat == 1);
-            DateFormatInfo.Default.FuzzinessText = DateSettings.Default.DateDateLabelAbt;
+            DateFormatInfo.Default.FuzzinessText = DateSettings.Default.DateLabelAbt;
             // The ancient-date warning stays on until the user has been asked once.
             DateAuthority.AncientDateTypeWarning = !DateSettings.Default.AlreadyAskedAboutAncientFormat;
 

@@ -24,9 +24,7 @@ namespace FTM
     using Microsoft.Practices.CompositeUI.Utility;
     using Microsoft.Practices.SmartClient.Library;
     using Microsoft.Practices.SmartClient.Library.Commands;
-    using OutlookContacts;
     using OutlookNewContacts;
-    using SeM;
     
     using global::Sync.JALTALOR;
     using System;

@@ -15,7 +15,6 @@ using FTM.Shared.Services;
 using FTM.Sync.Manager;
 using FTM.UI.Common;
 using FTM.UI.Common.Services;
-using FTM.UI.Common.StatusMessage;
 using FTM.WPFControls;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.EventBroker;

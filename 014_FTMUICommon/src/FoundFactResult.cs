@@ -1,5 +1,4 @@
 using FTM.Shared;
-using FTM.Shared.Places;
 using System;
 using System.Linq;
 using System.Text;

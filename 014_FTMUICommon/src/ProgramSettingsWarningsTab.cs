@@ -2,6 +2,7 @@ using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.CompositeUI.WinForms;
 using Microsoft.Practices.ObjectBuilder;
 using static TaldaTor.Shared.DateAuthority;
+using DateAuthority = TaldaTor.Shared.DateAuthority;
 using System;
 using System.ComponentModel;
 using System.Drawing;

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using FTM.UI.Common;
+using ProgramSettingsInfoChanged = FTM.UI.Common.ProgramSettingsInfoChanged;
 using FTM.UI.PlaceModule;
 using FTM.Shared;
 

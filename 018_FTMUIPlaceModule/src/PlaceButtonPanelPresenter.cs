@@ -1,6 +1,7 @@
 using System;
 
 using FTM.UI.Common;
+using ProgramSettingsInfoChanged = FTM.UI.Common.ProgramSettingsInfoChanged;
 using FTM.Shared;
 
 using TaldaTor.Shared;

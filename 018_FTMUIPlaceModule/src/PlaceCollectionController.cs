@@ -5,8 +5,8 @@ using System.Windows.Forms.VisualStyles;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using TaldaTor.Shared.Interfaces;
 using FTM.UI.Common;
+using ProgramSettingsInfoChanged = FTM.UI.Common.ProgramSettingsInfoChanged;
 using FTM.Shared;
-using FTM.Shared.Logger;
 using EventArgs = System.EventArgs;
 using FTM.UI.PlaceModule.Properties;
 

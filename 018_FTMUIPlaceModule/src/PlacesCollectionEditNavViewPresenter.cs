@@ -6,6 +6,7 @@ using Microsoft.Practices.CompositeUI.SmartParts;
 
 using FTM.Shared;
 using FTM.UI.Common;
+using ProgramSettingsInfoChanged = FTM.UI.Common.ProgramSettingsInfoChanged;
 
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;

@@ -8,6 +8,7 @@ using Microsoft.Practices.ObjectBuilder;
 using FTM.Shared;
 using FTM.UI;
 using FTM.UI.Common;
+using ProgramSettingsInfoChanged = FTM.UI.Common.ProgramSettingsInfoChanged;
 using FTM.UI.Themes;
 using FTM.UI.Places;
 

@@ -40,7 +40,11 @@ namespace FTM.Shared
         /// </summary>
         LeaveTitlesInName,
         MoveTitles,
-        PromptMe
+        PromptMe,
+        // The names the Preferences' warnings tab gives the same choices.
+        Leave_Title_in_name = LeaveTitlesInName,
+        Move_title_to_title_fact = MoveTitles,
+        Prompt_Me = PromptMe
     }
 
     /// <summary>
@@ -54,7 +58,11 @@ namespace FTM.Shared
         /// </summary>
         LeaveTextInName,
         MoveText,
-        PromptMe
+        PromptMe,
+        // The names the Preferences' warnings tab gives the same choices.
+        Leave_them_alone = LeaveTextInName,
+        Move_the_quote_text_to_a_Note = MoveText,
+        Prompt_Me = PromptMe
     }
 
     /// <summary>

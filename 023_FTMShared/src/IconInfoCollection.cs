@@ -31,17 +31,21 @@ namespace FTM.Shared
     }
 
     /// <summary>
-    /// One single-image icon and its size in pixels (the width of the image).
+    /// One single-image icon, as a bitmap (its reader scales it as an image), and its size in
+    /// pixels (the width of the image).
     /// </summary>
     public class IconInfo
     {
         public IconInfo(Stream iconStream)
         {
-            Icon = new Icon(iconStream);
+            using (Icon icon = new Icon(iconStream))
+            {
+                Icon = icon.ToBitmap();
+            }
             Size = Icon.Width;
         }
 
-        public Icon Icon { get; }
+        public Image Icon { get; }
 
         public int Size { get; }
     }

@@ -1,9 +1,10 @@
 namespace FTM.Shared {
     /// <summary>
-    /// Both enums share PromptMe as the ask-the-user choice.
+    /// Both enums share PromptMe as the ask-the-user choice. The names with underscores are the
+    /// ones the Preferences' warnings tab gives the same choices.
     /// </summary>
-    public enum AutoPopulateSmartStories { AutoPopulate, LeaveBlank, PromptMe }
-    public enum CopyMediaFilesWarning { CopyFiles, LeaveFiles, PromptMe }
+    public enum AutoPopulateSmartStories { AutoPopulate, LeaveBlank, PromptMe, Automatically_POP = AutoPopulate, Leave_SmartStories_Blank = LeaveBlank, Prompt_Me = PromptMe }
+    public enum CopyMediaFilesWarning { CopyFiles, LeaveFiles, PromptMe, Copy_them_to_My_Documents = CopyFiles, Do_not_copy_them = LeaveFiles, Prompt_Me = PromptMe }
 
     /// <summary>
     /// Image values are typed object, so a wrong image type surfaces only at run time inside the

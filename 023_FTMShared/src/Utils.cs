@@ -339,6 +339,11 @@ namespace FTM.Shared
             return TaldaTor.Shared.Data.RtfFormatInfo.FastRtfToText(rtf);
         }
 
+        public static string RtfToText(string rtf, bool singleLine)
+        {
+            return TaldaTor.Shared.Data.RtfUtils.RtfToText(rtf, singleLine);
+        }
+
         public static bool IsCEFInstalled()
         {
             return GetInstalledCEFVersion(GetCEFLocationFolder()) != null;

@@ -8,7 +8,7 @@ using Microsoft.Practices.SmartClient;
 using Microsoft.Practices.SmartClient.Library;
 using TaldaTor.Shared;
 using FTM.Shared;
-using FTM.Shared.Utils;
+using static FTM.Shared.Utils;
 
 namespace FTM.UI.PlanModule
 {

@@ -2,7 +2,7 @@ using FTM.Data;
 using FTM.Data.NextDB;
 using FTM.Shared.Services;
 using FTM.Shared;
-using FTM.Shared.Utils;
+using static FTM.Shared.Utils;
 using System;
 using System.IO;
 using System.Collections.Generic;

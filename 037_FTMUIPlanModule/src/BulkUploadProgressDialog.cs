@@ -18,7 +18,7 @@ using FTM.Shared;
 using FTM.Shared.Services;
 using FTM.Export;
 using FTM.Sync.Manager;
-using FTM.Shared.Utils;
+using static FTM.Shared.Utils;
 using FTM.Services;
 using FTM.Services.Research;
 using FTM.UI.PlanModule.Views.SyncUI;

@@ -12,7 +12,7 @@ using FTM.Shared;
 using FTM.Shared.Exceptions;
 using FTM.Shared.Services;
 using FTM.Shared.UIStateManagement;
-using FTM.Shared.Utils;
+using static FTM.Shared.Utils;
 using FTM.Sync.Manager;
 using FTM.UI.Common;
 using FTM.UI.PlanModule.Properties;

@@ -27,7 +27,7 @@ using TaldaTor.Shared.Interfaces;
 using FTM.Shared.Services;
 using FTM.Sync.Manager;
 using Telerik.WinControls.Enums;
-using FTM.Shared.Utils;
+using static FTM.Shared.Utils;
 using FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.Fenbera;
 using FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.TreeVault;
 using Microsoft.Practices.SmartClient.Library;

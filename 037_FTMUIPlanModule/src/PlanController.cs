@@ -10,7 +10,7 @@ using FTM.Shared;
 using FTM.Shared.Events;
 using FTM.Shared.ExtensionMethodsFilter;
 using FTM.Shared.ToolStripMenuItemExtension;
-using FTM.Shared.Utils;
+using static FTM.Shared.Utils;
 using FTM.UI.ContextMenuHelper;
 using FTM.UI.Common;
 using TaldaTor.Shared.Interfaces;

@@ -9,7 +9,7 @@ using Fenbera.Familytree.Next.Model.Views;
 using FTM.Data;
 using FTM.Shared;
 using FTM.Shared.Controls;
-using FTM.Shared.Utils;
+using static FTM.Shared.Utils;
 using FTM.UI.Common;
 using FTM.UI.ImportModule;
 using Fenbera.Data.Contracts.TreeClient.DataCollectors;

@@ -30,7 +30,7 @@ using FTM.Shared.Controls.WinForm;
 using FTM.Shared.Resx.Localization;
 using FTM.Shared.Ribbon;
 using FTM.Shared.Services;
-using FTM.Shared.Utils;
+using static FTM.Shared.Utils;
 using FTM.Sync.Manager;
 using FTM.Sync.Manager.Sync3.ExportCmd;
 using FTM.Sync.Shared;

@@ -21,7 +21,7 @@ using FTM.Sync.Shared;
 using Microsoft.Practices.CompositeUI.UIElements;
 using FTM.Services;
 using FTM.Shared.Services;
-using FTM.Shared.Utils;
+using static FTM.Shared.Utils;
 using FTM.UI.Extra;
 using Sync.SMK;
 using DateParseError = TaldaTor.Shared.DateParseError;

@@ -3,18 +3,12 @@ using System.Collections.Generic;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using Microsoft.Practices.SmartClient.Library;
-using TaldaTor.Shared.Interfaces.Enumerations;
 using Microsoft.Practices.CompositeUI.SmartParts;
 using TaldaTor.Shared.Data;
 using TaldaTor.Shared.Interfaces;
-using TaldaTor.Shared.Interfaces.Counters;
-using TaldaTor.Shared.Interfaces.Factory;
 using System.Windows.Forms;
 using FTM.Shared;
 using FTM.Shared.Services;
-using FTM.Sources.Properties;
-using Library.Collections;
-using InLib.Repositories;
 
 namespace FTM.Sources.Views
 {

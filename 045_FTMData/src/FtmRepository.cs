@@ -13,7 +13,7 @@ using TaldaTor.Shared.Interfaces;
 
 namespace FTM.Data
 {
-    internal class FtmRepository : BaseManaged23<IDbRepository>, IRepository
+    internal class FtmRepository : BaseManaged23<IDbRepository>, IRepository, ICitationContainer
     {
         #region Member Variables
 

@@ -54,8 +54,9 @@ namespace FTM.Data.DB
 
         public T CreateAndInsertDataObject<T>(T prototype, object[] data) where T : class, IDbDataObject
         {
-            // A null data array skips id allocation entirely, so the record's values come from the
-            // prototype's own defaults.
+            // A null data array takes the prototype's own defaults, whose id 0 allocates a new id.
+            if (data == null)
+                data = ((DbRecord)(object)prototype).Data;
             if (data != null)
             {
                 // Slot 0 of every data array is the record id and must hold a boxed int. Any other

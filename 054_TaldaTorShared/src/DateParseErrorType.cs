@@ -30,6 +30,20 @@ namespace TaldaTor.Shared
 		// Other names callers give the members above.
 		AmbiguousYear = TwoDigitYear,
 		DoubleYear = DoubleDateAmbiguous,
-		InvalidDoubleYear = InvalidDoubleDate
+		InvalidDoubleYear = InvalidDoubleDate,
+		DateIsOneDigitYear = OneDigitYear,
+		DateIsTwoDigitYear = TwoDigitYear,
+		DateCouldBeDoubleDateButIsntAllowed = DoubleDateAmbiguous,
+		DayInvalid = DayOutOfRange,
+		InvalidDate = UnknownContent,
+		// Names other date parsers give their errors; this parser reports them as the ones above.
+		TooManyYears = 100,
+		FirstIsNotRange,
+		SecondIsNotRange,
+		NoDayNumber,
+		NoMonthNumber,
+		NoMonthName,
+		DayMissing,
+		Missing
 	}
 }

@@ -22,7 +22,13 @@ namespace TaldaTor.Shared
 		/// </summary>
 		public enum DoubleDate
 		{
-			PromptMe
+			PromptMe,
+			Leave_DoubleDate,
+			Use_First_Date_Type_in_Double_Date,
+			Prompt_Me = PromptMe,
+			Prompt = PromptMe,
+			Double = Leave_DoubleDate,
+			Single = Use_First_Date_Type_in_Double_Date
 		}
 
 		/// <summary>
@@ -31,8 +37,30 @@ namespace TaldaTor.Shared
 		public enum Century
 		{
 			PromptMe,
-			ChangeToMostRecent
+			ChangeToMostRecent,
+			Change_first_date_to_20th_Century,
+			Prompt_Me = PromptMe,
+			Change_most_recent_date_to_21st_Century = ChangeToMostRecent,
+			Prompt = PromptMe,
+			Assumed = ChangeToMostRecent,
+			Referenced = Change_first_date_to_20th_Century
 		}
+
+		/// <summary>
+		/// How numbers-only dates ("3/4/1900") are read: day first when set (the default), else
+		/// month first. The program sets it from the date input format.
+		/// </summary>
+		public static bool DayBeforeMonth { get; set; } = true;
+
+		/// <summary>
+		/// The program's date settings, set at start and from Preferences: the year up to which a
+		/// date may be double dated, and what to do with possible double dates and short years.
+		/// </summary>
+		public static int DoubleDateCutoffYear { get; set; }
+		public static DoubleDate DoubleDateTreatment { get; set; }
+		public static Century CenturyTreatment { get; set; }
+
+		private static readonly Regex s_numericDate = new Regex(@"^(?<a>\d{1,2})(?<sep>[/.\-])(?<b>\d{1,2})\k<sep>(?<year>\d{3,4})$", RegexOptions.Compiled);
 
 		private static readonly Lazy<DateParser> s_parser = new Lazy<DateParser>(() => new DateParser());
 
@@ -108,6 +136,10 @@ namespace TaldaTor.Shared
 				s = s.Substring(m.Length);
 			}
 			s = s.Trim();
+			// The date parser reads numbers-only dates day first.
+			Match numeric = s_numericDate.Match(s);
+			if (numeric.Success && !DayBeforeMonth)
+				s = numeric.Groups["b"].Value + numeric.Groups["sep"].Value + numeric.Groups["a"].Value + numeric.Groups["sep"].Value + numeric.Groups["year"].Value;
 
 			if (modifier == DateModifier.None)
 			{

@@ -8,7 +8,7 @@ namespace TaldaTor.Shared
 	public class DateParseError
 	{
 		/// <summary>
-		/// Critical is the name some callers give Error: the text gives no date.
+		/// Critical and Severe are the names some callers give Error: the text gives no date.
 		/// </summary>
 		public enum SeverityLevel
 		{
@@ -16,7 +16,8 @@ namespace TaldaTor.Shared
 			Information,
 			Warning,
 			Error,
-			Critical = Error
+			Critical = Error,
+			Severe = Error
 		}
 
 		public readonly DateParseErrorType Reason;
@@ -26,6 +27,11 @@ namespace TaldaTor.Shared
 		/// The part of the text the error is about (the year of a day that is not in a leap year), or null.
 		/// </summary>
 		public readonly string Data;
+		/// <summary>
+		/// The codes of the date read in spite of the error (for a range, its two ends), or null.
+		/// </summary>
+		public readonly uint? FirstDate;
+		public readonly uint? SecondDate;
 
 		internal DateParseError(DateParseErrorType reason, SeverityLevel severity, string text)
 			: this(reason, severity, text, null)
@@ -72,6 +78,16 @@ namespace TaldaTor.Shared
 		public DateParseError Error
 		{
 			get { return _error; }
+		}
+
+		public uint? FirstDate
+		{
+			get { return _error.FirstDate; }
+		}
+
+		public uint? SecondDate
+		{
+			get { return _error.SecondDate; }
 		}
 	}
 }

@@ -9,7 +9,7 @@ using Microsoft.Practices.CompositeUI.EventBroker;
 using Microsoft.Practices.SmartClient.Library;
 
 using FTM.Data;
-using FTM.Data.BusinessRules;
+using static FTM.Data.BusinessRules;
 using FTM.Data.Commands.Media;
 using FTM.Media.Properties;
 using FTM.Shared;

@@ -5,7 +5,7 @@ using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.Commands;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using Microsoft.Practices.SmartClient.Library;
-using FTM.Data.BusinessRules;
+using static FTM.Data.BusinessRules;
 using FTM.Data.Commands.Media;
 using FTM.Shared;
 using FTM.Shared.Controls;

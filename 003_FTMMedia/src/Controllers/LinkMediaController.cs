@@ -5,6 +5,7 @@ using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using Microsoft.Practices.CompositeUI.Utility;
 using FTM.Shared;
+using FTM.Shared.Constants;
 using Microsoft.Practices.SmartClient.Library;
 using TaldaTor.Shared.Interfaces;
 using FTM.Data;

@@ -4,8 +4,10 @@ using System.IO;
 using System.Windows.Forms;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.EventBroker;
+using Microsoft.Practices.SmartClient.Library;
 using TaldaTor.Shared.Interfaces;
 using FTM.Shared;
+using FTM.Shared.Constants;
 using FTM.Data;
 using FTM.Data.Commands.Media;
 

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Microsoft.Practices.CompositeUI;
 using TaldaTor.Shared.Interfaces;
 using FTM.Shared;
-using FTM.Shared.Commands.AppCommands;
+using FTM.Shared.Constants;
 using Microsoft.Practices.SmartClient.Library;
 using FTM.Data;
 using FTM.Data.Commands.Media;

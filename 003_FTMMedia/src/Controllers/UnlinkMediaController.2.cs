@@ -3,9 +3,11 @@ using System.Collections.Generic;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.SmartClient.Library;
 using TaldaTor.Shared.Interfaces;
+using FTM.Data;
 using FTM.Shared;
+using FTM.Shared.Constants;
 using Microsoft.Practices.CompositeUI.EventBroker;
-using FTM.Data.Commands.People;
+using FTM.Data.Commands.Person;
 using FTM.Data.Commands.Media;
 
 namespace FTM.Media.Controllers

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using FTM.Data.DF.Utils.Copilot;
 using FTM.Shared;
 using Microsoft.Practices.CompositeUI;
 using TaldaTor.Shared.Interfaces;

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using FTM;
 using FTM.Shared;
 using FTM.Shared.Instrumentation;
-using FTM.Data.DF.Utils.Copilot;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;

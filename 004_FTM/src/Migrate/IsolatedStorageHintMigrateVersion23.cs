@@ -1,7 +1,6 @@
 using Microsoft.Practices.EnterpriseLibrary.Caching;
 using Microsoft.Practices.EnterpriseLibrary.Caching.Expirations;
 
-using FTM.Research.Services.HintStorage;
 
 
 namespace FTM.Migrate

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using FTM.Shared;
 using FTM.WNotifier;
 
-using FTM.Sync.JALTALORInstallation;
 using InstallerLib;
 using Microsoft.Win32;
 

@@ -9,7 +9,6 @@ using FTM.UI.CustomMessageBoxes;
 using FTM.UI.Extra.SyncWeatherReportDialog.Views;
 using FTM.WNotifier;
 using Microsoft.Practices.CompositeUI;
-using SmartClient.WeatherNew;
 using WForm = System.Windows.Forms.Form;
 using WindowInteropHelper = System.Windows.Interop.WindowInteropHelper;
 

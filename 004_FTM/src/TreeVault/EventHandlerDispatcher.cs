@@ -1,4 +1,3 @@
-using Sync.SMK.Utils.Threading;
 using System;
 using System.Threading.Tasks;
 using System.Windows.Threading;

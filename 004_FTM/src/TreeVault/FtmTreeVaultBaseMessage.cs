@@ -1,9 +1,7 @@
 using System;
 using FTM.Data;
 using FTM.Shared;
-using FTM.TreeVaultResources;
 using TaldaTor.Shared;
-using Sync.SMK.PersistentTransmitData;
 using System.Windows.Forms;
 
 namespace FTM.TreeVault

@@ -1,7 +1,6 @@
 using System;
 using FTM.Data;
 using FTM.Shared;
-using FTM.TreeVaultResources;
 
 namespace FTM.TreeVault
 {

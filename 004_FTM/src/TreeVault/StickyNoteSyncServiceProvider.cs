@@ -1,6 +1,4 @@
 using System;
-using FTM.Data.NextDB.Managers.StickyNotes;
-using Sync.SMK.Services;
 
 namespace FTM.TreeVault
 {

@@ -7,7 +7,6 @@ using FTM.Shared;
 using FTM.Shared.Helpers;
 using FTM.Shared.Services;
 using FTM.Shared.Services.MessageBoxService;
-using FTM.TreeVaultResources;
 using FTM.UI;
 using FTM.UI.CustomMessageBoxes;
 using FTM.UI.Extra.Registration;
@@ -16,7 +15,6 @@ using Microsoft.Practices.CompositeUI.Services;
 using TaldaTor.Shared;
 using TaldaTor.Shared.LocationConfiguration;
 using SMK = Sync.SMK;
-using TaldaTor.Shared.Threading;
 using InstallerLib.Registration;
 
 namespace FTM.TreeVault

@@ -1,28 +1,20 @@
 namespace FTM.TreeVault
 {
     using TaldaTor.Shared;
-    using TaldaTor.Shared.Contacts;
-    using TaldaTor.Shared.HistoricalWeather;
     using TaldaTor.Shared.Interfaces;
     using Data;
     using Data.DB;
     using Data.DF.DataObjectProvider.Journal;
     using Data.NextDB;
     using Data.NextDB.Managers;
-    using Data.StickyNotes;
-    using FTM.Research.BusinessEntities.ContactMatch;
     using FTM.Shared;
     using FTM.Shared.Commands;
     using FTM.Shared.Interfaces;
     using FTM.Shared.Services;
     using FTM.Shared.TreeVault;
     using FTM.UI.Common;
-    using FTM.UI.Common.TreeVault;
-    using FTM.UI.Common.TreeVaultTreeSetup;
     using FTM.UI.Extra.TV2WelcomeWizard;
-    using FTM.UI.PlanModule.Services;
     using FTM.UI.PlanModule.Views.PlanNewProjectPanel.CloudSyncUI.ViewModel;
-    using FTM.UI.PlanModule.Views.SyncUI.Wizard;
     using Microsoft.Practices.CompositeUI;
     using Microsoft.Practices.CompositeUI.Commands;
     using Microsoft.Practices.CompositeUI.EventBroker;
@@ -30,18 +22,7 @@ namespace FTM.TreeVault
     using Microsoft.Practices.SmartClient.Library.Commands;
     using Microsoft.Win32;
     using Sync.Data;
-    using Sync.SMK;
-    using Sync.SMK.CloudServices;
-    using Sync.SMK.SydeNor.Api;
-    using Sync.SMK.SydeNor.Model;
-    using Sync.SMK.SydeNor.Model.Error;
-    using Sync.SMK.FTMWeather.Client;
-    using Sync.SMK.Services;
-    using Sync.SMK.Services.DownloadingServices;
-    using Sync.SMK.Services.GeneralClient;
-    using Sync.SMK.SSO.Client;
-    using Sync.SMK.Utils;
-    using Sync.SMK.Utils.Threading;
+    using global::Sync.SMK;
     using InstallerLib.Registration;
     using SharedFTMSecure;
     using System;

@@ -3,7 +3,6 @@ using Sync.SMK;
 using System.IO;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Data;
-using TaldaTor.Shared.Exceptions;
 using TaldaTor.Shared.Interfaces;
 
 namespace FTM.TreeVault

@@ -1,6 +1,5 @@
 using System;
 using FTM.Data.DF.DataObjectProvider;
-using FTM.Data.NextDB.Entities;
 using FTM.Shared;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.EventBroker;

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Forms;
 using System.Windows.Forms.Integration;
-using FTM.Configuration;
 using FTM.Connectivity;
 using FTM.Data;
 using FTM.Export;

@@ -1,7 +1,6 @@
 using FTM.Shared;
 using FTM.Data.NextDB.Objects;
 using TaldaTor.Shared;
-using TaldaTor.Shared.Utils;
 using Newtonsoft.Json;
 
 namespace FTM.Export

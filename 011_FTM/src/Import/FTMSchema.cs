@@ -11,7 +11,7 @@ namespace FTM.Import
 			if (line.Tag != "INDI" && line.Tag != "INDIVIDUAL" &&
 				 line.Tag != "FAM" && line.Tag != "FAMILY")
 			{
-				provider.CriticalError();
+				provider.OnCriticalError();
 			}
 			if (line.Tag == "INDI" || line.Tag == "INDIVIDUAL")
 			{
@@ -29,11 +29,11 @@ namespace FTM.Import
 			// Only a tag with exactly one child that is a label is registered; Dictionary.Add
 			// throws if the same tag was already added.
 			if((!string.IsNullOrEmpty(line.Tag)) && line.NumLines == 1){
-				if(line.lines[0].Tag == "LABL" || line.lines[0].Tag == "LABEL"){
+				if(line.Lines[0].Tag == "LABL" || line.Lines[0].Tag == "LABEL"){
 					if(_type == FTMSchemaType.INDI)
-						GedcomFactTypes.preCustomInd.Add(line.Tag, line.lines[0].Text);
+						GedcomFactTypes.preCustomInd.Add(line.Tag, line.Lines[0].Text);
 					else
-						GedcomFactTypes.preCustomMrg.Add(line.Tag, line.lines[0].Text);
+						GedcomFactTypes.preCustomMrg.Add(line.Tag, line.Lines[0].Text);
 				}
 			}
 			return true;

@@ -16,7 +16,7 @@ namespace FTM.Import
 		{
 			if (line.Tag != "GEDC" && line.Tag != "GEDCOM")
 			{
-				provider.CriticalError();
+				provider.OnCriticalError();
 			}
 			ProcessLines(line, provider);
 		}

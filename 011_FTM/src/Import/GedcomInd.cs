@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using FTM.Import.Constants;
 using TaldaTor.Shared.Interfaces;
 using FTM.Data.DefaultDB2;
 using FTM.Data.DB;

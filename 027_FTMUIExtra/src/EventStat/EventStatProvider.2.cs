@@ -3,7 +3,6 @@ using FTM.Shared;
 using FTM.Shared.Instrumentation;
 using FTM.UI.Extra.Sync;
 using InstallerLib;
-using Library.Net;
 using Sync.BRATAVO.FTMSMKEventStat.Model;
 using System;
 using System.Collections.Generic;
@@ -35,7 +34,7 @@ namespace FTM.UI.Extra.EventStat
         public async Task SendLog(IConnectionManager connectionManager)
         {
             // Does nothing offline or when no connection manager is given.
-            if (connectionManager?.ConnectionState != ConnectionState.OnLine)
+            if (connectionManager?.ConnectionState != ConnectionState.Online)
                 return;
             // Only SimpleLog writes the completed-log folder that is read below.
             if (Shared.Utils.InstrumentationTracer is SimpleLog)
@@ -161,7 +160,7 @@ namespace FTM.UI.Extra.EventStat
             int statusCode;
             if (!int.TryParse(status, NumberStyles.Any, CultureInfo.InvariantCulture, out statusCode))
             {
-                return EventStatDataRequestEvents.StatusEnum.Unknown;
+                return EventStatDataRequestEvents.StatusEnum.unknown;
             }
             switch ((TraceEventType)statusCode)
             {
@@ -186,7 +185,7 @@ namespace FTM.UI.Extra.EventStat
                 case TraceEventType.Transfer:
                     return EventStatDataRequestEvents.StatusEnum.Transfer;
                 default:
-                    return EventStatDataRequestEvents.StatusEnum.Unknown;
+                    return EventStatDataRequestEvents.StatusEnum.unknown;
             }
         }
 
@@ -199,33 +198,33 @@ namespace FTM.UI.Extra.EventStat
             int statusCode;
             if (!int.TryParse(type, NumberStyles.Any, CultureInfo.InvariantCulture, out statusCode))
             {
-                return EventStatDataRequestEvents.TypeEnum.Unknown;
+                return EventStatDataRequestEvents.TypeEnum.unknown;
             }
 
             switch ((EventId)statusCode)
             {
-                case EventId.APP_STARTUP:
-                    return EventStatDataRequestEvents.TypeEnum.MAIN_PAGE;
-                case EventId.APP_SHUTDOWN:
-                    return EventStatDataRequestEvents.TypeEnum.PLAY;
-                case EventId.REGISTRATION_STARTUP:
-                    return EventStatDataRequestEvents.TypeEnum.LIST_GIFT;
-                case EventId.REGISTRATION_SHUTDOWN:
-                    return EventStatDataRequestEvents.TypeEnum.FAVORITE;
-                case EventId.LOGIN_STARTUP:
-                    return EventStatDataRequestEvents.TypeEnum.PERSON_PROFILE;
-                case EventId.LOGIN_SHUTDOWN:
-                    return EventStatDataRequestEvents.TypeEnum.WALLET;
-                case EventId.UPDATE_STARTUP:
-                    return EventStatDataRequestEvents.TypeEnum.PERSON_GALLERY;
-                case EventId.UPDATE_SHUTDOWN:
-                    return EventStatDataRequestEvents.TypeEnum.ALBUM;
-                case EventId.LOG_EVENT:
-                    return EventStatDataRequestEvents.TypeEnum.DELAGATE;
-                case EventId.ERROR:
-                    return EventStatDataRequestEvents.TypeEnum.MANAGE;
+                case EventId.Plan:
+                    return EventStatDataRequestEvents.TypeEnum.Plan;
+                case EventId.People:
+                    return EventStatDataRequestEvents.TypeEnum.People;
+                case EventId.Places:
+                    return EventStatDataRequestEvents.TypeEnum.Places;
+                case EventId.Media:
+                    return EventStatDataRequestEvents.TypeEnum.Media;
+                case EventId.Sources:
+                    return EventStatDataRequestEvents.TypeEnum.Sources;
+                case EventId.Publish:
+                    return EventStatDataRequestEvents.TypeEnum.Publish;
+                case EventId.WebSearch:
+                    return EventStatDataRequestEvents.TypeEnum.Websearch;
+                case EventId.General:
+                    return EventStatDataRequestEvents.TypeEnum.General;
+                case EventId.Facts:
+                    return EventStatDataRequestEvents.TypeEnum.Facts;
+                case EventId.Sync:
+                    return EventStatDataRequestEvents.TypeEnum.Sync;
                 default:
-                    return EventStatDataRequestEvents.TypeEnum.Unknown;
+                    return EventStatDataRequestEvents.TypeEnum.unknown;
             }
         }
 

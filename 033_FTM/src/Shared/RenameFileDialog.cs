@@ -8,7 +8,6 @@ using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 
 using FTM.Data;
-using FTM.Shared.Forms.Interfaces;
 
 namespace FTM.Shared
 {

@@ -11,6 +11,7 @@ using FTM.Data.DF.Utils;
 using FTM.Data.NextDB.Managers;
 using FTM.Data.NextDB.Objects;
 using FTM.Shared;
+using FTM.Shared.Commands;
 using TaldaTor.Shared.Interfaces;
 
 namespace FTM.Data.NextDB
@@ -232,6 +233,7 @@ namespace FTM.Data.NextDB
             provider.CreateObjectWithData(values);
             provider.Commit();
             Raise(obj, null, row, false);
+            RecordCommand(obj, null, row);
             return true;
         }
 
@@ -247,6 +249,7 @@ namespace FTM.Data.NextDB
             target.Save();
             provider.Commit();
             Raise(obj, oldRow, obj.Data, false);
+            RecordCommand(obj, oldRow, obj.Data);
             return true;
         }
 
@@ -418,6 +421,8 @@ namespace FTM.Data.NextDB
             ProviderFor(dataObject.Table).Commit();
             Raise(dataObject, oldRow, null, false);
             RemoveLinks(dataObject);
+            // Recorded after the rows that referred to it, so undo puts the record back first.
+            RecordCommand(dataObject, oldRow, null);
             return true;
         }
 
@@ -450,8 +455,16 @@ namespace FTM.Data.NextDB
                     var provider = ProviderFor(table);
                     foreach (var row in provider.GetObjectsByFilter(where, parameters.ToArray()))
                     {
+                        // The cleared reference is recorded like any other write, so undo restores it.
+                        var record = ToRecord((IDbDataObject)link.DataObject, row);
                         row[column] = null;
                         row.Save();
+                        if (record != null)
+                        {
+                            object[] before = record.Data, after = record.Data;
+                            after[link.ColumnIndex] = null;
+                            RecordCommand(record, before, after);
+                        }
                     }
                     provider.Commit();
                 }
@@ -579,6 +592,29 @@ namespace FTM.Data.NextDB
         public IDQTransaction BeginTransaction(bool openCommandBoundary, bool checkForeignKeysBeforeCommit, int? tableId)
         {
             return Providers.BeginTransaction();
+        }
+
+        public Func<IFtmDatabase, IDbDataObject, object[], object[], FTMCommand> TransactionCommandCreator { get; set; }
+
+        /// <summary>
+        /// A committed write becomes an undoable command that joins the open command boundary, or
+        /// else makes an undo entry of its own, as CommandManager.Execute places a command. Writes
+        /// made while a command runs (undo, redo), during an import or a sync, or on a thread told
+        /// to ignore commands are not recorded.
+        /// </summary>
+        private void RecordCommand(IDbDataObject obj, object[] oldRow, object[] newRow)
+        {
+            if (TransactionCommandCreator == null || CommandManager.Current == null || CommandManager.Executing
+                || Importing || Syncing || CommandBoundary.IgnoreRequired)
+                return;
+            var command = TransactionCommandCreator(this, obj, oldRow, newRow);
+            if (CommandBoundary.Current != null)
+            {
+                CommandBoundary.Current.Add(command);
+                return;
+            }
+            using (var boundary = new CommandBoundary(null, CommandManager.Current))
+                boundary.Add(command);
         }
 
         public void SaveAllChanges()

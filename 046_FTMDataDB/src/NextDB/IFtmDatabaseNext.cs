@@ -6,6 +6,7 @@ using FTM.Data.DF.DataObjectProvider.Journal;
 using FTM.Data.DF.Utils;
 using FTM.Data.NextDB.Managers;
 using FTM.Shared;
+using FTM.Shared.Commands;
 using FTM.Shared.Logging;
 
 namespace FTM.Data.NextDB
@@ -22,6 +23,13 @@ namespace FTM.Data.NextDB
         /// tableId names the table the transaction writes to, or null for any.
         /// </summary>
         IDQTransaction BeginTransaction(bool openCommandBoundary, bool checkForeignKeysBeforeCommit, int? tableId);
+
+        /// <summary>
+        /// Makes the undoable command of one committed write: the record, its row before (null for
+        /// an insert) and after (null for a removal). The program sets it when it opens the file;
+        /// while it is null, writes are not recorded for undo.
+        /// </summary>
+        Func<IFtmDatabase, IDbDataObject, object[], object[], FTMCommand> TransactionCommandCreator { get; set; }
 
         void SaveAllChanges();
 

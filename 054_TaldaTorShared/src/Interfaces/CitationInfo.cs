@@ -16,6 +16,18 @@ namespace TaldaTor.Shared.Interfaces
 		/// <summary>
 		/// Set on a citation that carries citation text.
 		/// </summary>
-		HasCitationText = 1 << 4
+		HasCitationText = 1 << 4,
+		/// <summary>
+		/// Set on a citation whose footnote holds HTML beyond its text, which find and replace leaves alone.
+		/// </summary>
+		FootnoteContainsExtraHTML = 1 << 5
+	}
+
+	/// <summary>
+	/// The name find and replace gives the citation flags.
+	/// </summary>
+	public static class SourceCitationInfo
+	{
+		public const CitationInfo FootnoteContainsExtraHTML = CitationInfo.FootnoteContainsExtraHTML;
 	}
 }

@@ -20,6 +20,7 @@ namespace TaldaTor.Shared.Interfaces
 		/// 0x0004 is unused; DoubleDate sits out of order at 0x0010.
 		/// </summary>
 		DoubleDate		= 0x0010,
+		FenberaDoubleDate = DoubleDate,
 		Calculated		= 0x100,
 		/// <summary>
 		/// A date with no modifier. SpaceNone marks the sort value of a missing date (the last

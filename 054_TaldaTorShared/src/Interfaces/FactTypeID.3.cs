@@ -64,9 +64,19 @@ namespace TaldaTor.Shared.Interfaces
 		public const int BirthDate                 = Birth;
 		public const int DeathDate                 = Death;
 		public const int PersonName                = Name;
+		// The name the relationship calculator gives the marriage fact.
+		public const int Married                   = Marriage;
+		// The names the custom fact dialog gives birth and death.
+		public const int Born                      = Birth;
+		public const int Died                      = Death;
 
 		// A tag the data checker lists that no type in this numbering carries: like the events
 		// above it gets a negative number, which no fact carries.
 		public const int _2DY                      = -5;
+
+		// The names the find-and-replace search gives: the name fact, and the story, which has no
+		// fact type in this numbering (a negative number, as above).
+		public const int NAME                      = Name;
+		public const int STORY                     = -6;
 	}
 }

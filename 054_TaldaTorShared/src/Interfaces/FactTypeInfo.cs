@@ -72,6 +72,15 @@ namespace TaldaTor.Shared.Interfaces
 
 		PlaceT		= Place | HasText,
 		PlaceD		= Place | HasDate,
-		PlaceTD		= Place | HasText | HasDate
+		PlaceTD		= Place | HasText | HasDate,
+
+		/// <summary>
+		/// The names the fact type dialogs give the flags above.
+		/// </summary>
+		UsagePerson	= Person,
+		PersonFact	= Person,
+		UserDefined	= Custom,
+		HasDescription = HasText,
+		IsPrivateFact = Private
 	}
 }

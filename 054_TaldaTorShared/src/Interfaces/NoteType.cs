@@ -10,6 +10,11 @@ namespace TaldaTor.Shared.Interfaces
         Research,
         Unknown,
         /// <summary>
+        /// An evidence note: the notes editor shows it as the owner's general note. Notes are
+        /// stored by type name, so a tree's "Evidence" notes read back as this.
+        /// </summary>
+        Evidence,
+        /// <summary>
         /// Note is the name for General, the plain note a note with no category is.
         /// </summary>
         Note = General

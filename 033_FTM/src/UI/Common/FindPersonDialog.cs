@@ -14,6 +14,8 @@ using FTM.Shared.Controls;
 using System.Threading.Tasks;
 using System.Threading;
 using TaldaTor.Shared;
+using Settings = FTM.Shared.Settings;
+using FactType = TaldaTor.Shared.Data.FactType;
 
 namespace FTM.UI.Common
 {
@@ -413,30 +415,30 @@ namespace FTM.UI.Common
             // When married name, AKA or title display is on, name sorting ignores prefixes and
             // suffixes.
             FtmPersonSortOrder extraSortOrder = Settings.Default.NameOptionsUseMarriedName || Settings.Default.NameOptionsUseAKA || Settings.Default.NameOptionsUseTitle
-                ? FtmPersonSortOrder.ByName_IgnorePrefix_IgnoreSuffix
-                : FtmPersonSortOrder.ByName;
+                ? FtmPersonSortOrder.PersonNameFormatterFunctionReversed
+                : FtmPersonSortOrder.FullNameReversed;
 
             Task<IFtmPersonSortedList> sortPersonsTask = null;
 
             switch (column)
             {
                 case SORTCOLUMN_BIRTH:
-                    sortPersonsTask = _vm.SortedPersonProvider.GetSortedBySortOrder(FtmPersonSortOrder.ByBirth, !reverse, extraSortOrder, !reverse, PersonFormatInfo.Default);
+                    sortPersonsTask = _vm.SortedPersonProvider.GetSortedBySortOrder(FtmPersonSortOrder.BirthDate, !reverse, extraSortOrder, !reverse, PersonFormatInfo.Default);
                     break;
 
                 case SORTCOLUMN_MARRIAGE:
-                    sortPersonsTask = _vm.SortedPersonProvider.GetSortedBySortOrder(FtmPersonSortOrder.ByMarriage, !reverse, extraSortOrder, !reverse, PersonFormatInfo.Default);
+                    sortPersonsTask = _vm.SortedPersonProvider.GetSortedBySortOrder(FtmPersonSortOrder.MarrDate, !reverse, extraSortOrder, !reverse, PersonFormatInfo.Default);
                     break;
 
                 case SORTCOLUMN_DEATH:
-                    sortPersonsTask = _vm.SortedPersonProvider.GetSortedBySortOrder(FtmPersonSortOrder.ByDeath, !reverse, extraSortOrder, !reverse, PersonFormatInfo.Default);
+                    sortPersonsTask = _vm.SortedPersonProvider.GetSortedBySortOrder(FtmPersonSortOrder.DeathDate, !reverse, extraSortOrder, !reverse, PersonFormatInfo.Default);
                     break;
 
                 case SORTCOLUMN_NAME:
                 default:
                     // Name sort uses birth as the tie-breaker; the date sorts use the name order
                     // as theirs. Both keys share one direction.
-                    sortPersonsTask = _vm.SortedPersonProvider.GetSortedBySortOrder(extraSortOrder, !reverse, FtmPersonSortOrder.ByBirth, !reverse, PersonFormatInfo.Default);
+                    sortPersonsTask = _vm.SortedPersonProvider.GetSortedBySortOrder(extraSortOrder, !reverse, FtmPersonSortOrder.BirthDate, !reverse, PersonFormatInfo.Default);
                     break;
             }
 

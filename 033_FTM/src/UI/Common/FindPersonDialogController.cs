@@ -86,8 +86,8 @@ namespace FTM.UI.Common
                     IsMatchButtonEnable = IsMatchingMode ? IsMatchButtonEnable : false
                 };
                 
-            using (FTM.Shared.Controls.FindPersonDialog dialog =
-                    new FTM.Shared.Controls.FindPersonDialog(viewModel))
+            using (FindPersonDialog dialog =
+                    new FindPersonDialog(viewModel))
             {
                 dialog.Size = FTM.Shared.Settings.Default.FindPersonDialogSize;
                 if (!string.IsNullOrEmpty(_title))

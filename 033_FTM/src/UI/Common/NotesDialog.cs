@@ -152,7 +152,7 @@ namespace FTM.UI.Common
             if (fact != null)
             {
                 // Fact
-                if ((fact.Type.Info & FactInfo.Union) == FactInfo.Union)
+                if ((fact.Type.Info & FactTypeInfo.Union) == FactTypeInfo.Union)
                 {
                     ownerType = NoteOwner.UnionFact;
                 }

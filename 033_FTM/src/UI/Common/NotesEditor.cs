@@ -653,11 +653,11 @@ namespace FTM.UI.Common
                     s = "Media.EditMediaNote";
                     break;
                 case NoteOwner.Source:
-                    ev = EventId.Source;
+                    ev = EventId.Sources;
                     s = "Sources.EditSourceNote";
                     break;
                 case NoteOwner.Place:
-                    ev = EventId.Place;
+                    ev = EventId.Places;
                     s = "Places.EditPlaceNote";
                     break;
                 default:
@@ -699,11 +699,11 @@ namespace FTM.UI.Common
                     s = "Media.AddMediaNote";
                     break;
                 case NoteOwner.Source:
-                    ev = EventId.Source;
+                    ev = EventId.Sources;
                     s = "Sources.AddSourceNote";
                     break;
                 case NoteOwner.Place:
-                    ev = EventId.Place;
+                    ev = EventId.Places;
                     s = "Places.AddPlaceNote";
                     break;
                 default:
@@ -1962,7 +1962,7 @@ namespace FTM.UI.Common
                 }
                 data = fact.ToString();
 
-                if ((fact.Type.Info & FactInfo.Partnerable) == FactInfo.Partnerable)
+                if ((fact.Type.Info & FactTypeInfo.Union) == FactTypeInfo.Union)
                 {
                     IRelationship owner = ((IOwned)fact).Owner as IRelationship;
                     title = string.Format(GlobalStrings.NotePrintFactFormat, fact.Type.Label, owner.ToString());

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using ActionType = FTM.Shared.Controls.CategoryViewsWPF.TypesAndDTO.ActionTypes;
 
 namespace FTM.UI.Common.Categories
 {
@@ -52,13 +53,13 @@ namespace FTM.UI.Common.Categories
 
         internal void RemoveCategory(string categoryName)
         {
-            this.Add(new CategoryAction() { Type = ActionType.Remove, Value = categoryName });
+            this.Add(new CategoryAction() { Type = ActionType.Delete, Value = categoryName });
         }
 
 
         internal void EditCategory(string originalName, string changedName)
         {
-            this.Add(new CategoryAction() { Type = ActionType.Edit, Previous = originalName, Value = changedName });
+            this.Add(new CategoryAction() { Type = ActionType.Rename, Previous = originalName, Value = changedName });
         }
 
         /// <summary>
@@ -73,7 +74,7 @@ namespace FTM.UI.Common.Categories
                 {
                     categoryList.Remove(action.Value);
                 }
-                else if (action.Type == ActionType.Remove)
+                else if (action.Type == ActionType.Delete)
                 {
                     if (categoryList.Contains(action.Value) == false)
                     {

@@ -1,0 +1,20 @@
+using System;
+
+namespace FTM.Shared
+{
+    /// <summary>
+    /// Raising of events: an event with no subscribers is raised without effect.
+    /// </summary>
+    public static class EventExtensions
+    {
+        public static void Raise<T>(this EventHandler<T> handler, object sender, T e) where T : EventArgs
+        {
+            handler?.Invoke(sender, e);
+        }
+
+        public static void Raise(this EventHandler handler, object sender, EventArgs e = null)
+        {
+            handler?.Invoke(sender, e ?? EventArgs.Empty);
+        }
+    }
+}

@@ -1,0 +1,74 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using FTM.Shared.Commands;
+
+namespace FTM.Data.Commands.CommandCreators
+{
+    /// <summary>
+    /// Shared work of the command creators. The project's named undo step T is built from the
+    /// arguments its constructor asks for; the boundary a creator hands back records the edits
+    /// made while it is open under T's history text, with the owner the caller named.
+    /// </summary>
+    public static class CommandCreatorHelper
+    {
+        /// <summary>
+        /// Builds T and takes its history text and notify flag. T opens itself when built, so it is
+        /// taken off the boundary stack again at once: only the returned boundary collects edits,
+        /// and an empty one leaves no undo entry.
+        /// </summary>
+        internal static CreatedCommandBoundary Open<T>(CommandOwner? owner, int? ownerId, bool notify, params object[] arguments) where T : CommandBoundary
+        {
+            T step = Construct<T>(arguments);
+            step.Cancel();
+            return new CreatedCommandBoundary(step.Name, owner, ownerId, step.Notify || notify);
+        }
+
+        /// <summary>
+        /// Uses the constructor with the most parameters that the arguments can fill, each
+        /// parameter taking the first argument of a fitting type.
+        /// </summary>
+        private static T Construct<T>(object[] arguments)
+        {
+            foreach (ConstructorInfo constructor in typeof(T).GetConstructors().OrderByDescending(c => c.GetParameters().Length))
+            {
+                ParameterInfo[] parameters = constructor.GetParameters();
+                object[] values = parameters.Select(p => arguments.FirstOrDefault(a => a != null && p.ParameterType.IsInstanceOfType(a))).ToArray();
+                if (values.All(v => v != null))
+                    return (T)constructor.Invoke(values);
+            }
+            throw new MissingMethodException(typeof(T).FullName, ".ctor");
+        }
+
+        /// <summary>
+        /// The id of the one object a command is about; none when there are several or none.
+        /// </summary>
+        internal static int? SingleId<TItem>(System.Collections.Generic.IList<TItem> items, Func<TItem, int> id)
+        {
+            return items != null && items.Count == 1 && items[0] != null ? id(items[0]) : (int?)null;
+        }
+    }
+
+    /// <summary>
+    /// The boundary the creators return: the interfaces callers hold it by let them name the
+    /// owner once it exists.
+    /// </summary>
+    internal class CreatedCommandBoundary : CommandBoundary,
+        Category.ICategoryCommandPostUpdate, Media.IMediaCommand, Tasks.ITaskEditCommand, Sources.ISourceCommand
+    {
+        internal CreatedCommandBoundary(string name, CommandOwner? owner, int? ownerId, bool notify)
+            : base(name, CommandManager.Current, owner, ownerId, null, true, notify)
+        {
+        }
+
+        public void UpdateCommand(int? ownerId)
+        {
+            OwnerId = ownerId;
+        }
+
+        public void UpdateCommand(System.Collections.Generic.IList<TaldaTor.Shared.Interfaces.IMedia> media)
+        {
+            OwnerId = CommandCreatorHelper.SingleId(media, m => (int)m.ID);
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+
+namespace TaldaTor.Shared.Data
+{
+    /// <summary>
+    /// The plain text of RTF (text that is not RTF comes back as it is).
+    /// </summary>
+    public static class RtfUtils
+    {
+        /// <summary>
+        /// With singleLine the lines are joined with spaces, for a label, a list entry or a cell;
+        /// otherwise each line ends with a line break.
+        /// </summary>
+        public static string RtfToText(string rtf, bool singleLine)
+        {
+            string text = RtfFormatInfo.FastRtfToText(rtf);
+            if (!singleLine || text == null)
+                return text;
+            return string.Join(" ", text.Split(new[] { "\r\n", "\n", "\r" }, StringSplitOptions.RemoveEmptyEntries));
+        }
+    }
+}
