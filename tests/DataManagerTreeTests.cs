@@ -3,6 +3,9 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using FTM.Data;
+using FTM.Data.Commands;
+using FTM.Data.Commands.Fact;
+using FTM.Data.Commands.Person;
 using FTM.Data.DB.SQLite;
 using FTM.Data.NextDB;
 using FTM.Shared;
@@ -134,6 +137,85 @@ namespace FTM.Tests
 
             commands.Redo();
             Assert.Equal(Color.Red.ToArgb(), dm.GetColorForPerson(id).Value.ToArgb());
+        }
+
+        // A fact edit is undone and redone through the file's transaction commands, with the creator set as the
+        // program (004) sets it when it opens a file; a fresh DataManager reads the value back from the file.
+        [Fact]
+        public void FactEditIsUndoneAndRedoneThroughTheFilesTransactions()
+        {
+            var dm = Open(true);
+            int id = AddPerson(dm, "Ann /Lee/", On(1901, 5, 12)).ID;
+            var commands = CommandManager.Current = new CommandManager();
+            _db.TransactionCommandCreator = CommandTransaction.FactoryMethod;
+            FtmTransactionScope.SetTransactionInitiationAction((boundary, checkKeys, table) => _db.BeginTransaction(boundary, checkKeys, table));
+            Func<uint> birthDate = () => ((Date)((IFactContainer)new DataManager(_db).People.Get(id)).Facts.GetAll()
+                .Single(f => f.Type.ID == FactTypeID.Birth).Date).SortDate;
+
+            var fact = ((IFactContainer)dm.People.Get(id)).Facts.GetAll().Single(f => f.Type.ID == FactTypeID.Birth);
+            using (new CommandEditFact(fact, new FactData { Date = On(1950) }, FactMember.Date))
+                fact.Date = On(1950);
+            Assert.Equal(On(1950).SortDate, birthDate());
+
+            commands.Undo();
+            Assert.Equal(On(1901, 5, 12).SortDate, birthDate());
+            Assert.False(commands.CanUndo);
+
+            commands.Redo();
+            Assert.Equal(On(1950).SortDate, birthDate());
+        }
+
+        // Undoing a deletion puts back the person's own rows and the family's reference to the person, which the
+        // deletion cleared rather than removed.
+        [Fact]
+        public void DeletedPersonComesBackWithFactsAndFamilyOnUndo()
+        {
+            var dm = Open(true);
+            var father = AddPerson(dm, "Tom /Lee/", On(1870));
+            var family = dm.Relationships.Create(new RelationshipData { Primary = father });
+            var child = AddPerson(dm, "Ann /Lee/");
+            family.AddChild(child);
+            int fatherId = father.ID, childId = child.ID;
+            var commands = CommandManager.Current = new CommandManager();
+            _db.TransactionCommandCreator = CommandTransaction.FactoryMethod;
+            FtmTransactionScope.SetTransactionInitiationAction((boundary, checkKeys, table) => _db.BeginTransaction(boundary, checkKeys, table));
+
+            using (new CommandDeletePerson(father))
+                dm.People.Delete(father);
+            Assert.Null(new DataManager(_db).People.Get(fatherId));
+
+            commands.Undo();
+            var back = new DataManager(_db);
+            var birth = ((IFactContainer)back.People.Get(fatherId)).Facts.GetAll().Single(f => f.Type.ID == FactTypeID.Birth);
+            Assert.Equal(On(1870).SortDate, ((Date)birth.Date).SortDate);
+            Assert.Equal(fatherId, (int)back.People.Get(childId).GetParents().Single().Primary.ID);
+        }
+
+        // A task edit made inside the command a creator opens, as the category manager (033) opens it, is one
+        // undo step of the command manager: undone and redone as the file's transactions.
+        [Fact]
+        public void TaskEditOpenedByTheTaskCommandCreatorIsUndoneAndRedone()
+        {
+            var dm = Open(true);
+            var task = dm.Tasks.Create(new TaskData { Text = "Find census" });
+            var commands = CommandManager.Current = new CommandManager();
+            _db.TransactionCommandCreator = CommandTransaction.FactoryMethod;
+            FtmTransactionScope.SetTransactionInitiationAction((boundary, checkKeys, table) => _db.BeginTransaction(boundary, checkKeys, table));
+            Func<string> text = () => new DataManager(_db).Tasks.Get(task.ID).Text;
+
+            using (FTM.Data.Commands.CommandCreators.TaskCommandCreator.Create<FTM.Data.Commands.Tasks.CommandEditTask>(task))
+            {
+                task.Text = "Find census 1901";
+                task.Priority = 2;
+            }
+            Assert.Equal("Find census 1901", text());
+
+            commands.Undo();
+            Assert.Equal("Find census", text());
+            Assert.False(commands.CanUndo);
+
+            commands.Redo();
+            Assert.Equal("Find census 1901", text());
         }
     }
 }

@@ -117,6 +117,20 @@ namespace FTM.Tests
             Assert.Single(dm.Media.GetAll());
         }
 
+        // P60: privatizing a mixed selection makes every item private, in the reopened file too.
+        [Fact]
+        public void PrivatizingAMixedSelectionMakesAllItemsPrivate()
+        {
+            var dm = Open(true);
+            var media = BusinessRules.Media.Add(dm, new List<string> { MediaFile("a.txt"), MediaFile("b.txt") });
+            media[0].IsPrivate = true;
+
+            Run<PrivatizeMediaController>(dm, null, media);
+
+            dm = Open(false);
+            Assert.All(dm.Media.GetAll(), m => Assert.True(m.IsPrivate));
+        }
+
         // P60: deleting media through the delete command's controller takes it out of the tree file.
         [Fact]
         public void DeletedMediaIsGoneFromTheReopenedTree()

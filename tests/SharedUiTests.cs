@@ -40,4 +40,21 @@ namespace FTM.Tests
             Assert.Equal("Born 1850", FormatUtils.TextFromRTF(@"{\rtf1\ansi Born {\b 1850}}"));
         }
     }
+
+    /// <summary>
+    /// Media thumbnails: ImageUtils fits a picture into the thumbnail square keeping its shape.
+    /// </summary>
+    public class MediaThumbnailTests
+    {
+        [Fact]
+        public void ThumbnailOfAWidePictureKeepsItsAspectRatio()
+        {
+            using (var picture = new System.Drawing.Bitmap(600, 300))
+            {
+                picture.SetResolution(96, 96); // as a picture read from a file has; Mono's new bitmaps have none
+                using (var thumbnail = FTM.Shared.Controls.ImageProcessing.ImageUtils.CreateThumbnail(picture, 128))
+                    Assert.Equal(new System.Drawing.Size(128, 64), thumbnail.Size);
+            }
+        }
+    }
 }

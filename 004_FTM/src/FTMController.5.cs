@@ -25,6 +25,7 @@ using Settings = FTM.Shared.Settings;
 using FTM.Shared.AlbumWalk.Interfaces;
 using FTM.Shared.Commands;
 using FTM.Shared.Controls.ImageProcessing;
+using ImageUtils = FTM.Shared.Controls.ImageProcessing.ImageUtils;
 using FTM.Shared.Services;
 using static FTM.Shared.Utils;
 using FTM.Sync;

@@ -13,6 +13,7 @@ using FTM.Data;
 using FTM.Data.DB;
 using FTM.Shared;
 using FTM.Shared.Controls.ImageProcessing;
+using ImageUtils = FTM.Shared.Controls.ImageProcessing.ImageUtils;
 using FTM.Import;
 
 namespace FTM

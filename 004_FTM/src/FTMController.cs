@@ -244,7 +244,7 @@ namespace FTM
                 // every later use goes through a null check.
                 _eventStatProvider = new FTM.UI.Extra.EventStat.EventStatProvider();
 
-                FTM.Shared.Instrumentation.SimpleLog _tracer = FTM.Shared.Utils.InstrumentationTracer as FTM.Shared.Instrumentation.SimpleLog;
+                FTM.Shared.Instrumentation.SimpleLog _tracer = FTM.Shared.Utils.InstrumentationTracer.GetTracer<FTM.Shared.Instrumentation.SimpleLog>();
 
                 if (_tracer != null)
                 { // Since we are reacting only on the event published by SimpleLog class, unliterally, the underlying tracer should be an instance of the SimpleLog.

@@ -47,7 +47,7 @@ using MouseEventArgs = System.Windows.Input.MouseEventArgs;
 using Path = System.IO.Path;
 using Point = System.Drawing.Point;
 using ProgressBar = System.Windows.Forms.ProgressBar;
-using MessageBox = FTM.UI.CustomMessageBoxes.MessageBox;
+using MessageBox = FTM.Shared.Services.IMessageBox;
 using IMessageBoxService = FTM.Shared.Services.IMessageBoxService;
 using ITreeVaultSharingService = FTM.UI.Common.Services.ITreeVaultSharingService;
 

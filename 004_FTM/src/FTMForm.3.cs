@@ -33,7 +33,6 @@ using static FTM.Shared.Utils;
     using Microsoft.Practices.EnterpriseLibrary.Caching;
     using TaldaTor.Shared.Interfaces;
     using Newtonsoft.Json;
-    using global::Sync.Composite.Data.Const;
     using global::Sync.JALTALOR;
     using System;
     using System.Diagnostics;

@@ -23,7 +23,6 @@ using Microsoft.Practices.CompositeUI.EventBroker;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using TaldaTor.Shared.LocationConfiguration;
-using Utils = MeM.Utility.Utils;
 
 namespace FTM
 {

@@ -5,12 +5,9 @@ using System.Text.RegularExpressions;
 using FTM.Data;
 using FTM.Data.NextDB.Managers.Extended;
 using FTM.Shared;
-using FTM.Shared.Cultures;
-using FTM.Shared.Extensions;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using NetSpell.SpellChecker;
-using TaldaTor.Shared.Interfaces.Records;
 
 namespace FTM.UI.Common {
     public class GlobalSpellCheckHelper : DBObjectFinder {

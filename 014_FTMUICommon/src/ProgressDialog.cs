@@ -98,7 +98,7 @@ namespace FTM.UI.Common
         protected override void OnShown(EventArgs e)
         {
             base.OnShown(e);
-            if (_worker != null && _worker.ThreadState == ThreadState.Unstarted)
+            if (_worker != null && (_worker.ThreadState & ThreadState.Unstarted) != 0)
                 _worker.Start();
         }
 

@@ -6,7 +6,7 @@ using Microsoft.Practices.CompositeUI.UIElements;
 using Microsoft.Practices.ObjectBuilder;
 using Microsoft.Practices.SmartClient.Library;
 using FTM.Shared;
-using FTM.Shared.Utils;
+using static FTM.Shared.Utils;
 using FTM.UI.Common;
 using TaldaTor.Shared.Interfaces;
 using System.Diagnostics;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using FTM.Connectivity;
 using FTM.Shared;
-using FTM.Shared.Utils;
+using static FTM.Shared.Utils;
 using FTM.Shared.Utils.Instrumentation;
 using FTM.UI.ContentModules.MediaModule.MediaButtonPanel;
 using FTM.UI.Common.ProgramSettingsInfoChanged;

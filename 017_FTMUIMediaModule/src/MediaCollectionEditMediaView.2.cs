@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.ObjectBuilder;
 using FTM.Shared;
-using FTM.Shared.Utils;
+using static FTM.Shared.Utils;
 using FTM.UI.Common;
 using FTM.UI.Extra;
 using TaldaTor.Shared.Interfaces;

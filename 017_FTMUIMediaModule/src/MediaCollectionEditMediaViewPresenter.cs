@@ -7,7 +7,7 @@ using System.Text;
 using System.Windows.Forms;
 using FTM.Data.Commands.Media;
 using FTM.Shared;
-using FTM.Shared.Utils;
+using static FTM.Shared.Utils;
 using FTM.UI.Common;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.EventBroker;

@@ -8,7 +8,7 @@ using FTM.UI.Common;
 using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.ObjectBuilder;
 using TaldaTor.Shared;
-using FTM.Shared.Utils;
+using static FTM.Shared.Utils;
 
 namespace FTM.UI.MediaModule
 {

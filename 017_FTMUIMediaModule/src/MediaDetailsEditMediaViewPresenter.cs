@@ -9,7 +9,7 @@ using FTM.Data.Commands.Media;
 using FTM.Data.Sort;
 using FTM.Media;
 using FTM.Shared;
-using FTM.Shared.Utils;
+using static FTM.Shared.Utils;
 using FTM.UI.Common;
 using FTM.UI.Common.ProgramSettingsInfoChanged;
 using Microsoft.Practices.CompositeUI;

@@ -9,7 +9,7 @@ using FTM.Data.Commands.CommandCreators;
 using FTM.Data.Commands.Media;
 using FTM.Shared;
 using FTM.Shared.AlbumWalk.Interfaces;
-using FTM.Shared.Utils;
+using static FTM.Shared.Utils;
 using FTM.Shared.ViewModels;
 using FTM.UI.Common;
 using Microsoft.Practices.CompositeUI;

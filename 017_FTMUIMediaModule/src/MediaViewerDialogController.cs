@@ -12,7 +12,7 @@ using FTM.Media;
 using FTM.Shared;
 using FTM.Shared.Commands;
 using FTM.Shared.Controls.OpenCV;
-using FTM.Shared.Utils;
+using static FTM.Shared.Utils;
 using FTM.Data.Commands.CommandCreators;
 using Sync.SMK;
 

@@ -11,7 +11,7 @@ using FTM.Data.Commands;
 using FTM.Data.Commands.CommandCreators;
 using FTM.Media;
 using FTM.Shared;
-using FTM.Shared.Utils;
+using static FTM.Shared.Utils;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using FTM.Data.Commands.Media;

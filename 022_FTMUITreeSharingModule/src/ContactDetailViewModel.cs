@@ -1,6 +1,7 @@
 namespace FTM.UI.TreeSharingModule
 {
     using FTM.Data.Commands.CommandCreators;
+    using CommandCreators = FTM.Data.Commands.CommandCreators;
     using FTM.Data.Commands.Guests;
     using FTM.Shared;
     using FTM.UI.Common;
@@ -451,7 +452,7 @@ namespace FTM.UI.TreeSharingModule
 
             // The guest command object wraps CreateContacts and is disposed after it. It is
             // labelled with the count for several contacts and with the name for one.
-            using (contacts.Count > 1 ? CommandsCreator.GuestsCommandCreator.Create<CommandAddGuest>(contacts.Count) : CommandsCreator.GuestsCommandCreator.Create<CommandAddGuest>(contacts.First().Name))
+            using (contacts.Count > 1 ? CommandCreators.GuestsCommandCreator.Create<CommandAddGuest>(contacts.Count) : CommandCreators.GuestsCommandCreator.Create<CommandAddGuest>(contacts.First().Name))
             {
                 result = _contactCreator.CreateContacts(contacts);
             }

@@ -13,6 +13,7 @@ using System.Windows.Threading;
 using FTM.Connectivity;
 using FTM.Data;
 using FTM.Data.Commands;
+using CommandCreators = FTM.Data.Commands.CommandCreators;
 using FTM.Research;
 using FTM.Shared;
 using FTM.Shared.Commands;

@@ -12,6 +12,7 @@ using TaldaTor.Shared;
 using TaldaTor.Shared.Contacts;
 using FTM.Data.NextDB;
 using FTM.Data.Commands;
+using CommandCreators = FTM.Data.Commands.CommandCreators;
 using FTM.Shared;
 using FTM.Shared.Tasks;
 using FTM.Shared.SortedList;

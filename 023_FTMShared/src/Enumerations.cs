@@ -46,7 +46,10 @@ namespace FTM.Shared {
         TreeVault,
         EMailInformation,
         EMailError,
-        ConnectivityMessage
+        ConnectivityMessage,
+        // the kinds status messages are raised with
+        Normal, Information, Message, Warning, Error, Name, DateAnomaly,
+        IsInfo, IsError, IsGear, TreeVaultShareInviteSent, TreeVaultShareInviteDoesNotExist
     }
 
     public enum ComparerDirection { Ascending, Descending }

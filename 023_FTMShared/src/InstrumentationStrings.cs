@@ -699,7 +699,7 @@ namespace FTM.Shared
     /// A TraceSource that also carries an on/off switch for instrumentation and formats events with
     /// details into a single string.
     /// </summary>
-    public class InstrumentationTracer : System.Diagnostics.TraceSource
+    public class InstrumentationTraceSource : System.Diagnostics.TraceSource
     {
         /// <summary>
         /// Every constructor leaves this false. It becomes true only when a caller sets it.
@@ -714,8 +714,8 @@ namespace FTM.Shared
         /// Both constructors run ReadRegistry after the base TraceSource is set up, so
         /// InstrumentationOn always starts as false.
         /// </summary>
-        public InstrumentationTracer(string name) : base(name) { ReadRegistry(); }
-        public InstrumentationTracer(string name, System.Diagnostics.SourceLevels defaultLevel) : base(name, defaultLevel) { ReadRegistry(); }
+        public InstrumentationTraceSource(string name) : base(name) { ReadRegistry(); }
+        public InstrumentationTraceSource(string name, System.Diagnostics.SourceLevels defaultLevel) : base(name, defaultLevel) { ReadRegistry(); }
 
 
         /// <summary>

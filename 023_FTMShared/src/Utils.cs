@@ -106,6 +106,14 @@ namespace FTM.Shared
         }
 
         /// <summary>
+        /// The chart background pictures installed with the program, in a folder beside it.
+        /// </summary>
+        public static string GetExecutableBackgroundImagesFilePath()
+        {
+            return Path.Combine(Application.StartupPath, "Background Images");
+        }
+
+        /// <summary>
         /// The user's documents folder holds the trees by default.
         /// </summary>
         public static string GetDefaultProjectFolder()

@@ -28,7 +28,7 @@ namespace FTM.Shared
         protected override void OnShown(EventArgs e)
         {
             base.OnShown(e);
-            if (_worker.ThreadState == ThreadState.Unstarted)
+            if ((_worker.ThreadState & ThreadState.Unstarted) != 0)
                 _worker.Start();
             new Thread(() =>
             {

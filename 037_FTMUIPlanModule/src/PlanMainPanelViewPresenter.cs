@@ -88,7 +88,7 @@ namespace FTM.UI.PlanModule
     using FTM.UI.Common;
     using FTM.UI.Common.Ribbon;
     using FTM.UI.CustomMessageBoxes;
-    using FTM.Shared.Utils;
+    using static FTM.Shared.Utils;
 
     using Microsoft.Practices.CompositeUI;
     using Microsoft.Practices.CompositeUI.Commands;

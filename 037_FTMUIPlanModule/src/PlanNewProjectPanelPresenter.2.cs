@@ -33,7 +33,7 @@ namespace FTM.UI.PlanModule
 
     using FTM.Shared.Services;
     using FTM.Shared;
-    using FTM.Shared.Utils;
+    using static FTM.Shared.Utils;
 
     using EventArgs = FTM.Shared.EventArgs;
 

@@ -13,7 +13,7 @@ namespace FTM.Data
 	/// leave the fact unchanged on a read-only tree; notes, media and citations are built on first
 	/// use.
 	/// </summary>
-	internal class FtmFact : BaseManaged23<IDbFact>, IFact, INoteContainer, IMediaContainer, ICitationContainer
+	internal class FtmFact : BaseManaged23<IDbFact>, IFact, INoteContainer, IMediaContainer, ICitationContainer, IOwned
 	{
 		protected readonly IManagersProvider _managersProvider;
 		private FormatInfo _formatter = FactFormatInfo.Default;
@@ -134,6 +134,24 @@ namespace FTM.Data
 		}
 
 		#endregion
+
+		/// <summary>
+		/// The person, relationship or place whose fact this is.
+		/// </summary>
+		object IOwned.Owner
+		{
+			get
+			{
+				var person = Record.AssociatedPeople.FirstOrDefault();
+				if (person != null)
+					return _managersProvider.PersonManager.Get(person.ID);
+				var relationship = Record.AssociatedRelationships.FirstOrDefault();
+				if (relationship != null)
+					return _managersProvider.RelationshipManager.Get(relationship.ID);
+				var place = Record.AssociatedPlaces.FirstOrDefault();
+				return place != null ? _managersProvider.PlaceManager.Get(place.ID) : null;
+			}
+		}
 
 		#region Containers
 

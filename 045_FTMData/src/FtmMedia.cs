@@ -250,6 +250,9 @@ namespace FTM.Data
 			}
 		}
 
+		// The tree file's media table holds files only.
+		bool IMedia.IsFolder => false;
+
 		#endregion
 
 		#region ICategorized<string> Members

@@ -418,7 +418,7 @@ namespace FTM.Data
 		private IFact _FactGet(FactID id)
 		{
 			IDbFact fact = _managersProvider.NextDB.DbFactManager.Get((int)id);
-			return fact != null && Record.Facts.Contains(fact) ? _Inflate(fact) : null;
+			return fact != null && Record.Facts.Any(f => f.ID == fact.ID) ? _Inflate(fact) : null;
 		}
 
 		private IFact _FactCreate(FactData data)

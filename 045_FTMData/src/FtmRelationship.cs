@@ -569,7 +569,7 @@ namespace FTM.Data
             var fact = _managersProvider.NextDB.DbFactManager.Get((int)id);
             // A fact that exists but belongs to another owner gives null instead of being
             // inflated.
-            if (fact != null && Record.Facts.Contains(fact))
+            if (fact != null && Record.Facts.Any(f => f.ID == fact.ID))
             {
                 result = _Inflate(fact);
             }

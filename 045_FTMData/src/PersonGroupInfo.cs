@@ -35,6 +35,11 @@ namespace FTM.Data
 
         public string CustomGroupName => _group.Name;
 
+        // The four-colour quarters FF, FM, MF, MM are the paternal father, paternal mother,
+        // maternal father and maternal mother lines.
+        public int ColorIndex => _group.Type >= GroupType.FourColorSubgroupFF && _group.Type <= GroupType.FourColorSubgroupMM
+            ? _group.Type - GroupType.FourColorSubgroupFF + 1 : 0;
+
         public string PersonName { get; set; }
     }
 }

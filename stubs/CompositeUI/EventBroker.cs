@@ -38,14 +38,14 @@ namespace Microsoft.Practices.CompositeUI.EventBroker
     [AttributeUsage(AttributeTargets.Event, AllowMultiple = true)]
     public class EventPublicationAttribute : Attribute
     {
-        public EventPublicationAttribute(string topic)
-            : this(topic, PublicationScope.Global)
+        public EventPublicationAttribute(string topicName)
+            : this(topicName, PublicationScope.Global)
         {
         }
 
-        public EventPublicationAttribute(string topic, PublicationScope scope)
+        public EventPublicationAttribute(string topicName, PublicationScope scope)
         {
-            Topic = topic;
+            Topic = topicName;
             Scope = scope;
         }
 
@@ -56,14 +56,14 @@ namespace Microsoft.Practices.CompositeUI.EventBroker
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
     public class EventSubscriptionAttribute : Attribute
     {
-        public EventSubscriptionAttribute(string topic)
-            : this(topic, ThreadOption.Publisher)
+        public EventSubscriptionAttribute(string topicName)
+            : this(topicName, ThreadOption.Publisher)
         {
         }
 
-        public EventSubscriptionAttribute(string topic, ThreadOption threadOption)
+        public EventSubscriptionAttribute(string topicName, ThreadOption threadOption)
         {
-            Topic = topic;
+            Topic = topicName;
             Thread = threadOption;
         }
 

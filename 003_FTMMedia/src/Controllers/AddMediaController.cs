@@ -6,6 +6,7 @@ using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using FTM.Data;
 using FTM.Data.Commands;
+using CommandCreators = FTM.Data.Commands.CommandCreators;
 using FTM.Data.Commands.Media;
 using FTM.Data.DB;
 using FTM.Data.NextDB.Managers;

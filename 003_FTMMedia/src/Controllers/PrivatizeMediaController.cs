@@ -12,7 +12,6 @@ using Microsoft.Practices.SmartClient.Library;
 using Microsoft.Practices.SmartClient.Library.WorkItems;
 
 using TaldaTor.Shared.Interfaces;
-using TaldaTor.Shared.View;
 
 namespace FTM.Media.Controllers
 {

@@ -13,7 +13,6 @@ using FTM.Data.Commands.Media;
 using FTM.Data.Commands.CommandCreators;
 using FTM.Shared;
 using FTM.Shared.Constants;
-using FTM.Shared.Errors;
 using TaldaTor;
 using TaldaTor.Shared.Interfaces;
 

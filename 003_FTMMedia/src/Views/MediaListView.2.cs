@@ -16,7 +16,7 @@ using FTM.Media.Views.Helpers;
 using FTM.Media.UIContexts.Events;
 using FTM.Shared;
 using FTM.Shared.Properties;
-using FTM.Shared.Utils;
+using static FTM.Shared.Utils;
 using InstallerLib;
 using Media;
 using Microsoft.Practices.ObjectBuilder;

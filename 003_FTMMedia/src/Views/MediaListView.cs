@@ -18,7 +18,7 @@ namespace FTM.Media.Views
     using FTM.Media.Views.Helpers;
     using FTM.Media.Views.Internal;
     using FTM.Shared;
-    using FTM.Shared.Utils;
+    using static FTM.Shared.Utils;
     using InstallerLib;
     using Microsoft.Practices.CompositeUI.Commands;
     using Microsoft.Practices.CompositeUI.SmartParts;

@@ -12,7 +12,7 @@ using FTM.Shared;
 using FTM.Shared.AlbumWalk.Interfaces;
 using FTM.Shared.Controls.ImageProcessing;
 using FTM.Shared.Services;
-using FTM.Shared.Utils;
+using static FTM.Shared.Utils;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.Commands;
 using Microsoft.Practices.CompositeUI.EventBroker;

@@ -10,7 +10,7 @@ using TaldaTor.Shared.Interfaces;
 using FTM.Shared;
 using FTM.Shared.Commands;
 using FTM.UI.Common;
-using FTM.Shared.Utils;
+using static FTM.Shared.Utils;
 
 namespace FTM.Media.Views {
   /// <summary>

@@ -11,7 +11,7 @@ using TaldaTor.Shared.Interfaces;
 using FTM.Data.Commands.Media;
 using FTM.Shared;
 using FTM.Shared.Commands;
-using FTM.Shared.Utils;
+using static FTM.Shared.Utils;
 using FTM.UI.Common;
 
 namespace FTM.Media.Views {

@@ -23,7 +23,7 @@ namespace FTM.TreeVault
         public int LinkLength { get; }
         public Action LinkAction { get; }
 
-        StatusMessageLayout IFtmTreeStatusMessage.Layout => StatusMessageLayout.Link;
+        StatusMessageLayout IFtmTreeStatusMessage.Layout => StatusMessageLayout.LinkLabel;
 
         string IFtmTreeStatusLinkMessage.Message => Message;
     }

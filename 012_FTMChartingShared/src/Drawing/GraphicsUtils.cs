@@ -15,6 +15,17 @@ namespace FTM.Charting.Shared.Drawing
 		/// </summary>
 		private const float ShadowOffsetInPixels = 3.0f;
 
+		/// <summary>
+		/// Moves rect (keeping its size) so it lies inside area; a rect larger than the area keeps
+		/// its left/top edge on the area's.
+		/// </summary>
+		public static RectangleF MoveRectangleIntoArea( RectangleF rect, RectangleF area )
+		{
+			rect.X = Math.Max( area.Left, Math.Min( rect.X, area.Right - rect.Width ) );
+			rect.Y = Math.Max( area.Top, Math.Min( rect.Y, area.Bottom - rect.Height ) );
+			return rect;
+		}
+
 		public static PointF TransformPoint( Graphics gr, CoordinateSpace destSpace, CoordinateSpace srcSpace, PointF pt )
 		{
 			PointF[] pts = { pt };

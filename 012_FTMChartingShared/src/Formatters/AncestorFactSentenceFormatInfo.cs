@@ -1,4 +1,3 @@
-using FTM.Controls;
 using FTM.Shared;
 using FTM.Shared.PersonFormatUtilities;
 using TaldaTor.Shared;

@@ -364,6 +364,33 @@ namespace FTM.Charting.Shared.Gadgets
 
 		#region Ownership
 
+		/// <summary>
+		/// The pages this gadget is shown on.
+		/// </summary>
+		public virtual void AddPageUser( Page page )
+		{
+			if( !pageUsers.Contains( page ) )
+			{
+				pageUsers.Add( page );
+			}
+		}
+
+		public virtual List<Page> GetPageUsers()
+		{
+			return pageUsers;
+		}
+
+		/// <summary>
+		/// Re-sorts the children of the gadgets that own this one after its z-order changed.
+		/// </summary>
+		protected virtual void SortUsersGadgets()
+		{
+			foreach( object owner in owners )
+			{
+				( owner as BaseGadget )?.Gadgets.SortGadgetsByZOrder();
+			}
+		}
+
 		public virtual void AddOwner( object owner )
 		{
 			if( !owners.Contains( owner ) )
@@ -819,9 +846,14 @@ namespace FTM.Charting.Shared.Gadgets
 		/// </summary>
 		public virtual void DrawSelectionRectangle( object sender, DrawableEventArgs eventArgs )
 		{
+			DrawSelectionRectangle( eventArgs.Graphics, LogicalBounds );
+		}
+
+		public virtual void DrawSelectionRectangle( IChartRenderer graphics, RectangleF rect )
+		{
 			using( Pen pen = new Pen( Color.Blue, 0 ) { DashStyle = DashStyle.Dash } )
 			{
-				eventArgs.Graphics.DrawRectangle( pen, null, LogicalBounds );
+				graphics.DrawRectangle( pen, null, rect );
 			}
 		}
 
@@ -884,6 +916,11 @@ namespace FTM.Charting.Shared.Gadgets
 		private readonly GadgetSack gadgets;
 		private readonly ManagedObjectSack managedObjects;
 		private readonly List<object> owners = new List<object>();
+		private readonly List<Page> pageUsers = new List<Page>();
+		/// <summary>
+		/// The area a gadget is kept inside (the union of its pages' middle views, ImageGadget).
+		/// </summary>
+		protected RectangleF constrainedArea = RectangleF.Empty;
 		private readonly List<ActionListener> actionListeners = new List<ActionListener>();
 		private readonly HashSet<Type> acceptedActions = new HashSet<Type>();
 		private readonly Stack<Matrix> savedTransforms = new Stack<Matrix>();

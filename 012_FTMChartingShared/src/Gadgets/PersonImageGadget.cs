@@ -42,13 +42,13 @@ namespace FTM.Charting.Shared.Gadgets
 				{
 					switch ( defaultSex )
 					{
-						case Sex.MALE:
+						case Sex.Male:
 							tempImage = MaleSilhouette( chartOptions.SilhouetteIndex );
 							break;
-						case Sex.FEMALE:
+						case Sex.Female:
 							tempImage = FemaleSilhouette( chartOptions.SilhouetteIndex );
 							break;
-						case Sex.UNKNOWN:
+						case Sex.Unknown:
 							tempImage = UnknownSilhouette( chartOptions.SilhouetteIndex );
 							break;
 						default:
@@ -63,13 +63,13 @@ namespace FTM.Charting.Shared.Gadgets
 				// one on any exception
 				switch ( defaultSex )
 				{
-					case Sex.MALE:
+					case Sex.Male:
 						tempImage = MaleSilhouette( chartOptions.SilhouetteIndex );
 						break;
-					case Sex.FEMALE:
+					case Sex.Female:
 						tempImage = FemaleSilhouette( chartOptions.SilhouetteIndex );
 						break;
-					case Sex.UNKNOWN:
+					case Sex.Unknown:
 						tempImage = UnknownSilhouette( chartOptions.SilhouetteIndex );
 						break;
 					default:

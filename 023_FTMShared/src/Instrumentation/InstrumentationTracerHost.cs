@@ -17,6 +17,17 @@ namespace FTM.Shared.Instrumentation
         private IReadOnlyDictionary<int, IReadOnlyCollection<string>> _instrumentationConfigurationStatistic;
         private IReadOnlyDictionary<int, IReadOnlyCollection<string>> _instrumentationConfigurationDiagnostic;
 
+        /// <summary>
+        /// Event ids callers name through the host (Utils.InstrumentationTracer.EventID.X): the
+        /// application's launch, backup and crash events go under the App area.
+        /// </summary>
+        public readonly EventIDs EventID = new EventIDs();
+
+        public sealed class EventIDs
+        {
+            public int ThreadProcessShutdownCanceled => (int)EventId.App;
+        }
+
         public InstrumentationTracerHost()
         {
             LoadConfiguration();
@@ -151,6 +162,8 @@ namespace FTM.Shared.Instrumentation
             TraceEvent(eventType, (int)eventId, place, extendedData);
         }
 
+        // Callers pass null for no extended data; that binds here rather than to the string overload.
+        [System.Runtime.CompilerServices.OverloadResolutionPriority(1)]
         public void TraceEvent(TraceEventType eventType, int eventId, string place, Dictionary<string, object> extendedData = null)
         {
             if (!CheckConfiguration(eventType, eventId, place))

@@ -109,6 +109,18 @@ namespace FTM.UI.PlanModule.Properties {
             }
         }
         
+        internal static string ChooseFileToImportDialogTitle {
+            get {
+                return ResourceManager.GetString("ChooseFileToImportDialogTitle", resourceCulture);
+            }
+        }
+        
+        internal static string ImportFilesFilter {
+            get {
+                return ResourceManager.GetString("ImportFilesFilter", resourceCulture);
+            }
+        }
+        
         internal static string ChooseFileTitle {
             get {
                 return ResourceManager.GetString("ChooseFileTitle", resourceCulture);

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 namespace WebServiceProxies.FTMSMKEventStat
 {
-	public class JALTALOREventStateSendInfo
+	public class SMKEventStateSendInfo
 	{
 		public enum ErrorType
 		{ 
@@ -14,7 +14,12 @@ namespace WebServiceProxies.FTMSMKEventStat
 			NetworkErrorCritialForSync,
 			NetworkErrorNonCritialForSync,
 			MissingFTMData,
-			OtherSyncError
+			OtherSyncError,
+			// the names the sync controller reports under
+			OK = NoError,
+			NetworkFailedCritical = NetworkErrorCritialForSync,
+			NetworkFailedNonCritical = NetworkErrorNonCritialForSync,
+			OtherFailedCritical = OtherSyncError
 		}
 
 		public enum SyncOperation

@@ -43,5 +43,14 @@ namespace TaldaTor.Shared.Interfaces
 		ColorGroup_B2B = FourColorSubgroupFM,
 		ColorGroup_F2F = FourColorSubgroupMF,
 		ColorGroup_MM = FourColorSubgroupMM,
+		// Kinds of the colour-coding model, added last so stored numbers stay.
+		AncestorsAndDescendants,
+		PatrilinealDescendants,
+		PatrilinealDescendantsFromColor,
+		PatrilinealDescendantsFromFather,
+		PatrilinealDescendantsFromMother,
+		MatrilinealDescendantsFromFather,
+		MatrilinealDescendantsFromMother,
+		AutoChoice,
 	}
 }

@@ -44,6 +44,11 @@ namespace TaldaTor.Shared.Interfaces
         bool IsValid { get; }
 
         /// <summary>
+        /// Whether the item is a media folder rather than a file.
+        /// </summary>
+        bool IsFolder { get; }
+
+        /// <summary>
         /// Notifies the item that the file on disk has changed.
         /// </summary>
         void MediaFileContentChanged();

@@ -20,6 +20,12 @@ namespace TaldaTor.Shared.Interfaces
         string CustomGroupName { get; }
 
         /// <summary>
+        /// 1 to 4 for the paternal father, paternal mother, maternal father and maternal mother
+        /// line; 0 otherwise.
+        /// </summary>
+        int ColorIndex { get; }
+
+        /// <summary>
         /// The only settable member. It is filled in for display after loading.
         /// </summary>
         string PersonName { get; set; }

@@ -170,6 +170,9 @@ namespace TaldaTor.Shared.Data
 			}
 		}
 
+		// MediaData names one file.
+		bool IMedia.IsFolder => false;
+
 		void IMedia.MediaFileContentChanged()
 		{
 		}

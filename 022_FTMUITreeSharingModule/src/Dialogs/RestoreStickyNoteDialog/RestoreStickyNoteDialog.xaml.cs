@@ -2,6 +2,7 @@ namespace FTM.UI.TreeSharingModule.Dialogs.RestoreStickyNoteDialog
 {
     using Data;
     using Data.Commands;
+    using CommandCreators = FTM.Data.Commands.CommandCreators;
     using Data.Commands.RelativeHints;
     using Data.DataObjects;
     using Data.DB;

@@ -135,7 +135,7 @@ namespace FTM.Shared.Controls
 
         public static Image ScaleImage(Image i, Size imageSize)
         {
-            return ImageUtils.Resize(i, imageSize, Color.Transparent, PixelFormat.Format32bppArgb);
+            return ImageProcessing.ImageUtils.Resize(i, imageSize, Color.Transparent, PixelFormat.Format32bppArgb);
         }
 
         /// <param name="i">Image to scale</param>

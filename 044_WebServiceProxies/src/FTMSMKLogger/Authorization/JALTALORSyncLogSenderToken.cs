@@ -1,4 +1,3 @@
-using Sync.Shared;
 using WebServiceProxies.API3.Authorization;
 
 namespace WebServiceProxies.FTMSMKLogger.Authorization

@@ -1,4 +1,4 @@
-using FTM.Media;
+
 
 namespace FTM.UI.PlanModule.Views.PlanNewProjectPanel.ImportFilePanel
 {
@@ -8,7 +8,7 @@ namespace FTM.UI.PlanModule.Views.PlanNewProjectPanel.ImportFilePanel
     /// </summary>
     internal interface IImportFilePanelController
     {
-        (string selectedFile, bool result) BrowseForFile(string path2ImportingFile);
+        (string ImportedFilePath, bool IsOpened) BrowseForFile(string path2ImportingFile);
         string GetDestinationPath(string path2ImportingFile, string destinationTreePath);
         string Import(bool useInMemoryDatabase, string path2ImportingFile, string destinationTreePath, string destinationTreeName);
     }

@@ -3,6 +3,7 @@ using System.Windows.Input;
 using System.IO;
 using FTM.Shared;
 using FTM.UI.PlanModule.Properties;
+using Settings = FTM.Shared.Settings;
 using FTM.Shared.ViewModels;
 
 namespace FTM.UI.PlanModule.Views.PlanNewProjectPanel.ImportFilePanel

@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using FTM.Data.DB;
+using TaldaTor.Shared.Interfaces;
 using FTM.Data.NextDB.Managers.Extended;
 
 namespace FTM.Data.NextDB.Managers.Extended
@@ -16,6 +18,12 @@ namespace FTM.Data.NextDB.Managers.Extended
         /// matches the regular expression, as (the position after it, its id); null when none is left.
         /// </summary>
         Tuple<int, int> FindFactsByRegexp(string regexp, int startPos);
+
+        /// <summary>
+        /// (id, text) of every fact with text that spell check reads: names, also-known-as and the
+        /// types 48 and 85 are left out.
+        /// </summary>
+        IList<Tuple<int, string>> GetFactInfoForSpellCheck();
     }
 }
 
@@ -37,6 +45,13 @@ namespace FTM.Data.NextDB.Managers
                     return Tuple.Create(i + 1, fact.ID);
             }
             return null;
+        }
+
+        public IList<Tuple<int, string>> GetFactInfoForSpellCheck()
+        {
+            var skipped = new[] { 48, (int)FactTypeID.Name, 85, (int)FactTypeID.AlsoKnownAs };
+            return EnumerateAllObjects().Where(f => f.Text != null && !skipped.Contains(f.FactTypeId))
+                .Select(f => Tuple.Create(f.ID, f.Text)).ToList();
         }
     }
 }

@@ -172,7 +172,7 @@ namespace FTM.Reports.Export.Image
             dcRenderer.DrawRectangle(_whiteBrush, null, new Rect(0,
                 0,
                 this.PageSize.Width,
-                this.PageSize.Height));
+                this.PageSize.Height), 0);
 
             return dcRenderer;
         }
@@ -190,7 +190,7 @@ namespace FTM.Reports.Export.Image
                 pageRenderer.DrawRectangle(null, _pageBorderPen, new Rect(0 + bt / 2,
                     0 + bt / 2,
                     this.PageSize.Width - bt,
-                    PageSize.Height - (_curPageIndex + 1 == _actualPageCount ? bt : bt / 2)));
+                    PageSize.Height - (_curPageIndex + 1 == _actualPageCount ? bt : bt / 2)), 0);
             }
 
             // close the page DC

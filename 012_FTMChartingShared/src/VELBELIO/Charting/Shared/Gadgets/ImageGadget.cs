@@ -6,16 +6,16 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Text;
 using System.Xml;
-using VELBELIO.Charting.Shared.Containers;
-using VELBELIO.Charting.Shared.Containers.EventArgs;
-using VELBELIO.Charting.Shared.Drawing;
-using VELBELIO.Charting.Shared.Models;
-using VELBELIO.Charting.Shared.Utilities;
-using VELBELIO.Shared;
-using VELBELIO.Shared.Fonts;
-using VELBELIO.Shared.XmlUtil;
+using FTM.Charting.Shared.Containers;
+using FTM.Charting.Shared.Containers.EventArgs;
+using FTM.Charting.Shared.Drawing;
+using FTM.Charting.Shared.Models;
+using FTM.Charting.Shared.Utilities;
+using FTM.Shared;
+using FTM.Shared.Fonts;
+using FTM.Shared.XmlUtil;
 
-namespace VELBELIO.Charting.Shared.Gadgets
+namespace FTM.Charting.Shared.Gadgets
 {
 	/// <summary>
 	/// Picture element drawn on chart pages. It keeps a private PNG copy of the source image, the
@@ -251,7 +251,7 @@ namespace VELBELIO.Charting.Shared.Gadgets
 			if(image == null)
 			{
 				// The image couldn't be loaded so just make up an image
-				float pointSize = UnitConversionUtil.InchesToPoints(2);
+				float pointSize = UnitConversionUtil.InchesToPoints(2f);
 				originalSize = new SizeF(pointSize, pointSize);
 				Size = new SizeF(2, 2);
 			}
@@ -768,7 +768,7 @@ namespace VELBELIO.Charting.Shared.Gadgets
 					var chart = (MetaChart)eventArgs[EventArgConstants.METACHART];
 					// Position is constrained only in the free layout, to the area gathered by
 					// AddPageUser.
-					if (chart.ChartOptions.Layout == PageLayoutOption.NONE)
+					if (chart.ChartOptions.Layout == ChartLayoutTypes.NONE)
 					{
 						ConstrainPosition(constrainedArea);
 					}
@@ -779,7 +779,7 @@ namespace VELBELIO.Charting.Shared.Gadgets
 		public override void AddPageUser(Page page)
 		{
 			base.AddPageUser(page);
-			if (page.ChartOptions.Layout == PageLayoutOption.NONE)
+			if (page.ChartOptions.Layout == ChartLayoutTypes.NONE)
 			{
 				// An empty rectangle at the origin would drag the union out to (0,0), so the first
 				// page's area is taken as is.

@@ -1,14 +1,14 @@
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using VELBELIO.Charting.Shared.Containers;
-using VELBELIO.Charting.Shared.Containers.EventArgs;
-using VELBELIO.Charting.Shared.Drawing;
-using VELBELIO.Charting.Shared.Models;
-using VELBELIO.Shared;
-using VELBELIO.Shared.Fonts;
+using FTM.Charting.Shared.Containers;
+using FTM.Charting.Shared.Containers.EventArgs;
+using FTM.Charting.Shared.Drawing;
+using FTM.Charting.Shared.Models;
+using FTM.Shared;
+using FTM.Shared.Fonts;
 
-namespace VELBELIO.Charting.Shared.Gadgets
+namespace FTM.Charting.Shared.Gadgets
 {
 	/// <summary>
 	/// Arrow marker that, when clicked, reports where its paired gadget sits so the view can jump
@@ -128,11 +128,11 @@ namespace VELBELIO.Charting.Shared.Gadgets
 			Bitmap bitmap = null;
 			if (direction == DirectionEnum.Left)
 			{
-				bitmap = VELBELIO.Shared.GlobalResources.chart_navigate_go_back;
+				bitmap = FTM.Shared.GlobalResources.chart_navigate_go_back;
 			}
 			else
 			{
-				bitmap = VELBELIO.Shared.GlobalResources.chart_navigate_go_forward;
+				bitmap = FTM.Shared.GlobalResources.chart_navigate_go_forward;
 			}
 			bitmap.MakeTransparent(Color.White);
 
@@ -251,14 +251,14 @@ namespace VELBELIO.Charting.Shared.Gadgets
 			return retValue;
 		}
 
-		protected event VELBELIO.Charting.Shared.Drawing.ActionListener actionListnerEvent;
+		protected event FTM.Charting.Shared.Drawing.ActionListener actionListnerEvent;
 
-		public override void AddActionListener(VELBELIO.Charting.Shared.Drawing.ActionListener actionListener)
+		public override void AddActionListener(FTM.Charting.Shared.Drawing.ActionListener actionListener)
 		{
 			actionListnerEvent += actionListener;
 		}
 
-		public override void RemoveActionListner(VELBELIO.Charting.Shared.Drawing.ActionListener actionListener)
+		public override void RemoveActionListner(FTM.Charting.Shared.Drawing.ActionListener actionListener)
 		{
 			actionListnerEvent -= actionListener;
 		}
