@@ -19,33 +19,9 @@ namespace FTM.Tests
     /// <summary>
     /// DataManager over a tree file made in the test, through the provider factory as the program opens one.
     /// </summary>
-    public class DataManagerTreeTests : IDisposable
+    public class DataManagerTreeTests : TreeFileTestBase
     {
-        private readonly string _dir = Path.Combine(Path.GetTempPath(), "DataManagerTree_" + Guid.NewGuid().ToString("N"));
-        private readonly string _file;
-        private IFtmDatabaseNext _db;
-
-        public DataManagerTreeTests()
-        {
-            Directory.CreateDirectory(_dir);
-            _file = Path.Combine(_dir, "tree.ftm");
-        }
-
-        public void Dispose()
-        {
-            _db?.Close();
-            try { Directory.Delete(_dir, true); } catch (IOException) { }
-        }
-
-        private DataManager Open(bool create)
-        {
-            _db?.Close();
-            var factory = new SQLiteProviderFactory();
-            var storage = factory.CreateStorageProvider(_file);
-            Assert.True(create ? storage.Create() : storage.Open());
-            _db = factory.CreateDataProvider(storage, true);
-            return new DataManager(_db);
-        }
+        public DataManagerTreeTests() : base("DataManagerTree") { }
 
         private static Date On(int year, int? month = null, int? day = null)
         {

@@ -18,10 +18,9 @@ namespace FTM.Tests
     /// The find-person dialog's search over a tree file: the people sorted by name as the dialog
     /// lists them, less the people the controller excludes, searched as the find box does.
     /// </summary>
-    public class FindPersonTests : IDisposable
+    public class FindPersonTests : TreeFileTestBase
     {
-        private readonly string _dir = Path.Combine(Path.GetTempPath(), "FindPerson_" + Guid.NewGuid().ToString("N"));
-        private IFtmDatabaseNext _db;
+        public FindPersonTests() : base("FindPerson") { }
 
         private class SearchUI : ISearchUIInterface
         {
@@ -31,20 +30,9 @@ namespace FTM.Tests
             public void EndSearch() { }
         }
 
-        public void Dispose()
-        {
-            _db?.Close();
-            try { Directory.Delete(_dir, true); } catch (IOException) { }
-        }
-
         private DataManager NewTree(params string[] names)
         {
-            Directory.CreateDirectory(_dir);
-            var factory = new SQLiteProviderFactory();
-            var storage = factory.CreateStorageProvider(Path.Combine(_dir, "tree.ftm"));
-            Assert.True(storage.Create());
-            _db = factory.CreateDataProvider(storage, true);
-            var dm = new DataManager(_db);
+            var dm = Open(true);
             foreach (string name in names)
                 dm.People.Create(new PersonData { Name = new PersonName(name), Sex = Sex.Unknown });
             return dm;

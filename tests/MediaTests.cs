@@ -19,35 +19,17 @@ namespace FTM.Tests
     /// <summary>
     /// The media module's controllers (003) over a tree file made in the test.
     /// </summary>
-    public class MediaTests : IDisposable
+    public class MediaTests : TreeFileTestBase
     {
-        private readonly string _dir = Path.Combine(Path.GetTempPath(), "MediaTests_" + Guid.NewGuid().ToString("N"));
-        private readonly string _file;
-        private IFtmDatabaseNext _db;
+        public MediaTests() : base("MediaTests") { }
 
-        public MediaTests()
+        protected override DataManager Open(bool create)
         {
-            Directory.CreateDirectory(_dir);
-            _file = Path.Combine(_dir, "tree.ftm");
-        }
-
-        public void Dispose()
-        {
-            _db?.Close();
-            try { Directory.Delete(_dir, true); } catch (IOException) { }
-        }
-
-        private DataManager Open(bool create)
-        {
-            _db?.Close();
-            var factory = new SQLiteProviderFactory();
-            var storage = factory.CreateStorageProvider(_file);
-            Assert.True(create ? storage.Create() : storage.Open());
-            _db = factory.CreateDataProvider(storage, true);
+            var dm = base.Open(create);
             CommandManager.Current = new CommandManager();
             // Changes run in a transaction of the open file, as the program sets up.
             FtmTransactionScope.SetTransactionInitiationAction((boundary, checkKeys, table) => _db.BeginTransaction(boundary, checkKeys, table));
-            return new DataManager(_db);
+            return dm;
         }
 
         private string MediaFile(string name)

@@ -19,33 +19,9 @@ namespace FTM.Tests
     /// <summary>
     /// The Plan workspace (037) through its own presenters and controllers, over tree files made in the test.
     /// </summary>
-    public class PlanWorkspaceTests : IDisposable
+    public class PlanWorkspaceTests : TreeFileTestBase
     {
-        private readonly string _dir = Path.Combine(Path.GetTempPath(), "PlanWorkspace_" + Guid.NewGuid().ToString("N"));
-        private readonly string _file;
-        private IFtmDatabaseNext _db;
-
-        public PlanWorkspaceTests()
-        {
-            Directory.CreateDirectory(_dir);
-            _file = Path.Combine(_dir, "tree.ftm");
-        }
-
-        public void Dispose()
-        {
-            _db?.Close();
-            try { Directory.Delete(_dir, true); } catch (IOException) { }
-        }
-
-        private DataManager Open(bool create)
-        {
-            _db?.Close();
-            var factory = new SQLiteProviderFactory();
-            var storage = factory.CreateStorageProvider(_file);
-            Assert.True(create ? storage.Create() : storage.Open());
-            _db = factory.CreateDataProvider(storage, true);
-            return new DataManager(_db);
-        }
+        public PlanWorkspaceTests() : base("PlanWorkspace") { }
 
         private class TasksPanel : IPlanProjectTasksPanel
         {

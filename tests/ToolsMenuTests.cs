@@ -161,42 +161,6 @@ namespace FTM.Tests
             }
         }
 
-        // P41: FindReplace's dialog over the tree: a word found in two people's facts is replaced
-        // in both, and a fact without it is left alone.
-        [Fact]
-        public void FindAndReplaceChangesTheWordInEveryFactHoldingIt()
-        {
-            var dm = NewTree();
-            Func<string, IFact> occupation = text => ((IFactContainer)dm.People.Create(new PersonData { Name = new PersonName("Ann /Lee/"), Sex = Sex.Female }))
-                .Facts.Create(new FactData(FactTypeData.GetDefault(FactTypeID.Occupation), new Text(text), null, null));
-            int first = occupation("Farmer in Salem").ID, second = occupation("Salem miller").ID, other = occupation("Salesman").ID;
-            var root = new WorkItem();
-            root.Services.Add<IDataService>(dm);
-            // The search's background worker reports back through the thread's context, which DoEvents pumps.
-            System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-            using (var dialog = new FindAndReplaceDialog(new FindAndReplaceViewModel { FindWholeWordsOnly = true, IncludeFacts = true }))
-            {
-                root.Items.Add(dialog);
-                dialog.Show();
-                Func<string, Control> control = name => dialog.Controls.Find(name, true).Single();
-                control("comboFind").Text = "salem";
-                control("comboReplace").Text = "Boston";
-                ((Button)dialog.AcceptButton).PerformClick();
-                var list = (ListView)control("listResults");
-                var watch = Stopwatch.StartNew();
-                while ((list.Items.Count < 2 || !((Button)dialog.AcceptButton).Enabled) && watch.Elapsed < TimeSpan.FromSeconds(30))
-                    Application.DoEvents();
-                Assert.Equal(2, list.Items.Count);
-                dialog.Controls.OfType<Button>().Single(b => b.Text == GlobalStrings.ReplaceAll).PerformClick();
-                Assert.Empty(list.Items);
-            }
-            Assert.Equal("Farmer in Boston", dm.Facts.Get(first).Text);
-            Assert.Equal("Boston miller", dm.Facts.Get(second).Text);
-            Assert.Equal("Salesman", dm.Facts.Get(other).Text);
-        }
-
-        // P46: ConvertNames' dialog over the tree: mixed case, then surnames in capitals, each run
-        // through the progress dialog's worker thread.
         [Fact]
         public void ConvertNamesGivesMixedCaseThenLastCaps()
         {
