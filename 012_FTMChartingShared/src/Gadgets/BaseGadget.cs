@@ -665,16 +665,6 @@ namespace FTM.Charting.Shared.Gadgets
 			this.drawer = drawer;
 		}
 
-		public void SetBackgroundDrawer( Drawer drawer )
-		{
-			backgroundDrawer = drawer;
-		}
-
-		public void SetForegroundDrawer( Drawer drawer )
-		{
-			foregroundDrawer = drawer;
-		}
-
 		public void SetDrawingSetup( DrawingSetup setup )
 		{
 			drawingSetup = setup;

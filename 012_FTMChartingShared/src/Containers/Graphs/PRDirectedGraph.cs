@@ -108,17 +108,6 @@ namespace FTM.Charting.Shared.Containers.Graphs
         }
 
         /// <summary>
-        /// Adds a parent of childNode one generation further from the root.
-        /// </summary>
-        public GraphNode AddParent(GraphNode childNode, T parent)
-        {
-            GraphNode parentNode = NewNode(parent, childNode.Generation + 1);
-            childNode.Parents.Add(parentNode);
-            parentNode.GetChildren().Add(childNode);
-            return parentNode;
-        }
-
-        /// <summary>
         /// Adds a child of parent1 and parent2 (the same node, or null, for a single parent) one
         /// generation further from the root than parent1.
         /// </summary>

@@ -86,11 +86,6 @@ namespace FTM.Shared.Controls.ImageProcessing
             }
         }
 
-        public BitmapEncoderLite CreateNewEncoder()
-        {
-            return DoCreateNewEncoder();
-        }
-
         /// <summary>
         /// True when what was read is a JPEG, whose encoder is the JPEG one.
         /// </summary>
