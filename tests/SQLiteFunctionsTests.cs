@@ -36,6 +36,11 @@ namespace FTM.Tests
                 typeof(PlaceNameFormattingSimpleFunction), typeof(IsByteSequenceValidForUTF8Decoding), typeof(PredicateIntFunction),
                 typeof(RegexpFunction).Assembly.GetType("FTM.SQLiteCustomFunctions.FactFormat.FactDateFormatFunction"),
                 typeof(Modifier1FromDateConverter), typeof(Sort1FromDateConverter), typeof(YearFromDate), typeof(PlaceNameMaker),
+                typeof(FTM.SQLiteCustomFunctions.FactFormat.FactNameFormatFunction), typeof(FTM.SQLiteCustomFunctions.FactFormat.FactPlaceFormatFunction),
+                typeof(FTM.SQLiteCustomFunctions.FactFormat.FactPlaceShortFormatFunction), typeof(FTM.SQLiteCustomFunctions.FactFormat.FactTextFormatFunction),
+                typeof(FTM.SQLiteCustomFunctions.FactFormat.FactDateFormatSimpleFunction), typeof(PersonNameFormattingFunction),
+                typeof(PlaceNameFormattingFunction), typeof(RelationshipFormattingFunction), typeof(SourceFormattingFunction),
+                typeof(SourceTitleFormattingFunction), typeof(GetTextFromRtfFunction),
             })
             {
                 SQLiteFunction.RegisterFunction(type);
@@ -304,6 +309,80 @@ namespace FTM.Tests
                 Assert.Equal((long)DateModifier.SpaceNone, Scalar(conn, "SELECT MODIFIER1_FROM_DATE(NULL)"));
                 Assert.Equal(Scalar(conn, "SELECT FTM_PLACENAMEKEY('/Paris|7//')"), Scalar(conn, "SELECT FTM_PLACENAMEKEY('/Paris|5/1.5/2')"));
                 Assert.NotEqual(Scalar(conn, "SELECT FTM_PLACENAMEKEY('/Paris|5//')"), Scalar(conn, "SELECT FTM_PLACENAMEKEY('/Lyon|5//')"));
+            }
+        }
+
+        // The formatting functions FTMApplication.RegisterCustomSQLiteFunctions names, called from SQL over a tree file
+        // made by the provider factory, each with its formatting parameter registered under the GUID it is given.
+        [Fact]
+        public void FormatFunctionsFormatTheRowsOfATreeFile()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "FormatFunctions_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string file = Path.Combine(dir, "tree.ftm");
+            var added = new List<Guid>();
+            Func<FormattingFunctionParameterBase, string> add = p => { var g = Guid.NewGuid(); CustomFunctionParameterProvider.Instance.AddParameter(g, p); added.Add(g); return g.ToString(); };
+            Func<object, FormattingFunctionParameterBase> plain = p => new FormattingFunctionParameterBase(p);
+            Func<object, string[], FormattingFunctionParameterBase> listed = (p, cols) => new FormattingFunctionParameter(new List<string>(cols), p);
+            try
+            {
+                var factory = new SQLiteProviderFactory();
+                var storage = factory.CreateStorageProvider(file);
+                Assert.True(storage.Create());
+                factory.CreateDataProvider(storage, true).Close();
+                using (var conn = new SQLiteConnection("Data Source=" + file + ";Pooling=False"))
+                {
+                    conn.Open();
+                    using (var cmd = new SQLiteCommand("INSERT INTO Place (ID, Name, DisplayName) VALUES (1, @place, 'Paris');" +
+                        "INSERT INTO Person (ID, GivenName, FamilyName, NameSuffix, FullName, FullNameReversed) VALUES (1, 'Ann Mary', 'Lee', 'Jr', 'Ann Mary Lee Jr', 'Lee, Ann Mary Jr');" +
+                        "INSERT INTO Fact (ID, LinkID, LinkTableID, FactTypeID, Text) VALUES (1, 1, 5, 1, 'Ann Mary /Lee/ Jr');" +
+                        "INSERT INTO Fact (ID, LinkID, LinkTableID, FactTypeID, Date, PlaceID, Text) VALUES (2, 1, 5, 2, @date, 1, 'at home');" +
+                        "INSERT INTO Note (ID, NoteText) VALUES (1, @rtf);" +
+                        "INSERT INTO Repository (ID, Name, Address) VALUES (1, 'City Archive', 'Main St');" +
+                        "INSERT INTO MasterSource (ID, Title, Author, RepositoryID, CallNumber, SourceType) VALUES (1, 'Parish Register', 'St Paul', 1, 'PR-7', 0);" +
+                        "INSERT INTO Source (ID, MasterSourceID, PageNumber, Comment, IncludeComment, Footnote) VALUES (1, 1, 'p. 12', 'entry 4', 1, 'Register, p. 12.')", conn))
+                    {
+                        cmd.Parameters.AddWithValue("@place", "/Paris|5/Ile-de-France|3/France|1//");
+                        cmd.Parameters.AddWithValue("@date", SDNDate.Encode(1901, 5, 12).ToString());
+                        cmd.Parameters.AddWithValue("@rtf", @"{\rtf1\ansi Born {\b here}.\par}");
+                        cmd.ExecuteNonQuery();
+                    }
+
+                    string factArgs = "ID, FactTypeID, Text, PlaceID, Date";
+                    Func<string, object> row = sql => Scalar(conn, sql);
+                    Assert.Equal("Ann Mary Lee Jr", row("SELECT FORMAT_FACT_NAME('" + add(plain(null)) + "', " + factArgs + ") FROM Fact WHERE ID = 1"));
+                    Assert.Null(row("SELECT FORMAT_FACT_NAME('" + add(plain(null)) + "', " + factArgs + ") FROM Fact WHERE ID = 2"));
+                    string place = (string)row("SELECT FORMAT_FACT_PLACE('" + add(plain(null)) + "', " + factArgs + ", (SELECT Name FROM Place WHERE Place.ID = Fact.PlaceID)) FROM Fact WHERE ID = 2");
+                    Assert.StartsWith("Paris", place);
+                    Assert.Contains("France", place);
+                    Assert.Equal("Paris", row("SELECT FORMAT_FACT_PLACESHORT('" + add(plain(null)) + "', " + factArgs + ", (SELECT DisplayName FROM Place WHERE Place.ID = Fact.PlaceID)) FROM Fact WHERE ID = 2"));
+                    Assert.Equal("at home", row("SELECT FORMAT_FACT_TEXT('" + add(plain(null)) + "', " + factArgs + ") FROM Fact WHERE ID = 2"));
+                    Assert.Contains("1901", (string)row("SELECT FORMAT_FACT_DATE_SIMPLE(Date) FROM Fact WHERE ID = 2"));
+                    Assert.Equal("", row("SELECT FORMAT_FACT_DATE_SIMPLE(NULL)"));
+
+                    var person = add(listed(Tuple.Create(PersonFormatInfo.Default, "G"), new[] { "ID", "FullName", "GivenName", "FamilyName", "NameSuffix" }));
+                    Assert.Equal("Ann Mary Lee Jr", row("SELECT FORMAT_PERSON_NAME('" + person + "', ID, FullName, GivenName, FamilyName, NameSuffix, NULL, NULL, NULL) FROM Person"));
+                    var placeName = add(listed(null, new[] { "ID", "Name" }));
+                    Assert.StartsWith("Paris", (string)row("SELECT FORMAT_PLACE_NAME('" + placeName + "', ID, Name) FROM Place"));
+                    Assert.Equal("Born here.", ((string)row("SELECT GetTextFromRtf(NoteText) FROM Note")).Trim());
+
+                    var couple = add(listed(RelationshipFormatInfo.Default, new[] { "ID", "Person1FormattedString", "Person2FormattedString" }));
+                    Assert.Equal(string.Format(TaldaTor.Shared.Properties.Resources.RelationshipPersonFormat, "Ann Lee", "John Smith"),
+                        row("SELECT FORMAT_RELATIONSHIP('" + couple + "', 1, 'Ann Lee', 'John Smith')"));
+
+                    var title = add(listed(TaldaTor.Shared.Data.TemplatizedSourceFormatInfo.Default, new[] { "ID", "Title", "SourceType", "TemplateData", "Author", "PublisherLocation", "PublisherName", "PublishDate", "RepositoryID" }));
+                    string sourceTitle = (string)row("SELECT FORMAT_SOURCE_TITLE('" + title + "', m.ID, m.Title, m.SourceType, m.TemplateData, m.Author, m.PublisherLocation, m.PublisherName, m.PublishDate, m.RepositoryID, r.Name, r.Address) FROM MasterSource m JOIN Repository r ON r.ID = m.RepositoryID");
+                    // Source type 0 (a legacy source) is laid out by its title template.
+                    Assert.Equal(TaldaTor.Shared.Data.Properties.Resources.ResourceManager.GetString("LegacySource_SourceTitle"), sourceTitle);
+                    var citation = add(listed(TaldaTor.Shared.Data.CitationFormatInfo.Default, new[] { "ID", "Footnote", "IncludeComment", "Abbreviated", "Comment", "PageNumber", "Title" }));
+                    string note = (string)row("SELECT FORMAT_SOURCE('" + citation + "', s.ID, s.Footnote, s.IncludeComment, s.Abbreviated, s.Comment, s.PageNumber, m.Title, m.SourceType, m.TemplateData, m.CallNumber) FROM Source s JOIN MasterSource m ON m.ID = s.MasterSourceID");
+                    Assert.Contains("Register, p. 12.", note);
+                }
+            }
+            finally
+            {
+                added.ForEach(CustomFunctionParameterProvider.Instance.RemoveParameter);
+                try { Directory.Delete(dir, true); } catch (IOException) { }
             }
         }
     }

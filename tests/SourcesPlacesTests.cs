@@ -1,8 +1,6 @@
 using System;
-using System.IO;
 using System.Linq;
 using FTM.Data;
-using FTM.Data.DB.SQLite;
 using FTM.Data.NextDB;
 using FTM.Sources.Views;
 using FTM.UI.PlaceModule;
@@ -18,30 +16,11 @@ namespace FTM.Tests
     /// The sources views (042) and the places workspace (018) through their own presenters, over a
     /// tree file made in the test.
     /// </summary>
-    public class SourcesPlacesTests : IDisposable
+    public class SourcesPlacesTests : TreeFileTestBase
     {
-        private readonly string _dir = Path.Combine(Path.GetTempPath(), "SourcesPlaces_" + Guid.NewGuid().ToString("N"));
-        private IFtmDatabaseNext _db;
+        public SourcesPlacesTests() : base("SourcesPlaces") { }
 
-        public SourcesPlacesTests()
-        {
-            Directory.CreateDirectory(_dir);
-        }
-
-        public void Dispose()
-        {
-            _db?.Close();
-            try { Directory.Delete(_dir, true); } catch (IOException) { }
-        }
-
-        private DataManager NewTree()
-        {
-            var factory = new SQLiteProviderFactory();
-            var storage = factory.CreateStorageProvider(Path.Combine(_dir, "tree.ftm"));
-            Assert.True(storage.Create());
-            _db = factory.CreateDataProvider(storage, true);
-            return new DataManager(_db);
-        }
+        private DataManager NewTree() => Open(true);
 
         private class RepositoryList : IMasterRepositoryView
         {

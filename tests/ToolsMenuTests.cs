@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using FTM.Data;
-using FTM.Data.DB.SQLite;
 using FTM.Data.NextDB;
 using FTM.Shared;
 using FTM.UI.Common;
@@ -19,30 +18,11 @@ namespace FTM.Tests
     /// <summary>
     /// Tools menu jobs through FTM.UI.Common's dialogs, over a tree file made in the test.
     /// </summary>
-    public class ToolsMenuTests : IDisposable
+    public class ToolsMenuTests : TreeFileTestBase
     {
-        private readonly string _dir = Path.Combine(Path.GetTempPath(), "ToolsMenu_" + Guid.NewGuid().ToString("N"));
-        private IFtmDatabaseNext _db;
+        public ToolsMenuTests() : base("ToolsMenu") { }
 
-        public ToolsMenuTests()
-        {
-            Directory.CreateDirectory(_dir);
-        }
-
-        public void Dispose()
-        {
-            _db?.Close();
-            try { Directory.Delete(_dir, true); } catch (IOException) { }
-        }
-
-        private DataManager NewTree()
-        {
-            var factory = new SQLiteProviderFactory();
-            var storage = factory.CreateStorageProvider(Path.Combine(_dir, Guid.NewGuid().ToString("N") + ".ftm"));
-            Assert.True(storage.Create());
-            _db = factory.CreateDataProvider(storage, true);
-            return new DataManager(_db);
-        }
+        private DataManager NewTree() => Open(true);
 
         // P45: LaunchPlaceAuthority's dialog over the tree's unrecognised places: one the authority
         // knows is offered with the authority's name and code, one it doesn't know with none.
@@ -161,6 +141,60 @@ namespace FTM.Tests
             }
         }
 
+        // P41: FindReplace's dialog over the tree: a word found in two people's facts is replaced
+        // in both, and a fact without it is left alone.
+        [Fact]
+        public void FindAndReplaceChangesTheWordInEveryFactHoldingIt()
+        {
+            var dm = NewTree();
+            Func<string, IFact> occupation = text => ((IFactContainer)dm.People.Create(new PersonData { Name = new PersonName("Ann /Lee/"), Sex = Sex.Female }))
+                .Facts.Create(new FactData(FactTypeData.GetDefault(FactTypeID.Occupation), new Text(text), null, null));
+            int first = occupation("Farmer in Salem").ID, second = occupation("Salem miller").ID, other = occupation("Salesman").ID;
+            var root = new WorkItem();
+            root.Services.Add<IDataService>(dm);
+            var previous = System.Threading.SynchronizationContext.Current;
+            var context = new QueueContext();
+            using (var dialog = new FindAndReplaceDialog(new FindAndReplaceViewModel { FindWholeWordsOnly = true, IncludeFacts = true }))
+            {
+                root.Items.Add(dialog);
+                dialog.Show();
+                // The search's worker reports its completion through the context it starts under.
+                System.Threading.SynchronizationContext.SetSynchronizationContext(context);
+                Func<string, Control> control = name => dialog.Controls.Find(name, true).Single();
+                control("comboFind").Text = "salem";
+                control("comboReplace").Text = "Boston";
+                ((Button)dialog.AcceptButton).PerformClick();
+                var list = (ListView)control("listResults");
+                var watch = Stopwatch.StartNew();
+                while ((list.Items.Count < 2 || !((Button)dialog.AcceptButton).Enabled) && watch.Elapsed < TimeSpan.FromSeconds(30))
+                    context.Run();
+                System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
+                Assert.Equal(2, list.Items.Count);
+                dialog.Controls.OfType<Button>().Single(b => b.Text == GlobalStrings.ReplaceAll).PerformClick();
+                Assert.Empty(list.Items);
+            }
+            Assert.Equal("Farmer in Boston", dm.Facts.Get(first).Text);
+            Assert.Equal("Boston miller", dm.Facts.Get(second).Text);
+            Assert.Equal("Salesman", dm.Facts.Get(other).Text);
+        }
+
+        // Runs what a worker posts back on the test's own thread, beside the window messages.
+        private sealed class QueueContext : System.Threading.SynchronizationContext
+        {
+            private readonly System.Collections.Concurrent.ConcurrentQueue<Action> _posted = new System.Collections.Concurrent.ConcurrentQueue<Action>();
+
+            public override void Post(System.Threading.SendOrPostCallback d, object state) => _posted.Enqueue(() => d(state));
+
+            public void Run()
+            {
+                Application.DoEvents();
+                while (_posted.TryDequeue(out Action action))
+                    action();
+            }
+        }
+
+        // P46: ConvertNames' dialog over the tree: mixed case, then surnames in capitals, each run
+        // through the progress dialog's worker thread.
         [Fact]
         public void ConvertNamesGivesMixedCaseThenLastCaps()
         {
@@ -234,7 +268,7 @@ namespace FTM.Tests
         private void RunModal<T>(Action<T> init, Action<Form> atShow, DataManager tree = null) where T : WorkItemController
         {
             var root = new WorkItem();
-            root.Services.Add<IDataService>(tree ?? NewTree());
+            root.Services.Add<IDataService>(tree ?? Open(!File.Exists(_file)));
             root.Workspaces.Add(new Microsoft.Practices.SmartClient.Library.Workspaces.WindowWorkspace(), "ModalWindows");
             bool shown = false;
             var thread = new System.Threading.Thread(() =>

@@ -21,6 +21,7 @@ using FTM.Data.DB.SQLite;
 using FTM.Data.NextDB;
 using FTM.Data.NextDB.Migration;
 using FTM.Import;
+using PlaceID = TaldaTor.Shared.Interfaces.PlaceID;
 using FTM.Shared;
 using Settings = FTM.Shared.Settings;
 using FTM.Shared.Commands;
@@ -55,7 +56,7 @@ public partial class FTMController : WorkItemController, IMsgLoopProcessor
 	public void CommandMergePlaces(object sender, EventArgs e)
 	{
 		IDataService serviceManager = base.WorkItem.Services.Get<IDataService>();
-		ControlledWorkItem<FindPlaceDialogController> controlledWorkItem = ((WorkItemActivationService)base.WorkItem.Services.Get<IWorkItemActivationService>(throwIfNotFound: true)).ActiveWorkItem.WorkItems.AddNew<ControlledWorkItem<FindPlaceDialogController>>();
+		ControlledWorkItem<FindPlaceDialogController> controlledWorkItem = ((WorkItemActivationService)base.WorkItem.Services.Get<IWorkItemActivationService>(true)).ActiveWorkItem.WorkItems.AddNew<ControlledWorkItem<FindPlaceDialogController>>();
 		IPlace iPlace = (IPlace)base.WorkItem.RootWorkItem.State["SelectedPlace"];
 		if (iPlace != null)
 		{
@@ -106,10 +107,10 @@ public partial class FTMController : WorkItemController, IMsgLoopProcessor
 		{
 			return;
 		}
-		ISyncService syncService = base.WorkItem.Services.Get<ISyncService>(throwIfNotFound: true);
+		ISyncService syncService = base.WorkItem.Services.Get<ISyncService>(true);
 		if (syncService != null)
 		{
-			SyncState currentState = syncService.GetCurrentState();
+			FtmSyncState currentState = syncService.GetCurrentState();
 			// A restore is refused while a sync is in progress.
 			if (currentState != null && currentState.IsSyncing)
 			{
@@ -124,7 +125,7 @@ public partial class FTMController : WorkItemController, IMsgLoopProcessor
 			base.WorkItem.RootWorkItem.Commands["Plan_View"].Execute();
 		}
 		// The restore work item is created under the currently active work item.
-		ControlledWorkItem<RestoreFtmDatabaseController> controlledWorkItem = ((WorkItemActivationService)base.WorkItem.Services.Get<IWorkItemActivationService>(throwIfNotFound: true)).ActiveWorkItem.WorkItems.AddNew<ControlledWorkItem<RestoreFtmDatabaseController>>();
+		ControlledWorkItem<RestoreFtmDatabaseController> controlledWorkItem = ((WorkItemActivationService)base.WorkItem.Services.Get<IWorkItemActivationService>(true)).ActiveWorkItem.WorkItems.AddNew<ControlledWorkItem<RestoreFtmDatabaseController>>();
 		controlledWorkItem.Run();
 	}
 
@@ -246,11 +247,11 @@ public partial class FTMController : WorkItemController, IMsgLoopProcessor
 			{
 				// Aborting postpones the next check according to the delay the user picked in the
 				// dialog.
-				if (updateAvailableDialog.UpdateDelayTimeValue == UpdateAvailableDialog.UpdateDelayTime.Day)
+				if (updateAvailableDialog.UpdateDelayTimeValue == UpdateAvailableDialog.UpdateDelayTime.Tomorrow)
 				{
 					Settings.Default.UpdateNextDateCheck = DateTime.Now.AddDays(1.0);
 				}
-				else if (updateAvailableDialog.UpdateDelayTimeValue == UpdateAvailableDialog.UpdateDelayTime.Week)
+				else if (updateAvailableDialog.UpdateDelayTimeValue == UpdateAvailableDialog.UpdateDelayTime.TwoWeeks)
 				{
 					Settings.Default.UpdateNextDateCheck = DateTime.Now.AddDays(14.0);
 				}
@@ -410,7 +411,7 @@ public partial class FTMController : WorkItemController, IMsgLoopProcessor
 			IDataService dataService = base.WorkItem.Services.Get<IDataService>();
 			if (dataService != null)
 			{
-				OnPersonSelected(dataService.CurrentPerson, forceSelection: true);
+				OnPersonSelected(dataService.CurrentPerson, force: true);
 			}
 			OnGlobalRefresh(this, EventArgs.Empty);
 		}
@@ -445,7 +446,7 @@ public partial class FTMController : WorkItemController, IMsgLoopProcessor
 			IDataService dataService = base.WorkItem.Services.Get<IDataService>();
 			if (dataService != null)
 			{
-				OnPersonSelected(dataService.CurrentPerson, forceSelection: true);
+				OnPersonSelected(dataService.CurrentPerson, force: true);
 			}
 			OnGlobalRefresh(this, EventArgs.Empty);
 		}
@@ -472,7 +473,7 @@ public partial class FTMController : WorkItemController, IMsgLoopProcessor
 				FTMForm.Instance.Text = string.Format(FTMForm.Instance.TitleBarText, Utils.FileNameWithoutExtension(_dbStorage.FileName));
 				_dbManager.Settings.FilePrivitized = false;
 			}
-			SetCommandState(refreshUI: true, _dbManager.IsReadOnly);
+			SetCommandState(fileOpen: true, _dbManager.IsReadOnly);
 			ProgramSettingsInfoChanged.SettingsChanged settingsChanged = (ProgramSettingsInfoChanged.SettingsChanged)0;
 			settingsChanged |= ProgramSettingsInfoChanged.SettingsChanged.Privatized;
 			// The cache is flushed before privatization is re-initialized, and listeners are
@@ -509,7 +510,7 @@ public partial class FTMController : WorkItemController, IMsgLoopProcessor
 			// reverse order in the finally block.
 			syncService?.SuspendSync();
 			_dbInterface.SuspendUpdateOperations();
-			ControlledWorkItem<ConvertNameCaseDialogController> controlledWorkItem = ((WorkItemActivationService)base.WorkItem.Services.Get<IWorkItemActivationService>(throwIfNotFound: true)).ActiveWorkItem.WorkItems.AddNew<ControlledWorkItem<ConvertNameCaseDialogController>>();
+			ControlledWorkItem<ConvertNameCaseDialogController> controlledWorkItem = ((WorkItemActivationService)base.WorkItem.Services.Get<IWorkItemActivationService>(true)).ActiveWorkItem.WorkItems.AddNew<ControlledWorkItem<ConvertNameCaseDialogController>>();
 			controlledWorkItem.Run();
 		}
 		finally
@@ -547,7 +548,7 @@ public partial class FTMController : WorkItemController, IMsgLoopProcessor
 	{
 		try
 		{
-			WorkItemActivationService workItemActivationService = (WorkItemActivationService)base.WorkItem.Services.Get<IWorkItemActivationService>(throwIfNotFound: true);
+			WorkItemActivationService workItemActivationService = (WorkItemActivationService)base.WorkItem.Services.Get<IWorkItemActivationService>(true);
 			// An open preferences work item among the active work item's siblings is reactivated
 			// instead of opening a second one.
 			ControlledWorkItem<ProgramSettingsController> controlledWorkItem = workItemActivationService.ActiveWorkItem.Parent.WorkItems.OfType<KeyValuePair<string, WorkItem>>().Select((KeyValuePair<string, WorkItem> kvp) => kvp.Value)
@@ -574,7 +575,7 @@ public partial class FTMController : WorkItemController, IMsgLoopProcessor
 		}
 		catch (Exception ex)
 		{
-			int num = ErrorCodes.MaskErrorCode(ex.HResult);
+			int num = FileUtils.ErrorCodes.MaskErrorCode(ex.HResult);
 			// These two masked codes show the disk-space message. Any other exception is ignored.
 			if (num == 112 || num == 39)
 			{

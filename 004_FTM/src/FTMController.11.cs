@@ -1,6 +1,7 @@
 namespace FTM
 {
 	using FTM.Shared;
+	using ApplicationState = FTM.Shared.Constants.StateMemberNames;
 	using Settings = FTM.Shared.Settings;
 using static FTM.Shared.Utils;
 	using NavigationCommands = FTM.UI.Common.Constants.CommandNames;

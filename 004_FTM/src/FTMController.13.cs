@@ -170,7 +170,7 @@ namespace FTM
 						}
 
 					}
-					catch (DataObjectProvider.DataIsNotAvailableException exception)
+					catch (Data.DF.DataObjectProvider.DataIsNotAvailableException exception)
 					{
 						_dbManager?.NextDB.GetExceptionNotifyee()?.HandleException(exception);
 						if (_workingSyncService != null)

@@ -23,6 +23,7 @@ using FTM.Data;
 using FTM.Data.Commands;
 using FTM.Data.DB;
 using FTM.Data.NextDB;
+using FTM.Data.NextDB.Converters;
 using FTM.Research;
 using FTM.Sources;
 using FTM.TreeVault;
@@ -767,7 +768,7 @@ namespace FTM
             if (!_opened)
             {
                 // File has not been opened. Thus fire a instrumentation event about it
-                var source = WorkItem.RootWorkItem.State["AppFileSourceFailedSource"] as AppFileSourceFailedSource? ?? AppFileSourceFailedSource.FILE_FENBERA;
+                var source = WorkItem.RootWorkItem.State["AppFileSourceFailedSource"] as AppFileSourceFailedSource? ?? AppFileSourceFailedSource.Fenbera;
                 InstrumentationTracer.TraceEvent(
                     TraceEventType.Error,
                     13,

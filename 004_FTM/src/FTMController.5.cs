@@ -14,6 +14,7 @@ using TaldaTor.Shared.Interfaces;
 using FTM.Connectivity;
 using FTM.Data;
 using FTM.Data.Commands.Media;
+using FTM.Data.Commands.CommandCreators;
 using FTM.Data.Commands.ColorCoding;
 using FTM.Data.Commands.Person;
 using FTM.Data.DB;
@@ -262,7 +263,7 @@ namespace FTM
                     {
                         // Login is tried here with error messages shown. This is the only place in
                         // this method that can prompt.
-                        FTMSecurity.Login(suppressErrorMessage: false);
+                        FTMSecurity.Login();
                     }
 
                     if (!FTMSecurity.IsLoggedIn)

@@ -269,7 +269,7 @@ namespace FTM
 				scope = behavior.Scope.Value;
 				sender = behavior.Sender;
 			}
-			IDataService dataService = base.WorkItem.Services.Get<IDataService>(required: true);
+			IDataService dataService = base.WorkItem.Services.Get<IDataService>(true);
 			if (args.Data is IDbFact)
 			{
 				IFact fact = dataService.Facts.Get((FactID)args.Data.ID);

@@ -15,6 +15,13 @@ using FTM.Shared;
 using FTM.Shared.Controls.ImageProcessing;
 using ImageUtils = FTM.Shared.Controls.ImageProcessing.ImageUtils;
 using FTM.Import;
+using Place = TaldaTor.Shared.Place;
+using PlaceID = TaldaTor.Shared.Interfaces.PlaceID;
+using NoteID = TaldaTor.Shared.Interfaces.NoteID;
+using SourceID = TaldaTor.Shared.Interfaces.SourceID;
+using RepositoryID = TaldaTor.Shared.Interfaces.RepositoryID;
+using FactID = TaldaTor.Shared.Interfaces.FactID;
+using RelationshipID = TaldaTor.Shared.Interfaces.RelationshipID;
 
 namespace FTM
 {
@@ -134,13 +141,13 @@ namespace FTM
 				// leaves args.OldValuesDictionary as it was.
 				Dictionary<string, object> oldValues = new Dictionary<string, object>(args.OldValuesDictionary);
 				DataObjectDictionarySerializer.UnpatchValues(NextDbUtil.GetTableName(5), oldValues);
-				// A null sex column falls back to the numeric string of Unassigned, which
+				// A null sex column falls back to the numeric string of Unknown, which
 				// Enum.Parse accepts.
 				PersonData data = new PersonData
 									  {
 										  ID = (PersonID) (int) old[0],
 										  PID = (PersonID) (Guid) oldValues["PersonGUID"],
-										  Sex = (Sex) Enum.Parse(typeof(Sex), ((string)old[4]) ?? ((int)Sex.Unassigned).ToString()),
+										  Sex = (Sex) Enum.Parse(typeof(Sex), ((string)old[4]) ?? ((int)Sex.Unknown).ToString()),
 										  Name = new PersonName(old[26]?.ToString(), old[27]?.ToString(), old[28]?.ToString())
 									  };
 				// The preview topic is fired first, with the same data, so listeners can react
@@ -283,7 +290,7 @@ namespace FTM
 			}
 			else if (args.Data is IDbMediaFile)
 			{
-				IMedia media = new Media(new MediaData
+				IMedia media = new TaldaTor.Shared.Data.Media(new MediaData
 											{
 												ID = (MediaID)(int)((object[])args.OldValues)[0],
 												Caption = ((string)((object[])args.OldValues)[2]) ?? string.Empty,

@@ -11,6 +11,8 @@ using FTM.Data.NextDB;
 using FTM.Data.NextDB.Objects;
 using FTM.Import;
 using FTM.Shared;
+using AppState = FTM.Shared.Constants.StateMemberNames;
+using Sync.SMK;
 using Settings = FTM.Shared.Settings;
 using FTM.Shared.Controls.ImageProcessing;
 using ImageUtils = FTM.Shared.Controls.ImageProcessing.ImageUtils;
@@ -38,6 +40,8 @@ using RelationshipID = TaldaTor.Shared.Interfaces.RelationshipID;
 using SourceID = TaldaTor.Shared.Interfaces.SourceID;
 using TaskID = TaldaTor.Shared.Interfaces.TaskID;
 using WebLinkID = TaldaTor.Shared.Interfaces.WebLinkID;
+using PlaceID = TaldaTor.Shared.Interfaces.PlaceID;
+using NoteID = TaldaTor.Shared.Interfaces.NoteID;
 using FTM.TreeVault;
 using CommandNames = FTM.UI.Common.Constants.CommandNames;
 
@@ -71,7 +75,7 @@ namespace FTM
             // returning null.
             IDataService dm = WorkItem.Services.Get<IDataService>(true);
 
-            IDbObject data = args.Data;
+            IDbDataObject data = args.Data;
 
             if (data is IDbFact)
             {
@@ -318,7 +322,7 @@ namespace FTM
                 {
 
                     INote edited = dm.Notes.Get((NoteID)data.ID);
-                    WorkItem.EventTopics[EventTopicNames.PersonNotesChanged].Fire(sender,
+                    WorkItem.EventTopics[EventTopicNames.PersonNoteChanged].Fire(sender,
                         new EventArgs<INote>(edited), item, PublicationScope.Global);
                 }
                 else if (data is IDbWebLink)

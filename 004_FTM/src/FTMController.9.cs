@@ -7,6 +7,7 @@ using FTM.Data.Commands.Places;
 using FTM.Data.DB;
 using FTM.Data.NextDB;
 using FTM.Data.NextDB.Managers;
+using static FTM.Data.BusinessRules;
 using FTM.Data;
 using FTM.Shared;
 using FTM.Shared.AlbumWalk;

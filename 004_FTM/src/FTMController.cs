@@ -27,6 +27,7 @@ namespace FTM
     using OutlookNewContacts;
     
     using global::Sync.JALTALOR;
+    using IJaltalorCloudTreeUploadService = global::Sync.SMK.ISmkCloudTreeUploadService;
     using System;
     using System.Collections.Generic;
     using System.Diagnostics;
@@ -39,7 +40,6 @@ namespace FTM
     using WebServiceProxies.FamilySearch;
     using FTM.Data;
     using FTM.Sync.Data;
-    using Connectivity = FTM.Connectivity;
     using Task = System.Threading.Tasks.Task;
     using SeMs = FTM.UI.Extra.SearchService;
     using PeMmrkChg = System.Tuple<TaldaTor.Shared.Interfaces.PersonID, string>;
@@ -352,6 +352,14 @@ namespace FTM
             SetCommandState("RegistrationWithFenbera", !FTMSecurity.IsLoggedIn);
         }
 
+        /// <summary>
+        /// Publishes UserLoggedIn with the sign-in state.
+        /// </summary>
+        private void OnUserLoggedIn(bool isLoggedIn)
+        {
+            EventExtensions.Raise(UserLoggedIn, this, new FTM.Shared.EventArgs<bool>(isLoggedIn));
+        }
+
         private void Nav_StateChanged(object sender, System.EventArgs e)
         {
             // The sender must be the NavigationManager itself; any other sender makes this cast
@@ -598,7 +606,7 @@ namespace FTM
                 _activePersonOriginalName = addedPerson.ToString();
             }
 
-            UpdatePersonMru(addedPerson, bIdRequired: true);
+            UpdatePersonMru(addedPerson, addPerson: true);
         }
 
         [EventSubscription("GlobalRefresh", ThreadOption.UserInterface)]

@@ -463,7 +463,7 @@ namespace FTM
                 {
                     // The tree id is passed to the locator as raw bytes in the machine's byte
                     // order. With no current sync state, nothing opens.
-                    var endpoint = locatorService.GetEndpoint(Location.SyncOnlineTree, BitConverter.GetBytes(state.TreeId));
+                    var endpoint = locatorService.GetEndpoint(FTM.Services.Location.SYNCTREES, BitConverter.GetBytes(state.TreeId));
                     if (endpoint != null && !string.IsNullOrEmpty(endpoint.Location))
                     {
                         Utils.OpenUrlInBrowser(endpoint.Location);
@@ -480,7 +480,7 @@ namespace FTM
         {
             if (WorkItem.Services.Get<IConnectionManager>().ConnectionState == ConnectionState.Active)
             {
-                var endpoint = WorkItem.RootWorkItem.Services.Get<ILocatorService>(true).GetEndpoint(Location.GetOnlineSyncAboutURL);
+                var endpoint = WorkItem.RootWorkItem.Services.Get<ILocatorService>(true).GetEndpoint(FTM.Services.Location.SYNCABOUT, null);
                 if (endpoint != null && !string.IsNullOrEmpty(endpoint.Location))
                 {
                     Utils.OpenUrlInBrowser(endpoint.Location);
@@ -815,7 +815,7 @@ namespace FTM
             IDataService dataService = WorkItem.Services.Get<IDataService>();
             // With no data service the person is null, and with no current person a null ID is
             // looked up.
-            IPerson person = dataService?.People.Get(dataService.CurrentPerson ?? PersonID.GetNull());
+            IPerson person = dataService?.People.Get(dataService.CurrentPerson);
 
             // Matching needs both a FamilySearch login and a current person.
             fsMatchToolStripMenuItem.Enabled = FamilySearchSecurity.IsLoggedIn && person != null;

@@ -21,6 +21,7 @@ using FTM.Sync.Shared;
 using FTM.TreeVault;
 using FTM.UI.Common;
 using FTM.UI.Common.Services;
+using FTM.UI.Common.HistoricalWeatherDialog;
 using FTM.UI.Extra.Helpers;
 using FTM.UI.PlanModule;
 using Microsoft.Practices.CompositeUI;

@@ -14,6 +14,7 @@ using FTM.Shared.Controls;
 using FTM.Data;
 using System.ComponentModel;
 using System.Resources;
+using TaskPriority = FTM.Import.TaskPriority;
 
 namespace FTM.UI.Common
 {

@@ -1,12 +1,7 @@
 using System.Windows.Forms;
-using FTM.Config;
-using FTM.Support;
-using Logging;
 using TaldaTor;
 using TaldaTor.Shared.Data;
 using TaldaTor.Shared.Interfaces;
-using StatusBarEvent = FTM.Support.StatusBarEvent;
-using FTM.Controls;
 
 namespace FTM.UI.Common
 {

@@ -17,6 +17,7 @@ using TaldaTor.Shared.Interfaces;
 using FTM.Data;
 using FTM.Data.Sort;
 using FTM.Shared;
+using Settings = FTM.Shared.Settings;
 using FTM.Shared.Controls;
 
 namespace FTM.UI.Common

@@ -4,6 +4,7 @@ using FTM.Data.DB;
 using FTM.Data.NextDB;
 using FTM.Data.NextDB.Objects;
 using FTM.Shared;
+using Settings = FTM.Shared.Settings;
 using FTM.Shared.Services;
 using FTM.Sync.Manager;
 using Microsoft.Practices.CompositeUI.EventBroker;
@@ -106,7 +107,7 @@ namespace FTM.UI.Common {
 								else if( changePrivate == ChangeFactPrivateAction.SetPrivate && !(df.Private) ) {
 									df.Private = true;
 								}
-								if( changeData != ChangeFactMoveDataAction.DoNotMove ) {
+								if( changeData != ChangeFactMoveDataAction.DoNothing ) {
 									if( changeData == ChangeFactMoveDataAction.MovePlaceToDescription && df.Place != null && !string.IsNullOrEmpty( df.Place.Name ) ) {
 										// move place to description
 										if( first && ( ft.Info & FactTypeInfo.PlaceFact ) != FactTypeInfo.PlaceFact ) {

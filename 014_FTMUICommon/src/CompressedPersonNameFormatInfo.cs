@@ -55,7 +55,7 @@ namespace FTM.UI.Common
             switch (_format)
             {
                 case "G": case "LFM":
-                    ret = FormatCompressed(arg as IPersonName, formatProvider);
+                    ret = FormatCompressed(arg as IPersonName ?? (arg as IPerson)?.Name, formatProvider);
                     break;
                 default:
                     ret = base.InnerFormat(format, arg, formatProvider);

@@ -9,6 +9,7 @@ using FTM.Shared.PersonFormatUtilities;
 using InstallerLib;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Data;
+using Place = TaldaTor.Shared.Place;
 using TaldaTor.Shared.Interfaces;
 using FTM.Shared.Controls;
 using FTM.UI.Common.CustomFactSentenceTextEditor;

@@ -6,7 +6,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Windows.Forms;
 using System.Windows.Forms.VisualStyles;
 using FTM.Shared;
-using FTM.Shared.Widgets;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using System.Drawing;
 using FTM.Shared.Controls;

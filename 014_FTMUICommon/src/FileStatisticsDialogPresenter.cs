@@ -1,4 +1,3 @@
-using FTM.Shared.Controls.FileStatistics;
 using System.IO;
 using System.Threading;
 using System.Threading.Tasks;

@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using FTM.Shared;
+using FTM.Shared.Controls;
 
 namespace FTM.UI.Common
 {
@@ -24,17 +25,17 @@ namespace FTM.UI.Common
 
             //the buttons corresponding to each color
             _groupColorRadioButtons = new Dictionary<SingleColors, RadioButton>()
-                                          {{SingleColors.Color1, groupColorOption1},
-                                           {SingleColors.Color2, groupColorOption2},
-                                           {SingleColors.Color3, groupColorOption3},
-                                           {SingleColors.Color4, groupColorOption4},
-                                           {SingleColors.Color5, groupColorOption5},
-                                           {SingleColors.Color6, groupColorOption6},
-                                           {SingleColors.Color7, groupColorOption7},
-                                           {SingleColors.Color8, groupColorOption8}};
+                                          {{SingleColors.Red, groupColorOption1},
+                                           {SingleColors.Orange, groupColorOption2},
+                                           {SingleColors.Yellow, groupColorOption3},
+                                           {SingleColors.Green, groupColorOption4},
+                                           {SingleColors.LightBlue, groupColorOption5},
+                                           {SingleColors.Blue, groupColorOption6},
+                                           {SingleColors.Violet, groupColorOption7},
+                                           {SingleColors.Pink, groupColorOption8}};
             // Option 0 is left out of the dictionary and its Tag is set on its own, so the loops
             // below never touch it.
-            groupColorOption0.Tag = SingleColors.None;
+            groupColorOption0.Tag = SingleColors.Undefined;
             //the border color of each button reflects it's color value
             foreach (var kvp in _groupColorRadioButtons)
             {
@@ -75,7 +76,7 @@ namespace FTM.UI.Common
             set { SetValue(GroupColorProperty, value); }
         }
         public static readonly DependencyProperty GroupColorProperty =
-            DependencyProperty.Register("GroupColor", typeof(SingleColors), typeof(GroupColorSelector), new PropertyMetadata(SingleColors.None, OnGroupColorPropertyChanged));
+            DependencyProperty.Register("GroupColor", typeof(SingleColors), typeof(GroupColorSelector), new PropertyMetadata(SingleColors.Undefined, OnGroupColorPropertyChanged));
         private static void OnGroupColorPropertyChanged(DependencyObject element, DependencyPropertyChangedEventArgs e)
         {
             var selector = element as GroupColorSelector;
@@ -113,7 +114,7 @@ namespace FTM.UI.Common
             if (_groupColorRadioButtons == null)
                 return null; //not loaded yet
 
-            if (c == SingleColors.None)
+            if (c == SingleColors.Undefined)
                 return groupColorOption0;
             if (!_groupColorRadioButtons.ContainsKey(c))
                 return null;
@@ -150,7 +151,7 @@ namespace FTM.UI.Common
         {
             // The loop below never resets option 0, so it is checked here only when the colour is
             // None.
-            if (GroupColor == SingleColors.None)
+            if (GroupColor == SingleColors.Undefined)
                 groupColorOption0.IsChecked = true;
 
             foreach (var kvp in _groupColorRadioButtons)

@@ -16,6 +16,7 @@ using FTM.Data;
 using FTM.Data.DB;
 using FTM.Data.NextDB;
 using FTM.Shared;
+using Settings = FTM.Shared.Settings;
 
 namespace FTM.UI.Common
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using FTM.UI;
-using FTM.UI.Dgp;
 using Microsoft.Practices.CompositeUI;
 using TaldaTor.Shared.Interfaces;
 using Microsoft.Practices.SmartClient.Library;

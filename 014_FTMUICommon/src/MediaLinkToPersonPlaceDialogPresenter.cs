@@ -28,7 +28,7 @@ namespace FTM.UI.Common
             FtmPersonManager repo = (FtmPersonManager)WorkItem.Services.Get<IDataService>().People;
             Task<IFtmPersonSortedList> retVal = repo.GetSorted();
             var sortOrder = repo.GetCurrentSortedOrder();
-            _isReverseNameUsed = sortOrder.Item1 == FtmPersonSortOrder.FullNameFSLN || sortOrder.Item1 == FtmPersonSortOrder.FullNameFSLNDesc;
+            _isReverseNameUsed = sortOrder.Item1 == FtmPersonSortOrder.FullNameReversed || sortOrder.Item1 == FtmPersonSortOrder.PersonNameFormatterFunctionReversed;
             _cancelSource = new CancellationTokenSource();
 
             // A faulted or cancelled load yields null rather than throwing; cancelling before this

@@ -5,7 +5,6 @@ using System.Drawing;
 
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
-using TaldaTor.Shared.Data.Services;
 using FTM.Data;
 using FTM.Shared;
 

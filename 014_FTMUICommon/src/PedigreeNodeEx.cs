@@ -9,6 +9,7 @@ using FTM.Shared;
 using FTM.Shared.Controls;
 using FTM.UI.Common.Properties;
 using TaldaTor.Shared.Interfaces;
+using Settings = FTM.Shared.Settings;
 
 namespace FTM.UI.Common
 {
@@ -563,7 +564,7 @@ namespace FTM.UI.Common
                 }
                 else if (Person.Photo != null && ImageUtils.IsImage(Person.Photo.Filename))
                 {
-                    media = ImageUtils.GetMediaImage(Person.Photo);
+                    media = FTM.Shared.Controls.ImageProcessing.ImageUtils.GetMediaImage(Person.Photo);
                 }
                 else
                 {
@@ -596,7 +597,7 @@ namespace FTM.UI.Common
                     // photos keep their upper part, where a face usually is.
                     Rectangle croprect = new Rectangle(0, 0, media.Width, media.Width);
 
-                    using (Image thumb = ImageUtils.Crop(media, croprect))
+                    using (Image thumb = FTM.Shared.Controls.ImageProcessing.ImageUtils.Crop(media, croprect))
                     {
                         g.FillRectangle(b, r);
 
@@ -609,7 +610,7 @@ namespace FTM.UI.Common
                 {
                     // The background is filled first, so the area left around the scaled image
                     // shows the hover colour.
-                    Rectangle scaled = ImageUtils.GetScaledRectangle(media, r);
+                    Rectangle scaled = FTM.Shared.Controls.ImageProcessing.ImageUtils.GetScaledRectangle(media, r);
                     g.FillRectangle(b, r);
 
                     if (media != null)

@@ -3,7 +3,6 @@ namespace FTM.UI.Common
     using System;
     using System.ComponentModel;
     using System.Windows.Forms;
-    using FTM.Services.Contracts;
     using FTM.Shared;
     using Microsoft.Practices.CompositeUI.SmartParts;
     using Microsoft.Practices.ObjectBuilder;

@@ -6,7 +6,9 @@ using FTM.Shared;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using TaldaTor.Shared.Data;
 using Microsoft.Practices.CompositeUI.Commands;
-using ProgramSettingsInfoChanged;
+using FTM.UI.Common.ProgramSettingsInfoChanged;
+using EventTopicNames = FTM.UI.Common.Constants.EventTopicNames;
+using CommandNames = FTM.UI.Common.Constants.CommandNames;
 using Microsoft.Practices.SmartClient.Library;
 using TaldaTor.Shared.Interfaces;
 
@@ -93,7 +95,7 @@ namespace FTM.UI.Common
             }
         }
 
-        [EventSubscription(FTM.Shared.EventTopicNames.PersonSelected, ThreadOption.UserInterface)]
+        [EventSubscription(EventTopicNames.PersonSelected, ThreadOption.UserInterface)]
         public void OnPersonSelected(object sender, FTM.Shared.EventArgs<Tuple<TaldaTor.Shared.Interfaces.IPerson, bool>> e)
         {
             // Only the ID of the published person is used; the stored instance is the one the data
@@ -103,7 +105,7 @@ namespace FTM.UI.Common
             _relationship = null;
         }
 
-        [EventSubscription(FTM.Shared.EventTopicNames.PersonSubSelected, ThreadOption.UserInterface)]
+        [EventSubscription(EventTopicNames.PersonSubSelected, ThreadOption.UserInterface)]
         public void OnPersonSubSelected(object sender, FTM.Shared.EventArgs<TaldaTor.Shared.FamilyInfo> e)
         {
             // A sub-selection from a family view sets both the focus person and the union. When
@@ -133,7 +135,7 @@ namespace FTM.UI.Common
             // the work item is not active does nothing.
             if (WorkItemStatus.Active == this.WorkItem.Status)
             {
-                this.WorkItem.Commands[Shared.CommandNames.DeletePerson].Execute();
+                this.WorkItem.Commands[CommandNames.DeletePerson].Execute();
             }
         }
 
@@ -161,7 +163,7 @@ namespace FTM.UI.Common
                 }
                 else
                 {
-                    this.WorkItem.RootWorkItem.Commands[CommandNames.AddUnrelatedPerson].Execute();
+                    this.WorkItem.RootWorkItem.Commands[CommandNames.AddUnreleatedPerson].Execute();
                 }
             }
         }
@@ -434,12 +436,12 @@ namespace FTM.UI.Common
         {
             if ((((WorkItemStatus.Active == this.WorkItem.Status) && (WorkItemStatus.Active == this.WorkItem.Status)) && (WorkItemStatus.Active == this.WorkItem.Status)))
             {
-                this.WorkItem.Commands[FTM.UI.Shared.CommandNames.IndexOfIndividuals].Execute();
+                this.WorkItem.Commands[CommandNames.IndexOfIndividuals].Execute();
             }
         }
 
 
-        [Microsoft.Practices.CompositeUI.EventBroker.EventSubscription(FTM.Shared.EventTopicNames.ProgramSettingsChanged, Microsoft.Practices.CompositeUI.EventBroker.ThreadOption.UserInterface)]
+        [Microsoft.Practices.CompositeUI.EventBroker.EventSubscription(EventTopicNames.ProgramSettingsChanged, Microsoft.Practices.CompositeUI.EventBroker.ThreadOption.UserInterface)]
         public void OnProgramSettingsChanged(object sender, FTM.Shared.EventArgs<ProgramSettingsInfoChanged.SettingsChanged> e)
         {
             // SettingsChanged is a flag set. When SetAsReadOnly is among the flags, only the
@@ -457,7 +459,7 @@ namespace FTM.UI.Common
         {
             if (WorkItemStatus.Active == this.WorkItem.Status)
             {
-                this.WorkItem.Commands[FTM.UI.Shared.CommandNames.UploadToFenbera].Execute();
+                this.WorkItem.Commands[CommandNames.UploadToFenbera].Execute();
             }
         }
 
@@ -489,7 +491,7 @@ namespace FTM.UI.Common
         /// Bound to the ShowPrintOptions command by name, so the command raised elsewhere opens
         /// this panel's print options.
         /// </summary>
-        [Microsoft.Practices.CompositeUI.Commands.CommandHandler(FTM.UI.Common.CommandNames.ShowPrintOptions)]
+        [Microsoft.Practices.CompositeUI.Commands.CommandHandler(CommandNames.ShowPrintOptions)]
         public void ShowPrintOptions(object sender, EventArgs e)
         {
             if (WorkItemStatus.Active == this.WorkItem.Status)
@@ -530,12 +532,13 @@ namespace FTM.UI.Common
             // conversion of the ID type.
             long id = (int)this.SelectedPerson.ID;
 
-            personColor = FTM.Shared.ColorCodingUtil.GetSingleColor(_dataManager.GetColorForPerson(id));
-            ancestorsColor = FTM.Shared.ColorCodingUtil.GetSingleColor(_dataManager.GetColorForAncestors(id));
+            personColor = FTM.Shared.Controls.ColorCodingUtil.GetSingleColor(_dataManager.GetColorForPerson(id));
+            ancestorsColor = FTM.Shared.Controls.ColorCodingUtil.GetSingleColor(_dataManager.GetColorForAncestors(id));
             // The person and ancestor colours are single colours; the four-colour ancestor scheme
             // is read separately as one quad value.
-            ancestorsQuadColor = FTM.Shared.ColorCodingUtil.GetQuadColorValue(_dataManager.GetFourColorsForPerson(id));
-            desendersColor = FTM.Shared.ColorCodingUtil.GetSingleColor(_dataManager.GetColorForDescenders(id));
+            var four = _dataManager.GetFourColorsForPerson(id);
+            ancestorsQuadColor = FTM.Shared.Controls.ColorCodingUtil.GetQuadColorValue(four == null ? (QuadColor?)null : new QuadColor(four.Item1, four.Item2, four.Item3, four.Item4));
+            desendersColor = FTM.Shared.Controls.ColorCodingUtil.GetSingleColor(_dataManager.GetColorForDescenders(id));
         }
 
         public bool IsAnyColorGroup()
@@ -549,7 +552,7 @@ namespace FTM.UI.Common
         {
             // The chosen colour is converted to a nullable value before it is stored, so a colour
             // choice can map to null.
-            _dataManager.SetColorForPerson((int)this.SelectedPerson.ID, FTM.Shared.ColorCodingUtil.GetSingleColorNullableValue(c));
+            _dataManager.SetColorForPerson((int)this.SelectedPerson.ID, FTM.Shared.Controls.ColorCodingUtil.GetSingleColorNullableValue(c));
         }
 
         public void SetAllDescendantsColor(FTM.Shared.SingleColors c)
@@ -559,18 +562,18 @@ namespace FTM.UI.Common
             // call is kept so this order is preserved.
             _dataManager.GetDescendants(person);
 
-            _dataManager.ColorAllDescenders(person, FTM.Shared.ColorCodingUtil.GetSingleColorNullableValue(c));
+            _dataManager.ColorAllDescenders(person, FTM.Shared.Controls.ColorCodingUtil.GetSingleColorNullableValue(c));
         }
 
         public void SetAllAncestors1Color(FTM.Shared.SingleColors c)
         {
-            _dataManager.ColorAllAncestors(this.SelectedPerson, FTM.Shared.ColorCodingUtil.GetSingleColorNullableValue(c));
+            _dataManager.ColorAllAncestors(this.SelectedPerson, FTM.Shared.Controls.ColorCodingUtil.GetSingleColorNullableValue(c));
         }
 
         public void SetAllAncestors4Color(FTM.Shared.QuadColors color)
         {
-            var colors = FTM.Shared.ColorCodingUtil.GetQuadColorValue(color);
-            _dataManager.SetAllAncestorsFourColors(this.SelectedPerson, colors);
+            var colors = FTM.Shared.Controls.ColorCodingUtil.GetQuadColorValue(color);
+            _dataManager.SetAllAncestorsFourColors(this.SelectedPerson, colors == null ? null : Tuple.Create(colors.Value.FatherFather, colors.Value.FatherMother, colors.Value.MotherFather, colors.Value.MotherMother));
         }
 
         #endregion

@@ -15,6 +15,7 @@ using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.ObjectBuilder;
 using TaldaTor.Shared.Interfaces;
 using TaldaTor.Shared;
+using Settings = FTM.Shared.Settings;
 
 
 

@@ -7,7 +7,6 @@ using Microsoft.Practices.CompositeUI.Forms;
 using System.Windows.Forms;
 using Microsoft.Practices.CompositeUI.Commands;
 using TaldaTor.Shared.Interfaces;
-using FTM.Shared.Interfaces.Data;
 using FTM.People.Collection;
 using Microsoft.Practices.CompositeUI;
 

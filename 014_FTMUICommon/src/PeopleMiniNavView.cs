@@ -7,7 +7,7 @@ using FTM.Data;
 using FTM.Shared;
 using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.ObjectBuilder;
-using TaldaTor.Shared.Data.Extensions;
+using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using Settings = FTM.Shared.Settings;
 

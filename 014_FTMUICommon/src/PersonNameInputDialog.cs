@@ -8,6 +8,7 @@ using System.Drawing;
 using System.Text.RegularExpressions;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
+using NameParseErrorReason = TaldaTor.Shared.NameParseErrorType;
 
 
 namespace FTM.UI.Common {

@@ -8,7 +8,7 @@ using FTM.Shared.Controls;
 using FTM.UI;
 using InstallerLib;
 using TaldaTor.Shared;
-using TaldaTor.Shared.DataChecker;
+using static TaldaTor.Shared.DataChecker;
 using TaldaTor.Shared.Interfaces;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using Microsoft.Practices.CompositeUI.SmartParts;

@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using FTM.Shared;
+using FTM.Shared.Controls;
 using Color = System.Drawing.Color;
 using Grid = System.Windows.Controls.Grid;
 using UserControl = System.Windows.Controls.UserControl;
@@ -22,12 +23,12 @@ namespace FTM.UI.Common
         /// </summary>
         public static readonly DependencyProperty GroupQuadColorProperty =
             DependencyProperty.Register( "GroupQuadColor", typeof( QuadColors ), typeof( QuadGroupColorSelector ),
-               new PropertyMetadata( QuadColors.None, OnGroupQuadColorPropertyChanged ) );
+               new PropertyMetadata( QuadColors.Undefined, OnGroupQuadColorPropertyChanged ) );
 
-        private const QuadColors quad1 = QuadColors.Quad1;
-        private const QuadColors quad2 = QuadColors.Quad2;
-        private const QuadColors quad3 = QuadColors.Quad3;
-        private const QuadColors quad4 = QuadColors.Quad4;
+        private const QuadColors quad1 = QuadColors.QuadColor1;
+        private const QuadColors quad2 = QuadColors.QuadColor2;
+        private const QuadColors quad3 = QuadColors.QuadColor3;
+        private const QuadColors quad4 = QuadColors.QuadColor4;
 
         private readonly Dictionary<QuadColors, RadioButton> _groupQuadColorRadioButtons;
 
@@ -122,16 +123,16 @@ namespace FTM.UI.Common
             switch ( quadItemNo )
             {
                 case 0:
-                    brushColor = c.Item1;
+                    brushColor = c.Value.FatherFather;
                     break;
                 case 1:
-                    brushColor = c.Item2;
+                    brushColor = c.Value.FatherMother;
                     break;
                 case 2:
-                    brushColor = c.Item3;
+                    brushColor = c.Value.MotherFather;
                     break;
                 case 3:
-                    brushColor = c.Item4;
+                    brushColor = c.Value.MotherMother;
                     break;
                 default: return null;
             }
@@ -158,7 +159,7 @@ namespace FTM.UI.Common
 
             // Each button carries its own QuadColors in Tag, which is all the click handler reads;
             // a button without a QuadColors tag is ignored on click.
-            groupColorOption0.Tag = QuadColors.None;
+            groupColorOption0.Tag = QuadColors.Undefined;
             foreach( var kv in _groupQuadColorRadioButtons)
             {
                 var quadColor = kv.Key;
@@ -217,7 +218,7 @@ namespace FTM.UI.Common
             if( _groupQuadColorRadioButtons == null )
                 return null;
 
-            if( c == QuadColors.None )
+            if( c == QuadColors.Undefined )
                 return groupColorOption0;
 
             if( !_groupQuadColorRadioButtons.ContainsKey( c ) )
@@ -252,7 +253,7 @@ namespace FTM.UI.Common
         /// </summary>
         private void QuadGroupColorSelector_Loaded( object sender, RoutedEventArgs e )
         {
-            if( GroupQuadColor == QuadColors.None )
+            if( GroupQuadColor == QuadColors.Undefined )
             {
                 groupColorOption0.IsChecked = true;
             }

@@ -455,7 +455,7 @@ namespace FTM.UI.Common
                         // Entry names are decoded again with flag 0x800, which marks UTF-8 names
                         // in the zip format; if that yields a U+FFFD replacement character, the
                         // name as read by the library is kept.
-                        string strName = ZipConstants.ConvertToStringExt(0x800, ZipConstants.ConvertToArray(theEntry.Name));
+                        string strName = ZipStrings.ConvertToStringExt(0x800, ZipStrings.ConvertToArray(theEntry.Name));
                         char[] chars = strName.ToCharArray();
                         bool bFlag = false;
                         foreach (char chr in chars)

@@ -20,15 +20,15 @@ namespace FTM.UI.Common
              // A person owner is labelled with the name plus the person's "ls" string in
              // parentheses. A relationship owner uses only the partner names, with no dates. Any
              // other owner leaves both labels empty.
-             if (_fact.Owner is IPerson)
+             if (((IOwned)_fact).Owner is IPerson)
             {
-                IPerson P = _fact.Owner as IPerson;
+                IPerson P = ((IOwned)_fact).Owner as IPerson;
                 _factOwnerLabel = P.Name.ToString();
                  _factDates = string.Format("({0})",P.ToString("ls"));
             }
-             else if (_fact.Owner is IRelationship)
+             else if (((IOwned)_fact).Owner is IRelationship)
              {
-                 IRelationship R = _fact.Owner as IRelationship;
+                 IRelationship R = ((IOwned)_fact).Owner as IRelationship;
                  // A missing partner is shown as the lowercased Unknown string.
                  string primaryLabel = (R.Primary != null) ? R.Primary.Name.ToString() : FTM.Shared.GlobalStrings.Unknown.ToLower();
                  string secondaryLabel = (R.Secondary != null) ? R.Secondary.Name.ToString() : FTM.Shared.GlobalStrings.Unknown.ToLower();

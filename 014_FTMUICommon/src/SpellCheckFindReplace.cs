@@ -1,6 +1,5 @@
 using System;
 using TaldaTor.Shared.Interfaces;
-using FTM.Shared.DAO;
 using FTM.Shared;
 
 namespace FTM.UI.Common {
@@ -12,43 +11,43 @@ namespace FTM.UI.Common {
         public SpellCheckNoteResult(INote result) : base(result) {
             _result = result;
             // get note owner description for this note
-            if (_result.Owner is IPerson) {
+            if (((IOwned)_result).Owner is IPerson) {
                 _notetype = GlobalStrings.PersonInSentence;
                 // A research note on a person replaces the plain person label.
                 if ( _result.Type == NoteType.Research ) {
                    _notetype = GlobalStrings.Research; 
                 }
-                _noteOwnerString = getPersonNoteOwnerString( _result.Owner as IPerson );
+                _noteOwnerString = getPersonNoteOwnerString( ((IOwned)_result).Owner as IPerson );
             }
-            else if (_result.Owner is IFact) {
-                IFact f = _result.Owner as IFact;
+            else if (((IOwned)_result).Owner is IFact) {
+                IFact f = ((IOwned)_result).Owner as IFact;
                 _notetype = string.Format(GlobalStrings.X_fact,f.Type.Label);
                 // A fact owned by anything other than a person or relationship leaves the owner
                 // string empty.
-                if (f.Owner is IPerson) {
-                    _noteOwnerString = getPersonNoteOwnerString(f.Owner as IPerson);
+                if (((IOwned)f).Owner is IPerson) {
+                    _noteOwnerString = getPersonNoteOwnerString(((IOwned)f).Owner as IPerson);
                 }
-                else if (f.Owner is IRelationship) {
-                    _noteOwnerString = getRelationshipNoteOwnerString(f.Owner as IRelationship);
+                else if (((IOwned)f).Owner is IRelationship) {
+                    _noteOwnerString = getRelationshipNoteOwnerString(((IOwned)f).Owner as IRelationship);
                 }
             }
-            else if (_result.Owner is IRelationship) {
-                IRelationship r = _result.Owner as IRelationship;
+            else if (((IOwned)_result).Owner is IRelationship) {
+                IRelationship r = ((IOwned)_result).Owner as IRelationship;
                 _notetype = GlobalStrings.RelationshipInSentence;
                 _noteOwnerString = getRelationshipNoteOwnerString(r);
             }
-            else if (_result.Owner is ICitation) {
-                ICitation c = _result.Owner as ICitation;
+            else if (((IOwned)_result).Owner is ICitation) {
+                ICitation c = ((IOwned)_result).Owner as ICitation;
                 _notetype = GlobalStrings.SourceCitationInSentence;
                 _noteOwnerString = c.ToString() ;
             }
-            else if (_result.Owner is IMasterSource) {
-                IMasterSource s = _result.Owner as IMasterSource;
+            else if (((IOwned)_result).Owner is IMasterSource) {
+                IMasterSource s = ((IOwned)_result).Owner as IMasterSource;
                 _notetype = GlobalStrings.SourceTitleTitleInSentence;
                 _noteOwnerString = s.ToString();
             }
-            else if (_result.Owner is IMedia) {
-                IMedia m = _result.Owner as IMedia;
+            else if (((IOwned)_result).Owner is IMedia) {
+                IMedia m = ((IOwned)_result).Owner as IMedia;
                 _notetype = GlobalStrings.MediaLabelInSentence;
                 _noteOwnerString = m.ToString();
             }

@@ -9,6 +9,7 @@ using System.Threading;
 using FTM.Shared;
 using FTM.Shared.Controls;
 using FTM.Data;
+using Settings = FTM.Shared.Settings;
 
 namespace FTM.UI.Common
 {
@@ -27,6 +28,8 @@ namespace FTM.UI.Common
         /// </summary>
         int _height = 24;
         Color _borderColor = Color.Black;
+        readonly Queue<FtmStatusMessage> _messageQueue = new Queue<FtmStatusMessage>();
+        bool _messageQueueRunning;
 
         private IContainer components;
         private Label lblMessage;
@@ -60,6 +63,16 @@ namespace FTM.UI.Common
 
         public void ShowMessage(FtmStatusMessage message)
         {
+            // Messages raised while the main window is still starting wait for RunMessageQueue.
+            lock (_messageQueue)
+            {
+                if (!_messageQueueRunning)
+                {
+                    _messageQueue.Enqueue(message);
+                    return;
+                }
+            }
+
             if (InvokeRequired)
             {
                 // BeginInvoke posts the call and returns at once, so the message may not be
@@ -168,6 +181,25 @@ namespace FTM.UI.Common
                     Visible = true;
                     MoveDown(0, 2, 20);
                 }
+            }
+        }
+
+        /// <summary>
+        /// Called once the main window has started: shows the messages that waited and every later one at once.
+        /// </summary>
+        public void RunMessageQueue()
+        {
+            FtmStatusMessage[] waiting;
+            lock (_messageQueue)
+            {
+                _messageQueueRunning = true;
+                waiting = _messageQueue.ToArray();
+                _messageQueue.Clear();
+            }
+
+            foreach (FtmStatusMessage message in waiting)
+            {
+                ShowMessage(message);
             }
         }
 

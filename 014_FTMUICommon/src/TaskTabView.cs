@@ -156,7 +156,7 @@ namespace FTM.UI.Common
 				foreach (ITask task in viewPresenter.TaskList)
 				{
 					// only add if task is for current person.
-					if (task.Owner.ID == viewPresenter.SelectedPerson.ID)
+					if ((task as IOwned)?.Owner is IPerson owner && owner.ID == viewPresenter.SelectedPerson.ID)
 					{
 						// When showComplete is false, only unfinished tasks are listed.
 						if (showComplete || (!showComplete && !task.IsComplete))

@@ -140,7 +140,7 @@ namespace FTM.UI.Common
 							this.pictureBox.Image.Width, this.pictureBox.Image.Width
 							);
 
-					    using (var croppedImg = Shared.ImageUtils.Crop(this.pictureBox.Image, rect))
+					    using (var croppedImg = FTM.Shared.Controls.ImageProcessing.ImageUtils.Crop(this.pictureBox.Image, rect))
 					    {
 					        args.Graphics.FillRectangle(brush, this.pictureBox.ClientRectangle);
 					        if (croppedImg != null)
@@ -154,7 +154,7 @@ namespace FTM.UI.Common
 
 						if (this.pictureBox.Image != null)
 						{
-							var rect = Shared.ImageUtils.GetScaledRectangle(this.pictureBox.Image, this.pictureBox.ClientRectangle);
+							var rect = FTM.Shared.Controls.ImageProcessing.ImageUtils.GetScaledRectangle(this.pictureBox.Image, this.pictureBox.ClientRectangle);
 							args.Graphics.DrawImage(this.pictureBox.Image, rect);
 						}
 					}

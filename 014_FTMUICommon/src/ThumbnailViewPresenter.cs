@@ -114,7 +114,7 @@ namespace FTM.UI.Common
 			if (media == null)
 				return null;
 
-		    return FTM.Shared.ImageUtils.GetMediaImage(media);
+		    return FTM.Shared.Controls.ImageProcessing.ImageUtils.GetMediaImage(media);
 		}
 
 		internal Image GetSilhouette()

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using FTM.Shared;
 using FTM.Shared.Controls;
 
-using TaldaTor.Shared.Events;
 using TaldaTor.Shared.Interfaces;
 
 using Microsoft.Practices.CompositeUI.SmartParts;
@@ -116,7 +115,7 @@ namespace FTM.UI.Common
                 {
                     // Only links owned by the currently selected person are shown; null entries
                     // are skipped.
-                    if ((weblink != null) && (weblink.Owner == this.viewPresenter.SelectedPerson))
+                    if ((weblink != null) && ((weblink as IOwned)?.Owner == this.viewPresenter.SelectedPerson))
                     {
                         ListViewItem lvi = new ListViewItem(new string[] { weblink.Name, weblink.URL });
 

@@ -4,12 +4,10 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using FTM.Data;
-using FTM.Data.BusinessRules;
+using static FTM.Data.BusinessRules;
 using FTM.Data.Commands.Person;
 using FTM.Shared;
 using FTM.Shared.Controls;
-using FTM.Shared.Tools;
-using FTM.UI.Forms;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using Microsoft.Practices.CompositeUI.SmartParts;
@@ -18,6 +16,7 @@ using Microsoft.Practices.SmartClient.Library;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Data;
 using TaldaTor.Shared.Interfaces;
+using Settings = FTM.Shared.Settings;
 
 namespace FTM.UI.Common {
     /// <summary>
@@ -352,7 +351,7 @@ namespace FTM.UI.Common {
                     var loFamilyInfo = Relationships.AttachParent(this.Family, "M", newPerson, this._dataManager);
 
                     _dataManager?.AddPersonColorCoding(newPerson, loFamilyInfo, "P");
-                    HandleSelectedPersonInfo(this, new EventArgs<FamilyInfo>(loFamilyInfo.ShiftLeft(FamilyInfo.Branch.Mother)));
+                    HandleSelectedPersonInfo(this, new EventArgs<FamilyInfo>(loFamilyInfo.ShiftLeft(FamilyInfo.Branch.MATERNAL)));
                     MiniNavPersonSelected(newPerson);
 
                     EventExtensions.Raise(PersonAdded, this, new EventArgs<IPerson>(newPerson));
@@ -388,7 +387,7 @@ namespace FTM.UI.Common {
                     var loFamilyInfo = Relationships.AttachParent(this.Family, "F", newPerson, this._dataManager);
 
                     _dataManager?.AddPersonColorCoding(newPerson, loFamilyInfo, "P");
-                    HandleSelectedPersonInfo(this, new EventArgs<FamilyInfo>(loFamilyInfo.ShiftLeft(FamilyInfo.Branch.Father)));
+                    HandleSelectedPersonInfo(this, new EventArgs<FamilyInfo>(loFamilyInfo.ShiftLeft(FamilyInfo.Branch.PATERNAL)));
                     MiniNavPersonSelected(newPerson);
 
                     EventExtensions.Raise(PersonAdded, this, new EventArgs<IPerson>(newPerson));
@@ -491,7 +490,7 @@ namespace FTM.UI.Common {
                                     case "M":
 
                                         loFamilyInfo = Relationships.AttachParent(family, role, addPerson.AttachPerson, this._dataManager);
-                                        HandleSelectedPersonInfo(this, new EventArgs<FamilyInfo>(loFamilyInfo.ShiftLeft(FamilyInfo.Branch.Mother)));
+                                        HandleSelectedPersonInfo(this, new EventArgs<FamilyInfo>(loFamilyInfo.ShiftLeft(FamilyInfo.Branch.MATERNAL)));
                                         MiniNavPersonSelected(addPerson.AttachPerson);
 
                                         break;
@@ -499,7 +498,7 @@ namespace FTM.UI.Common {
                                     case "F":
 
                                         loFamilyInfo = Relationships.AttachParent(family, role, addPerson.AttachPerson, this._dataManager);
-                                        HandleSelectedPersonInfo(this, new EventArgs<FamilyInfo>(loFamilyInfo.ShiftLeft(FamilyInfo.Branch.Father)));
+                                        HandleSelectedPersonInfo(this, new EventArgs<FamilyInfo>(loFamilyInfo.ShiftLeft(FamilyInfo.Branch.PATERNAL)));
                                         MiniNavPersonSelected(addPerson.AttachPerson);
 
                                         break;

@@ -79,7 +79,11 @@ namespace FTM.Shared {
         FamilySearch,
         Settings,
         Filters,
-        Relationship
+        Relationship,
+        // Names a few callers trace sign-in failures under: the areas whose places they name
+        // ("Sync.LogInError", "FSHint.LogInError").
+        Sync_LogInError = Sync,
+        BusinessLoginFailed = FSHint
     }
 
     /// <summary>

@@ -12,6 +12,14 @@ namespace FTM.Shared
             handler?.Invoke(sender, e);
         }
 
+        /// <summary>
+        /// Raises an event that carries one value, wrapped in EventArgs of that value.
+        /// </summary>
+        public static void Raise<T>(this EventHandler<EventArgs<T>> handler, object sender, T data)
+        {
+            handler?.Invoke(sender, new EventArgs<T>(data));
+        }
+
         public static void Raise(this EventHandler handler, object sender, EventArgs e = null)
         {
             handler?.Invoke(sender, e ?? EventArgs.Empty);

@@ -44,7 +44,11 @@ namespace FTM.Shared
         // The names the Preferences' warnings tab gives the same choices.
         Leave_Title_in_name = LeaveTitlesInName,
         Move_title_to_title_fact = MoveTitles,
-        Prompt_Me = PromptMe
+        Prompt_Me = PromptMe,
+        // The names the person name box gives the same choices.
+        Normal = LeaveTitlesInName,
+        AutomaticFix = MoveTitles,
+        Ask = PromptMe
     }
 
     /// <summary>
@@ -62,7 +66,11 @@ namespace FTM.Shared
         // The names the Preferences' warnings tab gives the same choices.
         Leave_them_alone = LeaveTextInName,
         Move_the_quote_text_to_a_Note = MoveText,
-        Prompt_Me = PromptMe
+        Prompt_Me = PromptMe,
+        // The names the person name box gives the same choices.
+        Normal = LeaveTextInName,
+        AutomaticFix = MoveText,
+        Ask = PromptMe
     }
 
     /// <summary>
@@ -99,7 +107,14 @@ namespace FTM.Shared
         /// <summary>
         /// New type: matches TreeVault WebService version 1.3 (and higer): TreeIncrementalSync
         /// </summary>
-        Incremental
+        Incremental,
+
+        // Task types the shell's sync status reads: a whole-file sync, watching the online tree
+        // for changes, and the quick ("world express") upload and its data.
+        SyncFile,
+        Observing,
+        WorldExpress,
+        WorldExpressSyncData
     }
 
     /// <summary>
@@ -219,7 +234,25 @@ namespace FTM.Shared
         /// <summary>
         /// Raised instead of particular error if user had tried to restore sync data (d'oh!)
         /// </summary>
-        RestoreSyncError
+        RestoreSyncError,
+
+        // States the shell sets around a tree's validation: nothing known yet (Undefined, and
+        // Uninitialized before the tree's sync data is read), to be validated at the next sign-in
+        // (Unchecked), not signed in, validation not started or cancelled, sync data restored.
+        Undefined,
+        Uninitialized,
+        Unchecked,
+        NotLoggedIn,
+        NotStarted,
+        Canceled,
+        RestoreSuccessful,
+
+        // The names the shell's sync icon and validation read the same states under.
+        Error = ValidateError,
+        Validating = IsValidating,
+        Valid = IsValid,
+        Invalid = IsInvalid,
+        RequireValidation = NeedsValidating
     }
 
     /// <summary>
@@ -262,6 +295,17 @@ namespace FTM.Shared
         /// No recognized error found in received response from TreeVault (kind of 'uneplained error')
         /// </summary>
         Unknown,
+
+        /// <summary>
+        /// No validation was run: another file was being opened while the program started, the
+        /// network was unknown, or sync was unavailable.
+        /// </summary>
+        NoValidationInCaseOfAnotherFileIsOpeningAtTheStartup,
+
+        /// <summary>
+        /// The silent sign-in at start failed, so the tree could not be validated.
+        /// </summary>
+        SilentLoginErrorAtTheStartup,
     }
 
     /// <summary>
@@ -284,6 +328,10 @@ namespace FTM.Shared
         /// bits up to 0x8000.
         /// </summary>
         All = 0xffff,
+        /// <summary>
+        /// The refresh after an undo or redo that changed records of any kind.
+        /// </summary>
+        HardUndoRedo = 0x10000,
     }
 
     public enum StatusMessageLayout

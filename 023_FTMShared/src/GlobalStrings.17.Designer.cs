@@ -766,5 +766,23 @@ namespace FTM.Shared {
                 return ResourceManager.GetString("ZoomOut", resourceCulture);
             }
         }
+        
+        public static string RestartFTMAndTryAgain {
+            get {
+                return ResourceManager.GetString("RestartFTMAndTryAgain", resourceCulture);
+            }
+        }
+        
+        public static string BackUpTheTreeBeforeSorting {
+            get {
+                return ResourceManager.GetString("BackUpTheTreeBeforeSorting", resourceCulture);
+            }
+        }
+        
+        public static string ColorCoding {
+            get {
+                return ResourceManager.GetString("ColorCoding", resourceCulture);
+            }
+        }
     }
 }

@@ -584,6 +584,13 @@ namespace FTM.Shared
             return (StoryExtensionsForSync).Contains(fileInfo.Extension.ToLower());
         }
 
+        /// <summary>
+        /// An album-walk file: one with the album-walk extension (IsTap).
+        /// </summary>
+        public static bool IsAwalk(string filePath) => IsTap(filePath);
+
+        public static bool IsAwalk(FileInfo fileInfo) => IsTap(fileInfo);
+
         public static bool IsTap(string filePath)
         {
             if (String.IsNullOrEmpty(filePath)) return false;
@@ -793,6 +800,25 @@ namespace FTM.Shared
         /// "base64_img0".
         /// </summary>
         public static string GetNameForDataSource(string src) => $"base64_img{src?.GetHashCode() ?? 0}";
+
+        /// <summary>
+        /// A 96-DPI picture of the element as it is drawn now, at its rendered size.
+        /// </summary>
+        public static System.Windows.Media.ImageSource RenderToImage(System.Windows.UIElement element)
+        {
+            var size = element.RenderSize;
+            var bitmap = new System.Windows.Media.Imaging.RenderTargetBitmap((int)Math.Ceiling(size.Width), (int)Math.Ceiling(size.Height),
+                96, 96, System.Windows.Media.PixelFormats.Pbgra32);
+            // Drawn through a VisualBrush so the element's own offset in its parent is not rendered.
+            var visual = new System.Windows.Media.DrawingVisual();
+            using (var context = visual.RenderOpen())
+            {
+                context.DrawRectangle(new System.Windows.Media.VisualBrush(element), null, new System.Windows.Rect(size));
+            }
+            bitmap.Render(visual);
+            bitmap.Freeze();
+            return bitmap;
+        }
         #endregion
 
         #region Process Helpers

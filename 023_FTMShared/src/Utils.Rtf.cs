@@ -40,5 +40,56 @@ namespace FTM.Shared
                 return box.Rtf;
             }
         }
+
+        /// <summary>
+        /// Adds text at the end of the box in the given font and colour.
+        /// </summary>
+        public static void AppendTextToRtb(RichTextBox rtb, string textToAppend, System.Drawing.Font textFont, System.Drawing.Color fontColor)
+        {
+            rtb.Select(rtb.TextLength, 0);
+            rtb.SelectionFont = textFont;
+            rtb.SelectionColor = fontColor;
+            rtb.SelectedText = textToAppend;
+        }
+
+        /// <summary>
+        /// Adds text at the end of the box in the formatting found there.
+        /// </summary>
+        public static void AppendTextToRtb2(RichTextBox rtb, string textToAppend)
+        {
+            rtb.Select(rtb.TextLength, 0);
+            rtb.SelectedText = textToAppend;
+        }
+
+        /// <summary>
+        /// The RTF (or plain text) rtfIn with all its text set in one font and colour, worked in
+        /// richTextCtrl when given, else in a box of its own.
+        /// </summary>
+        public static string ReplaceRtfFontColor(string rtfIn, System.Drawing.Font font, System.Drawing.Color color, RichTextBox richTextCtrl)
+        {
+            RichTextBox box = richTextCtrl ?? new RichTextBox();
+            try
+            {
+                if (RtfFormatInfo.StringIsRtf(rtfIn))
+                {
+                    box.Rtf = rtfIn;
+                }
+                else
+                {
+                    box.Text = rtfIn ?? string.Empty;
+                }
+                box.SelectAll();
+                box.SelectionFont = font;
+                box.SelectionColor = color;
+                return box.Rtf;
+            }
+            finally
+            {
+                if (richTextCtrl == null)
+                {
+                    box.Dispose();
+                }
+            }
+        }
     }
 }

@@ -17,5 +17,25 @@ namespace FTM.Shared
         {
             return InstallerLib.RegistryManager.Default.UseDebugFSServer;
         }
+
+        /// <summary>
+        /// The cloud-backup (sync) services the program talks to.
+        /// </summary>
+        public enum SydeNorServiceId
+        {
+            Prod,
+            QA,
+            Local,
+            FeatureLocal
+        }
+
+        /// <summary>
+        /// The cloud-backup services in use: the sync client's configuration offers no other
+        /// choice here, so the production services.
+        /// </summary>
+        public static SydeNorServiceId GetSydeNorServiceId()
+        {
+            return SydeNorServiceId.Prod;
+        }
     }
 }

@@ -21,6 +21,8 @@ namespace FTM.Shared
     public static partial class Utils
     {
         private const string HelpFileName = "FTM.chm";
+        private const string CompanionGuideFileName = "CompanionGuide.exe";
+        private const string TVCompanionGuideFileName = "TreeVaultCompanionGuide.exe";
         private const string ProjectFolderName = "Family Tree Maker";
         private const string CefFolderName = "CEF";
 
@@ -106,6 +108,27 @@ namespace FTM.Shared
         }
 
         /// <summary>
+        /// The companion guides installed with the program, run when there is no connection.
+        /// </summary>
+        public static string GetCompanionGuideFilePath()
+        {
+            return Path.Combine(Application.StartupPath, CompanionGuideFileName);
+        }
+
+        public static string GetTVCompanionGuideFilePath()
+        {
+            return Path.Combine(Application.StartupPath, TVCompanionGuideFileName);
+        }
+
+        /// <summary>
+        /// The main window of the program, as the owner of a dialog shown from any thread.
+        /// </summary>
+        public static IntPtr GetHandleForDialogUsingMainFormWindow()
+        {
+            return Process.GetCurrentProcess().MainWindowHandle;
+        }
+
+        /// <summary>
         /// The chart background pictures installed with the program, in a folder beside it.
         /// </summary>
         public static string GetExecutableBackgroundImagesFilePath()
@@ -139,6 +162,16 @@ namespace FTM.Shared
             {
                 Trace.TraceWarning("Cannot open {0}: {1}", url, ex.Message);
             }
+        }
+
+        /// <summary>
+        /// Opens the map site of the location configuration in the browser, searching for the place.
+        /// </summary>
+        public static void OpenBingMapsInBrowser(string place)
+        {
+            Uri maps = TaldaTor.Shared.LocationConfiguration.LocationProvider.Current?.BingMapsURL;
+            if (maps != null)
+                OpenUrlInBrowser(maps.AbsoluteUri + (string.IsNullOrEmpty(maps.Query) ? "?" : "&") + "q=" + Uri.EscapeDataString(place ?? string.Empty));
         }
 
         /// <summary>
@@ -350,6 +383,14 @@ namespace FTM.Shared
         public static string RtfToText(string rtf, bool singleLine)
         {
             return TaldaTor.Shared.Data.RtfUtils.RtfToText(rtf, singleLine);
+        }
+
+        /// <summary>
+        /// The plain text of the rich text, its lines kept.
+        /// </summary>
+        public static string RtfToText(string rtf)
+        {
+            return RtfToText(rtf, false);
         }
 
         public static bool IsCEFInstalled()

@@ -23,7 +23,7 @@ namespace FTM.Connectivity {
 		[EventPublication( "ConnectivityChanged", PublicationScope.Global )]
 		public event EventHandler<ConnectionStateChangedEventArgs> ConnectivityChanged;
 
-		public event EventHandler<ConnectionStateChangedEventArgs> ConnectionStateChangedEvent;
+		public event ConnectionStateChangedEventHandler ConnectionStateChangedEvent;
 
 		private void OnNetworkAvailabilityChanged ( object sender, NetworkAvailabilityEventArgs e ) {
 			SetState( e.IsAvailable ? ConnectionState.Online : ConnectionState.Offline );

@@ -70,15 +70,23 @@ namespace FTM.Data
 	/// Wraps one task record; setters save at once and do nothing on a read-only tree. Its
 	/// categories are the names of the task tags linked to it.
 	/// </summary>
-	internal class FtmTask : BaseManaged23<IDbTask>, ITask
+	internal class FtmTask : BaseManaged23<IDbTask>, ITask, IOwned
 	{
 		private readonly IManagersProvider _managersProvider;
+		private readonly object _owner;
 
-		internal FtmTask(IManagersProvider managersProvider, IDbTask dbTask)
+		internal FtmTask(IManagersProvider managersProvider, IDbTask dbTask, object owner = null)
 			: base(dbTask)
 		{
 			_managersProvider = managersProvider;
+			_owner = owner;
 		}
+
+		/// <summary>
+		/// The host the task was read through; a task read from the whole tree gives the person
+		/// its record is linked to (null when it is linked to no person).
+		/// </summary>
+		public object Owner => _owner ?? ((((IDbLinkObject)Record).LinkedDataObject is IDbPerson person) ? _managersProvider.PersonManager.Get(person.ID) : null);
 
 		internal static void Initialize(IDbTask dbTask, TaskData data)
 		{

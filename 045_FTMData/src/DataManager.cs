@@ -89,6 +89,20 @@ namespace FTM.Data
 			}
 		}
 
+		public int? GetCategoryId(CategoryType type, string category)
+		{
+			CheckDisposed();
+			switch (type)
+			{
+				case CategoryType.Media:
+					return this.NextDB.DbTagManager.GetTag(category, NextDbUtil.MediaFile)?.ID;
+				case CategoryType.Task:
+					return this.NextDB.DbTagManager.GetTag(category, NextDbUtil.Task)?.ID;
+				default:
+					throw new ArgumentOutOfRangeException("type");
+			}
+		}
+
         /// <summary>
         /// Built on first request from the task tags in the database and sorted case-insensitively.
         /// Later calls return the same instance until DB_TagSaved clears it.

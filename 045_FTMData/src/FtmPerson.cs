@@ -14,7 +14,7 @@ namespace FTM.Data
 	/// the id; relationships and children are read from the record each time, so they follow the
 	/// tree file. Setters save at once and do nothing on a read-only tree.
 	/// </summary>
-	public class FtmPerson : BaseManaged23<IDbPerson>, IPerson, IPerson2, INoteContainer, IMediaContainer, ICitationContainer
+	public partial class FtmPerson : BaseManaged23<IDbPerson>, IPerson, IPerson2, INoteContainer, IMediaContainer, ICitationContainer
 	{
 		private readonly IManagersProvider _managersProvider;
 		private readonly MyCache<IFact> _factCache;
@@ -29,6 +29,15 @@ namespace FTM.Data
 		{
 			_managersProvider = managersProvider;
 			_factCache = ((FtmFactManager)managersProvider.FactManager).FactCache;
+		}
+
+		/// <summary>
+		/// The formatter a name fact's text is shown with when it is read apart from its person
+		/// (FORMAT_FACT_NAME): the default person-name formatter.
+		/// </summary>
+		public static FormatInfo GetDefaultFormatInfoForNameFact()
+		{
+			return PersonNameFormatInfo.Default;
 		}
 
 		protected override void Dispose(bool disposing)

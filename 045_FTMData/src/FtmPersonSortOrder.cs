@@ -15,5 +15,12 @@ namespace FTM.Data
         FullNameReversed,
         PersonNameFormatterFunction,
         PersonNameFormatterFunctionReversed,
+
+        /// <summary>
+        /// The names the change-fact-data dialog gives the surname, given-name and birth-date orders.
+        /// </summary>
+        ByLastNameThenFirstNameThenLocation = FamilyName,
+        ByFirstNameThenLastNameThenLocation = GivenName,
+        ByBirthDateThenLastNameThenFirstNameThenLocation = BirthDate,
     }
 }

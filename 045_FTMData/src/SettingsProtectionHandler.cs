@@ -58,13 +58,14 @@ namespace FTM.Data
                 {
                     var s = _db.DbSettingsManager.Get(value.Name);
 
-                    // Only settings that already have a row are written; a property with no row is
-                    // never created, so its new value is lost.
+                    // A property with no row yet gets one, so its first value is kept.
                     if (s != null)
                     {
                         s.Value = (string)value.SerializedValue;
                         s.Save();
                     }
+                    else
+                        _db.DbSettingsManager.Set(value.Name, (string)value.SerializedValue);
                 }
         }
 

@@ -41,6 +41,7 @@ namespace InstallerLib
 		public static string SourceIDDefault = "000000";
 		public static string VerboseSyncLog = "VerboseSyncLog";
 		public static string QueryLog = "QueryLog";
+		public static string InstanceIdName = "InstanceId";
 		public static string RunTypeDefault = FTMInstallEntry.RunTypeFull;
 		public static bool IsRegisteredDefault = false;
 		public static int DaysRemainingDefault = 0;
@@ -182,6 +183,28 @@ namespace InstallerLib
 			return false;
 		}
 
+
+		/// <summary>
+		/// This installation's id for the current user, kept under the program's key: a new GUID
+		/// is stored the first time it is read. Without the key it is empty.
+		/// </summary>
+		public string InstanceId
+		{
+			get
+			{
+				if (!RegistryAccess.CreateSubkey(RegistryHive.CurrentUser, RegistryView.Registry32, GetFTMSubKey()))
+				{
+					return string.Empty;
+				}
+				var id = RegistryAccess.GetKeyValue(InstanceIdName) as string;
+				if (string.IsNullOrEmpty(id))
+				{
+					id = Guid.NewGuid().ToString();
+					RegistryAccess.SetKeyValue(InstanceIdName, id, RegistryValueKind.String);
+				}
+				return id;
+			}
+		}
 
 		private bool? _writeQueryLog;
 

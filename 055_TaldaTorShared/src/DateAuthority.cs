@@ -60,6 +60,12 @@ namespace TaldaTor.Shared
 		public static DoubleDate DoubleDateTreatment { get; set; }
 		public static Century CenturyTreatment { get; set; }
 
+		/// <summary>
+		/// Whether the user is still to be warned when a date is entered in the ancient (BC/BCE)
+		/// form; set from the date settings until the user has been asked once.
+		/// </summary>
+		public static bool AncientDateTypeWarning { get; set; }
+
 		private static readonly Regex s_numericDate = new Regex(@"^(?<a>\d{1,2})(?<sep>[/.\-])(?<b>\d{1,2})\k<sep>(?<year>\d{3,4})$", RegexOptions.Compiled);
 
 		private static readonly Lazy<DateParser> s_parser = new Lazy<DateParser>(() => new DateParser());

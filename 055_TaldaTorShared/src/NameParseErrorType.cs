@@ -23,6 +23,13 @@ namespace TaldaTor.Shared
         // The names the data checker gives the two flags above.
         FoundTitle = TitleFound,
         FoundNickname = NickNameFound,
+        // The names the person name box and name dialog give: an empty name, a title, and a
+        // nickname (the text in quotes).
+        EmptyName = NameEmpty,
+        Titles = TitleFound,
+        Title = TitleFound,
+        SurroundingQuotes = NickNameFound,
+        Nicknames = NickNameFound,
     }
     #endregion
 }

@@ -83,7 +83,7 @@ namespace Microsoft.Practices.CompositeUI.EventBroker
     public class EventTopic
     {
         static SynchronizationContext _uiContext;
-        static int _uiThreadId;
+        static Thread _uiThread;
 
         readonly List<Subscription> _subscriptions = new List<Subscription>();
 
@@ -100,7 +100,7 @@ namespace Microsoft.Practices.CompositeUI.EventBroker
             if (SynchronizationContext.Current is WindowsFormsSynchronizationContext ctx)
             {
                 _uiContext = ctx;
-                _uiThreadId = Thread.CurrentThread.ManagedThreadId;
+                _uiThread = Thread.CurrentThread;
             }
         }
 
@@ -231,7 +231,7 @@ namespace Microsoft.Practices.CompositeUI.EventBroker
             readonly WeakReference _subscriber;
             readonly bool _static;
             readonly SynchronizationContext _context;
-            readonly int _contextThreadId;
+            readonly Thread _contextThread;
 
             public Subscription(object subscriber, MethodInfo method, WorkItem workItem, ThreadOption option)
             {
@@ -243,7 +243,7 @@ namespace Microsoft.Practices.CompositeUI.EventBroker
                 if (SynchronizationContext.Current is WindowsFormsSynchronizationContext ctx)
                 {
                     _context = ctx;
-                    _contextThreadId = Thread.CurrentThread.ManagedThreadId;
+                    _contextThread = Thread.CurrentThread;
                 }
             }
 
@@ -269,8 +269,9 @@ namespace Microsoft.Practices.CompositeUI.EventBroker
                         break;
                     case ThreadOption.UserInterface:
                         SynchronizationContext ctx = _context ?? _uiContext;
-                        int threadId = _context != null ? _contextThreadId : _uiThreadId;
-                        if (ctx == null || Thread.CurrentThread.ManagedThreadId == threadId)
+                        Thread thread = _context != null ? _contextThread : _uiThread;
+                        // With no UI thread left to hand the call to, it runs on the caller's thread.
+                        if (ctx == null || thread == Thread.CurrentThread || !thread.IsAlive)
                             Call(target, sender, e);
                         else
                         {

@@ -32,3 +32,41 @@ namespace Microsoft.Practices.ObjectBuilder
         void OnTearingDown();
     }
 }
+
+namespace Microsoft.Practices.ObjectBuilder
+{
+    /// <summary>
+    /// A dictionary holding its values through weak references: a value nobody else holds can be
+    /// collected, and its key then counts as absent.
+    /// </summary>
+    public class WeakRefDictionary<TKey, TValue>
+    {
+        private readonly System.Collections.Generic.Dictionary<TKey, WeakReference> inner =
+            new System.Collections.Generic.Dictionary<TKey, WeakReference>();
+
+        public TValue this[TKey key]
+        {
+            get
+            {
+                WeakReference reference;
+                if (inner.TryGetValue(key, out reference) && reference.IsAlive)
+                    return (TValue)reference.Target;
+                throw new System.Collections.Generic.KeyNotFoundException();
+            }
+        }
+
+        public void Add(TKey key, TValue value)
+        {
+            WeakReference reference;
+            if (inner.TryGetValue(key, out reference) && reference.IsAlive)
+                throw new ArgumentException("An item with the same key has already been added.");
+            inner[key] = new WeakReference(value);
+        }
+
+        public bool ContainsKey(TKey key)
+        {
+            WeakReference reference;
+            return inner.TryGetValue(key, out reference) && reference.IsAlive;
+        }
+    }
+}

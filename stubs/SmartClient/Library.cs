@@ -181,6 +181,8 @@ namespace Microsoft.Practices.SmartClient.Library
 
         public void Reset() => _event.Reset();
 
+        public System.Runtime.CompilerServices.TaskAwaiter GetAwaiter() => WaitAsync().GetAwaiter();
+
         public void Wait() => _event.Wait();
 
         public bool Wait(int millisecondsTimeout) => _event.Wait(millisecondsTimeout);

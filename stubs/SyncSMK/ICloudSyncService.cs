@@ -1,6 +1,8 @@
 // Stands in for the cloud-sync client's service interface (the online tree backup), a web service
 // that can't be had.
 using System;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace Sync.SMK
 {
@@ -8,7 +10,60 @@ namespace Sync.SMK
     {
         bool IsLoggedIn { get; }
 
+        /// <summary>
+        /// The signed-in account's id; null when signed out.
+        /// </summary>
+        string Id { get; }
+
+        /// <summary>
+        /// The signed-in account's e-mail; null when signed out.
+        /// </summary>
+        string UserEmail { get; }
+
+        /// <summary>
+        /// What the account service knows of an e-mail's subscription; the values are null when
+        /// it does not say.
+        /// </summary>
+        Task<(bool? subscriptionGrantsAccessToAllFeatures, bool? SubscriptionAllowsAccess, bool? hasRegisteredTreesOnSsm,
+            bool? canManageAccountUpgrade, bool? isAccountIsSubscribedInSSM, bool? isLegacyAccount, DateTime? expirationDate,
+            string subscriptionName)> GetEmailVerificationData(string email, CancellationToken token);
+
+        Task SSOLoginAsync(string login, string password, CancellationToken token);
+
+        Task SSOLogoutAsync(CancellationToken token);
+
+        Task SSORegisterAsync(string email, string firstName, string lastName, string password, DateTime? birthDate,
+            string countryCode, string state, string otherCountry, string language, CancellationToken token);
+
+        /// <summary>
+        /// The signed-in account's profile; null when signed out.
+        /// </summary>
+        IUserProfileService GetUserProfileService();
+
         event EventHandler<LoginStateChangedArgs> LoginStateChanged;
+    }
+
+    public interface IUserProfileService
+    {
+        bool IsTrialAccount { get; }
+
+        /// <summary>
+        /// The name of the account's subscription; empty without one.
+        /// </summary>
+        string UserSubscriptionTitle { get; }
+    }
+
+    public interface ICloudSyncManagementService
+    {
+        /// <summary>
+        /// The signed-in account's access token for the cloud services; null when signed out.
+        /// </summary>
+        string GetToken();
+
+        /// <summary>
+        /// The page where the account's password is reset; null when the service does not give one.
+        /// </summary>
+        string GetRestorePasswordUrl(string login);
     }
 
     public class LoginStateChangedArgs : EventArgs

@@ -343,13 +343,14 @@ namespace FTM.SQLiteCustomFunctions
 
         /// <summary>
         /// Bits 1 and 8 come from the stored flags, but bit 2 is set only when the footnote is null
-        /// or empty. For example, stored 3 with footnote "x" keeps 1 and drops 2.
+        /// or empty (bit 4 likewise for the abbreviation). For example, stored 3 with footnote "x"
+        /// keeps 1 and drops 2.
         /// </summary>
         public CitationInfo Info
         {
             get
             {
-                return (CitationInfo)((IncludeComment ? 1 : 0) | (IncludeWebLink ? 8 : 0) | (string.IsNullOrEmpty(_footNote) ? 2 : 0)) | (string.IsNullOrEmpty(_abbreviated) ? CitationInfo.Abbreviation : CitationInfo.Abbreviation);
+                return (CitationInfo)((IncludeComment ? 1 : 0) | (IncludeWebLink ? 8 : 0) | (string.IsNullOrEmpty(_footNote) ? 2 : 0)) | (string.IsNullOrEmpty(_abbreviated) ? CitationInfo.AutoGenerateAbbreviation : CitationInfo.None);
             }
             set
             {

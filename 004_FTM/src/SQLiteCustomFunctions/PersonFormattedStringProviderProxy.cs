@@ -192,15 +192,6 @@ namespace FTM.SQLiteCustomFunctions
             }
         }
 
-        /// <summary>
-        /// This is the get-only member seen through IPerson. The public property above serves
-        /// callers typed as the class, and both throw.
-        /// </summary>
-        ICropShape IPerson.PreferredMediaFileCrop
-        {
-            get { throw new NotImplementedException(); }
-        }
-
         public IChild AddChild(IPerson child)
         {
             throw new NotImplementedException();

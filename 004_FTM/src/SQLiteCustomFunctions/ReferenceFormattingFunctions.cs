@@ -400,7 +400,7 @@ namespace FTM.SQLiteCustomFunctions
         }
     }
 
-    internal class MasterSourceProxy : IMasterSource
+    internal class MasterSourceProxy : IMasterSource, ISource, ITemplatized, IFormattableEx
     {
         private string _title;
         private long _sourceType;
@@ -442,6 +442,12 @@ namespace FTM.SQLiteCustomFunctions
                 throw new NotImplementedException();
             }
         }
+
+        // ISource names these as IMasterSource does.
+        string ISource.Author { get { return (_author); } set { throw new NotImplementedException(); } }
+        string ISource.PublisherName { get { return (_publisherName); } set { throw new NotImplementedException(); } }
+        string ISource.PublisherLocation { get { return (_publisherLocation); } set { throw new NotImplementedException(); } }
+        string ISource.PublishDate { get { return (_publishDate); } set { throw new NotImplementedException(); } }
 
         string ISource.CallNumber
         {

@@ -8,7 +8,6 @@ using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using FTM.Shared.TreeVault;
 using FTM.Sync;
-using IoC = FTM.Shared.IoC;
 using LocationProvider = TaldaTor.Shared.LocationConfiguration.LocationProvider;
 using SMK = global::Sync.SMK;
 

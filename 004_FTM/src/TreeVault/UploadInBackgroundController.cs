@@ -14,7 +14,6 @@ using Microsoft.Practices.CompositeUI;
 using TaldaTor.Shared;
 using TaldaTor.Shared.LocationConfiguration;
 using Sync.SMK;
-using IoC = FTM.Shared.IoC;
 using SMK = global::Sync.SMK;
 
 namespace FTM.TreeVault

@@ -205,5 +205,148 @@ namespace FTM.Charting.Shared.Drawing
 			SizeF pixel = PointSize( gr );
 			return new SizeF( pixel.Width * ShadowOffsetInPixels, pixel.Height * ShadowOffsetInPixels );
 		}
+
+		/// <summary>
+		/// The drop shadow's offset in inches (the shadow's pixel offset at 96 dpi), for the
+		/// margins a shadowed box keeps free.
+		/// </summary>
+		public static SizeF ShadowSize()
+		{
+			return new SizeF( ShadowOffsetInPixels / 96.0f, ShadowOffsetInPixels / 96.0f );
+		}
+
+		/// <summary>
+		/// The smallest rectangle holding every point (Empty for none).
+		/// </summary>
+		public static RectangleF BoundingRectangle( this PointF[] points )
+		{
+			if( points == null || points.Length == 0 )
+			{
+				return RectangleF.Empty;
+			}
+			float left = points[0].X, top = points[0].Y, right = left, bottom = top;
+			foreach( PointF p in points )
+			{
+				left = Math.Min( left, p.X );
+				top = Math.Min( top, p.Y );
+				right = Math.Max( right, p.X );
+				bottom = Math.Max( bottom, p.Y );
+			}
+			return RectangleF.FromLTRB( left, top, right, bottom );
+		}
+
+		/// <summary>
+		/// The union of all the rectangles (Empty for none).
+		/// </summary>
+		public static RectangleF UnionRectangles( this RectangleF[] rects )
+		{
+			if( rects == null || rects.Length == 0 )
+			{
+				return RectangleF.Empty;
+			}
+			RectangleF union = rects[0];
+			for( int i = 1; i < rects.Length; i++ )
+			{
+				union = RectangleF.Union( union, rects[i] );
+			}
+			return union;
+		}
+
+		public static PointF RectangleCenter( RectangleF rect )
+		{
+			return new PointF( rect.X + rect.Width / 2, rect.Y + rect.Height / 2 );
+		}
+
+		/// <summary>
+		/// A width by height rectangle centred on center.
+		/// </summary>
+		public static RectangleF GenerateRectangle( PointF center, float width, float height )
+		{
+			return new RectangleF( center.X - width / 2, center.Y - height / 2, width, height );
+		}
+
+		public static PointF RoundPointF( PointF point, int decimals )
+		{
+			return new PointF( (float)Math.Round( point.X, decimals ), (float)Math.Round( point.Y, decimals ) );
+		}
+
+		/// <summary>
+		/// The corners of rect turned by angle degrees about its centre: top left, top right,
+		/// bottom right, bottom left.
+		/// </summary>
+		public static PointF[] RectangleToTransformedPoints( RectangleF rect, float angle )
+		{
+			PointF[] points = {
+				new PointF( rect.Left, rect.Top ), new PointF( rect.Right, rect.Top ),
+				new PointF( rect.Right, rect.Bottom ), new PointF( rect.Left, rect.Bottom ) };
+			if( angle != 0 )
+			{
+				using( Matrix m = new Matrix() )
+				{
+					m.RotateAt( angle, RectangleCenter( rect ) );
+					m.TransformPoints( points );
+				}
+			}
+			return points;
+		}
+
+		/// <summary>
+		/// The closed outline (first corner repeated) of rect turned by angle degrees about its centre.
+		/// </summary>
+		public static PointF[] GetBoundingPath( RectangleF rect, float angle )
+		{
+			PointF[] corners = RectangleToTransformedPoints( rect, angle );
+			return new PointF[] { corners[0], corners[1], corners[2], corners[3], corners[0] };
+		}
+
+		/// <summary>
+		/// The axis-aligned bounds of rect turned by angle degrees about its centre.
+		/// </summary>
+		public static RectangleF GetBounds( RectangleF rect, float angle )
+		{
+			return BoundingRectangle( RectangleToTransformedPoints( rect, angle ) );
+		}
+
+		public static Region GetBoundingRegion( RectangleF rect, float angle )
+		{
+			using( GraphicsPath path = new GraphicsPath() )
+			{
+				path.AddPolygon( RectangleToTransformedPoints( rect, angle ) );
+				return new Region( path );
+			}
+		}
+
+		/// <summary>
+		/// Whether the boxes sit side by side (their centres spread wider than tall) rather than
+		/// stacked; a single box counts as side by side.
+		/// </summary>
+		public static bool RectanglesOrientedHorizontally( RectangleF[] rects )
+		{
+			PointF[] centers = new PointF[rects.Length];
+			for( int i = 0; i < rects.Length; i++ )
+			{
+				centers[i] = RectangleCenter( rects[i] );
+			}
+			RectangleF spread = BoundingRectangle( centers );
+			return spread.Width >= spread.Height;
+		}
+
+		/// <summary>
+		/// Draws a path with an optional fill colour.
+		/// </summary>
+		public static void DrawPath( this IChartRenderer graphics, Pen pen, Color? fill, PathBuffer path )
+		{
+			if( fill.HasValue )
+			{
+				using( Brush brush = new SolidBrush( fill.Value ) )
+				{
+					graphics.DrawPath( pen, brush, path );
+				}
+			}
+			else
+			{
+				graphics.DrawPath( pen, null, path );
+			}
+		}
 	}
 }

@@ -233,6 +233,11 @@ namespace FTM.Charting.Shared.Gadgets
 			return new RectangleF( MapToParentSpace( rectInMySpace.Location ), rectInMySpace.Size );
 		}
 
+		public virtual LineF MapToParentSpace( LineF lineInMySpace )
+		{
+			return new LineF( MapToParentSpace( lineInMySpace.A ), MapToParentSpace( lineInMySpace.B ) );
+		}
+
 		public virtual PointF MapMySpaceToMyContentSpace( PointF pointInMySpace )
 		{
 			return pointInMySpace;

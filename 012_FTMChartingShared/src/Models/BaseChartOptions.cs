@@ -354,15 +354,15 @@ namespace FTM.Charting.Shared.Models
 
         /// <summary>
         /// A marked person (marking 1 to 3) gets the box of the marking, any other the box of
-        /// the person's sex.
+        /// the person's sex (an empty box, null, that of Unknown).
         /// </summary>
-        public BoxOptions GetBoxOptions(int marking, Sex sex)
+        public BoxOptions GetBoxOptions(int marking, Sex? sex)
         {
             lock (lockObj)
             {
                 if (marking >= (int)BoxType.Marking_1 && marking <= (int)BoxType.Marking_3)
                     return typeBoxOptions[(BoxType)marking];
-                return sexBoxOptions[(int)sex];
+                return sexBoxOptions[(int)(sex ?? Sex.Unknown)];
             }
         }
 

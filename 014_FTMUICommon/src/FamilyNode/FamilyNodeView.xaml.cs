@@ -3,8 +3,6 @@ using System.Windows.Input;
 
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
-using TaldaTor.Shared.Events;
-using TaldaTor.Shared.Commands;
 
 
 namespace FTM.UI.Common.FamilyNode

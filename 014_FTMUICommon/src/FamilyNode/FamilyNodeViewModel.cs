@@ -110,7 +110,7 @@ namespace FTM.UI.Common.FamilyNode
 				{
 					// A stored thumbnail is preferred. The full media image is loaded only when
 					// there is no thumbnail.
-					PersonImage2 = _person.Photo.Thumbnail ?? ImageUtils.GetMediaImage(_person.Photo);
+					PersonImage2 = _person.Photo.Thumbnail ?? FTM.Shared.Controls.ImageProcessing.ImageUtils.GetMediaImage(_person.Photo);
 
 					if (FTM.Shared.Settings.Default.CropImages)
 					{
@@ -164,7 +164,7 @@ namespace FTM.UI.Common.FamilyNode
 					// fields directly and raises the notifications itself. A failed lookup leaves
 					// the previous counts as they are.
 					_searchService.GetHint(1, _person, !Settings.Default.AutoSearchExcludeMemberTrees,
-											delegate(bool success, Services.Research.Hint hint)
+											delegate(bool success, Hint hint)
 											{
 												if (success)
 												{
@@ -178,7 +178,7 @@ namespace FTM.UI.Common.FamilyNode
 					// Source 2 fills the FamilySearch counts in the same way, with its own change
 					// notifications.
 					_searchService.GetHint(2, _person, !Settings.Default.AutoSearchExcludeMemberTrees,
-											delegate(bool success, Services.Research.Hint hint)
+											delegate(bool success, Hint hint)
 											{
 												if (success)
 												{

@@ -116,7 +116,7 @@ namespace FTM.Shared.Commands
         /// </summary>
         /// <param name="commands">The commands.</param>
         /// <param name="currentCommandId">The id of the last undo command.</param>
-        public void Initialize(IEnumerable<FTMCommand> commands, long? currentCommandId)
+        public void Initialize(IEnumerable<FTMCommand> commands, long? currentCommandId = null)
         {
             // CommandBoundary treats this thread differently from all other threads.
             ThreadId = Thread.CurrentThread.ManagedThreadId;

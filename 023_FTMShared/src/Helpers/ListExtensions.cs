@@ -18,5 +18,20 @@ namespace FTM.Shared.Helpers
                 pos += chunkSize;
             }
         }
+
+        /// <summary>
+        /// The position of the first item that matches, or -1 when none does.
+        /// </summary>
+        public static int FindIndex<T>(this IEnumerable<T> source, System.Func<T, bool> match)
+        {
+            int index = 0;
+            foreach (T item in source)
+            {
+                if (match(item))
+                    return index;
+                index++;
+            }
+            return -1;
+        }
     }
 }

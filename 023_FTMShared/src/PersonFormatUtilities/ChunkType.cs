@@ -33,7 +33,31 @@ namespace FTM.Shared.PersonFormatUtilities {
       PosessivePrefix,
       DescendantNumber,
       PaternalGenIndex,
-
-
+      /// <summary>
+      /// The names the chart formatters use: a name without a link (PersonName), a plain name
+      /// (Name), the generation number written after a given name, the owner's life span, the
+      /// owner prefix of a fact and the names in a paternal line (AssociateName).
+      /// </summary>
+      PersonName,
+      Name,
+      FormattedName_GenerationNumber,
+      OwnerLifeSpan,
+      FactOwner,
+      AssociateName,
+      /// <summary>
+      /// Names the chart formatters give the kinds above.
+      /// </summary>
+      FormattedName = MainName,
+      PersonNameWithHyperlink = MainName,
+      EmbeddedPersonName = SpouseName,
+      Spouse = SpouseName,
+      UnknownSpouse = SpouseUnknown,
+      MarriageSeqNumb = SpouseNumber,
+      Citation = CitationRef,
+      CitationStyleText = CitationRef,
+      ParentageStyleText = Parentage,
+      ParenChild = Parentage,
+      GenerationNumber = PaternalGenIndex,
+      Plain = Unknown,
    }
 }

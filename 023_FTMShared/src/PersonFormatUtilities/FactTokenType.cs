@@ -15,6 +15,12 @@ namespace FTM.Shared.PersonFormatUtilities {
       PlaceOnly,
       Description,
       ParenthDescription,
-      Spouse
+      Spouse,
+      /// <summary>
+      /// The date and place tokens only a shared fact offers; no token of TokenExpressions
+      /// carries them in this version.
+      /// </summary>
+      SharedFactDate,
+      sharedPlace
    }
 }

@@ -13,5 +13,19 @@ namespace FTM.Shared.PersonFormatUtilities {
       AddGenerationNumber = 0x40,
       AddCitation = 0x80,
       ShowPrivateFacts = 0x100,
+      /// <summary>
+      /// Normal writes a name plainly rather than formatted; Possessive marks a possessive token;
+      /// NoLinkToPerson writes a name without its link. The other names are the chart
+      /// formatters' for the options above.
+      /// </summary>
+      Normal = 0x200,
+      Possessive = 0x400,
+      NoLinkToPerson = 0x800,
+      IncludeParentage = AddParentage,
+      Parentage = AddParentage,
+      PaternalLine = AddPaternalLine,
+      GenerationNumber = AddGenerationNumber,
+      Citation = AddCitation,
+      IncludeCitations = AddCitation,
    }
 }

@@ -6,7 +6,12 @@ namespace FTM.Shared.PersonFormatUtilities
       SpouseName,
       Date,
       Place,
-      Text
+      Text,
+      /// <summary>
+      /// Fixed text of the format, and the whole formatted string.
+      /// </summary>
+      StaticString,
+      FullString
    }
 
    /// <summary>

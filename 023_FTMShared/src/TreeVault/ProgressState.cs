@@ -21,5 +21,7 @@ namespace FTM.Shared.TreeVault
         NotExists,
         NoOriginal,
         ExistsButNotLocaly,
+        // The name the diagnostic page reads for an original tree that no longer exists.
+        Gone = NotExists,
     }
 }

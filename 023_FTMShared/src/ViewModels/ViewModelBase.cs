@@ -47,6 +47,16 @@ namespace FTM.Shared.ViewModels
             return command;
         }
 
+        /// <summary>
+        /// The same for a command that takes a parameter of type T.
+        /// </summary>
+        protected RelayCommand<T> CreateCommand<T>(Action<T> execute, [CallerMemberName] string propertyName = null)
+        {
+            var command = new RelayCommand<T>(execute);
+            _values[propertyName] = command;
+            return command;
+        }
+
         protected virtual void RaisePropertyChanged([CallerMemberName] string propertyName = null)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));

@@ -11,6 +11,7 @@ using System.Security;
 using System.Threading.Tasks;
 using System.Windows.Threading;
 using FTM.UI.Extra.Properties;
+using Settings = FTM.Shared.Settings;
 using WebServiceProxies.API3.Exception;
 using WebServiceProxies.FamilySearch;
 

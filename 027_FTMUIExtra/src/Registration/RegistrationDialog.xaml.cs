@@ -44,6 +44,28 @@ namespace FTM.UI.Extra.Registration
             }
         }
         /// <summary>
+        /// How the dialog closed, as RCR reports it.
+        /// </summary>
+        public enum DialogResults
+        {
+            Cancel,
+            OK
+        }
+
+        /// <summary>
+        /// Opened by the user from the Help menu rather than at start-up.
+        /// </summary>
+        public bool ManuelRegistration
+        {
+            get { return (DataContext as IRegistrationSharedContext)?.IsManualRegistration == true; }
+            set
+            {
+                if (DataContext is IRegistrationSharedContext context)
+                    context.IsManualRegistration = value;
+            }
+        }
+
+        /// <summary>
         /// Order matters: DataContextChanged is attached before DataContext is set, so the first
         /// view model gets its CloseDialogView and ShowAlert handlers. Logging-only mode starts at
         /// FORCE_LOGGING_AT_STARTUP, otherwise START_FS_LOGIN.

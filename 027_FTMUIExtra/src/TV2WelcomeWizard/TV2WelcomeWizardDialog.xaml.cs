@@ -35,6 +35,12 @@ namespace FTM.UI.Extra.TV2WelcomeWizard
             base.OnSourceInitialized(e);
         }
 
+        protected override void OnClosed(System.EventArgs e)
+        {
+            base.OnClosed(e);
+            (DataContext as TV2WelcomeWizardDialogViewModel)?.OnWizardClosed();
+        }
+
         private void Header_MouseDown(object sender, MouseButtonEventArgs e)
         {
             // DragMove throws unless the left button is down.

@@ -46,6 +46,35 @@ namespace FTM.UI.Extra.TimeBombDialog
         }
 
         /// <summary>
+        /// Once shown, the dialog view model starts gathering its data; it may then ask the window
+        /// to close (the page's Cancel).
+        /// </summary>
+        protected override void OnContentRendered(EventArgs e)
+        {
+            base.OnContentRendered(e);
+            if (DataContext is IDialogViewModel vm)
+            {
+                vm.CloseRequest += DialogViewModel_CloseRequest;
+                vm.OnDialogShown();
+            }
+        }
+
+        private void DialogViewModel_CloseRequest(object sender, bool? result)
+        {
+            Close();
+        }
+
+        protected override void OnClosed(EventArgs e)
+        {
+            if (DataContext is IDialogViewModel vm)
+            {
+                vm.CloseRequest -= DialogViewModel_CloseRequest;
+                vm.OnDialogClosed();
+            }
+            base.OnClosed(e);
+        }
+
+        /// <summary>
         /// The scripting object and the Initialized handler are detached before disposal so the
         /// page can no longer call into the view model. Any exception during teardown is ignored.
         /// </summary>

@@ -1,13 +1,9 @@
 using FTM.Shared.ViewModels;
 using FTM.UI.Common;
 using TaldaTor.Shared.Interfaces;
-using TaldaTor.Shared.Interfaces.Security;
-using TaldaTor.Shared.SynchronizationEngine;
 using Newtonsoft.Json;
 using Sync.BRATAVO;
-using Sync.Shared.Interfaces;
-using Sync.JALTALOR;
-using Sync.JALTALOR.Context;
+using Sync.SMK;
 using System;
 using System.Collections.Generic;
 using System.IO;

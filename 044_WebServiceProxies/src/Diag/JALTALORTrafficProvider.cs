@@ -34,7 +34,7 @@ namespace WebServiceProxies.Diag
 		{
 			JALTALORSyncLogSenderToken token = new JALTALORSyncLogSenderToken();
 			// The request carries the user id from the log-sender token.
-			restRequest = new Sync.BRATAVO.Diag.JSON.JALTALORTrafficStatusRequest (_platform, _version, _localization, token.UserId);
+			restRequest = new Sync.BRATAVO.Diag.JSON.SMKTrafficStatusRequest (_platform, _version, _localization, token.UserId);
 			restData = new BaseRestData(); 
 		}
 

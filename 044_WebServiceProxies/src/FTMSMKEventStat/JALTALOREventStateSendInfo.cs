@@ -68,14 +68,14 @@ namespace WebServiceProxies.FTMSMKEventStat
 					EventStatDataRequestEvents @event = new EventStatDataRequestEvents()
 					{
 						Timestamp = DateTime.UtcNow,
-						Status = errorType == ErrorType.NoError ? EventStatDataRequestEvents.StatusEnum.Okay : EventStatDataRequestEvents.StatusEnum.Error,
-						Type = EventStatDataRequestEvents.TypeEnum.SyncEvent,
+						Status = errorType == ErrorType.NoError ? EventStatDataRequestEvents.StatusEnum.Information : EventStatDataRequestEvents.StatusEnum.Error,
+						Type = EventStatDataRequestEvents.TypeEnum.Ancsyncinfo,
 						Subtype = GetSubTypeFrom(errorType), 
 						ExtendedData = new Dictionary<string, object>()
 						{
 							{ keyErrorMessage, errorMessage },
 							{ keyFTMTreeID, FTMTreeID },
-							{ keyANCTreeID, HashUtil.GetHash(ANCTreeID ?? string.Empty) },
+							{ keyANCTreeID, HashUtil.GetHash(ANCTreeID ?? string.Empty, HashUtil.HashType.SHA256) },
 							{ keySyncOperation, GetSyncOperation(syncOperation) }
 						}
 					};

@@ -56,6 +56,7 @@ namespace FTM.Data.NextDB
             _managers.Add(DbDeletedManager = new NextDbDeletedManager(this));
             _managers.Add(DbPersonExternalManager = new NextDbPersonExternalManager(this));
             DbPersonGroupManager = new NextDbPersonGroupManager(this);
+            DbChangeLogManager = new NextDbChangeLogManager(this);
         }
 
         internal IFtmDatabase Database
@@ -154,7 +155,10 @@ namespace FTM.Data.NextDB
             if (saving)
                 manager.RaiseSaving(args);
             else
+            {
                 manager.RaiseSaved(args);
+                ((NextDbSettingsManager)DbSettingsManager).OnLocalChange();
+            }
         }
 
         /// <summary>
@@ -595,6 +599,8 @@ namespace FTM.Data.NextDB
         }
 
         public Func<IFtmDatabase, IDbDataObject, object[], object[], FTMCommand> TransactionCommandCreator { get; set; }
+
+        public IDbChangeLogManager DbChangeLogManager { get; }
 
         /// <summary>
         /// A committed write becomes an undoable command that joins the open command boundary, or

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using FTM.Data.NextDB.Managers;
 
 namespace FTM.Data.NextDB
@@ -37,5 +38,10 @@ namespace FTM.Data.NextDB
         IDbDeletedManager DbDeletedManager { get; }
         IDbPersonExternalManager DbPersonExternalManager { get; }
         IDbPersonGroupManager DbPersonGroupManager { get; }
+
+        /// <summary>
+        /// Every record manager, in no set order; entries may be null.
+        /// </summary>
+        IList<IDbDataManager> DbManagersList { get; }
     }
 }

@@ -31,6 +31,8 @@ namespace FTM.Data.NextDB
         /// </summary>
         Func<IFtmDatabase, IDbDataObject, object[], object[], FTMCommand> TransactionCommandCreator { get; set; }
 
+        IDbChangeLogManager DbChangeLogManager { get; }
+
         void SaveAllChanges();
 
         /// <summary>
@@ -46,11 +48,6 @@ namespace FTM.Data.NextDB
 
         ISyncVersionManager SyncVersionManager { get; }
         ITreeVaultJournalProvider TreeVaultJournalJournalProvider { get; }
-
-        /// <summary>
-        /// Every record manager, in no set order; entries may be null.
-        /// </summary>
-        IList<IDbDataManager> DbManagersList { get; }
 
         void SetCustomSyncManager(IDbSyncManager syncManager);
 

@@ -15,7 +15,45 @@ namespace InstallerLib.Registration
         GotoFamilySearch,
         Done,
         Welcome,
-        LoginAttempt
+        LoginAttempt,
+        Registered,
+        TreeVaultSync,
+        TreeVault,
+        FamilySearch,
+        ThankYou,
+        CloseDialog,
+        StartTrial,
+        FsCreateFreeAccount,
+        RegisterOnUs,
+        SubscriptionWebView,
+        AttachDevice,
+        EnterTreeVaultCode,
+        FamilySearchCreateAccount,
+        TreeVaultCreateAccount,
+        TreeVaultPreview,
+        AboutTreeVault,
+        TreeVaultAfterCreateAccount,
+        TreeVaultStatus,
+        ConnectToTreeVault,
+        HubStep,
+        TreeVaultInfo,
+        AccountExists,
+        // Other names the registration dialog's steps use for the steps above: it opens at the
+        // registration step, which moves on to the step the startup options name.
+        START_FS_LOGIN = Registration,
+        FORCE_LOGGING_AT_STARTUP = Login,
+        SignIn = Login,
+        UserConnection = FamilySearch,
+        TreeVaultLogin = TreeVault,
+        TREE_VAULT_ACCOUNT_MANAGER = TreeVault,
+        Fenbera = Login,
+        FenberaSignIn = Login,
+        FamilySearchSignIn = FamilySearch,
+        FamilySearchLogin = FamilySearch,
+        WebViewAboutTreeVault = AboutTreeVault,
+        MyRecording = AboutTreeVault,
+        SignUp = CloseDialog,
+        NotSet = Registration
     }
 
     public enum RegistrationResult
@@ -27,7 +65,12 @@ namespace InstallerLib.Registration
         Registered,
         Postponed,
         Skipped,
-        NotIntereset
+        NotIntereset,
+        RegisteredFailed,
+        RegisteredExpired,
+        RegisteredWithError,
+        Mispelled,
+        Empty = NotRegistered
     }
 
     public enum FSRegistrationResult
@@ -35,6 +78,66 @@ namespace InstallerLib.Registration
         NotRegistered,
         Registered,
         Postponed,
-        NotInterested
+        NotInterested,
+        Skipped,
+        FamilySearchRegistered,
+        Connect,
+        Login,
+        RememberLater,
+        LaterActivated,
+        Cancel,
+        Remindmelater = RememberLater,
+        Skiped = Skipped,
+        Canceled = Cancel,
+        Undefined = NotRegistered,
+        NotSet = NotRegistered
+    }
+
+    public enum TVRegistrationResult
+    {
+        NotRegistered,
+        Registered,
+        SkippedTreeVaultSync,
+        SkippedAll,
+        LoggedIn,
+        LaterActivated,
+        RemindMeLater,
+        NotSet = NotRegistered
+    }
+
+    public enum FenberaRegistrationResult
+    {
+        NotRegistered,
+        Registered,
+        Skipped,
+        Login,
+        LaterActivated,
+        Remindmelater,
+        Cancel,
+        CancelledByUser,
+        Canceled,
+        IAlreadyHaveAnFenberaAccount,
+        NotSet = NotRegistered
+    }
+
+    /// <summary>
+    /// Whether the cloud-backup account was activated from the registration dialog.
+    /// </summary>
+    public enum TVAccountActivated
+    {
+        NotSet,
+        AccountActivated
+    }
+
+    /// <summary>
+    /// Which subscription card the cloud-backup account was last shown.
+    /// </summary>
+    public enum TVExpirationCardShown
+    {
+        None,
+        TrialSubscription,
+        TrialLastDay,
+        AboutToExpire,
+        Expired
     }
 }

@@ -6,6 +6,7 @@ namespace TaldaTor.Shared.Interfaces
 	public enum CategoryType
 	{
 		Media,
-		Task
+		Task,
+		Person
 	}
 }

@@ -20,7 +20,12 @@ namespace TaldaTor.Shared.Interfaces
 		/// <summary>
 		/// Set on a citation whose footnote holds HTML beyond its text, which find and replace leaves alone.
 		/// </summary>
-		FootnoteContainsExtraHTML = 1 << 5
+		FootnoteContainsExtraHTML = 1 << 5,
+		/// <summary>
+		/// Set on a citation with no footnote text, and on one with no abbreviation text.
+		/// </summary>
+		NoFootnote = 1 << 6,
+		NoAbbreviation = 1 << 7
 	}
 
 	/// <summary>

@@ -10,6 +10,8 @@ namespace TaldaTor.Shared.Interfaces
 	{
 		public static readonly FactID None = (FactID)0;
 		public static readonly FactID Any = (FactID)int.MaxValue;
+		// The name the event grid gives None.
+		public static readonly FactID Empty = None;
 
 		int _id;
 		string _sid;

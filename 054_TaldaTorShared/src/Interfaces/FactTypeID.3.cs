@@ -78,5 +78,33 @@ namespace TaldaTor.Shared.Interfaces
 		// fact type in this numbering (a negative number, as above).
 		public const int NAME                      = Name;
 		public const int STORY                     = -6;
+
+		// The names the fact type dialogs give: relationship and parent status and a type the
+		// fact type list hides have no fact type in this numbering (negative numbers, as above);
+		// the custom types start at UserDefined.
+		public const int RelationshipStatus        = -7;
+		public const int ParentStatus              = -8;
+		public const int Inncom                    = -9;
+		public const int CustomDescription         = UserDefined;
+
+		// The names Find Individual gives: name, birth, death, the parent fact it leaves out of its
+		// list (the parent status above), and the reference numbers it matches itself: a couple's
+		// is the union reference number; a child's has no fact type in this numbering.
+		public const int FACTTYPE_NAME             = Name;
+		public const int FACTTYPE_BIRTH            = Birth;
+		public const int FACTTYPE_DEATH            = Death;
+		public const int FACTTYPE_PARENT           = ParentStatus;
+		public const int FACTTYPE_SPOUSESOURCE     = UnionReferenceID;
+		public const int FACTTYPE_CHILDSOURCE      = -10;
+
+		// The names the person name dialog gives the facts a name's nickname and title move to.
+		public const int NodeName_Nickname         = Nickname;
+		public const int NodeName_Title            = Title;
+
+		// The names the event grid gives: the reference numbers it generates for a person and a
+		// couple, and the "no event" row type, which has no fact type in this numbering.
+		public const int PersonRIN                 = PersonReferenceID;
+		public const int UnionRIN                  = UnionReferenceID;
+		public const int NoEvent                   = -11;
 	}
 }

@@ -43,6 +43,10 @@ namespace TaldaTor.Shared.Interfaces
 		/// </summary>
 		Standard	= Builtin,
 		ManagedByRelationship = Union | kProxyEvent,
+		/// <summary>
+		/// The name the event grid and the reports give the same bits: a fact a relationship holds.
+		/// </summary>
+		Relationship = ManagedByRelationship,
 
 		/// <summary>
 		/// kShowInEventFact marks a type whose text some report formats show with the event;
@@ -81,6 +85,27 @@ namespace TaldaTor.Shared.Interfaces
 		PersonFact	= Person,
 		UserDefined	= Custom,
 		HasDescription = HasText,
-		IsPrivateFact = Private
+		IsPrivateFact = Private,
+
+		/// <summary>
+		/// A shared fact is one the couple of a relationship share: a Union type. Object is every
+		/// owner kind; the three fact layouts of the fact type dialog are date and place,
+		/// description, and date, place and description.
+		/// </summary>
+		UsageShared	= Union,
+		SharedFact	= Union,
+		RelationshipFact = Union,
+		IsUnionFact	= Union,
+		Object		= Person | Union | Place,
+		PlaceFact	= HasDate | HasPlace,
+		DescriptionFact = HasText,
+		PlaceAndDescriptionFact = HasText | HasDate | HasPlace,
+
+		/// <summary>
+		/// The chart formatters' names for a relationship's own fact (such as the marriage that
+		/// joins the couple): a Union type.
+		/// </summary>
+		PrimaryRelationshipFact = Union,
+		IsMarriage	= Union
 	}
 }

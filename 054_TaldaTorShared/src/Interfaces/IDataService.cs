@@ -116,6 +116,14 @@ namespace TaldaTor.Shared.Interfaces
         bool IsCategoryUsed(CategoryType type, string category);
 
         /// <summary>
+        /// Gets the stored id of the named category of a type.
+        /// </summary>
+        /// <param name="type">The category type.</param>
+        /// <param name="category">The category name.</param>
+        /// <returns>The category's id, or null when no category of that type has the name.</returns>
+        int? GetCategoryId(CategoryType type, string category);
+
+        /// <summary>
         /// Fact manager for the whole store, as opposed to the per-owner managers exposed through
         /// IFactContainer.
         /// </summary>

@@ -52,9 +52,13 @@ namespace TaldaTor.Shared.LocationConfiguration
 		Uri TVCompanionGuideWinURL { get; }
 		Uri CompanionGuideWinURL { get; }
 		Uri CompanionGuideGoToStoreURL { get; }
+		Uri OnlineTrainingTutorialsURL { get; }
+		Uri TreeVaultHistoricalWeatherURL { get; }
+		Uri FenberaOffers { get; }
 		Uri TreeVaultConnectURL { get; }
 		Uri FamilySearchPrivacyURL { get; }
 		Uri FamilyTreeMakerPrivacyStatementURL { get; }
+		Uri FamilyTreeMakerTrialLinkURL { get; }
 		Uri FamilyTreeMakerDiagnosticTestURL { get; }
 		Uri TreeVaultLearnMoreAboutSubscripton { get; }
 		Uri TreeVaultNOKCannotLoginLiveChat { get; }
@@ -76,6 +80,7 @@ namespace TaldaTor.Shared.LocationConfiguration
 		Uri GetApplicationAutoUpdatePatchInfoURL(string majorVersion, string minorVersion);
 		Uri GetApplicationPatchInfoURL(string majorVersion, string minorVersion);
 		Uri GetOnlineTechSupportURL(string build, string product, string version);
+		Uri GetTestDriveBugReportURL(string build, string product, string version);
 		Uri GetRallaNixSecureTestsTreeLinkDetailsURL(string dnaKitGuid);
 		Uri GetFamilyTreeMakerSyncInfoURL(string majorVersion, string minorVersion);
 		Uri GetFamilySearchHintsURLWithPersonID(string person);

@@ -18,5 +18,13 @@ namespace TaldaTor.Shared.Data
                 return text;
             return string.Join(" ", text.Split(new[] { "\r\n", "\n", "\r" }, StringSplitOptions.RemoveEmptyEntries));
         }
+
+        /// <summary>
+        /// Whether the string looks to be RTF (see RtfFormatInfo).
+        /// </summary>
+        public static bool StringIsRtf(string s)
+        {
+            return RtfFormatInfo.StringIsRtf(s);
+        }
     }
 }

@@ -64,6 +64,21 @@ namespace RestorePhotoLibrary.ViewModel.FlawFixTools
             Bitmap = null;
         }
 
+        /// <summary>
+        /// On-screen size of one bitmap pixel; the brush cursor is drawn at the brush's screen size.
+        /// </summary>
+        protected double ScaleFactor { get; private set; } = 1;
+
+        public void SetScaleFactor(double scaleFactor)
+        {
+            ScaleFactor = scaleFactor;
+            if (IsActive)
+            {
+                BrushCursor = GetCursor();
+                RaisePropertyChanged("BrushCursor");
+            }
+        }
+
         public void SetBrushSize(int size)
         {
             BrushSize = size;
@@ -96,7 +111,7 @@ namespace RestorePhotoLibrary.ViewModel.FlawFixTools
 
         protected virtual Cursor GetCursor()
         {
-            return CursorHelper.CreateCircleCursor(BrushSize);
+            return CursorHelper.CreateCircleCursor((int)Math.Round(BrushSize * ScaleFactor));
         }
 
         protected Int32Rect CreateValidatedBrushRect(int x, int y)

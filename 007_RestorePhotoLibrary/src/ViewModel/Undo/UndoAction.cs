@@ -7,6 +7,8 @@ namespace RestorePhotoLibrary.ViewModel
     {
         CropViewModel Cropping { get; }
 
+        System.Windows.Media.Imaging.WriteableBitmap Bitmap { get; set; }
+
         IPhotoEffectProperties EffectProperties { get; }
 
         void ApplyCropMask();

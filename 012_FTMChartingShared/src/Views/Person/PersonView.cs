@@ -9,7 +9,6 @@ using TaldaTor.Shared.Interfaces;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Data;
 
-using FTM.Shared.Drawing;
 
 using FTM.Charting.Shared.Drawing;
 using FTM.Charting.Shared.Gadgets;
@@ -67,7 +66,7 @@ namespace FTM.Charting.Shared.Views.Person
 		// attributes
 		//
 		
-		static protected FTM.Charting.Shared.Utilities.CitationManager citationManager = new CitationManager();
+		static protected FTM.Charting.Shared.Utilities.CitationManager citationManager = new FTM.Charting.Shared.Utilities.CitationManager();
 		
 		protected PersonViewPresenter _presenter;
 		
@@ -104,7 +103,7 @@ namespace FTM.Charting.Shared.Views.Person
 		// shared facts
 		protected Dictionary<FactTypeID, IList<IFact>> sharedFacts = new Dictionary<FactTypeID, IList<IFact>>();
 		
-		protected Sex					sex					= Sex.UNKNOWN;	// person.Sex already caches
+		protected Sex					sex					= Sex.Unknown;	// person.Sex already caches
 		
         protected int					duplicateNumber		= -1;
 
@@ -1233,7 +1232,7 @@ namespace FTM.Charting.Shared.Views.Person
 		/// </summary>
 		private Sex DetermineSex(IPerson iPerson)
 		{
-			Sex sex									= Sex.UNKNOWN;
+			Sex sex									= Sex.Unknown;
 			
 			if ( iPerson != null ) {
 				sex									= iPerson.Sex;
@@ -1242,10 +1241,10 @@ namespace FTM.Charting.Shared.Views.Person
 			{
 				// Guess based on ahnentafel number
 				if ( AhnentafelNumber % 2 == 0 ) {
-					sex								= Sex.MALE;
+					sex								= Sex.Male;
 				}
 				else {
-					sex								= Sex.FEMALE;
+					sex								= Sex.Female;
 				}
 			}
 			return sex;
@@ -2231,7 +2230,7 @@ namespace FTM.Charting.Shared.Views.Person
 			}
 		}
 		
-		public static CitationManager CitationManager
+		public static FTM.Charting.Shared.Utilities.CitationManager CitationManager
 		{
 			get { return citationManager; }
 		}

@@ -19,7 +19,7 @@ namespace FTM.UI.Common.PeopleCollection.Converters
             {
                 return null;
             }
-            return FTM.Shared.ColorCodingUtil.MakeGroupPersonsCountString(person.PersonsCount);
+            return FTM.Shared.Controls.ColorCodingUtil.MakeGroupPersonsCountString(person.PersonsCount);
         }
 
         /// <summary>

@@ -18,6 +18,8 @@ namespace FTM.Shared.Services.MessageBoxService {
         TreeVaultInfo,
         TreeVaultInfo2X,
         FenberaSyncWarning,
-        FenberaToPersonal
+        FenberaToPersonal,
+        // The name the file-open failures show the error image under.
+        Failure = Error
     }
 }

@@ -89,6 +89,10 @@ namespace TaldaTor.Shared
             /// through 0x8000 (0xfe00). The Available bits 0x8, 0x10, 0x80 and 0x100 are left out.
             /// </summary>
             All = 0xfe67,
+            /// <summary>
+            /// The name the person name box gives a name with no improbability found.
+            /// </summary>
+            NameIsOTH = None,
         }
 
         private DateAuthority _dateAuth = new DateAuthority();

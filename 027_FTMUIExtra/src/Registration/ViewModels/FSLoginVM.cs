@@ -2,6 +2,7 @@ using System;
 using InstallerLib.Registration;
 using TaldaTor.Shared.LocationConfiguration;
 using Sync.JALTALOR;
+using Sync.SMK;
 using WebServiceProxies.API3.Exception;
 using WebServiceProxies.API3.Authorization;
 using Microsoft.Practices.CompositeUI.SmartParts;

@@ -3,8 +3,6 @@ using FTM.Shared;
 using FTM.Shared.Helpers;
 using FTM.Shared.Services;
 using FTM.UI.Extra.Properties;
-using FTM.UI.FsLogin;
-using FTM.UI.ViewModels;
 using InstallerLib;
 using InstallerLib.Registration;
 using TaldaTor.Shared.LocationConfiguration;
@@ -20,7 +18,6 @@ using WebServiceProxies;
 using WebServiceProxies.API3.Authorization;
 using WebServiceProxies.API3.Exception;
 using static WebServiceProxies.FTMSecurity;
-using static FTM.UI.Extra.FamilySearchLoginExtensions;
 
 using FTM.Shared.Controls.WPFValidation;
 using System.Windows;
@@ -658,7 +655,7 @@ namespace FTM.UI.Extra.Registration.ViewModels
             LoginState = RegistrationTools.FenberaRegistrationResult == FenberaRegistrationResult.Canceled
                 ? LoginState.Cancel: LoginState.CanceledByUser;
             var fsStatus = RegistrationTools.FamilySearchRegistrationResult;
-            var icloud = this.WorkItem?.Services?.Get<Sync.JALTALOR.ICloudSyncService>();
+            var icloud = this.WorkItem?.Services?.Get<global::Sync.SMK.ICloudSyncService>();
 
 
             if ((fsStatus != FSRegistrationResult.Skiped && fsStatus != FSRegistrationResult.Canceled) || _sharedContext.IsManualRegistration)

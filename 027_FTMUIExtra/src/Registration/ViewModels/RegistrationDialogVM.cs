@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Connectivity;
 using FTM.Data;
-using FTM.Services.Data;
 using FTM.Shared;
 using FTM.Shared.ViewModels;
 using FTM.UI.Extra.Properties;

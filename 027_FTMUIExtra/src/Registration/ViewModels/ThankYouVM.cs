@@ -3,6 +3,7 @@ using FTM.Shared.ViewModels;
 using InstallerLib.Registration;
 using Microsoft.Practices.CompositeUI;
 using Sync.JALTALOR;
+using Sync.SMK;
 
 
 namespace FTM.UI.Extra.Registration.ViewModels

@@ -33,7 +33,7 @@ namespace FTM.UI.Extra.Registration.ViewModels
 
         public RelayCommand NextCommand
         {
-            get { return this.Get<RelayCommand>(nameof(NextCommand)) ?? this.CreateCommand(NextExecute, nameof(NextCommand)); }
+            get { return this.Get<RelayCommand>(nameof(NextCommand)) ?? this.CreateCommand(NextExecute, propertyName: nameof(NextCommand)); }
         }
 
         private void NextExecute()
@@ -70,7 +70,7 @@ namespace FTM.UI.Extra.Registration.ViewModels
 
         public RelayCommand LearnMoreCommand
         {
-            get { return this.Get<RelayCommand>(nameof(LearnMoreCommand)) ?? this.CreateCommand(LearnMoreExecute, nameof(LearnMoreCommand)); }
+            get { return this.Get<RelayCommand>(nameof(LearnMoreCommand)) ?? this.CreateCommand(LearnMoreExecute, propertyName: nameof(LearnMoreCommand)); }
         }
 
         private void LearnMoreExecute()
@@ -80,7 +80,7 @@ namespace FTM.UI.Extra.Registration.ViewModels
 
         public RelayCommand FTMConnectLinkCommand
         {
-            get { return this.Get<RelayCommand>(nameof(FTMConnectLinkCommand)) ?? this.CreateCommand(FTMConnectLinkExecute, nameof(FTMConnectLinkCommand)); }
+            get { return this.Get<RelayCommand>(nameof(FTMConnectLinkCommand)) ?? this.CreateCommand(FTMConnectLinkExecute, propertyName: nameof(FTMConnectLinkCommand)); }
         }
 
         private void FTMConnectLinkExecute()

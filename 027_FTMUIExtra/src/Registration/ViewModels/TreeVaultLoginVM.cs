@@ -10,27 +10,26 @@ using System.Windows;
 using System.Windows.Input;
 using FTM.Connectivity;
 using FTM.Data;
-using FTM.Data.Interfaces.General;
 using FTM.Shared;
 using FTM.Shared.Controls;
-using FTM.Shared.Helpers.WindowsWrappers;
 using FTM.Shared.Services;
+using VELBELIO.Shared;
+using Settings = FTM.Shared.Settings;
 using FTM.UI.CustomMessageBoxes;
 using FTM.UI.Common;
 using FTM.UI.Common.Helpers;
 using FTM.UI.Common.Services;
 using FTM.UI.Common.TreeVaultAccountManagerDialog;
-using FTM.UI.Helpers;
-using FTM.UI.Registration.ViewModels;
-using FTM.UI.StaticContainers;
 using InstallerLib.Registration;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.SmartClient.Library;
 using TaldaTor.Shared.LocationConfiguration;
 using Sync.JALTALOR;
-using Sync.JALTALOR.Services;
-using Sync.JALTALOR.Services.GeneralClient;
+using Sync.SMK;
+using Sync.SMK.Services;
+using IJaltalorCloudTreeUploadService = Sync.SMK.ISmkCloudTreeUploadService;
 using Sync.JALTALOR.SSO.Client;
+using Sync.SMK.SSO.Client;
 using Sync.JALTALOR.SSO.Model;
 using Sync.JALTALOR.Utils;
 using WebServiceProxies.API3.Exception;
@@ -40,7 +39,6 @@ using Resources = FTM.UI.Extra.Properties.Resources;
 using ButtonInfo = FTM.Shared.Services.MessageBoxService.ButtonInfo;
 using ButtonInfoClicked = FTM.Shared.Services.MessageBoxService.ButtonInfoClicked;
 using Image = FTM.Shared.Services.MessageBoxService.Image;
-using FTM.UI.Extra.Registration.GenealogySites;
 
 namespace FTM.UI.Extra.Registration.ViewModels
 {
@@ -787,12 +785,12 @@ namespace FTM.UI.Extra.Registration.ViewModels
                                 }
                                 else if (apiException.ErrorContent is Error error)
                                 {
-                                    if (error.Code == Error.CodeEnum.InvalidUsernameOrPassword)
+                                    if (error.Code == global::Sync.JALTALOR.SSO.Model.Error.CodeEnum.InvalidUsernameOrPassword)
                                     {
                                         ErrorMessage = GlobalStrings.EmailOrPasswordNotRecognized;
                                         processed = true;
                                     }
-                                    else if (error.Code == Error.CodeEnum.UserHasBeenLockedByNOK)
+                                    else if (error.Code == global::Sync.JALTALOR.SSO.Model.Error.CodeEnum.UserHasBeenLockedByNOK)
                                     {
                                         ProcessUserHasBeenLockedByNOKError();
                                         processed = true;

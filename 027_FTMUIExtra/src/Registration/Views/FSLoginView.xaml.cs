@@ -1,4 +1,3 @@
-using TaldaTor.Shared.Extensions;
 using System.Windows.Controls;
 using System.Windows.Navigation;
 

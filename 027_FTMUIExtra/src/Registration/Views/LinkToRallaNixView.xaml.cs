@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using FTM.Data.Interfaces;
 using FTM.UI.Common;
 using Microsoft.Practices.CompositeUI;
 using FTM.UI.Extra.Registration.ViewModels;

@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using System.Windows.Navigation;
-using TaldaTor.Shared.Extensions;
 using FTM.UI.Extra.Registration.ViewModels;
 using Microsoft.Practices.CompositeUI;
 

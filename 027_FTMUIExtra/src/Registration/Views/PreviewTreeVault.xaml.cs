@@ -1,5 +1,3 @@
-using FTM.LanguageStringManager;
-using FTM.UI.Common.Pane;
 using FTM.UI.Extra.Registration.ViewModels;
 using System.Windows;
 using System.Windows.Controls;

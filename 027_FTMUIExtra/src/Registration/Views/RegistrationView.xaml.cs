@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Navigation;
-using TaldaTor.Shared.Extensions;
 using TaldaTor.Shared.LocationConfiguration;
 
 namespace FTM.UI.Extra.Registration.Views

@@ -10,7 +10,6 @@ using FTM.UI.Extra.Registration.ViewModels;
 using WebServiceProxies.API3.Authorization;
 using Application = System.Windows.Application;
 using MessageBox = System.Windows.MessageBox;
-using TaldaTor.Shared.Extensions;
 
 namespace FTM.UI.Extra.Registration.Views
 {

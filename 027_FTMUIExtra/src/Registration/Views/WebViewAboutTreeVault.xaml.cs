@@ -3,12 +3,12 @@ using System.Reflection;
 using System.Windows.Controls;
 using System.Windows.Forms;
 using System.Windows.Threading;
-using FTM.LanguageStringManager;
 using FTM.Shared;
 using FTM.Shared.IO;
 using FTM.UI.Common;
 using FTM.UI.Extra.Registration.ViewModels;
 using Sync.JALTALOR.SSO.Client;
+using Sync.SMK.SSO.Client;
 using Application = System.Windows.Application;
 
 namespace FTM.UI.Extra.Registration.Views

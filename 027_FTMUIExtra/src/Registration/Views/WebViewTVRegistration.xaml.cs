@@ -13,6 +13,8 @@ using FTM.UI.Extra.Registration.ViewModels;
 using InstallerLib.Registration;
 using TaldaTor.Shared.LocationConfiguration;
 using Sync.JALTALOR.SSO.Client;
+using Sync.SMK.SSO.Client;
+using TreeVaultAccountManagerDialog = FTM.UI.Common.TreeVaultAccountManagerDialog;
 using WebServiceProxies.FTMSMKLogger.Authorization;
 
 namespace FTM.UI.Extra.Registration.Views

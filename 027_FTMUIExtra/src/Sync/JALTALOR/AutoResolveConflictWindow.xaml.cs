@@ -5,7 +5,6 @@ using System.Windows.Interop;
 using System.Windows.Markup;
 using FTM.Data;
 using Sync.JALTALOR;
-using Sync.JALTALOR.Merge;
 using Application = System.Windows.Application;
 
 namespace FTM.UI.Extra.Sync.JALTALOR

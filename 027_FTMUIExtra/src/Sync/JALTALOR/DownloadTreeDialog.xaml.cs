@@ -4,11 +4,8 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Markup;
 using FTM.Data.DB.SQLite;
-using Sync.JALTALOR.Commands;
 using System.ComponentModel;
 using Sync.JALTALOR;
-using InLib;
-using Library;
 
 namespace FTM.UI.Extra.Sync.JALTALOR
 {
@@ -31,7 +28,7 @@ namespace FTM.UI.Extra.Sync.JALTALOR
                 typeof(DownloadTreeDialog),
                 new PropertyMetadata(default(ICommand)));
 
-        public static void SetWindowClosingCommand(UIElement element, double value)
+        public static void SetWindowClosingCommand(UIElement element, ICommand value)
         {
             element.SetValue(WindowClosingCommandProperty, value);
         }

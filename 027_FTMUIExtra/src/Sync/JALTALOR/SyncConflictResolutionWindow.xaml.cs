@@ -1,6 +1,5 @@
 using System.CodeDom.Compiler;
 using System.Windows;
-using Sync.JALTALOR.Merge;
 
 namespace FTM.UI.Extra.Sync.JALTALOR
 {

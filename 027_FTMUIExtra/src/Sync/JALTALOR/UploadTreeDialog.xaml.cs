@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Markup;
 using FTM.Data.DB.SQLite;
-using Sync.JALTALOR.Commands;
 using Sync.JALTALOR;
 using FTM.Shared;
 using FTM.Shared.ViewModels;
@@ -32,7 +31,7 @@ namespace FTM.UI.Extra.Sync.JALTALOR
                 typeof(UploadTreeDialog),
                 new PropertyMetadata(default(ICommand)));
 
-        public static void SetWindowClosingCommand(UIElement element, double value)
+        public static void SetWindowClosingCommand(UIElement element, ICommand value)
         {
             element.SetValue(WindowClosingCommandProperty, value);
         }

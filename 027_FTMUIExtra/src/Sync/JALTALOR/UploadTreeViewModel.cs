@@ -8,6 +8,7 @@ using FTM.Shared.Services;
 using FTM.Shared.ViewModels;
 using Sync.JALTALOR.Utils;
 using Sync.JALTALOR;
+using Sync.SMK;
 
 namespace FTM.UI.Extra.Sync.JALTALOR
 {

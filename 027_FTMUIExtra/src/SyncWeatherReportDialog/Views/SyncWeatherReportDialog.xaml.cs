@@ -60,6 +60,7 @@ namespace FTM.UI.Extra.SyncWeatherReportDialog.Views
             // ViewModel must be set before Url. UrlPropertyChanged returns early without a view
             // model and would load nothing.
             ViewModel = new SyncWeatherReportDialogVM(windowTitle, url, documentContent, buttons, defaultButtonIndex, cancelButtonIndex);
+            DataContext = ViewModel;
             if (!string.IsNullOrEmpty(documentContent))
             {
                 // Supplied HTML is loaded through DocumentText, which navigates to about:blank.
@@ -140,6 +141,20 @@ namespace FTM.UI.Extra.SyncWeatherReportDialog.Views
         {
             return false;
         }
+        /// <summary>
+        /// Hooks each loaded page's events, so Ctrl keys, Ctrl+wheel and the context menu are blocked.
+        /// </summary>
+        private void WebBrowser_DocumentCompleted(object sender, System.Windows.Forms.WebBrowserDocumentCompletedEventArgs e)
+        {
+            documentEvents = WebBrowser.Document?.DomDocument as HTMLDocumentEvents2_Event;
+            if (documentEvents != null)
+            {
+                documentEvents.onmousewheel += DocumentEvents_onmousewheel;
+                documentEvents.onkeydown += DocumentEvents_onkeydown;
+                documentEvents.oncontextmenu += webBrowserChat_ContextMenuOpening;
+            }
+        }
+
         private void WebBrowser_Navigating(object sender, System.Windows.Forms.WebBrowserNavigatingEventArgs e)
         {
             // Uri equality is by value. Any navigation to another address, such as link clicks or

@@ -141,7 +141,7 @@ namespace FTM.Shared.Controls
         /// Out-of-range indexes are ignored, including -1 for a missing column. The header style is
         /// recomputed after the width changes because it depends on the width.
         /// </summary>
-        protected void UpdateColumnHeader(int columnIndex, string text, int width)
+        protected virtual void UpdateColumnHeader(int columnIndex, string text, int width)
         {
             if (columnIndex < 0 || columnIndex >= Columns.Count)
                 return;

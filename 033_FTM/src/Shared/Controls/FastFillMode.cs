@@ -6,6 +6,9 @@ namespace FTM.Shared.Controls
 	public enum FastFillMode
 	{
 		AfterFirstWord,
-		NumberOfLetters
+		NumberOfLetters,
+		None,
+		LastWord,
+		NamesFacts
 	};
 }

@@ -131,7 +131,7 @@ namespace FTM.Shared.Controls
             if ((SelectedText != null) && (SelectedText.Length> 0) && (txt.LastIndexOf(SelectedText) == (txt.Length - SelectedText.Length)))
                 txt = txt.Substring(0, txt.LastIndexOf(SelectedText));
 
-            if (txt.Length > 0)
+            if ((txt.Length > 0) && (_fillMode != FastFillMode.None))
             {
                 if ((_fillMode == FastFillMode.NumberOfLetters) && (txt.Length > _fillLetterMinimum))
                 {

@@ -1,4 +1,3 @@
-using FTM.Shared.Browsers;
 using FTM.Services;
 using System.Drawing;
 

@@ -141,6 +141,19 @@ namespace FTM.Data.Commands.Person
         private TaldaTor.Shared.Interfaces.PersonID _newPerson;
         private string _name;
         private DataManager _dataManager;
+        private FTM.Data.NextDB.Managers.IDbSettingsManager _settings;
+
+        /// <summary>
+        /// The current person as it was and as it becomes, written through the file's settings:
+        /// the shell adds one to each recorded change so that undo and redo bring its person back.
+        /// </summary>
+        public CommandSetCurrentPerson(TaldaTor.Shared.Interfaces.PersonID oldValue, TaldaTor.Shared.Interfaces.PersonID newValue,
+            FTM.Data.NextDB.Managers.IDbSettingsManager settings)
+        {
+            _oldPerson = oldValue;
+            _newPerson = newValue;
+            _settings = settings;
+        }
 
         public CommandSetCurrentPerson(TaldaTor.Shared.Interfaces.PersonID newValue, DataManager dataManager) 
         {
@@ -163,7 +176,7 @@ namespace FTM.Data.Commands.Person
 
         protected override void DoExecute()
         {
-            IDbSetting current = _dataManager.NextDB.DbSettingsManager.Get("CurrentPerson");
+            IDbSetting current = (_settings ?? _dataManager.NextDB.DbSettingsManager).Get("CurrentPerson");
             // The id is stored as an int in the setting.
             current.IntValue = (int)_newPerson;
             current.Save();
@@ -171,7 +184,7 @@ namespace FTM.Data.Commands.Person
 
         protected override void DoUnexecute()
         {
-            IDbSetting current = _dataManager.NextDB.DbSettingsManager.Get("CurrentPerson");
+            IDbSetting current = (_settings ?? _dataManager.NextDB.DbSettingsManager).Get("CurrentPerson");
             current.IntValue = (int)_oldPerson;
             current.Save();
         }

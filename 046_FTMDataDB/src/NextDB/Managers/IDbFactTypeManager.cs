@@ -15,7 +15,7 @@ namespace FTM.Data.NextDB.Managers
         IDbFactType CreateFactType();
         event EventHandler<DataEventArgs> FactTypeSaved;
         /// <summary>
-        /// The fact types of the info's category and class (a null part matches any).
+        /// The fact types whose info has any flag of info.
         /// </summary>
         IList<IDbFactType> FindAllWithFactTypeInfo(FactTypeInfo info);
     }

@@ -19,6 +19,7 @@ namespace FTM.Data.NextDB.Managers
         IList<long> GetAssociatedSourceObjectIDsWhichContainsMedia(long mediaFileID);
         IList<long> GetObjectIDsWhichContainsMedia(long mediaFileID);
         int MasterSourceCount { get; }
+        int GetCountWithSourceTypeFilter();
         event EventHandler<DataEventArgs> SourceSaved;
         /// <summary>
         /// The master sources sorted by title, built off the calling thread; formatInfo is the

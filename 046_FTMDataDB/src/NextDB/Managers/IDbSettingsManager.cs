@@ -16,7 +16,33 @@ namespace FTM.Data.NextDB.Managers
         /// The setting of that name.
         /// </summary>
         IDbSetting Get(string name);
+
+        /// <summary>
+        /// Writes the setting, making it when the file has none of that name.
+        /// </summary>
+        void Set(string name, string value);
         string ProjectId { get; }
         int HomePerson { get; set; }
+
+        /// <summary>
+        /// How many changes the file's change log (and so undo) keeps; 5000 until set.
+        /// </summary>
+        int ChangeMacroCommandMaxCount { get; set; }
+
+        /// <summary>
+        /// The tree's automatic reference numbers (RIN) for people and unions: enabled as 1 or 0,
+        /// the numbering option and its value, kept in the file so they follow the tree.
+        /// </summary>
+        int AutoRinPersonEnabled { get; set; }
+        int AutoRinPersonOption { get; set; }
+        string AutoRinPersonValue { get; set; }
+        int AutoRinUnionEnabled { get; set; }
+        int AutoRinUnionOption { get; set; }
+        string AutoRinUnionValue { get; set; }
+
+        /// <summary>
+        /// Raised with the time (UTC) of each change saved to the file.
+        /// </summary>
+        event EventHandler<FTM.Shared.EventArgs<DateTime>> LatestDateTimeLocalChanged;
     }
 }

@@ -279,14 +279,15 @@ namespace FTM.Data.NextDB.Managers
         protected override void OnSaved(DataEventArgs args) { FactTypeSaved?.Invoke(this, args); }
 
         /// <summary>
-        /// A fact type's info is its class with Custom for the types after the predefined ones, else Standard.
+        /// A fact type's info is its class with Custom for the types after the predefined ones, else Standard;
+        /// a type is found when its info has any flag of info.
         /// </summary>
         public IList<IDbFactType> FindAllWithFactTypeInfo(FactTypeInfo info)
         {
             return GetAll().Where(t =>
             {
                 var own = (t.ID > PredefinedFactType.Custom ? FactTypeInfo.Custom : FactTypeInfo.Standard) | (FactTypeInfo)t.FactClass;
-                return (own & info) == info;
+                return (own & info) != 0;
             }).ToList();
         }
     }

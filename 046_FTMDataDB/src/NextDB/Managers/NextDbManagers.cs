@@ -402,6 +402,11 @@ namespace FTM.Data.NextDB.Managers
         }
 
         public int MasterSourceCount { get { return ObjectsCount; } }
+
+        /// <summary>
+        /// How many master sources are written on a source template (a source type set).
+        /// </summary>
+        public int GetCountWithSourceTypeFilter() { return EnumerateAllObjects().Count(ms => ms.SourceType > 0); }
     }
 
     internal sealed class NextDbRepositoryManager : NextDbManager<IDbRepository>, IDbRepositoryManager
@@ -567,7 +572,7 @@ namespace FTM.Data.NextDB.Managers
         /// <summary>
         /// Writes the setting, making it when the file has none of that name.
         /// </summary>
-        internal void Set(string name, string value)
+        public void Set(string name, string value)
         {
             var setting = Get(name) ?? InsertObject(new DbSetting(Db, 0, name).Data);
             setting.Value = value;
@@ -580,6 +585,28 @@ namespace FTM.Data.NextDB.Managers
         {
             get { var setting = Get("HomePerson"); return setting == null ? 0 : setting.IntValue; }
             set { Set("HomePerson", value.ToString()); }
+        }
+
+        public int ChangeMacroCommandMaxCount
+        {
+            get { var setting = Get(FTM.Shared.Constants.KnownSettings.ChangeMacroCommandMaxCount); return setting == null ? 5000 : setting.IntValue; }
+            set { Set(FTM.Shared.Constants.KnownSettings.ChangeMacroCommandMaxCount, value.ToString()); }
+        }
+
+        public int AutoRinPersonEnabled { get { return IntSetting(FTM.Shared.Constants.KnownSettings.AutoRinPersonEnabled); } set { Set(FTM.Shared.Constants.KnownSettings.AutoRinPersonEnabled, value.ToString()); } }
+        public int AutoRinPersonOption { get { return IntSetting(FTM.Shared.Constants.KnownSettings.AutoRinPersonOption); } set { Set(FTM.Shared.Constants.KnownSettings.AutoRinPersonOption, value.ToString()); } }
+        public string AutoRinPersonValue { get { return Get(FTM.Shared.Constants.KnownSettings.AutoRinPersonValue)?.Value ?? string.Empty; } set { Set(FTM.Shared.Constants.KnownSettings.AutoRinPersonValue, value); } }
+        public int AutoRinUnionEnabled { get { return IntSetting(FTM.Shared.Constants.KnownSettings.AutoRinUnionEnabled); } set { Set(FTM.Shared.Constants.KnownSettings.AutoRinUnionEnabled, value.ToString()); } }
+        public int AutoRinUnionOption { get { return IntSetting(FTM.Shared.Constants.KnownSettings.AutoRinUnionOption); } set { Set(FTM.Shared.Constants.KnownSettings.AutoRinUnionOption, value.ToString()); } }
+        public string AutoRinUnionValue { get { return Get(FTM.Shared.Constants.KnownSettings.AutoRinUnionValue)?.Value ?? string.Empty; } set { Set(FTM.Shared.Constants.KnownSettings.AutoRinUnionValue, value); } }
+
+        private int IntSetting(string name) { var setting = Get(name); return setting == null ? 0 : setting.IntValue; }
+
+        public event EventHandler<FTM.Shared.EventArgs<DateTime>> LatestDateTimeLocalChanged;
+
+        internal void OnLocalChange()
+        {
+            LatestDateTimeLocalChanged?.Invoke(this, new FTM.Shared.EventArgs<DateTime>(DateTime.UtcNow));
         }
     }
 

@@ -44,6 +44,19 @@ namespace FTM.Data.NextDB.Objects
         public override IDbDataObject NewInstance(IFtmDatabase db, XmlNode node) { return new NextDbPerson(db, node); }
         public override IDbDataObject NewInstance(IFtmDatabase db, int id) { return new NextDbPerson(db, NewRow(id, Guid.Empty)); }
 
+        /// <summary>
+        /// Whether two rows of a person (before and after a save) hold the same name: title, given
+        /// name, family name, suffix and full name compared as text. A missing row counts as
+        /// different.
+        /// </summary>
+        public static bool ArePersonNamesSame(object[] oldValues, object[] newValues)
+        {
+            if (oldValues == null || newValues == null)
+                return false;
+            return new[] { ColumnTitle, ColumnGivenName, ColumnFamilyName, ColumnNameSuffix, ColumnFullName }
+                .All(c => string.Equals(oldValues[c] as string, newValues[c] as string, StringComparison.Ordinal));
+        }
+
         private string Column(int column) { return (string)_data[column]; }
         private void SetColumn(int column, string value) { _data[column] = value; Modified = true; }
 

@@ -10,7 +10,12 @@ namespace FTM.Data.NextDB.Objects
     public class NextDbFact { public static IDbDataObjectMetaData MetaData { get { return DbUtil.Fact; } } }
     public class NextDbFactType { public static IDbDataObjectMetaData MetaData { get { return DbUtil.FactType; } } }
     public class NextDbHistoryList { public static IDbDataObjectMetaData MetaData { get { return DbUtil.HistoryList; } } }
-    public class NextDbMasterSource { public static IDbDataObjectMetaData MetaData { get { return DbUtil.MasterSource; } } }
+    public class NextDbMasterSource
+    {
+        public static IDbDataObjectMetaData MetaData { get { return DbUtil.MasterSource; } }
+        // A master source's template data is stored as the older record class stores it.
+        public static object[] DeserializeTemplateData(string s) { return DbMasterSource.DeserializeTemplateData(s); }
+    }
     public class NextDbMediaFile { public static IDbDataObjectMetaData MetaData { get { return DbUtil.MediaFile; } } }
     public class NextDbMediaLink { public static IDbDataObjectMetaData MetaData { get { return DbUtil.MediaLink; } } }
     public class NextDbNote { public static IDbDataObjectMetaData MetaData { get { return DbUtil.Note; } } }

@@ -619,7 +619,7 @@ namespace FTM.Charting.Shared.Views.GraphView.Drawables {
 			else {
 				// Only the pieces outside the excluded person boxes come back, and each one is
 				// added as its own figure so gaps are not bridged.
-				PointF[][] forbiddenPairs = subdivisionRegion.IntersectLines(points);
+				IEnumerable<PointF[]> forbiddenPairs = subdivisionRegion.IntersectLines(points);
 				foreach (PointF[] p in forbiddenPairs) {
 					AddPointsInternal(p);
 				}

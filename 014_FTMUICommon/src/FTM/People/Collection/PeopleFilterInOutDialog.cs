@@ -95,32 +95,35 @@ namespace FTM.People.Collection
             cbxSex.Items.Add(SexFormatInfo.Format(Sex.Male));
             cbxSex.Items.Add(SexFormatInfo.Format(Sex.Female));
             cbxSex.Items.Add(SexFormatInfo.Format(Sex.Unknown));
-            cbxRelChildNature.Items.Add(RelationshipNature.AdoptiveBy);
-            cbxRelChildNature.Items.Add(RelationshipNature.BiologicalBy);
-            cbxRelChildNature.Items.Add(RelationshipNature.GuardianBy);
+            cbxRelChildNature.Items.Add(RelationshipNature.Adopted);
+            cbxRelChildNature.Items.Add(RelationshipNature.Natural);
+            cbxRelChildNature.Items.Add(RelationshipNature.Guardian);
             cbxRelChildNature.Items.Add(RelationshipNature.Other);
-            cbxRelChildNature.Items.Add(RelationshipNature.UnknownBy);
-            cbxRelChildNature.Items.Add(RelationshipNature.Fostering);
-            cbxRelChildNature.Items.Add(RelationshipNature.Sealing);
-            cbxRelChildNature.Items.Add(RelationshipNature.Residential);
-            cbxRelChildNature.Items.Add(RelationshipNature.Employment);
+            cbxRelChildNature.Items.Add(RelationshipNature.Unknown);
+            cbxRelChildNature.Items.Add(RelationshipNature.Foster);
+            cbxRelChildNature.Items.Add(RelationshipNature.Sealed);
+            cbxRelChildNature.Items.Add(RelationshipNature.Step);
+            cbxRelChildNature.Items.Add(RelationshipNature.Related);
             // Sorted is set before the items are added, so the display order here is not the order
             // of the Add calls. Read the value back through SelectedItem, never through an index.
             cbxRelUnionNature.Sorted = true;
-            cbxRelUnionNature.Items.Add(RelationshipNature.CommonLaw);
+            cbxRelUnionNature.Items.Add(RelationshipNature.Spouse);
             cbxRelUnionNature.Items.Add(RelationshipNature.Friend);
-            cbxRelUnionNature.Items.Add(RelationshipNature.Partners);
-            cbxRelUnionNature.Items.Add(RelationshipNature.Separated);
-            cbxRelUnionNature.Items.Add(RelationshipNature.Engaged);
-            cbxRelUnionNature.Items.Add(RelationshipNature.Residential);
-            cbxRelUnionNature.Items.Add(RelationshipNature.Employment);
+            cbxRelUnionNature.Items.Add(RelationshipNature.Partner);
+            cbxRelUnionNature.Items.Add(RelationshipNature.Single);
+            cbxRelUnionNature.Items.Add(RelationshipNature.Private);
+            cbxRelUnionNature.Items.Add(RelationshipNature.Other);
+            cbxRelUnionNature.Items.Add(RelationshipNature.Unknown);
             cbxRelStatus.Sorted = true;
-            cbxRelStatus.Items.Add(RelationshipStatus.Closed);
-            cbxRelStatus.Items.Add(RelationshipStatus.OnGoing);
-            cbxRelStatus.Items.Add(RelationshipStatus.UnDefined);
-            cbxRelStatus.Items.Add(RelationshipStatus.UnKnown);
-            cbxRelStatus.Items.Add(RelationshipStatus.UnSure);
+            cbxRelStatus.Items.Add(RelationshipStatus.Divorced);
+            cbxRelStatus.Items.Add(RelationshipStatus.Ongoing);
+            cbxRelStatus.Items.Add(RelationshipStatus.Other);
+            cbxRelStatus.Items.Add(RelationshipStatus.Unknown);
+            cbxRelStatus.Items.Add(RelationshipStatus.Separated);
             cbxRelStatus.Items.Add(RelationshipStatus.None);
+            cbxRelStatus.Items.Add(RelationshipStatus.Deceased);
+            cbxRelStatus.Items.Add(RelationshipStatus.Annulled);
+            cbxRelStatus.Items.Add(RelationshipStatus.Private);
 
             // Both lists start empty and are refilled by the selection handlers. They must exist
             // before the first SelectedIndexChanged fires.
@@ -446,22 +449,22 @@ namespace FTM.People.Collection
                         _factTypeInfoList.Add(FactTypeInfo.Date);
                     }
 
-                    if ((FactTypeInfo.Place & factInfo.Info) != 0)
+                    if ((FactTypeInfo.HasPlace & factInfo.Info) != 0)
                     {
                         cbxFactTypeInfo.Items.Add(GlobalStrings.PeopleFilter_Info_Place);
-                        _factTypeInfoList.Add(FactTypeInfo.Place);
+                        _factTypeInfoList.Add(FactTypeInfo.HasPlace);
                     }
 
-                    if ((FactTypeInfo.Description & factInfo.Info) != 0)
+                    if ((FactTypeInfo.HasText & factInfo.Info) != 0)
                     {
                         cbxFactTypeInfo.Items.Add(GlobalStrings.PeopleFilter_Info_Desc);
-                        _factTypeInfoList.Add(FactTypeInfo.Description);
+                        _factTypeInfoList.Add(FactTypeInfo.HasText);
                     }
                 }
                 // "Any data" is always the last part, so index 0 is the first specific part the
                 // type has. For names it is the only entry.
                 cbxFactTypeInfo.Items.Add(GlobalStrings.PeopleFilter_Info_AnyData);
-                _factTypeInfoList.Add(FactTypeInfo.Any);
+                _factTypeInfoList.Add(FactTypeInfo.All);
                 // Sex is picked from a fixed list. Copying the combo text into the hidden text box
                 // keeps OK enabled, because OK only checks txtValue.
                 if ((int)FactTypeID.Sex == (int)factInfo.ID)
@@ -590,8 +593,7 @@ namespace FTM.People.Collection
                     _filterCriteriaList.Add(FilterCriteria.DoesNotExists);
                     cbxSecondaryFacts.Visible = false;
                 }
-                else if ((int)FactTypeID.Title == (int)_factTypeList[cbxFactTypes.SelectedIndex].ID
-                    || (int)FactTypeID.AttPersonTitle == (int)_factTypeList[cbxFactTypes.SelectedIndex].ID)
+                else if ((int)FactTypeID.Title == (int)_factTypeList[cbxFactTypes.SelectedIndex].ID)
                 {
                     cbxFilterCriteria.Items.Add(GlobalStrings.PeopleFilter_Criteria_Equal);
                     cbxFilterCriteria.Items.Add(GlobalStrings.PeopleFilter_Criteria_NotEqual);
@@ -819,18 +821,18 @@ namespace FTM.People.Collection
 
                 // _info holds a single value, so at most one of these checks matches. Description
                 // and the other-list placeholder leave the part as None.
-                FilterPart part = FilterPart.None;
-                if (FactTypeInfo.Place == _info)
+                FilterPart part = FilterPart.Description;
+                if (FactTypeInfo.HasPlace == _info)
                 {
                     part = FilterPart.Place;
                 }
                 if (FactTypeInfo.Date == _info)
                 {
-                    part = FilterPart.Event;
+                    part = FilterPart.Date;
                 }
-                if (FactTypeInfo.Any == _info)
+                if (FactTypeInfo.All == _info)
                 {
-                    part = FilterPart.Any;
+                    part = FilterPart.AllFact;
                 }
 
                 // The text shown for a sex is turned into the code the presenter expects: female
@@ -868,7 +870,7 @@ namespace FTM.People.Collection
 
                     // The vital path is taken only when a specific part (date, place or any) is
                     // known. A description falls through to the general fact filter.
-                    if (_vital && part != FilterPart.None)
+                    if (_vital && part != FilterPart.Description)
                     {
                         _presenter.BuildVitalFilter(_type, part, _info, _criteria, _value, searchDate, _all, _secondaryFacts);
                     }
@@ -882,7 +884,7 @@ namespace FTM.People.Collection
                 {
                     if (_selectedFactType == (int)FactsListType.Vital)
                     {
-                        _presenter.RunFactFilter(_type, FilterPart.Any, _info, _criteria, _value, searchDate, _all, _secondaryFacts);
+                        _presenter.RunFactFilter(_type, FilterPart.AllFact, _info, _criteria, _value, searchDate, _all, _secondaryFacts);
                     }
                     if ((int)FactsListType.Facts == _selectedFactType)
                     {
@@ -894,14 +896,14 @@ namespace FTM.People.Collection
                             if (searchDate == null) return;
                         }
 
-                        _presenter.RunFactFilter(_type, FilterPart.Event, _info, _criteria, _value, searchDate, _all, _secondaryFacts);
+                        _presenter.RunFactFilter(_type, FilterPart.Date, _info, _criteria, _value, searchDate, _all, _secondaryFacts);
                     }
                     else if ((int)FactsListType.Name == _selectedFactType)
                     {
                         // Name is searched twice, once over the whole fact and once over its Place
                         // part. Both parameter sets are run together as one filter.
                         List<PersonFilterParameters> otherFacts = new List<PersonFilterParameters>(2);
-                        otherFacts.Add(_presenter.BuildFactFilterParams(_type, FilterPart.None, _info, _criteria, _value, searchDate, _all, _secondaryFacts));
+                        otherFacts.Add(_presenter.BuildFactFilterParams(_type, FilterPart.Description, _info, _criteria, _value, searchDate, _all, _secondaryFacts));
                         otherFacts.Add(_presenter.BuildFactFilterParams(_type, FilterPart.Place, _info, _criteria, _value, searchDate, _all, _secondaryFacts));
                         _presenter.RunFactFilter(otherFacts);
                     }
@@ -911,7 +913,7 @@ namespace FTM.People.Collection
                     }
                     else if ((int)FactsListType.AttTitle == _selectedFactType)
                     {
-                        _presenter.RunFactFilter(_type, FilterPart.None, _info, _criteria, _value, searchDate, _all, _secondaryFacts);
+                        _presenter.RunFactFilter(_type, FilterPart.Description, _info, _criteria, _value, searchDate, _all, _secondaryFacts);
                     }
                     else if ((int)FactsListType.Note == _selectedFactType)
                     {
@@ -919,7 +921,7 @@ namespace FTM.People.Collection
                     }
                     else if ((int)FactsListType.MediaCount == _selectedFactType)
                     {
-                        _presenter.BuildAllMediaFilter(_criteria, _value, _all, FilterPart.MediaCount);
+                        _presenter.BuildAllMediaFilter(_criteria, _value, _all, FilterPart.Media);
                     }
                     else if ((int)FactsListType.MediaNote == _selectedFactType)
                     {
@@ -927,7 +929,7 @@ namespace FTM.People.Collection
                     }
                     else if ((int)FactsListType.MediaNamePath == _selectedFactType)
                     {
-                        _presenter.BuildAllMediaFilter(_criteria, _value, _all, FilterPart.MediaName);
+                        _presenter.BuildAllMediaFilter(_criteria, _value, _all, FilterPart.MediaInfo);
                     }
                     else if ((int)FactsListType.SourceCitation == _selectedFactType)
                     {
@@ -944,20 +946,20 @@ namespace FTM.People.Collection
                         _intValue = ValidateNumber(_value);
                         if (_intValue != -1)
                         {
-                            _presenter.BuildAllRelationshipFilter(_criteria, _intValue, FilterPart.ParentRelationshipNature);
+                            _presenter.BuildAllRelationshipFilter(_criteria, _intValue, FilterPart.SpouseCount);
                         }
                     }
                     else if ((int)FactsListType.Relationship == _selectedFactType)
                     {
-                        _presenter.BuildAllRelationshipFilter(_criteria, _intValue, FilterPart.OtherRelationshipNature);
+                        _presenter.BuildAllRelationshipFilter(_criteria, _intValue, FilterPart.ChildRelationshipType);
                     }
                     else if ((int)FactsListType.FamilyStatus == _selectedFactType)
                     {
-                        _presenter.BuildAllRelationshipFilter(_criteria, _intValue, FilterPart.RelatedRelationshipStatus);
+                        _presenter.BuildAllRelationshipFilter(_criteria, _intValue, FilterPart.RelationshipStatus);
                     }
                     else if ((int)FactsListType.MarriedStatus == _selectedFactType)
                     {
-                        _presenter.BuildAllRelationshipFilter(_criteria, _intValue, FilterPart.ChildRelationshipStatus);
+                        _presenter.BuildAllRelationshipFilter(_criteria, _intValue, FilterPart.UnionRelationshipType);
                     }
                 }
             }

@@ -2,12 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Drawing;
-using VELBELIO.Charting.Shared.Models;
-using VELBELIO.Charting.Shared.Views.Person;
-using VELBELIO.Charting.Shared.Containers.Graphs;
-using VELBELIO.Charting.Shared.Drawing;
+using FTM.Charting.Shared.Models;
+using FTM.Charting.Shared.Views.Person;
+using FTM.Charting.Shared.Containers.Graphs;
+using FTM.Charting.Shared.Drawing;
 
-namespace VELBELIO.Charting.Shared.Views.GraphView.Drawables
+namespace FTM.Charting.Shared.Views.GraphView.Drawables
 {
     /// <summary>
     /// Fan variant anchored at the bottom centre of the root box. A child gets connections only

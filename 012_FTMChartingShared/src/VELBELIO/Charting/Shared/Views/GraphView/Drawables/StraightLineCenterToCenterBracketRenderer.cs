@@ -1,12 +1,12 @@
 using System;
 using System.Drawing;
 using TaldaTor.Shared.Interfaces;
-using VELBELIO.Charting.Shared.Models;
-using VELBELIO.Charting.Shared.Views.Person;
-using VELBELIO.Charting.Shared.Containers.Graphs;
-using VELBELIO.Charting.Shared.Drawing;
+using FTM.Charting.Shared.Models;
+using FTM.Charting.Shared.Views.Person;
+using FTM.Charting.Shared.Containers.Graphs;
+using FTM.Charting.Shared.Drawing;
 
-namespace VELBELIO.Charting.Shared.Views.GraphView.Drawables
+namespace FTM.Charting.Shared.Views.GraphView.Drawables
 {
     /// <summary>
     /// Draws straight lines between box centres. Each line is clipped around every person box on

@@ -2,6 +2,11 @@ using System;
 
 namespace FTM.Connectivity {
 	/// <summary>
+	/// Handler of the connection manager's state changes.
+	/// </summary>
+	public delegate void ConnectionStateChangedEventHandler ( object sender, ConnectionStateChangedEventArgs e );
+
+	/// <summary>
 	/// Carries the state the connection manager has just moved to.
 	/// </summary>
 	public class ConnectionStateChangedEventArgs : EventArgs {

@@ -1,0 +1,256 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using FTM.Charting.Shared.Containers.Graphs;
+using FTM.Charting.Shared.Drawing;
+using FTM.Charting.Shared.MathEx;
+using FTM.Charting.Shared.Views.Person;
+using TaldaTor.Shared.Interfaces;
+
+namespace FTM.Charting.Shared.Models
+{
+	/// <summary>
+	/// The chart's person graph: a person box (PersonView) per node, joined child to parents.
+	/// InitializeGraph loads the root person's pedigree and places the boxes: each generation in
+	/// its own column, left to right from the root (ancestor generations are numbered -1, -2, ...),
+	/// the outermost boxes stacked NodeSpacing.Height apart and every child centred between its
+	/// father and mother. The bracket renderers draw the lines between the placed boxes.
+	/// </summary>
+	public class PersonPRGraph : PRDirectedGraph<PersonView>, IDisposable
+	{
+		private BaseChartOptions chartOptions;
+		private FontsBrushesPensAndStuff fontsBrushesPens;
+		private IGraphicsGenerator graphicsGenerator;
+		private int nextViewId;
+		private bool viewsDisposed = true;
+
+		/// <summary>
+		/// Loads the root person and generations - 1 generations of ancestors (father before
+		/// mother; with IncludeEmptyNodes an unknown parent gets an empty box) and lays them out.
+		/// Without a graphics generator the boxes keep the chart's box size.
+		/// </summary>
+		public void InitializeGraph( IPerson rootPerson, int generations, BaseChartOptions chartOptions,
+			FontsBrushesPensAndStuff fontsBrushesPens, IGraphicsGenerator graphicsGenerator )
+		{
+			DisposeViews();
+			this.chartOptions = chartOptions;
+			this.fontsBrushesPens = fontsBrushesPens;
+			this.graphicsGenerator = graphicsGenerator;
+			nextViewId = 0;
+			viewsDisposed = false;
+
+			GraphNode root = AddRootNode( NewView( rootPerson, 1, PersonView.DirectRelationshipType.DIRECT_LINE ) );
+			AddAncestors( root, 1, generations );
+			LayoutPedigree();
+		}
+
+		/// <summary>
+		/// The first (lowest) and last generation in the graph: ancestors below 0, descendants above.
+		/// </summary>
+		public IntRange GenerationsRange()
+		{
+			int lower = 0, upper = 0;
+			for( uint i = 0; i < NodeCount; i++ )
+			{
+				lower = Math.Min( lower, this[i].Generation );
+				upper = Math.Max( upper, this[i].Generation );
+			}
+			return new IntRange( lower, upper );
+		}
+
+		/// <summary>
+		/// Every node by generation, each list in the order the nodes were added.
+		/// </summary>
+		public Dictionary<int, IList<GraphNode>> GetGenerationLists()
+		{
+			Dictionary<int, IList<GraphNode>> lists = new Dictionary<int, IList<GraphNode>>();
+			for( uint i = 0; i < NodeCount; i++ )
+			{
+				GraphNode node = this[i];
+				if( !lists.ContainsKey( node.Generation ) )
+				{
+					lists.Add( node.Generation, new List<GraphNode>() );
+				}
+				lists[node.Generation].Add( node );
+			}
+			return lists;
+		}
+
+		/// <summary>
+		/// The root (generation 0) and the nodes reached from it through children, by generation.
+		/// </summary>
+		public Dictionary<int, IList<GraphNode>> GetGenerationListsOfDirectDescendants()
+		{
+			Dictionary<int, IList<GraphNode>> lists = new Dictionary<int, IList<GraphNode>>();
+			if( RootNode == null )
+			{
+				return lists;
+			}
+			List<GraphNode> current = new List<GraphNode> { RootNode };
+			while( current.Count > 0 )
+			{
+				lists[current[0].Generation] = current;
+				List<GraphNode> next = new List<GraphNode>();
+				foreach( GraphNode node in current )
+				{
+					foreach( GraphNode child in node.GetChildren() )
+					{
+						if( child.Generation > node.Generation && !next.Contains( child ) )
+						{
+							next.Add( child );
+						}
+					}
+				}
+				current = next;
+			}
+			return lists;
+		}
+
+		/// <summary>
+		/// The chart options the boxes were made and placed with.
+		/// </summary>
+		public BaseChartOptions ChartOptions
+		{
+			get { return chartOptions; }
+		}
+
+		/// <summary>
+		/// The union of every box.
+		/// </summary>
+		public RectangleF BoundingRect
+		{
+			get
+			{
+				RectangleF[] bounds = new RectangleF[NodeCount];
+				for( uint i = 0; i < NodeCount; i++ )
+				{
+					bounds[i] = this[i].Value.GetRenderedBounds();
+				}
+				return bounds.UnionRectangles();
+			}
+		}
+
+		/// <summary>
+		/// The centre of the root box, which fan charts turn about.
+		/// </summary>
+		public PointF GraphOrigin
+		{
+			get { return RootNode == null ? PointF.Empty : GraphicsUtils.RectangleCenter( RootNode.Value.Bounds ); }
+		}
+
+		/// <summary>
+		/// The point midway between the centres of two boxes (the first box's centre when there is
+		/// no second).
+		/// </summary>
+		public static PointF FindMidPointBetweenNodes( GraphNode node1, GraphNode node2 )
+		{
+			PointF a = GraphicsUtils.RectangleCenter( node1.Value.GetRenderedBounds() );
+			if( node2 == null )
+			{
+				return a;
+			}
+			PointF b = GraphicsUtils.RectangleCenter( node2.Value.GetRenderedBounds() );
+			return new PointF( ( a.X + b.X ) / 2, ( a.Y + b.Y ) / 2 );
+		}
+
+		public void Dispose()
+		{
+			DisposeViews();
+			chartOptions = null;
+			fontsBrushesPens = null;
+			graphicsGenerator = null;
+		}
+
+		private void AddAncestors( GraphNode child, int ahnentafelNumber, int generations )
+		{
+			if( -child.Generation + 1 >= generations )
+			{
+				return;
+			}
+			IPerson person = child.Value.Person;
+			IPerson[] parents = { person?.Father, person?.Mother };
+			for( int i = 0; i < parents.Length; i++ )
+			{
+				// An unknown parent of a known person gets an empty box only when asked for.
+				if( parents[i] != null || ( person != null && chartOptions.IncludeEmptyNodes ) )
+				{
+					int number = ahnentafelNumber * 2 + i;
+					GraphNode parent = AddParent( child, NewView( parents[i], number, PersonView.DirectRelationshipType.DIRECT_ANCESTOR ) );
+					AddAncestors( parent, number, generations );
+				}
+			}
+		}
+
+		private PersonView NewView( IPerson person, int ahnentafelNumber, PersonView.DirectRelationshipType relationship )
+		{
+			RectangleF bounds = new RectangleF( PointF.Empty, chartOptions.PersonNodeSize );
+			return new PersonView( person, false, null, relationship, bounds, nextViewId++, ahnentafelNumber,
+				chartOptions, fontsBrushesPens, graphicsGenerator );
+		}
+
+		/// <summary>
+		/// Columns: generation n sits right of generation n + 1 by that column's widest box plus
+		/// NodeSpacing.Width. Rows: boxes without parents in the graph are stacked top down in
+		/// father-before-mother order, NodeSpacing.Height apart; a box with parents is centred
+		/// between its first and last parent.
+		/// </summary>
+		private void LayoutPedigree()
+		{
+			SizeF spacing = chartOptions.NodeSpacing;
+			Dictionary<int, IList<GraphNode>> generations = GetGenerationLists();
+			IntRange range = GenerationsRange();
+			Dictionary<int, float> columnX = new Dictionary<int, float>();
+			float x = 0;
+			for( int generation = 0; generation >= range.LowerRange; generation-- )
+			{
+				columnX[generation] = x;
+				float widest = 0;
+				foreach( GraphNode node in generations[generation] )
+				{
+					widest = Math.Max( widest, node.Value.Bounds.Width );
+				}
+				x += widest + spacing.Width;
+			}
+
+			float nextTop = 0;
+			PlaceRows( RootNode, columnX, spacing.Height, ref nextTop );
+		}
+
+		private void PlaceRows( GraphNode node, Dictionary<int, float> columnX, float rowGap, ref float nextTop )
+		{
+			RectangleF bounds = node.Value.Bounds;
+			IList<GraphNode> parents = node.Parents;
+			if( parents.Count == 0 )
+			{
+				bounds.Y = nextTop;
+				nextTop += bounds.Height + rowGap;
+			}
+			else
+			{
+				foreach( GraphNode parent in parents )
+				{
+					PlaceRows( parent, columnX, rowGap, ref nextTop );
+				}
+				RectangleF first = parents[0].Value.Bounds;
+				RectangleF last = parents[parents.Count - 1].Value.Bounds;
+				float centre = ( first.Top + first.Height / 2 + last.Top + last.Height / 2 ) / 2;
+				bounds.Y = centre - bounds.Height / 2;
+			}
+			bounds.X = columnX[node.Generation];
+			node.Value.Bounds = bounds;
+		}
+
+		private void DisposeViews()
+		{
+			if( viewsDisposed )
+			{
+				return;
+			}
+			viewsDisposed = true;
+			for( uint i = 0; i < NodeCount; i++ )
+			{
+				this[i].Value.Dispose();
+			}
+		}
+	}
+}
