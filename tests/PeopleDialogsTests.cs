@@ -69,6 +69,9 @@ namespace FTM.Tests
             {
                 root.Items.Add(q);
                 q.Show();
+                // The search reports back through the context it starts under, which the controls
+                // made on the way must not replace.
+                WindowsFormsSynchronizationContext.AutoInstall = false;
                 System.Threading.SynchronizationContext.SetSynchronizationContext(context);
                 Func<string, Control> control = name => q.Controls.Find(name, true).Single();
                 control("textBoxFindText").Text = "lee*";
@@ -78,6 +81,7 @@ namespace FTM.Tests
                     context.Run();
                 context.Run();
                 System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
+                WindowsFormsSynchronizationContext.AutoInstall = true;
                 var names = ((DataGridView)control("dataGridView1")).Rows.Cast<DataGridViewRow>()
                     .Select(r => r.Cells[0].Value.ToString()).OrderBy(n => n).ToList();
                 Assert.Equal(new[] { "John Lee", "Mary Leeson" }, names);
@@ -103,21 +107,6 @@ namespace FTM.Tests
                 Assert.Equal("Dr.", f.Fixes[FactTypeID.Title]);
                 Assert.Equal("John", f.PersonName.GivenName);
                 Assert.Equal("Smith", f.PersonName.FamilyName);
-            }
-        }
-
-        // Runs what a worker posts back on the test's own thread, beside the window messages.
-        private sealed class QueueContext : System.Threading.SynchronizationContext
-        {
-            private readonly System.Collections.Concurrent.ConcurrentQueue<Action> _posted = new System.Collections.Concurrent.ConcurrentQueue<Action>();
-
-            public override void Post(System.Threading.SendOrPostCallback d, object state) => _posted.Enqueue(() => d(state));
-
-            public void Run()
-            {
-                Application.DoEvents();
-                while (_posted.TryDequeue(out Action action))
-                    action();
             }
         }
     }

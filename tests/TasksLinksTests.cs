@@ -74,21 +74,6 @@ namespace FTM.Tests
             Assert.True(shown);
         }
 
-        // Runs what the background load posts back, beside the window messages.
-        private sealed class QueueContext : System.Threading.SynchronizationContext
-        {
-            private readonly System.Collections.Concurrent.ConcurrentQueue<Action> _posted = new System.Collections.Concurrent.ConcurrentQueue<Action>();
-
-            public override void Post(System.Threading.SendOrPostCallback d, object state) => _posted.Enqueue(() => d(state));
-
-            public void Run()
-            {
-                Application.DoEvents();
-                while (_posted.TryDequeue(out Action action))
-                    action();
-            }
-        }
-
         private static T Find<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();
 
         // P22 from the person's Tasks tab: AddEditTaskDialog takes the text and the low priority,

@@ -158,7 +158,9 @@ namespace FTM.Tests
             {
                 root.Items.Add(dialog);
                 dialog.Show();
-                // The search's worker reports its completion through the context it starts under.
+                // The search's worker reports its completion through the context it starts under,
+                // which the controls made on the way must not replace.
+                WindowsFormsSynchronizationContext.AutoInstall = false;
                 System.Threading.SynchronizationContext.SetSynchronizationContext(context);
                 Func<string, Control> control = name => dialog.Controls.Find(name, true).Single();
                 control("comboFind").Text = "salem";
@@ -169,6 +171,7 @@ namespace FTM.Tests
                 while ((list.Items.Count < 2 || !((Button)dialog.AcceptButton).Enabled) && watch.Elapsed < TimeSpan.FromSeconds(30))
                     context.Run();
                 System.Threading.SynchronizationContext.SetSynchronizationContext(previous);
+                WindowsFormsSynchronizationContext.AutoInstall = true;
                 Assert.Equal(2, list.Items.Count);
                 dialog.Controls.OfType<Button>().Single(b => b.Text == GlobalStrings.ReplaceAll).PerformClick();
                 Assert.Empty(list.Items);
@@ -176,21 +179,6 @@ namespace FTM.Tests
             Assert.Equal("Farmer in Boston", dm.Facts.Get(first).Text);
             Assert.Equal("Boston miller", dm.Facts.Get(second).Text);
             Assert.Equal("Salesman", dm.Facts.Get(other).Text);
-        }
-
-        // Runs what a worker posts back on the test's own thread, beside the window messages.
-        private sealed class QueueContext : System.Threading.SynchronizationContext
-        {
-            private readonly System.Collections.Concurrent.ConcurrentQueue<Action> _posted = new System.Collections.Concurrent.ConcurrentQueue<Action>();
-
-            public override void Post(System.Threading.SendOrPostCallback d, object state) => _posted.Enqueue(() => d(state));
-
-            public void Run()
-            {
-                Application.DoEvents();
-                while (_posted.TryDequeue(out Action action))
-                    action();
-            }
         }
 
         // P46: ConvertNames' dialog over the tree: mixed case, then surnames in capitals, each run

@@ -1,22 +1,19 @@
 // Stand-in for System.Windows.Interactivity's TriggerBase: a trigger attached to an element that
 // holds actions, attaches them to the same element and invokes them when it fires.
-using System;
 using System.Windows.Markup;
-using System.Windows.Media.Animation;
 
 namespace System.Windows.Interactivity
 {
     [ContentProperty("Actions")]
-    public abstract class TriggerBase : Animatable, IAttachedObject
+    public abstract class TriggerBase : AttachableObject
     {
         private readonly TriggerActionCollection _actions = new TriggerActionCollection();
-        private DependencyObject _associatedObject;
+
+        protected TriggerBase() : base(typeof(DependencyObject))
+        {
+        }
 
         public TriggerActionCollection Actions => _actions;
-
-        protected DependencyObject AssociatedObject => _associatedObject;
-
-        DependencyObject IAttachedObject.AssociatedObject => AssociatedObject;
 
         protected void InvokeActions(object parameter)
         {
@@ -24,43 +21,12 @@ namespace System.Windows.Interactivity
                 action.CallInvoke(parameter);
         }
 
-        protected virtual void OnAttached()
+        internal override void OnAssociatedObjectChanged(DependencyObject dependencyObject)
         {
-        }
-
-        protected virtual void OnDetaching()
-        {
-        }
-
-        public void Attach(DependencyObject dependencyObject)
-        {
-            if (dependencyObject == _associatedObject)
-                return;
-            if (_associatedObject != null)
-                throw new InvalidOperationException("A trigger can be attached to only one object.");
-
-            WritePreamble();
-            _associatedObject = dependencyObject;
-            WritePostscript();
-            _actions.Attach(dependencyObject);
             if (dependencyObject != null)
-                OnAttached();
-        }
-
-        public void Detach()
-        {
-            if (_associatedObject == null)
-                return;
-            OnDetaching();
-            WritePreamble();
-            _associatedObject = null;
-            WritePostscript();
-            _actions.Detach();
-        }
-
-        protected override Freezable CreateInstanceCore()
-        {
-            return (Freezable)Activator.CreateInstance(GetType());
+                _actions.Attach(dependencyObject);
+            else
+                _actions.Detach();
         }
     }
 }
