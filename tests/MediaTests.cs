@@ -2,10 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using FTM.Data;
 using FTM.Data.DB.SQLite;
 using FTM.Data.NextDB;
 using FTM.Media.Controllers;
+using FTM.Media.Views;
 using FTM.Shared;
 using FTM.Shared.Commands;
 using Microsoft.Practices.CompositeUI;
@@ -13,6 +15,8 @@ using Microsoft.Practices.SmartClient.Library;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using Xunit;
+using static FTM.Tests.ModalDialogs;
+using Settings = FTM.Shared.Settings;
 
 namespace FTM.Tests
 {
@@ -125,6 +129,139 @@ namespace FTM.Tests
             dm = Open(false);
             Assert.Empty(dm.Media.GetAll());
             Assert.True(File.Exists(Path.Combine(_dir, "photo.txt")));
+        }
+
+        // Runs a child work item of the active one as the media module's command handlers do: the
+        // given state goes in, Run, Terminate.
+        private static ControlledWorkItem<T> RunCommand<T>(DataManager dm, IDictionary<string, object> state) where T : WorkItemController
+        {
+            var root = new WorkItem();
+            root.Services.Add<IDataService>(dm);
+            var workItem = root.WorkItems.AddNew<ControlledWorkItem<T>>();
+            foreach (var entry in state)
+                workItem.State[entry.Key] = entry.Value;
+            workItem.Run();
+            workItem.Terminate();
+            return workItem;
+        }
+
+        private static void WithCopySetting(CopyMediaFilesWarning copy, bool copyDefault, Action action)
+        {
+            var savedCopy = Settings.Default.CopyMediaFiles;
+            var savedDefault = Settings.Default.CopyMediaFilesDefault;
+            Settings.Default.CopyMediaFiles = copy;
+            Settings.Default.CopyMediaFilesDefault = copyDefault;
+            try { action(); }
+            finally
+            {
+                Settings.Default.CopyMediaFiles = savedCopy;
+                Settings.Default.CopyMediaFilesDefault = savedDefault;
+            }
+        }
+
+        // The copy-files command (which the find-missing and restore steps run): with copying on,
+        // each file is copied into the tree's media folder and the state hands back the copies.
+        [Fact]
+        public void FilesAreCopiedIntoTheMediaFolder()
+        {
+            var dm = Open(true);
+            string file = MediaFile("deed.txt");
+            ControlledWorkItem<CopyMediaController> workItem = null;
+            WithCopySetting(CopyMediaFilesWarning.CopyFiles, true, () =>
+                workItem = RunCommand<CopyMediaController>(dm, new Dictionary<string, object> { ["SelectedMediaFiles"] = new List<string> { file } }));
+
+            string copy = Path.Combine(dm.MediaDirectory, "deed.txt");
+            Assert.Equal(new[] { copy }, (IList<string>)workItem.State["SelectedMediaFiles"]);
+            Assert.True(File.Exists(copy));
+            Assert.True(File.Exists(file));
+        }
+
+        // A file of that name in the media folder that a media item uses is never overwritten: the
+        // copy gets a numbered name.
+        [Fact]
+        public void CopyBesideAFileTheTreeUsesGetsANumberedName()
+        {
+            var dm = Open(true);
+            Directory.CreateDirectory(dm.MediaDirectory);
+            string used = Path.Combine(dm.MediaDirectory, "deed.txt");
+            File.WriteAllText(used, "older deed");
+            BusinessRules.Media.Add(dm, new List<string> { used });
+            string file = MediaFile("deed.txt");
+            ControlledWorkItem<CopyMediaController> workItem = null;
+            WithCopySetting(CopyMediaFilesWarning.CopyFiles, true, () =>
+                workItem = RunCommand<CopyMediaController>(dm, new Dictionary<string, object> { ["SelectedMediaFiles"] = new List<string> { file } }));
+
+            Assert.Equal(new[] { Path.Combine(dm.MediaDirectory, "deed_1.txt") }, (IList<string>)workItem.State["SelectedMediaFiles"]);
+            Assert.Equal("older deed", File.ReadAllText(used));
+        }
+
+        // P60 link: media already in the tree, linked to a person through the link command's
+        // controller; the selection afterwards holds the items linked.
+        [Fact]
+        public void MediaInTheTreeIsLinkedToThePerson()
+        {
+            var dm = Open(true);
+            var person = dm.People.Create(new PersonData { Name = new PersonName("Tom /Lee/"), Sex = Sex.Male });
+            var media = BusinessRules.Media.Add(dm, new List<string> { MediaFile("medal.txt") });
+
+            var workItem = RunCommand<LinkMediaController>(dm, new Dictionary<string, object>
+            {
+                ["SelectedMediaContainer"] = person,
+                ["SelectedMedia"] = media,
+            });
+
+            Assert.Equal(media[0].ID, ((IList<IMedia>)workItem.State["SelectedMedia"]).Single().ID);
+            dm = Open(false);
+            Assert.Equal(media[0].ID, ((IMediaContainer)dm.People.Get(person.ID)).Media.GetAll().Single().ID);
+        }
+
+        // P60 usage: the usage view lists every person the media is linked to.
+        [Fact]
+        public void UsageViewListsEveryPersonTheMediaIsLinkedTo()
+        {
+            var dm = Open(true);
+            var ann = dm.People.Create(new PersonData { Name = new PersonName("Ann /Lee/"), Sex = Sex.Female });
+            var tom = dm.People.Create(new PersonData { Name = new PersonName("Tom /Ray/"), Sex = Sex.Male });
+            var media = BusinessRules.Media.Add(dm, new List<string> { MediaFile("family.txt") });
+            BusinessRules.Media.Link((IMediaContainer)ann, media);
+            BusinessRules.Media.Link((IMediaContainer)tom, media);
+            List<string> listed = null;
+            Modal(() => RunCommand<MediaUsageViewController>(dm, new Dictionary<string, object> { ["SelectedMedia"] = media }), view =>
+            {
+                Assert.IsType<MediaUsageView>(view);
+                var list = (ListView)view.Controls.Find("listViewLinks", true).Single();
+                listed = list.Items.Cast<ListViewItem>().Select(i => string.Join("|", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(x => x.Text))).ToList();
+            });
+
+            Assert.NotNull(listed);
+            Assert.Equal(2, listed.Count);
+            Assert.Contains(listed, t => t.Contains("Ann"));
+            Assert.Contains(listed, t => t.Contains("Tom"));
+        }
+
+        // P60: the details panel's edit view (017), with the presenter its work item gives it, shows the
+        // selected media item; ticking "mark private" there keeps the item private in the tree file.
+        [Fact]
+        public void DetailsPanelMarksTheSelectedMediaPrivate()
+        {
+            var dm = Open(true);
+            var media = BusinessRules.Media.Add(dm, new List<string> { MediaFile("census.txt") });
+            int id = media.Single().ID;
+            var root = new WorkItem();
+            root.Services.Add<IDataService>(dm);
+            root.Activate();
+            using (var view = root.SmartParts.AddNew<FTM.UI.MediaModule.MediaDetailsEditMediaView>())
+            {
+                view.CreateControl();
+                root.EventTopics["MediaSelected"].Fire(this, new MediaEventArgs(media), root, Microsoft.Practices.CompositeUI.EventBroker.PublicationScope.Global);
+                var check = (CheckBox)view.Controls.Find("chkMarkPrivate", true).Single();
+                Assert.False(check.Checked);
+
+                check.Checked = true;
+            }
+
+            dm = Open(false);
+            Assert.True(dm.Media.Get(id).IsPrivate);
         }
     }
 }

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Data.SQLite;
+using System.Windows.Forms;
 using FTM.Data;
 using FTM.Data.DB;
 using FTM.Data.DB.SQLite;
@@ -83,6 +85,112 @@ namespace FTM.Tests
             storage.Close();
 
             Assert.True(new FileInfo(_file).Length < before);
+        }
+
+        // P19: a damaged tree file is checked and, when the user agrees, repaired in place.
+        [Fact]
+        public void IntegrityCheckRepairsADamagedTreeWhenTheUserAgrees()
+        {
+            var dm = Open(true);
+            dm.People.Create(new PersonData { Name = new PersonName("Ann /Lee/"), Sex = Sex.Female });
+            _db.Close();
+            _db = null;
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            // An index page overwritten with zeros: the rows are whole, the file is not sound.
+            long page, pageSize;
+            using (var conn = new SQLiteConnection("Data Source=" + _file + ";Pooling=False"))
+            {
+                conn.Open();
+                using (var cmd = conn.CreateCommand())
+                {
+                    cmd.CommandText = "PRAGMA page_size";
+                    pageSize = Convert.ToInt64(cmd.ExecuteScalar());
+                    cmd.CommandText = "SELECT rootpage FROM sqlite_master WHERE type = 'index' AND sql IS NOT NULL LIMIT 1";
+                    page = Convert.ToInt64(cmd.ExecuteScalar());
+                }
+            }
+            using (var file = new FileStream(_file, FileMode.Open))
+            {
+                file.Position = (page - 1) * pageSize;
+                file.Write(new byte[pageSize], 0, (int)pageSize);
+            }
+
+            var workItem = new WorkItem().WorkItems.AddNew<ControlledWorkItem<CheckAndFixIntegrityFileController>>();
+            workItem.Controller.FileName = _file;
+            bool asked = false;
+            using (var timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    var prompt = Application.OpenForms.OfType<DamagedFtmTree>().FirstOrDefault(f => f.Visible);
+                    if (prompt == null)
+                        return;
+                    asked = true;
+                    prompt.DialogResult = DialogResult.OK;
+                };
+                timer.Start();
+                workItem.Run();
+            }
+
+            Assert.True(asked);
+            Assert.Equal(false, workItem.State["Cancelled"]);
+            using (var conn = new SQLiteConnection("Data Source=" + _file + ";Pooling=False"))
+            {
+                conn.Open();
+                using (var cmd = conn.CreateCommand())
+                {
+                    cmd.CommandText = "PRAGMA integrity_check";
+                    Assert.Equal("ok", cmd.ExecuteScalar());
+                }
+            }
+            Assert.Equal("Ann", Open(false).People.GetAll().Single().Name.GivenName);
+        }
+
+        private class SummaryPanel : IPlanProjectSummaryPanel
+        {
+            public IPerson FirstPerson;
+            public int StatisticsLoads;
+            public void DisplayFtmFilename(string ftmDbFilename) { }
+            public void DisplayFirstPerson(IPerson person) { FirstPerson = person; }
+            public void DisplayCurrentPerson(IPerson person) { }
+            public void DisplayFileInfo(FileInfo fi) { }
+            public void DisplayBackupDate(string date) { }
+            public void UpdateUIComponentsState() { }
+            public void PreferencesChanged(SettingsChanged info) { }
+            public void LoadFileStatistics() { System.Threading.Interlocked.Increment(ref StatisticsLoads); }
+        }
+
+        // P21: the tree's summary panel shows its home person and counts its people once the tree is open.
+        [Fact]
+        public void SummaryPanelShowsTheHomePersonAndCountsThePeople()
+        {
+            var dm = Open(true);
+            dm.People.Create(new PersonData { Name = new PersonName("Ann /Lee/"), Sex = Sex.Female });
+            var bob = dm.People.Create(new PersonData { Name = new PersonName("Bob /Lee/"), Sex = Sex.Male });
+            dm.HomePerson = bob.ID;
+            var workItem = new WorkItem();
+            workItem.Services.Add<IDataService>(dm);
+            var presenter = workItem.Items.AddNew<PlanProjectSummaryPanelPresenter>();
+            var view = new SummaryPanel();
+            presenter.View = view;
+
+            // As the program does when it opens a tree: the tree's settings are read from it.
+            ProjectSettingsProvider.DataProvider = dm.NextDB;
+            try
+            {
+                presenter.OnFtmDatabaseOpened(this, new FTM.Shared.EventArgs<string>(_file));
+                var watch = System.Diagnostics.Stopwatch.StartNew();
+                while (view.StatisticsLoads < 2 && watch.Elapsed < TimeSpan.FromSeconds(20))
+                    System.Threading.Thread.Sleep(20);
+            }
+            finally
+            {
+                ProjectSettingsProvider.DataProvider = null;
+            }
+
+            Assert.Equal("Bob", view.FirstPerson.Name.GivenName);
+            Assert.Equal(2, presenter.PersonCount);
         }
     }
 }

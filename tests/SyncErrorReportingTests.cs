@@ -12,6 +12,19 @@ namespace FTM.Tests
     [Collection("WinFormsPrograms")]
     public class SyncErrorReportingTests
     {
+        // The success message box is closed as soon as it shows.
+        private static void PackageInOwnDomain()
+        {
+            var paths = (string[])AppDomain.CurrentDomain.GetData("paths");
+            ErrorReportingHelper.FtmLogFolder = paths[0];
+            ErrorReportingHelper.FtmApplicationData = paths[1];
+            var timer = new System.Windows.Forms.Timer { Interval = 200 };
+            timer.Tick += (s, e) => { foreach (Form form in Application.OpenForms.Cast<Form>().ToList()) form.Close(); };
+            timer.Start();
+            SyncErrorReporting.Program.AutoPackage("F1", "S2", "T3", paths[2]);
+            timer.Stop();
+        }
+
         [Fact]
         public void AutoPackage_ZipsTreeFilesAndLogsToDesktop()
         {
@@ -21,26 +34,23 @@ namespace FTM.Tests
             File.WriteAllText(Path.Combine(dir, "Smith.ftm"), "tree");
             File.WriteAllText(Path.Combine(dir, "Smith.sync"), "map");
             File.WriteAllText(Path.Combine(logs, "CompletedLog", "1log.txt"), "log");
-            ErrorReportingHelper.FtmLogFolder = logs;
-            ErrorReportingHelper.FtmApplicationData = dir;
             string zip = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Desktop), "SyncReport.zip");
             byte[] kept = File.Exists(zip) ? File.ReadAllBytes(zip) : null;
 
             try
             {
-                // On a thread of its own, so the quit that AutoPackage posts stays there; the
-                // success message box is closed as soon as it shows.
-                var thread = new Thread(() =>
+                // In a domain of its own: the quit that AutoPackage posts goes to the first WinForms
+                // thread of its domain, which must not be one that later tests run dialogs on.
+                var domain = AppDomain.CreateDomain("SyncReport", null, AppDomain.CurrentDomain.SetupInformation);
+                try
                 {
-                    var timer = new System.Windows.Forms.Timer { Interval = 200 };
-                    timer.Tick += (s, e) => { foreach (Form form in Application.OpenForms.Cast<Form>().ToList()) form.Close(); };
-                    timer.Start();
-                    SyncErrorReporting.Program.AutoPackage("F1", "S2", "T3", Path.Combine(dir, "Smith.ftm"));
-                    timer.Stop();
-                });
-                thread.SetApartmentState(ApartmentState.STA);
-                thread.Start();
-                thread.Join();
+                    domain.SetData("paths", new[] { logs, dir, Path.Combine(dir, "Smith.ftm") });
+                    domain.DoCallBack(PackageInOwnDomain);
+                }
+                finally
+                {
+                    AppDomain.Unload(domain);
+                }
 
                 using (var archive = ZipFile.OpenRead(zip))
                 {

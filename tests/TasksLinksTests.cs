@@ -15,6 +15,7 @@ using Microsoft.Practices.SmartClient.Library;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using Xunit;
+using static FTM.Tests.ModalDialogs;
 
 namespace FTM.Tests
 {
@@ -35,43 +36,6 @@ namespace FTM.Tests
             root.Services.AddNew<WorkItemActivationService, IWorkItemActivationService>();
             root.State["SelectedPerson"] = person;
             return root;
-        }
-
-        // The tab, its presenter and the dialog live on an STA thread of their own, as on the
-        // program's UI thread (the tab's event subscriptions run on the thread that made it).
-        private static void OnUiThread(Action body)
-        {
-            Exception error = null;
-            var thread = new System.Threading.Thread(() =>
-            {
-                try { body(); } catch (Exception ex) { error = ex; }
-            });
-            thread.SetApartmentState(System.Threading.ApartmentState.STA);
-            thread.Start();
-            thread.Join();
-            if (error != null)
-                throw error;
-        }
-
-        // Runs open, which shows a modal dialog, with the dialog handled by atShow once it is up.
-        private static void Modal(Action open, Action<Form> atShow)
-        {
-            bool shown = false;
-            var timer = new Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
-            {
-                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Modal);
-                if (form == null)
-                    return;
-                timer.Stop();
-                shown = true;
-                try { atShow(form); }
-                finally { if (form.Visible) form.Close(); }
-            };
-            timer.Start();
-            open();
-            timer.Dispose();
-            Assert.True(shown);
         }
 
         private static T Find<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();

@@ -12,6 +12,7 @@ using Microsoft.Practices.SmartClient.Library;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using Xunit;
+using static FTM.Tests.ModalDialogs;
 
 namespace FTM.Tests
 {
@@ -258,30 +259,12 @@ namespace FTM.Tests
             var root = new WorkItem();
             root.Services.Add<IDataService>(tree ?? Open(!File.Exists(_file)));
             root.Workspaces.Add(new Microsoft.Practices.SmartClient.Library.Workspaces.WindowWorkspace(), "ModalWindows");
-            bool shown = false;
-            var thread = new System.Threading.Thread(() =>
+            OnUiThread(() =>
             {
                 var workItem = root.WorkItems.AddNew<ControlledWorkItem<T>>();
                 init?.Invoke(workItem.Controller);
-                var timer = new Timer { Interval = 100 };
-                timer.Tick += (s, e) =>
-                {
-                    Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Modal);
-                    if (form == null)
-                        return;
-                    timer.Stop();
-                    shown = true;
-                    try { atShow(form); }
-                    finally { if (form.Visible) form.Close(); }
-                };
-                timer.Start();
-                workItem.Run();
-                timer.Dispose();
+                Modal(workItem.Run, atShow);
             });
-            thread.SetApartmentState(System.Threading.ApartmentState.STA);
-            thread.Start();
-            thread.Join();
-            Assert.True(shown);
             if (tree != null)
                 return;
             _db?.Close();

@@ -2,6 +2,8 @@ using System;
 using FTM.Data;
 using FTM.Data.Commands;
 using FTM.Data.Commands.CommandCreators;
+using FTM.Data.Commands.Person;
+using FTM.Data.Commands.RelativeHints;
 using FTM.Data.Commands.Tasks;
 using FTM.Shared;
 using FTM.Shared.Commands;
@@ -41,6 +43,49 @@ namespace FTM.Tests
             commands.Undo();
             Assert.False(commands.CanUndo);
             Assert.Equal("v1", text());
+        }
+
+        // A person deleted inside the command PersonCommandCreator opens (as FTMController's delete does) is one
+        // undo step with the delete-person text, owned by that person; undoing it brings the person back.
+        [Fact]
+        public void PersonDeletedInsideThePersonCommandIsOneUndoStepOfThatPerson()
+        {
+            var dm = Open(true);
+            dm.People.Create(new PersonData { Name = new PersonName("Ann /Lee/"), Sex = Sex.Female });
+            var person = dm.People.Create(new PersonData { Name = new PersonName("Tom /Lee/"), Sex = Sex.Male });
+            int id = person.ID;
+            string name = person.Name.ToString();
+            var commands = CommandManager.Current = new CommandManager();
+            _db.TransactionCommandCreator = CommandTransaction.FactoryMethod;
+            FtmTransactionScope.SetTransactionInitiationAction((boundary, checkKeys, table) => _db.BeginTransaction(boundary, checkKeys, table));
+            MacroCommand step = null;
+            commands.CommandAdded += (s, e) => step = (MacroCommand)e.Data;
+
+            using (PersonCommandCreator.Create<CommandDeletePerson>(person.ToString(), id))
+                dm.People.Delete(person);
+
+            Assert.Null(new DataManager(_db).People.Get(id));
+            Assert.Equal(string.Format(FTM.Data.Properties.Resources.DeletePersonCommandString, person.ToString()), commands.UndoContext);
+            Assert.Equal(CommandOwner.Person, step.Owner);
+            Assert.Equal(id, step.OwnerId);
+            commands.Undo();
+            Assert.False(commands.CanUndo);
+            Assert.Equal(name, new DataManager(_db).People.Get(id).Name.ToString());
+        }
+
+        // A relative-hint command that is cancelled and then disposed (as the sticky-note tab does when the save
+        // fails) leaves the command it was opened in open.
+        [Fact]
+        public void CancelledHintCommandLeavesTheOuterCommandOpen()
+        {
+            CommandManager.Current = new CommandManager();
+            using (var outer = new CommandBoundary("outer"))
+            {
+                var hint = RelativeHintsCommandCreator.Create<CommandMarkHintDone>();
+                hint.Cancel();
+                hint.Dispose();
+                Assert.Same(outer, CommandBoundary.Current);
+            }
         }
     }
 }

@@ -79,14 +79,21 @@ namespace FTM.Tests
             typeof(MainForm).GetField("_tempUpdateInfo", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, info);
             typeof(MainForm).GetField("_downloadInfo", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, info.ThirtyTwoBit);
             Assert.True((bool)Call(form, "CheckPreviousProgress"));
+            // The download's worker reports its end through the context it starts under.
+            var previous = SynchronizationContext.Current;
+            var context = new QueueContext();
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            SynchronizationContext.SetSynchronizationContext(context);
             Call(form, "InitDownload");
             Control label = form.Controls.Find("lblProgress", true)[0];
             for (int i = 0; i < 600 && label.Text != FTMUpdater.Properties.Resources.DownloadCompleteTitle
                 && label.Text != FTMUpdater.Properties.Resources.DownloadFailedTitle; i++)
             {
-                Application.DoEvents();
+                context.Run();
                 Thread.Sleep(50);
             }
+            SynchronizationContext.SetSynchronizationContext(previous);
+            WindowsFormsSynchronizationContext.AutoInstall = true;
             return form;
         }
 

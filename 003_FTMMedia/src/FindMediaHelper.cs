@@ -109,7 +109,7 @@ namespace FTM.Media
 									foundTheFile = true;
 
 									// update the global thumbnail cache
-									ImageUtils.RefreshThumbnail( mediaFile );
+									FTM.Shared.Controls.ImageProcessing.ImageUtils.RefreshThumbnail( mediaFile );
 								}
 							}
 
@@ -134,7 +134,7 @@ namespace FTM.Media
 							foundTheFile = true;
 
 							// update the global thumbnail cache
-							ImageUtils.RefreshThumbnail( mediaFile );
+							FTM.Shared.Controls.ImageProcessing.ImageUtils.RefreshThumbnail( mediaFile );
 						}
 					}
 				}

@@ -16,6 +16,7 @@ using FTM.Connectivity;
 using FTM.Data;
 using FTM.Data.Commands;
 using FTM.Data.Commands.Places;
+using FTM.Data.Commands.Places.CommandCreators;
 using FTM.Data.DB;
 using FTM.Data.DB.SQLite;
 using FTM.Data.NextDB;

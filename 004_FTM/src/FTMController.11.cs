@@ -21,6 +21,7 @@ using static FTM.Shared.Utils;
 	using FTM.UI;
 	using TaldaTor.Shared.Interfaces;
 	using FTM.Data.Commands.Person;
+	using FTM.Data.Commands.CommandCreators;
 	using FTM.Data.NextDB;
 	using Microsoft.Practices.SmartClient.Library.ViewModel;
 	using System.Windows.Forms;
@@ -271,7 +272,7 @@ using static FTM.Shared.Utils;
 			using (var deleteCommand = PersonCommandCreator.Create<CommandDeletePerson>(person.ToString(), (int)person.ID))
 			{
 				var deletedPersonData = _dbManager.People.Delete(person);
-                _dbManager.DynamicFilter.CheckPersonsColorCoding(new List<IPerson> { person });
+                _dbManager.CheckPersonsColorCoding(new List<IPerson> { person });
                 // Preview is raised before PersonDeleted so listeners see the deletion in that
                 // order.
                 this.PreviewPersonDeleted.Raise(this, new EventArgs<PersonData>(deletedPersonData));
@@ -321,7 +322,7 @@ using static FTM.Shared.Utils;
 							if (_dbManager.People.Count != 1)
 							{
 								var deletedPersonData = _dbManager.People.Delete(p);
-                                _dbManager.DynamicFilter.CheckPersonsColorCoding(new List<IPerson> { p });
+                                _dbManager.CheckPersonsColorCoding(new List<IPerson> { p });
                                 deletedPersonDatum.Add(deletedPersonData);
                                 UpdatePersonMru(p, false);
 							}
@@ -429,7 +430,7 @@ using static FTM.Shared.Utils;
 						// deletion, outside that scope but still inside the delete command.
 						HandleOrphanData(result.Item4, result.Item5, result.Item6, personRelatedData);
                         deletedPersonData = _dbManager.DeletePerson(tempPerson);
-                        _dbManager.DynamicFilter.CheckPersonsColorCoding(new List<IPerson> { tempPerson });
+                        _dbManager.CheckPersonsColorCoding(new List<IPerson> { tempPerson });
                     }
                     
 					(this as FTMController).HandleOrphanData(new List<IPerson> { tempPerson }, result.Item1, result.Item2, result.Item3);

@@ -530,7 +530,7 @@ namespace FTM
                                     convertedFromPrevFileFormat,
                                     restoredFromTreeVault,
                                     restoredFromFenbera,
-                                    openTreeFromFS: openTreeFromFS);
+                                    importedFromFs: openTreeFromFS);
                             }
 
                             // done! file is opened

@@ -132,7 +132,7 @@ namespace FTM
                     (int?)args.NewValues[IDbPersonMetaData.Sex.PreferredFact] != (int?)args.OldValues[IDbPersonMetaData.Sex.PreferredFact])
                 {
                     WorkItem.EventTopics[EventTopicNames.PreferredPersonFactChanged].Fire(sender,
-                        new EventArgs<Tuple<IPerson, FactTypeID>>(Tuple.Create<IPerson, FactTypeID>(edited, FactTypeID.Gender)),
+                        new EventArgs<Tuple<IPerson, FactTypeID>>(Tuple.Create<IPerson, FactTypeID>(edited, FactTypeID.Sex)),
                          item, scope);
                 }
                 if ((string)args.NewValues[IDbPersonMetaData.Birth.Fact] != (string)args.OldValues[IDbPersonMetaData.Birth.Fact] ||

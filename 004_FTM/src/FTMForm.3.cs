@@ -249,7 +249,7 @@ using static FTM.Shared.Utils;
                 // A tree download is in progress, so closing is rejected.
                 try
                 {
-                    var downloadAggregatorService = WorkItem.Services.Get<global::Sync.JALTALOR.Services.ITreeDownloadAggregatorService>();
+                    var downloadAggregatorService = WorkItem.Services.Get<global::Sync.SMK.Services.ITreeDownloadAggregatorService>();
                     if (downloadAggregatorService != null && downloadAggregatorService.HasAnyDownloads)
                     {
                         FTM.UI.CustomMessageBoxes.CustomMessageBoxHelper.CreateStandardDialog(
@@ -323,7 +323,7 @@ using static FTM.Shared.Utils;
                             if (progressMaxValue == 1)
                             {
                                 progressMaxValue = progress.total;
-                                progressDialog.SetMaximum(progress.total);
+                                progressDialog.SetRange(0, progress.total);
                             }
                         }
                     }
@@ -565,7 +565,7 @@ using static FTM.Shared.Utils;
                 Action a = () =>
                 {
                     var view = new WV2DialogWithContextView();
-                    view.DocumentError += TVDocumentErrorUIThread;
+                    view.DocumentError += OnHtmlElementError;
                     view.ClearCacheOnStart();
 
                     dlg = view;

@@ -67,6 +67,16 @@ namespace FTM.UI.Common
             PlaceTextBox.TextChanged -= new EventHandler(PlaceTextBox_TextChanged);
         }
 
+        /// <summary>
+        /// Readies the control for another place: a pending lookup is stopped and the cached
+        /// suggestions are dropped, as when the control is left.
+        /// </summary>
+        public void ReinitializeControl()
+        {
+            CancelPlacesRetrieving();
+            PlaceAuthorityTextBox_Leave(this, EventArgs.Empty);
+        }
+
         private void CancelPlacesRetrieving()
         {
             if (_cts != null)

@@ -18,6 +18,8 @@ namespace FTM.UI.Common
     public class ProgressDialog : Form
     {
         private readonly Thread _worker;
+        private readonly System.Threading.Tasks.Task _task;
+        private Func<System.Threading.Tasks.Task> _cancelHandler;
         private readonly ProgressBar _progressBar = new ProgressBar();
         private readonly Button _cancelButton = new Button();
         private readonly List<Label> _labels = new List<Label>();
@@ -52,6 +54,24 @@ namespace FTM.UI.Common
             Controls.Add(_progressBar);
             Controls.Add(_cancelButton);
             CanCancel = canCancel;
+        }
+
+        /// <summary>
+        /// The worker is a task, started when the dialog is shown; the cancel button marks the
+        /// dialog as cancelling and runs the handler set with SetCancelButtonAsyncHandler.
+        /// </summary>
+        public ProgressDialog(string title, bool canCancel, int maximum, System.Threading.Tasks.Task worker, params string[] labels)
+            : this(title, canCancel, maximum, (Thread)null, labels)
+        {
+            _task = worker;
+            _cancelButton.Click += (s, e) => { IsCancelling = true; _cancelHandler?.Invoke(); };
+        }
+
+        public bool IsCancelling { get; private set; }
+
+        public void SetCancelButtonAsyncHandler(Func<System.Threading.Tasks.Task> handler)
+        {
+            _cancelHandler = handler;
         }
 
         public bool CanCancel
@@ -90,9 +110,18 @@ namespace FTM.UI.Common
             });
         }
 
+        /// <summary>
+        /// A negative index names the dialog's own caption.
+        /// </summary>
         public void SetText(int index, string text)
         {
-            OnUi(() => _labels[index].Text = text);
+            OnUi(() =>
+            {
+                if (index < 0)
+                    Text = text;
+                else
+                    _labels[index].Text = text;
+            });
         }
 
         protected override void OnShown(EventArgs e)
@@ -100,6 +129,8 @@ namespace FTM.UI.Common
             base.OnShown(e);
             if (_worker != null && (_worker.ThreadState & ThreadState.Unstarted) != 0)
                 _worker.Start();
+            if (_task != null && _task.Status == System.Threading.Tasks.TaskStatus.Created)
+                _task.Start();
         }
 
         private void OnUi(MethodInvoker action)

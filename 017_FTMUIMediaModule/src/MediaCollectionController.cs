@@ -8,7 +8,6 @@ namespace FTM.UI.MediaModule
     using FTM.UI.Common;
     using FTM.UI.MediaModule.Views;
     using FTM.UI.MediaModule.Properties;
-    using FTM.Data.Media;
     using FTM.Shared;
     using TaldaTor.Shared.Interfaces;
 

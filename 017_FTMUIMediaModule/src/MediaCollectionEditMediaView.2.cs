@@ -8,7 +8,6 @@ using Microsoft.Practices.ObjectBuilder;
 using FTM.Shared;
 using static FTM.Shared.Utils;
 using FTM.UI.Common;
-using FTM.UI.Extra;
 using TaldaTor.Shared.Interfaces;
 using Settings = FTM.Shared.Settings;
 

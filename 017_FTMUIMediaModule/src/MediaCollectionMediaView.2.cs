@@ -7,12 +7,9 @@ using FTM.Media.Views;
 using FTM.Shared;
 using FTM.UI.Common;
 using FTM.UI.Common.ProgramSettingsInfoChanged;
-using FTM.UI.Shared.Views;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.ObjectBuilder;
-using TaldaTor.Shared.Data.IndividualProfile;
-using TaldaTor.Shared.Data.Personalization;
 using TaldaTor.Shared.Interfaces;
 using Telerik.WinControls;
 

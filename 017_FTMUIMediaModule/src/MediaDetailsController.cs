@@ -204,7 +204,7 @@ namespace FTM.UI.MediaModule
 		/// <summary>
 		/// Delivered on the UI thread because the view's controls are touched.
 		/// </summary>
-		[EventSubscription(FTM.Shared.Events.ProgramSettingsChanged, ThreadOption=ThreadOption.UserInterface)]
+		[EventSubscription(FTM.Shared.Constants.EventTopicNames.ProgramSettingsChanged, ThreadOption=ThreadOption.UserInterface)]
 		public void OnProgramSettingsChanged(Object sender, FTM.Shared.EventArgs<ProgramSettingsInfoChanged.SettingsChanged> e)
 		{
 			_view.PreferencesChanged(e.Data);
@@ -587,7 +587,7 @@ namespace FTM.UI.MediaModule
 			_view.splitContainer2.Invalidate();
 		}
 
-		[EventSubscription(FTM.UI.Common.Events.MediaDetailsBottomPanelTabPressed, ThreadOption = ThreadOption.UserInterface)]
+		[EventSubscription(FTM.UI.Common.Constants.EventTopicNames.MediaDetailsBottomPanelTabPressed, ThreadOption = ThreadOption.UserInterface)]
 		public void OnMediaDetailsBottomPanelTabPressed(Object sender, EventArgs eventArgs)
         {
             // Suppresses SplitterMoved handling while the distance is set here.

@@ -215,7 +215,7 @@ namespace FTM.UI.MediaModule
             {
                 WorkItem.State["SelectedCategories"] = this.currentItem.Categories;
 
-                WorkItem.State["CategoryType"] = CategoryType.None;
+                WorkItem.State["CategoryType"] = CategoryType.Media;
 
                 // pass selected item
                 WorkItem.State["SelectedMedia"] = MediaToList();

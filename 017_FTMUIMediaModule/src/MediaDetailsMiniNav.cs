@@ -12,6 +12,7 @@ using FTM.Shared;
 using FTM.UI.Common;
 
 using TaldaTor.Shared.Interfaces;
+using ImageUtils = FTM.Shared.Controls.ImageProcessing.ImageUtils;
 
 namespace FTM.UI.MediaModule
 {

@@ -200,7 +200,7 @@ namespace FTM.UI.MediaModule
 				SelectedMedia = media;
 
 				if (sendMessage == true)
-				{ MediaSelected.Raise(this, new MediaEventArgs(Library.MediaCollection.MediaToList(media))); }
+				{ MediaSelected.Raise(this, new MediaEventArgs(MediaCollection.MediaToList(media))); }
 			}
 		}
 

@@ -10,7 +10,7 @@ using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.ObjectBuilder;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
-using FactType = TaldaTor.Shared.Interfaces.FactType;
+using FactType = TaldaTor.Shared.FactType;
 
 namespace FTM.UI.MediaModule
 {

@@ -12,7 +12,6 @@ using Microsoft.Practices.CompositeUI.EventBroker;
 using Microsoft.Practices.SmartClient.Library;
 using Microsoft.Practices.SmartClient.Library.Commands;
 using TaldaTor.Shared;
-using TaldaTor.Shared.CustomDataProviders;
 using TaldaTor.Shared.Data;
 using TaldaTor.Shared.Interfaces;
 

@@ -8,6 +8,7 @@ using TaldaTor.Shared;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.ObjectBuilder;
+using ProgramSettingsInfoChanged = FTM.UI.Common.ProgramSettingsInfoChanged;
 
 namespace FTM.UI.PlaceModule
 {

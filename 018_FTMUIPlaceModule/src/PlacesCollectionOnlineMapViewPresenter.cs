@@ -18,6 +18,7 @@ using PersonFormatUtilities = FTM.Shared.PersonFormatUtilities;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using FTM.Services;
+using ProgramSettingsInfoChanged = FTM.UI.Common.ProgramSettingsInfoChanged;
 
 namespace FTM.UI.PlaceModule
 {
@@ -86,19 +87,19 @@ namespace FTM.UI.PlaceModule
             if (_mapEndpoint == null)
             {
                 View.Wait(true);
-                WorkItem.Services.Get<ILocatorService>(true).GetEndpoint(Location.MapFileUrl, null, (success, result) =>
+                WorkItem.Services.Get<ILocatorService>(true).GetEndpoint(Location.MAP, null, (success, result) =>
                 {
                     if (success)
                     {
                         _mapEndpoint = result;
-                        View.Browser.Navigate(_mapEndpoint);
+                        View.Browser.Navigate(_mapEndpoint.Location);
                     }
                     View.Wait(false);
                 });
             }
             else
             {
-                View.Browser.Navigate(_mapEndpoint);
+                View.Browser.Navigate(_mapEndpoint.Location);
             }
         }
 
@@ -340,7 +341,7 @@ namespace FTM.UI.PlaceModule
         {
             FTM.Shared.PersonFormatUtilities.CustomFactSentenceFormatInfo factFormat = new FTM.Shared.PersonFormatUtilities.CustomFactSentenceFormatInfo();
             factFormat.RootPerson = personFacts.Key;
-            factFormat.PersonTokenContext = PersonFormatUtilities.PersonTokenContext.FactPerson;
+            factFormat.PersonTokenContext = PersonFormatUtilities.PersonTokenContext.FormattedName;
             IFact firstFact = personFacts.Value[0];
             // Only the first fact is described. Its sentence is HTML-encoded before it becomes the
             // pin description.
@@ -393,7 +394,7 @@ namespace FTM.UI.PlaceModule
         {
             FTM.Shared.PersonFormatUtilities.CustomFactSentenceFormatInfo factFormat = new FTM.Shared.PersonFormatUtilities.CustomFactSentenceFormatInfo();
             factFormat.RootPerson = person;
-            factFormat.PersonTokenContext = PersonFormatUtilities.PersonTokenContext.FactPerson;
+            factFormat.PersonTokenContext = PersonFormatUtilities.PersonTokenContext.FormattedName;
             // The fact sentence is HTML-encoded and the place name is JavaScript-encoded, since
             // both end up inside quoted strings of the generated call.
             string factPerson = HttpUtility.HtmlEncode(f.ToString(f.Type.SentenceFormat, factFormat));

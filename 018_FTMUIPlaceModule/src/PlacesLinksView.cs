@@ -19,7 +19,6 @@ using FTM;
 using FTM.UI.Common;
 
 using FTM.UI.PlaceModule.Views.PlacesTree;
-using FTM.UI.Common.PlacesAndPersonsViews;
 
 using FTM.Data.Commands.Places;
 using FTM.Data.Commands.Places.CommandCreators;

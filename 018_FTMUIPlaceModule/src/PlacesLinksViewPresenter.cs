@@ -15,6 +15,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using ProgramSettingsInfoChanged = FTM.UI.Common.ProgramSettingsInfoChanged;
+using Settings = FTM.Shared.Settings;
 
 namespace FTM.UI.PlaceModule
 {
@@ -130,7 +132,7 @@ namespace FTM.UI.PlaceModule
                 // created above. GetLinks(null) relies on this to clear the view after a delete.
                 if (place != null)
                 {
-                    IList<long> idList = new List<long>();
+                    List<long> idList = new List<long>();
                     // The place ID and each child ID are narrowed to int before being widened to
                     // long, so the IDs passed to the fact manager must fit in an int.
                     idList.Add((int)place.ID);

@@ -16,13 +16,11 @@ using TaldaTor.Shared.Interfaces;
 using TaldaTor.Shared.Data;
 
 using FTM.UI.Common;
-using FTM.UI.Common.Extenders;
-using FTM.UI.Common.Resolvers;
 using FTM.UI.Common.ProgramSettingsInfoChanged;
 using FTM.UI.PlaceModule.Views.PlacesTree;
 using FTM.Shared;
 using FTM.Services;
-using FTM.UI.Common.GeocodingViews;
+using PersonSortOrder = FTM.Data.FtmPersonSortOrder;
 
 namespace FTM.UI.PlaceModule
 {
@@ -453,7 +451,7 @@ namespace FTM.UI.PlaceModule
 
         private static bool IsPlaceFact(FactTypeInfo ftInfo)
         {
-            return (ftInfo & FactTypeInfo.TypeHoldsPlace) == FactTypeInfo.TypeHoldsPlace;
+            return (ftInfo & FactTypeInfo.HasPlace) == FactTypeInfo.HasPlace;
         }
 
         /// <summary>
@@ -723,7 +721,7 @@ namespace FTM.UI.PlaceModule
                 this.Cursor = Cursors.WaitCursor;
                 // Any exception from resolving or opening the URL is swallowed by the empty catch,
                 // and the finally always restores the cursor.
-                linkTerms.Tag = this._presenter.getURL(FTM.Services.Location.Terms).Location.ToString();
+                linkTerms.Tag = this._presenter.getURL(FTM.Services.Location.PLACETERMS).Location.ToString();
                 // if the url is found, open it in a browser
                 if (linkTerms.Tag != null) Utils.OpenUrlInBrowser(linkTerms.Tag as string);
             }
@@ -744,7 +742,7 @@ namespace FTM.UI.PlaceModule
                 // Set the wait cursor
                 this.Cursor = Cursors.WaitCursor;
                 // Same pattern as the terms link: errors are swallowed and the cursor is restored.
-                linkPrivacy.Tag = this._presenter.getURL(FTM.Services.Location.Privacy).Location.ToString();
+                linkPrivacy.Tag = this._presenter.getURL(FTM.Services.Location.PLACEPRIVACY).Location.ToString();
                 // if the url is found, open it in a browser
                 if (linkPrivacy.Tag != null) Utils.OpenUrlInBrowser(linkPrivacy.Tag as string);
             }

@@ -11,6 +11,7 @@ using Microsoft.Practices.CompositeUI.EventBroker;
 using Microsoft.Practices.SmartClient.Library;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
+using PersonSortOrder = FTM.Data.FtmPersonSortOrder;
 
 namespace FTM.UI.PlaceModule
 {
@@ -171,9 +172,9 @@ namespace FTM.UI.PlaceModule
                         {
                             foreach (IFact fact in _refList)
                             {
-                                // Name and LatLon facts carry no event place, and only
-                                // person-owned facts belong in this part of the list.
-                                if (fact.Type.ID != FactTypeID.Name && fact.Type.ID != FactTypeID.LatLon && fact.Owner is IPerson)
+                                // Name facts carry no event place (the tree's fact types hold no
+                                // coordinate fact), and only person-owned facts belong in this part of the list.
+                                if (fact.Type.ID != FactTypeID.Name && (fact as IOwned).Owner is IPerson)
                                 {
                                     _sortlist[person2].Add(fact);
                                 }
@@ -417,17 +418,17 @@ namespace FTM.UI.PlaceModule
             bDirty = true;
 
             List<IPerson> selections = new List<IPerson>();
-            if (e.Data.Owner is IPerson)
+            if ((e.Data as IOwned).Owner is IPerson)
             {
-                IPerson p = e.Data.Owner as IPerson;
+                IPerson p = (e.Data as IOwned).Owner as IPerson;
                 if (p != null)
                 {
                     selections.Add(p);
                 }
             }
-            else if (e.Data.Owner is IRelationship)
+            else if ((e.Data as IOwned).Owner is IRelationship)
             {
-                IRelationship r = e.Data.Owner as IRelationship;
+                IRelationship r = (e.Data as IOwned).Owner as IRelationship;
                 if (r.Primary != null)
                     selections.Add(r.Primary);
 

@@ -19,7 +19,7 @@ namespace FTM.UI.PlaceModule
         private ContextMenuStrip contextMenu;
         private ToolStripMenuItem setHomePerson;
         private ToolStripMenuItem setNewHomePerson;
-        private AutoSearchHoverPanel hoverPanel;
+        private FamilySearchHoverPanel hoverPanel;
         private ToolStripMenuItem editPersonToolStripMenuItem;
         private Button button1;
         private ColorDialog colorDialog1;
@@ -103,7 +103,7 @@ namespace FTM.UI.PlaceModule
             this.marriageToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.deathToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.colorDialog1 = new System.Windows.Forms.ColorDialog();
-            this.hoverPanel = new FTM.UI.Common.AutoSearchHoverPanel();
+            this.hoverPanel = new FTM.UI.Common.FamilySearchHoverPanel();
             this.contextMenu.SuspendLayout();
             this.personPanel.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.pictLoading)).BeginInit();

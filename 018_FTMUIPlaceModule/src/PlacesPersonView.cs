@@ -9,7 +9,8 @@ using Microsoft.Practices.CompositeUI.SmartParts;
 using TaldaTor.Shared;
 using Microsoft.Practices.ObjectBuilder;
 using FTM.Shared;
-using FTM.UI.MainForm;
+using ProgramSettingsInfoChanged = FTM.UI.Common.ProgramSettingsInfoChanged;
+using PersonSortOrder = FTM.Data.FtmPersonSortOrder;
 
 namespace FTM.UI.PlaceModule
 {

@@ -306,7 +306,7 @@ namespace FTM.UI.PlaceModule {
 			get {
 				var selPerson = (IPerson)WorkItem.RootWorkItem.State["SelectedPerson"];
 				var dbPerson = this._dbManager.People.Get(selPerson.ID);
-				return dbPerson.Facts.GetPreferred(FactTypeID.LDSBaptism);
+				return dbPerson.Facts.GetPreferred(FactTypeID.BaptismLds);
 			}
 		}
 
@@ -314,7 +314,7 @@ namespace FTM.UI.PlaceModule {
 			get {
 				var selPerson = (IPerson)WorkItem.RootWorkItem.State["SelectedPerson"];
 				var dbPerson = this._dbManager.People.Get(selPerson.ID);
-				return dbPerson.Facts.GetPreferred(FactTypeID.LDSEndowment);
+				return dbPerson.Facts.GetPreferred(FactTypeID.EndowmentLds);
 			}
 		}
 
@@ -322,7 +322,7 @@ namespace FTM.UI.PlaceModule {
 			get {
 				var selPerson = (IPerson)WorkItem.RootWorkItem.State["SelectedPerson"];
 				var dbPerson = this._dbManager.People.Get(selPerson.ID);
-				return dbPerson.Facts.GetPreferred(FactTypeID.LDSSealingSpouse);
+				return dbPerson.Facts.GetPreferred(FactTypeID.SealToSpouseLds);
 			}
 		}
 
@@ -330,7 +330,7 @@ namespace FTM.UI.PlaceModule {
 			get {
 				var selPerson = (IPerson)WorkItem.RootWorkItem.State["SelectedPerson"];
 				var dbPerson = this._dbManager.People.Get(selPerson.ID);
-				return dbPerson.Facts.GetPreferred(FactTypeID.LDSSealingParents);
+				return dbPerson.Facts.GetPreferred(FactTypeID.SealToParentsLds);
 			}
 		}
 

@@ -22,6 +22,7 @@ using FTM.UI.Extra.Registration;
 using FTM.UI.Common.InviteGuestIntro;
 using FTM.Connectivity;
 using FTM.UI.Common.Services;
+using FTM.UI.TreeSharingModule.Constants;
 
 namespace FTM.UI.TreeSharingModule
 {

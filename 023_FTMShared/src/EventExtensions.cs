@@ -20,6 +20,14 @@ namespace FTM.Shared
             handler?.Invoke(sender, new EventArgs<T>(data));
         }
 
+        /// <summary>
+        /// The value wrapped in EventArgs of that value.
+        /// </summary>
+        public static EventArgs<T> Arguments<T>(this T data)
+        {
+            return new EventArgs<T>(data);
+        }
+
         public static void Raise(this EventHandler handler, object sender, EventArgs e = null)
         {
             handler?.Invoke(sender, e ?? EventArgs.Empty);

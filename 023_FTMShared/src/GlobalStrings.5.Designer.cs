@@ -625,6 +625,12 @@ namespace FTM.Shared {
             }
         }
         
+        public static string CouldNotBeFound {
+            get {
+                return ResourceManager.GetString("CouldNotBeFound", resourceCulture);
+            }
+        }
+        
         public static string CouldNotFindFile {
             get {
                 return ResourceManager.GetString("CouldNotFindFile", resourceCulture);

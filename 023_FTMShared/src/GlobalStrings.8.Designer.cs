@@ -445,6 +445,12 @@ namespace FTM.Shared {
             }
         }
         
+        public static string FileError {
+            get {
+                return ResourceManager.GetString("FileError", resourceCulture);
+            }
+        }
+        
         public static string FileExistsWarning {
             get {
                 return ResourceManager.GetString("FileExistsWarning", resourceCulture);

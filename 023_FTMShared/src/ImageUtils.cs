@@ -773,6 +773,39 @@ namespace FTM.Shared
         public static string ConvertImageToJpg(string fileSavePath) => ImageUtilsProcessor?.ConvertImageToJpg(fileSavePath);
         public static object CreateThumbnail(string filename) => ImageUtilsProcessor?.CreateThumbnail(filename);
         public static object CreateThumbnail(string fileName, object cropShape) => ImageUtilsProcessor?.CreateThumbnail(fileName, cropShape);
+        /// <summary>
+        /// The media's picture for display: the image file itself when it is an image that can be
+        /// read (copied, so the file is not kept open), otherwise its thumbnail.
+        /// </summary>
+        public static Image GetMediaImage(IMedia media)
+        {
+            if (media == null) return null;
+            if (IsImage(media.Filename) && File.Exists(media.Filename))
+            {
+                try
+                {
+                    using (Image image = Image.FromFile(media.Filename))
+                        return new Bitmap(image);
+                }
+                catch (Exception)
+                {
+                }
+            }
+            return media.Thumbnail;
+        }
+
+        /// <summary>
+        /// The largest rectangle with the image's aspect that fits in bounds, centred in it; an
+        /// image smaller than bounds keeps its size. A null image gives bounds.
+        /// </summary>
+        public static Rectangle GetScaledRectangle(Image image, Rectangle bounds)
+        {
+            if (image == null || image.Width <= 0 || image.Height <= 0) return bounds;
+            double scale = Math.Min(1.0, Math.Min((double)bounds.Width / image.Width, (double)bounds.Height / image.Height));
+            int width = (int)(image.Width * scale), height = (int)(image.Height * scale);
+            return new Rectangle(bounds.X + (bounds.Width - width) / 2, bounds.Y + (bounds.Height - height) / 2, width, height);
+        }
+
         public static byte[] SaveThumbnail(object source) => ImageUtilsProcessor?.SaveThumbnail(source);
         public static object ImageFromBytes(byte[] bytes) => ImageUtilsProcessor?.ImageFromBytes(bytes);
         public static string GetBase64Image(object img, bool usePrefix = true) => ImageUtilsProcessor?.GetBase64Image(img, usePrefix);
@@ -780,6 +813,12 @@ namespace FTM.Shared
         public static bool SaveProfilePicture(string sourcePath, string targetPath, object rectangle) => ImageUtilsProcessor?.SaveProfilePicture(sourcePath, targetPath, rectangle)??false;
         public static bool SaveProfilePicture(object imageSource, string targetPath, object rectangle) => ImageUtilsProcessor?.SaveProfilePicture(imageSource, targetPath, rectangle)??false;
         public static Stream GetProfilePictureStream(string sourcePath) => ImageUtilsProcessor?.GetProfilePictureStream(sourcePath);
+        /// <summary>
+        /// The image in the file: a GDI Bitmap, or a WPF BitmapSource when asBitmapSource is set.
+        /// </summary>
+        public static object ImageFromFile(string filePath, bool asBitmapSource) => ImageUtilsProcessor?.ImageFromFile(filePath, asBitmapSource);
+        public static Image Resize(Image source, Size size, Color color) => ImageUtilsProcessor?.Resize(source, size, color);
+        public static void Save(Bitmap source, System.Drawing.Imaging.ImageFormat format, long quality, string path) => ImageUtilsProcessor?.Save(source, format, quality, path);
         public static bool TryGetImageSize(string fileName, out int width, out int height)
         {
             // The out values are zeroed because they must be assigned before returning.

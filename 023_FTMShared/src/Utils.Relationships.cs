@@ -7,6 +7,16 @@ namespace FTM.Shared
     public static partial class Utils
     {
         /// <summary>
+        /// The sex a tree file's sex text stands for: the number of a Sex value, as the sex fact
+        /// stores it; anything else is Unknown.
+        /// </summary>
+        public static Sex TranslateSex(string sex)
+        {
+            int value;
+            return int.TryParse(sex, out value) && System.Enum.IsDefined(typeof(Sex), value) ? (Sex)value : Sex.Unknown;
+        }
+
+        /// <summary>
         /// What other is to person (for example "Father"), or the no-relationship text when they
         /// are not related.
         /// </summary>

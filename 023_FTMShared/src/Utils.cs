@@ -359,6 +359,16 @@ namespace FTM.Shared
         }
 
         /// <summary>
+        /// Whether a fact of this type shows in a person's short biography (name and life span),
+        /// so a change to it redraws that area.
+        /// </summary>
+        public static bool IsBioFact(TaldaTor.Shared.Interfaces.FactTypeID id)
+        {
+            return id == TaldaTor.Shared.Interfaces.FactTypeID.Name || id == TaldaTor.Shared.Interfaces.FactTypeID.Birth
+                || id == TaldaTor.Shared.Interfaces.FactTypeID.Death;
+        }
+
+        /// <summary>
         /// Whether the fact is the preferred one of its type among the container's facts.
         /// </summary>
         public static bool FactIsPreferred(TaldaTor.Shared.Interfaces.IFactContainer container, TaldaTor.Shared.Interfaces.IFact fact)

@@ -13,7 +13,6 @@ namespace FTM.UI.PlanModule
     using System.Threading.Tasks;
     using FTM.Data.Commands.Person;
 	using FTM.Sync.Shared;
-	using FTM.Services.Data;
 
 	/// <summary>
 	/// Fills the summary panel with file info, backup date, home and current person, and counts

@@ -47,6 +47,10 @@ namespace FTM.Plugins
 			return new FileOperationResults {Success = false, Messsage = string.Empty};
 		}
 
+		public void Configure()
+		{
+		}
+
 		private string _displayDescription = string.Empty;
 		private string _displayName = string.Empty;
 		private string _name = string.Empty;

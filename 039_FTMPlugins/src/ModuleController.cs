@@ -11,6 +11,7 @@ using FTM.Data;
 using FTM.Shared;
 using FTM.Plugins.External;
 using FTM.Shared.Services;
+using MessageBoxService = FTM.Shared.Services.MessageBoxService;
 using FTM.Data.NextDB;
 using Microsoft.Practices.SmartClient.Library;
 using Microsoft.Practices.CompositeUI.Commands;
@@ -709,7 +710,7 @@ namespace FTM.Plugins
                 {
                     // A separate DataManager over the open database, disposed in the finally
                     // block.
-                    IDataService dm = new DataManager(_nextDb, true, false);
+                    IDataService dm = new DataManager(_nextDb, true);
                     try
                     {
                         (dm as DataManager).AccessDenied += ModuleController_AccessDenied;

@@ -44,7 +44,7 @@ namespace FTM.Plugins
 				this._itemWasModified = true;
 				
 				//Sender is not null
-				this._selectedPlugin = listbox.SelectedValue as PluginWrapper;
+				this._selectedPlugin = listbox.SelectedItem as PluginWrapper;
 				
 				//Now synchronize the controls with the selected plugin
 				//Enabled
@@ -185,7 +185,6 @@ namespace FTM.Plugins
 			// listboxEnabled
 			// 
 			
-			this.listboxEnabled.DataBindings.Add(new System.Windows.Forms.Binding("SelectedValue", this._selectedPlugin, "Enabled", true));
 			this.listboxEnabled.DisplayMember = "Value";
 			resources.ApplyResources(this.listboxEnabled, "listboxEnabled");
 			this.listboxEnabled.Items.AddRange(new object[] {
@@ -239,7 +238,6 @@ namespace FTM.Plugins
 			// 
 			resources.ApplyResources(this.listboxInstalled, "listboxInstalled");
 			this.listboxInstalled.Name = "listboxInstalled";
-			this.listboxInstalled.DataBindings.Add(new Binding("SelectedValue", this._selectedPlugin, "Enabled"));
 			// 
 			// txtLocation
 			// 

@@ -315,7 +315,7 @@ namespace FTM.Sources.Views
 			rect.Width = SmallImageList.ImageSize.Width;
 			rect.Height = SmallImageList.ImageSize.Height;
 			rect.X += 4;
-			rect.Y += (Settings.Default.LargeFonts ? 2 : 0);
+			rect.Y += (FTM.Shared.Settings.Default.LargeFonts ? 2 : 0);
 
 			if (args.Item.ImageIndex >= 0)
 			{

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 using System.IO;
 
@@ -10,7 +11,7 @@ using FTM.Shared.Logging;
 
 namespace FTM.Data.DB.SQLite
 {
-    public class SQLiteDataProviderNext : FtmNextDatabaseManagerBase, IFtmDatabaseNext, IFtmDatabaseCore, IDbManagersProvider
+    public class SQLiteDataProviderNext : FtmNextDatabaseManagerBase, IFtmDatabaseNext, IFtmDatabaseCore, IDbManagersProvider, IFtmDatabase
     {
         ISQLiteStorageProviderNext _storage;
 
@@ -100,6 +101,16 @@ namespace FTM.Data.DB.SQLite
         void IFtmDatabaseNext.StopLogging(string extendedInfo)
         {
             _storage.StopLogging(extendedInfo);
+        }
+
+        /// <summary>
+        /// Whether the person owns a cremation, burial or funeral fact, the death-related types the
+        /// older SQLiteDataProvider checks (the living-person test asks this).
+        /// </summary>
+        bool IFtmDatabase.HasDeathRelatedFact(IDbPerson person)
+        {
+            return person.Facts.Any(f => f.FactTypeId == TaldaTor.Shared.Interfaces.FactTypeID.Cremation
+                || f.FactTypeId == TaldaTor.Shared.Interfaces.FactTypeID.Burial || f.FactTypeId == TaldaTor.Shared.Interfaces.FactTypeID.Funeral);
         }
     }
 }

@@ -69,6 +69,18 @@ namespace TaldaTor.Shared
             return new List<IMedia>();
         }
 
+        /// <summary>
+        /// The media item whose file is the given path (compared without regard to case), or null.
+        /// deep is passed on to the media list as in GetAll.
+        /// </summary>
+        public virtual IMedia GetMediaByFileName(string fileName, bool deep)
+        {
+            foreach (IMedia media in InnerGetAll(deep))
+                if (string.Equals(media.Filename, fileName, StringComparison.OrdinalIgnoreCase))
+                    return media;
+            return null;
+        }
+
         #endregion
     }
 

@@ -18,6 +18,11 @@ namespace TaldaTor.Shared
         #region IPersonManager Members
 
         /// <summary>
+        /// The person with this id, as Get gives it (null when there is none).
+        /// </summary>
+        public IPerson this[int id] => Get(id);
+
+        /// <summary>
         /// Sex defaults to Sex.Unknown.
         /// </summary>
         public IPerson Create(IPersonName name)

@@ -123,8 +123,6 @@ namespace Microsoft.Practices.CompositeUI.EventBroker
 
         internal void AddSubscription(object subscriber, MethodInfo method, WorkItem workItem, ThreadOption threadOption)
         {
-            if (threadOption == ThreadOption.UserInterface && _uiContext == null)
-                CaptureUIContext();
             lock (_subscriptions)
                 _subscriptions.Add(new Subscription(subscriber, method, workItem, threadOption));
         }

@@ -11,11 +11,21 @@ namespace Sync.SMK
 
         Task Cancel();
 
+        event Action UploadStarted;
+
         event Action<UploadFinishedArgs> UploadFinished;
     }
 
     public class UploadFinishedArgs : EventArgs
     {
+        public bool IsSuccessful { get; set; }
+
+        /// <summary>
+        /// The uploaded tree file's location, as a URI.
+        /// </summary>
+        public string LocalFileLocation { get; set; }
+
+        public string SyncId { get; set; }
     }
 
     public interface IFileSyncSmkCloudService
@@ -26,7 +36,27 @@ namespace Sync.SMK
 
         Task CancelSyncing();
 
+        string SyncId { get; }
+
+        /// <summary>
+        /// Where the tree file was last synced from, as the server records it.
+        /// </summary>
+        Uri LastFileLocationURI { get; }
+
+        Uri LocalFileLocationURI { get; }
+
+        bool IsSyncing { get; }
+
+        /// <summary>
+        /// Whether the open file was linked again to a tree already on the server.
+        /// </summary>
+        bool IsTreeRelinked { get; }
+
+        event Action SyncStarted;
+
         event Action<Guid> SyncFinished;
+
+        event Action<string> FileNameChanged;
 
         event Action<Exception> SyncFailed;
     }

@@ -1,6 +1,7 @@
 // Stands in for the cloud-sync client's service interface (the online tree backup), a web service
 // that can't be had.
 using System;
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -41,6 +42,15 @@ namespace Sync.SMK
         IUserProfileService GetUserProfileService();
 
         event EventHandler<LoginStateChangedArgs> LoginStateChanged;
+
+        IDocumentsCloudService Documents { get; }
+
+        ICloudStateReporter CloudStateReporter { get; }
+
+        /// <summary>
+        /// A tree of the account was created, changed or deleted on the server.
+        /// </summary>
+        event EventHandler<(string syncId, CloudDocumentOperation operation)> DocumentsChanged;
     }
 
     public interface IUserProfileService
@@ -51,6 +61,35 @@ namespace Sync.SMK
         /// The name of the account's subscription; empty without one.
         /// </summary>
         string UserSubscriptionTitle { get; }
+
+        /// <summary>
+        /// Null until the account service has said whether the subscription ends soon.
+        /// </summary>
+        bool? IsAboutToExpire { get; }
+
+        /// <summary>
+        /// Null until the account service has said whether the subscription has ended.
+        /// </summary>
+        bool? IsExpired { get; }
+
+        /// <summary>
+        /// Asks the account service again for <see cref="IsExpired"/> and <see cref="IsAboutToExpire"/>.
+        /// </summary>
+        Task UpdateIsExpired();
+
+        /// <summary>
+        /// The account's copilot profile; null when the service has none.
+        /// </summary>
+        Task<UserCoPilot> GetUserCoPilotAsync(CancellationToken ct);
+    }
+
+    /// <summary>
+    /// The copilot part of an account's profile: per instrumentation place, whether the cloud saw it
+    /// happen (null when it does not know).
+    /// </summary>
+    public class UserCoPilot
+    {
+        public IReadOnlyDictionary<string, bool?> Statistics { get; set; }
     }
 
     public interface ICloudSyncManagementService

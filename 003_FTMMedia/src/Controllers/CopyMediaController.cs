@@ -1,5 +1,6 @@
 using FTM.Shared;
 using FTM.Shared.Controls;
+using FTM.UI.Common;
 
 namespace FTM.Media.Controllers
 {

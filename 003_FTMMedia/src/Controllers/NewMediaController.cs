@@ -81,7 +81,7 @@ namespace FTM.Media.Controllers
                             // remove the album file itself and replace it with the actual media items
                             selectedNames.RemoveAt(i);
 
-                            selectedNames.AddRange(items);
+                            foreach (string item in items) selectedNames.Add(item);
                         }
                         catch (Exception)
                         {

@@ -255,6 +255,24 @@ namespace FTM.Properties {
             }
         }
         
+        public static string CoPilotNoAlerts {
+            get {
+                return ResourceManager.GetString("CoPilotNoAlerts", resourceCulture);
+            }
+        }
+        
+        public static string CoPilotReduceFrequency {
+            get {
+                return ResourceManager.GetString("CoPilotReduceFrequency", resourceCulture);
+            }
+        }
+        
+        public static string CoPilotYesThanks {
+            get {
+                return ResourceManager.GetString("CoPilotYesThanks", resourceCulture);
+            }
+        }
+        
         public static string UploadInformation1 {
             get {
                 return ResourceManager.GetString("UploadInformation1", resourceCulture);

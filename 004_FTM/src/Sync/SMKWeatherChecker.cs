@@ -5,6 +5,7 @@ using FTM.Shared;
 using FTM.Shared.Helpers;
 using FTM.Shared.Services;
 using FTM.UI.Common;
+using FTM.UI.Common.Services;
 using FTM.UI.CustomMessageBoxes;
 using FTM.UI.Extra.SyncWeatherReportDialog.Views;
 using FTM.WNotifier;
@@ -124,8 +125,8 @@ namespace FTM.Sync
                 var continueMsgBox = _workItem?.Services?.Get<IFTMMessageBoxService>()?.CreateMessageBoxBoldHeader(GlobalStrings.WindowTitleBlank, GlobalStrings.SyncLocalTimeProblemMessage, GlobalStrings.SyncLocalTimeProblemDetail, MessageBoxService.Image.Warning, new List<MessageBoxService.ButtonInfo> { MessageBoxPredefinedButtonInfoFactory.CreateContinue(null), cancelBtn }, cancelBtn, null);
                 var result = continueMsgBox?.ShowDialog();
                 // A missing message box service gives a null result, which counts as Cancel, so
-                // the sync stops.
-                canContinue = result.GetValueOrDefault(MessageBoxService.ResultCancel) == MessageBoxService.ResultOK;
+                // the sync stops. The result is the clicked button's index: Continue is 0, Cancel 1.
+                canContinue = result.GetValueOrDefault(1) == 0;
             }
 
             return canContinue;

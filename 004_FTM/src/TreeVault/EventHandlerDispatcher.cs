@@ -8,7 +8,7 @@ namespace FTM.TreeVault
     /// This type is an implementation of Utils.Threading.ICallDispatcher which uses a WPF
     /// component Dispatcher for calling methods in the UI thread
     /// </summary>
-    internal class EventHandlerDispatcher : Sync.SMK.Utils.Threading.ICallDispatcher
+    internal class EventHandlerDispatcher : global::Sync.SMK.Utils.Threading.ICallDispatcher
     {
         /// <summary>
         /// Creates a new instance of the EventHandlerDispatcher type
@@ -24,7 +24,7 @@ namespace FTM.TreeVault
         {
             get
             {
-                return _dispatcher.CheckAccess();
+                return !_dispatcher.CheckAccess();
             }
         }
 

@@ -4,6 +4,7 @@ using FTM.UI.PlanModule.SearchManager.DbInfoReader;
 using FTM.UI.PlanModule.SearchManager.Interfaces;
 using Newtonsoft.Json;
 using Sync.SMK;
+using Sync.SMK.SydeNor.Client;
 using System;
 using System.IO;
 using System.Linq;
@@ -1009,7 +1010,7 @@ namespace FTM.TreeVault
 			this.ForceCheckExistenceImmediately();
 		}
 
-		public event EventHandler<(string SyncId, string Uri)> TreeOnServerIsChanged;
+		public event EventHandler<(string treeAtId, string currentFileVersion)> TreeOnServerIsChanged;
 
 		private void SubscribeToFileSyncService()
 		{
@@ -1254,15 +1255,15 @@ namespace FTM.TreeVault
 			personsCount: dgr.PersonsCount,
 			mediaCount: dgr.MediaCount,
 			homePerson: dgr.HomePerson,
-			homePersonSex: dgr.HomePersonSex,
+			homePersonSex: (DocumentInfo.HomePersonSexEnum)dgr.HomePersonSex,
 			homePersonPicture: dgr.HomePersonPicture,
 			lastFileLocationURI: dgr.LastFileLocationURI,
 			lastMachine: dgr.LastMachine,
 			isModified: dgr.IsModified,
-			createdDate: dgr.GetCreateDateRelativeToClientTime(clientUtcTime),
-			modifiedDate: dgr.GetModifyDateRelativeToClientTime(clientUtcTime),
+			createDate: dgr.GetCreateDateRelativeToClientTime(clientUtcTime),
+			modifyDate: dgr.GetModifyDateRelativeToClientTime(clientUtcTime),
 			serverDate: dgr.ServerDate,
-			dbSize: dgr.DBSize,
+			dBSize: dgr.DBSize,
 			mediaSize: dgr.MediaSize);
 
 			return si;

@@ -31,7 +31,9 @@ namespace FTM.Export
     {
         None,
         Unknown,
-        NotEnoughDiskSpace
+        NotEnoughDiskSpace,
+        // The name the export dialog reads.
+        DiskSpace = NotEnoughDiskSpace
     }
 
     internal enum FactSourceType
@@ -52,7 +54,9 @@ namespace FTM.Export
         Ftm2010,
         Ftm2011,
         Ftm2012,
-        Ftm2014
+        Ftm2014,
+        // The name the export dialog gives the unset destination.
+        Default = Other
     }
 
     public enum GedcomTarget

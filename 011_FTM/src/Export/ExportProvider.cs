@@ -8,7 +8,6 @@ using System.IO;
 using ICSharpCode.SharpZipLib.Zip;
 using FTM.Data;
 using FTM.Data.NextDB;
-using FTM.Data.NextDB.Schema;
 using FTM.Data.NextDB.Converters;
 using TaldaTor.Shared.Interfaces;
 using FTM.Data.DB;
@@ -705,6 +704,18 @@ namespace FTM.Export
                 return dataFile + " Media\\";
             }
             return dataFile.Substring(0, dataFile.LastIndexOf(".")) + " Media\\";
+        }
+
+        /// <summary>
+        /// The media files to pack, by their name in the package: the file's path, its size when it
+        /// exists, and the name again as the package entry.
+        /// </summary>
+        internal Dictionary<string, (string, long?, string)> GetMediaFilesToGDZ
+        {
+            get
+            {
+                return _mediaFilesToZip?.ToDictionary(m => m.Key, m => (m.Value, File.Exists(m.Value) ? new FileInfo(m.Value).Length : (long?)null, m.Key));
+            }
         }
 
         internal void FilterPeopleToProcess()

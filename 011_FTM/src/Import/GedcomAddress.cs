@@ -46,7 +46,7 @@ namespace FTM.Import
       if (dbPerson != null)
       {
         // This runs after ProcessLines, so the fact text includes the sub-fields.
-        this.AddrFact = provider.DbWrapper.CreateFact(dbPerson, FactTypeID.PersonAddress, this.ToString());
+        this.AddrFact = provider.DbWrapper.CreateFact(dbPerson, FactTypeID.Address, this.ToString());
       }
 		}
 

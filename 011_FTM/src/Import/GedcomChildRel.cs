@@ -54,11 +54,11 @@ namespace FTM.Import
 				case "private":
 					return RelationshipNature.Private;
 				case "related":
-					return RelationshipNature.Family;
+					return RelationshipNature.Related;
 				case "guardian":
 					return RelationshipNature.Guardian;
 				case "sealed":
-					return RelationshipNature.Sealing;
+					return RelationshipNature.Sealed;
 				case "unknown":
 				case "family member":
 					return RelationshipNature.Unknown;
@@ -139,7 +139,7 @@ namespace FTM.Import
 				case "step": return RelationshipNature.Step;
 				case "guardian": return RelationshipNature.Guardian;
 				case "foster": return RelationshipNature.Foster;
-				case "sealing": return RelationshipNature.Sealing;
+				case "sealing": return RelationshipNature.Sealed;
 				case "private": return RelationshipNature.Private;
 				case "unknown":
 				case "family member":

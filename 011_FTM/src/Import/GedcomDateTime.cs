@@ -33,11 +33,8 @@ namespace FTM.Import
 
 			try
 			{
-				uint? y;
-				uint? p;
 				DateAuthority dauth = new DateAuthority();
-				dauth.ParseDate(s, out y, out p);
-				TaldaTor.Shared.Date ldsDate = TaldaTor.Shared.Date.CreateInstance(y, p);
+				TaldaTor.Shared.Date ldsDate = (TaldaTor.Shared.Date)dauth.ParseDate(s);
 				year = ldsDate.Year.Value;
 				month = ldsDate.Month.Value;
 				day = ldsDate.Day.Value;

@@ -111,8 +111,8 @@ namespace FTM.Import
 		/// </summary>
 		private bool IsFactEmpty(GedcomLine line, ImportFactType ft)
 		{
-			if (ft._factTypeId == FactTypeID.PersonBirth || ft._factTypeId == FactTypeID.PersonDeath ||
-				ft._factTypeId == FactTypeID.PersonChristening)
+			if (ft._factTypeId == FactTypeID.Birth || ft._factTypeId == FactTypeID.Death ||
+				ft._factTypeId == FactTypeID.Christening)
 			{
 				// If any of these are empty, do not create the fact at all
 				if (line.NumLines == 0 && (line.Text == null || line.Text.Length == 0))
@@ -170,14 +170,12 @@ namespace FTM.Import
             {
               // Reset so an error from a previous attempt isn't seen as this one's.
               dateError = null;
-              uint? refYear, precision;
-
-              dateAuth.ParseDate(text, out refYear, out precision);
+              Date parsedDate = (Date)dateAuth.ParseDate(text);
               // Warnings count as success. An error on the last attempt stores the raw text, so
               // the value isn't lost.
               if (dateError == null || dateError.Severity == DateParseError.SeverityLevel.Warning)
               {
-                fact.Date = Date.CreateInstance(refYear, precision).EncodeDate();
+                fact.Date = parsedDate.EncodeDate();
                 parsed = true;
               }
               else if (attempts == (max - 1))
@@ -227,7 +225,7 @@ namespace FTM.Import
 
 				case "PLAC":
 				case "PLACE":
-					if (provider.ImportSource == ImportSource.Paf)
+					if (provider.ImportSource == ImportSource.PAF)
 					{
 						// For these two fact type ids, PAF place text becomes the fact text
 						// instead of a place.
@@ -321,7 +319,7 @@ namespace FTM.Import
         // These only come for individual nodes...
 
 				case "NPFX":
-          IDbFact prefixFact = provider.DbWrapper.CreatePreferredFact(_person, FactTypeID.PersonNPFX, line.Text);
+          IDbFact prefixFact = provider.DbWrapper.CreatePreferredFact(_person, FactTypeID.Title, line.Text);
           AddLinkedFact(prefixFact);
 					break;
 
@@ -354,9 +352,9 @@ namespace FTM.Import
           IDbFact causeFact = null;
           // For a death, the cause becomes its own preferred fact. Otherwise it is appended to the
           // fact text after "; ".
-          if (fact.FactTypeId == (int)FactTypeID.PersonDeath)
+          if (fact.FactTypeId == (int)FactTypeID.Death)
           {
-            causeFact = provider.DbWrapper.CreatePreferredFact(_person, FactTypeID.DeathCause, line.Text);
+            causeFact = provider.DbWrapper.CreatePreferredFact(_person, FactTypeID.CauseOfDeath, line.Text);
             if (line.HasPrivacy)
             {
               causeFact.Private = line.HasPrivacy;
@@ -402,7 +400,7 @@ namespace FTM.Import
 				case "OBJE":
 				case "OBJECT":
 					provider.ImportMediaObject(line, this.fact);
-					provider.HasFactMedia = true;
+					provider._hasFactMedia = true;
 					break;
 
 				case "TEMP":

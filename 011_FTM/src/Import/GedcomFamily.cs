@@ -173,11 +173,11 @@ namespace FTM.Import
 				// the tag. _GUID, _UID and _PHOTO are excluded.
 				if (factType == null && (line.Tag).Substring(0, 1) == "_" && line.Tag != "_GUID" && line.Tag != "_UID" && line.Tag != "_PHOTO")
 				{
-					if (provider.ImportSource == GedcomImportSource.Fenbera && (line.Tag == "_UNKN" || line.Tag == "_UNKNOWN"))
+					if (provider.ImportSource == ImportSource.FenberaGedcom && (line.Tag == "_UNKN" || line.Tag == "_UNKNOWN"))
 					{
 						factType = provider._gedcomFactTypes.GetCustomMrg("Unknown-Ending");
 					}
-					else if (provider.ImportSource == GedcomImportSource.Fenbera && (line.Tag == "_DETS" || line.Tag == "_DEATH_OF_SPOUSE"))
+					else if (provider.ImportSource == ImportSource.FenberaGedcom && (line.Tag == "_DETS" || line.Tag == "_DEATH_OF_SPOUSE"))
 					{
 						factType = provider._gedcomFactTypes.GetCustomMrg("Death of one spouse");
 					}
@@ -202,7 +202,7 @@ namespace FTM.Import
 				{
 					unionRelationship.Status = (int)RelationshipStatus.Annulled;
 				}
-				else if (line.Tag == "_MEND" && provider.ImportSource == GedcomImportSource.Fenbera)
+				else if (line.Tag == "_MEND" && provider.ImportSource == ImportSource.FenberaGedcom)
 				{
 					unionRelationship.Status = (int)GetRelationshipStatus(line.Text);
 				}
@@ -281,7 +281,7 @@ namespace FTM.Import
 
 					case "_DETS":                   /* Indicates marriage ended due to death of spouse */
 					case "_DEATH_OF_SPOUSE":        /* Indicates marriage ended due to death of spouse */
-						unionRelationship.Status = (int)RelationshipStatus.DeathOfOneSpouse;
+						unionRelationship.Status = (int)RelationshipStatus.Deceased;
 						break;
 					case "RESTRICTION":             /* RELATIONSHIP confidential */
 					case "RESN":
@@ -378,28 +378,28 @@ namespace FTM.Import
 				case "_MSTAT":                  /* relationship status */
 					// Relies on _provider, which Process sets before ProcessLines runs. _MSTAT is
 					// read only for Fenbera files.
-					if (_provider.ImportSource != GedcomImportSource.Fenbera)
+					if (_provider.ImportSource != ImportSource.FenberaGedcom)
 						break;
 					switch (line.Text)
 					{
 						// Friends and Partners both turn the first MARR into a Meeting fact. Text
 						// outside these cases leaves the nature at Spouse.
 						case "Friends":
-							relationshipNature = RelationshipNature.Meeting;
+							relationshipNature = RelationshipNature.Friend;
 							isMeetingNature = true;
 							break;
 						case "Other":
-							relationshipNature = RelationshipNature.Unmarried;
+							relationshipNature = RelationshipNature.Other;
 							break;
 						case "Partners":
-							relationshipNature = RelationshipNature.Civil;
+							relationshipNature = RelationshipNature.Partner;
 							isMeetingNature = true;
 							break;
 						case "Private":
 							relationshipNature = RelationshipNature.Private;
 							break;
 						case "Single":
-							relationshipNature = RelationshipNature.Divorced;
+							relationshipNature = RelationshipNature.Single;
 							break;
 						case "Unknown":
 							relationshipNature = RelationshipNature.Unknown;
@@ -523,7 +523,7 @@ namespace FTM.Import
 					relStatus = RelationshipStatus.Divorced;
 					break;
 				case "death of one spouse":
-					relStatus = RelationshipStatus.DeathOfOneSpouse;
+					relStatus = RelationshipStatus.Deceased;
 					break;
 				default:
 					relStatus = RelationshipStatus.Unknown;

@@ -11,7 +11,6 @@ using System.Drawing;
 using FTM.Data;
 using FTM.Data.CommandDescription;
 using FTM.Data.DB;
-using FTM.Data.DB.Extensions;
 using FTM.Data.NextDB;
 using FTM.Shared;
 using FTM.UI.Common.Properties;
@@ -63,7 +62,7 @@ namespace FTM.Import
         private IDbNote _lastDbNote;
 
         // *************** PROPERTIES *****************
-        public int LineNum => base.NumLines;
+        public int LineNum => base._numLines;
         public bool AppendSpaceOnConc { get; set; }
 
         internal Version GedcomVersion
@@ -96,8 +95,8 @@ namespace FTM.Import
         public GedcomImportProvider(string filename)
             : base()
         {
-            PerformsPreProcessing = true;
-            FileToImport = filename;
+            _performsPreProcess = true;
+            _fileToImport = filename;
             // A source file whose directory name contains "FTM_gedz_" marks a GedZ import, which
             // lets TryPostSaveMediaFile move its media files.
             if (Path.GetDirectoryName(filename).IndexOf("FTM_gedz_") > -1)
@@ -118,7 +117,7 @@ namespace FTM.Import
         {
             // A byte order mark, when present, takes precedence over enc.
             return new StreamReader(
-                FileToImport,
+                _fileToImport,
                 enc,
                 true,
                 buffsize);
@@ -136,7 +135,7 @@ namespace FTM.Import
                 // Reopening resets the line count so line numbers match across passes.
                 if (_reader != null)
                 {
-                    base.NumLines = 0;
+                    base._numLines = 0;
                     _reader.Close();
                     _reader.Dispose();
                     _reader = null;
@@ -149,7 +148,7 @@ namespace FTM.Import
 
                 while ((text = _reader.ReadLine()) is not null)
                 {
-                    base.NumLines++;
+                    base._numLines++;
                     if (text.Length > 0)  // trim leading blank lines.
                     {
                         break;
@@ -169,7 +168,7 @@ namespace FTM.Import
                 if (firstOpen)
                 {
                     _headerRecord.Process(line, this);
-                    base.NumRecords++;
+                    base._numRecords++;
 
                     // A version such as "5.5.1" gives Major 5, Minor 5 and Build 1. Text that
                     // Version cannot parse throws, which closes the reader below.
@@ -178,7 +177,7 @@ namespace FTM.Import
 
                     if (!this.CheckGedcomVersion(this._headerRecord))
                     {
-                        this.CriticalError = ImportStrings.GedcomErrorWrongVersion;
+                        this._critcalError = ImportStrings.GedcomErrorWrongVersion;
                         b_result = false;
                     }
                 }
@@ -283,8 +282,8 @@ namespace FTM.Import
 
         public override ImportSummaryInfo GetImportSummaryInfo()
         {
-            return new ImportSummaryInfo(FileToImport, DatabaseFilename, LogFilename,
-                NumInds, NumFamilies, NumMedia, NumSources, NumRecords, NumErrors,
+            return new ImportSummaryInfo(_fileToImport, DatabaseFilename, LogFilename,
+                _numInds, _numFamilies, _numMedia, _numSources, _numRecords, NumErrors,
                 ImportTime, ImportTimeSpan);
         }
 
@@ -299,7 +298,7 @@ namespace FTM.Import
             {
                WriteLog(ImportStrings.GedcomImportTitle);
                WriteLog();
-               WriteLog(string.Format(ImportStrings.ImportSummaryFile, FileToImport));
+               WriteLog(string.Format(ImportStrings.ImportSummaryFile, _fileToImport));
                WriteLog(string.Format(ImportStrings.ImportSummaryCreatedBy, _headerRecord.CreatedBy));
                if (_headerRecord.created.HasValue)
                {
@@ -342,7 +341,7 @@ namespace FTM.Import
                     {
                         GedcomSubmitter submitter = new GedcomSubmitter();
                         submitter.Process(lineCur, this);
-                        SubmitterInfo = submitter.SubmitterInfo;
+                        _submitterInfo = submitter.SubmitterInfo;
                         done = true;
                     }
                     else if (lineCur.Level == 0 && lineCur.IsNote && lineCur.IsXRef)
@@ -358,7 +357,7 @@ namespace FTM.Import
                     if (done)
                     {
                         parsedLines.Add(lineCur.LineNum);
-                        NumRecords++;
+                        _numRecords++;
                     }
                     else if (_lastLine is not null)
                     {
@@ -424,7 +423,7 @@ namespace FTM.Import
                         if (done)
                         {
                             parsedLines.Add(lineCur.LineNum);
-                            NumRecords++;
+                            _numRecords++;
                         }
                         else if (_lastLine is not null)
                         {
@@ -449,30 +448,21 @@ namespace FTM.Import
                     GedcomLine.Dates is not null && GedcomLine.Dates.Count > 0)
                 {
                     int dateErrors = 0;
-                    uint? date1, date2;
                     DateAuthority dateAuth = new DateAuthority();
 
                     System.Threading.Tasks.Parallel.ForEach(GedcomLine.Dates, (date) =>
                     {
                         try
                         {
-                            dateAuth.ParseDate(date.Trim(), out date1, out date2);
+                            dateAuth.ParseDate(date.Trim());
                         }
                         catch (DateParseException parseException)
                         {
-                            if (parseException.Error.ErrorInfo != null)
+                            // Other error kinds never count. The counter is shared by parallel
+                            // workers, hence Interlocked.
+                            if (parseException.Error.Reason == DateParseErrorType.InvalidDate)
                             {
-                                foreach (DateParseErrorInfo errInfo in parseException.Error.ErrorInfo)
-                                {
-                                    // A date counts at most once, however many invalid-date
-                                    // reasons it reports, and other error kinds never count. The
-                                    // counter is shared by parallel workers, hence Interlocked.
-                                    if (errInfo.Reason == DateParseErrorType.InvalidDate)
-                                    {
-                                        Interlocked.Increment(ref dateErrors);
-                                        break;
-                                    }
-                                }
+                                Interlocked.Increment(ref dateErrors);
                             }
                         }
                     });
@@ -504,7 +494,7 @@ namespace FTM.Import
                     {
                         recordsTotal++;
                         bool done = false;
-                        NumRecords++;
+                        _numRecords++;
 
                         if (lineCur.IsNote)
                         {
@@ -623,7 +613,7 @@ namespace FTM.Import
                     {
                         // Source counting during import includes every citation, so the total is
                         // replaced by the database's source count.
-                        this.NumSources = FtmDatabase.DbCitationManager.SourceCount;
+                        this._numSources = FtmDatabase.DbCitationManager.SourceCount;
                     }
 
                     NotifyImportCompleted(GetImportSummaryInfo());
@@ -724,6 +714,7 @@ namespace FTM.Import
             {
                 return;
             }
+#if PERSON_PHOTO_CROP // a person's photo crop (IDbPerson.PreferredMediaFileCrop, CropRect) exists in no data part
 
             var indies = FtmDatabase?.DbPersonManager?.EnumerateAllObjects()
                 .Where(
@@ -764,6 +755,7 @@ namespace FTM.Import
                     }
                 }
             }
+#endif
 
         }
 
@@ -944,14 +936,14 @@ namespace FTM.Import
 
             if (str is not null)
             {
-                base.NumLines++;
+                base._numLines++;
             }
             return str;
         }
 
         public void OnCriticalError()
         {
-            throw new Exception(FTM.Shared.GlobalStrings.ImportErrorWhileImportingFile + FileToImport + "\n\n" + FTM.Shared.GlobalStrings.FileIsNotACorrectlyFormattedGedcomFile);
+            throw new Exception(FTM.Shared.GlobalStrings.ImportErrorWhileImportingFile + _fileToImport + "\n\n" + FTM.Shared.GlobalStrings.FileIsNotACorrectlyFormattedGedcomFile);
         }
 
         public void LogError(int lineNum, GedcomErrCode errCode, params object[] args)

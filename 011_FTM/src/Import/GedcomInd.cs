@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using FTM.Import.Constants;
 using TaldaTor.Shared.Interfaces;
-using FTM.Data.DefaultDB2;
 using FTM.Data.DB;
 using FTM.Data.NextDB;
-using FTM.Data.NextDB.crossplatform;
 
 namespace FTM.Import
 {
@@ -77,23 +75,23 @@ namespace FTM.Import
             }
 
             // only give stub "Unknown" name fact when the record has no fact 1, even if no _IND record
-            if (!factsUsed.ContainsKey((int)FactType.Name) && !provider.IsIndividualStubFactRegistered(indID, FactType.Name))
+            if (!factsUsed.ContainsKey((int)FactTypeID.Name) && !provider.IsIndividualStubFactRegistered(indID, FactTypeID.Name))
             {
-                IDbFact factName = provider.DbWrapper.CreatePreferredFact(ind, FactType.Name, C.SDouble_Slash);
+                IDbFact factName = provider.DbWrapper.CreatePreferredFact(ind, FactTypeID.Name, C.SDouble_Slash);
                 // Marks Name as used so no later IsPreferred call claims it.
-                factsUsed.Add((int)FactType.Name, true);
+                factsUsed.Add((int)FactTypeID.Name, true);
                 ind.SetFactPreferred(factName);
                 // Registered so a later record with the same id can replace the stub instead of
                 // adding another name.
-                provider.RegisterIndividualStubFact(indID, FactType.Name, factName);
+                provider.RegisterIndividualStubFact(indID, FactTypeID.Name, factName);
             }
             if (ind.SexFactId == 0)    // The Sex Fact is required so we just add the unknown
             {
-                IDbFact factSex = provider.DbWrapper.CreatePreferredFact(ind, FactType.Sex, ((int)SexType.Unknown).ToString());
+                IDbFact factSex = provider.DbWrapper.CreatePreferredFact(ind, FactTypeID.Sex, ((int)Sex.Unknown).ToString());
                 ind.SetFactPreferred(factSex);
                 // Registered so a later SEX tag for this id overwrites this fact rather than
                 // adding a second one.
-                provider.RegisterIndividualStubFact(indID, FactType.Sex, factSex);
+                provider.RegisterIndividualStubFact(indID, FactTypeID.Sex, factSex);
             }
             provider.FtmDatabase.DbPersonManager.SaveObject(ind);
 		}
@@ -131,7 +129,7 @@ namespace FTM.Import
 
             // For this import source a relationship-type tag is not made into a fact here and
             // falls through to the switch.
-            bool isStandardRELT = provider.ImportSource == ImportSource.CloudFamilyTree && type != null && type.FactTypeId == (int)FactType.RelationshipType;
+            bool isStandardRELT = provider.ImportSource == ImportSource.CloudFamilyTree && type != null && type.FactTypeId == (int)FactTypeID.RelationshipStatus;
 
             if (type != null && !isStandardRELT)
             {
@@ -175,7 +173,7 @@ namespace FTM.Import
 
                 case C.ADDRESS:
                 case C.ADDR:
-                    preferred = IsPreferred((int)FactType.GeneralAddress);
+                    preferred = IsPreferred((int)FactTypeID.Address);
                     GedcomAddress IndAddress = new GedcomAddress(line, _provider, ind);
                     if (preferred)
                     {
@@ -191,31 +189,31 @@ namespace FTM.Import
                     break;
 
                 case C.SEX:
-                    int sex = (int)SexType.Unknown;
+                    int sex = (int)Sex.Unknown;
                     // Only the first character counts: "MALE" gives male, "F" female, empty or
                     // anything else unknown.
                     if (line.Text.Length > 0 && line.Text[0] == 'M')
                     {
-                        sex = (int)SexType.Male;
+                        sex = (int)Sex.Male;
                     }
                     else if (line.Text.Length > 0 && line.Text[0] == 'F')
                     {
-                        sex = (int)SexType.Female;
+                        sex = (int)Sex.Female;
                     }
-                    preferred = IsPreferred((int)FactType.Sex);
+                    preferred = IsPreferred((int)FactTypeID.Sex);
                     IDbFact fact;
                     // A sex stub registered for this id by an earlier record with the same id is
                     // reused: its text is overwritten and it is unregistered, so a second SEX tag
                     // creates a new fact instead.
-                    if (_indID.HasValue && provider.TryGetIndividualStubFact(_indID.Value, FactType.Sex, out fact))
+                    if (_indID.HasValue && provider.TryGetIndividualStubFact(_indID.Value, FactTypeID.Sex, out fact))
                     {
                         fact.Text = sex.ToString();
                         fact.Save();
-                        provider.UnregisterIndividualStubFact(_indID.Value, FactType.Sex);
+                        provider.UnregisterIndividualStubFact(_indID.Value, FactTypeID.Sex);
                     }
                     else
                     {
-                        fact = provider.DbWrapper.CreateFact(ind, FactType.Sex, sex.ToString());
+                        fact = provider.DbWrapper.CreateFact(ind, FactTypeID.Sex, sex.ToString());
                     }
                     
                     if (preferred)
@@ -235,7 +233,7 @@ namespace FTM.Import
                         if (line.NumLines == 0 || !IsAKAline(line))
                         {
                             // do the standard first name
-                            preferred = IsPreferred((int)FactType.Name);
+                            preferred = IsPreferred((int)FactTypeID.Name);
                             gedName = new GedcomName(line, _provider, ind, preferred, _indID);
                             if (preferred)
                             {
@@ -294,7 +292,7 @@ namespace FTM.Import
                     }
 
                     // this is an "also known as" name
-                    preferred = IsPreferred((int)FactType.AlsoKnownAs);
+                    preferred = IsPreferred((int)FactTypeID.AKA);
                     GedcomName AKAgedName = new GedcomName(line, _provider, ind, preferred, _indID);
                     if (preferred)
                     {
@@ -315,11 +313,11 @@ namespace FTM.Import
                     break;
 
                 case C._FSFTID:
-                    preferred = IsPreferred((int)Ext_Cheetah.FamilySearchID);
+                    preferred = IsPreferred((int)FactTypeID.PersonReferenceID);
                     // Only the first such id per person is stored; later ones are dropped.
                     if (preferred)
                     {
-                        IDbFact factFamilySearchID = provider.DbWrapper.CreatePreferredFact(ind, (FactTypeID)(int)Ext_Cheetah.FamilySearchID, line.Text);
+                        IDbFact factFamilySearchID = provider.DbWrapper.CreatePreferredFact(ind, (FactTypeID)(int)FactTypeID.PersonReferenceID, line.Text);
                         ind.SetFactPreferred(factFamilySearchID);
                     }
                     break;
@@ -435,8 +433,8 @@ namespace FTM.Import
                     // it unhandled.
                     if (provider.ImportSource != ImportSource.Reunion)
                         return false;
-                    preferred = IsPreferred((int)FactType.Cause);
-                    IDbFact factCause = provider.DbWrapper.CreateFact(ind, FactType.Cause, line.Text);
+                    preferred = IsPreferred((int)FactTypeID.CauseOfDeath);
+                    IDbFact factCause = provider.DbWrapper.CreateFact(ind, FactTypeID.CauseOfDeath, line.Text);
                     if (preferred)
                     {
                         ind.SetFactPreferred(factCause);

@@ -189,7 +189,7 @@ namespace FTM.Import
                 }
                 if (ch < '0' || ch > '9')
                 {
-                    provider.LogError(_lineNum, Import.GedcomErrCode.InvalidLevel);
+                    provider.LogError(_lineNum, GedcomErrCode.InvalidLevel);
                     return false;
                 }
                 _level = _level * 10 + (ch - '0');
@@ -197,12 +197,12 @@ namespace FTM.Import
             // Levels above 99 are rejected except in 7.x files.
             if (_level > 99 && !provider.IsGedcom7xx)
             {
-                provider.LogError(_lineNum, Import.GedcomErrCode.LevelTooLarge);
+                provider.LogError(_lineNum, GedcomErrCode.LevelTooLarge);
                 return false;
             }
             if (i >= lineStr.Length)
             {
-                provider.LogError(_lineNum, Import.GedcomErrCode.MissingTag);
+                provider.LogError(_lineNum, GedcomErrCode.MissingTag);
                 return false;
             }
 
@@ -230,7 +230,7 @@ namespace FTM.Import
                 }
                 else
                 {
-                    provider.LogError(_lineNum, Import.GedcomErrCode.InvalidRecord, lineStr);
+                    provider.LogError(_lineNum, GedcomErrCode.InvalidRecord, lineStr);
                     return false;
                 }
             }
@@ -239,13 +239,13 @@ namespace FTM.Import
                 // An id tag, '@' included, may be at most 22 characters; other tags 31.
                 if (count > 22)
                 {
-                    provider.LogError(_lineNum, Import.GedcomErrCode.InvalidXRef, _tag);
+                    provider.LogError(_lineNum, GedcomErrCode.InvalidXRef, _tag);
                     return false;
                 }
             }
             else if (count > 31)
             {
-                provider.LogError(_lineNum, Import.GedcomErrCode.InvalidTag, _tag);
+                provider.LogError(_lineNum, GedcomErrCode.InvalidTag, _tag);
                 return false;
             }
 
@@ -415,7 +415,7 @@ namespace FTM.Import
 				return true;
 			}
 
-            provider.LogError(_lineNum, Import.GedcomErrCode.TextTooLong, _tag, _text.Length.ToString());
+            provider.LogError(_lineNum, GedcomErrCode.TextTooLong, _tag, _text.Length.ToString());
             return false;
 		}
 
@@ -467,7 +467,7 @@ namespace FTM.Import
                         }
                         else
                         {
-                            provider.LogError(_lineNum, Import.GedcomErrCode.ConcWrong);
+                            provider.LogError(_lineNum, GedcomErrCode.ConcWrong);
                         }
                             continue;
                         }
@@ -482,7 +482,7 @@ namespace FTM.Import
                         }
                         else
                         {
-                            provider.LogError(_lineNum, Import.GedcomErrCode.ContWrong);
+                            provider.LogError(_lineNum, GedcomErrCode.ContWrong);
                         }
                         continue;
                     }

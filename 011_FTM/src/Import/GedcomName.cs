@@ -3,7 +3,6 @@ using System.Linq;
 using TaldaTor.Shared;
 using FTM.Data.DB;
 using TaldaTor.Shared.Interfaces;
-using TaldaTor.Shared.Interfaces.Person;
 using System.Diagnostics;
 
 namespace FTM.Import
@@ -205,14 +204,11 @@ namespace FTM.Import
 					DateAuthority dateAuth = new DateAuthority();
 					dateAuth.ParseFailure += new EventHandler<DateParseEventArgs>(dateAuth_ParseFailure);
 
-					uint? start;
-					uint? end;
+					Date parsedDate = (Date)dateAuth.ParseDate(sDate.Trim());
 
-					dateAuth.ParseDate(sDate.Trim(), out start, out end);
-
-					if (dateError == null || dateError.Severity == DateParseError.SeverityLevel.None)
+					if (dateError == null || dateError.Severity == DateParseError.SeverityLevel.NoError)
 					{
-						NameFact.Date = Date.CreateInstance(start, end).EncodeDate();
+						NameFact.Date = parsedDate.EncodeDate();
 					}
 					else
 					{

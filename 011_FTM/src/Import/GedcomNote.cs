@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using TaldaTor.Shared;
-using Sync.Data;
+using TaldaTor.Shared.Interfaces;
 using FTM.Data.DB;
 using FTM.Data.NextDB;
 
@@ -63,13 +63,13 @@ namespace FTM.Import
 					note = DbObject != null ? provider.FtmDatabase.DbNoteManager.GetFirstNoteWithCategory(DbObject, category, true) : null;
 
 					if (note == null)
-						note = provider.FtmDatabase.DbNoteManager.CreateNote(DbObject, category.Equals("1") ? ((int)NoteCategory.Hidden).ToString() : ((int)NoteCategory.Normal).ToString());
+						note = provider.FtmDatabase.DbNoteManager.CreateNote(DbObject, category.Equals("1") ? ((int)NoteType.Research).ToString() : ((int)NoteType.General).ToString());
 					else
 					{
 						if (category.Equals("1"))
-							note.Category = ((int)NoteCategory.Hidden).ToString();
+							note.Category = ((int)NoteType.Research).ToString();
 						else
-							note.Category = ((int)NoteCategory.Normal).ToString();
+							note.Category = ((int)NoteType.General).ToString();
 
 						note.Save();
 					}
@@ -104,7 +104,7 @@ namespace FTM.Import
 			if (note != null)
 			{
 				this.note = note;
-				note.Category = ((int)NoteCategory.Normal).ToString();
+				note.Category = ((int)NoteType.General).ToString();
 				string str = line.Text;
 
 				//process sub-lines

@@ -3,7 +3,6 @@ using System.Linq;
 using System.IO;
 using System.Diagnostics;
 using TaldaTor.Shared;
-using Sync.Data;
 using System.Drawing;
 using FTM.Data.NextDB;
 using FTM.Data.DB;
@@ -80,7 +79,7 @@ namespace FTM.Import
 					// can prefer the same media item with different a PREF statuses.
 				}
 
-				provider.FtmDatabase.DbMediaLinkManager.AddMediaFile(DbObject, _mediaFile); // Use default crop
+				provider.FtmDatabase.DbMediaLinkManager.AddMediaFile(DbObject, _mediaFile, -1); // Use default crop
 				SetAsDefaultImage(line, provider, DbObject);
 				SetDefaultImageCrop(line, provider, DbObject);
 			}
@@ -101,7 +100,7 @@ namespace FTM.Import
 
 			if (_mediaFile != null)
 			{
-				if (provider.ImportSource == ImportSource.Generic && !string.IsNullOrEmpty(line.Text))		// No FILE tag present, value in OBJE.
+				if (provider.ImportSource == ImportSource.Other && !string.IsNullOrEmpty(line.Text))		// No FILE tag present, value in OBJE.
 					_fileReference = line.Text;
 
 				ProcessLines(line, provider);
@@ -175,9 +174,11 @@ namespace FTM.Import
 				if (!provider._mediaCropRects.ContainsKey(line.XRef))
 					return;
 
+#if PERSON_PHOTO_CROP // a person's photo crop (IDbPerson.PreferredMediaFileCrop, CropRect) exists in no data part
 				Rectangle crop = provider._mediaCropRects[line.XRef];
 				person.PreferredMediaFileCrop = new CropRect(crop.X, crop.Y, crop.Width, crop.Height, string.Empty, null);
 				provider.FtmDatabase.DbPersonManager.SaveObject(person);
+#endif
 			}
 		}
 
@@ -187,7 +188,7 @@ namespace FTM.Import
 		// embedded links.
 		private FileID GetMediaFile(GedcomLine line, GedcomImportProvider provider)
 		{
-			FileID mediaId = FileID.Undefined;
+			FileID mediaId = (FileID)(-1);
 			if (line.HasVoidXRef)       // Links must have an XRef
 				return mediaId;
 
@@ -264,7 +265,7 @@ namespace FTM.Import
 					{
 						if (!_fileReference.Contains(@":\"))
 						{
-							FileInfo gedFile = new FileInfo(provider.FileToImport);
+							FileInfo gedFile = new FileInfo(provider._fileToImport);
 							string possiblePath = string.Format(@"{0}\{1}", gedFile.DirectoryName, _fileReference);
 
 							if (File.Exists(possiblePath))

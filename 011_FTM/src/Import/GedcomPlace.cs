@@ -1,6 +1,5 @@
 using System;
 using TaldaTor.Shared;
-using Sync.Data;
 using FTM.Data.DB;
 using FTM.Data.NextDB;
 

@@ -166,7 +166,7 @@ namespace FTM.Import
 
                 case "ADDRESS":
                 case "ADDR":
-                    GedcomAddress address = new GedcomAddress(line, provider);
+                    GedcomAddress address = new GedcomAddress(line, provider, null);
                     _repository.Address = address.ToString();
                     break;
 

@@ -319,7 +319,7 @@ namespace FTM.Import
         {
             if (dbObject != null)
             {
-                source = provider.FtmDatabase.DbCitationManager.CreateSource(true);
+                source = provider.FtmDatabase.DbCitationManager.CreateSource();
             }
             else
             {
@@ -359,7 +359,8 @@ namespace FTM.Import
                     }
                     else
                     {
-                        provider.FtmDatabase.DbCitationLinkManager.AddSource(tfact, source, ref sourceLink, isSource);
+                        tfact.AddSource(source);
+                        sourceLink = provider.FtmDatabase.DbCitationLinkManager.GetSourceLink(source, tfact);
                     }
 
                     _linkedSources.Add(sourceFactKey, sourceLink);
@@ -718,7 +719,7 @@ namespace FTM.Import
                 data = first.Text.Trim();
             }
 
-            return HashUtil.GetHash(first.XRef + page + data + note + apid + link + media + text);
+            return HashUtil.GetHash(first.XRef + page + data + note + apid + link + media + text, HashUtil.HashType.MD5);
         }
     }
 }

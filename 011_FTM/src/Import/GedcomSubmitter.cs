@@ -21,7 +21,7 @@ namespace FTM.Import
 		{
 			if (line.Text != "SUBM" && line.Text != "SUBMITTER")
 			{
-				provider.CriticalError();
+				provider.OnCriticalError();
 			}
 			submitter = new SubmitterInfo();
 			ProcessLines(line, provider);
@@ -50,7 +50,7 @@ namespace FTM.Import
 						// nickname after it, so neither is lost.
 						if (_parseError.Reason == NameParseErrorType.Titles)
 							this.submitter.FirstName = _parseError.Title + " " + this.submitter.FirstName;
-						if (_parseError.Reason == NameParseErrorType.Nickname)
+						if (_parseError.Reason == NameParseErrorType.NickNameFound)
 							this.submitter.FirstName = this.submitter.FirstName + " " + _parseError.Nickname;
 					}
 					break;

@@ -33,8 +33,8 @@ namespace FTM.Import
         public GedzipImportProvider(string filename)
             : base()
         {
-            this.PerformsPreProcessing = true;
-            this.FileToImport = filename;
+            this._performsPreProcess = true;
+            this._fileToImport = filename;
         }
 
         /// <summary>
@@ -45,7 +45,7 @@ namespace FTM.Import
         {
             // The stream must stay open for later entry reads. It is only disposed here when
             // opening fails. Otherwise Cleanup closes the archive.
-            var inputStream = File.OpenRead(this.FileToImport);
+            var inputStream = File.OpenRead(this._fileToImport);
             try
             {
                 _gedzipFile = new ZipFile(inputStream);
@@ -61,7 +61,7 @@ namespace FTM.Import
             {
                 // Any failure while opening, including a non-zip file, is reported as one Gedzip
                 // format error.
-                this.CriticalError = ImportStrings.GedzipFormatError;
+                this._critcalError = ImportStrings.GedzipFormatError;
                 inputStream.Dispose();
                 return false;
             }

@@ -15,6 +15,8 @@ namespace FTM.Import
     GEDitCOM,
     Reunion,
     Other,
+    FenberaGedcom,
+    CloudFamilyTree,
   }
 
   /// <summary>

@@ -7,7 +7,7 @@ namespace FTM.Shared.Services {
         /// </summary>
         int? ShowDialog();
         void Show();
-        void Close(int? resultButtonIndex);
+        void Close(int? resultButtonIndex = null);
         bool Activate();
         bool IsClosed { get; }
 

@@ -2,7 +2,7 @@ namespace FTM.Plugins.External
 {
     /// <summary>
     /// What every plug-in class offers the plug-in manager: the name its configuration entry
-    /// uses, and the name and description shown to the user.
+    /// uses, the name and description shown to the user, and its own settings dialog (Configure).
     /// </summary>
     public interface IPlugin
     {
@@ -11,5 +11,7 @@ namespace FTM.Plugins.External
         string DisplayName { get; }
 
         string DisplayDescription { get; }
+
+        void Configure();
     }
 }

@@ -92,6 +92,17 @@ namespace WebServiceProxies.Properties {
         
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://localhost")]
+        public string WeatherServiceEndpoint
+        {
+            get
+            {
+                return ((string)(this["WeatherServiceEndpoint"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("https://service.services.example/ohanaservice/locatorservice.svc")]
         public string LocatorServiceEndpoint
         {

@@ -769,5 +769,149 @@ namespace FTM.Data.Properties {
                 return ResourceManager.GetString("WebLinkRemoveCommandString", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Edit Photo.
+        /// </summary>
+        internal static string EditPhotoCommandString {
+            get {
+                return ResourceManager.GetString("EditPhotoCommandString", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Remove Photo.
+        /// </summary>
+        internal static string RemovePhotoCommandString {
+            get {
+                return ResourceManager.GetString("RemovePhotoCommandString", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Delete Place Location.
+        /// </summary>
+        internal static string DeletePlaceLocationCommandString {
+            get {
+                return ResourceManager.GetString("DeletePlaceLocationCommandString", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Delete Place Short Name.
+        /// </summary>
+        internal static string DeletePlaceShortNameCommandString {
+            get {
+                return ResourceManager.GetString("DeletePlaceShortNameCommandString", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Add Guest.
+        /// </summary>
+        internal static string AddGuestCommandString {
+            get {
+                return ResourceManager.GetString("AddGuestCommandString", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Delete Guest.
+        /// </summary>
+        internal static string DeleteGuestCommandString {
+            get {
+                return ResourceManager.GetString("DeleteGuestCommandString", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Edit Guest.
+        /// </summary>
+        internal static string EditGuestCommandString {
+            get {
+                return ResourceManager.GetString("EditGuestCommandString", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Edit Guest Email.
+        /// </summary>
+        internal static string EditGuestEmailCommandString {
+            get {
+                return ResourceManager.GetString("EditGuestEmailCommandString", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Edit Guest Invitation.
+        /// </summary>
+        internal static string EditGuestInvitationCommandString {
+            get {
+                return ResourceManager.GetString("EditGuestInvitationCommandString", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Reset Guest Invitation Data.
+        /// </summary>
+        internal static string ResetGuestInvitationDataCommandString {
+            get {
+                return ResourceManager.GetString("ResetGuestInvitationDataCommandString", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Match Guest.
+        /// </summary>
+        internal static string MatchGuestCommandString {
+            get {
+                return ResourceManager.GetString("MatchGuestCommandString", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unmatch Guest.
+        /// </summary>
+        internal static string UnmatchGuestCommandString {
+            get {
+                return ResourceManager.GetString("UnmatchGuestCommandString", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Web Merge.
+        /// </summary>
+        internal static string WebMergeCommandString {
+            get {
+                return ResourceManager.GetString("WebMergeCommandString", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Delete Relative Hint.
+        /// </summary>
+        internal static string DeleteRelativeHintCommandString {
+            get {
+                return ResourceManager.GetString("DeleteRelativeHintCommandString", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Restore Relative Hint.
+        /// </summary>
+        internal static string RestoreRelativeHintCommandString {
+            get {
+                return ResourceManager.GetString("RestoreRelativeHintCommandString", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Mark Hint Done.
+        /// </summary>
+        internal static string MarkHintDoneCommandString {
+            get {
+                return ResourceManager.GetString("MarkHintDoneCommandString", resourceCulture);
+            }
+        }
     }
 }

@@ -337,6 +337,17 @@ namespace FTM.Data.NextDB
                 mediaId, dataObject.ID, dataObject.Table.LinkTableID).FirstOrDefault();
         }
 
+        IDbSourceLink IFtmDatabase.GetSourceLink(IDbSource source, IDbDataObject dataObject)
+        {
+            return Where<IDbSourceLink>(DbUtil.SourceLink, "SourceID = ? AND LinkID = ? AND LinkTableID = ?",
+                source.ID, dataObject.ID, dataObject.Table.LinkTableID).FirstOrDefault();
+        }
+
+        IList<IDbFact> IFtmDatabase.GetAssociatedFacts(IDbPlace place)
+        {
+            return Where<IDbFact>(DbUtil.Fact, "PlaceID = ?", place.ID);
+        }
+
         IList<IDbTag> IFtmDatabase.GetTags(IDbDataObject dbObj)
         {
             return Where<IDbTag>(DbUtil.Tag, "ID IN (SELECT TagID FROM TagLink WHERE LinkID = ? AND LinkTableID = ?)", dbObj.ID, dbObj.Table.LinkTableID);
@@ -749,6 +760,11 @@ namespace FTM.Data.NextDB
         public bool Syncing { get; set; }
 
         public bool Importing { get; set; }
+
+        public void CancelImport()
+        {
+            Importing = false;
+        }
 
         /// <summary>
         /// The file keeps no person filter results between calls, so there is nothing to drop.

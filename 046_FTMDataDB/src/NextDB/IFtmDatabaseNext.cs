@@ -63,6 +63,11 @@ namespace FTM.Data.NextDB
         bool Importing { get; set; }
 
         /// <summary>
+        /// Ends a cancelled import: the file leaves import mode (what was written stays).
+        /// </summary>
+        void CancelImport();
+
+        /// <summary>
         /// Drops what person filters kept of earlier matches.
         /// </summary>
         void ResetFilter();

@@ -116,7 +116,11 @@ namespace TaldaTor.Shared.Data
         {
             None = 0x00,
             RTF = 0x01,
+            Rtf = RTF,
             NEWLINE = 0x02,
+            /// <summary>The master source's title in bold, and in italics.</summary>
+            BoldMaster = 0x04,
+            ItalicMaster = 0x08,
             All = 0x1fff
         }
         private const string TOKEN_BEGINITALIC = "##TOKEN_BEGINITALIC##";

@@ -27,6 +27,8 @@ using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using FTM.UI.PublishModule.Models.ChartOptions;
 using FTM.Charting.Shared.Models;
+using FTM.UI.PublishModule.Constants;
+using CommandTopicNames = FTM.UI.PublishModule.Constants.CommandNames;
 
 namespace FTM.UI.PublishModule
 {
@@ -755,7 +757,7 @@ namespace FTM.UI.PublishModule
     /// </summary>
     /// <param name="sender"></param>
     /// <param name="e"></param>
-    [EventSubscription(EventTopicNames.Publish_IndividualReportReport, ThreadOption.UserInterface)]
+    [EventSubscription(EventTopicNames.Publish_IndividualReport, ThreadOption.UserInterface)]
     public void OnPublish_IndividualReport(object sender, EventArgs<IPerson> e)
     {
       using (ReportsWPF.ReportWrapper wrp = InitIndividualReport(e.Data))
@@ -1356,7 +1358,7 @@ namespace FTM.UI.PublishModule
       }
     }
 
-    [EventSubscription(EventTopicNames.Publish_ShareTimelineReport, ThreadOption.UserInterface)]
+    [EventSubscription(EventTopicNames.Publish_Share_TimelineReport, ThreadOption.UserInterface)]
     public void OnPublishShareTimelineReport(object sender, EventArgs<Tuple<IPerson, bool>> e)
     {
       using (ReportsWPF.ReportWrapper wrp = InitTimelineReport(e.Data.Item1))

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Reflection;
 using FTM.Shared.Commands;
+using TaldaTor.Shared.Interfaces;
 
 namespace FTM.Data.Commands.CommandCreators
 {
@@ -19,25 +20,57 @@ namespace FTM.Data.Commands.CommandCreators
         /// </summary>
         internal static CreatedCommandBoundary Open<T>(CommandOwner? owner, int? ownerId, bool notify, params object[] arguments) where T : CommandBoundary
         {
-            T step = Construct<T>(arguments);
-            step.Cancel();
+            T step = Step<T>(arguments);
             return new CreatedCommandBoundary(step.Name, owner, ownerId, step.Notify || notify);
         }
 
         /// <summary>
-        /// Uses the constructor with the most parameters that the arguments can fill, each
-        /// parameter taking the first argument of a fitting type.
+        /// T built for its history text and notify flag only, already off the boundary stack.
         /// </summary>
-        private static T Construct<T>(object[] arguments)
+        internal static T Step<T>(params object[] arguments) where T : CommandBoundary
+        {
+            T step = Construct<T>(arguments);
+            step.Cancel();
+            return step;
+        }
+
+        /// <summary>
+        /// Uses the constructor with the most parameters that the arguments can fill, each
+        /// parameter taking the first argument of a fitting type that no earlier parameter took.
+        /// </summary>
+        internal static T Construct<T>(params object[] arguments)
         {
             foreach (ConstructorInfo constructor in typeof(T).GetConstructors().OrderByDescending(c => c.GetParameters().Length))
             {
-                ParameterInfo[] parameters = constructor.GetParameters();
-                object[] values = parameters.Select(p => arguments.FirstOrDefault(a => a != null && p.ParameterType.IsInstanceOfType(a))).ToArray();
+                var left = arguments.Where(a => a != null).ToList();
+                object[] values = constructor.GetParameters().Select(p => Take(left, p.ParameterType)).ToArray();
                 if (values.All(v => v != null))
                     return (T)constructor.Invoke(values);
             }
             throw new MissingMethodException(typeof(T).FullName, ".ctor");
+        }
+
+        private static object Take(System.Collections.Generic.List<object> arguments, Type type)
+        {
+            object value = arguments.FirstOrDefault(type.IsInstanceOfType);
+            arguments.Remove(value);
+            return value;
+        }
+
+        /// <summary>
+        /// Names the person, relationship, place, media item or citation a command is about as its
+        /// owner; any other object leaves the owner as it is.
+        /// </summary>
+        internal static void SetOwner(CommandBoundary command, object owner)
+        {
+            switch (owner)
+            {
+                case IPerson person: command.Owner = CommandOwner.Person; command.OwnerId = (int)person.ID; break;
+                case IRelationship relationship: command.Owner = CommandOwner.Relationship; command.OwnerId = (int)relationship.ID; break;
+                case IPlace place: command.Owner = CommandOwner.Place; command.OwnerId = (int)place.ID; break;
+                case IMedia media: command.Owner = CommandOwner.Media; command.OwnerId = (int)media.ID; break;
+                case ICitation citation: command.Owner = CommandOwner.Source; command.OwnerId = (int)citation.ID; break;
+            }
         }
 
         /// <summary>
@@ -54,7 +87,8 @@ namespace FTM.Data.Commands.CommandCreators
     /// owner once it exists.
     /// </summary>
     internal class CreatedCommandBoundary : CommandBoundary,
-        Category.ICategoryCommandPostUpdate, Media.IMediaCommand, Tasks.ITaskEditCommand, Sources.ISourceCommand
+        Category.ICategoryCommandPostUpdate, Media.IMediaCommand, Tasks.ITaskEditCommand, Sources.ISourceCommand,
+        Person.IPersonCommand, Places.IPlaceCommand, Notes.INoteCommand, Guests.IGuestsCommand
     {
         internal CreatedCommandBoundary(string name, CommandOwner? owner, int? ownerId, bool notify)
             : base(name, CommandManager.Current, owner, ownerId, null, true, notify)
@@ -69,6 +103,13 @@ namespace FTM.Data.Commands.CommandCreators
         public void UpdateCommand(System.Collections.Generic.IList<TaldaTor.Shared.Interfaces.IMedia> media)
         {
             OwnerId = CommandCreatorHelper.SingleId(media, m => (int)m.ID);
+        }
+
+        void Sources.ISourceCommand.UpdateCommand(int? sourceId, string sourceName)
+        {
+            Owner = CommandOwner.MasterSource;
+            OwnerId = sourceId;
+            Name = string.Format(Name, sourceName);
         }
     }
 }

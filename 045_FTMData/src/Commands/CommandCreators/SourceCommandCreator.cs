@@ -8,6 +8,10 @@ namespace FTM.Data.Commands.Sources
     /// </summary>
     public interface ISourceCommand : System.IDisposable
     {
+        /// <summary>
+        /// The master source a new citation is made from names the command and owns it.
+        /// </summary>
+        void UpdateCommand(int? sourceId, string sourceName);
     }
 }
 

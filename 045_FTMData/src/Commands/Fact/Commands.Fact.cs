@@ -18,6 +18,32 @@ namespace FTM.Data.Commands.Fact
             InstrumentationTracer.TraceEvent(System.Diagnostics.TraceEventType.Information, 1,
                 "People.AddFact");
         }
+
+        /// <summary>
+        /// A fact whose data is known only inside the command: Update names it.
+        /// </summary>
+        public CommandCreateFact()
+            : base(null, CommandManager.Current)
+        {
+            InstrumentationTracer.TraceEvent(System.Diagnostics.TraceEventType.Information, 1,
+                "People.AddFact");
+        }
+
+        /// <summary>
+        /// The new fact's data; its type label names the history entry as in the constructor.
+        /// </summary>
+        public void Update(FactData data)
+        {
+            Name = string.Format(FTM.Data.Properties.Resources.CreateFactCommandString, data.Type.Label);
+        }
+
+        /// <summary>
+        /// The person or relationship the fact is added to owns the command.
+        /// </summary>
+        public void Update(IFactContainer container)
+        {
+            CommandCreators.CommandCreatorHelper.SetOwner(this, container);
+        }
     }
 
     public class CommandDeleteFact : CommandBoundary
@@ -156,6 +182,22 @@ namespace FTM.Data.Commands.Fact
             : base(null, CommandManager.Current)
         {
             Name = string.Format(FTM.Data.Properties.Resources.MovePlaceToDescriptionCommandString, description);
+        }
+
+        /// <summary>
+        /// The place moved into the description of count facts.
+        /// </summary>
+        public void Update(string placeName, int count)
+        {
+            Name = string.Format(FTM.Data.Properties.Resources.MovePlaceToDescriptionCommandString, placeName, count);
+        }
+
+        /// <summary>
+        /// The person or relationship whose fact is changed owns the command.
+        /// </summary>
+        public void Update(IFactContainer container)
+        {
+            CommandCreators.CommandCreatorHelper.SetOwner(this, container);
         }
     }
 

@@ -49,6 +49,18 @@ namespace FTM.Data.Commands.Person
             Utils.InstrumentationTracer.TraceEvent(System.Diagnostics.TraceEventType.Information, 1,
                 "People.AddPerson");
         }
+
+        /// <summary>
+        /// The new person's name as shown, for a person made inside the command.
+        /// </summary>
+        public CommandCreatePerson(string name)
+            : base(null, CommandManager.Current)
+        {
+            Name = string.Format(FTM.Data.Properties.Resources.CreatePersonCommandString, name);
+
+            Utils.InstrumentationTracer.TraceEvent(System.Diagnostics.TraceEventType.Information, 1,
+                "People.AddPerson");
+        }
     }
 
     public class CommandCreateSpouse : CommandBoundary
@@ -59,6 +71,18 @@ namespace FTM.Data.Commands.Person
             Name = string.Format(FTM.Data.Properties.Resources.CreateSpouseCommandString, sData.Name);
 
             // Instrumentation
+            Utils.InstrumentationTracer.TraceEvent(System.Diagnostics.TraceEventType.Information, 1,
+                "People.AddPerson");
+        }
+
+        /// <summary>
+        /// The spouse's name as shown, for a spouse added inside the command.
+        /// </summary>
+        public CommandCreateSpouse(string name)
+            : base(null, CommandManager.Current)
+        {
+            Name = string.Format(FTM.Data.Properties.Resources.CreateSpouseCommandString, name);
+
             Utils.InstrumentationTracer.TraceEvent(System.Diagnostics.TraceEventType.Information, 1,
                 "People.AddPerson");
         }
@@ -75,6 +99,30 @@ namespace FTM.Data.Commands.Person
             Name = string.Format( FTM.Data.Properties.Resources.DeletePersonCommandString, person.Name );
 
             // Instrumentation
+            Utils.InstrumentationTracer.TraceEvent(System.Diagnostics.TraceEventType.Information, 1,
+                "People.DeletePerson");
+        }
+
+        /// <summary>
+        /// The person's name as shown.
+        /// </summary>
+        public CommandDeletePerson(string name)
+            : base(null, CommandManager.Current)
+        {
+            Name = string.Format(FTM.Data.Properties.Resources.DeletePersonCommandString, name);
+
+            Utils.InstrumentationTracer.TraceEvent(System.Diagnostics.TraceEventType.Information, 1,
+                "People.DeletePerson");
+        }
+
+        /// <summary>
+        /// Several people deleted in one step, described by count.
+        /// </summary>
+        public CommandDeletePerson(int count)
+            : base(null, CommandManager.Current)
+        {
+            Name = string.Format(FTM.Data.Properties.Resources.DeletePersonCommandString, count);
+
             Utils.InstrumentationTracer.TraceEvent(System.Diagnostics.TraceEventType.Information, 1,
                 "People.DeletePerson");
         }
@@ -202,6 +250,15 @@ namespace FTM.Data.Commands.Person
             Name = string.Format(FTM.Data.Properties.Resources.SetHomePersonCommandString,
                 p == null ? string.Empty : p.Name.ToString());
         }
+
+        /// <summary>
+        /// The person's name as shown.
+        /// </summary>
+        public CommandSetHomePerson(string name)
+            : base(null, CommandManager.Current)
+        {
+            Name = string.Format(FTM.Data.Properties.Resources.SetHomePersonCommandString, name);
+        }
     }
 
     /// <summary>
@@ -211,6 +268,28 @@ namespace FTM.Data.Commands.Person
     {
         public CommandSetPhoto()
             : base(FTM.Data.Properties.Resources.SetPhotoCommandString, CommandManager.Current)
+        {
+        }
+    }
+
+    /// <summary>
+    /// Edit the person's photo (its crop)
+    /// </summary>
+    public class CommandEditPhoto : CommandBoundary
+    {
+        public CommandEditPhoto()
+            : base(FTM.Data.Properties.Resources.EditPhotoCommandString, CommandManager.Current)
+        {
+        }
+    }
+
+    /// <summary>
+    /// Remove the person's photo
+    /// </summary>
+    public class CommandRemovePhoto : CommandBoundary
+    {
+        public CommandRemovePhoto()
+            : base(FTM.Data.Properties.Resources.RemovePhotoCommandString, CommandManager.Current)
         {
         }
     }

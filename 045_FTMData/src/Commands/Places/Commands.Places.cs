@@ -51,4 +51,28 @@ namespace FTM.Data.Commands.Places
             Name = string.Format(FTM.Data.Properties.Resources.EditPlaceCommandString, name);
         }
     }
+
+    /// <summary>
+    /// Command object for removing a place's coordinates.
+    /// </summary>
+    public class CommandDeletePlaceLocation : CommandBoundary
+    {
+        public CommandDeletePlaceLocation(IPlaceName name)
+            : base(null, CommandManager.Current)
+        {
+            Name = string.Format(FTM.Data.Properties.Resources.DeletePlaceLocationCommandString, name);
+        }
+    }
+
+    /// <summary>
+    /// Command object for removing a place's short name.
+    /// </summary>
+    public class CommandDeletePlaceShortName : CommandBoundary
+    {
+        public CommandDeletePlaceShortName(IPlaceName name)
+            : base(null, CommandManager.Current)
+        {
+            Name = string.Format(FTM.Data.Properties.Resources.DeletePlaceShortNameCommandString, name);
+        }
+    }
 }

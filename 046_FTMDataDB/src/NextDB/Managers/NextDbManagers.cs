@@ -296,6 +296,17 @@ namespace FTM.Data.NextDB.Managers
 
         public IList<IDbNote> GetNotes(IDbDataObject dataObject) { return Db.GetNotes(dataObject); }
 
+        public IDbNote GetFirstNoteWithCategory(IDbDataObject dataObject, string category, bool takeIntoAccountEmptyCategory)
+        {
+            foreach (IDbNote note in GetNotes(dataObject))
+            {
+                if (note.Category == category
+                    || (takeIntoAccountEmptyCategory && string.IsNullOrWhiteSpace(category) && string.IsNullOrWhiteSpace(note.Category)))
+                    return note;
+            }
+            return null;
+        }
+
         /// <summary>
         /// Counts what GetNotes shows (none for living people in a privatized file).
         /// </summary>

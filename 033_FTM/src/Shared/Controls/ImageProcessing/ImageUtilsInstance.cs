@@ -43,5 +43,12 @@ namespace FTM.Shared.Controls.ImageProcessing
         public bool IsPngImage(object img) => ImageUtils.IsPngImage((Image)img);
 
         public object SafeCloneImageToBitmap(object srcImage) => ImageUtils.SafeCloneImageToBitmap((Image)srcImage);
+
+        public object ImageFromFile(string filePath, bool asBitmapSource) =>
+            asBitmapSource ? (object)ImageUtils.ImageFromFile(filePath) : ImageUtils.GdiImageFromFile(filePath);
+
+        public Image Resize(Image source, System.Drawing.Size size, Color color) => ImageUtils.Resize(source, size, color);
+
+        public void Save(Bitmap source, System.Drawing.Imaging.ImageFormat format, long quality, string path) => ImageUtils.Save(source, format, quality, path);
     }
 }

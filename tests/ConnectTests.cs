@@ -1,0 +1,92 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+using FTM.Shared;
+using FTM.TreeVault;
+using Sync.SMK;
+using TaldaTor.Shared;
+using Xunit;
+
+namespace FTM.Tests
+{
+    /// <summary>
+    /// The cloud backup's account checks in 004's TreeVault folder.
+    /// </summary>
+    public class ConnectTests
+    {
+        // P92: the daily subscription check reports an expired trial, and only that (a trial that
+        // has ended is not "about to expire").
+        [Fact]
+        public void SubscriptionCheckReportsAnExpiredTrial()
+        {
+            var account = new CloudAccount { Profile = new CloudProfile { IsTrialAccount = true, IsExpired = true, IsAboutToExpire = false } };
+            var messages = new Messages();
+
+            new SubscriptionExpirationHandler(account, messages);
+
+            Assert.Equal(1, account.Profile.Updates);
+            Assert.Equal(new[] { "TrialExpired" }, messages.Sent);
+        }
+
+        // The cloud client asks the dispatcher whether a callback must be passed to the UI thread:
+        // not when it already runs there, yes from a worker thread.
+        [Fact]
+        public void DispatcherPassesOnlyCallsFromOtherThreads()
+        {
+            var dispatcher = new EventHandlerDispatcher(System.Windows.Threading.Dispatcher.CurrentDispatcher);
+
+            Assert.False(dispatcher.HasToBeDispatched);
+            bool fromWorker = false;
+            var worker = new System.Threading.Thread(() => fromWorker = dispatcher.HasToBeDispatched);
+            worker.Start();
+            worker.Join();
+            Assert.True(fromWorker);
+        }
+
+        class Messages : ITreeVaultStatusMessageProvider
+        {
+            public readonly List<string> Sent = new List<string>();
+            public void NotifyAboutToExpire() => Sent.Add("AboutToExpire");
+            public void NotifyTrialExpired() => Sent.Add("TrialExpired");
+            public void NotifyServiceUnavailable() => Sent.Add("ServiceUnavailable");
+            public void NotifyLoginReminder(ITreeVaultSettings settings) => Sent.Add("LoginReminder");
+            public void NotifyNotSourceTree(ITreeVaultSettings settings) => Sent.Add("NotSourceTree");
+            public void NotifyNoSourceTree(ITreeVaultSettings settings) => Sent.Add("NoSourceTree");
+            public void NotifyIsMediaAllowedChanged() => Sent.Add("IsMediaAllowedChanged");
+            public void NotifyStorageUpgradeRequired() => Sent.Add("StorageUpgradeRequired");
+            public void NotifyStorageUpgradeImpossible() => Sent.Add("StorageUpgradeImpossible");
+        }
+    }
+
+    // Stand-in cloud account and profile for the tests (here and in StartSatellitesTests).
+    class CloudProfile : IUserProfileService
+    {
+        public int Updates;
+        public UserCoPilot CoPilot;
+        public bool IsTrialAccount { get; set; }
+        public string UserSubscriptionTitle => "";
+        public bool? IsAboutToExpire { get; set; }
+        public bool? IsExpired { get; set; }
+        public Task UpdateIsExpired() { Updates++; return Task.CompletedTask; }
+        public Task<UserCoPilot> GetUserCoPilotAsync(CancellationToken ct) => Task.FromResult(CoPilot);
+    }
+
+    class CloudAccount : ICloudSyncService
+    {
+        public CloudProfile Profile;
+        public IUserProfileService GetUserProfileService() => Profile;
+        public bool IsLoggedIn => true;
+        public string Id => "1";
+        public string UserEmail => "a@b.c";
+        public IDocumentsCloudService Documents => null;
+        public ICloudStateReporter CloudStateReporter => null;
+        public event EventHandler<LoginStateChangedArgs> LoginStateChanged { add { } remove { } }
+        public event EventHandler<(string syncId, CloudDocumentOperation operation)> DocumentsChanged { add { } remove { } }
+        public Task<(bool?, bool?, bool?, bool?, bool?, bool?, DateTime?, string)> GetEmailVerificationData(string email, CancellationToken token) => throw new NotSupportedException();
+        public Task SSOLoginAsync(string login, string password, CancellationToken token) => throw new NotSupportedException();
+        public Task SSOLogoutAsync(CancellationToken token) => throw new NotSupportedException();
+        public Task SSORegisterAsync(string email, string firstName, string lastName, string password, DateTime? birthDate,
+            string countryCode, string state, string otherCountry, string language, CancellationToken token) => throw new NotSupportedException();
+    }
+}

@@ -1,0 +1,83 @@
+using System.Linq;
+using FTM.Data;
+using FTM.Data.Commands.Sources;
+using FTM.UI.PlaceModule;
+using Microsoft.Practices.CompositeUI;
+using Microsoft.Practices.CompositeUI.EventBroker;
+using TaldaTor.Shared;
+using TaldaTor.Shared.Interfaces;
+using Xunit;
+
+namespace FTM.Tests
+{
+    /// <summary>
+    /// Members of the tree file's provider (NextDB) that citation and place jobs reach.
+    /// </summary>
+    public class DataNextDbTests : TreeFileTestBase
+    {
+        public DataNextDbTests() : base("DataNextDb") { }
+
+        private static IFact Born(IPerson person, IPlace place) =>
+            ((IFactContainer)person).Facts.Create(new FactData(FactTypeData.GetDefault(FactTypeID.Birth), null, null, place));
+
+        // A citation attached to a birth as the sources tab does it is read back from the reopened tree.
+        [Fact]
+        public void CitationAttachedToABirthIsReadBackFromTheReopenedTree()
+        {
+            var dm = Open(true);
+            var ann = dm.People.Create(new PersonData { Name = new PersonName("Ann /Lee/"), Sex = Sex.Female });
+            var birth = Born(ann, null);
+            var master = dm.MasterSources.Create(new MasterSourceData { Title = "Parish register" });
+            var citation = dm.Citations.Create(new CitationData { MasterSourceID = master.ID, Location = "p. 4" });
+            var container = (ICitationContainer)birth;
+            using (new CommandAttachCitation(container))
+                container.Citations.Attach(citation);
+
+            dm = Open(false);
+            var back = ((ICitationContainer)((IFactContainer)dm.People.Get(ann.ID)).Facts.Get(birth.ID)).Citations.GetAll();
+            Assert.Equal(citation.ID, Assert.Single(back).ID);
+        }
+
+        // The places links panel's presenter with a chosen place (the places work item inactive,
+        // so no links load in the background).
+        private PlacesLinksViewPresenter LinksOf(DataManager dm, IPlace place)
+        {
+            var root = new WorkItem();
+            root.Services.Add<IDataService>(dm);
+            var places = root.WorkItems.AddNew<WorkItem>();
+            var presenter = places.Items.AddNew<PlacesLinksViewPresenter>();
+            root.EventTopics["PlaceSelected"].Fire(this, new FTM.Shared.EventArgs<IPlace>(place), places, PublicationScope.Global);
+            return presenter;
+        }
+
+        // P50: a new name for a place is the name every fact there shows.
+        [Fact]
+        public void RenamedPlaceIsThePlaceOfItsFacts()
+        {
+            var dm = Open(true);
+            var boston = dm.Places.Create(new PlaceName("Boston, USA"));
+            var birth = Born(dm.People.Create(new PersonData { Name = new PersonName("Ann /Lee/"), Sex = Sex.Female }), boston);
+
+            LinksOf(dm, boston).ResolvePlaceName(new PlaceName("Boston, Massachusetts, USA"));
+
+            var place = dm.Facts.Get(birth.ID).Place;
+            Assert.Equal(boston.ID, place.ID);
+            Assert.Equal("Boston, Massachusetts, USA", dm.Places.Get(place.ID).Name.ToString());
+        }
+
+        // P50: renaming a place to another place's name moves its facts there and drops it.
+        [Fact]
+        public void PlaceRenamedToAnotherPlacesNameMergesIntoIt()
+        {
+            var dm = Open(true);
+            var boston = dm.Places.Create(new PlaceName("Boston, USA"));
+            var salem = dm.Places.Create(new PlaceName("Salem, USA"));
+            var birth = Born(dm.People.Create(new PersonData { Name = new PersonName("Ann /Lee/"), Sex = Sex.Female }), boston);
+
+            LinksOf(dm, boston).ResolvePlaceName(new PlaceName("Salem, USA"));
+
+            Assert.Equal(salem.ID, dm.Facts.Get(birth.ID).Place.ID);
+            Assert.Null(dm.Places.Get(boston.ID));
+        }
+    }
+}
