@@ -450,11 +450,11 @@ namespace FTM
                 // For the selected person, a primary Name fact goes through the name-change path
                 // (status message and duplicate check). An OtherName fact only gets the duplicate
                 // check.
-                if ((int)e.Data.Type.ID == (int)EventType.OtherName || (int)e.Data.Type.ID == (int)EventType.Name)
+                if ((int)e.Data.Type.ID == (int)FactTypeID.AKA || (int)e.Data.Type.ID == (int)FactTypeID.Name)
                 {
                     if (lastPerson != null && selectedPerson != null && selectedPerson.ID == lastPerson.ID)
                     {
-                        if ((int)e.Data.Type.ID == (int)EventType.Name)
+                        if ((int)e.Data.Type.ID == (int)FactTypeID.Name)
                         {
                             HandleBeforePersonNameChanged(sender, new FTM.Shared.EventArgs<IPerson>(lastPerson));
                         }

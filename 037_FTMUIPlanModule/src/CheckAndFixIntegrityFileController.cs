@@ -14,7 +14,7 @@ namespace FTM.UI.PlanModule
     /// Checks file integrity on a worker thread and, if the check fails, asks the user whether to
     /// repair; WorkItem.State["Cancelled"] records whether the file is still unusable.
     /// </summary>
-    class CheckAndFixIntegrityFileController : WorkItemController
+    public class CheckAndFixIntegrityFileController : WorkItemController
     {
         private ProgressDialog _progressDlg;
         private bool _cancel = false;

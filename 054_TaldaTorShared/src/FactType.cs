@@ -13,6 +13,8 @@ namespace TaldaTor.Shared
         public const int Birth = FactTypeID.Birth;
         public const int Death = FactTypeID.Death;
         public const int Marriage = FactTypeID.Marriage;
+        // The FamilySearch person id; GEDCOM import stores _FSFTID as this fact.
+        public const int PidFs = FactTypeID.PersonReferenceID;
         public const int BirthDate = Birth;
         public const int DeathDate = Death;
         public const int WeddingDate = Marriage;

@@ -34,6 +34,16 @@ namespace FTM.Charting.Shared.Drawing
 		}
 
 		/// <summary>
+		/// The same for a whole-pixel point; GDI+ rounds the result.
+		/// </summary>
+		public static Point TransformPoint( Graphics gr, CoordinateSpace destSpace, CoordinateSpace srcSpace, Point pt )
+		{
+			Point[] pts = { pt };
+			gr.TransformPoints( destSpace, srcSpace, pts );
+			return pts[0];
+		}
+
+		/// <summary>
 		/// Maps both corners, so the result stays a rectangle as long as the transform does not rotate.
 		/// </summary>
 		public static RectangleF TransformRectangle( Graphics gr, CoordinateSpace destSpace, CoordinateSpace srcSpace, RectangleF rect )

@@ -48,7 +48,8 @@ namespace FTM.Services
         SYNCPRIVACY,
         TREEPRIVACY,
         SYNCTERMS,
-        SYNCMEDIAINFO
+        SYNCMEDIAINFO,
+        MoreLink
     }
 
 	public interface ILocatorService

@@ -1,7 +1,5 @@
 #nullable enable
 using FTM.Reports;
-using FTM.UI.PublishModule.Dal.Prebaked;
-using FTM.Workspace.Models.Db;
 
 namespace FTM.Workspace.Publish.Reports;
 

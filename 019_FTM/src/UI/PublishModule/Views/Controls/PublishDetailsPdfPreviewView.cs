@@ -1,5 +1,4 @@
 using DevExpress.XtraPrinting;
-using FTM.Shared.Events;
 using FTM.Charting.Shared.Gadgets;
 
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using Library;
 using Rectangle = System.Drawing.Rectangle;
 
 namespace FTM.UI.PublishModule.Views.Controls

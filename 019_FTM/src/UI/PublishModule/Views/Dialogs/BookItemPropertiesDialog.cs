@@ -2,13 +2,9 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using FTM.Charting.Shared.Models;
-using FTM.Reports.Core.Utils;
 using FTM.Shared;
 using FTM.Shared.Controls;
-using FTM.Shared.Controls.HelpButton;
-using FTM.Shared.Data;
 using FTM.Shared.Interfaces;
-using FTM.Shared.Logger;
 using FTM.UI.PublishModule.Properties;
 
 namespace FTM.UI.PublishModule.Views.Dialogs

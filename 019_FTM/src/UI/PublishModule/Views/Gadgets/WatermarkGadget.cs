@@ -1,10 +1,7 @@
-using OC.Library;
 using FTM.Charting.Shared.Gadgets;
 using FTM.Charting.Shared.Drawing;
 using System.Drawing.Printing;
 using System.Drawing;
-using FTM.Shared.Preferences;
-using FTM.Shared.Appearance;
 using FTM.Shared.Fonts;
 
 namespace FTM.UI.PublishModule.Views.Gadgets

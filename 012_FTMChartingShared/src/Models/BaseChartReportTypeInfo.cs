@@ -1,0 +1,63 @@
+using TaldaTor.Shared.Interfaces;
+
+namespace FTM.Charting.Shared.Models
+{
+    /// <summary>
+    /// One entry of the Publish collection: a chart, report or book type, the group it is listed
+    /// under, and the saved publication it stands for (null for the built-in types).
+    /// </summary>
+    public class BaseChartReportTypeInfo
+    {
+        private readonly ChartReportType type;
+        private readonly ChartReportGroup group;
+        private readonly IPublication publication;
+
+        public BaseChartReportTypeInfo(ChartReportType type, ChartReportGroup group, IPublication publication)
+        {
+            this.type = type;
+            this.group = group;
+            this.publication = publication;
+        }
+
+        public ChartReportType Type
+        {
+            get { return type; }
+        }
+
+        public ChartReportGroup Group
+        {
+            get { return group; }
+        }
+
+        public IPublication Publication
+        {
+            get { return publication; }
+        }
+
+        /// <summary>
+        /// A saved publication is listed by its name; a built-in type gives an empty string and
+        /// the caller supplies the type's caption.
+        /// </summary>
+        public virtual string DisplayableText
+        {
+            get { return publication != null ? publication.Name : string.Empty; }
+        }
+
+        /// <summary>
+        /// The saved group a publication is listed under: books with the saved books, reports with
+        /// the saved reports, charts and every other kind with the other saved items.
+        /// </summary>
+        public static ChartReportGroup MapPublicationCategoryToSavedGroup(PublicationCategory category)
+        {
+            switch (category)
+            {
+                case PublicationCategory.Book:
+                    return ChartReportGroup.SavedBooks;
+                case PublicationCategory.Report:
+                    return ChartReportGroup.SavedReports;
+                default:
+                    return ChartReportGroup.SavedOthers;
+            }
+        }
+    }
+}
