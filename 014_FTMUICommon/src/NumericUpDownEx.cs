@@ -8,17 +8,11 @@ namespace FTM.UI.Common
     /// </summary>
     public class NumericUpDownEx : NumericUpDown
     {
-        private bool mouseWheelEnabled = true;
-
-        public bool MouseWheelEnabled
-        {
-            get { return mouseWheelEnabled; }
-            set { mouseWheelEnabled = value; }
-        }
+        public bool MouseWheelEnabled { get; set; } = true;
 
         protected override void OnMouseWheel(MouseEventArgs e)
         {
-            if (mouseWheelEnabled)
+            if (MouseWheelEnabled)
             {
                 base.OnMouseWheel(e);
             }

@@ -1,6 +1,7 @@
 // Stand-in for the ObjectBuilder attributes and build-up contract of the composite UI application
 // block (Microsoft.Practices.ObjectBuilder), written from the callers in this project.
 using System;
+using System.Collections.Generic;
 
 namespace Microsoft.Practices.ObjectBuilder
 {
@@ -31,34 +32,28 @@ namespace Microsoft.Practices.ObjectBuilder
         void OnBuiltUp(string id);
         void OnTearingDown();
     }
-}
 
-namespace Microsoft.Practices.ObjectBuilder
-{
     /// <summary>
     /// A dictionary holding its values through weak references: a value nobody else holds can be
     /// collected, and its key then counts as absent.
     /// </summary>
     public class WeakRefDictionary<TKey, TValue>
     {
-        private readonly System.Collections.Generic.Dictionary<TKey, WeakReference> inner =
-            new System.Collections.Generic.Dictionary<TKey, WeakReference>();
+        private readonly Dictionary<TKey, WeakReference> inner = new Dictionary<TKey, WeakReference>();
 
         public TValue this[TKey key]
         {
             get
             {
-                WeakReference reference;
-                if (inner.TryGetValue(key, out reference) && reference.IsAlive)
-                    return (TValue)reference.Target;
-                throw new System.Collections.Generic.KeyNotFoundException();
+                if (!ContainsKey(key))
+                    throw new KeyNotFoundException();
+                return (TValue)inner[key].Target;
             }
         }
 
         public void Add(TKey key, TValue value)
         {
-            WeakReference reference;
-            if (inner.TryGetValue(key, out reference) && reference.IsAlive)
+            if (ContainsKey(key))
                 throw new ArgumentException("An item with the same key has already been added.");
             inner[key] = new WeakReference(value);
         }

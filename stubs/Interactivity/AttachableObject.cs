@@ -23,8 +23,6 @@ namespace System.Windows.Interactivity
             _associatedType = associatedType;
         }
 
-        protected Type AssociatedType => _associatedType;
-
         protected DependencyObject AssociatedObject => _associatedObject;
 
         DependencyObject IAttachedObject.AssociatedObject => AssociatedObject;

@@ -11,11 +11,6 @@ namespace System.Windows.Interactivity
         }
 
         protected abstract void Invoke(object parameter);
-
-        internal void CallInvoke(object parameter)
-        {
-            Invoke(parameter);
-        }
     }
 
     public abstract class TriggerAction<T> : TriggerAction where T : DependencyObject

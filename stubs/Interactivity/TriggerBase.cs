@@ -1,5 +1,5 @@
 // Stand-in for System.Windows.Interactivity's TriggerBase: a trigger attached to an element that
-// holds actions, attaches them to the same element and invokes them when it fires.
+// holds actions and attaches them to the same element.
 using System.Windows.Markup;
 
 namespace System.Windows.Interactivity
@@ -14,12 +14,6 @@ namespace System.Windows.Interactivity
         }
 
         public TriggerActionCollection Actions => _actions;
-
-        protected void InvokeActions(object parameter)
-        {
-            foreach (TriggerAction action in _actions)
-                action.CallInvoke(parameter);
-        }
 
         internal override void OnAssociatedObjectChanged(DependencyObject dependencyObject)
         {

@@ -6,12 +6,6 @@ namespace Sync.JALTALOR.SSO.Client
 {
     public class HttpApiException : Exception
     {
-        public HttpApiException(int errorCode, string message, object errorContent = null) : base(message)
-        {
-            ErrorCode = errorCode;
-            ErrorContent = errorContent;
-        }
-
         /// <summary>
         /// The HTTP status code of the answer.
         /// </summary>

@@ -11,7 +11,6 @@ namespace Sync.SMK
     public enum CloudDocumentOperation
     {
         Created,
-        Updated,
         Deleted
     }
 

@@ -11,8 +11,6 @@ namespace FTM.UI.Extra.Registration
         public static readonly DependencyProperty IsDialogProperty =
             DependencyProperty.RegisterAttached("IsDialog", typeof(bool), typeof(DialogService), new PropertyMetadata(false));
 
-        public static bool GetIsDialog(DependencyObject element) => (bool)element.GetValue(IsDialogProperty);
-
         public static void SetIsDialog(DependencyObject element, bool value) => element.SetValue(IsDialogProperty, value);
     }
 }

@@ -5,9 +5,8 @@ using Microsoft.Practices.CompositeUI;
 namespace FTM.UI.Extra.TV2WelcomeWizard
 {
     /// <summary>
-    /// View model of the cloud-backup welcome wizard: the card it ends with (or, in single-step
-    /// mode, the only card it shows). While a wizard is open, WizardActiveTask runs; the tree-vault
-    /// controller awaits it before opening its own wizards.
+    /// View model of the cloud-backup welcome wizard. While a wizard is open, WizardActiveTask runs;
+    /// the tree-vault controller awaits it before opening its own wizards.
     /// </summary>
     public class TV2WelcomeWizardDialogViewModel : ViewModelBase
     {
@@ -15,9 +14,6 @@ namespace FTM.UI.Extra.TV2WelcomeWizard
 
         public TV2WelcomeWizardDialogViewModel(TV2WelcomeWizardLastStep lastStep, WorkItem workItem, bool singleStepMode)
         {
-            LastStep = lastStep;
-            WorkItem = workItem;
-            SingleStepMode = singleStepMode;
             _wizardActive = new TaskCompletionSource<bool>();
         }
 
@@ -25,12 +21,6 @@ namespace FTM.UI.Extra.TV2WelcomeWizard
         /// Completed when no wizard is open; otherwise finishes when the open wizard closes.
         /// </summary>
         public static Task WizardActiveTask => _wizardActive?.Task ?? Task.CompletedTask;
-
-        public TV2WelcomeWizardLastStep LastStep { get; }
-
-        public WorkItem WorkItem { get; }
-
-        public bool SingleStepMode { get; }
 
         /// <summary>
         /// Called by the dialog when it has closed.

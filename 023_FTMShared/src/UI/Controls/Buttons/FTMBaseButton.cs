@@ -10,12 +10,6 @@ namespace FTM.Shared.UI.Controls.Buttons
 	public class FTMBaseButton : Button
 	{
 		[DefaultValue(false)]
-		public bool UseWithOKBGImage
-		{
-			get { return this._useWithOKBGImage; }
-			set { this._useWithOKBGImage = value; }
-		}
-
-		private bool _useWithOKBGImage = false;
+		public bool UseWithOKBGImage { get; set; }
 	}
 }
