@@ -42,11 +42,6 @@ namespace FTM.Sync.Manager
             get { return syncService; }
         }
 
-        /// <summary>
-        /// Gets or sets the data provider.
-        /// </summary>
-        /// <value>The data provider.</value>
-        private DataProvider DataProvider { get; set; }
         protected DataProvider dataProvider;
 
         /// <summary>
@@ -55,8 +50,6 @@ namespace FTM.Sync.Manager
         /// <value>The provider.</value>
         internal DataProvider Provider
         {
-            // Returns the protected field, which is a separate store from the private DataProvider
-            // property above.
             get { return dataProvider; }
         }
 

@@ -932,5 +932,45 @@ namespace FTM.Sync.Manager
 			}
 		}
 		#endregion
+
+        /// <summary>
+        /// Used as the type in the family tree when creating owners.
+        /// </summary>
+        public enum OwnerType
+        {
+            Tree,
+            Person,
+            Fact,
+            Citation,
+            Source,
+            Relationship
+        }
+
+        /// <summary>
+        /// Holds the ids of one person as seen locally and online, together with its create and
+        /// modify times.
+        /// </summary>
+        private struct PersonEntity
+        {
+            public DateTime createDate;
+            public DateTime modifyDate;
+            public string amtId;
+            public long ftmId;
+            public string familySearchId;
+        }
+    }
+
+    [Serializable()]
+    public class ImportMappingsException : System.Exception
+    {
+        public ImportMappingsException() { }
+        public ImportMappingsException(string message) : base(message) { }
+        /// <summary>
+        /// innerException must not be null, because its Message is read before the base constructor
+        /// runs.
+        /// </summary>
+        public ImportMappingsException(Exception innerException) : base(innerException.Message, innerException) { }
+        public ImportMappingsException(string message, Exception innerException) : base(message, innerException) { }
+        protected ImportMappingsException(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext ctxt) : base(info, ctxt) { }
     }
 }

@@ -418,6 +418,15 @@ namespace FTM.Sync.Manager
 
             dataProvider.SyncRelationshipProvider.DeleteTemporaryIndexForPersonId();
         }
+
+        public void DropPerformanceOfGetRelationships()
+        {
+            if (!IsSyncDataBaseExists())
+            {
+                return;
+            }
+            this.dataProvider.SyncRelationshipProvider.DropTemporaryIndexForPersonId();
+        }
         #endregion Persons
 
         #region Media References
@@ -636,6 +645,15 @@ namespace FTM.Sync.Manager
 
             dataProvider.SyncFactProvider.DeleteTemporaryIndexForOwnerId();
         }
+
+        public void DropPerformanceOfGetFacts()
+        {
+            if (!IsSyncDataBaseExists())
+                return;
+
+            dataProvider.SyncFactProvider.DropTemporaryIndexForOwnerId();
+        }
+
         public async Task<List<Fact>> GetFactsAsync(long ownerId)
         {
             var factsList = new List<Fact>();

@@ -17,6 +17,7 @@ using System.Data;
 using FTM.Data.DB;
 using FTM.Data;
 using FTM.Data.DF.Sync;
+using FTM.Data.DF.Utils;
 using TaldaTor.Shared;
 using MediaStatus = FTM.Data.DF.Sync.DataObjects.MediaStatus;
 
@@ -745,6 +746,45 @@ namespace FTM.Sync.Manager
             }
         }
 
+
+        public void RemovePersonMappings(long personId)
+        {
+            // The relationship, fact and note rows are deleted before the person row, all in one
+            // transaction, so either all links for the person go or none do.
+            using (IDQTransaction transaction = dataProvider.BeginTransaction())
+            {
+                try
+                {
+                    this.dataProvider.SyncRelationshipProvider.DeleteRelationshipsByPersonId(personId);
+                    this.dataProvider.SyncFactProvider.DeleteFactsForPerson(personId);
+                    // This passes the person id with 0 and false; from the calls shown, their
+                    // meaning is not stated.
+                    this.dataProvider.SyncNoteProvider.DeleteNoteBy(personId, 0, false);
+                    this.dataProvider.SyncPersonProvider.DeletePerson(personId);
+
+                    transaction.Commit();
+                }
+                catch (Exception)
+                {
+                    // Any failure rolls back and is swallowed, so callers cannot tell that the
+                    // mappings were left in place.
+                    transaction.Rollback();
+                }
+            }
+        }
+
+        public void RemoveRelationshipMappings(long relationshipId)
+        {
+            // Only the relationship row is removed; this method runs no transaction and makes no
+            // note deletion.
+            this.dataProvider.SyncRelationshipProvider.DeleteRelationshipByID(relationshipId);
+        }
+
+        public void RemoveFactMappings(long factId)
+        {
+            // Only the fact row is removed, with no transaction.
+            this.dataProvider.SyncFactProvider.DeleteFactByFactID(factId);
+        }
 
 
         #region properties

@@ -16,13 +16,6 @@ namespace FTM.Sync.Manager
     public partial class SyncManager : IDisposable
     {
         /// <summary>
-        /// Upper bound on deletions of one kind for one person in a single update request.
-        /// </summary>
-        private const int MaxCount = 50;
-
-        public Exception Error { get; set; }
-
-        /// <summary>
         /// Builds delete requests per person, one kind of attribute per request and at most
         /// MaxCount items each, then sends them. Failed replies are logged, never thrown, and later
         /// requests still go out. The four dictionaries must be non-null whenever processingPersons

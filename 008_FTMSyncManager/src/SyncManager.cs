@@ -159,6 +159,27 @@ namespace FTM.Sync.Manager
         {
         }
 
+        [Obsolete("Can be used for cases when the work with sync tables only  is required, without any writing data to data tables")]
+        public virtual void OpenDatabase(string connectionString, Guid projectId, bool createIfNotExists = true)
+        {
+            // Assign internal variables.
+            this.ftmConnectionString = connectionString;
+            this.ftmProjectId = projectId;
+
+            // Going through the property detaches OnConnectionChanged from any previous provider, so a
+            // replaced provider keeps no handler pointing here and the handler is never attached twice.
+            this.DataProvider = new DataProvider();
+            bool result = this.dataProvider.DF_OpenDatabase(connectionString, createIfNotExists);
+            // The manager is marked initialized even when opening fails, but supporting components are
+            // set up only after a successful open.
+            this.isInitialized = true;
+
+            this.databaseClosing = false;
+
+            if (result)
+                this.InitializeSupportingComponents();
+        }
+
         /// <summary>
         /// Any sync manager that is not the DF implementation is ignored without raising an error.
         /// </summary>

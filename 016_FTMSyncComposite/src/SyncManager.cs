@@ -78,6 +78,12 @@ namespace FTM.Sync.Composite
         /// </summary>
         public event EventHandler<EventArgs<IEnumerable<int>>> SyncMediaItemsLocalyRemoved;
 
+        [EventPublication("ReopenFtmFile", PublicationScope.Global)]
+        public event EventHandler<EventArgs<string>> ReopenFtmFile;
+
+        [EventPublication("RestartFtm", PublicationScope.Global)]
+        public event EventHandler<EventArgs<string>> RestartFtm;
+
         [EventPublication("SyncOnlineChanged")]
         public event EventHandler<EventArgs<FtmSyncState>>? OnlineChanged;
 
