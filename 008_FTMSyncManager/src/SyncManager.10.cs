@@ -12,6 +12,7 @@ namespace FTM.Sync.Manager
     using FTM.Shared.Services;
     using FTM.Sync.Data;
     using FTM.Sync.Mapping;
+    using Settings = FTM.Shared.Settings;
     using FTM.Sync.Shared;
     using TaldaTor.Shared.Interfaces;
 
@@ -26,7 +27,7 @@ namespace FTM.Sync.Manager
             }
             // Validation is queued only from NotValidated or NotValidatedOfflineData. Other
             // states, such as Restore, are left as they are.
-            if (Settings.Default.SyncValidateState == SyncValidateState.NotValidated || Settings.Default.SyncValidateState == SyncValidateState.NotValidatedOfflineData)
+            if (Settings.Default.SyncValidateState == SyncValidateState.NeedsValidating || Settings.Default.SyncValidateState == SyncValidateState.Unchecked)
             {
                 System.Threading.ThreadPool.QueueUserWorkItem(ValidateSyncState, null);
             }
@@ -39,21 +40,21 @@ namespace FTM.Sync.Manager
             // and any previous error is cleared.
             if (workingOffline)
             {
-                Settings.Default.SyncValidateState = SyncValidateState.NotValidatedOfflineData;
+                Settings.Default.SyncValidateState = SyncValidateState.Unchecked;
                 Settings.Default.SyncValidateError = SyncValidateErrorType.None;
                 return;
             }
 
             FtmSyncState ftmState = GetCurrentState();
             // If there is a restore state, then just return because we aren't really open
-            FtmSyncState ftmRestoreState = (Settings.Default.SyncValidateState == SyncValidateState.Restore)
+            FtmSyncState ftmRestoreState = (Settings.Default.SyncValidateState == SyncValidateState.RestoreSuccessful)
                 ? GetCurrentState(true)
                 : null;
             if (ftmState == null && ftmRestoreState == null)
             {
                 // We are probably in the wrong tree, so need to try re-downloading the tree from the website
                 // rather than just refresh the data (which wouldn't change anything).
-                Settings.Default.SyncValidateState = SyncValidateState.NotValid;
+                Settings.Default.SyncValidateState = SyncValidateState.IsInvalid;
                 return;
             }
             // If there is a restore state, then just return because we aren't really open
@@ -82,10 +83,10 @@ namespace FTM.Sync.Manager
             {
                 // Any failure while fetching or checking counts as offline data rather than an
                 // invalid tree, so a later InitiateValidateSyncState will queue the check again.
-                Settings.Default.SyncValidateState = SyncValidateState.NotValidatedOfflineData;
+                Settings.Default.SyncValidateState = SyncValidateState.Unchecked;
                 if (IsAuthorizationFailed(exc))
                 {
-                    Settings.Default.SyncValidateError = SyncValidateErrorType.TreeNotFound;
+                    Settings.Default.SyncValidateError = SyncValidateErrorType.WrongFenberaAccount;
                 }
                 else
                 {
@@ -159,7 +160,7 @@ namespace FTM.Sync.Manager
             // NotValidatedData.
             if ((treeInfo != null) && (treeInfo.TreeId > 0))
             {
-                Settings.Default.SyncValidateState = SyncValidateState.Validated;
+                Settings.Default.SyncValidateState = SyncValidateState.IsValid;
             }
             else if ((treeInfo != null) && (treeInfo.TreeId == 0))
             {
@@ -169,9 +170,9 @@ namespace FTM.Sync.Manager
             {
                 Settings.Default.SyncValidateError = SyncValidateErrorType.Unknown;
             }
-            if (Settings.Default.SyncValidateState != SyncValidateState.Validated)
+            if (Settings.Default.SyncValidateState != SyncValidateState.IsValid)
             {
-                Settings.Default.SyncValidateState = SyncValidateState.NotValidatedData;
+                Settings.Default.SyncValidateState = SyncValidateState.ValidateError;
             }
         }
 
@@ -209,17 +210,17 @@ namespace FTM.Sync.Manager
                         }
                     }
                 }
-                Settings.Default.SyncValidateState = (matched ? SyncValidateState.Validated : SyncValidateState.NotValidatedData);
+                Settings.Default.SyncValidateState = (matched ? SyncValidateState.IsValid : SyncValidateState.ValidateError);
                 if (!matched)
                 {
-                    Settings.Default.SyncValidateError = SyncValidateErrorType.TreeNotFound;
+                    Settings.Default.SyncValidateError = SyncValidateErrorType.WrongFenberaAccount;
                 }
             }
             catch
             {
                 // Any exception, including null treeInfo, leaves the state as offline data and
                 // does not set an error.
-                Settings.Default.SyncValidateState = SyncValidateState.NotValidatedOfflineData;
+                Settings.Default.SyncValidateState = SyncValidateState.Unchecked;
             }
         }
 
@@ -228,7 +229,7 @@ namespace FTM.Sync.Manager
         /// </summary>
         public void ValidateSyncStateTreeForUser(FTM.Services.MemberTreeAttributes treeInfo)
         {
-            if (Settings.Default.SyncValidateState != SyncValidateState.Validated)
+            if (Settings.Default.SyncValidateState != SyncValidateState.IsValid)
             {
                 return;
             }
@@ -243,10 +244,10 @@ namespace FTM.Sync.Manager
                     matched = (treeInfo.TreeOwnerId.ToLowerInvariant()).Equals(securityContext.AuthToken.UserId.ToLowerInvariant());
                 }
             }
-            Settings.Default.SyncValidateState = (matched ? SyncValidateState.Validated : SyncValidateState.NotValidatedData);
+            Settings.Default.SyncValidateState = (matched ? SyncValidateState.IsValid : SyncValidateState.ValidateError);
             if (!matched)
             {
-                Settings.Default.SyncValidateError = SyncValidateErrorType.TreeNotFound;
+                Settings.Default.SyncValidateError = SyncValidateErrorType.WrongFenberaAccount;
             }
         }
 
@@ -324,15 +325,15 @@ namespace FTM.Sync.Manager
             // Hints are defaulted only after a bulk operation and only when they are still
             // NotSpecified. The caller's bulkState object itself is changed. Other task types
             // leave them NotSpecified.
-            if (afterBulkOperation && (bulkState.HintsSyncState == HintsSyncState.NotSpecified))
+            if (afterBulkOperation && (bulkState.HintsSyncState == HintsSyncState.None))
             {
                 if (bulkState.TaskType == SyncType.BulkDownload)
                 {
-                    bulkState.HintsSyncState = HintsSyncState.Downloaded;
+                    bulkState.HintsSyncState = HintsSyncState.Pulled;
                 }
                 else if (bulkState.TaskType == SyncType.BulkUpload)
                 {
-                    bulkState.HintsSyncState = HintsSyncState.Created;
+                    bulkState.HintsSyncState = HintsSyncState.Pushed;
                 }
             }
 
@@ -359,7 +360,7 @@ namespace FTM.Sync.Manager
             };
             // Add the new state
             dataProvider.SyncStateProvider.AddState(state);
-            Settings.Default.SyncValidateState = SyncValidateState.Validated;
+            Settings.Default.SyncValidateState = SyncValidateState.IsValid;
             if (afterBulkOperation)
             {
                 // Passing true to SyncProjects is followed by SaveChanges; the project list is
@@ -395,7 +396,7 @@ namespace FTM.Sync.Manager
                 TreeId = 0,
                 TreeModified = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc),
                 TreeRights = treeRights,
-                HintsSyncState = (int)HintsSyncState.NotSpecified
+                HintsSyncState = (int)HintsSyncState.None
             };
             // Add the new state
             dataProvider.SyncStateProvider.DeleteState();
@@ -597,7 +598,7 @@ namespace FTM.Sync.Manager
                         ftmState.State = SyncState.Ok;
                         ftmState.SyncStart = DateTime.UtcNow;
                         ftmState.SyncEnd = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-                        ftmState.TaskType = SyncType.Unspecified;
+                        ftmState.TaskType = SyncType.None;
                         syncState.UpdateProject(ftmState);
                     }
                 }

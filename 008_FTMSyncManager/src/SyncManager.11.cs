@@ -7,24 +7,16 @@ using System.Linq;
 using System.Threading;
 using System.Timers;
 using WebServiceProxies;
-using WebServiceProxies.API3.Model;
 using WebServiceProxies.API3.ServiceProvider;
-using WebServiceProxies.ATMediaWeb3WCF;
-using WebServiceProxies.ATMediaWeb2WCF;
-using WebServiceProxies.NextGenFamilyTree;
 using WebServiceProxies.SyncService;
-using WebServiceProxies.FamilyTreeService;
-using WebServiceProxies.FileTransferService;
 
 using FTM.Data.NextDB;
 using FTM.Services;
-using FTM.Services.Data;
 using FTM.Shared;
 using FTM.Sync.Data;
 using FTM.Sync.Mapping;
+using Settings = FTM.Shared.Settings;
 using FTM.Sync.Shared;
-using FTM.Sync.Shared.API3;
-using FTM.Sync.Shared.API3.ExtensionMethods;
 
 using Ionic.Zip;
 
@@ -32,7 +24,6 @@ using Sync.BRATAVO.JSON;
 
 using Composition = Microsoft.Practices.CompositeUI;
 using FileUtils = FTM.Shared.FileUtils;
-using ISyncService = WebServiceProxies.SyncService.ISyncService;
 using FTM.Shared.Logging;
 using FTM.Data.DF.Sync;
 
@@ -317,7 +308,7 @@ namespace FTM.Sync.Manager
 			syncService.RemoveSync(syncId, treeId);
 
 			// ensure that the server is queried for a sync status next time around
-			Shared.Settings.Default.SyncValidateState = SyncValidateState.ForceValidate;
+			FTM.Shared.Settings.Default.SyncValidateState = SyncValidateState.NeedsValidating;
 		}
 
 		/// <summary>
@@ -690,7 +681,7 @@ namespace FTM.Sync.Manager
             || Settings.Default.SyncValidateState == SyncValidateState.QueueGetStatus ||
                 (
                     Settings.Default.SyncValidateState == SyncValidateState.ForceGetStatus &&
-                     Settings.Default.SyncValidateError != SyncValidateErrorType.NoError
+                     Settings.Default.SyncValidateError != SyncValidateErrorType.None
                 )
             )
             {
@@ -699,7 +690,7 @@ namespace FTM.Sync.Manager
 
             // The first validation is only started here; the online comparison waits for a later
             // tick.
-            if (Settings.Default.SyncValidateState == SyncValidateState.NotSet)
+            if (Settings.Default.SyncValidateState == SyncValidateState.Uninitialized)
             {
                 InitiateValidateSyncState();
                 return;
@@ -825,7 +816,7 @@ namespace FTM.Sync.Manager
 						ValidateSyncState(syncAttributes, syncState, syncAttributesEx);
 
 						if ((syncAttributes != null) &&
-							(Shared.Settings.Default.SyncValidateState == SyncValidateState.ChangesAvailable) &&
+							(FTM.Shared.Settings.Default.SyncValidateState == SyncValidateState.ChangesAvailable) &&
                             (dataProvider != null))
 						{
                             // The stored local state is compared here, not the cached syncState. A

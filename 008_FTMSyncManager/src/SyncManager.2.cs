@@ -7,6 +7,7 @@ using FTM.Data.DF.Sync.DataObjects;
 using FTM.Shared;
 using FTM.Sync.Data;
 using FTM.Sync.Mapping;
+using Setting = FTM.Data.DF.Sync.DataObjects.Setting;
 using Date = FTM.Sync.Data.Date;
 using Relationship = FTM.Sync.Data.Relationship;
 using CitationReference = FTM.Data.DF.Sync.DataObjects.CitationReference;

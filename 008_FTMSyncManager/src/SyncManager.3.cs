@@ -1,14 +1,20 @@
 using DataObjects = FTM.Data.DF.Sync.DataObjects;
-using SharedObjects = FTM.Shared.SharedObjects;
 using System;
 using System.Collections.Generic;
 using FTM.Data.DF.Sync;
 using FTM.Sync.Data;
 using FTM.Sync.Mapping;
+using Artifact = FTM.Sync.Data.Artifact;
+using ArtifactReference = FTM.Sync.Data.ArtifactReference;
+using Citation = FTM.Sync.Data.Citation;
+using CitationReference = FTM.Sync.Data.CitationReference;
+using Fact = FTM.Sync.Data.Fact;
+using Note = FTM.Sync.Data.Note;
+using Person = FTM.Sync.Data.Person;
+using Relationship = FTM.Sync.Data.Relationship;
+using Repository = FTM.Sync.Data.Repository;
+using Source = FTM.Sync.Data.Source;
 using FTM.Sync.Shared;
-using DA = FTM.Data.DF.Attributes;
-using FtmUtil = FTM.Data.DF.Utils.Utility;
-using SharedUtil = FTM.Shared.Utility;
 using FTM.Shared;
 
 namespace FTM.Sync.Manager

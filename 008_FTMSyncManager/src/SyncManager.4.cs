@@ -25,7 +25,7 @@ namespace FTM.Sync.Manager
 					// Progress is counted before the skip checks, so deleted and skipped people
 					// still advance the count.
 					ReportImportMappingsProgress(++cnt, total);
-					if (person.Operation != OperationType.DELETED && !person.SkipMapping)
+					if (person.Operation != OperationType.Delete && !person.SkipMapping)
 					{
 						if (string.IsNullOrEmpty(person.Id))
 						{
@@ -37,13 +37,13 @@ namespace FTM.Sync.Manager
 						// A non-numeric Id throws FormatException, which the outer handler wraps.
 						var personId = long.Parse(person.Id);
 
-						var updateNeeded = person.Operation != OperationType.NONE;
+						var updateNeeded = person.Operation != OperationType.None;
 						var personEntity = new PersonEntity();
 						// A person is added only when no mapping exists and its Operation is not
 						// NONE.
 						if (dataProvider.SyncPersonProvider.GetPersonAmtId(personId) == null)
 						{
-							if (person.Operation != OperationType.NONE)
+							if (person.Operation != OperationType.None)
 							{
 								personEntity.createDate = DateTime.UtcNow;
 								personEntity.amtId = person.AmtId;
@@ -81,7 +81,7 @@ namespace FTM.Sync.Manager
 						{
 							foreach (var rel in person.Relationships)
 							{
-								if (rel.Operation != OperationType.DELETED && !string.IsNullOrEmpty(rel.ClientId))
+								if (rel.Operation != OperationType.Delete && !string.IsNullOrEmpty(rel.ClientId))
 								{
 									var rrelComp = new RelationshipComposite();
 									rrelComp.ParseAmtRelationship(rel.AmtId);
@@ -145,7 +145,7 @@ namespace FTM.Sync.Manager
 						// Iterate over all facts
 						foreach (var fact in person.Facts)
 						{
-							if (fact.Operation == OperationType.DELETED || fact.SkipMapping)
+							if (fact.Operation == OperationType.Delete || fact.SkipMapping)
 								continue;
 
 							// Private facts and facts missing either id are skipped without a log
@@ -177,7 +177,7 @@ namespace FTM.Sync.Manager
 						// Iterate over all citations
 						foreach (var ci in person.Citations)
 						{
-							if (ci.Operation == OperationType.DELETED || ci.SkipMapping)
+							if (ci.Operation == OperationType.Delete || ci.SkipMapping)
 								continue;
 
 							// Citations missing an id are logged but do not stop the import.
@@ -217,7 +217,7 @@ namespace FTM.Sync.Manager
 										throw new ImportMappingsException("Add Citation", ex);
 									}
 								}
-								else if (ci.Operation == OperationType.ADDED && !string.IsNullOrEmpty(existingId) && string.IsNullOrEmpty(ftmId))
+								else if (ci.Operation == OperationType.Add && !string.IsNullOrEmpty(existingId) && string.IsNullOrEmpty(ftmId))
 								{
 									foundByGuidButMissingRefs = true;
 									var parts = new CitationComposite();
@@ -242,7 +242,7 @@ namespace FTM.Sync.Manager
 
 								foreach (var r in ci.References)
 								{
-									if (r.Operation == OperationType.DELETED || r.SkipMapping)
+									if (r.Operation == OperationType.Delete || r.SkipMapping)
 										continue;
 
 									if (string.IsNullOrEmpty(r.AmtId) || string.IsNullOrEmpty(r.ClientId))
@@ -391,7 +391,7 @@ namespace FTM.Sync.Manager
 						}
 
 						// Note
-						if (person.Note != null && !string.IsNullOrEmpty(person.Note.AmtId) && !string.IsNullOrEmpty(person.Note.Id) && person.Note.Operation != OperationType.DELETED)
+						if (person.Note != null && !string.IsNullOrEmpty(person.Note.AmtId) && !string.IsNullOrEmpty(person.Note.Id) && person.Note.Operation != OperationType.Delete)
 						{
 							var note = person.Note;
 							UpdateNote(note, note.OwnerId, person, person);
@@ -400,12 +400,12 @@ namespace FTM.Sync.Manager
 						// ArtifactReferences
 						foreach (var artifactRef in person.Artifacts)
 						{
-							if (artifactRef.Operation == OperationType.DELETED || artifactRef.SkipMapping)
+							if (artifactRef.Operation == OperationType.Delete || artifactRef.SkipMapping)
 								continue;
 
 							foreach (var persRef in artifactRef.PersonReferences)
 							{
-								if (persRef.Operation == OperationType.DELETED)
+								if (persRef.Operation == OperationType.Delete)
 									continue;
 
 								// In this method, reference kind 1 is used for person links, 2 for
@@ -431,7 +431,7 @@ namespace FTM.Sync.Manager
 
 							foreach (var factRef in artifactRef.FactReferences)
 							{
-								if (factRef.Operation == OperationType.DELETED)
+								if (factRef.Operation == OperationType.Delete)
 									continue;
 
 								if (string.IsNullOrEmpty(factRef.ClientId))
@@ -461,7 +461,7 @@ namespace FTM.Sync.Manager
 
 							foreach (var citRef in artifactRef.CitationReferences)
 							{
-								if (citRef.Operation == OperationType.DELETED)
+								if (citRef.Operation == OperationType.Delete)
 									continue;
 
 								if (string.IsNullOrEmpty(citRef.ClientId))
@@ -504,7 +504,7 @@ namespace FTM.Sync.Manager
 				foreach (var repository in project.Repositories)
 				{
 					ReportImportMappingsProgress(++cnt, total);
-					if (repository.Operation != OperationType.DELETED && !repository.SkipMapping)
+					if (repository.Operation != OperationType.Delete && !repository.SkipMapping)
 					{
 						if (!string.IsNullOrEmpty(repository.AmtId))
 						{
@@ -538,7 +538,7 @@ namespace FTM.Sync.Manager
 				foreach (var source in project.Sources)
 				{
 					ReportImportMappingsProgress(++cnt, total);
-					if (source.Operation != OperationType.DELETED && !source.SkipMapping && !string.IsNullOrEmpty(source.AmtId))
+					if (source.Operation != OperationType.Delete && !source.SkipMapping && !string.IsNullOrEmpty(source.AmtId))
 					{
 						var existingId = dataProvider.SyncSourceProvider.GetSourceFtmId(source.AmtId);
 						// A result of 0 means the AmtId has no source mapping yet.
@@ -568,7 +568,7 @@ namespace FTM.Sync.Manager
 				foreach (var artifact in project.Artifacts)
 				{
 					ReportImportMappingsProgress(++cnt, total);
-					if (artifact.Operation == OperationType.DELETED || artifact.Id == null)
+					if (artifact.Operation == OperationType.Delete || artifact.Id == null)
 						continue;
 
 					// A null result means the AmtId is unmapped. The artifact is then matched by
@@ -633,7 +633,7 @@ namespace FTM.Sync.Manager
 					{
 						// An artifact that is already mapped has its descriptive data refreshed
 						// only when it is ADDED.
-						if (artifact.Operation == OperationType.ADDED)
+						if (artifact.Operation == OperationType.Add)
 						{
 							dataProvider.SyncArtifactProvider.UpdateArtifactDataUsingAMTID(
 								artifact.AmtId, artifact.Name, artifact.Date?.Value, artifact.Description, artifact.Wid
@@ -673,7 +673,7 @@ namespace FTM.Sync.Manager
 						continue;
 					}
 
-					if (crop.Operation != OperationType.DELETED && !crop.SkipMapping)
+					if (crop.Operation != OperationType.Delete && !crop.SkipMapping)
 					{
 						var tags = dataProvider.SyncMediaTagProvider.GetMediaTagsByPersonAmtId(crop.AmtId);
 						// Each person and media pair keeps one tag. An existing tag is updated and

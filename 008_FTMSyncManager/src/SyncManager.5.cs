@@ -3,19 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data.SqlClient;
 using FTM.Shared;
-using FTM.Services.Offline;
-using AtmSrv = FTM.WebServiceProxies.AtmSrvOld;
-using SrvData = FTM.WebServiceProxies.AtmSrvOld;
-using SrvInfo = FTM.WebServiceProxies.ServerInfo;
 using FTM.Data.DF.Utils;
 using FTM.Data.NextDB;
 using FTM.Sync.Data;
 using FTM.Sync.Shared;
-using FTM.Utils;
 using FTM.Sync.Manager.Helpers;
-using FTM.Services.Data;
 using DF = FTM.Data.DF.Sync.DataObjects;
-using FTM.DataExch.v1;
 
 namespace FTM.Sync.Manager
 {
@@ -598,7 +591,7 @@ namespace FTM.Sync.Manager
 				// Update.
 				if ( person.Operation == OperationType.Add )
 				{
-					person.Operation = OperationType.Update;
+					person.Operation = OperationType.Modify;
 				}
 
 
@@ -615,7 +608,7 @@ namespace FTM.Sync.Manager
 
 					if ( fact.Operation == OperationType.Add )
 					{
-						fact.Operation = OperationType.Update;
+						fact.Operation = OperationType.Modify;
 					}
 
 					var composite = new FactComposite();
@@ -623,7 +616,7 @@ namespace FTM.Sync.Manager
 					fact.Id = composite.Id;
 					if ( !fact.IsSelfClosing && fact.Operation != OperationType.Delete )
 					{
-						fact.Operation = OperationType.Update;
+						fact.Operation = OperationType.Modify;
 					}
 					// If a fact online id repeats, the first local id wins.
 					if ( !factMaping.ContainsKey( fact.AmtId ) )
@@ -644,7 +637,7 @@ namespace FTM.Sync.Manager
 						relationship.Target = rel.OtherID.ToString();
 						if ( !relationship.IsSelfClosing && relationship.Operation != OperationType.Delete )
 						{
-							relationship.Operation = OperationType.Update;
+							relationship.Operation = OperationType.Modify;
 						}
 						//handle delete
 						else if ( relationship.Operation == OperationType.Delete )
@@ -677,7 +670,7 @@ namespace FTM.Sync.Manager
 					{
 						if ( citation.Operation == OperationType.Add )
 						{
-							citation.Operation = OperationType.Update;
+							citation.Operation = OperationType.Modify;
 						}
 
 						citation.Id = cit.CitationID.ToString();
@@ -690,7 +683,7 @@ namespace FTM.Sync.Manager
 					else
 					{
 						// An update for a citation unknown locally has to create it.
-						if ( citation.Operation == OperationType.Update )
+						if ( citation.Operation == OperationType.Modify )
 						{
 							citation.Operation = OperationType.Add;
 						}
@@ -709,14 +702,14 @@ namespace FTM.Sync.Manager
 							refer.CitationId = cr.CitationId.ToString();
 							if ( !refer.IsSelfClosing && refer.Operation != OperationType.Delete )
 							{
-								refer.Operation = OperationType.Update;
+								refer.Operation = OperationType.Modify;
 							}
 						}
 						else
 						{
 							// An update for an unknown citation reference is likewise turned into
 							// an Add.
-							if ( refer.Operation == OperationType.Update )
+							if ( refer.Operation == OperationType.Modify )
 							{
 								refer.Operation = OperationType.Add;
 							}
@@ -730,7 +723,7 @@ namespace FTM.Sync.Manager
 					person.Note.Id = GetNoteFtmId( person.Note.AmtId );
 					if ( !person.Note.IsSelfClosing && String.IsNullOrEmpty( person.Note.Id ) && person.Note.Operation != OperationType.Delete )
 					{
-						person.Note.Operation = OperationType.Update;
+						person.Note.Operation = OperationType.Modify;
 					}
 				}
 
@@ -832,7 +825,7 @@ namespace FTM.Sync.Manager
 					}
 					else
 					{
-						repository.Operation = OperationType.Update;
+						repository.Operation = OperationType.Modify;
 					}
 				}
 			}
@@ -852,7 +845,7 @@ namespace FTM.Sync.Manager
 					}
 					else
 					{
-						source.Operation = OperationType.Update;
+						source.Operation = OperationType.Modify;
 					}
 				}
 			}

@@ -6,8 +6,16 @@ using System.Linq;
 using FTM;
 using FTM.Sync.Data;
 using FTM.Sync.Mapping;
+using ArtifactReference = FTM.Sync.Data.ArtifactReference;
+using Citation = FTM.Sync.Data.Citation;
+using CitationReference = FTM.Sync.Data.CitationReference;
+using Fact = FTM.Sync.Data.Fact;
+using Person = FTM.Sync.Data.Person;
+using Repository = FTM.Sync.Data.Repository;
+using Source = FTM.Sync.Data.Source;
+using Weblink = FTM.Sync.Data.Weblink;
+using Artifact = FTM.Sync.Data.Artifact;
 using FTM.Sync.Manager.Helpers;
-using FTM.Sync.Manager.Interfaces;
 using FTM.Sync.Shared;
 using FTM.Data.NextDB;
 
@@ -53,7 +61,7 @@ namespace FTM.Sync.Manager
                         // A person that already has a service id keeps it, even when newMappings
                         // holds a different one; only created persons or persons without an id
                         // take the new value.
-                        if (person.Operation == OperationType.Create || string.IsNullOrEmpty(person.AmtId))
+                        if (person.Operation == OperationType.Add || string.IsNullOrEmpty(person.AmtId))
                             person.AmtId = newPerson.AmtId;
                     }
                     else
@@ -72,7 +80,7 @@ namespace FTM.Sync.Manager
                     if (person.Facts != null && person.Facts.Count > 0)
                     {
                         // new person's facts
-                        foreach (Fact fact in person.Facts.Where(f => f.AmtId == "" && f.Operation == OperationType.Create).ToList())
+                        foreach (Fact fact in person.Facts.Where(f => f.AmtId == "" && f.Operation == OperationType.Add).ToList())
                         {
                             Fact newFact = newPerson.Facts.Where(f => f.ClientId == fact.ClientId).FirstOrDefault();
                             if (newFact != null)
@@ -92,7 +100,7 @@ namespace FTM.Sync.Manager
                         foreach (Weblink weblink in person.Weblinks)
                         {
                             // Only created weblinks are remapped; updated ones keep their ids.
-                            if (weblink.Operation == OperationType.Create)
+                            if (weblink.Operation == OperationType.Add)
                             {
                                 Weblink newWeblink = newPerson.Weblinks.Where(w => w.ClientId == weblink.ClientId).FirstOrDefault();
                                 if (newWeblink != null)
@@ -120,7 +128,7 @@ namespace FTM.Sync.Manager
                             {
                                 // Only created citations take the new id, but the references of an
                                 // updated citation are still remapped below.
-                                if (cite.Operation == OperationType.Create)
+                                if (cite.Operation == OperationType.Add)
                                 {
                                     // remap citation
                                     cite.AmtId = newCitation.AmtId;
@@ -128,7 +136,7 @@ namespace FTM.Sync.Manager
 
                                 foreach (CitationReference cRef in cite.References)
                                 {
-                                    if (cRef.Operation == OperationType.Create)
+                                    if (cRef.Operation == OperationType.Add)
                                     {
                                         CitationReference newCitationRef = newCitation.References.Where(r => r.ClientId == cRef.ClientId).FirstOrDefault();
                                         if (newCitationRef != null)
@@ -169,7 +177,7 @@ namespace FTM.Sync.Manager
                             {
                                 foreach (CitationReference cRef in aRef.CitationReferences)
                                 {
-                                    if (cRef.Operation == OperationType.Create && string.IsNullOrEmpty(cRef.AmtId))
+                                    if (cRef.Operation == OperationType.Add && string.IsNullOrEmpty(cRef.AmtId))
                                     {
                                         // Artifact citation references are matched by their Id
                                         // against a citation's ClientId on the new person, not by
@@ -191,7 +199,7 @@ namespace FTM.Sync.Manager
                             {
                                 foreach (FactReference fRef in aRef.FactReferences)
                                 {
-                                    if (fRef.Operation == OperationType.Create && string.IsNullOrEmpty(fRef.AmtId))
+                                    if (fRef.Operation == OperationType.Add && string.IsNullOrEmpty(fRef.AmtId))
                                     {
                                         Fact fact = newPerson.Facts.Where(f => f.ClientId == fRef.Id).FirstOrDefault();
                                         if (fact != null)
@@ -218,7 +226,7 @@ namespace FTM.Sync.Manager
                 foreach (Repository repo in ftmUpload.Repositories)
                 {
                     // Only created repositories take a new id; updated ones keep theirs.
-                    if (repo.Operation == OperationType.Create)
+                    if (repo.Operation == OperationType.Add)
                     {
                         Repository newRepo = newMappings.Repositories.Where(r => r.ClientId == repo.ClientId).FirstOrDefault();
                         if (newRepo != null)
@@ -240,7 +248,7 @@ namespace FTM.Sync.Manager
                 foreach (Source src in ftmUpload.Sources)
                 {
                     // Only created sources take a new id; updated ones keep theirs.
-                    if (src.Operation == OperationType.Create)
+                    if (src.Operation == OperationType.Add)
                     {
                         Source newSrc = newMappings.Sources.Where(s => s.ClientId == src.ClientId).FirstOrDefault();
                         if (newSrc != null)
@@ -333,7 +341,7 @@ namespace FTM.Sync.Manager
                     {
                         // long.Parse throws on a key that is not a number; that error is logged
                         // and wrapped like a failed insert.
-                        dataProvider.SyncRepositoryProvider.AddRepository(long.Parse(entry.Key), entry.Value, createDate, updateDate, (int)OperationType.Create);
+                        dataProvider.SyncRepositoryProvider.AddRepository(long.Parse(entry.Key), entry.Value, createDate, updateDate, (int)OperationType.Add);
                     }
                     catch (System.Exception ex)
                     {
@@ -445,7 +453,7 @@ namespace FTM.Sync.Manager
                     {
                         try
                         {
-                            dataProvider.SyncSourceProvider.AddSource(long.Parse(entryKey), entry.Value, createDate, updateDate, (int)OperationType.Create);
+                            dataProvider.SyncSourceProvider.AddSource(long.Parse(entryKey), entry.Value, createDate, updateDate, (int)OperationType.Add);
                         }
                         catch (System.Exception ex)
                         {
@@ -487,7 +495,7 @@ namespace FTM.Sync.Manager
                             {
                                 try
                                 {
-                                    dataProvider.SyncPersonProvider.AddPerson(ftmId, entry.Value, null, createDate, updateDate, (int)OperationType.Create);
+                                    dataProvider.SyncPersonProvider.AddPerson(ftmId, entry.Value, null, createDate, updateDate, (int)OperationType.Add);
                                 }
                                 catch (System.Exception ex)
                                 {
@@ -521,7 +529,7 @@ namespace FTM.Sync.Manager
                         {
                             try
                             {
-                                dataProvider.SyncCitationProvider.AddCitation(entry.Key, entry.Value, id, owner, createDate, updateDate, (int)OperationType.Create);
+                                dataProvider.SyncCitationProvider.AddCitation(entry.Key, entry.Value, id, owner, createDate, updateDate, (int)OperationType.Add);
                             }
                             catch (System.Exception ex)
                             {
@@ -554,7 +562,7 @@ namespace FTM.Sync.Manager
                             {
                                 try
                                 {
-                                    dataProvider.SyncPersonProvider.AddPerson(ftmId, entry.Value, null, createDate, updateDate, (int)OperationType.Create);
+                                    dataProvider.SyncPersonProvider.AddPerson(ftmId, entry.Value, null, createDate, updateDate, (int)OperationType.Add);
                                 }
                                 catch (System.Exception ex)
                                 {
@@ -592,7 +600,7 @@ namespace FTM.Sync.Manager
                                     {
                                         if (string.IsNullOrEmpty(dataProvider.SyncFactProvider.GetFactAmtId(gId)))
                                         {
-                                            dataProvider.SyncFactProvider.AddFact(gId, amtId, ownerId, createDate, updateDate, (int)OperationType.Create);
+                                            dataProvider.SyncFactProvider.AddFact(gId, amtId, ownerId, createDate, updateDate, (int)OperationType.Add);
                                         }
                                     }
                                 }

@@ -7,14 +7,12 @@ using System.Threading;
 using System.Threading.Tasks;
 using Sync.BRATAVO.JSON;
 using WebServiceProxies.API3;
-using FTM.Sync.AccessSyncManager;
 using FTM.Sync.Shared;
 using Ionic.Zip;
 using Sync.BRATAVO;
 using Sync.BRATAVO.Model;
 using WebServiceProxies.API3.Exception;
 using WebServiceProxies.API3.ServiceProvider;
-using WebServiceProxies.Exception;
 using Note = Sync.BRATAVO.Model.Note;
 using Person = Sync.BRATAVO.Model.Person;
 

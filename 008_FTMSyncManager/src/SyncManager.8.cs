@@ -1,8 +1,6 @@
 using FTM.Data.NextDB;
 using FTM.Shared;
 using FTM.Sync.Shared;
-using FTM.Sync.Utils;
-using Library.Utils;
 using Sync.BRATAVO;
 using Sync.BRATAVO.JSON;
 using Sync.BRATAVO.Model;

@@ -22,17 +22,15 @@ using FTM.Shared;
 using FTM.Data.DF.SQLiteImpl.DataObjectProvider;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using System.Linq.Expressions;
-using FTM.Data.DF.SQLiteImpl.BusinessObjects;
 using FTM.Sync.Data;
 using FTM.Sync.Mapping;
+using Settings = FTM.Shared.Settings;
+using ConnectionState = FTM.Connectivity.ConnectionState;
+using Relationship = FTM.Sync.Data.Relationship;
 using TaldaTor.Shared;
-using Library;
-using FTM.Sync.Mapping.ValueBuilders;
-using FTM.Sync.BRATAVO;
 using FTM.Sync.Manager.Tasks;
 using System.Threading;
 using System.Threading.Tasks;
-using Databases = FTM.Sync.Shared.Databases;
 
 namespace FTM.Sync.Manager
 {
@@ -307,7 +305,7 @@ namespace FTM.Sync.Manager
 
                 // The validation state is reset together with the database, so a later sync does
                 // not resume a validation against a deleted database.
-                Settings.Default.SyncValidateState = SyncValidateState.None;
+                Settings.Default.SyncValidateState = SyncValidateState.Undefined;
                 this.databaseName = null;
             }
 
@@ -642,7 +640,7 @@ namespace FTM.Sync.Manager
             return journalProvider != null && journalProvider.IsJournalExist() && journalProvider.IsTableSupported(tablename);
         }
 
-        private void AddOperationToJournalIfPossible(string tableName, FTM.Data.DF.DataObjectProvider.Journal.OperationType operationType,
+        private void AddOperationToJournalIfPossible(string tableName, FTM.Data.DF.SQLiteImpl.DataObjectProvider.OpearationType operationType,
             IDictionary<string, object> initialValues)
         {
             // When journaling is unavailable or the table is unsupported, nothing is recorded. The
@@ -655,10 +653,10 @@ namespace FTM.Sync.Manager
         /// The provider is cast with "as" and used at once, so it must be an
         /// ISQLiteJournalProvider. Check IsJournalAllowed first.
         /// </summary>
-        private void AddOperationToJournal(string tableName, FTM.Data.DF.DataObjectProvider.Journal.OperationType operationType, long id, IDictionary<string, object> initialValues)
+        private void AddOperationToJournal(string tableName, FTM.Data.DF.SQLiteImpl.DataObjectProvider.OpearationType operationType, long id, IDictionary<string, object> initialValues)
         {
             (dataProvider.JournalProvider as FTM.Data.DF.SQLiteImpl.DataObjectProvider.ISQLiteJournalProvider).
-                AddOperation(tableName, operationType, id, initialValues);
+                AddOperation(tableName, operationType, id, null, initialValues);
         }
         
         /// <summary>

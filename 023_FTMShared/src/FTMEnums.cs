@@ -247,6 +247,12 @@ namespace FTM.Shared
         Canceled,
         RestoreSuccessful,
 
+        // States of the sync engine's online check: the online tree has changes to download, a
+        // status query is queued, and a status query is forced at the next check.
+        ChangesAvailable,
+        QueueGetStatus,
+        ForceGetStatus,
+
         // The names the shell's sync icon and validation read the same states under.
         Error = ValidateError,
         Validating = IsValidating,
@@ -260,6 +266,16 @@ namespace FTM.Shared
     /// </summary>
     public enum SyncValidateErrorType
     {
+        /// <summary>
+        /// No validation error
+        /// </summary>
+        None,
+
+        /// <summary>
+        /// The online tree attributes came back without a tree id
+        /// </summary>
+        InvalidTree,
+
         /// <summary>
         /// Validation HTTP request impossible to perform
         /// </summary>
