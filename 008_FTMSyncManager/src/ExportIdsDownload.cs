@@ -1,6 +1,5 @@
 namespace FTM.Sync.Manager
 {
-	using Taldator.Platform.Framework.Component;
 	using Microsoft.Practices.CompositeUI.EventBroker;
     using System;
     using System.IO.Compression;

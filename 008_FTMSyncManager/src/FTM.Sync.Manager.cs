@@ -8,18 +8,23 @@ using System.Threading;
 using System.Timers;
 using FTM.Data;
 using FTM.Data.DB;
-using FTM.Services.Data;
 using FTM.Shared;
-using FTM.Shared.Data;
-using FTM.Shared.Localization;
-using FTM.Shared.Security;
 using FTM.Shared.Services;
 using FTM.Sync.Data;
 using FTM.Sync.Mapping;
+using Artifact = FTM.Sync.Data.Artifact;
+using ArtifactReference = FTM.Sync.Data.ArtifactReference;
+using Citation = FTM.Sync.Data.Citation;
+using Fact = FTM.Sync.Data.Fact;
+using Note = FTM.Sync.Data.Note;
+using Person = FTM.Sync.Data.Person;
+using Relationship = FTM.Sync.Data.Relationship;
+using Repository = FTM.Sync.Data.Repository;
+using Source = FTM.Sync.Data.Source;
+using Weblink = FTM.Sync.Data.Weblink;
 using WebServiceProxies;
 using WebServiceProxies.SyncService;
 using SyncModels = FTM.Sync.Data;
-using FTM.Shared.NotificationCenter;
 
 namespace FTM.Sync.Manager
 {
@@ -308,7 +313,7 @@ namespace FTM.Sync.Manager
                     // local counterpart, or with no local update, yields no conflict.
                     Person ftmPerson = ftmChanges.People?.FirstOrDefault(p => p.AmtId == amtPerson.AmtId);
 
-                    if (ftmPerson != null && ftmPerson.Operation == OperationType.Update)
+                    if (ftmPerson != null && ftmPerson.Operation == OperationType.Modify)
                     {
                         //if person exists in both ftm and amt...
 
@@ -319,11 +324,11 @@ namespace FTM.Sync.Manager
 
                         foreach (Fact amtFact in amtPerson.Facts)
                         {
-                            if (amtFact.Operation == OperationType.Update)
+                            if (amtFact.Operation == OperationType.Modify)
                             {
                                 var ftmFact = ftmPerson.Facts.FirstOrDefault(f => (f.AmtId == amtFact.AmtId));
 
-                                if ((ftmFact != null && ftmFact.Operation == OperationType.Update)
+                                if ((ftmFact != null && ftmFact.Operation == OperationType.Modify)
                                     && !ftmFact.Equals(amtFact) && IsFactChanged(ftmFact, amtFact))
                                 {
                                     // Facts flagged to be left out of the change log do not become
@@ -344,12 +349,12 @@ namespace FTM.Sync.Manager
 
                         foreach (Relationship amtRelationship in amtPerson.Relationships)
                         {
-                            if (amtRelationship.Operation == OperationType.Update)
+                            if (amtRelationship.Operation == OperationType.Modify)
                             {
                                 var ftmRelationship =
                                     ftmPerson.Relationships.FirstOrDefault(r => (r.AmtId == amtRelationship.AmtId));
 
-                                if ((ftmRelationship != null && ftmRelationship.Operation == OperationType.Update)
+                                if ((ftmRelationship != null && ftmRelationship.Operation == OperationType.Modify)
                                     && !ftmRelationship.Equals(amtRelationship))
                                 {
                                     personConflict.Relationships.Add(new RelationshipConflict(ftmRelationship,
@@ -360,12 +365,12 @@ namespace FTM.Sync.Manager
 
                         foreach (Weblink amtWeblink in amtPerson.Weblinks)
                         {
-                            if (amtWeblink.Operation == OperationType.Update)
+                            if (amtWeblink.Operation == OperationType.Modify)
                             {
                                 var ftmWeblink =
                                     ftmPerson.Weblinks.FirstOrDefault(w => (w.AmtId == amtWeblink.AmtId));
 
-                                if ((ftmWeblink != null && ftmWeblink.Operation == OperationType.Update)
+                                if ((ftmWeblink != null && ftmWeblink.Operation == OperationType.Modify)
                                     && !ftmWeblink.Equals(amtWeblink))
                                 {
                                     personConflict.Weblinks.Add(new WeblinkConflict(ftmWeblink,
@@ -376,12 +381,12 @@ namespace FTM.Sync.Manager
 
                         foreach (Citation amtCitation in amtPerson.Citations)
                         {
-                            if (amtCitation.Operation == OperationType.Update)
+                            if (amtCitation.Operation == OperationType.Modify)
                             {
                                 var ftmCitation =
                                     ftmPerson.Citations.FirstOrDefault(c => (c.AmtId == amtCitation.AmtId));
 
-                                if ((ftmCitation != null && ftmCitation.Operation == OperationType.Update)
+                                if ((ftmCitation != null && ftmCitation.Operation == OperationType.Modify)
                                     && !ftmCitation.Equals(amtCitation, true))
                                 {
                                     personConflict.Citations.Add(new CitationConflict(ftmCitation,
@@ -407,7 +412,7 @@ namespace FTM.Sync.Manager
                             personConflict.Person.Note.ClientId = ftmPerson.Note.ClientId;
                         }
                         else if ((ftmPerson.Note != null && amtPerson.Note == null)
-                                 && ftmPerson.Note.Operation == OperationType.Insert)
+                                 && ftmPerson.Note.Operation == OperationType.Add)
                         {
                             // The online side has no note while the local note is new, so the
                             // local note is carried on the online person and is not lost.
@@ -503,12 +508,12 @@ namespace FTM.Sync.Manager
                 //do repositories while we've got the changes handy
                 foreach (var amtRepository in amtChanges.Repositories)
                 {
-                    if (amtRepository.Operation == OperationType.Update)
+                    if (amtRepository.Operation == OperationType.Modify)
                     {
                         var ftmRepository =
                             ftmChanges.Repositories?.FirstOrDefault(r => (r.AmtId == amtRepository.AmtId));
 
-                        if (ftmRepository != null && ftmRepository.Operation == OperationType.Update && !ftmRepository.Equals(amtRepository))
+                        if (ftmRepository != null && ftmRepository.Operation == OperationType.Modify && !ftmRepository.Equals(amtRepository))
                         {
                             conflicts.Repositories.Add(new RepositoryConflict(ftmRepository, amtRepository));
                         }
@@ -518,7 +523,7 @@ namespace FTM.Sync.Manager
                 //and do sources while we're at it...
                 foreach (Source amtSource in amtChanges.Sources)
                 {
-                    if (amtSource.Operation == OperationType.Update)
+                    if (amtSource.Operation == OperationType.Modify)
                     {
                         var ftmSource = ftmChanges.Sources?.FirstOrDefault(s => s.AmtId == amtSource.AmtId);
                         // Repositories are compared through their online ids. A local source with
@@ -526,7 +531,7 @@ namespace FTM.Sync.Manager
                         var isRepoEqual = IsRepoEqualById(ftmSource?.RepositoryId, amtSource.RepositoryId);
                         var restEqual = isRepoEqual && ftmSource?.EqualsWithoutRepoComparing(amtSource) == true;
 
-                        if (ftmSource != null && ftmSource.Operation == OperationType.Update && !restEqual)
+                        if (ftmSource != null && ftmSource.Operation == OperationType.Modify && !restEqual)
                         {
 
                             // A read-only local source keeps its version. The online update is
@@ -562,10 +567,10 @@ namespace FTM.Sync.Manager
                 // Resolve Attachment Conflicts
                 foreach (Artifact amtArtifact in amtChanges.Artifacts)
                 {
-                    if (amtArtifact.Operation == OperationType.Update)
+                    if (amtArtifact.Operation == OperationType.Modify)
                     {
                         var ftmArtifact = ftmChanges.Artifacts?.FirstOrDefault(a => a.AmtId == amtArtifact.AmtId);
-                        if ((ftmArtifact != null && ftmArtifact.Operation == OperationType.Update) && !ftmArtifact.Equals(amtArtifact))
+                        if ((ftmArtifact != null && ftmArtifact.Operation == OperationType.Modify) && !ftmArtifact.Equals(amtArtifact))
                         {
                             conflicts.Artifacts.Add(new ArtifactConflict(ftmArtifact, amtArtifact));
                         }

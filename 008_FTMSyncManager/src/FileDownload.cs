@@ -29,7 +29,7 @@ namespace FTM.Sync.Manager
 		}
 
 		public void DownloadDataFile(Guid monitorGuid, string fileName, string extraDataZipFileName = null,
-			SyncType taskType = SyncType.Manual)
+			SyncType taskType = SyncType.None)
 		{
 			try
 			{

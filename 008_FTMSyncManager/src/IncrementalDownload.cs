@@ -546,18 +546,18 @@ namespace FTM.Sync.Manager
                 if (isTaggedPersonInPersistancy)
                 {
                   //person was have tag & job isn't finished
-                  crop.Operation = OperationType.Update;
+                  crop.Operation = OperationType.Modify;
                 }
                 else
                 {
-                  crop.Operation = OperationType.New;
+                  crop.Operation = OperationType.Add;
                 }
               }
             }
           }
           else if (hasMediaInProject)
           {
-            crop.Operation = OperationType.New;
+            crop.Operation = OperationType.Add;
           }
         }
         // Any crop with a pending operation marks its person as updated, but only if that person
@@ -566,7 +566,7 @@ namespace FTM.Sync.Manager
         {
           if (projectPeople.ContainsKey(crop.AmtId))
           {
-            projectPeople[crop.AmtId].Operation = OperationType.Update;
+            projectPeople[crop.AmtId].Operation = OperationType.Modify;
           }
         }
       }
@@ -609,7 +609,7 @@ namespace FTM.Sync.Manager
       foreach (Person person in projectData.People)
       {
         this.ReportAnalyzeChanges(currentProcessed++);
-        if (person.Operation == OperationType.Update)
+        if (person.Operation == OperationType.Modify)
         {
           var ftmId = syncManager.GetPersonFtmId(person.AmtId);
           foreach (Fact fact in syncManager.GetFacts(ftmId))
@@ -639,7 +639,7 @@ namespace FTM.Sync.Manager
               else
               {
                 Sync.Shared.SyncLog.AddLogEntry("Warning!: AmtId (" + fact.AmtId + ") of fact, marked as 'new', presents in sync table. Changing it to 'changed'.");
-                (this._newFacts[fact.AmtId]).Operation = OperationType.Update;
+                (this._newFacts[fact.AmtId]).Operation = OperationType.Modify;
               }
             }
           }
@@ -664,7 +664,7 @@ namespace FTM.Sync.Manager
               else
               {
                 Sync.Shared.SyncLog.AddLogEntry("Warning!: AmtId (" + relationship.AmtId + ") of relationship, marked as 'new', presents in sync table. Changing it to 'changed'.");
-                (this._newRelations[relationship.AmtId]).Operation = OperationType.Update;
+                (this._newRelations[relationship.AmtId]).Operation = OperationType.Modify;
               }
             }
           }
@@ -894,8 +894,8 @@ namespace FTM.Sync.Manager
             {
               try
               {
-                artifactReference.Operation = OperationType.Update;
-                artifactReference.PersonReferences.First(pr => pr.AmtId == person.AmtId).Operation = OperationType.New;
+                artifactReference.Operation = OperationType.Modify;
+                artifactReference.PersonReferences.First(pr => pr.AmtId == person.AmtId).Operation = OperationType.Add;
                 artifactReference.PersonReferences.First(pr => pr.AmtId == person.AmtId).SkipMapping = true;
               }
               catch (InvalidOperationException)

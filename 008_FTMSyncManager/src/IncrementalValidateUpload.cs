@@ -17,9 +17,9 @@ namespace FTM.Sync.Manager
         /// schema data.
         /// </summary>
         internal IncrementalValidateUpload(Project project)
-            : base(project, null, null)
+            : base(project, null, null, null)
         {
-            this.schemaType = SchemaType.Incremental;
+            this.schemaType = SchemaType.IncrementalApi3;
 
             syncState.TaskType = SyncType.IncrementalValidate;
         }

@@ -1,12 +1,10 @@
 using FTM.Services;
 using FTM.Sync.Data;
 using FTM.Sync.Mapping;
+using Person = FTM.Sync.Data.Person;
+using Source = FTM.Sync.Data.Source;
 using FTM.Sync.Shared;
 using FTM.Sync.Shared.API3;
-using FTM.Sync.Shared.BaseTree;
-using FTM.Sync.Shared.FactsMatching;
-using FTM.Sync.Shared.ModificationTree;
-using FTM.Sync.Shared.ModificationTree.ModificationTreeAttributes;
 using FTM.Shared;
 using Sync.BRATAVO;
 using Sync.BRATAVO.JSON;
@@ -369,13 +367,13 @@ namespace FTM.Sync.Manager
         {
             if (project.CropRects != null && project.CropRects.Count > 0)
             {
-                var cropsCreated = project.CropRects.Where(p => p != null && p.Operation == OperationType.Added);
+                var cropsCreated = project.CropRects.Where(p => p != null && p.Operation == OperationType.Add);
                 UpdateOrCreateCrops(writer, cropsCreated);
 
-                var cropsDeleted = project.CropRects.Where(p => p != null && p.Operation == OperationType.Removed);
+                var cropsDeleted = project.CropRects.Where(p => p != null && p.Operation == OperationType.Delete);
                 DeleteCrops(writer, cropsDeleted);
 
-                var cropsUpdated = project.CropRects.Where(p => p != null && p.Operation == OperationType.Updated);
+                var cropsUpdated = project.CropRects.Where(p => p != null && p.Operation == OperationType.Modify);
                 UpdateOrCreateCrops(writer, cropsUpdated);
             }
         }

@@ -8,6 +8,16 @@ using FTM.Data.NextDB.Managers;
 using FTM.Shared;
 using FTM.Sync.Data;
 using FTM.Sync.Mapping;
+using Artifact = FTM.Sync.Data.Artifact;
+using ArtifactReference = FTM.Sync.Data.ArtifactReference;
+using Citation = FTM.Sync.Data.Citation;
+using CitationReference = FTM.Sync.Data.CitationReference;
+using Fact = FTM.Sync.Data.Fact;
+using Note = FTM.Sync.Data.Note;
+using Person = FTM.Sync.Data.Person;
+using Relationship = FTM.Sync.Data.Relationship;
+using Repository = FTM.Sync.Data.Repository;
+using Source = FTM.Sync.Data.Source;
 using FTM.Sync.Shared;
 using TaldaTor.Shared.Interfaces;
 // ReSharper disable RedundantNameQualifier

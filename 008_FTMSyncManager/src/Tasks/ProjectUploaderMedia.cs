@@ -71,7 +71,7 @@ namespace FTM.Sync.Manager.Tasks
 			this._syncManager.OnCurrentProgressIsMargee(GlobalStrings.UploadingDataToFenbera);
 			List<Artifact> projectArtifactsToUpsert = null;
 			List<Artifact> list = _project.Artifacts.Where((Artifact x) => x.Operation == OperationType.Delete).ToList();
-			projectArtifactsToChange = _project.Artifacts.Where((Artifact x) => x.Operation == OperationType.Update).ToList();
+			projectArtifactsToChange = _project.Artifacts.Where((Artifact x) => x.Operation == OperationType.Modify).ToList();
 			// With no uploaded media the upsert list stays null. Add checks the same count before
 			// touching it, so the null never reaches a dereference.
 			if (mediaUploadedCount > 0)

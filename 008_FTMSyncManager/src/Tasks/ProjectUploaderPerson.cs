@@ -1,9 +1,8 @@
 using System.Collections.Concurrent;
 using FTM.Data.NextDB;
 using FTM.Shared;
-using FTM.Shared.WebServicesProxyArch;
 using FTM.Sync.Data;
-using FTM.Sync.Manager.Tasks.Helpers;
+using FTM.Sync.Manager.Helpers;
 using FTM.Sync.Shared;
 using FTM.Sync.Shared.API3;
 using System;
@@ -13,7 +12,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using WebServiceProxies.API3.Exception;
 using WebServiceProxies.API3.ServiceProvider;
-using WebServiceProxies.ProductProviders;
 using WebServiceProxies.SyncService;
 using IRestRequest = Sync.BRATAVO.IRestRequest;
 using RequestPerson = Sync.BRATAVO.Model.Person;
@@ -58,7 +56,7 @@ namespace FTM.Sync.Manager.Tasks
 			var max_task_count = max_thread_count;
 			var state = _syncManager.GetCurrentState();
 			List<Person> deletedPerson = _project.People.Where(x => x.Operation == OperationType.Delete).ToList();
-			List<Person> updatedPerson = _project.People.Where(x => x.Operation == OperationType.Update).ToList();
+			List<Person> updatedPerson = _project.People.Where(x => x.Operation == OperationType.Modify).ToList();
 			int total = deletedPerson.Count + updatedPerson.Count;
 			HashSet<SyncModel.Gid> syncedGids = new HashSet<SyncModel.Gid>();
 			string peopleString = GetIndividualString(total);
@@ -572,7 +570,7 @@ namespace FTM.Sync.Manager.Tasks
 				if (string.IsNullOrEmpty(item.AmtId) && idMap.ContainsKey(item.Id))
 				{
 					item.AmtId = idMap[item.Id];
-					item.Operation = OperationType.Update;
+					item.Operation = OperationType.Modify;
 
 					// The placeholder attribute map is keyed by the generated gid value, not by
 					// the local id.
@@ -587,7 +585,7 @@ namespace FTM.Sync.Manager.Tasks
 						{
 							attributeItem.AmtId = mapEmptyPersonResult.Item2[idGID];
 							emptyPersonsAttributeMap[attributeItem.Id] = mapEmptyPersonResult.Item2[idGID];
-							attributeItem.Operation = OperationType.Update;
+							attributeItem.Operation = OperationType.Modify;
 						}
 						else
 						{
@@ -1746,8 +1744,8 @@ namespace FTM.Sync.Manager.Tasks
 			// update only persons that has null spouse shared facts
 
 			var updatedFacts = new Dictionary<string, string>();
-			List<Person> listOfPersonsWithNullSpouseSharedFacts = changedPersons.Where(x => x.Operation == OperationType.Update &&
-					                                                                		x.Facts.Any(y => y.Operation == OperationType.Update &&
+			List<Person> listOfPersonsWithNullSpouseSharedFacts = changedPersons.Where(x => x.Operation == OperationType.Modify &&
+					                                                                		x.Facts.Any(y => y.Operation == OperationType.Modify &&
 										                                                                        string.IsNullOrEmpty(y.Spouse) && y.IsUnion && !y.IsPrivate))
 			                                                                    .ToList();
 

@@ -45,8 +45,8 @@ namespace FTM.Sync.Manager.Tasks
             // Private repositories are removed online as well, but only those with an AmtId. A
             // record that was never uploaded has nothing to delete.
             List<Data.Repository> delRepoList = _project.Repositories.Where(x => (x.Operation == OperationType.Delete || x.IsPrivate) && !string.IsNullOrWhiteSpace(x.AmtId)).ToList();
-            List<Data.Repository> addRepoList = _project.Repositories.Where(x => x.Operation == OperationType.New).ToList();
-            List<Data.Repository> uptRepoList = _project.Repositories.Where(x => x.Operation ==  OperationType.Update).ToList();
+            List<Data.Repository> addRepoList = _project.Repositories.Where(x => x.Operation == OperationType.Add).ToList();
+            List<Data.Repository> uptRepoList = _project.Repositories.Where(x => x.Operation ==  OperationType.Modify).ToList();
 
             int totalSyncRepos = delRepoList.Count + addRepoList.Count + uptRepoList.Count;
             int syncedRepos = 0;

@@ -42,9 +42,9 @@ namespace FTM.Sync.Manager.Tasks
             // Private sources are removed from the online tree just like deleted ones. Only
             // sources with an AmtId are included, because a source that was never uploaded has
             // nothing online to delete.
-            var deleteSources = _project.Sources.Where(x => (x.Operation == OperationType.OnDelete || x.IsPrivate) && !string.IsNullOrWhiteSpace(x.AmtId)).ToList();
-            var addSources = _project.Sources.Where(x => (x.Operation == OperationType.OnAdd)).ToList();
-            var updateSources = _project.Sources.Where(x => (x.Operation == OperationType.OnModified)).ToList();
+            var deleteSources = _project.Sources.Where(x => (x.Operation == OperationType.Delete || x.IsPrivate) && !string.IsNullOrWhiteSpace(x.AmtId)).ToList();
+            var addSources = _project.Sources.Where(x => (x.Operation == OperationType.Add)).ToList();
+            var updateSources = _project.Sources.Where(x => (x.Operation == OperationType.Modify)).ToList();
             var syncedSources = 0;
             // The total covers only these three lists. The instrumental deletes below are not
             // counted and never move the progress bar.
