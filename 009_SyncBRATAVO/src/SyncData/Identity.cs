@@ -25,5 +25,10 @@ namespace FTM.Sync.Data
         public DateTime CreateDate { get; set; }
 
         public DateTime UpdateDate { get; set; }
+
+        /// <summary>
+        /// What the next sync does with the record.
+        /// </summary>
+        public OperationType Operation { get; set; }
     }
 }

@@ -5,7 +5,7 @@ namespace FTM.Sync.Data
         /// <summary>
         /// The kind of record the note belongs to.
         /// </summary>
-        public int OwnerType { get; set; }
+        public NoteOwnerType OwnerType { get; set; }
 
         public bool IsPrivate { get; set; }
 

@@ -1,0 +1,14 @@
+using System.Runtime.Serialization;
+
+namespace Sync.BRATAVO.Model
+{
+    /// <summary>
+    /// A note of a person of an online tree.
+    /// </summary>
+    [DataContract]
+    public class Note : EntityBase
+    {
+        [DataMember(Name="gid", EmitDefaultValue=false)]
+        public Gid Gid { get; set; }
+    }
+}
