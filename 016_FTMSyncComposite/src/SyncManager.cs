@@ -1,27 +1,16 @@
-using FTM.Common;
 using FTM.Connectivity;
-using FTM.Data.DF.Converters;
-using FTM.Data.DF.Mapping;
 using FTM.Data.DF.Sync;
 using FTM.Data.DF.Sync.DataObjects;
-using FTM.Data.DF.Sync.Replica;
-using FTM.FamilyGrid.Data.Enumerations;
 using FTM.Services;
-using FTM.Services.Data;
 using FTM.Shared;
-using FTM.Shared.Data.Enumerations;
-using FTM.Shared.Localization;
-using FTM.Shared.Modularity;
 using FTM.Shared.Properties;
 using FTM.Shared.Services;
 using FTM.Sync.Data;
 using FTM.Sync.Manager;
 using FTM.Sync.Media;
 using FTM.Sync.Shared;
-using FTM.Sync.Shared.Properties;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using Microsoft.Practices.SmartClient.Library.Commands;
-using TaldaTor.Shared.Constants;
 using TaldaTor.Shared.Interfaces;
 using System;
 using System.Collections.Generic;
@@ -35,8 +24,8 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Forms;
 using WebServiceProxies;
-using ExecutionContext = FTM.Data.DF.Sync.ExecutionContext;
 using Timer = System.Threading.Timer;
+using MediaEntity = FTM.Data.DF.Sync.DataObjects.MediaEntity;
 
 namespace FTM.Sync.Composite
 {
@@ -120,7 +109,7 @@ namespace FTM.Sync.Composite
         /// An opened connection restarts the retry timer. A closed one sets databaseClosing first
         /// so the queueing loops stop, then drops the queue and resets stored media states.
         /// </summary>
-        protected override void OnConnectionChanged(object sender, SyncManager.ConnectionChangedEventArgs eventArgs)
+        protected override void OnConnectionChanged(object sender, FTM.Data.DF.Sync.SyncManager.ConnectionChangedEventArgs eventArgs)
         {
             if (eventArgs.IsOpened)
             {
@@ -379,7 +368,7 @@ namespace FTM.Sync.Composite
                             // Failed or Aborted are queued, which keeps an item picked up by
                             // another path from being queued twice.
                             var mediaEntityLocal = mediaManager.GetMediaItemsToRetry(mediaEntity.Id);
-                            if (mediaEntityLocal != null && (mediaEntityLocal.Status == MediaStatus.Failed || mediaEntityLocal.Status == MediaStatus.Aborted))
+                            if (mediaEntityLocal != null && (mediaEntityLocal.Status == MediaStatus.DownloadError || mediaEntityLocal.Status == MediaStatus.Aborted))
                             {
                                 mediaEntity.Status = MediaStatus.Downloading;
                                 mediaManager.UpdateMedia(mediaEntity);
@@ -456,7 +445,7 @@ namespace FTM.Sync.Composite
                 lock (_mediaLocker)
                 {
                     var mediaEntityLocal = mediaManager.GetMediaItemsToRetry(mediaEntity.Id);
-                    if (mediaEntityLocal.Status == MediaStatus.Waiting || mediaEntityLocal.Status == MediaStatus.ChecksumFailed)
+                    if (mediaEntityLocal.Status == MediaStatus.NeedsUpload || mediaEntityLocal.Status == MediaStatus.ChecksumFailed)
                     {
                         mediaEntity.Status = MediaStatus.Uploading;
                         mediaManager.UpdateMedia(mediaEntity);
@@ -616,7 +605,7 @@ namespace FTM.Sync.Composite
         /// </summary>
         private void DoRetryItems()
         {
-            var syncIsFatallyWrong = FTM.Shared.Settings.Default.SyncValidateState == SyncValidateState.Completed &&
+            var syncIsFatallyWrong = FTM.Shared.Settings.Default.SyncValidateState == SyncValidateState.IsInvalid &&
                                      FTM.Shared.Settings.Default.SyncValidateError == SyncValidateErrorType.Fatal;
 
             if (SyncIsInProgress || syncIsFatallyWrong)
@@ -629,7 +618,7 @@ namespace FTM.Sync.Composite
                 return;
             }
 
-            if (SyncService.API3ThrottleManager.Instance.IsInThrottle())
+            if (WebServiceProxies.SyncService.API3ThrottleManager.Instance.IsInThrottle())
                 return;
 
             var mediaManagerForUploads = new MediaManager(this.dataProvider, this.FinalizeUploadedMediaItem);
@@ -696,12 +685,12 @@ namespace FTM.Sync.Composite
                         // Failed and Aborted items are downloads to retry. Waiting and
                         // ChecksumFailed items are uploads. Each is re-read under _mediaLocker
                         // before its status is changed.
-                        if (mediaEntity.Status == MediaStatus.Failed || mediaEntity.Status == MediaStatus.Aborted)
+                        if (mediaEntity.Status == MediaStatus.DownloadError || mediaEntity.Status == MediaStatus.Aborted)
                         {
                             lock (_mediaLocker)
                             {
                                 var mediaEntityLocal = mediaManagerForDownloads.GetMediaItemsToRetry(mediaEntity.Id);
-                                if ((mediaEntityLocal != null && mediaEntityLocal.Status == MediaStatus.Failed) ||
+                                if ((mediaEntityLocal != null && mediaEntityLocal.Status == MediaStatus.DownloadError) ||
                                     (mediaEntityLocal != null && mediaEntityLocal.Status == MediaStatus.Aborted))
                                 {
                                     // The attempt time is stamped before queueing, whether or not
@@ -738,12 +727,12 @@ namespace FTM.Sync.Composite
                             }
                         }
 
-                        if (mediaEntity.Status == MediaStatus.Waiting || mediaEntity.Status == MediaStatus.ChecksumFailed)
+                        if (mediaEntity.Status == MediaStatus.NeedsUpload || mediaEntity.Status == MediaStatus.ChecksumFailed)
                         {
                             lock (_mediaLocker)
                             {
                                 MediaEntity mediaEntityLocal = mediaManagerForUploads.GetMediaItemsToRetry(mediaEntity.Id);
-                                if (mediaEntityLocal.Status == MediaStatus.Waiting ||
+                                if (mediaEntityLocal.Status == MediaStatus.NeedsUpload ||
                                     mediaEntityLocal.Status == MediaStatus.ChecksumFailed)
                                 {
                                     mediaEntity.LastAttemptDate = DateTime.UtcNow;
@@ -850,7 +839,7 @@ namespace FTM.Sync.Composite
 
                     try
                     {
-                        if (!this.AuthorizeSync(FTM.Services.SyncOperation.Upload))
+                        if (!this.AuthorizeSync(FTM.Services.SyncOperation.BulkUp))
                         {
                             throw Error;
                         }
@@ -909,7 +898,7 @@ namespace FTM.Sync.Composite
                 if (this.dataProvider == null)
                     return;
                 var mediaManager = new MediaManager(this.dataProvider);
-                if (mediaEntity.Status == MediaStatus.Completed)
+                if (mediaEntity.Status == MediaStatus.Done)
                 {
                     var saveLocation = Path.IsPathRooted(mediaEntity.Path)
                         ? mediaEntity.Path
@@ -1009,12 +998,12 @@ namespace FTM.Sync.Composite
                 {
                     switch (mediaEntity.Status)
                     {
-                        case MediaStatus.Failed:
+                        case MediaStatus.DownloadError:
                         case MediaStatus.Aborted:
                             lock (_mediaLocker)
                             {
                                 var mediaEntityLocal = mediaManagerDownloads.GetMediaItemsToRetry(mediaEntity.Id);
-                                if (mediaEntityLocal.Status == MediaStatus.Failed || mediaEntityLocal.Status == MediaStatus.Aborted)
+                                if (mediaEntityLocal.Status == MediaStatus.DownloadError || mediaEntityLocal.Status == MediaStatus.Aborted)
                                 {
                                     mediaEntity.Status = MediaStatus.Downloading;
                                     mediaManagerDownloads.UpdateMedia(mediaEntity);
@@ -1047,14 +1036,14 @@ namespace FTM.Sync.Composite
                             }
                             break;
                         // UploadFailed is retried here, but not by the automatic retry pass.
-                        case MediaStatus.Waiting:
-                        case MediaStatus.UploadFailed:
+                        case MediaStatus.NeedsUpload:
+                        case MediaStatus.UploadError:
                         case MediaStatus.ChecksumFailed:
                             lock (_mediaLocker)
                             {
                                 MediaEntity mediaEntityLocal = mediaManagerUploads.GetMediaItemsToRetry(mediaEntity.Id);
 
-                                if (mediaEntityLocal.Status == MediaStatus.Waiting || mediaEntityLocal.Status == MediaStatus.UploadFailed ||
+                                if (mediaEntityLocal.Status == MediaStatus.NeedsUpload || mediaEntityLocal.Status == MediaStatus.UploadError ||
                                     mediaEntityLocal.Status == MediaStatus.ChecksumFailed)
                                 {
                                     mediaEntity.Status = MediaStatus.Uploading;
@@ -1092,7 +1081,7 @@ namespace FTM.Sync.Composite
 
             var mediaManagerDownloads = new MediaManager(this.dataProvider, this.FinalizeDownloadedMediaItem);
             MediaEntity mediaEntityLocal = mediaManagerDownloads.GetMediaItemsToRetry(entity.Id);
-            if (mediaEntityLocal.Status == MediaStatus.Failed || mediaEntityLocal.Status == MediaStatus.Aborted)
+            if (mediaEntityLocal.Status == MediaStatus.DownloadError || mediaEntityLocal.Status == MediaStatus.Aborted)
             {
                 entity.Status = MediaStatus.Downloading;
                 mediaManagerDownloads.UpdateMedia(entity);
@@ -1198,6 +1187,11 @@ namespace FTM.Sync.Composite
         void ISyncService.InitiateIncrementalUpload(FTM.Sync.Data.Project projectData, String extraDataFile)
         {
             base.InitiateIncrementalUpload(projectData, extraDataFile);
+        }
+
+        void ISyncService.PrepareIncrementalUpload(FTM.Sync.Data.Project projectData, String extraDataFile)
+        {
+            base.PrepareIncrementalUpload(projectData, extraDataFile, null, null);
         }
 
         void ISyncService.InitiateIncrementalDownload(MemberTreeAttributes treeInfo, String ftmTreeName, FTM.Shared.Services.ISyncErrorHandler syncErrorHandler, IDataService dataService, List<String> amtIds, HashSet<string> amtPersonIds)

@@ -277,6 +277,11 @@ namespace FTM.Shared
         InvalidTree,
 
         /// <summary>
+        /// Validation ended with an error that stops the media retries
+        /// </summary>
+        Fatal,
+
+        /// <summary>
         /// Validation HTTP request impossible to perform
         /// </summary>
         ApiCallExceptionOrTimeout,

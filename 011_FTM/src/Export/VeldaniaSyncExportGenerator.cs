@@ -1,10 +1,7 @@
 using FTM.Data;
 using FTM.Data.DB;
 using FTM.Data.NextDB.Objects;
-using FTM.Import.Objects;
 using FTM.Shared;
-using FTM.Shared.Import;
-using FTM.Sync.Composite.Utils;
 using FTM.Sync.Data;
 using FTM.Sync.Manager;
 using TaldaTor.Shared.Interfaces;

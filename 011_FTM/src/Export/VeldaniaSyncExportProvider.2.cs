@@ -1,14 +1,10 @@
 using System;
 using System.Collections.Generic;
-using FTM.Data.DB.Objects.Common;
 using System.Collections;
 using System.Linq;
 using FTM.Data.DB;
-using FTM.Data.DB.Objects;
 using FTM.Shared;
 using System.Collections.Concurrent;
-using FTM.Data.DB.Mappings;
-using FTM.Message;
 
 
 namespace FTM.Export
@@ -183,7 +179,7 @@ namespace FTM.Export
                             pd.Id = GetStringFromPool(_tmpPId.ToString());
                             pd.ClientId = pd.Id;
                             pd.AmtId = _syncManager.GetPersonAmtId(_tmpPId);
-                            pd.Operation = FTM.Sync.Data.OperationType.NoChange;
+                            pd.Operation = FTM.Sync.Data.OperationType.None;
                             listSyncP.Add(pd);
                         }
                     }
@@ -351,7 +347,7 @@ namespace FTM.Export
                 bool isObjNew = this.IsObjectNewSinceLastSync(person.CreateDate);
                 if (!string.IsNullOrEmpty(_currentSyncPerson.AmtId) && !isObjNew)
                 {
-                    _currentSyncPerson.Operation = FTM.Sync.Data.OperationType.Change;
+                    _currentSyncPerson.Operation = FTM.Sync.Data.OperationType.Modify;
                     if (!this.HasObjectChanged(person.UpdateDate))
                     {
                         _currentSyncPerson.IgnoreInChangeLog = true;
@@ -363,7 +359,7 @@ namespace FTM.Export
                     newSyncPersonFromAmt = _currentSyncPersonFromAmt;
                     if (newSyncPersonFromAmt != null && newSyncPersonFromAmt.Operation == FTM.Sync.Data.OperationType.Add)
                     {
-                        newSyncPersonFromAmt.Operation = FTM.Sync.Data.OperationType.NoChange;
+                        newSyncPersonFromAmt.Operation = FTM.Sync.Data.OperationType.None;
                     }
 
                 }
@@ -427,7 +423,7 @@ namespace FTM.Export
                 if (!_isIncrementalSync || this.HasObjectChanged(extPerson.UpdateDate))
                 {
                     FTM.Sync.Data.FamilySearch fs = new FTM.Sync.Data.FamilySearch();
-                    fs.Operation = _isIncrementalSync && !this.IsObjectNewSinceLastSync(extPerson.CreateDate) ? FTM.Sync.Data.OperationType.Change : FTM.Sync.Data.OperationType.Add;
+                    fs.Operation = _isIncrementalSync && !this.IsObjectNewSinceLastSync(extPerson.CreateDate) ? FTM.Sync.Data.OperationType.Modify : FTM.Sync.Data.OperationType.Add;
                     fs.FamilySearchId = extPerson.ExternalId;
                     _currentSyncPerson.FamilySearch = fs;
                 }
@@ -469,7 +465,7 @@ namespace FTM.Export
                                 {
                                     // A known note is sent as NoChange unless it was updated since
                                     // the last sync.
-                                    currentNote.Operation = this.HasObjectChanged(note.UpdateDate) ? FTM.Sync.Data.OperationType.Change : FTM.Sync.Data.OperationType.NoChange;
+                                    currentNote.Operation = this.HasObjectChanged(note.UpdateDate) ? FTM.Sync.Data.OperationType.Modify : FTM.Sync.Data.OperationType.None;
                                 }
                             }
                             // A main note already deleted online is not sent back.
@@ -488,7 +484,7 @@ namespace FTM.Export
                         currentNote.AmtId = FTM.Sync.Shared.SyncTransforms.Default.GetNoteCompositeId(FTM.Sync.Data.NoteOwnerType.PersonNote, person.ID, note.ID);
                         if (this.IsIncrementalSync && this._syncManager.GetNote(person.ID, FTM.Sync.Data.NoteOwnerType.PersonNote, true) != null)
                         {
-                            currentNote.Operation = this.HasObjectChanged(note.UpdateDate) ? FTM.Sync.Data.OperationType.Change : FTM.Sync.Data.OperationType.NoChange;
+                            currentNote.Operation = this.HasObjectChanged(note.UpdateDate) ? FTM.Sync.Data.OperationType.Modify : FTM.Sync.Data.OperationType.None;
                         }
 
                         _currentSyncPerson.ResearchNote = currentNote;
@@ -631,7 +627,7 @@ namespace FTM.Export
                                 switch (fm.Operation)
                                 {
                                     case Sync.Data.OperationType.Add:
-                                        fm.Operation = Sync.Data.OperationType.NoChange;
+                                        fm.Operation = Sync.Data.OperationType.None;
                                         break;
 
                                 }
@@ -716,7 +712,7 @@ namespace FTM.Export
                                     // If the online side changed the same fact, its change is kept
                                     // out of the change log, and the delete carries its token and
                                     // type.
-                                    if (existingFactFromAmt.Operation == Sync.Data.OperationType.Change)
+                                    if (existingFactFromAmt.Operation == Sync.Data.OperationType.Modify)
                                     {
                                         existingFactFromAmt.IgnoreInChangeLog = true;
                                         f.Token = existingFactFromAmt.Token;

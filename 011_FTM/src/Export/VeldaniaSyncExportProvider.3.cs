@@ -4,20 +4,16 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using FTM.Data;
-using TaldaTor.Data.Model;
 using TaldaTor.Shared.Data;
 using TaldaTor.Shared.Interfaces;
 using FTM.Data.DF;
 using FTM.Data.DB;
 using FTM.Shared;
-using FTM.Sync.BRATAVO;
 using FTM.Sync.Data;
 using FTM.Sync.Manager;
 using FTM.Sync.Shared;
 using SyncClasses = FTM.Sync.Data;
 using DataObjects = FTM.Data.DF.Sync.DataObjects;
-using Common;
-using PuM;
 using FTM.Data.NextDB;
 
 namespace FTM.Export
@@ -114,7 +110,7 @@ namespace FTM.Export
 
                     sRelationship.Source = GetStringFromPool(iperson.ID.ToString());
 
-                    sRelationship.Operation = OperationType.Create;
+                    sRelationship.Operation = OperationType.Add;
                     
                     if (iRel.Primary.ID == iperson.ID)
                     {
@@ -157,12 +153,12 @@ namespace FTM.Export
                             // for that reason.
                             if (IsObjectNewSinceLastSync(tempRelationship.CreateDate))
                             {
-                                sRelationship.Operation = OperationType.Create;
+                                sRelationship.Operation = OperationType.Add;
                             }
 
                             else if (sRelationship.Preferred || HasObjectChanged(tempRelationship.UpdateDate))
                             {
-                                sRelationship.Operation = OperationType.Update;
+                                sRelationship.Operation = OperationType.Modify;
                                 sRelationship.IgnoreInChangeLog = (!HasObjectChanged(tempRelationship.UpdateDate));
                             }
 
@@ -195,7 +191,7 @@ namespace FTM.Export
                                 fNote.OwnerType = NoteOwnerType.Relationship;
                                 fNote.IsResearchNote = false;
                                 fNote.OwnerId = tempRelationship.ID;
-                                fNote.Operation = OperationType.Create;
+                                fNote.Operation = OperationType.Add;
                                 fNote.Value = tempNote.Text;
                                 fNote.Id = tempNote.ID.ToString();
                                 fNote.AmtId = SyncTransforms.Default.GetNoteCompositeId(fNote.OwnerType, fNote.OwnerId, tempNote.ID);
@@ -206,7 +202,7 @@ namespace FTM.Export
                                 {
                                     if (HasObjectChanged(tempNote.UpdateDate))
                                     {
-                                        fNote.Operation = OperationType.Update;
+                                        fNote.Operation = OperationType.Modify;
                                     }
                                     else
                                     {
@@ -283,7 +279,7 @@ namespace FTM.Export
                                                                              Preferred = _isPreferredFamily,
                                                                              Role = SyncClasses.Role.Father,
                                                                              Source = GetStringFromPool(iperson.ID.ToString()),
-                                                                             Operation = OperationType.Create
+                                                                             Operation = OperationType.Add
                                                                          };
 
                             // The child link's ID, not the family's, goes into the composite ID,
@@ -297,11 +293,11 @@ namespace FTM.Export
                                 {
                                     if (IsObjectNewSinceLastSync(iDbChildRelationship.CreateDate))
                                     {
-                                        sRelationship.Operation = OperationType.Create;
+                                        sRelationship.Operation = OperationType.Add;
                                     }
                                     else if (_isPreferredFamily || HasObjectChanged(iDbChildRelationship.UpdateDate))
                                     {
-                                        sRelationship.Operation = OperationType.Update;
+                                        sRelationship.Operation = OperationType.Modify;
                                         sRelationship.IgnoreInChangeLog = (!HasObjectChanged(iDbChildRelationship.UpdateDate));
                                     }
                                     else
@@ -335,7 +331,7 @@ namespace FTM.Export
                                                                              Preferred = _isPreferredFamily,
                                                                              Role = SyncClasses.Role.Mother,
                                                                              Source = GetStringFromPool(iperson.ID.ToString()),
-                                                                             Operation = OperationType.Create
+                                                                             Operation = OperationType.Add
                                                                          };
 
                             sRelationship.Id = SyncTransforms.Default.GetCompositeIdFromSyncRelationship(sRelationship, iDbChildRelationship.ID);
@@ -347,11 +343,11 @@ namespace FTM.Export
                                 {
                                     if (IsObjectNewSinceLastSync(iDbChildRelationship.CreateDate))
                                     {
-                                        sRelationship.Operation = OperationType.Create;
+                                        sRelationship.Operation = OperationType.Add;
                                     }
                                     else if (_isPreferredFamily || HasObjectChanged(iDbChildRelationship.UpdateDate))
                                     {
-                                        sRelationship.Operation = OperationType.Update;
+                                        sRelationship.Operation = OperationType.Modify;
                                         sRelationship.IgnoreInChangeLog = (!HasObjectChanged(iDbChildRelationship.UpdateDate));
                                     }
                                     else

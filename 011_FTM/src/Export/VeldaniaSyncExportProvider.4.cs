@@ -11,13 +11,13 @@ using TaldaTor.Shared.Data;
 using TaldaTor.Shared.Interfaces;
 using FTM.Data;
 using FTM.Data.DB;
-using FTM.Data.DB.CommandBuilders;
 using FTM.Shared;
 using FTM.Sync.Data;
 using FTM.Sync.Shared;
 using FTM.Sync.Manager;
 using FTM.Export;
-using FTM.Import.FTW.Converter;
+using Person = FTM.Sync.Data.Person;
+using Fact = FTM.Sync.Data.Fact;
 
 #endregion Using Directives
 
@@ -285,14 +285,14 @@ namespace FTM.Export
                             //if fact already in AMT package and has changed since export, mark it as Update
                             if (alreadyExportedFact != null && dbFact.CreateDate.AddSeconds(1).Ticks < dbFact.UpdateDate.Ticks)
                             {
-                                syncFact.Operation = OperationType.Update;
+                                syncFact.Operation = OperationType.Modify;
                             }
                             // The copy already in the package from the new person becomes an
                             // Update as well. This keeps two Add operations from going out for one
                             // AMT id.
                             if (alreadyExportedFact != null && alreadyExportedFact.Operation == OperationType.Add)
                             {
-                                alreadyExportedFact.Operation = OperationType.Update;
+                                alreadyExportedFact.Operation = OperationType.Modify;
                             }
                         }
                     }
@@ -306,7 +306,7 @@ namespace FTM.Export
                         }
                         if (relationshipHasChanged)
                         {
-                            syncFact.Operation = OperationType.Update;
+                            syncFact.Operation = OperationType.Modify;
                             //we need to update this because FTM is setting update date of every every fact even though nothing else was changed
                             if (!isUpdated)
                             {
@@ -319,7 +319,7 @@ namespace FTM.Export
                         {
                             if (isUpdated)
                             {
-                                syncFact.Operation = OperationType.Update;
+                                syncFact.Operation = OperationType.Modify;
                             }
                             else
                             {
@@ -541,12 +541,12 @@ namespace FTM.Export
                                 {
                                     IDbRepository dbRepository = (IDbRepository)_dataManager.NextDB.DbRepositoryManager.Get(repoId);
                                     syncRepository.Operation = IsObjectNewSinceLastSync(dbRepository.CreateDate) ? OperationType.Add :
-                                                                        (HasObjectChanged(dbRepository.UpdateDate) ? OperationType.Update : OperationType.None);
+                                                                        (HasObjectChanged(dbRepository.UpdateDate) ? OperationType.Modify : OperationType.None);
                                     // An AMT id exists, so the service already has this repo and
                                     // an Add is sent as an Update.
                                     if (syncRepository.Operation == OperationType.Add)
                                     {
-                                        syncRepository.Operation = OperationType.Update;
+                                        syncRepository.Operation = OperationType.Modify;
                                     }
                                     repoReferenced = _reposReferenced.Contains(dbRepository.ID);
                                 }

@@ -2,14 +2,9 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
-using FTM.Charting.Shared;
-using FTM.Common;
-using FTM.Common.DataTracking;
 using FTM.Data;
 using FTM.Data.DB;
-using FTM.Data.DB.Data;
 using FTM.Data.DF.Sync.DataObjects;
-using FTM.Data.Shared;
 using FTM.Import;
 using FTM.Sync.Data;
 using FTM.Sync.Manager;
@@ -23,6 +18,7 @@ using Note = FTM.Sync.Data.Note;
 using OperationType = FTM.Sync.Data.OperationType;
 using Person = FTM.Sync.Data.Person;
 using Project = FTM.Sync.Data.Project;
+using ArtifactReference = FTM.Sync.Data.ArtifactReference;
 
 namespace FTM.Export
 {
@@ -117,13 +113,13 @@ namespace FTM.Export
                             IDbMasterSource masterSource = _dataManager.NextDB.DbMasterSourceManager.Get(sourceID);
                             // The result is Add for a source created after the last sync, Update
                             // for one changed since, and NoOperation otherwise.
-                            source.Operation = IsObjectNewSinceLastSync(masterSource.CreateDate) ? FTM.Sync.Data.OperationType.Add : HasObjectChanged(masterSource.UpdateDate) ? FTM.Sync.Data.OperationType.Update : FTM.Sync.Data.OperationType.NoOperation;
+                            source.Operation = IsObjectNewSinceLastSync(masterSource.CreateDate) ? FTM.Sync.Data.OperationType.Add : HasObjectChanged(masterSource.UpdateDate) ? FTM.Sync.Data.OperationType.Modify : FTM.Sync.Data.OperationType.None;
                             // Add op indicates the element wasn't found on the service.
                             if (source.Operation == FTM.Sync.Data.OperationType.Add)
                             {
                                 // The source already has an AMT id, so it exists online and cannot
                                 // be added again.
-                                source.Operation = FTM.Sync.Data.OperationType.Update;
+                                source.Operation = FTM.Sync.Data.OperationType.Modify;
                             }
                             
                             // An unchanged source that a written citation points at is still sent,
@@ -138,7 +134,7 @@ namespace FTM.Export
                         }
                     }
 
-                    if (source.Operation != FTM.Sync.Data.OperationType.NoOperation || isSourceReferencedByPerson)
+                    if (source.Operation != FTM.Sync.Data.OperationType.None || isSourceReferencedByPerson)
                     {
                         IDbMasterSource masterSource = _dataManager.NextDB.DbMasterSourceManager.Get(sourceID);
                         if (masterSource != null)
@@ -216,7 +212,7 @@ namespace FTM.Export
 
                             // Only an update of a source that is already online touches the cached
                             // extra data.
-                            if (_isIncrementalSync && !string.IsNullOrEmpty(source.AmtId) && source.Operation == FTM.Sync.Data.OperationType.Update && FtmDataZip.Instance != null && FtmDataZip.Instance.ExtraData != null)
+                            if (_isIncrementalSync && !string.IsNullOrEmpty(source.AmtId) && source.Operation == FTM.Sync.Data.OperationType.Modify && FtmDataZip.Instance != null && FtmDataZip.Instance.ExtraData != null)
                             {
                                 FtmDataZip.Instance.ExtraData.RemoveSource(source);
                             }
@@ -232,7 +228,7 @@ namespace FTM.Export
 
                     // A full sync writes every source. An incremental sync drops NoOperation
                     // sources unless a citation refers to them.
-                    if (!_isIncrementalSync || source.Operation != FTM.Sync.Data.OperationType.NoOperation || isSourceReferencedByPerson)
+                    if (!_isIncrementalSync || source.Operation != FTM.Sync.Data.OperationType.None || isSourceReferencedByPerson)
                     {
                         _syncProject.Sources.Add(source);
                     }

@@ -3,20 +3,16 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using FtmCommon;
 using FTM.Data;
 using FTM.Data.DB;
 using DataObjects = FTM.Data.DF.Sync.DataObjects;
 using FTM.Data.NextDB;
 using FTM.Shared;
-using FTM.Shared.Win.Extensions;
-using FTM.Shared.Win.LocalTreeTools;
 using FTM.Sync.Composite;
 using FTM.Sync.Data;
 using FTM.Sync.Manager;
 using FTM.Sync.Shared;
-using PuM;
-using PuM.Common;
+using SyncManager = FTM.Sync.Manager.SyncManager;
 
 namespace FTM.Export
 {
@@ -45,9 +41,9 @@ namespace FTM.Export
 			// Create is used when there is no mapping or the citation was created after the last
 			// sync. An existing AmtId then turns Create into Update, so the service record is
 			// reused.
-			sCitation.Operation = citationMapping == null || IsObjectNewSinceLastSync(citation.CreateDate) ? OperationType.Create : OperationType.Update;
-			if (!string.IsNullOrEmpty(sCitation.AmtId) && sCitation.Operation == OperationType.Create)
-				sCitation.Operation = OperationType.Update;
+			sCitation.Operation = citationMapping == null || IsObjectNewSinceLastSync(citation.CreateDate) ? OperationType.Add : OperationType.Modify;
+			if (!string.IsNullOrEmpty(sCitation.AmtId) && sCitation.Operation == OperationType.Add)
+				sCitation.Operation = OperationType.Modify;
 			sCitation.Text = GetStringFromPool(citation.Comment);
 			sCitation.Page = GetStringFromPool(citation.PageNumber);
 			sCitation.ReadOnly = citation.MasterSource != null && citation.MasterSource.SourceType > 0;  // for information sources
@@ -62,7 +58,7 @@ namespace FTM.Export
 				sNote.OwnerType = NoteOwnerType.Citation;
 				sNote.IsResearchNote = false;
 				sNote.OwnerId = citation.ID;
-				sNote.Operation = OperationType.Create;
+				sNote.Operation = OperationType.Add;
 				sNote.Value = note.Text;
 				sNote.Id = note.ID.ToString();
 				sNote.AmtId = SyncTransforms.Default.GetNoteCompositeId(sNote.OwnerType, sNote.OwnerId, note.ID);
@@ -75,11 +71,11 @@ namespace FTM.Export
 					{
 						if (HasObjectChanged(note.UpdateDate))
 						{
-							sNote.Operation = OperationType.Update;
+							sNote.Operation = OperationType.Modify;
 						}
 						else
 						{
-							sNote.Operation = OperationType.NoChange;
+							sNote.Operation = OperationType.None;
 						}
 					}
 				}
@@ -192,7 +188,7 @@ namespace FTM.Export
 						CitationReference sCitationReference = new CitationReference();
 						sCitationReference.Id = SyncTransforms.Default.GetCitationReferenceCompositeId(citation.ID, personId, evidence.AssociatedFactID);
 						sCitationReference.ClientId = sCitationReference.Id;
-						sCitationReference.Operation = OperationType.Create;
+						sCitationReference.Operation = OperationType.Add;
 						sCitationReference.FactId = factId;
 
 						DataObjects.CitationReference amtCitRef;
@@ -200,7 +196,7 @@ namespace FTM.Export
 						{
 							// if no change operation, set om and amt ids
 							sCitationReference.AmtId = amtCitRef.AmtId;
-							sCitationReference.Operation = IsObjectNewSinceLastSync(evidence.CreateDate) ? OperationType.Create : (HasObjectChanged(evidence.UpdateDate) ? OperationType.Update : OperationType.NoChange);
+							sCitationReference.Operation = IsObjectNewSinceLastSync(evidence.CreateDate) ? OperationType.Add : (HasObjectChanged(evidence.UpdateDate) ? OperationType.Modify : OperationType.None);
 							// The stored Id is recorded so the pass below can find stored
 							// references with no local counterpart.
 							_modifiedReferenceIds.Add(amtCitRef.Id);
@@ -218,7 +214,7 @@ namespace FTM.Export
 						{
 							// NoChange references are still sent, but carry only ids, without
 							// quality or person.
-							if (sCitationReference.Operation != OperationType.NoChange)
+							if (sCitationReference.Operation != OperationType.None)
 							{
 								_hasReferencesAddedDeleted = true;
 								sCitationReference.Quality = GetStringFromPool(evidence.Stars.ToString());
@@ -276,7 +272,7 @@ namespace FTM.Export
 							else
 							{
 								// This implies that the Citation references only a person (could be in conflict)
-								sCitationReference.Operation = OperationType.NoChange;
+								sCitationReference.Operation = OperationType.None;
 							}
 						}
 					}
@@ -293,13 +289,13 @@ namespace FTM.Export
 				else if (_citRefIDs.Count == _modifiedReferenceIds.Count)
 				{
 					// consider scenario when we have last fact reference removed but not any person
-					if (sCitation.Operation != OperationType.Create && !_hasReferencesAddedDeleted &&
+					if (sCitation.Operation != OperationType.Add && !_hasReferencesAddedDeleted &&
 						!HasObjectChanged(citation.UpdateDate))
 					{
 						// This is reached only when every stored reference was matched. NoChange
 						// requires the citation not to be new, no reference to have changed and
 						// the citation itself to be unchanged.
-						sCitation.Operation = OperationType.NoChange;
+						sCitation.Operation = OperationType.None;
 					}
 				}
 			}
@@ -422,11 +418,11 @@ namespace FTM.Export
 							if (ftmMediaIds != null && ftmMediaIds.TryGetValue(mediaFile.ID, out sArtifact))
 							{
 								_isExistingAmtArtifact = true;
-								sArtifact.Operation = IsObjectNewSinceLastSync(mediaFile.CreateDate) ? OperationType.Create : (HasObjectChanged(mediaFile.UpdateDate) ? OperationType.Update : OperationType.NoChange);
+								sArtifact.Operation = IsObjectNewSinceLastSync(mediaFile.CreateDate) ? OperationType.Add : (HasObjectChanged(mediaFile.UpdateDate) ? OperationType.Modify : OperationType.None);
 								Guid artifactId = Guid.Empty;
 								// As with citations, a real AmtId turns Create into Update.
-								if (sArtifact.Operation == OperationType.Create && !String.IsNullOrEmpty(sArtifact.AmtId) && Guid.TryParse(sArtifact.AmtId, out artifactId) && artifactId != Guid.Empty)
-									sArtifact.Operation = OperationType.Update;
+								if (sArtifact.Operation == OperationType.Add && !String.IsNullOrEmpty(sArtifact.AmtId) && Guid.TryParse(sArtifact.AmtId, out artifactId) && artifactId != Guid.Empty)
+									sArtifact.Operation = OperationType.Modify;
 
 								// Media already deleted on the service are only recorded as
 								// deleted and never sent.
@@ -442,7 +438,7 @@ namespace FTM.Export
 							// New artifacts carry the empty Guid as AmtId; Guid.Parse below
 							// depends on AmtId always being a Guid string.
 							sArtifact.AmtId = Guid.Empty.ToString();
-							sArtifact.Operation = OperationType.Create;
+							sArtifact.Operation = OperationType.Add;
 						}
 
 						if (isCryptoMedia)
@@ -479,13 +475,13 @@ namespace FTM.Export
 
 						if (_isIncrementalSync)
 						{
-							if (sArtifact.IsTreeOwned && sArtifact.Operation == OperationType.NoChange)
+							if (sArtifact.IsTreeOwned && sArtifact.Operation == OperationType.None)
 							{
 								// was the media copied out a story to make second story
 								int countReferences = _syncManager.GetArtifactReferencesCount(sArtifact.AmtId);
 								if (countReferences > 0)
 								{
-									sArtifact.Operation = OperationType.Update;
+									sArtifact.Operation = OperationType.Modify;
 								}
 							}
 						}
@@ -528,7 +524,7 @@ namespace FTM.Export
 							sNote.OwnerType = NoteOwnerType.Media;
 							sNote.IsResearchNote = false;
 							sNote.OwnerId = mediaFile.ID;
-							sNote.Operation = OperationType.Create;
+							sNote.Operation = OperationType.Add;
 							sNote.Value = note.Text;
 							sNote.Id = note.ID.ToString();
 							sNote.AmtId = SyncTransforms.Default.GetNoteCompositeId(sNote.OwnerType, sNote.OwnerId, note.ID);
@@ -539,11 +535,11 @@ namespace FTM.Export
 								{
 									if (HasObjectChanged(note.UpdateDate))
 									{
-										sNote.Operation = OperationType.Update;
+										sNote.Operation = OperationType.Modify;
 									}
 									else
 									{
-										sNote.Operation = OperationType.NoChange;
+										sNote.Operation = OperationType.None;
 									}
 								}
 							}
@@ -593,7 +589,7 @@ namespace FTM.Export
 							if (_isExistingAmtArtifact && _wasFileIgnored)
 							{
 
-								sArtifact.Operation = OperationType.NoChange;
+								sArtifact.Operation = OperationType.None;
 								sArtifact.IsSelfClosing = true;
 								sArtifact.IgnoreInChangeLog = true;             // we don't want this artifact in upload info
 
@@ -612,7 +608,7 @@ namespace FTM.Export
 							 
 							skipFileUpload = true;
 						}
-						else if (_isIncrementalSync && sArtifact.Operation != OperationType.Create)
+						else if (_isIncrementalSync && sArtifact.Operation != OperationType.Add)
 						{
 							skipFileUpload = true;
 						}

@@ -60,7 +60,7 @@ namespace FTM.Export
 
                 var artifact = new Artifact();
                 artifact.AmtId = amtId;
-                artifact.Operation = OperationType.Insert;
+                artifact.Operation = OperationType.Add;
 
                 var mlinks = dbManager.NextDB.DbMediaLinkManager.GetMediaLinks(mediaId);
 
@@ -125,7 +125,7 @@ namespace FTM.Export
                     rttfNote.OwnerType = NoteOwnerType.Media;
                     rttfNote.IsResearchNote = false;
                     rttfNote.OwnerId = dbMediaFile.ID;
-                    rttfNote.Operation = OperationType.Insert; 
+                    rttfNote.Operation = OperationType.Add; 
                     rttfNote.Value = note.Text;
                    
                     // The note Id is the local note ID, and its AmtId is a composite of the owner
@@ -422,7 +422,7 @@ namespace FTM.Export
                 var Person = new Person();
                 Person.Id = personStr;
                 Person.AmtId = syncManager.GetPersonAmtId(dbPerson.ID);
-                Person.Operation = OperationType.Update;
+                Person.Operation = OperationType.Modify;
                 Person.Artifacts = new List<ArtifactReference>();
                 peoples.Add(personStr, Person);
             }
@@ -436,9 +436,9 @@ namespace FTM.Export
         /// </summary>
         private void ValidateOperation(Identity item)
         {
-            if (item.Operation == OperationType.Insert)
+            if (item.Operation == OperationType.Add)
                 if (!string.IsNullOrEmpty(item.AmtId))
-                    item.Operation = OperationType.Update;
+                    item.Operation = OperationType.Modify;
         }
         
    }

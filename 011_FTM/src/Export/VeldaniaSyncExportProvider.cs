@@ -5,14 +5,13 @@ using System.Linq;
 using FTM.Data.DB;
 using FTM.Data.DF.Sync.DataObjects;
 using FTM.Data.NextDB;
-using FTM.Export.Shared;
-using FTM.Export.Shared.Interfaces;
 using FTM.Shared;
 using FTM.Sync.Data;
 using FTM.Sync.Manager;
 using FTM.Sync.Shared;
 using TaldaTor.Shared;
 using Place = FTM.Sync.Data.Place;
+using Relationship = FTM.Sync.Data.Relationship;
 // ReSharper disable PossibleMultipleEnumeration
 
 namespace FTM.Export
@@ -546,8 +545,8 @@ namespace FTM.Export
                     // Deleted and one Updated. This is the pattern left when a spouse relationship
                     // is replaced.
                     if (subkey2.Value.Count != 2) continue;
-                    var deleted = subkey2.Value.FirstOrDefault(x => x.Operation == OperationType.Deleted);
-                    var updated = subkey2.Value.FirstOrDefault(x => x.Operation == OperationType.Updated);
+                    var deleted = subkey2.Value.FirstOrDefault(x => x.Operation == OperationType.Delete);
+                    var updated = subkey2.Value.FirstOrDefault(x => x.Operation == OperationType.Modify);
                     Dictionary<string, List<Relationship>> redundantReference;
                     List<Relationship> redundantRelationship;
                     if (deleted != null && updated != null && evalMap.TryGetValue(subkey2.Key, out redundantReference)
@@ -557,11 +556,11 @@ namespace FTM.Export
 
                         // The synthetic reverse is built from whichever side's change is missing
                         // on the spouse. It is always marked Deleted by GetPairSpouseRelation.
-                        if (redundantRelationship[0].Operation == OperationType.Updated)
+                        if (redundantRelationship[0].Operation == OperationType.Modify)
                         {
                             reverseRel = GetPairSpouseRelation(deleted);
                         }
-                        else if (redundantRelationship[0].Operation == OperationType.Deleted)
+                        else if (redundantRelationship[0].Operation == OperationType.Delete)
                         {
                             reverseRel = GetPairSpouseRelation(updated);
                         }
@@ -596,7 +595,7 @@ namespace FTM.Export
             {
                 Source = pairRelation.Target,
                 Target = pairRelation.Source,
-                Operation = OperationType.Deleted,
+                Operation = OperationType.Delete,
                 Nature = pairRelation.Nature,
                 Id = pairRelation.Id,
                 AmtId = pairRelation.AmtId,

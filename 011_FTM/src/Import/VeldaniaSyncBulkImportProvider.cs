@@ -2,22 +2,20 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using FTM.Charting.Shared.DataTransfer;
 using FTM.Data;
 using FTM.Data.DB;
 using FTM.Data.DB.SQLite;
 using FTM.Shared;
 using FTM.Shared.Services;
 using FTM.Sync;
-using FTM.Sync.BRATAVO;
 using FTM.Sync.Composite;
 using FTM.Sync.Data;
-using FTM.Sync.Data.Updates;
 using FTM.Sync.Manager;
 using FTM.Sync.Shared;
 using FTM.Sync.Shared.API3;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
+using SyncManager = FTM.Sync.Manager.SyncManager;
 
 namespace FTM.Import
 {

@@ -12,9 +12,6 @@ using FTM.Sync.Shared.API3;
 using TaldaTor.Shared;
 using FTM.Data.DB;
 using System.Threading.Tasks;
-using FTM.Shared.ProjectWatcher;
-using FTM.Shared.ComponentUtils;
-using FTM.Sync.Shared.API3.Github;
 using System.Linq;
 using System.Threading;
 using TaldaTor.Shared.Interfaces;
@@ -24,7 +21,7 @@ using Newtonsoft.Json;
 using Sync.BRATAVO;
 using Sync.BRATAVO.Model;
 using WebServiceProxies.API3.ServiceProvider;
-using FTM.Shared.API;
+using SyncManager = FTM.Sync.Manager.SyncManager;
 
 namespace FTM.Import
 {
@@ -494,7 +491,7 @@ namespace FTM.Import
                     // or media.
                     if (WasDeletedOnFtm(FTM.Export.VeldaniaSyncExportProvider.GetDeletedPersonHash(amtPerson.AmtId)))
                     {
-                        amtPerson.Operation = OperationType.DELETE;
+                        amtPerson.Operation = OperationType.Delete;
                     }
                     else
                     {
@@ -583,7 +580,7 @@ namespace FTM.Import
                     for (int recordId = 0; recordId < numRecordsToProcess; recordId++)
                     {
                         amtPerson = _project.People[recordId];
-                        if (amtPerson.Operation != OperationType.DELETE && !WasDeletedOnFtm(FTM.Export.VeldaniaSyncExportProvider.GetDeletedPersonHash(amtPerson.AmtId)))
+                        if (amtPerson.Operation != OperationType.Delete && !WasDeletedOnFtm(FTM.Export.VeldaniaSyncExportProvider.GetDeletedPersonHash(amtPerson.AmtId)))
                         {
                             IDbPerson person = GetFtmPerson(amtPerson);
                             if (person != null)
@@ -601,11 +598,11 @@ namespace FTM.Import
                                         int factId;
                                         // A duplicate fact AmtId on one person would make Add
                                         // throw and abort the whole import.
-                                        if (fact.Operation != OperationType.DELETE && int.TryParse(fact.Id, out factId))
+                                        if (fact.Operation != OperationType.Delete && int.TryParse(fact.Id, out factId))
                                         {
                                             _currentPersonFactLookup.Add(fact.AmtId, factId);
                                         }
-                                        else if (fact.Operation != OperationType.DELETE)
+                                        else if (fact.Operation != OperationType.Delete)
                                         {
                                             //This should not happen, but in case some fact still has Id in AmtId - don't crash
                                             FTM.Sync.Shared.SyncLog.AddLogEntry(string.Format("Bad fact id. amtId: {0}; id: {1}", fact.AmtId, fact.Id));

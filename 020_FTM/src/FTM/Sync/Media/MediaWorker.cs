@@ -130,11 +130,11 @@ namespace FTM.Sync.Media
             // code. A 404 gives BadFile and every other miss gives Failed.
             if (!String.IsNullOrEmpty(mediaEntity.Path) && File.Exists(mediaEntity.Path))
             {
-                mediaEntity.Status = MediaStatus.FoundLocally;
+                mediaEntity.Status = MediaStatus.Done;
             }
             else
             {
-                mediaEntity.Status = notFound ? MediaStatus.BadFile : MediaStatus.Failed;
+                mediaEntity.Status = notFound ? MediaStatus.BadFile : MediaStatus.DownloadError;
             }
             mediaEntity.Attempts++;
             mediaEntity.LastAttemptDate = DateTime.UtcNow;
@@ -164,7 +164,7 @@ namespace FTM.Sync.Media
             if (File.Exists(mediaEntity.Path))
             {
                 var file = new FileInfo(mediaEntity.Path);
-                if (file.IsImage())
+                if (FTM.Shared.ImageUtils.IsImage(file))
                 {
                     // A zero-length image has its media item removed. A zero-length non-image file
                     // is marked BadFile instead.
@@ -190,7 +190,7 @@ namespace FTM.Sync.Media
 
                             // Exceptions thrown here or below still run the finally block, so the
                             // temporary image is removed.
-                            var authorized = uploader.GetAuthorization(Destination.CLAS, this.transferService);
+                            var authorized = uploader.GetAuthorization(Destination.MEDIA, this.transferService);
                             if (authorized)
                             {
                                 MediaSyncLog.AddLogEntry(string.Format("Uploading to DocFileID: {0}", uploader.ImageAMTGuid));
@@ -202,7 +202,7 @@ namespace FTM.Sync.Media
                                 // not in GUID format.
                                 if (!String.IsNullOrEmpty(uploader.ImageAMTGuid))
                                 {
-                                    mediaEntity.Status = MediaStatus.Uploaded;
+                                    mediaEntity.Status = MediaStatus.Done;
                                     // Attempts reset to 0 on success. Every failure path
                                     // increments them instead.
                                     mediaEntity.Attempts = 0;
@@ -213,7 +213,7 @@ namespace FTM.Sync.Media
                                 }
                                 else
                                 {
-                                    mediaEntity.Status = MediaStatus.UploadFailed;
+                                    mediaEntity.Status = MediaStatus.UploadError;
                                     mediaEntity.Attempts++;
                                     mediaEntity.LastAttemptDate = DateTime.UtcNow;
                                     manager.UpdateMedia(mediaEntity);
@@ -252,7 +252,7 @@ namespace FTM.Sync.Media
                         uploader.LocalFilePath = mediaEntity.Path;
                         uploader.MimeType = FTM.Sync.Shared.MimeUtil.Instance.LookupMimeType(file.Extension, "text/plain");
                         MediaSyncLog.AddLogEntry(string.Format("Get upload authorization"));
-                        var authorized = uploader.GetAuthorization(Destination.CLAS, this.transferService);
+                        var authorized = uploader.GetAuthorization(Destination.MEDIA, this.transferService);
                         if (authorized)
                         {
                             MediaSyncLog.AddLogEntry(string.Format("Uploading to DocFileID: {0}", uploader.AuthorizationInfo.FileID));
@@ -261,7 +261,7 @@ namespace FTM.Sync.Media
 
                             if (!String.IsNullOrEmpty(uploader.ImageAMTGuid))
                             {
-                                mediaEntity.Status = MediaStatus.Uploaded;
+                                mediaEntity.Status = MediaStatus.Done;
                                 mediaEntity.Attempts = 0;
                                 mediaEntity.LastAttemptDate = DateTime.UtcNow;
                                 mediaEntity.AMTId = new Guid(uploader.ImageAMTGuid);
@@ -270,7 +270,7 @@ namespace FTM.Sync.Media
                             }
                             else
                             {
-                                mediaEntity.Status = MediaStatus.UploadFailed;
+                                mediaEntity.Status = MediaStatus.UploadError;
                                 mediaEntity.Attempts++;
                                 mediaEntity.LastAttemptDate = DateTime.UtcNow;
                                 manager.UpdateMedia(mediaEntity);
@@ -308,7 +308,7 @@ namespace FTM.Sync.Media
                 MediaSyncLog.AddLogEntry(string.Format("Failed. FilePath: {0} does not exist", mediaEntity.Path));
                 // A missing file is recorded as FileMissing and counted as an attempt, not
                 // removed.
-                mediaEntity.Status = MediaStatus.FileMissing;
+                mediaEntity.Status = MediaStatus.LocalMediaMissing;
                 mediaEntity.Attempts++;
                 mediaEntity.LastAttemptDate = DateTime.UtcNow;
                 MediaManager manager = new MediaManager(this._dataProvider);

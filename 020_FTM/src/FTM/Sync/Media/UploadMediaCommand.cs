@@ -48,7 +48,7 @@ namespace FTM.Sync.Media
                 // attempt. If UpdateMedia itself throws, FinalizeMedia is skipped and that
                 // exception escapes.
                 MediaSyncLog.AddLogEntry(me, "Upload threw an exception");
-                _mediaEntityToTransfer.Status = MediaStatus.UploadFailed;
+                _mediaEntityToTransfer.Status = MediaStatus.UploadError;
                 _mediaEntityToTransfer.Attempts++;
                 _mediaEntityToTransfer.LastAttemptDate = DateTime.UtcNow;
                 _mediaManager.UpdateMedia(_mediaEntityToTransfer);

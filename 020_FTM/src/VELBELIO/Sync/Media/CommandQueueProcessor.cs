@@ -3,7 +3,7 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 
-namespace VELBELIO.Sync.Media
+namespace FTM.Sync.Media
 {
 	/// <summary>
 	/// Keeps at most the given number of worker tasks draining the queue. Each worker runs commands

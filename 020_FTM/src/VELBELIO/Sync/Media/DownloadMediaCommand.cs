@@ -1,13 +1,13 @@
-using VELBELIO.Data.DF.Sync.DataObjects;
-using VELBELIO.Sync.Shared;
-using VELBELIO.Services;
+using FTM.Data.DF.Sync.DataObjects;
+using FTM.Sync.Shared;
+using FTM.Services;
 using Microsoft.Practices.SmartClient.Library.Commands;
 using System;
 using System.Threading;
-using VELBELIO.Shared;
+using FTM.Shared;
 using System.Net;
 
-namespace VELBELIO.Sync.Media
+namespace FTM.Sync.Media
 {
     /// <summary>
     /// Downloads one media item and records the outcome on its entity through the MediaManager.
@@ -42,7 +42,7 @@ namespace VELBELIO.Sync.Media
                 {
                     // Not being logged in is thrown and handled like any other non-throttling
                     // failure, so it counts as an attempt.
-                    if (WebServiceProxies.VELBELIOSecurity.IsLoggedIn)
+                    if (WebServiceProxies.FTMSecurity.IsLoggedIn)
                     {
                         if (!_cancellationToken.IsCancellationRequested)
                         {
@@ -51,7 +51,7 @@ namespace VELBELIO.Sync.Media
                             // Success means only that the worker left the entity in
                             // ReadyToProcess. Any other status counts as a failure, and the
                             // finally deletes the file.
-                            finishedOkay = this.mediaEntityToDownload.Status == MediaStatus.ReadyToProcess;
+                            finishedOkay = this.mediaEntityToDownload.Status == MediaStatus.Done;
                         }
                         else
                         {
@@ -73,7 +73,7 @@ namespace VELBELIO.Sync.Media
 
                     this.mediaEntityToDownload.Attempts++;
                     this.mediaEntityToDownload.LastAttemptDate = DateTime.UtcNow;
-                    this.mediaEntityToDownload.Status = MediaStatus.Error;
+                    this.mediaEntityToDownload.Status = MediaStatus.DownloadError;
                     this.mediaManager.UpdateMedia(this.mediaEntityToDownload);
                 }
 
@@ -105,7 +105,7 @@ namespace VELBELIO.Sync.Media
         /// </summary>
         public void Cancel()
         {
-            this.mediaEntityToDownload.Status = MediaStatus.CreatedByMediaFactory;
+            this.mediaEntityToDownload.Status = MediaStatus.NeedsDownload;
             this.mediaManager.UpdateMedia(this.mediaEntityToDownload);
         }
     }

@@ -1,16 +1,16 @@
 #region
 
-using VELBELIO.Data.DF.Sync.DataObjects;
-using VELBELIO.Services;
-using VELBELIO.Shared;
-using VELBELIO.Sync.Mapping;
+using FTM.Data.DF.Sync.DataObjects;
+using FTM.Services;
+using FTM.Shared;
+using FTM.Sync.Mapping;
 using System;
 using System.Collections.Generic;
 using System.Net;
 
 #endregion
 
-namespace VELBELIO.Sync.Media
+namespace FTM.Sync.Media
 {
     /// <summary>
     /// Wraps _dataProvider.SyncMediaProvider. When that provider is null, list queries return empty
@@ -105,7 +105,7 @@ namespace VELBELIO.Sync.Media
         public MediaEntity InsertMediaToUpload(string path, Guid? amtId, long? velbelioMediaId)
         {
             // Uploads start in ReadyToUpload with an empty download URL and no endpoint.
-            return InsertMedia(path, MediaStatus.ReadyToUpload, string.Empty, amtId, velbelioMediaId, null, null);
+            return InsertMedia(path, MediaStatus.NeedsUpload, string.Empty, amtId, velbelioMediaId, null, null);
         }
 
         public List<MediaEntity> BulkInsertMediaToUpload(IList<LiteUploadEntity> liteUploadEntities, bool isIncrementalSync)
@@ -122,7 +122,7 @@ namespace VELBELIO.Sync.Media
         {
             // Downloads start in CreatedByMediaFactory, the same status
             // DownloadMediaCommand.Cancel resets an item to.
-            return InsertMedia(path, MediaStatus.CreatedByMediaFactory, downloadUrl, amtId, velbelioMediaId, null, endpoint);
+            return InsertMedia(path, MediaStatus.NeedsDownload, downloadUrl, amtId, velbelioMediaId, null, endpoint);
         }
 
         public void FinalizeMedia(MediaEntity mediaEntity, HttpStatusCode? statusCode = null)
@@ -150,7 +150,7 @@ namespace VELBELIO.Sync.Media
             _dataProvider.SyncMediaProvider?.RemoveMediaItem(mediaItemVelbelioId);
         }
 
-        public void BulkRemoveMedia(IList<MediaEntity> toRemove, VelbelioSyncProject velbelioProject)
+        public void BulkRemoveMedia(IList<MediaEntity> toRemove, FtmSyncProject velbelioProject)
         {
             _dataProvider.SyncMediaProvider?.BulkRemoveMedia(toRemove, velbelioProject);
         }

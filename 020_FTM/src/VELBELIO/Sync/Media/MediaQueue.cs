@@ -5,7 +5,7 @@ using System.Threading;
 using Microsoft.Practices.SmartClient.Library;
 using Microsoft.Practices.SmartClient.Library.Commands;
 
-namespace VELBELIO.Sync.Media
+namespace FTM.Sync.Media
 {
 	/// <summary>
 	/// Ten background threads, each with its own cancelable command queue. Commands are spread

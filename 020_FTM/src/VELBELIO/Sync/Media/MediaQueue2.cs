@@ -1,4 +1,4 @@
-using VELBELIO.Shared;
+using FTM.Shared;
 using Microsoft.Practices.SmartClient.Library.Commands;
 using System;
 using System.Collections.Generic;
@@ -6,7 +6,7 @@ using System.Threading;
 using System.Timers;
 using WebServiceProxies.SyncService;
 
-namespace VELBELIO.Sync.Media
+namespace FTM.Sync.Media
 {
 	/// <summary>
 	/// Pending commands are kept on a stack, so the newest is run first. Throttled commands are
@@ -198,7 +198,7 @@ namespace VELBELIO.Sync.Media
 		private void _throttlingTimer_Callback(object sender, ElapsedEventArgs e)
 		{
 			TimeSpan timeLeft = TimeSpan.Zero;
-			API3ThrottleManager.Instance.IsInThrottle(out timeLeft);
+			API3ThrottleManager.Instance.IsInThrottle(ref timeLeft);
 		}
 
 		private void OnAfterThrottlingPeriod()
