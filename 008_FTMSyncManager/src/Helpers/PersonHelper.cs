@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using TaldaTor.Shared.Interfaces;
+using RelationshipNature = FTM.Sync.Data.RelationshipNature;
 using FTM.Shared;
 using FTM.Sync.Data;
 using FTM.Sync.Shared;

@@ -1,13 +1,41 @@
 namespace FTM.Sync.Data
 {
     /// <summary>
-    /// A media record as sync carries it between the local tree and the online tree.
+    /// A media record as sync carries it: Wid is the tree file's media id, AmtWidth and AmtHeight
+    /// the picture's size online.
     /// </summary>
     public class Artifact : Identity
     {
-        /// <summary>
-        /// The size of the media file, as text.
-        /// </summary>
         public string Size { get; set; }
+
+        public string Wid { get; set; }
+
+        public string Name { get; set; }
+
+        public string Description { get; set; }
+
+        public Date Date { get; set; }
+
+        public long? AmtWidth { get; set; }
+
+        public long? AmtHeight { get; set; }
+
+        public Note RtfNote { get; set; }
+
+        public bool IsMissingInFtm { get; set; }
+
+        public bool IgnoreInChangeLog { get; set; }
+
+        /// <summary>
+        /// Two records are the same media when caption, description, date and the file (size) match.
+        /// </summary>
+        public bool EqualsAsMedia(Artifact other)
+        {
+            return other != null
+                && string.Equals(Name ?? string.Empty, other.Name ?? string.Empty)
+                && string.Equals(Description ?? string.Empty, other.Description ?? string.Empty)
+                && string.Equals(Date?.Value ?? string.Empty, other.Date?.Value ?? string.Empty)
+                && string.Equals(Size ?? string.Empty, other.Size ?? string.Empty);
+        }
     }
 }

@@ -8,6 +8,15 @@ namespace FTM.Sync.Data
         public string Value { get; set; }
 
         /// <summary>
+        /// The date's parts, 0 where the date has none.
+        /// </summary>
+        public int Year { get; set; }
+
+        public int Month { get; set; }
+
+        public int Day { get; set; }
+
+        /// <summary>
         /// No date (null) for an empty text.
         /// </summary>
         public static Date Parse(string text)

@@ -1,6 +1,41 @@
+using System.Collections.Generic;
+
 namespace FTM.Sync.Data
 {
+    /// <summary>
+    /// A person's fact as sync carries it. A name is sent in its parts (Given, Family, Suffix),
+    /// sex as its first letter, any other fact with its date, place and value.
+    /// </summary>
     public class Fact : Identity
     {
+        public FactTokenName Token { get; set; }
+
+        /// <summary>
+        /// The fact type's label, for an event or fact.
+        /// </summary>
+        public string Type { get; set; }
+
+        public string Value { get; set; }
+
+        public Date Date { get; set; }
+
+        public Place Place { get; set; }
+
+        public string Given { get; set; }
+
+        public string Family { get; set; }
+
+        public string Suffix { get; set; }
+
+        /// <summary>
+        /// The spouse's local id, for a fact shared by a couple.
+        /// </summary>
+        public string Spouse { get; set; }
+
+        public bool IsPrivate { get; set; }
+
+        public Note RtfNote { get; set; }
+
+        public List<ArtifactReference> Artifacts { get; set; }
     }
 }

@@ -30,5 +30,27 @@ namespace FTM.Sync.Data
         /// What the next sync does with the record.
         /// </summary>
         public OperationType Operation { get; set; }
+
+        /// <summary>
+        /// The record is sent with its id only, to close a reference to it.
+        /// </summary>
+        public bool IsSelfClosing { get; set; }
+
+        /// <summary>
+        /// No local-to-online id mapping is saved for the record after the sync.
+        /// </summary>
+        public bool SkipMapping { get; set; }
+
+        /// <summary>
+        /// "f" gives the record's kind, ids and operation, for the sync log.
+        /// </summary>
+        public string ToString(string format)
+        {
+            if (format == "f")
+            {
+                return string.Format("{0} Id={1} AmtId={2} ClientId={3} Operation={4}", GetType().Name, Id, AmtId, ClientId, Operation);
+            }
+            return ToString();
+        }
     }
 }

@@ -1,11 +1,16 @@
 namespace FTM.Sync.Data
 {
+    /// <summary>
+    /// A note as sync carries it, with what it belongs to.
+    /// </summary>
     public class Note : Identity
     {
-        /// <summary>
-        /// The kind of record the note belongs to.
-        /// </summary>
         public NoteOwnerType OwnerType { get; set; }
+
+        /// <summary>
+        /// The local id of the record the note belongs to.
+        /// </summary>
+        public long OwnerId { get; set; }
 
         public bool IsPrivate { get; set; }
 

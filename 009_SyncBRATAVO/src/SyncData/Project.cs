@@ -1,18 +1,50 @@
+using System;
 using System.Collections.Generic;
 
 namespace FTM.Sync.Data
 {
     /// <summary>
-    /// One tree's data as sync moves it between the local tree and the online tree. Its members
-    /// come with the sync parts that fill and read it.
+    /// One tree's data as sync moves it between the local tree and the online tree: Id is the
+    /// tree file's project id, AmtId the online tree's id.
     /// </summary>
     public class Project
     {
+        public string Id { get; set; }
+
+        public string AmtId { get; set; }
+
+        public string Name { get; set; }
+
+        /// <summary>
+        /// The local id of the tree's home person.
+        /// </summary>
+        public string RootPerson { get; set; }
+
+        /// <summary>
+        /// Set on data that came from the online tree.
+        /// </summary>
+        public bool FromAmt { get; set; }
+
+        public DateTime ProjectModificationDate { get; set; }
+
+        public List<Person> People { get; set; } = new List<Person>();
+
+        /// <summary>
+        /// Persons the changes refer to that are neither in the changes nor in the tree file.
+        /// </summary>
+        public List<Person> MissingPeople { get; set; }
+
+        public List<Source> Sources { get; set; } = new List<Source>();
+
+        public List<Repository> Repositories { get; set; } = new List<Repository>();
+
         /// <summary>
         /// The media records of the tree as sync carries them.
         /// </summary>
-        public List<Artifact> Artifacts { get; set; }
+        public List<Artifact> Artifacts { get; set; } = new List<Artifact>();
 
-        public Statistics Statistics { get; set; }
+        public List<CropRect> CropRects { get; set; }
+
+        public Statistics Statistics { get; set; } = new Statistics();
     }
 }

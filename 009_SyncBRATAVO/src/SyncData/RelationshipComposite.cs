@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+
 namespace FTM.Sync.Data
 {
     /// <summary>
@@ -13,6 +16,11 @@ namespace FTM.Sync.Data
         public string Target { get; set; }
 
         /// <summary>
+        /// The part the target plays, read from an online relationship id.
+        /// </summary>
+        public Role Role { get; set; }
+
+        /// <summary>
         /// False, with nothing set, when the id is not made of three parts.
         /// </summary>
         public bool ParseFtmRelationship(string ftmId)
@@ -26,6 +34,36 @@ namespace FTM.Sync.Data
             Source = parts[1];
             Target = parts[2];
             return true;
+        }
+
+        /// <summary>
+        /// Reads an online relationship id, "source_target_role" (the role as its number), as in
+        /// "A_B_2". Without three parts nothing is read and Role stays None.
+        /// </summary>
+        public bool ParseAmtRelationship(string amtId)
+        {
+            string[] parts = (amtId ?? string.Empty).Split('_');
+            if (parts.Length != 3)
+            {
+                Role = Role.None;
+                return false;
+            }
+            Source = parts[0];
+            Target = parts[1];
+            int role;
+            Role = int.TryParse(parts[2], out role) && Enum.IsDefined(typeof(Role), role) ? (Role)role : Role.None;
+            return true;
+        }
+
+        /// <summary>
+        /// The same relationship's online id as kept on the target's side, "target_source_role".
+        /// </summary>
+        public IEnumerable<string> GetAlternateAmtId()
+        {
+            if (!string.IsNullOrEmpty(Source) && !string.IsNullOrEmpty(Target))
+            {
+                yield return Target + "_" + Source + "_" + (int)Role;
+            }
         }
     }
 }
