@@ -9,7 +9,7 @@ using FTM.Sync.Mapping.Properties;
 
 namespace FTM.Sync.Mapping
 {
-	public class DataProvider
+	public partial class DataProvider
     {
 
         private MappingEntities _syncEntities;
@@ -97,6 +97,10 @@ namespace FTM.Sync.Mapping
         /// </summary>
         public bool IsDatabaseSyncTablesExist()
 		{
+			if (_dfSyncManager != null)
+			{
+				return _dfSyncManager.IsDatabaseSyncTablesExist();
+			}
 			return _isDataSyncExist;
 		}
 
@@ -283,6 +287,11 @@ namespace FTM.Sync.Mapping
 		/// </summary>
 		public void DeleteDatabase()
 		{
+			if (_dfSyncManager != null)
+			{
+				_dfSyncManager.DeleteTables(Resources.DropTables);
+				return;
+			}
 			if (Entities == null)
 			{
 				throw new ApplicationException("No open database.");

@@ -4,6 +4,7 @@ using System.Threading;
 using FTM.Data.DF.DataObjectProvider;
 using FTM.Data.DF.SQLiteImpl;
 using FTM.Data.DF.SQLiteImpl.Sync;
+using FTM.Data.DF.SQLiteImpl.DataObjectProvider;
 using FTM.Data.DF.Utils;
 using FTM.Services;
 using FTM.Shared;
@@ -147,6 +148,16 @@ namespace FTM.Data.DF.Sync
               () =>
               {
                   return new SQLiteImpl.Sync.SQLSyncWeblinkProvider(this._dbQueue);
+              });
+            this._syncMediaTagProvider = new Lazy<SQLSyncMediaTagProvider>(
+              () =>
+              {
+                  return new SQLiteImpl.Sync.SQLSyncMediaTagProvider(this._dbQueue);
+              });
+            this._journalProvider = new Lazy<SqLiteJournalProvider>(
+              () =>
+              {
+                  return new SqLiteJournalProvider(this._dbQueue);
               });
             // Subscribing last means no connection event can reach this object before every
             // provider field is set.
@@ -503,6 +514,19 @@ namespace FTM.Data.DF.Sync
             get { return this._syncWeblinkProvider.Value; }
         }
 
+        public ISyncMediaTagProvider SyncMediaTagProvider
+        {
+            get { return this._syncMediaTagProvider.Value; }
+        }
+
+        /// <summary>
+        /// The tree file's change journal, over the same database queue.
+        /// </summary>
+        public ISQLiteJournalProvider JournalProvider
+        {
+            get { return this._journalProvider.Value; }
+        }
+
        /// <summary>
        /// IsOpened is false when the connection closed temporarily and true when it reopened.
        /// </summary>
@@ -524,6 +548,8 @@ namespace FTM.Data.DF.Sync
         private bool _dbQueueShouldBeDisposed;
 
         private Lazy<SQLSyncPersonProvider> _syncPersonProvider;
+        private Lazy<SQLSyncMediaTagProvider> _syncMediaTagProvider;
+        private Lazy<SqLiteJournalProvider> _journalProvider;
         private Lazy<SQLSyncFactProvider> _syncFactProvider;
         private Lazy<SQLSyncMediaProvider> _syncMediaProvider;
         private Lazy<SQLSyncRelationshipProvider> _syncRelationshipProvider;

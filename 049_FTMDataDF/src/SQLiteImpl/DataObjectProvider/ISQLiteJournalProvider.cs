@@ -41,6 +41,10 @@ namespace FTM.Data.DF.SQLiteImpl.DataObjectProvider
         /// <summary>
         /// objecGuid may be null. values holds the column values for the operation.
         /// </summary>
+        bool IsJournalExist();
+
+        bool IsTableSupported(string tableName);
+
         void AddOperation(string tableName, OpearationType operationType, long objectId, Guid? objecGuid,
                                 IDictionary<string, object> values);
     }

@@ -452,7 +452,7 @@ namespace FTM.Data.DF.SQLiteImpl.DataObjectProvider
 			return uid;
 		}
 
-		private bool IsJournalExist()
+		public bool IsJournalExist()
 		{
 			var isExist = false;
 			_databaseQueue.ExecuteSync
@@ -469,6 +469,15 @@ namespace FTM.Data.DF.SQLiteImpl.DataObjectProvider
 				}
 			);
 			return isExist;
+		}
+
+		/// <summary>
+		/// The journal records changes of the person table and of the tables in
+		/// TablesWithUidStrings.
+		/// </summary>
+		public bool IsTableSupported(string tableName)
+		{
+			return tableName == "Person" || Array.IndexOf(TablesWithUidStrings, tableName) >= 0;
 		}
 
 		private void CreateJournal(SQLiteConnection conn)

@@ -9,5 +9,13 @@ namespace FTM.Data.DF.Sync.DataObjects
         public string PersonAmtId { get; set; }
 
         public string MediaAmtId { get; set; }
+
+        public long X { get; set; }
+
+        public long Y { get; set; }
+
+        public long Width { get; set; }
+
+        public long Height { get; set; }
     }
 }
