@@ -118,7 +118,7 @@ namespace FTM.Sync.Manager.Tasks
             {
                 var citation = new Citation()
                 {
-                    Us = Citation.UsEnum.D,
+                    Us = Citation.UsEnum.Delete,
                     Gid =  GidHelper.GenerateGID(amtId, "9000", treeId.ToString())
                 };
                 updateContainerRequest.Container.Citations.Add(citation);
@@ -205,7 +205,7 @@ namespace FTM.Sync.Manager.Tasks
             {
                 var citation = new Citation()
                 {
-                    Us = Citation.UsEnum.D,
+                    Us = Citation.UsEnum.Delete,
                     Gid = GidHelper.GenerateGID(deleteCitation.AmtId, "9000", state.TreeId.ToString())
                 };
                 updateContainerRequest.Container.Citations.Add(citation);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
 
 namespace Sync.BRATAVO.Model
 {
@@ -12,9 +13,24 @@ namespace Sync.BRATAVO.Model
     public class EntityBase
     {
         /// <summary>
+        /// What the service is to do with the record (sent as the member's name).
+        /// </summary>
+        public enum UsEnum
+        {
+            None,
+            CreateNew,
+            Update,
+            UpdateAttr,
+            Delete,
+            DeleteAttr,
+            ForcedDelete,
+            StopUsing
+        }
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="EntityBase" /> class.
         /// </summary>
-        public EntityBase(string Us = default(string))
+        public EntityBase(UsEnum? Us = default(UsEnum?))
         {
             this.Us = Us;
         }
@@ -23,6 +39,7 @@ namespace Sync.BRATAVO.Model
         /// Gets or Sets Us
         /// </summary>
         [DataMember(Name="us", EmitDefaultValue=false)]
-        public string Us { get; set; }
+        [JsonConverter(typeof(StringEnumConverter))]
+        public UsEnum? Us { get; set; }
     }
 }
