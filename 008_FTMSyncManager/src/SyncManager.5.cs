@@ -154,7 +154,7 @@ namespace FTM.Sync.Manager
 				foreach ( Relationship relationship in person.Relationships )
 				{
 					// Relationships without a client id or without a role get no mapping row.
-					if ( !String.IsNullOrEmpty( relationship.ClientId ) && relationship.Role != Role.NotSet )
+					if ( !String.IsNullOrEmpty( relationship.ClientId ) && relationship.Role != Role.None )
 					{
 						var composite = new RelationshipComposite();
 						// The client id is a composite of person, other person and owner ids. Each
@@ -300,7 +300,7 @@ namespace FTM.Sync.Manager
 										artifact.AmtId,
 										ownerId,
 										ownerId,
-										( int ) LinkType.PersonLink, now, now );
+										( int ) FTM.Sync.Data.ArtifactReference.ReferenceType.Person, now, now );
 								}
 							}
 
@@ -325,7 +325,7 @@ namespace FTM.Sync.Manager
 										artifact.AmtId,
 										ownerId,
 										factId,
-										( int ) LinkType.FactLink, now, now );
+										( int ) FTM.Sync.Data.ArtifactReference.ReferenceType.Fact, now, now );
 								}
 							} //end: factRef
 
@@ -349,7 +349,7 @@ namespace FTM.Sync.Manager
 										artifact.AmtId,
 										ownerId,
 										citationId,
-										( int ) LinkType.CitationLink, now, now );
+										( int ) FTM.Sync.Data.ArtifactReference.ReferenceType.Citation, now, now );
 								}
 							} //end: citationRef
 						}
@@ -652,7 +652,7 @@ namespace FTM.Sync.Manager
 					else
 					{
 						//if relationship does not exist - create relationship
-						if ( relationship.Operation != OperationType.None && relationship.Operation != OperationType.Delete || relationship.Role != Role.NotSet )
+						if ( relationship.Operation != OperationType.None && relationship.Operation != OperationType.Delete || relationship.Role != Role.None )
 						{
 							if ( relationship.Operation != OperationType.Delete )
 							{
@@ -749,7 +749,7 @@ namespace FTM.Sync.Manager
 									string artifactRefFtmId = this.dataProvider.SyncArtifactReferenceProvider.GetArtifactReferenceFtmId(
 										artifactRef.AmtId,
 										id,
-										( int ) LinkType.PersonLink );
+										( int ) FTM.Sync.Data.ArtifactReference.ReferenceType.Person );
 									if ( artifactRefFtmId != null )
 									{
 										personRef.Id = artifactRefFtmId;
@@ -771,7 +771,7 @@ namespace FTM.Sync.Manager
 										string artifactRefFtmId = this.dataProvider.SyncArtifactReferenceProvider.GetArtifactReferenceFtmId(
 										artifactRef.AmtId,
 										factIdLong,
-										( int ) LinkType.FactLink );
+										( int ) FTM.Sync.Data.ArtifactReference.ReferenceType.Fact );
 										if ( artifactRefFtmId != null )
 										{
 											factRef.Id = artifactRefFtmId;
@@ -795,7 +795,7 @@ namespace FTM.Sync.Manager
 										string artifactRefFtmId = this.dataProvider.SyncArtifactReferenceProvider.GetArtifactReferenceFtmId(
 												artifactRef.AmtId,
 												factIdLong,
-												( int ) LinkType.CitationLink );
+												( int ) FTM.Sync.Data.ArtifactReference.ReferenceType.Citation );
 										if ( artifactRefFtmId != null )
 										{
 											citationRef.Id = artifactRefFtmId;

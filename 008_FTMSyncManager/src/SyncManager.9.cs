@@ -136,7 +136,7 @@ namespace FTM.Sync.Manager
                     // Each entry carries only the Gid and the Deleted status.
                     var c = new Citation()
                     {
-                        Us = EntityBase.UsEnum.Deleted,
+                        Us = EntityBase.UsEnum.Delete,
                         Gid = new Gid(citationGid)
                     };
                     request_.Container.Citations.Add(c);
@@ -274,7 +274,7 @@ namespace FTM.Sync.Manager
 
                     var c = new CitationSource()
                     {
-                        Us = EntityBase.UsEnum.Deleted,
+                        Us = EntityBase.UsEnum.Delete,
                         Gid = new Gid(sourceGid)
                     };
                     request_.Container.Sources.Add(c);
@@ -377,7 +377,7 @@ namespace FTM.Sync.Manager
                 {
                     var c = new CitationRepository()
                     {
-                        Us = EntityBase.UsEnum.Deleted,
+                        Us = EntityBase.UsEnum.Delete,
                         Gid = new Gid(batchGid)
 
                     };

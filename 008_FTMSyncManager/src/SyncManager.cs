@@ -818,7 +818,7 @@ namespace FTM.Sync.Manager
             {
                 if (long.TryParse(relationshipFtmId, out long relationshipId))
                 {
-                    dataProvider.SyncNoteProvider.DeleteNoteBy(relationshipId, (int)NOTETYPES.RELATIONSHIP);
+                    dataProvider.SyncNoteProvider.DeleteNoteBy(relationshipId, (int)NoteOwnerType.Relationship);
                 }
                 dataProvider.SyncRelationshipProvider.DeleteRelationshipByAmtID(relationshipAmtId);
             }
@@ -962,7 +962,7 @@ namespace FTM.Sync.Manager
                 {
                     dataProvider.SyncNoteProvider.DeleteNoteBy(factId, (int)NOTETYPES.FACT);
                     dataProvider.SyncCitationReferenceProvider.DeleteByFactId(factId);
-                    dataProvider.SyncArtifactReferenceProvider.DeleteByOwnerOfType(factId, (int)ArtifactReferenceTypes.Fact);
+                    dataProvider.SyncArtifactReferenceProvider.DeleteByOwnerOfType(factId, (int)FTM.Sync.Data.ArtifactReference.ReferenceType.Fact);
                 }
 
                 dataProvider.SyncFactProvider.DeleteFactByFtmID(entry.FtmID);
