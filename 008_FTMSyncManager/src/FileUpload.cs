@@ -89,7 +89,7 @@ namespace FTM.Sync.Manager
 					syncManager.FinalizeIncrementalValidate(state.SyncId, authorizationInfo.FileID);
 					taskId = state.SyncId;
 				}
-				else if (state.TaskType == SyncType.IncrementalSync)
+				else if (state.TaskType == SyncType.Incremental)
 				{
 					syncManager.FinalizeIncrementalSync(state.SyncId, state.FileId, uploadFile, authorizationInfo.FileID);
 					taskId = state.SyncId;
@@ -105,7 +105,7 @@ namespace FTM.Sync.Manager
 					taskId = syncManager.FinalizeSyncImport(
 					authorizationInfo.FileID,
 					uploadFile,
-					state.TaskType == SyncType.Import ? options.FtmFilename : options.TreeName,
+					state.TaskType == SyncType.BulkDataImported ? options.FtmFilename : options.TreeName,
 					options.TreeName,
 					options.TreeRights,
 					options.ExcludeInSearch);

@@ -17,7 +17,7 @@ namespace FTM.Sync.Manager
         internal FullIncrementalDownload()
         {
             // Reported under the IncrementalSync task type even though the full variant is used.
-            syncState.TaskType = SyncType.IncrementalSync;
+            syncState.TaskType = SyncType.Incremental;
         }
         #endregion
 

@@ -87,7 +87,7 @@ namespace FTM.Sync.Manager
             : base(project, null, null, null)
         {
             schemaType = SchemaType.IncrementalApi3Media;
-            syncState.TaskType = SyncType.IncrementalMedia;
+            syncState.TaskType = SyncType.MediaUpload;
         }
 
 
@@ -319,7 +319,7 @@ namespace FTM.Sync.Manager
         protected ProjectDownload()
         {
             schemaType = SchemaType.Full;
-            syncState.TaskType = SyncType.Download;
+            syncState.TaskType = SyncType.BulkDownload;
             // Picks up the stored numeric state as a DownloadState. This relies on the stored
             // values matching this enum.
             downloadState = (DownloadState)syncState.State;
@@ -380,7 +380,7 @@ namespace FTM.Sync.Manager
                     // The state is saved even after a failure. The sync counts as finished only
                     // for a plain download, not for a subclass task type. A failure to save is
                     // ignored so the result can still be returned.
-                    UpdateState((int)downloadState, syncState.TaskType == SyncType.Download);
+                    UpdateState((int)downloadState, syncState.TaskType == SyncType.BulkDownload);
                 }
                 catch
                 {
@@ -404,7 +404,7 @@ namespace FTM.Sync.Manager
             FtmSyncState state = syncProjects.FindProject(syncState.TreeId);
 
             //deleting unfinished download file if any
-            if (state != null && state.TaskType == SyncType.Download && FileUtils.Exists(state.DownloadFile))
+            if (state != null && state.TaskType == SyncType.BulkDownload && FileUtils.Exists(state.DownloadFile))
             {
                 if (state.SyncId != Guid.Empty)
                 {
@@ -498,7 +498,7 @@ namespace FTM.Sync.Manager
             {
                 syncState.SyncEnd = DateTime.UtcNow;
                 syncState.LastSync = DateTime.UtcNow;
-                syncState.Status.State = SyncState.Ready;
+                syncState.Status.State = SyncState.Waiting;
 
                 syncProjects.UpdateProject(syncState);
             }

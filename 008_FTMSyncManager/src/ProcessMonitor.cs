@@ -64,12 +64,12 @@ namespace FTM.Sync.Manager
 
 					// Error ends polling immediately; only Success ends it normally, so any other
 					// state keeps polling with no overall limit.
-					if (status.State == SyncState.Error)
+					if (status.State == SyncState.Aborted)
 					{
 						throw new ProcessingException(ServiceType.Processing, status.ErrorDetails);
 					}
 
-					if (status.State != SyncState.Success)
+					if (status.State != SyncState.Finished)
 					{
 						// Listeners hear only non-final states; the Success status is returned
 						// rather than raised.
@@ -77,7 +77,7 @@ namespace FTM.Sync.Manager
 
 						Thread.Sleep(monitorDelay);
 					}
-				} while (status.State != SyncState.Success);
+				} while (status.State != SyncState.Finished);
 
 				return status;
 			}

@@ -68,7 +68,7 @@ namespace FTM.Sync.Manager
             this.MediasLocalPathes = mediasLocalPathes;
             this.schemaType = SchemaType.ATM;
             this.uploadState = UploadState.None;
-            this.syncState.TaskType = SyncType.Upload;
+            this.syncState.TaskType = SyncType.BulkUpload;
             _ignoreUnchangedUnionFacts = ignoreUnchangedUnionFacts;
         }
         #endregion
@@ -531,7 +531,7 @@ namespace FTM.Sync.Manager
             if (MappingsImported)
             {
                 uploadState = UploadState.Complete;
-                syncState.Status.State = SyncState.Complete;
+                syncState.Status.State = SyncState.Finished;
                 try
                 {
                     MemberTreeAttributes attr = this.syncManager.GetSyncAttributes(syncState.TreeId, true);

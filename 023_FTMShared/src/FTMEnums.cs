@@ -114,7 +114,12 @@ namespace FTM.Shared
         SyncFile,
         Observing,
         WorldExpress,
-        WorldExpressSyncData
+        WorldExpressSyncData,
+
+        /// <summary>
+        /// The upload or download of the file that maps a tree's media to the online media.
+        /// </summary>
+        MediaUploadMapping
     }
 
     /// <summary>

@@ -168,7 +168,7 @@ namespace FTM.Sync.Manager.Helpers
             switch (relationshipComposite.Role)
             {
                 case Role.Pedigree:
-                    var sex = person.Facts.FirstOrDefault(x => x.Token == FactTokenName.SEX);
+                    var sex = person.Facts.FirstOrDefault(x => x.Token == FactTokenName.Sex);
                     // The suffix depends on the person's SEX fact: "_2" for Female, and "_1"
                     // otherwise, including when there is no SEX fact. For example, target "A",
                     // person "B" and female gives "A_B_2".

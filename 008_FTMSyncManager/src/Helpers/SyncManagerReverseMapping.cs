@@ -804,7 +804,7 @@ namespace FTM.Sync.Manager.Helpers
                 {
                     // reverse parent relation (generate new amt id)
                     amtIdToBeCopiedToTarget = targetPerson.AmtId + "_" + person.AmtId + "_1";
-                    Fact factSex = person.Facts.FirstOrDefault(x => x.Token == FactTokenName.SEX);
+                    Fact factSex = person.Facts.FirstOrDefault(x => x.Token == FactTokenName.Sex);
                     if (factSex != null)
                     {
                         if (Utils.TranslateSex(factSex.Value) == Sex.Female)

@@ -27,6 +27,20 @@ namespace FTM.Sync.Data
         public bool IgnoreInChangeLog { get; set; }
 
         /// <summary>
+        /// Equal as media and with equal notes.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            var other = obj as Artifact;
+            return EqualsAsMedia(other) && Equals(RtfNote, other.RtfNote);
+        }
+
+        public override int GetHashCode()
+        {
+            return (Name ?? string.Empty).GetHashCode();
+        }
+
+        /// <summary>
         /// Two records are the same media when caption, description, date and the file (size) match.
         /// </summary>
         public bool EqualsAsMedia(Artifact other)

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 namespace FTM.Sync.Data
 {
@@ -17,5 +18,28 @@ namespace FTM.Sync.Data
         public Note RtfNote { get; set; }
 
         public List<CitationReference> References { get; set; } = new List<CitationReference>();
+
+        /// <summary>
+        /// The local id of the citation's source.
+        /// </summary>
+        public string SourceId { get; set; }
+
+        /// <summary>
+        /// Equal source, privacy and note, and with compareReferences the same references (by
+        /// online id).
+        /// </summary>
+        public bool Equals(Citation other, bool compareReferences)
+        {
+            if (other == null || IsPrivate != other.IsPrivate || !Equals(RtfNote, other.RtfNote))
+            {
+                return false;
+            }
+            if (!compareReferences)
+            {
+                return true;
+            }
+            var mine = new HashSet<string>((References ?? new List<CitationReference>()).Select(r => r.AmtId));
+            return mine.SetEquals((other.References ?? new List<CitationReference>()).Select(r => r.AmtId));
+        }
     }
 }

@@ -1,10 +1,18 @@
+using System.Collections.Generic;
+
 namespace FTM.Sync.Data
 {
     /// <summary>
-    /// The records changed both in the local tree and online since the last sync. Its members come
-    /// with the sync parts that fill and read it.
+    /// Everything changed both locally and online since the last sync.
     /// </summary>
     public class ConflictCollection
     {
+        public List<PersonConflict> People { get; } = new List<PersonConflict>();
+
+        public List<RepositoryConflict> Repositories { get; } = new List<RepositoryConflict>();
+
+        public List<SourceConflict> Sources { get; } = new List<SourceConflict>();
+
+        public List<ArtifactConflict> Artifacts { get; } = new List<ArtifactConflict>();
     }
 }

@@ -34,6 +34,8 @@ namespace FTM.Sync.Data
 
         public bool IsPrivate { get; set; }
 
+        public bool IgnoreInChangeLog { get; set; }
+
         public Note RtfNote { get; set; }
 
         public List<ArtifactReference> Artifacts { get; set; }

@@ -15,5 +15,26 @@ namespace FTM.Sync.Data
         public bool IsPrivate { get; set; }
 
         public bool IsResearchNote { get; set; }
+
+        /// <summary>
+        /// The note's text.
+        /// </summary>
+        public string Value { get; set; }
+
+        public ConflictResolutionType ConflictResolution { get; set; }
+
+        /// <summary>
+        /// Notes are equal when text and privacy are.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            var other = obj as Note;
+            return other != null && string.Equals(Value ?? string.Empty, other.Value ?? string.Empty) && IsPrivate == other.IsPrivate;
+        }
+
+        public override int GetHashCode()
+        {
+            return (Value ?? string.Empty).GetHashCode();
+        }
     }
 }

@@ -15,5 +15,24 @@ namespace FTM.Sync.Data
         public string Target { get; set; }
 
         public Note RtfNote { get; set; }
+
+        /// <summary>
+        /// Set on the reverse record (target to source) that sync made from a mapped one.
+        /// </summary>
+        public bool IsMappedReverseRecord { get; set; }
+
+        /// <summary>
+        /// Relationships are equal when role, nature and note are.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            var other = obj as Relationship;
+            return other != null && Role == other.Role && Nature == other.Nature && Equals(RtfNote, other.RtfNote);
+        }
+
+        public override int GetHashCode()
+        {
+            return (int)Role ^ (int)Nature;
+        }
     }
 }

@@ -10,5 +10,18 @@ namespace FTM.Sync.Data
         public Note Note { get; set; }
 
         public bool IsPrivate { get; set; }
+
+        /// <summary>
+        /// Set on a source the tree file keeps as it is (its online changes are not taken).
+        /// </summary>
+        public bool ReadOnly { get; set; }
+
+        /// <summary>
+        /// Equal note and privacy; the repository is compared by the caller.
+        /// </summary>
+        public bool EqualsWithoutRepoComparing(Source other)
+        {
+            return other != null && IsPrivate == other.IsPrivate && Equals(Note, other.Note);
+        }
     }
 }
