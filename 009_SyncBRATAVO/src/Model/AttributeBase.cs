@@ -17,5 +17,26 @@ namespace Sync.BRATAVO.Model
         public AttributeBase() : base()
         {
         }
+
+        /// <summary>
+        /// The attribute's id within its person.
+        /// </summary>
+        [DataMember(Name="id", EmitDefaultValue=false)]
+        public string Id { get; set; }
+
+        /// <summary>
+        /// When the attribute was created and last modified online.
+        /// </summary>
+        [DataMember(Name="cd", EmitDefaultValue=false)]
+        public DateTime? Cd { get; set; }
+
+        [DataMember(Name="md", EmitDefaultValue=false)]
+        public DateTime? Md { get; set; }
+
+        /// <summary>
+        /// The media attached to the attribute.
+        /// </summary>
+        [DataMember(Name="mp", EmitDefaultValue=false)]
+        public List<MediaPointer> Mp { get; set; }
     }
 }

@@ -24,5 +24,17 @@ namespace Sync.BRATAVO.Model
         /// </summary>
         [DataMember(Name="gid", EmitDefaultValue=false)]
         public Gid Gid { get; set; }
+
+        /// <summary>
+        /// The citation's source, and the person it is made for.
+        /// </summary>
+        [DataMember(Name="sgid", EmitDefaultValue=false)]
+        public Gid Sgid { get; set; }
+
+        [DataMember(Name="pgid", EmitDefaultValue=false)]
+        public Gid Pgid { get; set; }
+
+        [DataMember(Name="mp", EmitDefaultValue=false)]
+        public List<MediaPointer> Mp { get; set; }
     }
 }

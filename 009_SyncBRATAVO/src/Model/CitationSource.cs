@@ -24,5 +24,14 @@ namespace Sync.BRATAVO.Model
         /// </summary>
         [DataMember(Name="gid", EmitDefaultValue=false)]
         public Gid Gid { get; set; }
+
+        /// <summary>
+        /// The source's repository.
+        /// </summary>
+        [DataMember(Name="rgid", EmitDefaultValue=false)]
+        public Gid Rgid { get; set; }
+
+        [DataMember(Name="note", EmitDefaultValue=false)]
+        public Note Note { get; set; }
     }
 }

@@ -38,6 +38,12 @@ namespace Sync.BRATAVO.Model
         public List<MemberTreePersonGid> PersonGids { get; set; }
 
         /// <summary>
+        /// The parts of the persons to send.
+        /// </summary>
+        [DataMember(Name="fieldsToDownload", EmitDefaultValue=false)]
+        public FieldsToDownload FieldsToDownload { get; set; }
+
+        /// <summary>
         /// Returns the string presentation of the object
         /// </summary>
         /// <returns>String presentation of the object</returns>

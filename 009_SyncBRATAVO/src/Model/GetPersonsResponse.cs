@@ -31,6 +31,12 @@ namespace Sync.BRATAVO.Model
         public List<PersonInfo> PersonInfos { get; set; }
 
         /// <summary>
+        /// The persons sent.
+        /// </summary>
+        [DataMember(Name="persons", EmitDefaultValue=false)]
+        public List<Person> PersonsCollection { get; set; }
+
+        /// <summary>
         /// Returns the string presentation of the object
         /// </summary>
         /// <returns>String presentation of the object</returns>

@@ -24,5 +24,14 @@ namespace Sync.BRATAVO.Model
         /// </summary>
         [DataMember(Name="gid", EmitDefaultValue=false)]
         public Gid Gid { get; set; }
+
+        /// <summary>
+        /// The media item's id and the tree it is used in.
+        /// </summary>
+        [DataMember(Name="mid", EmitDefaultValue=false)]
+        public string Mid { get; set; }
+
+        [DataMember(Name="tgid", EmitDefaultValue=false)]
+        public Gid Tgid { get; set; }
     }
 }

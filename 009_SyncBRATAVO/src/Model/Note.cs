@@ -10,5 +10,11 @@ namespace Sync.BRATAVO.Model
     {
         [DataMember(Name="gid", EmitDefaultValue=false)]
         public Gid Gid { get; set; }
+
+        /// <summary>
+        /// The note's text.
+        /// </summary>
+        [DataMember(Name="txt", EmitDefaultValue=false)]
+        public string Txt { get; set; }
     }
 }

@@ -1,0 +1,19 @@
+using System.Runtime.Serialization;
+
+namespace Sync.BRATAVO.Model
+{
+    /// <summary>
+    /// A person's sex online: G is "m", "f" or "u".
+    /// </summary>
+    [DataContract]
+    public class Gender : AttributeBase
+    {
+        public Gender(string G = default(string)) : base()
+        {
+            this.G = G;
+        }
+
+        [DataMember(Name="g", EmitDefaultValue=false)]
+        public string G { get; set; }
+    }
+}
