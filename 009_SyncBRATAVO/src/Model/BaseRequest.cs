@@ -17,5 +17,13 @@ namespace Sync.BRATAVO.Model
         public BaseRequest()
         {
         }
+
+        /// <summary>
+        /// The record as indented JSON, for the sync log.
+        /// </summary>
+        public string ToJson()
+        {
+            return JsonConvert.SerializeObject(this, Formatting.Indented);
+        }
     }
 }

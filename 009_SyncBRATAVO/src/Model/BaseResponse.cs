@@ -52,5 +52,13 @@ namespace Sync.BRATAVO.Model
         /// </summary>
         [DataMember(Name="ServerDateTime", EmitDefaultValue=false)]
         public DateTime? ServerDateTime { get; set; }
+
+        /// <summary>
+        /// The record as indented JSON, for the sync log.
+        /// </summary>
+        public string ToJson()
+        {
+            return JsonConvert.SerializeObject(this, Formatting.Indented);
+        }
     }
 }

@@ -298,6 +298,12 @@ namespace Sync.BRATAVO.Model {
         public Gid Tgid { get; set; }
 
         /// <summary>
+        /// The gid of the family member the relation is with.
+        /// </summary>
+        [DataMember(Name="memberPersonGid", EmitDefaultValue=false)]
+        public string MemberPersonGid { get; set; }
+
+        /// <summary>
         /// Returns the string presentation of the object
         /// </summary>
         /// <returns>String presentation of the object</returns>

@@ -8,7 +8,7 @@ namespace FTM.Sync.Data
     {
         public string Id { get; set; }
 
-        public string OwnerId { get; set; }
+        public string Owner { get; set; }
 
         public bool ParseFact(string ftmId)
         {
@@ -18,7 +18,7 @@ namespace FTM.Sync.Data
             }
             string[] parts = ftmId.Split(':');
             Id = parts[0];
-            OwnerId = parts.Length > 1 ? parts[parts.Length - 1] : null;
+            Owner = parts.Length > 1 ? parts[parts.Length - 1] : null;
             return true;
         }
     }

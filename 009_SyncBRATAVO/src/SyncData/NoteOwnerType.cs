@@ -12,6 +12,7 @@ namespace FTM.Sync.Data
         Citation = 3,
         Artifact = 4,
         Media = 5,
-        MediaFile = 6
+        MediaFile = 6,
+        Fact = 7
     }
 }

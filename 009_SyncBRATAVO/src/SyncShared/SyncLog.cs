@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.IO.Compression;
 
 namespace FTM.Sync.Shared
 {
@@ -29,6 +30,55 @@ namespace FTM.Sync.Shared
         public static void AddLogEntry(Exception ex, string message, object data = null)
         {
             Write(message + (data == null ? "" : " " + data) + Environment.NewLine + ex);
+        }
+
+        /// <summary>
+        /// A long text (a whole request or response) in its own file beside the log; the log
+        /// names the file.
+        /// </summary>
+        public static void WriteLargeLog(string text)
+        {
+            try
+            {
+                string fileName = Path.Combine(Path.GetDirectoryName(LogFilePath), "SyncLog_" + DateTime.Now.ToString("yyyyMMddHHmmssfff") + ".txt");
+                Directory.CreateDirectory(Path.GetDirectoryName(fileName));
+                File.WriteAllText(fileName, text);
+                Write("Large log written to " + fileName);
+            }
+            catch
+            {
+            }
+        }
+
+        /// <summary>
+        /// Keeps a copy of a file sent to or received from the service in SyncFiles.zip beside the
+        /// log, as the entry "name_filename".
+        /// </summary>
+        public static void SaveToZip(string fileName, string name)
+        {
+            try
+            {
+                if (string.IsNullOrEmpty(fileName) || !File.Exists(fileName))
+                {
+                    return;
+                }
+                lock (_lock)
+                {
+                    string zipPath = Path.Combine(Path.GetDirectoryName(LogFilePath), "SyncFiles.zip");
+                    Directory.CreateDirectory(Path.GetDirectoryName(zipPath));
+                    using (var zipStream = new FileStream(zipPath, FileMode.OpenOrCreate))
+                    using (var archive = new ZipArchive(zipStream, ZipArchiveMode.Update))
+                    using (var entryStream = archive.CreateEntry(name + "_" + Path.GetFileName(fileName)).Open())
+                    using (var fileStream = File.OpenRead(fileName))
+                    {
+                        fileStream.CopyTo(entryStream);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                AddLogEntry(ex, "SaveToZip failed: " + fileName);
+            }
         }
 
         private static void Write(string text)

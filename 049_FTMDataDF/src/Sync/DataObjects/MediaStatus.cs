@@ -54,6 +54,14 @@ namespace FTM.Data.DF.Sync.DataObjects
         /// <summary>
         /// The Undefined
         /// </summary>
-        Undefined
+        Undefined,
+
+        // Media the service turned away or that stopped on the way (added after Undefined, so the
+        // stored numbers above keep their values).
+        Aborted,
+        ChecksumFailed,
+        Duplicate,
+        Unsupported,
+        BadFile
     }
 }
