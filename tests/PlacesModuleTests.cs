@@ -16,8 +16,10 @@ using Xunit;
 namespace FTM.Tests
 {
     /// <summary>
-    /// The places workspace's online map (018) through its own presenter, as the places work item
-    /// builds it, with a view that records the script the presenter sends to the map page.
+    /// The places workspace's panels (018) through their own presenters, as the places work item
+    /// builds them. The links, person-facts and edit panels hold WPF trees, which Mono can't load,
+    /// so these presenters get views that record what they are told; the workspace's views that
+    /// load here are tested in PlacesWorkspaceTests.
     /// </summary>
     public class PlacesModuleTests : TreeFileTestBase
     {
@@ -30,65 +32,8 @@ namespace FTM.Tests
             System.Data.SQLite.SQLiteFunction.RegisterFunction(typeof(FTM.SQLiteCustomFunctions.FactTypeLocalizeFunction));
         }
 
-        private class MapView : IPlacesCollectionOnlineMapView
-        {
-            public readonly List<Tuple<string, object[]>> Scripts = new List<Tuple<string, object[]>>();
-            public string ShownPlaceName;
-            public int Printed;
-
-            public MyWebBrowser Browser => null;
-            public string PlaceName { set { ShownPlaceName = value; } }
-            public void ClickForPointMode(bool enable) { }
-            public void ConnectivityChanged(ConnectionState state) { }
-            public void PreferencesChanged(FTM.UI.Common.ProgramSettingsInfoChanged.SettingsChanged info) { }
-            public void PrintMap() { Printed++; }
-            public void ReceiveFocus() { }
-            public void RunJavascript(string script, params object[] args) { Scripts.Add(Tuple.Create(script, args)); }
-            public void Wait(bool enabled) { }
-        }
-
         private WorkItem _root;
         private WorkItem _places;
-
-        private MapView NewMap(DataManager dm, out PlacesCollectionOnlineMapViewPresenter presenter)
-        {
-            _root = new WorkItem();
-            _root.Services.Add<IDataService>(dm);
-            _places = _root.WorkItems.AddNew<WorkItem>();
-            presenter = _places.Items.AddNew<PlacesCollectionOnlineMapViewPresenter>();
-            var view = new MapView();
-            presenter.View = view;
-            return view;
-        }
-
-        // P50: choosing a place in the places list centres the loaded map on its coordinates
-        // (stored in radians, sent in degrees); a stored name is its text, so the zoom is 10.
-        [Fact]
-        public void SelectedPlaceIsShownOnTheMap()
-        {
-            var dm = Open(true);
-            // 0.7388 and -1.2402 radians are about 42.33 and -71.06 degrees.
-            var place = dm.Places.Create(new PlaceName("USA", "Massachusetts", null, null, null, null, 0.7388f, -1.2402f));
-            var view = NewMap(dm, out var presenter);
-            presenter.MapLoaded = true;
-
-            _root.EventTopics["PlaceSelected"].Fire(this, new EventArgs<IPlace>(place), _places, PublicationScope.Global);
-
-            Assert.Equal(place.Name.ToString(), view.ShownPlaceName);
-            var load = view.Scripts.Single(s => s.Item1 == "LoadMap");
-            Assert.Equal(new object[] { 42.3301, -71.0582, 10, "Massachusetts, USA" }, load.Item2);
-        }
-
-        // P51: the publish side's "print map" reaches the places map view.
-        [Fact]
-        public void PrintMapPrintsThePlacesMap()
-        {
-            var view = NewMap(Open(true), out _);
-
-            _root.EventTopics["Publish_PrintMap"].Fire(this, EventArgs.Empty, _places, PublicationScope.Global);
-
-            Assert.Equal(1, view.Printed);
-        }
 
         private class LinksView : IPlacesLinksView
         {

@@ -13,8 +13,8 @@ using Xunit;
 namespace FTM.Tests
 {
     /// <summary>
-    /// The sources views (042) and the places workspace (018) through their own presenters, over a
-    /// tree file made in the test.
+    /// The sources views (042) through their own presenters, over a tree file made in the test (the
+    /// places workspace's usage report is in PlacesWorkspaceTests).
     /// </summary>
     public class SourcesPlacesTests : TreeFileTestBase
     {
@@ -50,42 +50,6 @@ namespace FTM.Tests
             Assert.Equal(kept.ID, dm.Citations.Get(citation.ID).Master.Repository.ID);
             Assert.Equal(new[] { kept.ID }, dm.Repositories.GetAll().Select(r => r.ID).ToArray());
             Assert.Equal(kept.ID, view.SelectedRepository.ID);
-        }
-
-        private class UsageReportHost
-        {
-            public IPlace Place;
-            public bool Asked;
-
-            [EventSubscription("Publish_PlaceUsageReport")]
-            public void OnPlaceUsageReport(object sender, FTM.Shared.EventArgs<IPlace> e)
-            {
-                Asked = true;
-                Place = e.Data;
-            }
-        }
-
-        // P51: printing the usage report of the selected place asks the publish side for that
-        // place's report; an inactive places workspace asks for nothing.
-        [Fact]
-        public void PlaceUsageReportIsAskedForTheSelectedPlace()
-        {
-            var dm = NewTree();
-            var place = dm.Places.Create(new PlaceName("Boston, Suffolk, Massachusetts, USA"));
-
-            var root = new WorkItem();
-            root.Services.Add<IDataService>(dm);
-            var host = root.Items.AddNew<UsageReportHost>();
-            var places = root.WorkItems.AddNew<WorkItem>();
-            var presenter = places.Items.AddNew<PlaceButtonPanelPresenter>();
-            root.EventTopics["PlaceSelected"].Fire(this, new FTM.Shared.EventArgs<IPlace>(place), places, PublicationScope.Global);
-
-            presenter.PrintPlaceUsage(presenter.SelectedPlace);
-            Assert.False(host.Asked);
-
-            places.Activate();
-            presenter.PrintPlaceUsage(presenter.SelectedPlace);
-            Assert.Equal(place.ID, host.Place.ID);
         }
     }
 }

@@ -10,6 +10,8 @@ using TaldaTor.Shared.Interfaces;
 using FTM.Connectivity;
 using FTM.Services;
 using FTM.Shared;
+using FTM.UI.Common;
+using ProgramSettingsInfoChanged = FTM.UI.Common.ProgramSettingsInfoChanged;
 using FTM.Shared.Search.JavaScriptObjects;
 
 using SharedFTMSecure;
@@ -37,12 +39,7 @@ namespace FTM.UI.PlaceModule
             // this, and those methods are the map's callbacks.
             Browser.ObjectForScripting = this;
             Browser.ScriptErrorsSuppressed = true;
-            panel1.BackColor = Settings.Default.GrayTextColor;
-            label1.BackColor = Settings.Default.ControlColor;
-            borderTop.BackColor = Settings.Default.GrayTextColor;
-            borderLeft.BackColor = Settings.Default.GrayTextColor;
-            borderBottom.BackColor = Settings.Default.GrayTextColor;
-            borderRight.BackColor = Settings.Default.GrayTextColor;
+            SetDisplayColors();
             panel1.BackgroundImage = GlobalResources.offlineMap;
             buttonGo.Click += buttonGo_Click;
             textBoxWhere.KeyUp += textBoxWhere_KeyUp;
@@ -51,6 +48,34 @@ namespace FTM.UI.PlaceModule
             // time cancels it.
             _mouseOverTimer.Interval = 250;
             _mouseOverTimer.Tick += _mouseOverTimer_Tick;
+        }
+
+        private void SetDisplayColors()
+        {
+            panel1.BackColor = Settings.Default.GrayTextColor;
+            label1.BackColor = Settings.Default.ControlColor;
+            borderTop.BackColor = Settings.Default.GrayTextColor;
+            borderLeft.BackColor = Settings.Default.GrayTextColor;
+            borderBottom.BackColor = Settings.Default.GrayTextColor;
+            borderRight.BackColor = Settings.Default.GrayTextColor;
+        }
+
+        public void PreferencesChanged(ProgramSettingsInfoChanged.SettingsChanged info)
+        {
+            // Only a Display change recolours the offline panel.
+            if (info.HasFlag(ProgramSettingsInfoChanged.SettingsChanged.Display))
+            {
+                SetDisplayColors();
+            }
+        }
+
+        /// <summary>
+        /// While the links panel waits for a point clicked on the map, the map shows a cross
+        /// cursor; the page reports the click through LatLonFromClick, which ends the mode.
+        /// </summary>
+        public void ClickForPointMode(bool enable)
+        {
+            webBrowser1.Cursor = enable ? Cursors.Cross : Cursors.Default;
         }
 
         private void PrintDocumentPrintPage(object sender, PrintPageEventArgs e)
@@ -124,7 +149,7 @@ namespace FTM.UI.PlaceModule
                 _presenter.View = this;
                 // The presenter gets this view before the connection is checked. The state at
                 // injection decides whether the browser or the offline panel is shown.
-                if ( _presenter.CheckConnectionStatus() == ConnectionState.Up )
+                if ( _presenter.CheckConnectionStatus() == ConnectionState.Online )
                 {
                     webBrowser1.BringToFront();
                     panel1.Visible = false;
@@ -140,7 +165,7 @@ namespace FTM.UI.PlaceModule
         public void RunJavascript(string script, object[] args)
         {
             // While offline, script calls are dropped without notice.
-            if ( _presenter.CheckConnectionStatus() != ConnectionState.Up )
+            if ( _presenter.CheckConnectionStatus() != ConnectionState.Online )
             {
                 return;
             }
@@ -265,12 +290,12 @@ namespace FTM.UI.PlaceModule
         void reloadInternal()
         {
             // A reload request from script is handled as the connection coming up.
-            _presenter.OnConnectivityChanged(ConnectionState.Up);
+            _presenter.OnConnectivityChanged(ConnectionState.Online);
         }
 
         void IPlacesCollectionOnlineMapView.ConnectivityChanged(ConnectionState state)
         {
-            if ( state == ConnectionState.Up )
+            if ( state == ConnectionState.Online )
             {
                 // Makes the next MapLoaded repeat the first-load setup.
                 _firstTime = true;

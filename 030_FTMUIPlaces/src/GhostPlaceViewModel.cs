@@ -1,11 +1,5 @@
 using TaldaTor.Shared.Interfaces;
 using UIFramework;
-using FTM.Desktop.AddIns.VisualStateManagementAddIn;
-using FTM.UI.Person;
-using FTM.UI.AddIns;
-using FTM.UI.Notification;
-using FTM.UI.ChooseData;
-using FTM.UI.ChooseDateAndPlace;
 
 namespace FTM.UI.Places
 {

@@ -1,12 +1,6 @@
 using System.Windows.Input;
 using TaldaTor.Shared.Interfaces;
 using UIFramework;
-using FTM.Desktop.AddIns.VisualStateManagementAddIn;
-using FTM.UI.Person;
-using FTM.UI.AddIns;
-using FTM.UI.Notification;
-using FTM.UI.ChooseData;
-using FTM.UI.ChooseDateAndPlace;
 
 namespace FTM.UI.Places
 {

@@ -1,3 +1,4 @@
+using UIFramework;
 using TaldaTor.Shared.Interfaces;
 
 namespace FTM.UI.Places

@@ -28,6 +28,18 @@ namespace FTM.UI.Places {
         /// <summary>
         ///   The progress animation shown while a list loads.
         /// </summary>
+        public static string PeopleLabel {
+            get {
+                return ResourceManager.GetString("PeopleLabel", resourceCulture);
+            }
+        }
+        
+        public static string PlacesLabel {
+            get {
+                return ResourceManager.GetString("PlacesLabel", resourceCulture);
+            }
+        }
+        
         public static System.Drawing.Bitmap timer {
             get {
                 object obj = ResourceManager.GetObject("timer", resourceCulture);

@@ -13,8 +13,9 @@ using FTM.Data.DB;
 using FTM.Data.Sort;
 using FTM.Shared;
 using FTM.UI.Common;
+using ProgramSettingsInfoChanged = FTM.UI.Common.ProgramSettingsInfoChanged;
 using FTM.UI.Places.Commands;
-using FTM.UI.Places.Properties;
+using UIFramework;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using Microsoft.Practices.ObjectBuilder;
@@ -1384,7 +1385,7 @@ namespace FTM.UI.Places
             ProgressLoaded = true;
 
             return Task.Factory.StartNew<IFtmPersonSortedList>(() =>
-                _personManager.GetSortedPersonListByName(), _cancellationToken.Token)
+                ((IFtmSortedPersonProvider)_personManager).GetSortedBySortOrder(FtmPersonSortOrder.FullNameReversed, FtmPersonSortOrder.BirthDate, PersonFormatInfo.Default).Result, _cancellationToken.Token)
             .IgnoreExceptions()
             .ContinueWith<List<PersonPlaceViewModel>>(task =>
                 {

@@ -1,3 +1,4 @@
+using UIFramework;
 using System.Windows;
 using System.Windows.Controls;
 

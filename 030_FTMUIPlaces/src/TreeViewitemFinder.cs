@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using UIFramework;
-using FTM.UI.AddIns;
 using TaldaTor.Shared.Interfaces;
 
 namespace FTM.UI.Places

@@ -195,9 +195,9 @@ namespace FTM.Data
                     var id = _dbPlaceManager.PlaceProvider.GetIdByPlaceName (plname);
                     found = Get ((PlaceID)(int)id);
                     // A name that carries a code only matches a place with that same code; without
-                    // a code, any place with the encoded name matches. If the lookup throws
-                    // ObjectNotFoundException, null is returned.
-                    if (name.Code.HasValue && name.Code != found.Code)
+                    // a code, any place with the encoded name matches. With no place of that name
+                    // (or when the lookup throws ObjectNotFoundException), null is returned.
+                    if (found != null && name.Code.HasValue && name.Code != found.Code)
                         found = null;
                 }
                 catch (DataObjectProvider.ObjectNotFoundException) { }

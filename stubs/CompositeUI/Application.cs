@@ -175,8 +175,18 @@ namespace Microsoft.Practices.CompositeUI.Services
                 Assembly assembly = Assembly.LoadFrom(path);
                 if (_loaded.Any(m => m.Assembly == assembly))
                     continue;
-                Type[] initTypes = assembly.GetTypes()
-                    .Where(t => typeof(ModuleInit).IsAssignableFrom(t) && !t.IsAbstract && t.IsClass)
+                Type[] types;
+                try
+                {
+                    types = assembly.GetTypes();
+                }
+                catch (ReflectionTypeLoadException e)
+                {
+                    // Types that can't load here (WPF views under Mono) are no module classes.
+                    types = e.Types.Where(t => t != null).ToArray();
+                }
+                Type[] initTypes = types
+                    .Where(t => t.IsSubclassOf(typeof(ModuleInit)) && !t.IsAbstract)
                     .ToArray();
                 var modules = new List<ModuleInit>();
                 foreach (Type t in initTypes)
