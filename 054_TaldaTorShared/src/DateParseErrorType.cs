@@ -44,6 +44,10 @@ namespace TaldaTor.Shared
 		NoMonthNumber,
 		NoMonthName,
 		DayMissing,
-		Missing
+		Missing,
+		/// <summary>
+		/// A double date ("1750/1") whose year has one or two digits.
+		/// </summary>
+		AmbiguousYearDoubleDate
 	}
 }

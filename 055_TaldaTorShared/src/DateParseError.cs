@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace TaldaTor.Shared
 {
@@ -32,6 +33,15 @@ namespace TaldaTor.Shared
 		/// </summary>
 		public readonly uint? FirstDate;
 		public readonly uint? SecondDate;
+
+		/// <summary>
+		/// The error's parts, each with the text it is about: this parser reports one, about the
+		/// first date.
+		/// </summary>
+		public IEnumerable<DateParseErrorInfo> ErrorInfo
+		{
+			get { return new[] { new DateParseErrorInfo(Reason, Data, false) }; }
+		}
 
 		internal DateParseError(DateParseErrorType reason, SeverityLevel severity, string text)
 			: this(reason, severity, text, null)

@@ -46,6 +46,11 @@ namespace TaldaTor.Shared.Interfaces
 		RoundedBetweenHalfBefore	= 0x200000,
 		RoundedFormerlyBetween	= 0x400000,
 		RoundedFormerlyDeduced	= 0x800000,
-		RoundedFormerlyCalculated	= 0x1000000
+		RoundedFormerlyCalculated	= 0x1000000,
+		/// <summary>
+		/// A year whose century was guessed (from one or two typed digits); the date box drops it
+		/// once the century is settled. This parser sets it on no date.
+		/// </summary>
+		Uncertain	= 0x2000000
 	}
 }

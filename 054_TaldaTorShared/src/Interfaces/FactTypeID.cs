@@ -15,6 +15,10 @@ namespace TaldaTor.Shared.Interfaces
 		/// Numbering has gaps (10, 36-37, 68-73, 79-80, 84); values are fixed identifiers, so
 		/// existing numbers must not be reused or renumbered.
 		/// </summary>
+		/// <summary>
+		/// No fact type chosen (a date box not yet given one).
+		/// </summary>
+		public const int Undefined                 =  0;
 		public const int Name                      =  1;
 		public const int Birth                     =  2;
 		public const int Death                     =  3;

@@ -180,7 +180,7 @@ namespace FTM.Shared.Controls
             Date dt = TaldaTor.Shared.Date.CreateInstance(_parseError.FirstDate, _parseError.SecondDate);
             // Collapse turns the parsed pair into one double date. Any other decision keeps it as
             // a single date.
-            _date = (decision == DateAuthority.DoubleDate.Collapse) ?
+            _date = (decision == DateAuthority.DoubleDate.Leave_DoubleDate) ?
                 ((SDNDate)dt).ToDoubleDate() :
                 ((SDNDate)dt).ToSingleDate();
 
@@ -197,7 +197,7 @@ namespace FTM.Shared.Controls
                 nYear = Convert.ToInt32(offendingYear);
                 bRet = true; //The conversion succeeded
 
-                if (decision == DateAuthority.Century.Early20th)
+                if (decision == DateAuthority.Century.ChangeToMostRecent)
                 {
                     // Rounds the current year down to its century and adds the typed digits, going
                     // back one century if that lands in the future. In 2024, "12" becomes 2012,
@@ -299,11 +299,11 @@ namespace FTM.Shared.Controls
 
         private void ParseFailureHandler(Object sender, DateParseEventArgs e)
         {
-            if (e.Error.Reason == DateParseErrorType.AncientDate)
+            if (e.Error.Reason == DateParseErrorType.WrongAncientDateFormat)
             {
                 //Only if huge format has not been set and user still wants to be asked
                 if (!FTM.UI.Common.Properties.DateSettings.Default.AlreadyAskedAboutAncientFormat &&
-                    FTM.UI.Common.Properties.DateSettings.Default.DateAncientFormat != (int)AncientDatePolicy.Huge)
+                    FTM.UI.Common.Properties.DateSettings.Default.DateAncientFormat != (int)DateAncientFormat.ancientDateBCE)
                 {
                     DialogResult res = MessageBox.Show(GlobalStrings.DateSwitchAncientDatePrompt, GlobalStrings.DateSwitchAncientDateCaption, MessageBoxButtons.YesNo);
                     //The person sure doesn't, let's fix it!
@@ -312,7 +312,7 @@ namespace FTM.Shared.Controls
                         // Answering yes switches display to the common era and to the Huge
                         // ancient-date policy, and turns off the repeated warning.
                         TaldaTor.Shared.DateFormatInfo.Default.CommonEra = true;
-                        FTM.UI.Common.Properties.DateSettings.Default.DateAncientFormat = (int)AncientDatePolicy.Huge;
+                        FTM.UI.Common.Properties.DateSettings.Default.DateAncientFormat = (int)DateAncientFormat.ancientDateBCE;
                         DateAuthority.AncientDateTypeWarning = false; //This way we don't re-ask them
                     }
 
@@ -330,9 +330,9 @@ namespace FTM.Shared.Controls
             // Double-date and ambiguous-year errors open their dialogs only when the icon is
             // clicked. Other errors open the entry dialog on a click, or by themselves when they
             // are of Error severity.
-            if (_parseError != null && _parseError.Reason != DateParseErrorType.NoError)
+            if (_parseError != null && _parseError.Reason != DateParseErrorType.None)
             {
-                if (_parseError.Reason == DateParseErrorType.DoubleDate)
+                if (_parseError.Reason == DateParseErrorType.DoubleDateAmbiguous)
                 {
                     if (clicked) OpenDoubleDateDialog();
                 }
@@ -561,8 +561,8 @@ namespace FTM.Shared.Controls
                     else
                         bNeedToStatus = true;
 
-                    if (_parseError.Reason == DateParseErrorType.DoubleDate &&
-                        Shared.Settings.Default.DateDoubleDateDecision != DateAuthority.DoubleDate.Ignore)
+                    if (_parseError.Reason == DateParseErrorType.DoubleDateAmbiguous &&
+                        Shared.Settings.Default.DateDoubleDateDecision != DateAuthority.DoubleDate.PromptMe)
                     {
                         bHandled = true;
                         FixDoubleDate(Shared.Settings.Default.DateDoubleDateDecision);
@@ -570,7 +570,7 @@ namespace FTM.Shared.Controls
                     else if (_parseError.Reason == DateParseErrorType.AmbiguousYearDoubleDate ||
                         _parseError.Reason == DateParseErrorType.AmbiguousYear)
                     {
-                        if (Shared.Settings.Default.OneTwoDigitYear != DateAuthority.Century.Ignore)
+                        if (Shared.Settings.Default.OneTwoDigitYear != DateAuthority.Century.PromptMe)
                         {
                             bHandled = true;
                             FixAmbiguousYear(Shared.Settings.Default.OneTwoDigitYear, false);
