@@ -7,10 +7,14 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using FTM.Data;
+using FTM.Data.StickyNotes;
 using Microsoft.Graph;
 using Microsoft.Kiota.Abstractions.Authentication;
 using OutlookNewContacts;
+using TaldaTor.Shared;
 using TaldaTor.Shared.Contacts;
+using TaldaTor.Shared.Interfaces;
 using Xunit;
 
 namespace FTM.Tests
@@ -18,8 +22,89 @@ namespace FTM.Tests
     /// <summary>
     /// The Connect workspace: its address book (010) and its sticky notes.
     /// </summary>
-    public class ConnectWorkspaceTests
+    public class ConnectWorkspaceTests : TreeFileTestBase
     {
+        public ConnectWorkspaceTests() : base("ConnectWorkspace") { }
+
+        private static StickyNote Note(string noteId, int personId, string text, string author, int day) =>
+            new StickyNote { NoteID = noteId, PersonID = personId, Text = text, AuthorEmail = author, Date = new DateTime(2024, 3, day) };
+
+        // P93, sticky notes: notes guests wrote online reach the tree through the cloud copy's
+        // sticky-note service, are kept in the tree file and listed by person and by author from
+        // the reopened file; the person's listeners hear of them.
+        [Fact]
+        public void StickyNotesFromTheCloudCopyAreKeptOnThePersonInTheTreeFile()
+        {
+            var dm = Open(true);
+            int ann = dm.People.Create(new PersonData { Name = new PersonName("Ann /Lee/"), Sex = Sex.Female }).ID;
+            var manager = (FtmStickyNoteManager)dm.StickyNoteManager;
+            var heard = new List<StickyNotesUpdatedEventArgs>();
+            var counted = new List<int>();
+            manager.StickyNotesUpdated += (s, e) => heard.Add(e);
+            manager.PersonStickyNoteCountChanged += (s, e) => counted.Add(e.PersonID);
+            var service = new NoteService();
+            manager.SetStickyNoteSyncServiceProvider(service);
+
+            service.Send(Note("n1", ann, "Born in Leeds?", "guest@example.org", 1), Note("n2", ann, "Her sister was Jane", "aunt@example.org", 2),
+                Note("n3", 0, "Who is the man in the photo?", "guest@example.org", 3));
+
+            Assert.Equal(new[] { ann, 0 }, counted);
+            Assert.Equal(new[] { "Born in Leeds?", "Her sister was Jane" }, heard[0].Added.Select(n => n.Text));
+
+            dm = Open(false);
+            var notes = dm.StickyNoteManager;
+            Assert.Equal(new[] { "Her sister was Jane", "Born in Leeds?" }, notes.GetNotesByPersonId(ann).Select(n => n.Text));
+            Assert.Equal(new[] { ann }, notes.GetStickyNotePersonIDs(includePerson: true, includeUnassigned: false));
+            Assert.Equal(new[] { 0 }, notes.GetStickyNotePersonIDs(includePerson: false, includeUnassigned: true));
+            Assert.Equal(new[] { "n3", "n1" }, notes.GetNotesByCreatorEmail("guest@example.org").Select(n => n.NoteID));
+            Assert.Equal(3, notes.GetStickyNoteCount());
+        }
+
+        // A note sent again (done now) is changed, not added twice; a note removed online leaves
+        // the tree and its person's listeners get its id; once the service is let go, nothing more
+        // comes in.
+        [Fact]
+        public void StickyNoteSentAgainIsChangedAndOneRemovedOnlineLeavesTheTree()
+        {
+            var dm = Open(true);
+            int ann = dm.People.Create(new PersonData { Name = new PersonName("Ann /Lee/"), Sex = Sex.Female }).ID;
+            var manager = (FtmStickyNoteManager)dm.StickyNoteManager;
+            var service = new NoteService();
+            manager.SetStickyNoteSyncServiceProvider(service);
+            service.Send(Note("n1", ann, "Born in Leeds?", "guest@example.org", 1), Note("n2", ann, "Her sister was Jane", "aunt@example.org", 2));
+            int first = manager.GetNotes().Single(n => n.NoteID == "n1").ID;
+            var done = Note("n1", ann, "Born in Leeds.", "guest@example.org", 1);
+            done.Status = StickyNoteProcessingStatus.COMPLETED;
+            service.Send(done);
+            Assert.Equal(true, manager.GetIsProcessedByStickyNoteId(first));
+            Assert.Equal(2, manager.CountStickyNotesByPersonId(ann));
+
+            var heard = new List<StickyNotesUpdatedEventArgs>();
+            manager.StickyNotesUpdated += (s, e) => heard.Add(e);
+            service.Remove("n1");
+
+            Assert.Equal(new[] { first }, heard.Single().DeletedIds);
+            Assert.Null(manager.GetIsProcessedByStickyNoteId(first));
+            Assert.Equal(new[] { "Her sister was Jane" }, manager.GetNotesByPersonId(ann).Select(n => n.Text));
+
+            manager.SetStickyNoteSyncServiceProvider(null);
+            service.Send(Note("n4", ann, "Late note", "guest@example.org", 4));
+            Assert.Equal(1, manager.CountStickyNotesByPersonId(ann));
+        }
+
+        /// <summary>
+        /// The cloud copy's sticky-note service, sending what the test gives it.
+        /// </summary>
+        class NoteService : IStickyNoteSyncServiceProvider
+        {
+            public event EventHandler<StickyNotesChagedArgs> StickyNotesChaged;
+            public event EventHandler<StickyNotesCountChagedArgs> StickyNotesCountChaged { add { } remove { } }
+
+            public void Send(params IStickyNote[] notes) => StickyNotesChaged?.Invoke(this, new StickyNotesChagedArgs { Notes = notes.ToList() });
+
+            public void Remove(string noteId) => StickyNotesChaged?.Invoke(this, new StickyNotesChagedArgs { DeletedNoteIds = { noteId } });
+        }
+
         // P93, address book: the Outlook contacts come from the Graph client's answer (a local
         // handler stands in for the server): the default folder's contacts with their e-mails and
         // phones, then a folder of its own with its contacts; an empty folder is left out.

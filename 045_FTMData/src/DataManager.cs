@@ -305,6 +305,14 @@ namespace FTM.Data
 			get { return _dbNext; }
 		}
 
+        private FtmStickyNoteManager _stickyNoteManager;
+
+        /// <summary>
+        /// The sticky notes of the tree file, made on first use.
+        /// </summary>
+        public TaldaTor.Shared.StickyNoteManager StickyNoteManager =>
+            _stickyNoteManager ?? (_stickyNoteManager = new FtmStickyNoteManager(_dbNext.Storage.IDatabaseManager().GetStickyNoteProvider()));
+
         /// <summary>
         /// Returns null unless the instance was built with a creator. Otherwise the creator is
         /// invoked on every call.

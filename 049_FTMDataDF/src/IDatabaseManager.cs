@@ -34,6 +34,7 @@ namespace FTM.Data.DF
     QDT.IPersonExternalProvider GetPersonExternalProvider();
     QDT.IPersonGroupProvider GetPersonGroupProvider();
     QDT.IFamilySearchHintProvider GetFamilySearchHintProvider();
+    QDT.IStickyNoteProvider GetStickyNoteProvider();
     QDT.ISyncProvider GetSyncProvider();
     bool IsReadOnly { get; }
     Sync.SyncManager SyncManager { get; }

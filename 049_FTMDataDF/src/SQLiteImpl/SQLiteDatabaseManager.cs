@@ -371,6 +371,7 @@ namespace FTM.Data.DF.SQLiteImpl
 			_journalProvider = new Lazy<SqLiteJournalProvider>(() => new SqLiteJournalProvider(this.DatabaseQueue), LazyThreadSafetyMode.ExecutionAndPublication);
 
 			_syncProvider = new Lazy<SQLiteSyncProvider>(() => new SQLiteSyncProvider(this.DatabaseQueue), LazyThreadSafetyMode.ExecutionAndPublication);
+			_stickyNoteProvider = new Lazy<SQLiteStickyNoteProvider>(() => new SQLiteStickyNoteProvider(this.DatabaseQueue), LazyThreadSafetyMode.ExecutionAndPublication);
 			_syncManager = new Lazy<SyncManager>(() =>
 			{
 					// SyncManager gets the main queue, not _syncManagerDbQueue, so that lazily
@@ -1032,6 +1033,13 @@ namespace FTM.Data.DF.SQLiteImpl
 			return _familySearchHintProvider.Value;
 		}
 
+		public IStickyNoteProvider GetStickyNoteProvider()
+		{
+			if (IsDisposed)
+				throw new ObjectDisposedException("SQLiteDatabaseManager");
+			return _stickyNoteProvider.Value;
+		}
+
 		public FTM.Data.DF.DataObjectProvider.ISyncProvider GetSyncProvider()
 		{
 			if (IsDisposed)
@@ -1438,6 +1446,7 @@ namespace FTM.Data.DF.SQLiteImpl
 		private Lazy<SQLiteFamilySearchHintProvider> _familySearchHintProvider;
 		private Lazy<SqLiteJournalProvider> _journalProvider;
 		private Lazy<SQLiteSyncProvider> _syncProvider;
+		private Lazy<SQLiteStickyNoteProvider> _stickyNoteProvider;
 		private Lazy<SyncManager> _syncManager;
 		#endregion
 		private IList<ISQLDisposable> _sqlDisposableObjects;
