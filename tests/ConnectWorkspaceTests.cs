@@ -9,9 +9,13 @@ using System.Threading;
 using System.Threading.Tasks;
 using FTM.Data;
 using FTM.Data.StickyNotes;
+using FTM.UI.Common.Services;
+using Microsoft.Practices.CompositeUI;
 using Microsoft.Graph;
 using Microsoft.Kiota.Abstractions.Authentication;
 using OutlookNewContacts;
+using Sync.SMK;
+using Sync.SMK.SydeNor.Model;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Contacts;
 using TaldaTor.Shared.Interfaces;
@@ -103,6 +107,31 @@ namespace FTM.Tests
             public void Send(params IStickyNote[] notes) => StickyNotesChaged?.Invoke(this, new StickyNotesChagedArgs { Notes = notes.ToList() });
 
             public void Remove(string noteId) => StickyNotesChaged?.Invoke(this, new StickyNotesChagedArgs { DeletedNoteIds = { noteId } });
+        }
+
+        // P93, invite a guest: the sharing service the workspace finds on the work item sends the
+        // invitation to the cloud's sharing service, which can't be reached (the stand-in); the
+        // invitation counts as not sent and the main window is told it failed for no known cause,
+        // which it reports as TreeVault_InvitationEmailDoesnotExist (FTMForm, followed in the notes).
+        [Fact]
+        public async Task InvitingAGuestEndsAtTheUnreachableSharingService()
+        {
+            var root = new WorkItem();
+            var sharing = new TreeVaultSharingService(root);
+            root.Services.Add<ITreeVaultSharingBaseService>(sharing);
+            root.Services.Add<ITreeVaultSharingService>(sharing);
+            var told = new List<TreeSharingOperationCompletedEventArgs>();
+            ((ITreeVaultSharingService)root.Services.Get<ITreeVaultSharingBaseService>()).SharingOperationCompleted += (s, e) => told.Add(e);
+
+            bool sent = await ((ITreeVaultSharingService)root.Services.Get<ITreeVaultSharingBaseService>())
+                .SendInvitation(new PersonalizedInvitation("jane@example.org", "Jane", "Our tree", "PGI+SGk8L2I+", "Ann"));
+
+            Assert.False(sent);
+            var e1 = told.Single();
+            Assert.Equal(TreeSharingOperations.AddNewSharedUser, e1.Operation);
+            Assert.False(e1.Success);
+            Assert.Equal(TreeSharingOperationFailureCauses.Unknown, e1.FailureCause);
+            Assert.Equal(new[] { "jane@example.org" }, e1.Emails);
         }
 
         // P93, address book: the Outlook contacts come from the Graph client's answer (a local

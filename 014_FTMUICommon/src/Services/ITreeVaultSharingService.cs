@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using Sync.SMK;
 using TaldaTor.Shared.Interfaces;
 
@@ -11,5 +12,10 @@ namespace FTM.UI.Common.Services
     public interface ITreeVaultSharingService : ITreeVaultSharingBaseService
     {
         event EventHandler<TreeSharingOperationCompletedEventArgs> SharingOperationCompleted;
+
+        /// <summary>
+        /// Sends the invitation to its guest; true when it was sent.
+        /// </summary>
+        Task<bool> SendInvitation(global::Sync.SMK.SydeNor.Model.PersonalizedInvitation invitation);
     }
 }

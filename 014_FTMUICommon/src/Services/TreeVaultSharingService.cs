@@ -1,0 +1,52 @@
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+using Microsoft.Practices.CompositeUI;
+using Sync.SMK;
+using Sync.SMK.SydeNor.Api;
+using Sync.SMK.SydeNor.Model;
+
+namespace FTM.UI.Common.Services
+{
+    /// <summary>
+    /// Shares the open tree's cloud copy with guests: sends their invitations through the
+    /// cloud's document-sharing service and tells the main window how each one went.
+    /// </summary>
+    public class TreeVaultSharingService : ITreeVaultSharingService
+    {
+        private readonly WorkItem _workItem;
+
+        public TreeVaultSharingService(WorkItem workItem)
+        {
+            _workItem = workItem;
+        }
+
+        public event EventHandler<TreeSharingOperationCompletedEventArgs> SharingOperationCompleted;
+
+        /// <summary>
+        /// Any failure of the service (unreachable included) is reported as a failed invitation,
+        /// not thrown.
+        /// </summary>
+        public async Task<bool> SendInvitation(PersonalizedInvitation invitation)
+        {
+            var result = new TreeSharingOperationCompletedEventArgs
+            {
+                Operation = TreeSharingOperations.AddNewSharedUser,
+                Emails = new[] { invitation.Email }
+            };
+            try
+            {
+                string syncId = _workItem.RootWorkItem.Services.Get<IFileSyncSmkCloudService>()?.SyncId;
+                await new DocumentSharingApi(null).SendInvitationAsync(syncId, invitation, CancellationToken.None);
+                result.Success = true;
+            }
+            catch (Exception)
+            {
+                result.Success = false;
+                result.FailureCause = TreeSharingOperationFailureCauses.Unknown;
+            }
+            SharingOperationCompleted?.Invoke(this, result);
+            return result.Success;
+        }
+    }
+}
