@@ -9,7 +9,10 @@ using System.Threading;
 using System.Threading.Tasks;
 using FTM.Data;
 using FTM.Data.StickyNotes;
+using FTM.Connectivity;
 using FTM.UI.Common.Services;
+using FTM.UI.TreeSharingModule;
+using FTM.UI.TreeSharingModule.AntennaTreeIssue;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Graph;
 using Microsoft.Kiota.Abstractions.Authentication;
@@ -132,6 +135,59 @@ namespace FTM.Tests
             Assert.False(e1.Success);
             Assert.Equal(TreeSharingOperationFailureCauses.Unknown, e1.FailureCause);
             Assert.Equal(new[] { "jane@example.org" }, e1.Emails);
+        }
+
+        // The banner that holds back the invitation screens: signing in comes first, then the
+        // network, then the tree's cloud copy; with all of them, an empty guest list is only "no
+        // data" (no critical issue), and the screen hears when the issue comes and goes.
+        [Fact]
+        public void InvitationBannerNamesWhatKeepsTheTreeFromBeingShared()
+        {
+            var root = new WorkItem();
+            var network = new Network { ConnectionState = ConnectionState.Offline };
+            root.Services.Add<IConnectionManager>(network);
+            var banner = new ComposeAntennaTreeIssueViewModel(root, true, true);
+            var heard = new List<bool>();
+            banner.HasAntennaTreeIssueChanged += heard.Add;
+
+            banner.SetActiveView();
+            Assert.Equal(AntennaTreeIssues.Offline, banner.ActiveIssue);
+            network.ConnectionState = ConnectionState.Online;
+            banner.SetActiveView();
+            Assert.Equal(AntennaTreeIssues.NotLoggedIn, banner.ActiveIssue);
+            root.Services.Add<ICloudSyncService>(new CloudAccount { Profile = new CloudProfile { IsExpired = false } });
+            banner.SetActiveView();
+            Assert.Equal(AntennaTreeIssues.NoAntennaTree, banner.ActiveIssue);
+            root.Services.Add<IFileSyncSmkCloudService>(new CloudCopy());
+            banner.SetRecipientListIsEmpty(true);
+            Assert.Equal(AntennaTreeIssues.NoData, banner.ActiveIssue);
+            Assert.False(banner.HasCriticalIssue);
+            banner.SetRecipientListIsEmpty(false);
+
+            Assert.Equal(AntennaTreeIssues.None, banner.ActiveIssue);
+            Assert.Equal(new[] { true, false }, heard);
+        }
+
+        class Network : IConnectionManager
+        {
+            public ConnectionState ConnectionState { get; set; }
+            public event ConnectionStateChangedEventHandler ConnectionStateChangedEvent { add { } remove { } }
+        }
+
+        class CloudCopy : IFileSyncSmkCloudService
+        {
+            public void SuspendSync() { }
+            public void ResumeSync() { }
+            public Task CancelSyncing() => Task.CompletedTask;
+            public string SyncId => "tree1";
+            public Uri LastFileLocationURI => null;
+            public Uri LocalFileLocationURI => null;
+            public bool IsSyncing => false;
+            public bool IsTreeRelinked => false;
+            public event Action SyncStarted { add { } remove { } }
+            public event Action<Guid> SyncFinished { add { } remove { } }
+            public event Action<string> FileNameChanged { add { } remove { } }
+            public event Action<Exception> SyncFailed { add { } remove { } }
         }
 
         // P93, address book: the Outlook contacts come from the Graph client's answer (a local
