@@ -1,4 +1,3 @@
-using FTM.UI.TreeSharingModule.Services.Loader;
 using System.Windows.Media.Imaging;
 
 namespace FTM.UI.TreeSharingModule
