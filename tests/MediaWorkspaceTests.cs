@@ -11,7 +11,12 @@ using FTM.Shared;
 using FTM.Shared.Commands;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
+using FTM.Media.Controllers;
+using FTM.Media.Views;
+using Microsoft.Practices.CompositeUI;
+using Microsoft.Practices.SmartClient.Library;
 using Xunit;
+using static FTM.Tests.ModalDialogs;
 
 namespace FTM.Tests
 {
@@ -61,6 +66,62 @@ namespace FTM.Tests
             Assert.Equal(new System.Windows.Rect(4, 5, 20, 10), (System.Windows.Rect)crop);
             Assert.Equal(40, crop.ImageWidth);
             Assert.Equal("hash1", crop.OriginalFileHash);
+        }
+    
+        private static ControlledWorkItem<T> Run<T>(DataManager dm, IDictionary<string, object> state = null) where T : WorkItemController
+        {
+            var root = new WorkItem();
+            root.Services.Add<IDataService>(dm);
+            var workItem = root.WorkItems.AddNew<ControlledWorkItem<T>>();
+            foreach (var entry in state ?? new Dictionary<string, object>())
+                workItem.State[entry.Key] = entry.Value;
+            workItem.Run();
+            workItem.Terminate();
+            return workItem;
+        }
+
+        // The text a message box shows (Mono's message box form keeps it in a field).
+        private static string MessageText(System.Windows.Forms.Form box)
+        {
+            var field = box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            return field?.GetValue(box) as string;
+        }
+
+        // P60 new folder: the folder gets the default name, numbered past the folders of that
+        // name the tree already has, inside the current folder; it is a folder in the reopened file.
+        [Fact]
+        public void NewFolderGetsTheNextFreeDefaultName()
+        {
+            var dm = Open(true);
+            Run<CreateFolderController>(dm);
+            Run<CreateFolderController>(dm, new Dictionary<string, object> { ["CurrentMediaFolderID"] = 0 });
+
+            dm = Open(false);
+            var folders = dm.Media.GetAll().Where(m => m.IsFolder).Select(m => m.Caption).OrderBy(c => c).ToList();
+            Assert.Equal(new[] { GlobalStrings.DefaultNewFolderName, GlobalStrings.DefaultNewFolderName + " 1" }, folders.ToArray());
+        }
+
+        // P61: with no scanner (no WIA device, no TWAIN source) the scan ends with the message
+        // that no scanning device is installed, and nothing is added.
+        [Fact]
+        public void ScanWithoutAScannerEndsAtTheNoScannerMessage()
+        {
+            var dm = Open(true);
+            string caption = null, text = null;
+            using (var main = new System.Windows.Forms.Form())
+            {
+                FTMApplicationContext.Instance.MainForm = main;
+                try
+                {
+                    Modal(() => Run<ScannerController>(dm), box => { caption = box.Text; text = MessageText(box); });
+                }
+                finally { FTMApplicationContext.Instance.MainForm = null; }
+            }
+
+            Assert.Equal(GlobalStrings.DeviceErrorTitle, caption);
+            Assert.Equal(GlobalStrings.DeviceErrorInstall, text);
+            Assert.False(ScannerController.IsScanning);
+            Assert.Empty(dm.Media.GetAll());
         }
     }
 }

@@ -64,7 +64,7 @@ namespace FTM.Media
                 workItem.RootWorkItem.Commands["MediaPickMedia"].Status = CommandStatus.Enabled;
                 workItem.RootWorkItem.Commands["MediaPrivatizeMedia"].Status = CommandStatus.Enabled;
                 // In writable mode this command is hidden rather than disabled.
-                workItem.RootWorkItem.Commands["OpenAlbumWalkGallery"].Status = CommandStatus.Hidden;
+                workItem.RootWorkItem.Commands["OpenAlbumWalkGallery"].Status = CommandStatus.Unavailable;
             }
             else
             {

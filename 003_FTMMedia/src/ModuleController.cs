@@ -566,7 +566,7 @@ namespace FTM.Media
                     // event. Each item raises its own event.
                     if (FindMediaHelper.FindMedia(activeWorkItem, selectedItems[f]))
                     {
-                        ImageUtils.RefreshThumbnail(selectedItems[f]);
+                        FTM.Shared.Controls.ImageProcessing.ImageUtils.RefreshThumbnail(selectedItems[f]);
                         MediaChanged.Raise(this, new EventArgs<Tuple<MediaEventArgs, bool>>(
                                 Tuple.Create(new MediaEventArgs(MediaEventArgs.MediaToList(selectedItems[f])), false)));
                     }

@@ -81,6 +81,20 @@ namespace FTM.Data
                 return Inflate((MediaID)dbMedia.ID, dbMedia);
             }
 
+            public override IMedia CreateFolder(string name, int parentFolderId)
+            {
+                if (_managersProvider.CheckReadOnly()) {
+                    return null;
+                }
+
+                // Read back whole: a new record holds only the columns it was created with.
+                var dbMedia = _dbMediaFileManager.Get(_dbMediaFileManager.CreateMediaFile(new MediaData { Caption = name, Filename = string.Empty }).ID);
+                dbMedia.IsFolder = true;
+                dbMedia.ParentId = parentFolderId;
+                _dbMediaFileManager.SaveObject(dbMedia);
+                return Inflate((MediaID)dbMedia.ID, dbMedia);
+            }
+
             protected override MediaData InnerDelete(IMedia media)
             {
                 // Read-only trees return null and leave the record in place.

@@ -250,8 +250,7 @@ namespace FTM.Data
 			}
 		}
 
-		// The tree file's media table holds files only.
-		bool IMedia.IsFolder => false;
+		bool IMedia.IsFolder => Record.IsFolder;
 
 		#endregion
 

@@ -66,6 +66,16 @@ namespace FTM.Data.DB
     public const int ColumnIsPrivate = 11;
 
     /// <summary>
+    /// Column index for the folder holding the item (0 or null: the top of the collection).
+    /// </summary>
+    public const int ColumnParentID = 13;
+
+    /// <summary>
+    /// Column index for the folder flag (the row is a media folder, not a file).
+    /// </summary>
+    public const int ColumnIsFolder = 14;
+
+    /// <summary>
     /// Column index for the UID.
     /// </summary>
     public const int ColumnUID = 12;
@@ -241,7 +251,9 @@ namespace FTM.Data.DB
           new DbColumn("CreateDate", ColumnType.DateTime, 0, IndexType.NoIndex),
           new DbColumn("UpdateDate", ColumnType.DateTime, 0, IndexType.DoIndex),
           new DbColumn("IsPrivate", ColumnType.Boolean, 0, IndexType.NoIndex),
-          new DbColumn("UID", ColumnType.String, 0, IndexType.NoIndex) { AllowDBNull = false }
+          new DbColumn("UID", ColumnType.String, 0, IndexType.NoIndex) { AllowDBNull = false },
+          new DbColumn("ParentID", ColumnType.Integer, 0, IndexType.NoIndex),
+          new DbColumn("IsFolder", ColumnType.Boolean, 0, IndexType.NoIndex)
           );
 
     /// <summary>
@@ -566,6 +578,27 @@ namespace FTM.Data.DB
       set
       {
         _data[ColumnIsPrivate] = value;
+        Modified = true;
+      }
+    }
+
+    int IDbMediaFile.ParentId
+    {
+      // A record made new holds only the columns it was created with: the rest is read.
+      get { return (_data.Length > ColumnParentID ? _data[ColumnParentID] as int? : Db.GetColumnData<int?>(this, ColumnParentID)) ?? 0; }
+      set
+      {
+        _data[ColumnParentID] = value == 0 ? (object)null : value;
+        Modified = true;
+      }
+    }
+
+    bool IDbMediaFile.IsFolder
+    {
+      get { return (_data.Length > ColumnIsFolder ? _data[ColumnIsFolder] as bool? : Db.GetColumnData<bool?>(this, ColumnIsFolder)) ?? false; }
+      set
+      {
+        _data[ColumnIsFolder] = value;
         Modified = true;
       }
     }

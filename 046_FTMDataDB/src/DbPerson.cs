@@ -677,7 +677,7 @@ namespace FTM.Data.DB
         {
             get
             {
-                return CropRect.Parse(_data[ColumnPreferredMediaFileCrop] as string);
+                return _data.Length > ColumnPreferredMediaFileCrop ? CropRect.Parse(_data[ColumnPreferredMediaFileCrop] as string) : null;
             }
             set
             {

@@ -18,6 +18,8 @@ namespace FTM.Data.DB
         DateTime FileModifiedTime { get; set; }
         string PID { get; set; }
         bool IsPrivate { get; set; }
+        int ParentId { get; set; }
+        bool IsFolder { get; set; }
 
         /// <summary>
         /// This includes anything this MediaFile is directly / indirectly linked to

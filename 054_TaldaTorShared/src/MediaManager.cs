@@ -81,6 +81,34 @@ namespace TaldaTor.Shared
             return null;
         }
 
+        /// <summary>
+        /// The numbers of the folders named by the default name: 0 for the name alone, N for
+        /// "name N".
+        /// </summary>
+        public virtual HashSet<int> GetDefaultFoldersIdsFromDefaultName(string defaultName)
+        {
+            var ids = new HashSet<int>();
+            foreach (IMedia media in InnerGetAll())
+            {
+                if (!media.IsFolder || media.Caption == null)
+                    continue;
+                int id;
+                if (media.Caption == defaultName)
+                    ids.Add(0);
+                else if (media.Caption.StartsWith(defaultName + " ") && int.TryParse(media.Caption.Substring(defaultName.Length + 1), out id))
+                    ids.Add(id);
+            }
+            return ids;
+        }
+
+        /// <summary>
+        /// A new media folder of that name inside the given folder (0: the top of the collection).
+        /// </summary>
+        public virtual IMedia CreateFolder(string name, int parentFolderId)
+        {
+            throw new NotSupportedException();
+        }
+
         #endregion
     }
 

@@ -160,6 +160,22 @@ namespace FTM.Media.Views.ScanMedia
 
         #region WIA Library
 
+        /// <summary>
+        /// The number of WIA devices of the given type.
+        /// </summary>
+        private Int32 GetDeviceCount(WiaDeviceType deviceType)
+        {
+            Int32 count = 0;
+            foreach (DeviceInfo info in new DeviceManagerClass().DeviceInfos)
+            {
+                if (info.Type == deviceType)
+                {
+                    count++;
+                }
+            }
+            return count;
+        }
+
         private void ScanUsingWia()
         {
             // The type advances as each step succeeds: NotInstalled while the dialog object is
