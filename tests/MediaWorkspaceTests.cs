@@ -123,5 +123,37 @@ namespace FTM.Tests
             Assert.False(ScannerController.IsScanning);
             Assert.Empty(dm.Media.GetAll());
         }
+    
+        // P65: a story of the tree opens in the story dialog with its text; what is written there
+        // is saved back into the story file. (A new story is added through the add-media
+        // controller, whose file-metadata step needs WPF.)
+        [Fact]
+        public void StoryEditedInTheStoryDialogIsSavedBack()
+        {
+            var dm = Open(true);
+            string file = Path.Combine(_dir, "Ann Lee Story.ftms");
+            using (var box = new System.Windows.Forms.RichTextBox { Text = "Ann sailed to Boston." })
+                File.WriteAllText(file, box.Rtf);
+            var story = BusinessRules.Media.Add(dm, new List<string> { file }).Single();
+
+            string shown = null;
+            var root = new WorkItem();
+            root.Services.Add<IDataService>(dm);
+            var workItem = root.WorkItems.AddNew<ControlledWorkItem<StoryDialogController>>();
+            workItem.Controller.Story = story;
+            Modal(() => workItem.Run(), dialog =>
+            {
+                var box = (System.Windows.Forms.RichTextBox)dialog.Controls.Find("richTextBox", true).Single();
+                shown = box.Text;
+                box.Text = "Ann sailed to Boston in 1890.";
+                ((System.Windows.Forms.Button)dialog.Controls.Find("btnSave", true).Single()).PerformClick();
+            });
+            workItem.Terminate();
+
+            Assert.Equal("Ann sailed to Boston.", shown.Trim());
+            using (var box = new System.Windows.Forms.RichTextBox { Rtf = File.ReadAllText(file) })
+                Assert.Equal("Ann sailed to Boston in 1890.", box.Text.Trim());
+            Assert.Single(Open(false).Media.GetAll());
+        }
     }
 }

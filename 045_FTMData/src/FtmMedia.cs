@@ -252,6 +252,8 @@ namespace FTM.Data
 
 		bool IMedia.IsFolder => Record.IsFolder;
 
+		FileTypeEnum IMedia.FileType => Record.IsFolder ? FileTypeEnum.Folder : FileTypeEnum.Picture;
+
 		#endregion
 
 		#region ICategorized<string> Members

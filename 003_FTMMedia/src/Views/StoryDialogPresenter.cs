@@ -188,7 +188,7 @@ namespace FTM.Media.Views
 			// Example: a person shown as "Ann Lee" gives "Ann Lee" followed by the story text.
 			// With no person, or a name that cleans to nothing, only the trimmed story text is
 			// used.
-			name = name.CleanFileName(false, 0).Trim();
+			name = Utils.CleanFileName(name).Trim();
 			name = (name == "") ? GlobalStrings.Story.Trim() : (name + GlobalStrings.Story);
             string freeFileName =
 				Utils.FindNextAvailableFileName(DataService.MediaDirectory, name, ".ftms", "_", null, false, null);

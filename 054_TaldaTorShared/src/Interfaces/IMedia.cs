@@ -49,6 +49,11 @@ namespace TaldaTor.Shared.Interfaces
         bool IsFolder { get; }
 
         /// <summary>
+        /// The kind of the media record.
+        /// </summary>
+        FileTypeEnum FileType { get; }
+
+        /// <summary>
         /// Notifies the item that the file on disk has changed.
         /// </summary>
         void MediaFileContentChanged();

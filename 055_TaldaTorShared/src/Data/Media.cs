@@ -173,6 +173,8 @@ namespace TaldaTor.Shared.Data
 		// MediaData names one file.
 		bool IMedia.IsFolder => false;
 
+		FileTypeEnum IMedia.FileType => FileTypeEnum.Picture;
+
 		void IMedia.MediaFileContentChanged()
 		{
 		}
