@@ -155,5 +155,42 @@ namespace FTM.Tests
                 Assert.Equal("Ann sailed to Boston in 1890.", box.Text.Trim());
             Assert.Single(Open(false).Media.GetAll());
         }
+    
+        // P60 find missing: an image moved away from where the tree has it is listed as missing,
+        // found by its name (on the desktop, where the search starts) and taken from there; the
+        // image still in place is not listed.
+        [Fact]
+        public void MissingImageIsFoundAndTakenFromItsNewPlace()
+        {
+            var dm = Open(true);
+            string name = "moved_" + Guid.NewGuid().ToString("N") + ".png";
+            BusinessRules.Media.Add(dm, new List<string> { Image(name, Color.Blue), Image("kept.png", Color.Green) });
+            string desktop = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
+            bool made = !Directory.Exists(desktop);
+            Directory.CreateDirectory(desktop);
+            string moved = Path.Combine(desktop, name);
+            File.Move(Path.Combine(_dir, name), moved);
+            List<string> listed = null;
+            try
+            {
+                Modal(() => Run<RestoreMediaDialogController>(dm), dialog =>
+                {
+                    var list = (System.Windows.Forms.ListView)dialog.Controls.Find("listViewMissing", true).Single();
+                    listed = list.Items.Cast<System.Windows.Forms.ListViewItem>().Select(i => i.Text).ToList();
+                    list.Items[0].Selected = true;
+                    ((System.Windows.Forms.Button)dialog.Controls.Find("btnFind", true).Single()).PerformClick();
+                    ((System.Windows.Forms.Button)dialog.Controls.Find("btnUpdate", true).Single()).PerformClick();
+                });
+
+                Assert.Equal(new[] { name }, listed.ToArray());
+                dm = Open(false);
+                Assert.Equal(moved, dm.Media.GetAll().Single(m => m.Filename.EndsWith(name)).Filename);
+            }
+            finally
+            {
+                File.Delete(moved);
+                if (made) Directory.Delete(desktop);
+            }
+        }
     }
 }

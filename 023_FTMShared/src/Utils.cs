@@ -256,6 +256,15 @@ namespace FTM.Shared
         }
 
         /// <summary>
+        /// The media items of the list, each item (by its ID) once, in the order of the list.
+        /// </summary>
+        public static System.Collections.Generic.IList<TaldaTor.Shared.Interfaces.IMedia> DeDuplicateMediaList(System.Collections.Generic.IEnumerable<TaldaTor.Shared.Interfaces.IMedia> media)
+        {
+            var seen = new System.Collections.Generic.HashSet<TaldaTor.Shared.Interfaces.MediaID>();
+            return media.Where(m => seen.Add(m.ID)).ToList();
+        }
+
+        /// <summary>
         /// Replaces every character not allowed in a file name with "_".
         /// </summary>
         public static string CleanFileName(string fileName)

@@ -122,6 +122,15 @@ namespace Microsoft.Practices.SmartClient.Library
         {
         }
 
+        /// <summary>Closes the view: a form view is closed, another is removed from the WorkItem's smart parts.</summary>
+        protected void CloseView()
+        {
+            if (View is System.Windows.Forms.Form form)
+                form.Close();
+            else if (WorkItem != null && WorkItem.SmartParts.ContainsObject(View))
+                WorkItem.SmartParts.Remove(View);
+        }
+
         public void Dispose()
         {
             Dispose(true);

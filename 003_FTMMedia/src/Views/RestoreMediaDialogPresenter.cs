@@ -12,12 +12,10 @@ namespace FTM.Media.Views
 
     using TaldaTor.Shared;
     using TaldaTor.Shared.Interfaces;
-    using TaldaTor.Shared.Controls;
 
     using FTM.Media.Controllers;
     using FTM.Shared;
     using FTM.Shared.Controls;
-    using FTM.Data.BusinessRules;
 
     using MessageBox = System.Windows.Forms.MessageBox;
 
@@ -208,7 +206,7 @@ namespace FTM.Media.Views
                                 String targetFileName = file.FullName;
 
                                 // copy file to another path
-                                if (mediaItem.CopyType == CopyType.Copy)
+                                if (mediaItem.CopyType == MediaCopyType.Copy)
                                 {
                                     // The copy command reads its input list from State and returns
                                     // the copied paths under the same key.
@@ -241,7 +239,7 @@ namespace FTM.Media.Views
                                 // item is still removed from the list below.
                                 if (FileUtils.Exists(targetFileName))
                                 {
-                                    mediaItem.Media.Thumbnail = ImageUtils.RefreshThumbnail(mediaItem.Media);
+                                    mediaItem.Media.Thumbnail = FTM.Shared.Controls.ImageProcessing.ImageUtils.RefreshThumbnail(mediaItem.Media);
 
                                     // If the record already points at the target, only the change
                                     // is broadcast. Otherwise Rename moves the record and reports
