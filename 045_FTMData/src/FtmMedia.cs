@@ -250,8 +250,9 @@ namespace FTM.Data
 			}
 		}
 
-		// The tree file's media table holds files only.
-		bool IMedia.IsFolder => false;
+		bool IMedia.IsFolder => Record.IsFolder;
+
+		FileTypeEnum IMedia.FileType => Record.IsFolder ? FileTypeEnum.Folder : FileTypeEnum.Picture;
 
 		#endregion
 
