@@ -50,7 +50,7 @@ namespace FTM.UI.PublishModule.Utilities
         }
 
         /// <summary>
-        /// Returns at most one personal note (PersonalHistory or BirthNote) and at most one
+        /// Returns at most one personal (general) note and at most one
         /// research note, each in a one-element list keyed by its type. A type with no qualifying
         /// note has no key at all, so callers must check with ContainsKey or TryGetValue.
         /// </summary>
@@ -60,12 +60,12 @@ namespace FTM.UI.PublishModule.Utilities
             // I know this looks stupid. We just want to short-circuit out the loop if there's at least one "preferred" note
             var haveAtLeastOnePersonNote = false;
             var haveAtLeastOneResearchNote = false;
-            foreach (var note in person.Notes.GetAll())
+            foreach (var note in ((INoteContainer)person).Notes.GetAll())
             {
-                // One flag covers both PersonalHistory and BirthNote. At most one note from those
-                // two types is taken in total: the first qualifying one in person.Notes.GetAll()
-                // order.
-                if (!haveAtLeastOnePersonNote && includePersonNotes && (note.Type == NoteType.PersonalHistory || note.Type == NoteType.BirthNote))
+                // At most one general note is taken:
+                // the first qualifying one in the person's notes
+                // in order.
+                if (!haveAtLeastOnePersonNote && includePersonNotes && note.Type == NoteType.General)
                 {
                     // An excluded private note does not set the flag, so a later non-private note
                     // of the same group can still be the one chosen.
@@ -88,7 +88,7 @@ namespace FTM.UI.PublishModule.Utilities
                 }
                 // Research notes have their own flag, so taking a personal note does not stop a
                 // research note from being taken, and the reverse.
-                if (!haveAtLeastOneResearchNote && includeResearchNotes && (note.Type == NoteType.ResearchNote))
+                if (!haveAtLeastOneResearchNote && includeResearchNotes && (note.Type == NoteType.Research))
                 {
                     if ((note.IsPrivate == false) || (note.IsPrivate && includePrivateNotes))
                     {
@@ -742,7 +742,7 @@ namespace FTM.UI.PublishModule.Utilities
             var nameOptions = new IncludedItemOptions();
             foreach (var nextIncludedItemOption in itemsList)
             {
-                if (nextIncludedItemOption.FactTypeID == FactTypeID.NameFactID)
+                if (nextIncludedItemOption.FactTypeID == FactTypeID.Name)
                 {
                     nameOptions = nextIncludedItemOption;
                     break;
@@ -1058,9 +1058,9 @@ namespace FTM.UI.PublishModule.Utilities
         public static bool FactIsPreferredNameFact(IPerson person, IFact fact)
         {
             bool returnBool = false;
-            if (fact.Type.ID == FactTypeID.NameFactID)
+            if (fact.Type.ID == FactTypeID.Name)
             {
-                IFact prefNameFact = person.Facts.GetPreferred(FactTypeID.NameFactID);
+                IFact prefNameFact = person.Facts.GetPreferred(FactTypeID.Name);
                 if((prefNameFact != null) && prefNameFact.ID == fact.ID)
                 {
                     returnBool = true;

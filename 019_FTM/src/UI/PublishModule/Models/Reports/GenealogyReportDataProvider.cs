@@ -401,11 +401,11 @@ namespace FTM.UI.PublishModule.Models.Reports
                     RTFUtils.AppendTextToRtb(rtb, note.Text, noteFont, noteColor);
                 }
             }
-            if (notes.ContainsKey(NoteType.ResearchNoteType))
+            if (notes.ContainsKey(NoteType.Research))
             {
                 RTFUtils.AppendNewLine(rtb);
                 RTFUtils.AppendTextToRtb(rtb, Resources.ResearchNotesLabel, noteFont, noteColor);
-                foreach (var note in notes[NoteType.ResearchNoteType])
+                foreach (var note in notes[NoteType.Research])
                 {
                     RTFUtils.AppendTextToRtb(rtb, note.Text, noteFont, noteColor);
                 }

@@ -139,7 +139,7 @@ namespace FTM.UI.PublishModule.Models.Reports
 
                     // The cast assumes GetAll returns a List; a different collection type would
                     // throw here.
-                    List<INote> noteList = (List<INote>)person.Notes.GetAll();
+                    List<INote> noteList = (List<INote>)((INoteContainer)person).Notes.GetAll();
                     // Groups notes by type so person and fact notes come before or after research
                     // notes in a stable pattern.
                     noteList.Sort(SortByNoteType);

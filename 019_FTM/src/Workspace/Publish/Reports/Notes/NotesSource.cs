@@ -193,7 +193,7 @@ namespace FTM.Workspace.Publish.Reports.Notes
             // Added first and removed at the end if no note followed it.
             _prototypes.Add(new PersonHeaderPrototype(person, nameOptions));
 
-            foreach (INote note in person.Notes.GetAll())
+            foreach (INote note in ((INoteContainer)person).Notes.GetAll())
             {
                 // Generic and biography notes count as person notes; every other type is labelled
                 // as research.
