@@ -13,6 +13,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using DevExpress.Pdf;
+using DevExpress.XtraPrinting.Drawing;
 using DevExpress.XtraReports.UI;
 
 namespace DevExpress.XtraPrinting
@@ -44,18 +45,6 @@ namespace DevExpress.XtraPrinting
         public int Bottom { get; set; }
         public float Dpi { get; set; }
         public int All { get => Left; set { Left = Right = Top = Bottom = value; } }
-    }
-
-    public class Watermark
-    {
-        public string Text { get; set; } = string.Empty;
-        public Image Image { get; set; }
-        public Font Font { get; set; }
-        public Color ForeColor { get; set; } = Color.Red;
-        public int TextTransparency { get; set; } = 50;
-        public int ImageTransparency { get; set; }
-        public bool ShowBehind { get; set; } = true;
-        public string PageRange { get; set; }
     }
 
     /// <summary>
@@ -405,4 +394,36 @@ namespace DevExpress.XtraPrinting
     }
 
     public class PrintingSystem : PrintingSystemBase { }
+}
+
+namespace DevExpress.XtraPrinting.Drawing
+{
+    public enum ImageViewMode { Clip, Stretch, Zoom }
+
+    /// <summary>
+    /// A page's watermark: text or an image with its alignment, sizing, tiling and transparency.
+    /// </summary>
+    public class Watermark
+    {
+        public string Text { get; set; } = string.Empty;
+        public Font Font { get; set; }
+        public Color ForeColor { get; set; } = Color.Red;
+        public int TextTransparency { get; set; } = 50;
+        public Image Image { get; set; }
+        public ContentAlignment ImageAlign { get; set; } = ContentAlignment.MiddleCenter;
+        public ImageViewMode ImageViewMode { get; set; }
+        public bool ImageTiling { get; set; }
+        public int ImageTransparency { get; set; }
+        public bool ShowBehind { get; set; } = true;
+        public string PageRange { get; set; }
+
+        public void CopyFrom(Watermark source)
+        {
+            Text = source.Text; Font = source.Font; ForeColor = source.ForeColor; TextTransparency = source.TextTransparency;
+            Image = source.Image; ImageAlign = source.ImageAlign; ImageViewMode = source.ImageViewMode; ImageTiling = source.ImageTiling;
+            ImageTransparency = source.ImageTransparency; ShowBehind = source.ShowBehind; PageRange = source.PageRange;
+        }
+    }
+
+    public class PageWatermark : Watermark { }
 }

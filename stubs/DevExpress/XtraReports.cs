@@ -15,6 +15,7 @@ using System.Drawing.Printing;
 using System.Linq;
 using DevExpress.Utils;
 using DevExpress.XtraPrinting;
+using DevExpress.XtraPrinting.Drawing;
 
 namespace DevExpress.Utils
 {
@@ -502,7 +503,7 @@ namespace DevExpress.XtraReports.UI
         public bool ShowPrintMarginsWarning { get; set; }
         public bool ShowPrintStatusDialog { get; set; }
         public ReportPrintOptions ReportPrintOptions { get; } = new ReportPrintOptions();
-        public Watermark Watermark { get; } = new Watermark();
+        public XRWatermark Watermark { get; } = new XRWatermark();
         public ExportOptions ExportOptions => PrintingSystem.ExportOptions;
         public XRControlStyleSheet StyleSheet { get; } = new XRControlStyleSheet();
 
@@ -543,6 +544,8 @@ namespace DevExpress.XtraReports.UI
         public void Print() { EnsureDocument(); PrintingSystem.Print(PrinterName); }
         public void Print(string printerName) { EnsureDocument(); PrintingSystem.Print(printerName); }
     }
+
+    public class XRWatermark : PageWatermark { }
 
     public class XRControlStyleSheet : List<XRControlStyle>
     {

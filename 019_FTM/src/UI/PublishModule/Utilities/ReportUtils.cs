@@ -2,7 +2,6 @@ using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.UI;
 using FTM.Charting.Shared.Models;
 using FTM.Charting.Shared.Utilities;
-using FTM.Services.Application;
 using FTM.Shared;
 using FTM.Shared.Fonts;
 using FTM.UI.PublishModule.Models.PersistableReports;
