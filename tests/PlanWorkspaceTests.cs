@@ -25,21 +25,13 @@ namespace FTM.Tests
     {
         public PlanWorkspaceTests() : base("PlanWorkspace") { }
 
-        private class TasksPanel : IPlanProjectTasksPanel
-        {
-            public int Refreshed;
-            public void PreferencesChanged(SettingsChanged info) { }
-            public void RefreshTasks() { Refreshed++; }
-            public void SelectTask(ITask task) { }
-            public void Wait(bool wait) { }
-        }
-
-        private static PlanProjectTasksPanelPresenter TasksPresenter(DataManager dm, TasksPanel view)
+        // The tasks panel the Plan workspace shows, with the presenter it makes for itself.
+        private static PlanProjectTasksPanelPresenter TasksPresenter(DataManager dm, out PlanProjectTasksPanel view)
         {
             var workItem = new WorkItem();
             workItem.Services.Add<IDataService>(dm);
-            var presenter = workItem.Items.AddNew<PlanProjectTasksPanelPresenter>();
-            presenter.View = view;
+            view = workItem.Items.AddNew<PlanProjectTasksPanel>();
+            var presenter = workItem.Items.FindByType<PlanProjectTasksPanelPresenter>().Single();
             workItem.Activate();
             return presenter;
         }
@@ -48,16 +40,17 @@ namespace FTM.Tests
         [Fact]
         public void ResearchTaskAddedInTheTasksPanelIsReadBackFromTheReopenedTree()
         {
-            var view = new TasksPanel();
-            var presenter = TasksPresenter(Open(true), view);
+            PlanProjectTasksPanel view;
+            var presenter = TasksPresenter(Open(true), out view);
             presenter.CreateTask(new TaskData { Text = "Find the 1901 census", Priority = 2, DueDate = new DateTime(2030, 3, 4) }, new string[0]);
 
-            presenter = TasksPresenter(Open(false), view);
+            presenter = TasksPresenter(Open(false), out view);
             presenter.OnFtmDatabaseOpened(this, EventArgs.Empty);
             var task = presenter.Tasks.Single();
             Assert.Equal("Find the 1901 census", task.Text);
             Assert.Equal(new DateTime(2030, 3, 4), task.DueDate);
             Assert.Equal(2, task.Priority);
+            Assert.Equal("Find the 1901 census", ((ListView)view.Controls["listViewTasks"]).Items.Cast<ListViewItem>().Single().Text);
         }
 
         // P19: compacting the file gives back the space of deleted people.
@@ -147,20 +140,6 @@ namespace FTM.Tests
             Assert.Equal("Ann", Open(false).People.GetAll().Single().Name.GivenName);
         }
 
-        private class SummaryPanel : IPlanProjectSummaryPanel
-        {
-            public IPerson FirstPerson;
-            public int StatisticsLoads;
-            public void DisplayFtmFilename(string ftmDbFilename) { }
-            public void DisplayFirstPerson(IPerson person) { FirstPerson = person; }
-            public void DisplayCurrentPerson(IPerson person) { }
-            public void DisplayFileInfo(FileInfo fi) { }
-            public void DisplayBackupDate(string date) { }
-            public void UpdateUIComponentsState() { }
-            public void PreferencesChanged(SettingsChanged info) { }
-            public void LoadFileStatistics() { System.Threading.Interlocked.Increment(ref StatisticsLoads); }
-        }
-
         // P21: the tree's summary panel shows its home person and counts its people once the tree is open.
         [Fact]
         public void SummaryPanelShowsTheHomePersonAndCountsThePeople()
@@ -171,9 +150,8 @@ namespace FTM.Tests
             dm.HomePerson = bob.ID;
             var workItem = new WorkItem();
             workItem.Services.Add<IDataService>(dm);
-            var presenter = workItem.Items.AddNew<PlanProjectSummaryPanelPresenter>();
-            var view = new SummaryPanel();
-            presenter.View = view;
+            var view = workItem.Items.AddNew<PlanProjectSummaryPanel>();
+            var presenter = workItem.Items.FindByType<PlanProjectSummaryPanelPresenter>().Single();
 
             // As the program does when it opens a tree: the tree's settings are read from it.
             ProjectSettingsProvider.DataProvider = dm.NextDB;
@@ -181,7 +159,7 @@ namespace FTM.Tests
             {
                 presenter.OnFtmDatabaseOpened(this, new FTM.Shared.EventArgs<string>(_file));
                 var watch = System.Diagnostics.Stopwatch.StartNew();
-                while (view.StatisticsLoads < 2 && watch.Elapsed < TimeSpan.FromSeconds(20))
+                while (view.Controls.Find("labelMarriages", true).Single().Text == string.Empty && watch.Elapsed < TimeSpan.FromSeconds(20))
                     System.Threading.Thread.Sleep(20);
             }
             finally
@@ -189,8 +167,8 @@ namespace FTM.Tests
                 ProjectSettingsProvider.DataProvider = null;
             }
 
-            Assert.Equal("Bob", view.FirstPerson.Name.GivenName);
-            Assert.Equal(2, presenter.PersonCount);
+            Assert.Equal("Bob Lee", view.Controls.Find("linkHomePerson", true).Single().Text);
+            Assert.Equal("2", view.Controls.Find("labelPeople", true).Single().Text);
         }
     }
 }

@@ -17,7 +17,7 @@ namespace FTM.Import
         public static Dictionary<string, string> preCustomInd = new Dictionary<string, string>();
         public static Dictionary<string, string> preCustomMrg = new Dictionary<string, string>();
 
-        private static readonly GedcomFactType[] IndTags =
+        internal static readonly GedcomFactType[] IndTags =
         {
             new GedcomFactType(FactTypeID.Birth, "BIRT"), new GedcomFactType(FactTypeID.Christening, "CHR"),
             new GedcomFactType(FactTypeID.Death, "DEAT"), new GedcomFactType(FactTypeID.Burial, "BURI"),
@@ -49,7 +49,7 @@ namespace FTM.Import
             new GedcomFactType(FactTypeID.WebAddress, "WWW"), new GedcomFactType(FactTypeID.PhoneNumber, "PHON"),
         };
 
-        private static readonly GedcomFactType[] MrgTags =
+        internal static readonly GedcomFactType[] MrgTags =
         {
             new GedcomFactType(FactTypeID.Marriage, "MARR"), new GedcomFactType(FactTypeID.Annulment, "ANUL"),
             new GedcomFactType(FactTypeID.Divorce, "DIV"), new GedcomFactType(FactTypeID.DivorceFiled, "DIVF"),

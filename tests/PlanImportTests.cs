@@ -1,0 +1,137 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Windows.Forms;
+using FTM.Data;
+using FTM.Data.DB.SQLite;
+using FTM.Import;
+using FTM.UI.PlanModule;
+using ImExGED;
+using TaldaTor.Shared;
+using TaldaTor.Shared.Interfaces;
+using Xunit;
+using DbProviderFactory = FTM.Data.NextDB.DbProviderFactory;
+
+namespace FTM.Tests
+{
+    /// <summary>
+    /// Importing a file as a new tree (037's import dialog over 011's providers), on files the tests make.
+    /// </summary>
+    public class PlanImportTests : TreeFileTestBase
+    {
+        public PlanImportTests() : base("PlanImport")
+        {
+            // The program reads its tree-file factory from App.config; the tests have none.
+            typeof(DbProviderFactory).GetField("s_default", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new SQLiteProviderFactory());
+        }
+
+        private const string Gedcom = "0 HEAD\n1 SOUR TEST\n1 GEDC\n2 VERS 5.5\n2 FORM LINEAGE-LINKED\n1 CHAR UTF-8\n" +
+            "0 @I1@ INDI\n1 NAME John /Smith/\n1 SEX M\n0 @I2@ INDI\n1 NAME Mary /Jones/\n1 SEX F\n" +
+            "0 @F1@ FAM\n1 HUSB @I1@\n1 WIFE @I2@\n0 TRLR\n";
+
+        // Runs the dialog as the new-tree panel does and waits for its outcome.
+        private string RunImport(string fileToImport, out bool completed)
+        {
+            bool done = false, ok = false;
+            string error = null;
+            var dialog = new ImportDialog(fileToImport, _file, false);
+            dialog.ImportCompleted += (s, e) => { ok = true; done = true; dialog.Close(); };
+            dialog.ImportFailed += (s, e) => { error = e.Data; done = true; };
+            dialog.ImportCancelled += (s, e) => done = true;
+            dialog.RunImport();
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            while (!done && watch.Elapsed < TimeSpan.FromSeconds(60))
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+            Assert.True(done);
+            Assert.Equal(_file, dialog.FileName);
+            completed = ok;
+            return error;
+        }
+
+        // P13: a GEDCOM file imported through the import dialog is a new tree with its people and family.
+        [Fact]
+        public void GedcomImportedThroughTheImportDialogIsANewTree()
+        {
+            string ged = Path.Combine(_dir, "in.ged");
+            File.WriteAllText(ged, Gedcom);
+            bool completed;
+            string error = RunImport(ged, out completed);
+
+            Assert.True(completed, error);
+            var dm = Open(false);
+            Assert.Equal(new[] { "Jones", "Smith" }, dm.People.GetAll().Select(p => p.Name.FamilyName).OrderBy(n => n));
+            Assert.Single(dm.Relationships.GetAll());
+        }
+
+        // P13: a gedzip (the GEDCOM in a zip) goes to the gedzip provider.
+        [Fact]
+        public void GedzipImportedThroughTheImportDialogIsANewTree()
+        {
+            string gedzip = Path.Combine(_dir, "in.gedzip");
+            using (var zip = new ICSharpCode.SharpZipLib.Zip.ZipOutputStream(File.Create(gedzip)))
+            {
+                zip.PutNextEntry(new ICSharpCode.SharpZipLib.Zip.ZipEntry("gedcom.ged"));
+                // A gedzip holds GEDCOM 7.
+                byte[] bytes = Encoding.UTF8.GetBytes(Gedcom.Replace("2 VERS 5.5\n2 FORM LINEAGE-LINKED\n1 CHAR UTF-8\n", "2 VERS 7.0\n"));
+                zip.Write(bytes, 0, bytes.Length);
+            }
+            bool completed;
+            string error = RunImport(gedzip, out completed);
+
+            Assert.True(completed, error);
+            Assert.Equal(2, Open(false).People.GetAll().Count);
+        }
+
+        // P13: another program's file goes through ImportHelper; the stand-in import library reads no
+        // foreign format, so the dialog reports the import's failure.
+        [Fact]
+        public void AnotherProgramsFileThatTheHelperCannotReadFailsTheImport()
+        {
+            string paf = Path.Combine(_dir, "old tree.paf");
+            File.WriteAllText(paf, "a tree of another program");
+            bool completed;
+            string error = RunImport(paf, out completed);
+
+            Assert.False(completed);
+            Assert.Equal(ImportStrings.ImportUnknownErrorRestart, error);
+        }
+
+        // P13: the records ImportHelper writes for another program's file become people, a union
+        // with its marriage, and a child of both.
+        [Fact]
+        public void TheHelpersRecordsBecomePeopleAUnionAndAChild()
+        {
+            var dm = Open(true);
+            var provider = new XMLImportProvider(Path.Combine(_dir, "old.paf"));
+            Assert.True(provider.InitImport(ImportMode.New, _db, dm, false));
+            provider._factTypes = new XMLFactType(_db);
+            var wrapper = new XMLWrapper();
+            wrapper.Initialize(provider);
+            IImportGedCom records = wrapper;
+
+            records.OnPersona(1, 0, "<persona><NAME>John /Smith/</NAME><SEX>M</SEX><BIRT DATE=\"12 May 1901\" PLAC=\"Springfield, Ohio\"/></persona>", "I1");
+            records.OnPersona(2, 0, "<persona><NAME>Mary /Jones/</NAME><SEX>F</SEX></persona>", "I2");
+            records.OnPersona(3, 0, "<persona><NAME>Ann /Smith/</NAME></persona>", "I3");
+            records.OnRelationship(1, "spouse", 2, 0, "<union><MARR DATE=\"1925\"/></union>", "F1");
+            records.OnRelationship(3, "father", 1, 0, null, null);
+            records.OnRelationship(3, "mother", 2, 0, null, null);
+            records.OnCompletion();
+            _db.SaveAllChanges();
+
+            dm = Open(false);
+            var john = dm.People.GetAll().Single(p => p.Name.GivenName == "John");
+            Assert.Equal(Sex.Male, john.Sex);
+            Assert.Equal(1901, ((Date)john.Birth.Date).Year);
+            Assert.Equal("Springfield, Ohio", john.Birth.Place.Name.Text);
+            Assert.Single(dm.Relationships.GetAll());
+            var ann = dm.People.GetAll().Single(p => p.Name.GivenName == "Ann");
+            Assert.Equal("John", ann.Father.Name.GivenName);
+            Assert.Equal("Mary", ann.Mother.Name.GivenName);
+        }
+    }
+}
