@@ -58,6 +58,7 @@ namespace FTM.Data.DB
         public const int ColumnMarriageDateModifier2 = 44;
         public const int ColumnMarriageDateYear = 45;
         public const int ColumnUID = 46;
+        public const int ColumnPreferredMediaFileCrop = 47;
         #endregion
 
         private static DbTable TableData = new DbTable("Person", "People", new DbColumn[] {
@@ -107,7 +108,8 @@ namespace FTM.Data.DB
                 new DbColumn("MarriageDateModifier1", ColumnType.Integer, 0, IndexType.DoIndex, LoadType.NoDelay),
                 new DbColumn("MarriageDateModifier2", ColumnType.Integer, 0, IndexType.DoIndex, LoadType.NoDelay),
                 new DbColumn("MarriageDateYear", ColumnType.Int64, 0, IndexType.DoIndex, LoadType.NoDelay),
-                new DbColumn("UID", ColumnType.String, 0, IndexType.NoIndex, LoadType.NoDelay) { AllowDBNull = false } });
+                new DbColumn("UID", ColumnType.String, 0, IndexType.NoIndex, LoadType.NoDelay) { AllowDBNull = false },
+                new DbColumn("PreferredMediaFileCrop", ColumnType.String, 0, IndexType.NoIndex, LoadType.NoDelay) });
 
         private static DbLink[] LinkData;
         public static DbLink[] Link
@@ -667,6 +669,21 @@ namespace FTM.Data.DB
             {
                 // An id of 0 is stored as null, so the two preferred media properties agree.
                 _data[ColumnPreferredMediaFileID] = (value == 0) ? (object)null : value;
+                Modified = true;
+            }
+        }
+
+        TaldaTor.Shared.Interfaces.ICropShape IDbPerson.PreferredMediaFileCrop
+        {
+            get
+            {
+                return CropRect.Parse(_data[ColumnPreferredMediaFileCrop] as string);
+            }
+            set
+            {
+                // A crop that is not a CropRect is kept by its rectangle alone.
+                var crop = value as CropRect ?? (value == null ? null : new CropRect(value.X, value.Y, value.Width, value.Height, value.OriginalFileHash, null));
+                _data[ColumnPreferredMediaFileCrop] = crop?.ToString();
                 Modified = true;
             }
         }

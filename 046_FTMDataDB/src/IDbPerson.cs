@@ -149,6 +149,8 @@ namespace FTM.Data.DB
 
         int PreferredMediaFileId { get; set; }
 
+        TaldaTor.Shared.Interfaces.ICropShape PreferredMediaFileCrop { get; set; }
+
         IDbMediaLink GetMediaLink(int mediaId);
 
         bool AddFact(IDbFact fact);

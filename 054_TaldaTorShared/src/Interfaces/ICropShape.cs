@@ -6,5 +6,13 @@ namespace TaldaTor.Shared.Interfaces
     public interface ICropShape
     {
         string OriginalFileHash { get; }
+
+        double X { get; }
+
+        double Y { get; }
+
+        double Width { get; }
+
+        double Height { get; }
     }
 }
