@@ -6,6 +6,8 @@ using System.Text;
 using System.Windows.Forms;
 using FTM.Data;
 using FTM.Data.DB.SQLite;
+using FTM.Export;
+using FTM.Shared;
 using FTM.Import;
 using FTM.UI.PlanModule;
 using ImExGED;
@@ -132,6 +134,48 @@ namespace FTM.Tests
             var ann = dm.People.GetAll().Single(p => p.Name.GivenName == "Ann");
             Assert.Equal("John", ann.Father.Name.GivenName);
             Assert.Equal("Mary", ann.Mother.Name.GivenName);
+        }
+    
+        // P16: GEDCOM 7 is written without indentation under a 7.0 header.
+        [Fact]
+        public void Gedcom7ExportWritesAVersion7FileWithoutIndentation()
+        {
+            var dm = Open(true);
+            dm.People.Create(new PersonData { Name = new PersonName("Ann /Lee/"), Sex = Sex.Female });
+
+            string ged = Path.Combine(_dir, "export.ged");
+            var exporter = new GedcomExportProvider7();
+            exporter.FileExt = "ftmb";
+            exporter.ZipPassword = string.Empty;
+            Assert.True(exporter.InitExport(dm, ged, false));
+            exporter.SelectedPeople = null;
+            exporter.IncludeLivingPeople = true;
+            Assert.True(exporter.RunExport());
+
+            var lines = File.ReadAllLines(ged);
+            Assert.Equal(new[] { "0 HEAD", "1 GEDC", "2 VERS 7.0.0" }, lines.Take(3).ToArray());
+            int at = Array.FindIndex(lines, l => l.EndsWith(" INDI"));
+            Assert.Equal(new[] { "1 NAME Ann /Lee/", "1 SEX F" }, lines.Skip(at + 1).Take(2).ToArray());
+            Assert.Equal("0 TRLR", lines.Last());
+        }
+
+        // P13: the crop of a person's preferred photo in a GEDCOM 7 file is kept on the person of the
+        // new tree (the reader's photo-crop step).
+        [Fact]
+        public void Gedcom7PhotoCropIsKeptOnThePerson()
+        {
+            string ged = Path.Combine(_dir, "in.ged");
+            File.WriteAllText(ged, "0 HEAD\n1 GEDC\n2 VERS 7.0\n" +
+                "0 @I1@ INDI\n1 NAME Ann /Lee/\n1 SEX F\n1 OBJE @M1@\n2 _PHOTO\n2 CROP\n3 TOP 5\n3 LEFT 4\n3 WIDTH 20\n3 HEIGHT 10\n" +
+                "0 @M1@ OBJE\n1 FILE ann.png\n2 FORM image/png\n0 TRLR\n");
+            var dm = Open(true);
+            var provider = new GedcomImportProvider(ged);
+            Assert.True(provider.InitImport(ImportMode.New, _db, dm, false));
+            Assert.True(provider.DoImport(), provider.CriticalError);
+
+            Open(false);
+            var crop = _db.DbPersonManager.GetAll().Single().PreferredMediaFileCrop;
+            Assert.Equal(new double[] { 4, 5, 20, 10 }, new[] { crop.X, crop.Y, crop.Width, crop.Height });
         }
     }
 }

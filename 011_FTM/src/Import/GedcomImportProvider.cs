@@ -714,7 +714,7 @@ namespace FTM.Import
             {
                 return;
             }
-#if PERSON_PHOTO_CROP // a person's photo crop (IDbPerson.PreferredMediaFileCrop, CropRect) exists in no data part
+#if MEDIA_HASH_SERVICE // the media file's hash service (IMediaServiceContainer, IDbMediaFile.FileHash) exists in no data part yet
 
             var indies = FtmDatabase?.DbPersonManager?.EnumerateAllObjects()
                 .Where(
@@ -734,7 +734,7 @@ namespace FTM.Import
             foreach (var dbInd in indies)
             {
                 dbMediaFile = dbInd.PreferredMediaFile;
-                if (ImageUtils.TryGetImageSize(dbMediaFile.FileName, ref imgWidth, ref imgHeight))
+                if (ImageUtils.TryGetImageSize(dbMediaFile.FileName, out imgWidth, out imgHeight))
                 {
                     if (dbMediaFile is IMediaServiceContainer container)
                     {
@@ -756,7 +756,6 @@ namespace FTM.Import
                 }
             }
 #endif
-
         }
 
 

@@ -174,11 +174,9 @@ namespace FTM.Import
 				if (!provider._mediaCropRects.ContainsKey(line.XRef))
 					return;
 
-#if PERSON_PHOTO_CROP // a person's photo crop (IDbPerson.PreferredMediaFileCrop, CropRect) exists in no data part
 				Rectangle crop = provider._mediaCropRects[line.XRef];
 				person.PreferredMediaFileCrop = new CropRect(crop.X, crop.Y, crop.Width, crop.Height, string.Empty, null);
 				provider.FtmDatabase.DbPersonManager.SaveObject(person);
-#endif
 			}
 		}
 
