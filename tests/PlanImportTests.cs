@@ -177,5 +177,43 @@ namespace FTM.Tests
             var crop = _db.DbPersonManager.GetAll().Single().PreferredMediaFileCrop;
             Assert.Equal(new double[] { 4, 5, 20, 10 }, new[] { crop.X, crop.Y, crop.Width, crop.Height });
         }
+    
+        // P16: the tree exported as a tree file (FTMExportProvider) is a tree of its own with the
+        // people and their family.
+        [Fact]
+        public void TreeFileExportIsATreeWithThePeopleAndTheirFamily()
+        {
+            var dm = Open(true);
+            var tom = dm.People.Create(new PersonData { Name = new PersonName("Tom /Lee/"), Sex = Sex.Male });
+            var ann = dm.People.Create(new PersonData { Name = new PersonName("Ann /Ray/"), Sex = Sex.Female });
+            dm.Relationships.Create(new RelationshipData { Primary = tom, Secondary = ann });
+
+            string output = Path.Combine(_dir, "export.ftm");
+            var exporter = new FTMExportProvider();
+            Assert.True(exporter.InitExport(dm, output, false));
+            exporter.SelectedPeople = null;
+            exporter.IncludeLivingPeople = true;
+            exporter.IncludePrivateFacts = true;
+            exporter.IncludePrivateNotes = true;
+            exporter.IncludeMedia = false;
+            Assert.True(exporter.RunExport());
+            _db.Close();
+            _db = null;
+
+            var factory = new SQLiteProviderFactory();
+            var storage = factory.CreateStorageProvider(output);
+            Assert.True(storage.Open());
+            var exported = factory.CreateDataProvider(storage, true);
+            try
+            {
+                var copy = new DataManager(exported);
+                Assert.Equal(new[] { "Ann", "Tom" }, copy.People.GetAll().Select(p => p.Name.GivenName).OrderBy(n => n));
+                Assert.Single(copy.Relationships.GetAll());
+            }
+            finally
+            {
+                exported.Close();
+            }
+        }
     }
 }

@@ -1,7 +1,6 @@
 using FTM.Data.DB;
 using FTM.Data.DB.SQLite;
 using FTM.Data.DF.Utils;
-using FTM.Data.Model;
 using FTM.Data.NextDB;
 using FTM.Data.NextDB.Objects;
 using FTM.Shared;
@@ -441,11 +440,11 @@ namespace FTM.Export
                                     // by masking instead.
                                     if (fact.TableId == personTableId)
                                     {
-                                        if (fact.FactTypeId == ModelFact.BIRTH_FACT_ID 
-                                                || fact.FactTypeId == ModelFact.NAME_FACT_ID 
-                                                || fact.FactTypeId == ModelFact.MARRIAGE_FACT_ID 
-                                                || fact.FactTypeId == ModelFact.SEX_FACT_ID
-                                                || fact.FactTypeId == ModelFact.DEATH_FACT_ID
+                                        if (fact.FactTypeId == FactTypeID.Birth 
+                                                || fact.FactTypeId == FactTypeID.Name 
+                                                || fact.FactTypeId == FactTypeID.Marriage 
+                                                || fact.FactTypeId == FactTypeID.Sex
+                                                || fact.FactTypeId == FactTypeID.Death
                                         )
                                         {
                                             if (fact.ID == person.BirthFactId 
@@ -570,7 +569,7 @@ namespace FTM.Export
         private void ProcessPublications()
         {
             IList<IDbPublication> publications = new List<IDbPublication>();
-            using (var publicationsIterator = _dbFrom.DbPublicationManager.EnumerateAllObjects())
+            using (var publicationsIterator = _dbFrom.DbPublicationManager.EnumerateAllObjects().GetEnumerator())
             {
                 while (publicationsIterator.MoveNext())
                 {
@@ -592,7 +591,7 @@ namespace FTM.Export
         private void ProcessWebLinks()
         {
             IList<IDbWebLink> weblinks = new List<IDbWebLink>();
-            using (var weblinksIterator = _dbFrom.DbWebLinkManager.EnumerateAllObjects())
+            using (var weblinksIterator = _dbFrom.DbWebLinkManager.EnumerateAllObjects().GetEnumerator())
             {
                 while (weblinksIterator.MoveNext())
                 {
@@ -618,7 +617,7 @@ namespace FTM.Export
         {
             int homePerson = 0;
             IList<IDbSetting> settings = new List<IDbSetting>();
-            using (var settingsIterator = _dbFrom.DbSettingsManager.EnumerateAllObjects())
+            using (var settingsIterator = _dbFrom.DbSettingsManager.EnumerateAllObjects().GetEnumerator())
             {
                 while (settingsIterator.MoveNext())
                 {
@@ -686,7 +685,7 @@ namespace FTM.Export
             if (_doEntireFile)
             {
                 tasks = new List<IDbTask>();
-                using (IEnumerator<IDbTask> iter = _dbFrom.DbTaskManager.EnumerateAllObjects())
+                using (IEnumerator<IDbTask> iter = _dbFrom.DbTaskManager.EnumerateAllObjects().GetEnumerator())
                 {
                     while (iter.MoveNext())
                     {
@@ -728,7 +727,7 @@ namespace FTM.Export
                 }
 
                 // now save the tag links
-                using (var iter = _dbFrom.DbTagLinkManager.EnumerateAllObjects())
+                using (var iter = _dbFrom.DbTagLinkManager.EnumerateAllObjects().GetEnumerator())
                 {
                     while (iter.MoveNext())
                     {
@@ -825,7 +824,7 @@ namespace FTM.Export
                         livingPeople.Add(p.ID, p);
                         foreach (IDbRelationship rel in p.Relationships)
                         {
-                            foreach (IDbFact mFact in rel.GetFacts(ModelFact.MARRIAGE_FACT_ID))
+                            foreach (IDbFact mFact in rel.GetFacts(FactTypeID.Marriage))
                             {
                                 if (!marrFacts.ContainsKey(mFact.ID))
                                 {
@@ -879,13 +878,13 @@ namespace FTM.Export
                 if (!IncludeLivingPeople && livingPeople.ContainsKey(p.ID))
                 {
                     nameIsEncoded = true;
-                    nameFact = p.GetFactPreferred(ModelFact.NAME_FACT_ID);
+                    nameFact = p.GetFactPreferred(FactTypeID.Name);
                     // Living people export only their sex fact. The key's fact type limits
                     // retrieval to that type, whereas 0 means every fact of the person.
-                    if (p.GetFactPreferred(ModelFact.SEX_FACT_ID) != null)
+                    if (p.GetFactPreferred(FactTypeID.Sex) != null)
                     {
                         _factsCount++;
-                        _factsToRetrieve.Add(new FactRetrieveKey(FactSourceType.Person,p.ID, ModelFact.SEX_FACT_ID));
+                        _factsToRetrieve.Add(new FactRetrieveKey(FactSourceType.Person,p.ID, FactTypeID.Sex));
                     }
                 }
                 else
@@ -930,7 +929,7 @@ namespace FTM.Export
                     // Clearing the preferred relationship also drops the marriage preference,
                     // because the marriage belongs to the relationship that was removed.
                     if (preferredRelationshipID == 0)
-                        person.ClearFactPreferred(ModelFact.MARRIAGE_FACT_ID);
+                        person.ClearFactPreferred(FactTypeID.Marriage);
 
                     person.PreferredRelationshipId = preferredRelationshipID;
                     mustUpdate = true;
@@ -947,18 +946,18 @@ namespace FTM.Export
                     nameFact.Text
                         = new TaldaTor.Shared.PersonName(
                               GlobalStrings.LivingGivenName, parsedName.FamilyName, null
-                          ).Encode();
+                          ).Text;
                     // The text change is persisted only by Save, so it must run for every living
                     // person before the fact is made preferred.
                     nameFact.Save(); // important to save every time for text change
                     person.SetFactPreferred(nameFact);
 
                     if (person.BirthFactId > 0)
-                        person.ClearFactPreferred(ModelFact.BIRTH_FACT_ID);
+                        person.ClearFactPreferred(FactTypeID.Birth);
                     if (person.DeathFactId > 0)
-                        person.ClearFactPreferred(ModelFact.DEATH_FACT_ID);
+                        person.ClearFactPreferred(FactTypeID.Death);
                     if (person.MarriageFactId > 0)
-                        person.ClearFactPreferred(ModelFact.MARRIAGE_FACT_ID);
+                        person.ClearFactPreferred(FactTypeID.Marriage);
 
                     mustUpdate = true;
 
@@ -973,7 +972,7 @@ namespace FTM.Export
                     // dropped.
                     if (marrFacts.ContainsKey(p.MarriageFactId))
                     {
-                        person.ClearFactPreferred(ModelFact.MARRIAGE_FACT_ID);
+                        person.ClearFactPreferred(FactTypeID.Marriage);
                         mustUpdate = true;
                     }
                 }
@@ -1198,7 +1197,7 @@ namespace FTM.Export
             }
 
             IList<IDbMediaLink> mediaLinks = new List<IDbMediaLink>();
-            using (var mediaLinkIterator = _dbFrom.DbMediaLinkManager.EnumerateAllObjects())
+            using (var mediaLinkIterator = _dbFrom.DbMediaLinkManager.EnumerateAllObjects().GetEnumerator())
             {
                 while (mediaLinkIterator.MoveNext())
                 {
@@ -1245,7 +1244,7 @@ namespace FTM.Export
             }
 
             // include media tags only from selected media
-            using (var iter = _dbFrom.DbTagLinkManager.EnumerateAllObjects())
+            using (var iter = _dbFrom.DbTagLinkManager.EnumerateAllObjects().GetEnumerator())
             {
                 while (iter.MoveNext())
                 {

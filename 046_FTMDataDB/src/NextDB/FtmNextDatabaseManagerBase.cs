@@ -110,6 +110,7 @@ namespace FTM.Data.NextDB
                 case "Tag": return db.GetCategoryProvider();
                 case "TagLink": return db.GetCategoryLinkProvider();
                 case "PersonExternal": return db.GetPersonExternalProvider();
+                case "PersonGroup": return db.GetPersonGroupProvider();
                 default: throw new FtmDbException("No provider holds table " + table.TableName);
             }
         }

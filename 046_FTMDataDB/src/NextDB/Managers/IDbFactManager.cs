@@ -39,6 +39,10 @@ namespace FTM.Data.NextDB.Managers
         IDictionary<int, IEnumerable<IDbFact>> GetFactsForPeople(IList<int> peopleIds, IList<int> factTypeIds = null, bool onlyPreferred = false);
         IDictionary<int, IEnumerable<IDbFact>> GetFactsForRelationships(IList<int> relationshipsIds, IList<int> factTypeIds = null, bool onlyPreferred = false);
         /// <summary>
+        /// The number of facts the given people own.
+        /// </summary>
+        int GetFactCountAssociatedWithPersons(IList<int> personIds);
+        /// <summary>
         /// Each person's fact held at one of the places.
         /// </summary>
         IList<Tuple<IDbPerson, IDbFact>> GetPersonsFactsForPlace(IEnumerable<long> placeIds);

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using FTM.Data.DB;
 using FTM.Data.DF.DataObjectProvider;
 
 namespace FTM.Data.NextDB.Managers
@@ -11,5 +13,16 @@ namespace FTM.Data.NextDB.Managers
         /// The number of groups in the tree file.
         /// </summary>
         int ObjectsCount { get; }
+
+        /// <summary>
+        /// The group records of the tree file.
+        /// </summary>
+        IEnumerable<IDbPersonGroup> EnumerateAllObjects();
+
+        /// <summary>
+        /// Adds a group record with the given row (as copied from another tree); id 0 in slot 0
+        /// takes the next id.
+        /// </summary>
+        IDbPersonGroup InsertObject(object[] data);
     }
 }

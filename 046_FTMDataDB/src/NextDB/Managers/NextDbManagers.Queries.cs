@@ -313,6 +313,11 @@ namespace FTM.Data.NextDB.Managers
             return ByOwner(Facts.GetFactsForRelationships(relationshipsIds, factTypeIds, onlyPreferred));
         }
 
+        public int GetFactCountAssociatedWithPersons(IList<int> personIds)
+        {
+            return Facts.GetFactsForPeople(personIds, null, false).Sum(p => p.Value.Count());
+        }
+
         public IList<Tuple<IDbPerson, IDbFact>> GetPersonsFactsForPlace(IEnumerable<long> placeIds)
         {
             var persons = Owner.DbPersonManager;

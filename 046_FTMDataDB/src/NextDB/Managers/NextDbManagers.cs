@@ -683,6 +683,22 @@ namespace FTM.Data.NextDB.Managers
 
         public int ObjectsCount { get { return (int)Provider.GetCount(); } }
 
+        private static readonly DbPersonGroup Prototype = new DbPersonGroup(null, 0);
+
+        public IEnumerable<IDbPersonGroup> EnumerateAllObjects()
+        {
+            return Provider.EnumerateAllObjects().Select(o => _owner.ToRecord<IDbPersonGroup>(Prototype, o)).Where(r => r != null);
+        }
+
+        public IDbPersonGroup InsertObject(object[] data)
+        {
+            if (Convert.ToInt32(data[0]) == 0)
+                data[0] = (int)Provider.MaxID + 1;
+            var record = (IDbPersonGroup)Prototype.NewInstance(_owner.Database, data);
+            _owner.Database.Insert(record);
+            return record;
+        }
+
         public List<System.Drawing.Color> GetColorsForPerson(long personID) { return Provider.GetColorsForPerson(personID); }
         public List<PersonGroup> GetGroups(long personID, System.Drawing.Color color) { return Provider.GetGroups(personID, color); }
         public List<long> GetGroups(long personID) { return Provider.GetGroups(personID); }
