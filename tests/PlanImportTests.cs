@@ -215,5 +215,32 @@ namespace FTM.Tests
                 exported.Close();
             }
         }
+    
+        // P14: the books of another tree file are added to the open tree.
+        [Fact]
+        public void BooksOfAnotherTreeFileAreImported()
+        {
+            string other = Path.Combine(_dir, "other.ftm");
+            var factory = new SQLiteProviderFactory();
+            var storage = factory.CreateStorageProvider(other);
+            Assert.True(storage.Create());
+            var otherDb = factory.CreateDataProvider(storage, true);
+            var book = otherDb.DbPublicationManager.CreatePublication();
+            book.Name = "Lee family history";
+            book.Type = "Book";
+            book.Save();
+            otherDb.SaveAllChanges();
+            otherDb.Close();
+
+            var dm = Open(true);
+            using (var dialog = new ImportFtwBooksDialog(dm))
+            {
+                dialog.RunImportBooks(other);
+                Assert.True(dialog.ImportComplete);
+            }
+
+            Open(false);
+            Assert.Equal("Lee family history", _db.DbPublicationManager.GetAll().Single().Name);
+        }
     }
 }
