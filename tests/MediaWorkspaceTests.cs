@@ -192,5 +192,24 @@ namespace FTM.Tests
                 if (made) Directory.Delete(desktop);
             }
         }
+    
+        // P60 rename: the selected image's file is renamed on disk through the rename dialog and
+        // the tree keeps the new name.
+        [Fact]
+        public void RenamedImageKeepsItsNewFileName()
+        {
+            var dm = Open(true);
+            var media = BusinessRules.Media.Add(dm, new List<string> { Image("scan1.png", Color.Red), Image("scan2.png", Color.Blue) });
+            Modal(() => Run<RenameMediaController>(dm, new Dictionary<string, object> { ["SelectedMedia"] = new List<IMedia> { media[0] } }), dialog =>
+            {
+                dialog.Controls.Find("textBoxFileName", true).Single().Text = "Ann Lee 1890";
+                ((System.Windows.Forms.Button)dialog.Controls.Find("btnOK", true).Single()).PerformClick();
+            });
+
+            string renamed = Path.Combine(_dir, "Ann Lee 1890.png");
+            Assert.True(File.Exists(renamed));
+            Assert.False(File.Exists(Path.Combine(_dir, "scan1.png")));
+            Assert.Equal(renamed, Open(false).Media.Get(media[0].ID).Filename.Replace('\\', '/'));
+        }
     }
 }
