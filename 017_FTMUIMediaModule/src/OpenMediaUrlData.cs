@@ -1,4 +1,5 @@
 using FTM.Shared;
+using FTM.Shared.AlbumWalk;
 using TaldaTor.Shared.Interfaces;
 
 namespace FTM.UI.MediaModule;

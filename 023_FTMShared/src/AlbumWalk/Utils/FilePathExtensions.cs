@@ -15,6 +15,8 @@ namespace FTM.Shared.AlbumWalk
 
         public static void Copy(this string filePath, string destination, bool overwrite) => File.Copy(filePath, destination, overwrite);
 
+        public static string GetFileName(this string filePath) => Path.GetFileName(filePath);
+
         public static string GetFileNameWithoutExtension(this string filePath) => Path.GetFileNameWithoutExtension(filePath);
 
         public static bool IsAWalkImage(this string filePath) => ImageUtils.IsAWalkImage(filePath);
