@@ -499,7 +499,7 @@ namespace FTM.Media
             }
         }
 
-        [CommandHandler("MediaCategorizeMedia")]
+        [CommandHandler("MediaFindMissingMedia")]
         public void CommandFindMissingMedia(object sender, EventArgs e)
         {
             WorkItem activeWorkItem = ((WorkItemActivationService)WorkItem.Services.Get<IWorkItemActivationService>()).ActiveWorkItem;
