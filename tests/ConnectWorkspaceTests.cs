@@ -45,6 +45,7 @@ namespace FTM.Tests
             var dm = Open(true);
             int ann = dm.People.Create(new PersonData { Name = new PersonName("Ann /Lee/"), Sex = Sex.Female }).ID;
             var manager = (FtmStickyNoteManager)dm.StickyNoteManager;
+            Assert.False(manager.HasItems);
             var heard = new List<StickyNotesUpdatedEventArgs>();
             var counted = new List<int>();
             manager.StickyNotesUpdated += (s, e) => heard.Add(e);

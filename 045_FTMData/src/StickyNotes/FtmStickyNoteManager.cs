@@ -45,7 +45,6 @@ namespace FTM.Data
         /// </summary>
         private void OnStickyNotesChaged(object sender, StickyNotesChagedArgs e)
         {
-            var before = _provider.GetAll().ToDictionary(n => n.ID);
             var updates = new Dictionary<int, StickyNotesUpdatedEventArgs>();
             StickyNotesUpdatedEventArgs For(int personId) =>
                 updates.TryGetValue(personId, out var args) ? args : updates[personId] = new StickyNotesUpdatedEventArgs { PersonID = personId, Added = new List<IStickyNote>(), DeletedIds = new List<int>() };
@@ -57,10 +56,11 @@ namespace FTM.Data
             }
             foreach (string noteId in e.DeletedNoteIds)
             {
-                int id = _provider.Remove(noteId);
-                if (id != 0)
+                IStickyNote gone = _provider.GetAll().FirstOrDefault(n => n.NoteID == noteId);
+                if (gone != null)
                 {
-                    For(before[id].PersonID).DeletedIds.Add(id);
+                    _provider.Remove(noteId);
+                    For(gone.PersonID).DeletedIds.Add(gone.ID);
                 }
             }
             foreach (var args in updates.Values)

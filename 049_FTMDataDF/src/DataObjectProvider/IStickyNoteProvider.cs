@@ -19,8 +19,8 @@ namespace FTM.Data.DF.DataObjectProvider
         int Save(IStickyNote note);
 
         /// <summary>
-        /// Removes the note with this online id; returns its id in the file, or 0 when there was none.
+        /// Removes the note with this online id.
         /// </summary>
-        int Remove(string noteId);
+        void Remove(string noteId);
     }
 }

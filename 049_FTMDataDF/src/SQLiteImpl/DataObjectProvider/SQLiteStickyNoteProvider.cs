@@ -8,8 +8,8 @@ namespace FTM.Data.DF.SQLiteImpl.DataObjectProvider
     using Utils;
 
     /// <summary>
-    /// The sticky notes of the tree file, in its StickyNote table (made when first needed); every
-    /// query runs on the database queue.
+    /// The sticky notes of the tree file, in its StickyNote table (made when the first note is
+    /// saved); every query runs on the database queue.
     /// </summary>
     internal class SQLiteStickyNoteProvider : IStickyNoteProvider
     {
@@ -23,7 +23,11 @@ namespace FTM.Data.DF.SQLiteImpl.DataObjectProvider
             _databaseQueue = databaseQueue ?? throw new NullReferenceException($"{nameof(databaseQueue)} mustn't be equals to null");
         }
 
-        private void Run(Action<SQLiteConnection> action)
+        /// <summary>
+        /// Runs the action on the tree file. A file without the table has no notes: the table is
+        /// made only to save one (create), else the action doesn't run.
+        /// </summary>
+        private void Run(bool create, Action<SQLiteConnection> action)
         {
             _databaseQueue.ExecuteSync(conn =>
             {
@@ -31,22 +35,30 @@ namespace FTM.Data.DF.SQLiteImpl.DataObjectProvider
                 {
                     using (var cmd = conn.CreateCommand())
                     {
-                        cmd.CommandText = "CREATE TABLE IF NOT EXISTS [StickyNote] ([ID] integer PRIMARY KEY AUTOINCREMENT NOT NULL, [NoteID] text, " +
-                            "[PersonID] integer NOT NULL DEFAULT 0, [PersonName] text, [Text] text, [AuthorID] text, [AuthorPersonID] integer, " +
-                            "[AuthorEmail] text, [Date] datetime, [Status] integer NOT NULL DEFAULT 0, [IsDeleted] bit NOT NULL DEFAULT 0, " +
-                            "[IsLiked] bit NOT NULL DEFAULT 0)";
-                        cmd.ExecuteNonQuery();
+                        cmd.CommandText = "SELECT count(*) FROM sqlite_master WHERE type = 'table' AND name = 'StickyNote'";
+                        _tableMade = Convert.ToInt32(cmd.ExecuteScalar()) > 0;
+                        if (!_tableMade && create)
+                        {
+                            cmd.CommandText = "CREATE TABLE [StickyNote] ([ID] integer PRIMARY KEY AUTOINCREMENT NOT NULL, [NoteID] text, " +
+                                "[PersonID] integer NOT NULL DEFAULT 0, [PersonName] text, [Text] text, [AuthorID] text, [AuthorPersonID] integer, " +
+                                "[AuthorEmail] text, [Date] datetime, [Status] integer NOT NULL DEFAULT 0, [IsDeleted] bit NOT NULL DEFAULT 0, " +
+                                "[IsLiked] bit NOT NULL DEFAULT 0)";
+                            cmd.ExecuteNonQuery();
+                            _tableMade = true;
+                        }
                     }
-                    _tableMade = true;
                 }
-                action(conn);
+                if (_tableMade)
+                {
+                    action(conn);
+                }
             });
         }
 
         public IList<IStickyNote> GetAll()
         {
             var notes = new List<IStickyNote>();
-            Run(conn =>
+            Run(false, conn =>
             {
                 using (var cmd = conn.CreateCommand())
                 {
@@ -80,7 +92,7 @@ namespace FTM.Data.DF.SQLiteImpl.DataObjectProvider
         public int Save(IStickyNote note)
         {
             int id = 0;
-            Run(conn =>
+            Run(true, conn =>
             {
                 using (var cmd = conn.CreateCommand())
                 {
@@ -112,21 +124,17 @@ namespace FTM.Data.DF.SQLiteImpl.DataObjectProvider
             return id;
         }
 
-        public int Remove(string noteId)
+        public void Remove(string noteId)
         {
-            int id = 0;
-            Run(conn =>
+            Run(false, conn =>
             {
                 using (var cmd = conn.CreateCommand())
                 {
-                    cmd.CommandText = "SELECT ID FROM StickyNote WHERE NoteID = ?";
-                    cmd.Parameters.Add(new SQLiteParameter { Value = noteId });
-                    id = Convert.ToInt32(cmd.ExecuteScalar() ?? 0);
                     cmd.CommandText = "DELETE FROM StickyNote WHERE NoteID = ?";
+                    cmd.Parameters.Add(new SQLiteParameter { Value = noteId });
                     cmd.ExecuteNonQuery();
                 }
             });
-            return id;
         }
     }
 }
