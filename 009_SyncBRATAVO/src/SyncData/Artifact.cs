@@ -1,14 +1,14 @@
 namespace FTM.Sync.Data
 {
     /// <summary>
-    /// A media record as sync carries it: Wid is the tree file's media id, AmtWidth and AmtHeight
+    /// A media record as sync carries it: Wid is the watermark id of the tree file's media, AmtWidth and AmtHeight
     /// the picture's size online.
     /// </summary>
     public class Artifact : Identity
     {
         public string Size { get; set; }
 
-        public string Wid { get; set; }
+        public long? Wid { get; set; }
 
         public string Name { get; set; }
 

@@ -28,6 +28,15 @@ namespace FTM.Data.DF.Sync
         /// </summary>
         bool UpdateCitationWithBadFtmId(string amtId, string ftmId, long citationId, long ownerId);
         void AddCitation(string ftmId, string amtId, long citationId, long ownerId, DateTime createDate, DateTime modifyDate);
+        void AddCitation(string ftmId, string amtId, long citationId, long ownerId, DateTime createDate, DateTime modifyDate, int mapState);
+
+        /// <summary>
+        /// A record still written by a bulk sync has a map state (IsTemplate); the sync clears it
+        /// when it is done with the record.
+        /// </summary>
+        bool IsTemplate(string amtId);
+        void SetIsTemplateToNull(string amtId);
+        void ClearAllIsTeplate();
     }
 
     /// <summary>

@@ -28,6 +28,14 @@ namespace FTM.Data.DF.Sync
 
         bool UpdateFactWithBadFtmId(string ftmId, string amtId, long ownerId, DateTime newCreateDate, DateTime newModifyDate);
         void AddFact(string ftmId, string amtId, long ownerId, DateTime createDate, DateTime modifyDate);
+        void AddFact(string ftmId, string amtId, long ownerId, DateTime createDate, DateTime modifyDate, int mapState);
+
+        /// <summary>
+        /// A fact of this online id and owner still written by a bulk sync (a template).
+        /// </summary>
+        bool IsTemplate(string amtId, long ownerId);
+        void SetFactIsTemplateToNullByOwner(long ownerId);
+        void ClearAllIsTeplate();
         /// <summary>
         /// Temporary owner index for bulk owner lookups; create it before heavy passes and drop it
         /// afterwards.

@@ -19,6 +19,15 @@ namespace FTM.Data.DF.Sync
         List<Person> GetAllPersons();
 
         void AddPerson(long ftmId, string amtId, string familySearchId, DateTime createDateTime, DateTime modifyDateTime);
+        void AddPerson(long ftmId, string amtId, string familySearchId, DateTime createDateTime, DateTime modifyDateTime, int mapState);
+
+        /// <summary>
+        /// A record still written by a bulk sync has a map state (IsTemplate); the sync clears it
+        /// when it is done with the record.
+        /// </summary>
+        bool IsTemplate(string amtId);
+        void SetIsTemplateToNull(string amtId);
+        void ClearAllIsTeplate();
         void DeletePerson(long ftmId);
         void UpdateFamilySearchId(long ftmId, string newFamilysearchId);
     }

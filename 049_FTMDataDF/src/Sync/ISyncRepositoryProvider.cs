@@ -10,6 +10,15 @@ namespace FTM.Data.DF.Sync
     public interface ISyncRepositoryProvider : ISyncProvider
     {
         void AddRepository(long ftmId, string amtId, DateTime createDate, DateTime modifyDate);
+        void AddRepository(long ftmId, string amtId, DateTime createDate, DateTime modifyDate, int mapState);
+
+        /// <summary>
+        /// A record still written by a bulk sync has a map state (IsTemplate); the sync clears it
+        /// when it is done with the record.
+        /// </summary>
+        bool IsTemplate(string amtId);
+        void SetIsTemplateToNull(string amtId);
+        void ClearAllIsTeplate();
         void DeleteRepository(string amtId);
         string GetRepositoryAmtId(long ftmId);
         long GetRepositoryFtmId(string amtId);

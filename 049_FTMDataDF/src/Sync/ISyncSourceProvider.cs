@@ -10,6 +10,15 @@ namespace FTM.Data.DF.Sync
     public interface ISyncSourceProvider : ISyncProvider
     {
         void AddSource(long ftmId, string amtId, DateTime createDate, DateTime modifyDate);
+        void AddSource(long ftmId, string amtId, DateTime createDate, DateTime modifyDate, int mapState);
+
+        /// <summary>
+        /// A record still written by a bulk sync has a map state (IsTemplate); the sync clears it
+        /// when it is done with the record.
+        /// </summary>
+        bool IsTemplate(string amtId);
+        void SetIsTemplateToNull(string amtId);
+        void ClearAllIsTeplate();
         string GetSourceAmtId(long ftmId);
         long GetSourceFtmId(string amtId);
         List<Source> GetAllSources();

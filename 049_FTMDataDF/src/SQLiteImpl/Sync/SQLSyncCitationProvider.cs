@@ -386,5 +386,14 @@ namespace FTM.Data.DF.SQLiteImpl.Sync
                 ID = sqlReader.GetInt32(4)
             };
         }
+
+        /// <summary>
+        /// Adds the citation's mapping with the bulk sync's map state.
+        /// </summary>
+        public void AddCitation(string ftmId, string amtId, long citationId, long ownerId, DateTime createDate, DateTime modifyDate, int mapState)
+        {
+            AddCitation(ftmId, amtId, citationId, ownerId, createDate, modifyDate);
+            SetTemplateState(ftmId, amtId, mapState);
+        }
     }
 }

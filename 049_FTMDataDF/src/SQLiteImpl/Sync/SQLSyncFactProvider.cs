@@ -417,5 +417,24 @@ namespace FTM.Data.DF.SQLiteImpl.Sync
             DeleteIndex(conn, _tmpIndexNameForOwnerIdColumn);
             _tmpIndexNameForOwnerIdColumn = null;
         }
+
+        /// <summary>
+        /// Adds the fact's mapping with the bulk sync's map state.
+        /// </summary>
+        public void AddFact(string ftmId, string amtId, long ownerId, DateTime createDate, DateTime modifyDate, int mapState)
+        {
+            AddFact(ftmId, amtId, ownerId, createDate, modifyDate);
+            SetTemplateState(ftmId, amtId, mapState);
+        }
+
+        public bool IsTemplate(string amtId, long ownerId)
+        {
+            return HasTemplateState("SELECT count(*) FROM {0} WHERE AmtId = ? AND OwnerId = ? AND IsTemplate IS NOT NULL", amtId, ownerId);
+        }
+
+        public void SetFactIsTemplateToNullByOwner(long ownerId)
+        {
+            ExecuteTemplateCommand("UPDATE {0} SET IsTemplate = NULL WHERE OwnerId = ?", ownerId);
+        }
     }
 }

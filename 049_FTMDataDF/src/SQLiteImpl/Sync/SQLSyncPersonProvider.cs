@@ -261,5 +261,14 @@ namespace FTM.Data.DF.SQLiteImpl.Sync
                 throw new FTM.Data.DF.DataObjectProvider.DataIsNotAvailableException("", ex);
             }
         }
+
+        /// <summary>
+        /// Adds the person's mapping with the bulk sync's map state.
+        /// </summary>
+        public void AddPerson(long ftmId, string amtId, string familySearchId, DateTime createDateTime, DateTime modifyDateTime, int mapState)
+        {
+            AddPerson(ftmId, amtId, familySearchId, createDateTime, modifyDateTime);
+            SetTemplateState(ftmId, amtId, mapState);
+        }
     }
 }

@@ -151,6 +151,118 @@ namespace FTM.Data.DF.SQLiteImpl.Sync
                 modifyDate = minDate;
         }
 
+        private bool _templateColumnChecked;
+
+        /// <summary>
+        /// The IsTemplate column keeps a record's map state while a bulk sync writes it (NULL once
+        /// the sync has finished with it). Tree files made before the column get it on first use.
+        /// </summary>
+        private void EnsureTemplateColumn(SQLiteConnection conn)
+        {
+            if (_templateColumnChecked)
+            {
+                return;
+            }
+            bool exists = false;
+            using (var info = new SQLiteCommand("PRAGMA table_info([" + TableName + "])", conn))
+            using (var reader = info.ExecuteReader())
+            {
+                while (reader.Read())
+                {
+                    exists |= string.Equals(reader["name"] as string, "IsTemplate", StringComparison.OrdinalIgnoreCase);
+                }
+            }
+            if (!exists)
+            {
+                using (var alter = new SQLiteCommand("ALTER TABLE [" + TableName + "] ADD COLUMN [IsTemplate] integer", conn))
+                {
+                    alter.ExecuteNonQuery();
+                }
+            }
+            _templateColumnChecked = true;
+        }
+
+        /// <summary>
+        /// Runs an update of the IsTemplate column; the query holds {0} for the table name.
+        /// </summary>
+        protected void ExecuteTemplateCommand(string query, params object[] values)
+        {
+            try
+            {
+                ExecuteCommandSync(conn =>
+                {
+                    if (conn == null)
+                        return;
+                    EnsureTemplateColumn(conn);
+                    var cmd = GetSQLiteCommand(string.Format(query, TableName));
+                    foreach (var value in values)
+                    {
+                        cmd.Parameters.Add(new SQLiteParameter { Value = value });
+                    }
+                    cmd.ExecuteNonQuery();
+                });
+            }
+            catch (Exception e)
+            {
+                throw new DataIsNotAvailableException("", e);
+            }
+        }
+
+        /// <summary>
+        /// Whether a row matching the query (with {0} for the table name) still has a map state.
+        /// </summary>
+        protected bool HasTemplateState(string query, params object[] values)
+        {
+            bool result = false;
+            try
+            {
+                ExecuteCommandSync(conn =>
+                {
+                    if (conn == null)
+                        return;
+                    EnsureTemplateColumn(conn);
+                    var cmd = GetSQLiteCommand(string.Format(query, TableName));
+                    foreach (var value in values)
+                    {
+                        cmd.Parameters.Add(new SQLiteParameter { Value = value });
+                    }
+                    var count = cmd.ExecuteScalar();
+                    result = count != null && !DBNull.Value.Equals(count) && Convert.ToInt64(count) > 0;
+                });
+            }
+            catch (Exception e)
+            {
+                throw new DataIsNotAvailableException("", e);
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// A record of this online id still written by a bulk sync (a template).
+        /// </summary>
+        public virtual bool IsTemplate(string amtId)
+        {
+            return HasTemplateState("SELECT count(*) FROM {0} WHERE AmtId = ? AND IsTemplate IS NOT NULL", amtId);
+        }
+
+        public virtual void SetIsTemplateToNull(string amtId)
+        {
+            ExecuteTemplateCommand("UPDATE {0} SET IsTemplate = NULL WHERE AmtId = ?", amtId);
+        }
+
+        public virtual void ClearAllIsTeplate()
+        {
+            ExecuteTemplateCommand("UPDATE {0} SET IsTemplate = NULL");
+        }
+
+        /// <summary>
+        /// Gives the rows of this local and online id the map state.
+        /// </summary>
+        protected void SetTemplateState(object ftmId, string amtId, int state)
+        {
+            ExecuteTemplateCommand("UPDATE {0} SET IsTemplate = ? WHERE FtmId = ? AND AmtId = ?", state, ftmId, amtId);
+        }
+
         /// <summary>
         /// The query holds {0} for the table name and exactly one positional placeholder.
         /// </summary>

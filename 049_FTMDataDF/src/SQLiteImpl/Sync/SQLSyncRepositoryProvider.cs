@@ -173,5 +173,14 @@ namespace FTM.Data.DF.SQLiteImpl.Sync
         {
             DeleteItemByValue(amtId, "DELETE FROM {0} WHERE AmtId = ?");
         }
+
+        /// <summary>
+        /// Adds the repository's mapping with the bulk sync's map state.
+        /// </summary>
+        public void AddRepository(long ftmId, string amtId, DateTime createDate, DateTime modifyDate, int mapState)
+        {
+            AddRepository(ftmId, amtId, createDate, modifyDate);
+            SetTemplateState(ftmId, amtId, mapState);
+        }
     }
 }

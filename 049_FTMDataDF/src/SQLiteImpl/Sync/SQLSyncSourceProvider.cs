@@ -178,5 +178,14 @@ namespace FTM.Data.DF.SQLiteImpl.Sync
         {
             DeleteItemByValue(amtId, "DELETE FROM {0} WHERE AmtID = ?");
         }
+
+        /// <summary>
+        /// Adds the source's mapping with the bulk sync's map state.
+        /// </summary>
+        public void AddSource(long ftmId, string amtId, DateTime createDate, DateTime modifyDate, int mapState)
+        {
+            AddSource(ftmId, amtId, createDate, modifyDate);
+            SetTemplateState(ftmId, amtId, mapState);
+        }
     }
 }
