@@ -11,6 +11,7 @@ namespace FTM.Data.DF.Sync
     public interface ISyncArtifactReferenceProvider : ISyncProvider
     {
         void AddArtifactReference(string ftmId, string amtId, int personId, int ownerId, int type, DateTime createDate, DateTime modifyDate);
+        void AddArtifactReference(string ftmId, string amtId, long personId, long ownerId, int type, DateTime createDate, DateTime modifyDate);
         /// <summary>
         /// Lookup needs all three keys, since one online id may map to different local ids per
         /// owner and type.

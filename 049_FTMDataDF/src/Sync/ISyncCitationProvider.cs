@@ -64,5 +64,16 @@ namespace FTM.Data.DF.Sync
         /// </summary>
         bool UpdateCitationReferenceWithBadAmtId(string ftmId, string amtId);
         bool UpdateCitationReference(string amtId, string ftmId, long citationId);
+
+        /// <summary>
+        /// Rewrites the link of this online id: its local id, fact, person and citation.
+        /// </summary>
+        bool UpdateCitationReference(string ftmId, string amtId, long factId, long personId, long citationId);
+
+        /// <summary>
+        /// Rewrites the link of this local id whose online id differs: online id, person, fact and
+        /// citation.
+        /// </summary>
+        bool UpdateCitationReferenceWithBadAmtId(string ftmId, string amtId, long personId, long factId, long citationId);
     }
 }

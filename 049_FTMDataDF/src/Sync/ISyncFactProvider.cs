@@ -12,6 +12,17 @@ namespace FTM.Data.DF.Sync
         string GetFactAmtId(string ftmId);
         System.Threading.Tasks.Task<string> GetFactAmtIdAsync(string ftmId);
         string GetFactFtmId(string amtId);
+
+        /// <summary>
+        /// The local id of the fact of this online id and owner; null when there is none.
+        /// </summary>
+        string GetFactFtmId(string amtId, long ownerId);
+
+        /// <summary>
+        /// Every local id mapped to the online id (a shared fact has one per person).
+        /// </summary>
+        List<string> GetFactFtmIds(string amtId);
+        Fact GetFactForAmtId(string amtId, long ownerId);
         List<Fact> GetFactsForOwner(long ownerId);
         System.Threading.Tasks.Task<List<Fact>> GetFactsForOwnerAsync(long ownerId);
 

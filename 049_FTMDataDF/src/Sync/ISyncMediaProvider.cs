@@ -22,6 +22,11 @@ namespace FTM.Data.DF.Sync
         /// </summary>
         MediaEntity GetMediaItemsToRetry(long mediaId);
         MediaEntity GetMediaById(long Id);
+
+        /// <summary>
+        /// The queue entry of the tree file's media item; null when it has none.
+        /// </summary>
+        MediaEntity GetMediaByFtmId(long ftmMediaId);
         long CountMediaItemsInProcess();
 
         List<MediaEntity> GetMediaItemsThatAreUploaded();

@@ -11,7 +11,12 @@ namespace FTM.Data.DF.Sync
         /// <summary>
         /// Adds the tag, or replaces the crop of the one the person and photo already have.
         /// </summary>
-        void AddTag(string personAmtId, string mediaAmtId, long x, long y, long width, long height);
+        void AddTag(string personAmtId, string mediaAmtId, double x, double y, double width, double height);
+
+        /// <summary>
+        /// Replaces the crop of the person's tag on the photo.
+        /// </summary>
+        void UpdateTag(string personAmtId, string mediaAmtId, double x, double y, double width, double height);
 
         void DeleteTag(string personAmtId, string mediaAmtId);
 

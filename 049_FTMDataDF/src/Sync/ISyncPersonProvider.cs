@@ -11,6 +11,7 @@ namespace FTM.Data.DF.Sync
     {
         string GetPersonAmtId(long ftmId);
         long GetPersonFtmId(string amtId);
+        System.Threading.Tasks.Task<string> GetPersonAmtIdAsync(long ftmId);
         /// <summary>
         /// Returns two strings for one local person; the tuple gives no names, so check the
         /// implementation for their order.

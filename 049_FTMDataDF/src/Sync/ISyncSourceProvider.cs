@@ -13,6 +13,11 @@ namespace FTM.Data.DF.Sync
         void AddSource(long ftmId, string amtId, DateTime createDate, DateTime modifyDate, int mapState);
 
         /// <summary>
+        /// Gives the mapping of this local id the online id and dates.
+        /// </summary>
+        void UpdateSourceByFTMID(long ftmId, string amtId, DateTime createDate, DateTime modifyDate);
+
+        /// <summary>
         /// A record still written by a bulk sync has a map state (IsTemplate); the sync clears it
         /// when it is done with the record.
         /// </summary>

@@ -21,6 +21,14 @@ namespace FTM.Data.DF.SQLiteImpl.Sync
 
         public void AddArtifactReference(string ftmId, string amtId, int personId, int ownerId, int type, DateTime createDate, DateTime modifyDate)
         {
+            AddArtifactReference(ftmId, amtId, (long)personId, (long)ownerId, type, createDate, modifyDate);
+        }
+
+        /// <summary>
+        /// The ids as the table keeps them (64-bit).
+        /// </summary>
+        public void AddArtifactReference(string ftmId, string amtId, long personId, long ownerId, int type, DateTime createDate, DateTime modifyDate)
+        {
             VerifyDates(ref createDate, ref modifyDate);
             try
             {

@@ -436,5 +436,40 @@ namespace FTM.Data.DF.SQLiteImpl.Sync
                 Id = sqlReader.GetInt32(5)
             };
         }
+
+        private bool UpdateReference(string commandText, params SQLiteParameter[] parameters)
+        {
+            bool updated = false;
+            try
+            {
+                ExecuteCommandSync(conn =>
+                {
+                    if (conn == null)
+                        return;
+                    var sqlCommand = GetSQLiteCommand(commandText);
+                    sqlCommand.Parameters.AddRange(parameters);
+                    updated = sqlCommand.ExecuteNonQuery() > 0;
+                });
+            }
+            catch (Exception ex)
+            {
+                throw new DataIsNotAvailableException("", ex);
+            }
+            return updated;
+        }
+
+        public bool UpdateCitationReference(string ftmId, string amtId, long factId, long personId, long citationId)
+        {
+            return UpdateReference($"UPDATE {this.TableName} SET FtmId = @ftmId, FactId = @factId, PersonId = @personId, CitationId = @citationId WHERE AmtId = @amtId",
+                new SQLiteParameter("@ftmId", ftmId), new SQLiteParameter("@factId", factId), new SQLiteParameter("@personId", personId),
+                new SQLiteParameter("@citationId", citationId), new SQLiteParameter("@amtId", amtId));
+        }
+
+        public bool UpdateCitationReferenceWithBadAmtId(string ftmId, string amtId, long personId, long factId, long citationId)
+        {
+            return UpdateReference($"UPDATE {this.TableName} SET AmtId = @amtId, PersonId = @personId, FactId = @factId, CitationId = @citationId WHERE AmtId != @amtId AND FtmId = @ftmId",
+                new SQLiteParameter("@amtId", amtId), new SQLiteParameter("@personId", personId), new SQLiteParameter("@factId", factId),
+                new SQLiteParameter("@citationId", citationId), new SQLiteParameter("@ftmId", ftmId));
+        }
     }
 }

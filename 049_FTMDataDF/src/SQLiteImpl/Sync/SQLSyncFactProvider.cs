@@ -436,5 +436,61 @@ namespace FTM.Data.DF.SQLiteImpl.Sync
         {
             ExecuteTemplateCommand("UPDATE {0} SET IsTemplate = NULL WHERE OwnerId = ?", ownerId);
         }
+
+        public string GetFactFtmId(string amtId, long ownerId)
+        {
+            return GetFactForAmtId(amtId, ownerId)?.FtmID;
+        }
+
+        public List<string> GetFactFtmIds(string amtId)
+        {
+            var ids = new List<string>();
+            try
+            {
+                ExecuteCommandSync(conn =>
+                {
+                    if (conn == null)
+                        return;
+                    var cmd = GetSQLiteCommand("SELECT FtmId FROM " + TableName + " WHERE AmtId = ?");
+                    cmd.Parameters.Add(new SQLiteParameter { Value = amtId });
+                    using (var reader = cmd.ExecuteReader())
+                    {
+                        while (reader.Read())
+                            ids.Add(reader.GetString(0));
+                    }
+                });
+            }
+            catch (Exception ex)
+            {
+                throw new FTM.Data.DF.DataObjectProvider.DataIsNotAvailableException("", ex);
+            }
+            return ids;
+        }
+
+        public Fact GetFactForAmtId(string amtId, long ownerId)
+        {
+            Fact fact = null;
+            try
+            {
+                ExecuteCommandSync(conn =>
+                {
+                    if (conn == null)
+                        return;
+                    var cmd = GetSQLiteCommand(string.Format(BaseSelectQuery, TableName) + "WHERE AmtId = ? AND OwnerId = ?");
+                    cmd.Parameters.Add(new SQLiteParameter { Value = amtId });
+                    cmd.Parameters.Add(new SQLiteParameter { Value = ownerId });
+                    using (var reader = cmd.ExecuteReader())
+                    {
+                        if (reader.Read())
+                            fact = ReadFact(reader);
+                    }
+                });
+            }
+            catch (Exception ex)
+            {
+                throw new FTM.Data.DF.DataObjectProvider.DataIsNotAvailableException("", ex);
+            }
+            return fact;
+        }
     }
 }

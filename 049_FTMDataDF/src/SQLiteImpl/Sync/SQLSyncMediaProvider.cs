@@ -795,5 +795,32 @@ namespace FTM.Data.DF.SQLiteImpl.Sync
       return stringWriter.ToString();
     }
     #endregion
-  }
+
+    public MediaEntity GetMediaByFtmId(long ftmMediaId)
+    {
+      MediaEntity result = null;
+      try
+      {
+        if (SyncMediaTableExists())
+          ExecuteCommandSync(conn =>
+            {
+              if (conn == null)
+                return;
+              var command = GetSQLiteCommand("SELECT * FROM " + TableName + " WHERE FtmMediaId = ?;");
+              command.Parameters.Add(new SQLiteParameter { Value = ftmMediaId });
+              using (var reader = command.ExecuteReader())
+              {
+                var mediaList = ParseResults(reader);
+                if (mediaList.Count > 0)
+                  result = mediaList[0];
+              }
+            });
+      }
+      catch (Exception exc)
+      {
+        throw new DataIsNotAvailableException("", exc);
+      }
+      return result;
+    }
+    }
 }

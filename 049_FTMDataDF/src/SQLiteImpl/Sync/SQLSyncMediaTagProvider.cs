@@ -34,7 +34,7 @@ namespace FTM.Data.DF.SQLiteImpl.Sync
         }
 
         /// <see cref="ISyncMediaTagProvider.AddTag"/>
-        public void AddTag(string personAmtId, string mediaAmtId, long x, long y, long width, long height)
+        public void AddTag(string personAmtId, string mediaAmtId, double x, double y, double width, double height)
         {
             try
             {
@@ -47,7 +47,8 @@ namespace FTM.Data.DF.SQLiteImpl.Sync
                     delete.Parameters.Add(new SQLiteParameter { Value = mediaAmtId });
                     delete.ExecuteNonQuery();
                     SQLiteCommand insert = GetSQLiteCommand("INSERT INTO " + TableName + " (PersonAmtId, MediaAmtId, X, Y, Width, Height) VALUES (?, ?, ?, ?, ?, ?)");
-                    foreach (object value in new object[] { personAmtId, mediaAmtId, x, y, width, height })
+                    // The crop is kept in whole pixels.
+                    foreach (object value in new object[] { personAmtId, mediaAmtId, (long)x, (long)y, (long)width, (long)height })
                     {
                         insert.Parameters.Add(new SQLiteParameter { Value = value });
                     }
@@ -126,6 +127,12 @@ namespace FTM.Data.DF.SQLiteImpl.Sync
                 throw new DataIsNotAvailableException("SQLSyncMediaTagProvider::GetMediaTags has been failed", e);
             }
             return tags;
+        }
+
+        /// <see cref="ISyncMediaTagProvider.UpdateTag"/>
+        public void UpdateTag(string personAmtId, string mediaAmtId, double x, double y, double width, double height)
+        {
+            AddTag(personAmtId, mediaAmtId, x, y, width, height);
         }
     }
 }

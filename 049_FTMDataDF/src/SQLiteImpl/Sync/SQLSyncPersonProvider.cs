@@ -270,5 +270,10 @@ namespace FTM.Data.DF.SQLiteImpl.Sync
             AddPerson(ftmId, amtId, familySearchId, createDateTime, modifyDateTime);
             SetTemplateState(ftmId, amtId, mapState);
         }
+
+        public System.Threading.Tasks.Task<string> GetPersonAmtIdAsync(long ftmId)
+        {
+            return GetItemAmtIdAsync(ftmId.ToString());
+        }
     }
 }

@@ -187,5 +187,28 @@ namespace FTM.Data.DF.SQLiteImpl.Sync
             AddSource(ftmId, amtId, createDate, modifyDate);
             SetTemplateState(ftmId, amtId, mapState);
         }
+
+        public void UpdateSourceByFTMID(long ftmId, string amtId, DateTime createDate, DateTime modifyDate)
+        {
+            VerifyDates(ref createDate, ref modifyDate);
+            try
+            {
+                ExecuteCommandSync(conn =>
+                {
+                    if (conn == null)
+                        return;
+                    var cmd = GetSQLiteCommand("UPDATE " + TableName + " SET AmtId = @amtId, CreateDate = @createDate, ModifyDate = @modifyDate WHERE FtmId = @ftmId");
+                    cmd.Parameters.Add(new SQLiteParameter("@amtId", amtId));
+                    cmd.Parameters.Add(new SQLiteParameter("@createDate", createDate));
+                    cmd.Parameters.Add(new SQLiteParameter("@modifyDate", modifyDate));
+                    cmd.Parameters.Add(new SQLiteParameter("@ftmId", ftmId));
+                    cmd.ExecuteNonQuery();
+                });
+            }
+            catch (Exception ex)
+            {
+                throw new FTM.Data.DF.DataObjectProvider.DataIsNotAvailableException("", ex);
+            }
+        }
     }
 }
