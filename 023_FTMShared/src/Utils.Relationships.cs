@@ -10,7 +10,7 @@ namespace FTM.Shared
         /// The sex a tree file's sex text stands for: the number of a Sex value, as the sex fact
         /// stores it; anything else is Unknown.
         /// </summary>
-        public static Sex TranslateSex(string sex)
+        public static Sex TranslateSex(this string sex)
         {
             int value;
             return int.TryParse(sex, out value) && System.Enum.IsDefined(typeof(Sex), value) ? (Sex)value : Sex.Unknown;

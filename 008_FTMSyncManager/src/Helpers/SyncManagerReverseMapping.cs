@@ -1005,7 +1005,7 @@ namespace FTM.Sync.Manager.Helpers
         }
 
 
-        private List<int> GetDeletedPersonIds(IDbManagersProvider ftmDatabase)
+        private List<int> GetDeletedPersonIds(IFtmDatabaseNext ftmDatabase)
         {
             var lastSyncVersionStart = _syncManager.GetCurrentState();
 
