@@ -348,8 +348,8 @@ namespace FTM.Sync.Manager
                         deletedNames[person.Gid.V].UnionWith(namesToDelete);
                     }
 
-                    // No predicate is passed here, unlike events and names.
-                    var genderToDelete = GetItemsToDelete(person.Genders, startupdate, endupdate);
+                    // Every gender in the window is taken, unlike events and names.
+                    var genderToDelete = GetItemsToDelete(person.Genders, startupdate, endupdate, x => true);
                     if (genderToDelete.Count > 0)
                     {
                         if (!deletedGenders.ContainsKey(person.Gid.V))

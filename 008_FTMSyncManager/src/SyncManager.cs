@@ -960,7 +960,7 @@ namespace FTM.Sync.Manager
 
                 if (long.TryParse(fact.Id, out long factId))
                 {
-                    dataProvider.SyncNoteProvider.DeleteNoteBy(factId, (int)NOTETYPES.FACT);
+                    dataProvider.SyncNoteProvider.DeleteNoteBy(factId, (int)NoteOwnerType.Fact);
                     dataProvider.SyncCitationReferenceProvider.DeleteByFactId(factId);
                     dataProvider.SyncArtifactReferenceProvider.DeleteByOwnerOfType(factId, (int)FTM.Sync.Data.ArtifactReference.ReferenceType.Fact);
                 }
