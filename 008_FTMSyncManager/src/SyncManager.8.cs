@@ -285,9 +285,8 @@ namespace FTM.Sync.Manager
         }
 
         /// <summary>
-        /// Maps a relation type to a distinct power of two: Child 1, Father 2, Spouse 4, Mother 16.
-        /// Witness, null and any unlisted type all give 8, so they cannot be told apart by the
-        /// result.
+        /// Maps a relation type to a distinct power of two: Child 1, Father 2, husband or wife 4,
+        /// Mother 16. Null and any unlisted type give 8.
         /// </summary>
         private int GetRoleAmt(FamilyRelation.TEnum? amtType)
         {
@@ -298,16 +297,14 @@ namespace FTM.Sync.Manager
 
             switch (amtType)
             {
-                // Witness breaks out to the shared default of 8.
-                case FamilyRelation.TEnum.Witness:
-                    break;
-                case FamilyRelation.TEnum.Child:
+                case FamilyRelation.TEnum.C:
                     return 1;
-                case FamilyRelation.TEnum.Father:
+                case FamilyRelation.TEnum.F:
                     return 2;
-                case FamilyRelation.TEnum.Spouse:
+                case FamilyRelation.TEnum.H:
+                case FamilyRelation.TEnum.W:
                     return 4;
-                case FamilyRelation.TEnum.Mother:
+                case FamilyRelation.TEnum.M:
                     return 16;
             }
 
