@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace Sync.BRATAVO.Model
+{
+    /// <summary>
+    /// One page of the media deleted from a tree.
+    /// </summary>
+    [DataContract]
+    public class IODeletedMediaItemsResponse : IODeletedItemsResponse
+    {
+    }
+}
