@@ -33,5 +33,14 @@ namespace Sync.BRATAVO.Model
 
         [DataMember(Name="note", EmitDefaultValue=false)]
         public Note Note { get; set; }
+
+        /// <summary>
+        /// When the source was created and last modified online.
+        /// </summary>
+        [DataMember(Name="cd", EmitDefaultValue=false)]
+        public DateTime? Cd { get; set; }
+
+        [DataMember(Name="md", EmitDefaultValue=false)]
+        public DateTime? Md { get; set; }
     }
 }
