@@ -28,6 +28,15 @@ namespace FTM.Data.DF.Sync
         /// </summary>
         bool UpdateCitationWithBadFtmId(string amtId, string ftmId, long citationId, long ownerId);
         void AddCitation(string ftmId, string amtId, long citationId, long ownerId, DateTime createDate, DateTime modifyDate);
+        void AddCitation(string ftmId, string amtId, long citationId, long ownerId, DateTime createDate, DateTime modifyDate, int mapState);
+
+        /// <summary>
+        /// A record still written by a bulk sync has a map state (IsTemplate); the sync clears it
+        /// when it is done with the record.
+        /// </summary>
+        bool IsTemplate(string amtId);
+        void SetIsTemplateToNull(string amtId);
+        void ClearAllIsTeplate();
     }
 
     /// <summary>
@@ -55,5 +64,16 @@ namespace FTM.Data.DF.Sync
         /// </summary>
         bool UpdateCitationReferenceWithBadAmtId(string ftmId, string amtId);
         bool UpdateCitationReference(string amtId, string ftmId, long citationId);
+
+        /// <summary>
+        /// Rewrites the link of this online id: its local id, fact, person and citation.
+        /// </summary>
+        bool UpdateCitationReference(string ftmId, string amtId, long factId, long personId, long citationId);
+
+        /// <summary>
+        /// Rewrites the link of this local id whose online id differs: online id, person, fact and
+        /// citation.
+        /// </summary>
+        bool UpdateCitationReferenceWithBadAmtId(string ftmId, string amtId, long personId, long factId, long citationId);
     }
 }

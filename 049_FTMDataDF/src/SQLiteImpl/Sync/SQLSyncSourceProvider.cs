@@ -178,5 +178,37 @@ namespace FTM.Data.DF.SQLiteImpl.Sync
         {
             DeleteItemByValue(amtId, "DELETE FROM {0} WHERE AmtID = ?");
         }
+
+        /// <summary>
+        /// Adds the source's mapping with the bulk sync's map state.
+        /// </summary>
+        public void AddSource(long ftmId, string amtId, DateTime createDate, DateTime modifyDate, int mapState)
+        {
+            AddSource(ftmId, amtId, createDate, modifyDate);
+            SetTemplateState(ftmId, amtId, mapState);
+        }
+
+        public void UpdateSourceByFTMID(long ftmId, string amtId, DateTime createDate, DateTime modifyDate)
+        {
+            VerifyDates(ref createDate, ref modifyDate);
+            try
+            {
+                ExecuteCommandSync(conn =>
+                {
+                    if (conn == null)
+                        return;
+                    var cmd = GetSQLiteCommand("UPDATE " + TableName + " SET AmtId = @amtId, CreateDate = @createDate, ModifyDate = @modifyDate WHERE FtmId = @ftmId");
+                    cmd.Parameters.Add(new SQLiteParameter("@amtId", amtId));
+                    cmd.Parameters.Add(new SQLiteParameter("@createDate", createDate));
+                    cmd.Parameters.Add(new SQLiteParameter("@modifyDate", modifyDate));
+                    cmd.Parameters.Add(new SQLiteParameter("@ftmId", ftmId));
+                    cmd.ExecuteNonQuery();
+                });
+            }
+            catch (Exception ex)
+            {
+                throw new FTM.Data.DF.DataObjectProvider.DataIsNotAvailableException("", ex);
+            }
+        }
     }
 }
