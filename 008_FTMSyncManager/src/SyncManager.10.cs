@@ -595,7 +595,7 @@ namespace FTM.Sync.Manager
                     if (ftmState != null)
                     {
                         ftmState.IsSyncing = true;
-                        ftmState.State = SyncState.Ok;
+                        ftmState.State = (int)SyncState.Ok;
                         ftmState.SyncStart = DateTime.UtcNow;
                         ftmState.SyncEnd = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
                         ftmState.TaskType = SyncType.None;

@@ -13,5 +13,7 @@ namespace FTM.Services
 		Finished,
 		
 		Aborted,
+		
+		Ok,
 	}
 }
