@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Threading;
-using FTM.Connectivity;
 using FTM.Data;
 using FTM.Shared;
 using FTM.UI.Common;
