@@ -22,12 +22,6 @@ namespace FTM.Tests
 
         private DataManager NewTree() => Open(true);
 
-        private class RepositoryList : IMasterRepositoryView
-        {
-            public IRepository SelectedRepository { get; set; }
-            public void UpdateRepositoryInfo() { }
-        }
-
         // P43: merging one repository into another moves its sources' citations to the kept one,
         // deletes the merged one and moves the list's selection off it.
         [Fact]
@@ -41,11 +35,10 @@ namespace FTM.Tests
 
             var workItem = new WorkItem();
             workItem.Services.Add<IDataService>(dm);
-            var view = new RepositoryList { SelectedRepository = merged };
-            var presenter = workItem.Items.AddNew<MasterRepositoryViewPresenter>();
-            presenter.View = view;
+            var view = workItem.Items.AddNew<MasterRepositoryView>();
+            view.SelectedRepository = merged;
 
-            presenter.MergeRepositories(kept, merged);
+            view.Presenter.MergeRepositories(kept, merged);
 
             Assert.Equal(kept.ID, dm.Citations.Get(citation.ID).Master.Repository.ID);
             Assert.Equal(new[] { kept.ID }, dm.Repositories.GetAll().Select(r => r.ID).ToArray());

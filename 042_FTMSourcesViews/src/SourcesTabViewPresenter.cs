@@ -10,6 +10,7 @@ using Microsoft.Practices.CompositeUI.Commands;
 using Microsoft.Practices.SmartClient.Library;
 using TaldaTor.Shared.Data;
 using TaldaTor.Shared.Interfaces;
+using ProgramSettingsInfoChanged = FTM.UI.Common.ProgramSettingsInfoChanged;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -591,7 +592,7 @@ namespace FTM.Sources.Views
         public void HandleRefresh(object sender, System.EventArgs e)
         {
             // Don't bother to refresh if you didn't change anything.
-            if ((e is EventArgs<RefreshType>) && (e as EventArgs<RefreshType>).Data == RefreshType.NoChanges)
+            if ((e is EventArgs<RefreshType>) && (e as EventArgs<RefreshType>).Data == RefreshType.None)
                 return;
 
             if (WorkItem.Status == WorkItemStatus.Active)

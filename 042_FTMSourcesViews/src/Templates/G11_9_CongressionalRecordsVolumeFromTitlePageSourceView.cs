@@ -3,10 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using FTM.Sources.Models.Templates;
 using FTM.Shared.Controls;
-using FTM.Shared.Data.Lookups;
 using FTM.Sources.Models;
-using FTM.Shared.Data;
-using FTM.Shared.Views;
 using Microsoft.Practices.CompositeUI;
 
 namespace FTM.Sources.Views.Templates

@@ -11,11 +11,6 @@ using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.CompositeUI.UIElements;
 using Microsoft.Practices.CompositeUI.Utility;
 using Microsoft.Practices.CompositeUI.WinForms;
-using FTM.Controllers;
-using FTM.Views;
-using FTM.DocumentAdapters;
-using FTM.Library;
-using FTM.Persons.Data;
 using FTM.Shared.Controls;
 
 namespace FTM.Sources.Views.Templates

@@ -1,6 +1,5 @@
 namespace FTM.Sources.Views.Templates
 {
-    using Media.Views.Sidebar.Templates;
 
     partial class G6_10_OnlineImageSourceView
     {

@@ -1,6 +1,5 @@
 namespace FTM.Sources.Views.Templates
 {
-    [System.ComponentModel.ToolboxItem(false)]
     partial class G7_8_VitalRecordDelayedSourceView
     {
         /// <summary> 

@@ -1,6 +1,5 @@
 namespace FTM.Sources.Views.Templates
 {
-    [System.ComponentModel.ToolboxItem(false)]
     internal partial class G9_10_DatabasesOnlineNationalArchivesAustraliaSourceView
     {
         /// <summary> 

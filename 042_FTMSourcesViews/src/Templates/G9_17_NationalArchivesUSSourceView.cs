@@ -65,7 +65,7 @@ namespace FTM.Sources.Views.Templates
 			// 
 			this.databaseTitleHintTextBox.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.bindingSource, "DatabaseTitle", true));
 			this.databaseTitleHintTextBox.FastFillLetterMinimum = 4;
-			this.databaseTitleHintTextBox.FastFillMode = FTM.Shared.Controls.FastFillMode.Off;
+			this.databaseTitleHintTextBox.FastFillMode = FTM.Shared.Controls.FastFillMode.None;
 			this.databaseTitleHintTextBox.ForeColor = System.Drawing.SystemColors.WindowText;
 			this.databaseTitleHintTextBox.HintColor = System.Drawing.SystemColors.GrayText;
 			this.databaseTitleHintTextBox.HintText = null;
@@ -91,7 +91,7 @@ namespace FTM.Sources.Views.Templates
 			// 
 			this.uRLHintTextBox.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.bindingSource, "URL", true));
 			this.uRLHintTextBox.FastFillLetterMinimum = 4;
-			this.uRLHintTextBox.FastFillMode = FTM.Shared.Controls.FastFillMode.Off;
+			this.uRLHintTextBox.FastFillMode = FTM.Shared.Controls.FastFillMode.None;
 			this.uRLHintTextBox.ForeColor = System.Drawing.SystemColors.WindowText;
 			this.uRLHintTextBox.HintColor = System.Drawing.SystemColors.GrayText;
 			this.uRLHintTextBox.HintText = null;
@@ -117,7 +117,7 @@ namespace FTM.Sources.Views.Templates
 			// 
 			this.yearHintTextBox.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.bindingSource, "Year", true));
 			this.yearHintTextBox.FastFillLetterMinimum = 4;
-			this.yearHintTextBox.FastFillMode = FTM.Shared.Controls.FastFillMode.Off;
+			this.yearHintTextBox.FastFillMode = FTM.Shared.Controls.FastFillMode.None;
 			this.yearHintTextBox.ForeColor = System.Drawing.SystemColors.WindowText;
 			this.yearHintTextBox.HintColor = System.Drawing.SystemColors.GrayText;
 			this.yearHintTextBox.HintText = null;

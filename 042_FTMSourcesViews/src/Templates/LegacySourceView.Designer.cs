@@ -75,7 +75,7 @@ namespace FTM.Sources.Views.Templates
             resources.ApplyResources(this.titleHintTextBox, "titleHintTextBox");
             this.titleHintTextBox.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.bindingSource, "Title", true));
             this.titleHintTextBox.FastFillLetterMinimum = 4;
-            this.titleHintTextBox.FastFillMode = FTM.Shared.Controls.FastFillMode.Off;
+            this.titleHintTextBox.FastFillMode = FTM.Shared.Controls.FastFillMode.None;
             this.titleHintTextBox.HintColor = System.Drawing.SystemColors.GrayText;
             this.titleHintTextBox.HintText = null;
             this.titleHintTextBox.LeaveOnEnter = true;
@@ -88,7 +88,7 @@ namespace FTM.Sources.Views.Templates
             resources.ApplyResources(this.authorHintTextBox, "authorHintTextBox");
             this.authorHintTextBox.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.bindingSource, "Author", true));
             this.authorHintTextBox.FastFillLetterMinimum = 4;
-            this.authorHintTextBox.FastFillMode = FTM.Shared.Controls.FastFillMode.Off;
+            this.authorHintTextBox.FastFillMode = FTM.Shared.Controls.FastFillMode.None;
             this.authorHintTextBox.HintColor = System.Drawing.SystemColors.GrayText;
             this.authorHintTextBox.HintText = null;
             this.authorHintTextBox.LeaveOnEnter = true;
@@ -101,7 +101,7 @@ namespace FTM.Sources.Views.Templates
             resources.ApplyResources(this.publisherNameHintTextBox, "publisherNameHintTextBox");
             this.publisherNameHintTextBox.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.bindingSource, "PublisherName", true));
             this.publisherNameHintTextBox.FastFillLetterMinimum = 4;
-            this.publisherNameHintTextBox.FastFillMode = FTM.Shared.Controls.FastFillMode.Off;
+            this.publisherNameHintTextBox.FastFillMode = FTM.Shared.Controls.FastFillMode.None;
             this.publisherNameHintTextBox.HintColor = System.Drawing.SystemColors.GrayText;
             this.publisherNameHintTextBox.HintText = null;
             this.publisherNameHintTextBox.LeaveOnEnter = true;
@@ -114,7 +114,7 @@ namespace FTM.Sources.Views.Templates
             resources.ApplyResources(this.publisherLocationHintTextBox, "publisherLocationHintTextBox");
             this.publisherLocationHintTextBox.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.bindingSource, "PublisherLocation", true));
             this.publisherLocationHintTextBox.FastFillLetterMinimum = 4;
-            this.publisherLocationHintTextBox.FastFillMode = FTM.Shared.Controls.FastFillMode.Off;
+            this.publisherLocationHintTextBox.FastFillMode = FTM.Shared.Controls.FastFillMode.None;
             this.publisherLocationHintTextBox.HintColor = System.Drawing.SystemColors.GrayText;
             this.publisherLocationHintTextBox.HintText = null;
             this.publisherLocationHintTextBox.LeaveOnEnter = true;
@@ -127,7 +127,7 @@ namespace FTM.Sources.Views.Templates
             resources.ApplyResources(this.publishDateHintTextBox, "publishDateHintTextBox");
             this.publishDateHintTextBox.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.bindingSource, "PublishDate", true));
             this.publishDateHintTextBox.FastFillLetterMinimum = 4;
-            this.publishDateHintTextBox.FastFillMode = FTM.Shared.Controls.FastFillMode.Off;
+            this.publishDateHintTextBox.FastFillMode = FTM.Shared.Controls.FastFillMode.None;
             this.publishDateHintTextBox.HintColor = System.Drawing.SystemColors.GrayText;
             this.publishDateHintTextBox.HintText = null;
             this.publishDateHintTextBox.LeaveOnEnter = true;

@@ -348,6 +348,16 @@ namespace FTM.Data.NextDB
             return Where<IDbFact>(DbUtil.Fact, "PlaceID = ?", place.ID);
         }
 
+        IList<IDbFact> IFtmDatabase.GetAssociatedFacts(IDbSource source)
+        {
+            return Where<IDbFact>(DbUtil.Fact, "ID IN (SELECT LinkID FROM SourceLink WHERE SourceID = ? AND LinkTableID = ?)", source.ID, DbFact.Table.LinkTableID);
+        }
+
+        IList<IDbPerson> IFtmDatabase.GetAssociatedPeople(IDbSource source)
+        {
+            return Where<IDbPerson>(DbUtil.Person, "ID IN (SELECT LinkID FROM SourceLink WHERE SourceID = ? AND LinkTableID = ?)", source.ID, DbPerson.Table.LinkTableID);
+        }
+
         IList<IDbTag> IFtmDatabase.GetTags(IDbDataObject dbObj)
         {
             return Where<IDbTag>(DbUtil.Tag, "ID IN (SELECT TagID FROM TagLink WHERE LinkID = ? AND LinkTableID = ?)", dbObj.ID, dbObj.Table.LinkTableID);

@@ -5,13 +5,16 @@ using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.Commands;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using Microsoft.Practices.SmartClient.Library;
+using FTM.Sources.Controllers.Sources;
+using FTM.Sources.Views;
 using TaldaTor.Shared.Data;
 using TaldaTor.Shared.Interfaces;
 
 namespace FTM.Sources
 {
     /// <summary>
-    /// Runs the sources module: handles the repository commands the source views execute.
+    /// Runs the sources module: handles the citation, source and repository commands the source
+    /// views execute.
     /// </summary>
     public class ModuleController : WorkItemController
     {
@@ -46,6 +49,96 @@ namespace FTM.Sources
             dataService.Repositories.Delete(repository);
             WorkItem.RootWorkItem.State["SelectedRepository"] = null;
             MasterRepositoryDeleted?.Invoke(this, new EventArgs<IRepository>(repository));
+        }
+
+        /// <summary>
+        /// The work item whose state carries a command's input and answer: the active one, else
+        /// the root.
+        /// </summary>
+        private WorkItem StateWorkItem
+        {
+            get { return (WorkItem.Services.Get<IWorkItemActivationService>() as WorkItemActivationService)?.ActiveWorkItem ?? WorkItem.RootWorkItem; }
+        }
+
+        /// <summary>
+        /// Adds a citation (and, from a template, its source) for the object and fact named in the
+        /// state; the new citation is left under "SelectedCitation" (null when cancelled).
+        /// </summary>
+        [CommandHandler("AddSourceCitation")]
+        public void OnAddSourceCitation(object sender, EventArgs e)
+        {
+            RunAddEditSource(null);
+        }
+
+        /// <summary>
+        /// Edits the citation left under "SelectedCitation".
+        /// </summary>
+        [CommandHandler("EditSourceCitation")]
+        public void OnEditSourceCitation(object sender, EventArgs e)
+        {
+            ICitation citation = StateWorkItem.State["SelectedCitation"] as ICitation;
+            if (citation != null)
+            {
+                RunAddEditSource(citation);
+            }
+        }
+
+        private void RunAddEditSource(ICitation citation)
+        {
+            WorkItem stateWorkItem = StateWorkItem;
+            ControlledWorkItem<AddEditSourceController> addEdit = WorkItem.WorkItems.AddNew<ControlledWorkItem<AddEditSourceController>>();
+            try
+            {
+                addEdit.Controller.Citation = citation;
+                addEdit.Controller.ObjectName = stateWorkItem.State["addEditSourceObjectName"] as string;
+                addEdit.Controller.FactName = stateWorkItem.State["addEditSourceFactName"] as string;
+                addEdit.Run();
+                stateWorkItem.State["SelectedCitation"] = addEdit.Controller.Citation;
+            }
+            finally
+            {
+                addEdit.Terminate();
+            }
+        }
+
+        /// <summary>
+        /// Shows what the citation left under "SelectedCitation" is linked to.
+        /// </summary>
+        [CommandHandler("ViewCitationUsage")]
+        public void OnViewCitationUsage(object sender, EventArgs e)
+        {
+            ICitation citation = StateWorkItem.State["SelectedCitation"] as ICitation;
+            if (citation != null)
+            {
+                using (CitationUsageView usage = new CitationUsageView(WorkItem.Services.Get<IDataService>(), citation))
+                {
+                    usage.ShowDialog();
+                }
+            }
+        }
+
+        [CommandHandler("EditMasterSources")]
+        public void OnEditMasterSources(object sender, EventArgs e)
+        {
+            using (MasterSourcesView view = new MasterSourcesView(WorkItem.Services.Get<IDataService>()))
+            {
+                view.ShowDialog();
+            }
+        }
+
+        [CommandHandler("EditMasterRepositories")]
+        public void OnEditMasterRepositories(object sender, EventArgs e)
+        {
+            MasterRepositoryView view = WorkItem.Items.AddNew<MasterRepositoryView>();
+            try
+            {
+                view.ShowDialog();
+            }
+            finally
+            {
+                WorkItem.Items.Remove(view);
+                view.Dispose();
+            }
         }
     }
 }

@@ -1,13 +1,13 @@
-namespace VELBELIO.Sources.Views.Templates
+namespace FTM.Sources.Views.Templates
 {
 	[System.ComponentModel.ToolboxItem(false)]
-	internal class G7_5_VitalRecordsCertificateSourceView : VELBELIO.Sources.Views.SourceView
+	internal class G7_5_VitalRecordsCertificateSourceView : FTM.Sources.Views.Templates.SourceView
 	{
 		private System.ComponentModel.IContainer components;
-		private VELBELIO.Shared.Controls.HintTextBox stateCountryHintTextBox;
-		private VELBELIO.Shared.Controls.HintTextBox countyHintTextBox;
-		private VELBELIO.Shared.Controls.HintTextBox localJurisdictionHintTextBox;
-		private VELBELIO.Shared.Controls.HintTextBox recordSeriesHintTextBox;
+		private FTM.Shared.Controls.HintTextBox stateCountryHintTextBox;
+		private FTM.Shared.Controls.HintTextBox countyHintTextBox;
+		private FTM.Shared.Controls.HintTextBox localJurisdictionHintTextBox;
+		private FTM.Shared.Controls.HintTextBox recordSeriesHintTextBox;
 
 		public G7_5_VitalRecordsCertificateSourceView()
 		{
@@ -23,10 +23,10 @@ namespace VELBELIO.Sources.Views.Templates
 		private void InitializeComponent()
 		{
 			components = new System.ComponentModel.Container();
-			this.stateCountryHintTextBox = new VELBELIO.Shared.Controls.HintTextBox(components);
-			this.countyHintTextBox = new VELBELIO.Shared.Controls.HintTextBox(components);
-			this.localJurisdictionHintTextBox = new VELBELIO.Shared.Controls.HintTextBox(components);
-			this.recordSeriesHintTextBox = new VELBELIO.Shared.Controls.HintTextBox(components);
+			this.stateCountryHintTextBox = new FTM.Shared.Controls.HintTextBox(components);
+			this.countyHintTextBox = new FTM.Shared.Controls.HintTextBox(components);
+			this.localJurisdictionHintTextBox = new FTM.Shared.Controls.HintTextBox(components);
+			this.recordSeriesHintTextBox = new FTM.Shared.Controls.HintTextBox(components);
 			System.Windows.Forms.Label stateCountryLabel = new System.Windows.Forms.Label();
 			System.Windows.Forms.Label countyLabel = new System.Windows.Forms.Label();
 			System.Windows.Forms.Label localJurisdictionLabel = new System.Windows.Forms.Label();

@@ -1,13 +1,13 @@
-namespace VELBELIO.Sources.Views.Templates
+namespace FTM.Sources.Views.Templates
 {
 	[System.ComponentModel.ToolboxItem(false)]
-	internal class G7_6_VitalRecordsRegisterSourceView : VELBELIO.Sources.Views.SourceView
+	internal class G7_6_VitalRecordsRegisterSourceView : FTM.Sources.Views.Templates.SourceView
 	{
 		private System.ComponentModel.IContainer components;
-		private VELBELIO.Shared.Controls.HintTextBox stateCountryHintTextBox;
-		private VELBELIO.Shared.Controls.HintTextBox countyHintTextBox;
-		private VELBELIO.Shared.Controls.HintTextBox localJurisdictionHintTextBox;
-		private VELBELIO.Shared.Controls.HintTextBox specificVolumeHintTextBox;
+		private FTM.Shared.Controls.HintTextBox stateCountryHintTextBox;
+		private FTM.Shared.Controls.HintTextBox countyHintTextBox;
+		private FTM.Shared.Controls.HintTextBox localJurisdictionHintTextBox;
+		private FTM.Shared.Controls.HintTextBox specificVolumeHintTextBox;
 
 		public G7_6_VitalRecordsRegisterSourceView()
 		{
@@ -23,10 +23,10 @@ namespace VELBELIO.Sources.Views.Templates
 		private void InitializeComponent()
 		{
 			components = new System.ComponentModel.Container();
-			this.stateCountryHintTextBox = new VELBELIO.Shared.Controls.HintTextBox(components);
-			this.countyHintTextBox = new VELBELIO.Shared.Controls.HintTextBox(components);
-			this.localJurisdictionHintTextBox = new VELBELIO.Shared.Controls.HintTextBox(components);
-			this.specificVolumeHintTextBox = new VELBELIO.Shared.Controls.HintTextBox(components);
+			this.stateCountryHintTextBox = new FTM.Shared.Controls.HintTextBox(components);
+			this.countyHintTextBox = new FTM.Shared.Controls.HintTextBox(components);
+			this.localJurisdictionHintTextBox = new FTM.Shared.Controls.HintTextBox(components);
+			this.specificVolumeHintTextBox = new FTM.Shared.Controls.HintTextBox(components);
 			System.Windows.Forms.Label stateCountryLabel = new System.Windows.Forms.Label();
 			System.Windows.Forms.Label countyLabel = new System.Windows.Forms.Label();
 			System.Windows.Forms.Label localJurisdictionLabel = new System.Windows.Forms.Label();

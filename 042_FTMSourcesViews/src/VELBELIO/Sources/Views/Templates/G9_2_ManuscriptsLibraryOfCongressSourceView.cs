@@ -1,9 +1,8 @@
 using System.ComponentModel;
 using System.Windows.Forms;
-using VELBELIO.Shared.Controls;
-using VELBELIO.Shared.Domain;
+using FTM.Shared.Controls;
 
-namespace VELBELIO.Sources.Views.Templates {
+namespace FTM.Sources.Views.Templates {
 	[ToolboxItem(false)]
 	internal class G9_2_ManuscriptsLibraryOfCongressSourceView:SourceView {
 		private System.ComponentModel.IContainer components;
@@ -27,9 +26,9 @@ namespace VELBELIO.Sources.Views.Templates {
 			System.Windows.Forms.Label seriesTitleNumberLabel = new System.Windows.Forms.Label();
 			System.Windows.Forms.Label collectionLabel = new System.Windows.Forms.Label();
 			System.Windows.Forms.Label divisionLabel = new System.Windows.Forms.Label();
-			this.seriesTitleNumberHintTextBox = new VELBELIO.Shared.Controls.HintTextBox(this.components);
-			this.collectionHintTextBox = new VELBELIO.Shared.Controls.HintTextBox(this.components);
-			this.divisionHintTextBox = new VELBELIO.Shared.Controls.HintTextBox(this.components);
+			this.seriesTitleNumberHintTextBox = new FTM.Shared.Controls.HintTextBox(this.components);
+			this.collectionHintTextBox = new FTM.Shared.Controls.HintTextBox(this.components);
+			this.divisionHintTextBox = new FTM.Shared.Controls.HintTextBox(this.components);
 			((System.ComponentModel.ISupportInitialize)(this.bindingSource)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.sources)).BeginInit();
 			this.SuspendLayout();

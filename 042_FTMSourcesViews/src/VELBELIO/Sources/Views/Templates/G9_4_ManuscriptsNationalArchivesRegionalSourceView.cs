@@ -1,9 +1,8 @@
 using System.ComponentModel;
 using System.Windows.Forms;
-using VELBELIO.Shared.Controls;
-using VELBELIO.Shared.Domain;
+using FTM.Shared.Controls;
 
-namespace VELBELIO.Sources.Views.Templates {
+namespace FTM.Sources.Views.Templates {
 	[ToolboxItem(false)]
 	internal class G9_4_ManuscriptsNationalArchivesRegionalSourceView:SourceView {
 		private System.ComponentModel.IContainer components;
@@ -31,12 +30,12 @@ namespace VELBELIO.Sources.Views.Templates {
 			System.Windows.Forms.Label recordGroupNoLabel = new System.Windows.Forms.Label();
 			System.Windows.Forms.Label nARARegionLabel = new System.Windows.Forms.Label();
 			System.Windows.Forms.Label nARALocationLabel = new System.Windows.Forms.Label();
-			this.subgroupTitleHintTextBox = new VELBELIO.Shared.Controls.HintTextBox(this.components);
-			this.seriesHintTextBox = new VELBELIO.Shared.Controls.HintTextBox(this.components);
-			this.recordGroupTitleHintTextBox = new VELBELIO.Shared.Controls.HintTextBox(this.components);
-			this.recordGroupNoHintTextBox = new VELBELIO.Shared.Controls.HintTextBox(this.components);
-			this.nARARegionHintTextBox = new VELBELIO.Shared.Controls.HintTextBox(this.components);
-			this.nARALocationHintTextBox = new VELBELIO.Shared.Controls.HintTextBox(this.components);
+			this.subgroupTitleHintTextBox = new FTM.Shared.Controls.HintTextBox(this.components);
+			this.seriesHintTextBox = new FTM.Shared.Controls.HintTextBox(this.components);
+			this.recordGroupTitleHintTextBox = new FTM.Shared.Controls.HintTextBox(this.components);
+			this.recordGroupNoHintTextBox = new FTM.Shared.Controls.HintTextBox(this.components);
+			this.nARARegionHintTextBox = new FTM.Shared.Controls.HintTextBox(this.components);
+			this.nARALocationHintTextBox = new FTM.Shared.Controls.HintTextBox(this.components);
 			((System.ComponentModel.ISupportInitialize)(this.bindingSource)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.sources)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.subgroupTitleHintTextBox)).BeginInit();

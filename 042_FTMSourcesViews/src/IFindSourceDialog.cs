@@ -1,0 +1,9 @@
+namespace FTM.Sources.Views
+{
+    /// <summary>
+    /// The find-a-source dialog, driven by FindSourceDialogPresenter.
+    /// </summary>
+    public interface IFindSourceDialog
+    {
+    }
+}
