@@ -64,6 +64,7 @@ namespace FTM.Tests
             _root = new WorkItem();
             _root.Services.Add<IDataService>(_dm);
             _root.Services.AddNew<WorkItemActivationService, IWorkItemActivationService>();
+            _root.Workspaces.Add(new Microsoft.Practices.SmartClient.Library.Workspaces.WindowWorkspace(), "ModalWindows");
             _root.UIExtensionSites.RegisterSite(FTM.Shared.Constants.UIExtensionSiteNames.MainToolbar, new ToolStrip());
             new ModuleLoaderService().Load(_root, new ModuleInfo(typeof(FTM.Sources.Module).Assembly.Location));
             new ModuleLoaderService().Load(_root, new ModuleInfo(typeof(FTM.UI.SourceModule.Module).Assembly.Location));
@@ -157,6 +158,36 @@ namespace FTM.Tests
                 Assert.Empty(death.Sources);
                 Assert.Null(_dm.Citations.Get(copy.ID));
                 Assert.NotNull(_dm.Citations.Get(citation.ID));
+            });
+        }
+
+        // P70: Link finds a citation of the tree in the find-a-source dialog (narrowed by the typed
+        // text) and links it to the fact; Replace then swaps it on the fact for the one found.
+        [Fact]
+        public void FindingACitationLinksItAndReplacingSwapsIt()
+        {
+            OnUiThread(() =>
+            {
+                var person = Load();
+                var master = _dm.MasterSources.Create(new MasterSourceData { Title = "Parish register" });
+                var page4 = _dm.Citations.Create(new CitationData { MasterSourceID = master.ID, Location = "p. 4" });
+                var page9 = _dm.Citations.Create(new CitationData { MasterSourceID = master.ID, Location = "p. 9" });
+                var tab = Tab(person, _birth);
+
+                Modal(() => tab.Presenter.LinkSource(_birth), form =>
+                {
+                    Find<TextBox>(form, "findTextBox").Text = "p. 9";
+                    Assert.Single(Find<ListBox>(form, "citationListBox").Items);
+                    Find<Button>(form, "okButton").PerformClick();
+                });
+                Assert.Equal(page9.ID, ((ICitationContainer)_dm.Facts.Get(_birth.ID)).Citations.GetAssociatedCitations().Single().ID);
+
+                Modal(() => tab.Presenter.ReplaceSource(tab.Sources.Cast<ICitation>().Single()), form =>
+                {
+                    Find<TextBox>(form, "findTextBox").Text = "p. 4";
+                    Find<Button>(form, "okButton").PerformClick();
+                });
+                Assert.Equal(page4.ID, ((ICitationContainer)_dm.Facts.Get(_birth.ID)).Citations.GetAssociatedCitations().Single().ID);
             });
         }
 

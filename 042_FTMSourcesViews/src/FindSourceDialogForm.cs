@@ -8,12 +8,13 @@ using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.SmartClient.Library.Workspaces;
 using Microsoft.Practices.ObjectBuilder;
+using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 
 namespace FTM.Sources.Views
 {
     /// <summary>
-    /// Finds a citation in the tree: the list shows every citation (with its source's title), the
+    /// Finds a citation in the tree: the list shows every citation (its source's title, detail and text), the
     /// box above narrows it to those containing the typed text, and OK returns the chosen one in
     /// Source. Shown in the modal windows workspace by FindSourceDialogController.
     /// </summary>
@@ -32,6 +33,7 @@ namespace FTM.Sources.Views
             _findTextBox.TextChanged += (sender, e) => FillList();
             _citationListBox = new ListBox { Name = "citationListBox", Dock = DockStyle.Fill, IntegralHeight = false };
             _citationListBox.DoubleClick += (sender, e) => _okButton.PerformClick();
+            _citationListBox.Format += (sender, e) => e.Value = DisplayText((ICitation)e.ListItem);
             _okButton = new Button { Name = "okButton", Text = GlobalStrings.OK };
             _cancelButton = new Button { Name = "cancelButton", Text = GlobalStrings.Cancel };
             _okButton.Click += OnOk;
@@ -97,7 +99,7 @@ namespace FTM.Sources.Views
             string find = _findTextBox.Text.Trim();
             _citationListBox.BeginUpdate();
             _citationListBox.Items.Clear();
-            foreach (ICitation citation in _citations.Where(c => find.Length == 0 || c.ToString().IndexOf(find, StringComparison.CurrentCultureIgnoreCase) >= 0))
+            foreach (ICitation citation in _citations.Where(c => find.Length == 0 || DisplayText(c).IndexOf(find, StringComparison.CurrentCultureIgnoreCase) >= 0))
             {
                 _citationListBox.Items.Add(citation);
             }
@@ -106,6 +108,14 @@ namespace FTM.Sources.Views
             {
                 _citationListBox.SelectedIndex = 0;
             }
+        }
+
+        /// <summary>
+        /// The source's title, then the citation's detail and text.
+        /// </summary>
+        private static string DisplayText(ICitation citation)
+        {
+            return string.Join(", ", new[] { citation.Master?.Title, citation.Location, citation.CitationText }.Where(s => !string.IsNullOrEmpty(s)));
         }
 
         private void OnOk(object sender, EventArgs e)

@@ -127,7 +127,7 @@ namespace FTM.Sources.Views
       }
       else
       {
-        var sortedTask = DataService.MasterSources.GetSortedByTitle().IgnoreExceptions();
+        var sortedTask = ((IFtmMasterSourceManager)DataService.MasterSources).GetSortedByTitle().IgnoreExceptions();
         sortedTask.ContinueWith(task =>
         {
           task.Result.Dispose();  // Cleanup anything here.
@@ -194,7 +194,7 @@ namespace FTM.Sources.Views
       }
       else
       {
-        return DataService.Repositories.GetSortedByName().IgnoreExceptions().ContinueWith(task =>
+        return ((IFtmRepositoryManager)DataService.Repositories).GetSortedByName().IgnoreExceptions().ContinueWith(task =>
         { 
           IFtmRepositorySortedList tmp = task.Result;
           _repositoryList?.Dispose();
@@ -227,7 +227,7 @@ namespace FTM.Sources.Views
       else
       {
         // Same caching and replace-then-dispose pattern as the master source list.
-        return DataService.People.GetSorted().IgnoreExceptions().ContinueWith(task =>
+        return ((IFtmPersonManager)DataService.People).GetSorted().IgnoreExceptions().ContinueWith(task =>
         {
           var tmp = task.Result;
 	        _personList?.Dispose();
@@ -305,7 +305,7 @@ namespace FTM.Sources.Views
 				// above.
 				var cString = ret.ToDictionary(c => (int)c.ID, 
 					                             c => Utils.TruncateDisplayString(c.ToString(formatter)));
-				pcList = citationManager.CreatePreparedCitationSortedList(cString).Result;
+				pcList = ((ISortedCitation)citationManager).CreatePreparedCitationSortedList(cString).Result;
 				// If cancellation arrived while the list was built, it is disposed here, because
 				// the caller never receives it.
 				if(cancellationToken.IsCancellationRequested)
@@ -330,7 +330,7 @@ namespace FTM.Sources.Views
 		    return Task.Factory.StartNew(() => true, CancellationToken.None, TaskCreationOptions.None, TaskScheduler.Default);
 
 			IMediaContainer mediaContainer = (IMediaContainer)source;
-      return mediaContainer.Media.GetSortedAssociatedMedia(MediaFileFilter.All, true).ContinueWith(
+      return ((IMediaManager)mediaContainer.Media).GetSortedAssociatedMedia(false, true).ContinueWith(
         task =>
         {
 					bool bLinkAllowed = true;

@@ -127,7 +127,7 @@ namespace TaldaTor.Shared.Data
         {
             // Ignores the citation's text and link flags. It strips trailing periods, commas and
             // spaces, so "fol. 3." becomes "fol. 3".
-            return Regex.Replace(FormatShortReferenceNote(citation.Location, citation.CitationText, citation.Url), "[\\. ,]+$", string.Empty);
+            return Regex.Replace(FormatShortReferenceNote(Page(citation), Text(citation), citation.Url), "[\\. ,]+$", string.Empty);
         }
 
         protected virtual string FormatFullReferenceNote(ICitation citation, IFormatProvider formatProvider)
@@ -142,14 +142,30 @@ namespace TaldaTor.Shared.Data
             // all.
             bool allowText = (citation.Info & CitationField.ved) > 0;
             bool allowLink = (citation.Info & CitationField.wl) > 0;
-            return FormatFullReferenceNote(citation.Master, citation.Location, allowText ? citation.CitationText : null, allowLink ? citation.Url : null);
+            return FormatFullReferenceNote(citation.Master, Page(citation), allowText ? Text(citation) : null, allowLink ? citation.Url : null);
         }
 
         protected virtual string FormatShortReferenceNote(ICitation citation, IFormatProvider formatProvider)
         {
             bool allowText = (citation.Info & CitationField.ved) > 0;
             bool allowLink = (citation.Info & CitationField.wl) > 0;
-            return FormatShortReferenceNote(citation.Location,  allowText ? citation.CitationText : null, allowLink ? citation.Url : null);
+            return FormatShortReferenceNote(Page(citation),  allowText ? Text(citation) : null, allowLink ? citation.Url : null);
+        }
+
+        /// <summary>
+        /// The citation's detail, or null when the options leave it out.
+        /// </summary>
+        private string Page(ICitation citation)
+        {
+            return (_options & FormatOptions.ExcludeSourcePage) != 0 ? null : citation.Location;
+        }
+
+        /// <summary>
+        /// The citation's text, or null when the options leave it out.
+        /// </summary>
+        private string Text(ICitation citation)
+        {
+            return (_options & FormatOptions.ExcludeSourceText) != 0 ? null : citation.CitationText;
         }
 
         /// <summary>

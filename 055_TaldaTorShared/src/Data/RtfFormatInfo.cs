@@ -121,6 +121,9 @@ namespace TaldaTor.Shared.Data
             /// <summary>The master source's title in bold, and in italics.</summary>
             BoldMaster = 0x04,
             ItalicMaster = 0x08,
+            /// <summary>A citation's detail (page), and its text, left out.</summary>
+            ExcludeSourcePage = 0x10,
+            ExcludeSourceText = 0x20,
             All = 0x1fff
         }
         private const string TOKEN_BEGINITALIC = "##TOKEN_BEGINITALIC##";

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using FTM.Shared;
 using Microsoft.Practices.CompositeUI;
@@ -114,6 +116,72 @@ namespace FTM.Sources
                 {
                     usage.ShowDialog();
                 }
+            }
+        }
+
+        /// <summary>
+        /// Finds a citation to link: the one chosen is left under "SelectedCitation" (null when
+        /// cancelled).
+        /// </summary>
+        [CommandHandler("LinkSourceCitation")]
+        public void OnLinkSourceCitation(object sender, EventArgs e)
+        {
+            WorkItem stateWorkItem = StateWorkItem;
+            stateWorkItem.State["SelectedCitation"] = FindSource(false, null);
+        }
+
+        /// <summary>
+        /// Replaces the citation left under "SelectedCitation" by one the user finds: each person
+        /// and fact citing it cites the new one instead.
+        /// </summary>
+        [CommandHandler("ReplaceCitation")]
+        public void OnReplaceCitation(object sender, EventArgs e)
+        {
+            var dataService = WorkItem.Services.Get<IDataService>();
+            ICitation replaced = WorkItem.RootWorkItem.State["SelectedCitation"] as ICitation;
+            if (replaced == null || dataService.IsReadOnly)
+                return;
+            ICitation replacement = FindSource(true, replaced);
+            if (replacement == null || replacement.ID == replaced.ID)
+                return;
+
+            using (FTM.Data.Commands.CommandCreators.SourceCommandCreator.Create<FTM.Data.Commands.Sources.CommandReplaceCitation>((int?)(int)replaced.ID, replaced.ToString()))
+            {
+                foreach (IPerson person in dataService.People.FindAll(dataService.FilterPerson_ByCitation(replaced.ID)))
+                {
+                    var containers = new List<ICitationContainer> { (ICitationContainer)person };
+                    containers.AddRange(((IFactContainer)person).Facts.GetAll().OfType<ICitationContainer>());
+                    foreach (ICitationContainer container in containers)
+                    {
+                        ICitation linked = container.Citations.Get(replaced.ID);
+                        if (linked != null)
+                        {
+                            container.Citations.Detach(linked);
+                            if (container.Citations.Get(replacement.ID) == null)
+                                container.Citations.Attach(replacement);
+                        }
+                    }
+                }
+            }
+            SourceReplaced?.Invoke(this, new EventArgs<ICitation>(replacement));
+        }
+
+        [EventPublication("SourceCitationEdited", PublicationScope.Global)]
+        public event EventHandler<EventArgs<ICitation>> SourceReplaced;
+
+        private ICitation FindSource(bool replacing, ICitation source)
+        {
+            ControlledWorkItem<FindSourceDialogController> find = WorkItem.WorkItems.AddNew<ControlledWorkItem<FindSourceDialogController>>();
+            try
+            {
+                find.Controller.Replacing = replacing;
+                find.Controller.Source = source;
+                find.Run();
+                return find.Controller.Source;
+            }
+            finally
+            {
+                find.Terminate();
             }
         }
 
