@@ -16,7 +16,6 @@ using FTM.Shared.Services;
 using FTM.UI.Common;
 using FTM.UI.Common.ChangeLogControl;
 using FTM.UI.Common.Services;
-using Common.UI;
 using FTM.UI.PublishModule.Utilities;
 using FTM.UI.PublishModule.ReportWPF.UI;
 using FTM.UI.PublishModule.ReportsWPF;

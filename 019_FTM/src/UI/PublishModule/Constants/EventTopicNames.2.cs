@@ -64,6 +64,10 @@ namespace FTM.UI.PublishModule.Constants
         public const string CheckIfSaveNeeded = "CheckIfSaveNeeded";
         public const string Publish_Category_Selected = "Publish_Category_Selected";
         /// <summary>
+        /// A change log report is asked for; the data is the log entries and the report type.
+        /// </summary>
+        public const string Publish_ChangeLog = "Publish_ChangeLog";
+        /// <summary>
         /// The value is "SelectAllDescendants", not the field name, so subscribers must use this
         /// constant and not a literal.
         /// </summary>

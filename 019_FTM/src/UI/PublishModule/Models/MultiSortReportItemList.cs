@@ -314,7 +314,7 @@ namespace FTM.UI.PublishModule.Models
 		/// <summary>
 		/// Each call rebuilds the data through Init.
 		/// </summary>
-		public void GenerateData()
+		public void GenerateData(System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken))
 		{
 			Init();
 		}

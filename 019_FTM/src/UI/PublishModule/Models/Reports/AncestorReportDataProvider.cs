@@ -61,7 +61,7 @@ namespace FTM.UI.PublishModule.Models.Reports
         /// Rebuilds the generation dictionary from scratch; citations are cleared first so footnote
         /// numbering restarts with each run.
         /// </summary>
-        public void GenerateData()
+        public void GenerateData(System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken))
         {
             _citationGenerator.ClearCitations();
             _reportDataDictionary.Clear();

@@ -306,7 +306,7 @@ namespace FTM.UI.PublishModule.Models.Reports
         /// Call once. Each call appends facts, notes and sources again to lists this object keeps,
         /// so a second call duplicates them.
         /// </summary>
-        public void GenerateData()
+        public void GenerateData(System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken))
         {
             //Gather husband information
             if (husband.Person != null)

@@ -14,9 +14,10 @@ namespace FTM.UI.PublishModule.Models.Reports
         /// </summary>
         Object DataSource { get; }
         /// <summary>
-        /// Generate report data
+        /// Generate report data. The token is optional; callers that pass nothing get a run that
+        /// cannot be cancelled.
         /// </summary>
-        void GenerateData();
+        void GenerateData(System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken));
         /// <summary>
         /// Set up any saved elements for this report (i.e. update on load).
         /// </summary>

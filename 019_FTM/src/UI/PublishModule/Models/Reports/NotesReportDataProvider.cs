@@ -62,7 +62,7 @@ namespace FTM.UI.PublishModule.Models.Reports
         /// Builds one item per person that ends up with at least one note, in the order of the
         /// sorted, filtered list.
         /// </summary>
-        public void GenerateData()
+        public void GenerateData(System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken))
         {
             /*
              * please note -- we specifically don't include the scope as we are really generating the list based on the filtered subset interactively

@@ -205,7 +205,7 @@ namespace FTM.UI.PublishModule.Models.Reports
         /// The surname list must be taken from the original people before UpdateSurnameInformation
         /// can replace _personList.
         /// </summary>
-        public void GenerateData()
+        public void GenerateData(System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken))
         {
             selectedSurnames = GetSurnameList(_personList);
             this.UpdateSurnameInformation();

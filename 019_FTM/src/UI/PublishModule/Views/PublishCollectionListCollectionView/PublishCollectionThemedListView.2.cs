@@ -20,6 +20,8 @@ namespace FTM.UI.PublishModule.Views.PublishCollectionListCollectionView
     /// -----------------------------------------------------------------------------
     public class PublishCollectionThemedListView : ThemedListView
     {
+        public int MaximalTextLines { get; set; } = -1;
+
         /// -----------------------------------------------------------------------------
         /// <summary>
         /// This event handler draws each ListViewItem.
