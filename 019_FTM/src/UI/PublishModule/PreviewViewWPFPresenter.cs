@@ -2,7 +2,6 @@ using System;
 
 using FTM.UI.PublishModule.ReportsWPF;
 using FTM.Shared;
-using FTM.Shared.EventArgs;
 using FTM.UI.PublishModule.Properties;
 using FTM.Reports;
 using FTM.Workspace.Publish.Reports;

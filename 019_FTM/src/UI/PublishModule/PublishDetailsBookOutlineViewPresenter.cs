@@ -9,7 +9,6 @@ using FTM.Reports;
 using FTM.Reports.UI;
 using FTM.Shared;
 using FTM.Shared.Controls.CompWindow.ProgressWindow;
-using FTM.Shared.EventArgs;
 using FTM.Shared.Utils;
 using FTM.Themes;
 using FTM.UI.Common;

@@ -10,7 +10,7 @@ namespace FTM.UI.PublishModule
     /// Summary description for PublishDetailsEditCustomReportView.
     /// </summary>
     [SmartPart]
-    public class PublishDetailsEditCustomReportView : SelectedIndividualsReportView
+    public class PublishDetailsEditCustomReportView : SelectedIndividualsReportView<Models.ReportOptions.SelectedIndividualReportOptions>
     {
         /// <summary> 
         /// Required designer variable.

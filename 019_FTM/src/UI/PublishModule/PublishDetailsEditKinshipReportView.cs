@@ -16,7 +16,7 @@ using FTM.UI.PublishModule.Models.ReportOptions;
 namespace FTM.UI.PublishModule
 {
     [SmartPart]
-    public class PublishDetailsEditKinshipReportView : FTM.UI.PublishModule.Views.SelectedIndividualsReportView
+    public class PublishDetailsEditKinshipReportView : FTM.UI.PublishModule.Views.SelectedIndividualsReportView<KinshipReportOptions>
     {
         private System.ComponentModel.IContainer components;
         private FTM.Shared.Controls.ToolStripEx toolStripExChartOptionsStrip;

@@ -11,7 +11,7 @@ using FTM.UI.PublishModule.Properties;
 namespace FTM.UI.PublishModule
 {
 	[SmartPart]
-	public class PublishDetailsEditLdsReportView : Views.SelectedIndividualsReportView
+	public class PublishDetailsEditLdsReportView : Views.SelectedIndividualsReportView<LdsReportOptions>
 	{
 		#region Constructor
 		public PublishDetailsEditLdsReportView()

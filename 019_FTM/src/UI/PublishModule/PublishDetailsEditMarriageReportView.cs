@@ -10,7 +10,7 @@ using Microsoft.Practices.ObjectBuilder;
 namespace FTM.UI.PublishModule
 {
     [SmartPart]
-    public partial class PublishDetailsEditMarriageReportView : SelectedIndividualsReportView
+    public partial class PublishDetailsEditMarriageReportView : SelectedIndividualsReportView<MarriageReportOptions>
     {
         /// <summary>
         /// Option panel for the marriage report; adds a sort-by-wife choice to the shared

@@ -9,7 +9,7 @@ using Microsoft.Practices.ObjectBuilder;
 namespace FTM.UI.PublishModule
 {
 	[SmartPart]
-	public partial class PublishDetailsEditParentageReportView : SelectedIndividualsReportView
+	public partial class PublishDetailsEditParentageReportView : SelectedIndividualsReportView<SelectedIndividualReportOptions>
 	{
 
         /// <summary>

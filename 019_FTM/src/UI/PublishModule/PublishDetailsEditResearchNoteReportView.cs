@@ -12,7 +12,7 @@ namespace FTM.UI.PublishModule
     /// Shows the parameters of the Research Note report
     /// </summary>
     [SmartPart]
-    public partial class PublishDetailsEditResearchNoteReportView : SelectedIndividualsReportView
+    public partial class PublishDetailsEditResearchNoteReportView : SelectedIndividualsReportView<ResearchNoteReportOptions>
     {
         public PublishDetailsEditResearchNoteReportView()
         {

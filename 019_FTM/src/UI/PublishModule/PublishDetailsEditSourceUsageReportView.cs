@@ -21,7 +21,7 @@ namespace FTM.UI.PublishModule {
     /// shares with other reports come from SelectedIndividualsReportView.
     /// </summary>
     [SmartPart]
-    public class PublishDetailsEditSourceUsageReportView : SelectedIndividualsReportView {
+    public class PublishDetailsEditSourceUsageReportView : SelectedIndividualsReportView<SourceUsageReportOptions> {
         #region Initialization Functions
 
         public PublishDetailsEditSourceUsageReportView() {

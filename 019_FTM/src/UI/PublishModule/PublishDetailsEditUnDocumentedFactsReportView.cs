@@ -1,5 +1,5 @@
 using FTM.Shared.Controls;
-using FTM.Shared.EventArgs;
+using FTM.Shared;
 using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.ObjectBuilder;
 using System;
