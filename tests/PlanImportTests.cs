@@ -242,5 +242,23 @@ namespace FTM.Tests
             Open(false);
             Assert.Equal("Lee family history", _db.DbPublicationManager.GetAll().Single().Name);
         }
+    
+        // P21: the dashboard options dialog keeps the sections the user leaves checked.
+        [Fact]
+        public void DashboardOptionsKeepTheSectionsLeftChecked()
+        {
+            var settings = FTM.UI.PlanModule.Properties.Settings.Default;
+            settings.DashboardOptionFlags = 0xFFF;
+            ModalDialogs.OnUiThread(() => ModalDialogs.Modal(
+                () => new Microsoft.Practices.CompositeUI.WorkItem().WorkItems.AddNew<Microsoft.Practices.SmartClient.Library.ControlledWorkItem<DashboardOptionsController>>().Run(),
+                form =>
+                {
+                    var list = (CheckedListBox)form.Controls.Find("listOptions", true).Single();
+                    list.SetItemChecked(list.Items.IndexOf(DashboardOptions.ShowFeeds), false);
+                    ((Button)form.Controls.Find("buttonOK", true).Single()).PerformClick();
+                }));
+
+            Assert.Equal(0xFFF & ~(int)DashboardOptions.ShowFeeds, settings.DashboardOptionFlags);
+        }
     }
 }
