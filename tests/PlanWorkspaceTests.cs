@@ -50,7 +50,17 @@ namespace FTM.Tests
             Assert.Equal("Find the 1901 census", task.Text);
             Assert.Equal(new DateTime(2030, 3, 4), task.DueDate);
             Assert.Equal(2, task.Priority);
-            Assert.Equal("Find the 1901 census", ((ListView)view.Controls["listViewTasks"]).Items.Cast<ListViewItem>().Single().Text);
+            var list = (ListView)view.Controls["listViewTasks"];
+            var row = list.Items.Cast<ListViewItem>().Single();
+            Assert.Equal("Find the 1901 census", row.Text);
+
+            // Removed through the panel, it is gone from the tree file.
+            Assert.NotEqual(IntPtr.Zero, list.Handle);
+            row.Selected = true;
+            ((Button)view.Controls.Find("buttonRemove", true).Single()).PerformClick();
+            presenter = TasksPresenter(Open(false), out view);
+            presenter.OnFtmDatabaseOpened(this, EventArgs.Empty);
+            Assert.Empty(presenter.Tasks);
         }
 
         // P19: compacting the file gives back the space of deleted people.

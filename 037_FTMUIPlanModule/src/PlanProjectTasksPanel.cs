@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
+using FTM.Shared;
+using FTM.UI.Common;
 using FTM.UI.Common.ProgramSettingsInfoChanged;
 using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.ObjectBuilder;
@@ -11,7 +14,8 @@ namespace FTM.UI.PlanModule
 {
     /// <summary>
     /// The tree's research tasks on the Plan workspace: one row per task (text, priority, due
-    /// date), checked when complete; the presenter's list is shown again on each refresh.
+    /// date), checked when complete; the presenter's list is shown again on each refresh. Add and
+    /// Edit open the task dialog; Remove deletes the selected tasks; Print prints the list.
     /// </summary>
     [ToolboxItem(false)]
     [SmartPart]
@@ -19,6 +23,11 @@ namespace FTM.UI.PlanModule
     {
         private PlanProjectTasksPanelPresenter _presenter;
         private readonly ListView listViewTasks = new ListView { Name = "listViewTasks", Dock = DockStyle.Fill, View = View.Details, CheckBoxes = true, FullRowSelect = true, HideSelection = false };
+        private readonly FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true };
+        private readonly Button buttonAdd = new Button { Name = "buttonAdd", AutoSize = true };
+        private readonly Button buttonEdit = new Button { Name = "buttonEdit", AutoSize = true };
+        private readonly Button buttonRemove = new Button { Name = "buttonRemove", AutoSize = true };
+        private readonly Button buttonPrint = new Button { Name = "buttonPrint", AutoSize = true };
         private bool _filling;
 
         public PlanProjectTasksPanel()
@@ -27,7 +36,52 @@ namespace FTM.UI.PlanModule
             listViewTasks.Columns.Add("Priority", 60);
             listViewTasks.Columns.Add("DueDate", 100);
             listViewTasks.ItemChecked += OnItemChecked;
+            buttonAdd.Text = GlobalStrings.Add;
+            buttonEdit.Text = GlobalStrings.Edit;
+            buttonRemove.Text = GlobalStrings.Remove;
+            buttonPrint.Text = GlobalStrings.Print;
+            buttonAdd.Click += (s, e) => AddTask();
+            buttonEdit.Click += (s, e) => EditTask();
+            buttonRemove.Click += (s, e) => _presenter.RemoveTasks(SelectedTasks, null);
+            buttonPrint.Click += (s, e) => _presenter.PrintTaskList(true);
+            buttons.Controls.AddRange(new Control[] { buttonAdd, buttonEdit, buttonRemove, buttonPrint });
             Controls.Add(listViewTasks);
+            Controls.Add(buttons);
+        }
+
+        private IList<ITask> SelectedTasks
+        {
+            get { return listViewTasks.SelectedItems.Cast<ListViewItem>().Select(i => (ITask)i.Tag).ToList(); }
+        }
+
+        private void AddTask()
+        {
+            using (var dialog = new AddEditTaskDialog(_presenter.WorkItem))
+            {
+                dialog.CategoryList = new List<string>();
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    _presenter.CreateTask(dialog.TaskData, dialog.CategoryList);
+                }
+            }
+        }
+
+        private void EditTask()
+        {
+            ITask task = SelectedTasks.FirstOrDefault();
+            if (task == null)
+            {
+                return;
+            }
+            using (var dialog = new AddEditTaskDialog(_presenter.WorkItem))
+            {
+                dialog.Task = task;
+                dialog.CategoryList = new List<string>(task.Categories);
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    _presenter.UpdateTask(task, dialog.TaskData, dialog.CategoryList, null);
+                }
+            }
         }
 
         [CreateNew]
@@ -79,7 +133,7 @@ namespace FTM.UI.PlanModule
         public void Wait(bool wait)
         {
             UseWaitCursor = wait;
-            listViewTasks.Enabled = !wait;
+            listViewTasks.Enabled = buttons.Enabled = !wait;
         }
 
         private void OnItemChecked(object sender, ItemCheckedEventArgs e)
