@@ -34,11 +34,11 @@ namespace FTM.Tests
             "0 @F1@ FAM\n1 HUSB @I1@\n1 WIFE @I2@\n0 TRLR\n";
 
         // Runs the dialog as the new-tree panel does and waits for its outcome.
-        private string RunImport(string fileToImport, out bool completed)
+        private string RunImport(string fileToImport, out bool completed, bool useMemoryDatabase = false)
         {
             bool done = false, ok = false;
             string error = null;
-            var dialog = new ImportDialog(fileToImport, _file, false);
+            var dialog = new ImportDialog(fileToImport, _file, useMemoryDatabase);
             dialog.ImportCompleted += (s, e) => { ok = true; done = true; dialog.Close(); };
             dialog.ImportFailed += (s, e) => { error = e.Data; done = true; };
             dialog.ImportCancelled += (s, e) => done = true;
@@ -70,7 +70,8 @@ namespace FTM.Tests
             Assert.Single(dm.Relationships.GetAll());
         }
 
-        // P13: a gedzip (the GEDCOM in a zip) goes to the gedzip provider.
+        // P13: a gedzip (the GEDCOM in a zip) goes to the gedzip provider; imported in memory, the
+        // tree reaches its file when the import closes it.
         [Fact]
         public void GedzipImportedThroughTheImportDialogIsANewTree()
         {
@@ -83,7 +84,7 @@ namespace FTM.Tests
                 zip.Write(bytes, 0, bytes.Length);
             }
             bool completed;
-            string error = RunImport(gedzip, out completed);
+            string error = RunImport(gedzip, out completed, true);
 
             Assert.True(completed, error);
             Assert.Equal(2, Open(false).People.GetAll().Count);

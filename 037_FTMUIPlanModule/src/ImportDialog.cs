@@ -86,7 +86,8 @@ namespace FTM.UI.PlanModule
 
             var factory = DbProviderFactory.Default;
             var storage = factory.CreateStorageProvider(_fileToSave);
-            if (!storage.Create())
+            // In memory, the tree is written to its file when it is closed after the import.
+            if (!storage.Create(true, true, false, false, _useMemoryDatabase))
             {
                 OnFailed(GlobalStrings.CannotCreateTree);
                 return;
