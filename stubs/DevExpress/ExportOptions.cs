@@ -23,6 +23,7 @@ namespace DevExpress.XtraPrinting
         public CsvExportOptions Csv { get; } = new CsvExportOptions();
         public ImageExportOptions Image { get; } = new ImageExportOptions();
         public PdfExportOptions Pdf { get; } = new PdfExportOptions();
+        public EmailOptions Email { get; } = new EmailOptions();
 
         public void SetOptionsVisibility(ExportOptionKind[] kinds, bool visible)
         {
@@ -37,6 +38,15 @@ namespace DevExpress.XtraPrinting
             else
                 _hidden.Add(kind);
         }
+    }
+
+    /// <summary>
+    /// The subject and body of the e-mail an exported file is sent with.
+    /// </summary>
+    public class EmailOptions
+    {
+        public string Subject { get; set; } = string.Empty;
+        public string Body { get; set; } = string.Empty;
     }
 
     public class ExportOptionsBase { }
