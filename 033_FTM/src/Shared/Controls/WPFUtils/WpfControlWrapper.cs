@@ -1,0 +1,28 @@
+using System.Windows;
+using System.Windows.Forms;
+
+namespace FTM.Shared.Controls.WPFUtils
+{
+    /// <summary>
+    /// A WPF-side object (it can hold dependency properties) that shows itself on a WinForms form
+    /// through the control it hosts; it converts to that control, so it can be added to a form.
+    /// </summary>
+    public abstract class WpfControlWrapper : DependencyObject
+    {
+        public virtual bool Visible
+        {
+            get { return ToControl().Visible; }
+            set { ToControl().Visible = value; }
+        }
+
+        protected abstract Control ToControl();
+
+        /// <summary>
+        /// A null wrapper gives a null control.
+        /// </summary>
+        public static implicit operator Control(WpfControlWrapper wrapper)
+        {
+            return wrapper?.ToControl();
+        }
+    }
+}
