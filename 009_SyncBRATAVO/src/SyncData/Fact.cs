@@ -34,6 +34,16 @@ namespace FTM.Sync.Data
 
         public bool IsPrivate { get; set; }
 
+        /// <summary>
+        /// The person's preferred fact of its type (the preferred name ...).
+        /// </summary>
+        public bool Preferred { get; set; }
+
+        /// <summary>
+        /// A fact of a couple (shared by both spouses).
+        /// </summary>
+        public bool IsUnion { get; set; }
+
         public bool IgnoreInChangeLog { get; set; }
 
         public Note RtfNote { get; set; }

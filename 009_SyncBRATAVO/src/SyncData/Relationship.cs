@@ -22,6 +22,11 @@ namespace FTM.Sync.Data
         public bool IsMappedReverseRecord { get; set; }
 
         /// <summary>
+        /// The person's preferred relationship of its kind (preferred parents or spouse).
+        /// </summary>
+        public bool Preferred { get; set; }
+
+        /// <summary>
         /// Relationships are equal when role, nature and note are.
         /// </summary>
         public override bool Equals(object obj)
