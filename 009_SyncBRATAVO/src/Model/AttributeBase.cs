@@ -38,5 +38,11 @@ namespace Sync.BRATAVO.Model
         /// </summary>
         [DataMember(Name="mp", EmitDefaultValue=false)]
         public List<MediaPointer> Mp { get; set; }
+
+        /// <summary>
+        /// The id the client gives a new attribute until the service gives it its own.
+        /// </summary>
+        [DataMember(Name="p", EmitDefaultValue=false)]
+        public string P { get; set; }
     }
 }

@@ -8,9 +8,10 @@ namespace Sync.BRATAVO.Model
     [DataContract]
     public class Gender : AttributeBase
     {
-        public Gender(string G = default(string)) : base()
+        public Gender(string G = default(string), string P = default(string)) : base()
         {
             this.G = G;
+            this.P = P;
         }
 
         [DataMember(Name="g", EmitDefaultValue=false)]

@@ -33,5 +33,14 @@ namespace Sync.BRATAVO.Model
 
         [DataMember(Name="tgid", EmitDefaultValue=false)]
         public Gid Tgid { get; set; }
+
+        /// <summary>
+        /// The media's descriptive data as the service keeps it, and the persons tagged on it.
+        /// </summary>
+        [DataMember(Name="meta", EmitDefaultValue=false)]
+        public string Meta { get; set; }
+
+        [DataMember(Name="tags", EmitDefaultValue=false)]
+        public List<MediaTag> Tags { get; set; }
     }
 }
