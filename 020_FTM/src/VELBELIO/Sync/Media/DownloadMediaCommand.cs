@@ -69,7 +69,7 @@ namespace FTM.Sync.Media
 
                     // Failures other than 429 count an attempt, stamp the time in UTC, mark the
                     // entity Error and persist it. Finalize below still runs for them.
-                    MediaSyncLog.AddLogEntry(ex, "Download threw an exception", null);
+                    MediaSyncLog.AddLogEntry(ex, "Download threw an exception");
 
                     this.mediaEntityToDownload.Attempts++;
                     this.mediaEntityToDownload.LastAttemptDate = DateTime.UtcNow;

@@ -104,7 +104,7 @@ namespace FTM.Sync.Media
 
         public MediaEntity InsertMediaToUpload(string path, Guid? amtId, long? velbelioMediaId)
         {
-            // Uploads start in ReadyToUpload with an empty download URL and no endpoint.
+            // Uploads start in NeedsUpload with an empty download URL and no endpoint.
             return InsertMedia(path, MediaStatus.NeedsUpload, string.Empty, amtId, velbelioMediaId, null, null);
         }
 
@@ -120,7 +120,7 @@ namespace FTM.Sync.Media
 
         public MediaEntity InsertMediaToDownload(string downloadUrl, string path, Guid? amtId, long? velbelioMediaId, Endpoint endpoint)
         {
-            // Downloads start in CreatedByMediaFactory, the same status
+            // Downloads start in NeedsDownload, the same status
             // DownloadMediaCommand.Cancel resets an item to.
             return InsertMedia(path, MediaStatus.NeedsDownload, downloadUrl, amtId, velbelioMediaId, null, endpoint);
         }
