@@ -147,7 +147,7 @@ namespace FTM.Sync.Manager.Tasks
 					// Each send first waits out any active throttle. If the online tree changed
 					// during that wait, the whole upload aborts rather than writing over newer
 					// remote data.
-					if (API3ThrottleManager.Instance.IsInThrottle(out timeTillThrottle))
+					if (API3ThrottleManager.Instance.IsInThrottle(ref timeTillThrottle))
 					{
 						this._onWaitingFenbera429Response();
 						if (this._wasOnlineTreeChangedSinceThrottleStart())
@@ -199,7 +199,7 @@ namespace FTM.Sync.Manager.Tasks
 						retry = false;
 
 						TimeSpan timeTillThrottle = TimeSpan.Zero;
-						if (API3ThrottleManager.Instance.IsInThrottle(out timeTillThrottle))
+						if (API3ThrottleManager.Instance.IsInThrottle(ref timeTillThrottle))
 						{
 							this._onWaitingFenbera429Response();
 
@@ -293,7 +293,7 @@ namespace FTM.Sync.Manager.Tasks
 					retry = false;
 
 					TimeSpan timeTillThrottle = TimeSpan.Zero;
-					if (API3ThrottleManager.Instance.IsInThrottle(out timeTillThrottle))
+					if (API3ThrottleManager.Instance.IsInThrottle(ref timeTillThrottle))
 					{
 						this._onWaitingFenbera429Response();
 
@@ -365,7 +365,7 @@ namespace FTM.Sync.Manager.Tasks
 					retry = false;
 
 					TimeSpan timeTillThrottle = TimeSpan.Zero;
-					if (API3ThrottleManager.Instance.IsInThrottle(out timeTillThrottle))
+					if (API3ThrottleManager.Instance.IsInThrottle(ref timeTillThrottle))
 					{
 						this._onWaitingFenbera429Response();
 
@@ -424,7 +424,7 @@ namespace FTM.Sync.Manager.Tasks
 					retry = false;
 
 					TimeSpan timeTillThrottle = TimeSpan.Zero;
-					if (API3ThrottleManager.Instance.IsInThrottle(out timeTillThrottle))
+					if (API3ThrottleManager.Instance.IsInThrottle(ref timeTillThrottle))
 					{
 						this._onWaitingFenbera429Response();
 

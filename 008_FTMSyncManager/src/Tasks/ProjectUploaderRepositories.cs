@@ -107,7 +107,7 @@ namespace FTM.Sync.Manager.Tasks
                     // During a throttle window the callback waits it out. If the online tree
                     // changed meanwhile, the whole upload is aborted, because the queued requests
                     // may no longer match it.
-                    if (API3ThrottleManager.Instance.IsInThrottle(out remainingThrottleTime))
+                    if (API3ThrottleManager.Instance.IsInThrottle(ref remainingThrottleTime))
                     {
                         _onWaitingFenbera429Response.Invoke();
 
@@ -167,7 +167,7 @@ namespace FTM.Sync.Manager.Tasks
                 {
                     isTooManyRequestsError = false;
                     TimeSpan remainingThrottleTime = TimeSpan.Zero;
-                    if (API3ThrottleManager.Instance.IsInThrottle(out remainingThrottleTime))
+                    if (API3ThrottleManager.Instance.IsInThrottle(ref remainingThrottleTime))
                     {
                         _onWaitingFenbera429Response.Invoke();
 
@@ -221,7 +221,7 @@ namespace FTM.Sync.Manager.Tasks
                 {
                     isTooManyRequestsError = false;
                     TimeSpan remainingThrottleTime = TimeSpan.Zero;
-                    if (API3ThrottleManager.Instance.IsInThrottle(out remainingThrottleTime))
+                    if (API3ThrottleManager.Instance.IsInThrottle(ref remainingThrottleTime))
                     {
                         _onWaitingFenbera429Response.Invoke();
 
@@ -293,7 +293,7 @@ namespace FTM.Sync.Manager.Tasks
                         {
                             isTooManyRequestsError = false;
                             TimeSpan remainingThrottleTime = TimeSpan.Zero;
-                            if (API3ThrottleManager.Instance.IsInThrottle(out remainingThrottleTime))
+                            if (API3ThrottleManager.Instance.IsInThrottle(ref remainingThrottleTime))
                             {
                                 _onWaitingFenbera429Response.Invoke();
 
@@ -356,7 +356,7 @@ namespace FTM.Sync.Manager.Tasks
                 {
                     isTooManyRequestsError = false;
                     TimeSpan remainingThrottleTime = TimeSpan.Zero;
-                    if (API3ThrottleManager.Instance.IsInThrottle(out remainingThrottleTime))
+                    if (API3ThrottleManager.Instance.IsInThrottle(ref remainingThrottleTime))
                     {
                         _onWaitingFenbera429Response.Invoke();
 
