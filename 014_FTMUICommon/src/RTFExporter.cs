@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.IO;
 using FTM.Shared;
 using DevExpress.XtraPrinting;
-using DevExpress.XtraPrinting.Native;
 using System.Diagnostics;
 
 namespace FTM.UI.Common

@@ -1,5 +1,5 @@
-// Stand-in for DevExpress printing's export options (DevExpress.XtraPrinting): the printing
-// system the exporters use to hold their options, and the options tool, which here takes the
+// Stand-in for DevExpress printing's export options (DevExpress.XtraPrinting): the options the
+// printing system holds (XtraPrinting.cs), and the options tool, which here takes the
 // options as they are instead of showing the vendor's dialog.
 using System.Collections.Generic;
 using System.Drawing;
@@ -8,16 +8,6 @@ using System.Windows.Forms;
 
 namespace DevExpress.XtraPrinting
 {
-    public class Page { }
-
-    public class PrintingSystem
-    {
-        public List<Page> Pages { get; } = new List<Page>();
-        public ExportOptions ExportOptions { get; } = new ExportOptions();
-
-        public Page CreatePage() => new Page();
-    }
-
     public enum ExportOptionKind
     {
         TextEncoding,
@@ -33,6 +23,7 @@ namespace DevExpress.XtraPrinting
         public CsvExportOptions Csv { get; } = new CsvExportOptions();
         public ImageExportOptions Image { get; } = new ImageExportOptions();
         public PdfExportOptions Pdf { get; } = new PdfExportOptions();
+        public EmailOptions Email { get; } = new EmailOptions();
 
         public void SetOptionsVisibility(ExportOptionKind[] kinds, bool visible)
         {
@@ -47,6 +38,15 @@ namespace DevExpress.XtraPrinting
             else
                 _hidden.Add(kind);
         }
+    }
+
+    /// <summary>
+    /// The subject and body of the e-mail an exported file is sent with.
+    /// </summary>
+    public class EmailOptions
+    {
+        public string Subject { get; set; } = string.Empty;
+        public string Body { get; set; } = string.Empty;
     }
 
     public class ExportOptionsBase { }
