@@ -269,14 +269,14 @@ namespace FTM.UI.PlanModule
                 // The Safe destination targets FTM-readable GEDCOM.
                 if (_gedcomDest == GedcomDest.Safe)
                 {
-                    ((GedcomExportProvider) _exporter).GedcomTarget = GedcomTarget.FTM;
+                    ((GedcomExportProvider) _exporter).GedcomTarget = GedcomTarget.FTW;
                 }
 
                 // These formats force ANSI and a zipped GEDZ output, replacing the character set
                 // the user chose. Of the two, only the second exports high-resolution images.
                 if (_selectedFormat == ExportFormats.GedcomFenbera || _selectedFormat == ExportFormats.GedcomMyCanvas)
                 {
-                    ((GedcomExportProvider)_exporter).GedcomCharSet = GedcomCharSet.ANSI;
+                    ((GedcomExportProvider)_exporter).GedcomCharSet = GedcomCharSet.Ansi;
                     ((GedcomExportProvider)_exporter).IncludeGUID = true;
                     ((GedcomExportProvider)_exporter).IsGedzExport = true;
                     _createZip = true;
@@ -985,7 +985,7 @@ namespace FTM.UI.PlanModule
                 // default destination.
                 if (RegistryManager.IsStarterEdition)
                 {
-                    _gedcomCharSet = GedcomCharSet.CP1252;
+                    _gedcomCharSet = GedcomCharSet.Ansi;
                     _gedcomDest = GedcomDest.Default;
                 }
                 else

@@ -55,6 +55,8 @@ namespace FTM.Export
         Ftm2011,
         Ftm2012,
         Ftm2014,
+        // GEDCOM the program's own older readers take (the export dialog then targets FTW).
+        Safe,
         // The name the export dialog gives the unset destination.
         Default = Other
     }
