@@ -33,16 +33,22 @@ namespace FTM.Tests
             var master = dm.MasterSources.Create(new MasterSourceData { Title = "Parish register", RepositoryID = merged.ID });
             var citation = dm.Citations.Create(new CitationData { MasterSourceID = master.ID, Location = "p. 4" });
 
-            var workItem = new WorkItem();
-            workItem.Services.Add<IDataService>(dm);
-            var view = workItem.Items.AddNew<MasterRepositoryView>();
-            view.SelectedRepository = merged;
+            // The view is a form: made on a UI thread of its own, as the other dialogs in the tests.
+            ModalDialogs.OnUiThread(() =>
+            {
+                var workItem = new WorkItem();
+                workItem.Services.Add<IDataService>(dm);
+                using (var view = workItem.Items.AddNew<MasterRepositoryView>())
+                {
+                    view.SelectedRepository = merged;
 
-            view.Presenter.MergeRepositories(kept, merged);
+                    view.Presenter.MergeRepositories(kept, merged);
 
-            Assert.Equal(kept.ID, dm.Citations.Get(citation.ID).Master.Repository.ID);
-            Assert.Equal(new[] { kept.ID }, dm.Repositories.GetAll().Select(r => r.ID).ToArray());
-            Assert.Equal(kept.ID, view.SelectedRepository.ID);
+                    Assert.Equal(kept.ID, dm.Citations.Get(citation.ID).Master.Repository.ID);
+                    Assert.Equal(new[] { kept.ID }, dm.Repositories.GetAll().Select(r => r.ID).ToArray());
+                    Assert.Equal(kept.ID, view.SelectedRepository.ID);
+                }
+            });
         }
 
         private class UsageReportHost

@@ -94,8 +94,7 @@ namespace FTM.Tests
         }
 
         // P70: a citation added on the birth's sources tab through a source template gets a new
-        // source titled from the template's fields and is linked to the birth; editing it changes
-        // its detail.
+        // source titled from the template's fields and is linked to the birth.
         [Fact]
         public void AddingACitationThroughATemplateTitlesItsSourceAndLinksItToTheFact()
         {
@@ -109,15 +108,30 @@ namespace FTM.Tests
                 Assert.Equal("Ohio, Franklin", citation.Master.Title);
                 Assert.Equal("No. 1234", citation.Location);
                 Assert.Equal(citation.ID, tab.SelectedSource.ID);
+                Assert.Single(_dm.MasterSources.GetAll());
+            });
+        }
 
-                Modal(() => tab.Presenter.EditSource(citation), form =>
+        // P70: editing a citation on the fact's tab changes its detail, its source kept.
+        [Fact]
+        public void EditingACitationChangesItsDetail()
+        {
+            OnUiThread(() =>
+            {
+                var person = Load();
+                var master = _dm.MasterSources.Create(new MasterSourceData { Title = "Parish register" });
+                ((ICitationContainer)_birth).Citations.Attach(_dm.Citations.Create(new CitationData { MasterSourceID = master.ID, Location = "p. 4" }));
+                var tab = Tab(person, _birth);
+
+                Modal(() => tab.Presenter.EditSource(tab.Sources.Cast<ICitation>().Single()), form =>
                 {
-                    Assert.Equal("No. 1234", Find<TextBox>(form, "detailTextBox").Text);
-                    Find<TextBox>(form, "detailTextBox").Text = "No. 1235";
+                    Assert.Equal("p. 4", Find<TextBox>(form, "detailTextBox").Text);
+                    Find<TextBox>(form, "detailTextBox").Text = "p. 5";
                     Find<Button>(form, "okButton").PerformClick();
                 });
-                Assert.Equal("No. 1235", ((ICitationContainer)_dm.Facts.Get(_birth.ID)).Citations.GetAssociatedCitations().Single().Location);
-                Assert.Single(_dm.MasterSources.GetAll());
+                var citation = ((ICitationContainer)_dm.Facts.Get(_birth.ID)).Citations.GetAssociatedCitations().Single();
+                Assert.Equal("p. 5", citation.Location);
+                Assert.Equal(master.ID, citation.Master.ID);
             });
         }
 

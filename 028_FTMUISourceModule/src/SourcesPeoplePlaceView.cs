@@ -19,7 +19,7 @@ using TaldaTor.Shared.Interfaces;
 
 using FTM.UI.Common;
 using FTM.UI.Common.ProgramSettingsInfoChanged;
-using FTM.Shared.Utils;
+using static FTM.Shared.Utils;
 using FTM.Shared.Controls.ImageProcessing;
 
 using TaldaTor.Shared;
@@ -481,7 +481,7 @@ namespace FTM.UI.SourceModule
             if ((e.ItemState & ListViewItemStates.Focused) == ListViewItemStates.Focused ||
                 (e.ItemState == 0 && this.lstLinks.Focused))
             {
-                if (Shared.Settings.Default.ColorScheme == ColorSchemeValues.Dark)
+                if (Shared.Settings.Default.ColorScheme == 0)
                 {
                     backColor = Shared.Settings.Default.ControlDarkDarkColor;
                     foreColor = Shared.Settings.Default.HighlightTextColor;
@@ -607,7 +607,7 @@ namespace FTM.UI.SourceModule
             if (isSelected)
             {
                 // Draw the image with a semi-transparent mask over it.
-                ImageUtils.DrawMaskedImage(graphics, itemImage,
+                FTM.Shared.Controls.ImageProcessing.ImageUtils.DrawMaskedImage(graphics, itemImage,
                     imageRegion, backColor, 0.75f);
             }
         }

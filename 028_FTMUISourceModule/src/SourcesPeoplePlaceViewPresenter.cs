@@ -19,6 +19,7 @@ using FTM.UI.Common;
 using FTM.Data.Commands.CommandCreators;
 using FTM.Data.Commands.Sources;
 using FTM.Sources;
+using ProgramSettingsInfoChanged = FTM.UI.Common.ProgramSettingsInfoChanged;
 
 namespace FTM.UI.SourceModule
 {
@@ -363,7 +364,7 @@ namespace FTM.UI.SourceModule
 						IPerson person = containerCitationPair.Item1 as IPerson;
 						// A citation attached directly to a person is listed against that person's
 						// preferred Name fact.
-						AddToEvidenceList(person, Tuple.Create(person, person.Facts.GetPreferred((FactTypeID)BuiltInFactTypes.Name),
+						AddToEvidenceList(person, Tuple.Create(person, person.Facts.GetPreferred((FactTypeID)FactType.Name),
 																					containerCitationPair.Item2));
 					}
 					else if(containerCitationPair.Item1 is IRelationship)
@@ -371,7 +372,7 @@ namespace FTM.UI.SourceModule
 						IRelationship relationship = containerCitationPair.Item1 as IRelationship;
 						if(null != relationship.Primary)
 						{
-							AddToEvidenceList(relationship.Primary, Tuple.Create(relationship.Primary, relationship.Facts.GetPreferred((FactTypeID)BuiltInFactTypes.Marriage), containerCitationPair.Item2));
+							AddToEvidenceList(relationship.Primary, Tuple.Create(relationship.Primary, relationship.Facts.GetPreferred((FactTypeID)FactType.Marriage), containerCitationPair.Item2));
 						}
 
 						if(null != relationship.Secondary)
@@ -469,7 +470,7 @@ namespace FTM.UI.SourceModule
 		public void OnPersonNameChanged(object sender, EventArgs<IPerson> e)
 		{
 			bool anyChange = false;
-			IFact nameFact = e.Data.Facts.GetPreferred((FactTypeID)BuiltInFactTypes.Name);
+			IFact nameFact = e.Data.Facts.GetPreferred((FactTypeID)FactType.Name);
 			// With no preferred name fact, any row for this person counts as affected.
 			if(_evidenceList.Any(evidence => e.Data.ID == evidence.Item1.ID && (null == nameFact || nameFact.ID == evidence.Item2.ID)))
 			{

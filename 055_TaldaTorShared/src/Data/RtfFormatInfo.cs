@@ -124,6 +124,8 @@ namespace TaldaTor.Shared.Data
             /// <summary>A citation's detail (page), and its text, left out.</summary>
             ExcludeSourcePage = 0x10,
             ExcludeSourceText = 0x20,
+            /// <summary>Plain text: the master's title without bold or italics.</summary>
+            NoEmbellishments = 0x40,
             All = 0x1fff
         }
         private const string TOKEN_BEGINITALIC = "##TOKEN_BEGINITALIC##";
