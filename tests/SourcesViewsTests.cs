@@ -205,6 +205,24 @@ namespace FTM.Tests
             });
         }
 
+        // P70: a citation's usage lists what it is linked to.
+        [Fact]
+        public void CitationUsageListsItsLinks()
+        {
+            OnUiThread(() =>
+            {
+                var person = Load();
+                var master = _dm.MasterSources.Create(new MasterSourceData { Title = "Parish register" });
+                var citation = _dm.Citations.Create(new CitationData { MasterSourceID = master.ID, Location = "p. 4" });
+                ((ICitationContainer)_birth).Citations.Attach(citation);
+                var tab = Tab(person, _birth);
+
+                int usage = -1;
+                Modal(() => tab.Presenter.ShowSourceUsage(citation), form => usage = ((CitationUsageView)form).Usage.Count);
+                Assert.Equal(1, usage);
+            });
+        }
+
         // A new source needs a title: with no template field filled in, OK says so and the dialog
         // stays open; nothing is added.
         [Fact]
