@@ -5,5 +5,9 @@ namespace TaldaTor.Shared.LocationConfiguration
 	/// </summary>
 	public interface ILocationProvider : ILocationSet
 	{
+		/// <summary>
+		/// The resource center's web page (help, videos and articles).
+		/// </summary>
+		System.Uri ResourceCenterURL { get; }
 	}
 }
