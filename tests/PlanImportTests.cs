@@ -261,5 +261,45 @@ namespace FTM.Tests
 
             Assert.Equal(0xFFF & ~(int)DashboardOptions.ShowFeeds, settings.DashboardOptionFlags);
         }
+
+        /// <summary>
+        /// P21 tree dashboard: the recent view lists the recently used trees, newest first, and
+        /// opening one runs the shell's OpenFtmDatabase command with its file and hides the window.
+        /// </summary>
+        [Fact]
+        public void TheDashboardListsTheRecentTreesAndOpensOneThroughTheShell()
+        {
+            var root = new Microsoft.Practices.CompositeUI.WorkItem();
+            string opened = null;
+            root.Commands.AddNew<Microsoft.Practices.SmartClient.Library.Commands.MyCommand>("OpenFtmDatabase").ExecuteAction +=
+                (s, e) => opened = ((EventArgs<string>)e).Data;
+            var older = new MRUItem(Path.Combine(Path.GetTempPath(), "dash-older.ftm")) { LastAccessed = DateTime.Now.AddDays(-2) };
+            var newer = new MRUItem(Path.Combine(Path.GetTempPath(), "dash-newer.ftm")) { LastAccessed = DateTime.Now.AddDays(-1) };
+            var mru = FTM.Shared.Settings.Default.MRU;
+            // The list stays in memory: the test writes no MRU file.
+            using ((mru as MRUList)?.SuppressSaving())
+            {
+                mru.Add(older);
+                mru.Add(newer);
+                try
+                {
+                    var viewModel = new FTM.UI.PlanModule.Views.TreeDashBoard.ViewModel.TreeDashBoardViewModel(root);
+                    var hidden = false;
+                    viewModel.HideRequested += (s, e) => hidden = true;
+
+                    var ours = viewModel.Trees.Where(t => t == older || t == newer).ToList();
+                    Assert.Equal(new[] { newer, older }, ours);
+
+                    viewModel.OpenTree(older);
+                    Assert.Equal(older.Filename, opened);
+                    Assert.True(hidden);
+                }
+                finally
+                {
+                    mru.Remove(older);
+                    mru.Remove(newer);
+                }
+            }
+        }
     }
 }
