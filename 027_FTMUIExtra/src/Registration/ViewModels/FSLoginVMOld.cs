@@ -213,9 +213,9 @@ namespace FTM.UI.Extra.Registration.ViewModels
             
          
             var fenberaResult=RegistrationTools.FenberaRegistrationResult;
-            var cloudSyncService = this.WorkItem?.Services?.Get<Sync.SMK.ICloudSyncService>();
+            var cloudSyncService = this.WorkItem?.Services?.Get<global::Sync.SMK.ICloudSyncService>();
         
-            if (fenberaResult == FenberaRegistrationResult.Success)
+            if (fenberaResult == FenberaRegistrationResult.Login)
             {
                 _sharedContext.Go(RegistrationSteps.TreeVaultLogin);
             }
@@ -280,7 +280,7 @@ namespace FTM.UI.Extra.Registration.ViewModels
                 Settings.Default.FsStoreCredentials = this.AllowToSaveFamilySearchCredentials;
                 Settings.Default.Save();
 
-                RegistrationTools.FamilySearchRegistrationResult = FSRegistrationResult.Success;
+                RegistrationTools.FamilySearchRegistrationResult = FSRegistrationResult.Connect;
                 _sharedContext.Go(RegistrationSteps.TreeVaultLogin);
                 return;
             }
@@ -324,7 +324,7 @@ namespace FTM.UI.Extra.Registration.ViewModels
 
         private void CreateAccountExecute()
         {
-            _sharedContext.Go(RegistrationSteps.FSCreateAccount);
+            _sharedContext.Go(RegistrationSteps.FamilySearchCreateAccount);
         }
         #endregion
 
