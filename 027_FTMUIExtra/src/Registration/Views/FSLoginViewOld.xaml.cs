@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using FTM.LanguageStringManager;
 using FTM.UI.Common;
 using FTM.UI.Extra.Registration.ViewModels;
 
