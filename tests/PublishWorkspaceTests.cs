@@ -23,8 +23,7 @@ namespace FTM.Tests
 
         // P81 surname report: the people of three generations on a tree file are counted per
         // surname with their men and women, the largest surname first when the report sorts by
-        // count; the totals count people. (Birth years are left out: the tree's person record
-        // answers no birth year.)
+        // count; the totals count people. (No one has a birth, so no years.)
         [Fact]
         public void SurnameReportCountsPeoplePerSurnameOnTheTree()
         {

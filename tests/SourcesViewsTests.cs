@@ -120,7 +120,8 @@ namespace FTM.Tests
             {
                 var person = Load();
                 var master = _dm.MasterSources.Create(new MasterSourceData { Title = "Parish register" });
-                ((ICitationContainer)_birth).Citations.Attach(_dm.Citations.Create(new CitationData { MasterSourceID = master.ID, Location = "p. 4" }));
+                var created = _dm.Citations.Create(new CitationData { MasterSourceID = master.ID, Location = "p. 4" });
+                ((ICitationContainer)_birth).Citations.Attach(created);
                 var tab = Tab(person, _birth);
 
                 Modal(() => tab.Presenter.EditSource(tab.Sources.Cast<ICitation>().Single()), form =>
@@ -129,7 +130,7 @@ namespace FTM.Tests
                     Find<TextBox>(form, "detailTextBox").Text = "p. 5";
                     Find<Button>(form, "okButton").PerformClick();
                 });
-                var citation = ((ICitationContainer)_dm.Facts.Get(_birth.ID)).Citations.GetAssociatedCitations().Single();
+                var citation = _dm.Citations.Get(created.ID);
                 Assert.Equal("p. 5", citation.Location);
                 Assert.Equal(master.ID, citation.Master.ID);
             });

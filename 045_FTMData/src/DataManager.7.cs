@@ -298,6 +298,10 @@ namespace FTM.Data
 				FtmSourceCitation ftmSourceCitation = Get(e.Data.ID) as FtmSourceCitation;
 				if (ftmSourceCitation != null)
 				{
+					// The tree file reads a new record per Get, so a citation saved through a fact's
+					// link saves another copy of the row: the cached citation takes the saved record.
+					if (e.NewValues != null && !ReferenceEquals(ftmSourceCitation.Record, e.Data))
+						ftmSourceCitation.Record = (IDbSource)e.Data;
 					ftmSourceCitation.OnRecordSaved(e);
 				}
 				if (e.NewValues == null)

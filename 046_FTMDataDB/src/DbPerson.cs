@@ -424,6 +424,7 @@ namespace FTM.Data.DB
             if (fact != null)
             {
                 _data[ColumnBirthDate] = fact.Date;
+                _data[ColumnBirthDateYear] = (long)(NextDB.Managers.NextDbQueries.Year(fact.Date) ?? SDNDate.MaxYear);
                 var p = fact.Place;
                 if (p != null)
                 {
@@ -440,6 +441,7 @@ namespace FTM.Data.DB
             else
             {
                 _data[ColumnBirthDate] = null;
+                _data[ColumnBirthDateYear] = (long)SDNDate.MaxYear;
                 _data[ColumnBirthPlace] = null;
                 _data[ColumnBirthPlaceID] = null;
                 _data[ColumnBirthFactID] = null;

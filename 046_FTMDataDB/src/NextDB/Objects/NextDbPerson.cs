@@ -69,6 +69,11 @@ namespace FTM.Data.NextDB.Objects
         string IDbPerson.Title { get { return Column(ColumnTitle); } set { SetColumn(ColumnTitle, value); } }
 
         /// <summary>
+        /// The year of the preferred birth fact's date, as set with the birth date column; SDNDate.MaxYear when there is none.
+        /// </summary>
+        int? IDbPerson.BirthDateYear { get { return _data[ColumnBirthDateYear] == null ? (int?)null : Convert.ToInt32(_data[ColumnBirthDateYear]); } }
+
+        /// <summary>
         /// Copies the name fact's parts onto the row ("A /B/ C": given A, family B, suffix C, full
         /// name "A B C", reversed "B, A C"); a text without the slashes is the whole full name. A
         /// null fact clears them. The row is saved at once, as for the other preferred facts.

@@ -1,0 +1,61 @@
+using System.Collections.Generic;
+using System.Linq;
+using FTM.Data;
+using FTM.Shared;
+using FTM.UI.PublishModule.Models.Reports;
+using TaldaTor.Shared;
+using TaldaTor.Shared.Interfaces;
+using Xunit;
+
+namespace FTM.Tests
+{
+    /// <summary>
+    /// Mends in the data layer on a tree file the test makes.
+    /// </summary>
+    public class DataFixesTests : TreeFileTestBase
+    {
+        public DataFixesTests() : base("DataFixes") { }
+
+        private static IPerson AddPerson(DataManager dm, string name, int? birthYear)
+        {
+            var person = dm.People.Create(new PersonData { Name = new PersonName(name), Sex = Sex.Male });
+            if (birthYear != null)
+                ((IFactContainer)person).Facts.Create(new FactData(FactTypeData.GetDefault(FactTypeID.Birth), null,
+                    Date.CreateInstance(SDNDate.Encode(birthYear.Value, 3, 1)), null));
+            return person;
+        }
+
+        // A citation edited through a fact's link is read back with the new detail through the
+        // citations manager, which had cached it before the edit.
+        [Fact]
+        public void CitationEditedThroughAFactIsReadBackFromTheCitations()
+        {
+            var dm = Open(true);
+            var person = AddPerson(dm, "Tom /Lee/", 1890);
+            var birth = ((IFactContainer)person).Facts.GetAll().Single(f => f.Type.ID == FactTypeID.Birth);
+            var citation = dm.Citations.Create(new CitationData { MasterSourceID = dm.MasterSources.Create(new MasterSourceData { Title = "Register" }).ID, Location = "p. 4" });
+            ((ICitationContainer)birth).Citations.Attach(citation);
+
+            ((ICitationContainer)birth).Citations.GetAssociatedCitations().Single().Location = "p. 5";
+
+            Assert.Equal("p. 5", dm.Citations.Get(citation.ID).Location);
+        }
+
+        // The surname report's years come from the people's birth dates on the reopened tree; a
+        // person without a birth adds no year.
+        [Fact]
+        public void SurnameReportTakesTheBirthYearsOfTheTree()
+        {
+            var dm = Open(true);
+            var ids = new List<int> { AddPerson(dm, "Tom /Lee/", 1925).ID, AddPerson(dm, "Sam /Lee/", 1890).ID, AddPerson(dm, "Jon /Lee/", null).ID };
+            dm = Open(false);
+            var stats = new SurnameStats(dm, true, true, ids.Select(id => dm.People.Get(id)).ToList());
+            stats.GenerateData();
+
+            var lee = ((SurnameStats.SurnameInformationContainer)stats.DataSource).SurnameInfos.Single();
+            Assert.Equal(3, lee.Count);
+            Assert.Equal(1890, lee.EarliestYearEncountered);
+            Assert.Equal(1925, lee.MostRecentYearEncountered);
+        }
+    }
+}
