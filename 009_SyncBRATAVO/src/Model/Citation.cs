@@ -36,5 +36,14 @@ namespace Sync.BRATAVO.Model
 
         [DataMember(Name="mp", EmitDefaultValue=false)]
         public List<MediaPointer> Mp { get; set; }
+
+        /// <summary>
+        /// When it was created and last modified online.
+        /// </summary>
+        [DataMember(Name="cd", EmitDefaultValue=false)]
+        public DateTime? Cd { get; set; }
+
+        [DataMember(Name="md", EmitDefaultValue=false)]
+        public DateTime? Md { get; set; }
     }
 }

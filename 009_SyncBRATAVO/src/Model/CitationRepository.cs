@@ -24,5 +24,14 @@ namespace Sync.BRATAVO.Model
         /// </summary>
         [DataMember(Name="gid", EmitDefaultValue=false)]
         public Gid Gid { get; set; }
+
+        /// <summary>
+        /// When it was created and last modified online.
+        /// </summary>
+        [DataMember(Name="cd", EmitDefaultValue=false)]
+        public DateTime? Cd { get; set; }
+
+        [DataMember(Name="md", EmitDefaultValue=false)]
+        public DateTime? Md { get; set; }
     }
 }

@@ -32,7 +32,7 @@ namespace Sync.BRATAVO.Model
         public Gid Rgid { get; set; }
 
         [DataMember(Name="note", EmitDefaultValue=false)]
-        public Note Note { get; set; }
+        public string Note { get; set; }
 
         /// <summary>
         /// When the source was created and last modified online.

@@ -14,6 +14,7 @@ namespace Sync.BRATAVO.Model
         /// <summary>
         /// Initializes a new instance of the <see cref="Container" /> class.
         /// </summary>
+        [JsonConstructor]
         public Container(List<Person> Persons = default(List<Person>), List<Citation> Citations = default(List<Citation>), List<CitationSource> Sources = default(List<CitationSource>), List<CitationRepository> Repositories = default(List<CitationRepository>), List<Media> Media = default(List<Media>), List<Tree> Trees = default(List<Tree>))
         {
             this.Persons = Persons;
@@ -23,6 +24,28 @@ namespace Sync.BRATAVO.Model
             this.Media = Media;
             this.Trees = Trees;
         }
+
+        /// <summary>
+        /// A container of the given API version.
+        /// </summary>
+        public Container(List<Person> Persons, List<Citation> Citations, List<CitationSource> Sources, List<CitationRepository> Repositories, List<Media> Media, List<Tree> Trees, List<MediaTag> Tags, string Version)
+            : this(Persons, Citations, Sources, Repositories, Media, Trees)
+        {
+            this.Tags = Tags;
+            this.Version = Version;
+        }
+
+        /// <summary>
+        /// Gets or Sets Tags
+        /// </summary>
+        [DataMember(Name="Tags", EmitDefaultValue=false)]
+        public List<MediaTag> Tags { get; set; }
+
+        /// <summary>
+        /// The API version the container is written in.
+        /// </summary>
+        [DataMember(Name="Version", EmitDefaultValue=false)]
+        public string Version { get; set; }
 
         /// <summary>
         /// Gets or Sets Persons

@@ -17,5 +17,11 @@ namespace Sync.BRATAVO.Model
         public GetTreesResponse() : base(null, null, null, null, null)
         {
         }
+
+        /// <summary>
+        /// The trees asked for, in Container.Trees
+        /// </summary>
+        [DataMember(Name="Container", EmitDefaultValue=false)]
+        public Container Container { get; set; }
     }
 }

@@ -14,10 +14,25 @@ namespace Sync.BRATAVO.Model
         /// <summary>
         /// Initializes a new instance of the <see cref="Gid" /> class.
         /// </summary>
+        [JsonConstructor]
         public Gid(string V = default(string))
         {
             this.V = V;
         }
+
+        /// <summary>
+        /// A gid with the client's provisional id of the object it names.
+        /// </summary>
+        public Gid(string V, string P) : this(V)
+        {
+            this.P = P;
+        }
+
+        /// <summary>
+        /// The client's provisional id.
+        /// </summary>
+        [DataMember(Name="p", EmitDefaultValue=false)]
+        public string P { get; set; }
 
         /// <summary>
         /// Gets or Sets V

@@ -17,5 +17,26 @@ namespace Sync.BRATAVO.Model
         public ListPersonsRequest() : base()
         {
         }
+
+        /// <summary>
+        /// The tree whose persons are listed.
+        /// </summary>
+        [DataMember(Name="TreeGid", EmitDefaultValue=false)]
+        public MemberTreeGid TreeGid { get; set; }
+
+        /// <summary>
+        /// Which persons to list.
+        /// </summary>
+        [DataMember(Name="Options", EmitDefaultValue=false)]
+        public ListPersonOptions Options { get; set; }
+
+        /// <summary>
+        /// Persons per page, and the page asked for (from 1).
+        /// </summary>
+        [DataMember(Name="Rows", EmitDefaultValue=false)]
+        public string Rows { get; set; }
+
+        [DataMember(Name="Page", EmitDefaultValue=false)]
+        public string Page { get; set; }
     }
 }

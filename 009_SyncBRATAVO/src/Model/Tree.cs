@@ -30,5 +30,11 @@ namespace Sync.BRATAVO.Model
         /// </summary>
         [DataMember(Name="own", EmitDefaultValue=false)]
         public string Own { get; set; }
+
+        /// <summary>
+        /// The tree's members, each with the root person it chose
+        /// </summary>
+        [DataMember(Name="Members", EmitDefaultValue=false)]
+        public List<TreeMembership> Members { get; set; }
     }
 }

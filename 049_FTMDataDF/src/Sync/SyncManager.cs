@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Collections.Generic;
 using System;
 using System.Data.SQLite;
 using System.Threading;
@@ -226,6 +228,30 @@ namespace FTM.Data.DF.Sync
                 // Every failure, including a SQL error in the given text, is reported as data not
                 // being available, with the cause kept as the inner exception.
                 throw new DataIsNotAvailableException("", exc);
+            }
+        }
+
+        /// <summary>
+        /// Drops every Sync_ table of the open connection, Sync_Person last (as ClearMappings
+        /// empties them); the caller holds the transaction.
+        /// </summary>
+        public static void DeleteTables(SQLiteConnection conn)
+        {
+            var tableNames = new List<string>();
+            using (var command = new SQLiteCommand("SELECT name FROM sqlite_master WHERE type='table' and name LIKE 'Sync$_%' ESCAPE '$'", conn))
+            using (var reader = command.ExecuteReader())
+            {
+                while (reader.Read())
+                {
+                    tableNames.Add(reader.GetString(0));
+                }
+            }
+            foreach (var tableName in tableNames.OrderBy(t => t.ToLowerInvariant() == "sync_person"))
+            {
+                using (var drop = new SQLiteCommand("DROP TABLE IF EXISTS \"" + tableName + "\"", conn))
+                {
+                    drop.ExecuteNonQuery();
+                }
             }
         }
 
