@@ -1,3 +1,8 @@
+using System;
+using System.Collections.Generic;
+using FTM.Sync.Data;
+using Sync.BRATAVO.Model;
+
 namespace FTM.Sync.Shared.API3
 {
     /// <summary>
@@ -6,5 +11,64 @@ namespace FTM.Sync.Shared.API3
     /// </summary>
     public class AP3TreesDataWriter
     {
+        // Where the next batch of requests starts in the list being written.
+        private int _index;
+
+        private long _treeId;
+
+        public AP3TreesDataWriter(SchemaType schemaType)
+        {
+            SchemaType = schemaType;
+        }
+
+        public SchemaType SchemaType { get; private set; }
+
+        /// <summary>
+        /// The project whose records are written.
+        /// </summary>
+        public Project Project { get; set; }
+
+        /// <summary>
+        /// The online tree the requests go to (0 while none).
+        /// </summary>
+        public long TreeID
+        {
+            get { return _treeId; }
+        }
+
+        public void SetTreeID(long treeId)
+        {
+            _treeId = treeId;
+        }
+
+        /// <summary>
+        /// Starts the next run of batches from the first item.
+        /// </summary>
+        public void ClearIndex()
+        {
+            _index = 0;
+        }
+
+        /// <summary>
+        /// Local media id to online media id, of the media already uploaded.
+        /// </summary>
+        public Dictionary<string, string> MediaIDAmt { get; set; }
+
+        /// <summary>
+        /// Local person id to the gid of the empty person made online for it.
+        /// </summary>
+        public Dictionary<string, Gid> MapGid { get; set; }
+
+        /// <summary>
+        /// The placeholder attributes of the empty persons, to clean when the person is written.
+        /// </summary>
+        public Dictionary<string, string> MapAtrributEmptyToClean { get; set; }
+
+        /// <summary>
+        /// The citations added to each fact (and those dropped as private).
+        /// </summary>
+        public Dictionary<string, List<Tuple<string, string, int>>> FactToCitations { get; set; }
+
+        public Dictionary<string, List<string>> FactToCitationsDeleted { get; set; }
     }
 }

@@ -51,14 +51,14 @@ namespace FTM.Sync.Shared.API3
         }
 
         /// <summary>
-        /// The mapping of the facts that got online ids, in the form the uploader saves (no person
-        /// gids, the attribute map).
+        /// The mapping of the facts that got online ids (local id to online id), as the uploader
+        /// joins it into the updated facts.
         /// </summary>
-        public Tuple<Dictionary<string, Gid>, Dictionary<string, string>> FactMapping
+        public Dictionary<string, string> FactMapping
         {
             get
             {
-                return Tuple.Create(new Dictionary<string, Gid>(), _amtIdByFtmId.Where(p => p.Value != null).ToDictionary(p => p.Key, p => p.Value));
+                return _amtIdByFtmId.Where(p => p.Value != null).ToDictionary(p => p.Key, p => p.Value);
             }
         }
     }
