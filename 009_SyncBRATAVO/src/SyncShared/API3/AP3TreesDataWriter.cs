@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using Sync.BRATAVO;
 using FTM.Sync.Data;
 using Sync.BRATAVO.Model;
 
@@ -70,5 +72,36 @@ namespace FTM.Sync.Shared.API3
         public Dictionary<string, List<Tuple<string, string, int>>> FactToCitations { get; set; }
 
         public Dictionary<string, List<string>> FactToCitationsDeleted { get; set; }
+
+        /// <summary>
+        /// Writes the online ids the service gave the added repositories (keyed by the gid sent,
+        /// whose identifier is the local id) into the project and the local-to-online map.
+        /// </summary>
+        public void UpdateProjectRepositories(Dictionary<string, Gid> gidMap, ref Project project, ref Dictionary<string, string> amtIdMap)
+        {
+            UpdateProjectIds(gidMap, project.Repositories, amtIdMap);
+        }
+
+        /// <summary>
+        /// The same for the added sources.
+        /// </summary>
+        public void UpdateProjectSources(Dictionary<string, Gid> gidMap, ref Project project, ref Dictionary<string, string> amtIdMap)
+        {
+            UpdateProjectIds(gidMap, project.Sources, amtIdMap);
+        }
+
+        private static void UpdateProjectIds<T>(Dictionary<string, Gid> gidMap, List<T> items, Dictionary<string, string> amtIdMap) where T : Identity
+        {
+            foreach (var pair in gidMap)
+            {
+                string localId = GidHelper.GetIdentifier(new Gid(pair.Key));
+                string amtId = GidHelper.GetIdentifier(pair.Value);
+                foreach (var item in items.Where(i => i.Id == localId))
+                {
+                    item.AmtId = amtId;
+                }
+                amtIdMap[localId] = amtId;
+            }
+        }
     }
 }
