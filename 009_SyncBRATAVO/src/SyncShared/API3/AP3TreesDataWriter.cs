@@ -1,3 +1,10 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Sync.BRATAVO;
+using FTM.Sync.Data;
+using Sync.BRATAVO.Model;
+
 namespace FTM.Sync.Shared.API3
 {
     /// <summary>
@@ -6,5 +13,95 @@ namespace FTM.Sync.Shared.API3
     /// </summary>
     public class AP3TreesDataWriter
     {
+        // Where the next batch of requests starts in the list being written.
+        private int _index;
+
+        private long _treeId;
+
+        public AP3TreesDataWriter(SchemaType schemaType)
+        {
+            SchemaType = schemaType;
+        }
+
+        public SchemaType SchemaType { get; private set; }
+
+        /// <summary>
+        /// The project whose records are written.
+        /// </summary>
+        public Project Project { get; set; }
+
+        /// <summary>
+        /// The online tree the requests go to (0 while none).
+        /// </summary>
+        public long TreeID
+        {
+            get { return _treeId; }
+        }
+
+        public void SetTreeID(long treeId)
+        {
+            _treeId = treeId;
+        }
+
+        /// <summary>
+        /// Starts the next run of batches from the first item.
+        /// </summary>
+        public void ClearIndex()
+        {
+            _index = 0;
+        }
+
+        /// <summary>
+        /// Local media id to online media id, of the media already uploaded.
+        /// </summary>
+        public Dictionary<string, string> MediaIDAmt { get; set; }
+
+        /// <summary>
+        /// Local person id to the gid of the empty person made online for it.
+        /// </summary>
+        public Dictionary<string, Gid> MapGid { get; set; }
+
+        /// <summary>
+        /// The placeholder attributes of the empty persons, to clean when the person is written.
+        /// </summary>
+        public Dictionary<string, string> MapAtrributEmptyToClean { get; set; }
+
+        /// <summary>
+        /// The citations added to each fact (and those dropped as private).
+        /// </summary>
+        public Dictionary<string, List<Tuple<string, string, int>>> FactToCitations { get; set; }
+
+        public Dictionary<string, List<string>> FactToCitationsDeleted { get; set; }
+
+        /// <summary>
+        /// Writes the online ids the service gave the added repositories (keyed by the gid sent,
+        /// whose identifier is the local id) into the project and the local-to-online map.
+        /// </summary>
+        public void UpdateProjectRepositories(Dictionary<string, Gid> gidMap, ref Project project, ref Dictionary<string, string> amtIdMap)
+        {
+            UpdateProjectIds(gidMap, project.Repositories, amtIdMap);
+        }
+
+        /// <summary>
+        /// The same for the added sources.
+        /// </summary>
+        public void UpdateProjectSources(Dictionary<string, Gid> gidMap, ref Project project, ref Dictionary<string, string> amtIdMap)
+        {
+            UpdateProjectIds(gidMap, project.Sources, amtIdMap);
+        }
+
+        private static void UpdateProjectIds<T>(Dictionary<string, Gid> gidMap, List<T> items, Dictionary<string, string> amtIdMap) where T : Identity
+        {
+            foreach (var pair in gidMap)
+            {
+                string localId = GidHelper.GetIdentifier(new Gid(pair.Key));
+                string amtId = GidHelper.GetIdentifier(pair.Value);
+                foreach (var item in items.Where(i => i.Id == localId))
+                {
+                    item.AmtId = amtId;
+                }
+                amtIdMap[localId] = amtId;
+            }
+        }
     }
 }
