@@ -22,5 +22,21 @@ namespace FTM.Sync.Shared
             }
             return builder;
         }
+
+        /// <summary>
+        /// Puts the key on a plain sync database (the caller fetches it from the program's key helper,
+        /// as RemoveSyncInfo does with NextDbUtil.GetB(7); this layer sits below that helper).
+        /// With no key the file is left plain.
+        /// </summary>
+        public static void EncryptDatabase(string dbFilePath, string password = null)
+        {
+            if (string.IsNullOrEmpty(password))
+                return;
+            using (var conn = new SQLiteConnection(CreateConnectionString(dbFilePath).ConnectionString))
+            {
+                conn.Open();
+                conn.ChangePassword(password);
+            }
+        }
     }
 }
