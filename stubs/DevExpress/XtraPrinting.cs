@@ -99,7 +99,6 @@ namespace DevExpress.XtraPrinting
         public ExportOptions ExportOptions { get; } = new ExportOptions();
         public PrintingDocument Document { get; }
         public bool ShowPrintStatusDialog { get; set; }
-        public bool ShowMarginsWarning { get; set; }
         public Watermark Watermark { get; } = new Watermark();
         public PageSettings PageSettings { get; } = new PageSettings();
 

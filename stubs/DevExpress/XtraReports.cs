@@ -37,8 +37,6 @@ namespace DevExpress.XtraReports.UI
     public enum ReportUnit { HundredthsOfAnInch, TenthsOfAMillimeter, Pixels }
     public enum MultiColumnMode { None, UseColumnCount, UseColumnWidth }
     public enum ColumnDirection { DownThenAcross, AcrossThenDown }
-    public enum VerticalAnchorStyles { None, Top, Bottom, Both }
-    public enum HorizontalAnchorStyles { None, Left, Right, Both }
     public enum SummaryRunning { None, Group, Page, Report }
     public enum SummaryFunc { Sum, Count, Avg, Min, Max, RecordNumber }
 
@@ -177,8 +175,6 @@ namespace DevExpress.XtraReports.UI
         public XRBindingCollection DataBindings { get; } = new XRBindingCollection();
         public XRControlCollection Controls { get; }
         public XRControl Parent { get; internal set; }
-        public VerticalAnchorStyles AnchorVertical { get; set; }
-        public HorizontalAnchorStyles AnchorHorizontal { get; set; }
         public XRSummary Summary { get; set; }
         public string StyleName { get; set; }
 
@@ -197,15 +193,12 @@ namespace DevExpress.XtraReports.UI
         public float HeightF { get => _h; set => _h = value; }
         public float LeftF { get => _x; set => _x = value; }
         public float TopF { get => _y; set => _y = value; }
-        public float RightF => _x + _w;
         public float BottomF => _y + _h;
         public Point Location { get => new Point(Left, Top); set { _x = value.X; _y = value.Y; } }
         public PointFloat LocationFloat { get => new PointFloat(_x, _y); set { _x = value.X; _y = value.Y; } }
-        public PointF LocationF { get => new PointF(_x, _y); set { _x = value.X; _y = value.Y; } }
         public Size Size { get => new Size(Width, Height); set { _w = value.Width; _h = value.Height; } }
         public SizeF SizeF { get => new SizeF(_w, _h); set { _w = value.Width; _h = value.Height; } }
         public Rectangle Bounds { get => new Rectangle(Left, Top, Width, Height); set { _x = value.X; _y = value.Y; _w = value.Width; _h = value.Height; } }
-        public RectangleF BoundsF { get => new RectangleF(_x, _y, _w, _h); set { _x = value.X; _y = value.Y; _w = value.Width; _h = value.Height; } }
 
         /// <summary>
         /// The band holding this control, or the control itself when it is a band.
@@ -221,11 +214,6 @@ namespace DevExpress.XtraReports.UI
         public XtraReportBase Report
         {
             get { var c = this; while (c != null && !(c is XtraReportBase)) c = c.Parent; return (XtraReportBase)c; }
-        }
-
-        public XtraReport RootReport
-        {
-            get { var r = Report; while (r?.Parent != null) r = r.Parent.Report; return r as XtraReport; }
         }
 
         public virtual void BeginInit() { }
@@ -265,13 +253,9 @@ namespace DevExpress.XtraReports.UI
 
     public class XRLabel : XRControl
     {
-        public bool AutoWidth { get; set; }
         public string NullValueText { get; set; }
-        public string XlsxFormatString { get; set; }
-        public ProcessDuplicatesMode ProcessDuplicates { get; set; }
     }
 
-    public enum ProcessDuplicatesMode { Leave, Merge, Suppress, SuppressAndShrink }
 
     public class XRPageInfo : XRLabel
     {
@@ -329,7 +313,6 @@ namespace DevExpress.XtraReports.UI
     {
         public XRTable() { Rows = new XRTableRowCollection(this); }
         public XRTableRowCollection Rows { get; }
-        public void BeginInit2() { }
         public override void BeginInit() { }
         public override void EndInit() { }
     }
@@ -340,7 +323,6 @@ namespace DevExpress.XtraReports.UI
         public XRTableRowCollection(XRTable table) { _table = table; }
         public new void Add(XRTableRow row) { row.Parent = _table; base.Add(row); }
         public void AddRange(XRTableRow[] rows) { foreach (var r in rows) Add(r); }
-        public XRTableRow FirstRow => Count > 0 ? this[0] : null;
         public XRTableRow LastRow => Count > 0 ? this[Count - 1] : null;
     }
 
@@ -395,7 +377,6 @@ namespace DevExpress.XtraReports.UI
         public MultiColumnMode Mode { get; set; }
         public int ColumnCount { get; set; } = 1;
         public float ColumnWidth { get; set; }
-        public float ColumnSpacing { get; set; }
         public ColumnDirection Layout { get; set; }
     }
 
@@ -452,7 +433,6 @@ namespace DevExpress.XtraReports.UI
         public new void Add(Band band) { band.Parent = _owner; base.Add(band); }
         public void AddRange(Band[] bands) { foreach (var b in bands) Add(b); }
         public Band this[string name] => this.FirstOrDefault(b => b.Name == name);
-        public Band GetBandByType(Type type) => this.FirstOrDefault(b => type.IsInstanceOfType(b));
     }
 
     /// <summary>
@@ -464,7 +444,6 @@ namespace DevExpress.XtraReports.UI
         public BandCollection Bands { get; }
         public object DataSource { get; set; }
         public string DataMember { get; set; } = string.Empty;
-        public string FilterString { get; set; }
 
         internal object CurrentRow { get; set; }
 
@@ -475,12 +454,10 @@ namespace DevExpress.XtraReports.UI
     public class DetailReportBand : XtraReportBase
     {
         public new int Level { get; set; }
-        public XtraReportBase ParentReport => Parent as XtraReportBase;
     }
 
     public class ReportPrintOptions
     {
-        public bool DetailCountOnEmptyDataSource { get; set; }
         public bool PrintOnEmptyDataSource { get; set; } = true;
     }
 
@@ -500,7 +477,6 @@ namespace DevExpress.XtraReports.UI
         public string Version { get; set; }
         public string PrinterName { get; set; }
         public string DisplayName { get; set; }
-        public bool ShowPrintMarginsWarning { get; set; }
         public bool ShowPrintStatusDialog { get; set; }
         public ReportPrintOptions ReportPrintOptions { get; } = new ReportPrintOptions();
         public XRWatermark Watermark { get; } = new XRWatermark();
