@@ -661,15 +661,6 @@ namespace FTM.Shared {
         public FTM.Sync.Data.Project Project { get; set; }
     }
 
-    public class SyncImportOptions {
-        public string TreeName { get; set; }
-        public string FtmFullFilename { get; set; }
-        public string FtmFilename { get; set; }
-        public int TreeRights { get; set; }
-        public bool ExcludeInSearch { get; set; }
-        public bool SyncAutomatically { get; set; }
-    }
-
     /// <summary>
     /// Plain settings holder with no rules of its own. Every value is taken exactly as assigned.
     /// </summary>

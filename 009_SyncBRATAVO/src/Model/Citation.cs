@@ -45,5 +45,29 @@ namespace Sync.BRATAVO.Model
 
         [DataMember(Name="md", EmitDefaultValue=false)]
         public DateTime? Md { get; set; }
+
+        /// <summary>
+        /// Where in the source (page, entry).
+        /// </summary>
+        [DataMember(Name="oi", EmitDefaultValue=false)]
+        public string Oi { get; set; }
+
+        /// <summary>
+        /// The citation's text.
+        /// </summary>
+        [DataMember(Name="trans", EmitDefaultValue=false)]
+        public string Trans { get; set; }
+
+        /// <summary>
+        /// Its web link.
+        /// </summary>
+        [DataMember(Name="url", EmitDefaultValue=false)]
+        public string Url { get; set; }
+
+        /// <summary>
+        /// Its note.
+        /// </summary>
+        [DataMember(Name="note", EmitDefaultValue=false)]
+        public string Note { get; set; }
     }
 }

@@ -33,5 +33,35 @@ namespace Sync.BRATAVO.Model
 
         [DataMember(Name="md", EmitDefaultValue=false)]
         public DateTime? Md { get; set; }
+
+        /// <summary>
+        /// The repository's name.
+        /// </summary>
+        [DataMember(Name="name", EmitDefaultValue=false)]
+        public string Name { get; set; }
+
+        /// <summary>
+        /// Its address.
+        /// </summary>
+        [DataMember(Name="adr", EmitDefaultValue=false)]
+        public string Adr { get; set; }
+
+        /// <summary>
+        /// Its e-mail address.
+        /// </summary>
+        [DataMember(Name="eml", EmitDefaultValue=false)]
+        public string Eml { get; set; }
+
+        /// <summary>
+        /// Its phone number.
+        /// </summary>
+        [DataMember(Name="ph", EmitDefaultValue=false)]
+        public string Ph { get; set; }
+
+        /// <summary>
+        /// Its note.
+        /// </summary>
+        [DataMember(Name="note", EmitDefaultValue=false)]
+        public string Note { get; set; }
     }
 }

@@ -42,5 +42,41 @@ namespace Sync.BRATAVO.Model
 
         [DataMember(Name="md", EmitDefaultValue=false)]
         public DateTime? Md { get; set; }
+
+        /// <summary>
+        /// The source's title.
+        /// </summary>
+        [DataMember(Name="title", EmitDefaultValue=false)]
+        public string Title { get; set; }
+
+        /// <summary>
+        /// Its author.
+        /// </summary>
+        [DataMember(Name="auth", EmitDefaultValue=false)]
+        public string Auth { get; set; }
+
+        /// <summary>
+        /// Its publisher.
+        /// </summary>
+        [DataMember(Name="pub", EmitDefaultValue=false)]
+        public string Pub { get; set; }
+
+        /// <summary>
+        /// Where it was published.
+        /// </summary>
+        [DataMember(Name="publ", EmitDefaultValue=false)]
+        public string Publ { get; set; }
+
+        /// <summary>
+        /// When it was published.
+        /// </summary>
+        [DataMember(Name="pubd", EmitDefaultValue=false)]
+        public string Pubd { get; set; }
+
+        /// <summary>
+        /// Its call number in the repository.
+        /// </summary>
+        [DataMember(Name="cn", EmitDefaultValue=false)]
+        public string Cn { get; set; }
     }
 }

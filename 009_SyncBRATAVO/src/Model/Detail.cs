@@ -17,5 +17,17 @@ namespace Sync.BRATAVO.Model
         public Detail()
         {
         }
+
+        /// <summary>
+        /// The kind of detail (Date, Place).
+        /// </summary>
+        [DataMember(Name="t", EmitDefaultValue=false)]
+        public string T { get; set; }
+
+        /// <summary>
+        /// Its value.
+        /// </summary>
+        [DataMember(Name="v", EmitDefaultValue=false)]
+        public string V { get; set; }
     }
 }

@@ -42,5 +42,23 @@ namespace Sync.BRATAVO.Model
 
         [DataMember(Name="tags", EmitDefaultValue=false)]
         public List<MediaTag> Tags { get; set; }
+
+        /// <summary>
+        /// The media item's name (title).
+        /// </summary>
+        [DataMember(Name="n", EmitDefaultValue=false)]
+        public string N { get; set; }
+
+        /// <summary>
+        /// Its description.
+        /// </summary>
+        [DataMember(Name="desc", EmitDefaultValue=false)]
+        public string Desc { get; set; }
+
+        /// <summary>
+        /// Its date.
+        /// </summary>
+        [DataMember(Name="d", EmitDefaultValue=false)]
+        public string D { get; set; }
     }
 }

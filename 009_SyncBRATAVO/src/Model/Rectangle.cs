@@ -17,5 +17,29 @@ namespace Sync.BRATAVO.Model
         public Rectangle()
         {
         }
+
+        /// <summary>
+        /// The left edge.
+        /// </summary>
+        [DataMember(Name="x", EmitDefaultValue=false)]
+        public double X { get; set; }
+
+        /// <summary>
+        /// The top edge.
+        /// </summary>
+        [DataMember(Name="y", EmitDefaultValue=false)]
+        public double Y { get; set; }
+
+        /// <summary>
+        /// The width.
+        /// </summary>
+        [DataMember(Name="w", EmitDefaultValue=false)]
+        public double W { get; set; }
+
+        /// <summary>
+        /// The height.
+        /// </summary>
+        [DataMember(Name="h", EmitDefaultValue=false)]
+        public double H { get; set; }
     }
 }

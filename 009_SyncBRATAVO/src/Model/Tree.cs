@@ -36,5 +36,41 @@ namespace Sync.BRATAVO.Model
         /// </summary>
         [DataMember(Name="Members", EmitDefaultValue=false)]
         public List<TreeMembership> Members { get; set; }
+
+        /// <summary>
+        /// The tree's name.
+        /// </summary>
+        [DataMember(Name="name", EmitDefaultValue=false)]
+        public string Name { get; set; }
+
+        /// <summary>
+        /// Its description.
+        /// </summary>
+        [DataMember(Name="desc", EmitDefaultValue=false)]
+        public string Desc { get; set; }
+
+        /// <summary>
+        /// Whether others can see it.
+        /// </summary>
+        [DataMember(Name="pub", EmitDefaultValue=false)]
+        public bool? Pub { get; set; }
+
+        /// <summary>
+        /// When it was created online.
+        /// </summary>
+        [DataMember(Name="cd", EmitDefaultValue=false)]
+        public DateTime? Cd { get; set; }
+
+        /// <summary>
+        /// When it was last modified online.
+        /// </summary>
+        [DataMember(Name="md", EmitDefaultValue=false)]
+        public DateTime? Md { get; set; }
+
+        /// <summary>
+        /// The home person of the tree.
+        /// </summary>
+        [DataMember(Name="hpgid", EmitDefaultValue=false)]
+        public Gid Hpgid { get; set; }
     }
 }

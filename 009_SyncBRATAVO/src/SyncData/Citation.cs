@@ -41,5 +41,30 @@ namespace FTM.Sync.Data
             var mine = new HashSet<string>((References ?? new List<CitationReference>()).Select(r => r.AmtId));
             return mine.SetEquals((other.References ?? new List<CitationReference>()).Select(r => r.AmtId));
         }
+
+        /// <summary>
+        /// The citation's text.
+        /// </summary>
+        public string Text { get; set; }
+
+        /// <summary>
+        /// Where in the source it points (page, entry).
+        /// </summary>
+        public string Page { get; set; }
+
+        /// <summary>
+        /// Its web link.
+        /// </summary>
+        public string Link { get; set; }
+
+        /// <summary>
+        /// Whether it cites an information source the user cannot edit.
+        /// </summary>
+        public bool ReadOnly { get; set; }
+
+        /// <summary>
+        /// The online id of its source.
+        /// </summary>
+        public string SourceAmtId { get; set; }
     }
 }

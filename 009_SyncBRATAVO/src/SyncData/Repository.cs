@@ -14,5 +14,25 @@ namespace FTM.Sync.Data
         {
             return IsPrivate.GetHashCode();
         }
+
+        /// <summary>
+        /// The repository's name.
+        /// </summary>
+        public string Name { get; set; }
+
+        /// <summary>
+        /// Its address.
+        /// </summary>
+        public string Address { get; set; }
+
+        /// <summary>
+        /// Its e-mail address.
+        /// </summary>
+        public string Email { get; set; }
+
+        /// <summary>
+        /// Its phone number.
+        /// </summary>
+        public string Phone { get; set; }
     }
 }

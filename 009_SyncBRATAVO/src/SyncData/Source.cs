@@ -23,5 +23,35 @@ namespace FTM.Sync.Data
         {
             return other != null && IsPrivate == other.IsPrivate && Equals(Note, other.Note);
         }
+
+        /// <summary>
+        /// The source's title.
+        /// </summary>
+        public string Title { get; set; }
+
+        /// <summary>
+        /// Its author.
+        /// </summary>
+        public string Author { get; set; }
+
+        /// <summary>
+        /// Its publisher.
+        /// </summary>
+        public string Publisher { get; set; }
+
+        /// <summary>
+        /// Where it was published.
+        /// </summary>
+        public string PublishLocation { get; set; }
+
+        /// <summary>
+        /// When it was published.
+        /// </summary>
+        public string PublishDate { get; set; }
+
+        /// <summary>
+        /// Its call number in the repository.
+        /// </summary>
+        public string CallNumber { get; set; }
     }
 }

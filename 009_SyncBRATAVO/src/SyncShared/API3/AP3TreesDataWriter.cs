@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Sync.BRATAVO;
 using FTM.Sync.Data;
+using Sync.BRATAVO.JSON;
 using Sync.BRATAVO.Model;
 
 namespace FTM.Sync.Shared.API3
@@ -11,8 +12,21 @@ namespace FTM.Sync.Shared.API3
     /// Writes a sync project's records into the online tree API's requests (people, facts,
     /// relationships, sources, citations, media and crops).
     /// </summary>
-    public class AP3TreesDataWriter
+    public partial class AP3TreesDataWriter
     {
+        /// <summary>
+        /// How many records one request carries.
+        /// </summary>
+        public const int kItemsCount = 50;
+
+        // The online collections of the tree's records, the third part of their gids.
+        private const string PersonCollection = "1030";
+        private const string CitationCollection = "9000";
+        private const string SourceCollection = "9001";
+        private const string RepositoryCollection = "9002";
+        // The collection of the provisional gids of records not yet made online.
+        private const string NewCollection = "1";
+
         // Where the next batch of requests starts in the list being written.
         private int _index;
 
@@ -102,6 +116,76 @@ namespace FTM.Sync.Shared.API3
                 }
                 amtIdMap[localId] = amtId;
             }
+        }
+
+        /// <summary>
+        /// Takes the data the writer works on: its project, and the tree the answer it came with
+        /// names (a tree just made online).
+        /// </summary>
+        public void WriteData(IProvideData data)
+        {
+            if (data == null)
+            {
+                return;
+            }
+            if (data.Project != null)
+            {
+                Project = data.Project;
+            }
+            var treeResponse = data.Response as AddTreesResponse;
+            Gid treeGid = treeResponse?.GidMap?.Values.FirstOrDefault();
+            long treeId;
+            if (treeGid != null && long.TryParse(GidHelper.GetGroup(treeGid), out treeId))
+            {
+                SetTreeID(treeId);
+            }
+        }
+
+        /// <summary>
+        /// The next batch of the list (kItemsCount items from the index), or null when the list is done.
+        /// </summary>
+        private List<T> NextBatch<T>(IList<T> items)
+        {
+            if (items == null || _index >= items.Count)
+            {
+                return null;
+            }
+            List<T> batch = items.Skip(_index).Take(kItemsCount).ToList();
+            _index += batch.Count;
+            return batch;
+        }
+
+        private string TreeGroup
+        {
+            get { return _treeId.ToString(); }
+        }
+
+        private Gid TreeGid
+        {
+            get { return GidHelper.GenerateTreeGID(_treeId); }
+        }
+
+        private Gid PersonGid(string amtId)
+        {
+            return GidHelper.GenerateGID(amtId, PersonCollection, TreeGroup);
+        }
+
+        private Gid RecordGid(string amtId, string collection)
+        {
+            return GidHelper.GenerateGID(amtId, collection, TreeGroup);
+        }
+
+        private static API3UpdateContainerRequest NewUpdateRequest()
+        {
+            return new API3UpdateContainerRequest { Container = new Container() };
+        }
+
+        /// <summary>
+        /// A note's text as sent online: none for a private or empty note.
+        /// </summary>
+        private static string NoteText(FTM.Sync.Data.Note note)
+        {
+            return note == null || note.IsPrivate || string.IsNullOrEmpty(note.Value) ? null : note.Value;
         }
     }
 }
