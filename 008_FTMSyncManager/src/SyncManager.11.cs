@@ -17,6 +17,7 @@ using FTM.Sync.Data;
 using FTM.Sync.Mapping;
 using Settings = FTM.Shared.Settings;
 using FTM.Sync.Shared;
+using FTM.Sync.Shared.API3;
 
 using Ionic.Zip;
 

@@ -23,6 +23,15 @@ namespace Sync.BRATAVO.JSON
         [JsonIgnore]
         public DateTime ResponseDateTime { get { return _responseReceived; } set { _responseReceived = value; } }
 
+        /// <summary>
+        /// True when the answer holds no tree.
+        /// </summary>
+        [JsonIgnore]
+        public bool IsEmpty
+        {
+            get { return (Container?.Trees?.Count ?? 0) == 0; }
+        }
+
         public bool IsResponseValid()
         {
             var validityTime = _responseReceived.AddSeconds(_defaultLifeTimeSeconds);

@@ -53,6 +53,12 @@ namespace Sync.BRATAVO.Model
         public string Oi { get; set; }
 
         /// <summary>
+        /// The citation's title.
+        /// </summary>
+        [DataMember(Name="title", EmitDefaultValue=false)]
+        public string Title { get; set; }
+
+        /// <summary>
         /// The citation's text.
         /// </summary>
         [DataMember(Name="trans", EmitDefaultValue=false)]

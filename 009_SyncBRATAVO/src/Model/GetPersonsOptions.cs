@@ -298,7 +298,13 @@ namespace Sync.BRATAVO.Model
             /// Enum Kinship for "kinship"
             /// </summary>
             [EnumMember(Value = "kinship")]
-            Kinship
+            Kinship,
+
+            /// <summary>
+            /// Enum ClaimedPerson for "claimedPerson"
+            /// </summary>
+            [EnumMember(Value = "claimedPerson")]
+            ClaimedPerson
         }
         /// <summary>
         /// Returns the string presentation of the object

@@ -13,5 +13,11 @@ namespace Sync.BRATAVO.Model
 
         [DataMember(Name="tgid", EmitDefaultValue=false)]
         public Gid Tgid { get; set; }
+
+        /// <summary>
+        /// The crop of the media the link shows, "x,y,width,height" (empty for the whole media).
+        /// </summary>
+        [DataMember(Name="coord", EmitDefaultValue=false)]
+        public string Coord { get; set; }
     }
 }

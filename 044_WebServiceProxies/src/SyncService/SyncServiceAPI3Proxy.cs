@@ -96,7 +96,7 @@ namespace WebServiceProxies.SyncService
 
     public SyncStatus EndIncrementalSync(Guid syncId)
     {
-      return new SyncStatus { State = SyncState.Complete };
+      return new SyncStatus { State = SyncState.Finished };
     }
 
     public SyncStatus EndSyncImport(Guid syncId)
@@ -829,13 +829,13 @@ namespace WebServiceProxies.SyncService
 
           resultTree.HomePerson = sb.ToString();
 
-          Gender.GEnum? home_person_sex = personsResponse.Container.Persons?.FirstOrDefault()?.Genders?.FirstOrDefault()?.G;
+          string home_person_sex = personsResponse.Container.Persons?.FirstOrDefault()?.Genders?.FirstOrDefault()?.G;
           // Anything other than Male or Female, including a missing gender, maps to Unknown.
-          resultTree.HomePersonSex = home_person_sex == Gender.GEnum.Male
-                                       ? SexType.Male
-                                       : home_person_sex == Gender.GEnum.Female
-                                         ? SexType.Female
-                                         : SexType.Unknown;
+          resultTree.HomePersonSex = home_person_sex == "m"
+                                       ? SexType.M
+                                       : home_person_sex == "f"
+                                         ? SexType.F
+                                         : SexType.U;
           if (!string.IsNullOrEmpty(personsResponse.Container.Persons?.FirstOrDefault()?.Ppmp?.Id))
           {
             try
@@ -861,8 +861,8 @@ namespace WebServiceProxies.SyncService
                 int y = Convert.ToInt32(sCoordArr[1]);
                 int w = Convert.ToInt32(sCoordArr[2]);
                 int h = Convert.ToInt32(sCoordArr[3]);
-                var rect = new Rectangle(x, y, w, h);
-                var image = ImageUtils.GetProfileBitmap(newFile.FullName, rect);
+                var rect = new System.Drawing.Rectangle(x, y, w, h);
+                var image = FTM.Shared.Controls.ImageProcessing.ImageUtils.GetProfileBitmap(newFile.FullName, rect);
                 // The crop is saved under a random name beside the download, keeping its
                 // extension, so the fetched file is not overwritten. The uri is then switched to
                 // the crop.

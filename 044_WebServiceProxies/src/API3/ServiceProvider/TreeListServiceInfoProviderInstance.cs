@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Threading;
 
 using FTM.Sync.Shared;
+using Sync.BRATAVO;
 using WebServiceProxies.API3.ServiceProvider;
 using WebServiceProxies.API3.Exception;
 using Sync.BRATAVO.Model;
