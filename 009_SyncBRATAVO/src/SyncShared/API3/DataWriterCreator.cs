@@ -81,7 +81,16 @@ namespace FTM.Sync.Shared.API3
     /// </summary>
     internal static class ProjectFile
     {
-        internal static readonly XmlSerializer Serializer = new XmlSerializer(typeof(Project));
+        internal static readonly XmlSerializer Serializer = CreateSerializer();
+
+        private static XmlSerializer CreateSerializer()
+        {
+            // A media link's AllReferences only joins its person, fact and citation links, which
+            // are written on their own.
+            var overrides = new XmlAttributeOverrides();
+            overrides.Add(typeof(ArtifactReference), "AllReferences", new XmlAttributes { XmlIgnore = true });
+            return new XmlSerializer(typeof(Project), overrides);
+        }
 
         internal static Project Read(string fileName)
         {

@@ -1,0 +1,107 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using FTM.Data;
+using FTM.Shared;
+using FTM.Sync.Data;
+using TaldaTor.Shared;
+using TaldaTor.Shared.Interfaces;
+using WebServiceProxies.API3.Authorization;
+using WebServiceProxies.API3.Exception;
+using Xunit;
+using SyncEngine = FTM.Sync.Manager.SyncManager;
+
+namespace FTM.Tests
+{
+    /// <summary>
+    /// The sync engine (008's SyncManager) on a tree file the test makes: its own offline work on the
+    /// tree file's sync tables, and an upload that reaches the online tree service, which can't be
+    /// had (an unreachable server).
+    /// </summary>
+    public class SyncEngineTests : TreeFileTestBase
+    {
+        public SyncEngineTests() : base("SyncEngine")
+        {
+        }
+
+        private string MakeTreeFile(out int personId)
+        {
+            var dm = Open(true);
+            personId = dm.People.Create(new PersonData { Name = new PersonName("Ann /Lee/"), Sex = Sex.Female }).ID;
+            _db.Close();
+            _db = null;
+            return "Data Source=" + _file + ";Pooling=False";
+        }
+
+#pragma warning disable CS0618 // opening the sync tables alone is what the tests need
+        [Fact]
+        public void UploadedPersonIsMappedToItsOnlineIdInTheTreeFile()
+        {
+            string connection = MakeTreeFile(out int personId);
+            var project = new Project();
+            var person = new Person { Id = personId.ToString(), AmtId = "P-1", Operation = OperationType.Add };
+            person.Facts.Add(new Fact { ClientId = "31", AmtId = "E-1", Token = FactTokenName.Birth, Operation = OperationType.Add });
+            project.People.Add(person);
+
+            using (var engine = new SyncEngine(true))
+            {
+                engine.OpenDatabase(connection, Guid.NewGuid(), true);
+                engine.ImportMappings(project);
+
+                Assert.Equal("P-1", engine.GetPersonAmtId((long)personId));
+                Assert.Equal(personId, engine.GetPersonFtmId("P-1"));
+                Assert.Equal("E-1", engine.GetFactAmtId("31"));
+            }
+        }
+
+        [Fact]
+        public void UploadEndsAtTheUnreachableServiceWithTheErrorRecorded()
+        {
+            string connection = MakeTreeFile(out int personId);
+            var ftmId = Guid.NewGuid();
+            var project = new Project { Id = ftmId.ToString(), Name = "Lee" };
+            project.People.Add(new Person { Id = personId.ToString(), Operation = OperationType.Add });
+
+            // As the program does at start: the throttle manager gets the root work item, and the
+            // service addresses come from a location list (an empty one gives the fallback addresses).
+            // A member is signed in, and the online tree is at an address where nothing answers.
+            var keptLocations = TaldaTor.Shared.LocationConfiguration.LocationProvider.Current;
+            string keptUrl = global::Sync.BRATAVO.ATM3Settings.Fenbera_API_URL;
+            WebServiceProxies.SyncService.API3ThrottleManager.SetWorkItem(new Microsoft.Practices.CompositeUI.WorkItem());
+            TaldaTor.Shared.LocationConfiguration.LocationProvider.Current = new FTM.Shared.LocationConfiguration.LocationProviders.JsonLocationProvider(
+                () => new[] { new MemoryStream(System.Text.Encoding.UTF8.GetBytes("{\"version\":\"1\"}")) });
+            var token = new API3Token { access_token = "token", token_type = "Bearer", expires_in = "3600", refresh_expires_in = "90000" };
+            WebServiceProxies.FTMSecurity.SetCredentials(new WebServiceProxies.FTMSecurityContext(
+                new System.IdentityModel.Tokens.UserNameSecurityToken("member", "secret"), token));
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            global::Sync.BRATAVO.ATM3Settings.Fenbera_API_URL = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            try
+            {
+                using (var engine = new SyncEngine())
+                {
+                    engine.OpenDatabase(connection, ftmId, true);
+                    engine.SetSyncState(new FtmSyncState { FtmId = ftmId, TreeId = 42, TreeName = "Lee" }, false);
+
+                    var state = engine.IncrementalUpload(project, null);
+
+                    var error = Assert.IsType<RestServiceProviderException>(engine.Error);
+                    Assert.Equal(WebExceptionStatus.ConnectFailure, Assert.IsType<WebException>(error.InnerException).Status);
+                    Assert.Equal(42, state.TreeId);
+                    // The project file the upload wrote before reaching the service reads back whole.
+                    Assert.Equal(personId.ToString(), engine.ReadProject(FTM.Sync.Shared.SchemaType.IncrementalApi3, state.ProjectFile).People[0].Id);
+                }
+            }
+            finally
+            {
+                global::Sync.BRATAVO.ATM3Settings.Fenbera_API_URL = keptUrl;
+                WebServiceProxies.FTMSecurity.SetCredentials(WebServiceProxies.FTMSecurity.DefaultCredentials);
+                TaldaTor.Shared.LocationConfiguration.LocationProvider.Current = keptLocations;
+                WebServiceProxies.SyncService.API3ThrottleManager.SetWorkItem(null);
+            }
+        }
+#pragma warning restore CS0618
+    }
+}
