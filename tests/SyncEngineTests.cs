@@ -55,6 +55,38 @@ namespace FTM.Tests
             }
         }
 
+        // Conflicts (P90): a person changed both in the tree and online conflicts on the facts the two
+        // sides changed differently; a person changed on one side only gives no conflict.
+        [Fact]
+        public void FactChangedDifferentlyOnBothSidesIsAConflict()
+        {
+            string connection = MakeTreeFile(out int personId);
+            var ftmId = Guid.NewGuid();
+            Project Changes(string birthPlace, params string[] people)
+            {
+                var changes = new Project { CropRects = new System.Collections.Generic.List<FTM.Sync.Data.CropRect>() };
+                foreach (string amtId in people)
+                {
+                    var person = new Person { Id = personId.ToString(), AmtId = amtId, Operation = OperationType.Modify };
+                    person.Facts.Add(new Fact { AmtId = amtId + "-birth", Token = FactTokenName.Birth, Value = birthPlace, Operation = OperationType.Modify });
+                    changes.People.Add(person);
+                }
+                return changes;
+            }
+
+            using (var engine = new SyncEngine(true))
+            {
+                engine.OpenDatabase(connection, ftmId, true);
+                engine.SetSyncState(new FtmSyncState { FtmId = ftmId, TreeId = 42, TreeName = "Lee" }, false);
+
+                var conflicts = engine.IdentifyConflicts(Changes("Leeds", "P-1"), Changes("York", "P-1", "P-2"), new System.Collections.Generic.HashSet<string>());
+
+                var person = Assert.Single(conflicts.People);
+                Assert.Equal("P-1", person.Person.AmtId);
+                Assert.Equal("P-1-birth", Assert.Single(person.Facts).Amt.AmtId);
+            }
+        }
+
         [Fact]
         public void UploadEndsAtTheUnreachableServiceWithTheErrorRecorded()
         {
