@@ -16,8 +16,8 @@ namespace FTM.Tests
 {
     /// <summary>
     /// The sync engine (008's SyncManager) on a tree file the test makes: its own offline work on the
-    /// tree file's sync tables, and an upload that reaches the online tree service, which can't be
-    /// had (an unreachable server).
+    /// tree file's sync tables, and an upload through the program's SyncManager (016's, over the
+    /// engine) that reaches the online tree service, which can't be had (an unreachable server).
     /// </summary>
     public class SyncEngineTests : TreeFileTestBase
     {
@@ -112,7 +112,7 @@ namespace FTM.Tests
             listener.Stop();
             try
             {
-                using (var engine = new SyncEngine())
+                using (var engine = new FTM.Sync.Composite.SyncManager())
                 {
                     engine.OpenDatabase(connection, ftmId, true);
                     engine.SetSyncState(new FtmSyncState { FtmId = ftmId, TreeId = 42, TreeName = "Lee" }, false);
