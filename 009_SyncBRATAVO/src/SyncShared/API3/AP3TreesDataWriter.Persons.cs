@@ -237,17 +237,27 @@ namespace FTM.Sync.Shared.API3
                     continue;
                 }
 
+                AttributeBase attribute;
                 switch (fact.Token)
                 {
                     case Data.FactTokenName.Name:
-                        onlinePerson.Names.Add(new Name(fact.Given, null, fact.Family, fact.Suffix) { Id = id, Us = us });
+                        attribute = new Name(fact.Given, null, fact.Family, fact.Suffix);
+                        onlinePerson.Names.Add((Name)attribute);
                         break;
                     case Data.FactTokenName.Sex:
-                        onlinePerson.Genders.Add(new Gender(fact.Value) { Id = id, Us = us });
+                        attribute = new Gender(fact.Value);
+                        onlinePerson.Genders.Add((Gender)attribute);
                         break;
                     default:
-                        onlinePerson.Events.Add(ToEvent(fact, id, us));
+                        attribute = ToEvent(fact, id, us);
+                        onlinePerson.Events.Add((ModelEvent)attribute);
                         break;
+                }
+                attribute.Id = id;
+                attribute.Us = us;
+                if (us != EntityBase.UsEnum.Delete)
+                {
+                    attribute.Mp = MediaPointers(person, r => r.FactReferences.Any(f => f.Id == fact.Id && f.Operation != Data.OperationType.Delete));
                 }
                 if (us != EntityBase.UsEnum.Delete)
                 {
@@ -255,11 +265,34 @@ namespace FTM.Sync.Shared.API3
                 }
             }
             AddEvidencePointers(onlinePerson, person.Id, null);
+            onlinePerson.Mp = MediaPointers(person, r => r.PersonReferences.Any(p => p.Id == person.Id));
             if (person.Note != null && person.Note.Operation != Data.OperationType.None)
             {
                 onlinePerson.Note = new Note { Txt = NoteText(person.Note) ?? string.Empty };
             }
             return onlinePerson;
+        }
+
+        /// <summary>
+        /// Pointers to the online media items of the person's media links that pass the filter
+        /// (the online id from the media upload's map when the link has none); null when none.
+        /// </summary>
+        private List<MediaPointer> MediaPointers(Data.Person person, System.Func<Data.ArtifactReference, bool> filter)
+        {
+            var pointers = new List<MediaPointer>();
+            foreach (Data.ArtifactReference reference in (person.Artifacts ?? new List<Data.ArtifactReference>()).Where(filter))
+            {
+                string mediaAmtId = reference.AmtId;
+                if (string.IsNullOrEmpty(mediaAmtId) && MediaIDAmt != null && reference.Id != null)
+                {
+                    MediaIDAmt.TryGetValue(reference.Id, out mediaAmtId);
+                }
+                if (!string.IsNullOrEmpty(mediaAmtId))
+                {
+                    pointers.Add(new MediaPointer { Id = mediaAmtId, Tgid = TreeGid });
+                }
+            }
+            return pointers.Count > 0 ? pointers : null;
         }
 
         /// <summary>
