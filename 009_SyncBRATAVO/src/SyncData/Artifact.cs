@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace FTM.Sync.Data
 {
     /// <summary>
@@ -51,5 +53,45 @@ namespace FTM.Sync.Data
                 && string.Equals(Date?.Value ?? string.Empty, other.Date?.Value ?? string.Empty)
                 && string.Equals(Size ?? string.Empty, other.Size ?? string.Empty);
         }
+
+        /// <summary>
+        /// The categories (tags) the media item has in the tree file.
+        /// </summary>
+        public List<string> ClientCategories { get; set; }
+
+        /// <summary>
+        /// Its file name in the tree file, without extension.
+        /// </summary>
+        public string ClientFileName { get; set; }
+
+        /// <summary>
+        /// Its kind of content (image, audio, video, application).
+        /// </summary>
+        public string Type { get; set; }
+
+        /// <summary>
+        /// Its format (the file extension, or the media subtype).
+        /// </summary>
+        public string SubType { get; set; }
+
+        /// <summary>
+        /// Whether it belongs to the tree rather than to one person's record.
+        /// </summary>
+        public bool IsTreeOwned { get; set; }
+
+        /// <summary>
+        /// Whether it is private.
+        /// </summary>
+        public bool IsPrivate { get; set; }
+
+        /// <summary>
+        /// The person it was linked to, when exported for one link.
+        /// </summary>
+        public PersonReference PersonReference { get; set; }
+
+        /// <summary>
+        /// The fact it was linked to, when exported for one link.
+        /// </summary>
+        public FactReference FactReference { get; set; }
     }
 }

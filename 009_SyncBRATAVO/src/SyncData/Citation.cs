@@ -66,5 +66,25 @@ namespace FTM.Sync.Data
         /// The online id of its source.
         /// </summary>
         public string SourceAmtId { get; set; }
+
+        /// <summary>
+        /// The online record collection the citation points into.
+        /// </summary>
+        public string DatabaseId { get; set; }
+
+        /// <summary>
+        /// The online record it points to.
+        /// </summary>
+        public string RecordId { get; set; }
+
+        /// <summary>
+        /// The online tree of that record.
+        /// </summary>
+        public string TreeId { get; set; }
+
+        /// <summary>
+        /// A tag naming the computer, tree file and citation it came from.
+        /// </summary>
+        public string Tag { get; set; }
     }
 }

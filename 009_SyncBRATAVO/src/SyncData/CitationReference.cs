@@ -11,5 +11,10 @@ namespace FTM.Sync.Data
         public string PersonId { get; set; }
 
         public string FactId { get; set; }
+
+        /// <summary>
+        /// How much the citation is trusted for the fact (its stars).
+        /// </summary>
+        public string Quality { get; set; }
     }
 }

@@ -8,5 +8,10 @@ namespace FTM.Sync.Data
         public string FactId { get; set; }
 
         public string PersonId { get; set; }
+
+        /// <summary>
+        /// The kind of the linked fact.
+        /// </summary>
+        public FactTokenName Token { get; set; }
     }
 }

@@ -41,5 +41,15 @@ namespace FTM.Sync.Data
         public bool IsMissingInFtm { get; set; }
 
         public bool IgnoreInChangeLog { get; set; }
+
+        /// <summary>
+        /// The file of the person's preferred photo.
+        /// </summary>
+        public string ImagePath { get; set; }
+
+        /// <summary>
+        /// The person's sex (its first letter: M, F, U).
+        /// </summary>
+        public string Sex { get; set; }
     }
 }

@@ -39,5 +39,10 @@ namespace FTM.Sync.Data
         {
             return (int)Role ^ (int)Nature;
         }
+
+        /// <summary>
+        /// Whether the change log leaves it out.
+        /// </summary>
+        public bool IgnoreInChangeLog { get; set; }
     }
 }

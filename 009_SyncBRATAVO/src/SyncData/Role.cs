@@ -21,6 +21,7 @@ namespace FTM.Sync.Data
         Godparent,
         Guardian,
         Witness,
-        Partner
+        Partner,
+        SyncAssociateFamily
     }
 }

@@ -53,5 +53,30 @@ namespace FTM.Sync.Data
         /// Its call number in the repository.
         /// </summary>
         public string CallNumber { get; set; }
+
+        /// <summary>
+        /// The source's comments.
+        /// </summary>
+        public string Comments { get; set; }
+
+        /// <summary>
+        /// The online record collection an information source comes from.
+        /// </summary>
+        public string DatabaseId { get; set; }
+
+        /// <summary>
+        /// The source template it is written in (0 for free form).
+        /// </summary>
+        public int TemplateType { get; set; }
+
+        /// <summary>
+        /// The template's fields.
+        /// </summary>
+        public string TemplateData { get; set; }
+
+        /// <summary>
+        /// The typed title when the template makes the title.
+        /// </summary>
+        public string TitleExtraData { get; set; }
     }
 }

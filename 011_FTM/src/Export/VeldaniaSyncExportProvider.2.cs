@@ -5,6 +5,7 @@ using System.Linq;
 using FTM.Data.DB;
 using FTM.Shared;
 using System.Collections.Concurrent;
+using FTM.Sync.Shared;
 
 
 namespace FTM.Export
@@ -152,11 +153,11 @@ namespace FTM.Export
                                     // throw on the duplicate key.
                                     if (!this._changedPeopleIds.ContainsKey(_tmpPId))
                                     {
-                                        _changedPeopleIds.Add(_tmpPId, FTM.Data.DB.DataOperation.Add);
+                                        _changedPeopleIds.Add(_tmpPId, FTM.Data.DB.DataOperation.Added);
                                     }
                                     else
                                     {
-                                        _changedPeopleIds[_tmpPId] = FTM.Data.DB.DataOperation.Add;
+                                        _changedPeopleIds[_tmpPId] = FTM.Data.DB.DataOperation.Added;
                                     }
                                     TaldaTor.Shared.Interfaces.IPerson currentPersonRef = null;
                                     FTM.Sync.Data.Person syncPerson = null;
@@ -234,7 +235,7 @@ namespace FTM.Export
             // change set. Any other case yields null.
             if (_isIncrementalSync && _changedPeopleIds.TryGetValue(pkId, out op))
             {
-                if (op == FTM.Data.DB.DataOperation.Delete)
+                if (op == FTM.Data.DB.DataOperation.Deleted)
                 {
                     FTM.Sync.Data.Person currentSyncPerson = new FTM.Sync.Data.Person();
                     currentSyncPerson.Id = pkId.ToString();
@@ -337,7 +338,7 @@ namespace FTM.Export
 
                 // Deleted people are handled by WriteDeletedPerson, and None means nothing to
                 // send.
-                if (op == FTM.Data.DB.DataOperation.None || op == FTM.Data.DB.DataOperation.Delete)
+                if (op == FTM.Data.DB.DataOperation.Unmodified || op == FTM.Data.DB.DataOperation.Deleted)
                 {
                     return null;
                 }
@@ -367,11 +368,11 @@ namespace FTM.Export
                 {
                     // A person with no online id is sent as Add whether it was updated or added
                     // locally.
-                    if (op == FTM.Data.DB.DataOperation.Update)
+                    if (op == FTM.Data.DB.DataOperation.Modified)
                     {
                         _currentSyncPerson.Operation = FTM.Sync.Data.OperationType.Add;
                     }
-                    else if (op == FTM.Data.DB.DataOperation.Add)
+                    else if (op == FTM.Data.DB.DataOperation.Added)
                     {
                         _currentSyncPerson.Operation = FTM.Sync.Data.OperationType.Add;
                     }
@@ -414,7 +415,7 @@ namespace FTM.Export
 
             // Returns the external-link index for this person, which is then loaded by that index.
             int fsIndex = db.DbPersonExternalManager.FindPersonExternal(4, person.ID);
-            FTM.Data.NextDB.Objects.IDbPersonExternal extPerson = db.DbPersonExternalManager.Get(fsIndex);
+            var extPerson = db.DbPersonExternalManager.Get(fsIndex);
             if (extPerson != null)
             {
                 // The external link is sent on a full export always. On incremental runs it is

@@ -273,11 +273,11 @@ namespace FTM.Export
                                                                          {
                                                                              Nature =
                                                                                  SyncTransforms.Default.GetSyncRelationshipNature(
-                                                                                     (RelationshipNature)
+                                                                                     (TaldaTor.Shared.Interfaces.RelationshipNature)
                                                                                      iDbChildRelationship.Nature1),
                                                                              Target = GetStringFromPool(person1.ID.ToString()),
                                                                              Preferred = _isPreferredFamily,
-                                                                             Role = SyncClasses.Role.Father,
+                                                                             Role = SyncClasses.Role.HusbandFather,
                                                                              Source = GetStringFromPool(iperson.ID.ToString()),
                                                                              Operation = OperationType.Add
                                                                          };
@@ -325,11 +325,11 @@ namespace FTM.Export
                                                                          {
                                                                              Nature =
                                                                                  SyncTransforms.Default.GetSyncRelationshipNature(
-                                                                                     (RelationshipNature)
+                                                                                     (TaldaTor.Shared.Interfaces.RelationshipNature)
                                                                                      iDbChildRelationship.Nature2),
                                                                              Target = GetStringFromPool(person2.ID.ToString()),
                                                                              Preferred = _isPreferredFamily,
-                                                                             Role = SyncClasses.Role.Mother,
+                                                                             Role = SyncClasses.Role.WifeMother,
                                                                              Source = GetStringFromPool(iperson.ID.ToString()),
                                                                              Operation = OperationType.Add
                                                                          };

@@ -347,7 +347,7 @@ namespace FTM.Export
             {
                 syncFact.Spouse = GetStringFromPool(spouseId.ToString());
             }
-            if (syncFact.Token == FactTokenName.NAME)
+            if (syncFact.Token == FactTokenName.Name)
             {
                 IPersonName name = _nameAuth.ParseName(dbFact.Text);
                 if (name != null)
@@ -361,7 +361,7 @@ namespace FTM.Export
                     syncFact.Value = null;
                 }
             }
-            else if (syncFact.Token == FactTokenName.SEX)
+            else if (syncFact.Token == FactTokenName.Sex)
             {
                 // Sex is sent as its first letter only.
                 syncFact.Value = GetStringFromPool(_currentPerson.Sex.ToString().Substring(0, 1));
@@ -384,7 +384,7 @@ namespace FTM.Export
                 {
                     if (factData.Place.Name != null)
                     {
-                        syncFact.Place = new Place()
+                        syncFact.Place = new FTM.Sync.Data.Place()
                         {
                             Value = GetStringFromPool(factData.Place.ToString()),
                             City = GetStringFromPool(factData.Place.Name.Geo3),
@@ -394,7 +394,7 @@ namespace FTM.Export
                         };
                     }
                 }
-                if (syncFact.Token == FactTokenName.EVENTORFACT)
+                if (syncFact.Token == FactTokenName.EventOrFact)
                 {
                     syncFact.Type = factData.Type.Label;
                 }
@@ -425,18 +425,18 @@ namespace FTM.Export
                 // The shared begin year, and then month, is dropped only when the begin modifier
                 // lacks BY. For example, 3 DEC 1994 to DEC 1994 gives BET 3 AND DEC 1994. The
                 // matching unknown flags are cleared so the part is not flagged as unknown.
-                if ((modifier & DateModifier.BY) == DateModifier.None)
+                if ((modifier & DateModifier.Before) == DateModifier.None)
                 {
                     //If year value and month == endYear, remove them from beginning of range
                     if (begYear == dateRange.End.Year)
                     {
                         begYear = null;
-                        modifier = modifier & ~DateModifier.YearUnknown;
+                        modifier = modifier & ~DateModifier.YearMissing;
 
                         if (begMonth == dateRange.End.Month)
                         {
                             begMonth = null;
-                            modifier = modifier & ~DateModifier.MonthUnknown;
+                            modifier = modifier & ~DateModifier.MonthMissing;
                         }
                     }
                 }
@@ -510,7 +510,7 @@ namespace FTM.Export
             {
                 foreach (int repoId in _listRepositories)
                 {
-                    Repository syncRepository = new Repository();
+                    FTM.Sync.Data.Repository syncRepository = new FTM.Sync.Data.Repository();
                     syncRepository.Id = SyncTransforms.Default.GetRepositoryCompositeId(repoId);
                     syncRepository.ClientId = syncRepository.Id;
                     syncRepository.Operation = OperationType.Add;
@@ -531,7 +531,7 @@ namespace FTM.Export
                                     continue;
                                 }
                                 syncRepository.AmtId = repoAmtId;
-                                if (repOp == DataOperation.Delete)
+                                if (repOp == DataOperation.Deleted)
                                 {
                                     syncRepository.Operation = OperationType.Delete;
                                     _syncProject.Repositories.Add(syncRepository);
@@ -555,7 +555,7 @@ namespace FTM.Export
                             {
                                 // No AMT id means it never reached the service. A delete then
                                 // needs no record, and any other change stays an Add.
-                                if (repOp == DataOperation.Delete)
+                                if (repOp == DataOperation.Deleted)
                                 {
                                     //if its deleted and not synced we dont need to report anything (repo was created and deleted between syncs)
                                     continue;

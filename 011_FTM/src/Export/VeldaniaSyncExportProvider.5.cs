@@ -13,7 +13,6 @@ using TaldaTor.Shared;
 using TaldaTor.Shared.Data;
 using Citation = FTM.Sync.Data.Citation;
 using CitationReference = FTM.Sync.Data.CitationReference;
-using Media = FTM.Sync.Data.Media;
 using Note = FTM.Sync.Data.Note;
 using OperationType = FTM.Sync.Data.OperationType;
 using Person = FTM.Sync.Data.Person;
@@ -44,7 +43,7 @@ namespace FTM.Export
                     if (!_changedMasterSourceIds.ContainsKey(sourceId) && _dataManager.NextDB.DbMasterSourceManager.ContainsObject((int)sourceId))
                     {
                         _listMasterSources.Add((int)sourceId);
-                        _changedMasterSourceIds.Add(sourceId, FTM.Data.DB.DataOperation.None);
+                        _changedMasterSourceIds.Add(sourceId, FTM.Data.DB.DataOperation.Unmodified);
                     }
                 }
             }
@@ -63,7 +62,7 @@ namespace FTM.Export
                         if (masterSource != null && HasObjectChanged(masterSource.UpdateDate))
                         {
                             _listMasterSources.Add(masterSource.ID);
-                            _changedMasterSourceIds.Add(sourceID, FTM.Data.DB.DataOperation.Update);
+                            _changedMasterSourceIds.Add(sourceID, FTM.Data.DB.DataOperation.Modified);
                         }
                     }
                 }
@@ -74,7 +73,7 @@ namespace FTM.Export
                 TemplatizedSourceFormatInfo templatizedFormatInfo = new TemplatizedSourceFormatInfo();
                 // Clears only the AddAttributes bit, so templated titles and notes are formatted
                 // without attributes while the other options stay as they are.
-                templatizedFormatInfo.Options &= ~RtfFormatInfo.FormatOptions.AddAttributes;
+                templatizedFormatInfo.Options &= ~RtfFormatInfo.FormatOptions.RTF;
                 foreach (int sourceID in _listMasterSources)
                 {
                     FTM.Sync.Data.Source source = new FTM.Sync.Data.Source();
@@ -103,7 +102,7 @@ namespace FTM.Export
                             source.AmtId = amtSourceId;
                             // A delete carries only the ids and the operation. No fields are
                             // filled in.
-                            if (dataOperation == FTM.Data.DB.DataOperation.Delete)
+                            if (dataOperation == FTM.Data.DB.DataOperation.Deleted)
                             {
                                 source.Operation = FTM.Sync.Data.OperationType.Delete;
                                 _syncProject.Sources.Add(source);
@@ -126,7 +125,7 @@ namespace FTM.Export
                             // so the citation has a source to resolve against.
                             isSourceReferencedByPerson = _masterSourcesReferenced.Contains(masterSource.ID);
                         }
-                        else if (dataOperation == FTM.Data.DB.DataOperation.Delete)
+                        else if (dataOperation == FTM.Data.DB.DataOperation.Deleted)
                         {
                             // A local delete of a source that was never uploaded has nothing to
                             // tell the service.
@@ -367,7 +366,7 @@ namespace FTM.Export
                                 IDbFact associatedCitationFact = _dataManager.NextDB.DbFactManager.Get(citationLinks[0].AssociatedFactID);
                                 // Relationship facts are timeline facts. A relationship that does
                                 // not include this person makes the citation an orphan.
-                                if (associatedCitationFact != null && (associatedCitationFact.FactType.FactClass & (int)FactClasses.TimeLine) == (int)FactClasses.TimeLine)
+                                if (associatedCitationFact != null && (associatedCitationFact.FactType.FactClass & (int)TaldaTor.Shared.Interfaces.FactTypeInfo.Union) == (int)TaldaTor.Shared.Interfaces.FactTypeInfo.Union)
                                 {
                                     IDbRelationship personMarriageRelation = associatedCitationFact.LinkedDataObject as IDbRelationship;
                                     if (personMarriageRelation != null && personMarriageRelation.Person1ID != person.ID && personMarriageRelation.Person2ID != person.ID)
@@ -484,7 +483,7 @@ namespace FTM.Export
                                         {
                                             // Timeline facts are relationship facts, and the flag
                                             // changes the composite fact id that is built.
-                                            bool bRelationship = (associatedCitationFact.FactType.FactClass & (int)FactClasses.TimeLine) == (int)FactClasses.TimeLine;
+                                            bool bRelationship = (associatedCitationFact.FactType.FactClass & (int)TaldaTor.Shared.Interfaces.FactTypeInfo.Union) == (int)TaldaTor.Shared.Interfaces.FactTypeInfo.Union;
                                             citationReference.FactId = SyncTransforms.Default.GetFactCompositeId((int)cr.FactId, bRelationship, person.ID);
                                         }
                                         citationReference.Operation = OperationType.Delete;
@@ -514,7 +513,7 @@ namespace FTM.Export
                                         IDbFact associatedCitationFact = _dataManager.NextDB.DbFactManager.Get((int)cr.FactId);
                                         if (associatedCitationFact != null)
                                         {
-                                            bool bRelationship = (associatedCitationFact.FactType.FactClass & (int)FactClasses.TimeLine) == (int)FactClasses.TimeLine;
+                                            bool bRelationship = (associatedCitationFact.FactType.FactClass & (int)TaldaTor.Shared.Interfaces.FactTypeInfo.Union) == (int)TaldaTor.Shared.Interfaces.FactTypeInfo.Union;
                                             writeCitationReference.FactId = SyncTransforms.Default.GetFactCompositeId((int)cr.FactId, bRelationship, person.ID);
                                         }
                                         writeCitationReference.Operation = OperationType.Delete;

@@ -362,20 +362,20 @@ namespace FTM.Export
 
 					if (_isIncrementalSync)
 					{
-						DataOperation mediaFileOp = DataOperation.DataModified;
+						DataOperation mediaFileOp = DataOperation.Modified;
 						// On an incremental sync only media listed as changed are processed; the
 						// rest produce no record.
 						if (!_changedMediaIds.TryGetValue(mediaFileId, out mediaFileOp))
 							continue;
 
-						if (mediaFileOp != DataOperation.DataDeleted && mediaFile == null)
+						if (mediaFileOp != DataOperation.Deleted && mediaFile == null)
 						{
 							SyncLog.AddLogEntry($"!Media list problem - media with ID-{mediaFileId} was not found - skip it");
 							continue;
 						}
 
 						// deleted or private media is removed from AMT
-						if (mediaFileOp == DataOperation.DataDeleted || mediaFile.IsPrivate)
+						if (mediaFileOp == DataOperation.Deleted || mediaFile.IsPrivate)
 						{
 							_deletedMedia.Add(mediaFileId);
 							// A Delete is sent only if the service still holds the artifact and

@@ -87,7 +87,7 @@ namespace FTM.Export
                                 {
                                     // A changed relationship touches every person in it, so its
                                     // children are queued as updated as well.
-                                    AddPersonToChangeList(child.PersonId, DataOperation.Updated);
+                                    AddPersonToChangeList(child.PersonId, DataOperation.Modified);
                                 }
                             }
 
@@ -95,26 +95,26 @@ namespace FTM.Export
                             // so it is not queued.
                             if (relationship.Person1ID > 0)
                             {
-                                AddPersonToChangeList(relationship.Person1ID, DataOperation.Updated);
+                                AddPersonToChangeList(relationship.Person1ID, DataOperation.Modified);
                             }
 
                             if (relationship.Person2ID > 0)
                             {
-                                AddPersonToChangeList(relationship.Person2ID, DataOperation.Updated);
+                                AddPersonToChangeList(relationship.Person2ID, DataOperation.Modified);
                             }
                         }
                     }
                 }
 
-                if (NewHomePerson != null)
+                if (NewHomePerson > 0)
                 {
                     // This handles the 'Set as Home Person' case. We need to tag this person as updated if they aren't updated already
-                    if (!_changedPeopleIds.ContainsKey(NewHomePerson.ID))
+                    if (!_changedPeopleIds.ContainsKey(NewHomePerson))
                     {
                         // A home person set with no other person changes counts as Create. If
                         // other changes exist, it counts as Updated.
-                        _changedPeopleIds.Add(NewHomePerson.ID, _changedPeopleIds.Count == 0 ? DataOperation.Create : DataOperation.Updated);
-                        _listPersons.Add(NewHomePerson.ID);
+                        _changedPeopleIds.Add(NewHomePerson, _changedPeopleIds.Count == 0 ? DataOperation.Added : DataOperation.Modified);
+                        _listPersons.Add(NewHomePerson);
                     }
                 }
 
@@ -129,7 +129,7 @@ namespace FTM.Export
                         if (!this._changedMediaIds.ContainsKey(id))
                         {
                             // Set baseline media to created
-                            this._changedMediaIds.Add(id, DataOperation.Create);
+                            this._changedMediaIds.Add(id, DataOperation.Added);
                         }
                         else
                         {
@@ -215,7 +215,7 @@ namespace FTM.Export
                         {
                             // Created master sources are skipped, since a new source cannot yet be
                             // cited by an existing citation.
-                            if (entry.Operation == DataOperation.Deleted || entry.Operation == DataOperation.Updated)
+                            if (entry.Operation == DataOperation.Deleted || entry.Operation == DataOperation.Modified)
                             {
                                 var master = this._dataManager.NextDB.DbMasterSourceManager.Get(entry.ItemID);
                                 if (master != null)
@@ -235,7 +235,7 @@ namespace FTM.Export
                                                     // logged operation.
                                                     if (!_changedPeopleIds.ContainsKey(person) && this._dataManager.NextDB.DbPersonManager.ContainsObject((int)person))
                                                     {
-                                                        _changedPeopleIds.Add((int)person, DataOperation.Updated);
+                                                        _changedPeopleIds.Add((int)person, DataOperation.Modified);
                                                         _listPersons.Add((int)person);
                                                     }
                                                 }
@@ -267,26 +267,26 @@ namespace FTM.Export
                     {
                         foreach (var id in _listPersons)
                         {
-                            _changedPeopleIds.Add((long)id, DataOperation.Updated);
+                            _changedPeopleIds.Add((long)id, DataOperation.Modified);
                         }
                     }
 
                     this._changedMediaIds = new Dictionary<long, DataOperation>();
                     foreach (var id in this._listMedia)
                     {
-                        this._changedMediaIds.Add((long)id, DataOperation.Updated);
+                        this._changedMediaIds.Add((long)id, DataOperation.Modified);
                     }
 
                     this._changedMasterSourceIds = new Dictionary<long, DataOperation>();
                     foreach (var id in this._listMasterSources)
                     {
-                        this._changedMasterSourceIds.Add((long)id, DataOperation.Updated);
+                        this._changedMasterSourceIds.Add((long)id, DataOperation.Modified);
                     }
 
                     this._changedRepoIds = new Dictionary<long, DataOperation>();
                     foreach (var id in this._listRepositories)
                     {
-                        this._changedRepoIds.Add((long)id, DataOperation.Updated);
+                        this._changedRepoIds.Add((long)id, DataOperation.Modified);
                     }
 
                     // Get deleted
@@ -379,7 +379,7 @@ namespace FTM.Export
 
             if (this._isIncrementalSync)
             {
-                var filteredList = new List<Artifact>();
+                var filteredList = new List<FTM.Sync.Data.Artifact>();
                 // On incremental runs, an artifact is kept only if it has an operation to perform
                 // or some written object referenced it. Unchanged and unreferenced media is
                 // dropped from the upload.
@@ -520,7 +520,7 @@ namespace FTM.Export
             {
                 var spouseMap = new Dictionary<string, List<Relationship>>();
                 lookup.Add(person.Id, person.Relationships);
-                foreach (var rel in person.Relationships.Where(x => x.Role == Role.HusbandInMarriage || x.Role == Role.WifeInMarriage))
+                foreach (var rel in person.Relationships.Where(x => x.Role == Role.Husband || x.Role == Role.Wife))
                 {
                     List<Relationship> map;
                     if (!spouseMap.TryGetValue(rel.Target, out map))
@@ -601,7 +601,7 @@ namespace FTM.Export
                 AmtId = pairRelation.AmtId,
                 ClientId = pairRelation.ClientId,
                 IsSelfClosing = pairRelation.IsSelfClosing,
-                Role = pairRelation.Role == Role.HusbandInMarriage ? Role.WifeInMarriage : Role.HusbandInMarriage,
+                Role = pairRelation.Role == Role.Husband ? Role.Wife : Role.Husband,
                 CreateDate = pairRelation.CreateDate,
                 UpdateDate = pairRelation.UpdateDate
             };

@@ -16,6 +16,7 @@ using FTM.Sync.Shared.API3;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using SyncManager = FTM.Sync.Manager.SyncManager;
+using SharedFTMSecure;
 
 namespace FTM.Import
 {
@@ -368,9 +369,9 @@ namespace FTM.Import
                 pCite.Page,
                 pCite.Link,
                 pCite.Text,
-                pCite.Note != null ? pCite.Note.Value : null);
+                pCite.RtfNote != null ? pCite.RtfNote.Value : null);
 
-            return HashUtil.GetHash(s, HashUtil.HashType.Md5);
+            return HashUtil.GetHash(s, HashUtil.HashType.MD5);
         }
     }
 }
