@@ -671,23 +671,23 @@ namespace FTM.Export
             // added.
             if (ownerType == SyncManager.OwnerType.Fact)
             {
-                mediaFiles = ((IDbFact)dbObject).MediaFiles;
+                mediaFiles = _dbFrom.DbMediaFileManager.GetMediaFiles((IDbFact)dbObject);
             }
             else if (ownerType == SyncManager.OwnerType.Citation)
             {
-                mediaFiles = ((IDbSource)dbObject).MediaFiles;
+                mediaFiles = _dbFrom.DbMediaFileManager.GetMediaFiles((IDbSource)dbObject);
             }
             else if (ownerType == SyncManager.OwnerType.Source)
             {
-                mediaFiles = ((IDbMasterSource)dbObject).MediaFiles;
+                mediaFiles = _dbFrom.DbMediaFileManager.GetMediaFiles((IDbMasterSource)dbObject);
             }
             else if (ownerType == SyncManager.OwnerType.Person)
             {
-                mediaFiles = ((IDbPerson)dbObject).MediaFiles;
+                mediaFiles = _dbFrom.DbMediaFileManager.GetMediaFiles((IDbPerson)dbObject);
             }
             else if (ownerType == SyncManager.OwnerType.Relationship)
             {
-                mediaFiles = ((IDbRelationship)dbObject).MediaFiles;
+                mediaFiles = _dbFrom.DbMediaFileManager.GetMediaFiles((IDbRelationship)dbObject);
             }
             string ownerIdStr = GetStringFromPool(ownerID.ToString());
             

@@ -9,6 +9,7 @@ using FTM.Sync.Composite;
 using FTM.Sync.Data;
 using FTM.Sync.Manager;
 using FTM.Sync.Shared;
+using SyncManager = FTM.Sync.Manager.SyncManager;
 
 namespace FTM.Export
 {
@@ -125,9 +126,12 @@ namespace FTM.Export
             return true;
         }
 
+        /// <summary>
+        /// No quick path: the export reads the tree through the export's database (DoExport).
+        /// </summary>
         protected override bool DoQuickExport()
         {
-            return DoExport();
+            return false;
         }
 
         protected override bool DoExport()

@@ -1,0 +1,42 @@
+using System.Linq;
+using FTM.Data;
+using FTM.Export;
+using FTM.Sync.Data;
+using TaldaTor.Shared;
+using TaldaTor.Shared.Data;
+using TaldaTor.Shared.Interfaces;
+using Xunit;
+
+namespace FTM.Tests
+{
+    /// <summary>
+    /// Issue 16, the upload's first step: 011's Veldania sync export writes a tree file's people and
+    /// facts into the sync project the request writer uploads.
+    /// </summary>
+    public class SyncExportTests : TreeFileTestBase
+    {
+        public SyncExportTests() : base("SyncExport") { }
+
+        [Fact]
+        public void FirstUploadExportsEveryPersonWithNameAndFactsAsNew()
+        {
+            var dm = Open(true);
+            var ann = dm.People.Create(new PersonData { Name = new PersonName("Ann /Ray/"), Sex = Sex.Female });
+            ((IFactContainer)ann).Facts.Create(new FactData(FactTypeData.GetDefault(FactTypeID.Birth), null,
+                TaldaTor.Shared.Date.CreateInstance(SDNDate.Encode(1901, 5, 12, DateModifier.None)), dm.Places.Create(new PlaceName("Boston, Massachusetts, USA"))));
+
+            Project project = new VeldaniaSyncExportGenerator().GenerateProject(dm, null);
+
+            var person = project.People.Single();
+            Assert.Equal(ann.ID.ToString(), person.Id);
+            Assert.Equal(OperationType.Add, person.Operation);
+            var name = person.Facts.Single(f => f.Token == FactTokenName.Name);
+            Assert.Equal("Ann", name.Given);
+            Assert.Equal("Ray", name.Family);
+            var birth = person.Facts.Single(f => f.Token == FactTokenName.Birth);
+            Assert.Equal(OperationType.Add, birth.Operation);
+            Assert.Contains("1901", birth.Date.Value);
+            Assert.StartsWith("Boston", birth.Place.Value);
+        }
+    }
+}
