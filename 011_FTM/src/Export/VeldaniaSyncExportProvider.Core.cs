@@ -2,13 +2,13 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
-using System.Xml.Serialization;
 using FTM.Data.DB;
 using FTM.Shared;
 using FTM.Sync.Composite;
 using FTM.Sync.Data;
 using FTM.Sync.Manager;
 using FTM.Sync.Shared;
+using FTM.Sync.Shared.API3;
 using SyncManager = FTM.Sync.Manager.SyncManager;
 
 namespace FTM.Export
@@ -143,10 +143,10 @@ namespace FTM.Export
             }
             if (!GenerateProjectOnly && !string.IsNullOrEmpty(_objectsFile))
             {
-                using (var stream = File.Create(_objectsFile))
-                {
-                    new XmlSerializer(typeof(Project)).Serialize(stream, _syncProject);
-                }
+                DataWriterCreator.Create(_isIncrementalSync ? SchemaType.IncrementalApi3 : SchemaType.API3)
+                    .WriteData(ProvideDataCreator.Create(_syncProject, _objectsFile));
+                // The export moves the written file to the file asked for; that is the project file.
+                _objectsFile = _outputFile;
             }
             return true;
         }
@@ -154,10 +154,6 @@ namespace FTM.Export
         protected override void DoCleanup(bool success)
         {
             _stringPool.Clear();
-            if (!success && !GenerateProjectOnly && !string.IsNullOrEmpty(_objectsFile) && File.Exists(_objectsFile))
-            {
-                File.Delete(_objectsFile);
-            }
         }
 
         /// <summary>
