@@ -160,13 +160,13 @@ namespace FTM.TreeVault
 				{
 					lastCheck.ContinueWith(_ =>
 					{
-						this.SetOriginalFileExists(OriginalFileStatus.NotOnServer, null);
+						this.SetOriginalFileExists(OriginalFileStatus.NoOriginal, null);
 						this.OriginalFileVersion = this.OriginalFileSyncId = this.AccountFileSyncId = null;
 					});
 				}
 				else
 				{
-					this.SetOriginalFileExists(OriginalFileStatus.NotOnServer, null);
+					this.SetOriginalFileExists(OriginalFileStatus.NoOriginal, null);
 					this.OriginalFileVersion = this.OriginalFileSyncId = this.AccountFileSyncId = null;
 				}
 
@@ -191,7 +191,7 @@ namespace FTM.TreeVault
 
 			if (e.IsSuccessful)
 			{
-				this.SetOriginalAndRealFileExists(OriginalFileStatus.Existent, e.LocalFileLocation, e.SyncId);
+				this.SetOriginalAndRealFileExists(OriginalFileStatus.Exists, e.LocalFileLocation, e.SyncId);
 				this.OnDocumentsChanged();
 			}
 		}
@@ -279,7 +279,7 @@ namespace FTM.TreeVault
 							// local file is never inspected.
 							if (tvDoc.LastMachine != FTM.Shared.Utils.GetComputerName())
 							{
-								SetOriginalFileExistsAndIsFirstConnectingFlag(OriginalFileStatus.OnAnotherMachine, null, false, OriginalFileStatus.OnAnotherMachine);
+								SetOriginalFileExistsAndIsFirstConnectingFlag(OriginalFileStatus.ExistsButNotLocaly, null, false, OriginalFileStatus.ExistsButNotLocaly);
 								this.OriginalFileVersion = this.OriginalFileSyncId = null;
 
 								// do not check local. We cant do unless we can compare machine ids.
@@ -349,7 +349,7 @@ namespace FTM.TreeVault
 
 								// The watcher is rebuilt only when the server URI differs,
 								// ignoring case, from the watched one, or when none is watched.
-								if (localFileCheckRes.Item1 == OriginalFileStatus.Existent)
+								if (localFileCheckRes.Item1 == OriginalFileStatus.Exists)
 								{
 									// check if file name have been changed
 									if (_fswUriPath?.Equals(tvDoc.LastFileLocationURI, StringComparison.OrdinalIgnoreCase) == false)
@@ -393,9 +393,9 @@ namespace FTM.TreeVault
 
 										SetOriginalFileExistsAndIsFirstConnectingFlag(localFileCheckRes.Item1, tvDoc.LastFileLocationURI, false, curStatus);
 									}
-									else if (localFileCheckRes.Item1 == OriginalFileStatus.Existent)
+									else if (localFileCheckRes.Item1 == OriginalFileStatus.Exists)
 									{
-										// 05.01.2023: OriginalFileStatus.Existent is important event during currently running Relink process
+										// 05.01.2023: OriginalFileStatus.Exists is important event during currently running Relink process
 										// because we need know the moment the original file is verified and the relink process starts.
 
 										SetOriginalFileExistsAndIsFirstConnectingFlag(localFileCheckRes.Item1, tvDoc.LastFileLocationURI, false, curStatus);
@@ -427,8 +427,8 @@ namespace FTM.TreeVault
 							// file does not exists on server
 							StopWatchingLocalFile();
 
-							SetOriginalFileExistsAndIsFirstConnectingFlag(OriginalFileStatus.NotOnServer, 
-								null, false, OriginalFileStatus.NotOnServer);
+							SetOriginalFileExistsAndIsFirstConnectingFlag(OriginalFileStatus.NoOriginal, 
+								null, false, OriginalFileStatus.NoOriginal);
 							this.OriginalFileVersion = OriginalFileSyncId = 
 								AccountFileSyncId = null;
 
@@ -467,7 +467,7 @@ namespace FTM.TreeVault
 					{
 						// A document service is kept only when this check ended with the file
 						// Existent. It is dropped above if the service for the document changes.
-						if (docSrv != null && this.OriginalFileStatus == OriginalFileStatus.Existent)
+						if (docSrv != null && this.OriginalFileStatus == OriginalFileStatus.Exists)
 						{
 							_existentDocSrv = docSrv;
 						}
@@ -529,7 +529,7 @@ namespace FTM.TreeVault
 			///	e.OldFullPath is the file being updated with a File.Move during download
 			else if (e.OldFullPath.Equals(fileLocalFullPath, StringComparison.OrdinalIgnoreCase))
 			{
-				SetOriginalFileExists(OriginalFileStatus.Missing, _fswUriPath);
+				SetOriginalFileExists(OriginalFileStatus.NotExists, _fswUriPath);
 			}
 			else
 			{
@@ -540,7 +540,7 @@ namespace FTM.TreeVault
 		private void SyncedFile_Deleted(object sender, FileSystemEventArgs e)
 		{
 			// wait when remote check would be made
-			SetOriginalFileExists(OriginalFileStatus.Missing, _fswUriPath);
+			SetOriginalFileExists(OriginalFileStatus.NotExists, _fswUriPath);
 		}
 
 		/// <summary>
@@ -568,7 +568,7 @@ namespace FTM.TreeVault
 		/// </summary>
 		private void SetOriginalFileExists(OriginalFileStatus localFileCheckRes, string lastFileLocationURI)
 		{
-			if (localFileCheckRes == OriginalFileStatus.Existent)
+			if (localFileCheckRes == OriginalFileStatus.Exists)
 			{
 				OriginalFilePath = new Uri(lastFileLocationURI).LocalPath;
 			}
@@ -585,7 +585,7 @@ namespace FTM.TreeVault
 		private void SetOriginalFileExistsAndIsFirstConnectingFlag(OriginalFileStatus localFileCheckRes,
 			string lastFileLocationURI, bool isFirstConnectingInProcess, OriginalFileStatus realLocalFileStatusIAU)
 		{
-			if (localFileCheckRes == OriginalFileStatus.Existent)
+			if (localFileCheckRes == OriginalFileStatus.Exists)
 			{
 				OriginalFilePath = new Uri(lastFileLocationURI).LocalPath;
 			}
@@ -617,7 +617,7 @@ namespace FTM.TreeVault
 
 		private void SetOriginalAndRealFileExists(OriginalFileStatus fileStatus, Uri fileLocation, string fileSyncId)
 		{
-			if (fileStatus == OriginalFileStatus.Existent)
+			if (fileStatus == OriginalFileStatus.Exists)
 			{
 				OriginalFilePath = fileLocation.LocalPath;
 				OriginalFileSyncId = AccountFileSyncId = fileSyncId;
@@ -795,18 +795,18 @@ namespace FTM.TreeVault
 
 					if (ok)
 					{
-						returnValue = string.Equals(dbModel?.SyncId, syncId, StringComparison.OrdinalIgnoreCase) ? OriginalFileStatus.Existent : OriginalFileStatus.Missing;
+						returnValue = string.Equals(dbModel?.SyncId, syncId, StringComparison.OrdinalIgnoreCase) ? OriginalFileStatus.Exists : OriginalFileStatus.NotExists;
 					}
 
-					if (returnValue == OriginalFileStatus.Existent)
+					if (returnValue == OriginalFileStatus.Exists)
 					{
-						returnValue = string.Equals(dbModel?.VersionMergedToTreeVault, lastVersion, StringComparison.OrdinalIgnoreCase) ? OriginalFileStatus.Existent : OriginalFileStatus.Missing;
+						returnValue = string.Equals(dbModel?.VersionMergedToTreeVault, lastVersion, StringComparison.OrdinalIgnoreCase) ? OriginalFileStatus.Exists : OriginalFileStatus.NotExists;
 
 						// A version mismatch becomes Unknown while the server has open jobs, or
 						// while the current sync service for this SyncId is syncing or has a
-						// pending job. It becomes Existent if the pending job closed at this
-						// server version. Otherwise it stays Missing.
-						if (returnValue == OriginalFileStatus.Missing)
+						// pending job. It becomes Exists if the pending job closed at this
+						// server version. Otherwise it stays NotExists.
+						if (returnValue == OriginalFileStatus.NotExists)
 						{
 							if ( docHaveOpenedJobsOnServer)
 							{
@@ -830,7 +830,7 @@ namespace FTM.TreeVault
 
 								if (isThisVersionJobPending)
 								{
-									returnValue = OriginalFileStatus.Existent;
+									returnValue = OriginalFileStatus.Exists;
 								}
 							}
 						}
@@ -838,12 +838,12 @@ namespace FTM.TreeVault
 				}
 				else
 				{
-					returnValue = OriginalFileStatus.Missing;
+					returnValue = OriginalFileStatus.NotExists;
 				}
 			}
 			catch (Exception ex) when (!(ex is OperationCanceledException))
 			{
-				returnValue = OriginalFileStatus.Missing;
+				returnValue = OriginalFileStatus.NotExists;
 			}
 
 			WriteToLog($"Existance.CheckLocalDocument: res-{returnValue}, originalFileExistsAtTheLocation-{originalFileExistsAtTheLocation}  FINISHED");
@@ -993,8 +993,8 @@ namespace FTM.TreeVault
 					// finishes.
 					if (_isRelinking)
 					{
-						SetOriginalFileExistsAndIsFirstConnectingFlag(OriginalFileStatus.Existent, _fileSyncService.LastFileLocationURI.AbsoluteUri, 
-							isFirstConnectingInProcess: true, OriginalFileStatus.Existent);
+						SetOriginalFileExistsAndIsFirstConnectingFlag(OriginalFileStatus.Exists, _fileSyncService.LastFileLocationURI.AbsoluteUri, 
+							isFirstConnectingInProcess: true, OriginalFileStatus.Exists);
 					}
 					else
 					{
@@ -1055,8 +1055,8 @@ namespace FTM.TreeVault
 
 			this.Suspend(waitUntilStopped: false);
 
-			SetOriginalFileExistsAndIsFirstConnectingFlag(OriginalFileStatus.Existent, _fileSyncService.LastFileLocationURI.AbsoluteUri, 
-				IsFirstConnectingInProcess, OriginalFileStatus.Existent);
+			SetOriginalFileExistsAndIsFirstConnectingFlag(OriginalFileStatus.Exists, _fileSyncService.LastFileLocationURI.AbsoluteUri, 
+				IsFirstConnectingInProcess, OriginalFileStatus.Exists);
 
 			this.Resume();
 		}

@@ -1,4 +1,6 @@
 using System;
+using FTM.Data.StickyNotes;
+using Sync.SMK.Services;
 
 namespace FTM.TreeVault
 {
@@ -9,7 +11,7 @@ namespace FTM.TreeVault
     {
         IStickyNoteSyncService _snSyncSrv;
         
-        public StickyNoteSyncServiceProvider(Sync.SMK.Services.IStickyNoteSyncService snSyncSrv)
+        public StickyNoteSyncServiceProvider(global::Sync.SMK.Services.IStickyNoteSyncService snSyncSrv)
         {
             _snSyncSrv = snSyncSrv;
         }

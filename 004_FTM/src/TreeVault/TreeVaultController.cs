@@ -38,7 +38,7 @@ namespace FTM.TreeVault
     using System.Windows.Forms;
     using System.Windows.Interop;
     using System.Windows.Threading;
-    using SydeNorApi = Sync.SMK.SydeNor.Api;
+    using SydeNorApi = global::Sync.SMK.SydeNor.Api;
 
     public partial class TreeVaultController : IUploadInBackgroundControllerServices, ITreeVaultFinalizer
     {
@@ -910,9 +910,9 @@ namespace FTM.TreeVault
                 return false;
             }
 
-            // If the existence check fails, the status stays NotSet and the first branch below
+            // If the existence check fails, the status stays Unknown and the first branch below
             // treats it like a missing original file.
-            var originalFileStatus = Shared.TreeVault.OriginalFileStatus.NotSet;
+            var originalFileStatus = Shared.TreeVault.OriginalFileStatus.Unknown;
             try
             {
                 await _tvFileWatcher.CheckExistenceImmediately();
@@ -927,7 +927,7 @@ namespace FTM.TreeVault
             // earlier test failed, and WasFileRenamedUsingFTM is not called, and records nothing,
             // when isRelinkMode is true.
             if (isRelinkMode || WasFileRenamedUsingFTM(RenameToFileNameRedBy.RelinkMode) ||
-                originalFileStatus != Shared.TreeVault.OriginalFileStatus.Found && (IsFileRenamingStillNotSend() ||
+                originalFileStatus != Shared.TreeVault.OriginalFileStatus.Exists && (IsFileRenamingStillNotSend() ||
                     (dialogResult = GetConnectCloudCopyTreeVaultDialogResult(lastMachineName, lastLocationUri, originalFileStatus, treeVaultSettings, out dlgShown)) == true))
             {
                 WriteToLog($"CheckTreeInTreeVaultCloud: UpdateTreeVaultAccountSettings");
@@ -938,8 +938,8 @@ namespace FTM.TreeVault
 
             // A second chance to connect: the original file exists at another path, or it is
             // missing by UID and the cloud copy was last used on another machine.
-            if ((originalFileStatus == Shared.TreeVault.OriginalFileStatus.Found && isPathEqual == false ||
-                originalFileStatus == Shared.TreeVault.OriginalFileStatus.NotFoundByUid && lastMachineName != Environment.MachineName)
+            if ((originalFileStatus == Shared.TreeVault.OriginalFileStatus.Exists && isPathEqual == false ||
+                originalFileStatus == Shared.TreeVault.OriginalFileStatus.NotExists && lastMachineName != Environment.MachineName)
                && (dialogResult = GetConnectCloudCopyTreeVaultDialogResult(
                 lastMachineName, lastLocationUri,
                 originalFileStatus, treeVaultSettings, out dlgShown)) == true)
@@ -953,7 +953,7 @@ namespace FTM.TreeVault
             WriteToLog($"CheckTreeInTreeVaultCloud: big check did not work");
             // An existing original file with no dialog shown needs no flow; every other outcome,
             // including a declined dialog, returns true.
-            if (originalFileStatus == Shared.TreeVault.OriginalFileStatus.Found && dlgShown == false)
+            if (originalFileStatus == Shared.TreeVault.OriginalFileStatus.Exists && dlgShown == false)
             {
                 return false;
             }
@@ -1503,7 +1503,7 @@ namespace FTM.TreeVault
                             await eofw.CheckExistenceImmediately();
                         }
 
-                        isOriginalFileInFTM = eofw.OriginalFileStatus == Shared.TreeVault.OriginalFileStatus.Found &&
+                        isOriginalFileInFTM = eofw.OriginalFileStatus == Shared.TreeVault.OriginalFileStatus.Exists &&
                                              _dbManager.FileName.Equals(eofw.OriginalFilePath, StringComparison.OrdinalIgnoreCase);
                     }
 
@@ -2605,7 +2605,7 @@ namespace FTM.TreeVault
             else if (TreeVaultSettings != null)
             {
                 var eofw = _workItem.Services.Get<IExistenceOriginalFileWatcher>();
-                if (eofw == null || eofw.OriginalFileStatus != Shared.TreeVault.OriginalFileStatus.Found || (_dbManager.FileName.Equals(eofw.OriginalFilePath, StringComparison.OrdinalIgnoreCase) == false))
+                if (eofw == null || eofw.OriginalFileStatus != Shared.TreeVault.OriginalFileStatus.Exists || (_dbManager.FileName.Equals(eofw.OriginalFilePath, StringComparison.OrdinalIgnoreCase) == false))
                 {
                     TreeVaultSettings.TreeVaultAutoBackup = false;
                 }

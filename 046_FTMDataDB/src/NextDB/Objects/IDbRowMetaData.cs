@@ -62,4 +62,58 @@ namespace FTM.Data.NextDB.Objects
             public const int MultimediaObjectID = DbMediaLink.ColumnMediaFileID;
         }
     }
+
+    public static class IDbPersonMetaData
+    {
+        // Each group names the person row's summary of one preferred fact: its text, place,
+        // date and the preferred fact's id.
+        public static class Name
+        {
+            public const int PreferredFact = DbPerson.ColumnNameFactID;
+        }
+
+        public static class Sex
+        {
+            public const int Fact = DbPerson.ColumnSex;
+            public const int PreferredFact = DbPerson.ColumnSexFactID;
+        }
+
+        public static class Birth
+        {
+            public const int Fact = DbPerson.ColumnBirthDate;
+            public const int PlaceFact = DbPerson.ColumnBirthPlace;
+            public const int FactDate = DbPerson.ColumnBirthDateModifier1;
+            public const int PreferredFact = DbPerson.ColumnBirthFactID;
+        }
+
+        public static class Death
+        {
+            public const int Fact = DbPerson.ColumnDeathDate;
+            public const int PlaceFact = DbPerson.ColumnDeathPlace;
+            public const int FactDate = DbPerson.ColumnDeathDateModifier1;
+            public const int PreferredFact = DbPerson.ColumnDeathFactID;
+        }
+
+        /// <summary>
+        /// The tree file's person row keeps no burial summary: these name columns an edit never
+        /// changes (the row's UID and id), so a burial change is not seen from the person row.
+        /// </summary>
+        public static class Burial
+        {
+            public const int Fact = DbPerson.ColumnUID;
+            public const int PlaceFact = DbPerson.ColumnUID;
+            public const int FactDate = DbPerson.ColumnId;
+            public const int PreferredFact = DbPerson.ColumnId;
+        }
+
+        public static class AlternateDisplay
+        {
+            /// <summary>
+            /// The preferred spouse's relationship.
+            /// </summary>
+            public const int Preference = DbPerson.ColumnPreferredRelID;
+        }
+
+        public const int Photo = DbPerson.ColumnPreferredMediaFileID;
+    }
 }
