@@ -475,6 +475,75 @@ using static FTM.Shared.Utils;
 			}
 		}
 
+		/// <summary>
+		/// What only these people (and their facts) use, read before they are deleted: their
+		/// citations, the master sources all of whose citations are among those, their media files
+		/// and their research tasks.
+		/// </summary>
+		private PersonRelatedData GetPersonRelatedData(IList<TaldaTor.Shared.Interfaces.IPerson> persons)
+		{
+			var ids = _dbManager.NextDB.DbPersonManager.GetPersonRelatedIds(persons.Select(p => (long)p.ID));
+			return new PersonRelatedData
+			{
+				Citations = new HashSet<ICitation>(ids.citations.Select(id => _dbManager.Citations.Get((SourceID)id)).Where(c => c != null)),
+				MasterSources = new HashSet<IMasterSource>(ids.sources.Select(id => _dbManager.MasterSources.Get((SourceID)id)).Where(m => m != null)),
+				Medias = new HashSet<IMedia>(ids.media.Select(id => _dbManager.Media.Get((MediaID)id)).Where(m => m != null)),
+				Tasks = new HashSet<ITask>(ids.tasks.Select(id => _dbManager.Tasks.Get((TaskID)id)).Where(t => t != null)),
+			};
+		}
+
+		/// <summary>
+		/// The cleanup that runs before the people are deleted, while their links still show what
+		/// only they use: removes their media files, their research tasks and their citations with
+		/// the master sources those leave unused, as chosen.
+		/// </summary>
+		private void HandleOrphanData(bool removeMedia, bool removeTasks, bool removeCitations, PersonRelatedData personRelatedData)
+		{
+			if (removeMedia)
+				foreach (var media in personRelatedData.Medias)
+					_dbManager.Media.Delete(media);
+			if (removeTasks)
+				foreach (var task in personRelatedData.Tasks)
+					_dbManager.Tasks.Delete(task);
+			if (removeCitations)
+			{
+				foreach (var citation in personRelatedData.Citations)
+					_dbManager.Citations.Delete(citation);
+				foreach (var source in personRelatedData.MasterSources)
+					_dbManager.MasterSources.Delete(source);
+			}
+		}
+
+		/// <summary>
+		/// The cleanup that runs after the people are deleted: removes the citations no record links
+		/// to any more and, with removeSources, the master sources of those citations that are left
+		/// without a citation. Nothing runs unless the deletion went ahead.
+		/// </summary>
+		internal void HandleOrphanData(List<TaldaTor.Shared.Interfaces.IPerson> deletedPersons, bool deleted, bool removeCitations, bool removeSources)
+		{
+			if (!deleted || !removeCitations)
+				return;
+			var citationManager = _dbManager.NextDB.DbCitationManager;
+			var sourceIds = new HashSet<int>();
+			foreach (var dbCitation in citationManager.GetUnlinkedSources(TaldaTor.Shared.SourceListFilterType.All))
+			{
+				var citation = _dbManager.Citations.Get((SourceID)dbCitation.ID);
+				if (citation == null)
+					continue;
+				sourceIds.Add(dbCitation.MasterSourceID);
+				_dbManager.Citations.Delete(citation);
+			}
+			if (!removeSources)
+				return;
+			foreach (var id in sourceIds)
+			{
+				var dbSource = _dbManager.NextDB.DbMasterSourceManager.Get(id);
+				var source = _dbManager.MasterSources.Get((SourceID)id);
+				if (dbSource != null && source != null && citationManager.GetAssociatedSources(dbSource).Count == 0)
+					_dbManager.MasterSources.Delete(source);
+			}
+		}
+
 		#endregion
 
 		#endregion

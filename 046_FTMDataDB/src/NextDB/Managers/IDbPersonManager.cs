@@ -47,6 +47,15 @@ namespace FTM.Data.NextDB.Managers
         /// The ids of every descendant of the person (not the person itself).
         /// </summary>
         List<long> GetAllDescendants(long parentId);
+        /// <summary>
+        /// What deleting these people would leave unused: the number of citations, master sources and
+        /// media files that only they and their facts are linked to.
+        /// </summary>
+        (long citations, long sources, long media) GetOrphanedReferencesData(IEnumerable<long> personIds);
+        /// <summary>
+        /// The ids behind GetOrphanedReferencesData, with the ids of the people's research tasks.
+        /// </summary>
+        (IList<int> citations, IList<int> sources, IList<int> media, IList<int> tasks) GetPersonRelatedIds(IEnumerable<long> personIds);
     }
 
     /// <summary>

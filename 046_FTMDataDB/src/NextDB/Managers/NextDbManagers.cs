@@ -148,6 +148,41 @@ namespace FTM.Data.NextDB.Managers
         public void IteratePersonID(Action<PersonID> callback) { foreach (var id in GetAllIDs()) callback(id); }
         public IList<int> GetPersonIdsByPreferedMediaId(int mediaId) { return Owner.IdsWhere(Table, "PreferredMediaFileID = ?", mediaId); }
         public int PersonCount { get { return ObjectsCount; } }
+
+        public (long citations, long sources, long media) GetOrphanedReferencesData(IEnumerable<long> personIds)
+        {
+            var ids = GetPersonRelatedIds(personIds);
+            return (ids.citations.Count, ids.sources.Count, ids.media.Count);
+        }
+
+        public (IList<int> citations, IList<int> sources, IList<int> media, IList<int> tasks) GetPersonRelatedIds(IEnumerable<long> personIds)
+        {
+            var people = personIds.Cast<object>().ToArray();
+            if (people.Length == 0)
+                return (new List<int>(), new List<int>(), new List<int>(), new List<int>());
+            string inPeople = string.Join(",", people.Select(p => "?"));
+            // A link row belongs to the people when it links one of them or one of their facts.
+            string owned = "(LinkTableID = ? AND LinkID IN (" + inPeople + ")) OR (LinkTableID = ? AND LinkID IN (SELECT ID FROM Fact WHERE LinkTableID = ? AND LinkID IN (" + inPeople + ")))";
+            var ownedParameters = new object[] { Table.LinkTableID }.Concat(people).Concat(new object[] { DbFact.Table.LinkTableID, Table.LinkTableID }).Concat(people).ToArray();
+            var twice = ownedParameters.Concat(ownedParameters).ToArray();
+
+            var citations = Owner.IdsWhere(DbSource.Table,
+                "ID IN (SELECT SourceID FROM SourceLink WHERE " + owned + ") AND ID NOT IN (SELECT SourceID FROM SourceLink WHERE SourceID IS NOT NULL AND NOT (" + owned + "))", twice);
+            var media = Owner.IdsWhere(DbMediaFile.Table,
+                "ID IN (SELECT MediaFileID FROM MediaLink WHERE " + owned + ") AND ID NOT IN (SELECT MediaFileID FROM MediaLink WHERE MediaFileID IS NOT NULL AND NOT (" + owned + "))", twice);
+            IList<int> sources = new List<int>();
+            if (citations.Count > 0)
+            {
+                // Master sources all of whose citations go with the people.
+                string inCitations = string.Join(",", citations.Select(c => "?"));
+                var citationParameters = citations.Cast<object>().ToArray();
+                sources = Owner.IdsWhere(DbMasterSource.Table,
+                    "ID IN (SELECT MasterSourceID FROM Source WHERE ID IN (" + inCitations + ")) AND ID NOT IN (SELECT MasterSourceID FROM Source WHERE MasterSourceID IS NOT NULL AND ID NOT IN (" + inCitations + "))",
+                    citationParameters.Concat(citationParameters).ToArray());
+            }
+            var tasks = Owner.IdsWhere(DbTask.Table, "LinkTableID = ? AND LinkID IN (" + inPeople + ")", new object[] { Table.LinkTableID }.Concat(people).ToArray());
+            return (citations, sources, media, tasks);
+        }
     }
 
     internal sealed partial class NextDbRelationshipManager : NextDbManager<IDbRelationship>, IDbRelationshipManager

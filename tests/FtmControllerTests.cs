@@ -1,0 +1,46 @@
+using System.Linq;
+using FTM.Data;
+using TaldaTor.Shared;
+using TaldaTor.Shared.Data;
+using TaldaTor.Shared.Interfaces;
+using Xunit;
+
+namespace FTM.Tests
+{
+    /// <summary>
+    /// FTMController's jobs (issue 17): the orphan data a person delete offers to clean up.
+    /// </summary>
+    public class FtmControllerTests : TreeFileTestBase
+    {
+        public FtmControllerTests() : base("FtmController") { }
+
+        private static IPerson AddPerson(DataManager dm, string name, Sex sex)
+        {
+            return dm.People.Create(new PersonData { Name = new PersonName(name), Sex = sex });
+        }
+
+        private void Cite(IPerson person, ICitation citation)
+        {
+            var birth = ((IFactContainer)person).Facts.Create(new FactData(FactTypeData.GetDefault(FactTypeID.Birth), null, null, null));
+            Assert.True(_db.DbFactManager.Get((int)birth.ID).AddSource(_db.DbCitationManager.Get((int)citation.ID)));
+        }
+
+        // The delete dialog's counts (P31): Ann alone cites one citation of the register, Tom another; the
+        // register goes only when both are deleted. Ann's research task is hers to remove with her.
+        [Fact]
+        public void OrphanedReferencesAreWhatOnlyTheDeletedPeopleUse()
+        {
+            var dm = Open(true);
+            var ann = AddPerson(dm, "Ann /Ray/", Sex.Female);
+            var tom = AddPerson(dm, "Tom /Ray/", Sex.Male);
+            var register = dm.MasterSources.Create(new MasterSourceData { Title = "Parish register" });
+            Cite(ann, dm.Citations.Create(new CitationData { MasterSourceID = register.ID, Location = "p. 4" }));
+            Cite(tom, dm.Citations.Create(new CitationData { MasterSourceID = register.ID, Location = "p. 9" }));
+            var task = ((ITaskContainer)ann).Tasks.Create(new TaskData { Text = "Find census" });
+
+            Assert.Equal((1L, 0L, 0L), _db.DbPersonManager.GetOrphanedReferencesData(new long[] { (int)ann.ID }));
+            Assert.Equal((2L, 1L, 0L), _db.DbPersonManager.GetOrphanedReferencesData(new long[] { (int)ann.ID, (int)tom.ID }));
+            Assert.Equal(new[] { (int)task.ID }, _db.DbPersonManager.GetPersonRelatedIds(new long[] { (int)ann.ID }).tasks.ToArray());
+        }
+    }
+}
