@@ -1,5 +1,8 @@
 using System.Linq;
+using System.Windows.Forms;
 using FTM.Data;
+using FTM.UI.Common;
+using Microsoft.Practices.CompositeUI;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Data;
 using TaldaTor.Shared.Interfaces;
@@ -41,6 +44,34 @@ namespace FTM.Tests
             Assert.Equal((1L, 0L, 0L), _db.DbPersonManager.GetOrphanedReferencesData(new long[] { (int)ann.ID }));
             Assert.Equal((2L, 1L, 0L), _db.DbPersonManager.GetOrphanedReferencesData(new long[] { (int)ann.ID, (int)tom.ID }));
             Assert.Equal(new[] { (int)task.ID }, _db.DbPersonManager.GetPersonRelatedIds(new long[] { (int)ann.ID }).tasks.ToArray());
+        }
+
+        // P34: the merge-duplicate-facts view over its presenter: of Ann's three occupations the two ticked
+        // merge into one with the proposed values (the dated "farmer" and the longer text); the unticked stays.
+        [Fact]
+        public void TickedDuplicateFactsMergeIntoOneThroughTheView()
+        {
+            var dm = Open(true);
+            var ann = (IFactContainer)AddPerson(dm, "Ann /Lee/", Sex.Female);
+            var occupation = FactTypeData.GetDefault(FactTypeID.Occupation);
+            ann.Facts.Create(new FactData(occupation, new Text("farmer"), new DateAuthority().ParseDate("1850"), null));
+            ann.Facts.Create(new FactData(occupation, new Text("farmer and miller"), null, null));
+            ann.Facts.Create(new FactData(occupation, new Text("teacher"), new DateAuthority().ParseDate("1880"), null));
+            var root = new WorkItem();
+            root.Services.Add<IDataService>(dm);
+            using (var dialog = root.Items.AddNew<MergeDuplicateFactsDialog>())
+            {
+                dialog.SetFacts(ann, ann.Facts.FindAll(FactTypeID.Occupation).First().Type);
+                dialog.Show();
+                var list = (CheckedListBox)dialog.Controls.Find("listFacts", true).Single();
+                list.SetItemChecked(list.Items.Cast<object>().ToList().FindIndex(i => i.ToString().Contains("teacher")), false);
+                Application.DoEvents();
+                ((Button)dialog.Controls.Find("buttonMerge", true).Single()).PerformClick();
+            }
+
+            var left = ann.Facts.FindAll(FactTypeID.Occupation).OrderBy(f => f.Text).ToList();
+            Assert.Equal(new[] { "farmer and miller", "teacher" }, left.Select(f => f.Text).ToArray());
+            Assert.Equal(1850, left[0].Date.Year);
         }
     }
 }
