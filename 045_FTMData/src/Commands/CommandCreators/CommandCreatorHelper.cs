@@ -14,6 +14,17 @@ namespace FTM.Data.Commands.CommandCreators
     public static class CommandCreatorHelper
     {
         /// <summary>
+        /// The title and history text of the default undo step a change saved outside any command
+        /// opens: inside an owner title scope (CommandDescription.DefaultCommandOwnerTitleScope) the
+        /// owner's name and the edit-person text; else none, and the step keeps the generic text.
+        /// </summary>
+        public static (string, string) GetDefaultTitleAndDescription()
+        {
+            string owner = CommandDescription.DefaultCommandOwnerTitleScope.Current;
+            return owner == null ? (null, null) : (owner, string.Format(Properties.Resources.EditPersonCommandString, owner));
+        }
+
+        /// <summary>
         /// Builds T and takes its history text and notify flag. T opens itself when built, so it is
         /// taken off the boundary stack again at once: only the returned boundary collects edits,
         /// and an empty one leaves no undo entry.
