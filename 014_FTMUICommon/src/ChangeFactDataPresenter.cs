@@ -367,7 +367,7 @@ namespace FTM.UI.Common {
 												List<string> ids = sync.GetFactAmtIdByFtmFactId( df.ID );
 												if( ids != null && ids.Count > 0 ) {
 													foreach( string s in ids ) {
-														sync.DeleteFact( s, true );
+														sync.DeleteFact( s, df.LinkId, true );
 													}
 												}
 											}
