@@ -3,6 +3,8 @@ using System.Windows.Forms;
 using FTM.Data;
 using FTM.UI.Common;
 using Microsoft.Practices.CompositeUI;
+using Microsoft.Practices.SmartClient.Library;
+using static FTM.Tests.ModalDialogs;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Data;
 using TaldaTor.Shared.Interfaces;
@@ -72,6 +74,30 @@ namespace FTM.Tests
             var left = ann.Facts.FindAll(FactTypeID.Occupation).OrderBy(f => f.Text).ToList();
             Assert.Equal(new[] { "farmer and miller", "teacher" }, left.Select(f => f.Text).ToArray());
             Assert.Equal(1850, left[0].Date.Year);
+        }
+
+        // P42: Edit › Manage fact types, as FTMController's EditManageFacts runs it (MasterFactsViewController in
+        // a work item of its own): the modal window lists the tree's fact types, a custom shared one among them.
+        [Fact]
+        public void ManageFactTypesListsTheTreesCustomFactType()
+        {
+            var dm = Open(true);
+            dm.FactTypes.Create(FactTypeInfo.SharedFact | FactTypeInfo.HasText | FactTypeInfo.Custom, "Handfasting");
+            var root = new WorkItem();
+            root.Services.Add<IDataService>(dm);
+            root.Workspaces.Add(new Microsoft.Practices.SmartClient.Library.Workspaces.WindowWorkspace(), "ModalWindows");
+            string[] listed = null;
+            OnUiThread(() =>
+            {
+                var workItem = root.WorkItems.AddNew<ControlledWorkItem<MasterFactsViewController>>();
+                Modal(workItem.Run, form =>
+                {
+                    var list = (ListView)form.Controls.Find("lstFacts", true).Single();
+                    listed = list.Items.Cast<ListViewItem>().Select(i => i.Text + "|" + i.SubItems[1].Text).ToArray();
+                });
+            });
+            Assert.Contains("Handfasting|" + FTM.Shared.GlobalStrings.FactTypeShared, listed);
+            Assert.True(listed.Length > 1);
         }
     }
 }
