@@ -388,7 +388,7 @@ namespace FTM
             } 
                 
 
-            MediaSyncLog.Shutdown();
+            MediaSyncLog.Close();
 
             // Trace app shutdown.
             FTM.Shared.Utils.InstrumentationTracer.TraceEvent(TraceEventType.Information, 7, "App.Shutdown");

@@ -78,15 +78,15 @@ namespace FTM
 					// both tree and sync id. This way the two stores still match after the update.
 					if (dbState != null && dbState.TreeId == currentState.TreeId && dbState.SyncId == currentState.SyncId)
 					{
-						var mTA = syncSvc.GetTreeAttributes(dbState.TreeId, usePrev: false);
+						var mTA = syncSvc.GetTreeAttributes(dbState.TreeId, forceGet: true);
 						var sync = syncSvc.GetSyncRecordForMachine(mTA, false, false);
 						if (mTA != null && sync.SyncId != currentState.SyncId)
 						{
 							// The same id is written to the in-memory state and to the project
-							// record. SetSyncState is told to keep the existing tree id.
+							// record. This is no bulk operation, so the hint state stays as it is.
 							currentState.SyncId = sync.SyncId;
 							dbState.SyncId = sync.SyncId;
-							((SyncManager)syncSvc).SetSyncState(currentState, setTreeId: false);
+							((SyncManager)syncSvc).SetSyncState(currentState, afterBulkOperation: false);
 							syncProj.UpdateProject(dbState);
 							return true;
 						}
