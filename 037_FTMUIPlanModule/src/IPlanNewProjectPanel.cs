@@ -17,6 +17,9 @@ namespace FTM.UI.PlanModule
         void ClearForms();
         void OpenNewTreeView();
         void OpenImportView(bool launchBrowse);
+        void OpenImportView(string filename);
+        void OpenCloudSyncView();
+        void MRUChanged();
         void OpenDownloadView();
         void OpenFamilySearchView();
         void OpenGedzView();

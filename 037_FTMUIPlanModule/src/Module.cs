@@ -1,6 +1,5 @@
 using System.Configuration;
 using System.Windows.Forms;
-using FTM.Controls;
 using FTM.Data.DB;
 using FTM.Shared;
 using FTM.UI.Common;

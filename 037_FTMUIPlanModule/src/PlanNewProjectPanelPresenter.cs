@@ -11,11 +11,9 @@ using FTM.Shared;
 using FTM.Data.DF.Utils;
 using FTM.Data.DB;
 using FTM.Data.NextDB;
-using FTM.Shared.Enums;
 using FTM.UI.Common;
 using FTM.UI.Common.Services;
-using TaldaTor.Shared.DataChecker;
-using ProgressDialog = FTM.UI.Secondary.ProgressDialog;
+using TaldaTor.Shared;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using FTM.Sync.Shared;
 using Microsoft.Practices.CompositeUI.UIElements;
@@ -26,13 +24,9 @@ using FTM.UI.Extra;
 using Sync.SMK;
 using DateParseError = TaldaTor.Shared.DateParseError;
 using Date = TaldaTor.Shared.Date;
-using EventArgs = FTM.Shared.EventArgs;
-using Msg = FTM.Shared.Msg;
-using FtmDocument = FTM.Shared.FtmOpenDocument;
 using FTM.UI.PlanModule.Views.PlanNewProjectPanel;
-using static FTM.Shared.WorkingSet;
 using DbProviderFactory = FTM.Data.NextDB.DbProviderFactory;
-using FTM.UI.PlanModule.Views.PlanModule;
+using FTM.UI.PlanModule.Constants;
 using FTM.UI.PlanModule.Views.PlanNewProjectPanel.NewTreeVault;
 using FTM.UI.PlanModule.Views.PlanNewProjectPanel.NewTreeVault.Behaviours;
 using FTM.Shared.Instrumentation;
@@ -560,8 +554,8 @@ namespace FTM.UI.PlanModule
 						if ((fatherFocus != null) && (motherFocus != null))
 						{
 							r = ftmDb.DbRelationshipManager.CreateRelationship(fatherFocus, motherFocus);
-							r.Status = RelationshipStatus.Fs;
-							r.Nature = RelationshipNature.Married;
+							r.Status = (int)RelationshipStatus.Ongoing;
+							r.Nature = (int)RelationshipNature.Spouse;
 							ftmDb.DbRelationshipManager.SaveObject(r);
 							fatherFocus.PreferredRelationship = r;
 							ftmDb.DbPersonManager.SaveObject(fatherFocus);

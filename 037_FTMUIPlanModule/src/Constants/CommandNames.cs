@@ -7,5 +7,6 @@ namespace FTM.UI.PlanModule.Constants
         : UI.Common.Constants.CommandNames
     {
         public const string DEBUG_StartJournaling = "DEBUG_StartJournaling";
+        public const string CloudSync = "CloudSync";
     }
 }
