@@ -18,7 +18,7 @@ namespace FTM.Data
 	/// Wraps one media file record, with its notes and tags, and keeps saving a no-op whenever the
 	/// tree is read-only.
 	/// </summary>
-	public class FtmMedia : BaseManaged23<IDbMediaFile>, IMedia, ICloneable, INoteContainer, ITaggable, IEquatable<IMedia>
+	public class FtmMedia : BaseManaged23<IDbMediaFile>, IMedia, IMediaServiceContainer, IMediaFileHashService, ICloneable, INoteContainer, ITaggable, IEquatable<IMedia>
 	{
 		private NoteManager _notes;
 		private TagManager _tags;
@@ -253,6 +253,55 @@ namespace FTM.Data
 		bool IMedia.IsFolder => Record.IsFolder;
 
 		FileTypeEnum IMedia.FileType => Record.IsFolder ? FileTypeEnum.Folder : FileTypeEnum.Picture;
+
+		/// <summary>
+		/// The media whose parent is this folder.
+		/// </summary>
+		public IList<IMedia> ChildMedia
+		{
+			get
+			{
+				var children = new List<IMedia>();
+				if (Record.IsFolder)
+					foreach (IMedia media in _managersProvider.MediaManager.GetAll())
+						if (media is FtmMedia ftmMedia && ftmMedia.Record.ParentId == ID)
+							children.Add(media);
+				return children;
+			}
+		}
+
+		private bool _hashCalculationDisabled;
+
+		/// <summary>
+		/// The MD5 of the file; null when the file is missing or while the calculation is
+		/// switched off (the file is being deleted).
+		/// </summary>
+		public string FileHash
+		{
+			get
+			{
+				string filename = Record.FileName;
+				if (_hashCalculationDisabled || string.IsNullOrEmpty(filename) || !File.Exists(filename))
+					return null;
+				using (var stream = File.OpenRead(filename))
+					return new FtmMd5.FtmMd5().ComputeHash(stream);
+			}
+		}
+
+		public IMediaFileHashService GetHashService()
+		{
+			return this;
+		}
+
+		void IMediaFileHashService.EnableCalculation()
+		{
+			_hashCalculationDisabled = false;
+		}
+
+		void IMediaFileHashService.DisableCalculation()
+		{
+			_hashCalculationDisabled = true;
+		}
 
 		#endregion
 

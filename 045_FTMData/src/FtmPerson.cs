@@ -368,6 +368,62 @@ namespace FTM.Data
 			}
 		}
 
+		public FTM.Shared.Controls.IFtmCroppedMedia GetCroppedMedia()
+		{
+			IMedia photo = Photo;
+			return photo == null ? null : new FtmCroppedMedia(photo, Record.PreferredMediaFileCrop, PersonProfilesUtil.ConstructMediaPath(Record.ID));
+		}
+
+		public void UpdateCroppedMedia(IMedia media, ICropShape cropShape)
+		{
+			if (_managersProvider.CheckReadOnly())
+				return;
+			Record.PreferredMediaFile = media == null ? null : ((FtmMedia)media).Record;
+			Record.PreferredMediaFileCrop = cropShape;
+			Record.Save();
+		}
+
+		/// <summary>
+		/// Cuts the photo to the crop and writes it as the person's profile picture (PNG); with no
+		/// photo file, the profile picture is removed.
+		/// </summary>
+		public void RefreshPersonPhoto(object sourceImage = null, bool keepExisting = false)
+		{
+			string profilePath = PersonProfilesUtil.ConstructMediaPath(Record.ID);
+			if (keepExisting && System.IO.File.Exists(profilePath))
+				return;
+			IMedia photo = Photo;
+			System.Drawing.Image image = sourceImage as System.Drawing.Image;
+			if (image == null && (photo == null || !System.IO.File.Exists(photo.Filename)))
+			{
+				if (System.IO.File.Exists(profilePath))
+					System.IO.File.Delete(profilePath);
+				return;
+			}
+			System.Drawing.Image loaded = image == null ? System.Drawing.Image.FromFile(photo.Filename) : null;
+			try
+			{
+				image = image ?? loaded;
+				var bounds = new System.Drawing.Rectangle(0, 0, image.Width, image.Height);
+				ICropShape crop = Record.PreferredMediaFileCrop;
+				var rect = crop == null ? bounds : System.Drawing.Rectangle.Intersect(bounds,
+					new System.Drawing.Rectangle((int)crop.X, (int)crop.Y, (int)crop.Width, (int)crop.Height));
+				if (rect.Width <= 0 || rect.Height <= 0)
+					rect = bounds;
+				System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(profilePath));
+				using (var bitmap = new System.Drawing.Bitmap(rect.Width, rect.Height))
+				{
+					using (var graphics = System.Drawing.Graphics.FromImage(bitmap))
+						graphics.DrawImage(image, new System.Drawing.Rectangle(0, 0, rect.Width, rect.Height), rect, System.Drawing.GraphicsUnit.Pixel);
+					bitmap.Save(profilePath, System.Drawing.Imaging.ImageFormat.Png);
+				}
+			}
+			finally
+			{
+				loaded?.Dispose();
+			}
+		}
+
 		#endregion
 
 		#region Facts

@@ -13,8 +13,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
-using Composite.Media;
-using FTM.Media.Views.Configuration;
 using FTM.Media.Views.ViewModels;
 using FTM.Shared;
 using FTM.Shared.AlbumWalk.Interfaces;
@@ -942,7 +940,7 @@ namespace FTM.Media.Views
 
 					// Dimming is All when there is a single non-intro spot. Otherwise it follows
 					// the current item's position among non-intro spots.
-					SpotDimmingType = FullPlaySoundItems.Count(b => !b.IsIntro) == 1 ? SpotDimmingType.All : IsFirstSpot ? SpotDimmingType.First : IsLastSpot ? SpotDimmingType.Last : SpotDimmingType.AllButFirstAndLast;
+					SpotDimmingType = FullPlaySoundItems.Count(b => !b.IsIntro) == 1 ? SpotDimmingType.SingleSpot : IsFirstSpot ? SpotDimmingType.FirstSpot : IsLastSpot ? SpotDimmingType.LastSpot : SpotDimmingType.MiddleSpot;
 
 					foreach (var soundItem in FullPlaySoundItems)
 					{
@@ -960,7 +958,7 @@ namespace FTM.Media.Views
 							SpotTextVM.TextHeight);
 					SpotTextVM.SetPosition(titlePostion);
 
-          SpotDimmingType = FullPlaySoundItems.Count(b => !b.IsIntro) == 1 ? SpotDimmingType.All : IsFirstSpot ? SpotDimmingType.First : IsLastSpot ? SpotDimmingType.Last : SpotDimmingType.AllButFirstAndLast;
+          SpotDimmingType = FullPlaySoundItems.Count(b => !b.IsIntro) == 1 ? SpotDimmingType.SingleSpot : IsFirstSpot ? SpotDimmingType.FirstSpot : IsLastSpot ? SpotDimmingType.LastSpot : SpotDimmingType.MiddleSpot;
 
 					var spotRect = CalculateSpotRect(toSoundItem);
 					var zoomInDuration = toSoundItem == FullPlaySoundItems.FirstOrDefault()

@@ -10,5 +10,7 @@ namespace FTM.Media.Views
         AlbumSlideShow = 2,
         SingleSpot = 3,
         PreviewStory = 4,
+        SinglePage = 5,
+        None = 6,
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Input;
-using FTM.Shared.AlbumWalk.Tapestry.DAL;
 using FTM.Shared.AlbumWalk.Interfaces;
 
 namespace FTM.Media.Views

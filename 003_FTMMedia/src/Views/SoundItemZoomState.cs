@@ -10,5 +10,5 @@ namespace FTM.Media.Views
     /// <summary>
     /// Two settled states, with a transition state before each.
     /// </summary>
-    public enum SoundItemZoomState { Zooming, Zoomed, UnZooming, UnZoomed }
+    public enum SoundItemZoomState { Zooming, Zoomed, UnZooming, UnZoomed, ZoomingToFullScreen, ZoomingFromFullScreen }
 }

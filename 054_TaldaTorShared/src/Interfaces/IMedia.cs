@@ -54,6 +54,16 @@ namespace TaldaTor.Shared.Interfaces
         FileTypeEnum FileType { get; }
 
         /// <summary>
+        /// The hash of the file's content; null when the file is not on disk.
+        /// </summary>
+        string FileHash { get; }
+
+        /// <summary>
+        /// The media a folder holds; empty for a file.
+        /// </summary>
+        System.Collections.Generic.IList<IMedia> ChildMedia { get; }
+
+        /// <summary>
         /// Notifies the item that the file on disk has changed.
         /// </summary>
         void MediaFileContentChanged();

@@ -116,5 +116,21 @@ namespace TaldaTor.Shared.Interfaces
     public interface IPerson2
     {
         bool HasPlaces { get; }
+
+        /// <summary>
+        /// The person's photo with its crop; null when the person has no photo.
+        /// </summary>
+        FTM.Shared.Controls.IFtmCroppedMedia GetCroppedMedia();
+
+        /// <summary>
+        /// Makes the media the person's photo, cut to the crop (null: the whole picture).
+        /// </summary>
+        void UpdateCroppedMedia(IMedia media, ICropShape cropShape);
+
+        /// <summary>
+        /// Writes the person's profile picture (the photo cut to its crop) again. The picture
+        /// already loaded may be passed; keepExisting leaves a profile picture on disk as it is.
+        /// </summary>
+        void RefreshPersonPhoto(object sourceImage = null, bool keepExisting = false);
     }
 }

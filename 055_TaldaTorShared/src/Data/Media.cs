@@ -175,6 +175,21 @@ namespace TaldaTor.Shared.Data
 
 		FileTypeEnum IMedia.FileType => FileTypeEnum.Picture;
 
+		IList<IMedia> IMedia.ChildMedia => new List<IMedia>();
+
+		string IMedia.FileHash
+		{
+			get
+			{
+				string filename = ((IMedia)this).Filename;
+				if (string.IsNullOrEmpty(filename) || !File.Exists(filename))
+					return null;
+				using (var md5 = System.Security.Cryptography.MD5.Create())
+				using (var stream = File.OpenRead(filename))
+					return BitConverter.ToString(md5.ComputeHash(stream)).Replace("-", "").ToLowerInvariant();
+			}
+		}
+
 		void IMedia.MediaFileContentChanged()
 		{
 		}

@@ -12,7 +12,6 @@ using FTM.Data.Commands.CommandCreators;
 using CommandCreators = FTM.Data.Commands.CommandCreators;
 using FTM.Data.Commands.Person;
 using FTM.Data.DB;
-using FTM.Data.Model;
 using static FTM.Shared.Utils;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;

@@ -1,15 +1,9 @@
 using System.Windows;
 using System.Windows.Threading;
 
-using Sync.Composite.Composites.ApplicationElement;
 using FTM.Shared;
 using FTM.Shared.Controls;
 using TaldaTor.Shared;
-using TaldaTor.Shared.Data.FTM.Database;
-using JALTALOR.Library;
-using JALTALOR.SlideshowFrameworkDecoder;
-using JALTALOR.SlideshowFrameworkEncoder;
-using Library.Functions;
 
 namespace FTM.Media.Views.Slideshow
 {

@@ -2,7 +2,6 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Threading;
-using FTM.Shared.Auth;
 using FTM.Shared.Controls;
 using FTM.Shared.Controls.WPFControls.ImageViewer2.Tools.ProfileCrop;
 using FTM.Shared.Logging;

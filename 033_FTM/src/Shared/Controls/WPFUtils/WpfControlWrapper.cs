@@ -15,6 +15,29 @@ namespace FTM.Shared.Controls.WPFUtils
             set { ToControl().Visible = value; }
         }
 
+        private object _content;
+
+        /// <summary>
+        /// The WPF content; it is shown in the hosted control when that is an ElementHost.
+        /// </summary>
+        public object Content
+        {
+            get { return _content; }
+            set
+            {
+                _content = value;
+                if (ToControl() is System.Windows.Forms.Integration.ElementHost host && value is UIElement element)
+                    host.Child = element;
+            }
+        }
+
+        public object Tag { get; set; }
+
+        public void Focus()
+        {
+            ToControl()?.Focus();
+        }
+
         protected abstract Control ToControl();
 
         /// <summary>
