@@ -1,0 +1,104 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using FTM.Data;
+using FTM.Data.NextDB;
+using FTM.Shared;
+using FTM.Shared.Commands;
+using FTM.Media.Views;
+using TaldaTor.Shared;
+using TaldaTor.Shared.Interfaces;
+using Microsoft.Practices.CompositeUI;
+using Microsoft.Practices.SmartClient.Library;
+using Xunit;
+using static FTM.Tests.ModalDialogs;
+
+namespace FTM.Tests
+{
+    /// <summary>
+    /// The media workspace's jobs not yet tested elsewhere, over a tree file with two image files
+    /// the test makes.
+    /// </summary>
+    public class MediaModuleTests : TreeFileTestBase
+    {
+        public MediaModuleTests() : base("MediaModuleTests") { }
+
+        protected override DataManager Open(bool create)
+        {
+            var dm = base.Open(create);
+            CommandManager.Current = new CommandManager();
+            FtmTransactionScope.SetTransactionInitiationAction((boundary, checkKeys, table) => _db.BeginTransaction(boundary, checkKeys, table));
+            return dm;
+        }
+
+        private string Image(string name, Color color, int width = 40, int height = 30)
+        {
+            string path = Path.Combine(_dir, name);
+            using (var bitmap = new Bitmap(width, height))
+            {
+                using (var g = Graphics.FromImage(bitmap))
+                    g.Clear(color);
+                bitmap.Save(path, ImageFormat.Png);
+            }
+            return path;
+        }
+
+        // P64 crop saved back (the crop dialog's save: UpdateCroppedMedia, then RefreshPersonPhoto):
+        // the picture becomes the person's photo with its crop, the profile picture is written cut
+        // to the crop, and the reopened file gives the crop back; a picture changed on disk
+        // afterwards is seen as changed.
+        [Fact]
+        public void CropIsSavedBackAsThePersonsProfilePicture()
+        {
+            var dm = Open(true);
+            var person = dm.People.Create(new PersonData { Name = new PersonName("Ann /Lee/"), Sex = Sex.Female });
+            var media = BusinessRules.Media.Add(dm, new List<string> { Image("ann.png", Color.Red), Image("bob.png", Color.Blue) });
+            var ann = media.Single(m => m.Filename.EndsWith("ann.png"));
+
+            var person2 = (IPerson2)person;
+            person2.UpdateCroppedMedia(ann, new CropRect(new System.Windows.Rect(4, 5, 20, 10), new System.Windows.Size(40, 30), ann.FileHash, null));
+            person2.RefreshPersonPhoto(null, false);
+
+            dm = Open(false);
+            var cropped = ((IPerson2)dm.People.Get(person.ID)).GetCroppedMedia();
+            Assert.Equal(ann.ID, cropped.SourceMedia.ID);
+            Assert.Equal(new System.Windows.Rect(4, 5, 20, 10), (System.Windows.Rect)(CropRect)cropped.CropShape);
+            Assert.False(cropped.IsImageSizeChanged);
+            Assert.False(cropped.IsOriginalImageChanged);
+            Assert.False(cropped.HasThumbnailOnly);
+            using (var profile = System.Drawing.Image.FromFile(cropped.Filename))
+                Assert.Equal(new Size(20, 10), profile.Size);
+
+            Image("ann.png", Color.Green, 50, 30);
+            Assert.True(cropped.IsOriginalImageChanged);
+            Assert.True(cropped.IsImageSizeChanged);
+        }
+
+        // P62: a slide show of a selection holding no picture file on disk ends at the slide-show
+        // error message, before any movie file is asked for.
+        [Fact]
+        public void SlideShowWithoutPicturesEndsAtTheSlideShowError()
+        {
+            var dm = Open(true);
+            var media = BusinessRules.Media.Add(dm, new List<string> { Image("ann.png", Color.Red), Image("bob.png", Color.Blue) });
+            foreach (var m in media)
+                File.Delete(m.Filename);
+
+            string caption = null;
+            OnUiThread(() => Modal(() =>
+            {
+                var root = new WorkItem();
+                root.Services.Add<IDataService>(dm);
+                root.State["SelectedMedia"] = media;
+                var slideShow = root.WorkItems.AddNew<ControlledWorkItem<SlideShowController>>();
+                slideShow.Run();
+                slideShow.Terminate();
+            }, box => caption = box.Text));
+
+            Assert.Equal(new System.Resources.ResourceManager("FTM.Media.Properties.Resources", typeof(SlideShowController).Assembly).GetString("SlideshowErrorTitle"), caption);
+        }
+    }
+}
