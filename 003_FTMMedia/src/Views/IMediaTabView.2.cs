@@ -6,12 +6,6 @@ using FTM.UI.Common;
 
 namespace FTM.Media.Views
 {
-    public interface IOwnedMediaView : IMediaListView
-    {
-        event EventHandler<EventArgs<string>> DisplayHelp;
-        void RemovePersonMedia(IPerson person);
-    }
-
     /// <summary>
     /// Media tab with duplicate filtering, empty-state text and configurable menus.
     /// </summary>

@@ -9,6 +9,7 @@ namespace FTM.Media.Views
 		/// Auto is 0, so it is the default for an unset value.
 		/// </summary>
 		Auto,				// Sort automatically by asset type
-		Current			// Sort by the current order of the media items (disabled ordering commands)
+		Current,			// Sort by the current order of the media items (disabled ordering commands)
+		Chronological	// Sort by date (every item's order is 0)
 	}
 }

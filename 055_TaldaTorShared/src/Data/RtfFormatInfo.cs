@@ -126,6 +126,8 @@ namespace TaldaTor.Shared.Data
             ExcludeSourceText = 0x20,
             /// <summary>Plain text: the master's title without bold or italics.</summary>
             NoEmbellishments = 0x40,
+            /// <summary>Links in the text kept as links (plain-text callers clear it).</summary>
+            Hyperlink = 0x80,
             All = 0x1fff
         }
         private const string TOKEN_BEGINITALIC = "##TOKEN_BEGINITALIC##";

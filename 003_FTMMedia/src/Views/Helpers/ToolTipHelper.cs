@@ -3,7 +3,6 @@ using System.Text;
 
 using TaldaTor.Shared.Interfaces;
 using TaldaTor.Shared.Data;
-using TaldaTor.Shared.Data.GedCom.Interfaces;
 
 using FTM.Shared;
 using Resources = FTM.Media.Properties.Resources;

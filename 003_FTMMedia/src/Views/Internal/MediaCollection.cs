@@ -5,9 +5,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using FTM.Data;
 using FTM.Data.Sort;
-using FTM.Media.ViewModels.Stored;
-using FTM.Media.ViewModels.V4;
-using FTM.Media.ViewModels.Virtual;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using Microsoft.Practices.SmartClient.Library;
@@ -58,6 +55,7 @@ namespace FTM.Media.Views.Internal
         public IMedia this[int i] => _sortedMediaCollection?[i];
         public bool Contains(int id) => IndexOf(id) != -1;
         public bool HasImages => _sortedMediaCollection?.HasImages ?? false;
+        public bool HasTaps => ToList().Any(m => m != null && FTM.Shared.ImageUtils.IsTap(m.Filename));
 
         public int IndexOf(int id)
         {
@@ -202,11 +200,11 @@ namespace FTM.Media.Views.Internal
 
                 if (include)
                 {
-                    ids = filteredIds.Except(_selectedList.Select(m => m.ID)).ToList();
+                    ids = filteredIds.Except(_selectedList.Select(m => (int)m.ID)).ToList();
                 }
                 else
                 {
-                    ids = filteredIds.Concat(_selectedList.Select(m => m.ID)).ToList();
+                    ids = filteredIds.Concat(_selectedList.Select(m => (int)m.ID)).ToList();
                 }
 
                 _sortedMediaCollection.SetFilteredIds(ids, include ? SortedList.FilterMode.Include : SortedList.FilterMode.Exclude)
@@ -404,6 +402,16 @@ namespace FTM.Media.Views.Internal
             }
 
             this.SortItems(SortOrder.Current, mediaIDs);
+        }
+
+        /// <summary>
+        /// Refreshes the sorted list; with notify the change event is raised after it.
+        /// </summary>
+        public Task UpdateCollection(bool notify)
+        {
+            if (notify)
+                return UpdateCollection();
+            return _sortedMediaCollection?.Update() ?? Task.FromResult(0);
         }
 
         public Task UpdateCollection()

@@ -1,7 +1,6 @@
 using TaldaTor.Shared.Interfaces;
 
 using FTM.Shared;
-using FTM.Media.Views.Interfaces;
 
 namespace FTM.Media.Views.Internal
 {

@@ -3,12 +3,9 @@ using System.Xml.XPath;
 
 using TaldaTor.Shared.Interfaces;
 
-using FTM.Core.Config;
 using FTM.Data.NextDB;
 using FTM.Data.Sort;
-using FTM.Media.Views.Interfaces;
 using FTM.Shared;
-using FTM.Shared.Enums;
 using FTM.Shared.SortedList;
 using FTM.Shared.Controls;
 

@@ -11,7 +11,6 @@ using FTM.Shared;
 
 using FTM.Media.Views.Helpers;
 using TaldaTor.Shared.Interfaces;
-using FTM.Shared.Views;
 
 using Timer = System.Windows.Forms.Timer;
 
@@ -341,7 +340,7 @@ namespace FTM.Media.Views.Internal
 				// to get into this lock statement one at a time.
 				lock (_lockMedia)
 				{
-					var thumbnail = media.RefreshThumbnail();
+					var thumbnail = FTM.Shared.Controls.ImageProcessing.ImageUtils.RefreshThumbnail(media);
 					// Another task may have set the thumbnail while this one waited for the lock,
 					// so only an empty thumbnail is replaced.
 					if (media.Thumbnail == null && thumbnail != null)
@@ -382,7 +381,7 @@ namespace FTM.Media.Views.Internal
 						// appears there once the delay timer ticks.
 						location.Y += rectangle.Height - rectangle.Height / 3;
 						_toolTipLabel.Location = location;
-						_toolTipMessage = _mediaCollection[itemIndex].GenerateToolTip();
+						_toolTipMessage = ToolTipHelper.GenerateToolTip(_mediaCollection[itemIndex]);
 						_toolTipTimer.Interval = ToolTipDelay;
 						_toolTipTimer.Start();
 					}

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 
 using TaldaTor.Shared.Interfaces;
 using TaldaTor.Shared.Data;
-using TaldaTor.Shared.Data.GedCom.Interfaces;
 using Resources = FTM.Media.Properties.Resources;
 using System.Drawing.Imaging;
 using System.Drawing.Design;
