@@ -15,7 +15,6 @@ namespace FTM.UI.PublishModule
     using TaldaTor.Shared.Interfaces;
 
     using DevExpress.XtraPrinting;
-    using DevExpress.XtraPrinting.BrickExporters;
     using DevExpress.XtraReports.UI;
 
     /// <summary>

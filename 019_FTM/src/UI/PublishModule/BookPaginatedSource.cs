@@ -11,7 +11,6 @@ using FTM.Reports.Export;
 using FTM.Reports.Interfaces;
 using FTM.UI.PublishModule.ReportWPF.UI;
 using FTM.UI.PublishModule.ReportsWPF;
-using FTM.UI.PublishModule.ReportsWPF.Export;
 using FTM.UI.PublishModule.ReportsWPF.ProgressUI;
 using FTM.Workspace.Publish.Charts;
 using FTM.Workspace.Publish.Reports;

@@ -4,7 +4,6 @@ using System.Windows;
 
 using FTM.UI.PublishModule.ReportWPF.UI;
 using FTM.UI.PublishModule.ReportsWPF;
-using FTM.UI.PublishModule.ReportsWPF.Export;
 using FTM.UI.PublishModule.ReportsWPF.ProgressUI;
 using FTM.Charting.Shared.Models;
 using FTM.Reports;

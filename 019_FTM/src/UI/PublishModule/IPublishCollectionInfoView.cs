@@ -1,4 +1,3 @@
-using FTM.Shared.Events;
 using FTM.UI.Common;
 using TaldaTor.Shared.Interfaces;
 using FTM.Charting.Shared.Models;

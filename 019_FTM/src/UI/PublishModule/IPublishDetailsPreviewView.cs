@@ -1,15 +1,12 @@
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Forms;
-using DevExpress.XtraEditors;
 using FTM.Charting.Shared.Drawing;
 using FTM.Charting.Shared.Gadgets;
 using FTM.Charting.Shared.Models;
 using FTM.Shared;
-using FTM.Shared.Events;
 using FTM.UI.PublishModule.Models;
 using FTM.UI.PublishModule.Models.ChartOptions;
-using FTM.UI.PublishModule.Models.Printing;
 using FTM.UI.PublishModule.Views;
 using FTM.UI.PublishModule.Views.Controls;
 using TaldaTor.Shared.Interfaces;

@@ -2,14 +2,11 @@ using System;
 using System.Windows.Forms;
 using FTM.Charting.Shared;
 using FTM.Charting.Shared.Models;
-using FTM.Shared.PropertyOwners;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using Microsoft.Practices.ObjectBuilder;
 
 using Microsoft.Practices.CompositeUI.Commands;
 
-using FTM.UI.Common.Controls;
-using FTM.UI.Common.Utilities; 
 using FTM.Shared.Controls;
 
 using Microsoft.Practices.CompositeUI;
@@ -17,9 +14,7 @@ using Microsoft.Practices.SmartClient;
 using Microsoft.Practices.SmartClient.Library;
 
 using FTM.Shared;
-using FTM.Shared.Utils;
 
-using FTM.PUBLICATIONMANAGERCOMMSLib;
 using TaldaTor.Shared.Interfaces;
 using FTM.UI.PublishModule.Models;
 
@@ -27,12 +22,6 @@ using FTM.UI.PublishModule.Utilities;
 using FTM.Shared.Utils.TracedExceptions;
 using FTM.UI.Common;
 using FTM.UI.Common.ProgramSettingsInfoChanged;
-using FTM.UI.WorkItems;
-using FTM.Shared.Collections.ModelCollections;
-using FTM.Data.Interfaces;
-using FTM.UI.PublishModule.Views.EditForm;
-using FTM.Data.WebServices;
-using Sync.Data;
 
 
 namespace FTM.UI.PublishModule

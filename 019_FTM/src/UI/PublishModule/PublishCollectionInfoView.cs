@@ -5,7 +5,6 @@ using FTM.Charting.Shared.Models;
 
 using FTM.Shared;
 using TaldaTor.Shared.Interfaces;
-using FTM.Shared.Forms;
 using FTM.UI.Common;
 using FTM.UI.PublishModule.Models;
 using Microsoft.Practices.ObjectBuilder;

@@ -2,7 +2,6 @@ using FTM.Connectivity;
 using FTM.Services;
 using System;
 using System.Collections.Generic;
-using Library.SP.Web.Services;
 using FTM.UI.PublishModule.Models;
 using System.Text;
 using FTM.UI.Common;

@@ -5,28 +5,17 @@ using System.Diagnostics;
 using System.Windows.Forms;
 
 using FTM.Charting.Shared.Models;
-using FTM.Charting.Shared.MultiSelect.GroupBy;
 using FTM.Connectivity;
-using FTM.Data.Core;
-using FTM.Data.Core.Search;
-using FTM.Data.Core.Search.Common;
 using FTM.Services;
-using FTM.Services.Data;
 using FTM.Shared;
 using FTM.Shared.Services;
 using FTM.UI.Common;
 using FTM.UI.Common.Services;
-using FTM.UI.Dialogs;
-using FTM.UI.Dialogs.Photos;
 using FTM.UI.Extra;
 using FTM.UI.PublishModule.Models;
 using FTM.UI.PublishModule.Properties;
 using FTM.UI.PublishModule.Utilities;
 using FTM.UI.PublishModule.Views.Dialogs;
-using FTM.UI.PublishModule.Views.Extra;
-using FTM.UI.Trees;
-using FTM.UI.Trees.Dialogs;
-using FTM.UI.Trees.Presenters;
 
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.Commands;

@@ -2,7 +2,6 @@ namespace FTM.UI.PublishModule
 {
     using DevExpress.XtraPrinting;
     using FTM.Shared;
-    using FTM.Shared.Extra;
     using FTM.UI.Common;
     using FTM.UI.Extra;
     using FTM.UI.PublishModule.Views.PublishDetailsEditCustomReportView;

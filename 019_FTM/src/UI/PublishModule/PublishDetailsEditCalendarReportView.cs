@@ -3,10 +3,8 @@ namespace FTM.UI.PublishModule
     using System.Drawing;
     using System.Drawing.Printing;
     using System.Windows.Forms;
-    using FTM.Charting.ChartClass;
     using FTM.Charting.Shared.Models;
     using FTM.Shared.Controls;
-    using FTM.Shared.Extensions;
     using FTM.UI.PublishModule.Models.ReportOptions;
     using FTM.UI.PublishModule.Views;
     using Microsoft.Practices.CompositeUI.SmartParts;

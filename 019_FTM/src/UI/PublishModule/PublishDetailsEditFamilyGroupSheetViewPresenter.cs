@@ -8,14 +8,11 @@ using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.UI.PublishModule.Views.Dialogs;
 using TaldaTor.Shared.Interfaces;
 using Microsoft.Practices.CompositeUI.EventBroker;
-using Reports;
 using Settings = FTM.Shared.Settings;
 using FTM.UI.Common.ProgramSettingsInfoChanged;
 using Microsoft.Practices.CompositeUI;
 using FTM.UI.PublishModule.Utilities;
 using FTM.Shared;
-using FamilyTreeUI.Media.V4;
-using FTM.UI.PublishModule.OrionReports;
 
 namespace FTM.UI.PublishModule
 {

@@ -2,8 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Drawing.Printing;
 using DevExpress.XtraPrinting;
-using DevExpress.XtraPrintingLinks;
-using DevExpress.XtraPrinting.Preview;
 using FTM.UI.Common;
 using FTM.UI.Common.ProgramSettingsInfoChanged;
 using FTM.UI.PublishModule.Models.ReportOptions;
@@ -14,7 +12,6 @@ using Microsoft.Practices.CompositeUI.WinForms;
 using Microsoft.Practices.ObjectBuilder;
 using DevExpress.XtraReports.UI;
 using FTM.Shared;
-using FTM.UI.PublishModule.Controllers;
 using FTM.UI.PublishModule.Models;
 
 namespace FTM.UI.PublishModule

@@ -1,12 +1,10 @@
 using System;
-using FTM.Shared.Data.Charting;
 using FTM.UI.PublishModule.Models.ReportOptions;
 using System.Windows.Forms;
 using FTM.UI.PublishModule.Views;
 using FTM.UI.PublishModule.Presenters;
 using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.ObjectBuilder;
-using FTM.UI.PublishModule.Storyboard;
 
 namespace FTM.UI.PublishModule
 {

@@ -4,10 +4,8 @@ using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using FTM.Shared;
 using FTM.Shared.Controls;
-using FTM.Shared.Security;
 using FTM.Data.DF;
 using TaldaTor.Shared.Interfaces;
-using TaldaTor.Shared.Enums;
 
 namespace FTM.UI.PublishModule
 {

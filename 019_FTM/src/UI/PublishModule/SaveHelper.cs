@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using FTM.Charting.Shared.Utilities;
 using FTM.Data;
 using FTM.Shared;
-using FTM.Shared.Security;
 using TaldaTor.Shared.Interfaces;
 
 namespace FTM.UI.PublishModule

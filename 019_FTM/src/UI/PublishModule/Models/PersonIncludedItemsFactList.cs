@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Linq;
 using FTM.Charting.Shared.Models;
 using FTM.Charting.Shared.Utilities;
-using FTM.Services.Data;
 using FTM.Shared;
 using FTM.UI.PublishModule.Models.Reports;
 using FTM.UI.PublishModule.Utilities;

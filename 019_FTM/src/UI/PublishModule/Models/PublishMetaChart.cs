@@ -9,7 +9,6 @@ using FTM.Charting.Shared.Models;
 using FTM.Charting.Shared.Gadgets;
 using FTM.Charting.Shared.Views;
 using FTM.Charting.Shared.Views.GraphView;
-using FTM.Charting.Shared.Views.TextView;
 using FTM.Charting.Shared.Utilities;
 using FTM.Charting.Shared.Drawing;
 using FTM.UI.PublishModule.Models.ChartOptions;
@@ -18,7 +17,6 @@ using FTM.UI.PublishModule.Views;
 using TaldaTor.Shared.Interfaces;
 using FTM.Shared;
 using FTM.Shared.Interfaces;
-using FTM.Shared.Localization;
 using Microsoft.Practices.CompositeUI.Collections;
 using Microsoft.Practices.CompositeUI;
 

@@ -3,7 +3,6 @@ using Microsoft.Practices.CompositeUI.EventBroker;
 using Microsoft.Practices.CompositeUI.WinForms;
 using Microsoft.Practices.ObjectBuilder;
 using FTM.Shared;
-using FTM.UI.PublishModule.Interfaces;
 using FTM.UI.PublishModule.Models.ReportOptions;
 using TaldaTor.Shared.Interfaces;
 

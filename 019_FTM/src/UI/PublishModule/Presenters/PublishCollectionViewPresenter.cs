@@ -1,6 +1,5 @@
 using Microsoft.Practices.CompositeUI.EventBroker;
 using Microsoft.Practices.SmartClient.Library;
-using FTM.UI.PublishModule.Interfaces;
 using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.UI.PublishModule.Views;
 

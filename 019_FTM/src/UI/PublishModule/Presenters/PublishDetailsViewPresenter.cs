@@ -1,11 +1,9 @@
 using Microsoft.Practices.CompositeUI.EventBroker;
 using Microsoft.Practices.SmartClient.Library;
-using FTM.Shared.Command;
 using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.UI.PublishModule.Views;
 using DX = DevExpress.XtraPrinting;
 using FTM.Shared;
-using FTM.UI.PublishModule.Interfaces;
 
 namespace FTM.UI.PublishModule.Presenters
 {

@@ -3,14 +3,10 @@ using FTM.Shared;
 using TaldaTor.Shared.Interfaces;
 using System.Windows.Forms;
 using FTM.Data;
-using FTM.Services.Data;
 using FTM.UI.PublishModule.ReportsWPF;
 using FTM.UI.PublishModule.Models.ReportOptions;
-using FTM.BaseWPF.Interfaces;
 using FTM.UI.PublishModule.Utilities;
-using Common.Tools.Help;
 using FTM.Charting.Shared.Models;
-using FTM.Charting.Reports;
 
 namespace FTM.UI.PublishModule.ReportViewers
 {

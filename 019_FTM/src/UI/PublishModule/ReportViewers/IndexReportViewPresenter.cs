@@ -6,10 +6,7 @@ using FTM.Shared;
 using FTM.UI.PublishModule.ReportsWPF;
 using FTM.Charting.Shared.Models;
 using FTM.UI.PublishModule.Models.ReportOptions;
-using FTM.Charting.Reports;
-using Common.Tools.Help;
 using TaldaTor.Shared.Interfaces;
-using FTM.Workspace.PublishModule.ReportContexts;
 using FTM.UI.PublishModule.ReportWPF.UI;
 using FTM.Workspace.Publish.Reports;
 

@@ -1,11 +1,8 @@
 using System;
 using DevExpress.XtraReports.UI;
 
-using TaldaTor.Data.Interfaces;
-using Media;
 
 using System.Collections.Generic;
-using TaldaTor.Shared.Services;
 
 using FTM.UI.PublishModule.Utilities;
 
@@ -14,14 +11,10 @@ using FTM.UI.PublishModule.Models;
 
 using TaldaTor.Shared.Interfaces;
 using TaldaTor.Shared;
-using TaldaTor.Shared.Models;
-using FTM.Shared.Managers;
 
 using System.Drawing.Printing;
 using DevExpress.Utils;
-using FTM.UI.PublishModule.FamilyReports;
 
-using FTM.Shared.Services.Genealogy;
 
 using System.ComponentModel;
 namespace FTM.UI.PublishModule.Reports

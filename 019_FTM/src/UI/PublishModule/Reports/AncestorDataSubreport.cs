@@ -6,8 +6,6 @@ using System.Collections.Generic;
 using FTM.UI.PublishModule.Models.Reports;
 using FTM.Charting.Shared.Models;
 using FTM.UI.PublishModule.Utilities;
-using FTM.UI.PublishModule.Interfaces;
-using FTM.UI.PublishModule.Models.DTO;
 
 namespace FTM.UI.PublishModule.Reports
 {

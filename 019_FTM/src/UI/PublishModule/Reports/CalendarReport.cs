@@ -5,10 +5,8 @@ using System.ComponentModel;
 using System.Drawing;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.UI;
-using DevExpress.XtraScheduler.Printing;
 using FTM.Charting.Shared.Models;
 using FTM.UI.PublishModule.Models.ReportOptions;
-using TaldaTor.Shared.Enums;
 using TaldaTor.Shared.Interfaces;
 using TimeRuler = DevExpress.XtraScheduler.TimeRuler;
 

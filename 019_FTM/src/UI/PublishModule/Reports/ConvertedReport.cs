@@ -8,10 +8,8 @@ using FTM.Charting.Shared.Models;
 using FTM.UI.PublishModule.Properties;
 
 using System.Drawing;
-using FTM.Charting.Shared.Interfaces;
 using FTM.Charting.Shared;
 
-using FTM.Charting.Shared.DrawingControls;
 using Microsoft.Practices.CompositeUI;
 using System.ComponentModel;
 using System.Diagnostics;

@@ -7,7 +7,6 @@ using FTM.Charting.Shared.Models;
 using FTM.Shared;
 using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.UI.PublishModule.Utilities;
-using FTM.UI.Reports.PersonReports;
 using TaldaTor.Shared.Interfaces;
 
 namespace FTM.UI.PublishModule.Reports

@@ -1,9 +1,7 @@
 using System.ComponentModel;
 using DevExpress.XtraReports.UI;
 using FTM.Charting.Shared.Models;
-using FTM.UI.PublishModule.Builders;
 using FTM.UI.PublishModule.Models.ReportOptions;
-using FTM.UI.PublishModule.Models.Search;
 using FTM.UI.PublishModule.Utilities;
 using TaldaTor.Shared.Interfaces;
 

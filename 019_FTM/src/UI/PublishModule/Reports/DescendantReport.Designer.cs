@@ -1,5 +1,4 @@
 using FTM.UI.PublishModule.Utilities;
-using Library;
 namespace FTM.UI.PublishModule.Reports
 {
     partial class DescendantReport

@@ -2,7 +2,6 @@ using FTM.Charting.Shared.Models;
 using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.UI.PublishModule.Models.Reports;
 using FTM.UI.PublishModule.Utilities;
-using Library.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -10,12 +10,9 @@ using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.UI;
 
 using FTM.UI.Controls;
-using FTM.UI.PublishModule.Controllers;
-using FTM.UI.PublishModule.ExtensionMethods;
 using FTM.UI.PublishModule.Models;
 using FTM.UI.PublishModule.Models.Reports;
 using FTM.UI.PublishModule.Models.ReportOptions;
-using FTM.UI.PublishModule.ReportTemplates;
 
 using TaldaTor.Shared.Interfaces;
 using FTM.UI.PublishModule.Utilities;

@@ -11,12 +11,9 @@ using FTM.Charting.Shared.Models;
 using FTM.Shared.Controls;
 
 using FTM.UI.Controls;
-using FTM.UI.PublishModule.Controllers;
-using FTM.UI.PublishModule.ExtensionMethods;
 using FTM.UI.PublishModule.Models;
 using FTM.UI.PublishModule.Models.Reports;
 using FTM.UI.PublishModule.Models.ReportOptions;
-using FTM.UI.PublishModule.ReportTemplates;
 using FTM.UI.PublishModule.Utilities;
 
 using TaldaTor.Shared.Interfaces;

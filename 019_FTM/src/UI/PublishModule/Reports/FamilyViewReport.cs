@@ -11,9 +11,6 @@ namespace FTM.UI.PublishModule.Reports
     using FTM.UI.PublishModule.Utilities;
     using FTM.UI.PublishModule.Models.ReportOptions;
     using TaldaTor.Shared.Interfaces;
-    using TaldaTor.Shared.Models;
-    using TaldaTor.Shared.Managers;
-    using TaldaTor.Shared.Utilities;
     using FTM.UI.Common;
 
     public partial class FamilyViewReport : BaseReport

@@ -1,4 +1,3 @@
-using DevExpress.XtraScheduler;
 using System;
 
 namespace FTM.UI.PublishModule.Reports

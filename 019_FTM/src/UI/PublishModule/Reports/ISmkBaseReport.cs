@@ -1,5 +1,4 @@
 using System;
-using DevExpress.Data;
 
 namespace FTM.UI.PublishModule.Reports
 {

@@ -4,9 +4,7 @@ using System.Drawing.Printing;
 
 using System.Windows.Forms;
 using FTM.Charting.Shared.Models;
-using FTM.Charting.Shared.Interfaces;
 using FTM.Charting.Shared;
-using FTM.Charting.Shared.DataModels;
 using System.Collections.Generic;
 using DevExpress.XtraReports.UI;
 using System.ComponentModel;

@@ -8,15 +8,12 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 
 using DevExpress.XtraReports.UI;
-using DevExpress.XtraPrinting.BarCode;
 using TaldaTor.Shared.Interfaces;
 using FTM.Shared;
-using FTM.Charting.Shared.Constants;
 using FTM.Charting.Shared.Models;
 using FTM.UI.PublishModule.Utilities;
 using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.UI.PublishModule.Models.Reports;
-using FTM.UI.PublishModule.Reports.Models;
 using FTM.UI.PublishModule;
 
 namespace FTM.UI.PublishModule.Reports

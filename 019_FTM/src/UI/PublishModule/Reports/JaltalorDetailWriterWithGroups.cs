@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DevExpress.Data;
-using DevExpress.XtraReports.Native;
-using DevExpress.XtraReports.Native.Printing;
 using DevExpress.XtraReports.UI;
 
 namespace FTM.UI.PublishModule.Reports

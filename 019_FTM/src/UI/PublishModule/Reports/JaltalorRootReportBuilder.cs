@@ -1,5 +1,3 @@
-using DevExpress.XtraPrinting.Native;
-using DevExpress.XtraReports.Native.Printing;
 using DevExpress.XtraReports.UI;
 
 namespace FTM.UI.PublishModule.Reports

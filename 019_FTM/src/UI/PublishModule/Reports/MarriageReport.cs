@@ -1,10 +1,8 @@
 using System.Windows.Forms;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.UI;
-using FTM.UI.PublishModule.ChartTree;
 using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.UI.PublishModule.Utilities;
-using TaldaTor.Shared.DataObjects;
 using TaldaTor.Shared.Interfaces;
 
 namespace FTM.UI.PublishModule.Reports

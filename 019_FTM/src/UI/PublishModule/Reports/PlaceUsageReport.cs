@@ -1,7 +1,6 @@
 using DevExpress.XtraReports.UI;
 using FTM.Shared;
 using FTM.UI.PublishModule.Models.ReportOptions;
-using FTM.UI.PublishModule.Resources;
 using FTM.UI.PublishModule.Utilities;
 using TaldaTor.Shared.Interfaces;
 using System;

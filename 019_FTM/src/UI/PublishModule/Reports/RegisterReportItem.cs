@@ -2,7 +2,6 @@ using DevExpress.XtraReports.UI;
 using DevExpress.XtraPrinting;
 using TaldaTor.Shared.Interfaces;
 using TaldaTor.Shared;
-using PublishPlus;
 
 namespace FTM.UI.PublishModule.Reports
 {

@@ -7,10 +7,8 @@ using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.UI.PublishModule.Utilities;
 using FTM.UI.Common;
 using TaldaTor.Shared.Interfaces;
-using FTM.UI.Errors;
 using DevExpress.XtraPrinting;
 using FTM.Shared;
-using FTM.Shared.Extras;
 
 namespace FTM.UI.PublishModule.Reports
 {

@@ -1,8 +1,6 @@
 using DevExpress.XtraReports.UI;
-using FTM.UI.PublishModule.Models.PublishingOptions;
 using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.UI.PublishModule.Utilities;
-using FTM.UI.PublishModule.ViewModels.PublishingManager;
 using TaldaTor.Shared.Interfaces;
 using System.Drawing.Drawing2D;
 

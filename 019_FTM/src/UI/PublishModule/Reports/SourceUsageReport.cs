@@ -10,7 +10,6 @@ using FTM.Shared;
 using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.UI.PublishModule.Utilities;
 using Microsoft.Practices.CompositeUI;
-using TaldaTor.Shared.DataContainers;
 
 namespace FTM.UI.PublishModule.Reports
 {

@@ -1,7 +1,6 @@
 using FTM.Charting.Shared.Models;
 using FTM.UI.PublishModule.Models;
 using FTM.UI.PublishModule.Models.ReportOptions;
-using FTM.UI.PublishModule.Models.Reports.SurnameStats;
 using FTM.UI.PublishModule.Utilities;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;  

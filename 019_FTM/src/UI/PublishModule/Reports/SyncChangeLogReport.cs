@@ -1,10 +1,7 @@
 using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.UI;
-using FTM.Common;
 using FTM.Data;
-using FTM.Services.Base;
 using FTM.Shared;
-using FTM.Utilities.DevExpress.Reports;
 using System;
 using System.ComponentModel;
 using System.Data;

@@ -6,14 +6,10 @@ namespace FTM.UI.PublishModule.Reports {
   using FTM.Charting.Shared.Models;
   using FTM.Shared.Interfaces;
   using FTM.UI.PublishModule.Models.Books;
-  using FTM.UI.PublishModule.Models.Types;
-  using FTM.UI.PublishModule.Types;
   using FTM.UI.PublishModule.Utilities;
 
-  using DevExpress.Data.Filtering;
   using DevExpress.Utils;
   using DevExpress.XtraPrinting;
-  using DevExpress.XtraPrinting.BarCode;
   using DevExpress.XtraReports.UI;
 
   /// <summary>

@@ -10,13 +10,11 @@ using DevExpress.XtraReports.UI;
 using FTM.Charting.Shared.Models;
 using FTM.Charting.Shared.Utilities;
 using FTM.Data.DB;
-using FTM.UI.PublishModule.Exceptions;
 using TaldaTor.Shared.Interfaces;
 using FTM.UI.PublishModule.Properties;
 using FTM.UI.PublishModule.Utilities;
 using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.UI.PublishModule.Models.Reports;
-using TaldaTor.Shared.Models;
 
 namespace FTM.UI.PublishModule.Reports
 {

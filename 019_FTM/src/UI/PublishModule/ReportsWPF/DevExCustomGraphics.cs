@@ -6,14 +6,12 @@ using System.Drawing.Drawing2D;
 using DevExpress.Pdf;
 using DevExpress.Utils;
 using DevExpress.XtraPrinting;
-using DevExpress.XtraPrinting.Native;
 using FTM.Reports;
 using FTM.Reports.Export;
 using FTM.Reports.Export.PDF;
 using FTM.Reports.Interfaces;
 using FTM.Shared;
 using TaldaTor.Shared;
-using TaldaTor.Shared.Services;
 using System.Windows.Interop;
 
 namespace FTM.UI.PublishModule.ReportsWPF

@@ -3,15 +3,10 @@ using FTM.UI.PublishModule.ReportsWPF;
 using FTM.Workspace.Publish.Reports.Index;
 using TaldaTor.Shared.Interfaces;
 using FTM.Workspace.Publish.Reports;
-using FTM.BaseWPF.Interfaces;
-using Common.Tools.Help;
 using FTM.Charting.Shared.Models;
-using FTM.Workspace.Publish.Reports.Base;
-using FTM.Charting.Reports;
 using FTM.UI.PublishModule.ReportWPF;
 using FTM.UI.PublishModule.ReportWPF.UI;
 using FTM.UI.PublishModule.ReportViewers;
-using FTM.UI.PublishModule.Controls;
 
 namespace FTM.UI.PublishModule.ReportsWPF
 {

@@ -2,7 +2,6 @@ using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.Workspace.Publish.Reports.ListOfIndividuals;
 using FTM.UI.PublishModule.ReportsWPF;
 using TaldaTor.Shared.Interfaces;
-using FTM.BaseWPF.Interfaces;
 
 namespace FTM.UI.PublishModule.ReportsWPF
 {

@@ -2,7 +2,6 @@ using System.Windows.Controls;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.UI;
 using FTM.Charting.Shared.Gadgets;
-using FTM.Charting.Windows.Drawing;
 using FTM.UI.PublishModule.ReportWPF.UI;
 using TaldaTor.Shared.Interfaces;
 

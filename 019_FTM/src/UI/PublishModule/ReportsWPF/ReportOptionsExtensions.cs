@@ -1,15 +1,11 @@
 using System;
-using FTM.Charting.Shared.Controls;
 using FTM.Charting.Shared.Models;
-using FTM.Charting.Shared.Models.ChartData;
-using FTM.UI.PublishModule.Context;
 using FTM.UI.PublishModule.Models;
 using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.UI.PublishModule.Utilities;
 using FTM.UI.PublishModule.Views;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
-using Sync.Data.Enums;
 
 namespace FTM.UI.PublishModule.ReportsWPF
 {

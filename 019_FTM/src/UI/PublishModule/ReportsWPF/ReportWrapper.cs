@@ -1,14 +1,11 @@
 using FTM.BaseWPF.Reports.Document;
-using FTM.BaseWPF.Timelines.Document;
 using FTM.Charting.Shared;
 using FTM.Charting.Shared.Models;
 using FTM.Reports;
 using FTM.Reports.Export;
-using FTM.Reports.Export.EMF;
 using FTM.Reports.Export.HTML;
 using FTM.Reports.Export.Image;
 using FTM.Reports.Export.PDF;
-using FTM.Reports.Export.RFT;
 using FTM.Reports.UI;
 using FTM.Shared;
 using FTM.Shared.Controls;

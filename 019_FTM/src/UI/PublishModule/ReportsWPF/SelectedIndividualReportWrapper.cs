@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using DevExpress.XtraPrinting;
 using FTM.Reports;
-using FTM.UI.PublishModule.Context;
 using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.UI.PublishModule.Utilities;
 using FTM.Workspace.Publish.Reports;

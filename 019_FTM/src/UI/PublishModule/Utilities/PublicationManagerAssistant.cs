@@ -9,7 +9,6 @@ using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.Shared;
 using FTM.Charting.Shared.Models;
 using FTM.Data;
-using FTM.Data.DataFilteringProcess;
 
 namespace FTM.UI.PublishModule.Utilities
 {

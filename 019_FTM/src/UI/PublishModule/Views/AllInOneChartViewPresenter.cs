@@ -8,10 +8,8 @@ using FTM.Charting.Shared.Views.GraphView;
 using FTM.Charting.Shared.Containers.Graphs;
 using FTM.Charting.Shared.Containers.EventArgs;
 using FTM.Charting.Shared.Views;
-using FTM.Charting.Shared.Gadgets.DrawingGadget;
 using FTM.Charting.Shared.Views.Person;
 using FTM.Charting.Shared.Containers;
-using FTM.Charting.Shared.Views.Options;
 using FTM.Charting.Shared.Drawing;
 using FTM.UI.PublishModule.Utilities;
 

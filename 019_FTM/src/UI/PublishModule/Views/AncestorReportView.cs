@@ -10,7 +10,6 @@ using System.Drawing.Printing;
 using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.UI.Extra;
 using FTM.Charting.Shared.Models;
-using FTM.UI.PublishModule.Enums;
 
 namespace FTM.UI.PublishModule.Views
 {

@@ -16,18 +16,13 @@ using Microsoft.Practices.ObjectBuilder;
 using FTM;
 using FTM.Shared;
 using FTM.Shared.Controls;
-using FTM.Reports.Core;
-using FTM.NextDB;
-using FTM.UI.Dialogs;
 using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.UI.PublishModule.ReportsWPF;
 using FTM.UI.PublishModule.Utilities;
 using FTM.UI.PublishModule.Views.Dialogs;
 using FTM.UI.PublishModule.Views.Controls;
 
-using TaldaTor.Shared.Constants;
 using TaldaTor.Shared.Interfaces;
-using TaldaTor.Shared.Models;
 
 using ChartModels = FTM.Charting.Shared.Models;
 

@@ -4,7 +4,6 @@ namespace FTM.UI.PublishModule.Views
 
     using FTM.Charting.Shared.Models;
     using FTM.Charting.Shared.Views.GraphView;
-    using FTM.Charting.Shared.Views.TextView;
 
     using Microsoft.Practices.CompositeUI;
     using Microsoft.Practices.CompositeUI.EventBroker;

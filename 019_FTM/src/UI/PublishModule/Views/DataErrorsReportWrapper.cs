@@ -1,7 +1,5 @@
-using FTM.Support;
 
 using FTM.Charting.Shared.Models;
-using FTM.Workspace.Reports;
 using FTM.Workspace.Publish.Reports.DataErrors;
 using FTM.UI.PublishModule.Models.ReportOptions;
 

@@ -5,7 +5,6 @@ using FTM.Charting.Shared.Drawing;
 using FTM.Charting.Shared.Gadgets;
 using FTM.Charting.Shared.Models;
 using FTM.Charting.Shared.Views.GraphView;
-using TaldaTor.Shared.Dragging.Interfaces;
 
 namespace FTM.UI.PublishModule.Views
 {

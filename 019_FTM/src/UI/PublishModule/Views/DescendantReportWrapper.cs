@@ -1,7 +1,6 @@
 using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.UI.PublishModule.ReportsWPF;
 using FTM.Workspace.Publish.Reports.Descendants;
-using FTM.Workspace.Publish.Reports.Descendants.Filters;
 using TaldaTor.Shared.Interfaces;
 
 namespace FTM.UI.PublishModule.Views

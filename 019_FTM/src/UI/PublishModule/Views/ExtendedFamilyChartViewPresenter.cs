@@ -1,11 +1,8 @@
 using FTM.Charting.Shared.Containers;
 using FTM.Charting.Shared.Containers.EventArgs;
 using FTM.Charting.Shared.Containers.Graphs;
-using FTM.Charting.Shared.Enums.Common;
-using FTM.Charting.Shared.Enums.Gadgets;
 using FTM.Charting.Shared.Gadgets;
 using FTM.Charting.Shared.Models;
-using FTM.Charting.Shared.Views.Common;
 using FTM.Charting.Shared.Views.GraphView;
 using FTM.Charting.Shared.Views.Person;
 using FTM.Shared;

@@ -3,10 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using FTM.Charting.Shared.Constants;
 using FTM.Charting.Shared.Containers.EventArgs;
-using FTM.Charting.Shared.Containers.Logging;
-using FTM.Charting.Shared.Factories;
 using FTM.Charting.Shared.Models;
 using FTM.Charting.Shared.Views.Person;
 using FTM.Charting.Shared.Views.GraphView;

@@ -4,7 +4,6 @@ using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.UI.PublishModule.Properties;
 using FTM.UI.PublishModule.Utilities;
 using FTM.UI.PublishModule.Views.Dialogs;
-using FTM.UI.PublishModule.Views.WPF;
 using FTM.Workspace.Publish.Reports.Descendants;
 using TaldaTor.Shared.Interfaces;
 using FTM.UI.PublishModule.Models;

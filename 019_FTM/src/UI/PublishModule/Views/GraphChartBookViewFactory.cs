@@ -1,11 +1,8 @@
 using System.Drawing;
 using System.Windows.Forms;
-using FTM.Charting.Shared.Cache;
 using FTM.Charting.Shared.Containers.EventArgs;
 using FTM.Charting.Shared.Gadgets;
 using FTM.Charting.Shared.Models;
-using FTM.Charting.Shared.Nodes;
-using FTM.Charting.Shared.Nodes.Factories;
 using FTM.Charting.Shared.Utilities;
 using FTM.Charting.Shared.Views;
 using FTM.Charting.Shared.Views.GraphView;

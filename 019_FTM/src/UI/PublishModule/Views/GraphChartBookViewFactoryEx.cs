@@ -1,6 +1,4 @@
 using FTM.Charting.Shared.Models;
-using FTM.Charting.Shared.Views.Authors.AuthorView;
-using FTM.Charting.Shared.Views.Graph.GraphChartView;
 using FTM.Charting.Shared.Views.GraphView;
 using FTM.Shared;
 using System.Drawing;

@@ -1,7 +1,5 @@
 using FTM.Charting.Shared.Containers.EventArgs;
 using FTM.Charting.Shared.Models;
-using FTM.Charting.Shared.Views.Authors.AuthorView;
-using FTM.Charting.Shared.Views.Graph.GraphChartView;
 using FTM.Charting.Shared.Views.GraphView;
 using FTM.Shared;
 using FTM.UI.PublishModule.Utilities;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using FTM.Charting.Shared.Cache;
 using FTM.Charting.Shared.Containers.EventArgs;
 using FTM.Charting.Shared.Gadgets;
 using FTM.Charting.Shared.Models;

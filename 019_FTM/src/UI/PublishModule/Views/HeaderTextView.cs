@@ -1,6 +1,5 @@
 using FTM.Charting.Shared.Models;
 using FTM.Charting.Shared.Utilities;
-using FTM.Charting.Shared.Views.TextView;
 using FTM.UI.PublishModule.Models.ChartOptions;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.SmartParts;

@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using FTM.Shared.Events;
 using FTM.UI.Common;
 using FTM.UI.Common.ProgramSettingsInfoChanged;
 using FTM.UI.PublishModule.Models.PersistableReports;

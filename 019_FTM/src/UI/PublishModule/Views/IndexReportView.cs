@@ -3,15 +3,12 @@ using System.Windows.Forms;
 using Microsoft.Practices.ObjectBuilder;
 using Microsoft.Practices.CompositeUI.SmartParts;
 
-using FTM.Charting.Reports;
 using FTM.Charting.Shared.Models;
 
 
 using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.UI.PublishModule.ReportsWPF;
 using FTM.UI.PublishModule.ReportViewers;
-using FTM.UI.PublishModule.Controls;
-using FTM.Workspace.Publish.Models;
 using TaldaTor.Shared.Interfaces;
 using PressChg = FTM.UI.Common.ProgramSettingsInfoChanged;
 

@@ -1,6 +1,5 @@
 using FTM.Charting.Shared.Containers.EventArgs;
 using FTM.Charting.Shared.Models;
-using FTM.Charting.Shared.Presenters.Options;
 using FTM.Charting.Shared.Views.GraphView;
 using FTM.Charting.Shared.Views.Person;
 using FTM.UI.PublishModule.Utilities;

@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Microsoft.Practices.ObjectBuilder;
 using FTM.UI.PublishModule.Models.ReportOptions;
-using FTM.UI.PublishModule.Commands;
 using FTM.UI.PublishModule.Properties;
 
 using DX = DevExpress.XtraPrinting;

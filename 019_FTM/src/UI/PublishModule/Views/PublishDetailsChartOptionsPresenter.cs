@@ -25,7 +25,6 @@ using FTM.UI.PublishModule.Models;
 using FTM.UI.PublishModule.Models.ChartOptions;
 using FTM.UI.PublishModule.Properties;
 using FTM.UI.PublishModule.Views.Dialogs;
-using FTM.UI.PublishModule.Wizards;
 
 namespace FTM.UI.PublishModule.Views
 {

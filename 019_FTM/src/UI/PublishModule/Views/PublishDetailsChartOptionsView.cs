@@ -23,7 +23,6 @@ using FTM.Shared;
 using FTM.Shared.Controls;
 
 using FTM.UI.Common;
-using FTM.UI.Extra.Views;
 using FTM.UI.PublishModule.Models;
 using FTM.UI.PublishModule.Models.ChartOptions;
 using FTM.UI.PublishModule.Presenters;
@@ -31,7 +30,6 @@ using FTM.UI.PublishModule.Reports;
 using FTM.UI.PublishModule.Utilities;
 using FTM.UI.PublishModule.Views.Controls;
 using FTM.UI.PublishModule.Views.Dialogs;
-using FTM.UI.PublishModule.Views.Forms;
 using FTM.UI.PublishModule.Properties;
 
 using TaldaTor.Shared.Interfaces;

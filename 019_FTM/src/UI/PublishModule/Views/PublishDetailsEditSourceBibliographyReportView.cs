@@ -6,7 +6,6 @@ using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.ObjectBuilder;
 using FTM.UI.PublishModule;
 using System.Windows.Forms;
-using FTM.UI.DetailsModule;
 using TaldaTor.Shared.Interfaces;
 using FTM.Shared;
 using System.Resources;

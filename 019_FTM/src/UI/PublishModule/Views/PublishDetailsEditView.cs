@@ -8,14 +8,8 @@ namespace FTM.UI.PublishModule.Views
     using FTM.Charting.Shared.Containers;
     using Microsoft.Practices.ObjectBuilder;
     using FTM.UI.PublishModule.Models.ChartOptions;
-    using FTM.UI.PublishModule.Models.ReportArguments;
-    using FTM.UI.PublishModule.Models.PersonMedia;
-    using FTM.UI.PublishModule.Models.HierarchyChart;
     using FTM.Charting.Shared.Containers.EventArgs;
-    using FTM.UI.PublishModule.Controls;
     using FTM.Shared;
-    using FTM.UI.HardDriveModule.Report.HierarchyChart;
-    using FTM.UI.HardDriveModule.Report.Timeline;
 
 	/// <summary>
 	/// Summary for PublishDetailsEditView.

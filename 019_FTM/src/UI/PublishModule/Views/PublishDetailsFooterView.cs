@@ -6,13 +6,9 @@ namespace FTM.UI.PublishModule.Views
 	using System.Windows.Forms;
 	using Microsoft.Practices.CompositeUI.SmartParts;
 	using Microsoft.Practices.ObjectBuilder;
-	using FTM.UI.PublishModule.Controls;
 	using FTM.UI.Common;
-	using FTM.UI.PublishModule.Services;
 	using FTM.Charting.Shared.Drawing;
 	using System.Globalization;
-	using FTM.UI.HardDriveModule.Report.HierarchyChart;
-	using FTM.UI.PublishModule.Models.HierarchyChart;
 
 	/// <summary>
 	/// Summary for PublishDetailsFooterView.

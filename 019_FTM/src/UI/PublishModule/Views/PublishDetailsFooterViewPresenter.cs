@@ -9,14 +9,9 @@ using FTM.UI.Common;
 using FTM.Charting.Shared.Containers.EventArgs;
 using System.Drawing;
 using System.Drawing.Printing;
-using FTM.UI.PublishModule.Services.ImageServices;
 using System.Collections.Generic;
 using FTM.UI.Common.Services;
 using FTM.UI.PublishModule.Models.ChartOptions;
-using FTM.UI.PublishModule.Models.ReportArguments;
-using FTM.UI.ModuleInterfaces;
-using FTM.UI.PublishModule.Models.PersonMedia;
-using FTM.UI.PublishModule.Models.HierarchyChart;
 using FTM.Charting.Shared.Models;
 using FTM.Charting.Shared.Drawing;
 

@@ -8,7 +8,6 @@ using FTM.Charting.Shared.Drawing;
 using FTM.Charting.Shared.Models;
 using FTM.Data;
 using FTM.Shared;
-using FTM.Shared.Data;
 using FTM.UI.PublishModule.Models.ChartOptions;
 
 using Microsoft.Practices.CompositeUI;

@@ -5,7 +5,6 @@ using FTM.Charting.Shared.Containers.EventArgs;
 using FTM.Charting.Shared.Drawing;
 using FTM.Charting.Shared.Models;
 using FTM.UI.PublishModule.Models.ChartOptions;
-using FTM.UI.PublishModule.Printing;
 
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.EventBroker;

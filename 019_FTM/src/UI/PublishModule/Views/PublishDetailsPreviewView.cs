@@ -15,7 +15,6 @@ using FTM.Charting.Shared.Views;
 using FTM.Charting.Shared.Views.Person;
 using FTM.Charting.Shared.Containers;
 using FTM.Charting.Shared.Containers.EventArgs;
-using FTM.Charting.Shared.BackgroundWorkerEx;
 
 using FTM.UI.PublishModule.Views.Dialogs;
 using FTM.UI.PublishModule.Models;

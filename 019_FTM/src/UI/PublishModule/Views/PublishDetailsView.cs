@@ -3,12 +3,10 @@ using System.Windows.Forms;
 using EventPublicationAttribute = Microsoft.Practices.CompositeUI.EventBroker.EventPublicationAttribute;
 
 using DX = DevExpress.XtraPrinting;
-using FTM.UI.PublishModule.Commands;
 using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.UI.PublishModule.Properties;
 using Microsoft.Practices.ObjectBuilder;
 using FTM.UI.Common;
-using FTM.Shared.Command;
 using FTM.UI.PublishModule.Presenters;
 
 namespace FTM.UI.PublishModule.Views

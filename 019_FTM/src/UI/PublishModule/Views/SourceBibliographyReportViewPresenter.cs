@@ -8,9 +8,6 @@ using System.Xml.XPath;
 using FTM.Shared.Constants;
 using FTM.UI;
 using FTM.UI.Common;
-using FTM.UI.Dialogs;
-using FTM.UI.Utilities;
-using FTM.UI.Viewers;
 
 using FTM.Workspace.Publish.Reports.SourceBiblio;
 using FTM.UI.PublishModule.ReportsWPF;
@@ -22,12 +19,10 @@ using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.CompositeUI.UIElements;
 
 using TaldaTor.Shared.Interfaces;
-using TaldaTor.Shared.Models;
 
 using ChartModels = FTM.Charting.Shared.Models;
 using SharedSynch = TaldaTor.Shared.Interfaces.Synchronization;
 
-using FTM.Reports.Core;
 using DevExpress.XtraReports.UI;
 using System.Windows.Media.Media3D;
 

@@ -1,4 +1,3 @@
-using FTM.Reports.Core;
 using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.UI.PublishModule.ReportsWPF;
 using FTM.Workspace.Publish.Reports.SourceUndocFacts;

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using FTM.Charting.Shared.Models;
 using FTM.Charting.Shared.Utilities;
-using FTM.Charting.Shared.Views.TextView;
 using FTM.Shared;
 using FTM.UI.PublishModule.Models.ChartOptions;
 using Microsoft.Practices.CompositeUI;

@@ -6,10 +6,8 @@ using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.ObjectBuilder;
 using FTM.Shared;
 using FTM.UI.PublishModule.Models.ReportOptions;
-using FTM.Reports.Core;
 using FTM.UI.Common;
 using FTM.UI.Common.Constants;
-using FTM.Shared.Resources;
 using FTM.Shared.Controls;
 
 namespace FTM.UI.PublishModule.Views

@@ -1,7 +1,6 @@
 using System;
 using FTM.Charting.Shared.Models;
 using FTM.Charting.Shared.Utilities;
-using FTM.Charting.Shared.Views.TextView;
 using Microsoft.Practices.CompositeUI;
 using FTM.Charting.Shared.Drawing;
 using Microsoft.Practices.CompositeUI.EventBroker;

@@ -9,7 +9,6 @@ using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.UI.Common;
 using FTM.UI.Common.ProgramSettingsInfoChanged;
 using FTM.UI.Common.Constants;
-using FTM.Shared.Resources;
 
 namespace FTM.UI.PublishModule.Views
 {

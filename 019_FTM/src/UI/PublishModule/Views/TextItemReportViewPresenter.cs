@@ -4,11 +4,9 @@ using Microsoft.Practices.CompositeUI.EventBroker;
 using FTM.UI.PublishModule.Utilities;
 using FTM.Shared;
 using FTM.UI.PublishModule.Models.ReportOptions;
-using FTM.UI.Common.ProgramSettings;
 using FTM.UI.Common.ProgramSettingsInfoChanged;
 using TaldaTor.Shared.Interfaces;
 using FTM.Data;
-using FTM.Media.Views;
 using FTM.Charting.Shared.Models;
 
 namespace FTM.UI.PublishModule.Views

@@ -1,7 +1,6 @@
 using System.Drawing;
 using FTM.Charting.Shared.Models;
 using FTM.Charting.Shared.Utilities;
-using FTM.Charting.Shared.Views.TextView;
 using FTM.UI.PublishModule.Models.ChartOptions;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.SmartParts;

@@ -1,4 +1,3 @@
-using FTM.Charting.Shared.Views.TextView;
 
 namespace FTM.UI.PublishModule.Views
 {

@@ -1,4 +1,3 @@
-using FTM.UI.PublishModule.Views.Interfaces;
 using Microsoft.Practices.CompositeUI.WinForms;
 using Microsoft.Practices.ObjectBuilder;
 using Microsoft.Practices.CompositeUI.SmartParts;

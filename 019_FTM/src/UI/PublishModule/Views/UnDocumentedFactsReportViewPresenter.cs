@@ -1,7 +1,5 @@
-using FTM.Shared.Models;
 using FTM.UI.PublishModule.Models;
 using FTM.UI.PublishModule.Models.ReportOptions;
-using FTM.UI.PublishModule.ReportWrapper;
 using TaldaTor.Shared.Interfaces;
 
 namespace FTM.UI.PublishModule.Views

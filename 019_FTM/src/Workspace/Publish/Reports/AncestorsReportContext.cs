@@ -1,5 +1,4 @@
 using FTM.Reports;
-using FTM.Reports.Controls;
 using FTM.Shared;
 using FTM.Shared.Controls;
 using FTM.Themes;

@@ -1,5 +1,4 @@
 using FTM.Reports;
-using FTM.Reports.Controls;
 using FTM.Reports.Interfaces;
 using TaldaTor.Shared.Interfaces;
 using System.Collections.Generic;

@@ -1,9 +1,7 @@
 using FTM.Charting.Shared.Models;
 using FTM.Reports;
-using FTM.Reports.Html;
 using FTM.Reports.Utils;
 using FTM.Shared;
-using FTM.Themes.Helpers;
 using FTM.UI.PublishModule;
 using FTM.UI.PublishModule.Models;
 using TaldaTor.Shared.Interfaces;

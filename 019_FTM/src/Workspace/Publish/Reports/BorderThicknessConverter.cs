@@ -1,7 +1,6 @@
 using FTM.BaseWPF.Reports.Document;
 using FTM.Reports;
 using FTM.Shared.PersonFormatUtilities;
-using FTM.WPF.Resources;
 using System;
 using System.Windows;
 using System.Windows.Data;

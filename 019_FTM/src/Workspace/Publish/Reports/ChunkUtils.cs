@@ -9,14 +9,8 @@ using FTM.Reports.Utils;
 using FTM.BaseWPF.Reports.Document;
 using TaldaTor.Shared.Interfaces;
 using System.Windows.Documents;
-using FTM.Reports.Core.Reports;
 using System.Linq;
-using FTM.Reports.Models;
-using FTM.BaseWPF.Reports.Pdf.Document;
-using FTM.Shared.AttributedStrings;
 using FTM.Shared;
-using FTM.BaseWPF.Tools;
-using FTM.Themes.Controls;
 
 namespace FTM.Workspace.Publish.Reports
   {

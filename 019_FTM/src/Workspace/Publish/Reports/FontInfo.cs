@@ -3,8 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 
-using FTM.Themes.Behaviors;
-using FTM.Themes.Utils;
 
 namespace FTM.Workspace.Publish.Reports
   {

@@ -1,35 +1,18 @@
 using FTM.Reports;
 using System.Windows.Media;
 using FTM.Reports.Utils;
-using FTM.Controls;
 using System.Windows;
-using FTM.Services.Data;
 using TaldaTor.Shared.Interfaces;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Data;
 using FTM.Data.NextDB;
 using FTM.UI.PublishModule;
-using FTM.ProductExpress;
 using FTM.Sync;
 using Newtonsoft.Json;
-using FrameworkUtils;
-using TaldaTor.LocalTree;
-using FTM.Shared.Extensions;
 using FTM.Shared;
 using System.Windows.Threading;
-using NetExtensions;
-using FTM.Shared.Diagnostics;
-using Library.WPF;
 using FTM.Reports.Export;
-using FTM.Places;
-using FTM.Workspace.Factories;
-using FTM.Workspace.Reports;
-using FTM.Reports.Pdf;
-using FTM.Reports.Word;
-using FTM.UI.PersonView;
-using FTM.Reports.Core;
 using FTM.Charting.Shared.Models;
-using Common;
 
 namespace FTM.Workspace.Publish.Reports
 {

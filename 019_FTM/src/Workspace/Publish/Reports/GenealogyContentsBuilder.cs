@@ -5,7 +5,6 @@ using System.Threading;
 
 using FTM.Charting.Shared.Formatters;
 using FTM.Charting.Shared.Utilities;
-using FTM.Reports.Core.Model;
 using FTM.Reports.Utils;
 using FTM.Shared;
 using FTM.Shared.Controls;

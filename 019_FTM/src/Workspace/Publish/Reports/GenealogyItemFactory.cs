@@ -4,7 +4,6 @@ using TaldaTor.Shared.Interfaces;
 using FTM.Charting.Shared.Models;
 using TaldaTor.Shared.Data;
 using FTM.Data.NextDB;
-using FTM.Places;
 using TaldaTor.Shared;
 using System.Linq.Expressions;
 

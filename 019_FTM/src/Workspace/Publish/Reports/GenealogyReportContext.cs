@@ -5,31 +5,13 @@ using TaldaTor.Shared.Interfaces;
 using TaldaTor.Shared.Data;
 using FTM.Data.NextDB;
 using System.Windows;
-using FTM.Services.Data;
 using FTM.UI.PublishModule;
-using FTM.ProductExpress;
 using FTM.Sync;
 using Newtonsoft.Json;
-using FrameworkUtils;
-using TaldaTor.LocalTree;
-using FTM.Shared.Extensions;
 using FTM.Shared;
 using System.Windows.Threading;
-using NetExtensions;
-using FTM.Shared.Diagnostics;
-using FTM.Reports.Pdf;
-using FTM.Reports.Word;
-using FTM.UI.PersonView;
-using Library.WPF;
 using FTM.Reports.Export;
-using FTM.Places;
-using FTM.ViewModels.LocalTree;
-using FTM.Workspace.Factories;
-using FTM.ViewModels.Factories;
-using FTM.Workspace.Reports;
-using FTM.Reports.Core;
 using FTM.Charting.Shared.Models;
-using Common;
 
 namespace FTM.Workspace.Publish.Reports
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading;
 using FTM.BaseWPF.Reports.Document;
 using FTM.Reports;
-using FTM.WPF.Resources;
 using TaldaTor.Shared.Interfaces;
 using FTM.Charting.Shared.Models;
 

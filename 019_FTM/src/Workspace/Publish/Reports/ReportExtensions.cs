@@ -2,7 +2,6 @@ using FTM.BaseWPF.Reports.Document;
 using FTM.Charting.Shared.Models;
 using FTM.Reports;
 using FTM.Reports.Interfaces;
-using FTM.WPF.Extensions;
 using FTM.Shared.PersonFormatUtilities;
 using System.Windows;
 using System.Windows.Media;

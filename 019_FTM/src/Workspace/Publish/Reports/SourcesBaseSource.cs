@@ -1,9 +1,6 @@
 using FTM.Data;
-using FTM.Data.NextDB.Managers.Data;
 using FTM.Reports;
 using FTM.UI.PublishModule.Models.Reports;
-using FTM.Workspace.Publish.Reports.DetailedSources;
-using FTM.Workspace.Publish.Reports.OtherFacts;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using DevExpress.XtraReports.UI;
 using FTM.UI.PublishModule.ReportWPF.UI;
-using FTM.UI.PublishModule.ReportWPF.Utils;
 using System.Windows.Forms;
 using FTM.Shared;
 using FTM.Workspace.Publish.Reports;

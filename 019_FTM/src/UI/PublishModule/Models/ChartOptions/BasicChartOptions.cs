@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Linq;
 using System.Text;
 using System.Xml.XPath;
-using FTM.Charting.Shared.BackgroundWorkerEx;
 using FTM.Charting.Shared.Models;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.SmartParts;

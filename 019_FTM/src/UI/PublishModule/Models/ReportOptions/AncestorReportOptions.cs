@@ -1,7 +1,6 @@
 using System.Drawing;
 using System.Xml;
 using FTM.Charting.Shared.Models;
-using FTM.Services.Data;
 using FTM.Shared;
 using FTM.UI.PublishModule.Utilities;
 using TaldaTor.Shared.Interfaces;

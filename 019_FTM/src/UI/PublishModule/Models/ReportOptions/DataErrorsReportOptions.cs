@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using FTM.Charting.Shared.Models;
-using TaldaTor.Shared.DataChecker;
 using FTM.Shared.XmlUtil;
 using TaldaTor.Shared.Interfaces;
 using FTM.Shared;

@@ -1,7 +1,6 @@
 using System.Xml;
 using FTM.Charting.Shared.Models;
 using FTM.Shared;
-using FTM.Shared.DataUtil;
 using FTM.Shared.XmlUtil;
 
 using TaldaTor.Shared.Interfaces;

@@ -4,7 +4,6 @@ using System.Xml;
 using FTM.Charting.Shared.Models;
 
 using FTM.Shared;
-using FTM.Shared.DataUtil;
 using FTM.Shared.Fonts;
 using FTM.Shared.XmlUtil;
 

@@ -2,7 +2,6 @@ using System;
 using System.Xml;
 using FTM.Charting.Shared.Models;
 using FTM.Shared.XmlUtil;
-using FTM.UI.AboutModule;
 using TaldaTor.Shared.Interfaces;
 
 namespace FTM.UI.PublishModule.Models.ReportOptions

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Xml;
 using FTM.Charting.Shared.Models;
 using FTM.Shared.XmlUtil;
-using TaldaTor.Shared.MediaChecker;
 
 namespace FTM.UI.PublishModule.Models.ReportOptions
 {

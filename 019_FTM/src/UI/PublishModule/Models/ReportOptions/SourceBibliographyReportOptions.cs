@@ -3,7 +3,6 @@ using System.Xml;
 using FTM.Charting.Shared.Models;
 
 using FTM.Shared;
-using FTM.Shared.DataUtil;
 using FTM.Shared.XmlUtil;
 
 namespace FTM.UI.PublishModule.Models.ReportOptions

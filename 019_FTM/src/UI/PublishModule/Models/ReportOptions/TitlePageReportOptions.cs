@@ -4,7 +4,6 @@ using System.Xml;
 using FTM.Charting.Shared.Models;
 using FTM.Shared.Fonts;
 using FTM.Shared.XmlUtil;
-using FTM.UI.AboutModule;
 using TaldaTor.Shared.Interfaces;
 
 namespace FTM.UI.PublishModule.Models.ReportOptions

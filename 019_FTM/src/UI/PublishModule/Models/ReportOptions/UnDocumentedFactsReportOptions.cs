@@ -5,11 +5,9 @@ using FTM.Charting.Shared.Models;
 
 using TaldaTor.Shared.Interfaces;
 
-using FTM.Reports.Core;
 using FTM.Reports.Export;
 
 using FTM.Shared;
-using FTM.Shared.DataUtil;
 using FTM.Shared.XmlUtil;
 
 namespace FTM.UI.PublishModule.Models.ReportOptions

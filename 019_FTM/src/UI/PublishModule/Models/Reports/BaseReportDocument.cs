@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Xml;
 using FTM.Data;
-using FTM.Services.Data;
 using FTM.Charting.Shared.Models;
 using FTM.Shared;
 using FTM.UI.PublishModule.Models.ReportOptions;

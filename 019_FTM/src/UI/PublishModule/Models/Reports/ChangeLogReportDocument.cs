@@ -2,16 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Threading;
-using Common;
-using FTM.Data.CommandDescription.FormatInfo;
-using FTM.Services.Data;
 using FTM.Shared;
 using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.UI.PublishModule.Utilities;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
-using Sync.Data;
-using Sync.Shared;
 
 namespace FTM.UI.PublishModule.Models.Reports
 {

@@ -6,12 +6,10 @@ using TaldaTor.Shared;
 using FTM.Data;
 using TaldaTor.Shared.Interfaces;
 using FTM.Shared;
-using TaldaTor.Shared.Enumerators;
 using FTM.Charting.Shared.Utilities;
 using FTM.Charting.Shared.Models;
 using FTM.UI.PublishModule.Utilities;
 using FTM.UI.PublishModule.Models.ReportOptions;
-using FTM.Services.Data;
 using FTM.UI.PublishModule.Properties;
 
 namespace FTM.UI.PublishModule.Models.Reports

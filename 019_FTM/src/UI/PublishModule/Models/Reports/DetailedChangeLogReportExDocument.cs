@@ -6,9 +6,7 @@ using System.Runtime.Serialization.Json;
 using FTM.Shared;
 using FTM.Data;
 using FTM.Shared.Commands;
-using FTM.Data.CommandDescription.FormatInfo;
 using Newtonsoft.Json;
-using FTM.Data.CommandDescription.Serialization;
 using FTM.Data.CommandDescription;
 
 namespace FTM.UI.PublishModule.Models.Reports

@@ -7,7 +7,6 @@ using System.Xml;
 using DevExpress.XtraReports.UI;
 using FTM.Charting.Shared.Utilities;
 using FTM.Shared;
-using FTM.Shared.Controls.Reports;
 using FTM.UI.PublishModule.Utilities;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Data;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
 
-using DevExpress.XtraReports.Design;
 using DevExpress.XtraReports.UI;
 
 using FTM.UI.PublishModule.Models.ReportOptions;

@@ -5,9 +5,7 @@ using TaldaTor.Shared;
 using FTM.Data;
 using TaldaTor.Shared.Interfaces;
 using FTM.Shared;
-using TaldaTor.Shared.Enumerators;
 using FTM.UI.PublishModule.Utilities;
-using FTM.Services.Data;
 using FTM.Charting.Shared.Models;
 
 namespace FTM.UI.PublishModule.Models.Reports

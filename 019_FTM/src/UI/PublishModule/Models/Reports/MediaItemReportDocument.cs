@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
-using Common;
 using FTM.Charting.Shared.Models;
 using FTM.Charting.Shared.Utilities;
 using FTM.Shared;
@@ -12,7 +11,6 @@ using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.UI.PublishModule.Utilities;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
-using Utilities;
 
 namespace FTM.UI.PublishModule.Models.Reports
 {

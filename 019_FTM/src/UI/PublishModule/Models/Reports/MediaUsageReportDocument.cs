@@ -5,7 +5,6 @@ using FTM.Shared;
 using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.UI.PublishModule.Utilities;
 using TaldaTor.Shared.Interfaces;
-using Utilities;
 
 namespace FTM.UI.PublishModule.Models.Reports
 {

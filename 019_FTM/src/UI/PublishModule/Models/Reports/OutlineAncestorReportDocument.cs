@@ -8,20 +8,9 @@ using FTM.Charting.Shared.Models;
 using FTM.UI.PublishModule.Models;
 using TaldaTor.Shared;
 using FTM.Shared;
-using FTM.Shared.ServiceInterfaces;
-using Library.Common.Logging;
-using FTM.UI.ChartingModule.Presenters.Charts;
-using FTM.Shared.Dates;
-using FTM.Shared.Names;
 using System.Linq;
-using FTM.Shared.CommandObjects;
-using FTM.Services.Data;
-using FTM.Shared.Report;
 using FTM.UI.PublishModule.Models.Reports;
 using FTM.Data;
-using FTM.Charting.Shared.Interface;
-using TaldaTor.Shared.AbstractFamilyTree;
-using Library.Common;
 namespace FTM.UI.PublishModule.Models.Reports
 {
     /// <summary>

@@ -8,7 +8,6 @@ using FTM.Charting.Shared.Models;
 using FTM.Charting.Shared.Utilities;
 using FTM.Shared;
 using FTM.UI.PublishModule.Utilities;
-using TaldaTor.Shared.Infrastructure;
 
 namespace FTM.UI.PublishModule.Models.Reports
 {

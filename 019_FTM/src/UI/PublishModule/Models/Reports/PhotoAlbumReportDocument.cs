@@ -7,7 +7,6 @@ using System.IO;
 using System.Text;
 using System.Threading;
 
-using DevExpress.Data.Mask;
 using DevExpress.Utils;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.UI;
@@ -15,7 +14,6 @@ using DevExpress.XtraReports.UI;
 using FTM.Charting.Shared.Models;
 using FTM.Shared;
 using FTM.Shared.Controls;
-using FTM.Shared.Models;
 using FTM.Data;
 
 using TaldaTor.Shared;

@@ -8,7 +8,6 @@ using DevExpress.XtraReports.UI;
 using FTM.Shared;
 using FTM.Charting.Shared.Models;
 using FTM.UI.PublishModule.Models.ReportOptions;
-using FTM.Shared.Models;
 using FTM.UI.PublishModule.Utilities;
 
 using TaldaTor.Shared;

@@ -3,7 +3,6 @@ using System.Diagnostics.Contracts;
 using System.Collections.Generic;
 using FTM.Charting.Shared.Models;
 using FTM.Data;
-using FTM.Infrastructure;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using System.Threading;

@@ -2,8 +2,6 @@ using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.UI.PublishModule.Utilities;
 using FTM.Shared;
 using TaldaTor.Shared.Interfaces;
-using FTM.Shared.Managers;
-using TaldaTor.Shared.Models;
 using FTM.Data;
 
 namespace FTM.UI.PublishModule.Models.Reports

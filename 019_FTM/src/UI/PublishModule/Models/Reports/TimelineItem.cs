@@ -2,7 +2,6 @@
 using FTM.Shared;
 using FTM.Shared.Controls.ImageProcessing;
 using FTM.Shared.PersonFormatUtilities;
-using FTM.UI.PublishModule.Utility.Charting;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using System;

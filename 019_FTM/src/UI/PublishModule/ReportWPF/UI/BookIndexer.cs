@@ -5,7 +5,6 @@ using FTM.Reports;
 using FTM.UI.PublishModule.Reports;
 using FTM.UI.PublishModule.ReportsWPF;
 using FTM.Workspace.Publish.Reports.TOC;
-using FTM.Workspace.Publish.Reports.TOC.Providers;
 using TaldaTor.Shared.Interfaces;
 
 namespace FTM.UI.PublishModule.ReportWPF.UI

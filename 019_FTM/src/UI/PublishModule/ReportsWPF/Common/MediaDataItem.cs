@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 
 using FTM.Shared;
-using FTM.Shared.Controls.Report;
 using FTM.Shared.PersonFormatUtilities;
 using FTM.UI.PublishModule.Utilities;
 using FTM.Workspace.Publish.Reports;

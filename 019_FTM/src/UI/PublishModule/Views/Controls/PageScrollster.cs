@@ -2,17 +2,13 @@ namespace FTM.UI.PublishModule.Views.Controls
 {
     using Microsoft.Practices.CompositeUI.EventBroker;
     using FTM.Charting.Shared.Containers.EventArgs;
-    using FTM.Charting.Shared.Controls;
     using FTM.Charting.Shared.Drawing;
     using FTM.Charting.Shared.Gadgets;
     using FTM.Charting.Shared.Models;
-    using FTM.Charting.Shared.Models.ChartOptions;
     using FTM.Charting.Shared.Views.Person;
-    using FTM.Charting.Shared.Views.TextView;
     using FTM.Charting.Shared.Views.GraphView;
     using FTM.Charting.Shared.Views;
     using FTM.Data.NextDB;
-    using FTM.Services.Data;
     using FTM.Shared;
     using FTM.Shared.Controls;
     using FTM.UI.PublishModule.Models;

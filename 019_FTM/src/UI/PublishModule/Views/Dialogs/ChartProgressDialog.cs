@@ -1,6 +1,5 @@
 namespace FTM.UI.PublishModule.Views.Dialogs
 {
-    using FTM.Charting.Shared.BackgroundWorkerEx;
     using FTM.Charting.Shared.Containers.EventArgs;
     using FTM.UI.PublishModule.Models.ChartOptions;
     using System;

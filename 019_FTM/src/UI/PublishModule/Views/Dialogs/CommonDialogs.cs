@@ -12,7 +12,6 @@ using FTM.Shared;
 using FTM.Data;
 using FTM.Shared.Controls;
 using Microsoft.Win32;
-using FTM.Services.Data;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.UIElements;
 

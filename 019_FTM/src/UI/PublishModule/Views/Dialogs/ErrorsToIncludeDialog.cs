@@ -2,7 +2,6 @@ namespace FTM.UI.PublishModule.Views.Dialogs
 {
     using FTM.Charting.Shared.Models;
     using FTM.Shared;
-    using TaldaTor.Shared.DataChecker;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;

@@ -3,14 +3,11 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using FTM.Charting.Shared;
-using FTM.Logging;
 using FTM.Shared;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using FTM.Charting.Shared.Models;
 using FTM.Shared.Controls;
-using FTM.Shared.ReportRendering;
-using FTM.Reports.Core.Interfaces;
 
 namespace FTM.UI.PublishModule.Views.Dialogs
 {

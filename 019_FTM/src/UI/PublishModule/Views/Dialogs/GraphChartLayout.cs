@@ -17,14 +17,9 @@ using System.Drawing.Drawing2D;
 using FTM.Charting.Shared;
 using FTM.Charting.Shared.Views;
 using Microsoft.Win32;
-using FTM.Charting.Shared.Menus;
 using FTM.Charting.Shared.Views.Person;
-using FTM.Charting.Shared.Views.Badges;
 using FTM.Charting.Shared.Models;
-using FTM.Charting.Shared.Attributes;
 using FTM.Charting.Shared.Containers;
-using FTM.Charting.Shared.Containers.PropertyDescriptor;
-using FTM.Charting.Shared.Actions;
 using FTM.Charting.Shared.Containers.EventArgs;
 using FTM.UI.PublishModule.Views.Dialogs;
 

@@ -3,12 +3,8 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 using FTM.Shared.Controls;
-using FTM.Shared.Controls.HelpButton;
-using FTM.Shared.Controls.Label;
 using System.Text.RegularExpressions;
 using FTM.Shared;
-using FTM.Shared.Data;
-using FTM.Shared.Logger;
 using FTM.Shared.Interfaces;
 using TaldaTor.Shared.Interfaces;
 

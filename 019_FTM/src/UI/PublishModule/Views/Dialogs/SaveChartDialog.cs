@@ -8,7 +8,6 @@ using FTM.Charting.Shared.Utilities;
 using FTM.Shared;
 using FTM.UI.PublishModule.Properties;
 using FTM.UI.PublishModule.Utilities;
-using FTM.Shared.Controls.Assistant;
 using FTM.Charting.Shared;
 
 namespace FTM.UI.PublishModule.Views.Dialogs

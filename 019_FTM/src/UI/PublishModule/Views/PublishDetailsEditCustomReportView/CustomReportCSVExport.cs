@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using Microsoft.Practices.CompositeUI;
 using FTM.UI.PublishModule.Models.Reports;
-using FTM.UI.PublishModule.Interfaces;
 using FtmShared = FTM.Shared;
 
 namespace FTM.UI.PublishModule.Views.PublishDetailsEditCustomReportView

@@ -1,12 +1,10 @@
 using FTM.UI.PublishModule.Models;
-using FTM.Shared.Controls.Reports.Core;
 using TaldaTor.Shared.Interfaces;
 using FTM.Workspace.Publish.Reports.LDSOSummary;
 using TaldaTor.Shared;
 using FTM.UI.PublishModule.ReportsWPF;
 using FTM.Data;
 using FTM.Charting.Shared.Models;
-using FTM.Workspace.Publish.Reports.CustomSummary;
 using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.UI.PublishModule.Utilities;
 

@@ -8,8 +8,6 @@ using FTM.UI.PublishModule.Models;
 using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.Data;
 using FTM.UI.PublishModule.Utilities;
-using FTM.Workspace.Publish.Reports.CustomSummary;
-using FTM.UI.PublishModule.Services;
 
 namespace FTM.UI.PublishModule.Views.PublishDetailsEditLdsReportView
 {

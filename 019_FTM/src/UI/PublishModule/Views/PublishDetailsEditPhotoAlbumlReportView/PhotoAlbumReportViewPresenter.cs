@@ -13,7 +13,6 @@ using FTM.UI.PublishModule.Models;
 using FTM.UI.Common.ProgramSettingsInfoChanged;
 using FTM.Charting.Shared.Models;
 using FTM.UI.PublishModule.ReportsWPF;
-using FTM.Reports.Core;
 
 namespace FTM.UI.PublishModule.Views.PublishDetailsEditPhotoAlbumlReportView
 {

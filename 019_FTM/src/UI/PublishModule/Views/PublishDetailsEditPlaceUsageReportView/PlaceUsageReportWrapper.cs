@@ -1,4 +1,3 @@
-using FTM.Services.Data.Workspace.Publish.Reports;
 using TaldaTor.Shared.Interfaces;
 using FTM.UI.PublishModule.ReportsWPF;
 using FTM.Workspace.Publish.Reports.PlaceUsage;

@@ -1,13 +1,6 @@
 using System.Windows.Forms;
 
-using VELBELIO.Charting.Shared.Models;
-using VELBELIO.Reports.WPFNext;
-using VELBELIO.UI.PublishModule.Models.ReportOptions;
-using VELBELIO.UI.PublishModule.ReportsWPF;
-using VELBELIO.Workspace.Publish.Reports.MediaErrors;
 using TaldaTor.Shared.Interfaces;
-using VELBELIO.UI.PublishModule.Utilities;
-using VELBELIO.UI.PublishModule.Views.Dialogs;
 using FontDialog = VELBELIO.UI.PublishModule.Views.Dialogs.FontDialog;
 
 namespace VELBELIO.UI.PublishModule.Views

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
-using FTM.Charting.Shared.Containers.Concrete;
 using FTM.Shared;
 using FTM.Shared.PersonFormatUtilities;
-using FTM.Workspace.Publish.Reports.Models;
-using FTM.Workspace.Shared.Utilities;
 using FTM.UI.PublishModule.Utilities;
 using FTM.Reports;
 using TaldaTor.Shared.Interfaces;
@@ -14,7 +11,6 @@ using FTM.UI.PublishModule;
 using FTM.Charting.Shared.Models;
 using FTM.Charting.Shared.Formatters;
 using FTM.Charting.Shared.Utilities;
-using TaldaTor.Shared.Extensions.Facts;
 
 namespace FTM.Workspace.Publish.Reports.Ancestors
 {

@@ -2,8 +2,6 @@ using FTM.BaseWPF;
 using FTM.Data;
 using FTM.Reports;
 using FTM.Charting.Shared;
-using FTM.Workspace.Publish.Reports.Models;
-using FTM.Workspace.Shared.Utilities;
 using FTM.Charting.Shared.Containers.Graphs;
 using System.Windows;
 using TaldaTor.Shared.Interfaces;
@@ -11,8 +9,6 @@ using FTM.Charting.Shared.Models;
 using TaldaTor.Shared;
 using FTM.Shared;
 using FTM.UI.PublishModule.Utilities;
-using FTM.Workspace.Publish.Reports.Utils;
-using TaldaTor.Directory;
 using FTM.Reports.Utils;
 
 namespace FTM.Workspace.Publish.Reports.Ancestors

@@ -1,7 +1,6 @@
 using FTM.BaseWPF;
 using FTM.Data;
 using FTM.Reports;
-using FTM.Workspace.Publish.Reports.Models;
 using FTM.Charting.Shared.Containers.Graphs;
 using System.Windows;
 using TaldaTor.Shared.Interfaces;

@@ -1,4 +1,3 @@
-using FTM.Charting.Shared.Containers.Concrete;
 using FTM.Reports;
 using FTM.UI.PublishModule.Utilities;
 using TaldaTor.Shared.Interfaces;

@@ -1,8 +1,6 @@
-using FTM.Charting.Shared.Containers.Concrete;
 using FTM.Charting.Shared.Models;
 using FTM.Reports;
 using FTM.UI.PublishModule.Utilities;
-using FTM.Workspace.Publish.Reports.Models;
 using FTM.Charting.Shared.Containers.Graphs;
 
 namespace FTM.Workspace.Publish.Reports.Ancestors

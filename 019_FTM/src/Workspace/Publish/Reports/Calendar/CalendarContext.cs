@@ -3,9 +3,7 @@ using FTM.Charting.Shared.Models;
 using FTM.Data;
 using FTM.Reports;
 using FTM.Shared;
-using FTM.Shared.Templates.Controllers;
 using TaldaTor.Shared.Interfaces;
-using TaldaTor.Shared.ModelViewModels;
 
 namespace FTM.Workspace.Publish.Reports.Calendar {
 	public class CalendarContext : BasePersonsReportContext {

@@ -11,7 +11,6 @@ using RepModels = FTM.UI.PublishModule.Models.Reports;
 using FTM.Charting.Shared.Models;
 using FTM.Reports;
 using FTM.Reports.Interfaces;
-using FTM.Reports.Templates;
 
 namespace FTM.Workspace.Publish.Reports.Calendar
 {

@@ -6,8 +6,6 @@ using System.Windows.Controls;
 using FTM.BaseWPF.Reports.Document;
 using FTM.Charting.Shared.Models;
 using FTM.Reports;
-using FTM.Reports.Templates;
-using FTM.Reports.VisualFormat;
 using FTM.Shared;
 
 namespace FTM.Workspace.Publish.Reports.Calendar

@@ -1,4 +1,3 @@
-using FTM.Data.CommandDescription.FormatInfo;
 using FTM.Reports;
 using FTM.Shared;
 using FTM.Shared.Commands;

@@ -10,7 +10,6 @@ using System.Windows.Data;
 using FTM.Shared;
 using FTM.UI;
 using TaldaTor.Shared;
-using TaldaTor.Shared.Utilities;
 
 namespace FTM.Workspace.Publish.Reports.Common
 {

@@ -8,23 +8,14 @@ using System.Collections.Generic;
 using System.Linq;
 using FTM.BaseWPF;
 using FTM.BaseWPF.Reports.Document;
-using FTM.BaseWPF.Utilities;
 using FTM.Charting.Shared.Models;
 using FTM.Data;
-using FTM.DataUtilities.Models.Fact;
-using FTM.Messages;
 using FTM.Reports;
 using FTM.Reports.Export;
 using FTM.Reports.Export.CSV;
-using Microsoft.Practices.ObjectBuilder2;
-using FTM.Services.Data;
 using FTM.Shared.Services;
 using FTM.UI.Common;
 using FTM.Workspace.Publish.Reports.Common;
-using FTM.Workspace.Reports.Content;
-using FTM.Workspace.Reports.Document;
-using FTM.Workspace.Reports.Document.Toc;
-using TaldaTor.Shared.Utilities;
 
 namespace FTM.Workspace.Publish.Reports.Custom
 {

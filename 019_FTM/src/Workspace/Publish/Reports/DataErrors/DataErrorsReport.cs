@@ -18,7 +18,6 @@ namespace FTM.Workspace.Publish.Reports.DataErrors
 
     using TaldaTor.Shared;
     using TaldaTor.Shared.Interfaces;
-    using TaldaTor.Shared.Validation;
 
     #endregion
 

@@ -5,13 +5,11 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 
 using FTM.Charting.Shared.Containers.Graphs;
-using FTM.Charting.Shared.Extensions;
 using FTM.Charting.Shared.Formatters;
 using FTM.Charting.Shared.Models;
 using FTM.Charting.Shared.Utilities;
 using FTM.Data;
 using FTM.Reports;
-using FTM.Reports.GenealogyReports;
 using FTM.Shared;
 using FTM.Shared.PersonFormatUtilities;
 using FTM.UI.PublishModule.Reports;

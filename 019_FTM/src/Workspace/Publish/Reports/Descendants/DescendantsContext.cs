@@ -8,13 +8,9 @@ using FTM.Charting.Shared.MathEx;
 using TaldaTor.Shared.Interfaces;
 using TaldaTor.Shared;
 using FTM.Reports.Utils;
-using PuM.BusinessLogic.Data;
 using FTM.Reports.Export;
-using FTM.Reports.Export.Pdf;
 using DevExpress.XtraPrinting;
-using FTM.Workspace.Girhi.Controller;
 using FTM.Data;
-using PublishAdminUtils;
 
 namespace FTM.Workspace.Publish.Reports.Descendants
 {

@@ -1,6 +1,5 @@
 namespace FTM.Workspace.Publish.Reports.Descendants
 {
-using PuM.BusinessLogic.Data;
     //--------------------------------------------------------------
     public class DescendantsReport : FTM.Reports.BaseReport<DescendantsContext, DescendantsSource>
     {

@@ -7,7 +7,6 @@ using FTM.Reports;
 using System.Threading;
 using TaldaTor.Shared.Interfaces;
 using System.Collections.Generic;
-using PuM.BusinessLogic.Data;
 using static FTM.Workspace.Publish.Reports.Descendants.DescendantStringsBuilder;
 using FTM.Data;
 using GraphNode = FTM.Charting.Shared.Containers.Graphs.PRDirectedGraph<FTM.Charting.Shared.Models.DescendantPerson>.GraphNode;

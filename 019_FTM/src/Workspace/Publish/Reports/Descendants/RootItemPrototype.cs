@@ -6,7 +6,6 @@ using System.Windows.Controls.Primitives;
 using TaldaTor.Shared;
 using FTM.Reports.Utils;
 using FTM.Reports;
-using FTM.Workspace.Publish.Reports.Families.WithStories;
 using GraphNode = FTM.Charting.Shared.Containers.Graphs.PRDirectedGraph<FTM.Charting.Shared.Models.DescendantPerson>.GraphNode;
 
 namespace FTM.Workspace.Publish.Reports.Descendants

@@ -1,11 +1,9 @@
 using FTM.Reports;
 using FTM.Reports.Utils;
-using FTM.Services.Data.Reports;
 using FTM.Shared;
 using FTM.Shared.PersonFormatUtilities;
 using FTM.UI.PublishModule.Models.Reports;
 using TaldaTor.Shared.Interfaces;
-using Common;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Media;

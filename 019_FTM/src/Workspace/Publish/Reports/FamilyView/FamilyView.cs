@@ -4,17 +4,12 @@ using System.Linq;
 using System.Windows.Media;
 using TaldaTor.Shared.Interfaces;
 using FTM.BaseWPF;
-using FTM.BaseWPF.Converters;
 using FTM.BaseWPF.Reports.Document;
-using FTM.BaseWPF.Utilities;
 using FTM.UI.PublishModule;
 using FTM.UI.PublishModule.ReportWPF.UI;
-using FTM.UI.Shared;
 using FTM.Reports;
 using FTM.Data.DF;
-using FTM.Data.DF.Constants;
 using FTM.Reports.Utils;
-using FTM.UI.PublishModule.ReportWPF.Reports.Setup;
 namespace FTM.Workspace.Publish.Reports.FamilyView
 {
 	public class FamilyViewContext : BaseReportContext

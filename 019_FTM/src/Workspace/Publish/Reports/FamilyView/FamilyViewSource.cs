@@ -1,6 +1,5 @@
 using FTM.Reports;
 using FTM.Reports.Utils;
-using FTM.Services.Data.Reports;
 using FTM.Shared;
 using FTM.Shared.Controls;
 using FTM.Shared.PersonFormatUtilities;

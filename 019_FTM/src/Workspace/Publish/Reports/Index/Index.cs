@@ -4,7 +4,6 @@ using System.Threading;
 using TaldaTor.Shared.Interfaces;
 using FTM.BaseWPF.Reports.Document;
 using FTM.Reports;
-using FTM.UI.PublishModule.ReportWPF.Reports.Setup;
 using FTM.BaseWPF;
 using FTM.UI.PublishModule;
 

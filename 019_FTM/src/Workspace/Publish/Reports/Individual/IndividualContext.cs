@@ -3,10 +3,8 @@ using TaldaTor.Shared.Interfaces;
 using TaldaTor.Shared.Data;
 using FTM.Reports;
 using FTM.Themes;
-using FTM.Services.Data.ReportsData;
 using FTM.UI.PublishModule;
 using FTM.UI.PublishModule.Utilities;
-using FTM.Reports.Core.Filters;
 
 namespace FTM.Workspace.Publish.Reports.Individual
 {

@@ -1,7 +1,6 @@
 using TaldaTor.Shared;
 using TaldaTor.Shared.Data;
 using TaldaTor.Shared.Interfaces;
-using TaldaTor.Interfaces;
 using FTM.Themes;
 using FTM.Shared;
 using FTM.Reports;

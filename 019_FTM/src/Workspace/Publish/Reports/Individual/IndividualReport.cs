@@ -1,8 +1,4 @@
 using FTM.BaseWPF;
-using FTM.Shared.DesignResources;
-using FTM.Workspace.Library.UI.Contracts.Presenters;
-using FTM.Workspace.Library.UI.Contracts.Views;
-using FTM.Workspace.Publish.Reports.Contracts;
 using Microsoft.Practices.CompositeUI.SmartParts;
 using TaldaTor.Shared.Extensions;
 using TaldaTor.Shared.Interfaces;

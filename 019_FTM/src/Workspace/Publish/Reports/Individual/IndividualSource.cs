@@ -4,7 +4,6 @@ using FTM.Charting.Shared.Utilities;
 using FTM.Data;
 using FTM.Reports;
 using FTM.Shared;
-using FTM.Shared.Models;
 using FTM.Themes;
 using FTM.UI.PublishModule.Models.Reports;
 using FTM.UI.PublishModule.Utilities;

@@ -9,17 +9,11 @@ using FTM.BaseWPF.Reports.Document;
 using System.Resources;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
-using FTM.Charting.Shared.Util;
 using FTM.Shared.Controls;
-using TaldaTor.Shared.Utilities;
 using KinshipUtils = TaldaTor.Shared.Utilities.KinshipUtils;
 using IEvent = TaldaTor.Shared.Interfaces.IEvent;
 using FTM.Charting.Shared;
-using FTM.Shared.Controls.Rendering;
 using FTM.Charting.Shared.Models;
-using FTM.Charting.Shared.Rendering;
-using FTM.Shared.Controls.TextRun;
-using FTM.Shared.Controls.Rendering.Text;
 #endregion Using
 
 namespace FTM.Workspace.Publish.Reports.Kinship

@@ -2,7 +2,6 @@ using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using TaldaTor.Shared.Data;
 using FTM.Reports;
-using FTM.Reports.Core.Filters;
 using System.Windows;
 
 namespace FTM.Workspace.Publish.Reports.Kinship

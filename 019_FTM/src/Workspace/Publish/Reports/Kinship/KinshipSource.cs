@@ -1,15 +1,12 @@
 using System;
 using System.Linq;
 using System.Collections.Generic;
-using TaldaTor.Framework.Collections;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Data;
 using TaldaTor.Shared.Interfaces;
-using TaldaTor.Interfaces;
 using FTM.UI.PublishModule;
 using FTM.Reports;
 using FTM.Reports.Utils;
-using FTM.Reports.Core.Utils;
 using FTM.BaseWPF.Reports.Document;
 using FTM.Themes;
 using FTM.Shared;

@@ -9,7 +9,6 @@ using FTM.BaseWPF.Reports.Document;
 using FTM.Reports;
 using TaldaTor.Shared.Interfaces;
 using FTM.Shared.Controls;
-using TaldaTor.Shared.Utilities;
 using FTM.Charting.Shared;
 #endregion Using
 

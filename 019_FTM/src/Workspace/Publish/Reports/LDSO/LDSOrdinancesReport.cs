@@ -1,4 +1,3 @@
-using FTM.Workspace.Shared;
 
 namespace FTM.Workspace.Publish.Reports.LDSO
 {

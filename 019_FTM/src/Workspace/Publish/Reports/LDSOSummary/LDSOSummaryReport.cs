@@ -4,7 +4,6 @@ using FTM.Reports;
 using FTM.BaseWPF;
 using FTM.BaseWPF.Reports.Document;
 using FTM.Data;
-using FTM.Shared.Events.Services;
 using FTM.Shared.Utilities;
 using FTM.Themes;
 using TaldaTor.Shared.Interfaces;

@@ -8,7 +8,6 @@ using FTM.Shared.Interfaces;
 using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.Workspace.Publish.Reports.Marriage;
 using TaldaTor.Shared;
-using TaldaTor.Shared.Attributes;
 using TaldaTor.Shared.Interfaces;
 using FTM.BaseWPF.Reports.Document;
 using FTM.Reports;

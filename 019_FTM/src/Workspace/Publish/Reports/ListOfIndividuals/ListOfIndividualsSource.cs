@@ -6,7 +6,6 @@ using FTM.Data;
 using FTM.Shared;
 using FTM.Shared.Utilities;
 using FTM.Themes;
-using FTM.Utilities;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using FTM.Reports;

@@ -2,7 +2,6 @@ using FTM.Reports;
 using FTM.Reports.Utils;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
-using TaldaTor.Shared.MediaChecker;
 using System;
 
 namespace FTM.Workspace.Publish.Reports.MediaErrors

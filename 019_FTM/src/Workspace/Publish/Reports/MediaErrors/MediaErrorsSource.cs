@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.IO;
-using TaldaTor.Shared.MediaChecker;
 using TaldaTor.Shared.Interfaces;
 using FTM.BaseWPF.Reports.Document;
 using FTM.Themes;

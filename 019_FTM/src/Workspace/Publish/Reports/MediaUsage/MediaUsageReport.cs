@@ -2,8 +2,6 @@ using FTM.BaseWPF;
 using FTM.BaseWPF.Reports.Document;
 using FTM.Reports;
 using FTM.Shared;
-using FTM.UI.PagingModule;
-using FTM.UI.People.ChartModule.ChartCommon;
 using FTM.UI.PublishModule;
 using FTM.UI.PublishModule.Models;
 using FTM.UI.PublishModule.ReportsWPF.Common;

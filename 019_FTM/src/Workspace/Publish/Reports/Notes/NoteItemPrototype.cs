@@ -8,7 +8,6 @@ using FTM.Reports;
 
 using FTM.Charting.Shared.Models;
 
-using FTM.BaseLib;
 
 using FTM.BaseWPF;
 using FTM.BaseWPF.Reports.Document;

@@ -10,7 +10,6 @@ using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 
 using FTM.BaseWPF.Reports.Document;
-using FTM.BaseWPF.Reports.Document.Styles;
 
 using FTM.Charting.Shared.Models;
 

@@ -1,12 +1,7 @@
 using FTM.BaseWPF;
 using FTM.BaseWPF.Reports.Document;
-using FTM.BaseWPF.Tools.Printing;
 using FTM.Reports;
-using FTM.Reports.Exportability;
-using FTM.Reports.PageInfoSupport;
-using FTM.UI.ReportSupport;
 using TaldaTor.Shared;
-using TaldaTor.Shared.Exporting;
 using TaldaTor.Shared.Interfaces;
 using System.Windows;
 

@@ -7,18 +7,11 @@ using System.Windows;
 using Microsoft.Win32;
 
 using FTM.BaseWPF.Reports.Document;
-using FTM.BaseWPF.Tools.Printing;
-using FTM.BaseWPF.Tools.Printing.Pagination;
-using FTM.BaseWPF.Tools.Printing.Pagination.FlowPaginators;
 using FTM.Charting;
 using FTM.Data.Kinship;
 using FTM.Reports;
-using FTM.Reports.Exportability;
-using FTM.Reports.PageInfoSupport;
 using FTM.UI.PublishModule.ReportsWPF.Common;
-using FTM.UI.ReportSupport;
 using TaldaTor.Shared;
-using TaldaTor.Shared.Exporting;
 using TaldaTor.Shared.Interfaces;
 
 namespace FTM.Workspace.Publish.Reports.OutlineDescendant {

@@ -1,14 +1,11 @@
 using FTM.BaseWPF.Reports.Document;
 using FTM.Data.Kinship;
 using FTM.Reports;
-using FTM.Reports.Exportability;
 using FTM.Shared.PersonFormatUtilities;
 using FTM.UI.PublishModule.ReportsWPF;
 using FTM.UI.PublishModule.Utilities;
-using TaldaTor.Rendering.WPF;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
-using TaldaTor.Shared.Models.ReportSupport;
 
 namespace FTM.Workspace.Publish.Reports.Parentage {
     public class ParentageContext : BasePersonsReportContext {

@@ -1,6 +1,5 @@
 using FTM.BaseWPF.Reports.Document;
 using FTM.Reports;
-using FTM.Reports.Exportability;
 using FTM.Shared.PersonFormatUtilities;
 using FTM.Themes;
 using FTM.UI.PublishModule.ReportsWPF;

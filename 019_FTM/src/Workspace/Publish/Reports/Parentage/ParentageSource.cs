@@ -7,14 +7,10 @@ using Microsoft.Win32;
 
 using FTM.BaseWPF;
 using FTM.BaseWPF.Reports.Document;
-using FTM.BaseWPF.Tools.Printing;
-using FTM.BaseWPF.Tools.Printing.Pagination;
-using FTM.BaseWPF.Tools.Printing.Pagination.FlowPaginators;
 using FTM.Charting;
 using FTM.Charting.Shared.Models;
 using FTM.Data.Kinship;
 using FTM.Reports;
-using FTM.Reports.Exportability;
 using FTM.Shared.PersonFormatUtilities;
 using FTM.Themes;
 using FTM.UI.PublishModule.ReportsWPF;

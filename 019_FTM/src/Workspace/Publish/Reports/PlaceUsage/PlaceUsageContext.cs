@@ -1,6 +1,5 @@
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
-using TaldaTor.Shared.Utilities;
 
 namespace FTM.Workspace.Publish.Reports.PlaceUsage
 {

@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
-using FTM.UI.PublishModule.ReportsWPF.FamilyTree;
-using FTM.UI.PublishModule.ReportsWPF.Model;
 using FTM.UI.PublishModule.ReportsWPF.Common;
 using FTM.UI.PublishModule.Utilities;
 using FTM.Shared;

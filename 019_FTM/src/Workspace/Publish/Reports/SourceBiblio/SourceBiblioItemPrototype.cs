@@ -1,6 +1,5 @@
 using System;
 using FTM.Shared.PersonFormatUtilities;
-using FTM.UI.PublishModule.ReportsWPF.SourcesList;
 using TaldaTor.Shared.Interfaces;
 using FTM.Reports;
 

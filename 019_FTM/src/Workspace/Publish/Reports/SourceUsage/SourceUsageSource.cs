@@ -7,7 +7,6 @@ using FTM.Reports;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using Common = FTM.UI.PublishModule.ReportsWPF.Common;
-using FTM.Workspace.Reports;
 using Localized = FTM.Themes.Localized;
 using Document = FTM.BaseWPF.Reports.Document;
 using static FTM.UI.PublishModule.Utilities.ReportUtils;

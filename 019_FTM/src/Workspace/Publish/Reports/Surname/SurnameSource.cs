@@ -9,7 +9,6 @@ using FTM.Reports;
 using FTM.Themes;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
-using TaldaTor.Shared.Interfaces.Collections;
 using FTM.Data.DB;
 using FTM.Data.NextDB;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using TaldaTor.Shared.Interfaces;
-using TaldaTor.Shared.Interfaces.Collections;
 
 namespace FTM.Workspace.Publish.Reports.Tasks
 {

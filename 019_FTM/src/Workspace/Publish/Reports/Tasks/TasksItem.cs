@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Media;
 using TaldaTor.Shared.Interfaces;
-using TaldaTor.Shared.Interfaces.Collections;
 using FTM.BaseWPF.Reports.Document;
 using FTM.Charting.Shared.Models;
 using FTM.Reports;

@@ -9,7 +9,6 @@ using FTM.Shared;
 using FTM.Themes;
 using FTM.UI.PublishModule.Utilities;
 using TaldaTor.Shared.Interfaces;
-using TaldaTor.Shared.Interfaces.Collections;
 
 namespace FTM.Workspace.Publish.Reports.Tasks
 {

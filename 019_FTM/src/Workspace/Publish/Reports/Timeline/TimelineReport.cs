@@ -1,4 +1,3 @@
-using FTM.Data.NextDB.Models;
 using FTM.BaseWPF;
 using FTM.BaseWPF.Reports.Document;
 using FTM.Reports;
@@ -11,7 +10,6 @@ using System.Windows;
 using System.Windows.Media;
 using FTM.Themes;
 using FTM.Reports.Utils;
-using FTM.UI.PublishModule.Models.Reports.Graphs;
 using System.Threading;
 using System.Runtime;
 using VerticalAlignment = FTM.BaseWPF.Reports.Document.VerticalAlignment;
