@@ -10,5 +10,15 @@ namespace FTM.Charting.Shared.Utilities
         string GetCitationString(ICitationContainer citationContainer);
 
         string GetCitationString(IFact fact);
+
+        /// <summary>
+        /// Numbers the fact's citations that are not numbered yet (the next free footnote numbers).
+        /// </summary>
+        void AddCitationsForFact(IFact fact);
+
+        /// <summary>
+        /// Forgets every numbered citation, so numbering starts again at 1.
+        /// </summary>
+        void ClearCitations();
     }
 }

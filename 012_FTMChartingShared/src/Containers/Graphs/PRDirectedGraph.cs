@@ -60,6 +60,11 @@ namespace FTM.Charting.Shared.Containers.Graphs
                 return new List<GraphNode>(parents);
             }
 
+            public IList<GraphNode> Children
+            {
+                get { return children; }
+            }
+
             public IList<GraphNode> GetChildren()
             {
                 return children;
@@ -299,9 +304,10 @@ namespace FTM.Charting.Shared.Containers.Graphs
             if (_rootNode != null)
             {
                 List<GraphNode> current = new List<GraphNode> { _rootNode };
+                int generation = 0;
                 while (current.Count > 0)
                 {
-                    result[current[0].Generation] = current;
+                    result[generation++] = current;
                     List<GraphNode> next = new List<GraphNode>();
                     foreach (GraphNode node in current)
                     {

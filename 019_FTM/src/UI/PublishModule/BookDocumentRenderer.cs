@@ -1,4 +1,5 @@
 using System;
+using static FTM.Shared.Utils;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Printing;

@@ -1,4 +1,5 @@
 using System;
+using static FTM.Shared.Utils;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using FTM.Charting.Shared.Containers.EventArgs;

@@ -4,6 +4,7 @@ using System.Drawing.Printing;
 using Microsoft.Practices.ObjectBuilder;
 using Microsoft.Practices.CompositeUI.SmartParts;
 using FTM.UI.PublishModule.Views;
+using FTM.UI.PublishModule.Views.PublishDetailsEditMediaUsageReportView;
 using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.UI.PublishModule.Models.Reports;
 using FTM.UI.PublishModule.Properties;

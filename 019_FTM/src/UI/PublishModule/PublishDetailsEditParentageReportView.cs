@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 
 using FTM.UI.PublishModule.Views;
+using FTM.UI.PublishModule.Models.ReportOptions;
 
 using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.ObjectBuilder;

@@ -2,6 +2,7 @@ using System;
 using FTM.UI.PublishModule.Models.ReportOptions;
 using System.Windows.Forms;
 using FTM.UI.PublishModule.Views;
+using FTM.UI.PublishModule.Views.PublishDetailsEditPlaceUsageReportView;
 using FTM.UI.PublishModule.Presenters;
 using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.ObjectBuilder;

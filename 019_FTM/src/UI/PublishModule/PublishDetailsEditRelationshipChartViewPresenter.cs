@@ -15,7 +15,6 @@ using FTM.Data;
 using FTM.Data.NextDB;
 using System.Data.SqlClient;
 using TaldaTor.Shared.Interfaces;
-using FF = FTM.UI.Common.FormFactory;
 
 namespace FTM.UI.PublishModule
 {

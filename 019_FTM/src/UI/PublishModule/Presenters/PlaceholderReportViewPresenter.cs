@@ -4,6 +4,7 @@ using Microsoft.Practices.CompositeUI.WinForms;
 using Microsoft.Practices.ObjectBuilder;
 using FTM.Shared;
 using FTM.UI.PublishModule.Models.ReportOptions;
+using FTM.UI.PublishModule.Views;
 using TaldaTor.Shared.Interfaces;
 
 using DX = DevExpress.XtraPrinting;

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using FTM.Data;
 using FTM.UI.PublishModule.ReportsWPF;
 using FTM.UI.PublishModule.Models.ReportOptions;
+using FTM.UI.PublishModule.Views;
 using FTM.UI.PublishModule.Utilities;
 using FTM.Charting.Shared.Models;
 

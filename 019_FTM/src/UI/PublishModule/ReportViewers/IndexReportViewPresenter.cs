@@ -6,6 +6,7 @@ using FTM.Shared;
 using FTM.UI.PublishModule.ReportsWPF;
 using FTM.Charting.Shared.Models;
 using FTM.UI.PublishModule.Models.ReportOptions;
+using FTM.UI.PublishModule.Views;
 using TaldaTor.Shared.Interfaces;
 using FTM.UI.PublishModule.ReportWPF.UI;
 using FTM.Workspace.Publish.Reports;

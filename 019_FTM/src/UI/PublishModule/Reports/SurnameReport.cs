@@ -1,4 +1,5 @@
 using FTM.Charting.Shared.Models;
+using static FTM.UI.PublishModule.Models.Reports.SurnameStats;
 using FTM.UI.PublishModule.Models;
 using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.UI.PublishModule.Utilities;

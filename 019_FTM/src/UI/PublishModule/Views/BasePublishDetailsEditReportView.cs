@@ -26,7 +26,6 @@ using TaldaTor.Shared.Interfaces;
 
 using ChartModels = FTM.Charting.Shared.Models;
 
-using SharedSynch = TaldaTor.Shared.Interfaces.Synchronization;
 
 using DevExpress.XtraReports.UI;
 using DevExpress.XtraPrinting.Drawing;

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using System.Windows.Forms.Integration;
 using FTM.UI.Common;
 using FTM.UI.Common.PeopleCollection;
+using FTM.UI.Common.PeopleCollection.Views;
 using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.UI.PublishModule.Utilities;
 using Microsoft.Practices.CompositeUI;

@@ -21,7 +21,6 @@ using Microsoft.Practices.CompositeUI.UIElements;
 using TaldaTor.Shared.Interfaces;
 
 using ChartModels = FTM.Charting.Shared.Models;
-using SharedSynch = TaldaTor.Shared.Interfaces.Synchronization;
 
 using DevExpress.XtraReports.UI;
 using System.Windows.Media.Media3D;

@@ -11,6 +11,7 @@ using FTM.Reports;
 using FTM.UI.PublishModule.Models;
 using Document = FTM.BaseWPF.Reports.Document;
 using Utilities = FTM.Charting.Shared.Utilities;
+using PersonFormatUtilities = FTM.Shared.PersonFormatUtilities;
 
 namespace FTM.Workspace.Publish.Reports
 {

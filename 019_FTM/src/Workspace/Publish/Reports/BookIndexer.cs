@@ -14,6 +14,7 @@ using FTM.Charting.Shared.Gadgets;
 using FTM.Charting.Shared.Views.Person;
 using FTM.Reports;
 using FTM.Shared;
+using PersonFormatUtilities = FTM.Shared.PersonFormatUtilities;
 
 namespace FTM.Workspace.Publish.Reports;
 

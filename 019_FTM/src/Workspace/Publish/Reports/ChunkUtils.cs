@@ -7,6 +7,7 @@ using Document = FTM.BaseWPF.Reports.Document;
 using FTM.Shared.PersonFormatUtilities;
 using FTM.Reports.Utils;
 using FTM.BaseWPF.Reports.Document;
+using FTM.BaseWPF.Tools;
 using TaldaTor.Shared.Interfaces;
 using System.Windows.Documents;
 using System.Linq;

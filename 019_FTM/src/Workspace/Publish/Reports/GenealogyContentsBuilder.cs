@@ -16,6 +16,7 @@ using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 
 using static FTM.Reports.Utils.GenericImageInfo;
+using PersonFormatUtilities = FTM.Shared.PersonFormatUtilities;
 
 namespace FTM.Workspace.Publish.Reports
 {

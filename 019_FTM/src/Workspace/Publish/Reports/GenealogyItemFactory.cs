@@ -6,6 +6,7 @@ using TaldaTor.Shared.Data;
 using FTM.Data.NextDB;
 using TaldaTor.Shared;
 using System.Linq.Expressions;
+using PersonFormatUtilities = FTM.Shared.PersonFormatUtilities;
 
 namespace FTM.Workspace.Publish.Reports
 {

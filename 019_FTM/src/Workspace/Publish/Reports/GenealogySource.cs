@@ -5,6 +5,7 @@ using FTM.BaseWPF.Reports.Document;
 using FTM.Reports;
 using TaldaTor.Shared.Interfaces;
 using FTM.Charting.Shared.Models;
+using PersonFormatUtilities = FTM.Shared.PersonFormatUtilities;
 
 namespace FTM.Workspace.Publish.Reports
 {

@@ -1,4 +1,5 @@
 using System;
+using static TaldaTor.Shared.DataChecker;
 using System.Collections.Generic;
 using System.Linq;
 using FTM.Charting.Shared.Models;

@@ -1,4 +1,5 @@
 using System;
+using static TaldaTor.Shared.MediaChecker;
 using System.Collections.Generic;
 using System.Xml;
 using FTM.Charting.Shared.Models;

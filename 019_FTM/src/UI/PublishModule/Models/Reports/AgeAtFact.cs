@@ -38,7 +38,7 @@ namespace FTM.UI.PublishModule.Models.Reports
         /// The order of calls sets the element order in the output: tabPedigree, then tabParents,
         /// then the tabChild rows.
         /// </summary>
-        protected override void GenerateReportSpecificData()
+        protected override void GenerateReportSpecificData(System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken))
         {
             IPerson root = this.reportOptions.RootPerson;
 
@@ -455,7 +455,7 @@ namespace FTM.UI.PublishModule.Models.Reports
             this.reportName = "UnDocumentedFactsReport";
         }
 
-        protected override void GenerateReportSpecificData()
+        protected override void GenerateReportSpecificData(System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken))
         {
             try
             {

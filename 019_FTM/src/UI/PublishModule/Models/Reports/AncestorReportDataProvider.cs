@@ -15,6 +15,7 @@ using FTM.UI.PublishModule.Utilities;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using PersonTokenContext = FTM.Shared.PersonFormatUtilities.PersonTokenContext;
+using PersonFormatUtilities = FTM.Shared.PersonFormatUtilities;
 
 namespace FTM.UI.PublishModule.Models.Reports
 {

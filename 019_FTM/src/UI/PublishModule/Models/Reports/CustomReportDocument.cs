@@ -37,7 +37,7 @@ namespace FTM.UI.PublishModule.Models.Reports
         /// in case the user cancelled generation
         /// The fact list will already be built at this time.
         /// </summary>
-        protected override void GenerateReportSpecificData()
+        protected override void GenerateReportSpecificData(System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken))
         {
         }
         /// <summary>

@@ -35,7 +35,7 @@ namespace FTM.UI.PublishModule.Models.Reports
 
 		#endregion
 
-        protected override void GenerateReportSpecificData()
+        protected override void GenerateReportSpecificData(System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken))
 		{
             // Cancellation stops the whole report; people already written stay in the output.
             foreach (Tuple<IPerson, List<string>> t in BuildErrorsDictionary())

@@ -37,7 +37,7 @@ namespace FTM.UI.PublishModule.Models.Reports
 		/// Options are copied into fields before the base generation runs, because the base
 		/// generation calls GetSourceUsageString, which reads them.
 		/// </summary>
-		protected override void GenerateReportSpecificData()
+		protected override void GenerateReportSpecificData(System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken))
 		{
 			_includeFacts = true;
 			_preferredFactsOnly = ((ReportOptions.DocumentedFactsReportOptions)this.reportOptions).PreferredFactsOnly;

@@ -39,7 +39,7 @@ namespace FTM.UI.PublishModule.Models.Reports
         /// <summary>
         /// Create Individual Report including its notes.
         /// </summary>
-        protected override void GenerateReportSpecificData()
+        protected override void GenerateReportSpecificData(System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken))
         {
             // Name rows look up includedItemsLookup by fact type, so a default entry with general
             // "G" formats is added when the user did not include Name; without it the lookup would

@@ -46,7 +46,7 @@ namespace FTM.UI.PublishModule.Models.Reports
         }
 
 
-        protected override void GenerateReportSpecificData()
+        protected override void GenerateReportSpecificData(System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken))
         {
             SortedDictionary<int, List<PersonKinshipInfo>> sortedKinships = new SortedDictionary<int, List<PersonKinshipInfo>>();
             KinshipReportOptions options = (KinshipReportOptions)reportOptions;

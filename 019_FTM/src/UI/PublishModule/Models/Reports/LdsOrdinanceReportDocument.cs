@@ -16,7 +16,7 @@ namespace FTM.UI.PublishModule.Models.Reports
 		}
 
 		//_____ SelectedIndividualsReportDocument methods __________________
-		protected override void GenerateReportSpecificData()
+		protected override void GenerateReportSpecificData(System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken))
 		{
 			bool includeMissingOnly = false;
 			string factFormatBMD = "DPT";

@@ -22,7 +22,7 @@ namespace FTM.UI.PublishModule.Models.Reports
 		}
 
 		//_____ SelectedIndividualsReportDocument methods __________________
-		protected override void GenerateReportSpecificData()
+		protected override void GenerateReportSpecificData(System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken))
 		{
 			// Reset on each run so a regenerated report repeats the person columns on first rows.
 			_wasWritten.Clear();

@@ -52,7 +52,7 @@ namespace FTM.UI.PublishModule.Models.Reports
         /// in case the user cancelled generation
         /// The fact list will already be built at this time.
         /// </summary>
-        protected override void GenerateReportSpecificData()
+        protected override void GenerateReportSpecificData(System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken))
         {
             // With no person lookup, the report body stays empty.
             Dictionary<int, IPerson> personLookup = ((ReportOptions.SelectedIndividualReportOptions)reportOptions).PersonLookup;

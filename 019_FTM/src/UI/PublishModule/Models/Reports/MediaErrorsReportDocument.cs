@@ -17,7 +17,7 @@ namespace FTM.UI.PublishModule.Models.Reports
 		}
 
 		//_____ BaseReportDocument methods __________________________________
-		protected override void GenerateReportSpecificData()
+		protected override void GenerateReportSpecificData(System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken))
 		{
 			MediaErrorsReportOptions reportOptions = (MediaErrorsReportOptions)this.reportOptions;
 

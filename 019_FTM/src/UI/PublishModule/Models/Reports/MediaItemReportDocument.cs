@@ -35,7 +35,7 @@ namespace FTM.UI.PublishModule.Models.Reports
     /// The stored record is read first; the copy held by the options is used only when the database
     /// returns null, so an item not yet saved can still be reported.
     /// </summary>
-    protected override void GenerateReportSpecificData()
+    protected override void GenerateReportSpecificData(System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken))
     {
       // Get text options
       reportOptions.FontOptions.TextOptionsDictionary.TryGetValue( 12, out TextOptions textOptions );

@@ -25,7 +25,7 @@ namespace FTM.UI.PublishModule.Models.Reports
 
     #region Overrides
 
-    protected override void GenerateReportSpecificData()
+    protected override void GenerateReportSpecificData(System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken))
     {
       // Get text options
       reportOptions.FontOptions.TextOptionsDictionary.TryGetValue( 12, out TextOptions textOptions );

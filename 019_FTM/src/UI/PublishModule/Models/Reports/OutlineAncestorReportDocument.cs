@@ -11,6 +11,7 @@ using FTM.Shared;
 using System.Linq;
 using FTM.UI.PublishModule.Models.Reports;
 using FTM.Data;
+using PersonFormatUtilities = FTM.Shared.PersonFormatUtilities;
 namespace FTM.UI.PublishModule.Models.Reports
 {
     /// <summary>
@@ -41,7 +42,7 @@ namespace FTM.UI.PublishModule.Models.Reports
             _kinshipMgr = ((DataManager)dbManager).Kinship;
         }
 
-        protected override void GenerateReportSpecificData()
+        protected override void GenerateReportSpecificData(System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken))
         {
             // Only the first included item whose fact type is Name supplies the name format; if
             // none exists, the default options set in the constructor stay in use.

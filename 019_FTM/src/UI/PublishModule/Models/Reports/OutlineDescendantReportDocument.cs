@@ -11,6 +11,7 @@ using FTM.Shared;
 using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.UI.PublishModule.Utilities;
 using InstallerLib;
+using PersonFormatUtilities = FTM.Shared.PersonFormatUtilities;
 
 namespace FTM.UI.PublishModule.Models.Reports
 {
@@ -48,7 +49,7 @@ namespace FTM.UI.PublishModule.Models.Reports
         /// Generate Report specific Data, such as parsing the document for specific issues and then write
         /// as appropriate to the document.
         /// </summary>
-        protected override void GenerateReportSpecificData()
+        protected override void GenerateReportSpecificData(System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken))
         {
             var documentReportOptions = reportOptions as OutlineDescendantReportOptions;
             int level = 1;

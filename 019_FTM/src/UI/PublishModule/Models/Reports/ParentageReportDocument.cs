@@ -38,7 +38,7 @@ namespace FTM.UI.PublishModule.Models.Reports
 		/// <summary>
 		/// Concrete class must implement this to generate the specific report data for their report
 		/// </summary>
-		protected override void GenerateReportSpecificData()
+		protected override void GenerateReportSpecificData(System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken))
 		{
 			// Each selected person yields one row per parent relationship, or a single row with no
 			// parents when they have none.

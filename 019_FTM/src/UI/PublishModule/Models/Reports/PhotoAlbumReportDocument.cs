@@ -164,7 +164,7 @@ namespace FTM.UI.PublishModule.Models.Reports {
             return newList;
         }
 
-        protected override void GenerateReportSpecificData() {
+        protected override void GenerateReportSpecificData(System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken)) {
 
             // Person info is written before the media rows, so the tabPerson element comes ahead
             // of every tabMedia element in the output.

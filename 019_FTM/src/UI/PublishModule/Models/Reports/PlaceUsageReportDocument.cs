@@ -62,7 +62,7 @@ namespace FTM.UI.PublishModule.Models.Reports {
 
         #region Private Methods
 
-        protected override void GenerateReportSpecificData() {
+        protected override void GenerateReportSpecificData(System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken)) {
 
             try {
                 // Cleanup is turned off during generation and turned back on in the finally block.

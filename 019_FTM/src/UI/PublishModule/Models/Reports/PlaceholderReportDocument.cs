@@ -17,7 +17,7 @@ namespace FTM.UI.PublishModule.Models.Reports
         /// <summary>
         /// Deliberately empty; the base report gets no report-specific data.
         /// </summary>
-        protected override void GenerateReportSpecificData()
+        protected override void GenerateReportSpecificData(System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken))
         {
             /* do nothing for now*/
         }

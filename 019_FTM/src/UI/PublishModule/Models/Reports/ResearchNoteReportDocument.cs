@@ -16,7 +16,7 @@ namespace FTM.UI.PublishModule.Models.Reports
             this.reportName = "ResearchNoteReport";
         }
 
-        protected override void GenerateReportSpecificData()
+        protected override void GenerateReportSpecificData(System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken))
         {
             TextOptions textOptions;
             // Text options under key 12 format the note body; if the key is missing, null is

@@ -27,7 +27,7 @@ namespace FTM.UI.PublishModule.Models.Reports
 		/// early if generation is cancelled. If the repository result is not a List, nothing is
 		/// written.
 		/// </summary>
-		protected override void GenerateReportSpecificData()
+		protected override void GenerateReportSpecificData(System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken))
 		{
 			TextOptions regularTextOptions;
 			// Key 12 selects the body text style; if it is absent, regularTextOptions stays null

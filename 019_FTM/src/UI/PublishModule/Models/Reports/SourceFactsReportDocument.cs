@@ -59,7 +59,7 @@ namespace FTM.UI.PublishModule.Models.Reports
             : base(reportOptions, dbManager)
         { } 
 
-        protected override void GenerateReportSpecificData()
+        protected override void GenerateReportSpecificData(System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken))
         {
             TextOptions textOptions;
             // TryGetValue leaves textOptions at its default when key 12 is absent, and that value

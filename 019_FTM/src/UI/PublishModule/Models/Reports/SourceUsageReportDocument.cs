@@ -48,7 +48,7 @@ namespace FTM.UI.PublishModule.Models.Reports
 		/// These flags must be set before the base walk runs, because GetSourceUsageString reads
 		/// them for every row.
 		/// </summary>
-		protected override void GenerateReportSpecificData()
+		protected override void GenerateReportSpecificData(System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken))
 		{
 			_includeFacts = ((SourceUsageReportOptions)reportOptions).ShowFacts;
 			_preferredFactsOnly = false;

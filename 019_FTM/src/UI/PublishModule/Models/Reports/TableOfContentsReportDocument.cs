@@ -18,7 +18,7 @@ namespace FTM.UI.PublishModule.Models.Reports
             reportName = "TableOfContents";
         }
 
-        protected override void GenerateReportSpecificData()
+        protected override void GenerateReportSpecificData(System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken))
         {
         }
     }

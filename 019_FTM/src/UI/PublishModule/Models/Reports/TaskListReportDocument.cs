@@ -51,7 +51,7 @@ namespace FTM.UI.PublishModule.Models.Reports
 		#endregion Properties
 
 		#region Methods
-		protected override void GenerateReportSpecificData()
+		protected override void GenerateReportSpecificData(System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken))
 		{
 			// An empty or unset list falls back to every task in the database; that result is not
 			// sorted.

@@ -16,7 +16,7 @@ namespace FTM.UI.PublishModule.Models.Reports
             reportName = "TextItem";
         }
 
-        protected override void GenerateReportSpecificData()
+        protected override void GenerateReportSpecificData(System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken))
         { }
     }
 }

@@ -7,8 +7,6 @@ using TaldaTor.Shared.Interfaces;
 using System;
 using Environment = System.Environment;
 using Image = System.Drawing.Image;
-using PersonEvent = FTM.Shared.PersonEvent;
-using IShared = TaldaTor.Shared.Interfaces.IShared;
 #endregion
 
 namespace FTM.UI.PublishModule.Models.Reports

@@ -11,6 +11,7 @@ using FTM.UI.PublishModule.Utilities;
 using FTM.UI.PublishModule.Properties;
 using FTM.Charting.Shared.Models;
 using FTM.Charting.Shared.Utilities;
+using PersonFormatUtilities = FTM.Shared.PersonFormatUtilities;
 
 namespace FTM.UI.PublishModule.ReportsWPF.Common
 {

@@ -1,6 +1,7 @@
 namespace FTM.UI.PublishModule.Views.Dialogs
 {
     using FTM.Charting.Shared.Models;
+    using static TaldaTor.Shared.DataChecker;
     using FTM.Shared;
     using System;
     using System.Collections.Generic;

@@ -19,6 +19,34 @@ namespace FTM.Workspace.Publish.Reports.Ancestors
     public AncestorsReportSource(AncestorsReportContext ctx, IDataService ds) : base(ctx, ds)
     {
     }
+
+    protected override void BuildGraph(System.Threading.CancellationToken token)
+    {
+      if (Context.RootPerson == null)
+      {
+        _graph = null;
+        return;
+      }
+      _graph = new AncestorDirectedGraph(Context.RootPerson, Context.NumGenerations);
+      ContentBuilder = new AncestorsContentsBuilder(_graph, DataService, Citations, Context);
+
+      var ancestorsByGeneration = _graph.GetAncestorsGroupedByGeneration();
+      for (int gen = 0; gen < Context.NumGenerations; gen++)
+      {
+        IList<PRDirectedGraph<AncestorPerson>.GraphNode> nodes;
+        if (!ancestorsByGeneration.TryGetValue(gen, out nodes)) continue;
+
+        AddTableHeader(gen.ToString(), "GenealogyHeaderItem");
+        foreach (var node in nodes)
+        {
+          token.ThrowIfCancellationRequested();
+          ItemPrototypes.Add(new RootItemPrototype(node));
+          // A couple's children are listed once, after the father (or after a parent without a spouse in the graph).
+          if (node.Value.AhnentafelNumber % 2 == 0 || node.Spouses.Count == 0)
+            GenerateParentChildrenInformation(node, gen);
+        }
+      }
+    }
     
     private void GenerateParentChildrenInformation(PRDirectedGraph<AncestorPerson>.GraphNode node, int gen)
     {

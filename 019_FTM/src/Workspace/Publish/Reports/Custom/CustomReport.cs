@@ -16,6 +16,7 @@ using FTM.Reports.Export.CSV;
 using FTM.Shared.Services;
 using FTM.UI.Common;
 using FTM.Workspace.Publish.Reports.Common;
+using PersonFormatUtilities = FTM.Shared.PersonFormatUtilities;
 
 namespace FTM.Workspace.Publish.Reports.Custom
 {

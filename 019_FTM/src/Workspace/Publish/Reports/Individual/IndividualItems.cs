@@ -7,6 +7,7 @@ using FTM.Reports;
 using System.Windows.Media;
 using FTM.Reports.Utils;
 using FTM.UI.PublishModule.Models.Reports;
+using PersonFormatUtilities = FTM.Shared.PersonFormatUtilities;
 
 namespace FTM.Workspace.Publish.Reports.Individual
 {

@@ -12,6 +12,7 @@ using TaldaTor.Shared.Data;
 using TaldaTor.Shared.Interfaces;
 using System.Collections.Generic;
 using System.Threading;
+using PersonFormatUtilities = FTM.Shared.PersonFormatUtilities;
 
 namespace FTM.Workspace.Publish.Reports.Individual
 {

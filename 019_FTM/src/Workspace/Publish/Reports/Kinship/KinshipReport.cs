@@ -14,6 +14,7 @@ using KinshipUtils = TaldaTor.Shared.Utilities.KinshipUtils;
 using IEvent = TaldaTor.Shared.Interfaces.IEvent;
 using FTM.Charting.Shared;
 using FTM.Charting.Shared.Models;
+using PersonFormatUtilities = FTM.Shared.PersonFormatUtilities;
 #endregion Using
 
 namespace FTM.Workspace.Publish.Reports.Kinship

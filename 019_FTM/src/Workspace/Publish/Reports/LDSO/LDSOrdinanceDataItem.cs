@@ -3,6 +3,7 @@ using TaldaTor.Shared.Interfaces;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Media;
+using PersonFormatUtilities = FTM.Shared.PersonFormatUtilities;
 
 namespace FTM.Workspace.Publish.Reports.LDSO {
 /// <summary>

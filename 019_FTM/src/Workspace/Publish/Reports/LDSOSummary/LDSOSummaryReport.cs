@@ -7,6 +7,7 @@ using FTM.Data;
 using FTM.Shared.Utilities;
 using FTM.Themes;
 using TaldaTor.Shared.Interfaces;
+using PersonFormatUtilities = FTM.Shared.PersonFormatUtilities;
 
 
 namespace FTM.Workspace.Publish.Reports.LDSOSummary

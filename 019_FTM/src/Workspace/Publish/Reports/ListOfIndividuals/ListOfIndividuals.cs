@@ -13,6 +13,7 @@ using FTM.BaseWPF.Reports.Document;
 using FTM.Reports;
 using FTM.Themes;
 using Paragraph = FTM.BaseWPF.Reports.Document.Paragraph;
+using PersonFormatUtilities = FTM.Shared.PersonFormatUtilities;
 
 namespace FTM.Workspace.Publish.Reports.ListOfIndividuals
 {

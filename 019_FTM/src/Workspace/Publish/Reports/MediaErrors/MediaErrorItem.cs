@@ -1,4 +1,5 @@
 using FTM.Reports;
+using static TaldaTor.Shared.MediaChecker;
 using FTM.Reports.Utils;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;

@@ -1,4 +1,5 @@
 using FTM.Reports;
+using static TaldaTor.Shared.MediaChecker;
 using TaldaTor.Shared;
 using System;
 using System.Collections.Generic;

@@ -4,6 +4,7 @@ using FTM.Reports;
 using FTM.Shared.PersonFormatUtilities;
 using FTM.UI.PublishModule.ReportsWPF.Common;
 using TaldaTor.Shared.Interfaces;
+using PersonFormatUtilities = FTM.Shared.PersonFormatUtilities;
 
 namespace FTM.Workspace.Publish.Reports.PlaceUsage
 {

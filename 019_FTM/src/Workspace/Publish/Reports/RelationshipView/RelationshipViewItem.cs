@@ -3,6 +3,7 @@ using FTM.Reports;
 using FTM.Reports.Utils;
 using FTM.Shared;
 using TaldaTor.Shared.Interfaces;
+using PersonFormatUtilities = FTM.Shared.PersonFormatUtilities;
 
 namespace FTM.Workspace.Publish.Reports.RelationshipView
 {

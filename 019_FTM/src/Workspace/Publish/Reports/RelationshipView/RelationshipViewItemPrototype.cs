@@ -7,6 +7,7 @@ using FTM.UI.PublishModule.Utilities;
 using InstallerLib;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
+using PersonFormatUtilities = FTM.Shared.PersonFormatUtilities;
 
 namespace FTM.Workspace.Publish.Reports.RelationshipView
 {

@@ -4,6 +4,7 @@ using FTM.Reports;
 using FTM.Shared;
 using TaldaTor.Shared.Interfaces;
 using TaldaTor.Shared;
+using PersonFormatUtilities = FTM.Shared.PersonFormatUtilities;
 
 namespace FTM.Workspace.Publish.Reports.SourceUsage
 {
