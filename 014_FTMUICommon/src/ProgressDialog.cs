@@ -24,6 +24,8 @@ namespace FTM.UI.Common
         private readonly Button _cancelButton = new Button();
         private readonly List<Label> _labels = new List<Label>();
         private volatile int _position;
+        private bool _startWithParameter;
+        private object _parameter;
 
         public event EventHandler Canceled;
 
@@ -54,6 +56,17 @@ namespace FTM.UI.Common
             Controls.Add(_progressBar);
             Controls.Add(_cancelButton);
             CanCancel = canCancel;
+        }
+
+        /// <summary>
+        /// The worker thread is started with the parameter (Thread.Start(parameter)) when
+        /// startWithParameter is set, for a worker that takes one.
+        /// </summary>
+        public ProgressDialog(string title, bool canCancel, int maximum, bool startWithParameter, object parameter, Thread worker, params string[] labels)
+            : this(title, canCancel, maximum, worker, labels)
+        {
+            _startWithParameter = startWithParameter;
+            _parameter = parameter;
         }
 
         /// <summary>
@@ -128,7 +141,12 @@ namespace FTM.UI.Common
         {
             base.OnShown(e);
             if (_worker != null && (_worker.ThreadState & ThreadState.Unstarted) != 0)
-                _worker.Start();
+            {
+                if (_startWithParameter)
+                    _worker.Start(_parameter);
+                else
+                    _worker.Start();
+            }
             if (_task != null && _task.Status == System.Threading.Tasks.TaskStatus.Created)
                 _task.Start();
         }

@@ -71,6 +71,8 @@ namespace DevExpress.XtraPrinting
         public Size PageSize { get; } = new Size(850, 1100);
         public List<PageItem> Items { get; } = new List<PageItem>();
         public int Index { get; internal set; }
+        public bool NoClip { get; set; }
+        public RectangleF Rect => new RectangleF(PointF.Empty, PageSize);
     }
 
     public class PageList : List<Page>

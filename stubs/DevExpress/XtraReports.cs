@@ -52,7 +52,8 @@ namespace DevExpress.XtraReports.UI
 
     public class PreviewMouseEventArgs : EventArgs
     {
-        public object Brick { get; set; }
+        public DevExpress.XtraPrinting.VisualBrick Brick { get; set; }
+        public System.Windows.Forms.Control PreviewControl { get; set; }
     }
 
     public delegate void PreviewMouseEventHandler(object sender, PreviewMouseEventArgs e);
@@ -229,7 +230,9 @@ namespace DevExpress.XtraReports.UI
         }
 
         protected virtual void OnBeforePrint(PrintEventArgs e) => BeforePrint?.Invoke(this, e);
-        internal void RaiseAfterPrint() => AfterPrint?.Invoke(this, EventArgs.Empty);
+        internal void RaiseAfterPrint() => OnAfterPrint(EventArgs.Empty);
+
+        protected virtual void OnAfterPrint(EventArgs e) => AfterPrint?.Invoke(this, e);
 
         internal bool RaisePrintOnPage(int pageIndex, int pageCount)
         {

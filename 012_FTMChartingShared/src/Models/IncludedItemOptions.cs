@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
 using System.Xml;
+using FTM.Shared;
 using FTM.Shared.XmlUtil;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
@@ -102,6 +104,13 @@ namespace FTM.Charting.Shared.Models
         private bool factOptionsIncludeDescription = true;
         private FactLabelFormat factLabelFormat = FactLabelFormat.FullLabel;
         private FactLabelCase factLabelCase = FactLabelCase.Uppercase;
+        private string factFormatString = string.Empty;
+        private bool factOptionsIncludeOnlyPreferred;
+        private bool factOptionsIncludeFactLabel = true;
+        private bool factOptionsIncludeIn = true;
+        private string nameFormat = "G";
+        private bool nameWordWrap;
+        private bool isCustom;
 
         public IncludedItemOptions()
         {
@@ -136,7 +145,8 @@ namespace FTM.Charting.Shared.Models
         /// </summary>
         public bool IsCustom
         {
-            get { lock (lockObj) { return customType != CustomItemTypes.None; } }
+            get { lock (lockObj) { return isCustom || customType != CustomItemTypes.None; } }
+            set { lock (lockObj) { isCustom = value; } }
         }
 
         public string NameFormatString
@@ -199,6 +209,89 @@ namespace FTM.Charting.Shared.Models
             set { lock (lockObj) { factLabelCase = value; } }
         }
 
+        /// <summary>
+        /// The fact format string the report writes the fact with ("G", or a pattern such as
+        /// "d in p; t"); empty when the fact's format is built from the include options.
+        /// </summary>
+        public string FactFormatString
+        {
+            get { lock (lockObj) { return factFormatString; } }
+            set { lock (lockObj) { factFormatString = value ?? string.Empty; } }
+        }
+
+        public bool FactOptionsIncludeOnlyPreferred
+        {
+            get { lock (lockObj) { return factOptionsIncludeOnlyPreferred; } }
+            set { lock (lockObj) { factOptionsIncludeOnlyPreferred = value; } }
+        }
+
+        public bool FactOptionsIncludeFactLabel
+        {
+            get { lock (lockObj) { return factOptionsIncludeFactLabel; } }
+            set { lock (lockObj) { factOptionsIncludeFactLabel = value; } }
+        }
+
+        /// <summary>
+        /// Whether the place is written after "in".
+        /// </summary>
+        public bool FactOptionsIncludeIn
+        {
+            get { lock (lockObj) { return factOptionsIncludeIn; } }
+            set { lock (lockObj) { factOptionsIncludeIn = value; } }
+        }
+
+        /// <summary>
+        /// The name layout chosen ("FML", "LFM", "FL", ...); SetupNameFormatString sets it.
+        /// </summary>
+        public string NameFormat
+        {
+            get { lock (lockObj) { return nameFormat; } }
+            set { lock (lockObj) { nameFormat = value ?? string.Empty; } }
+        }
+
+        public bool NameWordWrap
+        {
+            get { lock (lockObj) { return nameWordWrap; } }
+            set { lock (lockObj) { nameWordWrap = value; } }
+        }
+
+        /// <summary>
+        /// Sets the name layout from its display text (one of the name layouts of GlobalStrings) and
+        /// the surname capitals, and builds the name format string from them. An unknown text is
+        /// kept as the layout itself.
+        /// </summary>
+        public void SetupNameFormatString(string nameFormatText, bool lastNameInCaps)
+        {
+            string code;
+            if (!NameLayouts().TryGetValue(nameFormatText ?? string.Empty, out code))
+                code = nameFormatText ?? string.Empty;
+            lock (lockObj)
+            {
+                nameFormat = code;
+                nameLastNameInCapps = lastNameInCaps;
+                nameFormatString = code;
+            }
+        }
+
+        private static Dictionary<string, string> NameLayouts()
+        {
+            var layouts = new Dictionary<string, string>();
+            layouts[GlobalStrings.PersonNameFirstMiddleLast] = "FML";
+            layouts[GlobalStrings.PersonNameFirstMLast] = "FmL";
+            layouts[GlobalStrings.PersonNameLastFirstMiddle] = "LFM";
+            layouts[GlobalStrings.PersonNameFirstLast] = "FL";
+            layouts[GlobalStrings.PersonNameFMLast] = "fmL";
+            layouts[GlobalStrings.PersonNameFLast] = "fL";
+            layouts[GlobalStrings.PersonNameLast] = "L";
+            layouts[GlobalStrings.PersonNameFirstMiddleSlashLast] = "FM/L";
+            layouts[GlobalStrings.PersonNameFirstMSlashLast] = "Fm/L";
+            layouts[GlobalStrings.PersonNameLastSlashFirstMiddle] = "L/FM";
+            layouts[GlobalStrings.PersonNameFirstSlashLast] = "F/L";
+            layouts[GlobalStrings.PersonNameFMSlashLast] = "fm/L";
+            layouts[GlobalStrings.PersonNameFSlashLast] = "f/L";
+            return layouts;
+        }
+
         #endregion
 
         #region Formatting
@@ -249,8 +342,17 @@ namespace FTM.Charting.Shared.Models
 
         private string LabelTerm()
         {
+            return GetLabelFormatString(factLabelFormat, factLabelCase);
+        }
+
+        /// <summary>
+        /// The fact format term that writes a fact's label in the given form and case (empty for
+        /// the forms without a label).
+        /// </summary>
+        public string GetLabelFormatString(FactLabelFormat labelFormat, FactLabelCase labelCase)
+        {
             string term;
-            switch (factLabelFormat)
+            switch (labelFormat)
             {
                 case FactLabelFormat.ShortLabel:
                     term = FactFormatInfo.ShortLabel;
@@ -266,7 +368,7 @@ namespace FTM.Charting.Shared.Models
                     term = FactFormatInfo.FullLabel;
                     break;
             }
-            switch (factLabelCase)
+            switch (labelCase)
             {
                 case FactLabelCase.Uppercase:
                 case FactLabelCase.UpperCase:
@@ -299,6 +401,13 @@ namespace FTM.Charting.Shared.Models
                 result.factOptionsIncludeDescription = factOptionsIncludeDescription;
                 result.factLabelFormat = factLabelFormat;
                 result.factLabelCase = factLabelCase;
+                result.factFormatString = factFormatString;
+                result.factOptionsIncludeOnlyPreferred = factOptionsIncludeOnlyPreferred;
+                result.factOptionsIncludeFactLabel = factOptionsIncludeFactLabel;
+                result.factOptionsIncludeIn = factOptionsIncludeIn;
+                result.nameFormat = nameFormat;
+                result.nameWordWrap = nameWordWrap;
+                result.isCustom = isCustom;
             }
             return result;
         }
@@ -320,6 +429,13 @@ namespace FTM.Charting.Shared.Models
                 sb.AppendFormat("<includeDescription>{0}</includeDescription>", factOptionsIncludeDescription);
                 sb.AppendFormat("<labelFormat>{0}</labelFormat>", factLabelFormat);
                 sb.AppendFormat("<labelCase>{0}</labelCase>", factLabelCase);
+                sb.AppendFormat("<factFormat>{0}</factFormat>", XmlDocUtil.EncodeXML(factFormatString));
+                sb.AppendFormat("<includeOnlyPreferred>{0}</includeOnlyPreferred>", factOptionsIncludeOnlyPreferred);
+                sb.AppendFormat("<includeFactLabel>{0}</includeFactLabel>", factOptionsIncludeFactLabel);
+                sb.AppendFormat("<includeIn>{0}</includeIn>", factOptionsIncludeIn);
+                sb.AppendFormat("<nameLayout>{0}</nameLayout>", XmlDocUtil.EncodeXML(nameFormat));
+                sb.AppendFormat("<nameWordWrap>{0}</nameWordWrap>", nameWordWrap);
+                sb.AppendFormat("<isCustom>{0}</isCustom>", isCustom);
             }
             sb.Append("</IncludedItem>");
             return sb.ToString();
@@ -349,6 +465,13 @@ namespace FTM.Charting.Shared.Models
                         case "includeDescription": factOptionsIncludeDescription = bool.Parse(value); break;
                         case "labelFormat": factLabelFormat = (FactLabelFormat)Enum.Parse(typeof(FactLabelFormat), value); break;
                         case "labelCase": factLabelCase = (FactLabelCase)Enum.Parse(typeof(FactLabelCase), value); break;
+                        case "factFormat": factFormatString = value; break;
+                        case "includeOnlyPreferred": factOptionsIncludeOnlyPreferred = bool.Parse(value); break;
+                        case "includeFactLabel": factOptionsIncludeFactLabel = bool.Parse(value); break;
+                        case "includeIn": factOptionsIncludeIn = bool.Parse(value); break;
+                        case "nameLayout": nameFormat = value; break;
+                        case "nameWordWrap": nameWordWrap = bool.Parse(value); break;
+                        case "isCustom": isCustom = bool.Parse(value); break;
                     }
                 }
             }

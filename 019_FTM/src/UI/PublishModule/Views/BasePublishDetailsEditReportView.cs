@@ -52,7 +52,7 @@ namespace FTM.UI.PublishModule.Views
 		protected WatermarkEx watermarkControl;
         protected System.Windows.Forms.TextBox txtReportTitle;
 
-		private BasePublishDetailsEditReportViewPresenter _presenter;
+		protected BasePublishDetailsEditReportViewPresenter _presenter;
 		private System.ComponentModel.IContainer components;
 		protected System.Windows.Forms.ToolTip toolTipResetReportTitle;
 

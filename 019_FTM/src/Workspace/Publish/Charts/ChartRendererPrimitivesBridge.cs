@@ -285,7 +285,7 @@ namespace FTM.Workspace.Publish.Charts
             _renderer.ClosePage();
         }
 
-        public Matrix Transform { get { return _gr.Transform; } }
+        public Matrix Transform { get { return _gr.Transform; } set { _gr.Transform = value; } }
 
         /// <summary>
         /// Changes only the off-screen Graphics, not the renderer, so drawn output is unaffected.

@@ -47,7 +47,7 @@ namespace FTM.Workspace.Publish.Reports
   /// Chunks of one paragraph. The inline list is created by the first added chunk and set back to
   /// null by Clear.
   /// </summary>
-  public class ParagraphWithInlines : IParagraphWithInlines
+  public class ParagraphWithInlines : IParagraphWithInlines, IEnumerable<ITextBlockInlineData>
     {
     private static readonly char[] kEOLChars = new char[]{ '\r', '\n' };
 
@@ -426,7 +426,7 @@ namespace FTM.Workspace.Publish.Reports
   /// Collects report text as paragraphs of chunks. A paragraph is created only when the first
   /// non-empty chunk arrives after StartParagraph, or when the list is empty.
   /// </summary>
-  public class ReportInlinesProcessor : IInlinedTextWithParagraphsProcessor
+  public class ReportInlinesProcessor : IInlinedTextWithParagraphsProcessor, IEnumerable<IEnumerable<ITextBlockInlineData>>
     {
     public IReadOnlyCollection<ParagraphWithInlines> Paragraphs => _paragraphs;
     private List<ParagraphWithInlines> _paragraphs;

@@ -43,7 +43,11 @@ namespace FTM.Workspace.Publish.Reports
             return CreateDataItemWithPerson(idx, p);
         }
 
-        protected abstract ReportDataItem CreateDataItemWithPerson(int idx, IPerson p);
+        /// <summary>
+        /// Sources that build their items from prototypes override CreateItemAtIndexImpl instead
+        /// and leave this unused.
+        /// </summary>
+        protected virtual ReportDataItem CreateDataItemWithPerson(int idx, IPerson p) => null;
 
         protected override void LoadItemsSource(object src, CancellationToken token)
         {

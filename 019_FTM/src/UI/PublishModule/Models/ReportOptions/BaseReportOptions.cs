@@ -3,6 +3,7 @@ using FTM.Charting.Shared.Models;
 using FTM.Shared;
 using FTM.Shared.XmlUtil;
 using FTM.UI.PublishModule.Properties;
+using Settings = FTM.UI.PublishModule.Properties.Settings;
 using FTM.UI.PublishModule.Utilities;
 using TaldaTor.Shared.Data;
 using TaldaTor.Shared.Interfaces;

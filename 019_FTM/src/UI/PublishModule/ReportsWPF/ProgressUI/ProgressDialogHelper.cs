@@ -33,7 +33,7 @@ namespace FTM.UI.PublishModule.ReportsWPF.ProgressUI
         Func<bool> _prepareCB;
         Func<CancellationToken, IProgressDialogWorkContext, bool> _performCB;
 
-        FTM.Shared.Controls.ProgressDialog _progressDlg;
+        FTM.UI.Common.ProgressDialog _progressDlg;
 
         CancellationTokenSource _cts;
         CancellationToken _token;
@@ -78,7 +78,7 @@ namespace FTM.UI.PublishModule.ReportsWPF.ProgressUI
                 CurrentUICulture = Thread.CurrentThread.CurrentUICulture,
                 IsBackground = true
             };
-            _progressDlg = new FTM.Shared.Controls.ProgressDialog(Localized.Get("Exporting to file..."), 
+            _progressDlg = new FTM.UI.Common.ProgressDialog(Localized.Get("Exporting to file..."), 
                                                                   true, 100, true, null, workingThread) {
                 CanCancel = true
             };

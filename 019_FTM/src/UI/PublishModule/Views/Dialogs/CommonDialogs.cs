@@ -15,7 +15,6 @@ using Microsoft.Win32;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.UIElements;
 
-using Ctls = FTM.Shared.Utils.ControlName;
 
 using DevExpress.XtraReports.UI;
 
@@ -345,7 +344,7 @@ namespace FTM.UI.PublishModule.Views.Dialogs
                 dirty = true;
             if (this._tempOptions.NameWordWrap != this._options.NameWordWrap)
                 dirty = true;
-            if (this._tempOptions.NameAKA != this._options.NameAKA)
+            if (this._tempOptions.NameUseAKA != this._options.NameUseAKA)
                 dirty = true;
             if (this._tempOptions.NameFormatString != this._options.NameFormatString)
                 dirty = true;

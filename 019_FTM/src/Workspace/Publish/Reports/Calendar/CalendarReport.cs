@@ -20,7 +20,7 @@ namespace FTM.Workspace.Publish.Reports.Calendar
   /// the basic entrypoint exposed to the library module for this report type.
   /// This is designed to be similar across all reports for uniformity of function.
   /// </summary>
-  public class CalendarReport : FTM.Reports.BaseReport<CalendarContext, CalendarSource>
+  public class CalendarReport : FTM.Workspace.Publish.Reports.BaseReport<CalendarContext, CalendarSource>
   {
     internal CalendarReport(TaldaTor.Shared.Interfaces.IDataService ds)
       : base(ds)

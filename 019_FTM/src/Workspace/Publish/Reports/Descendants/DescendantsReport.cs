@@ -1,7 +1,7 @@
 namespace FTM.Workspace.Publish.Reports.Descendants
 {
     //--------------------------------------------------------------
-    public class DescendantsReport : FTM.Reports.BaseReport<DescendantsContext, DescendantsSource>
+    public class DescendantsReport : FTM.Workspace.Publish.Reports.BaseReport<DescendantsContext, DescendantsSource>
     {
         public DescendantsReport(TaldaTor.Shared.Interfaces.IDataService ds) : base(ds)
         {

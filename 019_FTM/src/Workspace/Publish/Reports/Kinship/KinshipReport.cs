@@ -10,8 +10,6 @@ using System.Resources;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using FTM.Shared.Controls;
-using KinshipUtils = TaldaTor.Shared.Utilities.KinshipUtils;
-using IEvent = TaldaTor.Shared.Interfaces.IEvent;
 using FTM.Charting.Shared;
 using FTM.Charting.Shared.Models;
 using PersonFormatUtilities = FTM.Shared.PersonFormatUtilities;

@@ -12,7 +12,6 @@ using TaldaTor.Shared.Interfaces;
 using FTM.BaseWPF.Reports.Document;
 using FTM.Reports;
 using FTM.Themes;
-using Paragraph = FTM.BaseWPF.Reports.Document.Paragraph;
 using PersonFormatUtilities = FTM.Shared.PersonFormatUtilities;
 
 namespace FTM.Workspace.Publish.Reports.ListOfIndividuals

@@ -63,7 +63,7 @@ namespace FTM.Workspace.Publish.Reports.SourceUsage
 		/// <summary>
 		/// Carries the context so the fact template can read the report options.
 		/// </summary>
-		public class FactData : Common.SourceFactItem
+		public class FactData : FTM.UI.PublishModule.ReportsWPF.Common.SourceFactItem
 		{
 			public SourceUsageContext Context { get; }
 
