@@ -27,5 +27,18 @@ namespace FTM.Shared.PersonFormatUtilities {
       GenerationNumber = AddGenerationNumber,
       Citation = AddCitation,
       IncludeCitations = AddCitation,
+      UsePronoun = Pronoun,
+      ForcePronoun = Pronoun,
+      IsChild = IsForChild,
+      IncludeSources = AddCitation,
+      ShowCitation = AddCitation,
+      IncludePrivateFacts = ShowPrivateFacts,
+      UseParenthesisForParentChildRelationshipType = 0x1000,
+      IncludeMotherOrFatherFullName = 0x2000,
+      IncludeShortDecorationOnWarnings = 0x4000,
+      AlwaysShowParents = 0x8000,
+      BirthUseStillborn = 0x10000,
+      ExcludeDeathParents = 0x20000,
+      OmitSpouses = 0x40000,
    }
 }

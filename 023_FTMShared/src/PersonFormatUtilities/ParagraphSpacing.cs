@@ -5,6 +5,14 @@ namespace FTM.Shared.PersonFormatUtilities {
       /// <summary>
       /// One and a half line spacing, which sits between Single and Double.
       /// </summary>
-      Mul_1_5
+      Mul_1_5,
+      None,
+      Half,
+      Full,
+      Body,
+      BodyStart,
+      GroupStart,
+      Specific,
+      Normal = Single
    }
 }

@@ -6,6 +6,10 @@ namespace FTM.Shared.PersonFormatUtilities
    public enum PersonTokenContext
    {
       FormattedName,
-      Pronoun
+      Pronoun,
+      FullName,
+      FormalName,
+      Relative,
+      Anchor
    }
 }

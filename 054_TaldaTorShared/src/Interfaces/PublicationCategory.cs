@@ -7,6 +7,21 @@ namespace TaldaTor.Shared.Interfaces
         /// </summary>
         Chart,
         Report,
-        Book
+        Book,
+
+        /// <summary>
+        /// A chart or report the user saved in the Publish workspace.
+        /// </summary>
+        UserDefined,
+
+        /// <summary>
+        /// A publication that came with the program.
+        /// </summary>
+        Distributed,
+
+        /// <summary>
+        /// A chart, report or book made for a person in the Publish workspace.
+        /// </summary>
+        IndividualPublication
     }
 }

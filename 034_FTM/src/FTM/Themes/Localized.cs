@@ -6,7 +6,7 @@ namespace FTM.Themes
     /// </summary>
     public static class Localized
     {
-        public static string Get(string text)
+        public static string Get(this string text)
         {
             return text;
         }

@@ -177,7 +177,7 @@ namespace FTM.UI.PublishModule.Utilities
 
             PublicationData pubData = new PublicationData();
             pubData.Name = ReportUtils.GetSuggestedReportSaveNameForABook(reportOptions.ChartReportType, rootPerson);
-            pubData.Category = PublicationCategory.Reports;
+            pubData.Category = PublicationCategory.Report;
             pubData.Attributes = PublicationAttributes.Database;
             pubData.Type = reportOptions.ReportTypeName;
             pubData.Xml = report.GetXml();
@@ -193,7 +193,7 @@ namespace FTM.UI.PublishModule.Utilities
         {
             PublicationData pubData = new PublicationData();
             pubData.Name = source.Publication.Name;
-            pubData.Category = PublicationCategory.Reports;
+            pubData.Category = PublicationCategory.Report;
             pubData.Attributes = PublicationAttributes.Database;
             pubData.Type = source.Publication.Type;
             pubData.Xml = source.Publication.Xml;

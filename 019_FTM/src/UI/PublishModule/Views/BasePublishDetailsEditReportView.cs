@@ -130,7 +130,7 @@ namespace FTM.UI.PublishModule.Views
             // 
             // watermarkControl
             // 
-            this.watermarkControl.LayoutPosition = FTM.Charting.Shared.Models.LayoutPosition.Stretched;
+            this.watermarkControl.LayoutPosition = FTM.Charting.Shared.Models.LayoutPosition.STRETCH;
             resources.ApplyResources(this.watermarkControl, "watermarkControl");
             this.watermarkControl.Name = "watermarkControl";
             this.watermarkControl.SpinnerTransparency = new decimal(new int[] {
@@ -859,7 +859,7 @@ namespace FTM.UI.PublishModule.Views
                 // Stores the loaded image back into the options so the generated report uses the
                 // same watermark. UpdateUI does not do this.
                 _presenter.ReportOptions.WatermarkImage = watermarkControl.Watermark.Image;
-                if (_presenter.ReportOptions.BackgroundImageLayout == FTM.Charting.Shared.Models.LayoutPosition.Stretched)
+                if (_presenter.ReportOptions.BackgroundImageLayout == FTM.Charting.Shared.Models.LayoutPosition.STRETCH)
                 {
                     watermarkControl.Watermark.ImageAlign = System.Drawing.ContentAlignment.TopLeft;
                     watermarkControl.Watermark.ImageViewMode = ImageViewMode.Stretch;
@@ -930,7 +930,7 @@ namespace FTM.UI.PublishModule.Views
                 watermarkControl.SetLayout(reportOptions.BackgroundImageLayout);
                 watermarkControl.SetTransparency(reportOptions.ImageTransparency);
                 watermarkControl.LayoutPosition = reportOptions.BackgroundImageLayout;
-                if (reportOptions.BackgroundImageLayout == FTM.Charting.Shared.Models.LayoutPosition.Stretched)
+                if (reportOptions.BackgroundImageLayout == FTM.Charting.Shared.Models.LayoutPosition.STRETCH)
                 {
                     watermarkControl.Watermark.ImageAlign = System.Drawing.ContentAlignment.TopLeft;
                     watermarkControl.Watermark.ImageViewMode = ImageViewMode.Stretch;
@@ -952,7 +952,7 @@ namespace FTM.UI.PublishModule.Views
                 watermarkControl.SetLayout(reportOptions.BackgroundImageLayout);
                 watermarkControl.SetTransparency(reportOptions.ImageTransparency);
                 watermarkControl.LayoutPosition = reportOptions.BackgroundImageLayout;
-                if (reportOptions.BackgroundImageLayout == FTM.Charting.Shared.Models.LayoutPosition.Stretched)
+                if (reportOptions.BackgroundImageLayout == FTM.Charting.Shared.Models.LayoutPosition.STRETCH)
                 {
                     watermarkControl.Watermark.ImageAlign = System.Drawing.ContentAlignment.TopLeft;
                     watermarkControl.Watermark.ImageViewMode = ImageViewMode.Stretch;

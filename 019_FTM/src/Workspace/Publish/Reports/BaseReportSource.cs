@@ -10,6 +10,7 @@ using System.Windows.Media;
 using FTM.Reports;
 using FTM.UI.PublishModule.Models;
 using Document = FTM.BaseWPF.Reports.Document;
+using FTM.BaseWPF.Reports.Document;
 using Utilities = FTM.Charting.Shared.Utilities;
 using PersonFormatUtilities = FTM.Shared.PersonFormatUtilities;
 
@@ -62,16 +63,16 @@ namespace FTM.Workspace.Publish.Reports
 		protected internal const String STYLE_NAME_REF				= "FTM Reference Index";
 		protected internal const String STYLE_NAME_SYMBOLS			= "FTM Symbols";
 		
-		protected internal readonly Document.ParagraphStyleID STYLE_ID_DEFAULT_PAR		= new Document.ParagraphStyleID("DefaultParagraphStyle");
-		protected internal readonly Document.ParagraphStyleID STYLE_ID_PAGE_TITLE		= new Document.ParagraphStyleID("PageTitle");
-		protected internal readonly Document.ParagraphStyleID STYLE_ID_PAGE_FOOTER		= new Document.ParagraphStyleID("PageFooter");
-		protected internal readonly Document.ParagraphStyleID STYLE_ID_DEFAULT_HEADER	= new Document.ParagraphStyleID("DefaultHeader");
-		protected internal readonly Document.ParagraphStyleID STYLE_ID_CONTENTS_HEADER	= new Document.ParagraphStyleID("ContentsHeader");
-		protected internal readonly Document.ParagraphStyleID STYLE_ID_DEFAULT_LABEL	= new Document.ParagraphStyleID("DefaultLabel");
-		protected internal readonly Document.ParagraphStyleID STYLE_ID_SOURCES			= new Document.ParagraphStyleID("SourcesInfo");
-		protected internal readonly Document.ParagraphStyleID STYLE_ID_PREPARER			= new Document.ParagraphStyleID("PreparerInfo");
+		protected internal static readonly Document.ParagraphStyleID STYLE_ID_DEFAULT_PAR		= new Document.ParagraphStyleID("DefaultParagraphStyle");
+		protected internal static readonly Document.ParagraphStyleID STYLE_ID_PAGE_TITLE		= new Document.ParagraphStyleID("PageTitle");
+		protected internal static readonly Document.ParagraphStyleID STYLE_ID_PAGE_FOOTER		= new Document.ParagraphStyleID("PageFooter");
+		protected internal static readonly Document.ParagraphStyleID STYLE_ID_DEFAULT_HEADER	= new Document.ParagraphStyleID("DefaultHeader");
+		protected internal static readonly Document.ParagraphStyleID STYLE_ID_CONTENTS_HEADER	= new Document.ParagraphStyleID("ContentsHeader");
+		protected internal static readonly Document.ParagraphStyleID STYLE_ID_DEFAULT_LABEL	= new Document.ParagraphStyleID("DefaultLabel");
+		protected internal static readonly Document.ParagraphStyleID STYLE_ID_SOURCES			= new Document.ParagraphStyleID("SourcesInfo");
+		protected internal static readonly Document.ParagraphStyleID STYLE_ID_PREPARER			= new Document.ParagraphStyleID("PreparerInfo");
 		
-		protected internal readonly Document.RunStyleID STYLE_ID_DEFAULT_RUN			= new Document.RunStyleID("DefaultCharactersStyle");
+		protected internal static readonly Document.RunStyleID STYLE_ID_DEFAULT_RUN			= new Document.RunStyleID("DefaultCharactersStyle");
 		
 		protected internal static readonly Document.RunStyleID STYLE_ID_PERSON_NAME_BASE = new Document.RunStyleID("PersonNameBase");
 		protected internal static readonly Document.RunStyleID STYLE_ID_PLACE			 = new Document.RunStyleID("Place");

@@ -276,7 +276,7 @@ namespace FTM.Workspace.Publish.Reports
 
 					switch (gender)
 					{
-						case Sex.Male: case Sex.Other:
+						case Sex.Male: case Sex.Unknown:
 							fmt = BioSentences.Bio_Male_Never_Married_Spouse;
 							break;
 						case Sex.Female:
@@ -296,7 +296,7 @@ namespace FTM.Workspace.Publish.Reports
 
 					switch (gender)
 					{
-						case Sex.Male: case Sex.Other:
+						case Sex.Male: case Sex.Unknown:
 							fmt = BioSentences.Bio_Male_Never_Married;
 							break;
 						case Sex.Female:
@@ -328,7 +328,7 @@ namespace FTM.Workspace.Publish.Reports
 				fi.FormatPrivateFacts = Context.ItemsOptions.FactsIncludePrivateFacts;
 				
 				string fmt = null;
-				if (gender == Sex.Male || gender == Sex.Other)
+				if (gender == Sex.Male || gender == Sex.Unknown)
 				{
 					fmt = BioSentences.Bio_NonmarriageRelationship_Male_D;
 				}
@@ -355,7 +355,7 @@ namespace FTM.Workspace.Publish.Reports
 				string fmt = null;
 				if (relationship.Nature == RelationshipNature.Spouse)
 				{
-					if (gender == Sex.Male || gender == Sex.Other)
+					if (gender == Sex.Male || gender == Sex.Unknown)
 					{
 						fmt = BioSentences.Bio_MarriageMale;
 					}
@@ -366,7 +366,7 @@ namespace FTM.Workspace.Publish.Reports
 				}
 				else
 				{
-					if (gender == Sex.Male || gender == Sex.Other)
+					if (gender == Sex.Male || gender == Sex.Unknown)
 					{
 						fmt = BioSentences.Bio_NonmarriageRelationship_Male;
 					}

@@ -128,7 +128,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                             this.husband.SpouseType = SpouseType.Partner;
                             this.wife.SpouseType = SpouseType.Partner;
                             break;
-                        case RelationshipNature.Marriage:
+                        case RelationshipNature.Spouse:
                             // A male husband is labeled Husband unless the wife is present and not
                             // female; any other sex on his side gives the neutral Spouse label.
                             // The wife is handled the same way below.

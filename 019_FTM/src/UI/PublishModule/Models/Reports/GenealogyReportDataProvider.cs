@@ -773,11 +773,11 @@ namespace FTM.UI.PublishModule.Models.Reports
                     // no sentence is produced.
                     switch (personSex)
                     {
-                        case Sex.SexMale:
-                        case Sex.SexInvalid:
+                        case Sex.Male:
+                        case Sex.Unknown:
                             formattedMarriageFact = string.Format(BioSentences.Bio_Male_Never_Married_Spouse, spouseName);
                             break;
-                        case Sex.SexFemale:
+                        case Sex.Female:
                             formattedMarriageFact = string.Format(BioSentences.Bio_Female_Never_Married_Spouse, spouseName);
                             break;
                     }
@@ -786,11 +786,11 @@ namespace FTM.UI.PublishModule.Models.Reports
                 {
                     switch (personSex)
                     {
-                        case Sex.SexMale:
-                        case Sex.SexInvalid:
+                        case Sex.Male:
+                        case Sex.Unknown:
                             formattedMarriageFact = BioSentences.Bio_Male_Never_Married;
                             break;
-                        case Sex.SexFemale:
+                        case Sex.Female:
                             formattedMarriageFact = BioSentences.Bio_Female_Never_Married;
                             break;
                     }
@@ -798,7 +798,7 @@ namespace FTM.UI.PublishModule.Models.Reports
 
                 if (_includeSources) formattedMarriageFact = formattedMarriageFact + _citationGenerator.GetCitationString(marriageFact);
             }
-            else if (spouse != null && marriageFact != null && relationship.Nature != RelationshipNature.Marriage)
+            else if (spouse != null && marriageFact != null && relationship.Nature != RelationshipNature.Spouse)
             {
                 if (_includeSources) _citationGenerator.AddCitationsForFact(marriageFact);
                 var bioFormatInfo = new BioSentenceFormatInfo();
@@ -806,7 +806,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                 bioFormatInfo.FormatPrivateFacts = _reportOptions.ItemsToIncludeOptions.FactsIncludePrivateFacts;
 
                 string formatString;
-                if (personSex == Sex.SexMale || personSex == Sex.SexInvalid)
+                if (personSex == Sex.Male || personSex == Sex.Unknown)
                     formatString = BioSentences.Bio_NonmarriageRelationship_Male_D;
                 else
                     formatString = BioSentences.Bio_NonmarriageRelationship_Female_D;
@@ -819,12 +819,12 @@ namespace FTM.UI.PublishModule.Models.Reports
             else if (spouse != null && marriageFact == null)
             {
                 String bioSentence;
-                if (relationship.Nature == RelationshipNature.Marriage)
+                if (relationship.Nature == RelationshipNature.Spouse)
                 {
                     switch (personSex)
                     {
-                        case Sex.SexMale:
-                        case Sex.SexInvalid:
+                        case Sex.Male:
+                        case Sex.Unknown:
                             bioSentence = BioSentences.Bio_MarriageMale;
                             break;
                         default:
@@ -836,8 +836,8 @@ namespace FTM.UI.PublishModule.Models.Reports
                 {
                     switch (personSex)
                     {
-                        case Sex.SexMale:
-                        case Sex.SexInvalid:
+                        case Sex.Male:
+                        case Sex.Unknown:
                             bioSentence = BioSentences.Bio_NonmarriageRelationship_Male;
                             break;
                         default:

@@ -144,7 +144,7 @@ namespace FTM.UI.PublishModule.ReportsWPF.Common
                 {
                     // The table width shrinks by the indent percentage so the indented table stays
                     // within the page width.
-                    table.SetWidth(100d - indentPercent, FTM.BaseWPF.Reports.Document.SizeUnit.Percentage);
+                    table.SetWidth(100d - indentPercent, FTM.BaseWPF.Reports.Document.SizeUnit.Percent);
                     table.SetIndent(indentWidth);
                     // The first column holds the centred generation label and is 30 points wide;
                     // the summary starts in the second column.

@@ -178,7 +178,7 @@ namespace FTM.UI.PublishModule.Views.PublishDetailsEditKinshipReportView
         public override DialogResult LaunchFontsDialog()
         {
 
-            using (FontDialog dlg = new FontDialog(ReportOptions.FontOptions, PublicationCategory.Reports, HandleAddFontItemToFormat))
+            using (FontDialog dlg = new FontDialog(ReportOptions.FontOptions, PublicationCategory.Report, HandleAddFontItemToFormat))
             {
                 DialogResult result = dlg.ShowDialog();
                 if (DialogResult.OK == result)

@@ -60,7 +60,7 @@ namespace FTM.UI.PublishModule.Views.PublishDetailsEditParentageReportView
         /// </summary>
         public override DialogResult LaunchFontsDialog()
         {
-            using (FontDialog dlg = new FontDialog(ReportOptions.FontOptions, PublicationCategory.Reports, HandleAddFontItemToFormat))
+            using (FontDialog dlg = new FontDialog(ReportOptions.FontOptions, PublicationCategory.Report, HandleAddFontItemToFormat))
             {
                 DialogResult result = dlg.ShowDialog();
                 if (DialogResult.OK == result)

@@ -127,7 +127,7 @@ namespace FTM.Workspace.Publish.Reports.Calendar
         if (!_names.TryGetValue(key, out string val))
         {
           val = person.ToString(_nameFormat,
-            (relationship?.Nature == PMInterfaces.RelationshipNature.Marriage) ? _birthFormat : _birth2Format);
+            (relationship?.Nature == PMInterfaces.RelationshipNature.Spouse) ? _birthFormat : _birth2Format);
           _names[key] = val;
         }
         return val;
@@ -254,7 +254,7 @@ namespace FTM.Workspace.Publish.Reports.Calendar
         if (rel.Primary != null && rel.Secondary != null)
         {
           // The married-name option only affects relationships whose nature is Marriage.
-          bool useMarried = ctx.CalendarOptions.UseMarriedNameAnniversaries && rel.Nature == PMInterfaces.RelationshipNature.Marriage;
+          bool useMarried = ctx.CalendarOptions.UseMarriedNameAnniversaries && rel.Nature == PMInterfaces.RelationshipNature.Spouse;
           if (ctx.CalendarOptions.UseAka)
           {
             secondaryName = rel.Secondary.ToString("FL", layoutInfo.AnnyFormat);

@@ -228,7 +228,7 @@ namespace FTM.Workspace.Publish.Reports.Calendar
         // One equal-width column per weekday, spanning the full page width.
         using (var table = renderer.AddTable(7))
         {
-          table.SetWidth(100, SizeUnit.Percentage);
+          table.SetWidth(100, SizeUnit.Percent);
           table.SetColumnWidths(
             TableColumnWidth.FromStar(1),
             TableColumnWidth.FromStar(1),

@@ -229,7 +229,7 @@ namespace FTM.Workspace.Publish.Reports.Index
                 using (renderer.AddParagraph()) { }
                 using (var tbl = renderer.AddTable(1))
                 {
-                    tbl.SetWidth(100, SizeUnit.Percentage);
+                    tbl.SetWidth(100, SizeUnit.Percent);
                     tbl.SetColumnWidths(TableColumnWidth.FromStar(1));
                     using (var row = tbl.AppendRow())
                     {
@@ -254,7 +254,7 @@ namespace FTM.Workspace.Publish.Reports.Index
             if (!(item is IndexItem itm)) return;
             using (var tbl = renderer.AddTable(5))
 			{
-				tbl.SetWidth(100, SizeUnit.Percentage);
+				tbl.SetWidth(100, SizeUnit.Percent);
 				tbl.SetColumnWidths(
 					TableColumnWidth.FromStar(3),
 					TableColumnWidth.FromStar(1),

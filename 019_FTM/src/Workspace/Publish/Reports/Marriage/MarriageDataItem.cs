@@ -35,9 +35,9 @@ public class MarriageDataItem : ReportDataItem {
         PrimaryName = primary?.FullNameReversed ?? "";
         SecondaryID = secondary?.ID ?? 0;
         SecondaryName = secondary?.FullNameReversed ?? "";
-        PrimaryExtras = primary.ExtrasWithHyperlinkToPerson();
-        SecondaryExtras = secondary.ExtrasWithHyperlinkToPerson();
-        StatusExtras = rel.ExtrasWithHyperlinkToRelationship();
+        PrimaryExtras = FTM.Shared.PersonFormatUtilities.FormatExtras.ExtrasWithHyperlinkToPerson(primary);
+        SecondaryExtras = FTM.Shared.PersonFormatUtilities.FormatExtras.ExtrasWithHyperlinkToPerson(secondary);
+        StatusExtras = FTM.Shared.PersonFormatUtilities.FormatExtras.ExtrasWithHyperlinkToRelationship(rel);
 
         // Status is formatted only when both partners exist; otherwise it is empty.
         MarriageStatus = rel.Primary != null && rel.Secondary != null ?

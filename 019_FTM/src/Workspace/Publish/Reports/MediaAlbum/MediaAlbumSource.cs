@@ -51,7 +51,7 @@ public class MediaAlbumSource : BaseReportSource<MediaAlbumContext> {
         _prototypes = new List<MediaAlbumItemPrototype>();
         _pageHeader = new PageHeader(Context) {
             Name = ReportUtils.FormatPersonName(person, nameOptions),
-            NameTag = person.ExtrasWithHyperlinkToPerson()
+            NameTag = FTM.Shared.PersonFormatUtilities.FormatExtras.ExtrasWithHyperlinkToPerson(person)
         };
         // A date is shown only when it exists and the preferred fact of that type is not private.
         // The same rule applies to the spouse's dates below.
@@ -70,18 +70,18 @@ public class MediaAlbumSource : BaseReportSource<MediaAlbumContext> {
             if (person.Spouse != null) {
                 _pageHeader.Item3Label = GlobalStrings.Spouse;
                 _pageHeader.Item3 = ReportUtils.FormatPersonName(person.Spouse, nameOptions);
-                _pageHeader.Item3Tag = person.Spouse.ExtrasWithHyperlinkToPerson();
+                _pageHeader.Item3Tag = FTM.Shared.PersonFormatUtilities.FormatExtras.ExtrasWithHyperlinkToPerson(person.Spouse);
             }
             var parents = person.GetPreferredParents();
             if (parents?.Primary != null) {
                 _pageHeader.Item1Label = Localized.Get("Father");
                 _pageHeader.Item1 = ReportUtils.FormatPersonName(parents.Primary, nameOptions);
-                _pageHeader.Item1Tag = parents.Primary.ExtrasWithHyperlinkToPerson();
+                _pageHeader.Item1Tag = FTM.Shared.PersonFormatUtilities.FormatExtras.ExtrasWithHyperlinkToPerson(parents.Primary);
             }
             if (parents?.Secondary != null) {
                 _pageHeader.Item2Label = Localized.Get("Mother");
                 _pageHeader.Item2 = ReportUtils.FormatPersonName(parents.Secondary, nameOptions);
-                _pageHeader.Item2Tag = parents.Secondary.ExtrasWithHyperlinkToPerson();
+                _pageHeader.Item2Tag = FTM.Shared.PersonFormatUtilities.FormatExtras.ExtrasWithHyperlinkToPerson(parents.Secondary);
             }
         }
         else {
@@ -90,7 +90,7 @@ public class MediaAlbumSource : BaseReportSource<MediaAlbumContext> {
                 var spouse = ReportUtils.GetSpouse(person, rel);
                 if (spouse != null) {
                     _pageHeader.Name2 = ReportUtils.FormatPersonName(spouse, nameOptions);
-                    _pageHeader.Name2Tag = spouse.ExtrasWithHyperlinkToPerson();
+                    _pageHeader.Name2Tag = FTM.Shared.PersonFormatUtilities.FormatExtras.ExtrasWithHyperlinkToPerson(spouse);
                     if (spouse.Birth?.Date != null && !ReportUtils.PreferredFactIsPrivate(spouse, FactTypeID.Birth)) {
                         _pageHeader.Item1Label = GlobalStrings.Birth;
                         _pageHeader.Item1 = spouse.Birth.Date.ToString();
@@ -300,7 +300,7 @@ public class MediaAlbumSource : BaseReportSource<MediaAlbumContext> {
     /// </summary>
     protected override void RenderDocumentNoTable(IDocumentContentRenderer renderer, IDocumentRenderContext renderContext) {
         using (var t = renderer.AddTable(6)) {
-            t.SetWidth(100, SizeUnit.Percentage);
+            t.SetWidth(100, SizeUnit.Percent);
             t.SetColumnWidths(
                 TableColumnWidth.FromPoints(100),
                 TableColumnWidth.FromPoints(8),
@@ -352,7 +352,7 @@ public class MediaAlbumSource : BaseReportSource<MediaAlbumContext> {
         if (imageSize > size.Height*0.9) imageSize = size.Height*0.9;
         // Photos go in even columns and 8-point gaps in odd ones; 3 photos need 5 columns.
         using (var t = renderer.AddTable(Context.PhotosPerRow * 2 - 1)) { // must be odd number to fit all the photos
-            t.SetWidth(100, SizeUnit.Percentage);
+            t.SetWidth(100, SizeUnit.Percent);
             var columnWidths = new List<TableColumnWidth>();
             for (var i = 0; i < Context.PhotosPerRow; i++) {
                 if (i > 0) {

@@ -103,7 +103,7 @@ namespace FTM.Workspace.Publish.Reports.SourceDocFacts
             if (_headerProtos.TryGetValue(headerId, out SourceDocFactsItemPrototype hpar))
             {
                 return new ReportTableHeader(
-                    hpar.PersonName, hpar.Person.ExtrasWithHyperlinkToPerson(), firstTime: firstTime, firstOnPage: firstOnPage, this.Context);
+                    hpar.PersonName, FTM.Shared.PersonFormatUtilities.FormatExtras.ExtrasWithHyperlinkToPerson(hpar.Person), firstTime: firstTime, firstOnPage: firstOnPage, this.Context);
             }
 
             return base.CreateTableHeader(headerId, firstTime, firstOnPage);
@@ -183,7 +183,7 @@ namespace FTM.Workspace.Publish.Reports.SourceDocFacts
 
             using (var ftable = renderer.AddTable(2))
             {
-                ftable.SetWidth(100.0, SizeUnit.Percentage);
+                ftable.SetWidth(100.0, SizeUnit.Percent);
                 ftable.SetColumnWidths(TableColumnWidth.FromPoints(70.0), TableColumnWidth.FromStar(1.0));
 
                 foreach (var item in factItems)

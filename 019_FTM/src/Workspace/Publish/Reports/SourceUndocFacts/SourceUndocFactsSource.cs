@@ -114,7 +114,7 @@ namespace FTM.Workspace.Publish.Reports.SourceUndocFacts
             if (_headerProtos.TryGetValue(headerId, out SourceUndocFactsItemPrototype hpar))
             {
                 return new ReportTableHeader(
-                    hpar.PersonName, hpar.Person.ExtrasWithHyperlinkToPerson(), firstTime: firstTime, firstOnPage: firstOnPage, this.Context);
+                    hpar.PersonName, FTM.Shared.PersonFormatUtilities.FormatExtras.ExtrasWithHyperlinkToPerson(hpar.Person), firstTime: firstTime, firstOnPage: firstOnPage, this.Context);
             }
 
             return base.CreateTableHeader(headerId, firstTime, firstOnPage);
@@ -189,7 +189,7 @@ namespace FTM.Workspace.Publish.Reports.SourceUndocFacts
 
             using (var ftable = renderer.AddTable(2))
             {
-                ftable.SetWidth(100.0, SizeUnit.Percentage);
+                ftable.SetWidth(100.0, SizeUnit.Percent);
                 // The label column is fixed at 70 points, and the text column takes the rest of
                 // the full width.
                 ftable.SetColumnWidths(TableColumnWidth.FromPoints(70.0), TableColumnWidth.FromStar(1.0));

@@ -122,7 +122,7 @@ namespace FTM.Workspace.Publish.Reports.TOC {
             // rest of the width.
             const double pgNumWidth = 25;
             using (var table = renderer.AddTable(2)) {
-                table.SetWidth(100, SizeUnit.Percentage);
+                table.SetWidth(100, SizeUnit.Percent);
                 table.SetColumnWidths(TableColumnWidth.FromStar(1), TableColumnWidth.FromPoints(pgNumWidth));
                 for (int i = 0; i < ItemsCount; ++i) {
                     var item = CreateItemAtIndex(i) as TOCItem;

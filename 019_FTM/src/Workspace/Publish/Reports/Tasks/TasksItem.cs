@@ -138,7 +138,7 @@ namespace FTM.Workspace.Publish.Reports.Tasks
 				if((task as IOwned).Owner is IPerson pOwner)
 				{
 					ownerStr = ReportUtils.FormatPersonName(pOwner, nameOptions);
-					OwnerExtras = pOwner.ExtrasWithHyperlinkToPerson();
+					OwnerExtras = FTM.Shared.PersonFormatUtilities.FormatExtras.ExtrasWithHyperlinkToPerson(pOwner);
 				}
 				else if((task as IOwned).Owner is IPlace pPlace)
 				{
