@@ -184,7 +184,7 @@ namespace FTM.UI.PublishModule.Models
             FTM.Charting.Shared.Models.TextOptions t;
             // Text font, colour and alignment come from the Text entry of the font options and are
             // used for all RTF built for this row.
-            fontOptions.TextOptionsDictionary.TryGetValue((int) IncludedItemOption.Text,out t);
+            fontOptions.TextOptionsDictionary.TryGetValue((int) FontOptions.ElementType.Text,out t);
             textFont = t.TextFont;
             textColor = Color.FromName(t.TextColor);
             textAlignment = t.TextAlignment;
@@ -280,31 +280,31 @@ namespace FTM.UI.PublishModule.Models
                     // listed here keeps an empty label but is still added with its value.
                     switch ((int)includedItem.ItemOptions.CustomType)
                     {
-                        case (int)IncludedItemOption.AgeAtFirstMarriage:
+                        case (int)CustomItemTypes.AgeAtFirstMarriage:
                             factLabel = (GlobalStrings.AgeAtFirstMarriage + ":");
                             break;
-                        case (int)IncludedItemOption.AgeAtDeath:
+                        case (int)CustomItemTypes.AgeAtDeath:
                             factLabel = (GlobalStrings.AgeAtDeath + ":");
                             break;
-                        case (int)IncludedItemOption.AgeAtBirthOfLastChild:
+                        case (int)CustomItemTypes.AgeAtBirthOfLastChild:
                             factLabel = (GlobalStrings.AgeAtBirthOfLastChild + ":");
                             break;
-                        case (int)IncludedItemOption.AgeAtBirthOfFirstChild:
+                        case (int)CustomItemTypes.AgeAtBirthOfFirstChild:
                             factLabel = (GlobalStrings.AgeAtBirthOfFirstChild + ":");
                             break;
-                        case (int)IncludedItemOption.NumberOfChildrenCustom:
+                        case (int)CustomItemTypes.NumberOfChildren:
                             factLabel = (GlobalStrings.NumberOfChildren + ":");
                             break;
-                        case (int)IncludedItemOption.FatherNameCustom:
+                        case (int)CustomItemTypes.FatherName:
                             factLabel = (GlobalStrings.FatherName + ":");
                             break;
-                        case (int)IncludedItemOption.MotherNameCustom:
+                        case (int)CustomItemTypes.MotherName:
                             factLabel = (GlobalStrings.MotherName + ":");
                             break;
-                        case (int)IncludedItemOption.SpouseNameCustom:
+                        case (int)CustomItemTypes.SpouseName:
                             factLabel = (GlobalStrings.SpouseName + ":");
                             break;
-                        case (int)IncludedItemOption.SpousesParentsNamesCustom:
+                        case (int)CustomItemTypes.SpousesParentsNames:
                             factLabel = (GlobalStrings.SpousesParentsNames + ":");
                             break;
                     }

@@ -18,7 +18,7 @@ namespace FTM.UI.PublishModule.Views
         {
             // Starts from the preferred options for the timeline report type, looked up through
             // the data service, rather than from defaults.
-            ReportOptions = ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.StatisticTimeLine, dbManager);
+            ReportOptions = (TimelineReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.StatisticTimeLine, dbManager);
             SetReportObject(new TimelineReportWrapper());
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Xml;
+using TaldaTor.Shared.Interfaces;
 using FTM.Charting.Shared.Models;
 using FTM.Shared.XmlUtil;
 using FTM.UI.PublishModule.Models.PersistableReports;
@@ -27,6 +28,27 @@ namespace FTM.UI.PublishModule.Models.Books
             this.persistableItem = persistableItem;
             this.itemProperties = itemProperties;
         }
+
+        /// <summary>
+        /// An item of a saved book: the saved publication it was read from.
+        /// </summary>
+        public BookItem(IPersistable persistableItem, BookItemProperties itemProperties, PublicationID publicationID)
+            : this(persistableItem, itemProperties)
+        {
+            this.PublicationID = publicationID;
+        }
+
+        /// <summary>
+        /// The saved publication this item stands for (table of contents entries and page numbers
+        /// are kept under it).
+        /// </summary>
+        public PublicationID PublicationID { get; set; }
+
+        /// <summary>
+        /// Set on the items that go before the book's body (title page, table of contents...);
+        /// they are numbered apart from the body.
+        /// </summary>
+        public bool IsPreliminary { get; set; }
 
         public IPersistable PersistableItem
         {

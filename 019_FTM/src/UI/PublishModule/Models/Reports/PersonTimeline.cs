@@ -181,7 +181,7 @@ namespace FTM.UI.PublishModule.Models.Reports
 								if ((fact.IsPrivate && _tro.IncludePrivateFacts) || !fact.IsPrivate)
 								{
 									var item = new TimelineItem(person, birthDate, fact, fact.Type.ToString(), string.Empty, TimelineEventType.Individual, null, _tro);
-									if (fact.Type.ID == Facts.Birth)
+									if (fact.Type.ID == FactTypeID.Birth)
 									{
 										IncludeParentageSentence(person, item);
 									}
@@ -353,7 +353,7 @@ namespace FTM.UI.PublishModule.Models.Reports
 				// The parents' marriage is labelled with the Parents string rather than one
 				// parent's kinship.
 				var parentsString = GlobalStrings.Parents.ToProper();
-				var item = GetEventForFamilyRelation(selectedPerson, relationship, Facts.Marriage, startDate, endDate, parentsString);
+				var item = GetEventForFamilyRelation(selectedPerson, relationship, FactTypeID.Marriage, startDate, endDate, parentsString);
 				if (item != null)
 				{
 					result.Add(item);
@@ -416,7 +416,7 @@ namespace FTM.UI.PublishModule.Models.Reports
 						// Passing a null end date disables the range check in
 						// GetEventForFamilyMember, so a spouse's birth is shown even if it falls
 						// outside the selected person's lifespan.
-						item = GetEventForFamilyMember(selectedPerson, spouse, Facts.Birth, startDate, null, typeString);
+						item = GetEventForFamilyMember(selectedPerson, spouse, FactTypeID.Birth, startDate, null, typeString);
 						if (item != null)
 						{
 							IncludeParentageSentence(spouse, item);
@@ -426,7 +426,7 @@ namespace FTM.UI.PublishModule.Models.Reports
 
 					// Unlike the birth lookup, the spouse's death is kept only inside the selected
 					// person's lifespan window.
-					item = GetEventForFamilyMember(selectedPerson, spouse, Facts.Death, startDate, endDate, typeString);
+					item = GetEventForFamilyMember(selectedPerson, spouse, FactTypeID.Death, startDate, endDate, typeString);
 					if (item != null)
 					{
 						result.Add(item);
@@ -481,14 +481,14 @@ namespace FTM.UI.PublishModule.Models.Reports
 		{
 			var itemList = new List<TimelineItem>();
 
-			var relatedPersonBirthEvent = GetEventForFamilyMember(selectedPerson, familyMember, Facts.Birth, startDate, endDate, kinship);
+			var relatedPersonBirthEvent = GetEventForFamilyMember(selectedPerson, familyMember, FactTypeID.Birth, startDate, endDate, kinship);
 			if (relatedPersonBirthEvent != null)
 			{
 				IncludeParentageSentence(familyMember, relatedPersonBirthEvent);
 				itemList.Add(relatedPersonBirthEvent);
 			}
 
-			relatedPersonBirthEvent = GetEventForFamilyMember(selectedPerson, familyMember, Facts.Death, startDate, endDate, kinship);
+			relatedPersonBirthEvent = GetEventForFamilyMember(selectedPerson, familyMember, FactTypeID.Death, startDate, endDate, kinship);
 			if (relatedPersonBirthEvent != null)
 			{
 				itemList.Add(relatedPersonBirthEvent);
@@ -513,13 +513,13 @@ namespace FTM.UI.PublishModule.Models.Reports
 			var itemList = new List<TimelineItem>();
 
 			// relate children births as NOT private...
-			var item = GetEventForFamilyMember(selectedPerson, familyMember, Facts.Birth, startDate, endDate, kinship);
+			var item = GetEventForFamilyMember(selectedPerson, familyMember, FactTypeID.Birth, startDate, endDate, kinship);
 			// When the windowed lookup yields nothing, the preferred birth is still shown,
 			// ignoring privacy and the lifespan window. This way an older sibling born before the
 			// selected person still appears. Only the DateFactsOnly option can suppress it.
 			if (item == null)
 			{
-				var fact = familyMember.Facts.GetPreferred(Facts.Birth);
+				var fact = familyMember.Facts.GetPreferred(FactTypeID.Birth);
 				if (fact != null)
 				{
 					if (!_tro.DateFactsOnly || fact.Date != null)
@@ -544,7 +544,7 @@ namespace FTM.UI.PublishModule.Models.Reports
 			}
 
 			// relate children deaths as NOT private...
-			item = GetEventForFamilyMember(selectedPerson, familyMember, Facts.Death, startDate, endDate, kinship);
+			item = GetEventForFamilyMember(selectedPerson, familyMember, FactTypeID.Death, startDate, endDate, kinship);
 			if (item != null)
 			{
 				itemList.Add(item);

@@ -12,7 +12,7 @@ namespace FTM.UI.PublishModule.Views.PublishDetailsEditCustomReportView
 		public CustomReportViewPresenter(IDataService dbManager)
 			: base(dbManager)
 		{
-			ReportOptions = ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.CustomIndividual, dbManager);
+			ReportOptions = (SelectedIndividualReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.CustomIndividual, dbManager);
 
 			SetReportObject(new CustomReportWrapper());
 		}

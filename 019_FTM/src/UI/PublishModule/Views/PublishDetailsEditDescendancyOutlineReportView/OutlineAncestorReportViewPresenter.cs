@@ -16,7 +16,7 @@ namespace FTM.UI.PublishModule.Views.PublishDetailsEditDescendancyOutlineReportV
 		public OutlineAncestorReportViewPresenter(IDataService dbManager)
 			: base(dbManager)
 		{
-			ReportOptions = ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.OutlineAncestorChart, dbManager);
+			ReportOptions = (OutlineAncestorReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.OutlineAncestorChart, dbManager);
 
 			SetReportObject(new OutlineAncestorReportWrapper());
 		}
@@ -156,7 +156,7 @@ namespace FTM.UI.PublishModule.Views.PublishDetailsEditDescendancyOutlineReportV
 		{
 			// Title text is left out of the font items, and options are copied back only when the
 			// dialog returns OK.
-			using (Dialogs.FontDialog dialog = new Dialogs.FontDialog(ReportOptions.FontOptions, PublicationCategory.Individual, HandleAddFontItemToFormat))
+			using (Dialogs.FontDialog dialog = new Dialogs.FontDialog(ReportOptions.FontOptions, PublicationCategory.IndividualPublication, HandleAddFontItemToFormat))
 			{
 				DialogResult result = dialog.ShowDialog();
 				if (DialogResult.OK == result)

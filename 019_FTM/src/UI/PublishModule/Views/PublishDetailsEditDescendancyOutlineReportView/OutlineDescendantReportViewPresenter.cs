@@ -25,7 +25,7 @@ namespace FTM.UI.PublishModule.Views.PublishDetailsEditDescendancyOutlineReportV
 		{
 			kinshipMgr = dbManager.Kinship;
 
-			ReportOptions = ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.OutlineDescendantChart, dbManager);
+			ReportOptions = (OutlineDescendantReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.OutlineDescendantChart, dbManager);
 
 			SetReportObject(new OutlineDescendantReportWrapper());
 		}
@@ -178,7 +178,7 @@ namespace FTM.UI.PublishModule.Views.PublishDetailsEditDescendancyOutlineReportV
 		public override DialogResult LaunchFontsDialog()
 		{
 			// Title text is excluded from the font items, and options change only on OK.
-			using (Dialogs.FontDialog dialog = new Dialogs.FontDialog(ReportOptions.FontOptions, PublicationCategory.Individual, HandleAddFontItemToFormat))
+			using (Dialogs.FontDialog dialog = new Dialogs.FontDialog(ReportOptions.FontOptions, PublicationCategory.IndividualPublication, HandleAddFontItemToFormat))
 			{
 				DialogResult result = dialog.ShowDialog();
 				if (DialogResult.OK == result)

@@ -49,7 +49,7 @@ namespace FTM.UI.PublishModule.Views.PublishDetailsEditIndividualReportView
         public IndividualReportViewPresenter(IDataService dbManager)
             : base(dbManager)
         {
-            ReportOptions = ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.Individual, dbManager as IDataService);
+            ReportOptions = (IndividualReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.Individual, dbManager as IDataService);
             SetReportObject(new IndividualReportWrapper());
         }
         #endregion
