@@ -6,6 +6,7 @@ using FTM.UI.PublishModule.Properties;
 using FTM.UI.PublishModule.Views;
 using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.ObjectBuilder;
+using MediaErrorsReportViewPresenter = VELBELIO.UI.PublishModule.Views.MediaErrorsReportViewPresenter;
 
 namespace FTM.UI.PublishModule
 {

@@ -97,7 +97,7 @@ namespace FTM.UI.PublishModule.Models
 
                         // find the fact type in the data service and check if its shared
                         IFactType facttype = dataService.FactTypes.Get(options.FactTypeID);
-                        bool factshared = (facttype != null) && ((facttype.Info & FactTypeInfo.Shared) == FactTypeInfo.Shared);
+                        bool factshared = (facttype != null) && ((facttype.Info & FactTypeInfo.SharedFact) == FactTypeInfo.SharedFact);
 
                         // A shared type with no entry in the dictionary falls through to the
                         // person's own facts. This happens, for example, when the person has no
@@ -536,7 +536,7 @@ namespace FTM.UI.PublishModule.Models
                 if (itemOptions.IsCustom == false)
                 {
                     IFactType type = dataService.FactTypes.Get(itemOptions.FactTypeID);
-                    bool shared = (type != null) && ((type.Info & FactTypeInfo.Shared) == FactTypeInfo.Shared);
+                    bool shared = (type != null) && ((type.Info & FactTypeInfo.SharedFact) == FactTypeInfo.SharedFact);
                     if (shared)
                     {
                         sharedFactTypeIds.Add(itemOptions.FactTypeID);

@@ -45,7 +45,7 @@ namespace FTM.UI.PublishModule.ReportsWPF
                 case ChartReportType.MediaItem: res = new MediaItemReportWrapper(); break;
                 case ChartReportType.MediaAlbum: res = new Views.PublishDetailsEditPhotoAlbumlReportView.MediaAlbumReportWrapper(); break;
                 case ChartReportType.MediaUsage: res = new Views.PublishDetailsEditMediaUsageReportView.MediaUsageReportWrapper(); break;
-                case ChartReportType.MediaErrors: res = new Views.MediaErrorsReportWrapper(); break;
+                case ChartReportType.MediaErrors: res = new VELBELIO.UI.PublishModule.Views.MediaErrorsReportWrapper(); break;
                 case ChartReportType.SourceUsage: res = new Views.SourceUsageReportWrapper(); break;
                 case ChartReportType.SourceBibliography: res = new Views.SourceBiblioReportWrapper(); break;
                 case ChartReportType.SourceDocFacts: res = new Views.SourceDocFactsReportWrapper(); break;

@@ -141,7 +141,7 @@ namespace FTM.UI.PublishModule.Utilities
                 // An included item whose fact type no longer exists in the data service is skipped
                 // entirely; it gets no blank placeholder either.
                 if (curFactType == null) continue;
-                var factTypeIsShared = (curFactType.Info & FactTypeInfo.Shared) == FactTypeInfo.Shared;
+                var factTypeIsShared = (curFactType.Info & FactTypeInfo.SharedFact) == FactTypeInfo.SharedFact;
 
                 var factsOfCurTypeInDb = new List<IFact>();
 

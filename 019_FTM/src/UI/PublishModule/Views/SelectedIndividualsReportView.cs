@@ -18,6 +18,7 @@ using TaldaTor.Shared.Interfaces;
 using FTM.Shared.Controls;
 using TaldaTor.Shared;
 using FTM.Data.Sort;
+using Settings = FTM.Shared.Settings;
 
 namespace FTM.UI.PublishModule.Views
 {

@@ -4,6 +4,7 @@ using TaldaTor.Shared.Interfaces;
 using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.UI.PublishModule.Utilities;
 using FTM.UI.PublishModule.Views.Dialogs;
+using FontDialog = FTM.UI.PublishModule.Views.Dialogs.FontDialog;
 
 namespace FTM.UI.PublishModule.Views
 {

@@ -601,7 +601,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                 foreach (IFact fact in facts)
                 {
                     // Any fact type flagged Shared is removed, not only marriage.
-                    if ((fact.Type.Info & FactTypeInfo.Shared) > 0) //divorce
+                    if ((fact.Type.Info & FactTypeInfo.SharedFact) > 0) //divorce
                         removeFacts.Add(fact);
                 }
 

@@ -5,6 +5,7 @@ using FTM.Shared.PersonFormatUtilities;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using System;
+using ImageUtils = FTM.Shared.Controls.ImageProcessing.ImageUtils;
 using Environment = System.Environment;
 using Image = System.Drawing.Image;
 #endregion

@@ -97,7 +97,7 @@ namespace FTM.UI.PublishModule.Views.Dialogs
             // the sample.
             this.Text = String.Format (GlobalStrings.FactOptionsDialogTitle, _fact.Type.Label);
             _factType = factType;
-			_isSharedFact = (factType.Info & FactTypeInfo.Shared) == FactTypeInfo.Shared;
+			_isSharedFact = (factType.Info & FactTypeInfo.SharedFact) == FactTypeInfo.SharedFact;
 			_options = options;
             _showOnlyPreferred = onlyPreferred;
             _allowDatePlaceDesc = allowDatePlaceDesc; 
@@ -160,7 +160,7 @@ namespace FTM.UI.PublishModule.Views.Dialogs
 			
 			// This repeats the shared test using the fact's own type, which may differ from the
 			// factType argument.
-			if ((_fact.Type.Info & FactTypeInfo.Shared) == FactTypeInfo.Shared)
+			if ((_fact.Type.Info & FactTypeInfo.SharedFact) == FactTypeInfo.SharedFact)
 			{
 				checkBoxIncludeNonPreferredFacts.Enabled = false;
 			}

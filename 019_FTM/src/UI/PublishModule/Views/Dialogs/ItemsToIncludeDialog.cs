@@ -483,7 +483,7 @@ namespace FTM.UI.PublishModule.Views.Dialogs
                             listItem.Text = itemType.Label;
                             // Shared takes precedence over the non-standard custom flag when a
                             // type has both.
-                            if ((itemType.Info & FactInfo.Shared) != 0)
+                            if ((itemType.Info & FactTypeInfo.SharedFact) != 0)
                             {
                                 listItem.Group = listViewIncludedItems.Groups["Shared"];
                             }
@@ -1372,7 +1372,7 @@ namespace FTM.UI.PublishModule.Views.Dialogs
                 factType = sitem.FactType;
                 if (null != factType && factType.ID != FactTypeID.Name)  // Only certain fact types have properties.
                 {
-                    if ((factType.Info & FactInfo.HasDate) == FactInfo.HasDate)
+                    if ((factType.Info & FactTypeInfo.HasDate) == FactTypeInfo.HasDate)
                         factPropertyBox.Items.Add(GlobalStrings.Date);
                     if ((factType.Info & FactInfo.HasPlace) == FactInfo.HasPlace)
                         factPropertyBox.Items.Add(GlobalStrings.Place);

@@ -1,7 +1,14 @@
 using System.Windows.Forms;
 
 using TaldaTor.Shared.Interfaces;
-using FontDialog = VELBELIO.UI.PublishModule.Views.Dialogs.FontDialog;
+using FTM.Charting.Shared.Models;
+using FTM.UI.PublishModule;
+using FTM.UI.PublishModule.Models.ReportOptions;
+using FTM.UI.PublishModule.ReportsWPF;
+using FTM.UI.PublishModule.Utilities;
+using FTM.UI.PublishModule.Views;
+using FTM.Workspace.Publish.Reports.MediaErrors;
+using FontDialog = FTM.UI.PublishModule.Views.Dialogs.FontDialog;
 
 namespace VELBELIO.UI.PublishModule.Views
 {

@@ -11,6 +11,7 @@ using RepModels = FTM.UI.PublishModule.Models.Reports;
 using FTM.Charting.Shared.Models;
 using FTM.Reports;
 using FTM.Reports.Interfaces;
+using TextAlignment = System.Windows.TextAlignment;
 
 namespace FTM.Workspace.Publish.Reports.Calendar
 {

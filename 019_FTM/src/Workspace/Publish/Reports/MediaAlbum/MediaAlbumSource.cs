@@ -12,6 +12,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Threading;
+using ReportOptions = FTM.UI.PublishModule.Models.ReportOptions;
 
 namespace FTM.Workspace.Publish.Reports.MediaAlbum {
 

@@ -9,6 +9,7 @@ using TaldaTor.Shared;
 using TaldaTor.Shared.Data;
 using TaldaTor.Shared.Interfaces;
 using System.Collections.Generic;
+using ReportOptions = FTM.UI.PublishModule.Models.ReportOptions;
 
 namespace FTM.Workspace.Publish.Reports.MediaUsage
 {
