@@ -9,7 +9,6 @@ using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.Shared;
 using FTM.Charting.Shared.Models;
 using FTM.Data;
-using FTM.Data.DataFilteringProcess;
 
 namespace FTM.UI.PublishModule.Utilities
 {
@@ -178,7 +177,7 @@ namespace FTM.UI.PublishModule.Utilities
 
             PublicationData pubData = new PublicationData();
             pubData.Name = ReportUtils.GetSuggestedReportSaveNameForABook(reportOptions.ChartReportType, rootPerson);
-            pubData.Category = PublicationCategory.Reports;
+            pubData.Category = PublicationCategory.Report;
             pubData.Attributes = PublicationAttributes.Database;
             pubData.Type = reportOptions.ReportTypeName;
             pubData.Xml = report.GetXml();
@@ -194,7 +193,7 @@ namespace FTM.UI.PublishModule.Utilities
         {
             PublicationData pubData = new PublicationData();
             pubData.Name = source.Publication.Name;
-            pubData.Category = PublicationCategory.Reports;
+            pubData.Category = PublicationCategory.Report;
             pubData.Attributes = PublicationAttributes.Database;
             pubData.Type = source.Publication.Type;
             pubData.Xml = source.Publication.Xml;

@@ -1,9 +1,9 @@
 using System;
+using static TaldaTor.Shared.MediaChecker;
 using System.Collections.Generic;
 using System.Xml;
 using FTM.Charting.Shared.Models;
 using FTM.Shared.XmlUtil;
-using TaldaTor.Shared.MediaChecker;
 
 namespace FTM.UI.PublishModule.Models.ReportOptions
 {

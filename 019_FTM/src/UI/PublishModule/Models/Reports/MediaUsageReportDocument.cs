@@ -5,7 +5,6 @@ using FTM.Shared;
 using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.UI.PublishModule.Utilities;
 using TaldaTor.Shared.Interfaces;
-using Utilities;
 
 namespace FTM.UI.PublishModule.Models.Reports
 {
@@ -26,7 +25,7 @@ namespace FTM.UI.PublishModule.Models.Reports
 
     #region Overrides
 
-    protected override void GenerateReportSpecificData()
+    protected override void GenerateReportSpecificData(System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken))
     {
       // Get text options
       reportOptions.FontOptions.TextOptionsDictionary.TryGetValue( 12, out TextOptions textOptions );

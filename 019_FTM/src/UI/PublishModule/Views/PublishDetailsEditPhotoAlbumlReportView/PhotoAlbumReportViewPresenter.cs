@@ -13,7 +13,6 @@ using FTM.UI.PublishModule.Models;
 using FTM.UI.Common.ProgramSettingsInfoChanged;
 using FTM.Charting.Shared.Models;
 using FTM.UI.PublishModule.ReportsWPF;
-using FTM.Reports.Core;
 
 namespace FTM.UI.PublishModule.Views.PublishDetailsEditPhotoAlbumlReportView
 {
@@ -28,7 +27,7 @@ namespace FTM.UI.PublishModule.Views.PublishDetailsEditPhotoAlbumlReportView
         public PhotoAlbumReportViewPresenter(IDataService dbManager)
             : base(dbManager)
         {
-            ReportOptions = ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.PhotoAlbum, dbManager as IDataService);
+            ReportOptions = (PhotoAlbumReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.PhotoAlbum, dbManager as IDataService);
 
             SetReportObject(new MediaAlbumReportWrapper());
         }
