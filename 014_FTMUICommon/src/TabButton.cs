@@ -19,6 +19,11 @@ namespace FTM.UI.Common
             SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer, true);
         }
 
+        /// <summary>
+        /// Raised after the tab is drawn, so its owner can draw over it.
+        /// </summary>
+        public event PaintEventHandler CustomPaint;
+
         public PushButtonState State
         {
             get { return state; }
@@ -44,6 +49,7 @@ namespace FTM.UI.Common
                 flags |= TextFormatFlags.EndEllipsis;
             using (var font = selected ? new Font(Font, FontStyle.Bold) : null)
                 TextRenderer.DrawText(e.Graphics, Text, font ?? Font, rc, Enabled ? ForeColor : SystemColors.GrayText, flags);
+            CustomPaint?.Invoke(this, e);
         }
     }
 }

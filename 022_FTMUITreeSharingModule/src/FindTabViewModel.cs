@@ -4,11 +4,9 @@ namespace FTM.UI.TreeSharingModule
     using FTM.UI.Common.Services;
     using FTM.UI.TreeSharingModule.AntennaTreeIssue;
     using FTM.UI.TreeSharingModule.Views.ViewGuestDetails;
-    using FTM.UI.ViewModels;
     using Microsoft.Practices.CompositeUI;
     using Microsoft.Practices.ObjectBuilder;
     using TaldaTor.Shared.Interfaces;
-    using Sync.JALTALOR;
     using System;
     using System.Diagnostics.CodeAnalysis;
     using System.Windows;

@@ -1,10 +1,7 @@
-using FTM.UI.Common.TreeVaultInviteGuest.Behavior;
 using FTM.Shared;
-using FTM.Themes;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
-using static FTM.UI.Common.TreeVaultInviteGuest.Behavior.GridViewSort;
 
 namespace FTM.UI.TreeSharingModule
 {

@@ -8,8 +8,6 @@ using TaldaTor.Shared.Interfaces;
 using FTM.Data;
 using FTM.Shared;
 using FTM.UI.Common;
-using FTM.UI.Dialogs;
-using FTM.UI.FamilyTreeModule;
 using FTM.UI.TreeSharingModule.Controls.StatsPopup;
 
 namespace FTM.UI.TreeSharingModule

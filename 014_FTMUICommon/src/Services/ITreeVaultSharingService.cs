@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using FTM.UI.Common.TreeVaultInviteGuest.ViewModels;
 using System.Threading.Tasks;
 using Sync.SMK;
 using TaldaTor.Shared.Interfaces;
@@ -17,5 +19,21 @@ namespace FTM.UI.Common.Services
         /// Sends the invitation to its guest; true when it was sent.
         /// </summary>
         Task<bool> SendInvitation(global::Sync.SMK.SydeNor.Model.PersonalizedInvitation invitation);
+
+        /// <summary>
+        /// The tree's guests, one record per invited e-mail.
+        /// </summary>
+        IEnumerable<PersonViewModel> Guests { get; }
+
+        /// <summary>
+        /// Raised when guests are added, removed or change.
+        /// </summary>
+        event EventHandler GuestCollectionChanged;
+
+        /// <summary>
+        /// True when the tree file holds guests of its own.
+        /// </summary>
+        bool HasLocalGuests { get; }
+
     }
 }

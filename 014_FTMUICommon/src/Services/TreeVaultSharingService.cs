@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using FTM.UI.Common.TreeVaultInviteGuest.ViewModels;
 using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.Practices.CompositeUI;
@@ -22,6 +25,17 @@ namespace FTM.UI.Common.Services
         }
 
         public event EventHandler<TreeSharingOperationCompletedEventArgs> SharingOperationCompleted;
+
+        public event EventHandler GuestCollectionChanged;
+
+        private readonly List<PersonViewModel> _guests = new List<PersonViewModel>();
+
+        public IEnumerable<PersonViewModel> Guests => _guests;
+
+        /// <summary>
+        /// The tree's owner, listed among the guests, does not count.
+        /// </summary>
+        public bool HasLocalGuests => _guests.Any(g => !g.IsOwner);
 
         /// <summary>
         /// Any failure of the service (unreachable included) is reported as a failed invitation,

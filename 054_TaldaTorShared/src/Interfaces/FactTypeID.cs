@@ -102,6 +102,10 @@ namespace TaldaTor.Shared.Interfaces
 		/// Kept apart from the Lds-suffixed ordinance types.
 		/// </summary>
 		public const int Ordinance                 = 91;			// not LDS
+		/// <summary>
+		/// Not offered among the facts a sticky note can add.
+		/// </summary>
+		public const int Entourage                 = 92;
 
         // For custom fact type IDs
 		public const int UserDefined               = 1000;

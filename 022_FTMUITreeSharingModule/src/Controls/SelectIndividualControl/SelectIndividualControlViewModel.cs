@@ -6,7 +6,6 @@ using FTM.UI.TreeSharingModule.Views.StickyNotesTab.AddFactDialog;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.SmartClient.Library;
 using TaldaTor.Shared.Interfaces;
-using TaldaTor.Shared.Utilities;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Input;

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
-using FTM.Media.Views.CropMediaDialog.ViewModel;
 using FTM.Shared;
 using Microsoft.Win32;
 
