@@ -35,5 +35,12 @@ namespace FTM.UI.Common.Services
         /// </summary>
         bool HasLocalGuests { get; }
 
+        /// <summary>
+        /// Makes guests of address-book contacts, one record per contact e-mail (the e-mails of
+        /// one contact share its guest id); isNew false lets a contact already a guest keep its
+        /// record. Returns the contact-detail ids of the records.
+        /// </summary>
+        IEnumerable<long> SaveGuests(IEnumerable<ContactViewModel> contacts, bool isNew);
+
     }
 }

@@ -37,6 +37,38 @@ namespace FTM.UI.Common.Services
         /// </summary>
         public bool HasLocalGuests => _guests.Any(g => !g.IsOwner);
 
+        public IEnumerable<long> SaveGuests(IEnumerable<ContactViewModel> contacts, bool isNew)
+        {
+            var ids = new List<long>();
+            foreach (var contact in contacts.Where(c => !c.IsGroup))
+            {
+                string email = contact.Address ?? string.Empty;
+                var guest = isNew ? null : _guests.FirstOrDefault(g => g.Provider == contact.Source && g.ProviderId == contact.ContactUID
+                    && string.Equals(g.PersonEmail, email, StringComparison.OrdinalIgnoreCase));
+                if (guest == null)
+                {
+                    guest = new PersonViewModel
+                    {
+                        GuestId = _guests.FirstOrDefault(g => g.Provider == contact.Source && g.ProviderId == contact.ContactUID)?.GuestId
+                            ?? Guid.NewGuid().ToString(),
+                        ContactRecordId = _guests.Count == 0 ? 1 : _guests.Max(g => g.ContactRecordId) + 1,
+                        ContactDetailRecordId = _guests.Count == 0 ? 1 : _guests.Max(g => g.ContactDetailRecordId) + 1,
+                        Provider = contact.Source,
+                        ProviderId = contact.ContactUID,
+                        PersonEmail = email
+                    };
+                    _guests.Add(guest);
+                }
+                guest.PersonName = contact.Name;
+                ids.Add(guest.ContactDetailRecordId);
+            }
+            if (ids.Count > 0)
+            {
+                GuestCollectionChanged?.Invoke(this, EventArgs.Empty);
+            }
+            return ids;
+        }
+
         /// <summary>
         /// Any failure of the service (unreachable included) is reported as a failed invitation,
         /// not thrown.

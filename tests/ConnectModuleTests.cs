@@ -1,0 +1,217 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using FTM.Data;
+using FTM.Data.StickyNotes;
+using FTM.UI.Common.Services;
+using FTM.UI.Common.TreeVaultInviteGuest.ViewModels;
+using FTM.UI.TreeSharingModule.Controls.StatsPopup;
+using Microsoft.Graph;
+using Microsoft.Kiota.Abstractions.Authentication;
+using Microsoft.Practices.CompositeUI;
+using OutlookNewContacts;
+using TaldaTor.Shared;
+using TaldaTor.Shared.Contacts;
+using TaldaTor.Shared.Interfaces;
+using Xunit;
+
+namespace FTM.Tests
+{
+    /// <summary>
+    /// The Connect workspace's address book, guest list and stats popups (022, 014), as the
+    /// workspace's view models reach them through the work item's services. The workspace's
+    /// WPF views can't load under Mono; the notes follow them through the code.
+    /// </summary>
+    public class ConnectModuleTests : TreeFileTestBase
+    {
+        public ConnectModuleTests() : base("ConnectModule") { }
+
+        private WorkItem Root(DataManager dm = null)
+        {
+            var root = new WorkItem();
+            var sharing = new TreeVaultSharingService(root);
+            root.Services.Add<ITreeVaultSharingBaseService>(sharing);
+            if (dm != null)
+            {
+                root.Services.Add<IDataService>(dm);
+            }
+            return root;
+        }
+
+        private static ITreeVaultSharingService Sharing(WorkItem root) =>
+            (ITreeVaultSharingService)root.Services.Get<ITreeVaultSharingBaseService>();
+
+        // P93, address book: the address book's Contacter reads the new Outlook's contacts through
+        // the work item's Graph service (a local handler answers for the server); the list shows
+        // the folders (the default one, then one of its own), then one row per e-mail (a contact without one gets a row too). The rows
+        // added as guests become the tree's guests (one guest for a contact's two e-mails) and
+        // are checked; the stats popups count them.
+        [Fact]
+        public async Task AddressBookContactsBecomeTheTreesGuests()
+        {
+            var server = new GraphServer();
+            server.Answers["/v1.0/me/contacts"] =
+                "{\"value\":[{\"id\":\"c1\",\"displayName\":\"Ann Lee\",\"givenName\":\"Ann\",\"surname\":\"Lee\"," +
+                "\"emailAddresses\":[{\"address\":\"ann@example.org\"},{\"address\":\"ann@work.example.org\"}]}]}";
+            server.Answers["/v1.0/me/contactFolders"] = "{\"value\":[{\"id\":\"f1\",\"displayName\":\"Family\"}]}";
+            server.Answers["/v1.0/me/contactFolders/f1/contacts"] = "{\"value\":[{\"id\":\"c2\",\"displayName\":\"Bob Lee\",\"givenName\":\"Bob\",\"surname\":\"Lee\"}]}";
+            var root = Root();
+            root.Services.Add<IOutlookNewContactsService>(new GraphContacts(server));
+            var contacter = new Contacter(root);
+            var changed = new List<string>();
+            contacter.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
+
+            await contacter.GetOutlookNewContacts();
+
+            Assert.Contains(nameof(Contacter.HasOutlookNewContacts), changed);
+            var book = new ImportedContactCollection(root, contacter, ContactGrouping.Source);
+            book.AddOutlookNewContacts();
+            Assert.Equal(new[] { "Contacts", "Family" }, book.Items.Where(r => r.IsGroup).Select(r => r.GroupName));
+            var rows = book.Items.Where(r => !r.IsGroup).ToList();
+            Assert.Equal(new[] { "ann@example.org", "ann@work.example.org", null }, rows.Select(r => r.Address));
+            Assert.Equal(new[] { "Ann Lee", "Ann Lee", "Bob Lee" }, rows.Select(r => r.Name));
+
+            int heard = 0;
+            Sharing(root).GuestCollectionChanged += (s, e) => heard++;
+            var ids = Sharing(root).SaveGuests(rows.Take(2), true);
+            book.UpdateContactsCheckMark();
+
+            Assert.Equal(1, heard);
+            Assert.Equal(2, ids.Distinct().Count());
+            var guests = Sharing(root).Guests.ToList();
+            Assert.Equal(new[] { "ann@example.org", "ann@work.example.org" }, guests.Select(g => g.PersonEmail));
+            Assert.Single(guests.Select(g => g.GuestId).Distinct());
+            Assert.Equal(new[] { true, true, false }, rows.Select(r => r.IsChecked));
+            Assert.True(Sharing(root).HasLocalGuests);
+
+            var match = new MatchStatsViewModel(root);
+            Assert.Equal((0, 1), (match.Matched, match.NotMatched));
+            var invitations = new SendInvitationStatsViewModel(root);
+            Assert.Equal((2, 0, 0), (invitations.NotSent, invitations.Sent, invitations.Accepted));
+
+            book.ReleaseOutlookNewContacts();
+            Assert.Empty(book.Items);
+        }
+
+        // A failed sign-in or read (the service answers null) leaves the address book without
+        // the new Outlook's contacts.
+        [Fact]
+        public async Task AddressBookWithoutAnAnswerHasNoOutlookContacts()
+        {
+            var root = Root();
+            root.Services.Add<IOutlookNewContactsService>(new GraphContacts(null));
+            var contacter = new Contacter(root);
+
+            await contacter.GetOutlookNewContacts();
+
+            Assert.False(contacter.HasOutlookNewContacts);
+            Assert.Empty(contacter.OutlookNewContacts);
+        }
+
+        // P93, sticky notes: the Sticky Notes tab's stats popup counts the tree file's notes by
+        // state, and the Prospects tab's counts the guest who wrote one apart from the one who
+        // only viewed the tree and the one who did neither.
+        [Fact]
+        public void StatsPopupsCountTheTreeFilesStickyNotesAndTheirAuthors()
+        {
+            var dm = Open(true);
+            int ann = dm.People.Create(new PersonData { Name = new PersonName("Ann /Lee/"), Sex = Sex.Female }).ID;
+            var service = new NoteService();
+            ((FtmStickyNoteManager)dm.StickyNoteManager).SetStickyNoteSyncServiceProvider(service);
+            service.Send(
+                new StickyNote { NoteID = "n1", PersonID = ann, Text = "Born in Leeds?", AuthorEmail = "jane@example.org", Date = new DateTime(2024, 3, 1) },
+                new StickyNote { NoteID = "n2", PersonID = ann, Text = "Her sister", AuthorEmail = "jane@example.org", Date = new DateTime(2024, 3, 2), Status = StickyNoteProcessingStatus.COMPLETED },
+                new StickyNote { NoteID = "n3", PersonID = 0, Text = "Old photo", AuthorEmail = "tom@example.org", Date = new DateTime(2024, 3, 3), IsDeleted = true });
+            var root = Root(dm);
+
+            var hints = new GetHintsStatsViewModel(root);
+            Assert.Equal((2, 1, 1, 1), (hints.Available, hints.Completed, hints.Uncompleted, hints.Deleted));
+
+            var sharing = Sharing(root);
+            sharing.SaveGuests(new[] { "jane@example.org", "tom@example.org", "sam@example.org" }.Select(Row), true);
+            sharing.Guests.Single(g => g.PersonEmail == "tom@example.org").DocViewedDate = new DateTime(2024, 3, 4);
+            var guests = new GuestStatsViewModel(root);
+            Assert.Equal((3, 1, 1), (guests.Guests, guests.TreeViewed, guests.StickyNoteAdded));
+        }
+
+        private static ContactViewModel Row(string email) =>
+            new ContactViewModel(new Contact(email), email, ContactGrouping.None);
+
+        private class Contact : IContact
+        {
+            public Contact(string id) { ProviderID = id; }
+            public string ProviderID { get; }
+            public ContactProvider Provider => ContactProvider.CustomApp;
+            public IName Name => null;
+            public DateTime? Birthday => null;
+            public object Photo => null;
+            public IEnumerable<IContactGroup> Memberships => Enumerable.Empty<IContactGroup>();
+            public IEnumerable<IEmailAddress> EmailAddresses => Enumerable.Empty<IEmailAddress>();
+            public IEnumerable<string> Phones => Enumerable.Empty<string>();
+            public string Note => null;
+            public void Dispose() { }
+        }
+
+        /// <summary>
+        /// The cloud copy's sticky-note service, sending what the test gives it.
+        /// </summary>
+        private class NoteService : IStickyNoteSyncServiceProvider
+        {
+            public event EventHandler<StickyNotesChagedArgs> StickyNotesChaged;
+            public event EventHandler<StickyNotesCountChagedArgs> StickyNotesCountChaged { add { } remove { } }
+
+            public void Send(params IStickyNote[] notes) => StickyNotesChaged?.Invoke(this, new StickyNotesChagedArgs { Notes = notes.ToList() });
+        }
+
+        /// <summary>
+        /// The new Outlook's contacts service with its sign-in done: lists the contacts through
+        /// 010's Graph listing on a client whose server is the handler given (none: the read fails
+        /// and the service answers null, as it does on any failure).
+        /// </summary>
+        private class GraphContacts : IOutlookNewContactsService
+        {
+            private readonly GraphServer _server;
+
+            public GraphContacts(GraphServer server) { _server = server; }
+
+            public async Task<IEnumerable<IContactItem>> GetContactsAsync(CancellationToken ct = default)
+            {
+                if (_server == null)
+                {
+                    return null;
+                }
+                var client = new GraphServiceClient(new HttpClient(_server), new AnonymousAuthenticationProvider());
+                var list = typeof(OutlookNewContactsService).GetMethod("ListContactsAsync", BindingFlags.NonPublic | BindingFlags.Static);
+                return await (Task<List<IContactItem>>)list.Invoke(null, new object[] { client, null, 30 });
+            }
+
+            public void OpenContactsDefaultApp(string contactId) { }
+
+            public bool IsNewOutlookUsed() => true;
+
+            public Task Logout(CancellationToken ct = default) => Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// Answers Graph requests by path; a path it doesn't know (a contact's photo) is not found.
+        /// </summary>
+        private class GraphServer : HttpMessageHandler
+        {
+            public readonly Dictionary<string, string> Answers = new Dictionary<string, string>();
+
+            protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+            {
+                var response = Answers.TryGetValue(request.RequestUri.AbsolutePath, out string json)
+                    ? new HttpResponseMessage(HttpStatusCode.OK) { Content = new StringContent(json, Encoding.UTF8, "application/json") }
+                    : new HttpResponseMessage(HttpStatusCode.NotFound) { Content = new StringContent("{\"error\":{\"code\":\"ErrorItemNotFound\"}}", Encoding.UTF8, "application/json") };
+                return Task.FromResult(response);
+            }
+        }
+    }
+}
