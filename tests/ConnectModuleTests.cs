@@ -9,6 +9,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using FTM.Data;
 using FTM.Data.StickyNotes;
+using FTM.UI.Common;
 using FTM.UI.Common.Services;
 using FTM.UI.Common.TreeVaultInviteGuest.ViewModels;
 using FTM.UI.TreeSharingModule.Controls.StatsPopup;
@@ -138,6 +139,92 @@ namespace FTM.Tests
             sharing.Guests.Single(g => g.PersonEmail == "tom@example.org").DocViewedDate = new DateTime(2024, 3, 4);
             var guests = new GuestStatsViewModel(root);
             Assert.Equal((3, 1, 1), (guests.Guests, guests.TreeViewed, guests.StickyNoteAdded));
+        }
+
+        // P93, matching a guest to a person of the tree (the Guests tab's suggestion): an e-mail
+        // fact that is one of the guest's e-mails ranks first; otherwise the names must be the
+        // guest's, and a known sex or birth date must not disagree; only the candidates given are
+        // looked at, each one reported to the progress.
+        [Fact]
+        public void GuestIsMatchedToThePersonWithItsEmailOrItsNameAndBirth()
+        {
+            var dm = Open(true);
+            IPerson Add(string name, Sex sex, int? born = null, string email = null)
+            {
+                var person = dm.People.Create(new PersonData { Name = new PersonName(name), Sex = sex });
+                if (born != null)
+                    ((IFactContainer)person).Facts.Create(new FactData(FactTypeData.GetDefault(FactTypeID.Birth), null, Date.CreateInstance(SDNDate.Encode(born.Value, 5, 2)), null));
+                if (email != null)
+                    ((IFactContainer)person).Facts.Create(new FactData(FactTypeData.GetDefault(FactTypeID.Email), new Text(email), null, null));
+                return person;
+            }
+            IPerson older = Add("Ann /Lee/", Sex.Female, 1950), younger = Add("Ann /Lee/", Sex.Female, 1980),
+                mailed = Add("Annie /Smith/", Sex.Female, email: "ann@example.org"), brother = Add("Ann /Lee/", Sex.Male);
+            var all = new List<PersonID> { older.ID, younger.ID, mailed.ID, brother.ID };
+            var matcher = new ExactContactMatcher();
+            var progress = new Progress();
+
+            matcher.FindMatches(dm, all, new Guest("Ann", "Lee", Sex.Female, 1980, "ann@example.org"), progress, CancellationToken.None);
+            Assert.Equal(new[] { mailed.ID, younger.ID }, matcher.Matches.Keys);
+            Assert.Equal((4, 4), (progress.Maximum, progress.Position));
+
+            matcher.FindMatches(dm, all, new Guest("ann", "LEE", Sex.Unknown, null), null, CancellationToken.None);
+            Assert.Equal(new[] { older.ID, younger.ID, brother.ID }, matcher.Matches.Keys);
+
+            matcher.FindMatches(dm, new List<PersonID> { older.ID }, new Guest("Ann", "Lee", Sex.Male, 1950), null, CancellationToken.None);
+            Assert.Empty(matcher.Matches);
+        }
+
+        private class Guest : IContactWithGender
+        {
+            public Guest(string given, string family, Sex sex, int? born, string email = null)
+            {
+                Name = new GuestName { GivenName = given, FamilyName = family };
+                Gender = sex;
+                PersonBirthday = born == null ? null : Date.CreateInstance(SDNDate.Encode(born.Value, null, null));
+                EmailAddresses = email == null ? Enumerable.Empty<IEmailAddress>() : new[] { new Email { Address = email } };
+            }
+            public Sex Gender { get; }
+            public IDate PersonBirthday { get; }
+            public IName Name { get; }
+            public IEnumerable<IEmailAddress> EmailAddresses { get; }
+            public DateTime? Birthday => null;
+            public object Photo => null;
+            public IEnumerable<IContactGroup> Memberships => Enumerable.Empty<IContactGroup>();
+            public IEnumerable<string> Phones => Enumerable.Empty<string>();
+            public string Note => null;
+            public string ProviderID => "g1";
+            public ContactProvider Provider => ContactProvider.Vault;
+            public void Dispose() { }
+        }
+
+        private class GuestName : IName
+        {
+            public string DisplayName => GivenName + " " + FamilyName;
+            public string Prefix => null;
+            public string GivenName { get; set; }
+            public string FamilyName { get; set; }
+            public string MiddleName => null;
+            public string Suffix => null;
+        }
+
+        private class Email : IEmailAddress
+        {
+            public string Address { get; set; }
+        }
+
+        private class Progress : IMatchProgress
+        {
+            public int Maximum, Position;
+            public bool IsCancelled => false;
+            public void TopSetRange(int minimum, int maximum) { }
+            public void TopSetText(string text) { }
+            public void TopSetPosition(int val) { }
+            public void TopIncrementPosition() { }
+            public void BottomSetRange(int minimum, int maximum) { Maximum = maximum; }
+            public void BottomSetText(string text) { }
+            public void BottomSetPosition(int val) { Position = val; }
+            public void BottomIncrementPosition() { Position++; }
         }
 
         private static ContactViewModel Row(string email) =>

@@ -7,6 +7,8 @@ namespace FTM.UI.TreeSharingModule
     using Microsoft.Practices.CompositeUI;
     using Microsoft.Practices.ObjectBuilder;
     using TaldaTor.Shared.Interfaces;
+    using global::Sync.SMK;
+    using IJaltalorCloudTreeUploadService = global::Sync.SMK.ISmkCloudTreeUploadService;
     using System;
     using System.Diagnostics.CodeAnalysis;
     using System.Windows;

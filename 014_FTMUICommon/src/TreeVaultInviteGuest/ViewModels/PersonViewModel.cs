@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using FTM.Shared.TreeVault;
 using FTM.Shared.ViewModels;
 using TaldaTor.Shared.Contacts;
@@ -12,6 +13,15 @@ namespace FTM.UI.Common.TreeVaultInviteGuest.ViewModels
     /// </summary>
     public class PersonViewModel : ViewModelBase
     {
+        /// <summary>
+        /// A guest matched with the tree person given (null: not matched).
+        /// </summary>
+        public PersonViewModel(IPerson person = null)
+        {
+            Person = person;
+            PersonId = person == null ? (long?)null : (int)person.ID;
+        }
+
         /// <summary>
         /// The guest's id; the records of one guest (one per e-mail) share it.
         /// </summary>
@@ -29,6 +39,36 @@ namespace FTM.UI.Common.TreeVaultInviteGuest.ViewModels
         public IPerson Person { get => Get<IPerson>(); set => Set(value); }
 
         public bool IsMatched => PersonId != null;
+
+        public Sex PersonSex { get => Get<Sex>(); set => Set(value); }
+
+        public IDate PersonBirthdate { get => Get<IDate>(); set => Set(value); }
+
+        /// <summary>
+        /// The birth date as shown; empty without one.
+        /// </summary>
+        public string FormattedBirthdate => PersonBirthdate?.ToString() ?? string.Empty;
+
+        public bool IsAlive { get => Get<bool>(); set => Set(value); }
+
+        public Image PersonImage { get => Get<Image>(); set => Set(value); }
+
+        /// <summary>
+        /// The guest's phone numbers, comma-separated.
+        /// </summary>
+        public string PersonPhone { get => Get<string>(); set => Set(value); }
+
+        public string Notes { get => Get<string>(); set => Set(value); }
+
+        /// <summary>
+        /// The id of the guest's chosen e-mail among its contact's e-mails; null: none chosen.
+        /// </summary>
+        public long? PrefferedEmailContact { get => Get<long?>(); set => Set(value); }
+
+        /// <summary>
+        /// False for an e-mail that came from an address book (it is kept as the book has it).
+        /// </summary>
+        public bool IsEditable { get => Get<bool>(); set => Set(value); }
 
         /// <summary>
         /// The tree's owner, shown among the guests.

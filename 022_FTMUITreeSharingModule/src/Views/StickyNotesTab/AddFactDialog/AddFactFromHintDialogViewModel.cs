@@ -7,6 +7,7 @@ using System.Windows.Input;
 using FTM.Shared;
 using FTM.UI.Common;
 using FTM.Data;
+using static TaldaTor.Shared.DataChecker;
 using FTM.UI.TreeSharingModule.Controls.SelectIndividualControl;
 using FTM.UI.TreeSharingModule.Controls.SpouseSelectionControls;
 using System.ComponentModel;
