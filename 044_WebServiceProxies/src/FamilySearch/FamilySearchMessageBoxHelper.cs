@@ -42,16 +42,16 @@ namespace WebServiceProxies.FamilySearch
 	        var cancelBtn = FTM.Shared.Helpers.MessageBoxButtonFactory.CreateClosingButton( GlobalStrings.Cancel );
 
 	        // Cancel is listed first and passed as the default and the cancel button, so Enter or
-	        // Escape declines. Only Import makes ShowDialog return true; a null result counts as
-	        // false.
+	        // Escape declines. Only Import (the button at index 1) counts as true; a null result counts
+	        // as false.
 	        return CustomMessageBoxHelper.CreateStandardDialog(
 	            messageBoxService,
 	            GlobalStrings.ProductName,
 	            GlobalStrings.IncompleteDownloadFromFamilySearch,
 	            GlobalStrings.AnErrorOccurredSomePartsOfTheTreeHaveNotBeenDownloaded,
-	            FTM.Shared.Services.MessageBoxService.Image.DialogWarning,
+	            FTM.Shared.Services.MessageBoxService.Image.Warning,
 	            new[] { cancelBtn, importBtn },
-	            cancelBtn, defaultCancelBtn: cancelBtn ).ShowDialog() == true;
+	            cancelBtn, cancelButton: cancelBtn ).ShowDialog() == 1;
 	    }
 	}
 }

@@ -11,15 +11,11 @@ using Gedcomx.Model.Util;
 using Gx.Types;
 using TaldaTor.Shared.Interfaces;
 using FTM.Data.DB;
-using TaldaTor.Shared.Interfaces.Data;
 using TaldaTor.Shared.Data;
 using System.IO;
 
 using GedcomxConclusion = Gx.Conclusion;
 using FactType = Gx.Types.FactType;
-using FTM.Data.NextDB.Workflow.Bubble;
-using GedcomxFacadeData = FTM.Data.DB.Data.Facade;
-using TaldaTor.Shared.Logging.Interfaces;
 
 
 namespace WebServiceProxies.FamilySearch.Helpers
@@ -137,7 +133,7 @@ namespace WebServiceProxies.FamilySearch.Helpers
             {             
                 // find fact type
                 // if fact type not found create eventtype from label in extended type
-                FactTypeInfo info = FactTypeInfo.User;
+                FactTypeInfo info = FactTypeInfo.Custom;
 
                 // check to see if custom fact find label from extended type
                 if (string.IsNullOrWhiteSpace(factTypeTemp))
@@ -157,7 +153,7 @@ namespace WebServiceProxies.FamilySearch.Helpers
                     }
 
                     ftData.Label = System.Web.HttpUtility.UrlDecode( labelTemp);
-                    info |= FactTypeInfo.Family | FactTypeInfo.Custom;
+                    info |= FactTypeInfo.Person | FactTypeInfo.Custom;
                 }
                 else
                 {
@@ -174,11 +170,11 @@ namespace WebServiceProxies.FamilySearch.Helpers
                     // from the shared list marks the type as Shared.
                     if (SharedCustomFSFactTypeList.Contains(factTypeTemp))
                     {
-                        info |= FactTypeInfo.Shared | FactTypeInfo.Custom;
+                        info |= FactTypeInfo.Union | FactTypeInfo.Custom;
                     }
                     else
                     {
-                        info |= FactTypeInfo.Family | FactTypeInfo.Custom;
+                        info |= FactTypeInfo.Person | FactTypeInfo.Custom;
                     }
                 }
 
@@ -239,7 +235,7 @@ namespace WebServiceProxies.FamilySearch.Helpers
 
 
             FactType ft = Gedcomx.Model.Util.XmlQNameEnumUtil.GetEnumValue<FactType>(fsFactType);
-            FactTypeID retVal = FactTypeID.Custom;
+            FactTypeID retVal = FactTypeID.UserDefined;
             if (ft != FactType.OTHER && FactTypeMap.ContainsKey(ft))
             {
                 retVal = (FactTypeID)FactTypeMap[ft];
@@ -452,7 +448,6 @@ namespace WebServiceProxies.FamilySearch.Helpers
                 case Sex.Unknown:
                     genType = GenderType.Unknown;
                     break;
-                case Sex.Other:
                 default:
                     genType = GenderType.Intersex;
                     break;
@@ -620,7 +615,7 @@ namespace WebServiceProxies.FamilySearch.Helpers
                     _factNameTypeMap = new Dictionary<NameType, int>()
                     {
                         {NameType.BirthName, (int)(FactTypeID.Name)},
-                        {NameType.AlsoKnownAs, (int)(FactTypeID.Aka)},
+                        {NameType.AlsoKnownAs, (int)(FactTypeID.AKA)},
                         {NameType.Nickname, (int)(FactTypeID.Nickname)},
                         {NameType.DeathName, (int)(FactTypeID.Name)},
                         {NameType.MarriedName, (int)(FactTypeID.Name)},
@@ -645,8 +640,8 @@ namespace WebServiceProxies.FamilySearch.Helpers
 
                     _fsNameFactTypeMap = new Dictionary<FactTypeID, NameType>();
                     _fsNameFactTypeMap.Add(FactTypeID.Name, NameType.BirthName);
-                    _fsNameFactTypeMap.Add(FactTypeID.Aka, NameType.AlsoKnownAs);
-                    _fsNameFactTypeMap.Add(FactTypeID.Nickname, NameType.Nickname);
+                    _fsNameFactTypeMap.Add(FactTypeID.AKA, NameType.AlsoKnownAs);
+                    // FactTypeID.Nickname is the same id as AKA here, so it goes out as AlsoKnownAs.
 
                 }
 
@@ -669,7 +664,7 @@ namespace WebServiceProxies.FamilySearch.Helpers
                     _fsFactTypeMap.Add(FactTypeID.Adoption, FactType.Adoption);
                     _fsFactTypeMap.Add(FactTypeID.Baptism, FactType.Baptism);
                     _fsFactTypeMap.Add(FactTypeID.BarMitzvah, FactType.BarMitzvah);
-                    _fsFactTypeMap.Add(FactTypeID.BasMitzvah, FactType.BatMitzvah);
+                    _fsFactTypeMap.Add(FactTypeID.BatMitzvah, FactType.BatMitzvah);
                     _fsFactTypeMap.Add(FactTypeID.Birth, FactType.Birth);
                     _fsFactTypeMap.Add(FactTypeID.Blessing, FactType.Blessing);
                     _fsFactTypeMap.Add(FactTypeID.Burial, FactType.Burial);
@@ -693,7 +688,7 @@ namespace WebServiceProxies.FamilySearch.Helpers
                     _fsFactTypeMap.Add(FactTypeID.Funeral, FactType.Funeral);
                     _fsFactTypeMap.Add(FactTypeID.Immigration, FactType.Immigration);
                     _fsFactTypeMap.Add(FactTypeID.Marriage, FactType.Marriage);
-                    _fsFactTypeMap.Add(FactTypeID.MarriageBanns, FactType.MarriageBanns);
+                    _fsFactTypeMap.Add(FactTypeID.MarriageBann, FactType.MarriageBanns);
                     _fsFactTypeMap.Add(FactTypeID.MarriageContract, FactType.MarriageContract);
                     _fsFactTypeMap.Add(FactTypeID.MarriageLicense, FactType.MarriageLicense);
                     _fsFactTypeMap.Add(FactTypeID.MarriageSettlement, FactType.MarriageNotice);
@@ -712,7 +707,7 @@ namespace WebServiceProxies.FamilySearch.Helpers
                     _fsFactTypeMap.Add(FactTypeID.Separation, FactType.Separation);
                     _fsFactTypeMap.Add(FactTypeID.Will, FactType.Will);
                     _fsFactTypeMap.Add(FactTypeID.Annulment, FactType.Annulment);
-                    _fsFactTypeMap.Add(FactTypeID.PhysicalDescription, FactType.PhysicalDescription);
+                    _fsFactTypeMap.Add(FactTypeID.Description, FactType.PhysicalDescription);
                 }
                 return _fsFactTypeMap;
 
@@ -764,7 +759,7 @@ namespace WebServiceProxies.FamilySearch.Helpers
                     _factTypeMap.Add(FactType.Adoption, (int)FactTypeID.Adoption);
                     _factTypeMap.Add(FactType.Baptism, (int)FactTypeID.Baptism);
                     _factTypeMap.Add(FactType.BarMitzvah, (int)FactTypeID.BarMitzvah);
-                    _factTypeMap.Add(FactType.BatMitzvah, (int)FactTypeID.BasMitzvah);
+                    _factTypeMap.Add(FactType.BatMitzvah, (int)FactTypeID.BatMitzvah);
                     _factTypeMap.Add(FactType.Birth, (int)FactTypeID.Birth);
                     _factTypeMap.Add(FactType.Blessing, (int)FactTypeID.Blessing);
                     _factTypeMap.Add(FactType.Burial, (int)FactTypeID.Burial);
@@ -788,7 +783,7 @@ namespace WebServiceProxies.FamilySearch.Helpers
                     _factTypeMap.Add(FactType.Funeral, (int)FactTypeID.Funeral);
                     _factTypeMap.Add(FactType.Immigration, (int)FactTypeID.Immigration);
                     _factTypeMap.Add(FactType.Marriage, (int)FactTypeID.Marriage);
-                    _factTypeMap.Add(FactType.MarriageBanns, (int)FactTypeID.MarriageBanns);
+                    _factTypeMap.Add(FactType.MarriageBanns, (int)FactTypeID.MarriageBann);
                     _factTypeMap.Add(FactType.MarriageContract, (int)FactTypeID.MarriageContract);
                     _factTypeMap.Add(FactType.MarriageLicense, (int)FactTypeID.MarriageLicense);
                     _factTypeMap.Add(FactType.MarriageNotice, (int)FactTypeID.MarriageSettlement);
@@ -807,7 +802,7 @@ namespace WebServiceProxies.FamilySearch.Helpers
                     _factTypeMap.Add(FactType.Separation, (int)FactTypeID.Separation);
                     _factTypeMap.Add(FactType.Will, (int)FactTypeID.Will);
                     _factTypeMap.Add(FactType.Annulment, (int)FactTypeID.Annulment);
-                    _factTypeMap.Add(FactType.PhysicalDescription, (int)FactTypeID.PhysicalDescription);
+                    _factTypeMap.Add(FactType.PhysicalDescription, (int)FactTypeID.Description);
                 }
 
                 return _factTypeMap;
@@ -918,10 +913,10 @@ namespace WebServiceProxies.FamilySearch.Helpers
         private static readonly Dictionary<FactType, RelationshipNature> relationFactTockenDict = new Dictionary<FactType, RelationshipNature>()
         {
             { FactType.AdoptiveParent, RelationshipNature.Adopted },
-            { FactType.BiologicalParent, RelationshipNature.Biological },
+            { FactType.BiologicalParent, RelationshipNature.Natural },
             { FactType.FosterParent, RelationshipNature.Foster },
             { FactType.GuardianParent, RelationshipNature.Guardian },
-            { FactType.SociologicalParent, RelationshipNature.Sociological },
+            { FactType.SociologicalParent, RelationshipNature.Other },
             { FactType.StepParent, RelationshipNature.Step }
         };
 
@@ -935,7 +930,7 @@ namespace WebServiceProxies.FamilySearch.Helpers
                 return RelationshipNature.Unknown;
             }
 
-            return RelationshipNature.Blood;
+            return RelationshipNature.Natural;
         }
 
         public static RelationshipNature GetNature(FactType knownType)

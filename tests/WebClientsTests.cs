@@ -1,0 +1,74 @@
+using System.Collections.Generic;
+using Gx.Conclusion;
+using Gx.Types;
+using TaldaTor.Shared.Interfaces;
+using WebServiceProxies.API3.Exception;
+using WebServiceProxies.FamilySearch;
+using WebServiceProxies.FamilySearch.Helpers;
+using Xunit;
+
+namespace FTM.Tests
+{
+    public class WebClientsTests
+    {
+        static Fact FsFact(FactType type, string date, string place)
+        {
+            return FamilySearchHelper.CreateFamilySearchFact(new Fact { KnownType = type }.Type, date, place);
+        }
+
+        // P91: a FamilySearch person's name, gender and facts become the tree's name, sex and fact
+        // data (type, parsed date, place) through the download's helper.
+        [Fact]
+        public void FamilySearchPersonBecomesTheTreesPerson()
+        {
+            var nameForm = new NameForm
+            {
+                FullText = "Mary Ann Smith",
+                Parts = new List<NamePart>
+                {
+                    new NamePart { Type = "http://gedcomx.org/Given", Value = "Mary Ann" },
+                    new NamePart { Type = "http://gedcomx.org/Surname", Value = "Smith" },
+                },
+            };
+            var name = FamilySearchHelper.GetPersonNameFromFSPersonNameForm(nameForm);
+            Assert.Equal("Mary Ann", name.GivenName);
+            Assert.Equal("Smith", name.FamilyName);
+
+            var gender = new Gender { KnownType = GenderType.Female };
+            Assert.Equal(Sex.Female, FamilySearchHelper.GetFTMSexFromFsGenderType(gender.KnownType));
+
+            var birth = FamilySearchHelper.GetFactDataFromFSFact(FsFact(FactType.Birth, "3 Mar 1850", "Boston, Massachusetts"));
+            Assert.Equal((FactTypeID)FactTypeID.Birth, birth.Type.ID);
+            Assert.Equal(1850, birth.Date.Year);
+            Assert.Contains("Boston", birth.Place.ToString());
+
+            // The tree's fact type goes back out as the same FamilySearch type.
+            Assert.Equal("http://gedcomx.org/Birth", FamilySearchHelper.GetFsFactTypeFromFTMFactType(birth.Type.ID));
+        }
+
+        // A death with neither date nor place is dropped; a type FamilySearch lets users name
+        // ("data:,<label>") becomes a custom fact type under that label.
+        [Fact]
+        public void EmptyDeathIsDroppedAndAUserTypeKeepsItsLabel()
+        {
+            Assert.Null(FamilySearchHelper.GetFactDataFromFSFact(FsFact(FactType.Death, null, null)));
+
+            var own = new Fact().SetType("data:,Family%20Reunion").SetDate(new DateInfo { Original = "1901" });
+            var data = FamilySearchHelper.GetFactDataFromFSFact(own);
+            Assert.Equal("Family Reunion", data.Type.Label);
+            Assert.True((data.Type.Info & FactTypeInfo.Custom) != 0);
+            Assert.True((data.Type.Info & FactTypeInfo.Date) != 0);
+            Assert.False(FamilySearchHelper.IsNonameFSFactType(own));
+            Assert.True(FamilySearchHelper.IsNonameFSFactType(new Fact().SetType("data:,")));
+        }
+
+        // P91 sign-in: without a browser sign-in that hands back a code, the token request gets
+        // nothing, so the sign-in is refused and nobody is signed in.
+        [Fact]
+        public void FamilySearchSignInIsRefused()
+        {
+            Assert.Throws<API3AuthorizationTokenException>(() => FamilySearchSecurity.SetCredentials("someone", "secret"));
+            Assert.False(FamilySearchSecurity.IsLoggedIn);
+        }
+    }
+}
