@@ -6,6 +6,7 @@ using WebServiceProxies.API3.Exception;
 using WebServiceProxies.FamilySearch;
 using WebServiceProxies.FamilySearch.Helpers;
 using Xunit;
+using Fb = Fenbera.PersonModel;
 
 namespace FTM.Tests
 {
@@ -69,6 +70,40 @@ namespace FTM.Tests
         {
             Assert.Throws<API3AuthorizationTokenException>(() => FamilySearchSecurity.SetCredentials("someone", "secret"));
             Assert.False(FamilySearchSecurity.IsLoggedIn);
+        }
+    
+        // P91 sign-in through the FamilySearch client the LDS views use: with no saved
+        // credentials it asks for them; a user who cancels is not signed in and the failure is kept.
+        [Fact]
+        public void FamilySearchClientSignInEndsWhenTheUserCancels()
+        {
+            var service = new FamilySearchService(null, null);
+            int asked = 0;
+            service.NeedCredentials += (s, e) => { asked++; e.Data.Cancelled = true; };
+
+            Assert.False(service.Login());
+            Assert.Equal(1, asked);
+            Assert.False(service.IsLoggedIn);
+            Assert.True(service.AuthenticationFailed);
+            Assert.Null(service.GetCurrentUserAsync(System.Threading.CancellationToken.None).Result);
+        }
+
+        // Matching a person on FamilySearch needs a name, a gender and two of: a dated birth or
+        // christening, a named mother, father, spouse or child; adding one needs only one event.
+        [Fact]
+        public void FamilySearchMatchNeedsTwoClues()
+        {
+            var service = new FamilySearchService(null, null);
+            var person = new Fb.Person();
+            person.Names.Add(new Fb.Name { Given = "Mary" });
+            person.Genders.Add(new Fb.Gender());
+            person.Events.Add(new Fb.Event { Type = Fb.EventType.Birth, Date = "1850" });
+
+            Assert.True(service.IsSufficientDataForAdd(person));
+            Assert.False(service.IsSufficientDataForSearch(person, new Fb.Container()));
+
+            person.Events.Add(new Fb.Event { Type = Fb.EventType.Christening, Place = "Boston" });
+            Assert.True(service.IsSufficientDataForSearch(person, new Fb.Container()));
         }
     }
 }

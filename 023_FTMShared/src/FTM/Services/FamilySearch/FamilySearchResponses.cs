@@ -1,0 +1,105 @@
+using System.Collections.Generic;
+using Fenbera.PersonModel;
+
+namespace FTM.Services.FamilySearch
+{
+    /// <summary>A link a FamilySearch answer carries: its relation and address (e.g. "self").</summary>
+    public class FsLink
+    {
+        public string Rel { get; set; }
+        public string Href { get; set; }
+    }
+
+    /// <summary>How far a long-running request (a tree export) has got.</summary>
+    public enum ResponseStatusType
+    {
+        /// <summary>No status reported yet.</summary>
+        Unknown,
+        Complete,
+        Cancelled,
+        Aborted
+    }
+
+    public class EntityState
+    {
+        public ResponseStatusType Status { get; set; }
+        public int ProgressPercentage { get; set; }
+        public string Description { get; set; }
+    }
+
+    /// <summary>Base of the FamilySearch service's answers: their links and the request's state.</summary>
+    public class FsResponse
+    {
+        public List<FsLink> Links { get; set; } = new List<FsLink>();
+        public EntityState EntityState { get; set; }
+    }
+
+    /// <summary>A person (with the relatives the view asks for) as a person-model container.</summary>
+    public class GetPersonResponse : FsResponse
+    {
+        public Container Data { get; set; }
+    }
+
+    public class ExportPersonRequest
+    {
+        public string PersonId { get; set; }
+        public int Generations { get; set; }
+        public bool IncludeExtendedFamily { get; set; }
+    }
+
+    /// <summary>An exported tree; Data is null until the export is complete.</summary>
+    public class ExportPersonResponse : FsResponse
+    {
+        public Container Data { get; set; }
+    }
+
+    /// <summary>A search for a person's matches on FamilySearch (sent as the callers build it).</summary>
+    public class FindPersonRequest
+    {
+    }
+
+    public class FindPersonResponse : FsResponse
+    {
+    }
+
+    /// <summary>A person to add to the FamilySearch tree (sent as the callers build it).</summary>
+    public class CreatePersonRequest
+    {
+    }
+
+    public class CreatePersonResponse : FsResponse
+    {
+        public Container Data { get; set; }
+    }
+
+    /// <summary>The signed-in FamilySearch user.</summary>
+    public class FsUser
+    {
+        public string PersonId { get; set; }
+        public string FullName { get; set; }
+        public bool? CanAccessOrdinances { get; set; }
+    }
+
+    public class GetCurrentUserResponse : FsResponse
+    {
+        public FsUser User { get; set; }
+    }
+
+    public class PasswordCredentials
+    {
+        public string Username { get; set; }
+        public string Password { get; set; }
+    }
+
+    public class CreateTokenRequest
+    {
+        public PasswordCredentials Credentials { get; set; }
+    }
+
+    /// <summary>A sign-in's access token and the user it belongs to.</summary>
+    public class CreateTokenResponse
+    {
+        public string Token { get; set; }
+        public FsUser User { get; set; }
+    }
+}
