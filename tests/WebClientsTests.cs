@@ -105,5 +105,21 @@ namespace FTM.Tests
             person.Events.Add(new Fb.Event { Type = Fb.EventType.Christening, Place = "Boston" });
             Assert.True(service.IsSufficientDataForSearch(person, new Fb.Container()));
         }
+    
+        // The sync-log sender (the manual sync report's upload): opening a log at an unreachable
+        // log service fails, and without a log id nothing is uploaded.
+        [Fact]
+        public void SyncLogSenderSendsNothingWhenTheLogServiceIsUnreachable()
+        {
+            var sender = WebServiceProxies.FTMSMKLogger.JALTALORSyncManualLogSenderProvider.Instance;
+            Assert.ThrowsAny<System.Exception>(() => sender.CreateLog("a@b.example", "Ann", "Lee", "sync failed", "24.0", "en-US"));
+
+            var file = System.IO.Path.GetTempFileName();
+            try
+            {
+                Assert.Equal(string.Empty, sender.UploadSyncLog(string.Empty, file, System.Threading.CancellationToken.None, p => { }));
+            }
+            finally { System.IO.File.Delete(file); }
+        }
     }
 }
