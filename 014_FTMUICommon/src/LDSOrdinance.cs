@@ -12,6 +12,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
+using Settings = FTM.Shared.Settings;
 
 namespace FTM.UI.Common
 {
@@ -144,10 +145,10 @@ namespace FTM.UI.Common
 
 			ClearOrdinance(lblBaptismLDS, (int)FactTypeID.BaptismLDS);
 			ClearOrdinance(lblConfirmationLDS, (int)FactTypeID.ConfirmationLDS);
-			ClearOrdinance(lblInitiatoryLDS, (int)FactTypeID.InitiatoryLDS);
+			ClearOrdinance(lblInitiatoryLDS, (int)FactTypeID.InitiatoryLds);
 			ClearOrdinance(lblEndowmentLDS, (int)FactTypeID.EndowmentLDS);
-			ClearOrdinance(lblSealingParentsLDS, (int)FactTypeID.SealingParentsLDS);
-			ClearOrdinance(lblSealingSpouseLDS, (int)FactTypeID.SealingSpouseLDS);
+			ClearOrdinance(lblSealingParentsLDS, (int)FactTypeID.SealToParentsLds);
+			ClearOrdinance(lblSealingSpouseLDS, (int)FactTypeID.SealToSpouseLds);
 
 			if (!_showFamilySearch)
 				return;
@@ -165,10 +166,10 @@ namespace FTM.UI.Common
 
 			RefreshOrdinance(lblBaptismLDS, FactTypeID.BaptismLDS);
 			RefreshOrdinance(lblConfirmationLDS, FactTypeID.ConfirmationLDS);
-			RefreshOrdinance(lblInitiatoryLDS, FactTypeID.InitiatoryLDS);
+			RefreshOrdinance(lblInitiatoryLDS, FactTypeID.InitiatoryLds);
 			RefreshOrdinance(lblEndowmentLDS, FactTypeID.EndowmentLDS);
-			RefreshOrdinance(lblSealingParentsLDS, FactTypeID.SealingParentsLDS);
-			RefreshOrdinance(lblSealingSpouseLDS, FactTypeID.SealingSpouseLDS);
+			RefreshOrdinance(lblSealingParentsLDS, FactTypeID.SealToParentsLds);
+			RefreshOrdinance(lblSealingSpouseLDS, FactTypeID.SealToSpouseLds);
 			if (!_showFamilySearch)
 				return;
 
@@ -514,10 +515,10 @@ namespace FTM.UI.Common
 		{
 			return ((int)FactTypeID.BaptismLDS == (int)factTypeId ||
 					(int)FactTypeID.ConfirmationLDS == (int)factTypeId ||
-					(int)FactTypeID.InitiatoryLDS == (int)factTypeId ||
+					(int)FactTypeID.InitiatoryLds == (int)factTypeId ||
 					(int)FactTypeID.EndowmentLDS == (int)factTypeId ||
-					(int)FactTypeID.SealingSpouseLDS == (int)factTypeId ||
-					(int)FactTypeID.SealingParentsLDS == (int)factTypeId);
+					(int)FactTypeID.SealToSpouseLds == (int)factTypeId ||
+					(int)FactTypeID.SealToParentsLds == (int)factTypeId);
 		}
 
 		private void LoadLookupDictionary()

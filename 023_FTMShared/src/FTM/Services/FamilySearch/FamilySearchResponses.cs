@@ -67,9 +67,13 @@ namespace FTM.Services.FamilySearch
     {
     }
 
+    /// <summary>The added person, and which parts of the addition went through.</summary>
     public class CreatePersonResponse : FsResponse
     {
         public Container Data { get; set; }
+        public bool PersonCreated { get; set; }
+        public bool RelationshipsCreated { get; set; }
+        public bool SourcesCreated { get; set; }
     }
 
     /// <summary>The signed-in FamilySearch user.</summary>
