@@ -42,5 +42,10 @@ namespace TaldaTor.Shared
         public abstract void Flush(Boolean dispose);
 
         public abstract IList<String> GetKeys();
+
+        public virtual bool ContainsKey(String key)
+        {
+            return GetKeys().Contains(key);
+        }
     }
 }
