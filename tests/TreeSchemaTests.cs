@@ -123,7 +123,7 @@ namespace FTM.Tests
             {
                 Scalar(conn, "INSERT INTO Sync_Person (FtmId, AmtId, CreateDate, ModifyDate) VALUES (1, 'a1', 0, 0)");
                 Scalar(conn, "INSERT INTO Sync_Setting (Name, StringValue) VALUES ('n', 'v')");
-                Scalar(conn, "INSERT INTO Sync_State (TreeId) VALUES ('t')");
+                Scalar(conn, "INSERT INTO Sync_State (TreeId) VALUES (7)");
             }
             using (var log = Open(Path.Combine(_dir, "log.db")))
             {
@@ -134,7 +134,7 @@ namespace FTM.Tests
                 Scalar(log, "INSERT INTO Sync_Setting SELECT ID, Name, StringValue, CreateDate, ModifyDate FROM PROJECT_DB.Sync_Setting");
                 Scalar(log, "INSERT INTO Sync_State SELECT ID, FileId, FtmId, TreeId, TreeName, TreeRights, LocaleId, TreeModified, SyncStatus, SyncType, SyncStart,  SyncEnd, LastSync, ErrorCode, ErrorMessage, IsSyncing, HintsSyncState FROM PROJECT_DB.Sync_State");
                 Assert.Equal("a1", Scalar(log, "SELECT AmtId FROM Sync_Person"));
-                Assert.Equal("t", Scalar(log, "SELECT TreeId FROM Sync_State"));
+                Assert.Equal(7L, Scalar(log, "SELECT TreeId FROM Sync_State"));
             }
         }
     }
