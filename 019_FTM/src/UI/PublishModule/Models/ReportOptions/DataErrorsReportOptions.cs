@@ -1,8 +1,8 @@
 using System;
+using static TaldaTor.Shared.DataChecker;
 using System.Collections.Generic;
 using System.Linq;
 using FTM.Charting.Shared.Models;
-using TaldaTor.Shared.DataChecker;
 using FTM.Shared.XmlUtil;
 using TaldaTor.Shared.Interfaces;
 using FTM.Shared;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
-using Common;
 using FTM.Charting.Shared.Models;
 using FTM.Charting.Shared.Utilities;
 using FTM.Shared;
@@ -12,7 +11,6 @@ using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.UI.PublishModule.Utilities;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
-using Utilities;
 
 namespace FTM.UI.PublishModule.Models.Reports
 {
@@ -37,7 +35,7 @@ namespace FTM.UI.PublishModule.Models.Reports
     /// The stored record is read first; the copy held by the options is used only when the database
     /// returns null, so an item not yet saved can still be reported.
     /// </summary>
-    protected override void GenerateReportSpecificData()
+    protected override void GenerateReportSpecificData(System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken))
     {
       // Get text options
       reportOptions.FontOptions.TextOptionsDictionary.TryGetValue( 12, out TextOptions textOptions );

@@ -8,7 +8,6 @@ using DevExpress.XtraReports.UI;
 using FTM.Shared;
 using FTM.Charting.Shared.Models;
 using FTM.UI.PublishModule.Models.ReportOptions;
-using FTM.Shared.Models;
 using FTM.UI.PublishModule.Utilities;
 
 using TaldaTor.Shared;
@@ -63,7 +62,7 @@ namespace FTM.UI.PublishModule.Models.Reports {
 
         #region Private Methods
 
-        protected override void GenerateReportSpecificData() {
+        protected override void GenerateReportSpecificData(System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken)) {
 
             try {
                 // Cleanup is turned off during generation and turned back on in the finally block.

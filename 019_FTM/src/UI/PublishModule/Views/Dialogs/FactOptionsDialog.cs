@@ -3,14 +3,11 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using FTM.Charting.Shared;
-using FTM.Logging;
 using FTM.Shared;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using FTM.Charting.Shared.Models;
 using FTM.Shared.Controls;
-using FTM.Shared.ReportRendering;
-using FTM.Reports.Core.Interfaces;
 
 namespace FTM.UI.PublishModule.Views.Dialogs
 {
@@ -100,7 +97,7 @@ namespace FTM.UI.PublishModule.Views.Dialogs
             // the sample.
             this.Text = String.Format (GlobalStrings.FactOptionsDialogTitle, _fact.Type.Label);
             _factType = factType;
-			_isSharedFact = (factType.Info & FactTypeInfo.Shared) == FactTypeInfo.Shared;
+			_isSharedFact = (factType.Info & FactTypeInfo.SharedFact) == FactTypeInfo.SharedFact;
 			_options = options;
             _showOnlyPreferred = onlyPreferred;
             _allowDatePlaceDesc = allowDatePlaceDesc; 
@@ -163,7 +160,7 @@ namespace FTM.UI.PublishModule.Views.Dialogs
 			
 			// This repeats the shared test using the fact's own type, which may differ from the
 			// factType argument.
-			if ((_fact.Type.Info & FactTypeInfo.Shared) == FactTypeInfo.Shared)
+			if ((_fact.Type.Info & FactTypeInfo.SharedFact) == FactTypeInfo.SharedFact)
 			{
 				checkBoxIncludeNonPreferredFacts.Enabled = false;
 			}
