@@ -16,15 +16,17 @@ namespace FTM.Tests
     public class SyncRequestTests
     {
         [Fact]
-        public void ChangedPersonGivesUpdateOfChangedFactAndCreateOfNewFact()
+        public void ChangedPersonGivesUpdateOfChangedFactCreateOfNewFactAndLinkToSpouse()
         {
             var person = new Person { Id = "7", AmtId = "p7", Operation = OperationType.Modify };
             person.Facts.Add(new Fact { Id = "7:100", AmtId = "a100", Token = FactTokenName.Birth, Type = "Birth", Operation = OperationType.Modify, Date = Date.Parse("1 Jan 1900"), Place = new Place { Value = "Oslo" } });
             person.Facts.Add(new Fact { Id = "7:101", Token = FactTokenName.Death, Type = "Death", Operation = OperationType.Add, Date = Date.Parse("1950") });
             person.Facts.Add(new Fact { Id = "7:102", AmtId = "a102", Token = FactTokenName.EventOrFact, Type = "Occupation", Operation = OperationType.Modify, IsPrivate = true });
             person.Facts.Add(new Fact { Id = "7:103", AmtId = "a103", Token = FactTokenName.EventOrFact, Type = "Residence", Operation = OperationType.None });
+            person.Relationships.Add(new Relationship { Id = "3:7:8", Source = "7", Target = "8", Role = Role.Husband, Operation = OperationType.Add });
             var project = new Project();
             project.People.Add(person);
+            project.People.Add(new Person { Id = "8", AmtId = "p8" });
             var writer = new AP3TreesDataWriter(SchemaType.API3) { Project = project };
             writer.SetTreeID(42);
 
@@ -44,6 +46,11 @@ namespace FTM.Tests
             Assert.Equal(EntityBase.UsEnum.CreateNew, sent.Events.Single(e => e.Id == "7:101").Us);
             Assert.Equal(EntityBase.UsEnum.Delete, sent.Events.Single(e => e.Id == "a102").Us);
             Assert.Equal("p7", personsMap["7"]);
+            // The husband's new link is to his wife.
+            var wife = sent.Family.Single();
+            Assert.Equal(FamilyRelation.TEnum.W, wife.T);
+            Assert.Equal("p8:1030:42", wife.Tgid.V);
+            Assert.Equal(EntityBase.UsEnum.CreateNew, wife.Us);
 
             // The attribute ids the service answers with reach the new fact through the dummy list.
             newFacts.FillAtmIds(new Dictionary<string, string> { { "7:101", "a101" } });

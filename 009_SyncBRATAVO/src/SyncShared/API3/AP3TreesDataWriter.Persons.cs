@@ -364,7 +364,8 @@ namespace FTM.Sync.Shared.API3
 
         /// <summary>
         /// The person's changed relationships to persons online, by the kind of the other person
-        /// (father, mother, child, husband, wife).
+        /// (father, mother, child, husband, wife). A parent link's role names the parent; a
+        /// spouse link's role names the person itself (a husband's link is to a wife).
         /// </summary>
         private List<FamilyRelation> ToFamily(Data.Person person)
         {
@@ -410,9 +411,9 @@ namespace FTM.Sync.Shared.API3
                     return FamilyRelation.TEnum.C;
                 case Data.Role.WifeMother:
                     return FamilyRelation.TEnum.M;
-                case Data.Role.Wife:
-                    return FamilyRelation.TEnum.W;
                 case Data.Role.Husband:
+                    return FamilyRelation.TEnum.W;
+                case Data.Role.Wife:
                 case Data.Role.Spouse:
                 case Data.Role.Partner:
                     return FamilyRelation.TEnum.H;
