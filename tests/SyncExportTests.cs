@@ -25,7 +25,15 @@ namespace FTM.Tests
             ((IFactContainer)ann).Facts.Create(new FactData(FactTypeData.GetDefault(FactTypeID.Birth), null,
                 TaldaTor.Shared.Date.CreateInstance(SDNDate.Encode(1901, 5, 12, DateModifier.None)), dm.Places.Create(new PlaceName("Boston, Massachusetts, USA"))));
 
-            Project project = new VeldaniaSyncExportGenerator().GenerateProject(dm, null);
+            // The upload runs the export with the sync engine open on the tree file's sync tables.
+            Project project;
+#pragma warning disable CS0618
+            using (var engine = new FTM.Sync.Manager.SyncManager(true))
+            {
+                engine.OpenDatabase("Data Source=" + _file + ";Pooling=False", System.Guid.NewGuid(), true);
+                project = new VeldaniaSyncExportGenerator().GenerateProject(dm, engine);
+            }
+#pragma warning restore CS0618
 
             var person = project.People.Single();
             Assert.Equal(ann.ID.ToString(), person.Id);
