@@ -1,15 +1,13 @@
 using System;
+using static FTM.Shared.Utils;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using FTM.Charting.Shared.Containers.EventArgs;
 using FTM.Charting.Shared.Models;
-using FTM.Charting.Shared.Models.Info;
 using FTM.Charting.Shared.Utilities;
 using FTM.Reports;
 using FTM.Reports.UI;
 using FTM.Shared;
-using FTM.Shared.Controls.CompWindow.ProgressWindow;
-using FTM.Shared.Utils;
 using FTM.Themes;
 using FTM.UI.Common;
 using FTM.UI.Common.ProgramSettingsInfoChanged;

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Linq;
 using FTM.Charting.Shared.Models;
 using FTM.Charting.Shared.Utilities;
-using FTM.Services.Data;
 using FTM.Shared;
 using FTM.UI.PublishModule.Models.Reports;
 using FTM.UI.PublishModule.Utilities;
@@ -98,7 +97,7 @@ namespace FTM.UI.PublishModule.Models
 
                         // find the fact type in the data service and check if its shared
                         IFactType facttype = dataService.FactTypes.Get(options.FactTypeID);
-                        bool factshared = (facttype != null) && ((facttype.Info & FactTypeInfo.Shared) == FactTypeInfo.Shared);
+                        bool factshared = (facttype != null) && ((facttype.Info & FactTypeInfo.SharedFact) == FactTypeInfo.SharedFact);
 
                         // A shared type with no entry in the dictionary falls through to the
                         // person's own facts. This happens, for example, when the person has no
@@ -537,7 +536,7 @@ namespace FTM.UI.PublishModule.Models
                 if (itemOptions.IsCustom == false)
                 {
                     IFactType type = dataService.FactTypes.Get(itemOptions.FactTypeID);
-                    bool shared = (type != null) && ((type.Info & FactTypeInfo.Shared) == FactTypeInfo.Shared);
+                    bool shared = (type != null) && ((type.Info & FactTypeInfo.SharedFact) == FactTypeInfo.SharedFact);
                     if (shared)
                     {
                         sharedFactTypeIds.Add(itemOptions.FactTypeID);

@@ -4,6 +4,7 @@ using TaldaTor.Shared.Interfaces;
 using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.UI.PublishModule.Utilities;
 using FTM.UI.PublishModule.Views.Dialogs;
+using FontDialog = FTM.UI.PublishModule.Views.Dialogs.FontDialog;
 
 namespace FTM.UI.PublishModule.Views
 {
@@ -18,7 +19,7 @@ namespace FTM.UI.PublishModule.Views
         {
             // Starts from the preferred options for the timeline report type, looked up through
             // the data service, rather than from defaults.
-            ReportOptions = ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.StatisticTimeLine, dbManager);
+            ReportOptions = (TimelineReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.StatisticTimeLine, dbManager);
             SetReportObject(new TimelineReportWrapper());
         }
 

@@ -5,9 +5,7 @@ using TaldaTor.Shared;
 using FTM.Data;
 using TaldaTor.Shared.Interfaces;
 using FTM.Shared;
-using TaldaTor.Shared.Enumerators;
 using FTM.UI.PublishModule.Utilities;
-using FTM.Services.Data;
 using FTM.Charting.Shared.Models;
 
 namespace FTM.UI.PublishModule.Models.Reports
@@ -54,7 +52,7 @@ namespace FTM.UI.PublishModule.Models.Reports
         /// in case the user cancelled generation
         /// The fact list will already be built at this time.
         /// </summary>
-        protected override void GenerateReportSpecificData()
+        protected override void GenerateReportSpecificData(System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken))
         {
             // With no person lookup, the report body stays empty.
             Dictionary<int, IPerson> personLookup = ((ReportOptions.SelectedIndividualReportOptions)reportOptions).PersonLookup;

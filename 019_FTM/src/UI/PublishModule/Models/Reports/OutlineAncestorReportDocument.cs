@@ -8,20 +8,10 @@ using FTM.Charting.Shared.Models;
 using FTM.UI.PublishModule.Models;
 using TaldaTor.Shared;
 using FTM.Shared;
-using FTM.Shared.ServiceInterfaces;
-using Library.Common.Logging;
-using FTM.UI.ChartingModule.Presenters.Charts;
-using FTM.Shared.Dates;
-using FTM.Shared.Names;
 using System.Linq;
-using FTM.Shared.CommandObjects;
-using FTM.Services.Data;
-using FTM.Shared.Report;
 using FTM.UI.PublishModule.Models.Reports;
 using FTM.Data;
-using FTM.Charting.Shared.Interface;
-using TaldaTor.Shared.AbstractFamilyTree;
-using Library.Common;
+using PersonFormatUtilities = FTM.Shared.PersonFormatUtilities;
 namespace FTM.UI.PublishModule.Models.Reports
 {
     /// <summary>
@@ -52,7 +42,7 @@ namespace FTM.UI.PublishModule.Models.Reports
             _kinshipMgr = ((DataManager)dbManager).Kinship;
         }
 
-        protected override void GenerateReportSpecificData()
+        protected override void GenerateReportSpecificData(System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken))
         {
             // Only the first included item whose fact type is Name supplies the name format; if
             // none exists, the default options set in the constructor stay in use.

@@ -1,8 +1,8 @@
 namespace FTM.UI.PublishModule.Views.Dialogs
 {
     using FTM.Charting.Shared.Models;
+    using static TaldaTor.Shared.DataChecker;
     using FTM.Shared;
-    using TaldaTor.Shared.DataChecker;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;

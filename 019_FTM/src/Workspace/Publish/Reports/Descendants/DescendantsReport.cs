@@ -1,8 +1,7 @@
 namespace FTM.Workspace.Publish.Reports.Descendants
 {
-using PuM.BusinessLogic.Data;
     //--------------------------------------------------------------
-    public class DescendantsReport : FTM.Reports.BaseReport<DescendantsContext, DescendantsSource>
+    public class DescendantsReport : FTM.Workspace.Publish.Reports.BaseReport<DescendantsContext, DescendantsSource>
     {
         public DescendantsReport(TaldaTor.Shared.Interfaces.IDataService ds) : base(ds)
         {

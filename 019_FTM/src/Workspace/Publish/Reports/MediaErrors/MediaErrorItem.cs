@@ -1,8 +1,8 @@
 using FTM.Reports;
+using static TaldaTor.Shared.MediaChecker;
 using FTM.Reports.Utils;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
-using TaldaTor.Shared.MediaChecker;
 using System;
 
 namespace FTM.Workspace.Publish.Reports.MediaErrors

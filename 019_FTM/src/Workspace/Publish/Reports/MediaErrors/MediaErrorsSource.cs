@@ -1,11 +1,11 @@
 using FTM.Reports;
+using static TaldaTor.Shared.MediaChecker;
 using TaldaTor.Shared;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.IO;
-using TaldaTor.Shared.MediaChecker;
 using TaldaTor.Shared.Interfaces;
 using FTM.BaseWPF.Reports.Document;
 using FTM.Themes;
