@@ -1,9 +1,16 @@
+using System;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using FTM.Data;
 using FTM.UI.Common;
 using Microsoft.Practices.CompositeUI;
+using Microsoft.Practices.CompositeUI.Configuration;
+using Microsoft.Practices.CompositeUI.Services;
+using Microsoft.Practices.CompositeUI.WinForms;
 using Microsoft.Practices.SmartClient.Library;
+using Microsoft.Practices.SmartClient.Library.Commands;
+using FTM.People;
 using static FTM.Tests.ModalDialogs;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Data;
@@ -98,6 +105,35 @@ namespace FTM.Tests
             });
             Assert.Contains("Handfasting|" + FTM.Shared.GlobalStrings.FactTypeShared, listed);
             Assert.True(listed.Length > 1);
+        }
+
+        // P31: Edit › Edit person as a report's double-click runs it (MessagePumper: EditPerson, a MyCommand
+        // carrying the person), with the People module loaded from the catalog's line: the People workspace's
+        // Person page lists that person's facts. (The first People command stops at the button panel's WPF
+        // popup under Mono, so People_View runs first.)
+        [Fact]
+        public void EditPersonShowsTheFactsOfThePersonTheCommandCarries()
+        {
+            var dm = Open(true);
+            IPerson ann = AddPerson(dm, "Ann /Lee/", Sex.Female), tom = AddPerson(dm, "Tom /Lee/", Sex.Male);
+            IFact birth = ((IFactContainer)tom).Facts.Create(new FactData(FactTypeData.GetDefault(FactTypeID.Birth), null, null, null));
+            var root = new WorkItem();
+            root.Commands.AddNew<MyCommand>("EditPerson");
+            root.Services.Add<IDataService>(dm);
+            root.Services.AddNew<WorkItemActivationService, IWorkItemActivationService>();
+            var main = new DeckWorkspace();
+            root.Workspaces.Add(main, "MainWorkspace");
+            root.State[FTM.Shared.SearchCriterion.SELECTED_PERSON] = ann;
+            new ModuleLoaderService().Load(root, new ModuleInfo("FTM.UI.Common.dll"));
+            Xunit.Record.Exception(() => root.Commands["People_View"].Execute());
+
+            ((MyCommand)root.Commands["EditPerson"]).Execute(new FTM.Shared.EventArgs<IPerson>(tom));
+
+            var view = Assert.IsType<PeopleView>(main.ActiveSmartPart);
+            Assert.Equal(tom.ID, view.Person.ID);
+            var tabs = view.Controls.OfType<TabControl>().Single();
+            Assert.Equal(1, tabs.SelectedIndex);
+            Assert.Contains(tabs.SelectedTab.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>(), i => ((IFact)i.Tag).ID.Equals(birth.ID));
         }
     }
 }

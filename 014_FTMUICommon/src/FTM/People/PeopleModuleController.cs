@@ -1,10 +1,13 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
+using FTM.Shared;
 using FTM.UI.Common;
 using FTM.UI.Common.Constants;
 using Microsoft.Practices.CompositeUI.Commands;
+using Microsoft.Practices.CompositeUI.EventBroker;
 using Microsoft.Practices.SmartClient.Library;
+using TaldaTor.Shared.Interfaces;
 
 namespace FTM.People
 {
@@ -55,6 +58,37 @@ namespace FTM.People
         public void OnPeopleViewPerson(object sender, EventArgs e)
         {
             ShowPeople().ShowPerson();
+        }
+
+        [EventPublication("PersonSelected", PublicationScope.Global)]
+        public event EventHandler<EventArgs<Tuple<IPerson, bool>>> PersonSelected;
+
+        /// <summary>
+        /// Edit › Edit person, and a person double-clicked in a report or picked in a media item:
+        /// the person the command carries (else the one selected) is selected, and the Person page
+        /// lists their facts to edit.
+        /// </summary>
+        [CommandHandler(CommandNames.EditPerson)]
+        public void OnEditPerson(object sender, EventArgs e)
+        {
+            PeopleView view = ShowPeople();
+            if (e is EventArgs<IPerson> person && person.Data != null)
+                PersonSelected?.Invoke(this, new EventArgs<Tuple<IPerson, bool>>(Tuple.Create(person.Data, false)));
+            view.ShowPerson();
+        }
+
+        /// <summary>
+        /// Edit › Edit relationship, and a relationship picked in a media item: the Family page on
+        /// the relationship's first partner (when the command carries one), where the couple and
+        /// their children are edited.
+        /// </summary>
+        [CommandHandler(CommandNames.EditRelationship)]
+        public void OnEditRelationship(object sender, EventArgs e)
+        {
+            PeopleView view = ShowPeople();
+            if (e is EventArgs<IRelationship> relationship && relationship.Data?.Primary != null)
+                PersonSelected?.Invoke(this, new EventArgs<Tuple<IPerson, bool>>(Tuple.Create(relationship.Data.Primary, false)));
+            view.ShowFamily();
         }
 
         /// <summary>The family navigator of the People workspace, which the add actions run in.</summary>
