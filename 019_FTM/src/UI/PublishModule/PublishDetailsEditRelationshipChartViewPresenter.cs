@@ -4,7 +4,6 @@ using Microsoft.Practices.ObjectBuilder;
 using System.Windows.Forms;
 using FTM.Charting.Shared.Models;
 using FTM.UI.PublishModule.Utilities;
-using FTM.UI.Shared.ReportPreview;
 using FTM.UI.PublishModule.Properties;
 using FTM.UI.PublishModule.Models.ReportOptions;
 using Microsoft.Practices.SmartClient.Library;
@@ -14,12 +13,8 @@ using FTM.UI.PublishModule.Views;
 using FTM.Workspace.Publish.Reports.RelationshipView;
 using FTM.Data;
 using FTM.Data.NextDB;
-using FTM.UI.Shared;
-using FTM.UI.Shared.Services;
-using FTM.UI.Shared.Presenters;
 using System.Data.SqlClient;
 using TaldaTor.Shared.Interfaces;
-using FF = FTM.UI.Common.FormFactory;
 
 namespace FTM.UI.PublishModule
 {

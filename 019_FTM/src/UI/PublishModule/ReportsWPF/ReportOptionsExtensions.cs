@@ -1,15 +1,11 @@
 using System;
-using FTM.Charting.Shared.Controls;
 using FTM.Charting.Shared.Models;
-using FTM.Charting.Shared.Models.ChartData;
-using FTM.UI.PublishModule.Context;
 using FTM.UI.PublishModule.Models;
 using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.UI.PublishModule.Utilities;
 using FTM.UI.PublishModule.Views;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
-using Sync.Data.Enums;
 
 namespace FTM.UI.PublishModule.ReportsWPF
 {
@@ -49,7 +45,7 @@ namespace FTM.UI.PublishModule.ReportsWPF
                 case ChartReportType.MediaItem: res = new MediaItemReportWrapper(); break;
                 case ChartReportType.MediaAlbum: res = new Views.PublishDetailsEditPhotoAlbumlReportView.MediaAlbumReportWrapper(); break;
                 case ChartReportType.MediaUsage: res = new Views.PublishDetailsEditMediaUsageReportView.MediaUsageReportWrapper(); break;
-                case ChartReportType.MediaErrors: res = new Views.MediaErrorsReportWrapper(); break;
+                case ChartReportType.MediaErrors: res = new VELBELIO.UI.PublishModule.Views.MediaErrorsReportWrapper(); break;
                 case ChartReportType.SourceUsage: res = new Views.SourceUsageReportWrapper(); break;
                 case ChartReportType.SourceBibliography: res = new Views.SourceBiblioReportWrapper(); break;
                 case ChartReportType.SourceDocFacts: res = new Views.SourceDocFactsReportWrapper(); break;

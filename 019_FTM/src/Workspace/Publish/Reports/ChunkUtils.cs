@@ -7,16 +7,11 @@ using Document = FTM.BaseWPF.Reports.Document;
 using FTM.Shared.PersonFormatUtilities;
 using FTM.Reports.Utils;
 using FTM.BaseWPF.Reports.Document;
+using FTM.BaseWPF.Tools;
 using TaldaTor.Shared.Interfaces;
 using System.Windows.Documents;
-using FTM.Reports.Core.Reports;
 using System.Linq;
-using FTM.Reports.Models;
-using FTM.BaseWPF.Reports.Pdf.Document;
-using FTM.Shared.AttributedStrings;
 using FTM.Shared;
-using FTM.BaseWPF.Tools;
-using FTM.Themes.Controls;
 
 namespace FTM.Workspace.Publish.Reports
   {
@@ -52,7 +47,7 @@ namespace FTM.Workspace.Publish.Reports
   /// Chunks of one paragraph. The inline list is created by the first added chunk and set back to
   /// null by Clear.
   /// </summary>
-  public class ParagraphWithInlines : IParagraphWithInlines
+  public class ParagraphWithInlines : IParagraphWithInlines, IEnumerable<ITextBlockInlineData>
     {
     private static readonly char[] kEOLChars = new char[]{ '\r', '\n' };
 
@@ -431,7 +426,7 @@ namespace FTM.Workspace.Publish.Reports
   /// Collects report text as paragraphs of chunks. A paragraph is created only when the first
   /// non-empty chunk arrives after StartParagraph, or when the list is empty.
   /// </summary>
-  public class ReportInlinesProcessor : IInlinedTextWithParagraphsProcessor
+  public class ReportInlinesProcessor : IInlinedTextWithParagraphsProcessor, IEnumerable<IEnumerable<ITextBlockInlineData>>
     {
     public IReadOnlyCollection<ParagraphWithInlines> Paragraphs => _paragraphs;
     private List<ParagraphWithInlines> _paragraphs;

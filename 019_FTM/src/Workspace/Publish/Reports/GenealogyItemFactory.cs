@@ -4,9 +4,9 @@ using TaldaTor.Shared.Interfaces;
 using FTM.Charting.Shared.Models;
 using TaldaTor.Shared.Data;
 using FTM.Data.NextDB;
-using FTM.Places;
 using TaldaTor.Shared;
 using System.Linq.Expressions;
+using PersonFormatUtilities = FTM.Shared.PersonFormatUtilities;
 
 namespace FTM.Workspace.Publish.Reports
 {

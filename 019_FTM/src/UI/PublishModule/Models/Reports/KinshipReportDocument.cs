@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
 
-using DevExpress.XtraReports.Design;
 using DevExpress.XtraReports.UI;
 
 using FTM.UI.PublishModule.Models.ReportOptions;
@@ -47,7 +46,7 @@ namespace FTM.UI.PublishModule.Models.Reports
         }
 
 
-        protected override void GenerateReportSpecificData()
+        protected override void GenerateReportSpecificData(System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken))
         {
             SortedDictionary<int, List<PersonKinshipInfo>> sortedKinships = new SortedDictionary<int, List<PersonKinshipInfo>>();
             KinshipReportOptions options = (KinshipReportOptions)reportOptions;

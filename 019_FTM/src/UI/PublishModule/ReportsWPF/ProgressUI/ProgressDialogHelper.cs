@@ -1,34 +1,21 @@
 using System;
 using System.Threading;
 using DevExpress.XtraPrinting;
-using DevExpress.XtraReports.Parameters;
 using DevExpress.XtraReports.UI;
 using FTM.Reports;
 using FTM.Reports.Export;
-using FTM.Reports.Export.CHART;
-using FTM.Reports.Export.DEF;
-using FTM.Reports.Export.DOCX;
 using FTM.Reports.Export.HTML;
 using FTM.Reports.Export.PDF;
-using FTM.Reports.Export.PRINT;
-using FTM.Reports.Export.RTF;
-using FTM.Reports.Export.TEXT;
 using FTM.Themes;
-using FTM.UI.PublishModule.ReportsWPF.Views;
 using System.Threading;
 using System.Threading.Tasks;
 using FTM.BaseWPF.Reports.Document;
 using FTM.Workspace.Publish.Reports;
 using Microsoft.Win32;
-using FTM.Reports.Def.Inclusions;
-using FTM.Workspace.Publish.Reports.Inclusions;
 using TaldaTor.Shared;
-using FTM.Workspace.Publish.Reports.Def;
-using FTM.Workspace.Publish.Reports.Model;
 using System.Threading;
 using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.UI.PublishModule.Utilities;
-using FTM.UI.PublishModule.Models.PublicationReport;
 using FTM.Shared.Utilities;
 using System.Drawing.Imaging;
 
@@ -46,7 +33,7 @@ namespace FTM.UI.PublishModule.ReportsWPF.ProgressUI
         Func<bool> _prepareCB;
         Func<CancellationToken, IProgressDialogWorkContext, bool> _performCB;
 
-        FTM.Shared.Controls.ProgressDialog _progressDlg;
+        FTM.UI.Common.ProgressDialog _progressDlg;
 
         CancellationTokenSource _cts;
         CancellationToken _token;
@@ -91,7 +78,7 @@ namespace FTM.UI.PublishModule.ReportsWPF.ProgressUI
                 CurrentUICulture = Thread.CurrentThread.CurrentUICulture,
                 IsBackground = true
             };
-            _progressDlg = new FTM.Shared.Controls.ProgressDialog(Localized.Get("Exporting to file..."), 
+            _progressDlg = new FTM.UI.Common.ProgressDialog(Localized.Get("Exporting to file..."), 
                                                                   true, 100, true, null, workingThread) {
                 CanCancel = true
             };

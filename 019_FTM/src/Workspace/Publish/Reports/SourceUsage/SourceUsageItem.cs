@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using System.Windows;
 using FTM.Charting.Shared.Models;
 using FTM.Reports;
-using FTM.Shared.UI.Widgets;
-using FTM.Shared.UI.Widgets.FactView;
 using FTM.UI.PublishModule.ReportsWPF.Common;
 using FTM.UI.PublishModule.Utilities;
-using FTM.Workspace.ViewModels.Workspace;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using Common = FTM.UI.PublishModule.ReportsWPF.Common;
@@ -66,7 +63,7 @@ namespace FTM.Workspace.Publish.Reports.SourceUsage
 		/// <summary>
 		/// Carries the context so the fact template can read the report options.
 		/// </summary>
-		public class FactData : Common.SourceFactItem
+		public class FactData : FTM.UI.PublishModule.ReportsWPF.Common.SourceFactItem
 		{
 			public SourceUsageContext Context { get; }
 

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Media;
 using TaldaTor.Shared.Interfaces;
-using TaldaTor.Shared.Interfaces.Collections;
 using FTM.BaseWPF.Reports.Document;
 using FTM.Charting.Shared.Models;
 using FTM.Reports;
@@ -139,7 +138,7 @@ namespace FTM.Workspace.Publish.Reports.Tasks
 				if((task as IOwned).Owner is IPerson pOwner)
 				{
 					ownerStr = ReportUtils.FormatPersonName(pOwner, nameOptions);
-					OwnerExtras = pOwner.ExtrasWithHyperlinkToPerson();
+					OwnerExtras = FTM.Shared.PersonFormatUtilities.FormatExtras.ExtrasWithHyperlinkToPerson(pOwner);
 				}
 				else if((task as IOwned).Owner is IPlace pPlace)
 				{
