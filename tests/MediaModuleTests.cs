@@ -12,6 +12,10 @@ using FTM.Media.Views;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using Microsoft.Practices.CompositeUI;
+using Microsoft.Practices.CompositeUI.Commands;
+using Microsoft.Practices.CompositeUI.Configuration;
+using Microsoft.Practices.CompositeUI.EventBroker;
+using Microsoft.Practices.CompositeUI.Services;
 using Microsoft.Practices.SmartClient.Library;
 using Xunit;
 using static FTM.Tests.ModalDialogs;
@@ -77,6 +81,58 @@ namespace FTM.Tests
             Assert.True(cropped.IsImageSizeChanged);
         }
 
+        // The root work item with the media module loaded as the catalog loads it (FTM.Media.dll),
+        // and an active work item under it, as a view's.
+        private WorkItem Load(DataManager dm)
+        {
+            var root = new WorkItem();
+            root.Services.Add<IDataService>(dm);
+            root.Services.AddNew<WorkItemActivationService, IWorkItemActivationService>();
+            new ModuleLoaderService().Load(root, new ModuleInfo(typeof(FTM.Media.Module).Assembly.Location));
+            var active = root.WorkItems.AddNew<WorkItem>();
+            active.Activate();
+            return active;
+        }
+
+        // The module leaves its commands disabled until the media view reports what is selected,
+        // as the media list does here: pictures in the tree, some selected.
+        private static void Select(WorkItem active)
+        {
+            active.RootWorkItem.EventTopics["MediaCommandStateChanged"].Fire(null,
+                new EventArgs<MediaCommandStateEventArgs>(new MediaCommandStateEventArgs { HasMedia = true, HasSelected = true, HasImages = true }),
+                active, PublicationScope.Global);
+        }
+
+        private static void Execute(WorkItem workItem, string command)
+        {
+            Assert.Equal(CommandStatus.Enabled, workItem.Commands[command].Status);
+            workItem.Commands[command].Execute();
+        }
+
+        // P60 copy/paste: a picture copied in the media list and pasted on a person is linked to
+        // the person.
+        [Fact]
+        public void CopiedPictureIsPastedOntoThePerson()
+        {
+            var dm = Open(true);
+            var person = dm.People.Create(new PersonData { Name = new PersonName("Ann /Lee/"), Sex = Sex.Female });
+            var media = BusinessRules.Media.Add(dm, new List<string> { Image("ann.png", Color.Red), Image("bob.png", Color.Blue) });
+
+            OnUiThread(() =>
+            {
+                var active = Load(dm);
+                active.RootWorkItem.State["SelectedMedia"] = new List<IMedia> { media[0] };
+                Select(active);
+                Execute(active, "MediaCopyMedia");
+                active.State["SelectedMediaContainer"] = person;
+                Select(active);
+                Execute(active, "MediaPasteMedia");
+            });
+
+            dm = Open(false);
+            Assert.Equal(media[0].ID, ((IMediaContainer)dm.People.Get(person.ID)).Media.GetAll().Single().ID);
+        }
+
         // P62: a slide show of a selection holding no picture file on disk ends at the slide-show
         // error message, before any movie file is asked for.
         [Fact]
@@ -88,15 +144,13 @@ namespace FTM.Tests
                 File.Delete(m.Filename);
 
             string caption = null;
-            OnUiThread(() => Modal(() =>
+            OnUiThread(() =>
             {
-                var root = new WorkItem();
-                root.Services.Add<IDataService>(dm);
-                root.State["SelectedMedia"] = media;
-                var slideShow = root.WorkItems.AddNew<ControlledWorkItem<SlideShowController>>();
-                slideShow.Run();
-                slideShow.Terminate();
-            }, box => caption = box.Text));
+                var active = Load(dm);
+                active.State["SelectedMedia"] = media;
+                Select(active);
+                Modal(() => Execute(active, "MediaCreateSlideShow"), box => caption = box.Text);
+            });
 
             Assert.Equal(new System.Resources.ResourceManager("FTM.Media.Properties.Resources", typeof(SlideShowController).Assembly).GetString("SlideshowErrorTitle"), caption);
         }
