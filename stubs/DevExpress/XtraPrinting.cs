@@ -72,6 +72,11 @@ namespace DevExpress.XtraPrinting
         public List<PageItem> Items { get; } = new List<PageItem>();
         public int Index { get; internal set; }
         public bool NoClip { get; set; }
+        /// <summary>
+        /// The page's margins (the stand-in lays pages out inside the report's margins, so the
+        /// page itself has none).
+        /// </summary>
+        public Margins MarginsF { get; } = new Margins(0, 0, 0, 0);
         public RectangleF Rect => new RectangleF(PointF.Empty, PageSize);
     }
 
@@ -89,7 +94,36 @@ namespace DevExpress.XtraPrinting
         public int PageCount => _ps.Pages.Count;
         public string Name { get; set; }
         public bool IsEmpty => _ps.Pages.Count == 0;
+        public List<BookmarkNode> BookmarkNodes { get; } = new List<BookmarkNode>();
     }
+
+    /// <summary>
+    /// A page of the document and a place on it.
+    /// </summary>
+    public class BrickPagePair
+    {
+        public BrickPagePair(int pageIndex) { PageIndex = pageIndex; }
+        public int PageIndex { get; }
+    }
+
+    /// <summary>
+    /// A bookmark of the document: its text and the page it points at.
+    /// </summary>
+    public class BookmarkNode
+    {
+        public BookmarkNode(string text, BrickPagePair pair) { Text = text; Pair = pair; }
+        public string Text { get; }
+        public BrickPagePair Pair { get; }
+        public int PageIndex => Pair?.PageIndex ?? -1;
+    }
+
+    public class PagePaintEventArgs : EventArgs
+    {
+        public PagePaintEventArgs(Page page) { Page = page; }
+        public Page Page { get; }
+    }
+
+    public delegate void PagePaintEventHandler(object sender, PagePaintEventArgs e);
 
     public class PrintingSystemBase : IDisposable
     {
@@ -105,6 +139,18 @@ namespace DevExpress.XtraPrinting
         public PageSettings PageSettings { get; } = new PageSettings();
 
         public Page CreatePage() => new Page();
+
+        /// <summary>
+        /// Raised for each page once it is drawn; the stand-in draws a page when the report lays it out.
+        /// </summary>
+        public event PagePaintEventHandler AfterPagePaint;
+
+        internal void RaiseAfterPagePaint(Page page) => AfterPagePaint?.Invoke(this, new PagePaintEventArgs(page));
+
+        /// <summary>
+        /// The bounds of the document's pages (the first page's size).
+        /// </summary>
+        public Rectangle PageBounds => new Rectangle(Point.Empty, Pages.First?.PageSize ?? new Page().PageSize);
 
         public void SetCommandVisibility(PrintingSystemCommand command, CommandVisibility visibility) => _visibility[command] = visibility;
         public void SetCommandVisibility(PrintingSystemCommand[] commands, CommandVisibility visibility) { foreach (var c in commands) _visibility[c] = visibility; }

@@ -183,6 +183,8 @@ namespace DevExpress.XtraReports.UI
         public event EventHandler AfterPrint;
         public event PrintOnPageEventHandler PrintOnPage;
         public event PreviewMouseEventHandler PreviewClick;
+        public event PreviewMouseEventHandler PreviewDoubleClick;
+        public event PreviewMouseEventHandler PreviewMouseMove;
 
         public virtual int Left { get => (int)_x; set => _x = value; }
         public virtual int Top { get => (int)_y; set => _y = value; }
@@ -497,12 +499,19 @@ namespace DevExpress.XtraReports.UI
         /// <summary>
         /// Lays the report out onto the printing system's pages.
         /// </summary>
+        /// <summary>
+        /// Kept as set; the stand-in keeps every bookmark.
+        /// </summary>
+        public bool BookmarkDuplicateSuppress { get; set; } = true;
+
         public void CreateDocument() => CreateDocument(false);
 
         public void CreateDocument(bool buildPagesInBackground)
         {
             PrintingSystem.Pages.Clear();
             new ReportRenderer(this, PrintingSystem).Render();
+            foreach (var page in PrintingSystem.Pages)
+                PrintingSystem.RaiseAfterPagePaint(page);
         }
 
         private void EnsureDocument() { if (PrintingSystem.Pages.Count == 0) CreateDocument(); }

@@ -164,11 +164,11 @@ namespace FTM.UI.PublishModule.Views.Dialogs
                         this.checkedListBoxDateErrors.Items.Add(GlobalStrings.DivorceBeforeMarriage, pair.Value);
                         break;
 
-                    case ImprobableDate.EventDataIsMissing:
+                    case ImprobableDate.EventDataMissing:
                         this.checkedListBoxDateErrors.Items.Add(GlobalStrings.EventDataIsMissing, pair.Value);
                         break;
 
-                    case ImprobableDate.PossibleDuplicateFact:
+                    case ImprobableDate.PossibleDuplicateEvent:
                         this.checkedListBoxDateErrors.Items.Add(GlobalStrings.PossibleDuplicateFact, pair.Value);
                         break;
                 }
@@ -177,25 +177,25 @@ namespace FTM.UI.PublishModule.Views.Dialogs
             {
                 switch (pair2.Key)
                 {
-                    case ImprobableName.IllegalCharacter:
+                    case ImprobableName.NameContainsIllegalCharacters:
                         this.checkedListBoxNameErrors.Items.Add(GlobalStrings.NameContainsIllegalCharacters, pair2.Value);
                         break;
 
-                    case ImprobableName.MisplacedDash:
+                    case ImprobableName.NameHasMisplacedDash:
                         this.checkedListBoxNameErrors.Items.Add(GlobalStrings.NameHasMisplacedDash, pair2.Value);
                         break;
 
-                    case ImprobableName.Nickname:
+                    case ImprobableName.NameHasNickname:
                         this.checkedListBoxNameErrors.Items.Add(GlobalStrings.NameHasNickname, pair2.Value);
                         break;
 
-                    case ImprobableName.Title:
+                    case ImprobableName.NameHasTitle:
                         this.checkedListBoxNameErrors.Items.Add(GlobalStrings.NameHasTitle, pair2.Value);
                         break;
 
                     // DuplicateSurname is shown with the SpouseSurnameSameAsSpouse text, and
                     // MapNameError must map that same text back.
-                    case ImprobableName.DuplicateSurname:
+                    case ImprobableName.SpouseSurnameSameAsSpouse:
                         this.checkedListBoxNameErrors.Items.Add(GlobalStrings.SpouseSurnameSameAsSpouse, pair2.Value);
                         break;
 
@@ -267,7 +267,7 @@ namespace FTM.UI.PublishModule.Views.Dialogs
         {
             if (!this._initializing)
             {
-                // Text with no matching branch yields ImprobableDate.BadData, and that key is then
+                // Text with no matching branch yields ImprobableDate.None, and that key is then
                 // set in the clone.
                 ImprobableDate date = MapTextToImprobableDate(this.checkedListBoxDateErrors.Items[e.Index] as string);
                 this._tmpErrorsToInclude.DateErrors[date] = e.NewValue == CheckState.Checked;
@@ -278,11 +278,11 @@ namespace FTM.UI.PublishModule.Views.Dialogs
         /// <summary>
         /// Inverse of the date switch in LoadErrorListBox. string.Compare here is culture-sensitive
         /// and case-sensitive, so the text must match the string that was added. If two strings
-        /// were equal, the earlier branch would win. No match returns BadData.
+        /// were equal, the earlier branch would win. No match returns None.
         /// </summary>
         private static ImprobableDate MapTextToImprobableDate(string text)
         {
-            ImprobableDate badData = ImprobableDate.BadData;
+            ImprobableDate badData = ImprobableDate.None;
             if (string.Compare(GlobalStrings.BirthAfterDadDied, text) == 0)
             {
                 return ImprobableDate.BirthAfterDadDied;
@@ -349,11 +349,11 @@ namespace FTM.UI.PublishModule.Views.Dialogs
             }
             if (string.Compare(GlobalStrings.EventDataIsMissing, text) == 0)
             {
-                return ImprobableDate.EventDataIsMissing;
+                return ImprobableDate.EventDataMissing;
             }
             if (string.Compare(GlobalStrings.PossibleDuplicateFact, text) == 0)
             {
-                badData = ImprobableDate.PossibleDuplicateFact;
+                badData = ImprobableDate.PossibleDuplicateEvent;
             }
             return badData;
         }
@@ -362,7 +362,7 @@ namespace FTM.UI.PublishModule.Views.Dialogs
         {
             if (!this._initializing)
             {
-                // Text with no matching branch yields ImprobableName.BadData, and that key is then
+                // Text with no matching branch yields ImprobableName.None, and that key is then
                 // set in the clone.
                 ImprobableName name = MapNameError(this.checkedListBoxNameErrors.Items[e.Index] as string);
                 this._tmpErrorsToInclude.NameErrors[name] = e.NewValue == CheckState.Checked;
@@ -372,30 +372,30 @@ namespace FTM.UI.PublishModule.Views.Dialogs
 
         /// <summary>
         /// Inverse of the name switch in LoadErrorListBox. The branch order differs from that
-        /// switch, which matters only if two strings are equal. No match returns BadData.
+        /// switch, which matters only if two strings are equal. No match returns None.
         /// </summary>
         private static ImprobableName MapNameError(string text)
         {
-            ImprobableName badData = ImprobableName.BadData;
+            ImprobableName badData = ImprobableName.None;
             if (string.Compare(GlobalStrings.NameContainsIllegalCharacters, text) == 0)
             {
-                return ImprobableName.IllegalCharacter;
+                return ImprobableName.NameContainsIllegalCharacters;
             }
             if (string.Compare(GlobalStrings.NameHasMisplacedDash, text) == 0)
             {
-                return ImprobableName.MisplacedDash;
+                return ImprobableName.NameHasMisplacedDash;
             }
             if (string.Compare(GlobalStrings.NameHasNickname, text) == 0)
             {
-                return ImprobableName.Nickname;
+                return ImprobableName.NameHasNickname;
             }
             if (string.Compare(GlobalStrings.NameHasTitle, text) == 0)
             {
-                return ImprobableName.Title;
+                return ImprobableName.NameHasTitle;
             }
             if (string.Compare(GlobalStrings.SpouseSurnameSameAsSpouse, text) == 0)
             {
-                return ImprobableName.DuplicateSurname;
+                return ImprobableName.SpouseSurnameSameAsSpouse;
             }
             if (string.Compare(GlobalStrings.BirthDateMissing, text) == 0)
             {
