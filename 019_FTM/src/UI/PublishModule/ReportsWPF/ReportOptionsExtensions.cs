@@ -52,9 +52,9 @@ namespace FTM.UI.PublishModule.ReportsWPF
                 case ChartReportType.SourceUndocFacts: res = new Views.SourceUndocFactsReportWrapper(); break;
                 case ChartReportType.Calendar: res = new Views.PublishDetailsEditCalendarReportView.CalendarReportWrapper(); break;
                 case ChartReportType.TableOfContents: res = new Views.TOCReportWrapper(); break;
-                case ChartReportType.Index: res = new Views.IndexReportWrapper(); break;
+                case ChartReportType.Index: res = new IndexReportWrapper(); break;
                 case ChartReportType.RelationshipView: res = new RelationshipViewReportWrapper(); break;
-                case ChartReportType.Placeholder: res = new Views.PlaceholderReportWrapper(); break;
+                case ChartReportType.Placeholder: res = new PlaceholderReportWrapper(); break;
             }
 
             if(res != null) {

@@ -283,7 +283,7 @@ namespace FTM.UI.PublishModule.Views
             if (this.bInitializing || this._presenter == null)
                 return;
 
-            ((GenealogyReportViewPresenter)this._presenter).IncludeParentChildRelTypesChanged(this.checkBoxIncludeParentChildRelTypes.Checked);
+            ((AncestorReportViewPresenter)this._presenter).IncludeParentChildRelTypesChanged(this.checkBoxIncludeParentChildRelTypes.Checked);
             this.GenerateReport();
         }
 

@@ -131,7 +131,7 @@ namespace FTM.Workspace.Publish.Reports
     /// The first paragraph mark before any text is dropped. After that, each run of marks that is
     /// followed by text adds a single "\n" before that text. Marks after the last text add nothing.
     /// </summary>
-    public void AddRTF(string rtfStr, ChunkType chunkType)
+    public void AddRTF(string rtfStr, ChunkType chunkType = ChunkType.Plain)
       {
       var ignorePar = true;
       var addPar = false;

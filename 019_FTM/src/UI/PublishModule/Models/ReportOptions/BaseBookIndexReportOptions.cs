@@ -4,6 +4,7 @@ using System.Xml;
 using FTM.Shared.XmlUtil;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
+using FTM.Charting.Shared.Models;
 
 namespace FTM.UI.PublishModule.Models.ReportOptions
 {

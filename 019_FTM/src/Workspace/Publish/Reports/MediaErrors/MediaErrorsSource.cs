@@ -183,7 +183,7 @@ namespace FTM.Workspace.Publish.Reports.MediaErrors
                     {
                         for (int gc = 0; gc < tbl.ColumnsCount; ++gc)
                         {
-                            r.CellAtIndex(gc).SetBorder(RectSide.top, 0.5, kSeparatorColor);
+                            r.CellAtIndex(gc).SetBorder(RectSide.Top, 0.5, kSeparatorColor);
                         }
                     }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Windows;
 using FTM.Reports;
+using FTM.Shared;
 using FTM.Shared.PersonFormatUtilities;
 using FTM.UI.PublishModule.ReportsWPF.Common;
 using TaldaTor.Shared.Interfaces;

@@ -49,7 +49,7 @@ namespace FTM.BaseWPF.Reports.Document
     {
         IParagraphFormat Format { get; }
         IRunFormat AddText(string text);
-        IRunFormat AddStyledText(string text, RunStyleID id);
+        IRunFormat AddStyledText(string text, RunStyleID id = null);
         void SetStyleId(ParagraphStyleID id);
         void AddTab();
         void AddField(FieldType field);
@@ -75,7 +75,7 @@ namespace FTM.BaseWPF.Reports.Document
 
     public interface ITableCell : IContentRenderer
     {
-        void SetSpans(int colSpan, int rowSpan);
+        void SetSpans(int columns, int rows = 1);
         void SetBorder(RectSide side, double thickness, string colorStr);
         void SetPadding(double? left, double? top, double? right, double? bottom);
         void SetVerticalAlignment(VerticalAlignment val);
@@ -88,7 +88,7 @@ namespace FTM.BaseWPF.Reports.Document
         void SetContentsLevel(ContentsLevel? level);
         void SetDontSplitLines(bool? flag);
         void SetKeepWithNextParagraph(bool? doKeep);
-        void SetMargins(double? top, double? bottom);
+        void SetMargins(double? top, double? bottom = null);
         void SetIndentation(double? start, double? end, double? firstLine);
         void SetTabStops(params double[] positions);
         void SetTextAlignment(HorizontalAlignment? val);
@@ -291,7 +291,7 @@ namespace FTM.BaseWPF.Reports.Document
         }
 
         public static TableColumnWidth FromPoints(double points) => new TableColumnWidth(Style.Points, points);
-        public static TableColumnWidth FromStar(double factor) => new TableColumnWidth(Style.Factor, factor);
+        public static TableColumnWidth FromStar(double factor = 1.0) => new TableColumnWidth(Style.Factor, factor);
     }
 
     /// <summary>
