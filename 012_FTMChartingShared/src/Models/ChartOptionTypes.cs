@@ -58,7 +58,15 @@ namespace FTM.Charting.Shared.Models
         Report_Footer,
         Preparer_Info,
         Life_Span,
-        LDS_Ordinance_Status
+        LDS_Ordinance_Status,
+        Relationship,
+        BarText,
+        HistoricalEventTitle,
+        HEADERSECTION,
+        WaveformLabel,
+        WaveformTickLabels,
+        ReportTitleItem,
+        VeryLargeSpacerItem
     }
 
     /// <summary>

@@ -22,6 +22,16 @@ namespace TaldaTor.Shared.Interfaces
         /// <summary>
         /// A chart, report or book made for a person in the Publish workspace.
         /// </summary>
-        IndividualPublication
+        IndividualPublication,
+
+        /// <summary>
+        /// The kinds of chart and report the font dialog tells apart (which text items it offers).
+        /// </summary>
+        AncestorChart,
+        Check,
+        Event,
+        Macro,
+        Micro,
+        Tasks
     }
 }

@@ -189,7 +189,7 @@ namespace FTM.UI.PublishModule.Views.PublishDetailsEditDescendancyOutlineReportV
 		}
 		private static bool HandleAddFontItemToFormat(TextType texttype)
 		{
-			return !(TextType.Title == texttype);
+			return !(TextType.Report_Title == texttype);
 		}
 		#endregion
 	}

@@ -147,7 +147,7 @@ namespace FTM.UI.PublishModule.Views.PublishDetailsEditKinshipReportView
 
         private static bool HandleAddFontItemToFormat(FTM.Charting.Shared.Models.TextType texttype)
         {
-            return texttype != FTM.Charting.Shared.Models.TextType.Title;
+            return texttype != FTM.Charting.Shared.Models.TextType.Report_Title;
         }
         #endregion
     }

@@ -72,7 +72,7 @@ namespace FTM.UI.PublishModule.Views.PublishDetailsEditMarriageReportView
 
         private static bool HandleAddFontItemToFormat(FTM.Charting.Shared.Models.TextType texttype)
         {
-            return texttype != FTM.Charting.Shared.Models.TextType.Title;
+            return texttype != FTM.Charting.Shared.Models.TextType.Report_Title;
         }
 
         #endregion

@@ -65,7 +65,7 @@ namespace FTM.UI.PublishModule.Views.PublishDetailsEditParentageReportView
         /// </summary>
         private static bool HandleAddFontItemToFormat(FTM.Charting.Shared.Models.TextType texttype)
         {
-            return texttype != FTM.Charting.Shared.Models.TextType.Title;
+            return texttype != FTM.Charting.Shared.Models.TextType.Report_Title;
         }
 
     }
