@@ -487,7 +487,7 @@ namespace FTM.UI.PublishModule.Views.Dialogs
                             {
                                 listItem.Group = listViewIncludedItems.Groups["Shared"];
                             }
-                            else if ((itemType.Info & FactInfo.NonStandardCustom) != 0)
+                            else if ((itemType.Info & FactTypeInfo.Custom) != 0)
                             {
                                 listItem.Group = listViewIncludedItems.Groups["Custom"];
                             }
@@ -1374,9 +1374,9 @@ namespace FTM.UI.PublishModule.Views.Dialogs
                 {
                     if ((factType.Info & FactTypeInfo.HasDate) == FactTypeInfo.HasDate)
                         factPropertyBox.Items.Add(GlobalStrings.Date);
-                    if ((factType.Info & FactInfo.HasPlace) == FactInfo.HasPlace)
+                    if ((factType.Info & FactTypeInfo.HasPlace) == FactTypeInfo.HasPlace)
                         factPropertyBox.Items.Add(GlobalStrings.Place);
-                    if ((factType.Info & FactInfo.HasDescription) == FactInfo.HasDescription)
+                    if ((factType.Info & FactTypeInfo.HasDescription) == FactTypeInfo.HasDescription)
                         factPropertyBox.Items.Add(GlobalStrings.Description);
                 }
             }

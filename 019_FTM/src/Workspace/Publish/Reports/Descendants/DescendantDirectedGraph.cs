@@ -36,6 +36,9 @@ namespace FTM.Workspace.Publish.Reports.Descendants
 		// Optimizes node look-up in spouse branches.
 		private IList<GraphNode> _descendants;
 
+		// The generations the graph was built for (from 1).
+		private IntRange _generationsRange;
+
 		// Optimizes node look-up in ancestors
 		internal Dictionary<Int32, List<GraphNode>> _minPathes;
 
