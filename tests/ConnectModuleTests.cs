@@ -175,6 +175,38 @@ namespace FTM.Tests
             Assert.Empty(matcher.Matches);
         }
 
+        // P93, "Choose yourself" (the Connect menu) and matching a guest: the person chosen as
+        // yourself is kept in the tree file and read back from the reopened file, its listeners
+        // hear of a change once; a guest matched with a person counts as matched in the Guests
+        // tab's stats, and unmatched again when the match is taken back.
+        [Fact]
+        public void YourselfIsKeptInTheTreeFileAndAMatchedGuestCountsAsMatched()
+        {
+            var dm = Open(true);
+            var ann = dm.People.Create(new PersonData { Name = new PersonName("Ann /Lee/"), Sex = Sex.Female });
+            var sharing = Sharing(Root(dm));
+            Assert.Equal(0, sharing.YourselfPersonId);
+            int heard = 0;
+            sharing.YourselfPersonIdChanged += () => heard++;
+
+            sharing.YourselfPersonId = (int)ann.ID;
+            sharing.YourselfPersonId = (int)ann.ID;
+
+            Assert.Equal(1, heard);
+            dm = Open(false);
+            var root = Root(dm);
+            sharing = Sharing(root);
+            Assert.Equal((int)ann.ID, sharing.YourselfPersonId);
+
+            sharing.SaveGuests(new[] { Row("ann@example.org") }, true);
+            var guest = sharing.Guests.Single();
+            sharing.SetMatchedPersonId(guest, (int)ann.ID);
+            Assert.Equal("Ann", guest.Person.Name.GivenName);
+            Assert.Equal((1, 0), (new MatchStatsViewModel(root).Matched, new MatchStatsViewModel(root).NotMatched));
+            sharing.SetMatchedPersonId(guest, null);
+            Assert.Equal((0, 1), (new MatchStatsViewModel(root).Matched, new MatchStatsViewModel(root).NotMatched));
+        }
+
         private class Guest : IContactWithGender
         {
             public Guest(string given, string family, Sex sex, int? born, string email = null)

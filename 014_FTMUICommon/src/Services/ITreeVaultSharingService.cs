@@ -42,5 +42,18 @@ namespace FTM.UI.Common.Services
         /// </summary>
         IEnumerable<long> SaveGuests(IEnumerable<ContactViewModel> contacts, bool isNew);
 
+        /// <summary>
+        /// Matches the guest with a tree person (null: unmatches it).
+        /// </summary>
+        void SetMatchedPersonId(PersonViewModel guest, int? personId);
+
+        /// <summary>
+        /// The tree person the user is ("yourself"), kept in the tree file; 0 (PersonID.None) while
+        /// none is chosen.
+        /// </summary>
+        int YourselfPersonId { get; set; }
+
+        event Action YourselfPersonIdChanged;
+
     }
 }

@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using FTM.Data;
+using FTM.Shared.Constants;
 using FTM.UI.Common.TreeVaultInviteGuest.ViewModels;
+using TaldaTor.Shared.Interfaces;
 using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.Practices.CompositeUI;
@@ -36,6 +39,30 @@ namespace FTM.UI.Common.Services
         /// The tree's owner, listed among the guests, does not count.
         /// </summary>
         public bool HasLocalGuests => _guests.Any(g => !g.IsOwner);
+
+        public void SetMatchedPersonId(PersonViewModel guest, int? personId)
+        {
+            guest.PersonId = personId;
+            guest.Person = personId == null ? null : (_workItem.Services.Get<IDataService>() as DataManager)?.People.Get(personId.Value);
+            GuestCollectionChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        public event Action YourselfPersonIdChanged;
+
+        public int YourselfPersonId
+        {
+            get => (_workItem.Services.Get<IDataService>() as DataManager)?.NextDB.DbSettingsManager.Get(KnownSettings.YourselfPerson)?.IntValue ?? 0;
+            set
+            {
+                var settings = (_workItem.Services.Get<IDataService>() as DataManager)?.NextDB.DbSettingsManager;
+                if (settings == null || value == YourselfPersonId)
+                {
+                    return;
+                }
+                settings.Set(KnownSettings.YourselfPerson, value.ToString());
+                YourselfPersonIdChanged?.Invoke();
+            }
+        }
 
         public IEnumerable<long> SaveGuests(IEnumerable<ContactViewModel> contacts, bool isNew)
         {
