@@ -207,6 +207,40 @@ namespace FTM.Tests
             Assert.Equal((0, 1), (new MatchStatsViewModel(root).Matched, new MatchStatsViewModel(root).NotMatched));
         }
 
+        // P93, prospects: the people who may be invited are the living adults and the living
+        // people with an e-mail (a child without one, the dead and a person of unknown age are
+        // not); the Prospects tab's stats leave out those a guest is matched with.
+        [Fact]
+        public void ProspectsAreTheLivingAdultsAndThoseWithAnEmail()
+        {
+            var dm = Open(true);
+            IPerson Add(string name, int? born = null, int? died = null, string email = null)
+            {
+                var person = dm.People.Create(new PersonData { Name = new PersonName(name), Sex = Sex.Unknown });
+                var facts = ((IFactContainer)person).Facts;
+                if (born != null)
+                    facts.Create(new FactData(FactTypeData.GetDefault(FactTypeID.Birth), null, Date.CreateInstance(SDNDate.Encode(born.Value, 1, 1)), null));
+                if (died != null)
+                    facts.Create(new FactData(FactTypeData.GetDefault(FactTypeID.Death), null, Date.CreateInstance(SDNDate.Encode(died.Value, 1, 1)), null));
+                if (email != null)
+                    facts.Create(new FactData(FactTypeData.GetDefault(FactTypeID.Email), new Text(email), null, null));
+                return person;
+            }
+            int thisYear = DateTime.Today.Year;
+            IPerson adult = Add("Ann /Lee/", 1950), child = Add("Tim /Lee/", thisYear - 5), mailedChild = Add("Sue /Lee/", thisYear - 12, email: "sue@example.org"),
+                dead = Add("Tom /Lee/", 1900, 1970), unknownAge = Add("Bob /Lee/");
+            var root = Root(dm);
+            var sharing = Sharing(root);
+
+            Assert.Equal(new[] { (int)adult.ID, (int)mailedChild.ID }, sharing.GetAdultLivingOrHasEmailIDs().OrderBy(i => i));
+            Assert.Equal(new[] { (int)mailedChild.ID }, sharing.GetAdultLivingOrHasEmailIDsWithEmailsOnly());
+            Assert.Equal(2, new GuestStatsViewModel(root).Prospects);
+
+            sharing.SaveGuests(new[] { Row("sue@example.org") }, true);
+            sharing.SetMatchedPersonId(sharing.Guests.Single(), (int)mailedChild.ID);
+            Assert.Equal(1, new GuestStatsViewModel(root).Prospects);
+        }
+
         private class Guest : IContactWithGender
         {
             public Guest(string given, string family, Sex sex, int? born, string email = null)

@@ -55,5 +55,15 @@ namespace FTM.UI.Common.Services
 
         event Action YourselfPersonIdChanged;
 
+        /// <summary>
+        /// The tree's people who may be invited: living people who are adults or have an e-mail.
+        /// </summary>
+        IEnumerable<int> GetAdultLivingOrHasEmailIDs();
+
+        /// <summary>
+        /// The living people with an e-mail.
+        /// </summary>
+        IEnumerable<int> GetAdultLivingOrHasEmailIDsWithEmailsOnly();
+
     }
 }

@@ -64,6 +64,38 @@ namespace FTM.UI.Common.Services
             }
         }
 
+        /// <summary>
+        /// The age from which a living person counts as an adult.
+        /// </summary>
+        private const int AdultAge = 18;
+
+        public IEnumerable<int> GetAdultLivingOrHasEmailIDs() => LivingIDs(p => HasEmail(p) || IsAdult(p));
+
+        public IEnumerable<int> GetAdultLivingOrHasEmailIDsWithEmailsOnly() => LivingIDs(HasEmail);
+
+        private IEnumerable<int> LivingIDs(Func<IPerson, bool> wanted)
+        {
+            var people = (_workItem.Services.Get<IDataService>() as DataManager)?.People.GetAll() ?? new List<IPerson>();
+            return people.Where(p => !p.IsDead && wanted(p)).Select(p => (int)p.ID).ToList();
+        }
+
+        private static bool HasEmail(IPerson person) =>
+            person.Facts.FindAll(TaldaTor.Shared.Interfaces.FactTypeID.Email).Any(f => !string.IsNullOrWhiteSpace(f.Text));
+
+        /// <summary>
+        /// Only a person whose birth year is known can count as an adult.
+        /// </summary>
+        private static bool IsAdult(IPerson person)
+        {
+            IDate born = person.Birth?.Date;
+            if (born?.Year == null)
+            {
+                return false;
+            }
+            var birth = new TaldaTor.Shared.SDNDate(TaldaTor.Shared.SDNDate.Encode(born.Year, born.Month, born.Day, born.Modifier), born.Modifier);
+            return new TaldaTor.Shared.Age(birth).Years >= AdultAge;
+        }
+
         public IEnumerable<long> SaveGuests(IEnumerable<ContactViewModel> contacts, bool isNew)
         {
             var ids = new List<long>();
