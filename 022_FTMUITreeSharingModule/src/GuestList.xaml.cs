@@ -1,7 +1,10 @@
+using FTM.UI.Common.TreeVaultInviteGuest.Behavior;
 using FTM.Shared;
+using FTM.Themes;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
+using static FTM.UI.Common.TreeVaultInviteGuest.Behavior.GridViewSort;
 
 namespace FTM.UI.TreeSharingModule
 {

@@ -1,5 +1,6 @@
 using System.Globalization;
 using System.Windows.Media.Imaging;
+using FTM.API.Data.Converters;
 using FTM.Shared;
 using FTM.UI.Common;
 using FTM.UI.Common.TreeVaultInviteGuest.ViewModels;

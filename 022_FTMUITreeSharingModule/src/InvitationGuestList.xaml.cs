@@ -1,6 +1,8 @@
+using FTM.UI.Common.TreeVaultInviteGuest.Behavior;
 using System;
 using System.Windows.Controls;
 using FTM.Shared;
+using FTM.Themes;
 using System.Windows;
 using System.ComponentModel;
 

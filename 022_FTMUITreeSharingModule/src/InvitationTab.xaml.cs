@@ -1,4 +1,5 @@
 using Microsoft.Practices.CompositeUI;
+using Sync.ReM;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;

@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
+using FTM.Media.Views.CropMediaDialog.ViewModel;
 using FTM.Shared;
 using Microsoft.Win32;
 

@@ -1,4 +1,5 @@
 using FTM.Research;
+using FTM.UI.TreeSharingModule.Formats;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;

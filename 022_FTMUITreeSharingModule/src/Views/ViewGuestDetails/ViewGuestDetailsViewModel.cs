@@ -1,9 +1,11 @@
 using FTM.Shared;
 using FTM.Shared.Controls;
+using FTM.Shared.Funs;
 using FTM.Shared.TreeVault;
 using FTM.Shared.ViewModels;
 using FTM.UI.Common;
 using FTM.UI.Common.TreeVaultInviteGuest.ViewModels;
+using FTM.UI.TreeSharingModule.Controls.SendForm;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using System;

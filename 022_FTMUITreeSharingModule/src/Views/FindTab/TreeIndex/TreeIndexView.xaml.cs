@@ -17,6 +17,7 @@ namespace FTM.UI.TreeSharingModule.Views.FindTab.TreeIndex
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Data;
+    using UI.Common.TreeVaultInviteGuest.Behavior;
 
     /// <summary>
     /// Sizes one grid column to take up whatever width the other columns leave. values[0] is the

@@ -10,6 +10,7 @@ using Microsoft.Practices.SmartClient.Library;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Contacts;
 using TaldaTor.Shared.Interfaces;
+using TaldaTor.Shared.Presentation;
 using Sync.SMK;
 using System;
 using System.Collections.Generic;

@@ -2,8 +2,10 @@ using FTM.Data;
 using FTM.Data.DB;
 using FTM.Data.NextDB;
 using FTM.Shared;
+using FTM.Shared.ASM.Utils;
 using FTM.Shared.ViewModels;
 using FTM.UI.TreeSharingModule.Helpers;
+using FTM.UI.TreeSharingModule.Services;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using System.Collections.Generic;
@@ -13,6 +15,7 @@ using System.Windows.Input;
 using FTM.Shared.Controls;
 using TaldaTor.Shared.Data;
 using System.Windows.Controls;
+using static TaldaTor.Shared.Interfaces.FormatCodes;
 using System.Collections.ObjectModel;
 using System.Windows;
 
