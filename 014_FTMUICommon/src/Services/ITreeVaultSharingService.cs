@@ -42,5 +42,28 @@ namespace FTM.UI.Common.Services
         /// </summary>
         IEnumerable<long> SaveGuests(IEnumerable<ContactViewModel> contacts, bool isNew);
 
+        /// <summary>
+        /// Matches the guest with a tree person (null: unmatches it).
+        /// </summary>
+        void SetMatchedPersonId(PersonViewModel guest, int? personId);
+
+        /// <summary>
+        /// The tree person the user is ("yourself"), kept in the tree file; 0 (PersonID.None) while
+        /// none is chosen.
+        /// </summary>
+        int YourselfPersonId { get; set; }
+
+        event Action YourselfPersonIdChanged;
+
+        /// <summary>
+        /// The tree's people who may be invited: living people who are adults or have an e-mail.
+        /// </summary>
+        IEnumerable<int> GetAdultLivingOrHasEmailIDs();
+
+        /// <summary>
+        /// The living people with an e-mail.
+        /// </summary>
+        IEnumerable<int> GetAdultLivingOrHasEmailIDsWithEmailsOnly();
+
     }
 }

@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using FTM.Data;
+using FTM.Shared.Constants;
 using FTM.UI.Common.TreeVaultInviteGuest.ViewModels;
+using TaldaTor.Shared.Interfaces;
 using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.Practices.CompositeUI;
@@ -36,6 +39,62 @@ namespace FTM.UI.Common.Services
         /// The tree's owner, listed among the guests, does not count.
         /// </summary>
         public bool HasLocalGuests => _guests.Any(g => !g.IsOwner);
+
+        public void SetMatchedPersonId(PersonViewModel guest, int? personId)
+        {
+            guest.PersonId = personId;
+            guest.Person = personId == null ? null : (_workItem.Services.Get<IDataService>() as DataManager)?.People.Get(personId.Value);
+            GuestCollectionChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        public event Action YourselfPersonIdChanged;
+
+        public int YourselfPersonId
+        {
+            get => (_workItem.Services.Get<IDataService>() as DataManager)?.NextDB.DbSettingsManager.Get(KnownSettings.YourselfPerson)?.IntValue ?? 0;
+            set
+            {
+                var settings = (_workItem.Services.Get<IDataService>() as DataManager)?.NextDB.DbSettingsManager;
+                if (settings == null || value == YourselfPersonId)
+                {
+                    return;
+                }
+                settings.Set(KnownSettings.YourselfPerson, value.ToString());
+                YourselfPersonIdChanged?.Invoke();
+            }
+        }
+
+        /// <summary>
+        /// The age from which a living person counts as an adult.
+        /// </summary>
+        private const int AdultAge = 18;
+
+        public IEnumerable<int> GetAdultLivingOrHasEmailIDs() => LivingIDs(p => HasEmail(p) || IsAdult(p));
+
+        public IEnumerable<int> GetAdultLivingOrHasEmailIDsWithEmailsOnly() => LivingIDs(HasEmail);
+
+        private IEnumerable<int> LivingIDs(Func<IPerson, bool> wanted)
+        {
+            var people = (_workItem.Services.Get<IDataService>() as DataManager)?.People.GetAll() ?? new List<IPerson>();
+            return people.Where(p => !p.IsDead && wanted(p)).Select(p => (int)p.ID).ToList();
+        }
+
+        private static bool HasEmail(IPerson person) =>
+            person.Facts.FindAll(TaldaTor.Shared.Interfaces.FactTypeID.Email).Any(f => !string.IsNullOrWhiteSpace(f.Text));
+
+        /// <summary>
+        /// Only a person whose birth year is known can count as an adult.
+        /// </summary>
+        private static bool IsAdult(IPerson person)
+        {
+            IDate born = person.Birth?.Date;
+            if (born?.Year == null)
+            {
+                return false;
+            }
+            var birth = new TaldaTor.Shared.SDNDate(TaldaTor.Shared.SDNDate.Encode(born.Year, born.Month, born.Day, born.Modifier), born.Modifier);
+            return new TaldaTor.Shared.Age(birth).Years >= AdultAge;
+        }
 
         public IEnumerable<long> SaveGuests(IEnumerable<ContactViewModel> contacts, bool isNew)
         {
