@@ -14,7 +14,7 @@ namespace FTM.Tests
     {
         static Fact FsFact(FactType type, string date, string place)
         {
-            return FamilySearchHelper.CreateFamilySearchFact(new Fact { KnownType = type }.Type, date, place);
+            return FamilySearchHelper.CreateFamilySearchFact(Gedcomx.Model.Util.XmlQNameEnumUtil.GetNameValue(type), date, place);
         }
 
         // P91: a FamilySearch person's name, gender and facts become the tree's name, sex and fact
@@ -35,7 +35,7 @@ namespace FTM.Tests
             Assert.Equal("Mary Ann", name.GivenName);
             Assert.Equal("Smith", name.FamilyName);
 
-            var gender = new Gender { KnownType = GenderType.Female };
+            var gender = new Gender { Type = "http://gedcomx.org/Female" };
             Assert.Equal(Sex.Female, FamilySearchHelper.GetFTMSexFromFsGenderType(gender.KnownType));
 
             var birth = FamilySearchHelper.GetFactDataFromFSFact(FsFact(FactType.Birth, "3 Mar 1850", "Boston, Massachusetts"));
@@ -120,6 +120,55 @@ namespace FTM.Tests
                 Assert.Equal(string.Empty, sender.UploadSyncLog(string.Empty, file, System.Threading.CancellationToken.None, p => { }));
             }
             finally { System.IO.File.Delete(file); }
+        }
+    
+        // P91 download, first step: the FamilySearch reader fetches a person from the tree API
+        // (here a local server the test starts, answering as the API does) and the download's
+        // helper turns its name and facts into the tree's. Without a signed-in token the reader
+        // sends nothing (the sign-in test above shows the refusal), so the test signs in a token.
+        [Fact]
+        public async System.Threading.Tasks.Task FamilySearchReaderFetchesAPersonForTheDownload()
+        {
+            const string json = "{\"persons\":[{\"id\":\"KWQ7-ABC\",\"gender\":{\"type\":\"http://gedcomx.org/Male\"}," +
+                "\"names\":[{\"preferred\":true,\"nameForms\":[{\"fullText\":\"John Smith\",\"parts\":[" +
+                "{\"type\":\"http://gedcomx.org/Given\",\"value\":\"John\"},{\"type\":\"http://gedcomx.org/Surname\",\"value\":\"Smith\"}]}]}]," +
+                "\"facts\":[{\"type\":\"http://gedcomx.org/Death\",\"date\":{\"original\":\"12 May 1901\"}}]}]}";
+            var listener = new System.Net.HttpListener();
+            int port = new System.Random().Next(20000, 60000);
+            listener.Prefixes.Add($"http://127.0.0.1:{port}/");
+            listener.Start();
+            string auth = null;
+            var serve = System.Threading.Tasks.Task.Run(() =>
+            {
+                var context = listener.GetContext();
+                auth = context.Request.Headers["Authorization"];
+                var body = System.Text.Encoding.UTF8.GetBytes(json);
+                context.Response.ContentType = "application/x-gedcomx-v1+json";
+                context.Response.OutputStream.Write(body, 0, body.Length);
+                context.Response.Close();
+            });
+            FamilySearchSecurity.SetCredentials(new SecurityContext(null,
+                new WebServiceProxies.FamilySearch.Authorization.FsToken { access_token = "token-1", token_type = "Bearer" }));
+            try
+            {
+                var reader = new FamilySearchAPIProvider(ct => System.Threading.Tasks.Task.FromResult("token-1"));
+                var answer = await reader.GetResourceAsync<GetGXPersonResponse>(new System.Uri($"http://127.0.0.1:{port}/platform/tree/persons/KWQ7-ABC"), System.Threading.CancellationToken.None, FTM.Shared.TaskPriority.Normal);
+                await serve;
+
+                Assert.Equal("Bearer token-1", auth);
+                var person = Assert.Single(answer.persons);
+                Assert.Equal("KWQ7-ABC", person.Id);
+                Assert.Equal(Sex.Male, FamilySearchHelper.GetFTMSexFromFsGenderType(person.Gender.KnownType));
+                Assert.Equal("Smith", FamilySearchHelper.GetPersonNameFromFSPersonNameForm(person.Names[0].NameForm).FamilyName);
+                var death = FamilySearchHelper.GetFactDataFromFSFact(person.Facts[0]);
+                Assert.Equal((FactTypeID)FactTypeID.Death, death.Type.ID);
+                Assert.Equal(1901, death.Date.Year);
+            }
+            finally
+            {
+                FamilySearchSecurity.SetCredentials((SecurityContext)null);
+                listener.Close();
+            }
         }
     }
 }

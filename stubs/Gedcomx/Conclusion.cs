@@ -34,7 +34,6 @@ namespace Gx.Conclusion
         public FactType KnownType
         {
             get { return XmlQNameEnumUtil.GetEnumValue<FactType>(Type); }
-            set { Type = XmlQNameEnumUtil.GetNameValue(value); }
         }
         public DateInfo Date { get; set; }
         public PlaceReference Place { get; set; }
@@ -64,7 +63,6 @@ namespace Gx.Conclusion
         public NameType KnownType
         {
             get { return XmlQNameEnumUtil.GetEnumValue<NameType>(Type); }
-            set { Type = XmlQNameEnumUtil.GetNameValue(value); }
         }
         public bool Preferred { get; set; }
         public List<NameForm> NameForms { get; set; } = new List<NameForm>();
@@ -78,7 +76,6 @@ namespace Gx.Conclusion
         public GenderType KnownType
         {
             get { return XmlQNameEnumUtil.GetEnumValue<GenderType>(Type); }
-            set { Type = XmlQNameEnumUtil.GetNameValue(value); }
         }
     }
 
@@ -95,7 +92,6 @@ namespace Gx.Conclusion
         public RelationshipType KnownType
         {
             get { return XmlQNameEnumUtil.GetEnumValue<RelationshipType>(Type); }
-            set { Type = XmlQNameEnumUtil.GetNameValue(value); }
         }
         public Common.ResourceReference Person1 { get; set; }
         public Common.ResourceReference Person2 { get; set; }
