@@ -17,5 +17,11 @@ namespace Sync.BRATAVO.Model
         public DocumentsRequest()
         {
         }
+
+        /// <summary>
+        /// The records asked for.
+        /// </summary>
+        [DataMember(Name="documents", EmitDefaultValue=false)]
+        public List<Document> Documents { get; set; }
     }
 }
