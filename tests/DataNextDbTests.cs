@@ -36,6 +36,8 @@ namespace FTM.Tests
             dm = Open(false);
             var back = ((ICitationContainer)((IFactContainer)dm.People.Get(ann.ID)).Facts.Get(birth.ID)).Citations.GetAll();
             Assert.Equal(citation.ID, Assert.Single(back).ID);
+            // A master source is formatted as a source (it recursed into its own ToString before).
+            Assert.NotEmpty(dm.MasterSources.Get(master.ID).ToString());
         }
 
         // The places links panel's presenter with a chosen place (the places work item inactive,

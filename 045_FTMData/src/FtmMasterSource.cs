@@ -10,7 +10,7 @@ namespace FTM.Data
 	/// Wraps one master source record. Setters save at once and do nothing on a read-only tree; the
 	/// template of a templated source is its source type and template data.
 	/// </summary>
-	internal class FtmMasterSource : BaseManaged23<IDbMasterSource>, IMasterSource, ITemplatized, IMediaContainer, IFormattableEx
+	internal class FtmMasterSource : BaseManaged23<IDbMasterSource>, IMasterSource, ISource, ITemplatized, IMediaContainer, IFormattableEx
 	{
 		/// <summary>
 		/// The format master sources are shown and matched in.
@@ -88,6 +88,14 @@ namespace FTM.Data
 		public bool Equals(IMasterSource other)
 		{
 			return other != null && ((IIdentifiable<SourceID>)this).ID == other.ID;
+		}
+
+		// A master source is formatted as a source (the source formatter reads ISource).
+		string ISource.Comments { get { return Comment; } set { Comment = value; } }
+
+		bool IEquatable<ISource>.Equals(ISource other)
+		{
+			return Equals(other as IMasterSource);
 		}
 
 		public override string ToString()
