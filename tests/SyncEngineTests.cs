@@ -64,7 +64,7 @@ namespace FTM.Tests
             var ftmId = Guid.NewGuid();
             Project Changes(string birthPlace, params string[] people)
             {
-                var changes = new Project { CropRects = new System.Collections.Generic.List<FTM.Sync.Data.CropRect>() };
+                var changes = new Project();
                 foreach (string amtId in people)
                 {
                     var person = new Person { Id = personId.ToString(), AmtId = amtId, Operation = OperationType.Modify };

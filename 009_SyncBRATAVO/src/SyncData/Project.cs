@@ -43,7 +43,7 @@ namespace FTM.Sync.Data
         /// </summary>
         public List<Artifact> Artifacts { get; set; } = new List<Artifact>();
 
-        public List<CropRect> CropRects { get; set; }
+        public List<CropRect> CropRects { get; set; } = new List<CropRect>();
 
         public Statistics Statistics { get; set; } = new Statistics();
     }
