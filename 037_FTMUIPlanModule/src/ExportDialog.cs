@@ -10,7 +10,6 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Windows.Forms.Integration;
 using FTM.Data;
-using FTM.Data.Extensions;
 using FTM.Data.NextDB;
 using FTM.Data.NextDB.Converters;
 using FTM.Data.Sort;

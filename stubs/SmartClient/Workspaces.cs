@@ -95,7 +95,9 @@ namespace Microsoft.Practices.SmartClient.Library.Workspaces
                 SmartPartClosing?.Invoke(this, args);
                 e.Cancel = args.Cancel;
             };
-            form.FormClosed += (s, e) => Release(control, form);
+            // A modal form keeps its smart part until ShowDialog returns: under Mono a button's
+            // DialogResult closes the form before the button's Click handlers run.
+            form.FormClosed += (s, e) => { if (!form.Modal) Release(control, form); };
 
             if (info != null && info.Modal)
             {
