@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using FTM.Data;
 using FTM.Data.NextDB;
 using FTM.Shared;
@@ -81,14 +82,17 @@ namespace FTM.Tests
             Assert.True(cropped.IsImageSizeChanged);
         }
 
-        // The root work item with the media module loaded as the catalog loads it (FTM.Media.dll),
-        // and an active work item under it, as a view's.
+        // The root work item with the media module loaded from the catalog's line for it
+        // (FTM.Media.dll), and an active work item under it, as a view's.
         private WorkItem Load(DataManager dm)
         {
             var root = new WorkItem();
             root.Services.Add<IDataService>(dm);
             root.Services.AddNew<WorkItemActivationService, IWorkItemActivationService>();
-            new ModuleLoaderService().Load(root, new ModuleInfo(typeof(FTM.Media.Module).Assembly.Location));
+            string catalog = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ProfileCatalog.xml"));
+            string file = XDocument.Parse(catalog).Descendants("ModuleInfo").Select(e => (string)e.Attribute("AssemblyFile"))
+                .Single(f => f == "FTM.Media.dll");
+            new ModuleLoaderService().Load(root, new ModuleInfo(file));
             var active = root.WorkItems.AddNew<WorkItem>();
             active.Activate();
             return active;
