@@ -273,11 +273,11 @@ namespace FTM.Export
                                                                          {
                                                                              Nature =
                                                                                  SyncTransforms.Default.GetSyncRelationshipNature(
-                                                                                     (RelationshipNature)
+                                                                                     (TaldaTor.Shared.Interfaces.RelationshipNature)
                                                                                      iDbChildRelationship.Nature1),
                                                                              Target = GetStringFromPool(person1.ID.ToString()),
                                                                              Preferred = _isPreferredFamily,
-                                                                             Role = SyncClasses.Role.Father,
+                                                                             Role = SyncClasses.Role.HusbandFather,
                                                                              Source = GetStringFromPool(iperson.ID.ToString()),
                                                                              Operation = OperationType.Add
                                                                          };
@@ -325,11 +325,11 @@ namespace FTM.Export
                                                                          {
                                                                              Nature =
                                                                                  SyncTransforms.Default.GetSyncRelationshipNature(
-                                                                                     (RelationshipNature)
+                                                                                     (TaldaTor.Shared.Interfaces.RelationshipNature)
                                                                                      iDbChildRelationship.Nature2),
                                                                              Target = GetStringFromPool(person2.ID.ToString()),
                                                                              Preferred = _isPreferredFamily,
-                                                                             Role = SyncClasses.Role.Mother,
+                                                                             Role = SyncClasses.Role.WifeMother,
                                                                              Source = GetStringFromPool(iperson.ID.ToString()),
                                                                              Operation = OperationType.Add
                                                                          };
@@ -671,23 +671,23 @@ namespace FTM.Export
             // added.
             if (ownerType == SyncManager.OwnerType.Fact)
             {
-                mediaFiles = ((IDbFact)dbObject).MediaFiles;
+                mediaFiles = _dbFrom.DbMediaFileManager.GetMediaFiles((IDbFact)dbObject);
             }
             else if (ownerType == SyncManager.OwnerType.Citation)
             {
-                mediaFiles = ((IDbSource)dbObject).MediaFiles;
+                mediaFiles = _dbFrom.DbMediaFileManager.GetMediaFiles((IDbSource)dbObject);
             }
             else if (ownerType == SyncManager.OwnerType.Source)
             {
-                mediaFiles = ((IDbMasterSource)dbObject).MediaFiles;
+                mediaFiles = _dbFrom.DbMediaFileManager.GetMediaFiles((IDbMasterSource)dbObject);
             }
             else if (ownerType == SyncManager.OwnerType.Person)
             {
-                mediaFiles = ((IDbPerson)dbObject).MediaFiles;
+                mediaFiles = _dbFrom.DbMediaFileManager.GetMediaFiles((IDbPerson)dbObject);
             }
             else if (ownerType == SyncManager.OwnerType.Relationship)
             {
-                mediaFiles = ((IDbRelationship)dbObject).MediaFiles;
+                mediaFiles = _dbFrom.DbMediaFileManager.GetMediaFiles((IDbRelationship)dbObject);
             }
             string ownerIdStr = GetStringFromPool(ownerID.ToString());
             

@@ -16,22 +16,16 @@ using Microsoft.Practices.ObjectBuilder;
 using FTM;
 using FTM.Shared;
 using FTM.Shared.Controls;
-using FTM.Reports.Core;
-using FTM.NextDB;
-using FTM.UI.Dialogs;
 using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.UI.PublishModule.ReportsWPF;
 using FTM.UI.PublishModule.Utilities;
 using FTM.UI.PublishModule.Views.Dialogs;
 using FTM.UI.PublishModule.Views.Controls;
 
-using TaldaTor.Shared.Constants;
 using TaldaTor.Shared.Interfaces;
-using TaldaTor.Shared.Models;
 
 using ChartModels = FTM.Charting.Shared.Models;
 
-using SharedSynch = TaldaTor.Shared.Interfaces.Synchronization;
 
 using DevExpress.XtraReports.UI;
 using DevExpress.XtraPrinting.Drawing;
@@ -58,7 +52,7 @@ namespace FTM.UI.PublishModule.Views
 		protected WatermarkEx watermarkControl;
         protected System.Windows.Forms.TextBox txtReportTitle;
 
-		private BasePublishDetailsEditReportViewPresenter _presenter;
+		protected BasePublishDetailsEditReportViewPresenter _presenter;
 		private System.ComponentModel.IContainer components;
 		protected System.Windows.Forms.ToolTip toolTipResetReportTitle;
 
@@ -136,7 +130,7 @@ namespace FTM.UI.PublishModule.Views
             // 
             // watermarkControl
             // 
-            this.watermarkControl.LayoutPosition = FTM.Charting.Shared.Models.LayoutPosition.Stretched;
+            this.watermarkControl.LayoutPosition = FTM.Charting.Shared.Models.LayoutPosition.STRETCH;
             resources.ApplyResources(this.watermarkControl, "watermarkControl");
             this.watermarkControl.Name = "watermarkControl";
             this.watermarkControl.SpinnerTransparency = new decimal(new int[] {
@@ -865,7 +859,7 @@ namespace FTM.UI.PublishModule.Views
                 // Stores the loaded image back into the options so the generated report uses the
                 // same watermark. UpdateUI does not do this.
                 _presenter.ReportOptions.WatermarkImage = watermarkControl.Watermark.Image;
-                if (_presenter.ReportOptions.BackgroundImageLayout == FTM.Charting.Shared.Models.LayoutPosition.Stretched)
+                if (_presenter.ReportOptions.BackgroundImageLayout == FTM.Charting.Shared.Models.LayoutPosition.STRETCH)
                 {
                     watermarkControl.Watermark.ImageAlign = System.Drawing.ContentAlignment.TopLeft;
                     watermarkControl.Watermark.ImageViewMode = ImageViewMode.Stretch;
@@ -936,7 +930,7 @@ namespace FTM.UI.PublishModule.Views
                 watermarkControl.SetLayout(reportOptions.BackgroundImageLayout);
                 watermarkControl.SetTransparency(reportOptions.ImageTransparency);
                 watermarkControl.LayoutPosition = reportOptions.BackgroundImageLayout;
-                if (reportOptions.BackgroundImageLayout == FTM.Charting.Shared.Models.LayoutPosition.Stretched)
+                if (reportOptions.BackgroundImageLayout == FTM.Charting.Shared.Models.LayoutPosition.STRETCH)
                 {
                     watermarkControl.Watermark.ImageAlign = System.Drawing.ContentAlignment.TopLeft;
                     watermarkControl.Watermark.ImageViewMode = ImageViewMode.Stretch;
@@ -958,7 +952,7 @@ namespace FTM.UI.PublishModule.Views
                 watermarkControl.SetLayout(reportOptions.BackgroundImageLayout);
                 watermarkControl.SetTransparency(reportOptions.ImageTransparency);
                 watermarkControl.LayoutPosition = reportOptions.BackgroundImageLayout;
-                if (reportOptions.BackgroundImageLayout == FTM.Charting.Shared.Models.LayoutPosition.Stretched)
+                if (reportOptions.BackgroundImageLayout == FTM.Charting.Shared.Models.LayoutPosition.STRETCH)
                 {
                     watermarkControl.Watermark.ImageAlign = System.Drawing.ContentAlignment.TopLeft;
                     watermarkControl.Watermark.ImageViewMode = ImageViewMode.Stretch;

@@ -4,25 +4,21 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Forms.Integration;
-using FTM.Shared.Controls.Commands;
 using FTM.UI.Common;
 using FTM.UI.Common.PeopleCollection;
 using FTM.UI.Common.PeopleCollection.Views;
 using FTM.UI.PublishModule.Models.ReportOptions;
-using FTM.UI.PublishModule.Helpers;
 using FTM.UI.PublishModule.Utilities;
-using TaldaTor.Shared.Commands;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using FTM.Data;
 using System.Windows;
 using FTM.Shared;
-using FTM.UI.Common.Commands;
 using TaldaTor.Shared.Interfaces;
 using FTM.Shared.Controls;
-using FTM.UI.GedcomModule.Controls;
 using TaldaTor.Shared;
 using FTM.Data.Sort;
+using Settings = FTM.Shared.Settings;
 
 namespace FTM.UI.PublishModule.Views
 {

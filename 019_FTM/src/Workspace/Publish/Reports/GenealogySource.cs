@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.Threading;
 using FTM.BaseWPF.Reports.Document;
 using FTM.Reports;
-using FTM.WPF.Resources;
 using TaldaTor.Shared.Interfaces;
 using FTM.Charting.Shared.Models;
+using PersonFormatUtilities = FTM.Shared.PersonFormatUtilities;
 
 namespace FTM.Workspace.Publish.Reports
 {

@@ -2,14 +2,12 @@
 using FTM.Shared;
 using FTM.Shared.Controls.ImageProcessing;
 using FTM.Shared.PersonFormatUtilities;
-using FTM.UI.PublishModule.Utility.Charting;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using System;
+using ImageUtils = FTM.Shared.Controls.ImageProcessing.ImageUtils;
 using Environment = System.Environment;
 using Image = System.Drawing.Image;
-using PersonEvent = FTM.Shared.PersonEvent;
-using IShared = TaldaTor.Shared.Interfaces.IShared;
 #endregion
 
 namespace FTM.UI.PublishModule.Models.Reports

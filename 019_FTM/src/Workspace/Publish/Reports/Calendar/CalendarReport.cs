@@ -6,8 +6,6 @@ using System.Windows.Controls;
 using FTM.BaseWPF.Reports.Document;
 using FTM.Charting.Shared.Models;
 using FTM.Reports;
-using FTM.Reports.Templates;
-using FTM.Reports.VisualFormat;
 using FTM.Shared;
 
 namespace FTM.Workspace.Publish.Reports.Calendar
@@ -22,7 +20,7 @@ namespace FTM.Workspace.Publish.Reports.Calendar
   /// the basic entrypoint exposed to the library module for this report type.
   /// This is designed to be similar across all reports for uniformity of function.
   /// </summary>
-  public class CalendarReport : FTM.Reports.BaseReport<CalendarContext, CalendarSource>
+  public class CalendarReport : FTM.Workspace.Publish.Reports.BaseReport<CalendarContext, CalendarSource>
   {
     internal CalendarReport(TaldaTor.Shared.Interfaces.IDataService ds)
       : base(ds)
@@ -230,7 +228,7 @@ namespace FTM.Workspace.Publish.Reports.Calendar
         // One equal-width column per weekday, spanning the full page width.
         using (var table = renderer.AddTable(7))
         {
-          table.SetWidth(100, SizeUnit.Percentage);
+          table.SetWidth(100, SizeUnit.Percent);
           table.SetColumnWidths(
             TableColumnWidth.FromStar(1),
             TableColumnWidth.FromStar(1),

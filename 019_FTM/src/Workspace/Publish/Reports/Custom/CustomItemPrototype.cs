@@ -2,9 +2,7 @@ using FTM.Reports;
 using FTM.Themes;
 using FTM.UI.PublishModule.Utilities;
 using FTM.UI.PublishModule.Views;
-using FTM.Workspace.Publish.Reporting;
 using FTM.Charting.Shared.Models;
-using FTM.Reports.Output.Layout.Shared;
 using FTM.Reports.Utils;
 using FTM.Shared;
 using System;
@@ -14,6 +12,7 @@ using TaldaTor.Shared;
 using TaldaTor.Shared.Data;
 using TaldaTor.Shared.Interfaces;
 using System.Threading;
+using PersonFormatUtilities = FTM.Shared.PersonFormatUtilities;
 
 namespace FTM.Workspace.Publish.Reports.Custom
 {

@@ -1,13 +1,13 @@
 using TaldaTor.Shared;
 using TaldaTor.Shared.Data;
 using TaldaTor.Shared.Interfaces;
-using TaldaTor.Interfaces;
 using FTM.Themes;
 using FTM.Shared;
 using FTM.Reports;
 using System.Windows.Media;
 using FTM.Reports.Utils;
 using FTM.UI.PublishModule.Models.Reports;
+using PersonFormatUtilities = FTM.Shared.PersonFormatUtilities;
 
 namespace FTM.Workspace.Publish.Reports.Individual
 {

@@ -4,10 +4,10 @@ using FTM.Reports;
 using FTM.BaseWPF;
 using FTM.BaseWPF.Reports.Document;
 using FTM.Data;
-using FTM.Shared.Events.Services;
 using FTM.Shared.Utilities;
 using FTM.Themes;
 using TaldaTor.Shared.Interfaces;
+using PersonFormatUtilities = FTM.Shared.PersonFormatUtilities;
 
 
 namespace FTM.Workspace.Publish.Reports.LDSOSummary

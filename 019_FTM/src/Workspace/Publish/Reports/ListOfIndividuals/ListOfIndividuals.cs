@@ -8,12 +8,11 @@ using FTM.Shared.Interfaces;
 using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.Workspace.Publish.Reports.Marriage;
 using TaldaTor.Shared;
-using TaldaTor.Shared.Attributes;
 using TaldaTor.Shared.Interfaces;
 using FTM.BaseWPF.Reports.Document;
 using FTM.Reports;
 using FTM.Themes;
-using Paragraph = FTM.BaseWPF.Reports.Document.Paragraph;
+using PersonFormatUtilities = FTM.Shared.PersonFormatUtilities;
 
 namespace FTM.Workspace.Publish.Reports.ListOfIndividuals
 {
