@@ -17,5 +17,17 @@ namespace Sync.BRATAVO.Model
         public GetHintsRequest() : base()
         {
         }
+
+        /// <summary>
+        /// The persons whose hints are asked for.
+        /// </summary>
+        [DataMember(Name="Gids", EmitDefaultValue=false)]
+        public List<Gid> Gids { get; set; }
+
+        /// <summary>
+        /// Which hints are asked for.
+        /// </summary>
+        [DataMember(Name="Options", EmitDefaultValue=false)]
+        public HintOptions Options { get; set; }
     }
 }

@@ -17,5 +17,11 @@ namespace Sync.BRATAVO.Model
         public PersonHintCountsInfo()
         {
         }
+
+        /// <summary>
+        /// True while the service is still finding the person's hints.
+        /// </summary>
+        [DataMember(Name="HintsInProcess", EmitDefaultValue=false)]
+        public bool? HintsInProcess { get; set; }
     }
 }
