@@ -170,5 +170,63 @@ namespace FTM.Tests
                 listener.Close();
             }
         }
+    
+        // Hints (P94 web search's hint side): the hint client first asks for the persons' hint
+        // counts and fetches the hints only once a person's hints are no longer in process.
+        [Fact]
+        public async System.Threading.Tasks.Task HintsAreFetchedOnceTheCountsAreReady()
+        {
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var paths = new List<string>();
+            var server = new System.Net.HttpListener();
+            server.Prefixes.Add($"http://127.0.0.1:{port}/");
+            server.Start();
+            var serving = System.Threading.Tasks.Task.Run(() =>
+            {
+                foreach (var reply in new[] { "{\"HintCounts\":{\"p1\":{\"HintsInProcess\":false}}}", "{}" })
+                {
+                    var context = server.GetContext();
+                    using (var reader = new System.IO.StreamReader(context.Request.InputStream))
+                        paths.Add(context.Request.Url.AbsolutePath + " " + reader.ReadToEnd());
+                    var body = System.Text.Encoding.UTF8.GetBytes(reply);
+                    context.Response.ContentType = "application/json";
+                    context.Response.OutputStream.Write(body, 0, body.Length);
+                    context.Response.Close();
+                }
+            });
+            string oldUrl = global::Sync.BRATAVO.ATM3Settings.Fenbera_API_URL;
+            try
+            {
+                global::Sync.BRATAVO.ATM3Settings.Fenbera_API_URL = $"http://127.0.0.1:{port}";
+                var token = new WebServiceProxies.API3.Authorization.API3Token { access_token = "token", token_type = "Bearer", expires_in = "3600", refresh_expires_in = "90000" };
+                WebServiceProxies.FTMSecurity.SetCredentials(new WebServiceProxies.FTMSecurityContext(
+                    new System.IdentityModel.Tokens.UserNameSecurityToken("member", "secret"), token));
+                var request = new global::Sync.BRATAVO.Model.GetHintsRequest
+                {
+                    Gids = new List<global::Sync.BRATAVO.Model.Gid> { new global::Sync.BRATAVO.Model.Gid("p1") },
+                    Options = new global::Sync.BRATAVO.Model.HintOptions(new List<global::Sync.BRATAVO.Model.HintType> { global::Sync.BRATAVO.Model.HintType.R }, null),
+                };
+
+                var hints = await new WebServiceProxies.SearchAsyncService.Fenbera.AsyncServiceApi3().GetHintAsync(request, System.Threading.CancellationToken.None);
+
+                Assert.True(serving.Wait(10000));
+                Assert.NotNull(hints);
+                Assert.Equal(2, paths.Count);
+                Assert.StartsWith("/btas/getpersonhintcounts ", paths[0]);
+                Assert.Contains("p1", paths[0]);
+                Assert.Contains("\"HintTypes\"", paths[0]);
+                Assert.Contains("\"r\"", paths[0]);
+                Assert.StartsWith("/btas/gethints ", paths[1]);
+            }
+            finally
+            {
+                global::Sync.BRATAVO.ATM3Settings.Fenbera_API_URL = oldUrl;
+                WebServiceProxies.FTMSecurity.SetCredentials(WebServiceProxies.FTMSecurity.DefaultCredentials);
+                server.Close();
+            }
+        }
     }
 }
