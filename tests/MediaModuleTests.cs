@@ -27,29 +27,9 @@ namespace FTM.Tests
     /// The media workspace's jobs not yet tested elsewhere, over a tree file with two image files
     /// the test makes.
     /// </summary>
-    public class MediaModuleTests : TreeFileTestBase
+    public class MediaModuleTests : MediaTreeTestBase
     {
         public MediaModuleTests() : base("MediaModuleTests") { }
-
-        protected override DataManager Open(bool create)
-        {
-            var dm = base.Open(create);
-            CommandManager.Current = new CommandManager();
-            FtmTransactionScope.SetTransactionInitiationAction((boundary, checkKeys, table) => _db.BeginTransaction(boundary, checkKeys, table));
-            return dm;
-        }
-
-        private string Image(string name, Color color, int width = 40, int height = 30)
-        {
-            string path = Path.Combine(_dir, name);
-            using (var bitmap = new Bitmap(width, height))
-            {
-                using (var g = Graphics.FromImage(bitmap))
-                    g.Clear(color);
-                bitmap.Save(path, ImageFormat.Png);
-            }
-            return path;
-        }
 
         // P64 crop saved back (the crop dialog's save: UpdateCroppedMedia, then RefreshPersonPhoto):
         // the picture becomes the person's photo with its crop, the profile picture is written cut

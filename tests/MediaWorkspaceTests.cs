@@ -21,12 +21,11 @@ using static FTM.Tests.ModalDialogs;
 namespace FTM.Tests
 {
     /// <summary>
-    /// The media workspace (003, 017) as the catalog loads it, over a tree file with image files
-    /// the test makes.
+    /// A tree file with the undo scope set up and image files the test makes.
     /// </summary>
-    public class MediaWorkspaceTests : TreeFileTestBase
+    public abstract class MediaTreeTestBase : TreeFileTestBase
     {
-        public MediaWorkspaceTests() : base("MediaWorkspaceTests") { }
+        protected MediaTreeTestBase(string name) : base(name) { }
 
         protected override DataManager Open(bool create)
         {
@@ -36,7 +35,7 @@ namespace FTM.Tests
             return dm;
         }
 
-        private string Image(string name, Color color, int width = 40, int height = 30)
+        protected string Image(string name, Color color, int width = 40, int height = 30)
         {
             string path = Path.Combine(_dir, name);
             using (var bitmap = new Bitmap(width, height))
@@ -47,6 +46,15 @@ namespace FTM.Tests
             }
             return path;
         }
+    }
+
+    /// <summary>
+    /// The media workspace (003, 017) as the catalog loads it, over a tree file with image files
+    /// the test makes.
+    /// </summary>
+    public class MediaWorkspaceTests : MediaTreeTestBase
+    {
+        public MediaWorkspaceTests() : base("MediaWorkspaceTests") { }
 
         // P64: a person's photo crop is kept in the tree file with the image size and file hash it
         // was made on.
