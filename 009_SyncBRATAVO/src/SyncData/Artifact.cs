@@ -29,6 +29,21 @@ namespace FTM.Sync.Data
         public bool IgnoreInChangeLog { get; set; }
 
         /// <summary>
+        /// Where the media file is downloaded from.
+        /// </summary>
+        public string Location { get; set; }
+
+        /// <summary>
+        /// The record page of a media item that has no file (written to an html page).
+        /// </summary>
+        public string Metadata { get; set; }
+
+        /// <summary>
+        /// The file's extension.
+        /// </summary>
+        public string FExt { get; set; }
+
+        /// <summary>
         /// Equal as media and with equal notes.
         /// </summary>
         public override bool Equals(object obj)

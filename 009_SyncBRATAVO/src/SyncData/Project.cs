@@ -46,5 +46,15 @@ namespace FTM.Sync.Data
         public List<CropRect> CropRects { get; set; } = new List<CropRect>();
 
         public Statistics Statistics { get; set; } = new Statistics();
+
+        /// <summary>
+        /// The version of the data as the online tree sent it (compared to ATM3Settings.CurrentVersion).
+        /// </summary>
+        public string Version { get; set; }
+
+        /// <summary>
+        /// Persons of the online tree that have hints.
+        /// </summary>
+        public List<Person> Hints { get; set; } = new List<Person>();
     }
 }

@@ -186,7 +186,7 @@ namespace FTM.Import
                             foreach (PersonReference personRef in artifact.PersonReferences)
                             {
                                 // skip if it is a delete operation
-                                if (personRef.Operation == OperationType.Delete || personRef.Operation == OperationType.Unknown)
+                                if (personRef.Operation == OperationType.Delete || personRef.Operation == OperationType.None)
                                 {
                                     continue;
                                 }
@@ -450,7 +450,7 @@ namespace FTM.Import
                         }
                     }
 
-                    if (artifact.Operation == OperationType.Unknown)
+                    if (artifact.Operation == OperationType.None)
                     {
                         continue;
                     }

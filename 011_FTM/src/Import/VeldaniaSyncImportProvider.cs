@@ -632,7 +632,7 @@ namespace FTM.Import
 
                 ProcessHints();
 
-                if (Settings.Default.SyncCanDownloadVeldaniaCitationMedia && Settings.Default.SyncDownloadVeldaniaCitationMedia)
+                if (FTM.Shared.Settings.Default.SyncCanDownloadVeldaniaCitationMedia && FTM.Shared.Settings.Default.SyncDownloadVeldaniaCitationMedia)
                 {
                     ProcessCitationImageUrls();
                 }
