@@ -1,7 +1,6 @@
 namespace FTM.UI.TreeSharingModule.Helpers
 {
     using Data;
-    using Data.DataObjects;
     using Data.DB;
     using TaldaTor.Shared;
     using TaldaTor.Shared.Interfaces;

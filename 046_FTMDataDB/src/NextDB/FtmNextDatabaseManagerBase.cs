@@ -56,6 +56,9 @@ namespace FTM.Data.NextDB
             _managers.Add(DbDeletedManager = new NextDbDeletedManager(this));
             _managers.Add(DbPersonExternalManager = new NextDbPersonExternalManager(this));
             DbPersonGroupManager = new NextDbPersonGroupManager(this);
+            var contactStore = new NextDbContactStore(this);
+            DbContactManager = new NextDbContactManager(contactStore);
+            DbContactDetailManager = new NextDbContactDetailManager(contactStore);
             DbChangeLogManager = new NextDbChangeLogManager(this);
         }
 
@@ -606,6 +609,8 @@ namespace FTM.Data.NextDB
         public IDbDeletedManager DbDeletedManager { get; }
         public IDbPersonExternalManager DbPersonExternalManager { get; }
         public IDbPersonGroupManager DbPersonGroupManager { get; }
+        public IDbContactManager DbContactManager { get; }
+        public IDbContactDetailManager DbContactDetailManager { get; }
 
         #endregion
 

@@ -38,6 +38,8 @@ namespace FTM.Data.NextDB
         IDbDeletedManager DbDeletedManager { get; }
         IDbPersonExternalManager DbPersonExternalManager { get; }
         IDbPersonGroupManager DbPersonGroupManager { get; }
+        IDbContactManager DbContactManager { get; }
+        IDbContactDetailManager DbContactDetailManager { get; }
 
         /// <summary>
         /// Every record manager, in no set order; entries may be null.

@@ -1,0 +1,33 @@
+using System;
+using System.Collections.Generic;
+using FTM.Data.DB;
+
+namespace FTM.Data.NextDB.Managers
+{
+    /// <summary>
+    /// The guests' invitation addresses of the tree file (its Contact table).
+    /// </summary>
+    public interface IDbContactManager
+    {
+        /// <summary>
+        /// Raised after a contact is written; the event's record is null.
+        /// </summary>
+        event EventHandler<DataEventArgs> Saved;
+
+        /// <summary>
+        /// The contact with this address (case ignored), or null.
+        /// </summary>
+        IDbContact GetByInvitationSource(string invitationSource);
+
+        bool ContainsInvitationSource(string invitationSource);
+
+        IList<string> GetInvitationSources();
+
+        IList<IDbContact> GetContactsByContactDetailId(long contactDetailId);
+
+        /// <summary>
+        /// Writes a guest's address under its contact detail; gives the contact's id.
+        /// </summary>
+        int SaveContact(long contactDetailId, string invitationSource);
+    }
+}
