@@ -20,11 +20,5 @@ namespace FTM.Data.NextDB.Managers
         string GetGuestIdByProvider(ContactProvider provider, string providerId);
 
         bool ContainsContact(ContactProvider provider, string providerId);
-
-        /// <summary>
-        /// Writes a guest; gives the contact detail's id.
-        /// </summary>
-        int SaveContactDetail(string guestId, string givenName, string familyName, string nameSuffix,
-            ContactProvider provider, string providerId, long? personId);
     }
 }

@@ -24,10 +24,5 @@ namespace FTM.Data.NextDB.Managers
         IList<string> GetInvitationSources();
 
         IList<IDbContact> GetContactsByContactDetailId(long contactDetailId);
-
-        /// <summary>
-        /// Writes a guest's address under its contact detail; gives the contact's id.
-        /// </summary>
-        int SaveContact(long contactDetailId, string invitationSource);
     }
 }

@@ -142,21 +142,6 @@ namespace FTM.Data.NextDB.Managers
         {
             return Read("WHERE c.ContactDetailID = ?", contactDetailId);
         }
-
-        public int SaveContact(long contactDetailId, string invitationSource)
-        {
-            int id = 0;
-            _store.Run(true, conn =>
-            {
-                using (var cmd = NextDbContactStore.Command(conn, "INSERT INTO Contact (ContactDetailID, InvitationSource) VALUES (?, ?)", contactDetailId, invitationSource))
-                {
-                    cmd.ExecuteNonQuery();
-                    id = (int)conn.LastInsertRowId;
-                }
-            });
-            Saved?.Invoke(this, new DataEventArgs(null));
-            return id;
-        }
     }
 
     internal sealed class NextDbContactDetailManager : IDbContactDetailManager
@@ -192,23 +177,6 @@ namespace FTM.Data.NextDB.Managers
         public bool ContainsContact(ContactProvider provider, string providerId)
         {
             return Scalar("ID", provider, providerId) != null;
-        }
-
-        public int SaveContactDetail(string guestId, string givenName, string familyName, string nameSuffix,
-            ContactProvider provider, string providerId, long? personId)
-        {
-            int id = 0;
-            _store.Run(true, conn =>
-            {
-                using (var cmd = NextDbContactStore.Command(conn, "INSERT INTO ContactDetail (GuestID, GivenName, FamilyName, NameSuffix, Provider, ProviderID, PersonID) VALUES (?, ?, ?, ?, ?, ?, ?)",
-                    guestId, givenName, familyName, nameSuffix, (int)provider, providerId, personId))
-                {
-                    cmd.ExecuteNonQuery();
-                    id = (int)conn.LastInsertRowId;
-                }
-            });
-            Saved?.Invoke(this, new DataEventArgs(null));
-            return id;
         }
     }
 }
