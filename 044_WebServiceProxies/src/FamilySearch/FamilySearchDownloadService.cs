@@ -70,7 +70,7 @@ namespace WebServiceProxies.FamilySearch
         private void CreateDataStorage(string filePath)
         {
             var storage = DbProviderFactory.Default.CreateStorageProvider(filePath);
-            storage.Create(newStorage: false, isTaldaTorFile: true, desktopOnly: true, masterSourcesOnly: false, useSql: false);
+            storage.Create();
             _databaseNext = DbProviderFactory.Default.CreateDataProvider(storage, withEvents: false);
         }
 
@@ -247,7 +247,7 @@ namespace WebServiceProxies.FamilySearch
         {
             var retList = new List<(string spouseId, Relationship spouseRelation)>();
             cancellationToken.ThrowIfCancellationRequested();
-            var uri = new Uri($"{FamilySearchServices.BaseURL}persons/{personId}/spouses");
+            var uri = new Uri($"{FamilySearchService.BaseURL}persons/{personId}/spouses");
             var spousesResponse = await FamilySearchAPIProvider.GetResourceAsync<GetGXSpousesResponse>(uri, cancellationToken);
             if (spousesResponse?.relationships == null)
             {
@@ -265,7 +265,7 @@ namespace WebServiceProxies.FamilySearch
             var retList = new List<(string child, string parent1, string parent2, ChildAndParentsRelationship childRelation)>();
             if (string.IsNullOrWhiteSpace(personId)) return retList;
             cancellationToken.ThrowIfCancellationRequested();
-            var uri = new Uri($"{FamilySearchServices.BaseURL}persons/{personId}/children");
+            var uri = new Uri($"{FamilySearchService.BaseURL}persons/{personId}/children");
             var childrenResponse = await FamilySearchAPIProvider.GetResourceAsync<GetGXParentsResponse>(uri, cancellationToken, TaskPriority.Normal);
             if (childrenResponse?.childAndParentsRelationships == null)
             {
@@ -286,7 +286,7 @@ namespace WebServiceProxies.FamilySearch
                 return retList;
             }
             cancellationToken.ThrowIfCancellationRequested();
-            var uri = new Uri($"{FamilySearchServices.BaseURL}persons/{personId}/parents");
+            var uri = new Uri($"{FamilySearchService.BaseURL}persons/{personId}/parents");
             var parentsResponse = await FamilySearchAPIProvider.GetResourceAsync<GetGXParentsResponse>(uri, cancellationToken, TaskPriority.Normal);
             if (parentsResponse?.childAndParentsRelationships == null)
             {
@@ -317,7 +317,7 @@ namespace WebServiceProxies.FamilySearch
             {
                 return id;
             }
-            var uri = new Uri($"{FamilySearchServices.BaseURL}persons/{id}?sourceDescriptions");
+            var uri = new Uri($"{FamilySearchService.BaseURL}persons/{id}?sourceDescriptions");
             var personResponse = await FamilySearchAPIProvider.GetResourceAsync<GetGXPersonResponse>(uri, cancellationToken);
             if (personResponse?.persons == null || personResponse.persons.Count != 1)
             {
@@ -528,13 +528,13 @@ namespace WebServiceProxies.FamilySearch
 			_personInfoTasks.Push(
 				_dbTaskFactory.StartNew(() =>
 				{
-					var idbSex = dbPerson.CreateFactPreferred(FactClasses.Person, (int)NameSiaFacts.SexFact);
+					var idbSex = CreateFactPreferred(dbPerson, (int)FactTypeID.Sex);
 					{
 						idbSex.Text = ((int)FamilySearchHelper.GetFTMSexFromFsGenderType(fsPerson.Gender.KnownType)).ToString();
 						idbSex.Save();
 						dbPerson.SetFactPreferred(idbSex);
 					}
-					var fact = dbPerson.CreateFactPreferred(FactClasses.Person, (int)NameSiaFacts.FamilySearchIdentifier);
+					var fact = CreateFactPreferred(dbPerson, (int)FactTypeID.PersonReferenceID);
 					fact.Text = fsPerson.Id;
 					fact.Save();
 					if(fsPerson.Names != null)
@@ -549,16 +549,16 @@ namespace WebServiceProxies.FamilySearch
 								var persTitle = FamilySearchHelper.TitleTextFromFSPersonNameForm(nameForm);
 								if(persTitle != null && isNickname == false)
 								{
-									var persTitleIdbFact = dbPerson.CreateFactPreferred(FactClasses.Person, (int)NameSiaFacts.NamePrefixFact);
+									var persTitleIdbFact = CreateFactPreferred(dbPerson, (int)FactTypeID.Title);
 									persTitleIdbFact.Text = persTitle;
 									persTitleIdbFact.Save();
 								}
 								var personNameFact = isNickname
-									? dbPerson.CreateFact(FactClasses.Person, (int)NameSiaFacts.AlsoKnownAsFact)
-									: dbPerson.CreateFact(FactClasses.Person, (int)NameSiaFacts.NameFact);
+									? dbPerson.CreateFact(0, (int)FactTypeID.AKA)
+									: dbPerson.CreateFact(0, (int)FactTypeID.Name);
 								personNameFact.Text = isNickname
 									? FamilySearchHelper.GetPersonAKAFromFSPersonNameForm(nameForm)
-									: FamilySearchHelper.GetPersonNameFromFSPersonNameForm(nameForm).Encode();
+									: FamilySearchHelper.GetPersonNameFromFSPersonNameForm(nameForm).Text;
 								personNameFact.IsPreferred = name.Preferred;
 								personNameFact.Save();
 								// Only names the service marks preferred become the preferred name
@@ -587,7 +587,7 @@ namespace WebServiceProxies.FamilySearch
 					}
 					if(fsPerson.Notes != null)
 					{
-						var idbNote = _databaseNext.DbNoteManager.CreateNote(dbPerson, ((int)NsNoteCategories.General).ToString());
+						var idbNote = _databaseNext.DbNoteManager.CreateNote(dbPerson, ((int)NoteType.General).ToString());
 						// Each note is its subject and text on separate lines, and notes are
 						// separated by a blank line.
 						idbNote.Text = String.Join(Environment.NewLine + Environment.NewLine, fsPerson.Notes.Select(c => c.Subject + Environment.NewLine + c.Text));
@@ -599,12 +599,20 @@ namespace WebServiceProxies.FamilySearch
 					CreateFtmPersonSources(fsPerson, sourceDescriptions);
 				},
 				_dbTaskFactory.CancellationToken,
-				TaskPriority.Highest));
+				TaskPriority.High));
+		}
+
+		// A new fact of the person, marked preferred (saved by the caller).
+		private static IDbFact CreateFactPreferred(IDbPerson person, int factTypeId)
+		{
+			var fact = person.CreateFact(0, factTypeId);
+			fact.IsPreferred = true;
+			return fact;
 		}
 
 		private void CreateFact(IDbPerson idbPerson, FactData factData)
 		{
-			if(factData is null || factData.Type.ID == FactTypeID.None)
+			if(factData is null || factData.Type.ID == FactTypeID.Undefined)
 			{
 				return;
 			}
@@ -623,7 +631,7 @@ namespace WebServiceProxies.FamilySearch
 				dbFactType.Save();
 				factData.Type.ID = (FactTypeID) dbFactType.ID;
 			}
-			var idbFact = idbPerson.CreateFact(FactClasses.Person, (int)factData.Type.ID);
+			var idbFact = idbPerson.CreateFact(0, (int)factData.Type.ID);
 			if(idbFact is null)
             {
 				return;
@@ -665,7 +673,7 @@ namespace WebServiceProxies.FamilySearch
 
 		private void CreateFact(IDbRelationship iDbRelationship, FactData factData)
 		{
-			if(factData is null || factData.Type.ID == FactTypeID.None)
+			if(factData is null || factData.Type.ID == FactTypeID.Undefined)
 			{
 				return;
 			}
@@ -682,7 +690,7 @@ namespace WebServiceProxies.FamilySearch
 				dbFactType.Save();
 				factData.Type.ID = (FactTypeID) dbFactType.ID;
 			}
-			var idbFact = iDbRelationship.CreateFact(FactClasses.Person, (int)factData.Type.ID);
+			var idbFact = iDbRelationship.CreateFact(0, (int)factData.Type.ID);
 			if(idbFact is null)
             {
 				return;
@@ -715,7 +723,7 @@ namespace WebServiceProxies.FamilySearch
 			{
 				// A marriage fact also sets this couple as the preferred relationship of both
 				// partners.
-				if(idbFact.FactTypeId == (int)PersonColumnTypes.Married)
+				if(idbFact.FactTypeId == (int)FactTypeID.Married)
 				{
 					var dbPerson1 = _databaseNext.DbPersonManager.Get(iDbRelationship.Person1ID);
 					dbPerson1?.SetPreferredRelationship(iDbRelationship, idbFact);
@@ -786,14 +794,14 @@ namespace WebServiceProxies.FamilySearch
 				CreateSharedFacts(relationship, rel);
 			},
 			_dbTaskFactory.CancellationToken,
-			TaskPriority.Highest));
+			TaskPriority.High));
 		}
 
 		private IDbRelationship CreateDefaultSpouseRelationship(IDbPerson dbPerson, IDbPerson dbSpouse, Relationship relationship = null)
 		{
 			var idbRelationship = _databaseNext.DbRelationshipManager.CreateRelationship(dbPerson, dbSpouse);
 			idbRelationship.Nature = (int)FamilySearchHelper.GetFTMRelationshipNature(relationship?.KnownType ?? RelationshipType.Couple);
-			idbRelationship.Status = (int)RelationshipStatuses.Direct;
+			idbRelationship.Status = (int)RelationshipStatus.Ongoing;
 			idbRelationship.Save();
 			return idbRelationship;
 		}
@@ -947,14 +955,14 @@ namespace WebServiceProxies.FamilySearch
 					// facts. Tagged references are attached to facts of each tag's type.
 					if (!sourceRef.Tags?.Any() ?? true)
 					{
-						var factTypeId = (int)NameSiaFacts.FamilySearchIdentifier;
+						var factTypeId = (int)FactTypeID.PersonReferenceID;
 						var references = person.GetFacts(factTypeId);
 						if (references != null && references.Any())
 						{
 							var idbSource = CreateCitation(sourceDescription);
 							foreach (var reference in references)
 							{
-								_databaseNext.DbCitationLinkManager.AddSource(reference, idbSource);
+								reference.AddSource(idbSource);
 								reference.Save();
 							}
 						}
@@ -972,7 +980,7 @@ namespace WebServiceProxies.FamilySearch
 									var idbSource = CreateCitation(sourceDescription);
 									foreach (var reference in references)
 									{
-										_databaseNext.DbCitationLinkManager.AddSource(reference, idbSource);
+										reference.AddSource(idbSource);
 										reference.Save();
 									}
 								}
@@ -1019,7 +1027,7 @@ namespace WebServiceProxies.FamilySearch
 			var masterSourceTitle = GetMasterSourceTitleBySourceDescription(sourceDescription);
 			// Master sources are keyed by the SHA1 hash of the title, so equal titles share one
 			// master source.
-			var masterSourceTitleHash = HashUtil.GetHash(masterSourceTitle, HashUtil.HashType.SHA1, HashStandard.Sql);
+			var masterSourceTitleHash = HashUtil.GetHash(masterSourceTitle, HashUtil.HashType.SHA1, HashStandard.Windows);
 			if (_masteSourceMapping.TryGetValue(masterSourceTitleHash, out long masterSourceId))
 			{
 				return _databaseNext.DbMasterSourceManager.Get((int)masterSourceId);
@@ -1077,7 +1085,7 @@ namespace WebServiceProxies.FamilySearch
 			if (!string.IsNullOrEmpty(note?.Text))
 			{
 				var dbNote = idbSource.CreateNote();
-				dbNote.Category = ((int)NsNoteCategories.General).ToString();
+				dbNote.Category = ((int)NoteType.General).ToString();
 				dbNote.Text = note.Text;
 				dbNote.Save();
 			}
