@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Gx.Conclusion;
 using Gx.Types;
 using TaldaTor.Shared.Interfaces;
@@ -227,6 +228,98 @@ namespace FTM.Tests
                 WebServiceProxies.FTMSecurity.SetCredentials(WebServiceProxies.FTMSecurity.DefaultCredentials);
                 server.Close();
             }
+        }
+    }
+}
+
+namespace FTM.Tests
+{
+    /// <summary>
+    /// P91 download: a FamilySearch person, served by a local listener standing for the tree API,
+    /// is downloaded into a new tree file and read back.
+    /// </summary>
+    public class FamilySearchDownloadTests : TreeFileTestBase
+    {
+        public FamilySearchDownloadTests() : base("FamilySearchDownload") { }
+
+        // The tree API's addresses, turned to the local listener; the reads go through the real reader.
+        class LocalTreeApi : FTM.Shared.Controls.ResearchService.IFamilySearchAPIProvider
+        {
+            readonly FamilySearchAPIProvider _reader = new FamilySearchAPIProvider(ct => System.Threading.Tasks.Task.FromResult("token-1"));
+            readonly int _port;
+            public LocalTreeApi(int port) { _port = port; }
+            public bool UseTaskCaching { get => _reader.UseTaskCaching; set => _reader.UseTaskCaching = value; }
+            public System.Threading.Tasks.Task<T> GetResourceAsync<T>(System.Uri endpoint, System.Threading.CancellationToken cancellationToken, FTM.Shared.TaskPriority priority = FTM.Shared.TaskPriority.Normal)
+                => _reader.GetResourceAsync<T>(new System.Uri($"http://127.0.0.1:{_port}{endpoint.PathAndQuery}"), cancellationToken, priority);
+            public void ClearResourceCache() => _reader.ClearResourceCache();
+            public void ClearThrottlingManagers() => _reader.ClearThrottlingManagers();
+        }
+
+        class Progress : FTM.Shared.Interfaces.ICustomDoubleProgress
+        {
+            public string HeaderText { get; set; }
+            public string BoldText1 { get; set; }
+            public string RegularText1 { get; set; }
+            public string BoldText2 { get; set; }
+            public string RegularText2 { get; set; }
+            public string TotalProgressText { get; set; }
+            public double TotalProgressValue { get; set; }
+            public double TotalProgressMax { get; set; }
+            public bool IsTotalProgressIndeterminate { get; set; }
+            public string ProgressText { get; set; }
+            public double ProgressValue { get; set; }
+            public double ProgressMax { get; set; }
+            public bool IsProgressIndeterminate { get; set; }
+        }
+
+        [Fact]
+        public async System.Threading.Tasks.Task FamilySearchPersonIsDownloadedIntoANewTree()
+        {
+            const string person = "{\"persons\":[{\"id\":\"KWQ7-ABC\",\"gender\":{\"type\":\"http://gedcomx.org/Male\"}," +
+                "\"links\":[{\"rel\":\"notes\",\"href\":\"https://api.familysearch.org/platform/tree/persons/KWQ7-ABC/notes\"}]," +
+                "\"names\":[{\"preferred\":true,\"nameForms\":[{\"fullText\":\"John Smith\",\"parts\":[" +
+                "{\"type\":\"http://gedcomx.org/Given\",\"value\":\"John\"},{\"type\":\"http://gedcomx.org/Surname\",\"value\":\"Smith\"}]}]}]," +
+                "\"facts\":[{\"type\":\"http://gedcomx.org/Birth\",\"date\":{\"original\":\"3 March 1850\"}}]}]}";
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var server = new System.Net.HttpListener();
+            server.Prefixes.Add($"http://127.0.0.1:{port}/");
+            server.Start();
+            var serving = System.Threading.Tasks.Task.Run(() =>
+            {
+                while (server.IsListening)
+                {
+                    System.Net.HttpListenerContext context;
+                    try { context = server.GetContext(); } catch (System.Exception) { return; }
+                    var path = context.Request.Url.AbsolutePath;
+                    var body = System.Text.Encoding.UTF8.GetBytes(path.EndsWith("/KWQ7-ABC") ? person
+                        : path.EndsWith("/notes") ? "{\"persons\":[{\"id\":\"KWQ7-ABC\"}]}" : "{}");
+                    context.Response.ContentType = "application/x-fs-v1+json";
+                    context.Response.OutputStream.Write(body, 0, body.Length);
+                    context.Response.Close();
+                }
+            });
+            typeof(FTM.Data.NextDB.DbProviderFactory).GetField("s_default", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                .SetValue(null, new FTM.Data.DB.SQLite.SQLiteProviderFactory());
+            FamilySearchSecurity.SetCredentials(new SecurityContext(null,
+                new WebServiceProxies.FamilySearch.Authorization.FsToken { access_token = "token-1", token_type = "Bearer" }));
+            try
+            {
+                var service = new FamilySearchDownloadService(new LocalTreeApi(port));
+                await service.DownloadTreeAsync(new FTM.Shared.Controls.ResearchService.FsTreeDownloadArgs { RootId = "KWQ7-ABC", ProjectLocationText = _file, Progress = new Progress() });
+            }
+            finally
+            {
+                FamilySearchSecurity.SetCredentials((SecurityContext)null);
+                server.Close();
+            }
+
+            var john = Open(false).People.GetAll().Single();
+            Assert.Equal("John", john.Name.GivenName);
+            Assert.Equal("Smith", john.Name.FamilyName);
+            Assert.Equal(1850, ((TaldaTor.Shared.Date)john.Birth.Date).Year);
         }
     }
 }
