@@ -13,6 +13,11 @@ namespace Sync.JALTALOR.Utils
         public static object DefaultMessageBoxService { get; set; }
 
         /// <summary>
+        /// Where the adapter logs the exceptions it processes; null means nowhere.
+        /// </summary>
+        public static object DefaultLogService { get; set; }
+
+        /// <summary>
         /// Whether the service failed on its side or could not be reached (an answer of 500 or above).
         /// </summary>
         public static bool IsServerUnavailableFromException(this Exception e)

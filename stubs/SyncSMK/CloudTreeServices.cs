@@ -14,6 +14,24 @@ namespace Sync.SMK
         event Action UploadStarted;
 
         event Action<UploadFinishedArgs> UploadFinished;
+
+        event Action<Exception> UploadFailed;
+
+        /// <summary>
+        /// Whether the tree's journal holds an upload that stopped before it ended.
+        /// </summary>
+        bool UploadingCanBeContinued(object journalProvider);
+
+        /// <summary>
+        /// Uploads what the stopped upload left.
+        /// </summary>
+        Task ContinueUploading(object databaseManager, object mediaFileManager, object stickyNoteManager, string mediaDirectory,
+            object treeVaultSettings, object progress);
+
+        /// <summary>
+        /// Waits for the running upload; true when it ended well.
+        /// </summary>
+        Task<bool> WaitForUploadFinished();
     }
 
     public class UploadFinishedArgs : EventArgs

@@ -31,6 +31,21 @@ namespace Sync.SMK
         Task<IList<DocumentGetResponse>> GetListOfDocuments(TimeSpan cachePeriod, CancellationToken token);
 
         IDocumentCloudService GetDocument(string syncId);
+
+        /// <summary>
+        /// Whether the server would take a tree of these sizes; null when it does not say.
+        /// </summary>
+        Task<CannotCreateDocumentReason?> CanCreateDocument(long documentSize, long mediaSize, long totalRecordCount, CancellationToken token);
+
+        /// <summary>
+        /// Whether the server would take the tree of this storage and media folder.
+        /// </summary>
+        Task<CannotCreateDocumentReason> CanCreateDocument(object storage, string mediaDirectory, CancellationToken token);
+
+        /// <summary>
+        /// The size of the tree of this storage and media folder as the document limits count it.
+        /// </summary>
+        TreeSize CalculateTreeSize(object storage, string mediaDirectory);
     }
 
     public interface IDocumentCloudService
@@ -38,6 +53,11 @@ namespace Sync.SMK
         Task<SyncStatusResponse> GetSyncStatus(TimeSpan cachePeriod, CancellationToken token);
 
         Task<DocumentStatusResponse> GetDocumentStatus(TimeSpan cachePeriod, CancellationToken token);
+
+        /// <summary>
+        /// How many guests the tree's owner invited.
+        /// </summary>
+        Task<int> GetInvitedGuestsCount(TimeSpan cachePeriod);
     }
 
     public class SyncStatusResponse

@@ -113,5 +113,10 @@ namespace Sync.SMK
         }
 
         public bool IsLoggedIn { get; private set; }
+
+        /// <summary>
+        /// Whether the user signed in or out himself (not the saved credentials or the server).
+        /// </summary>
+        public bool UserAction { get; set; }
     }
 }

@@ -11,6 +11,17 @@ namespace Sync.SMK.SydeNor.Client
     /// </summary>
     public class HttpConfiguration
     {
+        public static HttpConfiguration Default { get; } = new HttpConfiguration();
+
+        /// <summary>
+        /// Makes the HTTP handlers of the API clients; null means the plain ones.
+        /// </summary>
+        public HttpClientLoggingHandlerFactory MessageHandlerFactory { get; set; }
+
+        /// <summary>
+        /// Where the API clients log their requests; null means nowhere.
+        /// </summary>
+        public HttpClientLoggingHandlerFactory Logging { get; set; }
     }
 }
 

@@ -1,0 +1,185 @@
+// Stands in for the cloud-sync client's account service (sign-in to the online tree backup) and its
+// HTTP logging handler factory, web services that can't be had: no saved sign-in is found, so the
+// account stays signed out (no id, no profile, no documents, no token); events are declared and
+// never raised.
+using System;
+using System.IO;
+using System.Threading;
+using System.Threading.Tasks;
+using Sync.SMK.Utils.Threading;
+
+namespace Sync.SMK
+{
+    /// <summary>
+    /// Asks the user to sign in for the client (the shell implements it).
+    /// </summary>
+    public interface ICloudSyncLoginUiService
+    {
+    }
+
+    /// <summary>
+    /// What the client runs once a sign-in asked for on its behalf has ended.
+    /// </summary>
+    public interface ILoginDelegate
+    {
+    }
+
+    public class SydeNorSyncService : ICloudSyncService, ICloudSyncManagementService
+    {
+        private readonly ICallDispatcher _dispatcher;
+
+        /// <summary>
+        /// Events are raised through the dispatcher (the shell's UI thread).
+        /// </summary>
+        public SydeNorSyncService(ICallDispatcher dispatcher)
+        {
+            _dispatcher = dispatcher;
+        }
+
+        public ICloudSyncLoginUiService LoginUiService { get; set; }
+
+        public bool IsLoggedIn => false;
+
+        public string Id => null;
+
+        public string UserEmail => null;
+
+        public IDocumentsCloudService Documents => null;
+
+        public ICloudStateReporter CloudStateReporter => null;
+
+        public event EventHandler<LoginStateChangedArgs> LoginStateChanged;
+
+        /// <summary>
+        /// Before a sign-in (true) or sign-out (false), with the account's e-mail.
+        /// </summary>
+        public event EventHandler<(bool, string)> LoginStateChanging;
+
+        /// <summary>
+        /// The server ended the account's session.
+        /// </summary>
+        public event EventHandler LogoutedByCloud;
+
+        /// <summary>
+        /// The server became unreachable (true) or reachable again (false).
+        /// </summary>
+        public event EventHandler<bool> HasConnectionErrorChanged;
+
+        public event EventHandler<(string syncId, CloudDocumentOperation operation)> DocumentsChanged;
+
+        /// <summary>
+        /// Signs in with the credentials saved at the last sign-in; none are saved, so the account
+        /// stays signed out.
+        /// </summary>
+        public Task TryLoginWithSavedCredentials(CancellationToken token)
+        {
+            return Task.CompletedTask;
+        }
+
+        public Task<(bool? subscriptionGrantsAccessToAllFeatures, bool? SubscriptionAllowsAccess, bool? hasRegisteredTreesOnSsm,
+            bool? canManageAccountUpgrade, bool? isAccountIsSubscribedInSSM, bool? isLegacyAccount, DateTime? expirationDate,
+            string subscriptionName)> GetEmailVerificationData(string email, CancellationToken token)
+        {
+            throw new System.Net.Http.HttpRequestException("The account service can't be reached.");
+        }
+
+        public Task SSOLoginAsync(string login, string password, CancellationToken token)
+        {
+            throw new System.Net.Http.HttpRequestException("The sign-in service can't be reached.");
+        }
+
+        public Task SSOLogoutAsync(CancellationToken token)
+        {
+            return Task.CompletedTask;
+        }
+
+        public Task SSORegisterAsync(string email, string firstName, string lastName, string password, DateTime? birthDate,
+            string countryCode, string state, string otherCountry, string language, CancellationToken token)
+        {
+            throw new System.Net.Http.HttpRequestException("The sign-in service can't be reached.");
+        }
+
+        public IUserProfileService GetUserProfileService()
+        {
+            return null;
+        }
+
+        public string GetToken()
+        {
+            return null;
+        }
+
+        public string GetRestorePasswordUrl(string login)
+        {
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Writes the client's HTTP requests and answers (or only their headers) to a stream.
+    /// </summary>
+    public class HttpClientLoggingHandlerFactory : IDisposable
+    {
+        private readonly Stream _stream;
+        private readonly bool _ownsStream;
+
+        public HttpClientLoggingHandlerFactory(Stream stream, bool ownsStream, bool onlyHeaders)
+        {
+            _stream = stream;
+            _ownsStream = ownsStream;
+            OnlyHeaders = onlyHeaders;
+        }
+
+        public bool OnlyHeaders { get; }
+
+        public void Dispose()
+        {
+            if (_ownsStream)
+            {
+                _stream.Dispose();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Uploads trees to the server; without an account there is none to upload to.
+    /// </summary>
+    public class SmkCloudTreeUploadService : ISmkCloudTreeUploadService
+    {
+        private readonly ICloudSyncService _cloudSyncService;
+
+        public SmkCloudTreeUploadService(ICloudSyncService cloudSyncService, object progress)
+        {
+            _cloudSyncService = cloudSyncService;
+        }
+
+        public bool IsUploading => false;
+
+        public event Action UploadStarted;
+
+        public event Action<UploadFinishedArgs> UploadFinished;
+
+        public event Action<Exception> UploadFailed;
+
+        public Task Cancel()
+        {
+            return Task.CompletedTask;
+        }
+
+        public bool UploadingCanBeContinued(object journalProvider)
+        {
+            return false;
+        }
+
+        public Task ContinueUploading(object databaseManager, object mediaFileManager, object stickyNoteManager, string mediaDirectory,
+            object treeVaultSettings, object progress)
+        {
+            throw new System.Net.Http.HttpRequestException("The tree backup service can't be reached.");
+        }
+
+        public Task<bool> WaitForUploadFinished()
+        {
+            return Task.FromResult(false);
+        }
+    }
+}
