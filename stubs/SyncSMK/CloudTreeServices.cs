@@ -9,6 +9,11 @@ namespace Sync.SMK
     {
         bool IsUploading { get; }
 
+        /// <summary>
+        /// Whether the running upload may be stopped (and continued later).
+        /// </summary>
+        bool CanBeInterrupted { get; }
+
         Task Cancel();
 
         event Action UploadStarted;

@@ -155,6 +155,8 @@ namespace Sync.SMK
 
         public bool IsUploading => false;
 
+        public bool CanBeInterrupted => true;
+
         public event Action UploadStarted;
 
         public event Action<UploadFinishedArgs> UploadFinished;
