@@ -1,3 +1,4 @@
+using FTM.Charting.Shared.Containers;
 using FTM.Charting.Shared.Gadgets;
 
 namespace FTM.Charting.Shared.Models
@@ -9,10 +10,19 @@ namespace FTM.Charting.Shared.Models
     public class MetaChart : ViewRect
     {
         protected BaseChartOptions chartOptions;
+        protected Tome tome = new Tome();
 
         public BaseChartOptions ChartOptions
         {
             get { return chartOptions; }
+        }
+
+        /// <summary>
+        /// The chart's pages.
+        /// </summary>
+        public Tome Tome
+        {
+            get { return tome; }
         }
     }
 }

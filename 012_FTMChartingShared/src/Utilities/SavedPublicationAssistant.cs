@@ -1,0 +1,107 @@
+using System;
+using System.Collections.Generic;
+using TaldaTor.Shared;
+using TaldaTor.Shared.Interfaces;
+
+namespace FTM.Charting.Shared.Utilities
+{
+    /// <summary>
+    /// The saved publications (charts, reports, books) of the tree, through its publication manager,
+    /// with the name rules the save dialogs share.
+    /// </summary>
+    public class SavedPublicationAssistant
+    {
+        protected readonly PublicationManager pubManager;
+
+        public SavedPublicationAssistant(PublicationManager pubManager)
+        {
+            this.pubManager = pubManager;
+        }
+
+        public bool IsReadOnly
+        {
+            get { return this.pubManager.IsReadOnly; }
+        }
+
+        public virtual IPublication Create(PublicationData pubData)
+        {
+            return this.pubManager.Create(pubData);
+        }
+
+        public virtual void Delete(IPublication publication)
+        {
+            this.pubManager.Delete(publication);
+        }
+
+        /// <summary>
+        /// With mustBeUnique, a name another publication already has gets a number added.
+        /// </summary>
+        public virtual void Rename(IPublication publication, string newName, bool mustBeUnique)
+        {
+            if (mustBeUnique)
+            {
+                List<IPublication> others = new List<IPublication>(this.pubManager.GetAll());
+                others.Remove(publication);
+                newName = SuggestedPublicationName(newName, others);
+            }
+
+            publication.Name = newName;
+        }
+
+        public virtual void Rename(IPublication publication, string newName)
+        {
+            Rename(publication, newName, false);
+        }
+
+        public IPublication Get(PublicationID id)
+        {
+            return this.pubManager.Get(id);
+        }
+
+        public IList<IPublication> GetAll()
+        {
+            return this.pubManager.GetAll();
+        }
+
+        /// <summary>
+        /// The first publication of the list that is no book item and has this name, or null.
+        /// </summary>
+        public static IPublication FindNonBookItemWithSameName(IList<IPublication> publications, string name, bool ignoreCase)
+        {
+            StringComparison comparison = ignoreCase ? StringComparison.CurrentCultureIgnoreCase : StringComparison.CurrentCulture;
+            foreach (IPublication publication in publications)
+            {
+                if ((publication.Attributes & PublicationAttributes.BookItem) == 0
+                    && string.Equals(publication.Name, name, comparison))
+                {
+                    return publication;
+                }
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// The suggested name when no publication of the list (book items aside) has it, else the
+        /// name with the first free number: "Name (2)", "Name (3)"...
+        /// </summary>
+        public static string SuggestedPublicationName(string suggestedName, IList<IPublication> publications)
+        {
+            string name = suggestedName;
+            for (int i = 2; FindNonBookItemWithSameName(publications, name, true) != null; i++)
+            {
+                name = string.Format("{0} ({1})", suggestedName, i);
+            }
+
+            return name;
+        }
+
+        /// <summary>
+        /// A publication name must hold more than blanks.
+        /// </summary>
+        public static bool IsValidPublicationName(string name)
+        {
+            return !string.IsNullOrWhiteSpace(name);
+        }
+    }
+}
