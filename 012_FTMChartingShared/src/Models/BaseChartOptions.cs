@@ -25,6 +25,8 @@ namespace FTM.Charting.Shared.Models
         protected bool landscape;
         protected string chartTitle = string.Empty;
         protected bool suppressPublication;
+        protected PublicationID publicationID = -1;
+        protected int firstPageIndex;
 
         protected SizeF zoom = new SizeF(1.0f, 1.0f);
         protected string chartBackgroundColor = string.Empty;
@@ -116,6 +118,8 @@ namespace FTM.Charting.Shared.Models
                     nodeImageLocation = src.nodeImageLocation;
                     imageSize = src.imageSize;
                     silhouetteIndex = src.silhouetteIndex;
+                    publicationID = src.publicationID;
+                    firstPageIndex = src.firstPageIndex;
                     for (int i = 0; i < sexBoxOptions.Length; i++)
                     {
                         sexBoxOptions[i] = (BoxOptions)src.sexBoxOptions[i].Clone();
@@ -130,6 +134,27 @@ namespace FTM.Charting.Shared.Models
 
         public virtual void Dispose()
         {
+        }
+
+        /// <summary>
+        /// The saved publication the chart was opened from (-1: none).
+        /// </summary>
+        public PublicationID PublicationID
+        {
+            get { lock (lockObj) { return publicationID; } }
+            set { lock (lockObj) { publicationID = value; } }
+        }
+
+        /// <summary>
+        /// Makes the chart's page numbers continue a book's from the given zero-based page index:
+        /// page i of the chart prints as number firstPageIndex + i + 1.
+        /// </summary>
+        public void SetupPageNumbering(int firstPageIndex)
+        {
+            lock (lockObj)
+            {
+                this.firstPageIndex = firstPageIndex;
+            }
         }
 
         #endregion

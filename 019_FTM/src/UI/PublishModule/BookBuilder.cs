@@ -646,13 +646,13 @@ namespace FTM.UI.PublishModule
             CancellationToken token)
         {
             using (BaseChartOptions opts =
-                                    BaseChartPageGenerator.
+                                    Utilities.ChartPageGenerator.
                                         GenerateChartOptions(persistableChart, this._dataManager))
             {
                 opts.PublicationID = item.PublicationID;
                 // Chart page numbers continue from the book's current index.
                 opts.SetupPageNumbering(GetPageIndex(item));
-                using (BaseChartPageGenerator gen = new BaseChartPageGenerator(opts))
+                using (Utilities.ChartPageGenerator gen = new Utilities.ChartPageGenerator(opts))
                 {
                     var metaChart = gen.MetaChart;
 

@@ -132,7 +132,7 @@ namespace FTM.UI.PublishModule
 						{
 							var chartPart = container.CreateNewPart();
 							item.PartsInfo = new DocumentPartsInfo(chartPart.ID);
-							using var chartOptions = BaseChartPageGenerator.GenerateChartOptions(item.Chart, _book.DataManager);
+							using var chartOptions = ChartPageGenerator.GenerateChartOptions(item.Chart, _book.DataManager);
 							var printDoc = chartOptions.ChartPrintDocument;
 							var pageSize = printDoc.PaperSizeInInches;
 							var margins = printDoc.MarginsInInches;

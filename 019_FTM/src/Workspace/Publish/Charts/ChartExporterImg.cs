@@ -33,8 +33,8 @@ namespace FTM.Workspace.Publish.Charts
         /// </summary>
         public IEnumerable<EMFImageInfo> GetPagesAsImages()
         {
-            using (var options = BaseChartPageGenerator.GenerateChartOptions(_chart, _dataManager))
-            using (var generator = new BaseChartPageGenerator(options))
+            using (var options = FTM.UI.PublishModule.Utilities.ChartPageGenerator.GenerateChartOptions(_chart, _dataManager))
+            using (var generator = new FTM.UI.PublishModule.Utilities.ChartPageGenerator(options))
             {
                 var chart = generator.MetaChart;
                 int cnt = chart.Tome.Count;
