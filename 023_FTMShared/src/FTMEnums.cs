@@ -241,6 +241,11 @@ namespace FTM.Shared
         /// </summary>
         RestoreSyncError,
 
+        /// <summary>
+        /// The opened tree is linked to an online tree (it holds a tree id)
+        /// </summary>
+        HasTreeID,
+
         // States the shell sets around a tree's validation: nothing known yet (Undefined, and
         // Uninitialized before the tree's sync data is read), to be validated at the next sign-in
         // (Unchecked), not signed in, validation not started or cancelled, sync data restored.

@@ -236,6 +236,29 @@ namespace FTM.Data
                                         TaskContinuationOptions.OnlyOnRanToCompletion);
             }
 
+            public async Task<IFtmMediaSortedList> GetSortedAssociatedMediaFilteredByCategory(string categoryName, MediaSortedListOptions options, int folderId)
+            {
+                var list = await GetSortedAssociatedMediaFilteredByCategory(categoryName);
+                var ids = new List<int>();
+                foreach (IMedia media in _managersProvider.MediaManager.GetAll())
+                    if (media.ParentId == folderId
+                        && ((options & MediaSortedListOptions.FoldersOnly) == 0 || media.FileType == FileTypeEnum.Folder))
+                        ids.Add((int)media.ID);
+                await list.SetFilteredIds(ids);
+                return list;
+            }
+
+            public bool HasImages
+            {
+                get
+                {
+                    foreach (IMedia media in _managersProvider.MediaManager.GetAll())
+                        if (FTM.Shared.ImageUtils.IsImage(media.Filename))
+                            return true;
+                    return false;
+                }
+            }
+
             public Task<IFtmMediaSortedList/*!*/> GetSortedUncategorizedMedia()
             {
                 var sortOrder = FTM.Shared.Settings.Default.UseMediaCaptionInsteadOfFilename ? MediaFileSortOrder.MediaCaption : MediaFileSortOrder.Filename;

@@ -128,6 +128,8 @@ namespace FTM.Data
 
 		public IList<IMedia> ChildMedia => new List<IMedia>();
 
+		public int ParentId { get => _source.ParentId; set => _source.ParentId = value; }
+
 		public void MediaFileContentChanged()
 		{
 			_source.MediaFileContentChanged();

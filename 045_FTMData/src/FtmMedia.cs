@@ -270,6 +270,16 @@ namespace FTM.Data
 			}
 		}
 
+		public int ParentId
+		{
+			get { return Record.ParentId; }
+			set
+			{
+				Record.ParentId = value;
+				Record.SaveWithoutTimeStamp();
+			}
+		}
+
 		private bool _hashCalculationDisabled;
 
 		/// <summary>

@@ -17,6 +17,14 @@ namespace FTM.Data
         /// Returns only associated media in the named category.
         /// </summary>
         Task<IFtmMediaSortedList> GetSortedAssociatedMediaFilteredByCategory(string categoryName);
+        /// <summary>
+        /// The named category's media in the given folder (0: the top); FoldersOnly keeps only folders.
+        /// </summary>
+        Task<IFtmMediaSortedList> GetSortedAssociatedMediaFilteredByCategory(string categoryName, MediaSortedListOptions options, int folderId);
+        /// <summary>
+        /// True when some media of the tree is an image file.
+        /// </summary>
+        bool HasImages { get; }
 
         Task<IFtmMediaSortedList> GetSortedUnlinkedPersonMedia();
         Task<IFtmMediaSortedList> GetSortedUnlinkedMasterSourceMedia();

@@ -12,7 +12,6 @@ namespace FTM.Media.Views
     using System.Windows.Forms;
     using FTM.Data;
     using FTM.Data.Commands.CommandCreators;
-    using FTM.Data.Commands.Controls;
     using FTM.Data.Commands.Media;
     using FTM.Data.Sort;
     using FTM.Media.Views.Helpers;

@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using FTM.Connectivity;
 using FTM.Data;
 using FTM.Data.Sort;
-using FTM.Enumerations;
 using FTM.Shared;
 using FTM.Shared.AlbumWalk.Interfaces;
 using FTM.Shared.Controls.ImageProcessing;
@@ -627,7 +626,7 @@ namespace FTM.Media.Views
             WorkItem workItem = ((WorkItemActivationService)WorkItem.Services.Get<IWorkItemActivationService>()).ActiveWorkItem;
             using (new VolatileState(workItem.State))
             {
-                workItem.State["CategoryType"] = CategoryType.MediaCategory;
+                workItem.State["CategoryType"] = CategoryType.Media;
                 workItem.State["SelectedMedia"] = View.SelectedItems;
                 workItem.Commands["CategoyEditCategories"].Execute();
             }

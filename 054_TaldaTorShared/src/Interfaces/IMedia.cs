@@ -62,6 +62,10 @@ namespace TaldaTor.Shared.Interfaces
         /// The media a folder holds; empty for a file.
         /// </summary>
         System.Collections.Generic.IList<IMedia> ChildMedia { get; }
+        /// <summary>
+        /// The folder holding this media (0: the top).
+        /// </summary>
+        int ParentId { get; set; }
 
         /// <summary>
         /// Notifies the item that the file on disk has changed.

@@ -177,6 +177,8 @@ namespace TaldaTor.Shared.Data
 
 		IList<IMedia> IMedia.ChildMedia => new List<IMedia>();
 
+		int IMedia.ParentId { get; set; }
+
 		string IMedia.FileHash
 		{
 			get

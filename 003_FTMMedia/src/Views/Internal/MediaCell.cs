@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using TaldaTor.Shared.Interfaces;
 
 namespace FTM.Media.Views.Internal
 {
@@ -17,7 +18,8 @@ namespace FTM.Media.Views.Internal
 		protected override object GetFormattedValue(object value, int rowIndex, ref DataGridViewCellStyle cellStyle,
 			TypeConverter valueTypeConverter, TypeConverter formattedValueTypeConverter, DataGridViewDataErrorContexts context)
 		{
-			return (value as MediaItem)?.Media?.Thumbnail;
+			IMedia media = (value as MediaItem)?.Media;
+			return media != null ? MediaCache.GetImage(media) : null;
 		}
 	}
 }

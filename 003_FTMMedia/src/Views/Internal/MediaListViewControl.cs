@@ -20,5 +20,27 @@ namespace FTM.Media.Views.Internal
         internal MediaListViewControl()
         {
         }
+
+        /// <summary>
+        /// The cells are shown at twice their size.
+        /// </summary>
+        internal bool EnlargingModeEnabled { get; set; }
+
+        /// <summary>
+        /// The number shown on a media's cell (e.g. the count of its items); set with the collection.
+        /// </summary>
+        internal System.Func<IMedia, int> BadgeValue { get; private set; }
+
+        internal void BindDataCollection(MediaCollection collection, System.Func<IMedia, int> badgeValue)
+        {
+            BadgeValue = badgeValue;
+            BindDataCollection(collection);
+        }
+
+        internal void SelectItems(System.Collections.Generic.IList<IMedia> items)
+        {
+            foreach (IMedia item in items)
+                SelectItem(item);
+        }
     }
 }
