@@ -358,11 +358,6 @@ namespace DevExpress.XtraReports.UI
         public XtraReport ReportSource { get; set; }
     }
 
-    public class XRCheckBox : XRLabel
-    {
-        public bool Checked { get; set; }
-    }
-
     public class GroupField
     {
         public GroupField() { }
@@ -948,9 +943,6 @@ namespace DevExpress.XtraReports.UI
                         break;
                     case "ImageUrl":
                         if (control is XRPictureBox pu) pu.ImageUrl = Convert.ToString(value);
-                        break;
-                    case "Checked":
-                        if (control is XRCheckBox cb) cb.Checked = value is bool b && b;
                         break;
                     case "Visible":
                         control.Visible = value is bool v ? v : value != null;
