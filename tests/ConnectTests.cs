@@ -88,5 +88,13 @@ namespace FTM.Tests
         public Task SSOLogoutAsync(CancellationToken token) => throw new NotSupportedException();
         public Task SSORegisterAsync(string email, string firstName, string lastName, string password, DateTime? birthDate,
             string countryCode, string state, string otherCountry, string language, CancellationToken token) => throw new NotSupportedException();
+        public bool HasConnectionError => false;
+        public bool SuppressIsExpiredNotification { get; set; }
+        public Task HandleOnline() => throw new NotSupportedException();
+        public Task HandleOffline() => throw new NotSupportedException();
+        public Task ClearUnusedJobs(CancellationToken token) => throw new NotSupportedException();
+        public Task<bool> WaitForAuthorizeAsync(CancellationToken token) => throw new NotSupportedException();
+        public IFileSyncSmkCloudService GetFileSyncService(object databaseManager, string mediaDirectory, object treeVaultSettings,
+            object mediaFileManager, object stickyNoteManager, bool suspendByCreate, object progress) => throw new NotSupportedException();
     }
 }

@@ -184,11 +184,21 @@ namespace FTM.Tests
             public Uri LastFileLocationURI => null;
             public Uri LocalFileLocationURI => null;
             public bool IsSyncing => false;
-            public bool IsTreeRelinked => false;
+            public bool IsTreeRelinked { get => false; set { } }
             public event Action SyncStarted { add { } remove { } }
             public event Action<Guid> SyncFinished { add { } remove { } }
             public event Action<string> FileNameChanged { add { } remove { } }
             public event Action<Exception> SyncFailed { add { } remove { } }
+            public event EventHandler<bool> IsSyncSuspendChanged { add { } remove { } }
+            public Task SyncNow(bool immediately = false) => Task.CompletedTask;
+            public bool AutoSyncEnabled { get; set; }
+            public void EnableAutoSync() { }
+            public void UpdateAutoSyncEnabled() { }
+            public bool IsSyncMustBeContinued => false;
+            public IDocumentCloudService GetDocument() => null;
+            public void ProcessDocumentNotFoundOnTreeVault() { }
+            public global::Sync.SMK.Services.IStickyNoteSyncService StickyNoteSyncService => null;
+            public void Dispose() { }
         }
 
         // P93, address book: the Outlook contacts come from the Graph client's answer (a local

@@ -9,5 +9,10 @@ namespace TaldaTor.Shared
         void SuspendSync();
 
         void ResumeSync();
+
+        /// <summary>
+        /// The sync was suspended (true) or resumed (false).
+        /// </summary>
+        event System.EventHandler<bool> IsSyncSuspendChanged;
     }
 }

@@ -51,7 +51,7 @@ namespace Sync.SMK
         public string SyncId { get; set; }
     }
 
-    public interface IFileSyncSmkCloudService
+    public interface IFileSyncSmkCloudService : TaldaTor.Shared.IFileSyncSmkCloudServiceController, IDisposable
     {
         void SuspendSync();
 
@@ -73,7 +73,7 @@ namespace Sync.SMK
         /// <summary>
         /// Whether the open file was linked again to a tree already on the server.
         /// </summary>
-        bool IsTreeRelinked { get; }
+        bool IsTreeRelinked { get; set; }
 
         event Action SyncStarted;
 
@@ -82,6 +82,41 @@ namespace Sync.SMK
         event Action<string> FileNameChanged;
 
         event Action<Exception> SyncFailed;
+
+        /// <summary>
+        /// Syncs the tree with its cloud copy now; with immediately, without waiting for the next
+        /// scheduled sync.
+        /// </summary>
+        Task SyncNow(bool immediately = false);
+
+        /// <summary>
+        /// Whether the tree syncs by itself after each change.
+        /// </summary>
+        bool AutoSyncEnabled { get; set; }
+
+        void EnableAutoSync();
+
+        /// <summary>
+        /// Reads again from the tree's settings whether it syncs by itself.
+        /// </summary>
+        void UpdateAutoSyncEnabled();
+
+        /// <summary>
+        /// Whether a sync stopped before it ended and must be run again.
+        /// </summary>
+        bool IsSyncMustBeContinued { get; }
+
+        /// <summary>
+        /// The tree's document on the server.
+        /// </summary>
+        IDocumentCloudService GetDocument();
+
+        /// <summary>
+        /// The server no longer holds the tree: the service stops syncing it.
+        /// </summary>
+        void ProcessDocumentNotFoundOnTreeVault();
+
+        Services.IStickyNoteSyncService StickyNoteSyncService { get; }
     }
 
     public class TreeVaultEventArgs : EventArgs

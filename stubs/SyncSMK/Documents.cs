@@ -28,7 +28,7 @@ namespace Sync.SMK
         /// <summary>
         /// The account's trees; an answer younger than <paramref name="cachePeriod"/> may be reused.
         /// </summary>
-        Task<IList<DocumentGetResponse>> GetListOfDocuments(TimeSpan cachePeriod, CancellationToken token);
+        Task<IList<DocumentGetResponse>> GetListOfDocuments(TimeSpan cachePeriod, CancellationToken token = default);
 
         IDocumentCloudService GetDocument(string syncId);
 
@@ -52,7 +52,7 @@ namespace Sync.SMK
     {
         Task<SyncStatusResponse> GetSyncStatus(TimeSpan cachePeriod, CancellationToken token);
 
-        Task<DocumentStatusResponse> GetDocumentStatus(TimeSpan cachePeriod, CancellationToken token);
+        Task<DocumentStatusResponse> GetDocumentStatus(TimeSpan cachePeriod = default, CancellationToken token = default);
 
         /// <summary>
         /// How many guests the tree's owner invited.

@@ -31,7 +31,7 @@ namespace Sync.SMK
 
         Task SSOLoginAsync(string login, string password, CancellationToken token);
 
-        Task SSOLogoutAsync(CancellationToken token);
+        Task SSOLogoutAsync(CancellationToken token = default);
 
         Task SSORegisterAsync(string email, string firstName, string lastName, string password, DateTime? birthDate,
             string countryCode, string state, string otherCountry, string language, CancellationToken token);
@@ -51,6 +51,43 @@ namespace Sync.SMK
         /// A tree of the account was created, changed or deleted on the server.
         /// </summary>
         event EventHandler<(string syncId, CloudDocumentOperation operation)> DocumentsChanged;
+
+        /// <summary>
+        /// Whether the last call to the server failed for want of a connection.
+        /// </summary>
+        bool HasConnectionError { get; }
+
+        /// <summary>
+        /// While true, the account service does not tell the user that the subscription has ended.
+        /// </summary>
+        bool SuppressIsExpiredNotification { get; set; }
+
+        /// <summary>
+        /// The computer went online: the client reconnects to the server.
+        /// </summary>
+        Task HandleOnline();
+
+        /// <summary>
+        /// The computer went offline: the client stops talking to the server.
+        /// </summary>
+        Task HandleOffline();
+
+        /// <summary>
+        /// Drops the jobs the server keeps for trees of the account that no longer need them.
+        /// </summary>
+        Task ClearUnusedJobs(CancellationToken token);
+
+        /// <summary>
+        /// Waits until the saved sign-in has been tried; true when the account is signed in.
+        /// </summary>
+        Task<bool> WaitForAuthorizeAsync(CancellationToken token);
+
+        /// <summary>
+        /// The sync service of the open tree (its database, media folder, tree-vault settings, media
+        /// and sticky-note managers); with suspendByCreate it starts suspended.
+        /// </summary>
+        IFileSyncSmkCloudService GetFileSyncService(object databaseManager, string mediaDirectory, object treeVaultSettings,
+            object mediaFileManager, object stickyNoteManager, bool suspendByCreate, object progress);
     }
 
     public interface IUserProfileService

@@ -88,7 +88,7 @@ namespace Sync.SMK
             throw new System.Net.Http.HttpRequestException("The sign-in service can't be reached.");
         }
 
-        public Task SSOLogoutAsync(CancellationToken token)
+        public Task SSOLogoutAsync(CancellationToken token = default)
         {
             return Task.CompletedTask;
         }
@@ -102,6 +102,45 @@ namespace Sync.SMK
         public IUserProfileService GetUserProfileService()
         {
             return null;
+        }
+
+        public bool HasConnectionError => false;
+
+        public bool SuppressIsExpiredNotification { get; set; }
+
+        public Task HandleOnline()
+        {
+            return Task.CompletedTask;
+        }
+
+        public Task HandleOffline()
+        {
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// No account: no jobs to clear.
+        /// </summary>
+        public Task ClearUnusedJobs(CancellationToken token)
+        {
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// The saved sign-in finds none saved: not signed in.
+        /// </summary>
+        public Task<bool> WaitForAuthorizeAsync(CancellationToken token)
+        {
+            return Task.FromResult(false);
+        }
+
+        /// <summary>
+        /// A tree syncs only with a signed-in account.
+        /// </summary>
+        public IFileSyncSmkCloudService GetFileSyncService(object databaseManager, string mediaDirectory, object treeVaultSettings,
+            object mediaFileManager, object stickyNoteManager, bool suspendByCreate, object progress)
+        {
+            throw new InvalidOperationException("No account is signed in.");
         }
 
         public string GetToken()

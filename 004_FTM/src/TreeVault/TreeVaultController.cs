@@ -13,6 +13,8 @@ namespace FTM.TreeVault
     using FTM.Shared.Services;
     using FTM.Shared.TreeVault;
     using FTM.UI.Common;
+    using FTM.UI.Common.TreeVault;
+    using FTM.UI.Common.TreeVaultTreeSetup;
     using FTM.UI.Extra.TV2WelcomeWizard;
     using FTM.UI.PlanModule.Views.PlanNewProjectPanel.CloudSyncUI.ViewModel;
     using Microsoft.Practices.CompositeUI;
@@ -23,6 +25,11 @@ namespace FTM.TreeVault
     using Microsoft.Win32;
     using Sync.Data;
     using global::Sync.SMK;
+    using global::Sync.SMK.Services;
+    using global::Sync.SMK.SydeNor.Client;
+    using global::Sync.SMK.Utils;
+    using global::Sync.JALTALOR.Utils;
+    using CodeEnum = global::Sync.SMK.SydeNor.Model.Error.CodeEnum;
     using InstallerLib.Registration;
     using SharedFTMSecure;
     using System;
@@ -204,8 +211,8 @@ namespace FTM.TreeVault
                     var tempFileName = $"TreeVaultLog_{sharedFileNamePattern}";
                     _loggingHandlerFactoryMain = CreateLoggingHandlerFactory(tempFileName, onlyHeaders);
 
-                    Sync.SMK.SydeNor.Client.HttpConfiguration.Default.MessageHandlerFactory = _loggingHandlerFactoryMain;
-                    Sync.SMK.SydeNor.Client.HttpConfiguration.Default.Logging = _loggingHandlerFactoryMain;
+                    global::Sync.SMK.SydeNor.Client.HttpConfiguration.Default.MessageHandlerFactory = _loggingHandlerFactoryMain;
+                    global::Sync.SMK.SydeNor.Client.HttpConfiguration.Default.Logging = _loggingHandlerFactoryMain;
                 }
 
                 if ((logLevel & 0x02) == 0x02)
@@ -216,8 +223,8 @@ namespace FTM.TreeVault
                     _loggingHandlerFactorySso = CreateLoggingHandlerFactory(tempFileName, onlyHeaders);
 
 
-                    Sync.SMK.SSO.Client.HttpConfiguration.Default.MessageHandlerFactory = _loggingHandlerFactorySso;
-                    Sync.SMK.SSO.Client.HttpConfiguration.Default.Logging = _loggingHandlerFactorySso;
+                    global::Sync.SMK.SSO.Client.HttpConfiguration.Default.MessageHandlerFactory = _loggingHandlerFactorySso;
+                    global::Sync.SMK.SSO.Client.HttpConfiguration.Default.Logging = _loggingHandlerFactorySso;
                 }
 
                 if ((logLevel & (0x20)) == (0x20))
@@ -228,8 +235,8 @@ namespace FTM.TreeVault
                     _loggingHandlerFactoryWeather = CreateLoggingHandlerFactory(tempFileName, onlyHeaders);
 
 
-                    Sync.SMK.FTMWeather.Client.HttpConfiguration.Default.MessageHandlerFactory = _loggingHandlerFactoryWeather;
-                    Sync.SMK.FTMWeather.Client.HttpConfiguration.Default.Logging = _loggingHandlerFactoryWeather;
+                    global::Sync.SMK.FTMWeather.Client.HttpConfiguration.Default.MessageHandlerFactory = _loggingHandlerFactoryWeather;
+                    global::Sync.SMK.FTMWeather.Client.HttpConfiguration.Default.Logging = _loggingHandlerFactoryWeather;
                 }
 
                 if ((logLevel & 0x10) == 0x10)
@@ -317,7 +324,7 @@ namespace FTM.TreeVault
             _workItem.Services.AddOnDemand<OutlookNewContacts.OutlookNewContactsService, OutlookNewContacts.IOutlookNewContactsService>();
 
             _treeVaultMediaWatcher = new TreeVaultMediaWatcher(workItem);
-            _workItem.Services.Add<Sync.SMK.ITreeVaultMediaWatcher>(_treeVaultMediaWatcher);
+            _workItem.Services.Add<global::Sync.SMK.ITreeVaultMediaWatcher>(_treeVaultMediaWatcher);
 
             //WORK ON WORK ITEM COMMANDS
             _ = _workItem.Commands["LoginWindowTreeVault"];
@@ -390,22 +397,22 @@ namespace FTM.TreeVault
         /// </summary>
         public void OnShutDown()
         {
-            Sync.SMK.SydeNor.Client.HttpConfiguration.Default.MessageHandlerFactory = null;
-            Sync.SMK.SydeNor.Client.HttpConfiguration.Default.Logging = null;
+            global::Sync.SMK.SydeNor.Client.HttpConfiguration.Default.MessageHandlerFactory = null;
+            global::Sync.SMK.SydeNor.Client.HttpConfiguration.Default.Logging = null;
             if (_loggingHandlerFactoryMain != null)
             {
                 _loggingHandlerFactoryMain.Dispose();
 
             }
-            Sync.SMK.SSO.Client.HttpConfiguration.Default.MessageHandlerFactory = null;
-            Sync.SMK.SSO.Client.HttpConfiguration.Default.Logging = null;
+            global::Sync.SMK.SSO.Client.HttpConfiguration.Default.MessageHandlerFactory = null;
+            global::Sync.SMK.SSO.Client.HttpConfiguration.Default.Logging = null;
             if (_loggingHandlerFactorySso != null)
             {
                 _loggingHandlerFactorySso.Dispose();
             }
             
-            Sync.SMK.FTMWeather.Client.HttpConfiguration.Default.MessageHandlerFactory = null;
-            Sync.SMK.FTMWeather.Client.HttpConfiguration.Default.Logging = null;
+            global::Sync.SMK.FTMWeather.Client.HttpConfiguration.Default.MessageHandlerFactory = null;
+            global::Sync.SMK.FTMWeather.Client.HttpConfiguration.Default.Logging = null;
             if (_loggingHandlerFactoryWeather != null)
             {
                 _loggingHandlerFactoryWeather.Dispose();

@@ -20,10 +20,10 @@ namespace FTM.UI {
 	public class ExportToVeldaniaDialog : System.Windows.Forms.Form {
 		private TaldaTor.Shared.Interfaces.IDataService _db;
 		private Microsoft.Practices.CompositeUI.WorkItem _workItem;
-		private FTM.Export.ExportProvider _exporter;
-		private FTM.Shared.FileTransferUpload  _uploader;
-		private FTM.UI.Common.PeopleFilterDialog _pfd;
-		private FTM.Shared.Controls.ProgressDialog progressDlg;
+		private global::FTM.Export.ExportProvider _exporter;
+		private global::FTM.Shared.FileTransferUpload  _uploader;
+		private global::FTM.UI.Common.PeopleFilterDialog _pfd;
+		private global::FTM.Shared.Controls.ProgressDialog progressDlg;
 
 		private string tempFilePath = "";
 		private int updateDivisor;
@@ -188,7 +188,7 @@ namespace FTM.UI {
         /// Pre-processing has finished: cancelling is allowed again, and the bar gets a real range
         /// starting at 0.
         /// </summary>
-        private void _exporter_PreProcessingCompleted(object sender, FTM.Shared.EventArgs<int> e)
+        private void _exporter_PreProcessingCompleted(object sender, global::FTM.Shared.EventArgs<int> e)
         {
             if (progressDlg != null)
             {
@@ -203,7 +203,7 @@ namespace FTM.UI {
         /// <summary>
         /// Each phase reuses the same bar, taking its range from e.Data and rewinding to 0.
         /// </summary>
-        private void _exporter_ProcessingCompleteSaveStarted(object sender, FTM.Shared.EventArgs<int> e)
+        private void _exporter_ProcessingCompleteSaveStarted(object sender, global::FTM.Shared.EventArgs<int> e)
         {
             if (progressDlg != null)
             {
