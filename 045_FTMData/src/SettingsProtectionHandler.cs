@@ -88,7 +88,7 @@ namespace FTM.Data
         }
     }
 
-    public class Settings
+    public class Settings : ITreeVaultSettings
     {
         private FTM.Data.Properties.Settings _settings;
         private DataManager _dataManager;
@@ -281,6 +281,67 @@ namespace FTM.Data
             else
                 return _settings.SortOptions.Equals(Settings.CompareOption());
         }
+
+        /// <summary>
+        /// The cloud account the tree's copy belongs to.
+        /// </summary>
+        public string TreeVaultAccount
+        {
+            get { return _settings.TreeVaultAccount; }
+            set { _settings.TreeVaultAccount = value; TreeVaultChanged?.Invoke(); }
+        }
+
+        public string LastTreeVaultLogin
+        {
+            get { return _settings.LastTreeVaultLogin; }
+            set { _settings.LastTreeVaultLogin = value; TreeVaultChanged?.Invoke(); }
+        }
+
+        public string LastFileLocationURI
+        {
+            get { return _settings.LastFileLocationURI; }
+            set { _settings.LastFileLocationURI = value; TreeVaultChanged?.Invoke(); }
+        }
+
+        public string LastMachine
+        {
+            get { return _settings.LastMachine; }
+            set { _settings.LastMachine = value; TreeVaultChanged?.Invoke(); }
+        }
+
+        /// <summary>
+        /// Null until the user chose whether the tree is backed up to the cloud.
+        /// </summary>
+        public bool? TreeVaultAutoBackup
+        {
+            get { return _settings.TreeVaultAutoBackup; }
+            set { _settings.TreeVaultAutoBackup = value; TreeVaultChanged?.Invoke(); }
+        }
+
+        public bool? TreeVaultIncludeMedia
+        {
+            get { return _settings.TreeVaultIncludeMedia; }
+            set { _settings.TreeVaultIncludeMedia = value; TreeVaultChanged?.Invoke(); }
+        }
+
+        public bool TreeVaultMediaStartSyncing
+        {
+            get { return _settings.TreeVaultMediaStartSyncing; }
+            set { _settings.TreeVaultMediaStartSyncing = value; TreeVaultChanged?.Invoke(); }
+        }
+
+        public bool TreeVaultDisplayIsOfflineNotification
+        {
+            get { return _settings.TreeVaultDisplayIsOfflineNotification; }
+            set { _settings.TreeVaultDisplayIsOfflineNotification = value; TreeVaultChanged?.Invoke(); }
+        }
+
+        public void ResetTreeVaultAutoBackup()
+        {
+            TreeVaultAutoBackup = null;
+        }
+
+        public event Action TreeVaultChanged;
 
         private static string CompareOption()
         {

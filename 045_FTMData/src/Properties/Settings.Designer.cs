@@ -99,6 +99,92 @@ namespace FTM.Data.Properties {
             }
         }
 
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string TreeVaultAccount {
+            get {
+                return ((string)(this["TreeVaultAccount"]));
+            }
+            set {
+                this["TreeVaultAccount"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string LastTreeVaultLogin {
+            get {
+                return ((string)(this["LastTreeVaultLogin"]));
+            }
+            set {
+                this["LastTreeVaultLogin"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string LastFileLocationURI {
+            get {
+                return ((string)(this["LastFileLocationURI"]));
+            }
+            set {
+                this["LastFileLocationURI"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string LastMachine {
+            get {
+                return ((string)(this["LastMachine"]));
+            }
+            set {
+                this["LastMachine"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        public global::System.Nullable<bool> TreeVaultAutoBackup {
+            get {
+                return ((global::System.Nullable<bool>)(this["TreeVaultAutoBackup"]));
+            }
+            set {
+                this["TreeVaultAutoBackup"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        public global::System.Nullable<bool> TreeVaultIncludeMedia {
+            get {
+                return ((global::System.Nullable<bool>)(this["TreeVaultIncludeMedia"]));
+            }
+            set {
+                this["TreeVaultIncludeMedia"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("False")]
+        public bool TreeVaultMediaStartSyncing {
+            get {
+                return ((bool)(this["TreeVaultMediaStartSyncing"]));
+            }
+            set {
+                this["TreeVaultMediaStartSyncing"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("True")]
+        public bool TreeVaultDisplayIsOfflineNotification {
+            get {
+                return ((bool)(this["TreeVaultDisplayIsOfflineNotification"]));
+            }
+            set {
+                this["TreeVaultDisplayIsOfflineNotification"] = value;
+            }
+        }
+        
         private void SettingChangingEventHandler(object sender, global::System.Configuration.SettingChangingEventArgs e) {
         }
 
