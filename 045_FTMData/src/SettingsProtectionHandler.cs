@@ -297,10 +297,13 @@ namespace FTM.Data
             set { _settings.LastTreeVaultLogin = value; TreeVaultChanged?.Invoke(); }
         }
 
-        public string LastFileLocationURI
+        /// <summary>
+        /// Where the tree file was when it was last uploaded; null before that.
+        /// </summary>
+        public Uri LastFileLocationURI
         {
-            get { return _settings.LastFileLocationURI; }
-            set { _settings.LastFileLocationURI = value; TreeVaultChanged?.Invoke(); }
+            get { return string.IsNullOrEmpty(_settings.LastFileLocationURI) ? null : new Uri(_settings.LastFileLocationURI); }
+            set { _settings.LastFileLocationURI = value?.AbsoluteUri ?? string.Empty; TreeVaultChanged?.Invoke(); }
         }
 
         public string LastMachine

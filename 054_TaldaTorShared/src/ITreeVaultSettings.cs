@@ -11,7 +11,7 @@ namespace TaldaTor.Shared
     {
         string TreeVaultAccount { get; set; }
         string LastTreeVaultLogin { get; set; }
-        string LastFileLocationURI { get; set; }
+        Uri LastFileLocationURI { get; set; }
         string LastMachine { get; set; }
         bool? TreeVaultAutoBackup { get; set; }
         bool? TreeVaultIncludeMedia { get; set; }

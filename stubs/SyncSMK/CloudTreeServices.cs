@@ -16,6 +16,11 @@ namespace Sync.SMK
 
         Task Cancel();
 
+        /// <summary>
+        /// Stops the running upload for this reason.
+        /// </summary>
+        Task Cancel(FTM.Shared.CancellationReason reason);
+
         event Action UploadStarted;
 
         event Action<UploadFinishedArgs> UploadFinished;
@@ -46,7 +51,7 @@ namespace Sync.SMK
         /// <summary>
         /// The uploaded tree file's location, as a URI.
         /// </summary>
-        public string LocalFileLocation { get; set; }
+        public Uri LocalFileLocation { get; set; }
 
         public string SyncId { get; set; }
     }

@@ -55,6 +55,11 @@ namespace Sync.SMK
         Task<DocumentStatusResponse> GetDocumentStatus(TimeSpan cachePeriod = default, CancellationToken token = default);
 
         /// <summary>
+        /// The tree as the server describes it; an answer younger than cachePeriod may be reused.
+        /// </summary>
+        Task<DocumentGetResponse> GetModel(TimeSpan cachePeriod, CancellationToken token = default);
+
+        /// <summary>
         /// How many guests the tree's owner invited.
         /// </summary>
         Task<int> GetInvitedGuestsCount(TimeSpan cachePeriod);
@@ -70,6 +75,11 @@ namespace Sync.SMK
 
     public class DocumentStatusResponse
     {
+        /// <summary>
+        /// Whether the server still holds the tree.
+        /// </summary>
+        public bool Exists { get; set; }
+
         /// <summary>
         /// The jobs still open on the server for the tree.
         /// </summary>

@@ -207,6 +207,11 @@ namespace Sync.SMK
             return Task.CompletedTask;
         }
 
+        public Task Cancel(FTM.Shared.CancellationReason reason)
+        {
+            return Task.CompletedTask;
+        }
+
         public bool UploadingCanBeContinued(object journalProvider)
         {
             return false;

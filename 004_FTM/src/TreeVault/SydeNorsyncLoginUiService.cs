@@ -66,7 +66,7 @@ namespace FTM.TreeVault
                     GlobalStrings.TreeVaultCloudServices,
                     GlobalStrings.DownloadingTreeFromTreeVault,
                     GlobalStrings.TreeVault_LogoutWhileDownload,
-                    Image.Critical,
+                    Image.Error,
                     Process.GetCurrentProcess().MainWindowHandle
                 ).ShowDialog();
         }
@@ -79,7 +79,7 @@ namespace FTM.TreeVault
                     GlobalStrings.TreeVaultCloudServices,
                     GlobalStrings.UploadingTreeToTreeVault,
                     GlobalStrings.TreeVault_LogoutWhileUpload,
-                    Image.Critical,
+                    Image.Error,
                     Process.GetCurrentProcess().MainWindowHandle
                 ).ShowDialog();
         }
@@ -144,7 +144,7 @@ namespace FTM.TreeVault
             {
                 // The first button opens the assistance page and is also the default button.
                 var button1 = MessageBoxPredefinedButtonInfoFactory.CreateOpenUriButton(GlobalStrings.GetSyncAssistance, LocationProvider.Current.TreeVaultNOKCannotLoginGetAssistance, FTM.Shared.Services.MessageBoxService.ButtonInfo.HorizontalAlignment.Left);
-                var button2 = MessageBoxPredefinedButtonInfoFactory.CreateCancel(horizontalAlignment: FTM.Shared.Services.MessageBoxService.ButtonInfo.HorizontalAlignment.Left);
+                var button2 = MessageBoxPredefinedButtonInfoFactory.CreateCancel(alignment: FTM.Shared.Services.MessageBoxService.ButtonInfo.HorizontalAlignment.Left);
 
                 _workItem.Services.Get<FTM.UI.Common.Services.IFTMMessageBoxService>().CreateStandardDialog(
                     GlobalStrings.TreeVaultCloudServices, GlobalStrings.CannotLoginToTVAccount,
@@ -164,11 +164,11 @@ namespace FTM.TreeVault
                 // The first button opens the verification page and is the default. The second one
                 // just closes the dialog.
                 var button1 = MessageBoxPredefinedButtonInfoFactory.CreateOpenUriButton(GlobalStrings.ObtainFTM, LocationProvider.Current.TreeVaultVerify, FTM.Shared.Services.MessageBoxService.ButtonInfo.HorizontalAlignment.Left);
-                var button2 = MessageBoxPredefinedButtonInfoFactory.CreateOk(horizontalAlignment: FTM.Shared.Services.MessageBoxService.ButtonInfo.HorizontalAlignment.Left);
+                var button2 = MessageBoxPredefinedButtonInfoFactory.CreateOk(alignment: FTM.Shared.Services.MessageBoxService.ButtonInfo.HorizontalAlignment.Left);
 
                 _workItem.Services.Get<FTM.UI.Common.Services.IFTMMessageBoxService>().CreateStandardDialog(
                     GlobalStrings.TreeVaultCloudServices, GlobalStrings.OwnerAccountRequired, GlobalStrings.OwnerAccountRequiredDesciption,
-                    Image.Critical,
+                    Image.Error,
                     new[] { button1, button2 },
                     button1,
                     Process.GetCurrentProcess().MainWindowHandle

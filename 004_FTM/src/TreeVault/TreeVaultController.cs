@@ -13,6 +13,7 @@ namespace FTM.TreeVault
     using FTM.Shared.Services;
     using FTM.Shared.TreeVault;
     using FTM.UI.Common;
+    using FTM.UI.Common.Services;
     using FTM.UI.Common.TreeVault;
     using FTM.UI.Common.TreeVaultTreeSetup;
     using FTM.UI.Extra.TV2WelcomeWizard;
@@ -470,7 +471,7 @@ namespace FTM.TreeVault
         /// </summary>
         private void ShowLogInTVReminder()
         {
-            if (Settings.Default.DisplayInformationalStatus &&
+            if (FTM.Shared.Settings.Default.DisplayInformationalStatus &&
                 TreeVaultSettings?.TreeVaultDisplayIsOfflineNotification == true &&
                 !String.IsNullOrWhiteSpace(TreeVaultSettings.TreeVaultAccount) &&
                 ((ConnectionManager.ConnectionState == FTM.Connectivity.ConnectionState.Online && !CloudSyncService.IsLoggedIn)
@@ -732,7 +733,7 @@ namespace FTM.TreeVault
 
             if (e.IsLoggedIn)
             {
-                if (FTMApplication.splashForm.IsFormClosed && !Settings.Default.ShowAboutTVWebView)
+                if (FTMApplication.splashForm.IsFormClosed && !FTM.Shared.Settings.Default.ShowAboutTVWebView)
                 {
                     if (!TV2WelcomeWizardScheduled && WebServiceProxies.FTMSecurity.IsEnabledLoginDialog)
                         await _expirationHandler.CheckTreeVaultIsExpired(LastCheckExpirationPolicy.Update, default, userAction: e.UserAction, showExpCard: ShowTVExpirationCard);
@@ -981,7 +982,7 @@ namespace FTM.TreeVault
 
             treeVaultSettings.LastFileLocationURI = new Uri(Shared.Settings.Default.CurrentProject);
             treeVaultSettings.LastMachine = Environment.MachineName;
-            treeVaultSettings.LastTreeVaultLogin = HashUtil.GetHash(FTM.Shared.Settings.Default.SCldUN, HashUtil.HashType.HMACSHA512, HashStandard.SHA512);
+            treeVaultSettings.LastTreeVaultLogin = HashUtil.GetHash(FTM.Shared.Settings.Default.SCldUN, HashUtil.HashType.SHA512, HashStandard.Hex);
             treeVaultSettings.TreeVaultAccount = FTM.Shared.Settings.Default.SCldUN;
         }
 
@@ -1345,7 +1346,7 @@ namespace FTM.TreeVault
             }
             WriteToLog($"CheckForTreeVaultTask: returnResult.HasValue-{FTM.Shared.Settings.Default.TreeVaultEnabled}");
 
-            if ((Settings.Default.TreeVaultEnabled == false))
+            if ((FTM.Shared.Settings.Default.TreeVaultEnabled == false))
             {
                 return true;
             }
@@ -1954,7 +1955,7 @@ namespace FTM.TreeVault
             FixHomePersonSetting();
             TreeVaultSettings.LastFileLocationURI = GetLastFileLocationUri();
             TreeVaultSettings.LastMachine = Shared.Utils.GetComputerName();
-            TreeVaultSettings.LastTreeVaultLogin = HashUtil.GetHash(FTM.Shared.Settings.Default.SCldUN, HashUtil.HashType.HMACSHA512, HashStandard.SHA512);
+            TreeVaultSettings.LastTreeVaultLogin = HashUtil.GetHash(FTM.Shared.Settings.Default.SCldUN, HashUtil.HashType.SHA512, HashStandard.Hex);
 
             var prevOwner = TreeVaultSettings.TreeVaultAccount;
 
@@ -1976,7 +1977,7 @@ namespace FTM.TreeVault
                 AddFileSyncSmkCloudService(service);
                 service.UpdateAutoSyncEnabled();
 
-                Settings.Default.ShowStickyNotes = true;
+                FTM.Shared.Settings.Default.ShowStickyNotes = true;
             }
 
             WriteToLog("SmkCloudCreateInitialBackup  FINISHED");
@@ -2241,7 +2242,7 @@ namespace FTM.TreeVault
             {
                 if (SmkCloudTreeUploadService?.IsUploading ?? false)
                 {
-                    SmkCloudTreeUploadService.Cancel(CancellationReason.NetworkNotAvailable);
+                    SmkCloudTreeUploadService.Cancel(CancellationReason.NetworkStatus);
                 }
             }
         }

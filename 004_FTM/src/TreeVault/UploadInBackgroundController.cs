@@ -67,7 +67,7 @@ namespace FTM.TreeVault
 
             var buttonClose = MessageBoxPredefinedButtonInfoFactory.CreateClose(null);
 
-            _msgCustom = _workItem.Services.Get<IFTMMessageBoxService>().CreateStandardDialog(GlobalStrings.TreeVaultCloudServices, GlobalStrings.UploadingInBackgroundTitleWindow, GlobalStrings.UploadingInBackgroundTVMessage, MessageBoxService.Image.Info, new[] { buttonClose }, buttonClose, Process.GetCurrentProcess().MainWindowHandle);
+            _msgCustom = _workItem.Services.Get<IFTMMessageBoxService>().CreateStandardDialog(GlobalStrings.TreeVaultCloudServices, GlobalStrings.UploadingInBackgroundTitleWindow, GlobalStrings.UploadingInBackgroundTVMessage, MessageBoxService.Image.Information, new[] { buttonClose }, buttonClose, Process.GetCurrentProcess().MainWindowHandle);
 
             _msgCustom.Closed += MsgCustom_Closed;
             _msgCustom.Show();
