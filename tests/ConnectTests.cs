@@ -68,6 +68,7 @@ namespace FTM.Tests
         public string UserSubscriptionTitle => "";
         public bool? IsAboutToExpire { get; set; }
         public bool? IsExpired { get; set; }
+        public bool? IsMediaAllowed => null;
         public Task UpdateIsExpired() { Updates++; return Task.CompletedTask; }
         public Task<UserCoPilot> GetUserCoPilotAsync(CancellationToken ct) => Task.FromResult(CoPilot);
     }

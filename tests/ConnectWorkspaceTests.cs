@@ -199,6 +199,9 @@ namespace FTM.Tests
             public void ProcessDocumentNotFoundOnTreeVault() { }
             public global::Sync.SMK.Services.IStickyNoteSyncService StickyNoteSyncService => null;
             public void Dispose() { }
+            public (int, int) LastProgressValue => (0, 0);
+            public event Action<(int progress, int total)> SyncProgress { add { } remove { } }
+            public Task StopSyncAsync() => Task.CompletedTask;
         }
 
         // P93, address book: the Outlook contacts come from the Graph client's answer (a local

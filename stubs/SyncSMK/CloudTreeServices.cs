@@ -122,6 +122,18 @@ namespace Sync.SMK
         void ProcessDocumentNotFoundOnTreeVault();
 
         Services.IStickyNoteSyncService StickyNoteSyncService { get; }
+
+        /// <summary>
+        /// The running sync's last progress (value, total).
+        /// </summary>
+        (int, int) LastProgressValue { get; }
+
+        event Action<(int progress, int total)> SyncProgress;
+
+        /// <summary>
+        /// Stops the running sync and waits for it to end.
+        /// </summary>
+        Task StopSyncAsync();
     }
 
     public class TreeVaultEventArgs : EventArgs

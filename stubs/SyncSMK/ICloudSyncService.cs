@@ -110,6 +110,12 @@ namespace Sync.SMK
         bool? IsExpired { get; }
 
         /// <summary>
+        /// Whether the subscription lets the tree's media be backed up; null until the account
+        /// service has said.
+        /// </summary>
+        bool? IsMediaAllowed { get; }
+
+        /// <summary>
         /// Asks the account service again for <see cref="IsExpired"/> and <see cref="IsAboutToExpire"/>.
         /// </summary>
         Task UpdateIsExpired();

@@ -2,6 +2,7 @@ namespace FTM.TreeVault
 {
     using TaldaTor.Shared;
     using TaldaTor.Shared.Interfaces;
+    using TaldaTor.Shared.HistoricalWeather;
     using Data;
     using Data.DB;
     using Data.DF.DataObjectProvider.Journal;
@@ -306,7 +307,7 @@ namespace FTM.TreeVault
             }
             catch { }
 
-            _tvFileWatcher = new ExistenceOriginalFileWatcher(_cloudSyncService, cloudTreeUploadService);
+            _tvFileWatcher = new ExistenceOriginalFileWatcher(_cloudSyncService, cloudTreeUploadService, ConnectionManager);
             _workItem.Services.Add<IExistenceOriginalFileWatcher>(_tvFileWatcher);
             _workItem.Services.Add<ITreeDownloadAggregatorService>(new TreeDownloadAggregatorService());
             _tvFileWatcher.TreeOnServerIsChanged += TvFileWatcher_TreeOnServerIsChanged;

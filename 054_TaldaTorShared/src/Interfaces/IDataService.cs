@@ -12,6 +12,11 @@ namespace TaldaTor.Shared.Interfaces
     public interface IDataService : IDisposable, IMediaContainer, IGeneralCitationContainer, ITaskContainer
     {
         /// <summary>
+        /// The historical weather service the program hands the open tree; null until it does.
+        /// </summary>
+        HistoricalWeather.IHistoricalWeatherManager HistoricalWeather { get; set; }
+
+        /// <summary>
         /// Gets or sets the home person.
         /// </summary>
         /// <remarks>

@@ -30,6 +30,29 @@ namespace FTM.Data.NextDB.Managers
         int ChangeMacroCommandMaxCount { get; set; }
 
         /// <summary>
+        /// The name the tree file was renamed to in the program, and which places (flags of
+        /// RenameToFileNameRedBy) have since seen the rename; blank and 0 when none is pending.
+        /// </summary>
+        string RenameToFileName { get; set; }
+        int RenameToFileNameRedBy { get; set; }
+
+        /// <summary>
+        /// Whether the user was told that the restored tree's guest list was restored with it.
+        /// </summary>
+        bool RestoreGuestListAlertWasShown { get; set; }
+
+        /// <summary>
+        /// The living adults (or people with an e-mail) of the tree when the Connect workspace last
+        /// listed them, by id.
+        /// </summary>
+        IList<int> ConnectWorkspaceLastLivingPersonsList { get; set; }
+
+        /// <summary>
+        /// The Setting table's provider, to commit its pending writes.
+        /// </summary>
+        FTM.Data.DF.DataObjectProvider.ISettingsProvider SettingsProvider { get; }
+
+        /// <summary>
         /// The tree's automatic reference numbers (RIN) for people and unions: enabled as 1 or 0,
         /// the numbering option and its value, kept in the file so they follow the tree.
         /// </summary>

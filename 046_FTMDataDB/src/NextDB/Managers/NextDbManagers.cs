@@ -639,6 +639,39 @@ namespace FTM.Data.NextDB.Managers
             set { Set(FTM.Shared.Constants.KnownSettings.ChangeMacroCommandMaxCount, value.ToString()); }
         }
 
+        public string RenameToFileName
+        {
+            get { return Get(FTM.Shared.Constants.KnownSettings.RenameToFileName)?.Value ?? string.Empty; }
+            set { Set(FTM.Shared.Constants.KnownSettings.RenameToFileName, value); }
+        }
+
+        public int RenameToFileNameRedBy
+        {
+            get { return IntSetting(FTM.Shared.Constants.KnownSettings.RenameToFileNameRedBy); }
+            set { Set(FTM.Shared.Constants.KnownSettings.RenameToFileNameRedBy, value.ToString()); }
+        }
+
+        public bool RestoreGuestListAlertWasShown
+        {
+            get { return IntSetting(FTM.Shared.Constants.KnownSettings.RestoreGuestListAlertWasShown) != 0; }
+            set { Set(FTM.Shared.Constants.KnownSettings.RestoreGuestListAlertWasShown, value ? "1" : "0"); }
+        }
+
+        /// <summary>
+        /// Kept as the ids joined by commas.
+        /// </summary>
+        public IList<int> ConnectWorkspaceLastLivingPersonsList
+        {
+            get
+            {
+                var value = Get(FTM.Shared.Constants.KnownSettings.ConnectWorkspaceLastLivingPersonsList)?.Value;
+                return string.IsNullOrEmpty(value) ? new List<int>() : value.Split(',').Select(int.Parse).ToList();
+            }
+            set { Set(FTM.Shared.Constants.KnownSettings.ConnectWorkspaceLastLivingPersonsList, string.Join(",", value ?? new int[0])); }
+        }
+
+        public ISettingsProvider SettingsProvider { get { return Owner.Providers.GetSettingsProvider(); } }
+
         public int AutoRinPersonEnabled { get { return IntSetting(FTM.Shared.Constants.KnownSettings.AutoRinPersonEnabled); } set { Set(FTM.Shared.Constants.KnownSettings.AutoRinPersonEnabled, value.ToString()); } }
         public int AutoRinPersonOption { get { return IntSetting(FTM.Shared.Constants.KnownSettings.AutoRinPersonOption); } set { Set(FTM.Shared.Constants.KnownSettings.AutoRinPersonOption, value.ToString()); } }
         public string AutoRinPersonValue { get { return Get(FTM.Shared.Constants.KnownSettings.AutoRinPersonValue)?.Value ?? string.Empty; } set { Set(FTM.Shared.Constants.KnownSettings.AutoRinPersonValue, value); } }
