@@ -36,6 +36,11 @@ namespace FTM.Data.DF
     QDT.IFamilySearchHintProvider GetFamilySearchHintProvider();
     QDT.IStickyNoteProvider GetStickyNoteProvider();
     QDT.ISyncProvider GetSyncProvider();
+
+    /// <summary>
+    /// The tree's cloud-copy journal (its sync provider); null when the provider keeps none.
+    /// </summary>
+    QDT.Journal.ITreeVaultJournalProvider GetTreeVaultJournalProvider();
     bool IsReadOnly { get; }
     Sync.SyncManager SyncManager { get; }
     /// <summary>

@@ -2449,7 +2449,7 @@ namespace FTM.TreeVault
                 );
                 var viewBtn = Shared.Helpers.MessageBoxButtonFactory.CreateClosingButton(GlobalStrings.ComparePlans, (curMsgBox, buttonIndex) =>
                 {
-                    this._workItem.RootWorkItem.EventTopics["ShowUrlOnManageTreeVaultWindow"]?.Fire(this, new EventArgs<TreeVaultAccountManagerDialog.TreeVaultManagerView>(TreeVaultAccountManagerDialog.TreeVaultManagerView.AntennaTrees)
+                    this._workItem.RootWorkItem.EventTopics["ShowUrlOnManageTreeVaultWindow"]?.Fire(this, new EventArgs<UI.Common.TreeVaultAccountManagerDialog.TreeVaultAccountManager.TreeVaultManagerView>(UI.Common.TreeVaultAccountManagerDialog.TreeVaultAccountManager.TreeVaultManagerView.AntennaTrees)
                         , this._workItem.RootWorkItem, PublicationScope.Global);
                 }
                 );

@@ -1040,6 +1040,11 @@ namespace FTM.Data.DF.SQLiteImpl
 			return _stickyNoteProvider.Value;
 		}
 
+		public FTM.Data.DF.DataObjectProvider.Journal.ITreeVaultJournalProvider GetTreeVaultJournalProvider()
+		{
+			return GetSyncProvider() as FTM.Data.DF.DataObjectProvider.Journal.ITreeVaultJournalProvider;
+		}
+
 		public FTM.Data.DF.DataObjectProvider.ISyncProvider GetSyncProvider()
 		{
 			if (IsDisposed)

@@ -16,7 +16,11 @@ namespace FTM.UI.Common.TreeVaultAccountManagerDialog
         public enum TreeVaultManagerView
         {
             AccountSummary,
-            AccountRecovery
+            AccountRecovery,
+            /// <summary>
+            /// The account's trees (the page comparing plans).
+            /// </summary>
+            AntennaTrees
         }
 
         public TreeVaultAccountManager(WorkItem workItem, TreeVaultManagerView view, string login)

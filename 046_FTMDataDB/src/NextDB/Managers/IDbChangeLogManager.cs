@@ -30,6 +30,11 @@ namespace FTM.Data.NextDB.Managers
         /// reporting the percentage done.
         /// </summary>
         void ReduceChangeLogSize(int count, IProgress<double> progress, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// While true, the log is not trimmed to its maximum size (the cloud sync is suspended).
+        /// </summary>
+        bool SuspendCleaner { get; set; }
     }
 
     internal sealed class NextDbChangeLogManager : IDbChangeLogManager
@@ -45,6 +50,8 @@ namespace FTM.Data.NextDB.Managers
         public IFtmDatabaseNext NextDB { get { return _owner as IFtmDatabaseNext; } }
 
         public int MacroCommandCount { get { return _commands.Count; } }
+
+        public bool SuspendCleaner { get; set; }
 
         public void UpdateCommand(MacroCommand macro)
         {
@@ -63,7 +70,7 @@ namespace FTM.Data.NextDB.Managers
             // Trimmed once the macro is on the manager's undo stack (after CommandAdded, not in
             // the CommandExecuted that comes before it).
             int max = _owner.DbSettingsManager.ChangeMacroCommandMaxCount;
-            if (_commands.Count > max && _manager != null && _manager.CurrentId == macro.Id)
+            if (!SuspendCleaner && _commands.Count > max && _manager != null && _manager.CurrentId == macro.Id)
                 ReduceChangeLogSize(_commands.Count - max, null, CancellationToken.None);
         }
 
