@@ -33,6 +33,13 @@ namespace Sync.SMK
         bool UploadingCanBeContinued(object journalProvider);
 
         /// <summary>
+        /// Uploads the tree (its database, media and sticky notes) as a new cloud copy of the
+        /// account under documentName.
+        /// </summary>
+        Task Upload(object databaseManager, object mediaFileManager, object stickyNoteManager, string mediaDirectory,
+            object treeVaultSettings, string documentName, object progress);
+
+        /// <summary>
         /// Uploads what the stopped upload left.
         /// </summary>
         Task ContinueUploading(object databaseManager, object mediaFileManager, object stickyNoteManager, string mediaDirectory,

@@ -33,6 +33,12 @@ namespace Sync.SMK
         IDocumentCloudService GetDocument(string syncId);
 
         /// <summary>
+        /// Deletes the account's tree on the server; with keepGuests its guests stay invited (to the
+        /// tree that replaces it), and the sticky notes of resetPersonIds lose their person.
+        /// </summary>
+        Task DeleteDocument(string syncId, bool? keepGuests, IList<long> resetPersonIds, CancellationToken token = default);
+
+        /// <summary>
         /// Whether the server would take a tree of these sizes; null when it does not say.
         /// </summary>
         Task<CannotCreateDocumentReason?> CanCreateDocument(long documentSize, long mediaSize, long totalRecordCount, CancellationToken token);

@@ -217,6 +217,12 @@ namespace Sync.SMK
             return false;
         }
 
+        public Task Upload(object databaseManager, object mediaFileManager, object stickyNoteManager, string mediaDirectory,
+            object treeVaultSettings, string documentName, object progress)
+        {
+            throw new System.Net.Http.HttpRequestException("The tree backup service can't be reached.");
+        }
+
         public Task ContinueUploading(object databaseManager, object mediaFileManager, object stickyNoteManager, string mediaDirectory,
             object treeVaultSettings, object progress)
         {

@@ -1985,6 +1985,48 @@ namespace FTM.TreeVault
         }
 
         /// <summary>
+        /// Uploads the open tree as the account's new cloud copy named fileName and returns its
+        /// sync service, not yet registered; null when the upload fails. A failure puts the tree's
+        /// account back to prevOwner and goes to the exception handler, which may ask to upload
+        /// once more (not again on a repeat).
+        /// </summary>
+        private async Task<IFileSyncSmkCloudService> TryUpload(String fileName, String prevOwner, Boolean isRepeat)
+        {
+            try
+            {
+                await SmkCloudTreeUploadService.Upload(
+                    this.FtmFileDatabase?.IDatabaseManager(),
+                    _dbManager.NextDB.DbMediaFileManager,
+                    _dbManager.NextDB.DbStickyNoteManager,
+                    _dbManager.MediaDirectory,
+                    TreeVaultSettings,
+                    fileName,
+                    _progressNotifycation);
+
+                return CloudSyncService.GetFileSyncService(this.FtmFileDatabase?.IDatabaseManager(), _dbManager?.MediaDirectory, TreeVaultSettings, _dbManager?.NextDB?.DbMediaFileManager, _dbManager?.NextDB?.DbStickyNoteManager, false, _progressNotifycation);
+            }
+            catch (OperationCanceledException)
+            {
+            }
+            catch (Exception ex)
+            {
+                WriteToLog($"TryUpload  exception-{ex}");
+                if (TreeVaultSettings != null)
+                {
+                    TreeVaultSettings.TreeVaultAccount = prevOwner;
+                }
+
+                var processResult = await this._exceptionHandler.ProcessTreeVaultException(ex, null);
+                if (processResult.NeedRepeat && !isRepeat)
+                {
+                    return await TryUpload(fileName, prevOwner, true);
+                }
+            }
+
+            return null;
+        }
+
+        /// <summary>
         /// A stored picture that is not PNG is replaced by a bitmap clone. Without a stored
         /// picture, the same home person is set again only when that person has a photo.
         /// </summary>
