@@ -1167,7 +1167,7 @@ namespace FTM.TreeVault
         /// </summary>
         private IFileSyncSmkCloudService AddFileSyncSmkCloudService(ICloudSyncService cloudSyncService, Boolean suspendByCreate = false, Boolean isRelinkMode = false)
         {
-            var service = cloudSyncService.GetFileSyncService(this.FtmFileDatabase?.IDatabaseManager(), _dbManager?.MediaDirectory, TreeVaultSettings, _dbManager?.NextDB?.DbMediaFileManager, _dbManager?.NextDB?.DbStickyNoteManager, suspendByCreate, _progressNotifycation);
+            var service = cloudSyncService.GetFileSyncService(this.FtmFileDatabase?.IDatabaseManager(), _dbManager?.MediaDirectory, TreeVaultSettings, _dbManager?.NextDB?.DbMediaFileManager, _dbManager?.StickyNoteManager, suspendByCreate, _progressNotifycation);
             service.IsTreeRelinked = isRelinkMode;
 
             AddFileSyncSmkCloudService(service);
@@ -1848,7 +1848,7 @@ namespace FTM.TreeVault
                 await SmkCloudTreeUploadService.ContinueUploading(
                      this.FtmFileDatabase.IDatabaseManager(),
                      this._dbManager.NextDB.DbMediaFileManager,
-                     this._dbManager.NextDB.DbStickyNoteManager,
+                     this._dbManager.StickyNoteManager,
                      this._dbManager.MediaDirectory,
                      this.TreeVaultSettings,
                      _progressNotifycation);
@@ -1997,13 +1997,13 @@ namespace FTM.TreeVault
                 await SmkCloudTreeUploadService.Upload(
                     this.FtmFileDatabase?.IDatabaseManager(),
                     _dbManager.NextDB.DbMediaFileManager,
-                    _dbManager.NextDB.DbStickyNoteManager,
+                    _dbManager.StickyNoteManager,
                     _dbManager.MediaDirectory,
                     TreeVaultSettings,
                     fileName,
                     _progressNotifycation);
 
-                return CloudSyncService.GetFileSyncService(this.FtmFileDatabase?.IDatabaseManager(), _dbManager?.MediaDirectory, TreeVaultSettings, _dbManager?.NextDB?.DbMediaFileManager, _dbManager?.NextDB?.DbStickyNoteManager, false, _progressNotifycation);
+                return CloudSyncService.GetFileSyncService(this.FtmFileDatabase?.IDatabaseManager(), _dbManager?.MediaDirectory, TreeVaultSettings, _dbManager?.NextDB?.DbMediaFileManager, _dbManager?.StickyNoteManager, false, _progressNotifycation);
             }
             catch (OperationCanceledException)
             {
