@@ -23,7 +23,7 @@ namespace FTM.UI {
 		private global::FTM.Export.ExportProvider _exporter;
 		private global::FTM.Shared.FileTransferUpload  _uploader;
 		private global::FTM.UI.Common.PeopleFilterDialog _pfd;
-		private global::FTM.Shared.Controls.ProgressDialog progressDlg;
+		private global::FTM.UI.Common.ProgressDialog progressDlg;
 
 		private string tempFilePath = "";
 		private int updateDivisor;
@@ -68,7 +68,7 @@ namespace FTM.UI {
             {
                 _destination = value;
                 // The window title follows the destination.
-                if (Destination.VeldaNiaPress == _destination) {
+                if (Destination.FENBERAPRESS == _destination) {
                     this.Text = global::FTM.Shared.GlobalStrings.UploadToVeldaNiaPress;
                 }
                 else {
@@ -78,7 +78,7 @@ namespace FTM.UI {
         }
 
         private ExportToVeldaniaDialog() {
-            helpProvider.HelpNamespace = FTM.Shared.Utils.GetHelpFilePath();
+            helpProvider.HelpNamespace = global::FTM.Shared.Utils.GetHelpFilePath();
         }
 
 		public ExportToVeldaniaDialog(IDataService db, Microsoft.Practices.CompositeUI.WorkItem wi) {
@@ -88,7 +88,7 @@ namespace FTM.UI {
 
 			SetExportFileName(true);
 
-            helpProvider.HelpNamespace = FTM.Shared.Utils.GetHelpFilePath();
+            helpProvider.HelpNamespace = global::FTM.Shared.Utils.GetHelpFilePath();
         }
 
 		protected override bool ProcessCmdKey(ref Message msg, Keys keyData) {
@@ -107,9 +107,9 @@ namespace FTM.UI {
 		/// </summary>
 		private void SetExportFileName(bool init) {
 			FileInfo fi = new FileInfo(_db.FileName);
-			tempFilePath = FTM.Shared.FileUtils.TempDirectory;
+			tempFilePath = global::FTM.Shared.FileUtils.TempDirectory;
 			// compute file name based on db filename
-			string currFilePath = FTM.Shared.Utils.FindNextAvailableFileName(fi.DirectoryName, FTM.Shared.Utils.FileNameWithoutExtension(_db.FileName), ".gedz", "-");
+			string currFilePath = global::FTM.Shared.Utils.FindNextAvailableFileName(fi.DirectoryName, global::FTM.Shared.Utils.FileNameWithoutExtension(_db.FileName), ".gedz", "-");
 			tempFilePath = Path.Combine(tempFilePath, Path.GetFileName(currFilePath));
 		}
 
@@ -128,24 +128,24 @@ namespace FTM.UI {
                 // The upload is always a zipped GEDZ that includes GUIDs. High-resolution images
                 // are sent only for VeldaNiaPress.
                 _exporter = new GedcomExportProvider();
-				_exporter.ExportHighResolutionImages = (Destination.VeldaNiaPress == _destination);
+				_exporter.ExportHighResolutionImages = (Destination.FENBERAPRESS == _destination);
                 ((GedcomExportProvider)_exporter).IsGedzExport = true;
                 ((GedcomExportProvider)_exporter).IncludeGUID = true;
                 _createZip = true;
 
-                this._exporter.PreProcessingCompleted += new System.EventHandler<FTM.Shared.EventArgs<int>>(_exporter_PreProcessingCompleted);
+                this._exporter.PreProcessingCompleted += new System.EventHandler<global::FTM.Shared.EventArgs<int>>(_exporter_PreProcessingCompleted);
                 this._exporter.IncrementRecordsProcessed += new System.EventHandler(IncrementProgressDialog);
-                this._exporter.RecordsProcessed += new System.EventHandler<FTM.Shared.EventArgs<int>>(SetProgressPos);
-                this._exporter.RecordsToProcessUpdated += new System.EventHandler<FTM.Shared.EventArgs<int>>(SetProgressRange);
-                this._exporter.IncrementedErrors += new System.EventHandler<FTM.Shared.EventArgs<int>>(IncErrors);
-                this._exporter.IncrementedFamilies += new System.EventHandler<FTM.Shared.EventArgs<int>>(IncFamilies);
-                this._exporter.IncrementedIndividuals += new System.EventHandler<FTM.Shared.EventArgs<int>>(IncInds);
-                this._exporter.IncrementedMedia += new System.EventHandler<FTM.Shared.EventArgs<int>>(IncMedia);
-                this._exporter.IncrementedOther += new System.EventHandler<FTM.Shared.EventArgs<int>>(IncMisc);
-                this._exporter.IncrementedSources += new System.EventHandler<FTM.Shared.EventArgs<int>>(IncSources);
-                this._exporter.SaveToFileStarted += new System.EventHandler<FTM.Shared.EventArgs<int>>(_exporter_ProcessingCompleteSaveStarted);
-                this._exporter.ZipStarted += new EventHandler<FTM.Shared.EventArgs<int>>(_exporter_ZipStarted);
-                this._exporter.ExportWorkFinished += new System.EventHandler<FTM.Shared.EventArgs<ImportSummaryInfo>>(_exporter_ExportWorkFinished);
+                this._exporter.RecordsProcessed += new System.EventHandler<global::FTM.Shared.EventArgs<int>>(SetProgressPos);
+                this._exporter.RecordsToProcessUpdated += new System.EventHandler<global::FTM.Shared.EventArgs<int>>(SetProgressRange);
+                this._exporter.IncrementedErrors += new System.EventHandler<global::FTM.Shared.EventArgs<int>>(IncErrors);
+                this._exporter.IncrementedFamilies += new System.EventHandler<global::FTM.Shared.EventArgs<int>>(IncFamilies);
+                this._exporter.IncrementedIndividuals += new System.EventHandler<global::FTM.Shared.EventArgs<int>>(IncInds);
+                this._exporter.IncrementedMedia += new System.EventHandler<global::FTM.Shared.EventArgs<int>>(IncMedia);
+                this._exporter.IncrementedOther += new System.EventHandler<global::FTM.Shared.EventArgs<int>>(IncMisc);
+                this._exporter.IncrementedSources += new System.EventHandler<global::FTM.Shared.EventArgs<int>>(IncSources);
+                this._exporter.SaveToFileStarted += new System.EventHandler<global::FTM.Shared.EventArgs<int>>(_exporter_ProcessingCompleteSaveStarted);
+                this._exporter.ZipStarted += new EventHandler<global::FTM.Shared.EventArgs<int>>(_exporter_ZipStarted);
+                this._exporter.ExportWorkFinished += new System.EventHandler<global::FTM.Shared.EventArgs<ImportSummaryInfo>>(_exporter_ExportWorkFinished);
 
 				// If InitExport fails, ret stays false and no progress dialog is shown.
 				if (_exporter.InitExport((DataManager)_db, tempFilePath, _createZip)) 
@@ -256,7 +256,7 @@ namespace FTM.UI {
             // mid-upload.
             System.Threading.Thread exportThread = new System.Threading.Thread(ExportThread);
             exportThread.IsBackground = true;
-            progressDlg = new ProgressDialog(_destination == Destination.VeldaNiaPress ? GlobalStrings.UploadToVeldaNiaPress : GlobalStrings.UploadToFenbera,
+            progressDlg = new ProgressDialog(_destination == Destination.FENBERAPRESS ? GlobalStrings.UploadToVeldaNiaPress : GlobalStrings.UploadToFenbera,
                 false,
                 totalRecordsToProcess,
                 exportThread,
@@ -446,15 +446,15 @@ namespace FTM.UI {
 				// Created once and then reused, so the previous selection is still there when the
 				// dialog is reopened.
 				if (_pfd == null) {
-					_pfd = this._workItem.Items.AddNew<FTM.UI.Common.PeopleFilterDialog>();
+					_pfd = this._workItem.Items.AddNew<global::FTM.UI.Common.PeopleFilterDialog>();
 					_pfd.DataManager = _db;
 					this.Cursor = Cursors.WaitCursor;
-					FtmPersonSortOrder sortBy = (Settings.Default.NameOptionsUseAKA || Settings.Default.NameOptionsUseTitle || Settings.Default.NameOptionsUseMarriedName)
-								? FtmPersonSortOrder.LastNameAll
-								: FtmPersonSortOrder.LastName;
+					FtmPersonSortOrder sortBy = (global::FTM.Shared.Settings.Default.NameOptionsUseAKA || global::FTM.Shared.Settings.Default.NameOptionsUseTitle || global::FTM.Shared.Settings.Default.NameOptionsUseMarriedName)
+								? FtmPersonSortOrder.PersonNameFormatterFunction
+								: FtmPersonSortOrder.FamilyName;
 					FtmPersonManager mgr = (FtmPersonManager)_db.People;
-					var task = mgr.GetSortedBySortOrder(sortBy, FtmPersonSortOrder.FirstName);
-					var taskp = mgr.GetSortedBySortOrder(sortBy, FtmPersonSortOrder.FirstName);
+					var task = mgr.GetSortedBySortOrder(sortBy, FtmPersonSortOrder.GivenName, TaldaTor.Shared.PersonFormatInfo.Default);
+					var taskp = mgr.GetSortedBySortOrder(sortBy, FtmPersonSortOrder.GivenName, TaldaTor.Shared.PersonFormatInfo.Default);
 					_pfd.SetPersonListTask(task, taskp);
 					this.Cursor = Cursors.Default;
 				}
@@ -477,7 +477,7 @@ namespace FTM.UI {
 					}).ToArray());
 				}
 			} else {
-				_pfd.FilterList = ((FTM.Data.NextDB.IDbManagersProvider)((DataManager)_db).NextDB).DbPlaceManager.GetAllIDs().ToList();
+				_pfd.FilterList = ((global::FTM.Data.NextDB.IDbManagersProvider)((DataManager)_db).NextDB).DbPlaceManager.GetAllIDs().ToList();
 			}
 		}
 
@@ -504,7 +504,7 @@ namespace FTM.UI {
 		}
 
 		private void buttonHelp_Click(object sender, System.EventArgs e) {
-            FTM.Shared.HelpUtility.ShowHelp(this.helpProvider.HelpNamespace, this.helpProvider.GetHelpNavigator(this), this.helpProvider.GetHelpKeyword(this));
+            global::FTM.Shared.HelpUtility.ShowHelp(this.helpProvider.HelpNamespace, this.helpProvider.GetHelpNavigator(this), this.helpProvider.GetHelpKeyword(this));
 		}
 
 		private void radioSelected_CheckedChanged(object sender, System.EventArgs e) {

@@ -33,7 +33,7 @@ namespace FTM.UI
 		private WorkItem _workItem = null;
         private VeldaniaSyncExportProvider _exporter = null;
         private ISyncService _syncService = null;
-        private global::FTM.Shared.Controls.ProgressDialog progressDlg = null;
+        private global::FTM.UI.Common.ProgressDialog progressDlg = null;
         internal System.Diagnostics.Stopwatch _stopwatch;
         /// <summary>
         /// True only while a progress dialog exists and reports that it is cancelling.

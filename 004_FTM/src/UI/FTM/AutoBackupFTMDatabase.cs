@@ -6,6 +6,7 @@ using ICSharpCode.SharpZipLib.Zip;
 using FTM.Data.NextDB;
 using FTM.Shared;
 using FTM.Shared.Controls;
+using FTM.UI.Common;
 
 namespace FTM.UI.FTM
 {
