@@ -207,7 +207,7 @@ namespace FTM
             // sync manager. This happens before the shared sync service opens the database.
             if (BulkUploadEntity.IsInitialUploadWasStarted(lrin))
             {
-                using (var tempSyncManager = new FTM.Sync.Manager.SyncManager(storeDbAsMember: true))
+                using (var tempSyncManager = new FTM.Sync.Manager.SyncManager(isAlternateSyncManager: true))
                 {
                     tempSyncManager.OpenDatabase(_dbStorage.IDatabaseManager().SyncManager, ftmProjectId);
                     BulkUploadEntity.ClearDataOfUnsuccessfullInitialUpload(tempSyncManager, lrin);
@@ -493,7 +493,22 @@ namespace FTM
         }
 
         /// <summary>
-        /// The hash and thumbnail are computed on the calling thread. Only the model updates are
+        /// Puts the tree's sync state back to the entry kept for a restore (the tree file came
+        /// back from a backup) and validates it against the online tree. False when there is no
+        /// sync manager or no restore entry to go back to.
+        /// </summary>
+        private bool DoRestoreAndValidateSync(string ftmFileName, bool checkTreeInfo)
+        {
+            var syncManager = WorkItem.Services.Get<ISyncService>() as SyncManager;
+            if (syncManager == null || !syncManager.SetStateToRestoreState())
+                return false;
+            Settings.Default.SyncNeedstoBeRestored = false;
+            syncManager.ValidateSyncState(checkTreeInfo);
+            return true;
+        }
+
+        /// <summary>
+        /// The thumbnail is computed on the calling thread. Only the model updates are
         /// marshalled to the UI thread.
         /// </summary>
         private void FinalizeMediaDownload(int mediaID, string filePath)
@@ -505,9 +520,6 @@ namespace FTM
             }
             var personsIdWithProfile = _dbManager.NextDB.DbPersonManager.GetPersonIdsByPreferedMediaId(mediaID);
             var needToCreateProfilePictures = personsIdWithProfile.Any();
-
-            var hashService = (media as IMediaServiceContainer)?.GetHashService();
-            var fileHash = hashService?.CalculateFileHash();
 
             var mediaThumbnail = ImageUtils.CreateThumbnail(filePath);
 
@@ -521,11 +533,8 @@ namespace FTM
 
             void SetFilePath()
             {
-                media.SetFilePath(filePath, appendVisiblePathToHistory: true);
-
-                // The hash is stored only when the media has a hash service that produced one.
-                if (fileHash != null)
-                    hashService.SetFileHash(fileHash);
+                // The media's hash is read from its file, so the new file gives the new hash.
+                media.Filename = filePath;
 
                 media.Thumbnail = mediaThumbnail;
 
@@ -576,9 +585,8 @@ namespace FTM
                 if (macro.IsRootCommand && macro.IsHistoryCommand)
                     _dbManager.NextDB.DbChangeLogManager.UpdateCommand(macro);
 
-                // These two macro types raise their after-unexecute events as soon as they are
-                // added.
-                if (e.Data is ColorCodingMacroCommand || e.Data is UnrollMacroCommand)
+                // A colour-coding macro raises its after-unexecute events as soon as it is added.
+                if (e.Data is ColorCodingMacroCommand)
                     FireGlobalNotification(sender, e.Data.EventsToFireAfterUnexecute, e);
             }
 
@@ -649,15 +657,6 @@ namespace FTM
                         args = new EventArgs<RefreshType>(RefreshType.HardUndoRedo);
                     }
                     WorkItem.EventTopics["GlobalRefresh"].Fire(this, args, WorkItem, PublicationScope.Global);
-                }
-
-                var macroCommand = e.Data as MacroCommand;
-                // Only the first sticky-note command among the macro's direct children is
-                // reported.
-                var stickyNotesCommand = macroCommand?.Commands?.OfType<CommandSetStickyNoteProcessed>().FirstOrDefault();
-                if (stickyNotesCommand != null)
-                {
-                    NotifyStickyNoteChanged(stickyNotesCommand.ObjectId);
                 }
             }
         }

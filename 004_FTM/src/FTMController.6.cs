@@ -56,10 +56,6 @@ namespace FTM
 			{
 				return;
 			}
-			if (dbDataManager is IDbMediaFileOriginalManager)
-			{
-				return;
-			}
 			string title;
 			if (dbDataManager is IDbPersonManager && e.OldValues != null && e.NewValues != null)
 			{
@@ -81,10 +77,6 @@ namespace FTM
 				{
 					return;
 				}
-			}
-			if (dbDataManager is IDbStickyNoteManager)
-			{
-				return;
 			}
 			if (dbDataManager is IDbContactManager || dbDataManager is IDbContactDetailManager)
 			{
@@ -137,9 +129,8 @@ namespace FTM
 			else if (((IDictionary<string, object>)e.NewValuesDictionary) != null && ((IDictionary<string, object>)e.OldValuesDictionary) == null)
 			{
 				operation = Operation.Created;
-				// A zero ID in the first new value is replaced with the saved record's ID. This
-				// happens before any command is built, so the create command and later listeners
-				// see the real ID.
+				// A zero ID in the first new value is replaced with the saved record's ID, so later
+				// listeners see the real ID.
 				int num = IntegralUnboxing.ToInt32(e.NewValues[0]);
 				if (num == 0)
 				{
@@ -147,64 +138,8 @@ namespace FTM
 					((IDictionary<string, object>)e.NewValuesDictionary)["ID"] = e.Data.ID;
 				}
 			}
-			// Nothing is recorded without an open boundary, or while the boundary is replaying its
-			// own commands.
-			CommandBoundary current = CommandBoundary.Current;
-			if (current == null || current.Executing)
-			{
-				return;
-			}
-			FtmHistoryCommand command;
-			object value;
-			switch (operation)
-			{
-			default:
-				return;
-			case Operation.Edited:
-			{
-				if (dbDataManager is IDbStickyNoteManager manager)
-				{
-					// Inside a relative-hints boundary, a change to IsDeleted on a sticky note is
-					// recorded as its own command instead of a generic edit.
-					if (current is IRelativeHintsCommand && ((IDictionary<string, object>)e.OldValuesDictionary).TryGetValue("IsDeleted", out var value3) && ((IDictionary<string, object>)e.NewValuesDictionary).TryGetValue("IsDeleted", out var value4) && value3 != value4)
-					{
-						command = CommandSetStickyNoteIsDeleted.Create(manager, e.OldValuesDictionary, e.NewValuesDictionary);
-						break;
-					}
-					((IDictionary<string, object>)e.OldValuesDictionary).TryGetValue("ProcessingStatus", out var value5);
-					if (!((IDictionary<string, object>)e.NewValuesDictionary).TryGetValue("ProcessingStatus", out var value6) || !(value6 is ProcessingStatus) || value6.Equals(value5))
-					{
-						return;
-					}
-					if (ProcessingStatus.Processed != (ProcessingStatus)value6)
-					{
-						return;
-					}
-				}
-				// A DynamicFilter row whose old Persons value is present is recorded with the
-				// immediate-edit command. Every other edit uses the plain edit command.
-				CommandEditObject editCommand = ((e.Data.Table.TableName == "DynamicFilter" && e.OldValuesDictionary != null && ((IDictionary<string, object>)e.OldValuesDictionary).TryGetValue("Persons", out value) && value != null) ? new CommandImmediateEditObject(dbDataManager, e.OldValuesDictionary, e.NewValuesDictionary, null) : new CommandEditObject(dbDataManager, e.OldValuesDictionary, e.NewValuesDictionary, null));
-
-				// An edit whose values do not actually change adds nothing to the boundary.
-				command = editCommand.HasChanges ? editCommand : null;
-				break;
-			}
-			case Operation.Deleted:
-				command = new CommandDeleteObject(dbDataManager, e.OldValuesDictionary, ((IDbManagersProvider)_dbManager.NextDB).DbUndoManager, null);
-				break;
-			case Operation.Created:
-				command = new CommandCreateObject(dbDataManager, e.NewValuesDictionary, null);
-				break;
-			}
-			if (command != null)
-			{
-				// The command is added to the boundary first, and its change log is generated
-				// after that.
-				command.Title = e.Title;
-				command.Description = e.Description;
-				current.Add(command);
-				command.GenerateChangeLog();
-			}
+			// The database records the write itself (TransactionCommandCreator: a CommandTransaction
+			// joins the open boundary), so it is not recorded here a second time.
 		}
 
 		/// <summary>

@@ -137,10 +137,9 @@ namespace FTM
 			else if (args.Data is IDbPerson)
 			{
 				object[] old = args.OldValues;
-				// The dictionary is copied so that UnpatchValues changes a local dictionary and
-				// leaves args.OldValuesDictionary as it was.
+				// The row's values are read back typed (the person's GUID as a Guid), so nothing
+				// needs unpatching.
 				Dictionary<string, object> oldValues = new Dictionary<string, object>(args.OldValuesDictionary);
-				DataObjectDictionarySerializer.UnpatchValues(NextDbUtil.GetTableName(5), oldValues);
 				// A null sex column falls back to the numeric string of Unknown, which
 				// Enum.Parse accepts.
 				PersonData data = new PersonData

@@ -40,7 +40,7 @@ using Utils = FTM.Shared.Utils;
 
 namespace FTM.UI.PlanModule.SpecificSyncEntities
 {
-    public class BulkUploadEntity : IUploadSyncEntity
+    public partial class BulkUploadEntity : IUploadSyncEntity
     {
         private readonly Dictionary<int, Tuple<Exception, string>> _mediaFilesErrors = new Dictionary<int, Tuple<Exception, string>>();
         private const int MAX_FAIL_COUNT = 3;
@@ -1678,33 +1678,6 @@ namespace FTM.UI.PlanModule.SpecificSyncEntities
             return 0;
         }
 
-
-        /// <summary>
-        /// A non-blank FenberaTempTree means an initial upload created a tree and did not reach
-        /// the end. dbSettings must not be null.
-        /// </summary>
-        public static bool IsInitialUploadWasStarted(IDbSettingsManager dbSettings)
-        {
-            return !string.IsNullOrWhiteSpace(dbSettings.FenberaTempTree);
-        }
-
-        /// <summary>
-        /// A failure clearing mappings is ignored, so the marker is reset regardless.
-        /// </summary>
-        public static void ClearDataOfUnsuccessfullInitialUpload(SyncManager sm, IDbSettingsManager dbSettings)
-        {
-            try
-            {
-                sm.ClearMappings();
-            }
-            catch { }
-            ResetStateThatInitialUploadWasStarted(dbSettings);
-        }
-
-        private static void ResetStateThatInitialUploadWasStarted(IDbSettingsManager dbSettings)
-        {
-            dbSettings.FenberaTempTree = "";
-        }
 
         /// <summary>
         /// The text switches to the cancel message once cancellation is requested.

@@ -41,6 +41,11 @@ namespace FTM.Data.NextDB.Managers
         string AutoRinUnionValue { get; set; }
 
         /// <summary>
+        /// The online tree an initial upload made and has not finished; blank when none.
+        /// </summary>
+        string FenberaTempTree { get; set; }
+
+        /// <summary>
         /// Raised with the time (UTC) of each change saved to the file.
         /// </summary>
         event EventHandler<FTM.Shared.EventArgs<DateTime>> LatestDateTimeLocalChanged;

@@ -645,6 +645,7 @@ namespace FTM.Data.NextDB.Managers
         public int AutoRinUnionEnabled { get { return IntSetting(FTM.Shared.Constants.KnownSettings.AutoRinUnionEnabled); } set { Set(FTM.Shared.Constants.KnownSettings.AutoRinUnionEnabled, value.ToString()); } }
         public int AutoRinUnionOption { get { return IntSetting(FTM.Shared.Constants.KnownSettings.AutoRinUnionOption); } set { Set(FTM.Shared.Constants.KnownSettings.AutoRinUnionOption, value.ToString()); } }
         public string AutoRinUnionValue { get { return Get(FTM.Shared.Constants.KnownSettings.AutoRinUnionValue)?.Value ?? string.Empty; } set { Set(FTM.Shared.Constants.KnownSettings.AutoRinUnionValue, value); } }
+        public string FenberaTempTree { get { return Get(FTM.Shared.Constants.KnownSettings.FenberaTempTree)?.Value ?? string.Empty; } set { Set(FTM.Shared.Constants.KnownSettings.FenberaTempTree, value); } }
 
         private int IntSetting(string name) { var setting = Get(name); return setting == null ? 0 : setting.IntValue; }
 
