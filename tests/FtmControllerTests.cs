@@ -3,6 +3,9 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using FTM.Data;
+using FTM.Data.Commands;
+using FTM.Shared.Commands;
+using Microsoft.Practices.CompositeUI.EventBroker;
 using FTM.UI.Common;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.Configuration;
@@ -134,6 +137,88 @@ namespace FTM.Tests
             var tabs = view.Controls.OfType<TabControl>().Single();
             Assert.Equal(1, tabs.SelectedIndex);
             Assert.Contains(tabs.SelectedTab.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>(), i => ((IFact)i.Tag).ID.Equals(birth.ID));
+        }
+        private static Date On(int year)
+        {
+            return Date.CreateInstance(SDNDate.Encode(year, null, null));
+        }
+
+        private static IPerson AddPerson(DataManager dm, string name, Sex sex, int born)
+        {
+            var person = AddPerson(dm, name, sex);
+            ((IFactContainer)person).Facts.Create(new FactData(FactTypeData.GetDefault(FactTypeID.Birth), null, On(born), null));
+            return person;
+        }
+
+        // The People module as the catalog loads it, on a tree whose changes are recorded for undo as the
+        // program records them (the file's transaction commands).
+        private WorkItem PeopleModule(DataManager dm)
+        {
+            CommandManager.Current = new CommandManager();
+            _db.TransactionCommandCreator = CommandTransaction.FactoryMethod;
+            FTM.Shared.FtmTransactionScope.SetTransactionInitiationAction((boundary, checkKeys, table) => _db.BeginTransaction(boundary, checkKeys, table));
+            var root = new WorkItem();
+            root.Services.Add<IDataService>(dm);
+            root.Services.AddNew<WorkItemActivationService, IWorkItemActivationService>();
+            root.Workspaces.Add(new DeckWorkspace(), "MainWorkspace");
+            new ModuleLoaderService().Load(root, new ModuleInfo("FTM.UI.Common.dll"));
+            return root;
+        }
+
+        // P30/P34: a person added who is the same as one in the tree, and the user chose to merge
+        // (CheckDuplicatePerson raises MergeTwoPeople): the new Tom's occupation and his son pass to the Tom
+        // already there, who keeps his wife; the new Tom is gone. Undo brings back both Toms in one step.
+        [Fact]
+        public void DuplicateChosenOnAddIsMergedIntoThePersonAlreadyThere()
+        {
+            var dm = Open(true);
+            var tom = AddPerson(dm, "Tom /Lee/", Sex.Male, 1850);
+            var ann = AddPerson(dm, "Ann /Ray/", Sex.Female);
+            dm.Relationships.Create(new RelationshipData { Primary = tom, Secondary = ann });
+            var root = PeopleModule(dm);
+            var newTom = AddPerson(dm, "Tom /Lee/", Sex.Male, 1850);
+            ((IFactContainer)newTom).Facts.Create(new FactData(FactTypeData.GetDefault(FactTypeID.Occupation), new Text("miller"), null, null));
+            var ben = AddPerson(dm, "Ben /Lee/", Sex.Male);
+            dm.Relationships.Create(new RelationshipData { Primary = newTom }).AddChild(ben);
+            int tomId = tom.ID, newTomId = newTom.ID, benId = ben.ID;
+
+            root.EventTopics["MergeTwoPeople"].Fire(this, new FTM.Shared.EventArgs<Tuple<IPerson, IPerson>>(Tuple.Create(newTom, tom)), root, PublicationScope.Global);
+
+            var reread = new DataManager(_db);
+            Assert.Null(reread.People.Get(newTomId));
+            Assert.Equal(new[] { "miller" }, ((IFactContainer)reread.People.Get(tomId)).Facts.FindAll(FactTypeID.Occupation).Select(f => f.Text).ToArray());
+            Assert.Equal(tomId, (int)reread.People.Get(benId).Father.ID);
+            Assert.Equal((int)ann.ID, (int)reread.People.Get(tomId).Spouse.ID);
+
+            CommandManager.Current.Undo();
+            reread = new DataManager(_db);
+            Assert.NotNull(reread.People.Get(newTomId));
+            Assert.Equal(newTomId, (int)reread.People.Get(benId).Father.ID);
+        }
+
+        // P34: Edit › Find exact duplicate people offers the two Ann Rays born in 1900 (not the one born in
+        // 1901); Yes merges the later added into the earlier.
+        [Fact]
+        public void FindExactDuplicatePeopleMergesThePairTheUserAccepts()
+        {
+            var dm = Open(true);
+            var ann = AddPerson(dm, "Ann /Ray/", Sex.Female, 1900);
+            var twin = AddPerson(dm, "Ann /Ray/", Sex.Female, 1900);
+            var other = AddPerson(dm, "Ann /Ray/", Sex.Female, 1901);
+            var root = PeopleModule(dm);
+            string asked = null;
+
+            OnUiThread(() => Modal(() => root.Commands["FindExactDuplicatePeople"].Execute(), box =>
+            {
+                asked = string.Join("|", box.Controls.Cast<Control>().Select(c => c.Text));
+                box.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == "Yes").PerformClick();
+            }));
+
+            Assert.NotNull(asked);
+            var reread = new DataManager(_db);
+            Assert.NotNull(reread.People.Get(ann.ID));
+            Assert.Null(reread.People.Get(twin.ID));
+            Assert.NotNull(reread.People.Get(other.ID));
         }
     }
 }

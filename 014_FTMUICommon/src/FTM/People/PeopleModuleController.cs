@@ -7,6 +7,7 @@ using FTM.UI.Common.Constants;
 using Microsoft.Practices.CompositeUI.Commands;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using Microsoft.Practices.SmartClient.Library;
+using Microsoft.Practices.CompositeUI;
 using TaldaTor.Shared.Interfaces;
 
 namespace FTM.People
@@ -123,6 +124,79 @@ namespace FTM.People
         public void OnAddChild(object sender, EventArgs e)
         {
             Navigator.AddChild();
+        }
+        /// <summary>
+        /// A person just added or renamed whom the user chose to merge with the existing person
+        /// found the same (FTMController.CheckDuplicatePerson): merged into the existing one.
+        /// </summary>
+        [EventSubscription(EventTopicNames.MergeTwoPeople, ThreadOption.UserInterface)]
+        public void OnMergeTwoPeople(object sender, EventArgs<Tuple<IPerson, IPerson>> e)
+        {
+            PeopleMerge.Merge(DataService, e.Data.Item2, e.Data.Item1);
+            RefreshAll();
+        }
+
+        /// <summary>
+        /// Edit › Find exact duplicate people: each pair the tree file finds the same (full name,
+        /// sex, birth date) is offered in turn; Yes merges the later added into the earlier,
+        /// No passes to the next pair, Cancel stops.
+        /// </summary>
+        [CommandHandler("FindExactDuplicatePeople")]
+        public void OnFindExactDuplicatePeople(object sender, EventArgs e)
+        {
+            bool merged = false;
+            foreach (var pair in PeopleMerge.FindExactDuplicates(DataService))
+            {
+                var answer = MessageBox.Show(string.Format(GlobalStrings.DuplicatePersonDefaultMessageFormat, pair.Item2.Name, pair.Item1.Name),
+                    GlobalStrings.ProductName, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
+                if (answer == DialogResult.Cancel)
+                    break;
+                if (answer != DialogResult.Yes)
+                    continue;
+                PeopleMerge.Merge(DataService, pair.Item1, pair.Item2);
+                merged = true;
+            }
+            if (merged)
+                RefreshAll();
+        }
+
+        /// <summary>
+        /// Edit › Merge individuals: another person picked in the Find Individual dialog is merged
+        /// into the selected person once the user agrees.
+        /// </summary>
+        [CommandHandler(CommandNames.MergeIndividuals)]
+        public void OnMergeIndividuals(object sender, EventArgs e)
+        {
+            IPerson kept = DataService.People.Get(DataService.CurrentPerson);
+            if (kept == null)
+                return;
+            var finder = WorkItem.WorkItems.AddNew<ControlledWorkItem<FindPersonDialogController>>();
+            finder.Controller.ExcludeList = new System.Collections.Generic.List<IPerson> { kept };
+            finder.Controller.Title = GlobalStrings.CommandStringMergePeople;
+            finder.Run();
+            IPerson merged = finder.Controller.Person;
+            if (merged == null)
+                return;
+            if (!((FTM.Data.DataManager)DataService).ValidateSelectedPerson(kept, merged))
+            {
+                MessageBox.Show(GlobalStrings.DuplicatePersonRelatedMessage, GlobalStrings.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
+            }
+            if (MessageBox.Show(string.Format(GlobalStrings.DuplicatePersonDefaultMessageFormat, merged.Name, kept.Name),
+                    GlobalStrings.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+                return;
+            PeopleMerge.Merge(DataService, kept, merged);
+            RefreshAll();
+        }
+
+        private IDataService DataService
+        {
+            get { return WorkItem.Services.Get<IDataService>(true); }
+        }
+
+        private void RefreshAll()
+        {
+            WorkItem.EventTopics["GlobalRefresh"].Fire(this, EventArgs.Empty, WorkItem, PublicationScope.Global);
         }
     }
 }
