@@ -220,5 +220,35 @@ namespace FTM.Tests
             Assert.Null(reread.People.Get(twin.ID));
             Assert.NotNull(reread.People.Get(other.ID));
         }
+        // P31: Edit › Relationship nature (FTMController opens its window over this view model): the two couples
+        // of unknown nature become partners, one undo step; undo gives them back their nature.
+        [Fact]
+        public void CouplesOfOneNatureAllTakeTheNatureChosen()
+        {
+            var dm = Open(true);
+            var root = PeopleModule(dm);
+            IRelationship Couple(string husband, string wife, RelationshipNature nature)
+            {
+                var couple = dm.Relationships.Create(new RelationshipData { Primary = AddPerson(dm, husband, Sex.Male), Secondary = AddPerson(dm, wife, Sex.Female) });
+                couple.Nature = nature;
+                return couple;
+            }
+            Couple("Tom /Lee/", "Ann /Ray/", RelationshipNature.Unknown);
+            Couple("Ben /Lee/", "Eve /Fox/", RelationshipNature.Unknown);
+            Couple("Sam /Lee/", "Amy /Fox/", RelationshipNature.Spouse);
+            CommandManager.Current = new CommandManager();
+            int changedEvents = 0;
+
+            using (var viewModel = new RelationshipEditNatureViewModel(dm) { From = RelationshipNature.Unknown, To = RelationshipNature.Partner })
+            {
+                viewModel.RelationsChanged += () => changedEvents++;
+                Assert.Equal(2, viewModel.Change());
+                Assert.Equal(new[] { "[Spouse, 1]", "[Partner, 2]" }, viewModel.Counts.Select(c => c.ToString()).ToArray());
+                Assert.Equal(1, changedEvents);
+
+                CommandManager.Current.Undo();
+                Assert.Equal(new[] { "[Spouse, 1]", "[Unknown, 2]" }, new RelationshipEditNatureViewModel(new DataManager(_db)).Counts.Select(c => c.ToString()).ToArray());
+            }
+        }
     }
 }

@@ -27,6 +27,16 @@ namespace FTM.Sync.Shared
         private const string LogsFolderInZip = "Logs/";
 
         /// <summary>
+        /// Whether there is anything of the project's sync to report: its older per-project sync
+        /// database or FTM's log files (Help › Send sync error report is offered only then).
+        /// </summary>
+        public static bool DoSyncLogsExist(Guid ftmId)
+        {
+            return File.Exists(Path.Combine(FtmApplicationData, ftmId + ".sync"))
+                || (Directory.Exists(FtmLogFolder) && Directory.EnumerateFiles(FtmLogFolder, "*", SearchOption.AllDirectories).Any());
+        }
+
+        /// <summary>
         /// Returns the existing files to report, each once, and a text file naming the ids.
         /// </summary>
         public static List<string> CollectFiles(string ftmId, string syncId, string treeId, string ftmTreePath)
