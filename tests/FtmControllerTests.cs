@@ -250,5 +250,20 @@ namespace FTM.Tests
                 Assert.Equal(new[] { "[Spouse, 1]", "[Unknown, 2]" }, new RelationshipEditNatureViewModel(new DataManager(_db)).Counts.Select(c => c.ToString()).ToArray());
             }
         }
+        // P11: opening a tree file of an older format hands it to the conversion program's converters
+        // (ConvertManager → DbProviderFactory.GetConverter → convert.exe): a route it knows gives a converter;
+        // an older format it has no converters for gives none, so the file is not opened. The current format is
+        // the one the tree file's data manager writes.
+        [Fact]
+        public void OlderFileFormatsConvertOnlyWhereTheConversionProgramKnowsARoute()
+        {
+            Open(true);
+            var current = new FTM.Data.DB.SQLite.SQLiteProviderFactory().FileDescriptor;
+            Assert.Equal(current, new FTM.Data.DB.SQLite.SQLiteProviderFactory().GetFileDescriptor(_file));
+
+            var converter = FTM.Data.NextDB.DbProviderFactory.GetConverter(new FTM.Data.NextDB.FileDescriptor(20190522, 0), new FTM.Data.NextDB.FileDescriptor(20190614, 0));
+            Assert.Equal(20190614, converter.Target.FileVersion);
+            Assert.Null(FTM.Data.NextDB.DbProviderFactory.GetConverter(new FTM.Data.NextDB.FileDescriptor(20160317, 0), current));
+        }
     }
 }

@@ -69,6 +69,15 @@ namespace FTM.Data.DB.SQLite
             return new SQLiteDataExportProvider(filename);
         }
 
+        /// <summary>
+        /// The version the tree file's data manager writes into new files and requires of a file
+        /// it opens for writing.
+        /// </summary>
+        public override FileDescriptor FileDescriptor
+        {
+            get { return new FileDescriptor(FTM.Data.DF.SQLiteImpl.SQLiteDatabaseManager.cDatabaseVersion, 0); }
+        }
+
         public override FileDescriptor GetFileDescriptor(string filename)
         {
             try

@@ -31,6 +31,35 @@ namespace FTM.Data.NextDB
         public abstract FileDescriptor GetFileDescriptor(string filename);
 
         /// <summary>
+        /// The format version of the files this factory makes and opens without conversion; null
+        /// when it has none of its own.
+        /// </summary>
+        public virtual FileDescriptor FileDescriptor
+        {
+            get { return null; }
+        }
+
+        /// <summary>
+        /// The converter of a file from the source format to the target, handed on to the
+        /// conversion program (convert.exe), which knows the routes between versions; null when
+        /// it knows none, or cannot be run.
+        /// </summary>
+        public static Converters.FileConverter GetConverter(FileDescriptor source, FileDescriptor target)
+        {
+            if (source == null || target == null)
+                return null;
+            var converter = new Converters.ConvertProgramConverter(source, target);
+            try
+            {
+                return converter.HasRoute() ? converter : null;
+            }
+            catch (System.ComponentModel.Win32Exception)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
         /// The analyzer comes from the storage provider, so a factory gives none of its own unless
         /// it overrides this.
         /// </summary>

@@ -16,7 +16,7 @@ namespace FTM.Data.DF.SQLiteImpl
 	public class SQLiteDatabaseManager:ISQLiteDatabaseManager, ISyncDbLogHelper, IDatabaseManager
 	{
 		private readonly bool _isReadOnly;
-		private const int cDatabaseVersion = 20170913;
+		public const int cDatabaseVersion = 20170913;
 		/// <summary>
 		/// Extent param list if needed. Currently - only password
 		/// </summary>
