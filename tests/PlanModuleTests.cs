@@ -6,6 +6,8 @@ using FTM.Data;
 using FTM.UI.PlanModule;
 using ICSharpCode.SharpZipLib.Zip;
 using Microsoft.Practices.CompositeUI;
+using Microsoft.Practices.CompositeUI.EventBroker;
+using FTM.UI.Common;
 using Microsoft.Practices.SmartClient.Library;
 using Microsoft.Practices.SmartClient.Library.Workspaces;
 using TaldaTor.Shared;
@@ -92,6 +94,77 @@ namespace FTM.Tests
 
             Assert.Contains("tree.ftm", entries);
             Assert.Contains(entries, e => e.EndsWith("/letter.txt"));
+        }
+
+        // P18: a backup made by the backup dialog, restored through the restore controller (as the
+        // shell's RestoreFtmDatabase command runs it, with the backup handed over) into a new file
+        // chosen in the save dialog: the restored tree holds the people, its media folder the files.
+        [Fact]
+        public void BackupRestoredIntoANewFileHoldsThePeopleAndMedia()
+        {
+            var dm = Open(true);
+            dm.People.Create(new PersonData { Name = new PersonName("Ann /Lee/"), Sex = Sex.Female });
+            Directory.CreateDirectory(_db.MediaDirectory);
+            File.WriteAllText(Path.Combine(_db.MediaDirectory, "letter.txt"), "Dear Ann");
+            BackUp(dm, true);
+            _db.Close();
+            _db = null;
+            var backup = Directory.GetFiles(_dir, "*.ftmb").Single();
+            var target = Path.Combine(_dir, "restored.ftm");
+            string opened = null;
+            var oldDirectory = Environment.CurrentDirectory;
+            try
+            {
+                ModalDialogs.OnUiThread(() =>
+                {
+                    var root = new WorkItem();
+                    root.State["RestoreFileName"] = backup;
+                    var restore = root.WorkItems.AddNew<ControlledWorkItem<RestoreFtmDatabaseController>>();
+                    var opener = root.Items.AddNew<OpenFtmFileListener>();
+                    ModalDialogs.Modal(() => restore.Run(), form =>
+                    {
+                        // The save dialog: the new file's path typed in, then Save.
+                        var name = AllControls(form).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown);
+                        name.Text = target;
+                        AllControls(form).OfType<Button>().First(b => b.Text.Replace("&", "") == "Save").PerformClick();
+                    });
+                    opened = opener.Opened;
+                });
+            }
+            finally
+            {
+                Environment.CurrentDirectory = oldDirectory;
+            }
+
+            Assert.Equal(target, opened);
+            var factory = new FTM.Data.DB.SQLite.SQLiteProviderFactory();
+            var storage = factory.CreateStorageProvider(target);
+            Assert.True(storage.Open());
+            _db = factory.CreateDataProvider(storage, true);
+            Assert.Equal("Ann", new DataManager(_db).People.GetAll().Single().Name.GivenName);
+            Assert.Equal("Dear Ann", File.ReadAllText(Path.Combine(_db.MediaDirectory, "letter.txt")));
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> AllControls(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (var d in AllControls(c))
+                    yield return d;
+            }
+        }
+
+        // Hears the restore controller ask the shell to open the restored tree.
+        public class OpenFtmFileListener
+        {
+            public string Opened;
+
+            [EventSubscription("OpenFtmFile")]
+            public void OnOpenFtmFile(object sender, FTM.Shared.EventArgs<Tuple<string, bool>> e)
+            {
+                Opened = e.Data.Item1;
+            }
         }
     }
 }

@@ -263,6 +263,9 @@ namespace FTM.Shared
         QueueGetStatus,
         ForceGetStatus,
 
+        // The whole tree file is being uploaded to the cloud (the recent-trees list shows it).
+        UploadFile,
+
         // The names the shell's sync icon and validation read the same states under.
         Error = ValidateError,
         Validating = IsValidating,

@@ -9,6 +9,7 @@ namespace FTM.UI.PlanModule
     public class CompactFileView : Form
     {
         private readonly CheckBox checkBackup = new CheckBox { Name = "checkBackup", AutoSize = true, Checked = true, Dock = DockStyle.Top };
+        private readonly CheckBox checkExtended = new CheckBox { Name = "checkExtended", AutoSize = true, Text = "Extended analysis", Dock = DockStyle.Top };
         private readonly FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, AutoSize = true };
 
         public CompactFileView()
@@ -25,6 +26,7 @@ namespace FTM.UI.PlanModule
             var cancel = new Button { Name = "buttonCancel", Text = GlobalStrings.Cancel, DialogResult = DialogResult.Cancel };
             buttons.Controls.Add(cancel);
             buttons.Controls.Add(ok);
+            Controls.Add(checkExtended);
             Controls.Add(checkBackup);
             Controls.Add(buttons);
             AcceptButton = ok;
@@ -47,6 +49,14 @@ namespace FTM.UI.PlanModule
         public bool BackupBeforeCompacting
         {
             get { return checkBackup.Enabled && checkBackup.Checked; }
+        }
+
+        /// <summary>
+        /// Whether the analysis before compacting is the extended one.
+        /// </summary>
+        public bool ExtendedAnalysis
+        {
+            get { return checkExtended.Checked; }
         }
     }
 }

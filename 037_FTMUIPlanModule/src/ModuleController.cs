@@ -28,6 +28,11 @@ using FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.Fenbera;
 using FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.TreeVault;
 using Microsoft.Practices.SmartClient.Library;
 using FTM.Shared;
+using Settings = FTM.Shared.Settings;
+using ICloudSyncService = global::Sync.SMK.ICloudSyncService;
+using ICloudSyncManagementService = global::Sync.SMK.ICloudSyncManagementService;
+using IJaltalorCloudTreeUploadService = global::Sync.SMK.ISmkCloudTreeUploadService;
+using IFileSyncJaltalorCloudService = global::Sync.SMK.IFileSyncSmkCloudService;
 
 namespace FTM.UI.PlanModule
 {
@@ -302,7 +307,7 @@ namespace FTM.UI.PlanModule
                     // resumes it even when an exception reaches the outer catch. The read-only
                     // check above returns before suspension, so it never needs resuming.
                     if (treeVaultSyncService != null)
-                        ((TaldaTor.Shared.IFileSyncJaltalorCloudServiceController)treeVaultSyncService).SuspendSync();
+                        ((TaldaTor.Shared.IFileSyncSmkCloudServiceController)treeVaultSyncService).SuspendSync();
                     try
                     {
                         using (var compactFileView = new CompactFileView())
@@ -417,7 +422,7 @@ namespace FTM.UI.PlanModule
                     finally
                     {
                         if (treeVaultSyncService != null)
-                            ((TaldaTor.Shared.IFileSyncJaltalorCloudServiceController)treeVaultSyncService).ResumeSync();
+                            ((TaldaTor.Shared.IFileSyncSmkCloudServiceController)treeVaultSyncService).ResumeSync();
                     }
                 }
 

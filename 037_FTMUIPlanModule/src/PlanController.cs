@@ -3,19 +3,10 @@ using System.Windows.Forms;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.SmartClient.Library;
-using Fenbera.WorkItemStats.Composite;
-using Fenbera.WorkItemStats.Events;
-using FTM.Data.Relationship;
 using FTM.Shared;
-using FTM.Shared.Events;
-using FTM.Shared.ExtensionMethodsFilter;
-using FTM.Shared.ToolStripMenuItemExtension;
 using static FTM.Shared.Utils;
-using FTM.UI.ContextMenuHelper;
 using FTM.UI.Common;
 using TaldaTor.Shared.Interfaces;
-using Fenbera.Data.Contracts.TreeClient;
-using Fenbera.Data.Contracts.TreeClient.DataCollectors;
 
 namespace FTM.UI.PlanModule
 {

@@ -3,18 +3,11 @@ using System.Windows.Forms;
 using TaldaTor.Shared.Interfaces;
 using Microsoft.Practices.CompositeUI.Commands;
 using Microsoft.Practices.CompositeUI.UIElements;
-using Fenbera.Familytree.Next.Model.Families;
-using Fenbera.Familytree.Next.Model.Person;
-using Fenbera.Familytree.Next.Model.Views;
 using FTM.Data;
 using FTM.Shared;
 using FTM.Shared.Controls;
 using static FTM.Shared.Utils;
 using FTM.UI.Common;
-using FTM.UI.ImportModule;
-using Fenbera.Data.Contracts.TreeClient.DataCollectors;
-using Fenbera.Data.Contracts.TreeClient.Exceptions;
-using FTM.DataModel.NextDataModel.MediaFile;
 
 namespace FTM.UI.PlanModule
 {

@@ -1,3 +1,6 @@
+using FTM.Shared;
+using FTM.Shared.Services;
+using FTM.Sync.Manager;
 using FTM.UI.Common;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.SmartClient.Library;
@@ -27,6 +30,16 @@ namespace FTM.UI.PlanModule
             {
                 findPersonDialog.Terminate();
             }
+        }
+
+        /// <summary>
+        /// The online tree id of the open tree, as the sync engine knows it; null when the tree is
+        /// not linked to an online tree.
+        /// </summary>
+        public static string GetTreeAmtId(this WorkItem workItem)
+        {
+            var state = (workItem.RootWorkItem.Services.Get<ISyncService>() as SyncManager)?.GetCurrentState();
+            return state != null && state.TreeId > 0 ? state.TreeId.ToString() : null;
         }
     }
 }

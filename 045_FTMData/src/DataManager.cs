@@ -635,6 +635,15 @@ namespace FTM.Data
         }
 
         /// <summary>
+        /// Gets/Sets the workspace shown last with this tree open (a tree setting)
+        /// </summary>
+        public int LastVisitedWS
+        {
+            get { CheckDisposed(); return NextDB.DbSettingsManager.Get(FTM.Shared.Constants.KnownSettings.LastVisitedWS)?.IntValue ?? 0; }
+            set { CheckDisposed(); NextDB.DbSettingsManager.Set(FTM.Shared.Constants.KnownSettings.LastVisitedWS, value.ToString()); }
+        }
+
+        /// <summary>
         /// Gets/Sets the id of the current person record
         /// </summary>
         public PersonID CurrentPerson

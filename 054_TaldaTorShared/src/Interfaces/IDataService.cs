@@ -95,6 +95,11 @@ namespace TaldaTor.Shared.Interfaces
         bool IsReadOnly { get; }
 
         /// <summary>
+        /// The workspace shown last with this tree open, kept in the tree file.
+        /// </summary>
+        int LastVisitedWS { get; set; }
+
+        /// <summary>
         /// Gets all category lists.
         /// </summary>
         /// <returns>A list of all categories.</returns>

@@ -21,7 +21,7 @@ namespace FTM.Data.NextDB.Managers
         /// Writes the setting, making it when the file has none of that name.
         /// </summary>
         void Set(string name, string value);
-        string ProjectId { get; }
+        string ProjectId { get; set; }
         int HomePerson { get; set; }
 
         /// <summary>

@@ -625,7 +625,7 @@ namespace FTM.Data.NextDB.Managers
             SaveObject(setting);
         }
 
-        public string ProjectId { get { return Get("ProjectID")?.Value; } }
+        public string ProjectId { get { return Get("ProjectID")?.Value; } set { Set("ProjectID", value); } }
 
         public int HomePerson
         {

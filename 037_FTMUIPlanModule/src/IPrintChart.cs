@@ -1,0 +1,12 @@
+using System.Windows.Forms;
+
+namespace FTM.UI.PlanModule
+{
+    /// <summary>
+    /// A view that hosts charts: the panel they are shown and printed in.
+    /// </summary>
+    public interface IPrintChart
+    {
+        Panel ChartMainPanel { get; }
+    }
+}
