@@ -23,6 +23,7 @@ namespace FTM.UI.Common
         private readonly ProgressBar _progressBar = new ProgressBar();
         private readonly Button _cancelButton = new Button();
         private readonly List<Label> _labels = new List<Label>();
+        private Label _percentLabel;
         private volatile int _position;
         private bool _startWithParameter;
         private object _parameter;
@@ -44,6 +45,9 @@ namespace FTM.UI.Common
                 string[] parts = spec.Split('|');
                 var label = new Label { Name = parts[0], AutoSize = false, Location = new Point(12, y), Size = new Size(336, 18) };
                 label.Text = parts[parts.Length - 1];
+                // A spec whose second part starts with "%c" is the percent-complete line.
+                if (parts.Length > 1 && parts[1].StartsWith("%c"))
+                    _percentLabel = label;
                 _labels.Add(label);
                 Controls.Add(label);
                 y += 20;
@@ -135,6 +139,51 @@ namespace FTM.UI.Common
                 else
                     _labels[index].Text = text;
             });
+        }
+
+        /// <summary>
+        /// Sets the text of the status line of that name; a null name sets the percent-complete
+        /// line.
+        /// </summary>
+        public void SetText(string labelName, string text)
+        {
+            if (labelName == null)
+            {
+                PercentCompleteText = text;
+                return;
+            }
+            OnUi(() =>
+            {
+                var label = _labels.Find(l => l.Name == labelName);
+                if (label != null)
+                    label.Text = text;
+            });
+        }
+
+        /// <summary>
+        /// The text of the percent-complete line (the label spec "name|%c...|text").
+        /// </summary>
+        public string PercentCompleteText
+        {
+            get { return _percentLabel?.Text; }
+            set
+            {
+                if (_percentLabel != null)
+                    OnUi(() => _percentLabel.Text = value);
+            }
+        }
+
+        public void SetProgressBarStyle(ProgressBarStyle style)
+        {
+            OnUi(() => _progressBar.Style = style);
+        }
+
+        /// <summary>
+        /// Moves the bar one step on.
+        /// </summary>
+        public void PerformStep()
+        {
+            SetPosition(_position + 1);
         }
 
         protected override void OnShown(EventArgs e)

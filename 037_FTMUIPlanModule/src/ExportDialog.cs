@@ -25,6 +25,7 @@ using Microsoft.Practices.CompositeUI;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Data;
 using TaldaTor.Shared.Interfaces;
+using Settings = FTM.Shared.Settings;
 
 namespace FTM.UI.PlanModule
 {
@@ -830,12 +831,12 @@ namespace FTM.UI.PlanModule
             var sortOrder = Settings.Default.NameOptionsUseAKA ||
                             Settings.Default.NameOptionsUseTitle ||
                             Settings.Default.NameOptionsUseMarriedName
-                ? FtmPersonSortOrder.NameDateYobAka
-                : FtmPersonSortOrder.NameDateYob;
+                ? FtmPersonSortOrder.PersonNameFormatterFunction
+                : FtmPersonSortOrder.FullName;
 
             var mgr = (FtmPersonManager) _db.People;
-            var personListTask = mgr.GetSortedBySortOrder(sortOrder, FtmPersonTableJoinFlags.Name, PersonFormatInfo.Default);
-            var personListTask2 = mgr.GetSortedBySortOrder(sortOrder, FtmPersonTableJoinFlags.Name, PersonFormatInfo.Default);
+            var personListTask = mgr.GetSortedBySortOrder(sortOrder, FtmPersonSortOrder.BirthDate, PersonFormatInfo.Default);
+            var personListTask2 = mgr.GetSortedBySortOrder(sortOrder, FtmPersonSortOrder.BirthDate, PersonFormatInfo.Default);
             dialog.SetPersonListTask(personListTask, personListTask2);
 
             return dialog;
@@ -1351,12 +1352,12 @@ namespace FTM.UI.PlanModule
                 var sortOrder = Settings.Default.NameOptionsUseAKA ||
                                 Settings.Default.NameOptionsUseTitle ||
                                 Settings.Default.NameOptionsUseMarriedName
-                    ? FtmPersonSortOrder.NameDateYobAka
-                    : FtmPersonSortOrder.NameDateYob;
+                    ? FtmPersonSortOrder.PersonNameFormatterFunction
+                    : FtmPersonSortOrder.FullName;
 
                 var mgr = (FtmPersonManager) _db.People;
-                var personListTask = mgr.GetSortedBySortOrder(sortOrder, FtmPersonTableJoinFlags.Name, PersonFormatInfo.Default);
-                var personListTask2 = mgr.GetSortedBySortOrder(sortOrder, FtmPersonTableJoinFlags.Name, PersonFormatInfo.Default);
+                var personListTask = mgr.GetSortedBySortOrder(sortOrder, FtmPersonSortOrder.BirthDate, PersonFormatInfo.Default);
+                var personListTask2 = mgr.GetSortedBySortOrder(sortOrder, FtmPersonSortOrder.BirthDate, PersonFormatInfo.Default);
                 dialog.SetPersonListTask(personListTask, personListTask2);
                 dialog.FilterList = sourceFilter;
 

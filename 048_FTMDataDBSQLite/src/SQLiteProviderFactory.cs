@@ -69,6 +69,8 @@ namespace FTM.Data.DB.SQLite
             return new SQLiteDataExportProvider(filename);
         }
 
+        public override FileDescriptor FileDescriptor => new FileDescriptor(SQLiteStorageProvider.FileVersion, 0);
+
         public override FileDescriptor GetFileDescriptor(string filename)
         {
             try

@@ -25,7 +25,7 @@ namespace FTM.Data.DB.SQLite
         /// null, so every member that uses it must run after one of those.
         /// </summary>
         private SQLiteConnection _connection;
-        private const int FileVersion = 20160317;  // File version, used by the ADO.NET provider to make sure we can read the database
+        internal const int FileVersion = 20160317;  // File version, used by the ADO.NET provider to make sure we can read the database
         #endregion
 
         #region [Native Methods]

@@ -1,7 +1,10 @@
 using System;
 using System.Configuration;
+using System.Diagnostics;
+using System.IO;
 
 using FTM.Data.DB;
+using FTM.Data.NextDB.Converters;
 
 namespace FTM.Data.NextDB
 {
@@ -29,6 +32,69 @@ namespace FTM.Data.NextDB
         public abstract IDataExportProvider CreateDataExportProvider(string filename);
 
         public abstract FileDescriptor GetFileDescriptor(string filename);
+
+        /// <summary>
+        /// The format version of the files this factory makes; null when it does not say.
+        /// </summary>
+        public virtual FileDescriptor FileDescriptor => null;
+
+        /// <summary>
+        /// A converter that takes a file from the source format version to the target one, run by
+        /// the converter program beside the application; null when the program is missing or
+        /// knows no way between the two versions.
+        /// </summary>
+        public static FileConverter GetConverter(FileDescriptor source, FileDescriptor target)
+        {
+            var converter = new ProgramFileConverter(source, target);
+            if (!File.Exists(ProgramFileConverter.ProgramPath))
+                return null;
+            // Validate only: the program answers NoConverter (-2) when it has no route.
+            return converter.Run("/v 1") == -2 ? null : converter;
+        }
+
+        /// <summary>
+        /// Converts the file in place by running the converter program (convert.exe) with the two
+        /// versions.
+        /// </summary>
+        private sealed class ProgramFileConverter : FileConverter
+        {
+            private readonly FileDescriptor _source;
+            private readonly FileDescriptor _target;
+
+            public ProgramFileConverter(FileDescriptor source, FileDescriptor target)
+            {
+                _source = source;
+                _target = target;
+            }
+
+            public static string ProgramPath => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "convert.exe");
+
+            public override FileDescriptor Source => _source;
+
+            public override FileDescriptor Target => _target;
+
+            public override void Convert(string filename)
+            {
+                int result = Run(string.Format("\"{0}\"", filename) + (string.IsNullOrEmpty(SyncFilename) ? "" : string.Format(" \"{0}\" \"{1}\"", filename, SyncFilename)));
+                if (result != 0)
+                    throw new InvalidOperationException(string.Format("Converting '{0}' from version {1} to {2} failed ({3}).", filename, _source, _target, result));
+            }
+
+            public int Run(string arguments)
+            {
+                var startInfo = new ProcessStartInfo(ProgramPath, string.Format("/iv {0} /ov {1} {2}", _source, _target, arguments))
+                {
+                    UseShellExecute = false,
+                    WindowStyle = ProcessWindowStyle.Hidden,
+                    CreateNoWindow = true
+                };
+                using (var process = Process.Start(startInfo))
+                {
+                    process.WaitForExit();
+                    return process.ExitCode;
+                }
+            }
+        }
 
         /// <summary>
         /// The analyzer comes from the storage provider, so a factory gives none of its own unless
