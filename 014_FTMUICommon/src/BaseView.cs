@@ -1,7 +1,7 @@
 using System.Windows.Forms;
 using FTM.Shared;
 
-namespace FTM.UI.PlanModule
+namespace FTM.UI.Common
 {
     /// <summary>
     /// A workspace's main view: F1 opens the help topic of its help context, and the workspace's

@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-namespace FTM.UI.PlanModule
+namespace FTM.UI.Common
 {
     /// <summary>
     /// A view that hosts charts: the panel they are shown and printed in.

@@ -1,4 +1,4 @@
-namespace FTM.UI.PlanModule
+namespace FTM.UI.Common
 {
     /// <summary>
     /// The help topics of the workspaces' views.
