@@ -94,6 +94,14 @@ namespace FTM.Shared.Instrumentation
             return _tracers.TryGetValue(typeof(T), out var tracer) ? tracer as T : null;
         }
 
+        /// <summary>
+        /// True while any tracer is switched on.
+        /// </summary>
+        public bool InstrumentationOn
+        {
+            get { return _tracers.Values.Any(t => t.InstrumentationOn); }
+        }
+
         public bool GetTracerOn<T>() where T : class, IInstrumentationTracer
         {
             return GetTracer<T>()?.InstrumentationOn == true;
