@@ -138,5 +138,26 @@ namespace FTM.Tests
 
             Assert.Equal(new System.Resources.ResourceManager("FTM.Media.Properties.Resources", typeof(SlideShowController).Assembly).GetString("SlideshowErrorTitle"), caption);
         }
+    
+
+        // P60 the media list sorted by caption: the sorted photo query the media lists show orders
+        // by the localized case-insensitive collation the tree's connection binds.
+        [Fact]
+        public void PhotosAreListedByCaptionWithoutRegardToCase()
+        {
+            var dm = Open(true);
+            var media = BusinessRules.Media.Add(dm, new List<string> { Image("b.png", Color.Red), Image("c.png", Color.Blue), Image("a.png", Color.Green) });
+            media[0].Caption = "banana";
+            media[1].Caption = "Cherry";
+            media[2].Caption = "apple";
+            bool byCaption = FTM.Shared.Settings.Default.UseMediaCaptionInsteadOfFilename;
+            FTM.Shared.Settings.Default.UseMediaCaptionInsteadOfFilename = true;
+            try
+            {
+                using (var sorted = ((IFtmMediaManager)dm.Media).GetSortedPhotosMedia().Result)
+                    Assert.Equal(new[] { "apple", "banana", "Cherry" }, Enumerable.Range(0, sorted.Count).Select(i => sorted[i].Caption).ToArray());
+            }
+            finally { FTM.Shared.Settings.Default.UseMediaCaptionInsteadOfFilename = byCaption; }
+        }
     }
 }

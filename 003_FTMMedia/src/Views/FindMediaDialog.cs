@@ -10,6 +10,8 @@ using System.Threading.Tasks;
 using FTM.Data.Sort;
 using FTM.Media.Properties;
 using FTM.Shared;
+using FTM.UI.MediaModule;
+using Settings = FTM.Media.Properties.Settings;
 
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.SmartParts;
@@ -381,7 +383,7 @@ namespace FTM.Media.Views
 
 								selectedIndex = _dialogPresenter.FamilyList.FindIndex(_dialogPresenter.DataService.People.Get,
 								                                                       SelectedPerson.ToString("R"),
-								                                                       formatInfo);
+								                                                       formatInfo, false);
 							}
 						}
 

@@ -183,7 +183,7 @@ namespace FTM.Media.Views
         {
             if (_masterSourceList == null)
             {
-                return DataService.MasterSources.GetSortedByTitle().IgnoreExceptions().ContinueWith(task =>
+                return ((IFtmMasterSourceManager)DataService.MasterSources).GetSortedByTitle().IgnoreExceptions().ContinueWith(task =>
                     {
                         IFtmMasterSourceSortedList result = task.Result;
                         _masterSourceList = result;
@@ -191,6 +191,19 @@ namespace FTM.Media.Views
                     }, TaskContinuationOptions.OnlyOnRanToCompletion);
             }
             return Task.Factory.StartNew<int>(() => _masterSourceList.Count, CancellationToken.None, TaskCreationOptions.None, TaskScheduler.Default);
+        }
+
+        internal Task<int> GetPersonList()
+        {
+            if (_personList == null)
+            {
+                return ((IFtmPersonManager)DataService.People).GetSorted().IgnoreExceptions().ContinueWith(task =>
+                    {
+                        _personList = task.Result;
+                        return _personList.Count;
+                    }, TaskContinuationOptions.OnlyOnRanToCompletion);
+            }
+            return Task.Factory.StartNew<int>(() => _personList.Count, CancellationToken.None, TaskCreationOptions.None, TaskScheduler.Default);
         }
 
         /// <summary>
@@ -259,7 +272,7 @@ namespace FTM.Media.Views
         {
             if (source != null)
             {
-                return source.Media.GetSortedAssociatedMedia(false, true, false);
+                return ((IMediaManager)((IMediaContainer)source).Media).GetSortedAssociatedMedia(false, true, false);
             }
             else
             {
@@ -276,7 +289,7 @@ namespace FTM.Media.Views
             if (person != null)
             {
                 // shallow search - just the ones assigned to the person
-                return person.Media.GetSortedAssociatedMedia(false, true, true);
+                return ((IMediaManager)((IMediaContainer)person).Media).GetSortedAssociatedMedia(false, true, true);
             }
             else
             {

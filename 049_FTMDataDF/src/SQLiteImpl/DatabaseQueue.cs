@@ -5,6 +5,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Data.SQLite;
+using System.Globalization;
 using System.Threading.Tasks;
 using System.Threading;
 using System.Runtime.InteropServices;
@@ -370,6 +371,19 @@ namespace FTM.Data.DF.SQLiteImpl
                 ReadOnly = readOnly,
                 ["CollateSettings"] = FTM.Shared.Utils.GetCollateSettingsForConnectionString()
             }.ConnectionString;
+        }
+
+        /// <summary>
+        /// Binds to an opened connection the collation localized_caseinsensitive that the sort SQL
+        /// names: text compared case-insensitively under the regional format named by the
+        /// connection string's CollateSettings key (the current one when it has none).
+        /// </summary>
+        internal static void BindLocalizedCollation(SQLiteConnection connection)
+        {
+            new SQLiteConnectionStringBuilder(connection.ConnectionString).TryGetValue("CollateSettings", out object name);
+            CompareInfo compare = CultureInfo.GetCultureInfo(name as string ?? CultureInfo.CurrentCulture.Name).CompareInfo;
+            connection.BindFunction(new SQLiteFunctionAttribute("localized_caseinsensitive", 2, FunctionType.Collation),
+                new SQLiteCompareDelegate((function, x, y) => compare.Compare(x, y, CompareOptions.IgnoreCase)), null);
         }
         #endregion GetConnectionString
 

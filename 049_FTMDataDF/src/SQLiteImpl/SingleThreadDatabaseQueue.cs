@@ -89,6 +89,7 @@ namespace FTM.Data.DF.SQLiteImpl
             this._sqlConnection.Flags |= SQLiteConnectionFlags.AllowNestedTransactions;
 
             this._sqlConnection.Open();
+            DatabaseQueue.BindLocalizedCollation(this._sqlConnection);
 
             // create cache for commands
             this._customCaches = new List<CountCache<SQLiteCommand>>();

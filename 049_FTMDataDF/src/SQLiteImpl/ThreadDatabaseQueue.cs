@@ -533,6 +533,7 @@ namespace FTM.Data.DF.SQLiteImpl
             this._sqlConnection.Flags |= SQLiteConnectionFlags.AllowNestedTransactions;
 
             this._sqlConnection.Open();
+            DatabaseQueue.BindLocalizedCollation(this._sqlConnection);
 
             // A reopen replaces the list, so private caches created earlier are no longer tracked.
             this._customCaches = new List<CountCache<SQLiteCommand>>();
