@@ -159,5 +159,39 @@ namespace FTM.Tests
             }
             finally { FTM.Shared.Settings.Default.UseMediaCaptionInsteadOfFilename = byCaption; }
         }
+    
+
+        // P60 new folder through the module: the command of the loaded module makes one folder
+        // (its handler runs once).
+        [Fact]
+        public void NewFolderCommandOfTheModuleMakesOneFolder()
+        {
+            var dm = Open(true);
+            OnUiThread(() => Execute(Load(dm), "MediaCreateFolder"));
+
+            Assert.Single(Open(false).Media.GetAll().Where(m => m.IsFolder));
+        }
+    
+
+        // P63: printing a selected picture whose file is gone ends at the print error message,
+        // before any printer is asked for.
+        [Fact]
+        public void PrintOfAPictureNotOnDiskEndsAtThePrintError()
+        {
+            var dm = Open(true);
+            var media = BusinessRules.Media.Add(dm, new List<string> { Image("ann.png", Color.Red), Image("bob.png", Color.Blue) });
+            File.Delete(media[0].Filename);
+
+            string caption = null;
+            OnUiThread(() =>
+            {
+                var active = Load(dm);
+                active.RootWorkItem.State["SelectedMedia"] = new List<IMedia> { media[0] };
+                Select(active);
+                Modal(() => Execute(active, "MediaPrintMedia"), box => caption = box.Text);
+            });
+
+            Assert.Equal(GlobalStrings.PrintError, caption);
+        }
     }
 }
