@@ -193,5 +193,68 @@ namespace FTM.Tests
 
             Assert.Equal(GlobalStrings.PrintError, caption);
         }
+    
+
+        // P60 find: the find-media dialog lists the tree's photos (view by type, the Photos row);
+        // the picture chosen there and confirmed comes back as the selected media.
+        [Fact]
+        public void PictureChosenInTheFindDialogBecomesTheSelection()
+        {
+            var dm = Open(true);
+            var media = BusinessRules.Media.Add(dm, new List<string> { Image("ann.png", Color.Red), Image("bob.png", Color.Blue) });
+
+            int listed = -1;
+            IList<IMedia> chosen = null;
+            OnUiThread(() =>
+            {
+                var root = new WorkItem();
+                root.Services.Add<IDataService>(dm);
+                root.Services.AddNew<FTM.Sync.Composite.SyncManager, FTM.Shared.Services.ISyncService>();
+                root.Workspaces.Add(new Microsoft.Practices.SmartClient.Library.Workspaces.WindowWorkspace(), "ModalWindows");
+                root.State["MediaViewByObject"] = 0;
+                var find = root.WorkItems.AddNew<ControlledWorkItem<FindMediaDialogController>>();
+                // The dialog's lists report back through the context it loads under.
+                var context = new QueueContext();
+                System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
+                System.Threading.SynchronizationContext.SetSynchronizationContext(context);
+                try
+                {
+                    Modal(() => find.Run(), form =>
+                    {
+                        var view = Controls(form).OfType<MediaListView>().Single();
+                        var lists = (System.Windows.Forms.ListView)form.Controls.Find("lstLists", true).Single();
+                        Pump(() => lists.VirtualListSize == 3, context);
+                        lists.Items[1].Selected = true;
+                        Pump(() => view.MediaCollection?.Count == 2, context);
+                        listed = view.MediaCollection.Count;
+                        var bob = new List<IMedia> { view.MediaCollection.ToList().Single(m => m.ID == media[1].ID) };
+                        view.SelectedItems = bob;
+                        view.SelectMediaItems(bob);
+                        ((System.Windows.Forms.Button)form.Controls.Find("btnOK", true).Single()).PerformClick();
+                    });
+                }
+                finally { System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = true; }
+                chosen = find.State["SelectedMedia"] as IList<IMedia>;
+                find.Terminate();
+            });
+
+            Assert.Equal(2, listed);
+            Assert.Equal(media[1].ID, chosen.Single().ID);
+        }
+
+        private static IEnumerable<System.Windows.Forms.Control> Controls(System.Windows.Forms.Control parent) =>
+            parent.Controls.Cast<System.Windows.Forms.Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
+
+        // Runs the dialog's loop until the condition holds (its lists load in the background).
+        private static void Pump(Func<bool> done, QueueContext context)
+        {
+            var until = DateTime.Now.AddSeconds(20);
+            while (!done() && DateTime.Now < until)
+            {
+                context.Run();
+                System.Threading.Thread.Sleep(20);
+            }
+            Assert.True(done());
+        }
     }
 }
