@@ -242,6 +242,28 @@ namespace FTM.Tests
             Assert.Equal(media[1].ID, chosen.Single().ID);
         }
 
+        // P60 delete: the picture selected and confirmed in the delete dialog leaves the tree (its
+        // file stays: the dialog's delete-files box left unchecked); the other picture stays.
+        [Fact]
+        public void DeletedPictureLeavesTheTreeAndKeepsItsFile()
+        {
+            var dm = Open(true);
+            var media = BusinessRules.Media.Add(dm, new List<string> { Image("ann.png", Color.Red), Image("bob.png", Color.Blue) });
+
+            OnUiThread(() =>
+            {
+                var active = Load(dm);
+                active.RootWorkItem.Services.AddNew<FTM.Sync.Composite.SyncManager, FTM.Shared.Services.ISyncService>();
+                active.State["SelectedMedia"] = new List<IMedia> { media[0] };
+                Select(active);
+                Modal(() => Execute(active, "MediaDeleteMedia"),
+                    dialog => ((System.Windows.Forms.Button)dialog.Controls.Find("buttonYes", true).Single()).PerformClick());
+            });
+
+            Assert.Equal(media[1].ID, Open(false).Media.GetAll().Single().ID);
+            Assert.True(File.Exists(media[0].Filename));
+        }
+
         private static IEnumerable<System.Windows.Forms.Control> Controls(System.Windows.Forms.Control parent) =>
             parent.Controls.Cast<System.Windows.Forms.Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
 
