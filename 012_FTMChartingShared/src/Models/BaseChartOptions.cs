@@ -1,6 +1,13 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
+using System.Text;
+using System.Xml;
+using FTM.Charting.Shared.Utilities;
+using FTM.Shared;
+using FTM.Shared.XmlUtil;
 using TaldaTor.Shared.Interfaces;
 
 namespace FTM.Charting.Shared.Models
@@ -27,6 +34,15 @@ namespace FTM.Charting.Shared.Models
         protected bool suppressPublication;
         protected PublicationID publicationID = -1;
         protected int firstPageIndex;
+        protected ChartReportType chartReportType = ChartReportType.Undefined;
+        protected ChartsPrimaryOrientation primaryOrientation = ChartsPrimaryOrientation.HorizontalChart;
+        protected bool boxesOverlapPageBreaks;
+        protected IChartPrintDocument chartPrintDocument;
+        protected IBackgroundWorkerEx backgroundWorker = new NullBackgroundWorkerEx();
+
+        // The consumers of each named change (AddConsumer), by name.
+        protected readonly Hashtable events = new Hashtable();
+        protected ChartState chartState = new ChartState();
 
         protected SizeF zoom = new SizeF(1.0f, 1.0f);
         protected string chartBackgroundColor = string.Empty;
@@ -120,6 +136,10 @@ namespace FTM.Charting.Shared.Models
                     silhouetteIndex = src.silhouetteIndex;
                     publicationID = src.publicationID;
                     firstPageIndex = src.firstPageIndex;
+                    chartReportType = src.chartReportType;
+                    primaryOrientation = src.primaryOrientation;
+                    boxesOverlapPageBreaks = src.boxesOverlapPageBreaks;
+                    chartState = src.chartState.Clone();
                     for (int i = 0; i < sexBoxOptions.Length; i++)
                     {
                         sexBoxOptions[i] = (BoxOptions)src.sexBoxOptions[i].Clone();
@@ -247,6 +267,12 @@ namespace FTM.Charting.Shared.Models
         {
             get { lock (lockObj) { return layoutOptions.NodeSpacing; } }
             set { lock (lockObj) { layoutOptions.NodeSpacing = value; } }
+        }
+
+        public virtual int Generations
+        {
+            get { lock (lockObj) { return layoutOptions.Generations; } }
+            set { lock (lockObj) { layoutOptions.Generations = value; } }
         }
 
         public virtual bool LastGenerationVertical
@@ -388,6 +414,330 @@ namespace FTM.Charting.Shared.Models
                 if (marking >= (int)BoxType.Marking_1 && marking <= (int)BoxType.Marking_3)
                     return typeBoxOptions[(BoxType)marking];
                 return sexBoxOptions[(int)(sex ?? Sex.Unknown)];
+            }
+        }
+
+        #endregion
+    
+        #region Chart type
+
+        public virtual ChartReportType ChartReportType
+        {
+            get { lock (lockObj) { return chartReportType; } }
+            set { lock (lockObj) { chartReportType = value; } }
+        }
+
+        /// <summary>
+        /// The chart type as a saved publication stores it.
+        /// </summary>
+        public virtual string ChartTypeName
+        {
+            get { return BasePublicationType.TypeString(ChartReportType); }
+        }
+
+        public virtual ChartsPrimaryOrientation PrimaryOrientation
+        {
+            get { lock (lockObj) { return primaryOrientation; } }
+            set { lock (lockObj) { primaryOrientation = value; } }
+        }
+
+        public virtual Overlap Overlap
+        {
+            get { lock (lockObj) { return layoutOptions.Overlap; } }
+            set { lock (lockObj) { layoutOptions.Overlap = value; } }
+        }
+
+        /// <summary>
+        /// Whether a box may lie across a page break (else the layout moves it onto one page).
+        /// </summary>
+        public virtual bool BoxesOverlapPageBreaks
+        {
+            get { lock (lockObj) { return boxesOverlapPageBreaks; } }
+            set { lock (lockObj) { boxesOverlapPageBreaks = value; } }
+        }
+
+        /// <summary>
+        /// "&lt;chart type&gt; For &lt;person&gt;": the title a chart of the person gets.
+        /// </summary>
+        public virtual string GenerateChartTitle(IPerson person)
+        {
+            string part1;
+            switch (ChartReportType)
+            {
+                case ChartReportType.StandardPedigree: part1 = GlobalStrings.PedigreeChartFor; break;
+                case ChartReportType.VerticalPedigree: part1 = GlobalStrings.VerticalPedigreeChartFor; break;
+                case ChartReportType.Descendant: part1 = GlobalStrings.DescendantChartFor; break;
+                case ChartReportType.Hourglass: part1 = GlobalStrings.HourglassChartFor; break;
+                case ChartReportType.HorizontalHourglass: part1 = GlobalStrings.HorizontalHourglassChartFor; break;
+                case ChartReportType.BowTie: part1 = GlobalStrings.BowtieChartFor; break;
+                case ChartReportType.Fan180:
+                case ChartReportType.FanChart: part1 = GlobalStrings.FanChartFor; break;
+                case ChartReportType.Tree: part1 = GlobalStrings.TreeChartFor; break;
+                case ChartReportType.ExtendedFamily: part1 = GlobalStrings.ExtendedFamilyChartFor; break;
+                case ChartReportType.AllInOneFanChart: part1 = GlobalStrings.AllInOneChartFor; break;
+                default: part1 = GlobalStrings.ChartFor; break;
+            }
+            string name = person != null && person.Name != null ? person.Name.Text : null;
+            return string.IsNullOrEmpty(name) ? part1 : part1 + " " + name;
+        }
+
+        #endregion
+
+        #region Settings of each chart type
+
+        /// <summary>
+        /// Puts this object in the settings a new chart of its type starts with. Each chart type's
+        /// options override their own SetTo method (the page orientation first) and call it.
+        /// </summary>
+        protected virtual void SetToChartTypeSettings(bool useFactorySettings)
+        {
+            lock (lockObj)
+            {
+                chartTitle = string.Empty;
+                zoom = new SizeF(1.0f, 1.0f);
+            }
+        }
+
+        protected virtual void SetToStandardPedigreeChartOptions(bool useFactorySettings) { SetToChartTypeSettings(useFactorySettings); }
+        protected virtual void SetToVerticalPedigreeChartOptions(bool useFactorySettings) { SetToChartTypeSettings(useFactorySettings); }
+        protected virtual void SetToDescendantChartOptions(bool useFactorySettings) { SetToChartTypeSettings(useFactorySettings); }
+        protected virtual void SetToHourglassChartOptions(bool useFactorySettings) { SetToChartTypeSettings(useFactorySettings); }
+        protected virtual void SetToHorizontalHourglassChartOptions(bool useFactorySettings) { SetToChartTypeSettings(useFactorySettings); }
+        protected virtual void SetToBowTieChartOptions(bool useFactorySettings) { SetToChartTypeSettings(useFactorySettings); }
+        protected virtual void SetTo180FanChartOptions(bool useFactorySettings) { SetToChartTypeSettings(useFactorySettings); }
+        protected virtual void SetToFanChartOptions(bool useFactorySettings) { SetToChartTypeSettings(useFactorySettings); }
+        protected virtual void SetToTreeChartOptions(bool useFactorySettings) { SetToChartTypeSettings(useFactorySettings); }
+        protected virtual void SetToExtendedFamilyChartOptions(bool useFactorySettings) { SetToChartTypeSettings(useFactorySettings); }
+        protected virtual void SetToAllInOneChartOptions(bool useFactorySettings) { SetToChartTypeSettings(useFactorySettings); }
+
+        /// <summary>
+        /// Back to the settings a new chart of this type starts with (the publish options own the
+        /// factory and preferred settings of each type).
+        /// </summary>
+        public virtual void ResetToFactorySettings()
+        {
+            SetToChartTypeSettings(true);
+            ResetChanged();
+        }
+
+        public virtual void ResetToPreferredSettings()
+        {
+            SetToChartTypeSettings(false);
+            ResetChanged();
+        }
+
+        /// <summary>
+        /// The saved publications of the chart's tree (null without a data service).
+        /// </summary>
+        public virtual SavedPublicationAssistant GeneratePublicationAssistant()
+        {
+            return dataService != null ? new SavedPublicationAssistant(dataService.Publications) : null;
+        }
+
+        #endregion
+
+        #region Print document and worker
+
+        /// <summary>
+        /// The page setup the chart is laid out on.
+        /// </summary>
+        public IChartPrintDocument ChartPrintDocument
+        {
+            get { lock (lockObj) { return chartPrintDocument; } }
+            set
+            {
+                lock (lockObj)
+                {
+                    chartPrintDocument = value;
+                    if (value != null)
+                    {
+                        drawingAreaSize = value.DrawingAreaSizeInInches;
+                        landscape = value.Landscape;
+                    }
+                }
+                PageSetupChanged();
+            }
+        }
+
+        /// <summary>
+        /// The worker the chart's gadgets are loaded with.
+        /// </summary>
+        public virtual IBackgroundWorkerEx BackgroundWorker
+        {
+            get { lock (lockObj) { return backgroundWorker; } }
+            set
+            {
+                lock (lockObj) { backgroundWorker = value ?? new NullBackgroundWorkerEx(); }
+                BackgroundWorkerChanged();
+            }
+        }
+
+        #endregion
+
+        #region Change events
+
+        /// <summary>
+        /// Registers a consumer of the named change ("ValueChanged", "PageSetupEvent",
+        /// "ResetEvent", "SaveChartEvent"...).
+        /// </summary>
+        public void AddConsumer(string eventName, ChartOptionEventHandler handler)
+        {
+            lock (lockObj)
+            {
+                events[eventName] = Delegate.Combine(events[eventName] as Delegate, handler);
+            }
+        }
+
+        public void RemoveConsumer(string eventName, ChartOptionEventHandler handler)
+        {
+            lock (lockObj)
+            {
+                events[eventName] = Delegate.Remove(events[eventName] as Delegate, handler);
+            }
+        }
+
+        /// <summary>
+        /// Tells the consumers of the named change, unless publication is suppressed (while a
+        /// template or saved chart is applied).
+        /// </summary>
+        protected void PublishChange(string eventName)
+        {
+            ChartOptionEventHandler handler;
+            lock (lockObj)
+            {
+                if (suppressPublication)
+                    return;
+                handler = events[eventName] as ChartOptionEventHandler;
+            }
+            if (handler != null)
+            {
+                handler(this, new ChartOptionsEventArgs());
+            }
+        }
+
+        public void ValueChanged()
+        {
+            PublishChange("ValueChanged");
+        }
+
+        public void PageSetupChanged()
+        {
+            PublishChange("PageSetupEvent");
+        }
+
+        public void ResetChanged()
+        {
+            PublishChange("ResetEvent");
+        }
+
+        public void BackgroundWorkerChanged()
+        {
+            PublishChange("BackgroundWorkerEvent");
+        }
+
+        #endregion
+
+        #region XML
+
+        /// <summary>
+        /// Whose chart it is, as last saved or restored.
+        /// </summary>
+        public ChartState ChartState
+        {
+            get { lock (lockObj) { return chartState; } }
+        }
+
+        /// <summary>
+        /// The options as a ChartOptions element, as a saved chart keeps them. At the Settings
+        /// level (a settings template) the root person is left out.
+        /// </summary>
+        public virtual string GetXML(ChartStateLevel chartStateLevel)
+        {
+            StringBuilder buf = new StringBuilder();
+            buf.Append("<ChartOptions>");
+            buf.Append(GetInnerXML(chartStateLevel));
+            buf.Append("</ChartOptions>");
+            return buf.ToString();
+        }
+
+        protected virtual string GetInnerXML(ChartStateLevel chartStateLevel)
+        {
+            StringBuilder sb = new StringBuilder();
+            lock (lockObj)
+            {
+                sb.AppendFormat("<ChartReportType>{0}</ChartReportType>", BasePublicationType.TypeString(chartReportType));
+                sb.AppendFormat("<ChartTitle>{0}</ChartTitle>", XmlDocUtil.EncodeXML(chartTitle));
+                sb.AppendFormat("<PrimaryOrientation>{0}</PrimaryOrientation>", primaryOrientation);
+                sb.AppendFormat("<BoxesOverlapPageBreaks>{0}</BoxesOverlapPageBreaks>", boxesOverlapPageBreaks);
+                sb.Append("<LayoutOptions>");
+                sb.AppendFormat(CultureInfo.InvariantCulture, "<zoom>{0},{1}</zoom>", zoom.Width, zoom.Height);
+                sb.AppendFormat("<generations>{0}</generations>", layoutOptions.Generations);
+                sb.AppendFormat("<layout>{0}</layout>", layoutOptions.Layout);
+                sb.AppendFormat("<overlap>{0}</overlap>", layoutOptions.Overlap);
+                sb.AppendFormat("<spacing>{0}</spacing>", layoutOptions.Spacing);
+                sb.AppendFormat("<includeEmptyNodes>{0}</includeEmptyNodes>", layoutOptions.IncludeEmptyNodes);
+                sb.AppendFormat("<includeSiblingsOfRootNode>{0}</includeSiblingsOfRootNode>", layoutOptions.IncludeSiblingsOfRootNode);
+                sb.AppendFormat("<includeSpousesOfRootNode>{0}</includeSpousesOfRootNode>", layoutOptions.IncludeSpousesOfRootNode);
+                sb.AppendFormat("<includeGenerationLabels>{0}</includeGenerationLabels>", layoutOptions.IncludeGenerationLabels);
+                sb.Append("</LayoutOptions>");
+                sb.AppendFormat("<ChartBackgroundColor>{0}</ChartBackgroundColor>", XmlDocUtil.EncodeXML(chartBackgroundColor));
+                sb.AppendFormat("<ChartLineColor>{0}</ChartLineColor>", XmlDocUtil.EncodeXML(chartLineColor));
+                sb.AppendFormat("<PedigreeLineColor>{0}</PedigreeLineColor>", XmlDocUtil.EncodeXML(pedigreeLineColor));
+                sb.AppendFormat(CultureInfo.InvariantCulture, "<PedigreeLineSize>{0}</PedigreeLineSize>", pedigreeLineSize);
+                sb.AppendFormat("<DrawPersonImage>{0}</DrawPersonImage>", drawPersonImage);
+                if (chartStateLevel != ChartStateLevel.Settings)
+                {
+                    PersonID rootID = layoutOptions.RootPerson != null ? layoutOptions.RootPerson.ID : chartState.PersonID;
+                    sb.AppendFormat("<ChartState><PersonID>{0}</PersonID><DirectDescendantPersonID>{1}</DirectDescendantPersonID></ChartState>",
+                        (int)rootID, (int)chartState.DirectDescendantPersonID);
+                }
+            }
+            return sb.ToString();
+        }
+
+        /// <summary>
+        /// Reads what GetXML wrote (a saved chart's or a template's ChartOptions element); what
+        /// the XML lacks keeps its value. Whose chart it is goes to ChartState (the caller looks the
+        /// person up in its tree). No change is published while the values are applied.
+        /// </summary>
+        public virtual void Set(string xml)
+        {
+            XmlDocUtil doc = new XmlDocUtil(xml);
+            lock (lockObj)
+            {
+                bool suppressed = suppressPublication;
+                suppressPublication = true;
+                try
+                {
+                    string value;
+                    if (doc.GetXMLNodeValue("//ChartOptions/ChartTitle", out value)) chartTitle = value;
+                    if (doc.GetXMLNodeValue("//ChartOptions/PrimaryOrientation", out value)) PrimaryOrientation = (ChartsPrimaryOrientation)Enum.Parse(typeof(ChartsPrimaryOrientation), value);
+                    if (doc.GetXMLNodeValue("//ChartOptions/BoxesOverlapPageBreaks", out value)) BoxesOverlapPageBreaks = bool.Parse(value);
+                    if (doc.GetXMLNodeValue("//ChartOptions/ChartState/PersonID", out value)) chartState.PersonID = int.Parse(value, CultureInfo.InvariantCulture);
+                    if (doc.GetXMLNodeValue("//ChartOptions/ChartState/DirectDescendantPersonID", out value)) chartState.DirectDescendantPersonID = int.Parse(value, CultureInfo.InvariantCulture);
+                    if (doc.GetXMLNodeValue("//ChartOptions/LayoutOptions/zoom", out value))
+                    {
+                        string[] parts = value.Split(',');
+                        zoom = new SizeF(float.Parse(parts[0], CultureInfo.InvariantCulture), float.Parse(parts[1], CultureInfo.InvariantCulture));
+                    }
+                    if (doc.GetXMLNodeValue("//ChartOptions/LayoutOptions/generations", out value)) layoutOptions.Generations = int.Parse(value, CultureInfo.InvariantCulture);
+                    if (doc.GetXMLNodeValue("//ChartOptions/LayoutOptions/layout", out value)) layoutOptions.Layout = (ChartLayoutTypes)Enum.Parse(typeof(ChartLayoutTypes), value);
+                    if (doc.GetXMLNodeValue("//ChartOptions/LayoutOptions/overlap", out value)) Overlap = (Overlap)Enum.Parse(typeof(Overlap), value);
+                    if (doc.GetXMLNodeValue("//ChartOptions/LayoutOptions/spacing", out value)) layoutOptions.SetNodeSpacing((Spacing)Enum.Parse(typeof(Spacing), value));
+                    if (doc.GetXMLNodeValue("//ChartOptions/LayoutOptions/includeEmptyNodes", out value)) IncludeEmptyNodes = bool.Parse(value);
+                    if (doc.GetXMLNodeValue("//ChartOptions/LayoutOptions/includeSiblingsOfRootNode", out value)) IncludeSiblingsOfRootNode = bool.Parse(value);
+                    if (doc.GetXMLNodeValue("//ChartOptions/LayoutOptions/includeSpousesOfRootNode", out value)) IncludeSpousesOfRootNode = bool.Parse(value);
+                    if (doc.GetXMLNodeValue("//ChartOptions/LayoutOptions/includeGenerationLabels", out value)) layoutOptions.IncludeGenerationLabels = bool.Parse(value);
+                    if (doc.GetXMLNodeValue("//ChartOptions/ChartBackgroundColor", out value)) chartBackgroundColor = value;
+                    if (doc.GetXMLNodeValue("//ChartOptions/ChartLineColor", out value)) chartLineColor = value;
+                    if (doc.GetXMLNodeValue("//ChartOptions/PedigreeLineColor", out value)) pedigreeLineColor = value;
+                    if (doc.GetXMLNodeValue("//ChartOptions/PedigreeLineSize", out value)) pedigreeLineSize = float.Parse(value, CultureInfo.InvariantCulture);
+                    if (doc.GetXMLNodeValue("//ChartOptions/DrawPersonImage", out value)) drawPersonImage = bool.Parse(value);
+                }
+                finally
+                {
+                    suppressPublication = suppressed;
+                }
             }
         }
 

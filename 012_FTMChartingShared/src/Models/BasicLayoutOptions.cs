@@ -26,6 +26,7 @@ namespace FTM.Charting.Shared.Models
         protected SelectableList<ChartLayoutTypes> layout = new SelectableList<ChartLayoutTypes>();
         protected Spacing spacing = Spacing.Perfect;
         protected SizeF nodeSpacing;
+        protected int generations = 4;
 
         public BasicLayoutOptions()
         {
@@ -49,6 +50,7 @@ namespace FTM.Charting.Shared.Models
                 layout.SelectedIndex = src.layout.SelectedIndex;
                 spacing = src.spacing;
                 nodeSpacing = src.nodeSpacing;
+                generations = src.generations;
             }
         }
 
@@ -106,6 +108,15 @@ namespace FTM.Charting.Shared.Models
         {
             get { lock (lockObj) { return lastGenerationVertical; } }
             set { lock (lockObj) { lastGenerationVertical = value; } }
+        }
+
+        /// <summary>
+        /// How many generations the chart shows, the root person's included.
+        /// </summary>
+        public virtual int Generations
+        {
+            get { lock (lockObj) { return generations; } }
+            set { lock (lockObj) { generations = value; } }
         }
 
         public virtual Overlap Overlap

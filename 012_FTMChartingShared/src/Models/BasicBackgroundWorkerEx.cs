@@ -1,0 +1,11 @@
+using System.ComponentModel;
+
+namespace FTM.Charting.Shared.Models
+{
+    /// <summary>
+    /// The threaded worker: a BackgroundWorker seen through IBackgroundWorkerEx.
+    /// </summary>
+    public class BasicBackgroundWorkerEx : BackgroundWorker, IBackgroundWorkerEx
+    {
+    }
+}

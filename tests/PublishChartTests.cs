@@ -1,0 +1,89 @@
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using FTM.Charting.Shared.Drawing;
+using FTM.Charting.Shared.Models;
+using FTM.Charting.Shared.Views.GraphView;
+using FTM.Data;
+using TaldaTor.Shared;
+using TaldaTor.Shared.Interfaces;
+using Xunit;
+
+namespace FTM.Tests
+{
+    /// <summary>
+    /// Publish charts (P80): a chart made from a tree file by the chart views and written to an image.
+    /// </summary>
+    public class PublishChartTests : TreeFileTestBase
+    {
+        public PublishChartTests() : base("PublishChart") { }
+
+        private IPerson ThreeGenerations(DataManager dm)
+        {
+            IPerson Add(string name, Sex sex) => dm.People.Create(new PersonData { Name = new PersonName(name), Sex = sex });
+            void Parents(IPerson child, IPerson father, IPerson mother) =>
+                dm.Relationships.Create(new RelationshipData { Primary = father, Secondary = mother }).AddChild(child);
+            IPerson ann = Add("Ann /Lee/", Sex.Female), tom = Add("Tom /Lee/", Sex.Male), eve = Add("Eve /Ray/", Sex.Female);
+            Parents(ann, tom, eve);
+            Parents(tom, Add("Ned /Lee/", Sex.Male), Add("Ida /Fox/", Sex.Female));
+            Parents(eve, Add("Abe /Ray/", Sex.Male), Add("Una /Oak/", Sex.Female));
+            return ann;
+        }
+
+        private static int DarkPixels(Bitmap image, RectangleF inches, float dpi)
+        {
+            int count = 0;
+            for (int x = (int)(inches.Left * dpi); x < (int)(inches.Right * dpi) && x < image.Width; x++)
+                for (int y = (int)(inches.Top * dpi); y < (int)(inches.Bottom * dpi) && y < image.Height; y++)
+                    if (image.GetPixel(x, y).GetBrightness() < 0.5f)
+                        count++;
+            return count;
+        }
+
+        [Fact]
+        public void PedigreeChartOfThreeGenerationsIsDrawnToAnImage()
+        {
+            var dm = Open(true);
+            var options = new BaseChartOptions { ChartReportType = ChartReportType.StandardPedigree, Generations = 3 };
+            options.RootPerson = ThreeGenerations(dm);
+            options.IDataService = dm;
+            string png = Path.Combine(_dir, "pedigree.png");
+            const float dpi = 96;
+
+            using (var scratch = new Bitmap(8, 8))
+            using (var view = new BasicPedigreeGraphChartView(options))
+            {
+                view.LoadChart(null, new ImageGraphicsGenerator(scratch));
+                Assert.Equal(7, view.Graph.NodeCount);
+                Assert.Equal(7, view.GetGadgetsAndPersonViewGadgets().Count);
+                RectangleF bounds = view.Bounds;
+                using (var bitmap = new Bitmap((int)(bounds.Right * dpi) + 1, (int)(bounds.Bottom * dpi) + 1))
+                {
+                    bitmap.SetResolution(dpi, dpi);
+                    using (var graphics = Graphics.FromImage(bitmap))
+                    {
+                        graphics.Clear(Color.White);
+                        graphics.PageUnit = GraphicsUnit.Inch;
+                        view.Draw(this, new DrawableEventArgs(graphics));
+                    }
+                    bitmap.Save(png, ImageFormat.Png);
+                }
+                using (var image = new Bitmap(png))
+                {
+                    // Each person's box with the name written inside it, and the bracket in the gap between the
+                    // root's column and her parents'; nothing above the root.
+                    for (uint node = 0; node < view.Graph.NodeCount; node++)
+                    {
+                        RectangleF box = view.Graph[node].Value.Bounds;
+                        Assert.True(DarkPixels(image, box, dpi) > 0);
+                        box.Inflate(-0.05f, -0.05f);
+                        Assert.True(DarkPixels(image, box, dpi) > 10);
+                    }
+                    RectangleF root = view.Graph.RootNode.Value.Bounds;
+                    Assert.True(DarkPixels(image, RectangleF.FromLTRB(root.Right + 0.05f, root.Top, root.Right + 0.45f, root.Bottom), dpi) > 0);
+                    Assert.Equal(0, DarkPixels(image, RectangleF.FromLTRB(root.Left, 0, root.Right, root.Top - 0.1f), dpi));
+                }
+            }
+        }
+    }
+}
