@@ -85,5 +85,29 @@ namespace FTM.Tests
                 }
             }
         }
+    
+        [Fact]
+        public void SavedChartReopensWithItsTypeSettingsAndPersonButATemplateLeavesThePersonOut()
+        {
+            var dm = Open(true);
+            IPerson ann = ThreeGenerations(dm);
+            var options = new BaseChartOptions { ChartReportType = ChartReportType.StandardPedigree, Generations = 3, ChartTitle = "Lee & Ray" };
+            options.RootPerson = ann;
+            options.Layout = ChartLayoutTypes.Poster;
+
+            var saved = PersistableChart.Factory(new PersistableChart(options.ChartReportType, options.GetXML(ChartStateLevel.FULL_CHART)).GetPersistablePayload());
+            Assert.Equal(ChartReportType.StandardPedigree, saved.Type);
+            var reopened = new BaseChartOptions();
+            reopened.Set(saved.ChartOptionsXml);
+            Assert.Equal(3, reopened.Generations);
+            Assert.Equal("Lee & Ray", reopened.ChartTitle);
+            Assert.Equal(ChartLayoutTypes.Poster, reopened.Layout);
+            Assert.Same(ann, dm.People.Get(reopened.ChartState.PersonID));
+
+            var fromTemplate = new BaseChartOptions();
+            fromTemplate.Set(options.GetXML(ChartStateLevel.Settings));
+            Assert.Equal(3, fromTemplate.Generations);
+            Assert.Equal(PersonID.None, fromTemplate.ChartState.PersonID);
+        }
     }
 }

@@ -47,6 +47,16 @@ namespace FTM.Charting.Shared.Models
             return chart;
         }
 
+        /// <summary>
+        /// The saved form of a chart as it stands: its type and its whole options (with whose
+        /// chart it is).
+        /// </summary>
+        public static PersistableChart Factory(MetaChart metaChart)
+        {
+            BaseChartOptions options = metaChart.ChartOptions;
+            return new PersistableChart(options.ChartReportType, options.GetXML(ChartStateLevel.FULL_CHART));
+        }
+
         public ChartReportType Type
         {
             get { return this.type; }
