@@ -40,6 +40,34 @@ namespace FTM.Tests
             return count;
         }
 
+        private static Bitmap Draw(BasicGraphChartView view, string png, float dpi)
+        {
+            RectangleF bounds = view.Bounds;
+            using (var bitmap = new Bitmap((int)(bounds.Right * dpi) + 1, (int)(bounds.Bottom * dpi) + 1))
+            {
+                bitmap.SetResolution(dpi, dpi);
+                using (var graphics = Graphics.FromImage(bitmap))
+                {
+                    graphics.Clear(Color.White);
+                    graphics.PageUnit = GraphicsUnit.Inch;
+                    view.Draw(view, new DrawableEventArgs(graphics));
+                }
+                bitmap.Save(png, ImageFormat.Png);
+            }
+            return new Bitmap(png);
+        }
+
+        private static void AssertBoxesWithNames(BasicGraphChartView view, Bitmap image, float dpi)
+        {
+            for (uint node = 0; node < view.Graph.NodeCount; node++)
+            {
+                RectangleF box = view.Graph[node].Value.Bounds;
+                Assert.True(DarkPixels(image, box, dpi) > 0);
+                box.Inflate(-0.05f, -0.05f);
+                Assert.True(DarkPixels(image, box, dpi) > 10);
+            }
+        }
+
         [Fact]
         public void PedigreeChartOfThreeGenerationsIsDrawnToAnImage()
         {
@@ -56,29 +84,11 @@ namespace FTM.Tests
                 view.LoadChart(null, new ImageGraphicsGenerator(scratch));
                 Assert.Equal(7, view.Graph.NodeCount);
                 Assert.Equal(7, view.GetGadgetsAndPersonViewGadgets().Count);
-                RectangleF bounds = view.Bounds;
-                using (var bitmap = new Bitmap((int)(bounds.Right * dpi) + 1, (int)(bounds.Bottom * dpi) + 1))
-                {
-                    bitmap.SetResolution(dpi, dpi);
-                    using (var graphics = Graphics.FromImage(bitmap))
-                    {
-                        graphics.Clear(Color.White);
-                        graphics.PageUnit = GraphicsUnit.Inch;
-                        view.Draw(this, new DrawableEventArgs(graphics));
-                    }
-                    bitmap.Save(png, ImageFormat.Png);
-                }
-                using (var image = new Bitmap(png))
+                using (var image = Draw(view, png, dpi))
                 {
                     // Each person's box with the name written inside it, and the bracket in the gap between the
                     // root's column and her parents'; nothing above the root.
-                    for (uint node = 0; node < view.Graph.NodeCount; node++)
-                    {
-                        RectangleF box = view.Graph[node].Value.Bounds;
-                        Assert.True(DarkPixels(image, box, dpi) > 0);
-                        box.Inflate(-0.05f, -0.05f);
-                        Assert.True(DarkPixels(image, box, dpi) > 10);
-                    }
+                    AssertBoxesWithNames(view, image, dpi);
                     RectangleF root = view.Graph.RootNode.Value.Bounds;
                     Assert.True(DarkPixels(image, RectangleF.FromLTRB(root.Right + 0.05f, root.Top, root.Right + 0.45f, root.Bottom), dpi) > 0);
                     Assert.Equal(0, DarkPixels(image, RectangleF.FromLTRB(root.Left, 0, root.Right, root.Top - 0.1f), dpi));
@@ -108,6 +118,49 @@ namespace FTM.Tests
             fromTemplate.Set(options.GetXML(ChartStateLevel.Settings));
             Assert.Equal(3, fromTemplate.Generations);
             Assert.Equal(PersonID.None, fromTemplate.ChartState.PersonID);
+        }
+    
+        [Fact]
+        public void DescendantChartSetsPartnersBesideAndChildrenBelowTheirParents()
+        {
+            var dm = Open(true);
+            IPerson Add(string name, Sex sex) => dm.People.Create(new PersonData { Name = new PersonName(name), Sex = sex });
+            IPerson ned = Add("Ned /Lee/", Sex.Male), ida = Add("Ida /Fox/", Sex.Female), tom = Add("Tom /Lee/", Sex.Male);
+            IPerson sue = Add("Sue /Lee/", Sex.Female), eve = Add("Eve /Ray/", Sex.Female), ann = Add("Ann /Lee/", Sex.Female);
+            var family = dm.Relationships.Create(new RelationshipData { Primary = ned, Secondary = ida });
+            family.AddChild(tom);
+            family.AddChild(sue);
+            dm.Relationships.Create(new RelationshipData { Primary = tom, Secondary = eve }).AddChild(ann);
+            var options = new BaseChartOptions { ChartReportType = ChartReportType.Descendant, Generations = 3 };
+            options.RootPerson = ned;
+            const float dpi = 96;
+
+            using (var scratch = new Bitmap(8, 8))
+            using (var view = new BasicDescendantChartView(options))
+            {
+                view.LoadChart(null, new ImageGraphicsGenerator(scratch));
+                RectangleF Box(IPerson p) => view.Graph.GetNode(p.ID).Value.Bounds;
+
+                Assert.Equal(6, view.Graph.NodeCount);
+                // One row per generation, partners in their spouse's row, to the right.
+                Assert.Equal(Box(ned).Y, Box(ida).Y);
+                Assert.True(Box(ida).Left > Box(ned).Right);
+                Assert.Equal(Box(tom).Y, Box(eve).Y);
+                Assert.Equal(Box(tom).Y, Box(sue).Y);
+                Assert.True(Box(tom).Top > Box(ned).Bottom);
+                Assert.True(Box(ann).Top > Box(tom).Bottom);
+                Assert.True(Box(eve).Left > Box(tom).Right && Box(sue).Left > Box(eve).Right);
+                // Ann sits under her parents Tom and Eve.
+                float couple = (Box(tom).Left + Box(eve).Right) / 2, annCentre = (Box(ann).Left + Box(ann).Right) / 2;
+                Assert.Equal(couple, annCentre, 3);
+
+                using (var image = Draw(view, Path.Combine(_dir, "descendants.png"), dpi))
+                {
+                    AssertBoxesWithNames(view, image, dpi);
+                    // The bracket between Ned's row and his children's.
+                    Assert.True(DarkPixels(image, RectangleF.FromLTRB(0, Box(ned).Bottom + 0.02f, image.Width / dpi, Box(tom).Top - 0.02f), dpi) > 0);
+                }
+            }
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using FTM.Charting.Shared.Containers.Graphs;
 using FTM.Charting.Shared.Drawing;
 using FTM.Charting.Shared.MathEx;
@@ -42,6 +43,26 @@ namespace FTM.Charting.Shared.Models
 			GraphNode root = AddRootNode( NewView( rootPerson, 1, PersonView.DirectRelationshipType.DIRECT_LINE ) );
 			AddAncestors( root, 1, generations );
 			LayoutPedigree();
+		}
+
+		/// <summary>
+		/// Loads the root person and generations - 1 generations of descendants: each of a
+		/// person's families in turn, the partner (when known) beside the person and the family's
+		/// children below; and lays them out top down (see LayoutDescendants).
+		/// </summary>
+		public void InitializeDescendantGraph( IPerson rootPerson, int generations, BaseChartOptions chartOptions,
+			FontsBrushesPensAndStuff fontsBrushesPens, IGraphicsGenerator graphicsGenerator )
+		{
+			DisposeViews();
+			this.chartOptions = chartOptions;
+			this.fontsBrushesPens = fontsBrushesPens;
+			this.graphicsGenerator = graphicsGenerator;
+			nextViewId = 0;
+			viewsDisposed = false;
+
+			GraphNode root = AddRootNode( NewView( rootPerson, 1, PersonView.DirectRelationshipType.DIRECT_LINE ) );
+			AddDescendants( root, generations );
+			LayoutDescendants();
 		}
 
 		/// <summary>
@@ -178,6 +199,110 @@ namespace FTM.Charting.Shared.Models
 					GraphNode parent = AddParent( child, NewView( parents[i], number, PersonView.DirectRelationshipType.DIRECT_ANCESTOR ) );
 					AddAncestors( parent, number, generations );
 				}
+			}
+		}
+
+		private void AddDescendants( GraphNode node, int generations )
+		{
+			IPerson person = node.Value.Person;
+			if( person == null )
+			{
+				return;
+			}
+			foreach( IRelationship family in person.GetRelationships() )
+			{
+				IPerson partner = person.Equals( family.Primary ) ? family.Secondary : family.Primary;
+				GraphNode partnerNode = partner != null ? AddSpouse( node, NewView( partner, 0, PersonView.DirectRelationshipType.NONE ) ) : node;
+				if( node.Generation + 1 >= generations )
+				{
+					continue;
+				}
+				foreach( IChild child in family.GetChildren() )
+				{
+					GraphNode childNode = AddChild( node, partnerNode, NewView( child.Person, 0, PersonView.DirectRelationshipType.DIRECT_DESCENDANT ) );
+					AddDescendants( childNode, generations );
+				}
+			}
+		}
+
+		/// <summary>
+		/// Rows: generation n + 1 sits below generation n by that row's tallest box plus
+		/// NodeSpacing.Width. Each person is set with the partners beside (to the right), the
+		/// family's children side by side in the row below, NodeSpacing.Height apart; a person's
+		/// group and the children's row are centred on each other, the wider one setting the
+		/// space the person's branch takes.
+		/// </summary>
+		private void LayoutDescendants()
+		{
+			SizeF spacing = chartOptions.NodeSpacing;
+			IntRange range = GenerationsRange();
+			Dictionary<int, float> rowY = new Dictionary<int, float>();
+			float y = 0;
+			Dictionary<int, IList<GraphNode>> generations = GetGenerationLists();
+			for( int generation = 0; generation <= range.UpperRange; generation++ )
+			{
+				rowY[generation] = y;
+				float tallest = 0;
+				foreach( GraphNode node in generations[generation] )
+				{
+					tallest = Math.Max( tallest, node.Value.Bounds.Height );
+				}
+				y += tallest + spacing.Width;
+			}
+
+			Dictionary<GraphNode, float> widths = new Dictionary<GraphNode, float>();
+			MeasureBranch( RootNode, spacing.Height, widths );
+			PlaceBranch( RootNode, 0, rowY, spacing.Height, widths );
+		}
+
+		private float GroupWidth( GraphNode node, float gap )
+		{
+			float width = node.Value.Bounds.Width;
+			foreach( GraphNode spouse in node.Spouses )
+			{
+				width += gap + spouse.Value.Bounds.Width;
+			}
+			return width;
+		}
+
+		private float ChildrenWidth( GraphNode node, float gap, Dictionary<GraphNode, float> widths )
+		{
+			float width = 0;
+			foreach( GraphNode child in node.Children )
+			{
+				width += ( width > 0 ? gap : 0 ) + widths[child];
+			}
+			return width;
+		}
+
+		private float MeasureBranch( GraphNode node, float gap, Dictionary<GraphNode, float> widths )
+		{
+			foreach( GraphNode child in node.Children )
+			{
+				MeasureBranch( child, gap, widths );
+			}
+			float width = Math.Max( GroupWidth( node, gap ), ChildrenWidth( node, gap, widths ) );
+			widths[node] = width;
+			return width;
+		}
+
+		private void PlaceBranch( GraphNode node, float left, Dictionary<int, float> rowY, float gap, Dictionary<GraphNode, float> widths )
+		{
+			float width = widths[node];
+			float x = left + ( width - GroupWidth( node, gap ) ) / 2;
+			foreach( GraphNode member in new[] { node }.Concat( node.Spouses ) )
+			{
+				RectangleF bounds = member.Value.Bounds;
+				bounds.X = x;
+				bounds.Y = rowY[member.Generation];
+				member.Value.Bounds = bounds;
+				x += bounds.Width + gap;
+			}
+			float childX = left + ( width - ChildrenWidth( node, gap, widths ) ) / 2;
+			foreach( GraphNode child in node.Children )
+			{
+				PlaceBranch( child, childX, rowY, gap, widths );
+				childX += widths[child] + gap;
 			}
 		}
 
