@@ -33,8 +33,8 @@ namespace FTM.Tests
         private static int DarkPixels(Bitmap image, RectangleF inches, float dpi)
         {
             int count = 0;
-            for (int x = (int)(inches.Left * dpi); x < (int)(inches.Right * dpi) && x < image.Width; x++)
-                for (int y = (int)(inches.Top * dpi); y < (int)(inches.Bottom * dpi) && y < image.Height; y++)
+            for (int x = System.Math.Max(0, (int)(inches.Left * dpi)); x < (int)(inches.Right * dpi) && x < image.Width; x++)
+                for (int y = System.Math.Max(0, (int)(inches.Top * dpi)); y < (int)(inches.Bottom * dpi) && y < image.Height; y++)
                     if (image.GetPixel(x, y).GetBrightness() < 0.5f)
                         count++;
             return count;
@@ -160,6 +160,39 @@ namespace FTM.Tests
                     // The bracket between Ned's row and his children's.
                     Assert.True(DarkPixels(image, RectangleF.FromLTRB(0, Box(ned).Bottom + 0.02f, image.Width / dpi, Box(tom).Top - 0.02f), dpi) > 0);
                 }
+            }
+        }
+    
+        [Fact]
+        public void FanChartSetsAncestorsInRingsAboveTheRootFathersToTheLeft()
+        {
+            var dm = Open(true);
+            var options = new BaseChartOptions { ChartReportType = ChartReportType.Fan180, Generations = 3 };
+            options.RootPerson = ThreeGenerations(dm);
+
+            using (var scratch = new Bitmap(8, 8))
+            using (var view = new BasicFan180ChartView(options))
+            {
+                view.LoadChart(null, new ImageGraphicsGenerator(scratch));
+                var graph = view.Graph;
+                PointF Centre(FTM.Charting.Shared.Views.Person.PersonView v) => new PointF(v.Bounds.X + v.Bounds.Width / 2, v.Bounds.Y + v.Bounds.Height / 2);
+                var root = graph.RootNode.Value;
+                var father = graph.RootNode.Parents[0].Value;
+                var mother = graph.RootNode.Parents[1].Value;
+                var fathersFather = graph.RootNode.Parents[0].Parents[0].Value;
+
+                Assert.Equal(7, graph.NodeCount);
+                // The root stands at the bottom, in the middle; her father's line to the left, her mother's to the right.
+                Assert.Equal(view.Bounds.Bottom, root.Bounds.Bottom, 3);
+                Assert.Equal((view.Bounds.Left + view.Bounds.Right) / 2, Centre(root).X, 2);
+                Assert.True(Centre(father).X < Centre(root).X && Centre(mother).X > Centre(root).X);
+                Assert.True(Centre(father).Y < root.Bounds.Top);
+                Assert.Equal(-45f, father.RadianRotationAngle * 180 / (float)System.Math.PI, 2);
+                Assert.Equal(-67.5f, fathersFather.RadianRotationAngle * 180 / (float)System.Math.PI, 2);
+                // The whole fan lies in the chart's bounds, which start at (0, 0).
+                for (uint i = 0; i < graph.NodeCount; i++)
+                    Assert.True(view.Bounds.Contains(RectangleF.Inflate(graph[i].Value.GetRenderedBounds(), -0.001f, -0.001f)));
+                Assert.Equal(0, view.Bounds.X, 3);
             }
         }
     }

@@ -46,6 +46,25 @@ namespace FTM.Charting.Shared.Models
 		}
 
 		/// <summary>
+		/// Loads the root person's pedigree as InitializeGraph does and lays it out as a half
+		/// circle fan (see LayoutFan180).
+		/// </summary>
+		public void InitializeFan180Graph( IPerson rootPerson, int generations, BaseChartOptions chartOptions,
+			FontsBrushesPensAndStuff fontsBrushesPens, IGraphicsGenerator graphicsGenerator )
+		{
+			DisposeViews();
+			this.chartOptions = chartOptions;
+			this.fontsBrushesPens = fontsBrushesPens;
+			this.graphicsGenerator = graphicsGenerator;
+			nextViewId = 0;
+			viewsDisposed = false;
+
+			GraphNode root = AddRootNode( NewView( rootPerson, 1, PersonView.DirectRelationshipType.DIRECT_LINE ) );
+			AddAncestors( root, 1, generations );
+			LayoutFan180();
+		}
+
+		/// <summary>
 		/// Loads the root person and generations - 1 generations of descendants: each of a
 		/// person's families in turn, the partner (when known) beside the person and the family's
 		/// children below; and lays them out top down (see LayoutDescendants).
@@ -199,6 +218,58 @@ namespace FTM.Charting.Shared.Models
 					GraphNode parent = AddParent( child, NewView( parents[i], number, PersonView.DirectRelationshipType.DIRECT_ANCESTOR ) );
 					AddAncestors( parent, number, generations );
 				}
+			}
+		}
+
+		/// <summary>
+		/// The root box stands on the fan's centre (the middle of its bottom edge); each ancestor
+		/// generation k is a ring about that centre, its 2^k places spread evenly over the upper
+		/// half circle in Ahnentafel order (fathers' lines to the left), each box turned to face
+		/// out from the centre. A ring lies NodeSpacing.Height beyond the one inside it (the first
+		/// beyond the root's corners) and far enough out for its boxes to fit side by side. The
+		/// graph is then moved so that it starts at (0, 0).
+		/// </summary>
+		private void LayoutFan180()
+		{
+			float gap = chartOptions.NodeSpacing.Height;
+			RectangleF rootBounds = RootNode.Value.Bounds;
+			rootBounds.X = -rootBounds.Width / 2;
+			rootBounds.Y = -rootBounds.Height;
+			RootNode.Value.Bounds = rootBounds;
+
+			Dictionary<int, IList<GraphNode>> generations = GetGenerationLists();
+			IntRange range = GenerationsRange();
+			float innerRadius = (float)Math.Sqrt( rootBounds.Width * rootBounds.Width / 4 + rootBounds.Height * rootBounds.Height );
+			for( int k = 1; k <= -range.LowerRange; k++ )
+			{
+				float width = 0, height = 0;
+				foreach( GraphNode node in generations[-k] )
+				{
+					width = Math.Max( width, node.Value.Bounds.Width );
+					height = Math.Max( height, node.Value.Bounds.Height );
+				}
+				int places = 1 << k;
+				float radius = Math.Max( innerRadius + gap + height / 2, ( width + gap ) * places / (float)Math.PI );
+				foreach( GraphNode node in generations[-k] )
+				{
+					PersonView view = node.Value;
+					int place = view.AhnentafelNumber - places;
+					double angle = -Math.PI / 2 + ( place + 0.5 ) * Math.PI / places;
+					RectangleF bounds = view.Bounds;
+					bounds.X = (float)( radius * Math.Sin( angle ) ) - bounds.Width / 2;
+					bounds.Y = (float)( -radius * Math.Cos( angle ) ) - bounds.Height / 2;
+					view.Bounds = bounds;
+					view.RadianRotationAngle = (float)angle;
+				}
+				innerRadius = radius + height / 2;
+			}
+
+			RectangleF all = BoundingRect;
+			for( uint i = 0; i < NodeCount; i++ )
+			{
+				RectangleF bounds = this[i].Value.Bounds;
+				bounds.Offset( -all.X, -all.Y );
+				this[i].Value.Bounds = bounds;
 			}
 		}
 
