@@ -21,6 +21,8 @@ namespace FTM.Sync.Data
 
         public double Height { get; set; }
 
+        public bool IgnoreInChangeLog { get; set; }
+
         /// <summary>
         /// "f" gives the ids and the rectangle, for the sync log.
         /// </summary>

@@ -32,6 +32,11 @@ namespace FTM.Sync.Data
         public OperationType Operation { get; set; }
 
         /// <summary>
+        /// Who made the change online (a tree invitee's user id); empty when the tree owner did.
+        /// </summary>
+        public Guid ModifyUid { get; set; }
+
+        /// <summary>
         /// The record is sent with its id only, to close a reference to it.
         /// </summary>
         public bool IsSelfClosing { get; set; }

@@ -43,6 +43,11 @@ namespace FTM.Sync.Data
         public bool IgnoreInChangeLog { get; set; }
 
         /// <summary>
+        /// The person's name as the online tree gives it, for a person the tree file doesn't hold.
+        /// </summary>
+        public string AmtName { get; set; }
+
+        /// <summary>
         /// The file of the person's preferred photo.
         /// </summary>
         public string ImagePath { get; set; }

@@ -15,6 +15,18 @@ namespace TaldaTor.Shared.Interfaces
         /// </summary>
         Evidence,
         /// <summary>
+        /// Kinds the report note groups of the Publish workspace name; appended, so the values
+        /// above keep their numbers.
+        /// </summary>
+        Both,
+        SourceNoteType,
+        Temporary,
+        Biography,
+        General_Private,
+        Bibliography,
+        Fact,
+        Language,
+        /// <summary>
         /// Note is the name for General, the plain note a note with no category is.
         /// </summary>
         Note = General

@@ -130,7 +130,7 @@ namespace FTM.UI.PublishModule.Models
                                         // has no preferred Union at all. It is kept only if no
                                         // Union is already in the list, so at most one fallback
                                         // Union comes from this branch.
-                                        if (fact.Type.ID == FactTypeID.Union && (!ListContainsType(optionsFacts, fact.Type.ID)) && person.Facts.GetPreferred(FactTypeID.Union) == null)
+                                        if (fact.Type.ID == FactTypeID.UnionReferenceID && (!ListContainsType(optionsFacts, fact.Type.ID)) && person.Facts.GetPreferred(FactTypeID.UnionReferenceID) == null)
                                         {
                                             optionsFacts.Add(fact);
                                         }
@@ -332,7 +332,7 @@ namespace FTM.UI.PublishModule.Models
                             // the earliest marriage is found across every partner.
                             foreach (IRelationship individualRelationship in person.GetRelationships(false))
                             {
-                                individualMarriageFacts.AddRange(individualRelationship.Facts.FindAll(FactTypeID.Spouse));
+                                individualMarriageFacts.AddRange(individualRelationship.Facts.FindAll(FactTypeID.Marriage));
                             }
                             IFact firstMarriageFact = FindFirstMarriageFact(individualMarriageFacts);
                             if (firstMarriageFact != null && firstMarriageFact.Date != null)
@@ -495,7 +495,7 @@ namespace FTM.UI.PublishModule.Models
                 IList<IFact> knownFactList = childrelationship.Facts.FindAll(factID);
                 // A relationship with no Union fact gets a synthetic one carrying its auto
                 // reference number, but only when union auto numbering is on.
-                if(knownFactList.Count == 0 && factID == FactTypeID.Union && FTM.Shared.Settings.Default.AutoRINUnionEnabled)
+                if(knownFactList.Count == 0 && factID == FactTypeID.UnionReferenceID && FTM.Shared.Settings.Default.AutoRINUnionEnabled)
                 {
                     //add the auto rin union fact knownFactList 
                     var factTypeData = new FactTypeData(dataService.FactTypes.Get(factID));
@@ -632,9 +632,9 @@ namespace FTM.UI.PublishModule.Models
 
             NoteContents tmpNoteContents;
             bool firstNote = true;
-            if (personNoteLookup.ContainsKey(NoteType.Person) && personNoteLookup[NoteType.Person].Count > 0)
+            if (personNoteLookup.ContainsKey(NoteType.General) && personNoteLookup[NoteType.General].Count > 0)
             {
-                foreach (var note in personNoteLookup[NoteType.Person])
+                foreach (var note in personNoteLookup[NoteType.General])
                 {
                     tmpNoteContents = new NoteContents();
                     // Only the first row of a section carries the heading text, and the following

@@ -211,7 +211,7 @@ namespace FTM.UI.PublishModule.Utilities
                     }
 
                     // check if we should do the RIN
-                    if ((int)curFactType.ID == (int)FactTypeID.AutomatedRecordID // is RIN
+                    if ((int)curFactType.ID == (int)FactTypeID.PersonReferenceID // is RIN
                         && factTypeIsShared == false // is personal RIN-type fact
                         && FTM.Shared.Settings.Default.AutoRINPersonEnabled // We have RINs enabled
                         && (factContainer != null))
@@ -1158,9 +1158,9 @@ namespace FTM.UI.PublishModule.Utilities
         public static bool FactTypeIdIsVital(FactTypeID factTypeId)
         {
             bool retValue = false;
-            if ((factTypeId == FactTypeID.BirthFactID) ||
-                (factTypeId == FactTypeID.DateOfDeathFactID) ||
-                (factTypeId == FactTypeID.MarriageFactID))
+            if ((factTypeId == FactTypeID.Birth) ||
+                (factTypeId == FactTypeID.Death) ||
+                (factTypeId == FactTypeID.Marriage))
             {
                 retValue = true;
             }

@@ -2,12 +2,13 @@ using System;
 using System.Windows.Forms;
 using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.ObjectBuilder;
-using VELBELIO.UI.PublishModule.Views;
+using FTM.UI.PublishModule.Models.ReportOptions;
+using FTM.UI.PublishModule.Views;
 
-namespace VELBELIO.UI.PublishModule
+namespace FTM.UI.PublishModule
 {
 	[SmartPart]
-	public class PublishDetailsEditDocumentedFactsReportView : SelectedIndividualsReportView
+	public class PublishDetailsEditDocumentedFactsReportView : SelectedIndividualsReportView<DocumentedFactsReportOptions>
     {
 		/// <summary>
 		/// Required designer variable.
@@ -22,7 +23,7 @@ namespace VELBELIO.UI.PublishModule
 		private void InitializeComponent()
 		{
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(PublishDetailsEditDocumentedFactsReportView));
-            this.toolStripExChartOptionsStrip = new VELBELIO.Shared.Controls.ToolStripEx();
+            this.toolStripExChartOptionsStrip = new FTM.Shared.Controls.ToolStripEx();
             this.toolStripButtonFonts = new System.Windows.Forms.ToolStripButton();
             this.toolStripButtonHeaderFooter = new System.Windows.Forms.ToolStripButton();
             this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
@@ -269,7 +270,7 @@ namespace VELBELIO.UI.PublishModule
         }
         #endregion
 
-        private VELBELIO.Shared.Controls.ToolStripEx toolStripExChartOptionsStrip;
+        private FTM.Shared.Controls.ToolStripEx toolStripExChartOptionsStrip;
         private ToolStripButton toolStripButtonFonts;
         private ToolStripSeparator toolStripSeparator1;
         private ToolStripButton toolStripButtonPageSetup;
@@ -330,7 +331,7 @@ namespace VELBELIO.UI.PublishModule
 		{
 			bInitializing = true;
 
-			var options = _presenter.ReportOptions as Models.ReportOptions.DocumentedFactsReportOptions; 
+			var options = Presenter.ReportOptions; 
 			chkIncludeCitationNotes.Checked = options.IncludeCitationNotes;
 			chkIncludeCitationRating.Checked = options.IncludeCitationRating;
 			chkPreferredFactsOnly.Checked = options.PreferredFactsOnly;
@@ -354,22 +355,22 @@ namespace VELBELIO.UI.PublishModule
         }
 
         [CreateNew]
-        public DocumentedFactsReportViewPresenter Presenter
+        public new DocumentedFactsReportViewPresenter Presenter
         {
-            set
-            {
-                _presenter = value;
-                _presenter.View = this;
+            protected get { return (DocumentedFactsReportViewPresenter)base.Presenter; }
+            set { base.Presenter = value; }
+        }
 
-                watermarkControl.WorkItem = _presenter.WorkItem; 
+        protected override void OnPresenterChanged()
+        {
+            base.OnPresenterChanged();
                 //Bug #9424 Export successfully with no error message after detail is updated
-                if ((bool)_presenter.WorkItem.RootWorkItem.State["BookMode"])
+                if ((bool)Presenter.WorkItem.RootWorkItem.State["BookMode"])
                 {
                     toolStripButtonSaveChart.Enabled = false;
                 }
                 else
                     toolStripButtonSaveChart.Enabled = true;
-            }
         }
 
 		private void chkIncludeCitationNotes_CheckedChanged(object sender, EventArgs e)

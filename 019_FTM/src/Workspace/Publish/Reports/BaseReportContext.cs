@@ -516,7 +516,7 @@ namespace FTM.Workspace.Publish.Reports
 					img = person.Photo?.Thumbnail;
 					if (img != null)
 					{
-						src = WinFormsHelpers.CreateBitmapSource(img);
+						src = FTM.UI.Common.BitmapExtension.ToBitmapSource(img);
 						src?.Freeze();
 						id = person.Photo.Filename;
 						fileUri = new Uri(person.Photo.Filename);
@@ -532,7 +532,7 @@ namespace FTM.Workspace.Publish.Reports
 									// is assigned only on the call that creates the cache entry,
 									// so later calls pass a null image together with the cached
 									// source.
-									_malePlch = WinFormsHelpers.CreateBitmapSource(img = GlobalResources.silhouette_male);
+									_malePlch = FTM.UI.Common.BitmapExtension.ToBitmapSource(img = GlobalResources.silhouette_male);
 									_malePlch?.Freeze();
 								}
 								src = _malePlch;
@@ -543,7 +543,7 @@ namespace FTM.Workspace.Publish.Reports
 							case Sex.Female:
 								if (_femalePlch == null)
 								{
-									_femalePlch = WinFormsHelpers.CreateBitmapSource(img = GlobalResources.silhouette_female);
+									_femalePlch = FTM.UI.Common.BitmapExtension.ToBitmapSource(img = GlobalResources.silhouette_female);
 									_femalePlch?.Freeze();
 								}
 								src = _femalePlch;
@@ -552,7 +552,7 @@ namespace FTM.Workspace.Publish.Reports
 							default:
 								if (_shemalePlch == null)
 								{
-									_shemalePlch = WinFormsHelpers.CreateBitmapSource(img = GlobalResources.silhouette_unknown);
+									_shemalePlch = FTM.UI.Common.BitmapExtension.ToBitmapSource(img = GlobalResources.silhouette_unknown);
 									_shemalePlch?.Freeze();
 								}
 								src = _shemalePlch;
@@ -581,7 +581,7 @@ namespace FTM.Workspace.Publish.Reports
 			{
 				FTM.Shared.Controls.MainThread.GetCurrent().Invoke(() =>
 				{
-					src = WinFormsHelpers.CreateBitmapSource(img);
+					src = FTM.UI.Common.BitmapExtension.ToBitmapSource(img);
 					src?.Freeze();
 				});
 			}

@@ -471,9 +471,9 @@ namespace FTM.Workspace.Publish.Reports
 					proc.AddRTF(note.Text, ChunkType.RelationshipParas, ParagraphSpacing.Body);
 				}
 			}
-			if (notes.ContainsKey(NoteType.Bio))
+			if (notes.ContainsKey(NoteType.Biography))
 			{
-				foreach (var note in notes[NoteType.Bio])
+				foreach (var note in notes[NoteType.Biography])
 				{
 					proc.AddRTF(note.Text, ChunkType.RelationshipParas, ParagraphSpacing.Body);
 				}
@@ -651,10 +651,10 @@ namespace FTM.Workspace.Publish.Reports
 								factDesc = descPart1 + PersonBioFormatInfo.FormatRelationshipWithEnumeratedDate(relationship);
 							}
 						}
-						else if (fact.Type.ID == FactTypeID.RelationshipConclusion)
+						else if (fact.Type.ID == FactTypeID.Divorce)
 						{
 							var tmpfi = (FactFormatInfo)fact.Formatter.Clone();
-							factDesc = fact.ToString(Context.IncludedItemLookup[FactTypeID.RelationshipConclusion].GenerateFormatString(fact), tmpfi);
+							factDesc = fact.ToString(Context.IncludedItemLookup[FactTypeID.Divorce].GenerateFormatString(fact), tmpfi);
 						}
 						else
 						{

@@ -97,7 +97,7 @@ namespace FTM.UI.PublishModule.Models.ReportOptions
             IncludedItemOptions spouseSealingItemOptions =
                 new IncludedItemOptions
                 {
-                    FactTypeID = FactTypeID.ChildSealing,
+                    FactTypeID = FactTypeID.SealToParentsLds,
                     FactFormatString = "G"
                 };
             itemsToIncludeOptions.IncludedItemsList.Add(spouseSealingItemOptions);
@@ -115,7 +115,7 @@ namespace FTM.UI.PublishModule.Models.ReportOptions
             foreach (IncludedItemOptions includedItemOptions in itemsToIncludeOptions.IncludedItemsList)
             {
                 if (includedItemOptions.FactTypeID == FactTypeID.Baptism ||
-                    includedItemOptions.FactTypeID == FactTypeID.ChildSealing ||
+                    includedItemOptions.FactTypeID == FactTypeID.SealToParentsLds ||
                     includedItemOptions.FactTypeID == FactTypeID.Death)
                 {
                     includedItemOptions.FactLabelFormat = FactLabelFormat.Date;

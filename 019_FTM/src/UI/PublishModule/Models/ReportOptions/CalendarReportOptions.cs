@@ -99,7 +99,7 @@ namespace FTM.UI.PublishModule.Models.ReportOptions
 			// gets the date, place and text format.
 			foreach (IncludedItemOptions o in itemsToIncludeOptions.IncludedItemsList)
 			{
-                 if (FactTypeID.FamilyIndividual == o.FactTypeID )
+                 if (FactTypeID.Name == o.FactTypeID )
 				{
 					// for name facts
 					o.NameFormatString = "R";

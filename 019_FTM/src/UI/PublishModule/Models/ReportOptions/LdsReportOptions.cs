@@ -120,7 +120,7 @@ namespace FTM.UI.PublishModule.Models.ReportOptions
 
 			foreach (IncludedItemOptions o in itemsToIncludeOptions.IncludedItemsList)
 			{
-                if (FactTypeID.FamilyIndividual == o.FactTypeID)
+                if (FactTypeID.Name == o.FactTypeID)
 				{
 					// for name facts
 					o.NameFormatString = "R";
@@ -142,10 +142,10 @@ namespace FTM.UI.PublishModule.Models.ReportOptions
 			}
 
 			// sort primarily by Person > infodata > indURName
-			itemsToIncludeOptions.PrimarySortField.SortFieldFactTypeId = FactTypeID.FamilyIndividual;
+			itemsToIncludeOptions.PrimarySortField.SortFieldFactTypeId = FactTypeID.Name;
 
 			// sort secondarily by RelationshipFact (Start Date Fact) > focus on Start Date property
-			itemsToIncludeOptions.SecondarySortField.SortFieldFactTypeId = FactTypeID.RelationshipParent;
+			itemsToIncludeOptions.SecondarySortField.SortFieldFactTypeId = FactTypeID.Marriage;
 			itemsToIncludeOptions.SecondarySortField.SortFactProperty = SortFactProperty.PropertyStart;
 
 			// remove notes

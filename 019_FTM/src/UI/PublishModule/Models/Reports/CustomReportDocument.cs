@@ -150,7 +150,7 @@ namespace FTM.UI.PublishModule.Models.Reports
             {
                 // Custom items with no fact type take exactly one column each. A duplicate custom
                 // type throws when it is added to the dictionary.
-                if (iio.IsCustom && iio.FactTypeID == FactTypeID.None)
+                if (iio.IsCustom && iio.FactTypeID == FactTypeID.Undefined)
                 {
                     customListDict.Add(iio.CustomType, iio);
                     customColumn.Add(iio.CustomType, csvColumn);
@@ -188,7 +188,7 @@ namespace FTM.UI.PublishModule.Models.Reports
 
 
                 }
-                else if (iio.FactTypeID > FactTypeID.None)
+                else if (iio.FactTypeID > FactTypeID.Undefined)
                 {
                     // A fact type listed twice throws here.
                     factListDict.Add(iio.FactTypeID, iio);

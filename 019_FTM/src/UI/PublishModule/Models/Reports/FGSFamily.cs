@@ -839,10 +839,10 @@ namespace FTM.UI.PublishModule.Models.Reports
                                 notesList.Add(tempNote);
                             }
                             //gather Note::Plain and Note::Language notes and do the same thing
-                            else if ((NoteType.Plain == note.Type || NoteType.Language == note.Type) && reportOptions.ItemsToIncludeOptions.NotesPersonInclude)
+                            else if ((NoteType.General == note.Type || NoteType.Language == note.Type) && reportOptions.ItemsToIncludeOptions.NotesPersonInclude)
                             {
                                 FGSNote tempNote = new FGSNote();
-                                if (NoteType.Plain == note.Type)
+                                if (NoteType.General == note.Type)
                                 {
                                     tempNote.Type = FGSNoteType.Person;
                                     //add the header for the person

@@ -387,9 +387,9 @@ namespace FTM.UI.PublishModule.Models.Reports
         /// </summary>
         private static void AppendPersonNotes(IDictionary<NoteType, List<INote>> notes, RichTextBox rtb, Color noteColor, Font noteFont)
         {
-            if (notes.ContainsKey(NoteType.PersonNoteType))
+            if (notes.ContainsKey(NoteType.General))
             {
-                foreach (var note in notes[NoteType.PersonNoteType])
+                foreach (var note in notes[NoteType.General])
                 {
                     RTFUtils.AppendTextToRtb(rtb, note.Text, noteFont, noteColor);
                 }

@@ -200,7 +200,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                 }
 
                 // Bibliography notes count as person notes and share the general-note label.
-                bool isPersonNote = note.Type == NoteType.Generic || note.Type == NoteType.Bibliography;
+                bool isPersonNote = note.Type == NoteType.General || note.Type == NoteType.Bibliography;
                 string label = isPersonNote ? GlobalStrings.NotePersonGeneralNoteLabel : GlobalStrings.NoteResearchNoteLabel;
 
                 // A research note is written only when research notes are included; any note type

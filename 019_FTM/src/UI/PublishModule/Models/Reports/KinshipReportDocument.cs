@@ -65,7 +65,7 @@ namespace FTM.UI.PublishModule.Models.Reports
 
                     // Only the preferred alternate full name is used, so a person gets at most one
                     // AKA entry.
-                    Fam.IFact afn = person.Facts.GetPreferred(Fam.FactTypeID.AlternateFullName);
+                    Fam.IFact afn = person.Facts.GetPreferred(Fam.FactTypeID.AFN);
 
                     if (afn != null)
                     {

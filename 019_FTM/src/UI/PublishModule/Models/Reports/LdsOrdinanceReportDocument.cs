@@ -98,7 +98,7 @@ namespace FTM.UI.PublishModule.Models.Reports
 								ReportUtils.WriteElement(xmlWriter, "colMotherID", mother.ID.ToString());
 							}
 
-							IFact fact = person.Facts.GetPreferred(FactTypeID.Baptized);
+							IFact fact = person.Facts.GetPreferred(FactTypeID.BaptismLds);
 							if ((fact != null) && HasData(fact))
 							{
 								text = fact.ToString(factFormatLDS);
@@ -217,7 +217,7 @@ namespace FTM.UI.PublishModule.Models.Reports
 		private static bool HasMissingOrdinances(IPerson person)
 		{
 			List<FactTypeID> ordSingle = new List<FactTypeID>();
-			ordSingle.Add(FactTypeID.Baptized);
+			ordSingle.Add(FactTypeID.BaptismLds);
 			ordSingle.Add(FactTypeID.Confirmed);
 			ordSingle.Add(FactTypeID.Initiatory);
 			ordSingle.Add(FactTypeID.Endowed);

@@ -45,7 +45,7 @@ namespace FTM.UI.PublishModule.Models.Reports
 				IFamilySearchPerson famper = person as IFamilySearchPerson;
 				string fsId = (famper != null) ? famper.Id : string.Empty;
 
-				IFact fact = person.Facts.GetPreferred(FactTypeID.Baptized);
+				IFact fact = person.Facts.GetPreferred(FactTypeID.BaptismLds);
 				// "X" marks an ordinance only when a dated preferred fact exists; undated facts
 				// print as blank.
 				string baptism = ((fact != null) && (fact.Date != null)) ? "X" : string.Empty;

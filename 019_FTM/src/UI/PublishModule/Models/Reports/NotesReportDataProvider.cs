@@ -155,7 +155,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                         }
                         // Fact notes in the person's own list count as person notes and are
                         // governed by ShowPersonNotes.
-                        bool isPersonNote = note.Type == NoteType.Person || note.Type == NoteType.Fact;
+                        bool isPersonNote = note.Type == NoteType.General || note.Type == NoteType.Fact;
 
                         // Private notes are dropped first, whatever their type.
                         if (note.IsPrivate && !_reportOptions.ShowPrivateNotes) continue;

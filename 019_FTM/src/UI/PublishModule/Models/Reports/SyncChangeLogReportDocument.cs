@@ -15,6 +15,11 @@ using TaldaTor.Shared.Data;
 using TaldaTor.Shared.Interfaces;
 using PersonName = TaldaTor.Shared.PersonName;
 using RepositoryData = TaldaTor.Shared.Interfaces.RepositoryData;
+using Person = FTM.Sync.Data.Person;
+using Fact = FTM.Sync.Data.Fact;
+using Relationship = FTM.Sync.Data.Relationship;
+using Source = FTM.Sync.Data.Source;
+using Repository = FTM.Sync.Data.Repository;
 using System.Threading;
 using WebServiceProxies;
 
@@ -126,6 +131,47 @@ namespace FTM.UI.PublishModule.Models.Reports
 
         #region person
         /// <summary>
+        /// People are numbered from 1 in listing order; a person with no reportable operation, or
+        /// one flagged IgnoreInChangeLog, takes no number. A person's facts, media, crop, notes,
+        /// attributes, relationships and web links follow indented under it, except for a deleted
+        /// person.
+        /// </summary>
+        private void LoadPeople(ISyncLogProcessor proc, string projectArea, Project changes, IEnumerable<Person> list)
+        {
+            int i = 0;
+            if (list != null)
+            {
+                foreach (Person person in list)
+                {
+                    if (person == null)
+                    {
+                        SyncLog.AddLogEntry("Person is null at " + Utils.GetCallerMemberName() + " for " +
+                                            (changes.FromAmt ? "Amt" : "Ftm") + " changes");
+                        continue;
+                    }
+
+                    var operationType = GetCorrectedOperatoinType(person);
+                    if (person.IgnoreInChangeLog || string.IsNullOrEmpty(operationType))
+                    {
+                        continue;
+                    }
+
+                    AddProjectChangeItem(proc, projectArea, ++i, GetPersonName(person, operationType), operationType, person.ModifyUid);
+                    if (person.Operation != OperationType.Delete)
+                    {
+                        LoadPersonFacts(proc, changes, person);
+                        LoadPersonMedia(proc, changes, person);
+                        LoadPersonCropRect(proc, changes, person);
+                        LoadPersonNotes(proc, person, changes.FromAmt);
+                        LoadPersonAttributes(proc, changes, person);
+                        LoadPersonRelationships(proc, changes, person);
+                        LoadPersonWeblinks(proc, person);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
         /// Adds one line per person reference with a reportable operation, at indent 1 under the
         /// person.
         /// </summary>
@@ -227,7 +273,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                             // as a change before the nature is compared.
                             if (relationship.RtfNote != null)
                             {
-                                isRelationshipChanged = relationship.RtfNote.Operation != OperationType.Leave;
+                                isRelationshipChanged = relationship.RtfNote.Operation != OperationType.None;
                             }
 
                             if (isRelationshipChanged)
@@ -274,7 +320,7 @@ namespace FTM.UI.PublishModule.Models.Reports
 
             if (fact.RtfNote != null)
             {
-                isFactModified = fact.RtfNote.Operation != OperationType.Leave;
+                isFactModified = fact.RtfNote.Operation != OperationType.None;
             }
 
             if (isFactModified)
@@ -287,7 +333,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                 {
                     Identity idt = i;
                     // A null media reference is treated as a change too.
-                    if (idt == null || idt.Operation != OperationType.Leave)
+                    if (idt == null || idt.Operation != OperationType.None)
                     {
                         isFactModified = true;
                         return isFactModified;
@@ -318,9 +364,9 @@ namespace FTM.UI.PublishModule.Models.Reports
                         var pName = _nameAuth.ParseName(pFact.Text);
                         if (pName != null)
                         {
-                            if (!fact.Given.AreEqual(pName.GivenName, StringComparison.CurrentCulture) ||
-                                !fact.Family.AreEqual(pName.FamilyName, StringComparison.CurrentCulture) ||
-                                !fact.Suffix.AreEqual(pName.NameSuffix, StringComparison.CurrentCulture))
+                            if (!Utils.AreEqual(fact.Given, pName.GivenName, StringComparison.CurrentCulture) ||
+                                !Utils.AreEqual(fact.Family, pName.FamilyName, StringComparison.CurrentCulture) ||
+                                !Utils.AreEqual(fact.Suffix, pName.NameSuffix, StringComparison.CurrentCulture))
                             {
                                 isFactModified = true;
                             }
@@ -337,7 +383,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                                 // Only the first character of the desktop sex's name is compared
                                 // with fact.Value, ignoring case. A person id that isn't an
                                 // integer, or a person not found, leaves the fact unchanged.
-                                isFactModified = !fact.Value.AreEqual(string.IsNullOrEmpty(sex) ? null :
+                                isFactModified = !Utils.AreEqual(fact.Value, string.IsNullOrEmpty(sex) ? null :
                                                                                   sex.Substring(0, 1),
                                                                                   StringComparison.InvariantCultureIgnoreCase);
                             }
@@ -365,7 +411,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                         }
                         else if (!string.IsNullOrEmpty(sQTPlace) && pFact.Place.Name != null)
                         {
-                            isFactModified = !fact.Place.Value.AreEqual(pFact.Place.ToString(), StringComparison.CurrentCulture);
+                            isFactModified = !Utils.AreEqual(fact.Place.Value, pFact.Place.ToString(), StringComparison.CurrentCulture);
                         }
                        
                         if (isFactModified)
@@ -392,7 +438,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                         }
                         else if (pFact.Date != null && !string.IsNullOrEmpty(sQTDate))
                         {
-                            isFactModified = !fact.Date.Value.AreEqual(pFact.Date.ToString(), StringComparison.InvariantCultureIgnoreCase);
+                            isFactModified = !Utils.AreEqual(fact.Date.Value, pFact.Date.ToString(), StringComparison.InvariantCultureIgnoreCase);
                         }                        
 
                         if (isFactModified)
@@ -402,7 +448,7 @@ namespace FTM.UI.PublishModule.Models.Reports
 
                         // Reached only when token, place and date all match; the fact value is
                         // compared with the desktop fact text.
-                        isFactModified = !fact.Value.AreEqual(pFact.Text, StringComparison.CurrentCulture);
+                        isFactModified = !Utils.AreEqual(fact.Value, pFact.Text, StringComparison.CurrentCulture);
                     }                    
                 }
             }
@@ -438,7 +484,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                     // notes, relationships, media, repositories, sources and crop rects.
                     if (fact.Operation.Equals(OperationType.Modify) && String.IsNullOrEmpty(fact.ClientId))
                     {
-                        operationType = GetOperationType(OperationType.Create);
+                        operationType = GetOperationType(OperationType.Add);
                     }
 
                     // Private facts are never listed, whatever their operation.
@@ -478,7 +524,7 @@ namespace FTM.UI.PublishModule.Models.Reports
 
             if (objWithOperation.Operation.Equals(OperationType.Modify) && String.IsNullOrEmpty(objWithOperation.ClientId))
             {
-                operationType = GetOperationType(OperationType.Create);
+                operationType = GetOperationType(OperationType.Add);
             }
 
             return operationType;
@@ -543,7 +589,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                                 continue;
                             }
 
-                            if (!r.Operation.Equals(OperationType.Create) && !r.Operation.Equals(OperationType.Modify) &&
+                            if (!r.Operation.Equals(OperationType.Add) && !r.Operation.Equals(OperationType.Modify) &&
                                 !r.Operation.Equals(OperationType.Delete))
                             {
                                 continue;
@@ -656,16 +702,16 @@ namespace FTM.UI.PublishModule.Models.Reports
 
                 if (person.Note.Operation.Equals(OperationType.Modify) && String.IsNullOrEmpty(person.Note.ClientId))
                 {
-                    operationType = GetOperationType(OperationType.Create);
+                    operationType = GetOperationType(OperationType.Add);
                 }
 
-                if ((operationType == GetOperationType(OperationType.Create)) && fromAmt &&
+                if ((operationType == GetOperationType(OperationType.Add)) && fromAmt &&
                     string.IsNullOrEmpty(person.Note.AmtId))
                 {
                     return;
                 }
 
-                if ((operationType == GetOperationType(OperationType.Create)) && !fromAmt && string.IsNullOrEmpty(person.Note.Id))
+                if ((operationType == GetOperationType(OperationType.Add)) && !fromAmt && string.IsNullOrEmpty(person.Note.Id))
                 {
                     return;
                 }
@@ -683,7 +729,7 @@ namespace FTM.UI.PublishModule.Models.Reports
         /// </summary>
         private void LoadPersonAttributes(ISyncLogProcessor proc, Project changes, Person person)
         {
-            if ((person.FamilySearch != null) && (person.FamilySearch.Operation != OperationType.Leave))
+            if ((person.FamilySearch != null) && (person.FamilySearch.Operation != OperationType.None))
             {
                 var operationType = GetOperationType(person.FamilySearch.Operation);
                 if (!string.IsNullOrEmpty(operationType))
@@ -712,7 +758,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                     }
 
                     if ((relation.IgnoreInChangeLog) ||
-                        (relation.Role == Role.Child && relation.Operation == OperationType.Create))
+                        (relation.Role == Role.Child && relation.Operation == OperationType.Add))
                     {
                         continue;
                     }
@@ -736,7 +782,7 @@ namespace FTM.UI.PublishModule.Models.Reports
 
                         if (relation.Operation.Equals(OperationType.Modify) && String.IsNullOrEmpty(relation.ClientId))
                         {
-                            operationType = GetOperationType(OperationType.Create);
+                            operationType = GetOperationType(OperationType.Add);
                         }
 
                         var relDescription = GetRelationRoleDescription(relation);
@@ -812,7 +858,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                     {
                         if (media.Operation.Equals(OperationType.Modify) && String.IsNullOrEmpty(media.ClientId))
                         {
-                            operationType = GetOperationType(OperationType.Create);
+                            operationType = GetOperationType(OperationType.Add);
                         }
 
                         string title = "";
@@ -878,7 +924,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                         if (repository.Operation.Equals(OperationType.Modify) &&
                             String.IsNullOrEmpty(repository.ClientId))
                         {
-                            operationType = GetOperationType(OperationType.Create);
+                            operationType = GetOperationType(OperationType.Add);
                         }
 
                         string title = GetRepositoryTitle(repository, operationType);
@@ -913,7 +959,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                     {
                         if (source.Operation.Equals(OperationType.Modify) && String.IsNullOrEmpty(source.ClientId))
                         {
-                            operationType = GetOperationType(OperationType.Create);
+                            operationType = GetOperationType(OperationType.Add);
                         }
 
                         string title = GetSourceTitle(source, operationType);
@@ -994,7 +1040,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                                             continue;
                                         }
 
-                                        if (!cr.Operation.Equals(OperationType.Create) &&
+                                        if (!cr.Operation.Equals(OperationType.Add) &&
                                             !cr.Operation.Equals(OperationType.Modify) &&
                                             !cr.Operation.Equals(OperationType.Delete))
                                         {
@@ -1039,7 +1085,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                     string operationType = GetOperationType(citation.Operation);
 
                     // A citation created with both a ClientId and an AmtId is reported as Changed.
-                    if (citation.Operation.Equals(OperationType.Create) && !string.IsNullOrEmpty(citation.ClientId) &&
+                    if (citation.Operation.Equals(OperationType.Add) && !string.IsNullOrEmpty(citation.ClientId) &&
                         !string.IsNullOrEmpty(citation.AmtId))
                     {
                         operationType = GetOperationType(OperationType.Modify);
@@ -1068,7 +1114,7 @@ namespace FTM.UI.PublishModule.Models.Reports
             if (!string.IsNullOrEmpty(citation.Id))
             {
                 var ids = citation.Id.Split('_');
-                if (operationType.Equals(GetOperationType(OperationType.Create)))
+                if (operationType.Equals(GetOperationType(OperationType.Add)))
                 {
                     string modKey = ids[0] + GetOperationType(OperationType.Modify);
                     if (dicCitations.ContainsKey(modKey))
@@ -1078,7 +1124,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                 }
                 else if (operationType.Equals(GetOperationType(OperationType.Modify)))
                 {
-                    string createKey = ids[0] + GetOperationType(OperationType.Create);
+                    string createKey = ids[0] + GetOperationType(OperationType.Add);
                     if (dicCitations.ContainsKey(createKey))
                     {
                         dicCitations.Remove(createKey);
@@ -1191,7 +1237,7 @@ namespace FTM.UI.PublishModule.Models.Reports
             var tmp = string.Empty;
             switch (operationType)
             {
-                case OperationType.Create:
+                case OperationType.Add:
                     tmp = GlobalStrings.ChangeLog_OpNew;
                     break;
 

@@ -135,7 +135,7 @@ namespace FTM.UI.PublishModule.ReportsWPF.Common
             if (person == null)
                 return false;
 
-            var s = ReportUtils.FormatPersonName(person, ctx.IncludedItemLookup[FactTypeID.PersonPrimaryName], "R");
+            var s = ReportUtils.FormatPersonName(person, ctx.IncludedItemLookup[FactTypeID.Name], "R");
             proc.AddChunkWithExtras(s, type, FormatExtras.ExtrasWithHyperlinkToPerson(person));
 
             return true;

@@ -64,7 +64,7 @@ namespace FTM.UI.PublishModule.ReportsWPF.Common
 
             IncludedItemOptions nameFilter;
             // With no primary-name setting, default name options are used.
-            if (!this.Context.IncludedItemLookup.TryGetValue(FactTypeID.PersonPrimaryName, out nameFilter))
+            if (!this.Context.IncludedItemLookup.TryGetValue(FactTypeID.Name, out nameFilter))
                 nameFilter = new IncludedItemOptions();
 
             this.NameOptions = nameFilter;

@@ -142,8 +142,8 @@ namespace FTM.UI.PublishModule.ReportsWPF.Common
 				if (!Utils.IsSharedFact(ifact) ||
 					addedSharedFacts.ContainsKey(ifact.ID))
 				{
-					if ((relationship != null && ifact.Type.ID == FactTypeID.RelationshipMarriage) ||
-						(ifact.Type.ID != FactTypeID.RelationshipMarriage && ifact.Type.ID != FactTypeID.Name))
+					if ((relationship != null && ifact.Type.ID == FactTypeID.Marriage) ||
+						(ifact.Type.ID != FactTypeID.Marriage && ifact.Type.ID != FactTypeID.Name))
 					{
 						newFacts.Add(ifact);
 					}

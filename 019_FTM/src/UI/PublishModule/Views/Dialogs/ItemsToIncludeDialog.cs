@@ -1321,7 +1321,7 @@ namespace FTM.UI.PublishModule.Views.Dialogs
                     }
                     else
                     {
-                        _tempOptions.PrimarySortField.SortFieldFactTypeId = FactTypeID.NotFound;
+                        _tempOptions.PrimarySortField.SortFieldFactTypeId = FactTypeID.Undefined;
                     }
                 }
                 CheckDirtyStatus();
@@ -1350,7 +1350,7 @@ namespace FTM.UI.PublishModule.Views.Dialogs
                     }
                     else
                     {
-                        _tempOptions.SecondarySortField.SortFieldFactTypeId = FactTypeID.NotFound;
+                        _tempOptions.SecondarySortField.SortFieldFactTypeId = FactTypeID.Undefined;
                     }
                 }
                 CheckDirtyStatus();

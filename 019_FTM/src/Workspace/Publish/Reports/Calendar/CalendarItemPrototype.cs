@@ -248,7 +248,7 @@ namespace FTM.Workspace.Publish.Reports.Calendar
         else
           description = factInfo.DatePrefix + description;
       }
-      else if (factInfo.Fact.Type.ID == PMInterfaces.FactTypeID.RelationshipStart)
+      else if (factInfo.Fact.Type.ID == PMInterfaces.FactTypeID.Marriage)
       {
         PMInterfaces.IRelationship rel = factInfo.Relationship;
         string secondaryName;
@@ -325,7 +325,7 @@ namespace FTM.Workspace.Publish.Reports.Calendar
         evt.TextAttributes = layoutInfo.DeathAttributes;
         evt.Background = layoutInfo.DeathBackground;
       }
-      else if (factInfo.Fact.Type.ID == PMInterfaces.FactTypeID.RelationshipStart)
+      else if (factInfo.Fact.Type.ID == PMInterfaces.FactTypeID.Marriage)
       {
         evt.EventType = CalendarItem.Event.Type.Marriage;
         evt.TextAttributes = layoutInfo.MarriageAttributes;

@@ -565,7 +565,7 @@ namespace FTM.Workspace.Publish.Reports.Custom
                         {
                             if (Utils.FactIsPreferred(Person, fact))
                                 facts.Add(fact);
-                            else if (fact.Type.ID == FactTypeID.Union_RIN_Common && !ListContainsType(facts, fact.Type.ID) && Person.Facts.GetPreferred(FactTypeID.Union_RIN_Common) == null)
+                            else if (fact.Type.ID == FactTypeID.UnionReferenceID && !ListContainsType(facts, fact.Type.ID) && Person.Facts.GetPreferred(FactTypeID.UnionReferenceID) == null)
                             {
                                 // A Union RIN that is not preferred is added only while none is in
                                 // the list yet and the person has no preferred one. For example,
@@ -613,7 +613,7 @@ namespace FTM.Workspace.Publish.Reports.Custom
                     }
 
                     // Add a generated RIN, if the options tell us to
-                    if (factType.ID == FactTypeID.RIN_Common && !isShared && Settings.Default.AutoRINPersonEnabled && this.Person != null)
+                    if (factType.ID == FactTypeID.PersonReferenceID && !isShared && Settings.Default.AutoRINPersonEnabled && this.Person != null)
                     {
                         // The generated RIN is added even when blank facts are excluded. When
                         // blanks are included, the blank already in the list receives this text.
@@ -673,7 +673,7 @@ namespace FTM.Workspace.Publish.Reports.Custom
             // Determine what person notes & research notes to include
             var notesPerType = ReportUtils.GroupPersonNotesByType(Person, options.NotesPersonInclude, options.NotesResearchInclude, options.NotesPrivateInclude);
 
-            if (notesPerType.TryGetValue(NoteType.Common, out var notesList))
+            if (notesPerType.TryGetValue(NoteType.General, out var notesList))
             {
                 foreach (var note in notesList)
                 {
@@ -798,7 +798,7 @@ namespace FTM.Workspace.Publish.Reports.Custom
 
                                     // Determine if we should make an RIN fact for this union (if needed & enabled):
                                     if (foundFacts.Count == 0 &&
-                                        factTypeId == FactTypeID.Union_RIN_Common &&
+                                        factTypeId == FactTypeID.UnionReferenceID &&
                                         Settings.Default.AutoRINUnionEnabled)
                                     {
                                         // A union with no Union RIN gets a generated one when the
@@ -904,7 +904,7 @@ namespace FTM.Workspace.Publish.Reports.Custom
 
                         foreach (var r in GetPersonRelationships())
                         {
-                            unionFacts.AddRange(r.Facts.FindAll(FactTypeID.Union));
+                            unionFacts.AddRange(r.Facts.FindAll(FactTypeID.Marriage));
                         }
 
                         // Union facts from every relationship are pooled, and the earliest dated

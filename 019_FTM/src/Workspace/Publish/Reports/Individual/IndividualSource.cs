@@ -300,7 +300,7 @@ namespace FTM.Workspace.Publish.Reports.Individual
 			// If there is no legal-name fact, the name is always shown. If the preferred one is
 			// private, the name is shown only when private facts are included; otherwise it stays
 			// blank.
-			IFact preferred = this._person.Facts.GetPreferred(FactTypeID.LegalName);
+			IFact preferred = this._person.Facts.GetPreferred(FactTypeID.Name);
 			if (preferred != null)
 			{
 				if (!context.ItemsOptions.FactsIncludePrivateFacts && preferred.IsPrivate)

@@ -63,8 +63,8 @@ namespace FTM.Workspace.Publish.Reports.LDSO
         /// </summary>
         private static bool HasMissingOrdinances(IPerson person)
         {
-            var facts = new List<FactTypeID> { FactTypeID.Baptized , FactTypeID.ConfirmationLDSType , FactTypeID.InitiatoryLDSType,
-                FactTypeID.EndowedLDSType , FactTypeID.SealedToSpouseLDSType};
+            var facts = new List<FactTypeID> { FactTypeID.BaptismLds , FactTypeID.ConfirmationLds , FactTypeID.InitiatoryLds,
+                FactTypeID.EndowmentLds , FactTypeID.SealToSpouseLds};
 
             foreach (var ft in facts)
             {
@@ -74,7 +74,7 @@ namespace FTM.Workspace.Publish.Reports.LDSO
 
             foreach (var rel in person.GetRelationships(false))
             {
-                var fact = rel.Facts.GetPreferred(FactTypeID.RelSealedL);
+                var fact = rel.Facts.GetPreferred(FactTypeID.SealToSpouseLds);
                 if (fact == null || fact.Date == null) return true;
             }
 

@@ -196,7 +196,7 @@ namespace FTM.Workspace.Publish.Reports.Notes
             {
                 // Generic and biography notes count as person notes; every other type is labelled
                 // as research.
-                bool personNote = note.Type == NoteType.Generic || note.Type == NoteType.Biography;
+                bool personNote = note.Type == NoteType.General || note.Type == NoteType.Biography;
                 if ((note.IsPrivate && !Context.ShowPrivateNotes) ||
                     (personNote && !Context.ShowPersonNotes) ||
                     (note.Type == NoteType.Research && !Context.ShowResearchNotes))
@@ -218,7 +218,7 @@ namespace FTM.Workspace.Publish.Reports.Notes
                 notes?.Sort(SortByNoteType);
                 foreach (var note in notes)
                 {
-                    string noteType = note.Type == NoteType.Generic || note.Type == NoteType.Biography
+                    string noteType = note.Type == NoteType.General || note.Type == NoteType.Biography
                         ? string.Format(Resources.NoteLabel, GlobalStrings.Person)
                         : string.Format(Resources.NoteLabel, GlobalStrings.Research.ToProper());
                     NotePrototype proto = new NotePrototype(note, noteType);
