@@ -391,7 +391,7 @@ namespace FTM.UI.PublishModule.Reports
         protected void SetupReportTitle()
         {
             TextOptions options;
-            fontOptions.TextOptionsDictionary.TryGetValue(ControlIds.Title, out options);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Title, out options);
             if (options != null)
             {
                 ReportUtils.SetControlOptions(xrLabelReportTitle, options, false);
@@ -592,7 +592,7 @@ namespace FTM.UI.PublishModule.Reports
         {
             // set report footer/page number font style
             TextOptions options;
-            fontOptions.TextOptionsDictionary.TryGetValue(ControlIds.Footer, out options);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Footer, out options);
             if (options != null)
             {
                 ReportUtils.SetControlOptions(xrLabelPageNumber, options, false);

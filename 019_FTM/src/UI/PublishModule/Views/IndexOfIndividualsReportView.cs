@@ -54,7 +54,7 @@ namespace FTM.UI.PublishModule.Views
 
                 // This raises cbxListType_SelectedIndexChanged. Because bInitializing is set, that
                 // handler leaves the title and the other controls unchanged.
-                cbxListType.SelectedIndex = (int)IndexListType.IndividualsList;
+                cbxListType.SelectedIndex = (int)IndexListType.Index;
                 // The default title is the visible text of the chosen list type.
                 txtReportTitle.Text = cbxListType.Text;
             }
@@ -96,7 +96,7 @@ namespace FTM.UI.PublishModule.Views
                 chkSortByDate.Checked = reportOptions.SortByDate;
                 // Sorting by date is offered only for the individuals list, anniversary and
                 // birthday types.
-                chkSortByDate.Enabled = reportOptions.ListType == IndexListType.IndividualsList || reportOptions.ListType == IndexListType.Anniversary || reportOptions.ListType == IndexListType.Birthday;
+                chkSortByDate.Enabled = reportOptions.ListType == IndexListType.Index || reportOptions.ListType == IndexListType.Anniversary || reportOptions.ListType == IndexListType.Birthday;
                 // Casting SelectedIndex to and from the enum relies on the combo items being in
                 // the same order as the enum values.
                 cbxSortOrder.SelectedIndex = (int)reportOptions.SortByOrder;

@@ -239,7 +239,7 @@ namespace FTM.Workspace.Publish.Reports
 			Document.IParagraphStyle parStyle_ContentsHeader = part.GetParagraphStyle(STYLE_ID_CONTENTS_HEADER);
 			parStyle_ContentsHeader.SetBasedOn(STYLE_ID_DEFAULT_HEADER);
 			parStyle_ContentsHeader.SetName(STYLE_NAME_CONTENTS_HEADER);
-			parStyle_ContentsHeader.ParagraphFormat.SetContentsLevel(Document.ContentsLevel.Headline);
+			parStyle_ContentsHeader.ParagraphFormat.SetContentsLevel(Document.ContentsLevel.Level1);
 			parStyle_ContentsHeader.ParagraphFormat.SetBorders(null, 2, null, kBorderThicknessDefault);
 			parStyle_ContentsHeader.ParagraphFormat.SetMargins(2, 2);
 			
@@ -306,7 +306,7 @@ namespace FTM.Workspace.Publish.Reports
 				callbacks?.HeaderPreSetup(defaultHeader);
 			}
 			
-			Document.IHeader header = part.CreateHeader(Context.TitleOnEveryPage == false ? Document.HeaderFooterType.FirstPage : Document.HeaderFooterType.Even);
+			Document.IHeader header = part.CreateHeader(Context.TitleOnEveryPage == false ? Document.HeaderFooterType.First : Document.HeaderFooterType.Even);
 			callbacks?.HeaderPreSetup(header);
 			
 			using ( var headerPara = header?.AddParagraph(STYLE_ID_PAGE_TITLE) )
@@ -336,7 +336,7 @@ namespace FTM.Workspace.Publish.Reports
 						footerPara.AddText("Page ");
 						footerPara.AddField(Document.FieldType.PageNumber);
 						footerPara.AddText(" of ");
-						footerPara.AddField(Document.FieldType.PageCount);
+						footerPara.AddField(Document.FieldType.TotalPageCount);
 					}
 				}
 			}

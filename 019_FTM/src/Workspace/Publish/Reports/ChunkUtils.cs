@@ -517,7 +517,7 @@ namespace FTM.Workspace.Publish.Reports
         {
         switch(act)
           {
-          case FormatUtils.RTFAction.AddParagraph:
+          case FormatUtils.RTFAction.StartParagraph:
             addParagraph?.Invoke();
             break;
           case FormatUtils.RTFAction.AddText:
@@ -525,7 +525,7 @@ namespace FTM.Workspace.Publish.Reports
             // Each test requires every bit of the flag to be set.
             if(FormatUtils.RTFTextFlags.Bold    == (flags & FormatUtils.RTFTextFlags.Bold    )) { (fmt ?? (fmt = new ReportInlineFormat())).IsBold       = true; }
             if(FormatUtils.RTFTextFlags.Italic  == (flags & FormatUtils.RTFTextFlags.Italic  )) { (fmt ?? (fmt = new ReportInlineFormat())).IsItalic     = true; }
-            if(FormatUtils.RTFTextFlags.Underlne== (flags & FormatUtils.RTFTextFlags.Underlne)) { (fmt ?? (fmt = new ReportInlineFormat())).IsUnderline  = true; }
+            if(FormatUtils.RTFTextFlags.Underline== (flags & FormatUtils.RTFTextFlags.Underline)) { (fmt ?? (fmt = new ReportInlineFormat())).IsUnderline  = true; }
             addChunk?.Invoke(str, fmt);
             break;
           default:

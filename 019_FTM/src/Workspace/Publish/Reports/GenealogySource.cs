@@ -88,7 +88,7 @@ namespace FTM.Workspace.Publish.Reports
             af = ps.ParagraphFormat;
             // First contents level, so generation headings can appear as top-level entries in a
             // table of contents.
-            af.SetContentsLevel(ContentsLevel.FirstLevel);
+            af.SetContentsLevel(ContentsLevel.Level1);
             // The document border matches the one-unit bottom line that
             // GenealogyGenBorderThicknessConverter draws in the preview.
             if (Context.ShowGenerationDividerLine)

@@ -29,14 +29,14 @@ namespace FTM.UI.PublishModule.Models.ReportOptions
 
       TextOptions textOptions = new TextOptions();
       textOptions.TextAlignment = TextAlignment.Center;
-      textOptions.Key = PlanningKey.ReportTitle;
+      textOptions.Key = (int)TextType.Report_Title;
       textOptions.TextFont = FontFactory.CreateFont("Times New Roman", 24.0f);
-      fontOptions.TextOptionsDictionary.Add(PlanningKey.ReportTitle,
+      fontOptions.TextOptionsDictionary.Add((int)TextType.Report_Title,
                                             textOptions);
       textOptions = new TextOptions();
-      textOptions.Key = PlanningKey.MiscellaneousText;
+      textOptions.Key = (int)TextType.Report_Body;
       textOptions.TextFont = FontFactory.CreateFont("Times New Roman", 9.0f);
-      fontOptions.TextOptionsDictionary.Add(PlanningKey.MiscellaneousText,
+      fontOptions.TextOptionsDictionary.Add((int)TextType.Report_Body,
                                             textOptions);
 
       reportTitle = OtherReportsResource.OtherReport_D_TableOfContents;

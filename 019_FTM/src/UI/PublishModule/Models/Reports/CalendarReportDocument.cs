@@ -208,15 +208,15 @@ namespace FTM.UI.PublishModule.Models.Reports
                                         {
                                             dtDeath = new DateTime(sdndata.Year.Value, sdndata.Month.Value, 1);
                                         }
-                                        else if ((sdndata.Modifier & SDNDateModifier.Roughly) == SDNDateModifier.Roughly)
+                                        else if ((sdndata.Modifier & DateModifier.About) == DateModifier.About)
                                         {
                                             dtDeath = new DateTime(sdndata.Year.Value, 1, 1);
                                         }
-                                        else if ((sdndata.Modifier & SDNDateModifier.After) == SDNDateModifier.After)
+                                        else if ((sdndata.Modifier & DateModifier.After) == DateModifier.After)
                                         {
                                             dtDeath = new DateTime(sdndata.Year.Value + 1, 1, 1);
                                         }
-                                        else if ((sdndata.Modifier & SDNDateModifier.Before) == SDNDateModifier.Before)
+                                        else if ((sdndata.Modifier & DateModifier.Before) == DateModifier.Before)
                                         {
                                             dtDeath = new DateTime(sdndata.Year.Value - 1, 12, 31);
                                         }

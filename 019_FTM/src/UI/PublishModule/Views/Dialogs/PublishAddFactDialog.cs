@@ -84,7 +84,7 @@ namespace FTM.UI.PublishModule.Views.Dialogs
                 item = this.lstFacts.Items.Add(factType.ToString());
                 // This is a flag test on the Info bitmask, so shared fact types get the shared
                 // label in the second column.
-                if (0 != (factType.Info & FactTypeInfo.IsShared))
+                if (0 != (factType.Info & FactTypeInfo.SharedFact))
                 {
                     item.SubItems.Add(GlobalStrings.FactTypeShared);
                     item.Group = this.lstFacts.Groups["Shared"];

@@ -292,9 +292,9 @@ namespace FTM.Workspace.Publish.Reports.Custom
 
                         IFactType fact = dataMgr.FactTypes.Get(factType);
 
-                        var dateV = (fact.Info & FactTypeInfo.DateVisible) == FactTypeInfo.DateVisible;
-                        var plVisible = (fact.Info & FactTypeInfo.LocationVisible) == FactTypeInfo.LocationVisible;
-                        var descVisible = (fact.Info & FactTypeInfo.DescriptionVisible) == FactTypeInfo.DescriptionVisible;
+                        var dateV = (fact.Info & FactTypeInfo.HasDate) == FactTypeInfo.HasDate;
+                        var plVisible = (fact.Info & FactTypeInfo.HasPlace) == FactTypeInfo.HasPlace;
+                        var descVisible = (fact.Info & FactTypeInfo.HasText) == FactTypeInfo.HasText;
 
                         // A fact with neither date nor place gets a single column named after the
                         // fact. Its index goes in the title slot, so the whole details text is

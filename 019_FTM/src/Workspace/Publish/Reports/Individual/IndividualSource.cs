@@ -151,7 +151,7 @@ namespace FTM.Workspace.Publish.Reports.Individual
 					ITableCell tableCell = tableRow.CellAtIndex(0);
 					using (IParagraph paragraph = tableCell.AddParagraph(IndividualSource.STYLE_ID_DEFAULT_HEADER))
 					{
-						paragraph.Format?.SetContentsLevel(ContentsLevel.Chapter);
+						paragraph.Format?.SetContentsLevel(ContentsLevel.Level1);
 						paragraph.AddText(Localized.Get("Individual Summary"));
 					}
 					tableCell = tableRow.CellAtIndex(1);
@@ -231,7 +231,7 @@ namespace FTM.Workspace.Publish.Reports.Individual
 					ITableCell tableCell = tableRow.CellAtIndex(0);
 					using (IParagraph paragraph = tableCell.AddParagraph(IndividualSource.STYLE_ID_DEFAULT_HEADER))
 					{
-						paragraph.Format?.SetContentsLevel(ContentsLevel.Chapter);
+						paragraph.Format?.SetContentsLevel(ContentsLevel.Level1);
 						paragraph.AddText(header.Label);
 					}
 					tableCell = tableRow.CellAtIndex(1);
@@ -249,7 +249,7 @@ namespace FTM.Workspace.Publish.Reports.Individual
 							tableCell = tableRow2.CellAtIndex(0);
 							using (IParagraph paragraph2 = tableCell.AddParagraph(IndividualSource.STYLE_ID_DEFAULT_LABEL))
 							{
-								paragraph2.Format?.SetContentsLevel(ContentsLevel.Section);
+								paragraph2.Format?.SetContentsLevel(ContentsLevel.Level2);
 								paragraph2.AddText(datum.Info.Label);
 							}
 						}

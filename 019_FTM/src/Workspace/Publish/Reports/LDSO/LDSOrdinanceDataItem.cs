@@ -66,27 +66,27 @@ public class LDSOrdinanceDataItem : FTM.Reports.ReportDataItemGeneric<LDSOrdinan
 
 		string ldsFormat = ctx.FactFormatLDS;
 
-		IFact ldsFact = person.Facts.GetPreferred(FactTypeIDs.LDSBaptism);
+		IFact ldsFact = person.Facts.GetPreferred(FactTypeID.BaptismLds);
 		if (ldsFact != null && HasData(ldsFact))
 		{
 			Bapt = ldsFact.ToString(ldsFormat);
 		}
-		ldsFact = person.Facts.GetPreferred(FactTypeIDs.LDSConfirmation);
+		ldsFact = person.Facts.GetPreferred(FactTypeID.ConfirmationLds);
 		if (ldsFact != null && HasData(ldsFact))
 		{
 			Conf = ldsFact.ToString(ldsFormat);
 		}
-		ldsFact = person.Facts.GetPreferred(FactTypeIDs.LDSInitiatory);
+		ldsFact = person.Facts.GetPreferred(FactTypeID.InitiatoryLds);
 		if (ldsFact != null && HasData(ldsFact))
 		{
 			InitStat = ldsFact.ToString(ldsFormat);
 		}
-		ldsFact = person.Facts.GetPreferred(FactTypeIDs.LDSCompletion);
+		ldsFact = person.Facts.GetPreferred(FactTypeID.EndowmentLds);
 		if (ldsFact != null && HasData(ldsFact))
 		{
 			Endow = ldsFact.ToString(ldsFormat);
 		}
-		ldsFact = person.Facts.GetPreferred(FactTypeIDs.LDSSealedParents);
+		ldsFact = person.Facts.GetPreferred(FactTypeID.SealToParentsLds);
 		if (ldsFact != null && HasData(ldsFact))
 		{
 			SealP = ldsFact.ToString(ldsFormat);
@@ -103,7 +103,7 @@ public class LDSOrdinanceDataItem : FTM.Reports.ReportDataItemGeneric<LDSOrdinan
 				// Falls back to the unknown-spouse label when no spouse is found.
 				string spouseName = Utils.GetSpouse(person, rel)?.Name.ToString("LFM") ?? GlobalStrings.UnknownSpouseLabel;
 				string marrStr = null;
-				ldsFact = rel.Facts.GetPreferred(FactTypeIDs.Marriage);
+				ldsFact = rel.Facts.GetPreferred(FactTypeID.Marriage);
 				if (ldsFact != null)
 				{
 					marrStr = ldsFact.ToString(ctx.FactFormatBMD);
@@ -118,7 +118,7 @@ public class LDSOrdinanceDataItem : FTM.Reports.ReportDataItemGeneric<LDSOrdinan
 					marrStr = string.Format("({0})", spouseName);
 				}
 				string sealS = null;
-				ldsFact = rel.Facts.GetPreferred(FactTypeIDs.LDSSealedSpouses);
+				ldsFact = rel.Facts.GetPreferred(FactTypeID.SealToSpouseLds);
 				if (ldsFact != null && HasData(ldsFact))
 				{
 					sealS = ldsFact.ToString(ldsFormat);

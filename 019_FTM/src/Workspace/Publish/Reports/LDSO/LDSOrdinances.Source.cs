@@ -94,7 +94,7 @@ namespace FTM.Workspace.Publish.Reports.LDSO
             paraSt.SetName(STYLE_NAME_PERSON_NAME_OUTLINED);
             SetupParagraphStyle(paraSt, Context.HeaderInfo);
             // Names in this style become first-level contents entries.
-            paraSt.ParagraphFormat.SetContentsLevel(ContentsLevel.One);
+            paraSt.ParagraphFormat.SetContentsLevel(ContentsLevel.Level1);
             _ = paraSt.RunFormat;
 
             paraSt = part.GetParagraphStyle(STYLE_ID_LDS_LABEL);
@@ -156,7 +156,7 @@ namespace FTM.Workspace.Publish.Reports.LDSO
                 // 4 = 46 high.
                 double thumbnailH = 50;
 
-                table.SetWidth(100d, SizeUnit.RelPct);
+                table.SetWidth(100d, SizeUnit.Percent);
                 table.SetColumnWidths(
                     TableColumnWidth.FromPoints(personColW),
                     TableColumnWidth.FromStar(1),
