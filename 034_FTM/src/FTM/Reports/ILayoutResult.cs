@@ -11,7 +11,7 @@ namespace FTM.Reports
     /// </summary>
     public interface ILayoutResult
     {
-        void RenderText(string text, Rect frame, TextAttributes attrs, FormatExtras extras);
+        void RenderText(string text, Rect frame, TextAttributes attrs, FormatExtras extras = null);
         void RenderImage(ImageSource src, Rect frame);
         void StrokeLine(Point x, Point y, Pen pen);
         void StrokeRect(Rect rect, CornerRadius? corners, Pen pen);

@@ -1159,7 +1159,7 @@ public abstract class BasePublishDetailsEditReportViewPresenter(
 
     public void SaveSettings()
     {
-        var msg = string.Format(Properties.Resources.SavePreferredSettingsMessage, _options.ChartReportType.GetLocalizedReportTypeName());
+        var msg = string.Format(Properties.Resources.SavePreferredSettingsMessage, ReportUtils.GetLocalizedReportTypeName(_options.ChartReportType));
         var dr = MessageBox.Show(msg, Properties.Resources.SavePreferredSettingsCaption, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
         if (dr == DialogResult.Yes)
         {

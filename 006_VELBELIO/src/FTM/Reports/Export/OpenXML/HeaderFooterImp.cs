@@ -29,6 +29,14 @@ namespace FTM.Reports.Export.OpenXML
         {
             return new ParagraphImp(_element.AppendChild(new DocumentFormat.OpenXml.Wordprocessing.Paragraph()), _docPart);
         }
+
+        /// <summary>
+        /// Tables are not placed in a header or footer.
+        /// </summary>
+        public ITable AddTable(int numCols)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 
     internal class HeaderImp: HeaderFooterImp<HeaderPart, Header>, IHeader

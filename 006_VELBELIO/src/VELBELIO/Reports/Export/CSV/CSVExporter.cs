@@ -348,6 +348,14 @@ namespace FTM.Reports.Export.CSV
         {
             return new ParagraphImp();
         }
+
+        /// <summary>
+        /// Tables are not placed in a header or footer.
+        /// </summary>
+        public ITable AddTable(int numCols)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 
     class FooterImp : IFooter
@@ -355,6 +363,14 @@ namespace FTM.Reports.Export.CSV
         public IParagraph AddParagraph()
         {
             return new ParagraphImp();
+        }
+
+        /// <summary>
+        /// Tables are not placed in a header or footer.
+        /// </summary>
+        public ITable AddTable(int numCols)
+        {
+            throw new System.NotSupportedException();
         }
     }
     class ParagraphImp : IParagraph

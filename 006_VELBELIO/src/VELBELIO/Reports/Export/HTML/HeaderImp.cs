@@ -30,6 +30,14 @@ namespace FTM.Reports.Export.HTML
 			_paragraphs.Add (par);
 			return par;
 		}
+
+        /// <summary>
+        /// Tables are not placed in a header or footer.
+        /// </summary>
+        public ITable AddTable(int numCols)
+        {
+            throw new System.NotSupportedException();
+        }
 		
 // --- Internals ---
 		public void Write (StringBuilder sb)

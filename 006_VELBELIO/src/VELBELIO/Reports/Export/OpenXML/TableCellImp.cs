@@ -52,6 +52,11 @@ namespace FTM.Reports.Export.OpenXML
             return new ParagraphImp(_cell.AppendChild<W.Paragraph>(new W.Paragraph()), _parent._parent._part);
         }
 
+        public ITable AddTable(int numCols)
+        {
+            throw new NotSupportedException();
+        }
+
         /// <summary>Sets the column and row spans.</summary>
         /// <param name="colSpan">Number of columns this cell spans.</param>
         /// <param name="rowSpan">Number of rows this cell spans.</param>

@@ -205,6 +205,17 @@ namespace FTM.UI.PublishModule.Models.ReportOptions {
             }
         }
 
+        /// <summary>
+        /// The paper size in 96ths of an inch (the WPF page units), portrait; Letter when no
+        /// paper size is set.
+        /// </summary>
+        public System.Drawing.Size GetPaperSizeSafe() {
+            PaperSize paperSize = PaperSize;
+            int width = paperSize != null && paperSize.Width > 0 ? paperSize.Width : 850;
+            int height = paperSize != null && paperSize.Height > 0 ? paperSize.Height : 1100;
+            return new System.Drawing.Size(width * 96 / 100, height * 96 / 100);
+        }
+
         public ReportPrintOptions PrintOptions {
             get {
                 return printOptions;

@@ -40,7 +40,7 @@ namespace FTM.UI.PublishModule.Views.Dialogs
         private Label labelStartingNumber;
         private CheckBox checkBoxUseChapterPageNumbering;
         private CheckBox checkBoxDoubleSided;
-        private FontDialog fontDialog;
+        private System.Windows.Forms.FontDialog fontDialog;
 
         #endregion
 

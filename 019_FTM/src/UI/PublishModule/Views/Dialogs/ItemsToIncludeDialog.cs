@@ -9,6 +9,7 @@ using FTM.Charting.Shared.Models;
 using FTM.Shared;
 using FTM.UI.PublishModule.Utilities;
 using TaldaTor.Shared.Data;
+using Place = TaldaTor.Shared.Place;
 
 namespace FTM.UI.PublishModule.Views.Dialogs
 {

@@ -32,11 +32,11 @@ namespace FTM.BaseWPF.Reports.Document
     public interface IContentRenderer
     {
         IParagraph AddParagraph();
+        ITable AddTable(int colCount);
     }
 
     public interface IDocumentContentRenderer : IContentRenderer, IDisposable
     {
-        ITable AddTable(int numCols);
         void AddAutoIndex();
         void AddPageBreak();
     }
@@ -84,12 +84,12 @@ namespace FTM.BaseWPF.Reports.Document
     public interface IParagraphFormat
     {
         void SetBackgroundColor(string hexColor);
-        void SetBorders(double? left, double? top, double? right, double? bottom);
+        void SetBorders(double? left = null, double? top = null, double? right = null, double? bottom = null);
         void SetContentsLevel(ContentsLevel? level);
         void SetDontSplitLines(bool? flag);
         void SetKeepWithNextParagraph(bool? doKeep);
         void SetMargins(double? top, double? bottom = null);
-        void SetIndentation(double? start, double? end, double? firstLine);
+        void SetIndentation(double? left = null, double? right = null, double? firstLine = null);
         void SetTabStops(params double[] positions);
         void SetTextAlignment(HorizontalAlignment? val);
         void SetVerticalAlignment(VerticalAlignment? val);
@@ -343,6 +343,18 @@ namespace FTM.BaseWPF.Reports.Document
             using (var par = container.AddParagraph(styleId))
             {
                 par.AddText(text);
+            }
+        }
+
+        /// <summary>
+        /// One paragraph of the style for each line of the text; a null text adds nothing.
+        /// </summary>
+        public static void AddParagraphsFromText(this IContentRenderer container, string text, ParagraphStyleID styleId)
+        {
+            if (text == null) return;
+            foreach (string line in text.Replace("\r\n", "\n").Split('\n'))
+            {
+                container.AddParagraphText(line, styleId);
             }
         }
 

@@ -1,0 +1,88 @@
+using System.Collections.Generic;
+using TaldaTor.Shared.Interfaces;
+
+namespace FTM.Shared
+{
+    public static partial class Utils
+    {
+        /// <summary>
+        /// A report's "immediate family" of a person: the person, the parents, the spouses and the
+        /// children, each once, in that order. A null person gives an empty list.
+        /// </summary>
+        public static List<IPerson> GetImmediateFamily(IPerson person)
+        {
+            var family = new List<IPerson>();
+            if (person == null)
+            {
+                return family;
+            }
+            AddFamilyMember(family, person);
+            foreach (IRelationship parents in person.GetParents())
+            {
+                AddFamilyMember(family, parents.Primary);
+                AddFamilyMember(family, parents.Secondary);
+            }
+            foreach (IRelationship relationship in person.GetRelationships())
+            {
+                AddFamilyMember(family, GetSpouse(person, relationship));
+            }
+            foreach (IChild child in person.GetChildren())
+            {
+                AddFamilyMember(family, child.Person);
+            }
+            return family;
+        }
+
+        /// <summary>
+        /// A report's "extended family" of a person: the immediate family, then the siblings (the
+        /// parents' other children), the grandparents and the grandchildren, each once.
+        /// </summary>
+        public static List<IPerson> GetExtendedFamily(IPerson person)
+        {
+            var family = GetImmediateFamily(person);
+            if (person == null)
+            {
+                return family;
+            }
+            foreach (IRelationship parents in person.GetParents())
+            {
+                foreach (IChild sibling in parents.GetChildren())
+                {
+                    AddFamilyMember(family, sibling.Person);
+                }
+                foreach (IPerson parent in new[] { parents.Primary, parents.Secondary })
+                {
+                    if (parent == null)
+                    {
+                        continue;
+                    }
+                    foreach (IRelationship grandparents in parent.GetParents())
+                    {
+                        AddFamilyMember(family, grandparents.Primary);
+                        AddFamilyMember(family, grandparents.Secondary);
+                    }
+                }
+            }
+            foreach (IChild child in person.GetChildren())
+            {
+                if (child.Person == null)
+                {
+                    continue;
+                }
+                foreach (IChild grandchild in child.Person.GetChildren())
+                {
+                    AddFamilyMember(family, grandchild.Person);
+                }
+            }
+            return family;
+        }
+
+        private static void AddFamilyMember(List<IPerson> family, IPerson person)
+        {
+            if (person != null && !family.Exists(p => p.ID.Equals(person.ID)))
+            {
+                family.Add(person);
+            }
+        }
+    }
+}
