@@ -43,17 +43,17 @@ namespace FTM.UI.PublishModule.Views
             // Each of the three font groups is optional. A missing key leaves that group as it is.
             // Layout is invalidated only when LoadOptions returns true.
             var fontOptionsDictionary = options.FontOptions.TextOptionsDictionary;
-            if (fontOptionsDictionary.TryGetValue((int)FontDisplayString.TimelineIndividualInfo, out TextOptions fontOptions) &&
+            if (fontOptionsDictionary.TryGetValue((int)TextType.Report_Timeline_Individual, out TextOptions fontOptions) &&
                 context.IndividualInfo.LoadOptions(fontOptions))
             {
                 context.InvalidateLayout();
             }
-            if (fontOptionsDictionary.TryGetValue((int)FontDisplayString.TimelineFamilyInfo, out fontOptions) &&
+            if (fontOptionsDictionary.TryGetValue((int)TextType.Report_Timeline_Family, out fontOptions) &&
                 context.FamilyInfo.LoadOptions(fontOptions))
             {
                 context.InvalidateLayout();
             }
-            if (fontOptionsDictionary.TryGetValue((int)FontDisplayString.TimelineHistoricalInfo, out fontOptions) &&
+            if (fontOptionsDictionary.TryGetValue((int)TextType.Report_Timeline_Historical, out fontOptions) &&
                 context.HistoricalInfo.LoadOptions(fontOptions))
             {
                 context.InvalidateLayout();

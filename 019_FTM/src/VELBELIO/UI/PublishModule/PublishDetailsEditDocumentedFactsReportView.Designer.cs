@@ -190,7 +190,7 @@ namespace FTM.UI.PublishModule
             // buttonResetChartTitle
             // 
             resources.ApplyResources(this.buttonResetChartTitle, "buttonResetChartTitle");
-            this.buttonResetChartTitle.Image = global::VELBELIO.UI.PublishModule.Properties.Resources.publish_reset_charttitle;
+            this.buttonResetChartTitle.Image = global::FTM.UI.PublishModule.Properties.Resources.publish_reset_charttitle;
             this.buttonResetChartTitle.Name = "buttonResetChartTitle";
             this.buttonResetChartTitle.UseVisualStyleBackColor = true;
             this.buttonResetChartTitle.Click += new System.EventHandler(this.buttonResetChartTitle_Click);
@@ -377,7 +377,7 @@ namespace FTM.UI.PublishModule
 		{
 			if (_presenter != null)
 			{
-				((_presenter as DocumentedFactsReportViewPresenter).IncludeCitationNotes(chkIncludeCitationNotes.Checked));
+				(_presenter as DocumentedFactsReportViewPresenter).IncludeCitationNotes(chkIncludeCitationNotes.Checked);
 
 				if (!bInitializing)
 				{
@@ -391,7 +391,7 @@ namespace FTM.UI.PublishModule
 		{
 			if (_presenter != null)
 			{
-				((_presenter as DocumentedFactsReportViewPresenter).IncludeCitationRating(chkIncludeCitationRating.Checked));
+				(_presenter as DocumentedFactsReportViewPresenter).IncludeCitationRating(chkIncludeCitationRating.Checked);
 
 				if (!bInitializing)
 				{
@@ -405,7 +405,7 @@ namespace FTM.UI.PublishModule
 		{
 			if (_presenter != null)
 			{
-				((_presenter as DocumentedFactsReportViewPresenter).PreferredFactsOnly(chkPreferredFactsOnly.Checked));
+				(_presenter as DocumentedFactsReportViewPresenter).PreferredFactsOnly(chkPreferredFactsOnly.Checked);
 
 				if (!bInitializing)
 				{

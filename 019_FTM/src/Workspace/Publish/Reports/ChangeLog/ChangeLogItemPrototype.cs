@@ -1,6 +1,8 @@
 using FTM.Reports;
 using FTM.Shared;
 using FTM.Shared.Commands;
+using FTM.Data.CommandDescription.FormatInfo;
+using TaldaTor.Shared;
 using System;
 using System.Globalization;
 

@@ -114,7 +114,7 @@ namespace FTM.Workspace.Publish.Reports.SourceUndocFacts
             if (_headerProtos.TryGetValue(headerId, out SourceUndocFactsItemPrototype hpar))
             {
                 return new ReportTableHeader(
-                    hpar.PersonName, FTM.Shared.PersonFormatUtilities.FormatExtras.ExtrasWithHyperlinkToPerson(hpar.Person), firstTime: firstTime, firstOnPage: firstOnPage, this.Context);
+                    hpar.PersonName, FTM.Shared.PersonFormatUtilities.FormatExtras.ExtrasWithHyperlinkToPerson(hpar.Person), isFirst: firstTime, firstOnPage: firstOnPage, this.Context);
             }
 
             return base.CreateTableHeader(headerId, firstTime, firstOnPage);

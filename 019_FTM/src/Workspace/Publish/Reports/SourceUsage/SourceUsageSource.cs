@@ -9,6 +9,7 @@ using TaldaTor.Shared.Interfaces;
 using Common = FTM.UI.PublishModule.ReportsWPF.Common;
 using Localized = FTM.Themes.Localized;
 using Document = FTM.BaseWPF.Reports.Document;
+using FTM.BaseWPF.Reports.Document;
 using static FTM.UI.PublishModule.Utilities.ReportUtils;
 using ReportUtils = FTM.UI.PublishModule.Utilities.ReportUtils;
 
