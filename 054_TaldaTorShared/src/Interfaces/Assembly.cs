@@ -108,6 +108,11 @@ namespace TaldaTor.Shared.Interfaces
 
         private PublicationID(int id) { _id = id; }
 
+        /// <summary>
+        /// No saved publication (-1), as a chart or report opened from none keeps it.
+        /// </summary>
+        public static PublicationID Invalid { get { return new PublicationID(-1); } }
+
         public static implicit operator int(PublicationID id) { return id._id; }
         public static implicit operator PublicationID(int id)
         {

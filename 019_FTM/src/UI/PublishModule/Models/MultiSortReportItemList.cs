@@ -154,7 +154,7 @@ namespace FTM.UI.PublishModule.Models
 			if (_itemsToIncludeOptions.CitationsInclude && _citationDictionary.Count != 0)
 			{
 				TextOptions sourceFootnoteTextOptions;
-				_fontOptions.TextOptionsDictionary.TryGetValue((int)ReportTextType.CitationFootnote, out sourceFootnoteTextOptions);
+				_fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Footnote, out sourceFootnoteTextOptions);
 				Color sourceFootNoteTextColor = Color.FromName(sourceFootnoteTextOptions.TextColor);
 				Font sourceFootnoteTextFont = sourceFootnoteTextOptions.TextFont;
 				TextAlignment sourceFootnoteTextAlignment = sourceFootnoteTextOptions.TextAlignment;
@@ -177,7 +177,7 @@ namespace FTM.UI.PublishModule.Models
 				}
 
 				TextOptions sourceReferenceTextOptions;
-				_fontOptions.TextOptionsDictionary.TryGetValue((int)ReportTextType.CitationReference, out sourceReferenceTextOptions);
+				_fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Sources, out sourceReferenceTextOptions);
 				Color sourceReferenceTextColor = Color.FromName(sourceReferenceTextOptions.TextColor);
 				Font sourceReferenceTextFont = sourceReferenceTextOptions.TextFont;
 

@@ -50,7 +50,7 @@ namespace FTM.UI.PublishModule.Models
             TextOptions textOptions;
             // The result of TryGetValue isn't checked. If the Notes entry is missing, textOptions
             // is left at its default and the reads below depend on it.
-            fontOptions.TextOptionsDictionary.TryGetValue((int)ActualFontType.Notes, out textOptions);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Notes_and_Sources, out textOptions);
             this.notesFont = textOptions.TextFont;
             this.notesColor = Color.FromName(textOptions.TextColor);
             this.notesAlignment = textOptions.TextAlignment;

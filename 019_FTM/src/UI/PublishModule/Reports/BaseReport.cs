@@ -696,7 +696,7 @@ namespace FTM.UI.PublishModule.Reports
                                     xrLabelDateTime.Width = width - xrLabelDateTime.Left;
                                 }
                                 break;
-                            case FTM.Charting.Shared.Models.TextAlignment.Middle:
+                            case FTM.Charting.Shared.Models.TextAlignment.Center:
                                 if (xrLabelPageNumber.Visible && !xrLabelDateTime.Visible)
                                 {
                                     xrLabelPageNumber.Left = 0;

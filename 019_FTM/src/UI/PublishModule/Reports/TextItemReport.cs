@@ -43,8 +43,14 @@ namespace FTM.UI.PublishModule.Reports
         public override void InitializeFromOptions(BaseReportOptions options, IDataService dataManager)
         {
             base.InitializeFromOptions(options, dataManager);
+            PublicationID = options.PublicationID;
             xrRichText.Rtf = (options as TextItemReportOptions).RichText;
         }
+
+        /// <summary>
+        /// The book item's publication, from the options; the book indexer keys its results by it.
+        /// </summary>
+        public PublicationID PublicationID { get; private set; }
 
         protected override void SetupReportSpecificSections()
         {

@@ -323,10 +323,10 @@ namespace FTM.UI.PublishModule.ReportsWPF
                 // and trailing margins are zeroed.
                 var pdfStringFormat = (PdfStringFormat)PdfStringFormat.GenericDefault.Clone();
                 pdfStringFormat.TrailingMarginFactor = pdfStringFormat.LeadingMarginFactor = 0.0;
-                pdfStringFormat.Alignment = format.Alignment;
+                pdfStringFormat.Alignment = (PdfStringAlignment)format.Alignment;
                 // EllipsisPath is replaced by EllipsisCharacter; other trimming modes pass through
                 // unchanged.
-                pdfStringFormat.Trimming = format.Trimming == StringTrimming.EllipsisPath ? StringTrimming.EllipsisCharacter : format.Trimming;
+                pdfStringFormat.Trimming = (PdfStringTrimming)(format.Trimming == StringTrimming.EllipsisPath ? StringTrimming.EllipsisCharacter : format.Trimming);
                 // Requires a SolidBrush; any other brush type throws InvalidCastException here.
                 _currentPageGraphics.DrawString(s, font, (SolidBrush)brush, bounds, pdfStringFormat);
                 return;

@@ -240,7 +240,7 @@ namespace FTM.Workspace.Publish.Reports
       // The person index goes to the paragraph that is current after the last piece. It is added
       // only when the context supports it and Extras yields a person id.
       if(renderContext is IBaseReportRenderContext ctx)
-        if(proto.Extras?.TryGetPersonId(ref personId) ?? false)
+        if(proto.Extras?.TryGetPersonId(out personId) ?? false)
           ctx.ProcessPersonIndex(provider.Paragraph, (PersonID)personId);
       }
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using TaldaTor.Shared.Interfaces;
 using FTM.Charting.Shared.Models;
+using FTM.Shared;
 
 namespace FTM.UI.PublishModule.Models.ReportOptions
 {

@@ -97,8 +97,8 @@ namespace FTM.UI.PublishModule.Models.ReportOptions
 			TextOptions to;
 			// Assumes the body text options survive the removals above. If the entry is missing,
 			// the next line throws a null reference exception.
-			fontOptions.TextOptionsDictionary.TryGetValue(FontContextType.BodyText, out to);
-			to.TextAlignment = TextAlignment.TopLeft;
+			fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out to);
+			to.TextAlignment = TextAlignment.Left;
 
 			// initialize the new option settings
 			_showThumbnails = true;

@@ -123,7 +123,7 @@ namespace FTM.UI.PublishModule.Models.ReportOptions
         /// </summary>
         private void InitReportTextOptions()
         {
-            this.FontOptions.TextOptionsDictionary.TryGetValue((int)SectionName.ReportsReportBody, out this.textOptions);
+            this.FontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out this.textOptions);
 
             // New Font objects are created on every call and the earlier ones are not disposed
             // here. Only the last set is released by Dispose.

@@ -35,10 +35,10 @@ namespace FTM.UI.PublishModule.Models.ReportOptions
             TextOptions textOptions;
             // The body and footer both get a 9 pt font in the same family. If either section is
             // missing, textOptions is null and the next line throws.
-            this.fontOptions.TextOptionsDictionary.TryGetValue((int)SectionName.ReportsReportBody, out textOptions);
+            this.fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out textOptions);
             textOptions.TextFont = FontFactory.CreateFont(textOptions.TextFont.FontFamily, 9);
 
-            this.fontOptions.TextOptionsDictionary.TryGetValue((int)SectionName.ReportsReportFooter, out textOptions);
+            this.fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Footer, out textOptions);
             textOptions.TextFont = FontFactory.CreateFont(textOptions.TextFont.FontFamily, 9);
         }
 

@@ -24,7 +24,7 @@ namespace FTM.UI.PublishModule.Models.ReportOptions
             this.chartReportType = ChartReportType.ReportsResearchNote;
 
             TextOptions textOptions;
-            this.fontOptions.TextOptionsDictionary.TryGetValue((int)SectionName.ReportsReportFooter, out textOptions);
+            this.fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Footer, out textOptions);
             textOptions.TextAlignment = TextAlignment.Left;
 
             //don't need these fonts

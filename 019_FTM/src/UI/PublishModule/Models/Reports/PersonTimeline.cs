@@ -779,7 +779,7 @@ namespace FTM.UI.PublishModule.Models.Reports
 		private static Predicate<IFact> FactTypeHasDate()
 		{
 			// A fact passes when its type's Info flags include the Date attribute bit.
-			return fact => (fact.Type.Info & AttributeFlags.Date) > 0;
+			return fact => (fact.Type.Info & FactTypeInfo.HasDate) > 0;
 		}
 	}
 }

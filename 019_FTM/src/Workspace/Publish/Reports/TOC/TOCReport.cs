@@ -49,7 +49,7 @@ namespace FTM.Workspace.Publish.Reports.TOC {
         /// </summary>
         public bool IsReady { get { return _pageNum > 0; } }
 
-        internal TOCItemPrototype(PublicationID pubId, string title, bool isChapter, int pageNum) {
+        internal TOCItemPrototype(PublicationID pubId, string title, bool isChapter, int pageNum = 0) {
             PubId = pubId;
             _title = title;
             _isChapter = isChapter;
