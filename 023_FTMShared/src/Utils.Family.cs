@@ -77,6 +77,23 @@ namespace FTM.Shared
             return family;
         }
 
+        /// <summary>
+        /// What a parent is to a child, in words: father, mother, or parent when the sex is not
+        /// known (a timeline names the parents' events so).
+        /// </summary>
+        public static string GetParentKinship(IPerson parent)
+        {
+            switch (parent?.Sex)
+            {
+                case Sex.Male:
+                    return GlobalStrings.Father;
+                case Sex.Female:
+                    return GlobalStrings.Mother;
+                default:
+                    return GlobalStrings.Parent;
+            }
+        }
+
         private static void AddFamilyMember(List<IPerson> family, IPerson person)
         {
             if (person != null && !family.Exists(p => p.ID.Equals(person.ID)))

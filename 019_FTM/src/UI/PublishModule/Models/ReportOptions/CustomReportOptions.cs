@@ -108,15 +108,15 @@ namespace FTM.UI.PublishModule.Models.ReportOptions
 
             // Tests a single bit of the info flags, so a type that also has other flags still
             // matches.
-            if ((int)SystemFactTypeInfo.HasProperties == ((int)factType.Info & (int)SystemFactTypeInfo.HasProperties))
+            if ((int)FactTypeInfo.HasDate == ((int)factType.Info & (int)FactTypeInfo.HasDate))
 			{
 				sortField.SortFactProperty = SortFactProperty.PropertyStart;
 			}
-            else if ((int)SystemFactTypeInfo.HasPerson == ((int)factType.Info & (int)SystemFactTypeInfo.HasPerson))
+            else if ((int)FactTypeInfo.Person == ((int)factType.Info & (int)FactTypeInfo.Person))
 			{
 				sortField.SortFactProperty = SortFactProperty.PersonNameFull;
 			}
-            else if ((int)SystemFactTypeInfo.HasPlace == ((int)factType.Info & (int)SystemFactTypeInfo.HasPlace))
+            else if ((int)FactTypeInfo.HasPlace == ((int)factType.Info & (int)FactTypeInfo.HasPlace))
 			{
 				sortField.SortFactProperty = SortFactProperty.PlacePlaceName;
 			}

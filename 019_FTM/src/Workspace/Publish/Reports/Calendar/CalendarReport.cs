@@ -352,7 +352,7 @@ namespace FTM.Workspace.Publish.Reports.Calendar
           // 1-unit gap between bars.
           curRect.Height = height + 1;
 
-          renderer.FillRect(curRect, brush: evt.Background);
+          renderer.FillRect(curRect, null, evt.Background);
           renderer.RenderText(evt.Text, curRect, evt.TextAttributes);
 
           curRect.Y += height + 2;
