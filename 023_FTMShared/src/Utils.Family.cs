@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Windows.Forms;
 using TaldaTor.Shared.Interfaces;
 
 namespace FTM.Shared
@@ -92,6 +94,18 @@ namespace FTM.Shared
                 default:
                     return GlobalStrings.Parent;
             }
+        }
+
+        [ThreadStatic]
+        private static RichTextBox threadRichTextBox;
+
+        /// <summary>
+        /// A rich text box of the calling thread's own, made on first use, for rich-text work off
+        /// the screen (a report's superscripts); the user clears it when done.
+        /// </summary>
+        public static RichTextBox ThreadSafeRichTextBox
+        {
+            get { return threadRichTextBox ?? (threadRichTextBox = new RichTextBox()); }
         }
 
         private static void AddFamilyMember(List<IPerson> family, IPerson person)

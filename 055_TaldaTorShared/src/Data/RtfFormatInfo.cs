@@ -128,6 +128,8 @@ namespace TaldaTor.Shared.Data
             NoEmbellishments = 0x40,
             /// <summary>Links in the text kept as links (plain-text callers clear it).</summary>
             Hyperlink = 0x80,
+            /// <summary>The RTF of notes and texts cleaned before it is written (report callers clear it).</summary>
+            SanitizeRtf = 0x100,
             All = 0x1fff
         }
         private const string TOKEN_BEGINITALIC = "##TOKEN_BEGINITALIC##";

@@ -119,7 +119,7 @@ namespace FTM.UI.PublishModule
 				return null;
 			// Page index 0 is the item's first page. There, a page-number format gives no header
 			// at all, not just a header without the number.
-			if (_noPageNumberOnFirstPage && _pageIndex == 0 && _header.FormatContainsPageNumber())
+			if (_noPageNumberOnFirstPage && _pageIndex == 0 && ReportUtils.FormatContainsPageNumber(_header))
 				return null;
 			return ReportUtils.FormatBookHeaderFooter(_pageNumber, _header, _bookTitle, _chapterName, _useChapterPageNumbering, _chapterNumber, _useRomanNumbersForPreliminaries);
 		}
@@ -127,7 +127,7 @@ namespace FTM.UI.PublishModule
 		{
 			if (!_hasFooter)
 				return null;
-			if (_noPageNumberOnFirstPage && _pageIndex == 0 && _footer.FormatContainsPageNumber())
+			if (_noPageNumberOnFirstPage && _pageIndex == 0 && ReportUtils.FormatContainsPageNumber(_footer))
 				return null;
 			return ReportUtils.FormatBookHeaderFooter(_pageNumber, _footer, _bookTitle, _chapterName, _useChapterPageNumbering, _chapterNumber, _useRomanNumbersForPreliminaries);
 		}
