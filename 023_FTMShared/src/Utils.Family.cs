@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using TaldaTor.Shared.Interfaces;
 
@@ -94,6 +95,29 @@ namespace FTM.Shared
                 default:
                     return GlobalStrings.Parent;
             }
+        }
+
+        /// <summary>
+        /// The other person of a shared (relationship) fact, seen from one of its people; null for
+        /// a fact of one person.
+        /// </summary>
+        public static IPerson GetOtherPersonFromSharedFact(IPerson person, IFact fact)
+        {
+            var relationship = (fact as IOwned)?.Owner as IRelationship;
+            return relationship == null ? null : GetSpouse(person, relationship);
+        }
+
+        /// <summary>
+        /// The reports' parallel loops.
+        /// </summary>
+        public static ParallelLoopResult FtmParallelFor(int fromInclusive, int toExclusive, Action<int, ParallelLoopState> body)
+        {
+            return Parallel.For(fromInclusive, toExclusive, body);
+        }
+
+        public static ParallelLoopResult FtmParallelForEach<T>(IEnumerable<T> source, Action<T, ParallelLoopState> body)
+        {
+            return Parallel.ForEach(source, body);
         }
 
         [ThreadStatic]
