@@ -63,8 +63,8 @@ namespace FTM.Workspace.Publish.Reports.LDSO
         /// </summary>
         private static bool HasMissingOrdinances(IPerson person)
         {
-            var facts = new List<FactTypeID> { FactTypeID.Baptized , FactTypeID.ConfirmationLDSType , FactTypeID.InitiatoryLDSType,
-                FactTypeID.EndowedLDSType , FactTypeID.SealedToSpouseLDSType};
+            var facts = new List<FactTypeID> { FactTypeID.BaptismLds , FactTypeID.ConfirmationLds , FactTypeID.InitiatoryLds,
+                FactTypeID.EndowmentLds , FactTypeID.SealToSpouseLds};
 
             foreach (var ft in facts)
             {
@@ -74,7 +74,7 @@ namespace FTM.Workspace.Publish.Reports.LDSO
 
             foreach (var rel in person.GetRelationships(false))
             {
-                var fact = rel.Facts.GetPreferred(FactTypeID.RelSealedL);
+                var fact = rel.Facts.GetPreferred(FactTypeID.SealToSpouseLds);
                 if (fact == null || fact.Date == null) return true;
             }
 
@@ -94,7 +94,7 @@ namespace FTM.Workspace.Publish.Reports.LDSO
             paraSt.SetName(STYLE_NAME_PERSON_NAME_OUTLINED);
             SetupParagraphStyle(paraSt, Context.HeaderInfo);
             // Names in this style become first-level contents entries.
-            paraSt.ParagraphFormat.SetContentsLevel(ContentsLevel.One);
+            paraSt.ParagraphFormat.SetContentsLevel(ContentsLevel.Level1);
             _ = paraSt.RunFormat;
 
             paraSt = part.GetParagraphStyle(STYLE_ID_LDS_LABEL);
@@ -156,7 +156,7 @@ namespace FTM.Workspace.Publish.Reports.LDSO
                 // 4 = 46 high.
                 double thumbnailH = 50;
 
-                table.SetWidth(100d, SizeUnit.RelPct);
+                table.SetWidth(100d, SizeUnit.Percent);
                 table.SetColumnWidths(
                     TableColumnWidth.FromPoints(personColW),
                     TableColumnWidth.FromStar(1),
