@@ -13,7 +13,6 @@ using FTM.UI.Common.Services;
 using FTM.Data.NextDB.Managers;
 using FTM.Data;
 using System.Collections.Generic;
-using FTM.UI.Common.Controls;
 using FTM.UI.Common.TreeVaultInviteGuest.ViewModels;
 
 namespace FTM.UI.TreeSharingModule;

@@ -10,7 +10,6 @@ using FTM.Shared.ViewModels;
 using FTM.UI.Common;
 using FTM.UI.Common.TreeVaultInviteGuest.ViewModels;
 using FTM.UI.Common.Services;
-using FTM.UI.Common.Controls;
 using TaldaTor.Shared.Contacts;
 
 namespace FTM.UI.TreeSharingModule;

@@ -1,16 +1,12 @@
 using Microsoft.Practices.CompositeUI;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
-using Sync.JALTALOR.SydeNor.Model;
 using FTM.Data;
 using FTM.Data.DB;
 using FTM.UI.Common;
 using FTM.UI.Common.Services;
 using FTM.UI.Common.TreeVaultInviteGuest.ViewModels;
-using FTM.UI.Common.TreeVaulTreeSharingDialog;
 using FTM.UI.TreeSharingModule.AntennaTreeIssue;
-using FTM.UI.TreeSharingModule.FTMTreeSharingInfo;
-using FTM.UI.TreeSharingModule.ComposeDialog;
 using Microsoft.Practices.CompositeUI.Services;
 using Microsoft.Practices.SmartClient.Library;
 using Sync.JALTALOR.SSO.Client;

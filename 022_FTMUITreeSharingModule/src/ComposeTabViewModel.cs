@@ -25,7 +25,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Input;
-using ViewerManager;
 
 namespace FTM.UI.TreeSharingModule
 {

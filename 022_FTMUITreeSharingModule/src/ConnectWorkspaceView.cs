@@ -6,7 +6,6 @@ using FTM.UI.Common.InviteGuestIntro;
 using FTM.UI.Common.Services;
 using TaldaTor.Shared;
 using TaldaTor.Shared.LocationConfiguration;
-using Library;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using Microsoft.Practices.CompositeUI.SmartParts;

@@ -1,4 +1,3 @@
-using FTM.UI.Common.TreeVaultInviteGuest.Behavior;
 using FTM.Shared;
 using FTM.Themes;
 using System.ComponentModel;

@@ -1,6 +1,5 @@
 using System.Globalization;
 using System.Windows.Media.Imaging;
-using FTM.API.Data.Converters;
 using FTM.Shared;
 using FTM.UI.Common;
 using FTM.UI.Common.TreeVaultInviteGuest.ViewModels;
@@ -47,7 +46,7 @@ namespace FTM.UI.TreeSharingModule
         private BitmapSource GetDefaultPicture()
         {
             // Any sex other than Male or Female gets the unknown silhouette.
-            var genderId = Guest?.PersonSex ?? Sex.Unknwn;
+            var genderId = Guest?.PersonSex ?? Sex.Unknown;
 
             switch (genderId)
             {

@@ -13,6 +13,10 @@ namespace FTM.UI.TreeSharingModule
 		bool IsMatched { get; }
         string StraightPersonName { get; }
 
+        string PersonName { get; }
+        TaldaTor.Shared.Interfaces.Sex PersonSex { get; }
+        TaldaTor.Shared.Interfaces.IDate PersonBirthdate { get; }
+
         IEnumerable<ContactItem> Contacts { get; }
         PersonViewModel FirstPersonViewModel { get; }
 

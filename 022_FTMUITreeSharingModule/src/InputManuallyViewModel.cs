@@ -1,7 +1,5 @@
 using FTM.Data.Commands.CommandCreators;
 using FTM.Data.Commands.Guests;
-using FTM.Data.DB.EF;
-using FTM.Data.DB.Interfaces;
 using FTM.Data.NextDB.Managers;
 using FTM.Data.NextDB.Objects;
 using FTM.Shared;

@@ -1,4 +1,3 @@
-using FTM.UI.Common.TreeVaultInviteGuest.Behavior;
 using System;
 using System.Windows.Controls;
 using FTM.Shared;

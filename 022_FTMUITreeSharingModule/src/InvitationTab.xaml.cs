@@ -1,5 +1,4 @@
 using Microsoft.Practices.CompositeUI;
-using Sync.ReM;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;

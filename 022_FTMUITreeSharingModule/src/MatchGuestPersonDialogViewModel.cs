@@ -11,7 +11,6 @@ using FTM.Shared;
 using FTM.Shared.ViewModels;
 using FTM.UI.Common;
 using FTM.UI.Common.Services;
-using FTM.UI.Common.TreeVaultInviteGuest.Behavior;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 

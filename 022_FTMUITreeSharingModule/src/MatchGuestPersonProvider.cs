@@ -5,14 +5,11 @@ using System.Threading.Tasks;
 using Microsoft.Practices.CompositeUI;
 using FTM.Data;
 using TaldaTor.Shared;
-using FTM.Data.DB.Managers;
 using FTM.Data.NextDB.Managers;
 using FTM.Data.Sort;
 using FTM.Shared;
 using FTM.Shared.ViewModels;
-using FTM.Shared.ViewModels.Person;
 using FTM.UI.Common;
-using TaldaTor.Shared.Enums;
 using TaldaTor.Shared.Interfaces;
 
 namespace FTM.UI.TreeSharingModule

@@ -15,7 +15,6 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Controls;
 using FTM.Shared.Controls.ImageProcessing;
-using FTM.UI.Common.TreeVaultInviteGuest.Controls;
 using System.Diagnostics.CodeAnalysis;
 
 

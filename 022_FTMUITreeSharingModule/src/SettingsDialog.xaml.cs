@@ -4,9 +4,7 @@ using TaldaTor.Shared;
 using System.Windows.Forms;
 using System.Windows.Interop;
 using FTM.Shared;
-using FTM.Shared.ViewModels.Settings;
 using FTM.UI.Common.TreeVaultInviteGuest;
-using TaldaTor.Shared.Enums;
 using WindowHelper = WindowCustomizer.WindowHelper;
 
 namespace FTM.UI.TreeSharingModule

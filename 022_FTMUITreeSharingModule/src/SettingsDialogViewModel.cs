@@ -3,10 +3,7 @@ using System.Windows;
 using FTM.Shared.ViewModels;
 using FTM.Shared;
 using System.Windows.Input;
-using FTM.Shared.Localization;
 using Microsoft.Practices.CompositeUI;
-using FTM.UI.TreeIndex;
-using TaldaTor.Shared.Controls;
 using FTM.UI.Common;
 
 namespace FTM.UI.TreeSharingModule

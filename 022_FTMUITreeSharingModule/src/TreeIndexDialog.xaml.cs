@@ -1,7 +1,5 @@
 using System.Windows.Controls;
 using System.Windows.Input;
-using FTM.UI.Common.TreeVaultInviteGuest.Behavior;
-using FTM.UI.TreeIndex;
 using FTM.UI.Extensions;
 
 namespace FTM.UI.TreeSharingModule

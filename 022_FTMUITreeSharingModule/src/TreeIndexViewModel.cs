@@ -24,7 +24,6 @@ using FTM.UI.TreeSharingModule.Properties;
 using System.Threading;
 using Microsoft.Practices.SmartClient;
 using Microsoft.Practices.SmartClient.Library.EventArgs;
-using FTM.Themes.Common;
 using System.Windows.Media;
 using TaldaTor.Shared.Interfaces;
 using FTM.Shared.ViewModels;
@@ -37,14 +36,11 @@ using FTM.UI.TreeSharingModule.Views.FindTab.TreeIndex;
 using EventArgs = System.EventArgs;
 using Fact = TaldaTor.Shared.Fact;
 using System.Windows.Threading;
-using FTM.UI.TreeSharingModule.Common;
 using FTM.Data.NextDB.Managers.Extended;
 using FTM.Data.NextDB.Managers;
 using FTM.Data.NextDB.Sort;
-using FTM.Data.NextDB.SQLite;
 using FTM.Shared.Controls;
 using Utils = FTM.Shared.Utils;
-using FTM.Shared.Models;
 
 namespace FTM.UI.TreeSharingModule
 {

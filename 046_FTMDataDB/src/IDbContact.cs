@@ -11,5 +11,7 @@ namespace FTM.Data.DB
         string InvitationSource { get; }
 
         IDbContactDetail ContactDetail { get; }
+
+        InvitationStatus Status { get; }
     }
 }

@@ -43,5 +43,10 @@ namespace Sync.SMK.SydeNor.Api
         {
             throw new HttpRequestException("The tree-sharing service can't be reached.");
         }
+
+        public Task RemoveViewersAsync(string syncId, string[] emails, CancellationToken cancellationToken)
+        {
+            throw new HttpRequestException("The tree-sharing service can't be reached.");
+        }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using FTM.UI.Common.TreeVaultInviteGuest.ViewModels;
 using System.Threading.Tasks;
 using Sync.SMK;
@@ -23,7 +24,7 @@ namespace FTM.UI.Common.Services
         /// <summary>
         /// The tree's guests, one record per invited e-mail.
         /// </summary>
-        IEnumerable<PersonViewModel> Guests { get; }
+        ReadOnlyObservableCollection<PersonViewModel> Guests { get; }
 
         /// <summary>
         /// Raised when guests are added, removed or change.
@@ -65,5 +66,31 @@ namespace FTM.UI.Common.Services
         /// </summary>
         IEnumerable<int> GetAdultLivingOrHasEmailIDsWithEmailsOnly();
 
+
+        /// <summary>
+        /// Takes the tree away from these addresses on the sharing service; true when it did.
+        /// </summary>
+        Task<bool> StopSharing(string[] emails);
+
+        /// <summary>
+        /// Removes the guests' records with these contact record ids.
+        /// </summary>
+        void RemoveGuests(IEnumerable<long> contactRecordIds);
+
+        /// <summary>
+        /// Refreshes a matched guest's name, sex and birth from the person in the tree.
+        /// </summary>
+        void UpdateGuest(PersonViewModel guest);
+
+        /// <summary>
+        /// The tree's owner as the guest list shows him or her; null when the list holds no owner.
+        /// </summary>
+        PersonViewModel GetTreeOwnerAsGuest();
+
+        /// <summary>
+        /// Saves a guest's edited details: the address (a new record of the guest when newContact)
+        /// and the phone numbers.
+        /// </summary>
+        void SaveGuest(PersonViewModel guest, string email, IEnumerable<string> phones, bool newContact);
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using FTM.Data;
 using FTM.Shared.Constants;
@@ -31,9 +32,109 @@ namespace FTM.UI.Common.Services
 
         public event EventHandler GuestCollectionChanged;
 
-        private readonly List<PersonViewModel> _guests = new List<PersonViewModel>();
+        private readonly ObservableCollection<PersonViewModel> _guests = new ObservableCollection<PersonViewModel>();
 
-        public IEnumerable<PersonViewModel> Guests => _guests;
+        private ReadOnlyObservableCollection<PersonViewModel> _readOnlyGuests;
+
+        public ReadOnlyObservableCollection<PersonViewModel> Guests => _readOnlyGuests ?? (_readOnlyGuests = new ReadOnlyObservableCollection<PersonViewModel>(_guests));
+
+        public bool ContainsGuest(string email) =>
+            !string.IsNullOrEmpty(email) && _guests.Any(g => string.Equals(g.PersonEmail, email, StringComparison.OrdinalIgnoreCase));
+
+        public PersonViewModel GetTreeOwnerAsGuest() => _guests.FirstOrDefault(g => g.IsOwner);
+
+        public void RemoveGuests(IEnumerable<long> contactRecordIds)
+        {
+            var ids = new HashSet<long>(contactRecordIds ?? Enumerable.Empty<long>());
+            var removed = _guests.Where(g => ids.Contains(g.ContactRecordId)).ToList();
+            foreach (var guest in removed)
+            {
+                _guests.Remove(guest);
+            }
+            if (removed.Count > 0)
+            {
+                GuestCollectionChanged?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
+        public void UpdateGuest(PersonViewModel guest)
+        {
+            IPerson person = guest?.PersonId == null ? null : (_workItem.Services.Get<IDataService>() as DataManager)?.People.Get((int)guest.PersonId.Value);
+            if (person == null)
+            {
+                return;
+            }
+            guest.Person = person;
+            guest.FTMPersonName = person.Name;
+            guest.PersonName = person.Name?.ToString();
+            guest.PersonSex = person.Sex;
+            guest.PersonBirthdate = person.Birth?.Date;
+            guest.IsAlive = !person.IsDead;
+            GuestCollectionChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        public void SaveGuest(PersonViewModel guest, string email, IEnumerable<string> phones, bool newContact)
+        {
+            if (guest == null)
+            {
+                return;
+            }
+            if (!_guests.Contains(guest))
+            {
+                // A guest typed in by hand: a guest of its own, from no address book.
+                guest.GuestId = guest.GuestId ?? Guid.NewGuid().ToString();
+                guest.ContactRecordId = _guests.Count == 0 ? 1 : _guests.Max(g => g.ContactRecordId) + 1;
+                guest.ContactDetailRecordId = _guests.Count == 0 ? 1 : _guests.Max(g => g.ContactDetailRecordId) + 1;
+                guest.PersonEmail = email;
+                _guests.Add(guest);
+            }
+            else if (newContact && !string.IsNullOrEmpty(email) && !ContainsGuest(email))
+            {
+                _guests.Add(new PersonViewModel(guest.Person)
+                {
+                    GuestId = guest.GuestId,
+                    ContactRecordId = _guests.Max(g => g.ContactRecordId) + 1,
+                    ContactDetailRecordId = guest.ContactDetailRecordId,
+                    Provider = guest.Provider,
+                    ProviderId = guest.ProviderId,
+                    PersonName = guest.PersonName,
+                    PersonEmail = email
+                });
+            }
+            string phone = string.Join(",", phones ?? Enumerable.Empty<string>());
+            foreach (var record in _guests.Where(g => g.GuestId == guest.GuestId))
+            {
+                record.PersonPhone = phone;
+            }
+            GuestCollectionChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// A failure of the service (unreachable included) leaves the guests as they were.
+        /// </summary>
+        public async Task<bool> StopSharing(string[] emails)
+        {
+            if (emails == null || emails.Length == 0)
+            {
+                return true;
+            }
+            try
+            {
+                string syncId = _workItem.RootWorkItem.Services.Get<IFileSyncSmkCloudService>()?.SyncId;
+                await new DocumentSharingApi(null).RemoveViewersAsync(syncId, emails, CancellationToken.None);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+            foreach (var guest in _guests.Where(g => emails.Contains(g.PersonEmail, StringComparer.OrdinalIgnoreCase)))
+            {
+                guest.InvitationSent = false;
+                guest.Status = FTM.Shared.TreeVault.ViewerDocument.StatusEnum.Unknown;
+            }
+            GuestCollectionChanged?.Invoke(this, EventArgs.Empty);
+            return true;
+        }
 
         /// <summary>
         /// The tree's owner, listed among the guests, does not count.

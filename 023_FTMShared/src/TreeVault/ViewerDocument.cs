@@ -13,13 +13,20 @@ namespace FTM.Shared.TreeVault
         public enum StatusEnum
         {
             /// <summary>
-            /// Values start at 1. default(StatusEnum) is 0, which GetStatusMessage shows as not
-            /// sent.
+            /// A local guest whose state the sharing service has not told (0: GetStatusMessage
+            /// shows it as not sent).
             /// </summary>
+            Unknown = 0,
             Invited = 1,
             Joined = 2,
             Rejected = 3,
-            InvitationAccepted = 4
+            InvitationAccepted = 4,
+            /// <summary>
+            /// A local guest's record matched with the service's viewer, and one whose
+            /// invitation waits for an answer (the guest list ranks Matched above Pending).
+            /// </summary>
+            Matched = 5,
+            Pending = 6
         }
 
         public ViewerDocument(

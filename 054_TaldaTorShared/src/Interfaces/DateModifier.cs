@@ -51,6 +51,11 @@ namespace TaldaTor.Shared.Interfaces
 		/// A year whose century was guessed (from one or two typed digits); the date box drops it
 		/// once the century is settled. This parser sets it on no date.
 		/// </summary>
-		Uncertain	= 0x2000000
+		Uncertain	= 0x2000000,
+		/// <summary>
+		/// A date whose year implies a change of calendar (old to new style); a guessed year does not
+		/// imply one, so the date box drops it when it settles a century. This parser sets it on no date.
+		/// </summary>
+		CalendarChangeImplied	= 0x4000000
 	}
 }

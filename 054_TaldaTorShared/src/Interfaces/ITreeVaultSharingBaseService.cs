@@ -6,5 +6,9 @@ namespace TaldaTor.Shared.Interfaces
     /// </summary>
     public interface ITreeVaultSharingBaseService
     {
+        /// <summary>
+        /// True when one of the tree's guests has this e-mail address (case ignored).
+        /// </summary>
+        bool ContainsGuest(string email);
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Windows.Media.Imaging;
 using FTM.Shared.TreeVault;
 using FTM.Shared.ViewModels;
 using TaldaTor.Shared.Contacts;
@@ -93,5 +94,40 @@ namespace FTM.UI.Common.TreeVaultInviteGuest.ViewModels
         public DateTime? DocViewedDate { get => Get<DateTime?>(); set => Set(value); }
 
         public DateTime? AcceptedModifyDate { get => Get<DateTime?>(); set => Set(value); }
+
+        /// <summary>
+        /// The guest's name as the tree writes names (given, surname, suffix), for the formats
+        /// a person's name takes ("FmL" and the like).
+        /// </summary>
+        public IPersonName FTMPersonName { get => Get<IPersonName>(); set => Set(value); }
+
+        /// <summary>
+        /// Age in whole years (0 when the birth date is unknown), and as shown in the guest list.
+        /// </summary>
+        public int PersonAge { get => Get<int>(); set => Set(value); }
+
+        public string PersonAgeString { get => Get<string>(); set => Set(value); }
+
+        /// <summary>
+        /// The guest's photo, and the same with the default picture in place of a missing one.
+        /// </summary>
+        public BitmapSource PersonPicture { get => Get<BitmapSource>(); set => Set(value); }
+
+        public BitmapSource PersonPictureWithDefault { get => Get<BitmapSource>(); set => Set(value); }
+
+        /// <summary>
+        /// A hidden record of a guest stays in the list but does not decide the guest's status.
+        /// </summary>
+        public bool Hidden { get => Get<bool>(); set => Set(value); }
+
+        /// <summary>
+        /// True while an invitation to this guest is being sent.
+        /// </summary>
+        public bool IsBusy { get => Get<bool>(); set => Set(value); }
+
+        /// <summary>
+        /// The guest's name as the compose views show it.
+        /// </summary>
+        public string NameText { get => Get<string>(); set => Set(value); }
     }
 }

@@ -1,13 +1,10 @@
 using FTM.Data;
-using FTM.ExeConfigLib;
 using FTM.Shared.Utilities;
 using FTM.Shared.ViewModels;
 using FTM.UI.Common;
-using FTM.UI.TreeSharingModule.Views.StickyNotesTab.AddPersonDialog;
 using Microsoft.Practices.CompositeUI;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
-using TaldaTor.Shared.Utilities;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;

@@ -2,12 +2,10 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Interactivity;
-using FTM.UI.TreeSharingModule.Tools;
 using FTM.UI.TreeSharingModule.Views.Shared;
 using FTM.UI.TreeSharingModule.Views.ViewGuestDetails;
 using FTM.Shared;
 using System.Linq;
-using FTM.Shared.Controls.WPFBehaviors;
 
 namespace FTM.UI.TreeSharingModule.Views.ManageTab
 {

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using FTM.UI.TreeSharingModule.Tools;
 
 namespace FTM.UI.TreeSharingModule.Views.ManageTab
 {

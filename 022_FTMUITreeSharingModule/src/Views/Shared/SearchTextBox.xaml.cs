@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
-using FTM.Shared.Controls.Helpers;
 
 namespace FTM.UI.TreeSharingModule.Views.Shared
 {

@@ -1,5 +1,4 @@
 using FTM.Research;
-using FTM.UI.TreeSharingModule.Formats;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,11 +1,9 @@
 using FTM.Shared;
 using FTM.Shared.Controls;
-using FTM.Shared.Funs;
 using FTM.Shared.TreeVault;
 using FTM.Shared.ViewModels;
 using FTM.UI.Common;
 using FTM.UI.Common.TreeVaultInviteGuest.ViewModels;
-using FTM.UI.TreeSharingModule.Controls.SendForm;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using System;
@@ -454,15 +452,15 @@ namespace FTM.UI.TreeSharingModule.Views.ViewGuestDetails
                     // The double-date fix runs only when the DateDoubleDateDecision setting holds
                     // a fixed choice. With Ask, the error is left in place and ValidateDate
                     // reports failure.
-                    if (_parseError.Reason == DateParseErrorType.AmbiguousDate &&
-                        PM.Default.DateDoubleDateDecision != DateAuthority.DoubleDate.Ask)
+                    if (_parseError.Reason == DateParseErrorType.DoubleDateAmbiguous &&
+                        PM.Default.DateDoubleDateDecision != DateAuthority.DoubleDate.PromptMe)
                     {
                         needsChanging = true;
                         FixDoubleDate(PM.Default.DateDoubleDateDecision, ref newvalue);
                     }
-                    else if (_parseError.Reason == DateParseErrorType.InvalidDay || _parseError.Reason == DateParseErrorType.Invalid2DigitYear)
+                    else if (_parseError.Reason == DateParseErrorType.DayOutOfRange || _parseError.Reason == DateParseErrorType.TwoDigitYear)
                     {
-                        if (PM.Default.OneTwoDigitYear != DateAuthority.Century.Ask)
+                        if (PM.Default.OneTwoDigitYear != DateAuthority.Century.PromptMe)
                         {
                             needsChanging = true;
                             // reparseOnDone is false here, so FixAmbiguousYear replaces _date but
@@ -504,9 +502,9 @@ namespace FTM.UI.TreeSharingModule.Views.ViewGuestDetails
         {
             var tempdate = TaldaTor.Shared.Date.CreateInstance(_parseError.FirstDate, _parseError.SecondDate);
 
-            _date = decision == DateAuthority.DoubleDate.Ambiguous
-                ? tempdate.ToDoubleDate()
-                : tempdate.ToSingleDate();
+            _date = decision == DateAuthority.DoubleDate.Leave_DoubleDate
+                ? (tempdate as TaldaTor.Shared.SDNDate).ToDoubleDate()
+                : (tempdate as TaldaTor.Shared.SDNDate).ToSingleDate();
 
             // _origValue is updated along with the rewritten text, so when the rewritten string
             // comes back through DateString it is not parsed again.
@@ -552,7 +550,7 @@ namespace FTM.UI.TreeSharingModule.Views.ViewGuestDetails
             // later.
             foreach (DateParseErrorInfo pe in _parseError.ErrorInfo)
             {
-                if (pe.Reason == DateParseErrorType.InvalidDay || pe.Reason == DateParseErrorType.Invalid2DigitYear)
+                if (pe.Reason == DateParseErrorType.DayOutOfRange || pe.Reason == DateParseErrorType.TwoDigitYear)
                 {
                     if (pe.SecondDateError)
                     {
@@ -580,14 +578,14 @@ namespace FTM.UI.TreeSharingModule.Views.ViewGuestDetails
                 int? nyear = calendarchosenyear;
                 var nmod = ndt.Modifier;
 
-                // The AmbiguousCentury flag survives only when DateDoubleDateYear is nonzero and 0
+                // The Uncertain (century guessed) flag survives only when DateDoubleDateYear is nonzero and 0
                 // <= year <= DateDoubleDateYear. For example, with a setting of 1950, a resolved
                 // 1913 keeps the flag and 2013 loses it.
                 if (dialogYear == 0 || nyear > dialogYear || nyear < 0)
                 {
                     // if the default century value does not match the user's year choice
                     // then remove the modified (AC) tag
-                    nmod &= ~DateModifier.AmbiguousCentury;
+                    nmod &= ~DateModifier.Uncertain;
                 }
 
                 // update our date with the new second year
@@ -617,7 +615,7 @@ namespace FTM.UI.TreeSharingModule.Views.ViewGuestDetails
             {
                 // if the default century value does not match the user's year choice
                 // then remove the modified (AC) tag
-                firstmod &= ~DateModifier.AmbiguousCentury;
+                firstmod &= ~DateModifier.Uncertain;
             }
 
             // The first date always comes from the error's FirstDate with its month, day and
@@ -662,7 +660,7 @@ namespace FTM.UI.TreeSharingModule.Views.ViewGuestDetails
                 nYear = Convert.ToInt32(offendingYear);
                 success = true;
 
-                if (decision == DateAuthority.Century.ThisDecade)
+                if (decision == DateAuthority.Century.ChangeToMostRecent)
                 {
                     //The DateTime.Now property returns a DateTime value containing the computer's current local date and time
                     Int32 nTmp = Convert.ToInt32(Math.Floor(DateTime.Now.Year / 100.0)) * 100;
@@ -847,8 +845,8 @@ namespace FTM.UI.TreeSharingModule.Views.ViewGuestDetails
         /// <summary>
         /// Both SentAndAccepted and Accepted count as accepted.
         /// </summary>
-        public Boolean InvitationAccepted => GuestInfo?.Status == ViewerDocument.StatusEnum.SentAndAccepted
-                                             || GuestInfo?.Status == ViewerDocument.StatusEnum.Accepted;
+        public Boolean InvitationAccepted => GuestInfo?.Status == ViewerDocument.StatusEnum.Joined
+                                             || GuestInfo?.Status == ViewerDocument.StatusEnum.InvitationAccepted;
 
         public Boolean HaveSN => TotalNotesCount > 0;
 

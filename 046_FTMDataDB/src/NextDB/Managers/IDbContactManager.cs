@@ -24,5 +24,11 @@ namespace FTM.Data.NextDB.Managers
         IList<string> GetInvitationSources();
 
         IList<IDbContact> GetContactsByContactDetailId(long contactDetailId);
+
+        /// <summary>
+        /// The invitation addresses of one guest (by guest id) of the given kind, and with the
+        /// given status when one is given.
+        /// </summary>
+        ICollection<string> GetInvitationSourcesByGroupAndStatus(string guestId, InvitationStatus? status, InvitationSourcesType type);
     }
 }

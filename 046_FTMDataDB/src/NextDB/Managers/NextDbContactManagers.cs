@@ -41,7 +41,7 @@ namespace FTM.Data.NextDB.Managers
                             cmd.CommandText = "CREATE TABLE IF NOT EXISTS [ContactDetail] ([ID] integer PRIMARY KEY AUTOINCREMENT NOT NULL, [GuestID] text, " +
                                 "[GivenName] text, [FamilyName] text, [NameSuffix] text, [Provider] integer NOT NULL DEFAULT 0, [ProviderID] text, [PersonID] integer); " +
                                 "CREATE TABLE IF NOT EXISTS [Contact] ([ID] integer PRIMARY KEY AUTOINCREMENT NOT NULL, " +
-                                "[ContactDetailID] integer NOT NULL REFERENCES [ContactDetail]([ID]), [InvitationSource] text)";
+                                "[ContactDetailID] integer NOT NULL REFERENCES [ContactDetail]([ID]), [InvitationSource] text, [Status] integer NOT NULL DEFAULT 0)";
                             cmd.ExecuteNonQuery();
                             _tablesMade = true;
                         }
@@ -74,9 +74,10 @@ namespace FTM.Data.NextDB.Managers
             public int ID { get; set; }
             public string InvitationSource { get; set; }
             public IDbContactDetail ContactDetail { get; set; }
+            public InvitationStatus Status { get; set; }
         }
 
-        public const string ContactQuery = "SELECT c.ID, c.InvitationSource, d.ID, d.GivenName, d.FamilyName, d.NameSuffix " +
+        public const string ContactQuery = "SELECT c.ID, c.InvitationSource, d.ID, d.GivenName, d.FamilyName, d.NameSuffix, c.Status " +
             "FROM Contact c LEFT JOIN ContactDetail d ON d.ID = c.ContactDetailID ";
 
         public static IDbContact ReadContact(SQLiteDataReader reader)
@@ -91,7 +92,8 @@ namespace FTM.Data.NextDB.Managers
                     GivenName = reader[3] as string,
                     FamilyName = reader[4] as string,
                     NameSuffix = reader[5] as string
-                }
+                },
+                Status = (InvitationStatus)Convert.ToInt32(reader[6])
             };
         }
     }
@@ -141,6 +143,35 @@ namespace FTM.Data.NextDB.Managers
         public IList<IDbContact> GetContactsByContactDetailId(long contactDetailId)
         {
             return Read("WHERE c.ContactDetailID = ?", contactDetailId);
+        }
+
+        /// <summary>
+        /// A phone number (an address without '@') is for text messages; any other is an e-mail.
+        /// </summary>
+        public ICollection<string> GetInvitationSourcesByGroupAndStatus(string guestId, InvitationStatus? status, InvitationSourcesType type)
+        {
+            var sources = new List<string>();
+            foreach (var contact in Read("WHERE d.GuestID = ? AND c.InvitationSource IS NOT NULL", guestId))
+            {
+                if (status != null && contact.Status != status.Value)
+                    continue;
+                bool isText = !contact.InvitationSource.Contains("@");
+                switch (type)
+                {
+                    case InvitationSourcesType.TEXT:
+                        if (!isText) continue;
+                        break;
+                    case InvitationSourcesType.Email:
+                    case InvitationSourcesType.ContactEmail:
+                        if (isText) continue;
+                        break;
+                    case InvitationSourcesType.Sent:
+                        if (contact.Status == InvitationStatus.NOTSENT) continue;
+                        break;
+                }
+                sources.Add(contact.InvitationSource);
+            }
+            return sources;
         }
     }
 

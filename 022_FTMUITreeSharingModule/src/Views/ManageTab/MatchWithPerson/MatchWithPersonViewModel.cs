@@ -10,7 +10,6 @@ using Microsoft.Practices.SmartClient.Library;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Contacts;
 using TaldaTor.Shared.Interfaces;
-using TaldaTor.Shared.Presentation;
 using Sync.SMK;
 using System;
 using System.Collections.Generic;

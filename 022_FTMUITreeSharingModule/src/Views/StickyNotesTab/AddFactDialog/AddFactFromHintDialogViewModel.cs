@@ -8,16 +8,13 @@ using FTM.Shared;
 using FTM.UI.Common;
 using FTM.Data;
 using static TaldaTor.Shared.DataChecker;
-using FTM.Shared.Zlib;
 using FTM.UI.TreeSharingModule.Controls.SelectIndividualControl;
 using FTM.UI.TreeSharingModule.Controls.SpouseSelectionControls;
 using System.ComponentModel;
-using FTM.UI.TreeSharingModule.Controls.NameSelectionControlse;
 using static FTM.UI.Common.DateCalculatorWindow;
 using FTM.UI.Common.Properties;
 using FTM.UI.TreeSharingModule.Views.StickyNotesTab.StickyNotesList;
 using System.Drawing;
-using TaldaTor.Shared.FactTypes;
 using System.Windows;
 using FTM.UI.Common.Helpers;
 

@@ -1,9 +1,6 @@
 using FTM.Data.DB;
-using FTM.UI.Common.PeopleFilterDialogWPF.Helpers;
 using FTM.UI.TreeSharingModule.Controls;
 using FTM.UI.TreeSharingModule.Helpers;
-using FTM.UI.TreeSharingModule.Presentation;
-using FTM.UI.TreeSharingModule.Services;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
