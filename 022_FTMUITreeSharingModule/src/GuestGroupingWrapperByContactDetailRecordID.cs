@@ -17,7 +17,7 @@ namespace FTM.UI.TreeSharingModule
         public GuestGroupingWrapperByContactDetailRecordID(
             ReadOnlyObservableCollection<PersonViewModel> guestsContactsCollection,
             IGuestFunctions guestFunctions,
-            Boolean displayOwnerAsGuest)
+            Boolean displayOwnerAsGuest = false)
             : base(
                 guestsContactsCollection,
                 guestFunctions,

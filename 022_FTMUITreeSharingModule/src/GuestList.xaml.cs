@@ -1,3 +1,4 @@
+using FTM.UI.Common.TreeVaultInviteGuest.Behavior;
 using FTM.Shared;
 using FTM.Themes;
 using System.ComponentModel;

@@ -1,3 +1,4 @@
+using FTM.UI.Common.TreeVaultInviteGuest.Behavior;
 using System;
 using System.Windows.Controls;
 using FTM.Shared;

@@ -11,6 +11,7 @@ using FTM.Shared;
 using FTM.Shared.ViewModels;
 using FTM.UI.Common;
 using FTM.UI.Common.Services;
+using FTM.UI.Common.TreeVaultInviteGuest.Behavior;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 

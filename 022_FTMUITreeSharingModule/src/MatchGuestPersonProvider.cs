@@ -11,6 +11,7 @@ using FTM.Shared;
 using FTM.Shared.ViewModels;
 using FTM.UI.Common;
 using TaldaTor.Shared.Interfaces;
+using Settings = FTM.Shared.Settings;
 
 namespace FTM.UI.TreeSharingModule
 {
@@ -71,13 +72,13 @@ namespace FTM.UI.TreeSharingModule
 			{
 				await _sortedPersonList.SetFilteredIds(
 					_livingAdultPersonsHash.Select(a => (int)a).Except(excludeList).ToArray(),
-					FTM.Shared.SortedList.FilterMode.Without);
+					FTM.Shared.SortedList.FilterMode.Include);
 			}
 			else
 			{
 				await _sortedPersonList.SetFilteredIds(
 					_livingAdultPersonsHash.Select(a => (int)a).ToArray(),
-					FTM.Shared.SortedList.FilterMode.Without);
+					FTM.Shared.SortedList.FilterMode.Include);
 			}
 		}
 
@@ -99,7 +100,7 @@ namespace FTM.UI.TreeSharingModule
 			var nameSortOrder = Settings.Default.NameOptionsUseAKA
 			                    || Settings.Default.NameOptionsUseTitle
 			                    || Settings.Default.NameOptionsUseMarriedName
-				? FtmPersonSortOrder.GivenName : FtmPersonSortOrder.NameFormatted;
+				? FtmPersonSortOrder.GivenName : FtmPersonSortOrder.PersonNameFormatterFunction;
 
 			var res = new List<(FtmPersonSortOrder, bool)>();
 			
@@ -108,7 +109,7 @@ namespace FTM.UI.TreeSharingModule
 			{
 				if ("Birth".Equals(propName))
 				{
-					res.Add((FtmPersonSortOrder.Birth, desc));
+					res.Add((FtmPersonSortOrder.BirthDate, desc));
 				}
 				else if ("Name".Equals(propName))
 				{

@@ -91,14 +91,14 @@ namespace FTM.UI.TreeSharingModule
 
                     switch (guest.Status)
                     {
-                        case FTM.Shared.TreeVault.ViewerDocument.StatusEnum.Uninvited:
+                        case FTM.Shared.TreeVault.ViewerDocument.StatusEnum.Unknown:
                             if (guest.InvitationSent)
                             {
                                 sent++;
                             }
                             break;
-                        case FTM.Shared.TreeVault.ViewerDocument.StatusEnum.Accepted:
-                        case FTM.Shared.TreeVault.ViewerDocument.StatusEnum.AcceptedAndChecked:
+                        case FTM.Shared.TreeVault.ViewerDocument.StatusEnum.InvitationAccepted:
+                        case FTM.Shared.TreeVault.ViewerDocument.StatusEnum.Joined:
                             accepted++;
                             break;
                     };

@@ -1,5 +1,6 @@
 using System.Windows.Controls;
 using System.Windows.Input;
+using FTM.UI.Common.TreeVaultInviteGuest.Behavior;
 using FTM.UI.Extensions;
 
 namespace FTM.UI.TreeSharingModule

@@ -7,6 +7,7 @@ using FTM.Shared.SortedList;
 using FTM.Shared.ViewModels;
 using FTM.UI.Common;
 using FTM.UI.Common.Services;
+using FTM.UI.Common.TreeVaultInviteGuest.Behavior;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using Microsoft.Practices.CompositeUI;

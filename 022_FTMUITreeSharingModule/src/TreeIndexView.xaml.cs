@@ -1,4 +1,5 @@
 using FTM.Shared;
+using FTM.UI.Common.TreeVaultInviteGuest.Behavior;
 using FTM.UI.TreeSharingModule.Views.FindTab.TreeIndex;
 using System.ComponentModel;
 using System.Linq;

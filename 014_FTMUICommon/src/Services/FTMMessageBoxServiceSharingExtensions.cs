@@ -34,6 +34,25 @@ namespace FTM.UI.Common.Services
             return Confirm(messageBoxService, header, personName, GlobalStrings.Delete, ownerHandle);
         }
 
+        /// <summary>
+        /// Stopping the sharing with a guest, the last one of the tree when it is the only one
+        /// left (personName: the guest's name).
+        /// </summary>
+        public static bool ShowStopSharingForLastPersonSharingTreeDialog(this IFTMMessageBoxService messageBoxService, string personName, IntPtr ownerHandle)
+        {
+            return Confirm(messageBoxService, GlobalStrings.StopSharingAntennaForSelectedPersonTreeDialogHeader, personName,
+                GlobalStrings.StopSharingAntennaTreeDialogStopSharing, ownerHandle);
+        }
+
+        /// <summary>
+        /// Stopping the sharing of the tree (treeName) with the selected guests.
+        /// </summary>
+        public static bool ShowStopSharingForPersonSharingTreeDialog(this IFTMMessageBoxService messageBoxService, string treeName, IntPtr ownerHandle)
+        {
+            return Confirm(messageBoxService, GlobalStrings.StopSharingAntennaTreeDialogHeader, treeName,
+                GlobalStrings.StopSharingAntennaTreeDialogStopSharing, ownerHandle);
+        }
+
         private static bool Confirm(IFTMMessageBoxService messageBoxService, string header, string personName, string confirmText, IntPtr ownerHandle)
         {
             var cancelButton = MessageBoxButtonFactory.CreateClosingButton(GlobalStrings.Cancel);

@@ -92,5 +92,35 @@ namespace FTM.UI.Common.Services
         /// and the phone numbers.
         /// </summary>
         void SaveGuest(PersonViewModel guest, string email, IEnumerable<string> phones, bool newContact);
+
+        /// <summary>
+        /// The open tree and its owner; null without an open tree.
+        /// </summary>
+        TreeInfoViewModel TreeInfo { get; }
+
+        /// <summary>
+        /// How many guests the tree has (the owner not counted).
+        /// </summary>
+        int GuestCount { get; }
+
+        /// <summary>
+        /// A guest's matched person changed (the guest's contact detail record id), with
+        /// MatchStarted before and MatchCompleted after the match is made.
+        /// </summary>
+        event Action<long> EditedSelectionPersonChanged;
+
+        event EventHandler MatchStarted;
+
+        event EventHandler MatchCompleted;
+
+        /// <summary>
+        /// A guest's matched person is no longer in the tree (the person's id).
+        /// </summary>
+        event Action<long> PersonDeleted;
+
+        /// <summary>
+        /// A change to the tree was done, undone or redone: matched persons may have changed.
+        /// </summary>
+        event Action UndoRedoApply;
     }
 }

@@ -26,7 +26,56 @@ namespace FTM.UI.Common.Services
         public TreeVaultSharingService(WorkItem workItem)
         {
             _workItem = workItem;
+            // The tree's command manager comes and goes with the open tree.
+            _workItem.Services.Added += (sender, e) => Hook(e.Data as FTM.Shared.Commands.CommandManager, true);
+            _workItem.Services.Removed += (sender, e) => Hook(e.Data as FTM.Shared.Commands.CommandManager, false);
         }
+
+        private void Hook(FTM.Shared.Commands.CommandManager commandManager, bool add)
+        {
+            if (commandManager == null)
+            {
+                return;
+            }
+            if (add)
+            {
+                commandManager.CommandExecuted += CommandManager_Changed;
+                commandManager.CommandUnexecuted += CommandManager_Changed;
+            }
+            else
+            {
+                commandManager.CommandExecuted -= CommandManager_Changed;
+                commandManager.CommandUnexecuted -= CommandManager_Changed;
+            }
+        }
+
+        private void CommandManager_Changed(object sender, FTM.Shared.EventArgs<FTM.Shared.Commands.FTMCommand> e)
+        {
+            var people = (_workItem.Services.Get<IDataService>() as DataManager)?.People;
+            if (people != null)
+            {
+                foreach (long personId in _guests.Where(g => g.PersonId != null).Select(g => g.PersonId.Value).Distinct().ToList())
+                {
+                    if (people.Get((int)personId) == null)
+                    {
+                        PersonDeleted?.Invoke(personId);
+                    }
+                }
+            }
+            UndoRedoApply?.Invoke();
+        }
+
+        public event Action<long> EditedSelectionPersonChanged;
+
+        public event EventHandler MatchStarted;
+
+        public event EventHandler MatchCompleted;
+
+        public event Action<long> PersonDeleted;
+
+        public event Action UndoRedoApply;
+
+        public int GuestCount => _guests.Count(g => !g.IsOwner);
 
         public event EventHandler<TreeSharingOperationCompletedEventArgs> SharingOperationCompleted;
 
@@ -40,6 +89,29 @@ namespace FTM.UI.Common.Services
 
         public bool ContainsGuest(string email) =>
             !string.IsNullOrEmpty(email) && _guests.Any(g => string.Equals(g.PersonEmail, email, StringComparison.OrdinalIgnoreCase));
+
+        /// <summary>
+        /// The owner is the signed-in account (its e-mail) and the person the owner marked as
+        /// him- or herself in the tree (the name).
+        /// </summary>
+        public TreeInfoViewModel TreeInfo
+        {
+            get
+            {
+                var dataManager = _workItem.Services.Get<IDataService>() as DataManager;
+                if (dataManager == null || dataManager.IsDisposed)
+                {
+                    return null;
+                }
+                IPerson yourself = YourselfPersonId > 0 ? dataManager.People.Get(YourselfPersonId) : null;
+                return new TreeInfoViewModel
+                {
+                    Name = System.IO.Path.GetFileNameWithoutExtension(dataManager.FileName),
+                    Owner = yourself?.Name?.ToString(),
+                    OwnerEmail = _workItem.RootWorkItem.Services.Get<ICloudSyncService>()?.UserEmail
+                };
+            }
+        }
 
         public PersonViewModel GetTreeOwnerAsGuest() => _guests.FirstOrDefault(g => g.IsOwner);
 
@@ -143,9 +215,12 @@ namespace FTM.UI.Common.Services
 
         public void SetMatchedPersonId(PersonViewModel guest, int? personId)
         {
+            MatchStarted?.Invoke(this, EventArgs.Empty);
             guest.PersonId = personId;
             guest.Person = personId == null ? null : (_workItem.Services.Get<IDataService>() as DataManager)?.People.Get(personId.Value);
             GuestCollectionChanged?.Invoke(this, EventArgs.Empty);
+            EditedSelectionPersonChanged?.Invoke(guest.ContactDetailRecordId);
+            MatchCompleted?.Invoke(this, EventArgs.Empty);
         }
 
         public event Action YourselfPersonIdChanged;

@@ -25,5 +25,23 @@ namespace LinqToVisualTree
                 }
             }
         }
+
+        /// <summary>
+        /// The item's visual ancestors of type T, nearest first; the item itself is not included.
+        /// </summary>
+        public static IEnumerable<T> Ancestors<T>(this DependencyObject item) where T : DependencyObject
+        {
+            ILinqTree<DependencyObject> adapter = new VisualTreeAdapter(item);
+            var parent = adapter.Parent;
+            while (parent != null)
+            {
+                if (parent is T found)
+                {
+                    yield return found;
+                }
+                adapter = new VisualTreeAdapter(parent);
+                parent = adapter.Parent;
+            }
+        }
     }
 }

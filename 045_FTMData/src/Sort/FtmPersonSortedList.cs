@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
 using FTM.Data.DB;
 using FTM.Data.NextDB.Sort;
 using TaldaTor.Shared.Interfaces;
@@ -31,6 +33,27 @@ namespace FTM.Data.Sort
             => _dbPersonList.FindNextIndexAmongFullNameRegexp(regexp, index, isUseReversName);
         public int FindPrevIndexAmongFullNameRegexp(string regexp, int index, bool isUseReversName = false)
             => _dbPersonList.FindPrevIndexAmongFullNameRegexp(regexp, index, isUseReversName);
+
+        public Task<List<long>> FindAllPersonIdsWhereNamesContains(string namePart)
+            => Task.Run(() => FindAll(person => Contains(person.Name?.ToString(), namePart)));
+
+        public Task<List<long>> FindAllPersonIdsWhereNamesContains(string givenPart, string familyPart)
+            => Task.Run(() => FindAll(person => Contains(person.Name?.GivenName, givenPart) && Contains(person.Name?.FamilyName, familyPart)));
+
+        private static bool Contains(string name, string part)
+            => string.IsNullOrEmpty(part) || (name ?? string.Empty).IndexOf(part, StringComparison.OrdinalIgnoreCase) >= 0;
+
+        private List<long> FindAll(Func<IPerson, bool> wanted)
+        {
+            var ids = new List<long>();
+            for (int i = 0; i < Count; i++)
+            {
+                IPerson person = this[i];
+                if (person != null && wanted(person))
+                    ids.Add((int)person.ID);
+            }
+            return ids;
+        }
     }
 
     /// <summary>

@@ -21,6 +21,13 @@ namespace FTM.Data.Sort
 		int FindFirstIndexAmongFullNameRegexp(string regexp, bool isUseReversName = false);
 		int FindNextIndexAmongFullNameRegexp(string regexp, int index, bool isUseReversName = false);
 		int FindPrevIndexAmongFullNameRegexp(string regexp, int index, bool isUseReversName = false);
+
+		/// <summary>
+		/// The ids of the listed people whose name contains the text (case ignored), or whose
+		/// given and family names contain the two parts (an empty part matches any name).
+		/// </summary>
+		System.Threading.Tasks.Task<System.Collections.Generic.List<long>> FindAllPersonIdsWhereNamesContains(string namePart);
+		System.Threading.Tasks.Task<System.Collections.Generic.List<long>> FindAllPersonIdsWhereNamesContains(string givenPart, string familyPart);
 	}
 
 	/// <summary>
