@@ -7,7 +7,6 @@ namespace FTM.UI.TreeSharingModule
     using FTM.UI.Common;
     using FTM.UI.Common.Services;
     using FTM.UI.Common.TreeVaultInviteGuest.ViewModels;
-    using Managers;
     using Microsoft.Practices.CompositeUI;
     using TaldaTor.Shared;
     using TaldaTor.Shared.Contacts;
@@ -20,9 +19,6 @@ namespace FTM.UI.TreeSharingModule
 
     using DataManager = FTM.Data.DataManager;
     using FTM.Data.DB;
-    using Commands.Management;
-    using Logger;
-    using Components.Presentation;
     using System.Windows;
 
     public class ContactDetailViewModel : FTM.Shared.ViewModels.ViewModelBase

@@ -4,7 +4,6 @@ namespace FTM.UI.TreeSharingModule
     using FTM.UI.Common.Services;
     using FTM.UI.TreeSharingModule.AntennaTreeIssue;
     using FTM.UI.TreeSharingModule.Views.ViewGuestDetails;
-    using FTM.UI.ViewModels;
     using Microsoft.Practices.CompositeUI;
     using Microsoft.Practices.ObjectBuilder;
     using TaldaTor.Shared.Interfaces;

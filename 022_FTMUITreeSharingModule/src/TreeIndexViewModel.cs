@@ -34,7 +34,6 @@ using System.Windows.Documents;
 using System.Threading.Tasks;
 using FTM.UI.TreeSharingModule.Views.FindTab.TreeIndex;
 using EventArgs = System.EventArgs;
-using Fact = TaldaTor.Shared.Fact;
 using System.Windows.Threading;
 using FTM.Data.NextDB.Managers.Extended;
 using FTM.Data.NextDB.Managers;
