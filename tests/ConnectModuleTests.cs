@@ -241,6 +241,65 @@ namespace FTM.Tests
             Assert.Equal(1, new GuestStatsViewModel(root).Prospects);
         }
 
+        // P93, add guest (type it in): the edit-guest dialog's view model saves a guest typed in
+        // by hand (a name and an address with '@'; the phones split at commas), and an edit of
+        // the address adds a record of the same guest; a guest already invited keeps the address.
+        [Fact]
+        public void GuestTypedInAndEditedThroughTheEditGuestDialogIsAmongTheGuests()
+        {
+            var root = Root(Open(true));
+            var sharing = Sharing(root);
+            var dialog = new FTM.UI.TreeSharingModule.EditGuestDialogViewModel(root) { Name = "Ann Lee", Email = "ann.example.org" };
+            Assert.False(dialog.CanSave);
+            bool? closed = null;
+            dialog.CloseRequest += (s, e) => closed = e;
+
+            dialog.Email = "ann@example.org";
+            dialog.Phones = "555-1, 555-2,,555-1";
+            dialog.OkCommand.Execute(null);
+
+            Assert.True(closed);
+            var ann = sharing.Guests.Single();
+            Assert.Equal(("Ann Lee", "ann@example.org", "555-1,555-2"), (ann.PersonName, ann.PersonEmail, ann.PersonPhone));
+            Assert.True(sharing.ContainsGuest("ANN@example.org"));
+            Assert.Equal(1, sharing.GuestCount);
+
+            var edit = new FTM.UI.TreeSharingModule.EditGuestDialogViewModel(root, ann, false) { Email = "ann.lee@example.org" };
+            edit.Save();
+            Assert.Equal(new[] { "ann@example.org", "ann.lee@example.org" }, sharing.Guests.Select(g => g.PersonEmail));
+            Assert.Single(sharing.Guests.Select(g => g.GuestId).Distinct());
+
+            var invited = new FTM.UI.TreeSharingModule.EditGuestDialogViewModel(root, ann, true) { Email = "other@example.org", Name = "Ann B. Lee" };
+            Assert.False(invited.IsEmailEditable);
+            invited.Save();
+            Assert.Equal(("Ann B. Lee", "ann@example.org"), (ann.PersonName, ann.PersonEmail));
+            Assert.Equal(2, sharing.Guests.Count);
+        }
+
+        // P93, stop access and delete guest: stopping an invited guest's access ends at the
+        // sharing service, which can't be reached: the guest stays invited; deleting the guest's
+        // record takes it out of the list.
+        [Fact]
+        public async Task StoppingAccessEndsAtTheUnreachableServiceAndDeletingTakesTheGuestOut()
+        {
+            var sharing = Sharing(Root(Open(true)));
+            sharing.SaveGuests(new[] { Row("sue@example.org"), Row("tom@example.org") }, true);
+            var sue = sharing.Guests.First();
+            sue.InvitationSent = true;
+            sue.Status = FTM.Shared.TreeVault.ViewerDocument.StatusEnum.Invited;
+            int changes = 0;
+            sharing.GuestCollectionChanged += (s, e) => changes++;
+
+            Assert.False(await sharing.StopSharing(new[] { "sue@example.org" }));
+            Assert.True(sue.InvitationSent);
+            Assert.Equal(FTM.Shared.TreeVault.ViewerDocument.StatusEnum.Invited, sue.Status);
+            Assert.Equal(0, changes);
+
+            sharing.RemoveGuests(new[] { sue.ContactRecordId });
+            Assert.Equal(new[] { "tom@example.org" }, sharing.Guests.Select(g => g.PersonEmail));
+            Assert.Equal(1, changes);
+        }
+
         private class Guest : IContactWithGender
         {
             public Guest(string given, string family, Sex sex, int? born, string email = null)
