@@ -72,7 +72,30 @@ namespace FTM.Tests
             Assert.Throws<API3AuthorizationTokenException>(() => FamilySearchSecurity.SetCredentials("someone", "secret"));
             Assert.False(FamilySearchSecurity.IsLoggedIn);
         }
-    
+
+        // P91 through the FamilySearch front end the plan's FamilySearch panel uses: a call that
+        // needs a signed-in user asks for the sign-in (the registration dialog's login step); with
+        // nobody signing in it answers nothing, and the download service is the tree downloader.
+        [Fact]
+        public void FamilySearchFrontEndAsksForTheSignInAndAnswersNothingWithoutIt()
+        {
+            var services = new FamilySearchServices(null);
+            var steps = new List<InstallerLib.Registration.RegistrationSteps>();
+            System.Action<InstallerLib.Registration.RegistrationSteps> asked = steps.Add;
+            FamilySearchSecurity.OnDisplayRegistrationDialog += asked;
+            try
+            {
+                Assert.Null(services.GetCurrentUserAsync(System.Threading.CancellationToken.None).Result);
+                Assert.False(services.IsLoggedIn);
+                Assert.Equal(InstallerLib.Registration.RegistrationSteps.LoginAttempt, Assert.Single(steps));
+                Assert.IsType<FamilySearchDownloadService>(services.DownloadService);
+            }
+            finally
+            {
+                FamilySearchSecurity.OnDisplayRegistrationDialog -= asked;
+            }
+        }
+
         // P91 sign-in through the FamilySearch client the LDS views use: with no saved
         // credentials it asks for them; a user who cancels is not signed in and the failure is kept.
         [Fact]
@@ -251,6 +274,8 @@ namespace FTM.Tests
             public bool UseTaskCaching { get => _reader.UseTaskCaching; set => _reader.UseTaskCaching = value; }
             public System.Threading.Tasks.Task<T> GetResourceAsync<T>(System.Uri endpoint, System.Threading.CancellationToken cancellationToken, FTM.Shared.TaskPriority priority = FTM.Shared.TaskPriority.Normal)
                 => _reader.GetResourceAsync<T>(new System.Uri($"http://127.0.0.1:{_port}{endpoint.PathAndQuery}"), cancellationToken, priority);
+            public System.Threading.Tasks.Task<TResponse> PostResourceAsync<TResponse>(System.Uri endpoint, object data, System.Threading.CancellationToken cancellationToken)
+                => _reader.PostResourceAsync<TResponse>(new System.Uri($"http://127.0.0.1:{_port}{endpoint.PathAndQuery}"), data, cancellationToken);
             public void ClearResourceCache() => _reader.ClearResourceCache();
             public void ClearThrottlingManagers() => _reader.ClearThrottlingManagers();
         }

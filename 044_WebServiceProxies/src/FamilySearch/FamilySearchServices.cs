@@ -1,10 +1,8 @@
 using FTM.Data.DB;
 using FTM.Shared.Controls.ResearchService;
 using FTM.Shared.Controls.ResearchService.Sync;
-using FTM.Services.Entities.Support;
 using FTM.Services.FamilySearch;
 using FTM.Shared;
-using FTM.Shared.TreeImport;
 using Microsoft.Practices.CompositeUI;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -18,7 +16,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Gx.Conclusion;
 using TaldaTor.Shared.Interfaces;
-using Gx.Person;
 using TaldaTor.Shared;
 using TaldaTor.Shared.LocationConfiguration;
 using WebServiceProxies.FamilySearch.ServiceProvider;

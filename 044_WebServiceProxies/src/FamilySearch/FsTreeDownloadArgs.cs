@@ -17,5 +17,6 @@ namespace FTM.Shared.Controls.ResearchService
         public string ProjectLocationText { get; set; }
         public IMessageBoxService MessageBoxService { get; set; }
         public ICustomDoubleProgress Progress { get; set; }
+        public IFamilySearchServices FamilySearchServices { get; set; }
     }
 }

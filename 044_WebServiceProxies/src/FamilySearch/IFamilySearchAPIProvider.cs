@@ -15,6 +15,8 @@ namespace FTM.Shared.Controls.ResearchService
 
         Task<T> GetResourceAsync<T>(Uri endpoint, CancellationToken cancellationToken, TaskPriority priority = TaskPriority.Normal);
 
+        Task<TResponse> PostResourceAsync<TResponse>(Uri endpoint, object data, CancellationToken cancellationToken);
+
         void ClearResourceCache();
 
         void ClearThrottlingManagers();

@@ -9,6 +9,8 @@ namespace FTM.Services.FamilySearch
         Standard,
         Descendants,
         Ordinances,
-        Full
+        Full,
+        Summary,
+        FamilytreeGenerations
     }
 }

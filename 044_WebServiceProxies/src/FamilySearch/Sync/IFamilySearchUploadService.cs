@@ -1,0 +1,7 @@
+namespace FTM.Shared.Controls.ResearchService.Sync
+{
+    /// <summary>Uploads tree data to FamilySearch (FamilySearchServices.UploadService).</summary>
+    public interface IFamilySearchUploadService
+    {
+    }
+}
