@@ -304,7 +304,115 @@ namespace Sync.BRATAVO.Model
             /// Enum ClaimedPerson for "claimedPerson"
             /// </summary>
             [EnumMember(Value = "claimedPerson")]
-            ClaimedPerson
+            ClaimedPerson,
+
+            /// <summary>
+            /// Enum CommonAncestorofTwo for "commonancestoroftwo"
+            /// </summary>
+            [EnumMember(Value = "commonancestoroftwo")]
+            CommonAncestorofTwo,
+
+            /// <summary>
+            /// Enum __Internal__OBJECTS__ for "__internal__objects__"
+            /// </summary>
+            [EnumMember(Value = "__internal__objects__")]
+            __Internal__OBJECTS__,
+
+            /// <summary>
+            /// Enum LastChanged for "lastchanged"
+            /// </summary>
+            [EnumMember(Value = "lastchanged")]
+            LastChanged,
+
+            /// <summary>
+            /// Enum Logs for "logs"
+            /// </summary>
+            [EnumMember(Value = "logs")]
+            Logs,
+
+            /// <summary>
+            /// Enum Changed for "changed"
+            /// </summary>
+            [EnumMember(Value = "changed")]
+            Changed,
+
+            /// <summary>
+            /// Enum ChangedBy for "changedby"
+            /// </summary>
+            [EnumMember(Value = "changedby")]
+            ChangedBy,
+
+            /// <summary>
+            /// Enum Created for "created"
+            /// </summary>
+            [EnumMember(Value = "created")]
+            Created,
+
+            /// <summary>
+            /// Enum Pictures for "pictures"
+            /// </summary>
+            [EnumMember(Value = "pictures")]
+            Pictures,
+
+            /// <summary>
+            /// Enum ConfirmedChanges for "confirmedchanges"
+            /// </summary>
+            [EnumMember(Value = "confirmedchanges")]
+            ConfirmedChanges,
+
+            /// <summary>
+            /// Enum Chats for "chats"
+            /// </summary>
+            [EnumMember(Value = "chats")]
+            Chats,
+
+            /// <summary>
+            /// Enum RejectedProposals for "rejectedproposals"
+            /// </summary>
+            [EnumMember(Value = "rejectedproposals")]
+            RejectedProposals,
+
+            /// <summary>
+            /// Enum PendingProposals for "pendingproposals"
+            /// </summary>
+            [EnumMember(Value = "pendingproposals")]
+            PendingProposals,
+
+            /// <summary>
+            /// Enum DataStatus for "datastatus"
+            /// </summary>
+            [EnumMember(Value = "datastatus")]
+            DataStatus,
+
+            /// <summary>
+            /// Enum LDSOrdinances for "ldsordinances"
+            /// </summary>
+            [EnumMember(Value = "ldsordinances")]
+            LDSOrdinances,
+
+            /// <summary>
+            /// Enum PrimaryLDSOrdinance for "primaryldsordinance"
+            /// </summary>
+            [EnumMember(Value = "primaryldsordinance")]
+            PrimaryLDSOrdinance,
+
+            /// <summary>
+            /// Enum Hints for "hints"
+            /// </summary>
+            [EnumMember(Value = "hints")]
+            Hints,
+
+            /// <summary>
+            /// Enum Records for "records"
+            /// </summary>
+            [EnumMember(Value = "records")]
+            Records,
+
+            /// <summary>
+            /// Enum Tags for "tags"
+            /// </summary>
+            [EnumMember(Value = "tags")]
+            Tags
         }
         /// <summary>
         /// Returns the string presentation of the object

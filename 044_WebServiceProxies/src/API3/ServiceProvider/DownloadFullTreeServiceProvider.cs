@@ -454,7 +454,7 @@ namespace WebServiceProxies.API3.ServiceProvider
                         // Only one case is retried without evidences: an internal-server error
                         // whose single error is a ServiceException carrying one of these exact
                         // messages. Any other failure for this person sets HasErrors for the run.
-                        if (exc?.Response?.ErrorCode == (int)StatusCode.INTERNAL_SERVER_ERROR)
+                        if (exc?.Response?.ErrorCode == (int)ErrorCodes.ServiceException)
                         {
                             if (exc.Response.Errors?.Count == 1 &&
                                     exc.Response.Errors.ContainsKey("ServiceException") &&
@@ -1872,7 +1872,7 @@ namespace WebServiceProxies.API3.ServiceProvider
                                 // The failure is tolerated only when the top-level code is SUCCESS
                                 // or NOT_FOUND and every listed error is NOT_FOUND. Anything else
                                 // sets HasErrors.
-                                HasErrors = apiResponse.ErrorCode != (int)StatusCode.SUCCESS && apiResponse.ErrorCode != (int)StatusCode.NOT_FOUND || apiResponse.Errors.Values.Any(er => er?.Code != (int)StatusCode.NOT_FOUND);
+                                HasErrors = apiResponse.ErrorCode != (int)ErrorCodes.Success && apiResponse.ErrorCode != (int)ErrorCodes.ObjectNotFound || apiResponse.Errors.Values.Any(er => er?.Code != (int)ErrorCodes.ObjectNotFound);
                                 if (HasErrors)
                                 {
                                     Guid errId = Guid.NewGuid();
@@ -2142,13 +2142,13 @@ namespace WebServiceProxies.API3.ServiceProvider
                         // retry429_2 stays true unless the top-level code is SUCCESS or NOT_FOUND
                         // and every listed error is NOT_FOUND. In that case the missing citations
                         // count only as a partial error.
-                        if (apiResponse.ErrorCode == (int)StatusCode.SUCCESS ||
-                            apiResponse.ErrorCode == (int)StatusCode.NOT_FOUND)
+                        if (apiResponse.ErrorCode == (int)ErrorCodes.Success ||
+                            apiResponse.ErrorCode == (int)ErrorCodes.ObjectNotFound)
                         {
                             retry429_2 = false;
                             foreach (Error error in apiResponse.Errors.Values)
                             {
-                                if (error?.Code != (int)StatusCode.NOT_FOUND)
+                                if (error?.Code != (int)ErrorCodes.ObjectNotFound)
                                 {
                                     retry429_2 = true;
                                     break;
@@ -2409,7 +2409,7 @@ namespace WebServiceProxies.API3.ServiceProvider
             {
                 foreach (KeyValuePair<string, Error> err in apiResponse.Errors)
                 {
-                    if (err.Key?.Equals("ServiceException") == true && err.Value?.Code == (int)StatusCode.INTERNAL_SERVER_ERROR &&
+                    if (err.Key?.Equals("ServiceException") == true && err.Value?.Code == (int)ErrorCodes.ServiceException &&
                         err.Value?.Message?.ToLowerInvariant()?.Contains("operation has timed out") == true)
                     {
                         res = true;
@@ -2593,13 +2593,13 @@ namespace WebServiceProxies.API3.ServiceProvider
                         var retry429_2 = true;
                         // Same tolerance rule as for citations: NOT_FOUND-only failures are
                         // partial errors, and anything else is fatal.
-                        if (apiResponse.ErrorCode == (int)StatusCode.SUCCESS ||
-                            apiResponse.ErrorCode == (int)StatusCode.NOT_FOUND)
+                        if (apiResponse.ErrorCode == (int)ErrorCodes.Success ||
+                            apiResponse.ErrorCode == (int)ErrorCodes.ObjectNotFound)
                         {
                             retry429_2 = false;
                             foreach (Error error in apiResponse.Errors.Values)
                             {
-                                if (error?.Code != (int)StatusCode.NOT_FOUND)
+                                if (error?.Code != (int)ErrorCodes.ObjectNotFound)
                                 {
                                     retry429_2 = true;
                                     break;
@@ -2864,13 +2864,13 @@ namespace WebServiceProxies.API3.ServiceProvider
                             var retry429_2 = true;
                             // Same rule as above: NOT_FOUND-only failures are partial errors. Any
                             // other error is fatal and stops the remaining chunks.
-                            if (apiResponse2.ErrorCode == (int)StatusCode.SUCCESS ||
-                                apiResponse2.ErrorCode == (int)StatusCode.NOT_FOUND)
+                            if (apiResponse2.ErrorCode == (int)ErrorCodes.Success ||
+                                apiResponse2.ErrorCode == (int)ErrorCodes.ObjectNotFound)
                             {
                                 retry429_2 = false;
                                 foreach (Error error in apiResponse2.Errors.Values)
                                 {
-                                    if (error?.Code != (int)StatusCode.NOT_FOUND)
+                                    if (error?.Code != (int)ErrorCodes.ObjectNotFound)
                                     {
                                         retry429_2 = true;
                                         break;
@@ -3058,8 +3058,8 @@ namespace WebServiceProxies.API3.ServiceProvider
                 api3GetPersonsRequest.Options.Fields.Add(GetPersonsOptions.FieldsEnum.CommonAncestorofTwo);
                 api3GetPersonsRequest.Options.Fields.Add(GetPersonsOptions.FieldsEnum.Identifiers);
                 api3GetPersonsRequest.Options.Fields.Add(GetPersonsOptions.FieldsEnum.__Internal__OBJECTS__);
-                api3GetPersonsRequest.Options.Fields.Add(GetPersonsOptions.FieldsEnum.MediaObjects);
-                api3GetPersonsRequest.Options.Fields.Add(GetPersonsOptions.FieldsEnum.PrimaryMediaObject);
+                api3GetPersonsRequest.Options.Fields.Add(GetPersonsOptions.FieldsEnum.Media);
+                api3GetPersonsRequest.Options.Fields.Add(GetPersonsOptions.FieldsEnum.Photo);
                 api3GetPersonsRequest.Options.Fields.Add(GetPersonsOptions.FieldsEnum.LastChanged);
                 api3GetPersonsRequest.Options.Fields.Add(GetPersonsOptions.FieldsEnum.Logs);
                 api3GetPersonsRequest.Options.Fields.Add(GetPersonsOptions.FieldsEnum.Changed);
@@ -3071,7 +3071,7 @@ namespace WebServiceProxies.API3.ServiceProvider
                 api3GetPersonsRequest.Options.Fields.Add(GetPersonsOptions.FieldsEnum.RejectedProposals);
                 api3GetPersonsRequest.Options.Fields.Add(GetPersonsOptions.FieldsEnum.PendingProposals);
                 if (useEvidences)
-                    api3GetPersonsRequest.Options.Fields.Add(GetPersonsOptions.FieldsEnum.Evidences);
+                    api3GetPersonsRequest.Options.Fields.Add(GetPersonsOptions.FieldsEnum.Evidence);
                 api3GetPersonsRequest.Options.Fields.Add(GetPersonsOptions.FieldsEnum.DataStatus);
                 api3GetPersonsRequest.Options.Fields.Add(GetPersonsOptions.FieldsEnum.LDSOrdinances);
                 api3GetPersonsRequest.Options.Fields.Add(GetPersonsOptions.FieldsEnum.PrimaryLDSOrdinance);
