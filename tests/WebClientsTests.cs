@@ -130,6 +130,26 @@ namespace FTM.Tests
             Assert.True(service.IsSufficientDataForSearch(person, new Fb.Container()));
         }
     
+        // P94 DNA matches: the DNA service of an open tree asks the web site for the user's kits;
+        // nobody is signed in to the site, so the request ends at the sign-in refusal with no kits.
+        [Fact]
+        public void DnaKitsRequestEndsWithoutKitsWhenNobodyIsSignedIn()
+        {
+            var kept = TaldaTor.Shared.LocationConfiguration.LocationProvider.Current;
+            TaldaTor.Shared.LocationConfiguration.LocationProvider.Current = new FTM.Shared.LocationConfiguration.LocationProviders.JsonLocationProvider(
+                () => new[] { new System.IO.MemoryStream(System.Text.Encoding.UTF8.GetBytes("{\"version\":\"1\"}")) });
+            try
+            {
+                var kits = new WebServiceProxies.DnaMatchService().GetDnaKits();
+                Assert.True(kits.Wait(60000));
+                Assert.Null(((System.Threading.Tasks.Task<WebServiceProxies.FenberaWebSite.Response.GetDnaKitsResponse>)kits).Result);
+            }
+            finally
+            {
+                TaldaTor.Shared.LocationConfiguration.LocationProvider.Current = kept;
+            }
+        }
+
         // The sync-log sender (the manual sync report's upload): opening a log at an unreachable
         // log service fails, and without a log id nothing is uploaded.
         [Fact]

@@ -335,6 +335,14 @@ namespace FTM.UI.Common
         }
 
         /// <summary>
+        /// Shows the owner's general note.
+        /// </summary>
+        public void DisplayNote(object owner)
+        {
+            DisplayNote(owner, NoteType.General);
+        }
+
+        /// <summary>
         /// Picks the placeholder title and directions for person and relationship owners. Other
         /// owners get empty strings, and an empty placeholder text means the text box stays
         /// visible.
