@@ -81,12 +81,16 @@ namespace FTM.Services.FamilySearch
     {
         public string PersonId { get; set; }
         public string FullName { get; set; }
+        public string FamilyName { get; set; }
+        public string DisplayName { get; set; }
         public bool? CanAccessOrdinances { get; set; }
     }
 
     public class GetCurrentUserResponse : FsResponse
     {
         public FsUser User { get; set; }
+        /// <summary>The users the tree API's "users/current" answer lists (the signed-in user first).</summary>
+        public List<FsUser> Users { get; set; }
     }
 
     public class PasswordCredentials
@@ -105,5 +109,7 @@ namespace FTM.Services.FamilySearch
     {
         public string Token { get; set; }
         public FsUser User { get; set; }
+        /// <summary>The users the tree API's "users/current" answer lists (the signed-in user first).</summary>
+        public List<FsUser> Users { get; set; }
     }
 }
