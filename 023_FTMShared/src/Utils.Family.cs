@@ -9,34 +9,6 @@ namespace FTM.Shared
     public static partial class Utils
     {
         /// <summary>
-        /// A report's "immediate family" of a person: the person, the parents, the spouses and the
-        /// children, each once, in that order. A null person gives an empty list.
-        /// </summary>
-        public static List<IPerson> GetImmediateFamily(IPerson person)
-        {
-            var family = new List<IPerson>();
-            if (person == null)
-            {
-                return family;
-            }
-            AddFamilyMember(family, person);
-            foreach (IRelationship parents in person.GetParents())
-            {
-                AddFamilyMember(family, parents.Primary);
-                AddFamilyMember(family, parents.Secondary);
-            }
-            foreach (IRelationship relationship in person.GetRelationships())
-            {
-                AddFamilyMember(family, GetSpouse(person, relationship));
-            }
-            foreach (IChild child in person.GetChildren())
-            {
-                AddFamilyMember(family, child.Person);
-            }
-            return family;
-        }
-
-        /// <summary>
         /// A report's "extended family" of a person: the immediate family, then the siblings (the
         /// parents' other children), the grandparents and the grandchildren, each once.
         /// </summary>
