@@ -138,5 +138,145 @@ namespace FTM.Tests
 
             Assert.Equal(new System.Resources.ResourceManager("FTM.Media.Properties.Resources", typeof(SlideShowController).Assembly).GetString("SlideshowErrorTitle"), caption);
         }
+    
+
+        // P60 the media list sorted by caption: the sorted photo query the media lists show orders
+        // by the localized case-insensitive collation the tree's connection binds.
+        [Fact]
+        public void PhotosAreListedByCaptionWithoutRegardToCase()
+        {
+            var dm = Open(true);
+            var media = BusinessRules.Media.Add(dm, new List<string> { Image("b.png", Color.Red), Image("c.png", Color.Blue), Image("a.png", Color.Green) });
+            media[0].Caption = "banana";
+            media[1].Caption = "Cherry";
+            media[2].Caption = "apple";
+            bool byCaption = FTM.Shared.Settings.Default.UseMediaCaptionInsteadOfFilename;
+            FTM.Shared.Settings.Default.UseMediaCaptionInsteadOfFilename = true;
+            try
+            {
+                using (var sorted = ((IFtmMediaManager)dm.Media).GetSortedPhotosMedia().Result)
+                    Assert.Equal(new[] { "apple", "banana", "Cherry" }, Enumerable.Range(0, sorted.Count).Select(i => sorted[i].Caption).ToArray());
+            }
+            finally { FTM.Shared.Settings.Default.UseMediaCaptionInsteadOfFilename = byCaption; }
+        }
+    
+
+        // P60 new folder through the module: the command of the loaded module makes one folder
+        // (its handler runs once).
+        [Fact]
+        public void NewFolderCommandOfTheModuleMakesOneFolder()
+        {
+            var dm = Open(true);
+            OnUiThread(() => Execute(Load(dm), "MediaCreateFolder"));
+
+            Assert.Single(Open(false).Media.GetAll().Where(m => m.IsFolder));
+        }
+    
+
+        // P63: printing a selected picture whose file is gone ends at the print error message,
+        // before any printer is asked for.
+        [Fact]
+        public void PrintOfAPictureNotOnDiskEndsAtThePrintError()
+        {
+            var dm = Open(true);
+            var media = BusinessRules.Media.Add(dm, new List<string> { Image("ann.png", Color.Red), Image("bob.png", Color.Blue) });
+            File.Delete(media[0].Filename);
+
+            string caption = null;
+            OnUiThread(() =>
+            {
+                var active = Load(dm);
+                active.RootWorkItem.State["SelectedMedia"] = new List<IMedia> { media[0] };
+                Select(active);
+                Modal(() => Execute(active, "MediaPrintMedia"), box => caption = box.Text);
+            });
+
+            Assert.Equal(GlobalStrings.PrintError, caption);
+        }
+    
+
+        // P60 find: the find-media dialog lists the tree's photos (view by type, the Photos row);
+        // the picture chosen there and confirmed comes back as the selected media.
+        [Fact]
+        public void PictureChosenInTheFindDialogBecomesTheSelection()
+        {
+            var dm = Open(true);
+            var media = BusinessRules.Media.Add(dm, new List<string> { Image("ann.png", Color.Red), Image("bob.png", Color.Blue) });
+
+            int listed = -1;
+            IList<IMedia> chosen = null;
+            OnUiThread(() =>
+            {
+                var root = new WorkItem();
+                root.Services.Add<IDataService>(dm);
+                root.Services.AddNew<FTM.Sync.Composite.SyncManager, FTM.Shared.Services.ISyncService>();
+                root.Workspaces.Add(new Microsoft.Practices.SmartClient.Library.Workspaces.WindowWorkspace(), "ModalWindows");
+                root.State["MediaViewByObject"] = 0;
+                var find = root.WorkItems.AddNew<ControlledWorkItem<FindMediaDialogController>>();
+                // The dialog's lists report back through the context it loads under.
+                var context = new QueueContext();
+                System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
+                System.Threading.SynchronizationContext.SetSynchronizationContext(context);
+                try
+                {
+                    Modal(() => find.Run(), form =>
+                    {
+                        var view = Controls(form).OfType<MediaListView>().Single();
+                        var lists = (System.Windows.Forms.ListView)form.Controls.Find("lstLists", true).Single();
+                        Pump(() => lists.VirtualListSize == 3, context);
+                        lists.Items[1].Selected = true;
+                        Pump(() => view.MediaCollection?.Count == 2, context);
+                        listed = view.MediaCollection.Count;
+                        var bob = new List<IMedia> { view.MediaCollection.ToList().Single(m => m.ID == media[1].ID) };
+                        view.SelectedItems = bob;
+                        view.SelectMediaItems(bob);
+                        ((System.Windows.Forms.Button)form.Controls.Find("btnOK", true).Single()).PerformClick();
+                    });
+                }
+                finally { System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = true; }
+                chosen = find.State["SelectedMedia"] as IList<IMedia>;
+                find.Terminate();
+            });
+
+            Assert.Equal(2, listed);
+            Assert.Equal(media[1].ID, chosen.Single().ID);
+        }
+
+        // P60 delete: the picture selected and confirmed in the delete dialog leaves the tree (its
+        // file stays: the dialog's delete-files box left unchecked); the other picture stays.
+        [Fact]
+        public void DeletedPictureLeavesTheTreeAndKeepsItsFile()
+        {
+            var dm = Open(true);
+            var media = BusinessRules.Media.Add(dm, new List<string> { Image("ann.png", Color.Red), Image("bob.png", Color.Blue) });
+
+            OnUiThread(() =>
+            {
+                var active = Load(dm);
+                active.RootWorkItem.Services.AddNew<FTM.Sync.Composite.SyncManager, FTM.Shared.Services.ISyncService>();
+                active.State["SelectedMedia"] = new List<IMedia> { media[0] };
+                Select(active);
+                Modal(() => Execute(active, "MediaDeleteMedia"),
+                    dialog => ((System.Windows.Forms.Button)dialog.Controls.Find("buttonYes", true).Single()).PerformClick());
+            });
+
+            Assert.Equal(media[1].ID, Open(false).Media.GetAll().Single().ID);
+            Assert.True(File.Exists(media[0].Filename));
+        }
+
+        private static IEnumerable<System.Windows.Forms.Control> Controls(System.Windows.Forms.Control parent) =>
+            parent.Controls.Cast<System.Windows.Forms.Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
+
+        // Runs the dialog's loop until the condition holds (its lists load in the background).
+        private static void Pump(Func<bool> done, QueueContext context)
+        {
+            var until = DateTime.Now.AddSeconds(20);
+            while (!done() && DateTime.Now < until)
+            {
+                context.Run();
+                System.Threading.Thread.Sleep(20);
+            }
+            Assert.True(done());
+        }
     }
 }

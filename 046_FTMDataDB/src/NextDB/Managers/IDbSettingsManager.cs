@@ -21,7 +21,7 @@ namespace FTM.Data.NextDB.Managers
         /// Writes the setting, making it when the file has none of that name.
         /// </summary>
         void Set(string name, string value);
-        string ProjectId { get; }
+        string ProjectId { get; set; }
         int HomePerson { get; set; }
 
         /// <summary>
@@ -62,6 +62,11 @@ namespace FTM.Data.NextDB.Managers
         int AutoRinUnionEnabled { get; set; }
         int AutoRinUnionOption { get; set; }
         string AutoRinUnionValue { get; set; }
+
+        /// <summary>
+        /// The online tree an initial upload made and has not finished; blank when none.
+        /// </summary>
+        string FenberaTempTree { get; set; }
 
         /// <summary>
         /// Raised with the time (UTC) of each change saved to the file.
