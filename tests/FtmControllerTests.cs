@@ -265,5 +265,27 @@ namespace FTM.Tests
             Assert.Equal(20190614, converter.Target.FileVersion);
             Assert.Null(FTM.Data.NextDB.DbProviderFactory.GetConverter(new FTM.Data.NextDB.FileDescriptor(20160317, 0), current));
         }
+        // P15: File › Merge (FTMController runs the Plan module's FileMergeController; a tree just downloaded
+        // comes in State["FileToMerge"]): the GEDCOM's couple joins the people already in the open tree.
+        [Fact]
+        public void MergedFilesPeopleJoinThoseOfTheOpenTree()
+        {
+            var dm = Open(true);
+            AddPerson(dm, "Ann /Ray/", Sex.Female);
+            string ged = Path.Combine(_dir, "other.ged");
+            File.WriteAllText(ged, "0 HEAD\n1 SOUR TEST\n1 GEDC\n2 VERS 5.5\n2 FORM LINEAGE-LINKED\n1 CHAR UTF-8\n"
+                + "0 @I1@ INDI\n1 NAME Tom /Lee/\n1 SEX M\n1 FAMS @F1@\n0 @I2@ INDI\n1 NAME Eve /Fox/\n1 SEX F\n1 FAMS @F1@\n"
+                + "0 @F1@ FAM\n1 HUSB @I1@\n1 WIFE @I2@\n0 TRLR\n");
+            var root = new WorkItem();
+            root.Services.Add<IDataService>(dm);
+            var merge = root.WorkItems.AddNew<ControlledWorkItem<FTM.UI.PlanModule.FileMergeController>>();
+            merge.State[FTM.UI.PlanModule.FileMergeController.FileToMergeState] = ged;
+
+            merge.Run();
+
+            var people = new DataManager(_db).People.GetAll().ToList();
+            Assert.Equal(new[] { "Ann Ray", "Eve Fox", "Tom Lee" }, people.Select(p => p.Name.ToString()).OrderBy(n => n).ToArray());
+            Assert.Equal("Eve Fox", people.Single(p => p.Name.ToString() == "Tom Lee").Spouse.Name.ToString());
+        }
     }
 }

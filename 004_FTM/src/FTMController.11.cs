@@ -600,5 +600,100 @@ using static FTM.Shared.Utils;
             this.GlobalRefresh.Raise(this, EventArgs.Empty);
         }
 		#endregion
+		#region Menu commands joined to the classes that hold their work
+
+		/// <summary>
+		/// The categorize dialog (033) of the media views and the Media workspace: over the items
+		/// and categories the active work item's state holds while the command runs.
+		/// </summary>
+		[CommandHandler("CategoyEditCategories")]
+		public void EditCategories(object sender, EventArgs e)
+		{
+			WorkItem active = (WorkItem.Services.Get<IWorkItemActivationService>(true) as WorkItemActivationService)?.ActiveWorkItem ?? WorkItem;
+			var categorize = active.WorkItems.AddNew<ControlledWorkItem<CategorizeViewController>>();
+			foreach (string key in new[] { "CategoryType", "SelectedCategories", "SelectedMedia", "SelectedTasks", "GetSelectedCategoriesFunc", "CategoryApplyActions", "UseAlternateFlowForEditCategoryDialog" })
+			{
+				if (active.State[key] != null)
+					categorize.State[key] = active.State[key];
+			}
+			categorize.Run();
+			categorize.Terminate();
+		}
+
+		/// <summary>File › Merge: another file merged into the open tree (the Plan module's FileMergeController).</summary>
+		[CommandHandler("FileMerge")]
+		public void FileMerge(object sender, EventArgs e)
+		{
+			MergeFile(null);
+		}
+
+		/// <summary>A tree downloaded to be merged into the open one (PlanNewProjectPanelPresenter.MergeFile).</summary>
+		[EventSubscription("MergeFileFromTreeDownload", ThreadOption.UserInterface)]
+		public void OnMergeFileFromTreeDownload(object sender, EventArgs<string> e)
+		{
+			MergeFile(e.Data);
+		}
+
+		private void MergeFile(string file)
+		{
+			var merge = WorkItem.WorkItems.AddNew<ControlledWorkItem<FTM.UI.PlanModule.FileMergeController>>();
+			merge.State[FTM.UI.PlanModule.FileMergeController.FileToMergeState] = file;
+			merge.Run();
+			merge.Terminate();
+		}
+
+		/// <summary>Help › Connect to FamilySearch: the FamilySearch sign-in.</summary>
+		[CommandHandler("ConnectToFamilySearch")]
+		public void ConnectToFamilySearch(object sender, EventArgs e)
+		{
+			WebServiceProxies.FamilySearch.FamilySearchSecurity.Login();
+			SetCommandState("ConnectToFamilySearch", !WebServiceProxies.FamilySearch.FamilySearchSecurity.IsLoggedIn);
+		}
+
+		/// <summary>Help › Register: the account's registration and sign-in flow.</summary>
+		[CommandHandler("RegistrationWithFenbera")]
+		public void RegistrationWithFenbera(object sender, EventArgs e)
+		{
+			WebServiceProxies.FTMSecurity.LoginFromRegistrationFlow();
+			SetCommandState("RegistrationWithFenbera", !WebServiceProxies.FTMSecurity.IsLoggedIn);
+		}
+
+		/// <summary>
+		/// Help › Manage cloud backup: the account manager window (027), its summary for the
+		/// signed-in account, else the account recovery view.
+		/// </summary>
+		[CommandHandler("ManageTreeVault")]
+		public void ManageTreeVault(object sender, EventArgs e)
+		{
+			var cloud = WorkItem.Services.Get<ICloudSyncService>();
+			bool signedIn = cloud != null && cloud.IsLoggedIn;
+			var window = new FTM.UI.Common.TreeVaultAccountManagerDialog.TreeVaultAccountManager(WorkItem,
+				signedIn ? FTM.UI.Common.TreeVaultAccountManagerDialog.TreeVaultAccountManager.TreeVaultManagerView.AccountSummary : FTM.UI.Common.TreeVaultAccountManagerDialog.TreeVaultAccountManager.TreeVaultManagerView.AccountRecovery,
+				signedIn ? cloud.UserEmail : null);
+			new System.Windows.Interop.WindowInteropHelper(window).Owner = FTMForm.Instance.Handle;
+			window.ShowDialog();
+		}
+
+		/// <summary>
+		/// Help › Customer experience program: whether the program's usage log is kept and sent
+		/// (the install entry's choice, which the instrumentation log reads). Yes takes part, No
+		/// leaves, Cancel keeps the choice.
+		/// </summary>
+		[CommandHandler("InstrumentationOptInOut")]
+		public void InstrumentationOptInOut(object sender, EventArgs e)
+		{
+			var registry = InstallerLib.RegistryManager.Default;
+			var entry = registry.GetFTMInstallEntry();
+			if (entry == null)
+				return;
+			var answer = MessageBox.Show(FTMForm.Instance, Properties.Resources.InstrumentationOptInQuestion, GlobalStrings.ProductName, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question,
+				entry.InstrumentationOptIn ? MessageBoxDefaultButton.Button1 : MessageBoxDefaultButton.Button2);
+			if (answer == DialogResult.Cancel)
+				return;
+			entry.InstrumentationOptIn = answer == DialogResult.Yes;
+			registry.SetCurrentUserEntry(entry);
+		}
+
+		#endregion
 	}
 }

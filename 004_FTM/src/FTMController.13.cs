@@ -15,6 +15,7 @@ using FTM.Sync;
 using FTM.Sync.Composite;
 using FTM.UI.Common;
 using FTM.UI.Common.Services;
+using FTM.UI.CustomMessageBoxes;
 using FTM.UI.PlanModule.Views.PlanNewProjectPanel.CloudSyncUI.ViewModel;
 using FTM.UI.PlanModule.Views.PlanNewProjectPanel.DownloadTreePanel;
 using Microsoft.Practices.SmartClient.Library;
@@ -131,6 +132,18 @@ namespace FTM
 		};
 
 		private List<KeyValuePair<PersonID, PersonID>> notDuplicates = new List<KeyValuePair<PersonID, PersonID>>();
+		/// <summary>
+		/// The connection to the online tree was lost while syncing: the no-network alert with its
+		/// troubleshooting link; with showLastError, the sync's last error too.
+		/// </summary>
+		private void ShowFenberaConnectionErrorDialog(SyncManager syncManager, bool showLastError)
+		{
+			FenberaCustomMessageBoxHelper.ShowNoNetworkAlert(WorkItem.Services.Get<IFTMMessageBoxService>());
+			Exception lastError = showLastError ? syncManager?.GetLastError() : null;
+			if (lastError != null)
+				new SyncMessageBox(true).Show(FTMForm.Instance, lastError.Message, GlobalStrings.SyncError, MessageBoxIcon.Warning, syncManager);
+		}
+
 		private async void ShowConnectionErrorAndCancelSync()
 		{
 			var sysyncManager = WorkItem.Services.Get<FTM.Shared.Services.ISyncService>() as SyncManager;
@@ -205,7 +218,7 @@ namespace FTM
 			{
 				var filePathToRelink = (e as OpenFtmFileEventArgs)?.FilePathToRelink;
 				// The sender's type selects the restore, backup and Fenbera panel flags.
-				OpenFtmDatabase(e.Data.Item1, sender is RestoreFtmDatabaseController, false, e.Data.Item2, false, filePathToRelink, sender is NewBackupVM, sender is FenberaPanelService);
+				OpenFtmDatabase(e.Data.Item1, sender is RestoreFtmDatabaseController, false, e.Data.Item2, false, filePathToRelink, sender is NewBackupVM, sender is IFenberaPanelService);
 			}
 			catch (Exception)
 			{

@@ -158,6 +158,16 @@ namespace FTM
 			}
 		}
 
+		/// <summary>
+		/// The tree's link to its online tree is not valid (the Plan workspace's linked-tree widget,
+		/// Sync options): says so over the main window.
+		/// </summary>
+		[CommandHandler("ShowSyncIsInvalidDialog")]
+		public void ShowSyncIsInvalidDialog(object sender, EventArgs e)
+		{
+			new SyncMessageBox(true).Show(FTMForm.Instance, GlobalStrings.SyncValidateErrorUnknownReason, GlobalStrings.SyncValidateErrorCaption, MessageBoxIcon.Warning, WorkItem.Services.Get<ISyncService>());
+		}
+
 		[CommandHandler("SyncOptions")]
 		public void SyncOptions(object sender, EventArgs e)
 		{

@@ -93,6 +93,12 @@ namespace FTM.Properties {
             }
         }
         
+        public static string InstrumentationOptInQuestion {
+            get {
+                return ResourceManager.GetString("InstrumentationOptInQuestion", resourceCulture);
+            }
+        }
+        
         public static string ErrorNoCrashLog {
             get {
                 return ResourceManager.GetString("ErrorNoCrashLog", resourceCulture);
