@@ -10,12 +10,13 @@ namespace FTM.Data.NextDB.Managers
     /// </summary>
     public class DbSyncManager : IDbSyncManager
     {
-        private readonly IFtmDatabaseNext _database;
         private readonly ISyncProvider _provider;
 
+        /// <summary>
+        /// provider is the sync provider of database's file (the map lives there).
+        /// </summary>
         public DbSyncManager(IFtmDatabaseNext database, ISyncProvider provider)
         {
-            _database = database;
             _provider = provider;
         }
 
