@@ -12,6 +12,11 @@ namespace TaldaTor.Shared.Interfaces
     public interface IDataService : IDisposable, IMediaContainer, IGeneralCitationContainer, ITaskContainer
     {
         /// <summary>
+        /// The historical weather service the program hands the open tree; null until it does.
+        /// </summary>
+        HistoricalWeather.IHistoricalWeatherManager HistoricalWeather { get; set; }
+
+        /// <summary>
         /// Gets or sets the home person.
         /// </summary>
         /// <remarks>
@@ -93,6 +98,11 @@ namespace TaldaTor.Shared.Interfaces
         /// Gets a value determining whether this store is a read-only instance.
         /// </summary>
         bool IsReadOnly { get; }
+
+        /// <summary>
+        /// The workspace shown last with this tree open, kept in the tree file.
+        /// </summary>
+        int LastVisitedWS { get; set; }
 
         /// <summary>
         /// Gets all category lists.

@@ -21,13 +21,36 @@ namespace FTM.Data.NextDB.Managers
         /// Writes the setting, making it when the file has none of that name.
         /// </summary>
         void Set(string name, string value);
-        string ProjectId { get; }
+        string ProjectId { get; set; }
         int HomePerson { get; set; }
 
         /// <summary>
         /// How many changes the file's change log (and so undo) keeps; 5000 until set.
         /// </summary>
         int ChangeMacroCommandMaxCount { get; set; }
+
+        /// <summary>
+        /// The name the tree file was renamed to in the program, and which places (flags of
+        /// RenameToFileNameRedBy) have since seen the rename; blank and 0 when none is pending.
+        /// </summary>
+        string RenameToFileName { get; set; }
+        int RenameToFileNameRedBy { get; set; }
+
+        /// <summary>
+        /// Whether the user was told that the restored tree's guest list was restored with it.
+        /// </summary>
+        bool RestoreGuestListAlertWasShown { get; set; }
+
+        /// <summary>
+        /// The living adults (or people with an e-mail) of the tree when the Connect workspace last
+        /// listed them, by id.
+        /// </summary>
+        IList<int> ConnectWorkspaceLastLivingPersonsList { get; set; }
+
+        /// <summary>
+        /// The Setting table's provider, to commit its pending writes.
+        /// </summary>
+        FTM.Data.DF.DataObjectProvider.ISettingsProvider SettingsProvider { get; }
 
         /// <summary>
         /// The tree's automatic reference numbers (RIN) for people and unions: enabled as 1 or 0,

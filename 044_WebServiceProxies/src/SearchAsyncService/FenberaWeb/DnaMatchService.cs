@@ -6,14 +6,16 @@ using WebServiceProxies.SearchAsyncService.FenberaWeb;
 namespace WebServiceProxies
 {
     /// <summary>
-    /// The DNA service of the open tree (FTMController.GetDnaMatchService): asks the web site's
-    /// async service for the signed-in account's DNA kits, with no time limit of its own.
+    /// The DNA match service of an open tree: asks the web site's DNA client for the user's kits.
     /// </summary>
     public class DnaMatchService : IDnaMatchService
     {
+        private readonly IAsyncServiceProxy _proxy = new AsyncServiceProxy();
+
         public Task GetDnaKits()
         {
-            return new AsyncServiceProxy().GetDnaKitsAsync(0, CancellationToken.None);
+            // 0: the request runs under no timeout of its own.
+            return _proxy.GetDnaKitsAsync(0, CancellationToken.None);
         }
     }
 }
