@@ -264,6 +264,27 @@ namespace FTM.Tests
             Assert.True(File.Exists(media[0].Filename));
         }
 
+        // P60 privatize: the selected picture is made private through the module; the other stays
+        // public.
+        [Fact]
+        public void PrivatizedPictureIsPrivateInTheTreeFile()
+        {
+            var dm = Open(true);
+            var media = BusinessRules.Media.Add(dm, new List<string> { Image("ann.png", Color.Red), Image("bob.png", Color.Blue) });
+
+            OnUiThread(() =>
+            {
+                var active = Load(dm);
+                active.State["SelectedMedia"] = new List<IMedia> { media[0] };
+                Select(active);
+                Execute(active, "MediaPrivatizeMedia");
+            });
+
+            dm = Open(false);
+            Assert.True(dm.Media.Get(media[0].ID).IsPrivate);
+            Assert.False(dm.Media.Get(media[1].ID).IsPrivate);
+        }
+
         private static IEnumerable<System.Windows.Forms.Control> Controls(System.Windows.Forms.Control parent) =>
             parent.Controls.Cast<System.Windows.Forms.Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
 
