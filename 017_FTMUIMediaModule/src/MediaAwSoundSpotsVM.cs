@@ -52,7 +52,7 @@ namespace FTM.UI.MediaModule
             // have loaded whenever unskipped spots exist.
             this.SpotItems = _tapFile?.TapData?.TapFile?.Spots?
                 .Where(b => !b.Skipped)
-                .Select(b => new SpotItemVM(workItem: workItem, tapFile: tapFile, iAwTapSpot: b, width: PhotoImage.Width, height: PhotoImage.Height, ClickAction)).ToArray();
+                .Select(b => new SpotItemVM(workItem: workItem, tapFile: tapFile, spot: b, imgWidth: PhotoImage.Width, imgHeight: PhotoImage.Height, clickAction: ClickAction)).ToArray();
         }
 
         #endregion
