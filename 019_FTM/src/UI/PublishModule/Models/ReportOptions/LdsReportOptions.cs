@@ -97,8 +97,8 @@ namespace FTM.UI.PublishModule.Models.ReportOptions
 			TextOptions to;
 			// Assumes the body text options survive the removals above. If the entry is missing,
 			// the next line throws a null reference exception.
-			fontOptions.TextOptionsDictionary.TryGetValue(FontContextType.BodyText, out to);
-			to.TextAlignment = TextAlignment.TopLeft;
+			fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out to);
+			to.TextAlignment = TextAlignment.Left;
 
 			// initialize the new option settings
 			_showThumbnails = true;
@@ -120,7 +120,7 @@ namespace FTM.UI.PublishModule.Models.ReportOptions
 
 			foreach (IncludedItemOptions o in itemsToIncludeOptions.IncludedItemsList)
 			{
-                if (FactTypeID.FamilyIndividual == o.FactTypeID)
+                if (FactTypeID.Name == o.FactTypeID)
 				{
 					// for name facts
 					o.NameFormatString = "R";
@@ -142,10 +142,10 @@ namespace FTM.UI.PublishModule.Models.ReportOptions
 			}
 
 			// sort primarily by Person > infodata > indURName
-			itemsToIncludeOptions.PrimarySortField.SortFieldFactTypeId = FactTypeID.FamilyIndividual;
+			itemsToIncludeOptions.PrimarySortField.SortFieldFactTypeId = FactTypeID.Name;
 
 			// sort secondarily by RelationshipFact (Start Date Fact) > focus on Start Date property
-			itemsToIncludeOptions.SecondarySortField.SortFieldFactTypeId = FactTypeID.RelationshipParent;
+			itemsToIncludeOptions.SecondarySortField.SortFieldFactTypeId = FactTypeID.Marriage;
 			itemsToIncludeOptions.SecondarySortField.SortFactProperty = SortFactProperty.PropertyStart;
 
 			// remove notes
