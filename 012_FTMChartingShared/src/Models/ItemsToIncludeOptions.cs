@@ -30,6 +30,17 @@ namespace FTM.Charting.Shared.Models
 
         public SortDirection SortDirection { get; set; } = SortDirection.Ascending;
 
+        public FactSortField()
+        {
+        }
+
+        public FactSortField(FactSortField src)
+        {
+            SortFieldFactTypeId = src.SortFieldFactTypeId;
+            SortFactProperty = src.SortFactProperty;
+            SortDirection = src.SortDirection;
+        }
+
         public FactSortField Clone()
         {
             return (FactSortField)MemberwiseClone();
@@ -110,6 +121,12 @@ namespace FTM.Charting.Shared.Models
             includedItemsList.Add(new IncludedItemOptions(FactTypeID.Marriage));
             includedItemsList.Add(new IncludedItemOptions(FactTypeID.Death));
             includedItemsList.Add(new IncludedItemOptions(CustomFactTypeID.Custom));
+        }
+
+        public ItemsToIncludeOptions(ItemsToIncludeOptions src)
+            : this()
+        {
+            Set(src);
         }
 
         #region Properties

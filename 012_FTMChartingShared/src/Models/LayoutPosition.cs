@@ -10,6 +10,12 @@ namespace FTM.Charting.Shared.Models
         CENTER,
         TILE,
         ZOOM,
-        TOP
+        TOP,
+        // Where a person box's picture sits in the box.
+        UpperLeft,
+        UpperRight,
+        LowerLeft,
+        LowerRight,
+        LowerCenter
     }
 }

@@ -147,6 +147,40 @@ namespace FTM.Charting.Shared.Models
 		}
 
 		/// <summary>
+		/// The people of the charts' boxes, each once, in the charts' and the boxes' order
+		/// (empty boxes left out).
+		/// </summary>
+		public static IList<IPerson> GetUniquePersons( IList<PersonPRGraph> graphs )
+		{
+			return GetUniquePersons( graphs, false );
+		}
+
+		/// <summary>
+		/// As GetUniquePersons, of the selected boxes only.
+		/// </summary>
+		public static IList<IPerson> GetUniqueSelectedPersons( IList<PersonPRGraph> graphs )
+		{
+			return GetUniquePersons( graphs, true );
+		}
+
+		private static IList<IPerson> GetUniquePersons( IList<PersonPRGraph> graphs, bool selectedOnly )
+		{
+			List<IPerson> persons = new List<IPerson>();
+			foreach( PersonPRGraph graph in graphs )
+			{
+				for( uint i = 0; i < graph.NodeCount; i++ )
+				{
+					PersonView view = graph[i].Value;
+					if( view.Person != null && ( !selectedOnly || view.Selected ) && !persons.Contains( view.Person ) )
+					{
+						persons.Add( view.Person );
+					}
+				}
+			}
+			return persons;
+		}
+
+		/// <summary>
 		/// The chart options the boxes were made and placed with.
 		/// </summary>
 		public BaseChartOptions ChartOptions

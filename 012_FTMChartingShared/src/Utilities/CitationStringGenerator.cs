@@ -1,3 +1,5 @@
+using System.Collections;
+using System.Collections.Specialized;
 using System.Collections.Generic;
 using System.Linq;
 using TaldaTor.Shared.Interfaces;
@@ -18,6 +20,23 @@ namespace FTM.Charting.Shared.Utilities
         public IList<ICitation> Citations
         {
             get { return _citations; }
+        }
+
+        /// <summary>
+        /// The citations in the order met, each with its number (from 1), as the sources section
+        /// lists them.
+        /// </summary>
+        public IDictionaryEnumerator Enumerator
+        {
+            get
+            {
+                OrderedDictionary numbered = new OrderedDictionary();
+                for (int i = 0; i < _citations.Count; i++)
+                {
+                    numbered.Add(_citations[i], i + 1);
+                }
+                return numbered.GetEnumerator();
+            }
         }
 
         public void AddCitationsForFact(IFact fact)

@@ -27,6 +27,23 @@ namespace FTM.Charting.Shared.Utilities
 		}
 
 		/// <summary>
+		/// The user's embellishments folder (in the project folder unless set elsewhere), where
+		/// the chart's insert-image dialogs open.
+		/// </summary>
+		public static String GetProjectEmbellishmentsFilePath()
+		{
+			return Settings.Default.UserEmbellishmentsFolder;
+		}
+
+		/// <summary>
+		/// The user's background images folder, where the background image dialogs open.
+		/// </summary>
+		public static String GetProjectBackgroundImagesFilePath()
+		{
+			return Settings.Default.UserBackgroundsFolder;
+		}
+
+		/// <summary>
 		/// The first file named fileName under the search paths, in their order; null if none.
 		/// </summary>
 		public static FileInfo FindFirstMatchingFile(String fileName, IEnumerable<String> searchPaths, SearchOption searchOption)
