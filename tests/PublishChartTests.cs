@@ -195,5 +195,23 @@ namespace FTM.Tests
                 Assert.Equal(0, view.Bounds.X, 3);
             }
         }
+    
+        [Fact]
+        public void ChartPageSetupIsSavedWithTheChartAndGivesTheDrawingArea()
+        {
+            var document = new FTM.Charting.Shared.Utilities.ChartPrintDocument();
+            document.Landscape = true;
+            // A landscape letter page is kept turned: 11 in. wide, 8.5 in. high.
+            document.SetPaperSize(new System.Drawing.Printing.PaperSize("Letter", 1100, 850));
+            document.SetMargins(new System.Drawing.Printing.Margins(50, 50, 25, 75));
+
+            var reopened = new FTM.Charting.Shared.Utilities.ChartPrintDocument();
+            reopened.Set(new FTM.Shared.XmlUtil.XmlDocUtil(document.GetXML()));
+
+            Assert.True(reopened.Landscape);
+            Assert.Equal(new SizeF(11f, 8.5f), reopened.PaperSizeInInches);
+            Assert.Equal(new SizeF(10f, 7.5f), reopened.DrawingAreaSizeInInches);
+            Assert.Equal(75, reopened.GetMargins().Bottom);
+        }
     }
 }
