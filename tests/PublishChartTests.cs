@@ -213,5 +213,30 @@ namespace FTM.Tests
             Assert.Equal(new SizeF(10f, 7.5f), reopened.DrawingAreaSizeInInches);
             Assert.Equal(75, reopened.GetMargins().Bottom);
         }
+    
+        [Fact]
+        public void FullCircleFanSetsTheRootInTheMiddleAndFathersLinesToTheLeft()
+        {
+            var dm = Open(true);
+            var options = new BaseChartOptions { ChartReportType = ChartReportType.FanChart, Generations = 3 };
+            options.RootPerson = ThreeGenerations(dm);
+
+            using (var scratch = new Bitmap(8, 8))
+            using (var view = new BasicFanChartView(options))
+            {
+                view.LoadChart(null, new ImageGraphicsGenerator(scratch));
+                var graph = view.Graph;
+                float Degrees(FTM.Charting.Shared.Views.Person.PersonView v) => v.RadianRotationAngle * 180 / (float)System.Math.PI;
+                var root = graph.RootNode;
+
+                Assert.Equal(7, graph.NodeCount);
+                // The root box is the fan's centre: the middle of the chart.
+                Assert.Equal((view.Bounds.Left + view.Bounds.Right) / 2, root.Value.Bounds.X + root.Value.Bounds.Width / 2, 2);
+                Assert.Equal((view.Bounds.Top + view.Bounds.Bottom) / 2, root.Value.Bounds.Y + root.Value.Bounds.Height / 2, 2);
+                Assert.Equal(new[] { -90f, 90f }, new[] { Degrees(root.Parents[0].Value), Degrees(root.Parents[1].Value) });
+                Assert.Equal(new[] { -135f, -45f }, new[] { Degrees(root.Parents[0].Parents[0].Value), Degrees(root.Parents[0].Parents[1].Value) });
+                Assert.True(root.Parents[0].Value.GetRenderedBounds().Right < root.Value.Bounds.Left);
+            }
+        }
     }
 }

@@ -61,7 +61,26 @@ namespace FTM.Charting.Shared.Models
 
 			GraphNode root = AddRootNode( NewView( rootPerson, 1, PersonView.DirectRelationshipType.DIRECT_LINE ) );
 			AddAncestors( root, 1, generations );
-			LayoutFan180();
+			LayoutFan( false );
+		}
+
+		/// <summary>
+		/// Loads the root person's pedigree as InitializeGraph does and lays it out as a full
+		/// circle fan about the root box (see LayoutFan).
+		/// </summary>
+		public void InitializeFanGraph( IPerson rootPerson, int generations, BaseChartOptions chartOptions,
+			FontsBrushesPensAndStuff fontsBrushesPens, IGraphicsGenerator graphicsGenerator )
+		{
+			DisposeViews();
+			this.chartOptions = chartOptions;
+			this.fontsBrushesPens = fontsBrushesPens;
+			this.graphicsGenerator = graphicsGenerator;
+			nextViewId = 0;
+			viewsDisposed = false;
+
+			GraphNode root = AddRootNode( NewView( rootPerson, 1, PersonView.DirectRelationshipType.DIRECT_LINE ) );
+			AddAncestors( root, 1, generations );
+			LayoutFan( true );
 		}
 
 		/// <summary>
@@ -256,24 +275,28 @@ namespace FTM.Charting.Shared.Models
 		}
 
 		/// <summary>
-		/// The root box stands on the fan's centre (the middle of its bottom edge); each ancestor
-		/// generation k is a ring about that centre, its 2^k places spread evenly over the upper
-		/// half circle in Ahnentafel order (fathers' lines to the left), each box turned to face
-		/// out from the centre. A ring lies NodeSpacing.Height beyond the one inside it (the first
-		/// beyond the root's corners) and far enough out for its boxes to fit side by side. The
-		/// graph is then moved so that it starts at (0, 0).
+		/// The fan's centre is the middle of the root box (full circle) or of its bottom edge (half
+		/// circle, the root standing on it); each ancestor generation k is a ring about that centre,
+		/// its 2^k places spread evenly over the circle from the bottom (or over the upper half from
+		/// the left) in Ahnentafel order, fathers' lines first, each box turned to face out from the
+		/// centre. A ring lies NodeSpacing.Height beyond the one inside it (the first beyond the
+		/// root's corners) and far enough out for its boxes to fit side by side. The graph is then
+		/// moved so that it starts at (0, 0).
 		/// </summary>
-		private void LayoutFan180()
+		private void LayoutFan( bool fullCircle )
 		{
 			float gap = chartOptions.NodeSpacing.Height;
 			RectangleF rootBounds = RootNode.Value.Bounds;
 			rootBounds.X = -rootBounds.Width / 2;
-			rootBounds.Y = -rootBounds.Height;
+			rootBounds.Y = fullCircle ? -rootBounds.Height / 2 : -rootBounds.Height;
 			RootNode.Value.Bounds = rootBounds;
+			double sweep = fullCircle ? 2 * Math.PI : Math.PI;
+			double start = fullCircle ? -Math.PI : -Math.PI / 2;
 
 			Dictionary<int, IList<GraphNode>> generations = GetGenerationLists();
 			IntRange range = GenerationsRange();
-			float innerRadius = (float)Math.Sqrt( rootBounds.Width * rootBounds.Width / 4 + rootBounds.Height * rootBounds.Height );
+			float farthest = Math.Max( Math.Abs( rootBounds.Top ), Math.Abs( rootBounds.Bottom ) );
+			float innerRadius = (float)Math.Sqrt( rootBounds.Width * rootBounds.Width / 4 + farthest * farthest );
 			for( int k = 1; k <= -range.LowerRange; k++ )
 			{
 				float width = 0, height = 0;
@@ -283,12 +306,12 @@ namespace FTM.Charting.Shared.Models
 					height = Math.Max( height, node.Value.Bounds.Height );
 				}
 				int places = 1 << k;
-				float radius = Math.Max( innerRadius + gap + height / 2, ( width + gap ) * places / (float)Math.PI );
+				float radius = Math.Max( innerRadius + gap + height / 2, ( width + gap ) * places / (float)sweep );
 				foreach( GraphNode node in generations[-k] )
 				{
 					PersonView view = node.Value;
 					int place = view.AhnentafelNumber - places;
-					double angle = -Math.PI / 2 + ( place + 0.5 ) * Math.PI / places;
+					double angle = start + ( place + 0.5 ) * sweep / places;
 					RectangleF bounds = view.Bounds;
 					bounds.X = (float)( radius * Math.Sin( angle ) ) - bounds.Width / 2;
 					bounds.Y = (float)( -radius * Math.Cos( angle ) ) - bounds.Height / 2;
