@@ -16,6 +16,11 @@ namespace Sync.SMK
 
         Task Cancel();
 
+        /// <summary>
+        /// Stops the running upload for this reason.
+        /// </summary>
+        Task Cancel(FTM.Shared.CancellationReason reason);
+
         event Action UploadStarted;
 
         event Action<UploadFinishedArgs> UploadFinished;
@@ -46,12 +51,12 @@ namespace Sync.SMK
         /// <summary>
         /// The uploaded tree file's location, as a URI.
         /// </summary>
-        public string LocalFileLocation { get; set; }
+        public Uri LocalFileLocation { get; set; }
 
         public string SyncId { get; set; }
     }
 
-    public interface IFileSyncSmkCloudService
+    public interface IFileSyncSmkCloudService : TaldaTor.Shared.IFileSyncSmkCloudServiceController, IDisposable
     {
         void SuspendSync();
 
@@ -73,7 +78,7 @@ namespace Sync.SMK
         /// <summary>
         /// Whether the open file was linked again to a tree already on the server.
         /// </summary>
-        bool IsTreeRelinked { get; }
+        bool IsTreeRelinked { get; set; }
 
         event Action SyncStarted;
 
@@ -82,6 +87,53 @@ namespace Sync.SMK
         event Action<string> FileNameChanged;
 
         event Action<Exception> SyncFailed;
+
+        /// <summary>
+        /// Syncs the tree with its cloud copy now; with immediately, without waiting for the next
+        /// scheduled sync.
+        /// </summary>
+        Task SyncNow(bool immediately = false);
+
+        /// <summary>
+        /// Whether the tree syncs by itself after each change.
+        /// </summary>
+        bool AutoSyncEnabled { get; set; }
+
+        void EnableAutoSync();
+
+        /// <summary>
+        /// Reads again from the tree's settings whether it syncs by itself.
+        /// </summary>
+        void UpdateAutoSyncEnabled();
+
+        /// <summary>
+        /// Whether a sync stopped before it ended and must be run again.
+        /// </summary>
+        bool IsSyncMustBeContinued { get; }
+
+        /// <summary>
+        /// The tree's document on the server.
+        /// </summary>
+        IDocumentCloudService GetDocument();
+
+        /// <summary>
+        /// The server no longer holds the tree: the service stops syncing it.
+        /// </summary>
+        void ProcessDocumentNotFoundOnTreeVault();
+
+        Services.IStickyNoteSyncService StickyNoteSyncService { get; }
+
+        /// <summary>
+        /// The running sync's last progress (value, total).
+        /// </summary>
+        (int, int) LastProgressValue { get; }
+
+        event Action<(int progress, int total)> SyncProgress;
+
+        /// <summary>
+        /// Stops the running sync and waits for it to end.
+        /// </summary>
+        Task StopSyncAsync();
     }
 
     public class TreeVaultEventArgs : EventArgs
