@@ -238,5 +238,34 @@ namespace FTM.Tests
                 Assert.True(root.Parents[0].Value.GetRenderedBounds().Right < root.Value.Bounds.Left);
             }
         }
+    
+        [Fact]
+        public void VerticalPedigreeSetsTheRootAtTheBottomUnderItsParents()
+        {
+            var dm = Open(true);
+            var options = new BaseChartOptions { ChartReportType = ChartReportType.VerticalPedigree, Generations = 3 };
+            options.RootPerson = ThreeGenerations(dm);
+            const float dpi = 96;
+
+            using (var scratch = new Bitmap(8, 8))
+            using (var view = new BasicGraphChartView(options))
+            {
+                view.LoadChart(null, new ImageGraphicsGenerator(scratch));
+                var root = view.Graph.RootNode;
+                RectangleF father = root.Parents[0].Value.Bounds, mother = root.Parents[1].Value.Bounds, ann = root.Value.Bounds;
+
+                // Grandparents on top, parents below them, the root at the bottom under her parents, fathers to the left.
+                Assert.Equal(view.Bounds.Bottom, ann.Bottom, 3);
+                Assert.True(father.Bottom < ann.Top && root.Parents[0].Parents[0].Value.Bounds.Bottom < father.Top);
+                Assert.Equal(father.Y, mother.Y);
+                Assert.True(father.Right < mother.Left);
+                Assert.Equal((father.Left + father.Right + mother.Left + mother.Right) / 4, (ann.Left + ann.Right) / 2, 3);
+
+                using (var image = Draw(view, Path.Combine(_dir, "vertical.png"), dpi))
+                {
+                    AssertBoxesWithNames(view, image, dpi);
+                }
+            }
+        }
     }
 }

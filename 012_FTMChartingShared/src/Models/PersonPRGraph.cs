@@ -46,6 +46,26 @@ namespace FTM.Charting.Shared.Models
 		}
 
 		/// <summary>
+		/// Loads the root person's pedigree as InitializeGraph does and lays it out top down:
+		/// the root at the bottom, each generation of ancestors in a row above (see
+		/// LayoutVerticalPedigree).
+		/// </summary>
+		public void InitializeVerticalPedigreeGraph( IPerson rootPerson, int generations, BaseChartOptions chartOptions,
+			FontsBrushesPensAndStuff fontsBrushesPens, IGraphicsGenerator graphicsGenerator )
+		{
+			DisposeViews();
+			this.chartOptions = chartOptions;
+			this.fontsBrushesPens = fontsBrushesPens;
+			this.graphicsGenerator = graphicsGenerator;
+			nextViewId = 0;
+			viewsDisposed = false;
+
+			GraphNode root = AddRootNode( NewView( rootPerson, 1, PersonView.DirectRelationshipType.DIRECT_LINE ) );
+			AddAncestors( root, 1, generations );
+			LayoutVerticalPedigree();
+		}
+
+		/// <summary>
 		/// Loads the root person's pedigree as InitializeGraph does and lays it out as a half
 		/// circle fan (see LayoutFan180).
 		/// </summary>
@@ -467,6 +487,58 @@ namespace FTM.Charting.Shared.Models
 
 			float nextTop = 0;
 			PlaceRows( RootNode, columnX, spacing.Height, ref nextTop );
+		}
+
+		/// <summary>
+		/// Rows: generation n sits above generation n + 1 by that row's tallest box plus
+		/// NodeSpacing.Width, the oldest at the top. Columns: boxes without parents in the graph
+		/// are set left to right in father-before-mother order, NodeSpacing.Height apart; a box
+		/// with parents is centred under its first and last parent.
+		/// </summary>
+		private void LayoutVerticalPedigree()
+		{
+			SizeF spacing = chartOptions.NodeSpacing;
+			Dictionary<int, IList<GraphNode>> generations = GetGenerationLists();
+			IntRange range = GenerationsRange();
+			Dictionary<int, float> rowY = new Dictionary<int, float>();
+			float y = 0;
+			for( int generation = range.LowerRange; generation <= 0; generation++ )
+			{
+				rowY[generation] = y;
+				float tallest = 0;
+				foreach( GraphNode node in generations[generation] )
+				{
+					tallest = Math.Max( tallest, node.Value.Bounds.Height );
+				}
+				y += tallest + spacing.Width;
+			}
+
+			float nextLeft = 0;
+			PlaceColumns( RootNode, rowY, spacing.Height, ref nextLeft );
+		}
+
+		private void PlaceColumns( GraphNode node, Dictionary<int, float> rowY, float columnGap, ref float nextLeft )
+		{
+			RectangleF bounds = node.Value.Bounds;
+			IList<GraphNode> parents = node.Parents;
+			if( parents.Count == 0 )
+			{
+				bounds.X = nextLeft;
+				nextLeft += bounds.Width + columnGap;
+			}
+			else
+			{
+				foreach( GraphNode parent in parents )
+				{
+					PlaceColumns( parent, rowY, columnGap, ref nextLeft );
+				}
+				RectangleF first = parents[0].Value.Bounds;
+				RectangleF last = parents[parents.Count - 1].Value.Bounds;
+				float centre = ( first.Left + first.Width / 2 + last.Left + last.Width / 2 ) / 2;
+				bounds.X = centre - bounds.Width / 2;
+			}
+			bounds.Y = rowY[node.Generation];
+			node.Value.Bounds = bounds;
 		}
 
 		private void PlaceRows( GraphNode node, Dictionary<int, float> columnX, float rowGap, ref float nextTop )

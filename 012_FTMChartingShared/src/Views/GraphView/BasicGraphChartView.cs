@@ -59,18 +59,33 @@ namespace FTM.Charting.Shared.Views.GraphView
         }
 
         /// <summary>
-        /// Loads the chart type's people into the graph and places their boxes.
+        /// Loads the chart type's people into the graph and places their boxes: the vertical
+        /// pedigree top down, other types as the pedigree, left to right.
         /// </summary>
         protected virtual void BuildGraph(PersonPRGraph graph, FontsBrushesPensAndStuff fontsBrushesPens, IGraphicsGenerator graphicsGenerator)
         {
-            graph.InitializeGraph(chartOptions.RootPerson, chartOptions.Generations, chartOptions, fontsBrushesPens, graphicsGenerator);
+            if (chartOptions.ChartReportType == ChartReportType.VerticalPedigree)
+            {
+                graph.InitializeVerticalPedigreeGraph(chartOptions.RootPerson, chartOptions.Generations, chartOptions, fontsBrushesPens, graphicsGenerator);
+            }
+            else
+            {
+                graph.InitializeGraph(chartOptions.RootPerson, chartOptions.Generations, chartOptions, fontsBrushesPens, graphicsGenerator);
+            }
         }
 
         /// <summary>
-        /// The renderer of the lines between the boxes.
+        /// The renderer of the lines between the boxes: vertical brackets for a chart laid out top
+        /// down, horizontal ones otherwise.
         /// </summary>
         protected virtual TreeBracketRenderer CreateBracketRenderer(PersonPRGraph graph)
         {
+            if (chartOptions.ChartReportType == ChartReportType.VerticalPedigree)
+            {
+                BasicVerticalBracketRenderer renderer = new BasicVerticalBracketRenderer(graph, chartOptions);
+                renderer.Setup();
+                return renderer;
+            }
             return BasicHorizontalBracketRendererFactory.Generate(graph, chartOptions);
         }
 
