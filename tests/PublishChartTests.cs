@@ -267,5 +267,38 @@ namespace FTM.Tests
                 }
             }
         }
+    
+        [Fact]
+        public void HourglassSetsAncestorsAboveAndDescendantsBelowTheRoot()
+        {
+            var dm = Open(true);
+            IPerson ann = ThreeGenerations(dm);
+            IPerson Add(string name, Sex sex) => dm.People.Create(new PersonData { Name = new PersonName(name), Sex = sex });
+            IPerson bob = Add("Bob /Kay/", Sex.Male), cat = Add("Cat /Kay/", Sex.Female), dan = Add("Dan /Kay/", Sex.Male);
+            var family = dm.Relationships.Create(new RelationshipData { Primary = bob, Secondary = ann });
+            family.AddChild(cat);
+            family.AddChild(dan);
+            var options = new BaseChartOptions { ChartReportType = ChartReportType.Hourglass, Generations = 3 };
+            options.RootPerson = ann;
+
+            using (var scratch = new Bitmap(8, 8))
+            using (var view = new BasicGraphChartView(options))
+            {
+                view.LoadChart(null, new ImageGraphicsGenerator(scratch));
+                RectangleF Box(IPerson p) => view.Graph.GetNode(p.ID).Value.Bounds;
+                var root = view.Graph.RootNode;
+
+                Assert.Equal(10, view.Graph.NodeCount);
+                // Grandparents, parents, Ann with her husband beside her, their children below, side by side.
+                Assert.True(root.Parents[0].Value.Bounds.Bottom < Box(ann).Top && root.Parents[0].Parents[0].Value.Bounds.Bottom < root.Parents[0].Value.Bounds.Top);
+                Assert.Equal(Box(ann).Y, Box(bob).Y);
+                Assert.True(Box(bob).Left > Box(ann).Right);
+                Assert.True(Box(cat).Top > Box(ann).Bottom);
+                Assert.Equal(Box(cat).Y, Box(dan).Y);
+                Assert.True(Box(dan).Left > Box(cat).Right);
+                Assert.Equal((Box(ann).Left + Box(bob).Right) / 2, (Box(cat).Left + Box(dan).Right) / 2, 3);
+                Assert.Equal(0, view.Bounds.X, 3);
+            }
+        }
     }
 }

@@ -66,6 +66,28 @@ namespace FTM.Charting.Shared.Models
 		}
 
 		/// <summary>
+		/// Loads the root person's ancestors and descendants, generations - 1 generations each
+		/// way, and lays them out top down: the ancestors in rows above the root as the vertical
+		/// pedigree, the root's partners beside the root and the descendants in rows below as the
+		/// descendant chart (see LayoutHourglass).
+		/// </summary>
+		public void InitializeHourglassGraph( IPerson rootPerson, int generations, BaseChartOptions chartOptions,
+			FontsBrushesPensAndStuff fontsBrushesPens, IGraphicsGenerator graphicsGenerator )
+		{
+			DisposeViews();
+			this.chartOptions = chartOptions;
+			this.fontsBrushesPens = fontsBrushesPens;
+			this.graphicsGenerator = graphicsGenerator;
+			nextViewId = 0;
+			viewsDisposed = false;
+
+			GraphNode root = AddRootNode( NewView( rootPerson, 1, PersonView.DirectRelationshipType.DIRECT_LINE ) );
+			AddAncestors( root, 1, generations );
+			AddDescendants( root, generations );
+			LayoutHourglass();
+		}
+
+		/// <summary>
 		/// Loads the root person's pedigree as InitializeGraph does and lays it out as a half
 		/// circle fan (see LayoutFan180).
 		/// </summary>
@@ -515,6 +537,67 @@ namespace FTM.Charting.Shared.Models
 
 			float nextLeft = 0;
 			PlaceColumns( RootNode, rowY, spacing.Height, ref nextLeft );
+		}
+
+		/// <summary>
+		/// Rows from the oldest generation down to the youngest, each by its tallest box plus
+		/// NodeSpacing.Width. The root and its ancestors are placed as the vertical pedigree; the
+		/// root's partners follow the root in its row and the root's children are set below, centred
+		/// on the root and its partners, each branch as in the descendant chart. The graph is then
+		/// moved so that it starts at (0, 0).
+		/// </summary>
+		private void LayoutHourglass()
+		{
+			SizeF spacing = chartOptions.NodeSpacing;
+			Dictionary<int, IList<GraphNode>> generations = GetGenerationLists();
+			IntRange range = GenerationsRange();
+			Dictionary<int, float> rowY = new Dictionary<int, float>();
+			float y = 0;
+			for( int generation = range.LowerRange; generation <= range.UpperRange; generation++ )
+			{
+				rowY[generation] = y;
+				float tallest = 0;
+				foreach( GraphNode node in generations[generation] )
+				{
+					tallest = Math.Max( tallest, node.Value.Bounds.Height );
+				}
+				y += tallest + spacing.Width;
+			}
+
+			float nextLeft = 0;
+			PlaceColumns( RootNode, rowY, spacing.Height, ref nextLeft );
+
+			float x = RootNode.Value.Bounds.Right + spacing.Height;
+			foreach( GraphNode spouse in RootNode.Spouses )
+			{
+				RectangleF bounds = spouse.Value.Bounds;
+				bounds.X = x;
+				bounds.Y = rowY[spouse.Generation];
+				spouse.Value.Bounds = bounds;
+				x += bounds.Width + spacing.Height;
+			}
+
+			Dictionary<GraphNode, float> widths = new Dictionary<GraphNode, float>();
+			MeasureBranch( RootNode, spacing.Height, widths );
+			float groupCentre = ( RootNode.Value.Bounds.Left + x - spacing.Height ) / 2;
+			float childX = groupCentre - ChildrenWidth( RootNode, spacing.Height, widths ) / 2;
+			foreach( GraphNode child in RootNode.Children )
+			{
+				PlaceBranch( child, childX, rowY, spacing.Height, widths );
+				childX += widths[child] + spacing.Height;
+			}
+
+			float minX = float.MaxValue;
+			for( uint i = 0; i < NodeCount; i++ )
+			{
+				minX = Math.Min( minX, this[i].Value.Bounds.X );
+			}
+			for( uint i = 0; i < NodeCount; i++ )
+			{
+				RectangleF bounds = this[i].Value.Bounds;
+				bounds.X -= minX;
+				this[i].Value.Bounds = bounds;
+			}
 		}
 
 		private void PlaceColumns( GraphNode node, Dictionary<int, float> rowY, float columnGap, ref float nextLeft )

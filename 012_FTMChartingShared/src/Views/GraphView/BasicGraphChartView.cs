@@ -60,13 +60,17 @@ namespace FTM.Charting.Shared.Views.GraphView
 
         /// <summary>
         /// Loads the chart type's people into the graph and places their boxes: the vertical
-        /// pedigree top down, other types as the pedigree, left to right.
+        /// pedigree and the hourglass top down, other types as the pedigree, left to right.
         /// </summary>
         protected virtual void BuildGraph(PersonPRGraph graph, FontsBrushesPensAndStuff fontsBrushesPens, IGraphicsGenerator graphicsGenerator)
         {
             if (chartOptions.ChartReportType == ChartReportType.VerticalPedigree)
             {
                 graph.InitializeVerticalPedigreeGraph(chartOptions.RootPerson, chartOptions.Generations, chartOptions, fontsBrushesPens, graphicsGenerator);
+            }
+            else if (chartOptions.ChartReportType == ChartReportType.Hourglass)
+            {
+                graph.InitializeHourglassGraph(chartOptions.RootPerson, chartOptions.Generations, chartOptions, fontsBrushesPens, graphicsGenerator);
             }
             else
             {
@@ -80,7 +84,7 @@ namespace FTM.Charting.Shared.Views.GraphView
         /// </summary>
         protected virtual TreeBracketRenderer CreateBracketRenderer(PersonPRGraph graph)
         {
-            if (chartOptions.ChartReportType == ChartReportType.VerticalPedigree)
+            if (chartOptions.ChartReportType == ChartReportType.VerticalPedigree || chartOptions.ChartReportType == ChartReportType.Hourglass)
             {
                 BasicVerticalBracketRenderer renderer = new BasicVerticalBracketRenderer(graph, chartOptions);
                 renderer.Setup();
