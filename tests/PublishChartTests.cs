@@ -195,5 +195,110 @@ namespace FTM.Tests
                 Assert.Equal(0, view.Bounds.X, 3);
             }
         }
+    
+        [Fact]
+        public void ChartPageSetupIsSavedWithTheChartAndGivesTheDrawingArea()
+        {
+            var document = new FTM.Charting.Shared.Utilities.ChartPrintDocument();
+            document.Landscape = true;
+            // A landscape letter page is kept turned: 11 in. wide, 8.5 in. high.
+            document.SetPaperSize(new System.Drawing.Printing.PaperSize("Letter", 1100, 850));
+            document.SetMargins(new System.Drawing.Printing.Margins(50, 50, 25, 75));
+
+            var reopened = new FTM.Charting.Shared.Utilities.ChartPrintDocument();
+            reopened.Set(new FTM.Shared.XmlUtil.XmlDocUtil(document.GetXML()));
+
+            Assert.True(reopened.Landscape);
+            Assert.Equal(new SizeF(11f, 8.5f), reopened.PaperSizeInInches);
+            Assert.Equal(new SizeF(10f, 7.5f), reopened.DrawingAreaSizeInInches);
+            Assert.Equal(75, reopened.GetMargins().Bottom);
+        }
+    
+        [Fact]
+        public void FullCircleFanSetsTheRootInTheMiddleAndFathersLinesToTheLeft()
+        {
+            var dm = Open(true);
+            var options = new BaseChartOptions { ChartReportType = ChartReportType.FanChart, Generations = 3 };
+            options.RootPerson = ThreeGenerations(dm);
+
+            using (var scratch = new Bitmap(8, 8))
+            using (var view = new BasicFanChartView(options))
+            {
+                view.LoadChart(null, new ImageGraphicsGenerator(scratch));
+                var graph = view.Graph;
+                float Degrees(FTM.Charting.Shared.Views.Person.PersonView v) => v.RadianRotationAngle * 180 / (float)System.Math.PI;
+                var root = graph.RootNode;
+
+                Assert.Equal(7, graph.NodeCount);
+                // The root box is the fan's centre: the middle of the chart.
+                Assert.Equal((view.Bounds.Left + view.Bounds.Right) / 2, root.Value.Bounds.X + root.Value.Bounds.Width / 2, 2);
+                Assert.Equal((view.Bounds.Top + view.Bounds.Bottom) / 2, root.Value.Bounds.Y + root.Value.Bounds.Height / 2, 2);
+                Assert.Equal(new[] { -90f, 90f }, new[] { Degrees(root.Parents[0].Value), Degrees(root.Parents[1].Value) });
+                Assert.Equal(new[] { -135f, -45f }, new[] { Degrees(root.Parents[0].Parents[0].Value), Degrees(root.Parents[0].Parents[1].Value) });
+                Assert.True(root.Parents[0].Value.GetRenderedBounds().Right < root.Value.Bounds.Left);
+            }
+        }
+    
+        [Fact]
+        public void VerticalPedigreeSetsTheRootAtTheBottomUnderItsParents()
+        {
+            var dm = Open(true);
+            var options = new BaseChartOptions { ChartReportType = ChartReportType.VerticalPedigree, Generations = 3 };
+            options.RootPerson = ThreeGenerations(dm);
+            const float dpi = 96;
+
+            using (var scratch = new Bitmap(8, 8))
+            using (var view = new BasicGraphChartView(options))
+            {
+                view.LoadChart(null, new ImageGraphicsGenerator(scratch));
+                var root = view.Graph.RootNode;
+                RectangleF father = root.Parents[0].Value.Bounds, mother = root.Parents[1].Value.Bounds, ann = root.Value.Bounds;
+
+                // Grandparents on top, parents below them, the root at the bottom under her parents, fathers to the left.
+                Assert.Equal(view.Bounds.Bottom, ann.Bottom, 3);
+                Assert.True(father.Bottom < ann.Top && root.Parents[0].Parents[0].Value.Bounds.Bottom < father.Top);
+                Assert.Equal(father.Y, mother.Y);
+                Assert.True(father.Right < mother.Left);
+                Assert.Equal((father.Left + father.Right + mother.Left + mother.Right) / 4, (ann.Left + ann.Right) / 2, 3);
+
+                using (var image = Draw(view, Path.Combine(_dir, "vertical.png"), dpi))
+                {
+                    AssertBoxesWithNames(view, image, dpi);
+                }
+            }
+        }
+    
+        [Fact]
+        public void HourglassSetsAncestorsAboveAndDescendantsBelowTheRoot()
+        {
+            var dm = Open(true);
+            IPerson ann = ThreeGenerations(dm);
+            IPerson Add(string name, Sex sex) => dm.People.Create(new PersonData { Name = new PersonName(name), Sex = sex });
+            IPerson bob = Add("Bob /Kay/", Sex.Male), cat = Add("Cat /Kay/", Sex.Female), dan = Add("Dan /Kay/", Sex.Male);
+            var family = dm.Relationships.Create(new RelationshipData { Primary = bob, Secondary = ann });
+            family.AddChild(cat);
+            family.AddChild(dan);
+            var options = new BaseChartOptions { ChartReportType = ChartReportType.Hourglass, Generations = 3 };
+            options.RootPerson = ann;
+
+            using (var scratch = new Bitmap(8, 8))
+            using (var view = new BasicGraphChartView(options))
+            {
+                view.LoadChart(null, new ImageGraphicsGenerator(scratch));
+                RectangleF Box(IPerson p) => view.Graph.GetNode(p.ID).Value.Bounds;
+                var root = view.Graph.RootNode;
+
+                Assert.Equal(10, view.Graph.NodeCount);
+                // Grandparents, parents, Ann with her husband beside her, their children below, side by side.
+                Assert.True(root.Parents[0].Value.Bounds.Bottom < Box(ann).Top && root.Parents[0].Parents[0].Value.Bounds.Bottom < root.Parents[0].Value.Bounds.Top);
+                Assert.Equal(Box(ann).Y, Box(bob).Y);
+                Assert.True(Box(bob).Left > Box(ann).Right);
+                Assert.True(Box(cat).Top > Box(ann).Bottom);
+                Assert.Equal(Box(cat).Y, Box(dan).Y);
+                Assert.True(Box(dan).Left > Box(cat).Right);
+                Assert.Equal((Box(ann).Left + Box(bob).Right) / 2, (Box(cat).Left + Box(dan).Right) / 2, 3);
+                Assert.Equal(0, view.Bounds.X, 3);
+            }
+        }
     }
 }

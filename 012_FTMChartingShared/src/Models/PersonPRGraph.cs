@@ -46,6 +46,48 @@ namespace FTM.Charting.Shared.Models
 		}
 
 		/// <summary>
+		/// Loads the root person's pedigree as InitializeGraph does and lays it out top down:
+		/// the root at the bottom, each generation of ancestors in a row above (see
+		/// LayoutVerticalPedigree).
+		/// </summary>
+		public void InitializeVerticalPedigreeGraph( IPerson rootPerson, int generations, BaseChartOptions chartOptions,
+			FontsBrushesPensAndStuff fontsBrushesPens, IGraphicsGenerator graphicsGenerator )
+		{
+			DisposeViews();
+			this.chartOptions = chartOptions;
+			this.fontsBrushesPens = fontsBrushesPens;
+			this.graphicsGenerator = graphicsGenerator;
+			nextViewId = 0;
+			viewsDisposed = false;
+
+			GraphNode root = AddRootNode( NewView( rootPerson, 1, PersonView.DirectRelationshipType.DIRECT_LINE ) );
+			AddAncestors( root, 1, generations );
+			LayoutVerticalPedigree();
+		}
+
+		/// <summary>
+		/// Loads the root person's ancestors and descendants, generations - 1 generations each
+		/// way, and lays them out top down: the ancestors in rows above the root as the vertical
+		/// pedigree, the root's partners beside the root and the descendants in rows below as the
+		/// descendant chart (see LayoutHourglass).
+		/// </summary>
+		public void InitializeHourglassGraph( IPerson rootPerson, int generations, BaseChartOptions chartOptions,
+			FontsBrushesPensAndStuff fontsBrushesPens, IGraphicsGenerator graphicsGenerator )
+		{
+			DisposeViews();
+			this.chartOptions = chartOptions;
+			this.fontsBrushesPens = fontsBrushesPens;
+			this.graphicsGenerator = graphicsGenerator;
+			nextViewId = 0;
+			viewsDisposed = false;
+
+			GraphNode root = AddRootNode( NewView( rootPerson, 1, PersonView.DirectRelationshipType.DIRECT_LINE ) );
+			AddAncestors( root, 1, generations );
+			AddDescendants( root, generations );
+			LayoutHourglass();
+		}
+
+		/// <summary>
 		/// Loads the root person's pedigree as InitializeGraph does and lays it out as a half
 		/// circle fan (see LayoutFan180).
 		/// </summary>
@@ -61,7 +103,26 @@ namespace FTM.Charting.Shared.Models
 
 			GraphNode root = AddRootNode( NewView( rootPerson, 1, PersonView.DirectRelationshipType.DIRECT_LINE ) );
 			AddAncestors( root, 1, generations );
-			LayoutFan180();
+			LayoutFan( false );
+		}
+
+		/// <summary>
+		/// Loads the root person's pedigree as InitializeGraph does and lays it out as a full
+		/// circle fan about the root box (see LayoutFan).
+		/// </summary>
+		public void InitializeFanGraph( IPerson rootPerson, int generations, BaseChartOptions chartOptions,
+			FontsBrushesPensAndStuff fontsBrushesPens, IGraphicsGenerator graphicsGenerator )
+		{
+			DisposeViews();
+			this.chartOptions = chartOptions;
+			this.fontsBrushesPens = fontsBrushesPens;
+			this.graphicsGenerator = graphicsGenerator;
+			nextViewId = 0;
+			viewsDisposed = false;
+
+			GraphNode root = AddRootNode( NewView( rootPerson, 1, PersonView.DirectRelationshipType.DIRECT_LINE ) );
+			AddAncestors( root, 1, generations );
+			LayoutFan( true );
 		}
 
 		/// <summary>
@@ -147,6 +208,40 @@ namespace FTM.Charting.Shared.Models
 		}
 
 		/// <summary>
+		/// The people of the charts' boxes, each once, in the charts' and the boxes' order
+		/// (empty boxes left out).
+		/// </summary>
+		public static IList<IPerson> GetUniquePersons( IList<PersonPRGraph> graphs )
+		{
+			return GetUniquePersons( graphs, false );
+		}
+
+		/// <summary>
+		/// As GetUniquePersons, of the selected boxes only.
+		/// </summary>
+		public static IList<IPerson> GetUniqueSelectedPersons( IList<PersonPRGraph> graphs )
+		{
+			return GetUniquePersons( graphs, true );
+		}
+
+		private static IList<IPerson> GetUniquePersons( IList<PersonPRGraph> graphs, bool selectedOnly )
+		{
+			List<IPerson> persons = new List<IPerson>();
+			foreach( PersonPRGraph graph in graphs )
+			{
+				for( uint i = 0; i < graph.NodeCount; i++ )
+				{
+					PersonView view = graph[i].Value;
+					if( view.Person != null && ( !selectedOnly || view.Selected ) && !persons.Contains( view.Person ) )
+					{
+						persons.Add( view.Person );
+					}
+				}
+			}
+			return persons;
+		}
+
+		/// <summary>
 		/// The chart options the boxes were made and placed with.
 		/// </summary>
 		public BaseChartOptions ChartOptions
@@ -222,24 +317,28 @@ namespace FTM.Charting.Shared.Models
 		}
 
 		/// <summary>
-		/// The root box stands on the fan's centre (the middle of its bottom edge); each ancestor
-		/// generation k is a ring about that centre, its 2^k places spread evenly over the upper
-		/// half circle in Ahnentafel order (fathers' lines to the left), each box turned to face
-		/// out from the centre. A ring lies NodeSpacing.Height beyond the one inside it (the first
-		/// beyond the root's corners) and far enough out for its boxes to fit side by side. The
-		/// graph is then moved so that it starts at (0, 0).
+		/// The fan's centre is the middle of the root box (full circle) or of its bottom edge (half
+		/// circle, the root standing on it); each ancestor generation k is a ring about that centre,
+		/// its 2^k places spread evenly over the circle from the bottom (or over the upper half from
+		/// the left) in Ahnentafel order, fathers' lines first, each box turned to face out from the
+		/// centre. A ring lies NodeSpacing.Height beyond the one inside it (the first beyond the
+		/// root's corners) and far enough out for its boxes to fit side by side. The graph is then
+		/// moved so that it starts at (0, 0).
 		/// </summary>
-		private void LayoutFan180()
+		private void LayoutFan( bool fullCircle )
 		{
 			float gap = chartOptions.NodeSpacing.Height;
 			RectangleF rootBounds = RootNode.Value.Bounds;
 			rootBounds.X = -rootBounds.Width / 2;
-			rootBounds.Y = -rootBounds.Height;
+			rootBounds.Y = fullCircle ? -rootBounds.Height / 2 : -rootBounds.Height;
 			RootNode.Value.Bounds = rootBounds;
+			double sweep = fullCircle ? 2 * Math.PI : Math.PI;
+			double start = fullCircle ? -Math.PI : -Math.PI / 2;
 
 			Dictionary<int, IList<GraphNode>> generations = GetGenerationLists();
 			IntRange range = GenerationsRange();
-			float innerRadius = (float)Math.Sqrt( rootBounds.Width * rootBounds.Width / 4 + rootBounds.Height * rootBounds.Height );
+			float farthest = Math.Max( Math.Abs( rootBounds.Top ), Math.Abs( rootBounds.Bottom ) );
+			float innerRadius = (float)Math.Sqrt( rootBounds.Width * rootBounds.Width / 4 + farthest * farthest );
 			for( int k = 1; k <= -range.LowerRange; k++ )
 			{
 				float width = 0, height = 0;
@@ -249,12 +348,12 @@ namespace FTM.Charting.Shared.Models
 					height = Math.Max( height, node.Value.Bounds.Height );
 				}
 				int places = 1 << k;
-				float radius = Math.Max( innerRadius + gap + height / 2, ( width + gap ) * places / (float)Math.PI );
+				float radius = Math.Max( innerRadius + gap + height / 2, ( width + gap ) * places / (float)sweep );
 				foreach( GraphNode node in generations[-k] )
 				{
 					PersonView view = node.Value;
 					int place = view.AhnentafelNumber - places;
-					double angle = -Math.PI / 2 + ( place + 0.5 ) * Math.PI / places;
+					double angle = start + ( place + 0.5 ) * sweep / places;
 					RectangleF bounds = view.Bounds;
 					bounds.X = (float)( radius * Math.Sin( angle ) ) - bounds.Width / 2;
 					bounds.Y = (float)( -radius * Math.Cos( angle ) ) - bounds.Height / 2;
@@ -410,6 +509,119 @@ namespace FTM.Charting.Shared.Models
 
 			float nextTop = 0;
 			PlaceRows( RootNode, columnX, spacing.Height, ref nextTop );
+		}
+
+		/// <summary>
+		/// Rows: generation n sits above generation n + 1 by that row's tallest box plus
+		/// NodeSpacing.Width, the oldest at the top. Columns: boxes without parents in the graph
+		/// are set left to right in father-before-mother order, NodeSpacing.Height apart; a box
+		/// with parents is centred under its first and last parent.
+		/// </summary>
+		private void LayoutVerticalPedigree()
+		{
+			SizeF spacing = chartOptions.NodeSpacing;
+			Dictionary<int, IList<GraphNode>> generations = GetGenerationLists();
+			IntRange range = GenerationsRange();
+			Dictionary<int, float> rowY = new Dictionary<int, float>();
+			float y = 0;
+			for( int generation = range.LowerRange; generation <= 0; generation++ )
+			{
+				rowY[generation] = y;
+				float tallest = 0;
+				foreach( GraphNode node in generations[generation] )
+				{
+					tallest = Math.Max( tallest, node.Value.Bounds.Height );
+				}
+				y += tallest + spacing.Width;
+			}
+
+			float nextLeft = 0;
+			PlaceColumns( RootNode, rowY, spacing.Height, ref nextLeft );
+		}
+
+		/// <summary>
+		/// Rows from the oldest generation down to the youngest, each by its tallest box plus
+		/// NodeSpacing.Width. The root and its ancestors are placed as the vertical pedigree; the
+		/// root's partners follow the root in its row and the root's children are set below, centred
+		/// on the root and its partners, each branch as in the descendant chart. The graph is then
+		/// moved so that it starts at (0, 0).
+		/// </summary>
+		private void LayoutHourglass()
+		{
+			SizeF spacing = chartOptions.NodeSpacing;
+			Dictionary<int, IList<GraphNode>> generations = GetGenerationLists();
+			IntRange range = GenerationsRange();
+			Dictionary<int, float> rowY = new Dictionary<int, float>();
+			float y = 0;
+			for( int generation = range.LowerRange; generation <= range.UpperRange; generation++ )
+			{
+				rowY[generation] = y;
+				float tallest = 0;
+				foreach( GraphNode node in generations[generation] )
+				{
+					tallest = Math.Max( tallest, node.Value.Bounds.Height );
+				}
+				y += tallest + spacing.Width;
+			}
+
+			float nextLeft = 0;
+			PlaceColumns( RootNode, rowY, spacing.Height, ref nextLeft );
+
+			float x = RootNode.Value.Bounds.Right + spacing.Height;
+			foreach( GraphNode spouse in RootNode.Spouses )
+			{
+				RectangleF bounds = spouse.Value.Bounds;
+				bounds.X = x;
+				bounds.Y = rowY[spouse.Generation];
+				spouse.Value.Bounds = bounds;
+				x += bounds.Width + spacing.Height;
+			}
+
+			Dictionary<GraphNode, float> widths = new Dictionary<GraphNode, float>();
+			MeasureBranch( RootNode, spacing.Height, widths );
+			float groupCentre = ( RootNode.Value.Bounds.Left + x - spacing.Height ) / 2;
+			float childX = groupCentre - ChildrenWidth( RootNode, spacing.Height, widths ) / 2;
+			foreach( GraphNode child in RootNode.Children )
+			{
+				PlaceBranch( child, childX, rowY, spacing.Height, widths );
+				childX += widths[child] + spacing.Height;
+			}
+
+			float minX = float.MaxValue;
+			for( uint i = 0; i < NodeCount; i++ )
+			{
+				minX = Math.Min( minX, this[i].Value.Bounds.X );
+			}
+			for( uint i = 0; i < NodeCount; i++ )
+			{
+				RectangleF bounds = this[i].Value.Bounds;
+				bounds.X -= minX;
+				this[i].Value.Bounds = bounds;
+			}
+		}
+
+		private void PlaceColumns( GraphNode node, Dictionary<int, float> rowY, float columnGap, ref float nextLeft )
+		{
+			RectangleF bounds = node.Value.Bounds;
+			IList<GraphNode> parents = node.Parents;
+			if( parents.Count == 0 )
+			{
+				bounds.X = nextLeft;
+				nextLeft += bounds.Width + columnGap;
+			}
+			else
+			{
+				foreach( GraphNode parent in parents )
+				{
+					PlaceColumns( parent, rowY, columnGap, ref nextLeft );
+				}
+				RectangleF first = parents[0].Value.Bounds;
+				RectangleF last = parents[parents.Count - 1].Value.Bounds;
+				float centre = ( first.Left + first.Width / 2 + last.Left + last.Width / 2 ) / 2;
+				bounds.X = centre - bounds.Width / 2;
+			}
+			bounds.Y = rowY[node.Generation];
+			node.Value.Bounds = bounds;
 		}
 
 		private void PlaceRows( GraphNode node, Dictionary<int, float> columnX, float rowGap, ref float nextTop )
