@@ -182,8 +182,8 @@ namespace FTM.UI.PublishModule
 			if (rel != null)
 			{
 				// Sort the combined list of images for both people
-				var temp = new List<IMedia>(rel.Media.GetAll());
-				temp.AddRange(rootPerson.Media.GetAll());
+				var temp = new List<IMedia>(((IMediaContainer)rel).Media.GetAll());
+				temp.AddRange(((IMediaContainer)rootPerson).Media.GetAll());
 				// The list is sorted by display text, so entries appear alphabetically after
 				// "None".
 				temp.Sort((m1, m2) => m1.ToString().CompareTo(m2.ToString()));

@@ -1270,7 +1270,7 @@ namespace FTM.UI.PublishModule.Utilities
             for (var curFact = 0; curFact < facts.Count; curFact++)
             {
                 var fact = facts[curFact] as IFact;
-                var notesForFact = fact.Notes.GetAll();
+                var notesForFact = ((INoteContainer)fact).Notes.GetAll();
 
                 for (var curNote = 0; curNote < notesForFact.Count; curNote++)
                 {

@@ -459,7 +459,7 @@ namespace FTM.UI.PublishModule.Models.Reports
             {
                 // for custom sentences PT is replaced with how the fact sentences are setup so this argument could be different than person or relationship, which it if it was null before
                 var customSentenceFormatInfo = new CustomFactSentenceFormatInfo { ShowPrivateFacts = true };
-                object owner = eventFact.Owner;
+                object owner = (eventFact as IOwned)?.Owner;
 
                 // If the event is an individual event - set the person for the fact other than "the person" using the timeline if the sentence format is person or relationship
                 if (owner is IPerson)

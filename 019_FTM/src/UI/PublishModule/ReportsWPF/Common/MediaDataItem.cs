@@ -76,7 +76,7 @@ namespace FTM.UI.PublishModule.ReportsWPF.Common
             else if (owner is IFact)
             {
                 var fact = (IFact)owner;
-                var linkOwner = fact.Owner;
+                var linkOwner = (fact as IOwned)?.Owner;
                 if ((linkOwner != null) && (linkOwner is IPerson))
                 {
                     var person = linkOwner as IPerson;

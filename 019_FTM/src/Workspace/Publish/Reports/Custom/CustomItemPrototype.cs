@@ -232,7 +232,7 @@ namespace FTM.Workspace.Publish.Reports.Custom
                         // A Name title is the person's formatted name, not the fact text.
                         // _nameUsedAsTitle later drops the first Name fact from the list and sends
                         // its citation to the title.
-                        _titleFactId = fact.ID.IntValue;
+                        _titleFactId = (int)fact.ID;
                         _title = ReportUtils.FormatPersonName(Person, Context.IncludedItemLookup[FactTypeID.Name]);
                         _nameUsedAsTitle = true;
                     }
@@ -249,11 +249,11 @@ namespace FTM.Workspace.Publish.Reports.Custom
                                 // Place titles are matched by place ID, so facts that point at the
                                 // same place hide the repeat. A fact without a place leaves 0 and
                                 // falls back to text comparison.
-                                _titleFactId = fact.Place?.ID?.IntValue ?? 0;
+                                _titleFactId = fact.Place?.ID.Value ?? 0;
                                 _title = fact.ToString("p");
                                 break;
                             default:
-                                _titleFactId = fact.ID.IntValue;
+                                _titleFactId = (int)fact.ID;
                                 _title = fact.ToString("t");
                                 break;
                         }

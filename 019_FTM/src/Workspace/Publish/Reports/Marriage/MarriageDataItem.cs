@@ -32,9 +32,9 @@ public class MarriageDataItem : ReportDataItem {
         var secondary = rel.Secondary;
         // A missing partner gives ID 0 and an empty name.
         PrimaryID = primary?.ID ?? 0;
-        PrimaryName = primary?.FullNameReversed ?? "";
+        PrimaryName = primary?.Name?.FullNameReversed ?? "";
         SecondaryID = secondary?.ID ?? 0;
-        SecondaryName = secondary?.FullNameReversed ?? "";
+        SecondaryName = secondary?.Name?.FullNameReversed ?? "";
         PrimaryExtras = FTM.Shared.PersonFormatUtilities.FormatExtras.ExtrasWithHyperlinkToPerson(primary);
         SecondaryExtras = FTM.Shared.PersonFormatUtilities.FormatExtras.ExtrasWithHyperlinkToPerson(secondary);
         StatusExtras = FTM.Shared.PersonFormatUtilities.FormatExtras.ExtrasWithHyperlinkToRelationship(rel);

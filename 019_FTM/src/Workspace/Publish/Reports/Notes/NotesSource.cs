@@ -235,7 +235,7 @@ namespace FTM.Workspace.Publish.Reports.Notes
                 string noteType = string.Format(Resources.NoteLabel, Resources.Fact);
                 foreach (IFact fact in person.Facts.GetAll())
                 {
-                    AddNotesFromContainer(fact, noteType);
+                    AddNotesFromContainer((INoteContainer)fact, noteType);
                 }
 
 
@@ -244,7 +244,7 @@ namespace FTM.Workspace.Publish.Reports.Notes
                 {
                     foreach (IFact fact in rel.Facts.GetAll())
                     {
-                        AddNotesFromContainer(fact, noteType);
+                        AddNotesFromContainer((INoteContainer)fact, noteType);
                     }
                 }
             }
@@ -254,7 +254,7 @@ namespace FTM.Workspace.Publish.Reports.Notes
                 string noteType = string.Format(Resources.NoteLabel, GlobalStrings.Relationship);
                 foreach (IRelationship rel in rels)
                 {
-                    AddNotesFromContainer(rel, noteType);
+                    AddNotesFromContainer((INoteContainer)rel, noteType);
                 }
             }
 
