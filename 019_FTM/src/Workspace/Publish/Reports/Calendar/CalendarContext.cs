@@ -31,13 +31,13 @@ namespace FTM.Workspace.Publish.Reports.Calendar {
 
                 // Going from null to a value counts as Different. Equal changes nothing, Different
                 // reloads items, and any other result only redoes the layout.
-                var cmp = _сalendarOptions?.Compare(value) ?? CalendarOptions.CompareResult.Different;
+                var cmp = _сalendarOptions?.Compare(value) ?? CalendarOptions.CompareResult.NotEqual;
                 if (cmp == CalendarOptions.CompareResult.Equal) return;
 
                 // Stores a clone, so later edits to the caller's object only take effect by
                 // assigning it again.
                 _сalendarOptions = (CalendarOptions)value?.Clone();
-                if (cmp == CalendarOptions.CompareResult.Different) InvalidateItems();
+                if (cmp == CalendarOptions.CompareResult.NotEqual) InvalidateItems();
                 else InvalidateLayout();
 			}
 		}

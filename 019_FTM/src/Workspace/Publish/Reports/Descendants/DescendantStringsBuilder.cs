@@ -242,7 +242,7 @@ namespace FTM.Workspace.Publish.Reports.Descendants
 			// only when the graph has none for it.
 			if(!_graph.TryGetChildren(relationship, out var childList))
 			{
-				childList = relationship.GetChildren(true);
+				childList = relationship.GetChildren(true).ToList();
 			}
 
             // Either partner node is null when that side of the relationship is empty.

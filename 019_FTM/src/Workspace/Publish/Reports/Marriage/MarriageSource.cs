@@ -65,7 +65,7 @@ namespace FTM.Workspace.Publish.Reports.Marriage
             // The base load runs first; the relationship query reads PersonIds after it.
             base.LoadItemsSource(src, token);
             var sortSecondary = Context.SortBySecondary;
-            _relationships = _manager.GetReleatedRelationshipsSync(PersonIds, sortSecondary);
+            _relationships = _manager.GetReleatedRelationshipsSync(PersonIds.ToList(), sortSecondary);
         }
         
         protected override BaseReportSource<MarriageReportContext>.HeaderInfo[] GetDocumentColumns(FTM.BaseWPF.Reports.Document.IContentRendererProvider provider)
