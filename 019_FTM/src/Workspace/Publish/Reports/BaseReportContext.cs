@@ -438,7 +438,7 @@ namespace FTM.Workspace.Publish.Reports
 								{
 									// Custom items are keyed by their CustomType cast into the
 									// FactTypeID range.
-									_optionsByFactId.Add((FactTypeID)itemOptions.CustomType, itemOptions);
+									_optionsByFactId.Add((FactTypeID)(int)itemOptions.CustomType, itemOptions);
 								}
 							}
 							// Always add RESERVED_UnspecifiedCustomFacts to take care of custom types that aren't in dictionary.
@@ -470,7 +470,7 @@ namespace FTM.Workspace.Publish.Reports
 							if (!itemOptions.IsCustom)
 							{
 								var factType = ds.FactTypes.Get(itemOptions.FactTypeID);
-								if (factType != null && factType.Info.HasFlag(FTM.Shared.Interfaces.FactTypeInfo.UserShareable))
+								if (factType != null && factType.Info.HasFlag(FactTypeInfo.SharedFact))
 								{
 									_sharedFactTypeIdsArray.Add(itemOptions.FactTypeID);
 									_sharedFactTypeIdsSet.Add(itemOptions.FactTypeID);

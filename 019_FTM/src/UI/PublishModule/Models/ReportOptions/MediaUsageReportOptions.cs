@@ -29,6 +29,11 @@ namespace FTM.UI.PublishModule.Models.ReportOptions
         public bool ShowPersonMedia { get; set; }
         public bool ShowUnlinkedMedia { get; set; }
 
+        /// <summary>
+        /// The media the report is made for (the media workspace's selection); null for all.
+        /// </summary>
+        public System.Collections.Generic.IList<IMedia> SelectedMediaList { get; set; }
+
 		public MediaUsageReportOptions()
 			: base()
 		{
