@@ -74,7 +74,7 @@ namespace FTM.UI.PublishModule.Models.Reports
             _reportOptions.FontOptions.TextOptionsDictionary.TryGetValue(12, out textOptions);
             IncludedItemOptions nameOptions = ReportUtils.GetNameOptions(_reportOptions.ItemsToIncludeOptions.IncludedItemsList);
 
-            IFtmSortedPersonProvider sortedPeopleProvider = _reportOptions.IDataService.People;
+            IFtmSortedPersonProvider sortedPeopleProvider = _reportOptions.IDataService.People as IFtmSortedPersonProvider;
             IFtmPersonManager ftmPersonManager = sortedPeopleProvider as IFtmPersonManager;
             // Without the person manager nothing is built and the previous data source is left as
             // it was.
@@ -187,7 +187,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                             {
                                 break;
                             }
-                            AddNotestoNoteDataItem(fact, fact.Type.Label + " " + noteLabel, noteDataitem, textOptions, person);
+                            AddNotestoNoteDataItem((INoteContainer)fact, fact.Type.Label + " " + noteLabel, noteDataitem, textOptions, person);
                         }
                         foreach (var rel in person.GetRelationships(false))
                         {
@@ -201,7 +201,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                                 {
                                     break;
                                 }
-                                AddNotestoNoteDataItem(fact, fact.Type.Label + " " + noteLabel, noteDataitem, textOptions, person);
+                                AddNotestoNoteDataItem((INoteContainer)fact, fact.Type.Label + " " + noteLabel, noteDataitem, textOptions, person);
                             }
                         }
                     }
@@ -219,7 +219,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                             {
                                 break;
                             }
-                            AddNotestoNoteDataItem(rel, noteLabel, noteDataitem, textOptions, person);
+                            AddNotestoNoteDataItem((INoteContainer)rel, noteLabel, noteDataitem, textOptions, person);
                         }
                     }
 

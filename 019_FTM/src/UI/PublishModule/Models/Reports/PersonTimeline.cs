@@ -717,7 +717,7 @@ namespace FTM.UI.PublishModule.Models.Reports
 			if (item == null)
 				return;
 
-			var includeOptions = new IncludedItemOptions(((IFact)person.Name).Type);
+			var includeOptions = new IncludedItemOptions(((IFact)person.Name).Type.ID);
 			var psg = new ParentageStringGenerator(new NameStringGenerator(ReportUtils.Privatize, includeOptions), true);
 			var parentString = psg.GetParentageSentence(person);
 			if (string.IsNullOrEmpty(parentString))

@@ -57,7 +57,7 @@ namespace FTM.UI.PublishModule.Models.Reports
             // If no Name item is included, a default IncludedItemOptions is used.
             foreach (IncludedItemOptions iio in Context.ItemsOptions.IncludedItemsList)
             {
-                if (iio.FactTypeID == FactTypes.Name)
+                if (iio.FactTypeID == FactTypeID.Name)
                 {
                     nameOptions = iio;
                     break;

@@ -80,7 +80,7 @@ namespace FTM.UI.PublishModule.Views.Dialogs
             // IncludedItemOptions in Tag, which OK_onClick returns.
             foreach (IFactType factType in this._dataManager.FactTypes.FindAll(FactTypeInfo.IsSpoken))
             {
-                IncludedItemOptions iio = new IncludedItemOptions(factType);
+                IncludedItemOptions iio = new IncludedItemOptions(factType.ID);
                 item = this.lstFacts.Items.Add(factType.ToString());
                 // This is a flag test on the Info bitmask, so shared fact types get the shared
                 // label in the second column.

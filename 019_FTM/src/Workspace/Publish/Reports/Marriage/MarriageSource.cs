@@ -65,7 +65,7 @@ namespace FTM.Workspace.Publish.Reports.Marriage
             // The base load runs first; the relationship query reads PersonIds after it.
             base.LoadItemsSource(src, token);
             var sortSecondary = Context.SortBySecondary;
-            _relationships = _manager.GetReleatedRelationshipsSync(PersonIds.ToList(), sortSecondary);
+            _relationships = _manager.GetReleatedRelationshipsSync(PersonIds.ToList(), sortSecondary).ToList();
         }
         
         protected override BaseReportSource<MarriageReportContext>.HeaderInfo[] GetDocumentColumns(FTM.BaseWPF.Reports.Document.IContentRendererProvider provider)
