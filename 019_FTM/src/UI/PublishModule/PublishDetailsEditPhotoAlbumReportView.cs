@@ -103,7 +103,7 @@ namespace FTM.UI.PublishModule
             // an enum value of 3 or more would throw here.
             comboBoxReportType.SelectedIndex = (int)po.ReportType;
 
-            if (po.ReportType == PhotoAlbumReportType.Photo)
+            if (po.ReportType == PhotoAlbumReportType.Person)
                 checkBoxUsePersonPhotos.Text = Resources.PhotoAlbumShowPersonPhotosOnly;
             else if (po.ReportType == PhotoAlbumReportType.Relationship)
                 checkBoxUsePersonPhotos.Text = Resources.PhotoAlbumShowRelationshipPhotosOnly;

@@ -295,7 +295,7 @@ namespace FTM.UI.PublishModule.Models.ReportOptions
         {
             string titlePerson = base.GenerateReportTitle(person);
 
-            if (this._selectedRelationshipId != RelationshipID.None && this._photoAlbumReportType != PhotoAlbumReportType.ShowAllPhotos)
+            if (this._selectedRelationshipId != RelationshipID.None && this._photoAlbumReportType != PhotoAlbumReportType.Combined)
             {
                 // This needs a non-null person. A relationship the person does not have leaves the
                 // base title unchanged.

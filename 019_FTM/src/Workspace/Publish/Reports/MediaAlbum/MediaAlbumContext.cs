@@ -119,9 +119,9 @@ namespace FTM.Workspace.Publish.Reports.MediaAlbum
             if (root == null) return false;
             // Exits early when neither people nor media changed.
             if ((!dcw.HasChangedPerson) && (!dcw.HasChangedMedia)) return false;
-            // SpouseParents checks root.Spouse and both preferred parents. Other types check only
+            // Combined checks root.Spouse and both preferred parents. Other types check only
             // the spouse in the selected relationship.
-            if (ReportType == PhotoAlbumReportType.SpouseParents)
+            if (ReportType == PhotoAlbumReportType.Combined)
             {
                 // Check spouse
                 if ((root.Spouse != null) && (dcw.DidPersonChanged(root.Spouse.ID))) return true;
