@@ -68,6 +68,7 @@ namespace FTM.Tests
         public string UserSubscriptionTitle => "";
         public bool? IsAboutToExpire { get; set; }
         public bool? IsExpired { get; set; }
+        public bool? IsMediaAllowed => null;
         public Task UpdateIsExpired() { Updates++; return Task.CompletedTask; }
         public Task<UserCoPilot> GetUserCoPilotAsync(CancellationToken ct) => Task.FromResult(CoPilot);
     }
@@ -88,5 +89,13 @@ namespace FTM.Tests
         public Task SSOLogoutAsync(CancellationToken token) => throw new NotSupportedException();
         public Task SSORegisterAsync(string email, string firstName, string lastName, string password, DateTime? birthDate,
             string countryCode, string state, string otherCountry, string language, CancellationToken token) => throw new NotSupportedException();
+        public bool HasConnectionError => false;
+        public bool SuppressIsExpiredNotification { get; set; }
+        public Task HandleOnline() => throw new NotSupportedException();
+        public Task HandleOffline() => throw new NotSupportedException();
+        public Task ClearUnusedJobs(CancellationToken token) => throw new NotSupportedException();
+        public Task<bool> WaitForAuthorizeAsync(CancellationToken token) => throw new NotSupportedException();
+        public IFileSyncSmkCloudService GetFileSyncService(object databaseManager, string mediaDirectory, object treeVaultSettings,
+            object mediaFileManager, object stickyNoteManager, bool suspendByCreate, object progress) => throw new NotSupportedException();
     }
 }

@@ -72,7 +72,30 @@ namespace FTM.Tests
             Assert.Throws<API3AuthorizationTokenException>(() => FamilySearchSecurity.SetCredentials("someone", "secret"));
             Assert.False(FamilySearchSecurity.IsLoggedIn);
         }
-    
+
+        // P91 through the FamilySearch front end the plan's FamilySearch panel uses: a call that
+        // needs a signed-in user asks for the sign-in (the registration dialog's login step); with
+        // nobody signing in it answers nothing, and the download service is the tree downloader.
+        [Fact]
+        public void FamilySearchFrontEndAsksForTheSignInAndAnswersNothingWithoutIt()
+        {
+            var services = new FamilySearchServices(null);
+            var steps = new List<InstallerLib.Registration.RegistrationSteps>();
+            System.Action<InstallerLib.Registration.RegistrationSteps> asked = steps.Add;
+            FamilySearchSecurity.OnDisplayRegistrationDialog += asked;
+            try
+            {
+                Assert.Null(services.GetCurrentUserAsync(System.Threading.CancellationToken.None).Result);
+                Assert.False(services.IsLoggedIn);
+                Assert.Equal(InstallerLib.Registration.RegistrationSteps.LoginAttempt, Assert.Single(steps));
+                Assert.IsType<FamilySearchDownloadService>(services.DownloadService);
+            }
+            finally
+            {
+                FamilySearchSecurity.OnDisplayRegistrationDialog -= asked;
+            }
+        }
+
         // P91 sign-in through the FamilySearch client the LDS views use: with no saved
         // credentials it asks for them; a user who cancels is not signed in and the failure is kept.
         [Fact]
@@ -107,6 +130,26 @@ namespace FTM.Tests
             Assert.True(service.IsSufficientDataForSearch(person, new Fb.Container()));
         }
     
+        // P94 DNA matches: the DNA service of an open tree asks the web site for the user's kits;
+        // nobody is signed in to the site, so the request ends at the sign-in refusal with no kits.
+        [Fact]
+        public void DnaKitsRequestEndsWithoutKitsWhenNobodyIsSignedIn()
+        {
+            var kept = TaldaTor.Shared.LocationConfiguration.LocationProvider.Current;
+            TaldaTor.Shared.LocationConfiguration.LocationProvider.Current = new FTM.Shared.LocationConfiguration.LocationProviders.JsonLocationProvider(
+                () => new[] { new System.IO.MemoryStream(System.Text.Encoding.UTF8.GetBytes("{\"version\":\"1\"}")) });
+            try
+            {
+                var kits = new WebServiceProxies.DnaMatchService().GetDnaKits();
+                Assert.True(kits.Wait(60000));
+                Assert.Null(((System.Threading.Tasks.Task<WebServiceProxies.FenberaWebSite.Response.GetDnaKitsResponse>)kits).Result);
+            }
+            finally
+            {
+                TaldaTor.Shared.LocationConfiguration.LocationProvider.Current = kept;
+            }
+        }
+
         // The sync-log sender (the manual sync report's upload): opening a log at an unreachable
         // log service fails, and without a log id nothing is uploaded.
         [Fact]
@@ -251,6 +294,8 @@ namespace FTM.Tests
             public bool UseTaskCaching { get => _reader.UseTaskCaching; set => _reader.UseTaskCaching = value; }
             public System.Threading.Tasks.Task<T> GetResourceAsync<T>(System.Uri endpoint, System.Threading.CancellationToken cancellationToken, FTM.Shared.TaskPriority priority = FTM.Shared.TaskPriority.Normal)
                 => _reader.GetResourceAsync<T>(new System.Uri($"http://127.0.0.1:{_port}{endpoint.PathAndQuery}"), cancellationToken, priority);
+            public System.Threading.Tasks.Task<TResponse> PostResourceAsync<TResponse>(System.Uri endpoint, object data, System.Threading.CancellationToken cancellationToken)
+                => _reader.PostResourceAsync<TResponse>(new System.Uri($"http://127.0.0.1:{_port}{endpoint.PathAndQuery}"), data, cancellationToken);
             public void ClearResourceCache() => _reader.ClearResourceCache();
             public void ClearThrottlingManagers() => _reader.ClearThrottlingManagers();
         }

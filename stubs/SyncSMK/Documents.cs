@@ -28,7 +28,7 @@ namespace Sync.SMK
         /// <summary>
         /// The account's trees; an answer younger than <paramref name="cachePeriod"/> may be reused.
         /// </summary>
-        Task<IList<DocumentGetResponse>> GetListOfDocuments(TimeSpan cachePeriod, CancellationToken token);
+        Task<IList<DocumentGetResponse>> GetListOfDocuments(TimeSpan cachePeriod, CancellationToken token = default);
 
         IDocumentCloudService GetDocument(string syncId);
 
@@ -52,7 +52,12 @@ namespace Sync.SMK
     {
         Task<SyncStatusResponse> GetSyncStatus(TimeSpan cachePeriod, CancellationToken token);
 
-        Task<DocumentStatusResponse> GetDocumentStatus(TimeSpan cachePeriod, CancellationToken token);
+        Task<DocumentStatusResponse> GetDocumentStatus(TimeSpan cachePeriod = default, CancellationToken token = default);
+
+        /// <summary>
+        /// The tree as the server describes it; an answer younger than cachePeriod may be reused.
+        /// </summary>
+        Task<DocumentGetResponse> GetModel(TimeSpan cachePeriod, CancellationToken token = default);
 
         /// <summary>
         /// How many guests the tree's owner invited.
@@ -70,6 +75,11 @@ namespace Sync.SMK
 
     public class DocumentStatusResponse
     {
+        /// <summary>
+        /// Whether the server still holds the tree.
+        /// </summary>
+        public bool Exists { get; set; }
+
         /// <summary>
         /// The jobs still open on the server for the tree.
         /// </summary>
