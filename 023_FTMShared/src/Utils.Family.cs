@@ -9,22 +9,18 @@ namespace FTM.Shared
     public static partial class Utils
     {
         /// <summary>
-        /// A report's "extended family" of a person: the immediate family, then the siblings (the
-        /// parents' other children), the grandparents and the grandchildren, each once.
+        /// A report's "extended family" of a person: the immediate family, then the grandparents
+        /// and the grandchildren, each once. A null person gives an empty list.
         /// </summary>
         public static List<IPerson> GetExtendedFamily(IPerson person)
         {
-            var family = GetImmediateFamily(person);
             if (person == null)
             {
-                return family;
+                return new List<IPerson>();
             }
+            var family = GetImmediateFamily(person);
             foreach (IRelationship parents in person.GetParents())
             {
-                foreach (IChild sibling in parents.GetChildren())
-                {
-                    AddFamilyMember(family, sibling.Person);
-                }
                 foreach (IPerson parent in new[] { parents.Primary, parents.Secondary })
                 {
                     if (parent == null)
