@@ -899,7 +899,7 @@ namespace FTM.UI.PublishModule.Reports
                 Watermark.ImageTiling = options.TiledImage;
 
                 // If the layout is set to stretch, make it full page size
-                if (options.BackgroundImageLayout == LayoutPosition.Stretch)
+                if (options.BackgroundImageLayout == LayoutPosition.STRETCH)
                 {
                     // Stretch is anchored top-left so the image fills the page from its origin.
                     Watermark.ImageAlign = ContentAlignment.TopLeft;
@@ -908,7 +908,7 @@ namespace FTM.UI.PublishModule.Reports
                 else
                 {
                     Watermark.ImageAlign = ContentAlignment.MiddleCenter;
-                    Watermark.ImageViewMode = options.BackgroundImageLayout;
+                    Watermark.ImageViewMode = ReportUtils.GetImageViewMode(options.BackgroundImageLayout);
                 }
             }
         }

@@ -1476,6 +1476,23 @@ namespace FTM.UI.PublishModule.Utilities
         /// Shares titles with GetSuggestedReportSaveName, but returns an empty string for
         /// TitlePage, TableOfContents, Index, Placeholder and Unknown.
         /// </summary>
+        /// <summary>
+        /// How a page watermark shows a report's background image: stretched, zoomed, or at its own
+        /// size (centred, tiled and top layouts).
+        /// </summary>
+        public static DevExpress.XtraPrinting.Drawing.ImageViewMode GetImageViewMode(LayoutPosition layout)
+        {
+            switch (layout)
+            {
+                case LayoutPosition.STRETCH:
+                    return DevExpress.XtraPrinting.Drawing.ImageViewMode.Stretch;
+                case LayoutPosition.ZOOM:
+                    return DevExpress.XtraPrinting.Drawing.ImageViewMode.Zoom;
+                default:
+                    return DevExpress.XtraPrinting.Drawing.ImageViewMode.Clip;
+            }
+        }
+
         public static string GetLocalizedReportTypeName(ChartReportType reportType)
         {
             string localizedReport = string.Empty;

@@ -867,7 +867,7 @@ namespace FTM.UI.PublishModule.Views
                 else
                 {
                     watermarkControl.Watermark.ImageAlign = System.Drawing.ContentAlignment.MiddleCenter;
-                    watermarkControl.Watermark.ImageViewMode = _presenter.ReportOptions.BackgroundImageLayout;
+                    watermarkControl.Watermark.ImageViewMode = ReportUtils.GetImageViewMode(_presenter.ReportOptions.BackgroundImageLayout);
                 }
 
                 watermarkControl.Watermark.ImageTiling = _presenter.ReportOptions.TiledImage;
@@ -938,7 +938,7 @@ namespace FTM.UI.PublishModule.Views
                 else
                 {
                     watermarkControl.Watermark.ImageAlign = System.Drawing.ContentAlignment.MiddleCenter;
-                    watermarkControl.Watermark.ImageViewMode = reportOptions.BackgroundImageLayout;
+                    watermarkControl.Watermark.ImageViewMode = ReportUtils.GetImageViewMode(reportOptions.BackgroundImageLayout);
                 }
 
                 watermarkControl.Watermark.ImageTiling = reportOptions.TiledImage;
@@ -960,7 +960,7 @@ namespace FTM.UI.PublishModule.Views
                 else
                 {
                     watermarkControl.Watermark.ImageAlign = System.Drawing.ContentAlignment.MiddleCenter;
-                    watermarkControl.Watermark.ImageViewMode = reportOptions.BackgroundImageLayout;
+                    watermarkControl.Watermark.ImageViewMode = ReportUtils.GetImageViewMode(reportOptions.BackgroundImageLayout);
                 }
 
                 watermarkControl.Watermark.ImageTiling = reportOptions.TiledImage;

@@ -682,15 +682,15 @@ namespace FTM.UI.PublishModule.Models.ReportOptions {
 
                 string backgroundImageLayoutString;
                 xmlUtil.GetXMLNodeValue("//BackgroundImageLayout", out backgroundImageLayoutString);
-                // If the layout text is missing or unknown, TopLeftCorner is used.
+                // If the layout text is missing or unknown, TOP is used.
                 try {
                     backgroundImageLayout = (LayoutPosition)Enum.Parse(typeof(LayoutPosition), backgroundImageLayoutString);
                 } catch {
-                    backgroundImageLayout = LayoutPosition.TopLeftCorner;
+                    backgroundImageLayout = LayoutPosition.TOP;
                 }
                 // The tiled flag is not stored in the XML. It is rebuilt from the layout, so it is
-                // true only for LayoutPosition.Tiled.
-                tiledImage = backgroundImageLayout == LayoutPosition.Tiled;
+                // true only for LayoutPosition.TILE.
+                tiledImage = backgroundImageLayout == LayoutPosition.TILE;
 
                 string backgroundTransparencyString;
                 xmlUtil.GetXMLNodeValue("//BackgroundTransparency", out backgroundTransparencyString);

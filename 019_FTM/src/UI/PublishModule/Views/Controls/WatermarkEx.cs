@@ -77,7 +77,7 @@ namespace FTM.UI.PublishModule.Views.Controls
                     _watermark.ImageTiling = true;
                     _watermark.ImageAlign = ContentAlignment.TopLeft;
                     _watermark.ImageViewMode = ImageViewMode.Clip;
-                    layoutPosition = LayoutPosition.BackgrdImageTile;
+                    layoutPosition = LayoutPosition.TILE;
                 }
                 else
                 {
