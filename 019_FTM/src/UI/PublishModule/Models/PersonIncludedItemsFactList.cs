@@ -212,7 +212,7 @@ namespace FTM.UI.PublishModule.Models
                         {
                             //get the notes for all the facts the fact types are already set in the DB
                             List<KeyValuePair<IFactType, List<INote>>> factNotesList = ReportUtils.GroupFactNotesByType(
-                                optionsFacts, itemsToIncludeOptions.NotesPrivateInclude);
+                                optionsFacts, itemsToIncludeOptions.NotesPrivateInclude).ToList();
 
                             //add the notes to the cached dictionary
                             foreach (KeyValuePair<IFactType, List<INote>> factNotes in factNotesList)
@@ -835,7 +835,7 @@ namespace FTM.UI.PublishModule.Models
             /// Custom rows have no fact, so Fact is null for them. The sort comparer only reads
             /// Fact when neither item is custom.
             /// </summary>
-            public IncludedItemFactContents(string customFactValue, IncludedItemOptions includedItemOptions) : this(null, includedItemOptions)
+            public IncludedItemFactContents(string customFactValue, IncludedItemOptions includedItemOptions) : this((IFact)null, includedItemOptions)
             {
                 this.customFactValue = customFactValue;
             }

@@ -35,9 +35,9 @@ namespace FTM.UI.PublishModule.Reports {
         /// </summary>
         public void SetupReportSpecificSettings(FontOptions fontOptions, bool showPreparerInfo, int width, SubmitterInfo submitterInfo) {
             TextOptions textOptions;
-            // If there is no NormalText entry, textOptions stays null and every label keeps its
+            // If there is no Preparer_Info entry, textOptions stays null and every label keeps its
             // designer font.
-            fontOptions.TextOptionsDictionary.TryGetValue(TextElement.NormalText, out textOptions);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Preparer_Info, out textOptions);
             if (textOptions != null) {
                 ReportUtils.SetControlOptions(xrLabelPreparedBy, textOptions, false);
                 ReportUtils.SetControlOptions(xrLabelPreparer, textOptions, false);

@@ -168,7 +168,7 @@ namespace FTM.UI.PublishModule.Models.ReportOptions
             get
             {
                 TextOptions options;
-                this.fontOptions.TextOptionsDictionary.TryGetValue((int)SectionName.ReportsReportBody, out options);
+                this.fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out options);
                 
                 return options;
             }

@@ -42,7 +42,7 @@ namespace FTM.UI.PublishModule.ReportsWPF.Common
 						var isPreferredNameFact = ReportUtils.FactIsPreferredNameFact(_person, _fact);
 						if (isPreferredNameFact)
 						{
-							_text = _person?.ToString(NameStringFormatOption.Full);
+							_text = _person?.ToString("FML");
 						}
 						else if ((!isPreferredNameFact &&
 								  (ReportUtils.Privatize || _fact.IsPrivate) &&
@@ -57,7 +57,7 @@ namespace FTM.UI.PublishModule.ReportsWPF.Common
 						else
 						{
 							IPersonName name = new PersonName(_fact.Text);
-							_text = name.ToString(NameStringFormatOption.Full);
+							_text = name.ToString("FML");
 						}
 					}
 					else if (_fact.Type.ID == FactTypeID.Sex &&
