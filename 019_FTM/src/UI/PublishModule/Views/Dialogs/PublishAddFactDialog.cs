@@ -76,9 +76,9 @@ namespace FTM.UI.PublishModule.Views.Dialogs
             this.lstFacts.Groups.Add("Shared", GlobalStrings.FactTypeShared);
 
             ListViewItem item;
-            // Only fact types flagged IsSpoken are listed. Each list item carries its own
+            // Only person and shared fact types are listed. Each list item carries its own
             // IncludedItemOptions in Tag, which OK_onClick returns.
-            foreach (IFactType factType in this._dataManager.FactTypes.FindAll(FactTypeInfo.IsSpoken))
+            foreach (IFactType factType in this._dataManager.FactTypes.FindAll(FactTypeInfo.PersonFact | FactTypeInfo.SharedFact))
             {
                 IncludedItemOptions iio = new IncludedItemOptions(factType.ID);
                 item = this.lstFacts.Items.Add(factType.ToString());
