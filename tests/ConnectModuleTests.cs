@@ -84,7 +84,8 @@ namespace FTM.Tests
             book.UpdateContactsCheckMark();
 
             Assert.Equal(1, heard);
-            Assert.Equal(2, ids.Distinct().Count());
+            Assert.Equal(2, ids.Count());
+            Assert.Single(ids.Distinct());
             var guests = Sharing(root).Guests.ToList();
             Assert.Equal(new[] { "ann@example.org", "ann@work.example.org" }, guests.Select(g => g.PersonEmail));
             Assert.Single(guests.Select(g => g.GuestId).Distinct());
@@ -94,7 +95,7 @@ namespace FTM.Tests
             var match = new MatchStatsViewModel(root);
             Assert.Equal((0, 1), (match.Matched, match.NotMatched));
             var invitations = new SendInvitationStatsViewModel(root);
-            Assert.Equal((2, 0, 0), (invitations.NotSent, invitations.Sent, invitations.Accepted));
+            Assert.Equal((1, 0, 0), (invitations.NotSent, invitations.Sent, invitations.Accepted));
 
             book.ReleaseOutlookNewContacts();
             Assert.Empty(book.Items);
@@ -274,6 +275,38 @@ namespace FTM.Tests
             invited.Save();
             Assert.Equal(("Ann B. Lee", "ann@example.org"), (ann.PersonName, ann.PersonEmail));
             Assert.Equal(2, sharing.Guests.Count);
+        }
+
+        // P93, guests: the tree's guests are kept in the tree file (its contact store): reopened,
+        // the file gives back each guest with its addresses, phone numbers and matched person;
+        // a deleted guest stays deleted.
+        [Fact]
+        public void GuestsAreKeptInTheTreeFile()
+        {
+            var dm = Open(true);
+            var ann = dm.People.Create(new PersonData { Name = new PersonName("Ann /Lee/"), Sex = Sex.Female });
+            var root = Root(dm);
+            var sharing = Sharing(root);
+            sharing.SaveGuests(new[] { Row("sue@example.org"), Row("tom@example.org") }, true);
+            new FTM.UI.TreeSharingModule.EditGuestDialogViewModel(root) { Name = "Ann Lee", Email = "ann@example.org", Phones = "555-1,555-2" }.Save();
+            var annGuest = sharing.Guests.Single(g => g.PersonEmail == "ann@example.org");
+            new FTM.UI.TreeSharingModule.EditGuestDialogViewModel(root, annGuest, false) { Email = "ann.lee@example.org" }.Save();
+            sharing.SetMatchedPersonId(annGuest, (int)ann.ID);
+            sharing.RemoveGuests(new[] { sharing.Guests.Single(g => g.PersonEmail == "tom@example.org").ContactRecordId });
+
+            dm = Open(false);
+            sharing = Sharing(Root(dm));
+            var guests = sharing.Guests.ToList();
+            Assert.Equal(new[] { "sue@example.org", "ann@example.org", "ann.lee@example.org" }, guests.Select(g => g.PersonEmail));
+            var annRecords = guests.Skip(1).ToList();
+            Assert.Single(annRecords.Select(g => (g.GuestId, g.ContactDetailRecordId)).Distinct());
+            Assert.All(annRecords, g => Assert.Equal(("Ann Lee", "555-1,555-2", (long?)(int)ann.ID), (g.PersonName, g.PersonPhone, g.PersonId)));
+            Assert.Equal("Ann", annRecords[0].Person.Name.GivenName);
+            Assert.Equal(new[] { "555-1", "555-2" },
+                dm.NextDB.DbContactManager.GetInvitationSourcesByGroupAndStatus(annRecords[0].GuestId, null, FTM.Data.DB.InvitationSourcesType.TEXT));
+            Assert.Equal(new[] { "ann@example.org", "ann.lee@example.org" },
+                dm.NextDB.DbContactManager.GetInvitationSourcesByGroupAndStatus(annRecords[0].GuestId, FTM.Data.DB.InvitationStatus.NOTSENT, FTM.Data.DB.InvitationSourcesType.Email));
+            Assert.Equal(2, sharing.GuestCount);
         }
 
         // P93, stop access and delete guest: stopping an invited guest's access ends at the

@@ -1,3 +1,5 @@
+using TaldaTor.Shared.Contacts;
+
 namespace FTM.Data.DB
 {
     /// <summary>
@@ -13,5 +15,13 @@ namespace FTM.Data.DB
         string FamilyName { get; }
 
         string NameSuffix { get; }
+
+        string GuestID { get; }
+
+        long? PersonID { get; }
+
+        ContactProvider Provider { get; }
+
+        string ProviderID { get; }
     }
 }

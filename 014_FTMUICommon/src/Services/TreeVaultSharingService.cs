@@ -6,6 +6,7 @@ using FTM.Data;
 using FTM.Shared.Constants;
 using FTM.UI.Common.TreeVaultInviteGuest.ViewModels;
 using TaldaTor.Shared.Interfaces;
+using TaldaTor.Shared.Contacts;
 using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.Practices.CompositeUI;
@@ -75,7 +76,7 @@ namespace FTM.UI.Common.Services
 
         public event Action UndoRedoApply;
 
-        public int GuestCount => _guests.Count(g => !g.IsOwner);
+        public int GuestCount => Loaded.Where(g => !g.IsOwner).Select(g => g.ContactDetailRecordId).Distinct().Count();
 
         public event EventHandler<TreeSharingOperationCompletedEventArgs> SharingOperationCompleted;
 
@@ -85,10 +86,112 @@ namespace FTM.UI.Common.Services
 
         private ReadOnlyObservableCollection<PersonViewModel> _readOnlyGuests;
 
-        public ReadOnlyObservableCollection<PersonViewModel> Guests => _readOnlyGuests ?? (_readOnlyGuests = new ReadOnlyObservableCollection<PersonViewModel>(_guests));
+        public ReadOnlyObservableCollection<PersonViewModel> Guests
+        {
+            get
+            {
+                // Reading them brings in the open tree's guests first.
+                var guests = Loaded;
+                return _readOnlyGuests ?? (_readOnlyGuests = new ReadOnlyObservableCollection<PersonViewModel>(guests));
+            }
+        }
 
         public bool ContainsGuest(string email) =>
-            !string.IsNullOrEmpty(email) && _guests.Any(g => string.Equals(g.PersonEmail, email, StringComparison.OrdinalIgnoreCase));
+            !string.IsNullOrEmpty(email) && Loaded.Any(g => string.Equals(g.PersonEmail, email, StringComparison.OrdinalIgnoreCase));
+
+        private DataManager Data => _workItem.Services.Get<IDataService>() as DataManager;
+
+        private object _loadedFrom;
+
+        /// <summary>
+        /// The guests are the open tree file's (its contact store): read again when another tree is
+        /// open. Without a tree they are kept for the session only.
+        /// </summary>
+        private ObservableCollection<PersonViewModel> Loaded
+        {
+            get
+            {
+                var data = Data;
+                if (!ReferenceEquals(data, _loadedFrom))
+                {
+                    _loadedFrom = data;
+                    _guests.Clear();
+                    if (data != null && !data.IsDisposed)
+                    {
+                        Load(data);
+                    }
+                }
+                return _guests;
+            }
+        }
+
+        /// <summary>
+        /// One guest record per e-mail address (an empty one for a guest without); the guest's
+        /// other addresses are phone numbers.
+        /// </summary>
+        private static bool IsRecordAddress(string source) => string.IsNullOrEmpty(source) || source.Contains("@");
+
+        private void Load(DataManager data)
+        {
+            foreach (var contacts in data.NextDB.DbContactManager.GetAll().Where(c => c.ContactDetail != null).GroupBy(c => c.ContactDetail.ID))
+            {
+                var detail = contacts.First().ContactDetail;
+                string phones = string.Join(",", contacts.Where(c => !IsRecordAddress(c.InvitationSource)).Select(c => c.InvitationSource));
+                IPerson person = detail.PersonID == null ? null : data.People.Get((int)detail.PersonID.Value);
+                foreach (var contact in contacts.Where(c => IsRecordAddress(c.InvitationSource)))
+                {
+                    _guests.Add(new PersonViewModel(person)
+                    {
+                        GuestId = detail.GuestID,
+                        ContactRecordId = contact.ID,
+                        ContactDetailRecordId = detail.ID,
+                        Provider = detail.Provider,
+                        ProviderId = detail.ProviderID,
+                        PersonName = string.Join(" ", new[] { detail.GivenName, detail.FamilyName, detail.NameSuffix }.Where(n => !string.IsNullOrEmpty(n))),
+                        PersonEmail = contact.InvitationSource,
+                        PersonPhone = phones,
+                        InvitationSent = contact.Status != FTM.Data.DB.InvitationStatus.NOTSENT
+                    });
+                }
+            }
+        }
+
+        /// <summary>
+        /// The last word of a name is the family name.
+        /// </summary>
+        private static (string given, string family) SplitName(string name)
+        {
+            string trimmed = (name ?? string.Empty).Trim();
+            int space = trimmed.LastIndexOf(' ');
+            return space < 0 ? (trimmed, null) : (trimmed.Substring(0, space).Trim(), trimmed.Substring(space + 1));
+        }
+
+        private long NewDetail(string guestId, string name, ContactProvider provider, string providerId, long? personId)
+        {
+            var store = Data?.NextDB;
+            if (store == null)
+            {
+                return _guests.Count == 0 ? 1 : _guests.Max(g => g.ContactDetailRecordId) + 1;
+            }
+            var (given, family) = SplitName(name);
+            return store.DbContactDetailManager.SaveContactDetail(guestId, given, family, null, provider, providerId, personId);
+        }
+
+        private long NewContact(long contactDetailId, string source)
+        {
+            var store = Data?.NextDB;
+            if (store == null)
+            {
+                return _guests.Count == 0 ? 1 : _guests.Max(g => g.ContactRecordId) + 1;
+            }
+            return store.DbContactManager.SaveContact(contactDetailId, source ?? string.Empty);
+        }
+
+        private void UpdateDetail(PersonViewModel guest)
+        {
+            var (given, family) = SplitName(guest.PersonName);
+            Data?.NextDB.DbContactDetailManager.UpdateContactDetail(guest.ContactDetailRecordId, given, family, null, guest.PersonId);
+        }
 
         /// <summary>
         /// The owner is the signed-in account (its e-mail) and the person the owner marked as
@@ -113,12 +216,13 @@ namespace FTM.UI.Common.Services
             }
         }
 
-        public PersonViewModel GetTreeOwnerAsGuest() => _guests.FirstOrDefault(g => g.IsOwner);
+        public PersonViewModel GetTreeOwnerAsGuest() => Loaded.FirstOrDefault(g => g.IsOwner);
 
         public void RemoveGuests(IEnumerable<long> contactRecordIds)
         {
             var ids = new HashSet<long>(contactRecordIds ?? Enumerable.Empty<long>());
-            var removed = _guests.Where(g => ids.Contains(g.ContactRecordId)).ToList();
+            var removed = Loaded.Where(g => ids.Contains(g.ContactRecordId)).ToList();
+            Data?.NextDB.DbContactManager.RemoveContacts(ids);
             foreach (var guest in removed)
             {
                 _guests.Remove(guest);
@@ -151,27 +255,40 @@ namespace FTM.UI.Common.Services
             {
                 return;
             }
-            if (!_guests.Contains(guest))
+            if (!Loaded.Contains(guest))
             {
                 // A guest typed in by hand: a guest of its own, from no address book.
                 guest.GuestId = guest.GuestId ?? Guid.NewGuid().ToString();
-                guest.ContactRecordId = _guests.Count == 0 ? 1 : _guests.Max(g => g.ContactRecordId) + 1;
-                guest.ContactDetailRecordId = _guests.Count == 0 ? 1 : _guests.Max(g => g.ContactDetailRecordId) + 1;
+                guest.ContactDetailRecordId = NewDetail(guest.GuestId, guest.PersonName, guest.Provider, guest.ProviderId, guest.PersonId);
+                guest.ContactRecordId = NewContact(guest.ContactDetailRecordId, email);
                 guest.PersonEmail = email;
                 _guests.Add(guest);
             }
-            else if (newContact && !string.IsNullOrEmpty(email) && !ContainsGuest(email))
+            else
+            {
+                UpdateDetail(guest);
+            }
+            if (newContact && !string.IsNullOrEmpty(email) && !ContainsGuest(email))
             {
                 _guests.Add(new PersonViewModel(guest.Person)
                 {
                     GuestId = guest.GuestId,
-                    ContactRecordId = _guests.Max(g => g.ContactRecordId) + 1,
+                    ContactRecordId = NewContact(guest.ContactDetailRecordId, email),
                     ContactDetailRecordId = guest.ContactDetailRecordId,
                     Provider = guest.Provider,
                     ProviderId = guest.ProviderId,
                     PersonName = guest.PersonName,
                     PersonEmail = email
                 });
+            }
+            var store = Data?.NextDB.DbContactManager;
+            if (store != null)
+            {
+                var stored = store.GetContactsByContactDetailId(guest.ContactDetailRecordId).Select(c => c.InvitationSource).ToList();
+                foreach (string number in (phones ?? Enumerable.Empty<string>()).Where(n => !IsRecordAddress(n) && !stored.Contains(n)))
+                {
+                    store.SaveContact(guest.ContactDetailRecordId, number);
+                }
             }
             string phone = string.Join(",", phones ?? Enumerable.Empty<string>());
             foreach (var record in _guests.Where(g => g.GuestId == guest.GuestId))
@@ -211,13 +328,14 @@ namespace FTM.UI.Common.Services
         /// <summary>
         /// The tree's owner, listed among the guests, does not count.
         /// </summary>
-        public bool HasLocalGuests => _guests.Any(g => !g.IsOwner);
+        public bool HasLocalGuests => Loaded.Any(g => !g.IsOwner);
 
         public void SetMatchedPersonId(PersonViewModel guest, int? personId)
         {
             MatchStarted?.Invoke(this, EventArgs.Empty);
             guest.PersonId = personId;
             guest.Person = personId == null ? null : (_workItem.Services.Get<IDataService>() as DataManager)?.People.Get(personId.Value);
+            UpdateDetail(guest);
             GuestCollectionChanged?.Invoke(this, EventArgs.Empty);
             EditedSelectionPersonChanged?.Invoke(guest.ContactDetailRecordId);
             MatchCompleted?.Invoke(this, EventArgs.Empty);
@@ -278,20 +396,22 @@ namespace FTM.UI.Common.Services
             foreach (var contact in contacts.Where(c => !c.IsGroup))
             {
                 string email = contact.Address ?? string.Empty;
-                var guest = isNew ? null : _guests.FirstOrDefault(g => g.Provider == contact.Source && g.ProviderId == contact.ContactUID
+                var guest = isNew ? null : Loaded.FirstOrDefault(g => g.Provider == contact.Source && g.ProviderId == contact.ContactUID
                     && string.Equals(g.PersonEmail, email, StringComparison.OrdinalIgnoreCase));
                 if (guest == null)
                 {
+                    // A contact's e-mails are records of one guest.
+                    var sameContact = Loaded.FirstOrDefault(g => g.Provider == contact.Source && g.ProviderId == contact.ContactUID);
+                    string guestId = sameContact?.GuestId ?? Guid.NewGuid().ToString();
                     guest = new PersonViewModel
                     {
-                        GuestId = _guests.FirstOrDefault(g => g.Provider == contact.Source && g.ProviderId == contact.ContactUID)?.GuestId
-                            ?? Guid.NewGuid().ToString(),
-                        ContactRecordId = _guests.Count == 0 ? 1 : _guests.Max(g => g.ContactRecordId) + 1,
-                        ContactDetailRecordId = _guests.Count == 0 ? 1 : _guests.Max(g => g.ContactDetailRecordId) + 1,
+                        GuestId = guestId,
+                        ContactDetailRecordId = sameContact?.ContactDetailRecordId ?? NewDetail(guestId, contact.Name, contact.Source, contact.ContactUID, null),
                         Provider = contact.Source,
                         ProviderId = contact.ContactUID,
                         PersonEmail = email
                     };
+                    guest.ContactRecordId = NewContact(guest.ContactDetailRecordId, email);
                     _guests.Add(guest);
                 }
                 guest.PersonName = contact.Name;

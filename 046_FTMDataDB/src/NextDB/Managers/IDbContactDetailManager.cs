@@ -20,5 +20,16 @@ namespace FTM.Data.NextDB.Managers
         string GetGuestIdByProvider(ContactProvider provider, string providerId);
 
         bool ContainsContact(ContactProvider provider, string providerId);
+
+        /// <summary>
+        /// Writes a guest; gives the contact detail's id.
+        /// </summary>
+        int SaveContactDetail(string guestId, string givenName, string familyName, string nameSuffix,
+            ContactProvider provider, string providerId, long? personId);
+
+        /// <summary>
+        /// Changes a guest's name and matched person.
+        /// </summary>
+        void UpdateContactDetail(long contactDetailId, string givenName, string familyName, string nameSuffix, long? personId);
     }
 }

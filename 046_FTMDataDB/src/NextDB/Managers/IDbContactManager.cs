@@ -30,5 +30,20 @@ namespace FTM.Data.NextDB.Managers
         /// given status when one is given.
         /// </summary>
         ICollection<string> GetInvitationSourcesByGroupAndStatus(string guestId, InvitationStatus? status, InvitationSourcesType type);
+
+        /// <summary>
+        /// Every address of the file's guests, with its guest.
+        /// </summary>
+        IList<IDbContact> GetAll();
+
+        /// <summary>
+        /// Writes a guest's address under its contact detail; gives the contact's id.
+        /// </summary>
+        int SaveContact(long contactDetailId, string invitationSource);
+
+        /// <summary>
+        /// Removes these addresses, and the guests left without one.
+        /// </summary>
+        void RemoveContacts(IEnumerable<long> contactIds);
     }
 }

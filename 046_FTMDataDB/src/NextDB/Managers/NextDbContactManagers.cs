@@ -67,6 +67,10 @@ namespace FTM.Data.NextDB.Managers
             public string GivenName { get; set; }
             public string FamilyName { get; set; }
             public string NameSuffix { get; set; }
+            public string GuestID { get; set; }
+            public long? PersonID { get; set; }
+            public ContactProvider Provider { get; set; }
+            public string ProviderID { get; set; }
         }
 
         private sealed class Contact : IDbContact
@@ -77,7 +81,7 @@ namespace FTM.Data.NextDB.Managers
             public InvitationStatus Status { get; set; }
         }
 
-        public const string ContactQuery = "SELECT c.ID, c.InvitationSource, d.ID, d.GivenName, d.FamilyName, d.NameSuffix, c.Status " +
+        public const string ContactQuery = "SELECT c.ID, c.InvitationSource, d.ID, d.GivenName, d.FamilyName, d.NameSuffix, c.Status, d.GuestID, d.PersonID, d.Provider, d.ProviderID " +
             "FROM Contact c LEFT JOIN ContactDetail d ON d.ID = c.ContactDetailID ";
 
         public static IDbContact ReadContact(SQLiteDataReader reader)
@@ -91,7 +95,11 @@ namespace FTM.Data.NextDB.Managers
                     ID = Convert.ToInt32(reader[2]),
                     GivenName = reader[3] as string,
                     FamilyName = reader[4] as string,
-                    NameSuffix = reader[5] as string
+                    NameSuffix = reader[5] as string,
+                    GuestID = reader[7] as string,
+                    PersonID = reader.IsDBNull(8) ? (long?)null : Convert.ToInt64(reader[8]),
+                    Provider = (ContactProvider)Convert.ToInt32(reader[9]),
+                    ProviderID = reader[10] as string
                 },
                 Status = (InvitationStatus)Convert.ToInt32(reader[6])
             };
@@ -145,13 +153,48 @@ namespace FTM.Data.NextDB.Managers
             return Read("WHERE c.ContactDetailID = ?", contactDetailId);
         }
 
+        public IList<IDbContact> GetAll()
+        {
+            return Read(string.Empty);
+        }
+
+        public int SaveContact(long contactDetailId, string invitationSource)
+        {
+            int id = 0;
+            _store.Run(true, conn =>
+            {
+                using (var cmd = NextDbContactStore.Command(conn, "INSERT INTO Contact (ContactDetailID, InvitationSource) VALUES (?, ?)", contactDetailId, invitationSource))
+                {
+                    cmd.ExecuteNonQuery();
+                    id = (int)conn.LastInsertRowId;
+                }
+            });
+            Saved?.Invoke(this, new DataEventArgs(null));
+            return id;
+        }
+
+        public void RemoveContacts(IEnumerable<long> contactIds)
+        {
+            _store.Run(false, conn =>
+            {
+                foreach (long id in contactIds)
+                {
+                    using (var cmd = NextDbContactStore.Command(conn, "DELETE FROM Contact WHERE ID = ?", id))
+                        cmd.ExecuteNonQuery();
+                }
+                using (var cmd = NextDbContactStore.Command(conn, "DELETE FROM ContactDetail WHERE ID NOT IN (SELECT ContactDetailID FROM Contact)"))
+                    cmd.ExecuteNonQuery();
+            });
+            Saved?.Invoke(this, new DataEventArgs(null));
+        }
+
         /// <summary>
         /// A phone number (an address without '@') is for text messages; any other is an e-mail.
         /// </summary>
         public ICollection<string> GetInvitationSourcesByGroupAndStatus(string guestId, InvitationStatus? status, InvitationSourcesType type)
         {
             var sources = new List<string>();
-            foreach (var contact in Read("WHERE d.GuestID = ? AND c.InvitationSource IS NOT NULL", guestId))
+            foreach (var contact in Read("WHERE d.GuestID = ? AND c.InvitationSource IS NOT NULL AND c.InvitationSource <> ''", guestId))
             {
                 if (status != null && contact.Status != status.Value)
                     continue;
@@ -208,6 +251,34 @@ namespace FTM.Data.NextDB.Managers
         public bool ContainsContact(ContactProvider provider, string providerId)
         {
             return Scalar("ID", provider, providerId) != null;
+        }
+
+        public int SaveContactDetail(string guestId, string givenName, string familyName, string nameSuffix,
+            ContactProvider provider, string providerId, long? personId)
+        {
+            int id = 0;
+            _store.Run(true, conn =>
+            {
+                using (var cmd = NextDbContactStore.Command(conn, "INSERT INTO ContactDetail (GuestID, GivenName, FamilyName, NameSuffix, Provider, ProviderID, PersonID) VALUES (?, ?, ?, ?, ?, ?, ?)",
+                    guestId, givenName, familyName, nameSuffix, (int)provider, providerId, personId))
+                {
+                    cmd.ExecuteNonQuery();
+                    id = (int)conn.LastInsertRowId;
+                }
+            });
+            Saved?.Invoke(this, new DataEventArgs(null));
+            return id;
+        }
+
+        public void UpdateContactDetail(long contactDetailId, string givenName, string familyName, string nameSuffix, long? personId)
+        {
+            _store.Run(false, conn =>
+            {
+                using (var cmd = NextDbContactStore.Command(conn, "UPDATE ContactDetail SET GivenName = ?, FamilyName = ?, NameSuffix = ?, PersonID = ? WHERE ID = ?",
+                    givenName, familyName, nameSuffix, personId, contactDetailId))
+                    cmd.ExecuteNonQuery();
+            });
+            Saved?.Invoke(this, new DataEventArgs(null));
         }
     }
 }
