@@ -309,6 +309,24 @@ namespace FTM.Tests
             Assert.Equal(2, sharing.GuestCount);
         }
 
+        // P93, add guest on the Prospects tab (input by hand): the e-mail record and the phone
+        // record the tab makes (one provider id) are one guest with its phone.
+        [Fact]
+        public void GuestEnteredByHandWithAPhoneIsOneGuest()
+        {
+            var sharing = Sharing(Root(Open(true)));
+            string id = Guid.NewGuid().ToString();
+            sharing.SaveGuests(new[]
+            {
+                new PersonViewModel { PersonName = "Sue Ray", PersonEmail = "sue@example.org", Provider = ContactProvider.CustomApp, ProviderId = id },
+                new PersonViewModel { PersonName = "Sue Ray", PersonPhone = "555-9", Provider = ContactProvider.CustomApp, ProviderId = id }
+            });
+
+            var sue = sharing.Guests.Single();
+            Assert.Equal(("sue@example.org", "555-9"), (sue.PersonEmail, sue.PersonPhone));
+            Assert.Equal(1, sharing.GuestCount);
+        }
+
         // P93, stop access and delete guest: stopping an invited guest's access ends at the
         // sharing service, which can't be reached: the guest stays invited; deleting the guest's
         // record takes it out of the list.

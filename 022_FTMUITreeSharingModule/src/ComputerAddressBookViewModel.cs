@@ -5,6 +5,7 @@ using System.Windows.Data;
 using System.Windows.Input;
 using FTM.Shared;
 using FTM.Shared.Services;
+using MessageBoxService = FTM.Shared.Services.MessageBoxService;
 using FTM.Shared.ViewModels;
 using FTM.UI.CustomMessageBoxes;
 using FTM.UI.Common.TreeVaultInviteGuest.ViewModels;
@@ -20,6 +21,7 @@ using System.Windows.Threading;
 using FTM.Shared.Helpers;
 using FTM.UI.Common.Services;
 using FTM.UI.TreeSharingModule.Properties;
+using Settings = FTM.Shared.Settings;
 
 namespace FTM.UI.TreeSharingModule
 {
@@ -701,8 +703,8 @@ namespace FTM.UI.TreeSharingModule
                 ContactCollections.WindowsContacts)
                 _contacter.GetWindowsContacts();
 
-            if ((Settings.Default.SelectedContactCollections & ContactCollections.WindowsPeople) ==
-                ContactCollections.WindowsPeople)
+            if ((Settings.Default.SelectedContactCollections & ContactCollections.WindowsPeopleContacts) ==
+                ContactCollections.WindowsPeopleContacts)
                 _contacter.GetWindowsPeopleContacts();
 
             if ((Settings.Default.SelectedContactCollections & ContactCollections.OutlookContacts) ==
@@ -718,8 +720,8 @@ namespace FTM.UI.TreeSharingModule
                 _contacter.GetOutlookNewContacts();
 
             // ProviderUnknown makes the code choose one default provider.
-            if ((Settings.Default.SelectedContactCollections & ContactCollections.ProviderUnknown) ==
-                ContactCollections.ProviderUnknown)
+            if ((Settings.Default.SelectedContactCollections & ContactCollections.InitialValue) ==
+                ContactCollections.InitialValue)
                 CheckUpdateDefaultContactProvider();
 
             // The default view is shared by every binding on the same collection, so sort and
@@ -834,13 +836,13 @@ namespace FTM.UI.TreeSharingModule
                     {
                         ContactCollection.AddWindowsPeopleContacts();
                         GroupedContactCollection.AddWindowsPeopleContacts();
-                        Settings.Default.SelectedContactCollections |= ContactCollections.WindowsPeople;
+                        Settings.Default.SelectedContactCollections |= ContactCollections.WindowsPeopleContacts;
                     }
                     else
                     {
                         ContactCollection.ReleaseWindowsPeopleContacts();
                         GroupedContactCollection.ReleaseWindowsPeopleContacts();
-                        Settings.Default.SelectedContactCollections &= ~ContactCollections.WindowsPeople;
+                        Settings.Default.SelectedContactCollections &= ~ContactCollections.WindowsPeopleContacts;
                     }
                     break;
                 case nameof(Contacter.HasOutlookNewContacts):
@@ -1067,7 +1069,7 @@ namespace FTM.UI.TreeSharingModule
                             GlobalStrings.ProductName,
                             Resources.ComputerAddressBook_NoContacts_Message,
                             Resources.ComputerAddressBook_NoContacts_DetailedMessage,
-                            MessageBoxService.Image.ResolutionQuestion,
+                            MessageBoxService.Image.Question,
                             content,
                             buttons,
                             ok,

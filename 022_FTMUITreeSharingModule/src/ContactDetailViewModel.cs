@@ -337,7 +337,7 @@ namespace FTM.UI.TreeSharingModule
                 // modifier, so that year is never shown.
                 if (Contact.Contact.Birthday.Value.Year < 1900)
                 {
-                    d = Date.CreateInstance(SDNDate.Encode((int?)null, Contact.Contact.Birthday.Value.Month, Contact.Contact.Birthday.Value.Day, DateModifier.NoYear));
+                    d = Date.CreateInstance(SDNDate.Encode((int?)null, Contact.Contact.Birthday.Value.Month, Contact.Contact.Birthday.Value.Day, DateModifier.YearMissing));
                 }
                 else
                 {

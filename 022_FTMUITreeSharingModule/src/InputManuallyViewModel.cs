@@ -1,5 +1,6 @@
 using FTM.Data.Commands.CommandCreators;
 using FTM.Data.Commands.Guests;
+using FTM.Data;
 using FTM.Data.NextDB.Managers;
 using FTM.Data.NextDB.Objects;
 using FTM.Shared;

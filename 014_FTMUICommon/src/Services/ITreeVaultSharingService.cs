@@ -122,5 +122,22 @@ namespace FTM.UI.Common.Services
         /// A change to the tree was done, undone or redone: matched persons may have changed.
         /// </summary>
         event Action UndoRedoApply;
+
+        /// <summary>
+        /// Shows a guest's contact in its address book's own program.
+        /// </summary>
+        void OpenAddressBook(TaldaTor.Shared.Contacts.ContactProvider provider, string providerId);
+
+        /// <summary>
+        /// Asks the user, then stops sharing with and removes the guests who came from these
+        /// address-book contacts; true when they were removed.
+        /// </summary>
+        Task<bool> RemoveGuestsWithUIByProvidersIds(IEnumerable<(TaldaTor.Shared.Contacts.ContactProvider, string)> providersAndIds);
+
+        /// <summary>
+        /// Saves guests entered by hand: their first record makes the guest; the others (the
+        /// same ProviderId) add their address or phone to it.
+        /// </summary>
+        void SaveGuests(IEnumerable<PersonViewModel> guests);
     }
 }

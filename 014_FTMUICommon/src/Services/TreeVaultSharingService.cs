@@ -299,6 +299,69 @@ namespace FTM.UI.Common.Services
         }
 
         /// <summary>
+        /// The new Outlook's and Windows People's contacts open in their own programs; the other
+        /// address books have no program here.
+        /// </summary>
+        public void OpenAddressBook(ContactProvider provider, string providerId)
+        {
+            switch (provider)
+            {
+                case ContactProvider.apcOutlookNw:
+                    (_workItem.Services.Get<OutlookNewContacts.IOutlookNewContactsService>() ?? new OutlookNewContacts.OutlookNewContactsService()).OpenContactsDefaultApp(providerId);
+                    break;
+                case ContactProvider.WinPeople:
+                    new WinPeopleContacts.WinPeopleContactManager().OpenContactsDefaultApp(providerId);
+                    break;
+            }
+        }
+
+        public void SaveGuests(IEnumerable<PersonViewModel> guests)
+        {
+            PersonViewModel first = null;
+            foreach (var record in guests ?? Enumerable.Empty<PersonViewModel>())
+            {
+                var phones = (record.PersonPhone ?? string.Empty).Split(',').Select(p => p.Trim()).Where(p => p.Length > 0).ToList();
+                if (first == null || record.ProviderId != first.ProviderId)
+                {
+                    first = record;
+                    SaveGuest(record, record.PersonEmail, phones, true);
+                }
+                else
+                {
+                    SaveGuest(first, record.PersonEmail, phones.Concat((first.PersonPhone ?? string.Empty).Split(',').Select(p => p.Trim()).Where(p => p.Length > 0)).Distinct(), true);
+                }
+            }
+        }
+
+        public async Task<bool> RemoveGuestsWithUIByProvidersIds(IEnumerable<(ContactProvider, string)> providersAndIds)
+        {
+            var wanted = new HashSet<(ContactProvider, string)>(providersAndIds ?? Enumerable.Empty<(ContactProvider, string)>());
+            var records = Loaded.Where(g => wanted.Contains((g.Provider, g.ProviderId))).ToList();
+            if (records.Count == 0)
+            {
+                return false;
+            }
+            var messageBox = _workItem.Services.Get<IFTMMessageBoxService>();
+            string names = string.Join(", ", records.Select(g => string.IsNullOrEmpty(g.PersonName) ? g.PersonEmail : g.PersonName).Distinct());
+            var status = records.Any(g => g.InvitationSent) ? FTM.Shared.TreeVault.ViewerDocument.StatusEnum.Invited : FTM.Shared.TreeVault.ViewerDocument.StatusEnum.Unknown;
+            if (messageBox == null || !messageBox.ShowDeleteForPersonSharingTreeDialog(names, status, FTM.Shared.FTMApplicationContext.Instance?.MainForm?.Handle ?? IntPtr.Zero))
+            {
+                return false;
+            }
+            await StopSharing(records.Where(g => g.InvitationSent && !string.IsNullOrEmpty(g.PersonEmail)).Select(g => g.PersonEmail).ToArray());
+            var ids = records.Select(g => g.ContactRecordId).ToList();
+            var store = Data?.NextDB.DbContactManager;
+            if (store != null)
+            {
+                // The guests' phone numbers go with them.
+                ids.AddRange(records.Select(g => g.ContactDetailRecordId).Distinct()
+                    .SelectMany(id => store.GetContactsByContactDetailId(id)).Select(c => (long)c.ID).Except(ids).ToList());
+            }
+            RemoveGuests(ids);
+            return true;
+        }
+
+        /// <summary>
         /// A failure of the service (unreachable included) leaves the guests as they were.
         /// </summary>
         public async Task<bool> StopSharing(string[] emails)

@@ -21,6 +21,19 @@ namespace FTM.Data.NextDB.Objects
 
         public NextDbPerson(IFtmDatabase db, object[] data) : base(db, data) { }
 
+        /// <summary>
+        /// Whether someone born then (and with no death known) counts as living: born within the
+        /// last hundred years; without a birth year, as the caller says.
+        /// </summary>
+        public static bool IsLiving(IDate birthDate, bool unknownIsLiving)
+        {
+            if (birthDate?.Year == null)
+            {
+                return unknownIsLiving;
+            }
+            return birthDate.Year.Value > DateTime.Now.Year - 100;
+        }
+
         public NextDbPerson(IFtmDatabase db, XmlNode node) : base(db, node) { }
 
         /// <summary>

@@ -44,7 +44,7 @@ namespace FTM.Shared.Controls.ImageProcessing
 
 
         //Converts BitmapSource to Image
-        public static Bitmap BitmapSourceToBitmap(BitmapSource source)
+        public static Bitmap BitmapSourceToBitmap(this BitmapSource source)
         {
             if (source == null) return null;
             PngBitmapEncoder encoder = new PngBitmapEncoder();
