@@ -10,7 +10,6 @@ using FTM.Shared.ViewModels;
 using FTM.UI.Common;
 using FTM.UI.Common.Services;
 using FTM.UI.Common.TreeVaultInviteGuest.ViewModels;
-using FTM.UI.TreeSharingModule.Dialogs;
 using FTM.UI.TreeSharingModule.Views.ViewGuestDetails;
 using Microsoft.Practices.CompositeUI;
 using Sync.SMK;
@@ -294,7 +293,7 @@ namespace FTM.UI.TreeSharingModule
                 {
                     if (SelectedGuest.FirstPersonViewModel?.PersonId is long personId)
                     {
-                        matchedPerson = dataService?.People?.Get(new PersonID((int)personId));
+                        matchedPerson = dataService?.People?.Get((PersonID)(int)personId);
                         return;
                     }
                 }
@@ -358,7 +357,7 @@ namespace FTM.UI.TreeSharingModule
                 if (SelectedGuest.FirstPersonViewModel?.PersonId is long personId)
                 {
                     IDataService dataService = _workItem?.Services.Get<IDataService>();
-                    var matchedPerson = _workItem?.Services.Get<IDataService>()?.People?.Get(new PersonID((int)personId));
+                    var matchedPerson = _workItem?.Services.Get<IDataService>()?.People?.Get((PersonID)(int)personId);
                     OnMatchingFinished(matchedPerson);
                     return;
                 }
