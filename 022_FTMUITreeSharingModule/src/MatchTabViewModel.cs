@@ -143,7 +143,7 @@ namespace FTM.UI.TreeSharingModule
         private static bool IsGuestAcceptedToMatch(
             GuestGroupViewModel<string> guest, IGuestFunctions _guestFunctions)
         {
-            if (guest.FirstPersonViewModel?.Provider == Sync.TreeVaultProvider.None)
+            if (guest.FirstPersonViewModel?.Provider == TaldaTor.Shared.Contacts.ContactProvider.None)
             {
                 return true;
             }

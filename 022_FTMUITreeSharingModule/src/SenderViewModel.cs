@@ -56,7 +56,7 @@ namespace FTM.UI.TreeSharingModule
     public System.Windows.Input.ICommand FindPersonCommand
     {
       // Created on first access when no command is stored yet.
-      get { return Get<System.Windows.Input.ICommand>("FindPersonCommand") ?? CreateCommand(FindPersonExecute, "FindPersonCommand"); }
+      get { return Get<System.Windows.Input.ICommand>("FindPersonCommand") ?? CreateCommand(FindPersonExecute, propertyName: "FindPersonCommand"); }
     }
 
 
