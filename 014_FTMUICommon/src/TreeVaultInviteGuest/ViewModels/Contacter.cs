@@ -51,13 +51,28 @@ namespace FTM.UI.Common.TreeVaultInviteGuest.ViewModels
         /// </summary>
         public async Task GetOutlookNewContacts()
         {
-            var contacts = await OutlookNewService.GetContactsAsync();
-            if (contacts != null)
+            StartProcessing?.Invoke();
+            try
             {
-                OutlookNewContacts = contacts.ToList();
-                HasOutlookNewContacts = true;
+                var contacts = await OutlookNewService.GetContactsAsync();
+                if (contacts != null)
+                {
+                    OutlookNewContacts = contacts.ToList();
+                    HasOutlookNewContacts = true;
+                }
+            }
+            finally
+            {
+                StopProcessing?.Invoke();
             }
         }
+
+        /// <summary>
+        /// Raised before and after an address book is read (the views show they are busy).
+        /// </summary>
+        public event System.Action StartProcessing;
+
+        public event System.Action StopProcessing;
 
         public void ReleaseOutlookNewContacts()
         {
@@ -66,11 +81,19 @@ namespace FTM.UI.Common.TreeVaultInviteGuest.ViewModels
 
         public async Task GetWindowsPeopleContacts()
         {
-            var contacts = await new WinPeopleContactManager().GetContactsAsync();
-            if (contacts != null && contacts.Any())
+            StartProcessing?.Invoke();
+            try
             {
-                WindowsPeopleContacts = contacts.ToList();
-                HasWindowsPeople = true;
+                var contacts = await new WinPeopleContactManager().GetContactsAsync();
+                if (contacts != null && contacts.Any())
+                {
+                    WindowsPeopleContacts = contacts.ToList();
+                    HasWindowsPeople = true;
+                }
+            }
+            finally
+            {
+                StopProcessing?.Invoke();
             }
         }
 

@@ -52,6 +52,35 @@ namespace FTM.UI.Common.TreeVaultInviteGuest.ViewModels
 
         public void ReleaseGoogleContacts() { }
 
+        /// <summary>
+        /// Lists the contacts of the address books already read.
+        /// </summary>
+        public void GetSourceCollection()
+        {
+            AddOutlookNewContacts();
+            AddWindowsPeopleContacts();
+        }
+
+        /// <summary>
+        /// Reads the default address book and lists its contacts: the new Outlook's when the
+        /// settings choose it, else Windows People.
+        /// </summary>
+        public async void LoadDefaultContacts()
+        {
+            if ((FTM.Shared.Settings.Default.SelectedContactCollections & FTM.Shared.ContactCollections.OutlookNewContacts) != 0)
+            {
+                ReleaseOutlookNewContacts();
+                await _contacter.GetOutlookNewContacts();
+                AddOutlookNewContacts();
+            }
+            else
+            {
+                ReleaseWindowsPeopleContacts();
+                await _contacter.GetWindowsPeopleContacts();
+                AddWindowsPeopleContacts();
+            }
+        }
+
         private void Add(IEnumerable<IContactItem> items)
         {
             if (_grouping == ContactGrouping.Source)
