@@ -101,6 +101,47 @@ namespace FTM.Tests
             Assert.Empty(book.Items);
         }
 
+        // P93, add guests from the address book (the button panel's "Use address list"): the
+        // dialog reads the default book (the new Outlook's, through the Graph client over a local
+        // handler), the search narrows the list, and the contacts moved to the chosen list
+        // become the tree's guests when the dialog adds them.
+        [Fact]
+        public async Task AddressBookDialogAddsTheChosenContactsAsGuests()
+        {
+            var server = new GraphServer();
+            server.Answers["/v1.0/me/contacts"] =
+                "{\"value\":[{\"id\":\"c1\",\"displayName\":\"Ann Lee\",\"givenName\":\"Ann\",\"surname\":\"Lee\"," +
+                "\"emailAddresses\":[{\"address\":\"ann@example.org\"},{\"address\":\"ann@work.example.org\"}]}]}";
+            server.Answers["/v1.0/me/contactFolders"] = "{\"value\":[]}";
+            var root = Root(Open(true));
+            root.Services.Add<IOutlookNewContactsService>(new GraphContacts(server));
+            var books = FTM.Shared.Settings.Default.SelectedContactCollections;
+            FTM.Shared.Settings.Default.SelectedContactCollections = FTM.Shared.ContactCollections.OutlookNewContacts;
+            try
+            {
+                var dialog = new FTM.UI.TreeSharingModule.AddFromAddressBookDialogViewModel2(root);
+                var picker = dialog.FromListToListViewModel;
+                for (int i = 0; i < 100 && !(picker.From ?? Enumerable.Empty<ContactViewModel>()).Any(r => !r.IsGroup); i++)
+                {
+                    await Task.Delay(50);
+                }
+                Assert.Equal(new[] { "ann@example.org", "ann@work.example.org" }, picker.From.Where(r => !r.IsGroup).Select(r => r.Address));
+
+                picker.SearchText = "work";
+                picker.IncludeCommand.Execute(picker.FilteredFrom.Where(r => !r.IsGroup).ToList());
+                bool? closed = null;
+                dialog.CloseRequest += (s, e) => closed = e;
+                dialog.AddGuestsCommand.Execute(null);
+
+                Assert.True(closed);
+                Assert.Equal(new[] { "ann@work.example.org" }, Sharing(root).Guests.Select(g => g.PersonEmail));
+            }
+            finally
+            {
+                FTM.Shared.Settings.Default.SelectedContactCollections = books;
+            }
+        }
+
         // A failed sign-in or read (the service answers null) leaves the address book without
         // the new Outlook's contacts.
         [Fact]
