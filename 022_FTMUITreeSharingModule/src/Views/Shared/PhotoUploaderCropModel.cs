@@ -7,6 +7,7 @@ using FTM.Media.Views.CropMediaDialog.Model;
 using FTM.Media.Views.CropMediaDialog.Services;
 using FTM.Shared;
 using FTM.Shared.Controls.ImageProcessing;
+using ImageUtils = FTM.Shared.Controls.ImageProcessing.ImageUtils;
 
 namespace FTM.UI.TreeSharingModule.Views.Shared
 {
