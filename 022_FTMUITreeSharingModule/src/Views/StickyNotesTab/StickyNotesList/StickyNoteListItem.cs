@@ -13,7 +13,6 @@ using System.Windows.Input;
 using FTM.Shared.Controls;
 using TaldaTor.Shared.Data;
 using System.Windows.Controls;
-using static TaldaTor.Shared.Interfaces.FormatCodes;
 using System.Collections.ObjectModel;
 using System.Windows;
 
@@ -266,10 +265,10 @@ namespace FTM.UI.TreeSharingModule.Views.StickyNotesTab.StickyNotesList
         /// </summary>
         public void UpdateUIState()
         {
-            IsNotViewedYet = StickyNote?.Status == StickyNoteProcessingStatus.Unviewed;
+            IsNotViewedYet = StickyNote?.Status == StickyNoteProcessingStatus.NEW;
             IsMerged = false;
-            IsViewed = StickyNote?.Status != StickyNoteProcessingStatus.Unviewed;
-            IsCompleted = StickyNote?.Status == StickyNoteProcessingStatus.Done;
+            IsViewed = StickyNote?.Status != StickyNoteProcessingStatus.NEW;
+            IsCompleted = StickyNote?.Status == StickyNoteProcessingStatus.COMPLETED;
             UpdateContextMenu();
         }
 
@@ -299,7 +298,7 @@ namespace FTM.UI.TreeSharingModule.Views.StickyNotesTab.StickyNotesList
 
         private bool MarkAsViewedCanExecute()
         {
-            return StickyNote?.Status == StickyNoteProcessingStatus.Unviewed;
+            return StickyNote?.Status == StickyNoteProcessingStatus.NEW;
         }
 
         private void MarkAsViewedExecute()
