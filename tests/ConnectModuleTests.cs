@@ -84,7 +84,8 @@ namespace FTM.Tests
             book.UpdateContactsCheckMark();
 
             Assert.Equal(1, heard);
-            Assert.Equal(2, ids.Distinct().Count());
+            Assert.Equal(2, ids.Count());
+            Assert.Single(ids.Distinct());
             var guests = Sharing(root).Guests.ToList();
             Assert.Equal(new[] { "ann@example.org", "ann@work.example.org" }, guests.Select(g => g.PersonEmail));
             Assert.Single(guests.Select(g => g.GuestId).Distinct());
@@ -94,10 +95,51 @@ namespace FTM.Tests
             var match = new MatchStatsViewModel(root);
             Assert.Equal((0, 1), (match.Matched, match.NotMatched));
             var invitations = new SendInvitationStatsViewModel(root);
-            Assert.Equal((2, 0, 0), (invitations.NotSent, invitations.Sent, invitations.Accepted));
+            Assert.Equal((1, 0, 0), (invitations.NotSent, invitations.Sent, invitations.Accepted));
 
             book.ReleaseOutlookNewContacts();
             Assert.Empty(book.Items);
+        }
+
+        // P93, add guests from the address book (the button panel's "Use address list"): the
+        // dialog reads the default book (the new Outlook's, through the Graph client over a local
+        // handler), the search narrows the list, and the contacts moved to the chosen list
+        // become the tree's guests when the dialog adds them.
+        [Fact]
+        public async Task AddressBookDialogAddsTheChosenContactsAsGuests()
+        {
+            var server = new GraphServer();
+            server.Answers["/v1.0/me/contacts"] =
+                "{\"value\":[{\"id\":\"c1\",\"displayName\":\"Ann Lee\",\"givenName\":\"Ann\",\"surname\":\"Lee\"," +
+                "\"emailAddresses\":[{\"address\":\"ann@example.org\"},{\"address\":\"ann@work.example.org\"}]}]}";
+            server.Answers["/v1.0/me/contactFolders"] = "{\"value\":[]}";
+            var root = Root(Open(true));
+            root.Services.Add<IOutlookNewContactsService>(new GraphContacts(server));
+            var books = FTM.Shared.Settings.Default.SelectedContactCollections;
+            FTM.Shared.Settings.Default.SelectedContactCollections = FTM.Shared.ContactCollections.OutlookNewContacts;
+            try
+            {
+                var dialog = new FTM.UI.TreeSharingModule.AddFromAddressBookDialogViewModel2(root);
+                var picker = dialog.FromListToListViewModel;
+                for (int i = 0; i < 100 && !(picker.From ?? Enumerable.Empty<ContactViewModel>()).Any(r => !r.IsGroup); i++)
+                {
+                    await Task.Delay(50);
+                }
+                Assert.Equal(new[] { "ann@example.org", "ann@work.example.org" }, picker.From.Where(r => !r.IsGroup).Select(r => r.Address));
+
+                picker.SearchText = "work";
+                picker.IncludeCommand.Execute(picker.FilteredFrom.Where(r => !r.IsGroup).ToList());
+                bool? closed = null;
+                dialog.CloseRequest += (s, e) => closed = e;
+                dialog.AddGuestsCommand.Execute(null);
+
+                Assert.True(closed);
+                Assert.Equal(new[] { "ann@work.example.org" }, Sharing(root).Guests.Select(g => g.PersonEmail));
+            }
+            finally
+            {
+                FTM.Shared.Settings.Default.SelectedContactCollections = books;
+            }
         }
 
         // A failed sign-in or read (the service answers null) leaves the address book without
@@ -274,6 +316,56 @@ namespace FTM.Tests
             invited.Save();
             Assert.Equal(("Ann B. Lee", "ann@example.org"), (ann.PersonName, ann.PersonEmail));
             Assert.Equal(2, sharing.Guests.Count);
+        }
+
+        // P93, guests: the tree's guests are kept in the tree file (its contact store): reopened,
+        // the file gives back each guest with its addresses, phone numbers and matched person;
+        // a deleted guest stays deleted.
+        [Fact]
+        public void GuestsAreKeptInTheTreeFile()
+        {
+            var dm = Open(true);
+            var ann = dm.People.Create(new PersonData { Name = new PersonName("Ann /Lee/"), Sex = Sex.Female });
+            var root = Root(dm);
+            var sharing = Sharing(root);
+            sharing.SaveGuests(new[] { Row("sue@example.org"), Row("tom@example.org") }, true);
+            new FTM.UI.TreeSharingModule.EditGuestDialogViewModel(root) { Name = "Ann Lee", Email = "ann@example.org", Phones = "555-1,555-2" }.Save();
+            var annGuest = sharing.Guests.Single(g => g.PersonEmail == "ann@example.org");
+            new FTM.UI.TreeSharingModule.EditGuestDialogViewModel(root, annGuest, false) { Email = "ann.lee@example.org" }.Save();
+            sharing.SetMatchedPersonId(annGuest, (int)ann.ID);
+            sharing.RemoveGuests(new[] { sharing.Guests.Single(g => g.PersonEmail == "tom@example.org").ContactRecordId });
+
+            dm = Open(false);
+            sharing = Sharing(Root(dm));
+            var guests = sharing.Guests.ToList();
+            Assert.Equal(new[] { "sue@example.org", "ann@example.org", "ann.lee@example.org" }, guests.Select(g => g.PersonEmail));
+            var annRecords = guests.Skip(1).ToList();
+            Assert.Single(annRecords.Select(g => (g.GuestId, g.ContactDetailRecordId)).Distinct());
+            Assert.All(annRecords, g => Assert.Equal(("Ann Lee", "555-1,555-2", (long?)(int)ann.ID), (g.PersonName, g.PersonPhone, g.PersonId)));
+            Assert.Equal("Ann", annRecords[0].Person.Name.GivenName);
+            Assert.Equal(new[] { "555-1", "555-2" },
+                dm.NextDB.DbContactManager.GetInvitationSourcesByGroupAndStatus(annRecords[0].GuestId, null, FTM.Data.DB.InvitationSourcesType.TEXT));
+            Assert.Equal(new[] { "ann@example.org", "ann.lee@example.org" },
+                dm.NextDB.DbContactManager.GetInvitationSourcesByGroupAndStatus(annRecords[0].GuestId, FTM.Data.DB.InvitationStatus.NOTSENT, FTM.Data.DB.InvitationSourcesType.Email));
+            Assert.Equal(2, sharing.GuestCount);
+        }
+
+        // P93, add guest on the Prospects tab (input by hand): the e-mail record and the phone
+        // record the tab makes (one provider id) are one guest with its phone.
+        [Fact]
+        public void GuestEnteredByHandWithAPhoneIsOneGuest()
+        {
+            var sharing = Sharing(Root(Open(true)));
+            string id = Guid.NewGuid().ToString();
+            sharing.SaveGuests(new[]
+            {
+                new PersonViewModel { PersonName = "Sue Ray", PersonEmail = "sue@example.org", Provider = ContactProvider.CustomApp, ProviderId = id },
+                new PersonViewModel { PersonName = "Sue Ray", PersonPhone = "555-9", Provider = ContactProvider.CustomApp, ProviderId = id }
+            });
+
+            var sue = sharing.Guests.Single();
+            Assert.Equal(("sue@example.org", "555-9"), (sue.PersonEmail, sue.PersonPhone));
+            Assert.Equal(1, sharing.GuestCount);
         }
 
         // P93, stop access and delete guest: stopping an invited guest's access ends at the
