@@ -2,6 +2,7 @@ namespace FTM.TreeVault
 {
     using TaldaTor.Shared;
     using TaldaTor.Shared.Interfaces;
+    using TaldaTor.Shared.HistoricalWeather;
     using Data;
     using Data.DB;
     using Data.DF.DataObjectProvider.Journal;
@@ -13,6 +14,9 @@ namespace FTM.TreeVault
     using FTM.Shared.Services;
     using FTM.Shared.TreeVault;
     using FTM.UI.Common;
+    using FTM.UI.Common.Services;
+    using FTM.UI.Common.TreeVault;
+    using FTM.UI.Common.TreeVaultTreeSetup;
     using FTM.UI.Extra.TV2WelcomeWizard;
     using FTM.UI.PlanModule.Views.PlanNewProjectPanel.CloudSyncUI.ViewModel;
     using Microsoft.Practices.CompositeUI;
@@ -23,6 +27,11 @@ namespace FTM.TreeVault
     using Microsoft.Win32;
     using Sync.Data;
     using global::Sync.SMK;
+    using global::Sync.SMK.Services;
+    using global::Sync.SMK.SydeNor.Client;
+    using global::Sync.SMK.Utils;
+    using global::Sync.JALTALOR.Utils;
+    using CodeEnum = global::Sync.SMK.SydeNor.Model.Error.CodeEnum;
     using InstallerLib.Registration;
     using SharedFTMSecure;
     using System;
@@ -204,8 +213,8 @@ namespace FTM.TreeVault
                     var tempFileName = $"TreeVaultLog_{sharedFileNamePattern}";
                     _loggingHandlerFactoryMain = CreateLoggingHandlerFactory(tempFileName, onlyHeaders);
 
-                    Sync.SMK.SydeNor.Client.HttpConfiguration.Default.MessageHandlerFactory = _loggingHandlerFactoryMain;
-                    Sync.SMK.SydeNor.Client.HttpConfiguration.Default.Logging = _loggingHandlerFactoryMain;
+                    global::Sync.SMK.SydeNor.Client.HttpConfiguration.Default.MessageHandlerFactory = _loggingHandlerFactoryMain;
+                    global::Sync.SMK.SydeNor.Client.HttpConfiguration.Default.Logging = _loggingHandlerFactoryMain;
                 }
 
                 if ((logLevel & 0x02) == 0x02)
@@ -216,8 +225,8 @@ namespace FTM.TreeVault
                     _loggingHandlerFactorySso = CreateLoggingHandlerFactory(tempFileName, onlyHeaders);
 
 
-                    Sync.SMK.SSO.Client.HttpConfiguration.Default.MessageHandlerFactory = _loggingHandlerFactorySso;
-                    Sync.SMK.SSO.Client.HttpConfiguration.Default.Logging = _loggingHandlerFactorySso;
+                    global::Sync.SMK.SSO.Client.HttpConfiguration.Default.MessageHandlerFactory = _loggingHandlerFactorySso;
+                    global::Sync.SMK.SSO.Client.HttpConfiguration.Default.Logging = _loggingHandlerFactorySso;
                 }
 
                 if ((logLevel & (0x20)) == (0x20))
@@ -228,8 +237,8 @@ namespace FTM.TreeVault
                     _loggingHandlerFactoryWeather = CreateLoggingHandlerFactory(tempFileName, onlyHeaders);
 
 
-                    Sync.SMK.FTMWeather.Client.HttpConfiguration.Default.MessageHandlerFactory = _loggingHandlerFactoryWeather;
-                    Sync.SMK.FTMWeather.Client.HttpConfiguration.Default.Logging = _loggingHandlerFactoryWeather;
+                    global::Sync.SMK.FTMWeather.Client.HttpConfiguration.Default.MessageHandlerFactory = _loggingHandlerFactoryWeather;
+                    global::Sync.SMK.FTMWeather.Client.HttpConfiguration.Default.Logging = _loggingHandlerFactoryWeather;
                 }
 
                 if ((logLevel & 0x10) == 0x10)
@@ -298,7 +307,7 @@ namespace FTM.TreeVault
             }
             catch { }
 
-            _tvFileWatcher = new ExistenceOriginalFileWatcher(_cloudSyncService, cloudTreeUploadService);
+            _tvFileWatcher = new ExistenceOriginalFileWatcher(_cloudSyncService, cloudTreeUploadService, ConnectionManager);
             _workItem.Services.Add<IExistenceOriginalFileWatcher>(_tvFileWatcher);
             _workItem.Services.Add<ITreeDownloadAggregatorService>(new TreeDownloadAggregatorService());
             _tvFileWatcher.TreeOnServerIsChanged += TvFileWatcher_TreeOnServerIsChanged;
@@ -317,7 +326,7 @@ namespace FTM.TreeVault
             _workItem.Services.AddOnDemand<OutlookNewContacts.OutlookNewContactsService, OutlookNewContacts.IOutlookNewContactsService>();
 
             _treeVaultMediaWatcher = new TreeVaultMediaWatcher(workItem);
-            _workItem.Services.Add<Sync.SMK.ITreeVaultMediaWatcher>(_treeVaultMediaWatcher);
+            _workItem.Services.Add<global::Sync.SMK.ITreeVaultMediaWatcher>(_treeVaultMediaWatcher);
 
             //WORK ON WORK ITEM COMMANDS
             _ = _workItem.Commands["LoginWindowTreeVault"];
@@ -390,22 +399,22 @@ namespace FTM.TreeVault
         /// </summary>
         public void OnShutDown()
         {
-            Sync.SMK.SydeNor.Client.HttpConfiguration.Default.MessageHandlerFactory = null;
-            Sync.SMK.SydeNor.Client.HttpConfiguration.Default.Logging = null;
+            global::Sync.SMK.SydeNor.Client.HttpConfiguration.Default.MessageHandlerFactory = null;
+            global::Sync.SMK.SydeNor.Client.HttpConfiguration.Default.Logging = null;
             if (_loggingHandlerFactoryMain != null)
             {
                 _loggingHandlerFactoryMain.Dispose();
 
             }
-            Sync.SMK.SSO.Client.HttpConfiguration.Default.MessageHandlerFactory = null;
-            Sync.SMK.SSO.Client.HttpConfiguration.Default.Logging = null;
+            global::Sync.SMK.SSO.Client.HttpConfiguration.Default.MessageHandlerFactory = null;
+            global::Sync.SMK.SSO.Client.HttpConfiguration.Default.Logging = null;
             if (_loggingHandlerFactorySso != null)
             {
                 _loggingHandlerFactorySso.Dispose();
             }
             
-            Sync.SMK.FTMWeather.Client.HttpConfiguration.Default.MessageHandlerFactory = null;
-            Sync.SMK.FTMWeather.Client.HttpConfiguration.Default.Logging = null;
+            global::Sync.SMK.FTMWeather.Client.HttpConfiguration.Default.MessageHandlerFactory = null;
+            global::Sync.SMK.FTMWeather.Client.HttpConfiguration.Default.Logging = null;
             if (_loggingHandlerFactoryWeather != null)
             {
                 _loggingHandlerFactoryWeather.Dispose();
@@ -463,7 +472,7 @@ namespace FTM.TreeVault
         /// </summary>
         private void ShowLogInTVReminder()
         {
-            if (Settings.Default.DisplayInformationalStatus &&
+            if (FTM.Shared.Settings.Default.DisplayInformationalStatus &&
                 TreeVaultSettings?.TreeVaultDisplayIsOfflineNotification == true &&
                 !String.IsNullOrWhiteSpace(TreeVaultSettings.TreeVaultAccount) &&
                 ((ConnectionManager.ConnectionState == FTM.Connectivity.ConnectionState.Online && !CloudSyncService.IsLoggedIn)
@@ -725,7 +734,7 @@ namespace FTM.TreeVault
 
             if (e.IsLoggedIn)
             {
-                if (FTMApplication.splashForm.IsFormClosed && !Settings.Default.ShowAboutTVWebView)
+                if (FTMApplication.splashForm.IsFormClosed && !FTM.Shared.Settings.Default.ShowAboutTVWebView)
                 {
                     if (!TV2WelcomeWizardScheduled && WebServiceProxies.FTMSecurity.IsEnabledLoginDialog)
                         await _expirationHandler.CheckTreeVaultIsExpired(LastCheckExpirationPolicy.Update, default, userAction: e.UserAction, showExpCard: ShowTVExpirationCard);
@@ -974,7 +983,7 @@ namespace FTM.TreeVault
 
             treeVaultSettings.LastFileLocationURI = new Uri(Shared.Settings.Default.CurrentProject);
             treeVaultSettings.LastMachine = Environment.MachineName;
-            treeVaultSettings.LastTreeVaultLogin = HashUtil.GetHash(FTM.Shared.Settings.Default.SCldUN, HashUtil.HashType.HMACSHA512, HashStandard.SHA512);
+            treeVaultSettings.LastTreeVaultLogin = HashUtil.GetHash(FTM.Shared.Settings.Default.SCldUN, HashUtil.HashType.SHA512, HashStandard.Hex);
             treeVaultSettings.TreeVaultAccount = FTM.Shared.Settings.Default.SCldUN;
         }
 
@@ -1338,7 +1347,7 @@ namespace FTM.TreeVault
             }
             WriteToLog($"CheckForTreeVaultTask: returnResult.HasValue-{FTM.Shared.Settings.Default.TreeVaultEnabled}");
 
-            if ((Settings.Default.TreeVaultEnabled == false))
+            if ((FTM.Shared.Settings.Default.TreeVaultEnabled == false))
             {
                 return true;
             }
@@ -1947,7 +1956,7 @@ namespace FTM.TreeVault
             FixHomePersonSetting();
             TreeVaultSettings.LastFileLocationURI = GetLastFileLocationUri();
             TreeVaultSettings.LastMachine = Shared.Utils.GetComputerName();
-            TreeVaultSettings.LastTreeVaultLogin = HashUtil.GetHash(FTM.Shared.Settings.Default.SCldUN, HashUtil.HashType.HMACSHA512, HashStandard.SHA512);
+            TreeVaultSettings.LastTreeVaultLogin = HashUtil.GetHash(FTM.Shared.Settings.Default.SCldUN, HashUtil.HashType.SHA512, HashStandard.Hex);
 
             var prevOwner = TreeVaultSettings.TreeVaultAccount;
 
@@ -1969,7 +1978,7 @@ namespace FTM.TreeVault
                 AddFileSyncSmkCloudService(service);
                 service.UpdateAutoSyncEnabled();
 
-                Settings.Default.ShowStickyNotes = true;
+                FTM.Shared.Settings.Default.ShowStickyNotes = true;
             }
 
             WriteToLog("SmkCloudCreateInitialBackup  FINISHED");
@@ -2234,7 +2243,7 @@ namespace FTM.TreeVault
             {
                 if (SmkCloudTreeUploadService?.IsUploading ?? false)
                 {
-                    SmkCloudTreeUploadService.Cancel(CancellationReason.NetworkNotAvailable);
+                    SmkCloudTreeUploadService.Cancel(CancellationReason.NetworkStatus);
                 }
             }
         }
@@ -2440,7 +2449,7 @@ namespace FTM.TreeVault
                 );
                 var viewBtn = Shared.Helpers.MessageBoxButtonFactory.CreateClosingButton(GlobalStrings.ComparePlans, (curMsgBox, buttonIndex) =>
                 {
-                    this._workItem.RootWorkItem.EventTopics["ShowUrlOnManageTreeVaultWindow"]?.Fire(this, new EventArgs<TreeVaultAccountManagerDialog.TreeVaultManagerView>(TreeVaultAccountManagerDialog.TreeVaultManagerView.AntennaTrees)
+                    this._workItem.RootWorkItem.EventTopics["ShowUrlOnManageTreeVaultWindow"]?.Fire(this, new EventArgs<UI.Common.TreeVaultAccountManagerDialog.TreeVaultAccountManager.TreeVaultManagerView>(UI.Common.TreeVaultAccountManagerDialog.TreeVaultAccountManager.TreeVaultManagerView.AntennaTrees)
                         , this._workItem.RootWorkItem, PublicationScope.Global);
                 }
                 );

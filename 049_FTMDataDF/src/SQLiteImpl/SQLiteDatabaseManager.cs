@@ -16,7 +16,7 @@ namespace FTM.Data.DF.SQLiteImpl
 	public class SQLiteDatabaseManager:ISQLiteDatabaseManager, ISyncDbLogHelper, IDatabaseManager
 	{
 		private readonly bool _isReadOnly;
-		private const int cDatabaseVersion = 20170913;
+		public const int cDatabaseVersion = 20170913;
 		/// <summary>
 		/// Extent param list if needed. Currently - only password
 		/// </summary>
@@ -1038,6 +1038,11 @@ namespace FTM.Data.DF.SQLiteImpl
 			if (IsDisposed)
 				throw new ObjectDisposedException("SQLiteDatabaseManager");
 			return _stickyNoteProvider.Value;
+		}
+
+		public FTM.Data.DF.DataObjectProvider.Journal.ITreeVaultJournalProvider GetTreeVaultJournalProvider()
+		{
+			return GetSyncProvider() as FTM.Data.DF.DataObjectProvider.Journal.ITreeVaultJournalProvider;
 		}
 
 		public FTM.Data.DF.DataObjectProvider.ISyncProvider GetSyncProvider()

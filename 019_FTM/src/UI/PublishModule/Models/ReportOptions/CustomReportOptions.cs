@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using TaldaTor.Shared.Interfaces;
 using FTM.Charting.Shared.Models;
+using FTM.Shared;
 
 namespace FTM.UI.PublishModule.Models.ReportOptions
 {
@@ -30,7 +31,7 @@ namespace FTM.UI.PublishModule.Models.ReportOptions
 
 			foreach (IncludedItemOptions o in itemsToIncludeOptions.IncludedItemsList)
 			{
-                if (FactTypeID.FamilyIndividual == o.FactTypeID)
+                if (FactTypeID.Name == o.FactTypeID)
 				{
 					// for name facts
 					o.NameFormatString = "FML";
@@ -52,10 +53,10 @@ namespace FTM.UI.PublishModule.Models.ReportOptions
 			}
 
 			// sort primarily by Person > infodata > indURName
-			itemsToIncludeOptions.PrimarySortField.SortFieldFactTypeId = FactTypeID.FamilyIndividual;
+			itemsToIncludeOptions.PrimarySortField.SortFieldFactTypeId = FactTypeID.Name;
 
 			// sort secondarily by RelationshipFact (Start Date Fact) > focus on Start Date property
-			itemsToIncludeOptions.SecondarySortField.SortFieldFactTypeId = FactTypeID.RelationshipParent;
+			itemsToIncludeOptions.SecondarySortField.SortFieldFactTypeId = FactTypeID.Marriage;
 			itemsToIncludeOptions.SecondarySortField.SortFactProperty = SortFactProperty.PropertyStart;
 		}
 
@@ -107,15 +108,15 @@ namespace FTM.UI.PublishModule.Models.ReportOptions
 
             // Tests a single bit of the info flags, so a type that also has other flags still
             // matches.
-            if ((int)SystemFactTypeInfo.HasProperties == ((int)factType.Info & (int)SystemFactTypeInfo.HasProperties))
+            if ((int)FactTypeInfo.HasDate == ((int)factType.Info & (int)FactTypeInfo.HasDate))
 			{
 				sortField.SortFactProperty = SortFactProperty.PropertyStart;
 			}
-            else if ((int)SystemFactTypeInfo.HasPerson == ((int)factType.Info & (int)SystemFactTypeInfo.HasPerson))
+            else if ((int)FactTypeInfo.Person == ((int)factType.Info & (int)FactTypeInfo.Person))
 			{
 				sortField.SortFactProperty = SortFactProperty.PersonNameFull;
 			}
-            else if ((int)SystemFactTypeInfo.HasPlace == ((int)factType.Info & (int)SystemFactTypeInfo.HasPlace))
+            else if ((int)FactTypeInfo.HasPlace == ((int)factType.Info & (int)FactTypeInfo.HasPlace))
 			{
 				sortField.SortFactProperty = SortFactProperty.PlacePlaceName;
 			}

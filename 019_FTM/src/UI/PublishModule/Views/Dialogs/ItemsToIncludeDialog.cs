@@ -9,6 +9,7 @@ using FTM.Charting.Shared.Models;
 using FTM.Shared;
 using FTM.UI.PublishModule.Utilities;
 using TaldaTor.Shared.Data;
+using Place = TaldaTor.Shared.Place;
 
 namespace FTM.UI.PublishModule.Views.Dialogs
 {
@@ -1321,7 +1322,7 @@ namespace FTM.UI.PublishModule.Views.Dialogs
                     }
                     else
                     {
-                        _tempOptions.PrimarySortField.SortFieldFactTypeId = FactTypeID.NotFound;
+                        _tempOptions.PrimarySortField.SortFieldFactTypeId = FactTypeID.Undefined;
                     }
                 }
                 CheckDirtyStatus();
@@ -1350,7 +1351,7 @@ namespace FTM.UI.PublishModule.Views.Dialogs
                     }
                     else
                     {
-                        _tempOptions.SecondarySortField.SortFieldFactTypeId = FactTypeID.NotFound;
+                        _tempOptions.SecondarySortField.SortFieldFactTypeId = FactTypeID.Undefined;
                     }
                 }
                 CheckDirtyStatus();
