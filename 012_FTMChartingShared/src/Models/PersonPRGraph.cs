@@ -33,14 +33,7 @@ namespace FTM.Charting.Shared.Models
 		public void InitializeGraph( IPerson rootPerson, int generations, BaseChartOptions chartOptions,
 			FontsBrushesPensAndStuff fontsBrushesPens, IGraphicsGenerator graphicsGenerator )
 		{
-			DisposeViews();
-			this.chartOptions = chartOptions;
-			this.fontsBrushesPens = fontsBrushesPens;
-			this.graphicsGenerator = graphicsGenerator;
-			nextViewId = 0;
-			viewsDisposed = false;
-
-			GraphNode root = AddRootNode( NewView( rootPerson, 1, PersonView.DirectRelationshipType.DIRECT_LINE ) );
+			GraphNode root = StartGraph( rootPerson, chartOptions, fontsBrushesPens, graphicsGenerator );
 			AddAncestors( root, 1, generations );
 			LayoutPedigree();
 		}
@@ -53,14 +46,7 @@ namespace FTM.Charting.Shared.Models
 		public void InitializeVerticalPedigreeGraph( IPerson rootPerson, int generations, BaseChartOptions chartOptions,
 			FontsBrushesPensAndStuff fontsBrushesPens, IGraphicsGenerator graphicsGenerator )
 		{
-			DisposeViews();
-			this.chartOptions = chartOptions;
-			this.fontsBrushesPens = fontsBrushesPens;
-			this.graphicsGenerator = graphicsGenerator;
-			nextViewId = 0;
-			viewsDisposed = false;
-
-			GraphNode root = AddRootNode( NewView( rootPerson, 1, PersonView.DirectRelationshipType.DIRECT_LINE ) );
+			GraphNode root = StartGraph( rootPerson, chartOptions, fontsBrushesPens, graphicsGenerator );
 			AddAncestors( root, 1, generations );
 			LayoutVerticalPedigree();
 		}
@@ -74,14 +60,7 @@ namespace FTM.Charting.Shared.Models
 		public void InitializeHourglassGraph( IPerson rootPerson, int generations, BaseChartOptions chartOptions,
 			FontsBrushesPensAndStuff fontsBrushesPens, IGraphicsGenerator graphicsGenerator )
 		{
-			DisposeViews();
-			this.chartOptions = chartOptions;
-			this.fontsBrushesPens = fontsBrushesPens;
-			this.graphicsGenerator = graphicsGenerator;
-			nextViewId = 0;
-			viewsDisposed = false;
-
-			GraphNode root = AddRootNode( NewView( rootPerson, 1, PersonView.DirectRelationshipType.DIRECT_LINE ) );
+			GraphNode root = StartGraph( rootPerson, chartOptions, fontsBrushesPens, graphicsGenerator );
 			AddAncestors( root, 1, generations );
 			AddDescendants( root, generations );
 			LayoutHourglass();
@@ -94,14 +73,7 @@ namespace FTM.Charting.Shared.Models
 		public void InitializeFan180Graph( IPerson rootPerson, int generations, BaseChartOptions chartOptions,
 			FontsBrushesPensAndStuff fontsBrushesPens, IGraphicsGenerator graphicsGenerator )
 		{
-			DisposeViews();
-			this.chartOptions = chartOptions;
-			this.fontsBrushesPens = fontsBrushesPens;
-			this.graphicsGenerator = graphicsGenerator;
-			nextViewId = 0;
-			viewsDisposed = false;
-
-			GraphNode root = AddRootNode( NewView( rootPerson, 1, PersonView.DirectRelationshipType.DIRECT_LINE ) );
+			GraphNode root = StartGraph( rootPerson, chartOptions, fontsBrushesPens, graphicsGenerator );
 			AddAncestors( root, 1, generations );
 			LayoutFan( false );
 		}
@@ -113,14 +85,7 @@ namespace FTM.Charting.Shared.Models
 		public void InitializeFanGraph( IPerson rootPerson, int generations, BaseChartOptions chartOptions,
 			FontsBrushesPensAndStuff fontsBrushesPens, IGraphicsGenerator graphicsGenerator )
 		{
-			DisposeViews();
-			this.chartOptions = chartOptions;
-			this.fontsBrushesPens = fontsBrushesPens;
-			this.graphicsGenerator = graphicsGenerator;
-			nextViewId = 0;
-			viewsDisposed = false;
-
-			GraphNode root = AddRootNode( NewView( rootPerson, 1, PersonView.DirectRelationshipType.DIRECT_LINE ) );
+			GraphNode root = StartGraph( rootPerson, chartOptions, fontsBrushesPens, graphicsGenerator );
 			AddAncestors( root, 1, generations );
 			LayoutFan( true );
 		}
@@ -133,14 +98,7 @@ namespace FTM.Charting.Shared.Models
 		public void InitializeDescendantGraph( IPerson rootPerson, int generations, BaseChartOptions chartOptions,
 			FontsBrushesPensAndStuff fontsBrushesPens, IGraphicsGenerator graphicsGenerator )
 		{
-			DisposeViews();
-			this.chartOptions = chartOptions;
-			this.fontsBrushesPens = fontsBrushesPens;
-			this.graphicsGenerator = graphicsGenerator;
-			nextViewId = 0;
-			viewsDisposed = false;
-
-			GraphNode root = AddRootNode( NewView( rootPerson, 1, PersonView.DirectRelationshipType.DIRECT_LINE ) );
+			GraphNode root = StartGraph( rootPerson, chartOptions, fontsBrushesPens, graphicsGenerator );
 			AddDescendants( root, generations );
 			LayoutDescendants();
 		}
@@ -286,6 +244,22 @@ namespace FTM.Charting.Shared.Models
 			}
 			PointF b = GraphicsUtils.RectangleCenter( node2.Value.GetRenderedBounds() );
 			return new PointF( ( a.X + b.X ) / 2, ( a.Y + b.Y ) / 2 );
+		}
+
+		/// <summary>
+		/// Drops the views of the last chart, keeps the chart's options and drawing helpers, and
+		/// adds the root person's node.
+		/// </summary>
+		private GraphNode StartGraph( IPerson rootPerson, BaseChartOptions chartOptions,
+			FontsBrushesPensAndStuff fontsBrushesPens, IGraphicsGenerator graphicsGenerator )
+		{
+			DisposeViews();
+			this.chartOptions = chartOptions;
+			this.fontsBrushesPens = fontsBrushesPens;
+			this.graphicsGenerator = graphicsGenerator;
+			nextViewId = 0;
+			viewsDisposed = false;
+			return AddRootNode( NewView( rootPerson, 1, PersonView.DirectRelationshipType.DIRECT_LINE ) );
 		}
 
 		public void Dispose()
