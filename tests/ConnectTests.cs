@@ -71,6 +71,12 @@ namespace FTM.Tests
         public bool? IsMediaAllowed => null;
         public Task UpdateIsExpired() { Updates++; return Task.CompletedTask; }
         public Task<UserCoPilot> GetUserCoPilotAsync(CancellationToken ct) => Task.FromResult(CoPilot);
+        public Task<UserProfile> GetProfileAsync(CancellationToken token) => throw new NotSupportedException();
+        public Task<UserSize> GetUserSizeAsync() => throw new NotSupportedException();
+        public event EventHandler<bool?> IsExpiredChanged { add { } remove { } }
+        public bool IsClientOutOfDate => false;
+        public string ClientOutOfDateDetailsUrl => null;
+        public bool IsGuestAccount => false;
     }
 
     class CloudAccount : ICloudSyncService
@@ -84,6 +90,12 @@ namespace FTM.Tests
         public ICloudStateReporter CloudStateReporter => null;
         public event EventHandler<LoginStateChangedArgs> LoginStateChanged { add { } remove { } }
         public event EventHandler<(string syncId, CloudDocumentOperation operation)> DocumentsChanged { add { } remove { } }
+        public event EventHandler<(bool ok, FtmServiceId serviceId)> ServiceRequestCompleted { add { } remove { } }
+        public event EventHandler<(bool ok, FtmServiceId serviceId)> CloudServiceRequestCompleted { add { } remove { } }
+        public event EventHandler<(global::Sync.SMK.SydeNor.Client.HttpApiException ex, FtmServiceId serviceId)> HttpApiException { add { } remove { } }
+        public event EventHandler<bool> HasConnectionErrorChanged { add { } remove { } }
+        public event EventHandler<bool> InMaintenanceChanged { add { } remove { } }
+        public event EventHandler LogoutedByCloud { add { } remove { } }
         public Task<(bool?, bool?, bool?, bool?, bool?, bool?, DateTime?, string)> GetEmailVerificationData(string email, CancellationToken token) => throw new NotSupportedException();
         public Task SSOLoginAsync(string login, string password, CancellationToken token) => throw new NotSupportedException();
         public Task SSOLogoutAsync(CancellationToken token) => throw new NotSupportedException();

@@ -202,6 +202,18 @@ namespace FTM.Tests
             public (int, int) LastProgressValue => (0, 0);
             public event Action<(int progress, int total)> SyncProgress { add { } remove { } }
             public Task StopSyncAsync() => Task.CompletedTask;
+            public event Action FileSyncStateChanged { add { } remove { } }
+            public event EventHandler<bool> HasConnectionErrorChanged { add { } remove { } }
+            public bool HasConnectionError => false;
+            public void StopErrorTimer() { }
+            public bool IsInitialServiceDataSyncing => false;
+            public bool IsServiceDataSyncing => false;
+            public bool IsMediaSyncing => false;
+            public bool AreExternalEnitiesSyncing => false;
+            public event Action<bool> AutoSyncEnabledChanged { add { } remove { } }
+            public event Action DocumentNotFound { add { } remove { } }
+            public event Action<bool> KeepCloudDialogShowing { add { } remove { } }
+            public event Action<bool?> SyncMediaSizeLimitChanged { add { } remove { } }
         }
 
         // P93, address book: the Outlook contacts come from the Graph client's answer (a local

@@ -266,6 +266,12 @@ namespace FTM.Shared
         // The whole tree file is being uploaded to the cloud (the recent-trees list shows it).
         UploadFile,
 
+        // Validation found the tree invalid: for another reason, for its person-event links, or
+        // while downloading the online tree.
+        InvalidOther,
+        InvalidPel,
+        ValidateDownload,
+
         // The names the shell's sync icon and validation read the same states under.
         Error = ValidateError,
         Validating = IsValidating,

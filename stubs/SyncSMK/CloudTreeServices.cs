@@ -7,6 +7,29 @@ namespace Sync.SMK
 {
     public interface ISmkCloudTreeUploadService
     {
+        /// <summary>
+        /// The running upload's steps as it reports them.
+        /// </summary>
+        FTM.Shared.TreeVault.IUIProgressNotificationTV ProgressUpload { get; }
+
+        /// <summary>
+        /// The upload moved: step, step count, message.
+        /// </summary>
+        event Action<int, int, string> UploadProgressChanged;
+
+        /// <summary>
+        /// The upload started or stopped waiting for its turn.
+        /// </summary>
+        event Action UploadStartWaitingChanged;
+
+        bool IsWaitingForUploading { get; }
+
+        int CurrentProgressStep { get; }
+
+        int CurrentProgressStepCount { get; }
+
+        string CurrentProgressMessage { get; }
+
         bool IsUploading { get; }
 
         /// <summary>
@@ -65,6 +88,48 @@ namespace Sync.SMK
 
     public interface IFileSyncSmkCloudService : TaldaTor.Shared.IFileSyncSmkCloudServiceController, IDisposable
     {
+        /// <summary>
+        /// Any of the syncing states below changed.
+        /// </summary>
+        event Action FileSyncStateChanged;
+
+        event EventHandler<bool> HasConnectionErrorChanged;
+
+        bool HasConnectionError { get; }
+
+        /// <summary>
+        /// Stops retrying after a connection error.
+        /// </summary>
+        void StopErrorTimer();
+
+        bool IsInitialServiceDataSyncing { get; }
+
+        bool IsServiceDataSyncing { get; }
+
+        bool IsMediaSyncing { get; }
+
+        /// <summary>
+        /// Whether what lives beside the tree (sticky notes, guests) is syncing.
+        /// </summary>
+        bool AreExternalEnitiesSyncing { get; }
+
+        event Action<bool> AutoSyncEnabledChanged;
+
+        /// <summary>
+        /// The server no longer holds the tree.
+        /// </summary>
+        event Action DocumentNotFound;
+
+        /// <summary>
+        /// The cloud dialog is to stay shown (true when the tree's document was not found).
+        /// </summary>
+        event Action<bool> KeepCloudDialogShowing;
+
+        /// <summary>
+        /// The media size limit of the account was reached (true: the hard limit) or left (null).
+        /// </summary>
+        event Action<bool?> SyncMediaSizeLimitChanged;
+
         void SuspendSync();
 
         void ResumeSync();

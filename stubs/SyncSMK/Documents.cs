@@ -56,6 +56,13 @@ namespace Sync.SMK
 
     public interface IDocumentCloudService
     {
+        /// <summary>
+        /// A sharing request on the tree was sent.
+        /// </summary>
+        event EventHandler SharingOperationExecuted;
+
+        event EventHandler<TreeSharingOperationCompletedEventArgs> SharingOperationCompleted;
+
         Task<SyncStatusResponse> GetSyncStatus(TimeSpan cachePeriod, CancellationToken token);
 
         Task<DocumentStatusResponse> GetDocumentStatus(TimeSpan cachePeriod = default, CancellationToken token = default);

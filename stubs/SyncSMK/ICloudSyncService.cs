@@ -9,6 +9,33 @@ namespace Sync.SMK
 {
     public interface ICloudSyncService
     {
+        /// <summary>
+        /// A request to the account's services ended (ok or not), per service.
+        /// </summary>
+        event EventHandler<(bool ok, FtmServiceId serviceId)> ServiceRequestCompleted;
+
+        /// <summary>
+        /// A request to the tree backup service ended (ok or not), per service.
+        /// </summary>
+        event EventHandler<(bool ok, FtmServiceId serviceId)> CloudServiceRequestCompleted;
+
+        /// <summary>
+        /// A service answered with an error.
+        /// </summary>
+        event EventHandler<(SydeNor.Client.HttpApiException ex, FtmServiceId serviceId)> HttpApiException;
+
+        event EventHandler<bool> HasConnectionErrorChanged;
+
+        /// <summary>
+        /// The service went into (true) or out of maintenance.
+        /// </summary>
+        event EventHandler<bool> InMaintenanceChanged;
+
+        /// <summary>
+        /// The server signed the account out.
+        /// </summary>
+        event EventHandler LogoutedByCloud;
+
         bool IsLoggedIn { get; }
 
         /// <summary>
@@ -92,6 +119,34 @@ namespace Sync.SMK
 
     public interface IUserProfileService
     {
+        /// <summary>
+        /// The account's profile as the account service gives it.
+        /// </summary>
+        Task<UserProfile> GetProfileAsync(CancellationToken token);
+
+        /// <summary>
+        /// The account's storage: what it may hold and what it holds; null when the service does
+        /// not answer.
+        /// </summary>
+        Task<UserSize> GetUserSizeAsync();
+
+        event EventHandler<bool?> IsExpiredChanged;
+
+        /// <summary>
+        /// Whether the service no longer takes this version of the program.
+        /// </summary>
+        bool IsClientOutOfDate { get; }
+
+        /// <summary>
+        /// The page saying why the program's version is out of date.
+        /// </summary>
+        string ClientOutOfDateDetailsUrl { get; }
+
+        /// <summary>
+        /// Whether the account is a guest's (invited to another's tree) only.
+        /// </summary>
+        bool IsGuestAccount { get; }
+
         bool IsTrialAccount { get; }
 
         /// <summary>
@@ -148,8 +203,33 @@ namespace Sync.SMK
         string GetRestorePasswordUrl(string login);
     }
 
+    public class UserProfile
+    {
+        public string Email { get; set; }
+    }
+
+    public class UserSize
+    {
+        public long TotalSize { get; set; }
+
+        public long UsedSize { get; set; }
+
+        /// <summary>
+        /// What the account may still hold.
+        /// </summary>
+        public long GetFreeSize()
+        {
+            return TotalSize - UsedSize;
+        }
+    }
+
     public class LoginStateChangedArgs : EventArgs
     {
+        /// <summary>
+        /// The account's login (e-mail); null when signed out.
+        /// </summary>
+        public string Login { get; set; }
+
         public LoginStateChangedArgs(bool isLoggedIn)
         {
             IsLoggedIn = isLoggedIn;

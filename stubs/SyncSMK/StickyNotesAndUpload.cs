@@ -65,10 +65,17 @@ namespace Sync.SMK.SydeNor.Model
         public enum CodeEnum
         {
             FORBIDDEN,
-            L2300150
+            L2300150,
+            ServiceUnderMaintenance,
+            ClosedTreeOnGrace
         }
 
         public CodeEnum Code { get; set; }
+
+        /// <summary>
+        /// The page explaining the error (a maintenance notice).
+        /// </summary>
+        public string ExplanationURL { get; set; }
     }
 }
 
@@ -104,6 +111,32 @@ namespace Sync.SMK.Utils
         public static bool HasErrorCode(this Exception e, Error.CodeEnum code)
         {
             return e is HttpApiException api && api.ErrorContent is Error error && error.Code == code;
+        }
+
+        /// <summary>
+        /// Whether the service could not be reached or did not answer (a 5xx answer, or none).
+        /// </summary>
+        public static bool IsServerUnavailableError(this HttpApiException e)
+        {
+            return e.ErrorCode == 0 || e.ErrorCode >= 500;
+        }
+
+        /// <summary>
+        /// Whether the service failed in its database layer.
+        /// </summary>
+        public static bool HasSequelizeError(this Exception e)
+        {
+            return e is HttpApiException api && api.ErrorContent is string text && text.Contains("Sequelize");
+        }
+
+        /// <summary>
+        /// The id of the server job the error names, when it names one (the stand-in's errors
+        /// name none).
+        /// </summary>
+        public static bool TryGetJobId(this Exception e, out string jobId)
+        {
+            jobId = null;
+            return false;
         }
     }
 }

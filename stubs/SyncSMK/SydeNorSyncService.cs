@@ -60,6 +60,14 @@ namespace Sync.SMK
         /// </summary>
         public event EventHandler LogoutedByCloud;
 
+        public event EventHandler<(bool ok, FtmServiceId serviceId)> ServiceRequestCompleted;
+
+        public event EventHandler<(bool ok, FtmServiceId serviceId)> CloudServiceRequestCompleted;
+
+        public event EventHandler<(SydeNor.Client.HttpApiException ex, FtmServiceId serviceId)> HttpApiException;
+
+        public event EventHandler<bool> InMaintenanceChanged;
+
         /// <summary>
         /// The server became unreachable (true) or reachable again (false).
         /// </summary>
@@ -193,6 +201,20 @@ namespace Sync.SMK
         }
 
         public bool IsUploading => false;
+
+        public FTM.Shared.TreeVault.IUIProgressNotificationTV ProgressUpload => null;
+
+        public event Action<int, int, string> UploadProgressChanged;
+
+        public event Action UploadStartWaitingChanged;
+
+        public bool IsWaitingForUploading => false;
+
+        public int CurrentProgressStep => 0;
+
+        public int CurrentProgressStepCount => 0;
+
+        public string CurrentProgressMessage => null;
 
         public bool CanBeInterrupted => true;
 

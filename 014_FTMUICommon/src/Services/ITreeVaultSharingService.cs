@@ -104,6 +104,21 @@ namespace FTM.UI.Common.Services
         int GuestCount { get; }
 
         /// <summary>
+        /// How many guests joined the tree (accepted their invitation).
+        /// </summary>
+        int InvitationAcceptedGuestCount { get; }
+
+        /// <summary>
+        /// Whether the Connect workspace (the guests' page) is offered.
+        /// </summary>
+        bool IsConnectWSVisible { get; }
+
+        /// <summary>
+        /// The tree's info (TreeInfo) changed.
+        /// </summary>
+        event EventHandler<TreeInfoViewModel> TreeInfoViewModelUpdated;
+
+        /// <summary>
         /// A guest's matched person changed (the guest's contact detail record id), with
         /// MatchStarted before and MatchCompleted after the match is made.
         /// </summary>

@@ -78,6 +78,13 @@ namespace FTM.UI.Common.Services
 
         public int GuestCount => Loaded.Where(g => !g.IsOwner).Select(g => g.ContactDetailRecordId).Distinct().Count();
 
+        public int InvitationAcceptedGuestCount => Loaded.Where(g => !g.IsOwner && g.Status == FTM.Shared.TreeVault.ViewerDocument.StatusEnum.Joined)
+            .Select(g => g.ContactDetailRecordId).Distinct().Count();
+
+        public bool IsConnectWSVisible => true;
+
+        public event EventHandler<TreeInfoViewModel> TreeInfoViewModelUpdated;
+
         public event EventHandler<TreeSharingOperationCompletedEventArgs> SharingOperationCompleted;
 
         public event EventHandler GuestCollectionChanged;
@@ -211,7 +218,9 @@ namespace FTM.UI.Common.Services
                 {
                     Name = System.IO.Path.GetFileNameWithoutExtension(dataManager.FileName),
                     Owner = yourself?.Name?.ToString(),
-                    OwnerEmail = _workItem.RootWorkItem.Services.Get<ICloudSyncService>()?.UserEmail
+                    OwnerEmail = _workItem.RootWorkItem.Services.Get<ICloudSyncService>()?.UserEmail,
+                    Created = System.IO.File.GetCreationTimeUtc(dataManager.FileName),
+                    Modified = System.IO.File.GetLastWriteTimeUtc(dataManager.FileName)
                 };
             }
         }
@@ -418,6 +427,7 @@ namespace FTM.UI.Common.Services
                 }
                 settings.Set(KnownSettings.YourselfPerson, value.ToString());
                 YourselfPersonIdChanged?.Invoke();
+                TreeInfoViewModelUpdated?.Invoke(this, TreeInfo);
             }
         }
 

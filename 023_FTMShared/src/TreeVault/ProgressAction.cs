@@ -10,6 +10,13 @@ namespace FTM.Shared.TreeVault
     /// None is not first, so 0 is TableItemsLoaded, not None.
     /// </summary>
     None,
-    MediaDeleted
+    MediaDeleted,
+    // What a cloud upload step sends: the tree data, the data with new or changed media, new
+    // media, the snapshot of the tree file.
+    Data,
+    DataNewMedia,
+    DataModfiedMedia,
+    NewMedia,
+    Snapshot
   }
 }

@@ -8,7 +8,15 @@ namespace FTM.Shared.TreeVault
         EndCommit,
         Part,
         Initializing,
-        InterationComplete
+        InterationComplete,
+
+        // The steps of a cloud upload: the request to the server, the start of the upload, waiting
+        // for the server's messages, the server verifying, the upload itself.
+        StartRequest,
+        Start,
+        WaitingMessages,
+        Verifying,
+        Upload
     }
 
     /// <summary>

@@ -48,6 +48,14 @@ namespace FTM.Shared.ViewModels
         }
 
         /// <summary>
+        /// The same for a command that can always run, kept under the name given.
+        /// </summary>
+        protected RelayCommand CreateCommand(Action execute, string propertyName)
+        {
+            return CreateCommand(execute, null, propertyName);
+        }
+
+        /// <summary>
         /// The same for a command that takes a parameter of type T.
         /// </summary>
         protected RelayCommand<T> CreateCommand<T>(Action<T> execute, [CallerMemberName] string propertyName = null)

@@ -30,6 +30,11 @@ namespace WebServiceProxies.API3
         /// <summary>Raised with the number of files processed so far.</summary>
         public event Action<int> MediaFileProcessed;
 
+        /// <summary>
+        /// How many media the running (or last) upload has to send.
+        /// </summary>
+        public int MediaToUploadCout { get; private set; }
+
         public event Action<TotalMediaCountArgs> NotifyTotalMediaCountToProcess;
 
         /// <summary>Raised when the service answers 429 (too many requests).</summary>
@@ -41,6 +46,7 @@ namespace WebServiceProxies.API3
             Func<int, int> validate = null, CancellationToken cancellationToken = default(CancellationToken))
         {
             var medias = mediaToUpload ?? new List<MediaUploaded>();
+            MediaToUploadCout = medias.Count;
             NotifyTotalMediaCountToProcess?.Invoke(new TotalMediaCountArgs { TotalCount = medias.Count });
 
             var artifacts = project?.Artifacts ?? new List<Artifact>();

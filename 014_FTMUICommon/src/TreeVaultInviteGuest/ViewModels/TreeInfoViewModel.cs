@@ -13,5 +13,12 @@ namespace FTM.UI.Common.TreeVaultInviteGuest.ViewModels
         public string Owner { get => Get<string>(); set => Set(value); }
 
         public string OwnerEmail { get => Get<string>(); set => Set(value); }
+
+        /// <summary>
+        /// When the tree was made and last changed (UTC).
+        /// </summary>
+        public System.DateTime Created { get => Get<System.DateTime>(); set => Set(value); }
+
+        public System.DateTime Modified { get => Get<System.DateTime>(); set => Set(value); }
     }
 }

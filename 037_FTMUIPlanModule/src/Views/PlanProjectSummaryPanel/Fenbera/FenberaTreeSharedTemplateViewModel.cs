@@ -9,18 +9,14 @@ using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using FTM.Connectivity;
 using FTM.Data.DB;
-using FTM.Data.DB.DataAccess;
-using FTM.Data.DB.Db;
 using FTM.Services;
 using FTM.Shared;
-using FTM.Shared.Controls.WPFConverters;
 using FTM.Shared.ViewModels;
 using FTM.UI.CustomMessageBoxes;
 using FTM.UI.Common.Services;
 using FTM.WPFControls;
 using WebServiceProxies;
 using WebServiceProxies.API3;
-using FTM.Data.DB.DataAccess.SyncData;
 
 namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.Fenbera
 {

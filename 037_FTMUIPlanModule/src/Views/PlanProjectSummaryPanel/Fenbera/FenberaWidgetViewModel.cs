@@ -17,7 +17,6 @@ using FTM.Data;
 using FTM.Data.DF.Sync.DataObjects;
 using FTM.Data.NextDB;
 using FTM.Services;
-using FTM.Services.Data;
 using FTM.Shared;
 using FTM.Shared.Services;
 using FTM.Shared.ViewModels;
@@ -25,9 +24,7 @@ using FTM.Sync.Composite;
 using FTM.Sync.Manager;
 using FTM.Sync.Shared;
 using FTM.UI.CustomMessageBoxes;
-using FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.Fenbera.SharingViewModels;
 using WebServiceProxies;
-using FTM.UI.Common.ProblematicMedia.ViewModels;
 using FTM.UI.Common;
 using FTM.Shared.Helpers;
 using TaldaTor.Shared;
@@ -35,8 +32,7 @@ using TaldaTor.Shared.Interfaces;
 using FTM.UI.Common.Services;
 using FTM.Shared.Services.MessageBoxService;
 using FTM.UI.PlanModule.Properties;
-using FTM.UI.Common.ProblematicMedia;
-using FTM.UI.Common.ProblematicMedia.Views;
+using Settings = FTM.Shared.Settings;
 
 namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.Fenbera
 {
@@ -198,9 +194,9 @@ namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.Fenbera
             {
                 // Only validation, incremental download and initial sync results refresh the
                 // panel, and only while a linked view is shown.
-                if (arguments.Data.TaskType == SyncType.VALIDATE ||
-                    arguments.Data.TaskType == SyncType.INCREMENTAL_DOWN ||
-                    arguments.Data.TaskType == SyncType.INITIAL
+                if (arguments.Data.TaskType == SyncType.IncrementalValidate ||
+                    arguments.Data.TaskType == SyncType.IncrementalDownload ||
+                    arguments.Data.TaskType == SyncType.BulkUpload
                 )
                 {
                     UpdateSyncState(arguments.Data);
@@ -233,7 +229,7 @@ namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.Fenbera
             if (state == null) return;
             // Upload results are ignored. An open database is required because the project record
             // is re-read for the file's ProjectID.
-            if (state.TaskType == SyncType.INCREMENTAL_UP) return;
+            if (state.TaskType == SyncType.IncrementalUpload) return;
             if (_provider == null) return;
             _syncState = state;
             _syncStateFromXml = GetSyncStateFromXml();
@@ -326,13 +322,13 @@ namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.Fenbera
                 {
                     switch (Settings.Default.SyncValidateState)
                     {
-                        case SyncValidateState.IS_NOT_VALID:
-                        case SyncValidateState.VALIDATING:
+                        case SyncValidateState.IsInvalid:
+                        case SyncValidateState.IsValidating:
                             curState = SyncUIStates.IsValidating;
                             break;
-                        case SyncValidateState.INVALID_OTHER:
-                        case SyncValidateState.INVALID_PEL:
-                        case SyncValidateState.VALIDATE_DOWNLOAD:
+                        case SyncValidateState.InvalidOther:
+                        case SyncValidateState.InvalidPel:
+                        case SyncValidateState.ValidateDownload:
                             curState = SyncUIStates.ValidateError;
                             break;
                     }
@@ -434,13 +430,13 @@ namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.Fenbera
                 List<MediaEntity> failedMedia = stateSyncMgr.GetFailedMedia();
                 foreach (var media in failedMedia)
                 {
-                    if (media.Status == MediaStatus.ERROR_NO_CONNECTION || media.Status == MediaStatus.UPLOAD_FAIL)
+                    if (media.Status == MediaStatus.UploadError)
                     {
                         errorStatus = SyncMediaErrorStatus.NoConnection;
                         break;
                     }
 
-                    if (media.Status == MediaStatus.ERROR_FILE_NOT_FOUND)
+                    if (media.Status == MediaStatus.LocalMediaMissing)
                     {
                         errorStatus = SyncMediaErrorStatus.FilesNotFound;
                         break;
@@ -505,7 +501,7 @@ namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.Fenbera
                         var remainingFailedMediaIdList = new List<int>();
                         foreach (var media in failedMedia)
                         {
-                            if (media.Status == MediaStatus.ERROR_FILE_NOT_FOUND)
+                            if (media.Status == MediaStatus.LocalMediaMissing)
                             {
                                 // Only failed items whose media record still exists in the open
                                 // tree are counted. Items whose record was deleted locally are
@@ -678,7 +674,7 @@ namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.Fenbera
                 // with no download file, an epoch SyncEnd and State 5. Only in that case is the
                 // user offered deletion of the local file. Every other case gets the generic error
                 // message.
-                if (_syncStateFromXml.IsSyncing && _syncStateFromXml.TaskType == SyncType.INITIAL
+                if (_syncStateFromXml.IsSyncing && _syncStateFromXml.TaskType == SyncType.BulkUpload
                     && string.IsNullOrEmpty(_syncStateFromXml.DownloadFile) && _syncStateFromXml.SyncEnd == emptyDate && _syncStateFromXml.State == 5)
                 {
                     bUseDefaultMessageBox = false;
@@ -751,7 +747,7 @@ namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.Fenbera
             {
                 // With a valid sync, a download runs only when the trees differ. When they are in
                 // sync, a plain message box is shown instead.
-                if (Settings.Default.SyncValidateState != SyncValidateState.IS_VALID)
+                if (Settings.Default.SyncValidateState != SyncValidateState.IsValid)
                 {
                     // This class subscribes to this same global topic, so raising it here also
                     // runs OnSyncOnlineChanged on this instance before the invalid-sync dialog
@@ -1071,7 +1067,7 @@ namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.Fenbera
                         IList<MediaEntity> mediaItemsToRetry = new List<MediaEntity>();
                         foreach (var media in stateSyncMgr.GetFailedMedia())
                         {
-                            if (media.Status == MediaStatus.ERROR_FILE_NOT_FOUND)
+                            if (media.Status == MediaStatus.LocalMediaMissing)
                             {
                                 bool addToMissingFiles = true;
                                 // PLM-1538
@@ -1121,11 +1117,11 @@ namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.Fenbera
                                     // queued whether or not its file now exists.
                                     foreach (var mediaItem in missingMedia)
                                     {
-                                        if (mediaItem.Status == MediaStatus.ERROR_FILE_NOT_FOUND && File.Exists(mediaItem.Path))
+                                        if (mediaItem.Status == MediaStatus.LocalMediaMissing && File.Exists(mediaItem.Path))
                                         {
                                             mediaItemsToRetry.Add(mediaItem);
                                         }
-                                        else if (mediaItem.Status != MediaStatus.ERROR_MEDIA_MANAGER_DOWNLOAD)
+                                        else if (mediaItem.Status != MediaStatus.DownloadError)
                                         {
                                             mediaItemsToRetry.Add(mediaItem);
                                         }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using FTM.Services;
 using FTM.Shared;
-using FTM.Sync.ConflictResolution;
 
 namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.Fenbera
 {

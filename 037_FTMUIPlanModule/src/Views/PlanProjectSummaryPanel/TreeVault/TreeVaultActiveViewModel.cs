@@ -12,12 +12,12 @@ using FTM.Data.DF.SQLiteImpl.DataObjects;
 using FTM.Shared.TreeVault;
 using System.Windows.Input;
 using FTM.UI.Common.TreeVaultInviteGuest;
+using FTM.UI.Common.TreeVaultInviteGuest.ViewModels;
 using FTM.UI.Common.Services;
 using FTM.Data;
 using FTM.Shared;
 using Sync.SMK;
 using TaldaTor.Shared.Interfaces;
-using FTM.UI.Common.TreeInvitationState;
 
 #endregion
 

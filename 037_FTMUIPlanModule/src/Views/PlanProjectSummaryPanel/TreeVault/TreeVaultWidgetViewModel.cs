@@ -27,15 +27,12 @@ using FTM.Shared.TreeVault;
 using FTM.Shared.ViewModels;
 using FTM.UI.Common;
 using FTM.UI.Common.TreeVault;
-using FTM.UI.Common.TreeVaultAccountCreate;
 using FTM.UI.Common.TreeVaultAccountManagerDialog;
 using FTM.UI.Common.TreeVaultTreeSetup;
 using FTM.UI.PlanModule.Properties;
-using FTM.UI.PlanModule.Services;
 using FTM.UI.PlanModule.Views.PlanNewProjectPanel;
 using FTM.UI.PlanModule.Views.PlanNewProjectPanel.CloudSyncUI;
 using FTM.UI.PlanModule.Views.PlanNewProjectPanel.NewTreeVault;
-using FTM.UI.PlanModule.Views.PlanNewProjectPanel.NewTreeVault.ViewModels;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.Commands;
 using Microsoft.Practices.CompositeUI.EventBroker;
@@ -47,10 +44,11 @@ using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using TaldaTor.Shared.LocationConfiguration;
 using Sync.SMK;
-using Sync.SMK.CloudServices;
 using Sync.SMK.SydeNor.Model;
-using Sync.SMK.Services.GeneralClient;
 using Sync.SMK.Utils;
+using Sync.SMK.SydeNor.Client;
+using FTM.UI.PlanModule.Views.PlanNewProjectPanel.NewTreeVault.ViewModels;
+using static FTM.UI.Common.TreeVaultAccountManagerDialog.TreeVaultAccountManager;
 using IFtmDatabaseNext = FTM.Data.NextDB.IFtmDatabaseNext;
 
 namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.TreeVault
@@ -500,13 +498,13 @@ namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.TreeVault
         /// when the tree has sticky notes.
         /// </summary>
         public bool IsShowStickyNotesMenuItemEnabled => DataManager != null &&
-                                                        (_tvExistenceFileWatcher.OriginalFileStatus == OriginalFileStatus.ExistsLinked &&
+                                                        (_tvExistenceFileWatcher.OriginalFileStatus == OriginalFileStatus.Exists &&
                                                          DataManager.FileName.Equals(_tvExistenceFileWatcher.OriginalFilePath) ||
                                                          DataManager.StickyNoteManager.HasItems);
 
         public bool IsShowStickyNotesMenuItemVisible => true;
 
-        public bool HasSyncAntennaTree => _tvExistenceFileWatcher?.OriginalFileStatus == OriginalFileStatus.ExistsLinked
+        public bool HasSyncAntennaTree => _tvExistenceFileWatcher?.OriginalFileStatus == OriginalFileStatus.Exists
                                           && DataManager?.FileName.Equals(_tvExistenceFileWatcher.OriginalFilePath) == true;
 
         private void UpdateIsLoggedIn()
@@ -653,7 +651,7 @@ namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.TreeVault
                 return;
             }
 
-            if (_tvExistenceFileWatcher.OriginalFileStatus == OriginalFileStatus.MissingOriginalTree &&
+            if (_tvExistenceFileWatcher.OriginalFileStatus == OriginalFileStatus.NotExists &&
                 !FTM.Shared.Settings.Default.DoNotAlertAboutMissingTVLinkedTree)
             {
                 // The rename check is cached for the current tree. A null result is not cached,
@@ -829,7 +827,7 @@ namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.TreeVault
                 // Backed up means the real original is linked and either the open file is that
                 // original, compared ignoring case, or the journal still holds an unsent rename to
                 // the current name.
-                IsBackedUp = this._tvExistenceFileWatcher.RealOriginalFileStatus == OriginalFileStatus.ExistsLinked &&
+                IsBackedUp = this._tvExistenceFileWatcher.RealOriginalFileStatus == OriginalFileStatus.Exists &&
                              ((DataManager?.FileName.Equals(this._tvExistenceFileWatcher.OriginalFilePath, StringComparison.OrdinalIgnoreCase) ?? false) ||
                               IsFileRenamingStillNotSend() == true);
 
@@ -1053,7 +1051,7 @@ namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.TreeVault
                 return false;
             }
 
-            return _tvExistenceFileWatcher.OriginalFileStatus == OriginalFileStatus.ExistsLinked &&
+            return _tvExistenceFileWatcher.OriginalFileStatus == OriginalFileStatus.Exists &&
                    _dataManager.FileName.Equals(_tvExistenceFileWatcher.OriginalFilePath, StringComparison.OrdinalIgnoreCase);
         }
 
@@ -1141,7 +1139,7 @@ namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.TreeVault
         {
             get
             {
-                return _tvExistenceFileWatcher?.OriginalFileStatus == OriginalFileStatus.NoOriginalTree
+                return _tvExistenceFileWatcher?.OriginalFileStatus == OriginalFileStatus.NoOriginal
                     ? GlobalStrings.UploadToTreeVaultButton
                     : GlobalStrings.ReuploadToTreeVaultButton;
             }
@@ -1164,7 +1162,7 @@ namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.TreeVault
                 return;
             }
 
-            if (_tvExistenceFileWatcher?.OriginalFileStatus == OriginalFileStatus.NoOriginalTree)
+            if (_tvExistenceFileWatcher?.OriginalFileStatus == OriginalFileStatus.NoOriginal)
             {
                 UploadTree();
             }
@@ -1665,7 +1663,7 @@ namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.TreeVault
                 _activeModel?.HideUploadingStatus();
                 try
                 {
-                    await CancelUploadAndSync(CancellationReason.LoseInternet);
+                    await CancelUploadAndSync(CancellationReason.NetworkStatus);
                 }
                 catch (HttpServiceException)
                 {
@@ -1967,7 +1965,7 @@ namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.TreeVault
         /// </summary>
         private void CloudSyncService_DocumentsChanged(object sender, (string, CloudDocumentOperation) e)
         {
-            if (e.Item2 == CloudDocumentOperation.Delete)
+            if (e.Item2 == CloudDocumentOperation.Deleted)
             {
                 ResetState();
                 TextStatus = TreeVaultTextStatus.NotCopied;
