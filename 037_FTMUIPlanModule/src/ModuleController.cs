@@ -140,9 +140,9 @@ namespace FTM.UI.PlanModule
             WorkItem.Items.Add(fenberaWidgetViewModel, FenberaWidgetViewModel_Instance);
 
             // Dispatcher captures the dispatcher of the thread that runs ExtendToolStrip.
-            var treeVaultWidgetViewModel = new TreeVaultWidgetViewModel(cloudSyncService, treeVaultService, cloudSyncService2, connectionManager, fileWatcher, treeSharingService, WorkItem, isPlanTab: true)
+            var treeVaultWidgetViewModel = new TreeVaultWidgetViewModel(cloudSyncService, treeVaultService, cloudSyncService2, connectionManager, fileWatcher, treeSharingService, WorkItem, isAlwaysPresent: true)
             {
-                FileSyncJaltalorCloudService = WorkItem.RootWorkItem.Services.Get<IFileSyncJaltalorCloudService>(),
+                FileSyncSmkCloudService = WorkItem.RootWorkItem.Services.Get<IFileSyncJaltalorCloudService>(),
                 DataManager = WorkItem.RootWorkItem.Services.Get<IDataService>() as DataManager,
                 Dispatcher = Dispatcher.CurrentDispatcher
             };

@@ -147,5 +147,13 @@ namespace FTM.Data
 				}
 			return nextKin;
 			}
+
+		/// <summary>
+		/// The tree service as the DataManager that implements it; null for another implementation.
+		/// </summary>
+		public static DataManager AsDataManager(this IDataService service)
+			{
+			return service as DataManager;
+			}
 		}
 	}

@@ -41,6 +41,11 @@ namespace FTM.Data.DF
     /// The tree's cloud-copy journal (its sync provider); null when the provider keeps none.
     /// </summary>
     QDT.Journal.ITreeVaultJournalProvider GetTreeVaultJournalProvider();
+
+    /// <summary>
+    /// The tree's media files as the cloud copy sees them.
+    /// </summary>
+    QDT.ICloudMediaProvider GetCloudMediaProvider();
     bool IsReadOnly { get; }
     Sync.SyncManager SyncManager { get; }
     /// <summary>

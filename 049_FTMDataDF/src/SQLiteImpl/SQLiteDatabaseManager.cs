@@ -1045,6 +1045,13 @@ namespace FTM.Data.DF.SQLiteImpl
 			return GetSyncProvider() as FTM.Data.DF.DataObjectProvider.Journal.ITreeVaultJournalProvider;
 		}
 
+		public ICloudMediaProvider GetCloudMediaProvider()
+		{
+			if (IsDisposed)
+				throw new ObjectDisposedException("SQLiteDatabaseManager");
+			return _mediaFileProvider.Value;
+		}
+
 		public FTM.Data.DF.DataObjectProvider.ISyncProvider GetSyncProvider()
 		{
 			if (IsDisposed)

@@ -1,4 +1,6 @@
 using System;
+using System.Threading.Tasks;
+using FTM.Connectivity;
 using System.Windows;
 using System.Windows.Controls;
 using FTM.Shared;
@@ -20,7 +22,38 @@ namespace FTM.UI.Common.TreeVaultAccountManagerDialog
             /// <summary>
             /// The account's trees (the page comparing plans).
             /// </summary>
-            AntennaTrees
+            AntennaTrees,
+            // The account's sign-in, its subscription, the DNA project registration, its trees on
+            // the server, the connection page and the tree's guests.
+            Login,
+            Subscription,
+            RegisterDNAProject,
+            YourProjects,
+            TreeVaultConnect,
+            TreeVaultGuests
+        }
+
+        /// <summary>
+        /// The service's maintenance notice with the page that explains it.
+        /// </summary>
+        public TreeVaultAccountManager(Uri explanationUrl, IConnectionManager connectionManager)
+            : this(Task.FromResult(explanationUrl?.ToString()), connectionManager)
+        {
+        }
+
+        /// <summary>
+        /// The same, for an explanation page still on its way: the window shows it once it comes.
+        /// </summary>
+        public TreeVaultAccountManager(Task<string> explanationUrl, IConnectionManager connectionManager)
+        {
+            Title = GlobalStrings.TreeVaultCloudServices;
+            SizeToContent = SizeToContent.WidthAndHeight;
+            WindowStartupLocation = WindowStartupLocation.CenterOwner;
+            var text = new TextBlock { Margin = new Thickness(12), Text = GlobalStrings.TreeVaultMaintenance };
+            Content = text;
+            explanationUrl?.ContinueWith(t => Dispatcher.BeginInvoke(new Action(() =>
+                    text.Text = GlobalStrings.TreeVaultMaintenance + Environment.NewLine + t.Result)),
+                TaskContinuationOptions.OnlyOnRanToCompletion);
         }
 
         public TreeVaultAccountManager(WorkItem workItem, TreeVaultManagerView view, string login)

@@ -2,6 +2,7 @@ namespace FTM.Data.DF.SQLiteImpl.DataObjectProvider
 {
     using System;
     using System.Collections.Generic;
+    using System.IO;
     using System.Linq;
     using System.Threading.Tasks;
     using FTM.Data.DF.DataObjectProvider;
@@ -13,7 +14,7 @@ namespace FTM.Data.DF.SQLiteImpl.DataObjectProvider
     /// LinkTableID, MediaFileID), tags in TagLink; photos and stories are told apart by the file
     /// extension, as ImageUtils does.
     /// </summary>
-    internal class SQLiteMediaFileProvider : SQLiteDataObjectProvider, IMediaFileProvider
+    internal class SQLiteMediaFileProvider : SQLiteDataObjectProvider, IMediaFileProvider, ICloudMediaProvider
     {
         public SQLiteMediaFileProvider(ISQLiteDatabaseManager databaseManager) : base(databaseManager)
         {
@@ -79,6 +80,45 @@ namespace FTM.Data.DF.SQLiteImpl.DataObjectProvider
         public IList<long> GetAllIDs()
         {
             return GetObjectIDsByQuery($"SELECT ID FROM {TableName}") ?? new List<long>();
+        }
+
+        public IList<long> GetAllExistedNotEmptyMediaIDs(string mediaDirectory, CloudMediaType types, CloudMediaState state)
+        {
+            return CloudMedia(mediaDirectory, types, state)
+                .Where(m => File.Exists(m.Item2) && new FileInfo(m.Item2).Length > 0)
+                .Select(m => m.Item1).ToList();
+        }
+
+        public IList<Tuple<long, bool>> GetAllMediaExistanceInfo(string mediaDirectory, CloudMediaType types, CloudMediaState state)
+        {
+            return CloudMedia(mediaDirectory, types, state)
+                .Select(m => Tuple.Create(m.Item1, File.Exists(m.Item2))).ToList();
+        }
+
+        /// <summary>
+        /// The media files (id, full path) of these types in this state. The tree file keeps no
+        /// record of what the cloud copy holds, so every media file stands as not yet synced.
+        /// </summary>
+        private IEnumerable<Tuple<long, string>> CloudMedia(string mediaDirectory, CloudMediaType types, CloudMediaState state)
+        {
+            if (state != CloudMediaState.UnSynced)
+            {
+                return Enumerable.Empty<Tuple<long, string>>();
+            }
+            Commit();
+            return ProcessQuery(r => Tuple.Create(r.GetInt64(0), r.IsDBNull(1) ? string.Empty : r.GetString(1)),
+                    $"SELECT ID, FileName FROM {TableName} WHERE IFNULL(IsFolder, 0) = 0")
+                .Select(m => Tuple.Create(m.Item1, string.IsNullOrEmpty(mediaDirectory) || Path.IsPathRooted(m.Item2) ? m.Item2 : Path.Combine(mediaDirectory, m.Item2)))
+                .Where(m => (CloudType(m.Item2) & types) != 0);
+        }
+
+        private static CloudMediaType CloudType(string fileName)
+        {
+            if (ImageUtils.IsImage(fileName))
+            {
+                return CloudMediaType.Images | CloudMediaType.SmallImages;
+            }
+            return ImageUtils.IsVideo(fileName) ? CloudMediaType.Videos : CloudMediaType.Other;
         }
 
         public IList<Tuple<long, string, string>> GetMediaInfoForSpellCheck()

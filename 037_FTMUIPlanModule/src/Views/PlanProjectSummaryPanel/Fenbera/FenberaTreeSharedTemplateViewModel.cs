@@ -11,6 +11,7 @@ using FTM.Connectivity;
 using FTM.Data.DB;
 using FTM.Services;
 using FTM.Shared;
+using FTM.Shared.Controls.WPFConverters;
 using FTM.Shared.ViewModels;
 using FTM.UI.CustomMessageBoxes;
 using FTM.UI.Common.Services;

@@ -32,6 +32,8 @@ using TaldaTor.Shared.Interfaces;
 using FTM.UI.Common.Services;
 using FTM.Shared.Services.MessageBoxService;
 using FTM.UI.PlanModule.Properties;
+using FTM.UI.Common.ProblematicMedia.ViewModels;
+using FTM.UI.Common.ProblematicMedia.Views;
 using Settings = FTM.Shared.Settings;
 
 namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.Fenbera
@@ -879,7 +881,7 @@ namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.Fenbera
                 {
                     // The tree id is passed as the raw bytes of BitConverter, which follow machine
                     // byte order.
-                    var onlineTreeEndpoint = locatorService.GetEndpoint(Location.FamilyTreeForFenberaProducts, BitConverter.GetBytes(currentSyncState.TreeId));
+                    var onlineTreeEndpoint = locatorService.GetEndpoint(Location.ONLINETREES, BitConverter.GetBytes(currentSyncState.TreeId));
 
                     if (onlineTreeEndpoint != null && !string.IsNullOrEmpty(onlineTreeEndpoint.Location))
                     {
@@ -891,7 +893,7 @@ namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.Fenbera
                         FTMSecurity.EnableLoginDialog();
                         if (FTMSecurity.Login(false))
                         {
-                            onlineTreeEndpoint = locatorService.GetEndpoint(Location.FamilyTreeForFenberaProducts, BitConverter.GetBytes(currentSyncState.TreeId));
+                            onlineTreeEndpoint = locatorService.GetEndpoint(Location.ONLINETREES, BitConverter.GetBytes(currentSyncState.TreeId));
                             if (!string.IsNullOrEmpty(onlineTreeEndpoint?.Location))
                             {
                                 Utils.OpenUrlInBrowser(onlineTreeEndpoint.Location);
@@ -910,7 +912,7 @@ namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.Fenbera
         {
             if (_workItem.Services.Get<IConnectionManager>().ConnectionState == ConnectionState.Online)
             {
-                var onlineTreeEndpoint = _workItem.RootWorkItem.Services.Get<ILocatorService>(true).GetEndpoint(Location.TreePrivacyForFenberaProducts, BitConverter.GetBytes(_syncManager.GetCurrentState().TreeId));
+                var onlineTreeEndpoint = _workItem.RootWorkItem.Services.Get<ILocatorService>(true).GetEndpoint(Location.TREEPRIVACY, BitConverter.GetBytes(_syncManager.GetCurrentState().TreeId));
 
                 if (onlineTreeEndpoint != null && !string.IsNullOrEmpty(onlineTreeEndpoint.Location))
                 {
@@ -927,7 +929,7 @@ namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.Fenbera
         {
             if (_workItem.Services.Get<IConnectionManager>().ConnectionState == ConnectionState.Online)
             {
-                var aboutSyncEndpoint = _workItem.RootWorkItem.Services.Get<ILocatorService>(true).GetEndpoint(Location.AboutFenberaSync, null);
+                var aboutSyncEndpoint = _workItem.RootWorkItem.Services.Get<ILocatorService>(true).GetEndpoint(Location.SYNCABOUT, null);
                 if (aboutSyncEndpoint != null && !string.IsNullOrEmpty(aboutSyncEndpoint.Location))
                 {
                     Utils.OpenUrlInBrowser(aboutSyncEndpoint.Location);
@@ -975,7 +977,7 @@ namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.Fenbera
                 // from cached attributes after the browser opens.
                 if ((_syncManager?.GetCurrentState()?.TreeId ?? 0) != 0)
                 {
-                    var inviteManagementEndpoint = _workItem.RootWorkItem.Services.Get<ILocatorService>(true).GetEndpoint(Location.InviteManagementForFenbera, BitConverter.GetBytes(_syncManager.GetCurrentState().TreeId));
+                    var inviteManagementEndpoint = _workItem.RootWorkItem.Services.Get<ILocatorService>(true).GetEndpoint(Location.TREESHARE, BitConverter.GetBytes(_syncManager.GetCurrentState().TreeId));
 
                     if (inviteManagementEndpoint != null && !string.IsNullOrEmpty(inviteManagementEndpoint.Location))
                     {

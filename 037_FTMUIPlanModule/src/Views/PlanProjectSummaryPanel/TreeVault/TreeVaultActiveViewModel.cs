@@ -454,7 +454,7 @@ namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.TreeVault
         {
             // The topic comes from the root work item and is fired with global scope; ?. skips the
             // call when the lookup yields null.
-            _workItem.RootWorkItem.EventTopics["ShowUrlOnManageTreeVaultWindow"]?.Fire(this, new EventArgs<UI.Common.TreeVaultAccountManagerDialog.TreeVaultManagerView>(UI.Common.TreeVaultAccountManagerDialog.TreeVaultManagerView.TreeVaultGuests), _workItem.RootWorkItem, PublicationScope.Global);
+            _workItem.RootWorkItem.EventTopics["ShowUrlOnManageTreeVaultWindow"]?.Fire(this, new EventArgs<UI.Common.TreeVaultAccountManagerDialog.TreeVaultAccountManager.TreeVaultManagerView>(UI.Common.TreeVaultAccountManagerDialog.TreeVaultAccountManager.TreeVaultManagerView.TreeVaultGuests), _workItem.RootWorkItem, PublicationScope.Global);
         }
 
 

@@ -1029,7 +1029,7 @@ namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.TreeVault
                         _workItem.Services.Get<IFTMMessageBoxService>().CreateStandardDialog(GlobalStrings.TreeVaultCloudServices,
                                 GlobalStrings.UploadingMediaInBackgroundTitleWindow,
                                 GlobalStrings.UploadingMediaInBackgroundTVMessage,
-                                MessageBoxService.Image.Information,
+                                FTM.Shared.Services.MessageBoxService.Image.Information,
                                 new[] { closeButton },
                                 closeButton, Process.GetCurrentProcess().MainWindowHandle)
                             .Show();
