@@ -1,0 +1,198 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using FTM.Data;
+using FTM.UI.PlanModule;
+using Microsoft.Practices.CompositeUI;
+using Microsoft.Practices.SmartClient.Library;
+using Microsoft.Practices.SmartClient.Library.Commands;
+using TaldaTor.Shared;
+using TaldaTor.Shared.Interfaces;
+using Xunit;
+
+namespace FTM.Tests
+{
+    /// <summary>
+    /// The Plan module's own controller (ModuleController, as its Module starts it) running the
+    /// file jobs, on tree files the tests make. Its toolbar part (Run: the cloud-backup button, a
+    /// WPF control) can't run under Mono; its command handlers and event subscriptions can.
+    /// </summary>
+    public class PlanSessionTests : TreeFileTestBase
+    {
+        public PlanSessionTests() : base("PlanSession")
+        {
+            // The program reads its tree-file factory from App.config; the tests have none.
+            typeof(FTM.Data.NextDB.DbProviderFactory).GetField("s_default", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                .SetValue(null, new FTM.Data.DB.SQLite.SQLiteProviderFactory());
+        }
+
+        // The shell's commands the controller calls, and the controller built as the module builds it.
+        private static ControlledWorkItem<ModuleController> PlanModule(WorkItem root)
+        {
+            root.CommandType = typeof(MyCommand);
+            return root.WorkItems.AddNew<ControlledWorkItem<ModuleController>>();
+        }
+
+        // Answers each modal dialog as it comes up (progress dialogs close by themselves) until the
+        // job ends; returns the kinds of dialog answered.
+        private static System.Collections.Generic.List<string> Answering(Action job, Func<Form, bool> answer)
+        {
+            var answered = new System.Collections.Generic.List<string>();
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                var form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Modal && !answered.Contains(f.GetType().Name + f.GetHashCode()));
+                if (form != null && answer(form))
+                    answered.Add(form.GetType().Name + form.GetHashCode());
+            };
+            timer.Start();
+            try { job(); }
+            finally { timer.Dispose(); }
+            return answered.Select(a => new string(a.TakeWhile(char.IsLetter).ToArray())).ToList();
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> AllControls(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (var d in AllControls(c))
+                    yield return d;
+            }
+        }
+
+        // P19: with no tree open, the Plan module's compact command asks for the file, then
+        // checks, analyses and compacts it: the space of deleted people is given back.
+        [Fact]
+        public void CompactCommandWithNoTreeOpenCompactsTheChosenFile()
+        {
+            var dm = Open(true);
+            var people = Enumerable.Range(0, 40).Select(i => dm.People.Create(new PersonData { Name = new PersonName("Person" + i + " /Lee/"), Sex = Sex.Male })).ToList();
+            foreach (var person in people)
+                dm.People.Delete(person);
+            _db.Close();
+            _db = null;
+            // Connections the closed tree left to the finalizer would keep VACUUM from running.
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            long before = new FileInfo(_file).Length;
+            var oldDirectory = Environment.CurrentDirectory;
+            System.Collections.Generic.List<string> dialogs = null;
+            try
+            {
+                ModalDialogs.OnUiThread(() =>
+                {
+                    var root = new WorkItem();
+                    PlanModule(root);
+                    dialogs = Answering(() => root.Commands["LaunchFileCompacter"].Execute(), form =>
+                    {
+                        if (form is CompactFileView)
+                        {
+                            ((Button)form.Controls.Find("buttonOK", true).Single()).PerformClick();
+                            return true;
+                        }
+                        if (form.GetType().Name == "MessageBoxForm")
+                        {
+                            form.Close();
+                            return true;
+                        }
+                        var open = AllControls(form).OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Open");
+                        if (open == null)
+                            return false;
+                        // The file dialog: the tree's path typed in, then Open.
+                        AllControls(form).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = _file;
+                        open.PerformClick();
+                        return true;
+                    });
+                });
+            }
+            finally
+            {
+                Environment.CurrentDirectory = oldDirectory;
+            }
+
+            Assert.Contains("CompactFileView", dialogs);
+            Assert.True(new FileInfo(_file).Length < before);
+        }
+
+        // An opened tree is recorded as the current project by the Plan module: a tree without a
+        // project id gets one, saved into the tree file (the online sync needs it), with its counts.
+        [Fact]
+        public void OpenedTreeWithoutProjectIdGetsOneSavedIntoIt()
+        {
+            var dm = Open(true);
+            dm.People.Create(new PersonData { Name = new PersonName("Ann /Lee/"), Sex = Sex.Female });
+            dm.People.Create(new PersonData { Name = new PersonName("Bob /Lee/"), Sex = Sex.Male });
+            _db.DbSettingsManager.ProjectId = "";
+            var oldProject = FTM.Shared.MyProject.Current;
+            try
+            {
+                ModalDialogs.OnUiThread(() =>
+                {
+                    var root = new WorkItem();
+                    root.Services.Add<IDataService>(dm);
+                    PlanModule(root);
+                    root.EventTopics["FtmDatabaseOpened"].Fire(this, new FTM.Shared.EventArgs<string>(_file), root, Microsoft.Practices.CompositeUI.EventBroker.PublicationScope.Global);
+                });
+                Assert.True(Guid.TryParse(_db.DbSettingsManager.ProjectId, out var id));
+                Assert.Equal(id, FTM.Shared.MyProject.Current.ID);
+                Assert.Equal(2, FTM.Shared.MyProject.Current.CountPeople);
+                var reopened = Open(false);
+                Assert.Equal(id.ToString(), _db.DbSettingsManager.ProjectId);
+            }
+            finally
+            {
+                FTM.Shared.MyProject.Current = oldProject;
+            }
+        }
+
+        // P17 from the shell's Back Up command: the Plan module's handler runs the backup dialog
+        // under the active work item; the backup file holds the tree file.
+        [Fact]
+        public void BackupCommandWritesTheBackupOfTheOpenTree()
+        {
+            var dm = Open(true);
+            dm.People.Create(new PersonData { Name = new PersonName("Ann /Lee/"), Sex = Sex.Female });
+            var settings = FTM.Shared.Settings.Default;
+            var oldFolder = settings.ProjectFolder;
+            settings.ProjectFolder = _dir;
+            FTM.Data.ProjectSettingsProvider.DataProvider = dm.NextDB;
+            try
+            {
+                ModalDialogs.OnUiThread(() =>
+                {
+                    var root = new WorkItem();
+                    root.Services.Add<IDataService>(dm);
+                    root.Workspaces.Add(new Microsoft.Practices.SmartClient.Library.Workspaces.WindowWorkspace(), "ModalWindows");
+                    // The shell's activation service, with the root active as when the shell runs.
+                    root.Services.AddNew<WorkItemActivationService, IWorkItemActivationService>();
+                    root.Activate();
+                    PlanModule(root);
+                    Answering(() => root.Commands["BackupFtmDatabase"].Execute(), form =>
+                    {
+                        if (form.GetType().Name == "MessageBoxForm")
+                        {
+                            form.Close();
+                            return true;
+                        }
+                        // The backup runs in the OK button's click, outside the timer's tick, so that
+                        // the message it ends with is answered too.
+                        var ok = form.Controls.Find("btnOK", true).OfType<Button>().SingleOrDefault();
+                        if (ok != null)
+                            form.BeginInvoke(new Action(ok.PerformClick));
+                        return ok != null;
+                    });
+                });
+            }
+            finally
+            {
+                settings.ProjectFolder = oldFolder;
+                FTM.Data.ProjectSettingsProvider.DataProvider = null;
+            }
+            var file = Directory.GetFiles(_dir, "*.ftmb").Single();
+            using (var zip = new ICSharpCode.SharpZipLib.Zip.ZipFile(file))
+                Assert.Contains(zip.Cast<ICSharpCode.SharpZipLib.Zip.ZipEntry>(), e => e.Name.EndsWith("tree.ftm"));
+        }
+    }
+}
