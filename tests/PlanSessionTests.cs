@@ -194,5 +194,49 @@ namespace FTM.Tests
             using (var zip = new ICSharpCode.SharpZipLib.Zip.ZipFile(file))
                 Assert.Contains(zip.Cast<ICSharpCode.SharpZipLib.Zip.ZipEntry>(), e => e.Name.EndsWith("tree.ftm"));
         }
+
+        // 011: a person-model export (JSON) imported as a new tree: the people with their names,
+        // sex and birth, the couple and their child, and the source are in the tree.
+        [Fact]
+        public void PersonModelExportImportedAsANewTreeHoldsTheFamily()
+        {
+            Fenbera.PersonModel.Person Person(long id, string given, Fenbera.PersonModel.GenderEnum sex)
+            {
+                var p = new Fenbera.PersonModel.Person(new Fenbera.PersonModel.GID(id, 1));
+                p.Names.Add(new Fenbera.PersonModel.Name { Given = given, Surname = "Lee" });
+                p.Genders.Add(new Fenbera.PersonModel.Gender { Value = sex });
+                return p;
+            }
+            var john = Person(1, "John", Fenbera.PersonModel.GenderEnum.Male);
+            var ann = Person(2, "Ann", Fenbera.PersonModel.GenderEnum.Female);
+            var mary = Person(3, "Mary", Fenbera.PersonModel.GenderEnum.Female);
+            john.Family.Add(new Fenbera.PersonModel.FamilyRelation { Type = Fenbera.PersonModel.FamilyRelationType.Wife, TargetGid = ann.Gid });
+            mary.Family.Add(new Fenbera.PersonModel.FamilyRelation { Type = Fenbera.PersonModel.FamilyRelationType.Father, TargetGid = john.Gid });
+            mary.Family.Add(new Fenbera.PersonModel.FamilyRelation { Type = Fenbera.PersonModel.FamilyRelationType.Mother, TargetGid = ann.Gid });
+            mary.Events.Add(new Fenbera.PersonModel.Event { Type = Fenbera.PersonModel.EventType.Birth, Date = "3 Mar 1901", Place = "Boston" });
+            var container = new Fenbera.PersonModel.Container();
+            container.Persons.Add(john);
+            container.Persons.Add(ann);
+            container.Persons.Add(mary);
+            container.Sources.Add(new Fenbera.PersonModel.CitationSource { Title = "Parish register" });
+            string file = Path.Combine(_dir, "family.json");
+            File.WriteAllText(file, Newtonsoft.Json.JsonConvert.SerializeObject(container));
+
+            var dm = Open(true);
+            var provider = new FTM.Import.Import.PersonModelImportProvider(file);
+            Assert.True(provider.InitImport(FTM.Import.ImportMode.New, _db, dm, false));
+            Assert.True(provider.DoImport(), provider.CriticalError);
+
+            dm = Open(false);
+            var people = dm.People.GetAll().ToDictionary(p => p.Name.GivenName);
+            Assert.Equal(new[] { "Ann", "John", "Mary" }, people.Keys.OrderBy(k => k));
+            Assert.Equal(Sex.Female, people["Ann"].Sex);
+            Assert.Equal(1901, ((Date)people["Mary"].Birth.Date).Year);
+            Assert.Equal("Boston", people["Mary"].Birth.Place.Name.Text);
+            Assert.Equal("John", people["Mary"].Father.Name.GivenName);
+            Assert.Equal("Ann", people["Mary"].Mother.Name.GivenName);
+            Assert.Single(dm.Relationships.GetAll());
+            Assert.Equal("Parish register", dm.MasterSources.GetAll().Single().Title);
+        }
     }
 }
