@@ -120,8 +120,7 @@ namespace FTM.Tests
             var dm = Open(true);
             IPerson ann = AddPerson(dm, "Ann /Lee/", Sex.Female), tom = AddPerson(dm, "Tom /Lee/", Sex.Male);
             IFact birth = ((IFactContainer)tom).Facts.Create(new FactData(FactTypeData.GetDefault(FactTypeID.Birth), null, null, null));
-            var root = new WorkItem();
-            root.Commands.AddNew<MyCommand>("EditPerson");
+            var root = ShellRoot("People_View", "EditPerson");
             root.Services.Add<IDataService>(dm);
             root.Services.AddNew<WorkItemActivationService, IWorkItemActivationService>();
             var main = new DeckWorkspace();
@@ -157,7 +156,7 @@ namespace FTM.Tests
             CommandManager.Current = new CommandManager();
             _db.TransactionCommandCreator = CommandTransaction.FactoryMethod;
             FTM.Shared.FtmTransactionScope.SetTransactionInitiationAction((boundary, checkKeys, table) => _db.BeginTransaction(boundary, checkKeys, table));
-            var root = new WorkItem();
+            var root = ShellRoot("FindExactDuplicatePeople");
             root.Services.Add<IDataService>(dm);
             root.Services.AddNew<WorkItemActivationService, IWorkItemActivationService>();
             root.Workspaces.Add(new DeckWorkspace(), "MainWorkspace");

@@ -38,9 +38,7 @@ namespace FTM.Tests
         /// </summary>
         private void LoadModule(DataManager dm, IPerson selected, params string[] myCommands)
         {
-            _root = new WorkItem();
-            foreach (string name in myCommands)
-                _root.Commands.AddNew<MyCommand>(name);
+            _root = ShellRoot(myCommands);
             _root.Services.Add<IDataService>(dm);
             _root.Services.AddNew<Microsoft.Practices.SmartClient.Library.WorkItemActivationService, IWorkItemActivationService>();
             _main = new DeckWorkspace();
@@ -79,7 +77,7 @@ namespace FTM.Tests
         {
             var dm = Open(true);
             IPerson ann = Add(dm, "Ann /Lee/", Sex.Female);
-            LoadModule(dm, ann);
+            LoadModule(dm, ann, "People_View");
 
             PeopleView view = ShowPeople(out Exception stop);
 
@@ -98,7 +96,7 @@ namespace FTM.Tests
             IPerson ann = Add(dm, "Ann /Lee/", Sex.Female), tom = Add(dm, "Tom /Lee/", Sex.Male);
             IFact birth = ((IFactContainer)tom).Facts.Create(new FactData(FactTypeData.GetDefault(FactTypeID.Birth), null, null, null));
             // Media runs People_ViewPerson as a MyCommand, with arguments: the shell's command is one.
-            LoadModule(dm, ann, "People_ViewPerson");
+            LoadModule(dm, ann, "People_View", "People_ViewPerson");
             var viewPerson = (MyCommand)_root.Commands["People_ViewPerson"];
             PeopleView view = ShowPeople(out _);
 
@@ -126,7 +124,7 @@ namespace FTM.Tests
             FTM.Shared.Commands.CommandManager.Current = new FTM.Shared.Commands.CommandManager();
             OnUiThread(() =>
             {
-                LoadModule(dm, sam);
+                LoadModule(dm, sam, "People_View", "AddFather");
                 ShowPeople(out _);
                 var people = _root.WorkItems.FindByType<ControlledWorkItem<PeopleModuleController>>().Single();
                 var presenter = people.Items.AddNew<PeopleButtonPanelPresenter>();

@@ -61,7 +61,7 @@ namespace FTM.Tests
             var tom = _dm.People.Create(new PersonData { Name = new PersonName("Tom /Lee/"), Sex = Sex.Male });
             _birth = ((IFactContainer)tom).Facts.Create(new FactData(FactTypeData.GetDefault(FactTypeID.Birth), null, null, null));
             _death = ((IFactContainer)tom).Facts.Create(new FactData(FactTypeData.GetDefault(FactTypeID.Death), null, null, null));
-            _root = new WorkItem();
+            _root = ShellRoot("EditMasterSources", "EditMasterRepositories");
             _root.Services.Add<IDataService>(_dm);
             _root.Services.AddNew<WorkItemActivationService, IWorkItemActivationService>();
             _root.Workspaces.Add(new Microsoft.Practices.SmartClient.Library.Workspaces.WindowWorkspace(), "ModalWindows");

@@ -41,16 +41,11 @@ namespace FTM.Tests
             {
                 // In a domain of its own: the quit that AutoPackage posts goes to the first WinForms
                 // thread of its domain, which must not be one that later tests run dialogs on.
+                // Not unloaded: its WinForms set Xlib's error handler, which is one for the whole process;
+                // unloading would free that handler, and the next X error of any later test would crash the host.
                 var domain = AppDomain.CreateDomain("SyncReport", null, AppDomain.CurrentDomain.SetupInformation);
-                try
-                {
-                    domain.SetData("paths", new[] { logs, dir, Path.Combine(dir, "Smith.ftm") });
-                    domain.DoCallBack(PackageInOwnDomain);
-                }
-                finally
-                {
-                    AppDomain.Unload(domain);
-                }
+                domain.SetData("paths", new[] { logs, dir, Path.Combine(dir, "Smith.ftm") });
+                domain.DoCallBack(PackageInOwnDomain);
 
                 using (var archive = ZipFile.OpenRead(zip))
                 {

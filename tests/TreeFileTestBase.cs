@@ -3,6 +3,8 @@ using System.IO;
 using FTM.Data;
 using FTM.Data.DB.SQLite;
 using FTM.Data.NextDB;
+using Microsoft.Practices.CompositeUI;
+using Microsoft.Practices.SmartClient.Library.Commands;
 using Xunit;
 
 namespace FTM.Tests
@@ -37,6 +39,19 @@ namespace FTM.Tests
             Assert.True(create ? storage.Create() : storage.Open());
             _db = factory.CreateDataProvider(storage, true);
             return new DataManager(_db);
+        }
+
+        /// <summary>
+        /// A root work item as the shell leaves it before the modules load: the named commands made at
+        /// the root (FTMApplication.AfterShellCreated wires the menus to them, FTMController.SetCommandState
+        /// sets their status), so the handlers in the modules' work items bind to them.
+        /// </summary>
+        protected static WorkItem ShellRoot(params string[] commands)
+        {
+            var root = new WorkItem();
+            foreach (string name in commands)
+                root.Commands.AddNew<MyCommand>(name);
+            return root;
         }
     }
 }

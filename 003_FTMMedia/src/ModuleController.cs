@@ -152,6 +152,7 @@ namespace FTM.Media
             MediaCommands.ChangeStatus(WorkItem, e.Data.IsReadOnly, e.Data.HasMedia, e.Data.HasSelected, e.Data.HasMultipleSelected, e.Data.HasMissingMedia, e.Data.HasImages, false, true, e.Data.HasTaps, e.Data.HasFolderSelected);
         }
 
+		[CommandHandler("LaunchStoryDialog")]
 		public void CommandLaunchStoryDialog(object sender, EventArgs e)
 		{
 			// The concrete activation service is needed to reach ActiveWorkItem.
@@ -182,6 +183,7 @@ namespace FTM.Media
 			}
 		}
 
+		[CommandHandler("MediaNewMedia")]
         public void CommandNewMedia(object sender, EventArgs e)
         {
 			// An exception ends the command silently, skipping the remaining steps.
@@ -216,6 +218,7 @@ namespace FTM.Media
 			}
         }
 
+        [CommandHandler("MediaCopyFiles")]
         public void CommandCopyFiles(object sender, EventArgs e)
         {
             WorkItem activeWorkItem = ((WorkItemActivationService)WorkItem.Services.Get<IWorkItemActivationService>()).ActiveWorkItem;
@@ -230,6 +233,7 @@ namespace FTM.Media
             copyFiles.Terminate();
         }
 
+		[CommandHandler("MediaPlayMedia")]
 		public void CommandPlayMedia(object sender, EventArgs e)
 		{
 			// The slideshow plays only when an album is selected through the filter.
@@ -261,6 +265,7 @@ namespace FTM.Media
 			}
 		}
 
+        [CommandHandler("MediaDeleteMedia")]
         public void CommandDeleteMedia(object sender, EventArgs e)
         {
             ISyncService syncService = WorkItem.Services.Get<ISyncService>(true);
@@ -290,6 +295,7 @@ namespace FTM.Media
             deleteMedia.Terminate();
         }
 
+        [CommandHandler("MediaPickMedia")]
         public void CommandPickMedia(object sender, EventArgs e)
         {
             WorkItem activeWorkItem = ((WorkItemActivationService)WorkItem.Services.Get<IWorkItemActivationService>()).ActiveWorkItem;
@@ -314,6 +320,7 @@ namespace FTM.Media
             activeWorkItem.State["SelectedMediaFiles"] = smh.SelectFiles();
         }
 
+        [CommandHandler("MediaLinkMedia")]
         public void CommandLinkMedia(object sender, EventArgs e)
         {
             WorkItem activeWorkItem = ((WorkItemActivationService)WorkItem.Services.Get<IWorkItemActivationService>()).ActiveWorkItem;
@@ -331,6 +338,7 @@ namespace FTM.Media
             linkMedia.Terminate();
         }
 
+        [CommandHandler("MediaUnlinkMedia")]
         public void CommandUnlinkMedia(object sender, EventArgs e)
         {
             WorkItem activeWorkItem = ((WorkItemActivationService)WorkItem.Services.Get<IWorkItemActivationService>()).ActiveWorkItem;
@@ -343,6 +351,7 @@ namespace FTM.Media
             unlinkMedia.Terminate();
         }
 
+        [CommandHandler("MediaUnlinkAllMedia")]
         public void CommandUnlinkAllMedia(object sender, EventArgs e)
         {
             WorkItem activeWorkItem = ((WorkItemActivationService)WorkItem.Services.Get<IWorkItemActivationService>()).ActiveWorkItem;
@@ -357,6 +366,7 @@ namespace FTM.Media
             unlinkAllMedia.Terminate();
         }
 
+        [CommandHandler("MediaPrivatizeMedia")]
         public void CommandPrivatizeMedia(object sender, EventArgs e)
         {
             WorkItem activeWorkItem = ((WorkItemActivationService)WorkItem.Services.Get<IWorkItemActivationService>()).ActiveWorkItem;
@@ -370,6 +380,7 @@ namespace FTM.Media
             privatizeMedia.Terminate();
         }
 
+        [CommandHandler("MediaScanImage")]
         public void CommandScanImage(object sender, EventArgs e)
         {
             // The static IsScanning flag makes the command do nothing while a scan is already in
@@ -387,6 +398,7 @@ namespace FTM.Media
             }
         }
 
+		[CommandHandler("MediaCreateSlideShow")]
 		public void CommandShowSlideshow(object sender, EventArgs e)
 		{
 			WorkItem activeWorkItem = ((WorkItemActivationService)WorkItem.Services.Get<IWorkItemActivationService>()).ActiveWorkItem;
@@ -396,6 +408,7 @@ namespace FTM.Media
 
 		}
 
+        [CommandHandler("MediaCreateFolder")]
         public void CommandCreateFolder(object sender, EventArgs e)
         {
             WorkItem activeWorkItem = ((WorkItemActivationService)WorkItem.Services.Get<IWorkItemActivationService>()).ActiveWorkItem;
@@ -404,6 +417,7 @@ namespace FTM.Media
             createFolder.Terminate();
         }
 
+        [CommandHandler("MediaRenameFile")]
         public void CommandRenameMedia(object sender, EventArgs e)
         {
             WorkItem activeWorkItem = ((WorkItemActivationService)WorkItem.Services.Get<IWorkItemActivationService>()).ActiveWorkItem;
@@ -415,6 +429,7 @@ namespace FTM.Media
             renameMedia.Terminate();
         }
 
+        [CommandHandler("MediaViewUsage")]
         public void CommandViewUsage(object sender, EventArgs e)
         {
             
@@ -430,6 +445,7 @@ namespace FTM.Media
             
         }
 
+        [CommandHandler("MediaPrintMedia")]
         public void CommandPrintMedia(object sender, EventArgs e)
         {
             WorkItem activeWorkItem = ((WorkItemActivationService)WorkItem.Services.Get<IWorkItemActivationService>()).ActiveWorkItem;
@@ -441,6 +457,7 @@ namespace FTM.Media
             printMedia.Terminate();
         }
 
+        [CommandHandler("MediaPrintMediaReport")]
         public void CommandPrintMediaReport(object sender, EventArgs e)
         {
             IList<IMedia> selectedItems = SelectedMedia;
@@ -450,6 +467,7 @@ namespace FTM.Media
                 PublishMediaReport(this, new EventArgs<IMedia>(selectedItems[0]));
         }
 
+        [CommandHandler("MediaCropViewer")]
         public void CommandMediaCropViewer(object sender, EventArgs e)
         {
             WorkItem activeWorkItem = ((WorkItemActivationService)WorkItem.Services.Get<IWorkItemActivationService>()).ActiveWorkItem;
@@ -468,6 +486,7 @@ namespace FTM.Media
             mediaCrop.Terminate();
         }
 
+        [CommandHandler("MediaCategorizeMedia")]
         public void CommandCategorizeMedia(object sender, EventArgs e)
         {
             WorkItem activeWorkItem = ((WorkItemActivationService)WorkItem.Services.Get<IWorkItemActivationService>()).ActiveWorkItem;
@@ -480,6 +499,7 @@ namespace FTM.Media
             }
         }
 
+        [CommandHandler("MediaFindMissingMedia")]
         public void CommandFindMissingMedia(object sender, EventArgs e)
         {
             WorkItem activeWorkItem = ((WorkItemActivationService)WorkItem.Services.Get<IWorkItemActivationService>()).ActiveWorkItem;
@@ -490,6 +510,7 @@ namespace FTM.Media
             restoreMedia.Terminate();
         }
 
+        [CommandHandler("MediaOpenMedia")]
         public void CommandOpenMedia(object sender, EventArgs e)
         {
             try
@@ -528,6 +549,7 @@ namespace FTM.Media
             }
         }
 
+        [CommandHandler("MediaRefreshThumbnail")]
         public void CommandRefreshThumbnail(object sender, EventArgs e)
         {
             WorkItem activeWorkItem = ((WorkItemActivationService)WorkItem.Services.Get<IWorkItemActivationService>()).ActiveWorkItem;
@@ -554,6 +576,7 @@ namespace FTM.Media
             }
         }
 
+        [CommandHandler("MediaCopyMedia")]
         public void CommandCopyMedia(object sender, EventArgs e)
         {
             IList<IMedia> selectedItems = SelectedMedia;
@@ -566,6 +589,7 @@ namespace FTM.Media
             }
         }
 
+        [CommandHandler("MediaPasteMedia")]
         public void CommandPasteMedia(object sender, EventArgs e)
         {
             WorkItem activeWorkItem = ((WorkItemActivationService)WorkItem.Services.Get<IWorkItemActivationService>()).ActiveWorkItem;
@@ -639,6 +663,7 @@ namespace FTM.Media
             }
         }
 
+        [CommandHandler("MediaCategorizeAWGMedia")]
         public void CommandCategorizeAlbumWalkGalleryMedia(object sender, EventArgs e)
         {
             WorkItem activeWorkItem = ((WorkItemActivationService)WorkItem.Services.Get<IWorkItemActivationService>()).ActiveWorkItem;

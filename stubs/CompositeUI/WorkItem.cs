@@ -80,15 +80,8 @@ namespace Microsoft.Practices.CompositeUI
 
         public UIExtensionSiteCollection UIExtensionSites => _uiExtensionSites ?? (_uiExtensionSites = new UIExtensionSiteCollection(this));
 
-        /// <summary>Commands are shared by the whole tree: every WorkItem answers with the root's command of that name.</summary>
-        public ManagedObjectCollection<Command> Commands
-        {
-            get
-            {
-                WorkItem root = RootWorkItem;
-                return root._commands ?? (root._commands = new ManagedObjectCollection<Command>(root, false, name => root.CreateCommand(name)));
-            }
-        }
+        /// <summary>Commands by name: a name not found here is looked up in the parents; one found nowhere is made in this WorkItem.</summary>
+        public ManagedObjectCollection<Command> Commands => _commands ?? (_commands = new ManagedObjectCollection<Command>(this, true, CreateCommand));
 
         /// <summary>Event topics are shared by the whole tree; the publication scope decides who hears a firing.</summary>
         public ManagedObjectCollection<EventTopic> EventTopics
@@ -107,7 +100,7 @@ namespace Microsoft.Practices.CompositeUI
 
         Command CreateCommand(string name)
         {
-            Type type = CommandType ?? typeof(Command);
+            Type type = RootWorkItem.CommandType ?? typeof(Command);
             var command = (Command)Activator.CreateInstance(type);
             command.Name = name;
             return command;
@@ -632,7 +625,7 @@ namespace Microsoft.Practices.CompositeUI.Collections
                     return p.Value;
             if (_searchParents && _owner.Parent != null)
             {
-                TItem found = ParentCollection(_owner.Parent).Get(id);
+                TItem found = ParentCollection(_owner.Parent).Find(id);
                 if (found != null)
                     return found;
             }
@@ -657,10 +650,21 @@ namespace Microsoft.Practices.CompositeUI.Collections
             return item is TTypeToGet t ? t : default(TTypeToGet);
         }
 
+        /// <summary>The item of that name here or in the parents, making none.</summary>
+        TItem Find(string id)
+        {
+            foreach (var p in Snapshot())
+                if (p.Key == id)
+                    return p.Value;
+            return _searchParents && _owner.Parent != null ? ParentCollection(_owner.Parent).Find(id) : default(TItem);
+        }
+
         ManagedObjectCollection<TItem> ParentCollection(WorkItem parent)
         {
             if (typeof(TItem) == typeof(IWorkspace))
                 return (ManagedObjectCollection<TItem>)(object)parent.Workspaces;
+            if (typeof(TItem) == typeof(Command))
+                return (ManagedObjectCollection<TItem>)(object)parent.Commands;
             throw new NotSupportedException();
         }
 

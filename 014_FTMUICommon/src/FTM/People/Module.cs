@@ -1,3 +1,4 @@
+using FTM.UI.Common.Constants;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.ObjectBuilder;
 using Microsoft.Practices.SmartClient.Library;
@@ -21,6 +22,9 @@ namespace FTM.People
         public override void Load()
         {
             base.Load();
+            // The Media, Places and Sources modules run People_ViewPerson through the root, where the
+            // shell makes no such command: it is made there, so the controller's handler binds to it.
+            _ = _rootWorkItem.Commands[CommandNames.People_ViewPerson];
             _rootWorkItem.WorkItems.AddNew<ControlledWorkItem<PeopleModuleController>>().Run();
         }
     }

@@ -6,6 +6,7 @@ using FTM.Shared;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.Commands;
 using Microsoft.Practices.CompositeUI.EventBroker;
+using Microsoft.Practices.ObjectBuilder;
 using Microsoft.Practices.SmartClient.Library;
 using FTM.Sources.Controllers.Sources;
 using FTM.Sources.Views;
@@ -22,6 +23,18 @@ namespace FTM.Sources
     {
         [EventPublication("MasterRepositoryDeleted", PublicationScope.Global)]
         public event EventHandler<EventArgs<IRepository>> MasterRepositoryDeleted;
+
+        /// <summary>
+        /// The source views run the citation commands in their own work items (the person's) or the
+        /// root, where the shell makes no such commands: they are made at the root first, so the
+        /// handlers below bind to them.
+        /// </summary>
+        [InjectionConstructor]
+        public ModuleController([ServiceDependency] WorkItem workItem)
+        {
+            foreach (string name in new[] { "AddSourceCitation", "EditSourceCitation", "ViewCitationUsage", "LinkSourceCitation", "ReplaceCitation" })
+                _ = workItem.RootWorkItem.Commands[name];
+        }
 
         public override void Run()
         {
