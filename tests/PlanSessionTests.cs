@@ -241,5 +241,24 @@ namespace FTM.Tests
             Assert.Single(dm.Relationships.GetAll());
             Assert.Equal("Parish register", dm.MasterSources.GetAll().Single().Title);
         }
+
+        // P12: a GEDCOM family's child is the child of both its spouses in the imported tree.
+        [Fact]
+        public void GedcomFamilyChildIsTheChildOfBothSpouses()
+        {
+            string ged = Path.Combine(_dir, "family.ged");
+            File.WriteAllText(ged, "0 HEAD\n1 GEDC\n2 VERS 5.5\n1 CHAR UTF-8\n" +
+                "0 @I1@ INDI\n1 NAME John /Lee/\n1 SEX M\n0 @I2@ INDI\n1 NAME Ann /Lee/\n1 SEX F\n0 @I3@ INDI\n1 NAME Mary /Lee/\n1 SEX F\n" +
+                "0 @F1@ FAM\n1 HUSB @I1@\n1 WIFE @I2@\n1 CHIL @I3@\n0 TRLR\n");
+            var dm = Open(true);
+            var provider = new FTM.Import.GedcomImportProvider(ged);
+            Assert.True(provider.InitImport(FTM.Import.ImportMode.New, _db, dm, false));
+            Assert.True(provider.DoImport(), provider.CriticalError);
+
+            dm = Open(false);
+            var mary = dm.People.GetAll().Single(p => p.Name.GivenName == "Mary");
+            Assert.Equal("John", mary.Father.Name.GivenName);
+            Assert.Equal("Ann", mary.Mother.Name.GivenName);
+        }
     }
 }

@@ -337,7 +337,14 @@ namespace FTM.Import
 						// childOrder is pre-incremented, so the first child gets order 1. The
 						// child tie copies unionRelationship.Private as it stands now, so a RESN
 						// line cached after a CHIL line does not affect that child.
-						var rel = unionRelationship.CreateChildRelationship(child, unionRelationship.Private, ++childOrder, relToFather, relToMother);
+						var rel = unionRelationship.CreateChildRelationship(child);
+						rel.Private = unionRelationship.Private;
+						rel.Order = ++childOrder;
+						if (relToFather.HasValue)
+							rel.Nature1 = relToFather.Value;
+						if (relToMother.HasValue)
+							rel.Nature2 = relToMother.Value;
+						rel.Save();
 						var extendedChildRelManager = provider.FtmDatabase.DbChildRelationshipManager as IExtendedDbChildRelationshipManager;
 
 						// Sets the child's preferred parents only if none is set yet, so the first
