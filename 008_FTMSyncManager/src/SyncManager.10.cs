@@ -151,7 +151,7 @@ namespace FTM.Sync.Manager
         /// <param name="treeInfo"></param>
         /// <param name="state"></param>
         /// <param name="treeInfoException"></param>
-        public void ValidateSyncState(FTM.Services.MemberTreeAttributes treeInfo, FtmSyncState state, Exception treeInfoException)
+        public void ValidateSyncState(FTM.Services.MemberTreeAttributes treeInfo, FtmSyncState state, Exception treeInfoException = null)
         {
             Settings.Default.SyncValidateState = SyncValidateState.Validating;
             Settings.Default.SyncValidateError = SyncValidateErrorType.None;
@@ -371,6 +371,14 @@ namespace FTM.Sync.Manager
                     projects.SaveChanges();
                 }
             }
+        }
+
+        /// <summary>
+        /// The same, the tree's locale being the language the program runs in.
+        /// </summary>
+        public void UpdateSyncState(Guid projectId, string treeName, int treeRights)
+        {
+            UpdateSyncState(projectId, treeName, treeRights, System.Globalization.CultureInfo.CurrentUICulture.LCID);
         }
 
         public void UpdateSyncState(Guid projectId, string treeName, int treeRights, int localeId)

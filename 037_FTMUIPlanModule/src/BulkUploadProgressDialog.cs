@@ -30,6 +30,7 @@ using FTM.Sync.Shared.API3;
 using Sync.BRATAVO.Model;
 using Sync.BRATAVO.JSON;
 using WebServiceProxies.API3.ServiceProvider;
+using SyncManager = FTM.Sync.Composite.SyncManager;
 
 namespace FTM.UI.PlanModule
 {
@@ -61,6 +62,15 @@ namespace FTM.UI.PlanModule
         public BulkUploadProgressDialog(bool uploadOnly)
         {
             _uploadOnly = uploadOnly;
+        }
+
+        /// <summary>
+        /// The form 004's upload dialog opens it in; the dialog shows no message of its own (its
+        /// errors go back to the caller), so the message box service is not kept.
+        /// </summary>
+        public BulkUploadProgressDialog(bool uploadOnly, FTM.UI.Common.Services.IFTMMessageBoxService messageBoxService)
+            : this(uploadOnly)
+        {
         }
 
         public bool Success
@@ -135,13 +145,22 @@ namespace FTM.UI.PlanModule
         }
 
         /// <summary>
+        /// The same with no search service (004's upload dialog has none to hand).
+        /// </summary>
+        public void InitBulkUpload(DataManager dataManager, ISyncService syncService, SyncImportOptions importOptions,
+            ITransferService transferService)
+        {
+            InitBulkUpload(dataManager, syncService, null, importOptions, transferService);
+        }
+
+        /// <summary>
         /// This must be called before the dialog is shown. If authorization or login fails,
         /// _success stays false and RunExport returns straight away.
         /// </summary>
         public void InitBulkUpload(DataManager dataManager, ISyncService syncService, ISearchService searchService,
             SyncImportOptions importOptions, ITransferService transferService)
         {
-            SyncType = SyncType.Bulk;
+            SyncType = SyncType.BulkUpload;
             _syncService = syncService;
             // The cast assumes the sync service is a SyncManager. Every later step uses
             // _syncManager.
@@ -161,11 +180,11 @@ namespace FTM.UI.PlanModule
 
             // The log is opened before authorization so that an authorization failure is also
             // recorded.
-            SyncLog.CreateSyncLog(_projectId, DateTime.Now, SyncType.Bulk);
+            SyncLog.CreateSyncLog(_projectId, DateTime.Now, SyncType.BulkUpload);
 
             // Authorization comes first. Without it nothing is exported and Init returns early,
             // leaving _exporter null.
-            _success = _syncManager != null && _syncManager.AuthorizeSync(SyncOperation.Upload);
+            _success = _syncManager != null && _syncManager.AuthorizeSync(SyncOperation.BulkUp);
             if (!_success)
             {
                 SetAuthorizeError(_syncManager == null ? null : _syncManager.Error);
@@ -449,14 +468,13 @@ namespace FTM.UI.PlanModule
             _autoResetEvent.Set();
         }
 
-        private string _lastErrorMessage;
 
         private void API3BlunkUpload(FTM.Sync.Data.Project project, Dictionary<int, string> mediaToUpload, SyncImportOptions options)
         {
             var action = _syncManager.GetCurrentState();
             action.SyncStart = DateTime.UtcNow;
             action.ProjectFile = options.FtmFullFilename;
-            AP3TreesDataWriter API3TreesDataWriter = new AP3TreesDataWriter(FTM.Sync.Shared.SchemaType.OfflineGedcom);
+            AP3TreesDataWriter API3TreesDataWriter = new AP3TreesDataWriter(FTM.Sync.Shared.SchemaType.API3);
             _mediaFilesErrors.Clear();
 
             var media = new Dictionary<string, string>();
@@ -699,12 +717,12 @@ namespace FTM.UI.PlanModule
             IncrementTotalProgress();
 
             _success = !_isCancelling;
-            action.HintsSyncState = HintsSyncState.Update;
+            action.HintsSyncState = HintsSyncState.Pushed;
 
             action.IsSyncing = true;
-            action.Status = new SyncStatus() { State = SyncState.Completed };
+            action.Status = new SyncStatus() { State = SyncState.Finished };
             action.SyncEnd = DateTime.UtcNow;
-            action.TaskType = SyncType.Bulk;
+            action.TaskType = SyncType.BulkUpload;
             action.LastSync = DateTime.UtcNow;
             UpdateSyncState(action, _success);
 

@@ -344,7 +344,7 @@ namespace FTM.UI
 		private void ShowPrivacy(object sender, EventArgs e)
 		{
 			ILocatorService locator = _workItem.RootWorkItem.Services.Get<ILocatorService>(true);
-			Endpoint privacy = locator.GetEndpoint(global::FTM.Services.Location.PrivacyPolicy, null);
+			Endpoint privacy = locator.GetEndpoint(global::FTM.Services.Location.SYNCPRIVACY, null);
 
 			ModalBrowserDialog br = new ModalBrowserDialog();
 			br.Location = privacy.Location;

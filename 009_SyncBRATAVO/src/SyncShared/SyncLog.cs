@@ -20,6 +20,23 @@ namespace FTM.Sync.Shared
         }
 
         /// <summary>
+        /// Opens the entries of one sync run (a bulk upload or download) in the log: which tree,
+        /// which kind of sync and when it started (syncType is FTM.Shared's SyncType).
+        /// </summary>
+        public static void CreateSyncLog(Guid projectId, DateTime start, Enum syncType)
+        {
+            Write("Sync log opened: " + syncType + " of tree " + projectId + ", started " + start.ToString("yyyy-MM-dd HH:mm:ss"));
+        }
+
+        /// <summary>
+        /// Ends the entries of the sync run opened by CreateSyncLog.
+        /// </summary>
+        public static void Close()
+        {
+            Write("Sync log closed.");
+        }
+
+        /// <summary>
         /// A request or response of the web services, in the same log.
         /// </summary>
         public static void AddServiceLogEntry(string message)
@@ -27,7 +44,7 @@ namespace FTM.Sync.Shared
             Write("[Service] " + message);
         }
 
-        public static void AddLogEntry(Exception ex, string message, object data = null)
+        public static void AddLogEntry(Exception ex, string message = null, object data = null)
         {
             Write(message + (data == null ? "" : " " + data) + Environment.NewLine + ex);
         }

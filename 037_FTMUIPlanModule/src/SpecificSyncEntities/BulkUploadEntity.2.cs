@@ -8,19 +8,14 @@ using System.Threading.Tasks;
 using FTM.Data.DB;
 using FTM.Data.NextDB;
 using FTM.Services;
-using FTM.Services.Data;
 using FTM.Shared;
-using FTM.Shared.Data;
-using FTM.Shared.PowerManagment;
+using VELBELIO.Shared.PowerManagment;
 using FTM.Sync.Data;
 using FTM.Sync.Manager;
 using FTM.Sync.Manager.SpecificSyncEntities;
 using FTM.Sync.Shared;
 using FTM.Sync.Shared.API3;
-using FTM.UI.Common.Controllers;
 using FTM.UI.Common.Properties;
-using FTM.UI.Common.Utilities;
-using FTM.UI.Extra.Controls;
 
 using WebServiceProxies;
 using WebServiceProxies.API3;
@@ -36,10 +31,13 @@ using Person = FTM.Sync.Data.Person;
 
 namespace FTM.UI.PlanModule.SpecificSyncEntities
 {
-    public class BulkUploadEntity : IUploadSyncEntity
+    public partial class BulkUploadEntity : IUploadSyncEntity
     {
         private const int MAX_FAIL_COUNT = 3;
         private const int MAX_TASK_COUNT = 10;
+        private const int MEDIUM_TASKS_COUNT = 8;
+        private const int MIN_TASKS_COUNT = 2;
+        private int _max_tasks_count = MAX_TASK_COUNT;
 
         #region pivate fields
 
@@ -103,6 +101,10 @@ namespace FTM.UI.PlanModule.SpecificSyncEntities
         public event EventHandler<ProcessEventArgs> ChangeStepText;
         public event EventHandler<ProcessEventArgs> ResetStepProgress;
         public event EventHandler<ProcessEventArgs> NotifyStepValueChanged;
+        /// <summary>
+        /// Carries the message, the event the handler must Set, and the token.
+        /// </summary>
+        public event EventHandler<Tuple<string, AutoResetEvent, CancellationToken>> NotifyFenbera429;
 
         void UpdateStepText(string text)
         {
@@ -130,6 +132,11 @@ namespace FTM.UI.PlanModule.SpecificSyncEntities
             {
                 return _options.TreeName;
             }
+        }
+
+        public Project Project
+        {
+            get { return _project; }
         }
 
         public Task<bool> ExecuteAsync(CancellationToken cancellationToken)
@@ -176,7 +183,7 @@ namespace FTM.UI.PlanModule.SpecificSyncEntities
                     else
                     {
                         _syncManager.ClearMappings();
-                        FTM.Shared.Settings.Default.SyncValidateSate = SyncValidateState.Error;
+                        FTM.Shared.Settings.Default.SyncValidateState = SyncValidateState.Error;
                     }
                     _syncManager.Error = ex;
                     if (syncState != null)
@@ -221,7 +228,7 @@ namespace FTM.UI.PlanModule.SpecificSyncEntities
             syncState.LastSync       = project.ProjectModificationDate;
 
             // Create tree
-            var writer = new AP3TreesDataWriter(SchemaType.BULK);
+            var writer = new AP3TreesDataWriter(SchemaType.API3);
 
             // OAC-4183 Check and delete temporary trees
             var gid = GetAncTemporaryTreeID();
@@ -654,11 +661,11 @@ namespace FTM.UI.PlanModule.SpecificSyncEntities
             success = !_cancellationToken.IsCancellationRequested;
 
             // Update sync state
-            syncState.HintsSyncState = HintsSyncState.NeedsDownload;
+            syncState.HintsSyncState = HintsSyncState.Pushed;
             syncState.IsSyncing      = true;
-            syncState.Status         = new SyncStatus { State = SyncState.SyncCompleted };
+            syncState.Status         = new SyncStatus { State = SyncState.Finished };
             syncState.SyncEnd        = DateTime.UtcNow;
-            syncState.TaskType       = SyncType.ProjectUploadedToFenbera;
+            syncState.TaskType       = SyncType.BulkUpload;
             syncState.LastSync       = project.ProjectModificationDate;
 
             // Populate modified date
@@ -863,7 +870,7 @@ namespace FTM.UI.PlanModule.SpecificSyncEntities
             // One worker per 500 people, capped at MAX_TASK_COUNT. For example, 1,200 people gives
             // 1200 / 500 + 1 = 3 workers, and 7,000 gives 15, capped to 10.
             int taskCount = (countItems / 500) + 1;
-            if (taskCount > MAX_TASK_COUNT) taskCount = MAX_TASK_COUNT;
+            if (taskCount > _max_tasks_count) taskCount = _max_tasks_count;
 
             int kCount = AP3TreesDataWriter.kItemsCount;
             Dictionary<string, Gid> updatePersonsMap;
@@ -1054,7 +1061,7 @@ namespace FTM.UI.PlanModule.SpecificSyncEntities
             // One worker per five queued citation batches, capped at MAX_TASK_COUNT. For example,
             // 23 batches gives 23 / 5 + 1 = 5 workers, and 60 batches gives 13, capped to 10.
             int taskCount = citationRequestCount / 5 + 1;
-            if (taskCount > MAX_TASK_COUNT) taskCount = MAX_TASK_COUNT;
+            if (taskCount > _max_tasks_count) taskCount = _max_tasks_count;
 
             var MakeCitationsInItemsFenberaTreeParralelTask =
                             new Action(
@@ -1188,7 +1195,7 @@ namespace FTM.UI.PlanModule.SpecificSyncEntities
             int countItems = people.Count;
             int taskCount = (countItems / 500) + 1;
 
-            if (taskCount > MAX_TASK_COUNT) taskCount = MAX_TASK_COUNT;
+            if (taskCount > _max_tasks_count) taskCount = _max_tasks_count;
 
             List<Dictionary<string, string>> mapResultList = new List<Dictionary<string, string>>();
             object mapResultListLocker = new object();
@@ -1345,19 +1352,11 @@ namespace FTM.UI.PlanModule.SpecificSyncEntities
                     } while (item > -1);
                 });
 
-            try
-            {
-                // WaitAll waits for every worker before rethrowing. A failure in one worker does
-                // not stop the others; they stop only when the queue is empty or cancellation is
-                // requested.
-                Task.WaitAll(Utils.RunParallelTasksWithAction(UpdatePersonItemsFenberaTreeParallel, taskCount));
-            }
-            finally
-            {
-                // Runs in finally so the shared RTF control is cleared even when a worker throws
-                // and WaitAll rethrows as an AggregateException.
-                SyncHelper.ClearRtfControl();
-            }
+            // WaitAll waits for every worker before rethrowing. A failure in one worker does
+            // not stop the others; they stop only when the queue is empty or cancellation is
+            // requested. (The writer sends notes as they are, through no shared RTF control, so
+            // there is none to clear afterwards.)
+            Task.WaitAll(Utils.RunParallelTasksWithAction(UpdatePersonItemsFenberaTreeParallel, taskCount));
 
             foreach (var mapResult in mapResultList)
             {
@@ -1400,7 +1399,7 @@ namespace FTM.UI.PlanModule.SpecificSyncEntities
                     continue;
                 }
                 // update media as "not attach to tree"
-                mmv.Us = EntityBase.UsEnum.error;
+                mmv.Us = EntityBase.UsEnum.StopUsing;
 
                 // rerun
                 var updateMediaRequest3 = new API3UpdateContainerRequest();
@@ -1600,6 +1599,120 @@ namespace FTM.UI.PlanModule.SpecificSyncEntities
         }
         #endregion
 
+
+        /// <summary>
+        /// Clears server IDs on repositories, sources, artifacts, persons, their citations
+        /// including SourceAmtId and references, facts, relationships and notes.
+        /// </summary>
+        public void ClearProjectAmtID()
+        {
+            if (_project != null)
+            {
+                if (_project.Repositories?.Any() ?? false)
+                {
+                    foreach (var repo in _project.Repositories)
+                    {
+                        if (!String.IsNullOrEmpty(repo.AmtId))
+                            repo.AmtId = String.Empty;
+                    }
+                }
+
+                if (_project.Sources?.Any() ?? false)
+                {
+                    foreach (var source in _project.Sources)
+                    {
+                        if (!String.IsNullOrEmpty(source.AmtId))
+                            source.AmtId = String.Empty;
+                    }
+                }
+
+                if (_project.Artifacts?.Any() ?? false)
+                {
+                    foreach (var art in _project.Artifacts)
+                    {
+                        if (!String.IsNullOrEmpty(art.AmtId))
+                            art.AmtId = String.Empty;
+                    }
+                }
+
+                if (_project.People?.Any() ?? false)
+                {
+                    foreach (var person in _project.People)
+                    {
+                        if (!String.IsNullOrEmpty(person.AmtId))
+                            person.AmtId = String.Empty;
+
+                        if (person.Citations?.Any() ?? false)
+                        {
+                            foreach (var cit in person.Citations)
+                            {
+                                if (!String.IsNullOrEmpty(cit.AmtId))
+                                    cit.AmtId = String.Empty;
+
+                                if (!String.IsNullOrEmpty(cit.SourceAmtId))
+                                    cit.SourceAmtId = String.Empty;
+
+                                if (cit.References?.Any() ?? false)
+                                {
+                                    foreach (var citRef in cit.References)
+                                    {
+                                        if (!String.IsNullOrEmpty(citRef.AmtId))
+                                            citRef.AmtId = String.Empty;
+                                    }
+                                }
+                            }
+                        }
+
+                        if (person.Facts?.Any() ?? false)
+                        {
+                            foreach (var fact in person.Facts)
+                            {
+                                if (!String.IsNullOrEmpty(fact.AmtId))
+                                    fact.AmtId = String.Empty;
+                            }
+                        }
+
+                        if (person.Relationships?.Any() ?? false)
+                        {
+                            foreach (var rel in person.Relationships)
+                            {
+                                if (!String.IsNullOrEmpty(rel.AmtId))
+                                    rel.AmtId = String.Empty;
+                            }
+                        }
+
+                        if (person.Note != null)
+                            person.Note.AmtId = String.Empty;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Backs off concurrency after a 429. The first call drops 10 to 8, and each later call
+        /// halves and rounds down, never going below 2. The sequence is 10, 8, 4, 2, 2; a count of
+        /// 3 would give 1.5, which is raised to 2. Only task counts computed after the call use the
+        /// new value, and tasks already running keep going.
+        /// </summary>
+        public void DecreaseTaskCounts()
+        {
+            if (this._max_tasks_count == MAX_TASK_COUNT)
+            {
+                this._max_tasks_count = MEDIUM_TASKS_COUNT;
+            }
+            else
+            {
+                var newTaskCount = this._max_tasks_count / 2d;
+                if (newTaskCount < MIN_TASKS_COUNT)
+                {
+                    this._max_tasks_count = MIN_TASKS_COUNT;
+                }
+                else
+                {
+                    this._max_tasks_count = (int)newTaskCount;
+                }
+            }
+        }
     }
 
 }

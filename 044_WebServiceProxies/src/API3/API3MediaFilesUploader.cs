@@ -122,5 +122,17 @@ namespace WebServiceProxies.API3
                 });
             }
         }
+
+        /// <summary>
+        /// The same upload for media listed as media id to local file path (the bulk upload's
+        /// form), with no handler for unsupported media.
+        /// </summary>
+        public void ProcessUploadMediaToFenbera(ref Project project, Dictionary<int, string> mediaToUpload,
+            List<Tuple<int, System.Exception>> failedMediaIDs, Dictionary<string, string> successMedias,
+            int maxTasksCount, int maxFailCount, CancellationToken cancellationToken = default(CancellationToken))
+        {
+            ProcessUploadMediaToFenbera(ref project, mediaToUpload?.Select(m => new MediaUploaded(m.Key, m.Value)).ToList(),
+                failedMediaIDs, successMedias, null, maxTasksCount, maxFailCount, null, cancellationToken);
+        }
     }
 }
