@@ -811,11 +811,9 @@ namespace FTM.UI.PlanModule.SpecificSyncEntities
         /// </summary>
         private void RemoveAncTemporaryTreeID(long treeID)
         {
-            var tempTreeSetting = _dbFrom?.DbSettingsManager?.Get("FenberaTempTree");
-            if (!String.IsNullOrEmpty(tempTreeSetting?.Value))
+            if (!String.IsNullOrEmpty(_dbFrom?.DbSettingsManager?.FenberaTempTree))
             {
-                tempTreeSetting.Value = "";
-                tempTreeSetting.Save();
+                _dbFrom.DbSettingsManager.FenberaTempTree = "";
             }
         }
 
@@ -823,9 +821,7 @@ namespace FTM.UI.PlanModule.SpecificSyncEntities
         {
             if (_dbFrom?.DbSettingsManager != null)
             {
-                var tempTreeSetting = _dbFrom.DbSettingsManager.Get("FenberaTempTree");
-                tempTreeSetting.Value = treeID.ToString();
-                tempTreeSetting.Save();
+                _dbFrom.DbSettingsManager.FenberaTempTree = treeID.ToString();
             }
         }
 
@@ -833,11 +829,11 @@ namespace FTM.UI.PlanModule.SpecificSyncEntities
         {
             if (_dbFrom?.DbSettingsManager != null)
             {
-                var tempTreeIDSetting = _dbFrom.DbSettingsManager.Get("FenberaTempTree");
+                string tempTreeIDSetting = _dbFrom.DbSettingsManager.FenberaTempTree;
 
                 long tempTreeID = 0;
-                if (!String.IsNullOrEmpty(tempTreeIDSetting.Value) &&
-                    long.TryParse(tempTreeIDSetting.Value, out tempTreeID))
+                if (!String.IsNullOrEmpty(tempTreeIDSetting) &&
+                    long.TryParse(tempTreeIDSetting, out tempTreeID))
                 {
                     return tempTreeID;
                 }
