@@ -108,16 +108,15 @@ namespace FTM.UI.Common.SyncProgress
         }
 
         /// <summary>
-        /// Shows a WPF view bound to dataContext over the heading and texts (the bars and Cancel
-        /// stay): the dialog grows by extraHeight and the view sits topOffset above the first bar.
+        /// Shows a WPF view bound to dataContext in place of the heading (the bars, the step text and
+        /// Cancel stay): the dialog grows by extraHeight and the view sits topOffset above the first bar.
         /// </summary>
         protected void SubstituteContenteByWPFView(System.Windows.FrameworkElement view, object dataContext, int extraHeight, int topOffset)
         {
             view.DataContext = dataContext;
             _headingLabel.Visible = false;
-            _currentLabel.Visible = false;
             Height += extraHeight;
-            foreach (Control control in new Control[] { _totalProgress, _currentProgress, _cancelButton })
+            foreach (Control control in new Control[] { _totalProgress, _currentLabel, _currentProgress, _cancelButton })
             {
                 control.Top += extraHeight;
             }
