@@ -51,6 +51,15 @@ namespace FTM.Media.Views
 		}
 
 		/// <summary>
+		/// Takes the media's image anew (after its file changed).
+		/// </summary>
+		public static Image LoadImage(IMedia media)
+		{
+			UpdateMedia(media);
+			return GetImage(media);
+		}
+
+		/// <summary>
 		/// Drops the media's image: the next drawing takes its new thumbnail.
 		/// </summary>
 		public static void UpdateMedia(IMedia media)

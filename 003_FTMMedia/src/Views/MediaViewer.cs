@@ -25,6 +25,7 @@ using TaldaTor.Shared.Interfaces;
 using FTM.Media.Views.Internal;
 using RestorePhotoLibrary;
 using RestorePhotoLibrary.ViewModel;
+using Settings = FTM.Shared.Settings;
 
 namespace FTM.Media.Views
 {
@@ -451,7 +452,7 @@ namespace FTM.Media.Views
                 {
                     gdImageViewer.Visible = false;
                     _alphaMediaPlayer.Visible = true;
-                    _alphaMediaPlayer.DisplayMedia(filename);
+                    _alphaMediaPlayer.DisplayMedia(_presenter.Media);
                     return true;
                 }
                 catch (Exception)
@@ -528,7 +529,7 @@ namespace FTM.Media.Views
 			{
 				try
 				{
-					Image icon = ImageUtils.GetMediaIcon(_presenter.Media, false);
+					Image icon = FTM.Shared.Controls.ImageProcessing.ImageUtils.GetMediaIcon(_presenter.Media, false);
 					if (icon is Bitmap)
 					{
 						gdImageViewer.DisplayFromBitmap(icon as Bitmap);
@@ -540,10 +541,10 @@ namespace FTM.Media.Views
 					// Get the icon from the file directly
 					try
 					{
-						Image icon = ImageUtils.ExtractIcon(_presenter.Media.Filename);
+						Image icon = FTM.Shared.Controls.ImageProcessing.ImageUtils.ExtractIcon(_presenter.Media.Filename);
 						if (icon != null)
 						{
-							ImageUtils.UpdateIconCache(Path.GetExtension(_presenter.Media.Filename), icon);
+							FTM.Shared.Controls.ImageProcessing.ImageUtils.UpdateIconCache(Path.GetExtension(_presenter.Media.Filename), icon);
 							gdImageViewer.DisplayFromBitmap((Bitmap)icon);
 							gdImageViewer.Zoom = 1.5;
 						}
@@ -691,7 +692,7 @@ namespace FTM.Media.Views
                         }
 
                         // Update DB thumbnail
-                        ImageUtils.RefreshThumbnail(_presenter.Media);
+                        FTM.Shared.Controls.ImageProcessing.ImageUtils.RefreshThumbnail(_presenter.Media);
                         MediaCache.UpdateMedia(_presenter.Media);
 
                         _presenter.MediaObjectContentChanged();
@@ -772,7 +773,7 @@ namespace FTM.Media.Views
                         }
 
                         // Update DB thumbnail
-                        ImageUtils.RefreshThumbnail(_presenter.Media);
+                        FTM.Shared.Controls.ImageProcessing.ImageUtils.RefreshThumbnail(_presenter.Media);
                         MediaCache.UpdateMedia(_presenter.Media);
 
                         // Unlike RotateImage, this path reports MediaObjectChanged rather than
@@ -1352,7 +1353,7 @@ namespace FTM.Media.Views
             }
 
             MediaCache.LoadImage(media);
-            ImageUtils.RefreshThumbnail(media);
+            FTM.Shared.Controls.ImageProcessing.ImageUtils.RefreshThumbnail(media);
 
             // The viewer refreshes only when the changed media is the one currently shown.
             if (_presenter != null && _presenter.Media == media)

@@ -277,7 +277,7 @@ namespace FTM.Media.Views {
 
       if (mediaContentChanged) {
         // The thumbnail is rebuilt after listeners are told, only when content changed.
-        ImageUtils.RefreshThumbnail(mediaItem);
+        FTM.Shared.Controls.ImageProcessing.ImageUtils.RefreshThumbnail(mediaItem);
       }
     }
 

@@ -33,6 +33,18 @@ namespace FTM.Shared.Controls.WPFUtils
 
         public object Tag { get; set; }
 
+        public string Name
+        {
+            get { return ToControl().Name; }
+            set { ToControl().Name = value; }
+        }
+
+        public DockStyle Dock
+        {
+            get { return ToControl().Dock; }
+            set { ToControl().Dock = value; }
+        }
+
         public void Focus()
         {
             ToControl()?.Focus();
