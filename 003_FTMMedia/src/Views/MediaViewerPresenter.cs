@@ -86,11 +86,6 @@ namespace FTM.Media.Views
 				return;
 			}
 
-			if (contentChanged)
-			{
-				Media.MediaFileContentChanged();
-			}
-
 			MediaChanged?.Invoke(this, new EventArgs<Tuple<MediaEventArgs, bool>>(
 				Tuple.Create(new MediaEventArgs(MediaEventArgs.MediaToList(Media)), contentChanged)));
 		}
