@@ -6,7 +6,6 @@ using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.ObjectBuilder;
 using Telerik.WinControls;
-using Telerik.WinControls.UI;
 
 using FTM.Data;
 using FTM.Shared;

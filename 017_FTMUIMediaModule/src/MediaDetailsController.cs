@@ -21,7 +21,7 @@ namespace FTM.UI.MediaModule
 
         bool _tooltipShowing = false;
         ToolTip tooltip = new ToolTip();
-        SliderTooltipType tooltipType = SliderTooltipType.NONE;
+        SliderTooltipType tooltipType = SliderTooltipType.None;
         /// <summary>
         /// Set while the code moves a splitter itself, so SplitterMoved neither saves that move as
         /// the user's size nor collapses the panel again.
@@ -273,11 +273,11 @@ namespace FTM.UI.MediaModule
         void splitContainer1_MouseLeave(object sender, EventArgs e)
         {
             _view.splitContainer1.Cursor = Cursors.Default;
-            if (tooltipType != SliderTooltipType.NONE)
+            if (tooltipType != SliderTooltipType.None)
             {
                 _tooltipShowing = false;
                 tooltip.Hide(_view.splitContainer1);
-                tooltipType = SliderTooltipType.NONE;
+                tooltipType = SliderTooltipType.None;
             }
         }
 
@@ -309,7 +309,7 @@ namespace FTM.UI.MediaModule
             }
             _tooltipShowing = false;
             tooltip.Hide(_view.splitContainer1);
-            tooltipType = SliderTooltipType.NONE;
+            tooltipType = SliderTooltipType.None;
         }
 
         void splitContainer1_MouseDown(object sender, MouseEventArgs e)
@@ -327,11 +327,11 @@ namespace FTM.UI.MediaModule
 
             // _tooltipShowing and tooltipType stop the tooltip being shown again on every mouse
             // move over the grip.
-            if (vGrip.Y <= e.Y && e.Y <= (vGrip.Y + vGrip.Height) && SliderTooltipType.SPLIT_VERT != tooltipType && !_tooltipShowing)
+            if (vGrip.Y <= e.Y && e.Y <= (vGrip.Y + vGrip.Height) && SliderTooltipType.SplitVert != tooltipType && !_tooltipShowing)
             {
                 _tooltipShowing = true;
                 tooltip.Show(GlobalStrings.TT_SizeRightPanel, _view.splitContainer1, vGrip.X+vGrip.Width, vGrip.Y + vGrip.Height);
-                tooltipType = SliderTooltipType.SPLIT_VERT;
+                tooltipType = SliderTooltipType.SplitVert;
             }
         }
 
@@ -441,11 +441,11 @@ namespace FTM.UI.MediaModule
                 Rectangle r = _view.splitContainer2.SplitterRectangle;
                 // The tooltip is placed above the splitter so it does not cover the bar.
                 r.Y = r.Y - 5;
-                if ( SliderTooltipType.BOTTOM_PANEL_OPEN_CLOSE != tooltipType && !_tooltipShowing)
+                if ( SliderTooltipType.BottomPanelOpenClose != tooltipType && !_tooltipShowing)
                 {
                     _tooltipShowing = true;
                     tooltip.Show(GlobalStrings.TT_OpenCloseBottomPanel,_view.splitContainer2,r.X , r.Y - 20);
-                    tooltipType = SliderTooltipType.BOTTOM_PANEL_OPEN_CLOSE;
+                    tooltipType = SliderTooltipType.BottomPanelOpenClose;
                 }
             }
             else
@@ -456,11 +456,11 @@ namespace FTM.UI.MediaModule
 
                 grip.X += (grip.Width - GlobalResources.split_grip.Width) / 2;
                 grip.Width = GlobalResources.split_grip.Width;
-                if ( grip.X <= e.X && e.X <= (grip.X + grip.Width) && SliderTooltipType.BOTTOM_PANEL_SIZE != tooltipType && !_tooltipShowing)
+                if ( grip.X <= e.X && e.X <= (grip.X + grip.Width) && SliderTooltipType.BottomPanelSize != tooltipType && !_tooltipShowing)
                 {
                     _tooltipShowing = true;
                     tooltip.Show(GlobalStrings.TT_SizeBottomPanel, _view.splitContainer2, grip.X, grip.Y - 20);
-                    tooltipType = SliderTooltipType.BOTTOM_PANEL_SIZE;
+                    tooltipType = SliderTooltipType.BottomPanelSize;
                 }
             }
         }
@@ -512,7 +512,7 @@ namespace FTM.UI.MediaModule
 
 					_tooltipShowing = false;
 					tooltip.Hide(_view.splitContainer2);
-					tooltipType = SliderTooltipType.NONE;
+					tooltipType = SliderTooltipType.None;
 				}
 				catch { }
             }
@@ -521,11 +521,11 @@ namespace FTM.UI.MediaModule
         void splitContainer2_MouseLeave(object sender, EventArgs e)
         {
             _view.splitContainer2.Cursor = Cursors.Default;
-            if ( tooltipType != SliderTooltipType.NONE)
+            if ( tooltipType != SliderTooltipType.None)
             {
                 _tooltipShowing = false;
                 tooltip.Hide(_view.splitContainer2);
-                tooltipType = SliderTooltipType.NONE;
+                tooltipType = SliderTooltipType.None;
             }
         }
 

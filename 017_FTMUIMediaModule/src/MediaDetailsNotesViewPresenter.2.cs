@@ -98,6 +98,18 @@ namespace FTM.UI.MediaModule
             ActivateView();
         }
 
+        [EventSubscription("MediaDeleted", ThreadOption.UserInterface)]
+        public void OnMediaDeleted(object sender, MediaEventArgs e)
+        {
+            // State is reset only when the deleted set contains the media currently shown.
+            if (e != null && e.HasMedia && e.Media.Contains(_media))
+            {
+                _media = null;
+                _note = null;
+                ActivateView();
+            }
+        }
+
         [EventSubscription("MediaSelected", ThreadOption.UserInterface)]
         public void HandleMediaSelected(object sender, MediaEventArgs e)
         {

@@ -107,7 +107,7 @@ namespace FTM.UI.MediaModule
         public void CommandFindMedia(object sender, EventArgs e)
         {
             WorkItem activeWorkItem = ((WorkItemActivationService)WorkItem.Services.Get<IWorkItemActivationService>()).ActiveWorkItem;
-            var find = activeWorkItem.WorkItems.AddNew<ControlledWorkItem<FindMediaDialogController>>();
+            var find = activeWorkItem.WorkItems.AddNew<ControlledWorkItem<FTM.Media.Views.FindMediaDialogController>>();
             foreach (string key in new[] { "MediaViewByObject", "SelectedCategories", "SelectedPerson", "MediaImagesOnly", "SelectedMedia", "SelectedMediaDirectory" })
                 find.State[key] = activeWorkItem.State[key];
 
@@ -122,7 +122,7 @@ namespace FTM.UI.MediaModule
         public void CommandViewDetails(object sender, EventArgs e)
         {
             WorkItem activeWorkItem = ((WorkItemActivationService)WorkItem.Services.Get<IWorkItemActivationService>()).ActiveWorkItem;
-            var viewer = activeWorkItem.WorkItems.AddNew<ControlledWorkItem<MediaViewerDialogController>>();
+            var viewer = activeWorkItem.WorkItems.AddNew<ControlledWorkItem<FTM.Media.Views.MediaViewerDialogController>>();
             viewer.State["SelectedMedia"] = activeWorkItem.State["SelectedMedia"];
             viewer.Run();
             viewer.Terminate();
