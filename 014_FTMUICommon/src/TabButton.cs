@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -28,6 +29,26 @@ namespace FTM.UI.Common
         {
             get { return state; }
             set { state = value; Invalidate(); }
+        }
+
+        /// <summary>
+        /// Sizes the tab to fit its text; the tabs of one strip get the width of the widest.
+        /// </summary>
+        public void UpdateTabSize(List<TabButton> tabs)
+        {
+            int width = 0;
+            foreach (TabButton tab in tabs)
+                width = System.Math.Max(width, tab.GetTabWidth());
+            Width = width;
+        }
+
+        /// <summary>
+        /// The width the tab's content needs.
+        /// </summary>
+        protected virtual int GetTabWidth()
+        {
+            using (var font = new Font(Font, FontStyle.Bold))
+                return TextRenderer.MeasureText(Text, font).Width + Padding.Horizontal + 16;
         }
 
         protected override void OnPaint(PaintEventArgs e)

@@ -14,5 +14,6 @@ namespace FTM.UI.MediaModule
     void SyncStateChanged();
     void ChangeThumbsize(MediaSize size);
     void UpdateThumbsize();
+    void CurrentMediaFolderIdChanged(int currentFolderId);
   }
 }

@@ -12,5 +12,6 @@ namespace FTM.UI.MediaModule
     void DisplayPeoplePlacesView();
     void PreferencesChanged(ProgramSettingsInfoChanged.SettingsChanged info);
     void ReceiveFocus();
+    void UpdateNotesTabCount();
   }
 }

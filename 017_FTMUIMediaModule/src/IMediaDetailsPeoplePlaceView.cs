@@ -14,5 +14,9 @@ namespace FTM.UI.MediaModule
     void UpdateMedia(IList<IMedia> media);
     void SelectListItem(int index);
     void PreferencesChanged(ProgramSettingsInfoChanged.SettingsChanged info);
+    /// <summary>
+    /// Shows the wait cursor while the links are read.
+    /// </summary>
+    void Wait(bool waiting);
   }
 }

@@ -14,6 +14,7 @@ using FTM.UI.Common;
 using TaldaTor.Shared.Interfaces;
 
 using MediaSize = FTM.Media.Views.MediaSize;
+using Settings = FTM.Shared.Settings;
 
 
 namespace FTM.UI.MediaModule
@@ -23,7 +24,7 @@ namespace FTM.UI.MediaModule
 	/// All Photos, My Favorites or Specifically User Created 'groups')
 	/// </summary>
 	[SmartPart, ToolboxItem(false)]
-	public class MediaCollectionMediaView : RadControl, IMediaCollectionMediaView
+	public partial class MediaCollectionMediaView : RadControl, IMediaCollectionMediaView
 	{
 		/// <summary>
 		/// Displays one media folder. Thumbnail size follows a 0–4 slider, and touch zoom and pan
@@ -310,6 +311,14 @@ namespace FTM.UI.MediaModule
             }
         }
 
+        private void picSync_Click(object sender, EventArgs e)
+        {
+            if (presenter != null)
+            {
+                presenter.ShowMediaInfoPanel();
+            }
+        }
+
 		#region Component Designer generated code
 		private void InitializeComponent()
 		{
@@ -395,6 +404,7 @@ namespace FTM.UI.MediaModule
 			resources.ApplyResources(this.picSync, "picSync");
 			this.picSync.Name = "picSync";
 			this.picSync.TabStop = false;
+			this.picSync.Click += new EventHandler(this.picSync_Click);
 			// 
 			// tableLayoutPanel1
 			// 

@@ -314,7 +314,7 @@ namespace FTM.UI.MediaModule
 				fixMediaDialog.Citations = new List<ICitation>(citations);
                 fixMediaDialog.ShowDialog();
                 // The refresh is published after the dialog closes, whatever the user did in it.
-                GlobalRefresh?.Invoke(this, new FTM.Shared.EventArgs<RefreshType>(RefreshType.RefreshMediaAfterSync));
+                GlobalRefresh?.Invoke(this, new FTM.Shared.EventArgs<RefreshType>(RefreshType.Media));
             }
         }
 
@@ -365,7 +365,7 @@ namespace FTM.UI.MediaModule
 
             var vectorService = base.WorkItem.RootWorkItem.Services.Get<ILocatorService>(true);
             // The tree ID is passed as raw bytes in the platform's byte order.
-            Endpoint endPoint = vectorService.GetEndpoint(Location.MediaInformation, BitConverter.GetBytes(syncService.GetCurrentState().TreeId));
+            Endpoint endPoint = vectorService.GetEndpoint(Location.SYNCMEDIAINFO, BitConverter.GetBytes(syncService.GetCurrentState().TreeId));
 			if (endPoint != null && !string.IsNullOrEmpty(endPoint.Location))
 			{
 				FTM.UI.PlanModule.Views.ModalBrowserDialog dlg = new FTM.UI.PlanModule.Views.ModalBrowserDialog();

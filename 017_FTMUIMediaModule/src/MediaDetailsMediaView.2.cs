@@ -117,7 +117,7 @@ namespace FTM.UI.MediaModule
         /// </summary>
         public MediaViewerHostResponse ApproveChanges(IMedia media, FTMCommand applyChangesCommand)
         {
-            return MediaViewerHostResponse.ApproveChange;
+            return MediaViewerHostResponse.Approve;
         }
 
         private void InitializeComponent()

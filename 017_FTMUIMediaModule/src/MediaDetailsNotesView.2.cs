@@ -69,7 +69,7 @@ namespace FTM.UI.MediaModule
             // Refreshes only when the view sits inside MediaDetailsBottomView with the Notes tab
             // active. Otherwise it returns early and _presenter.Media stays unchanged.
             if (!(Parent.Parent is MediaDetailsBottomView) ||
-                (((MediaDetailsBottomView)Parent.Parent).ActiveBottomView != ComponentView.Notes))
+                (((MediaDetailsBottomView)Parent.Parent).ActiveBottomView != ActiveBottomView.Notes))
                 return;
 
             // The list is cleared when the media changes or either side is null. For example,
@@ -81,7 +81,7 @@ namespace FTM.UI.MediaModule
             }
 
             _presenter.Media = media;
-            _editor.DisplayNote(media, NoteType.Media, 
+            _editor.DisplayNote(media, NoteType.General, 
                 string.Format(GlobalStrings.TabNotesToolTip, GlobalStrings.MediaLabel),
                 GlobalStrings.AddMediaNoteDirections);
 

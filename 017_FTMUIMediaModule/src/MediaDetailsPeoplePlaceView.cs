@@ -142,6 +142,11 @@ namespace FTM.UI.MediaModule
             }
         }
 
+        public void Wait(bool waiting)
+        {
+            UseWaitCursor = waiting;
+        }
+
         public void RefreshLinksList()
         {
             lstLinks.BeginUpdate();

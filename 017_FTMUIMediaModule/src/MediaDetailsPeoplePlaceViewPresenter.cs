@@ -77,6 +77,48 @@ namespace FTM.UI.MediaModule
 			}
 		}
 
+		private IMediaLinksSortedByOwnerList _pfaeSource;
+		private List<Tuple<object, IFact, IMedia>> _pfaeList;
+
+		/// <summary>
+		/// The links as the view lists them: what each is linked to, its fact, the media.
+		/// </summary>
+		internal IList<Tuple<object, IFact, IMedia>> pfaeList
+		{
+			get
+			{
+				IMediaLinksSortedByOwnerList links = SortedMediaLinksList;
+				if (links == null)
+				{
+					return null;
+				}
+				if (_pfaeSource != links)
+				{
+					_pfaeList = new List<Tuple<object, IFact, IMedia>>(links.Count);
+					for (int i = 0; i < links.Count; i++)
+					{
+						_pfaeList.Add(Tuple.Create(GetLinkedObject(links[i]), links[i].FactId > 0 ? GetFactObject(links[i]) : null, GetMediaObject(links[i])));
+					}
+					_pfaeSource = links;
+				}
+				return _pfaeList;
+			}
+		}
+
+		internal void RefreshLinksList()
+		{
+			StartRefreshLinksListAsync();
+		}
+
+		internal void DetachMediaLink(object owner, IFact fact, IMedia media)
+		{
+			int index = pfaeList?.IndexOf(Tuple.Create(owner, fact, media)) ?? -1;
+			if (index >= 0)
+			{
+				DetachMediaLink(SortedMediaLinksList[index]);
+			}
+		}
+
 		public MediaDetailsPeoplePlaceViewPresenter()
 		{
 		}
@@ -294,7 +336,7 @@ namespace FTM.UI.MediaModule
 					{
 						// Cancellation may surface as OperationCanceledException from the await;
 						// it is swallowed below, and Wait(false) in the finally always runs.
-						_lastSortingTask = DataService.Media.GetReferencesSortedByOwnerTitle((int)_selectedMedia[0].ID, orderBy, cancelToken);
+						_lastSortingTask = ((FTM.Data.IFtmMediaManager)DataService.Media).GetReferencesSortedByOwnerTitle((int)_selectedMedia[0].ID, orderBy, cancelToken);
 						IMediaLinksSortedByOwnerList newList = await _lastSortingTask;
 						if (!cancelToken.IsCancellationRequested)
 						{

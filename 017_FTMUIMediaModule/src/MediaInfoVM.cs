@@ -218,7 +218,7 @@ namespace FTM.UI.MediaModule
     public MediaAboutMiniDocumentaryVM MiniDocumentaryVM
     {
       // Each read builds a new instance, so every notification binds a fresh view model.
-      get { return IsTap ? new MediaAboutMiniDocumentaryVM(_tapFile) : null; }
+      get { return IsTap ? new MediaAboutMiniDocumentaryVM(_tapFile, null) : null; }
     }
 
     public MediaAwSoundSpotsVM AwSoundSpotsVM

@@ -119,7 +119,14 @@ namespace FTM.Shared
         /// <summary>
         /// The upload or download of the file that maps a tree's media to the online media.
         /// </summary>
-        MediaUploadMapping
+        MediaUploadMapping,
+
+        /// <summary>
+        /// The tree read anew from the online tree, and the download of its media and data the
+        /// user asked for.
+        /// </summary>
+        TreeRefresh,
+        UserDownloadedMediaAndData
     }
 
     /// <summary>

@@ -176,6 +176,60 @@ namespace FTM.Data
                 return mediaList;
             }
 
+            public Task<IFtmAlbumSortedList> GetSortedAlbums() {
+                return Task.Run<IFtmAlbumSortedList>(() => {
+                    var albums = new MediaList();
+                    albums.AddRange(GetAll().Where(m => m.FileType == FileTypeEnum.Album)
+                        .OrderBy(m => m.Caption, StringComparer.CurrentCultureIgnoreCase));
+                    return new FtmAlbumSortedList(albums);
+                });
+            }
+
+            public Task<IMediaLinksSortedByOwnerList> GetReferencesSortedByOwnerTitle(int mediaId, string nameFormat, System.Threading.CancellationToken cancellationToken) {
+                return Task.Run<IMediaLinksSortedByOwnerList>(() => {
+                    var links = new List<MediaLinkData>();
+                    var ftmMedia = Get((MediaID)mediaId) as FtmMedia;
+                    if (ftmMedia != null) {
+                        foreach (var mediaLink in ftmMedia.Record.MediaLinks) {
+                            cancellationToken.ThrowIfCancellationRequested();
+                            var link = new MediaLinkData { MediaFileId = mediaId, OwnerId = mediaLink.LinkId };
+                            object owner;
+                            switch (NextDbUtil.DataObjects[mediaLink.TableId].Table.TableName) {
+                                case "Person":
+                                    owner = _managersProvider.PersonManager.Get(mediaLink.LinkId);
+                                    break;
+                                case "Relationship":
+                                    owner = _managersProvider.RelationshipManager.Get((RelationshipID)mediaLink.LinkId);
+                                    break;
+                                case "Fact":
+                                    // A fact's link is listed under the fact's owner.
+                                    link.FactId = mediaLink.LinkId;
+                                    owner = (_managersProvider.FactManager.Get((FactID)mediaLink.LinkId) as IOwned)?.Owner;
+                                    link.OwnerId = owner is IPerson p ? (int)p.ID : owner is IRelationship r ? (int)r.ID : 0;
+                                    break;
+                                case "Source":
+                                    owner = _managersProvider.CitationManager.Get((SourceID)mediaLink.LinkId);
+                                    break;
+                                case "MasterSource":
+                                    owner = _managersProvider.SourceManager.Get((SourceID)mediaLink.LinkId);
+                                    break;
+                                default:
+                                    owner = null;
+                                    break;
+                            }
+                            if (owner == null) {
+                                continue;
+                            }
+                            link.OwnerType = owner is IPerson ? typeof(IPerson) : owner is IRelationship ? typeof(IRelationship)
+                                : owner is ICitation ? typeof(ICitation) : owner is IMasterSource ? typeof(IMasterSource) : owner.GetType();
+                            link.OwnerTitle = owner is IPerson person ? person.Name.ToString(nameFormat) : owner.ToString();
+                            links.Add(link);
+                        }
+                    }
+                    return new MediaLinksSortedByOwnerList(links);
+                }, cancellationToken);
+            }
+
             public override int Count {
                 get {
                     return _dbMediaFileManager.MediaCount;

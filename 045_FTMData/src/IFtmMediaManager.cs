@@ -28,5 +28,13 @@ namespace FTM.Data
 
         Task<IFtmMediaSortedList> GetSortedUnlinkedPersonMedia();
         Task<IFtmMediaSortedList> GetSortedUnlinkedMasterSourceMedia();
+
+        /// <summary>
+        /// The links of the media file, sorted by the title of what each is linked to, in the
+        /// given person-name format.
+        /// </summary>
+        Task<IFtmAlbumSortedList> GetSortedAlbums();
+
+        Task<IMediaLinksSortedByOwnerList> GetReferencesSortedByOwnerTitle(int mediaId, string nameFormat, System.Threading.CancellationToken cancellationToken);
     }
 }

@@ -130,6 +130,9 @@ namespace TaldaTor.Shared.Data
             Hyperlink = 0x80,
             /// <summary>The RTF of notes and texts cleaned before it is written (report callers clear it).</summary>
             SanitizeRtf = 0x100,
+            /// <summary>Citation markers written as superscript, and links underlined.</summary>
+            Superscript = 0x200,
+            Underline = 0x400,
             All = 0x1fff
         }
         private const string TOKEN_BEGINITALIC = "##TOKEN_BEGINITALIC##";
