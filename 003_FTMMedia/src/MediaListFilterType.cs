@@ -12,6 +12,7 @@ namespace FTM.UI.MediaModule
     LinkedPerson,
     ImmediateFamily,
     History,
-    PhotoOnly
+    PhotoOnly,
+    Album
   }
 }

@@ -14,6 +14,14 @@ namespace FTM.UI.MediaModule
     /// </summary>
     void RepaintMediaList();
     void RefreshMediaList(int index);
+    /// <summary>
+    /// isSelected: the entry at index is selected as well as shown.
+    /// </summary>
+    void RefreshMediaList(int index, bool isSelected);
+    /// <summary>
+    /// Whether the list shows the people's colour-coding column.
+    /// </summary>
+    bool ShowColorCodingColumn { get; }
     void PreferencesChanged(ProgramSettingsInfoChanged.SettingsChanged info);
     /// <summary>
     /// viewBy chooses the filter kind and selectedIdx the entry within that kind.

@@ -8,6 +8,7 @@ namespace FTM.UI.MediaModule
     using FTM.UI.Common;
     using FTM.UI.MediaModule.Views;
     using FTM.UI.MediaModule.Properties;
+    using Settings = FTM.UI.MediaModule.Properties.Settings;
     using FTM.Shared;
     using TaldaTor.Shared.Interfaces;
 

@@ -474,7 +474,7 @@ namespace FTM.UI.MediaModule
 
         if (FTM.Media.FindMediaHelper.FindMedia(_presenter.WorkItem, media))
         {
-          this.imgMedia.Image = ImageUtils.RefreshThumbnail(media);
+          this.imgMedia.Image = FTM.Shared.Controls.ImageProcessing.ImageUtils.RefreshThumbnail(media);
         }
       }
     }

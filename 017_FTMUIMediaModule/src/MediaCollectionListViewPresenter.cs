@@ -193,7 +193,7 @@ namespace FTM.UI.MediaModule
         public IList<string> CategoryList { get { return _categoryList; } }
         public int GetMediaCategory()
         {
-            UpdateActiveFilter(MediaListFilterType.Categories);
+            UpdateActiveFilter(MediaListFilterType.MediaCategory);
             _categoryList = _dataManager.GetCategories();
             return _categoryList.Count;
         }
@@ -298,7 +298,7 @@ namespace FTM.UI.MediaModule
 
         public Task<int> GetMediaLinkedPerson(bool bForced)
         {
-            UpdateActiveFilter(MediaListFilterType.People);
+            UpdateActiveFilter(MediaListFilterType.LinkedPerson);
             if (bForced || _personList == null)
             {
                 if (_people is IFtmPersonManager personManager)
@@ -328,7 +328,7 @@ namespace FTM.UI.MediaModule
         /// </summary>
         internal int GetMediaImmediateFamily(bool bForced)
         {
-            UpdateActiveFilter(MediaListFilterType.Family);
+            UpdateActiveFilter(MediaListFilterType.ImmediateFamily);
             IPerson p = (IPerson)WorkItem.RootWorkItem.State["SelectedPerson"];
             if (p is not null)
             {
@@ -499,12 +499,12 @@ namespace FTM.UI.MediaModule
                             View.ChangeCategory((int)_activeFilter, 0);
                         }
                     }
-                    else if (_activeFilter == MediaListFilterType.Categories)
+                    else if (_activeFilter == MediaListFilterType.MediaCategory)
                     {
                         _selectedCategories = WorkItem.RootWorkItem.State["SelectedCategories"] as IList<string>;
                         UpdateCategory();
                     }
-                    else if (_activeFilter == MediaListFilterType.People)
+                    else if (_activeFilter == MediaListFilterType.LinkedPerson)
                     {
                         // People and master sources pass their list's Count, the same index
                         // UpdateCurrentFilterList uses when nothing is selected.
@@ -634,7 +634,7 @@ namespace FTM.UI.MediaModule
                 }
 
                 // If our work item is inactive, update the GUI.
-                if (WorkItemStatus.Inactive == WorkItem.Status && _activeFilter == MediaListFilterType.Categories)
+                if (WorkItemStatus.Inactive == WorkItem.Status && _activeFilter == MediaListFilterType.MediaCategory)
                 {
                     if (_selectedObject is not null)
                     {
@@ -675,7 +675,7 @@ namespace FTM.UI.MediaModule
         [EventSubscription("TagAdded", ThreadOption.UserInterface)]
         public void HandleTagAdded(object sender, EventArgs<string> e)
         {
-            if (_activeFilter == MediaListFilterType.Categories)
+            if (_activeFilter == MediaListFilterType.MediaCategory)
             {
                 // Categories are reloaded first, then the selection is found again in the new
                 // list. With no selection the index is the count.
@@ -693,7 +693,7 @@ namespace FTM.UI.MediaModule
         [EventSubscription("TagDeleted", ThreadOption.UserInterface)]
         public void HandleTagDeleted(object sender, EventArgs<string> e)
         {
-            if (_activeFilter == MediaListFilterType.Categories)
+            if (_activeFilter == MediaListFilterType.MediaCategory)
             {
                 View.RefreshMediaList(GetMediaCategory(), false);
             }
@@ -702,7 +702,7 @@ namespace FTM.UI.MediaModule
         [EventSubscription("TagChanged", ThreadOption.UserInterface)]
         public void HandleTagChanged(object sender, EventArgs<Tuple<string, string>> e)
         {
-            if (_activeFilter == MediaListFilterType.Categories)
+            if (_activeFilter == MediaListFilterType.MediaCategory)
             {
                 // The old name (Item1) is looked up in the list as it was before the reload. The
                 // new name (Item2) becomes the selection after the refresh. An empty old name
@@ -768,7 +768,7 @@ namespace FTM.UI.MediaModule
         {
             if (WorkItem.Status == WorkItemStatus.Inactive)
             {
-                UpdateCurrentFilter(MediaListFilterType.People);
+                UpdateCurrentFilter(MediaListFilterType.LinkedPerson);
             }
             else
             {
@@ -781,7 +781,7 @@ namespace FTM.UI.MediaModule
         {
             if (WorkItem.Status == WorkItemStatus.Inactive)
             {
-                UpdateCurrentFilter(MediaListFilterType.People);
+                UpdateCurrentFilter(MediaListFilterType.LinkedPerson);
             }
             else
             {
@@ -794,7 +794,7 @@ namespace FTM.UI.MediaModule
         {
             if (WorkItem.Status == WorkItemStatus.Inactive)
             {
-                UpdateCurrentFilter(MediaListFilterType.People);
+                UpdateCurrentFilter(MediaListFilterType.LinkedPerson);
             }
             else
             {
@@ -807,7 +807,7 @@ namespace FTM.UI.MediaModule
         {
             if (WorkItem.Status == WorkItemStatus.Inactive)
             {
-                UpdateCurrentFilter(MediaListFilterType.People);
+                UpdateCurrentFilter(MediaListFilterType.LinkedPerson);
             }
             else
             {
@@ -866,7 +866,7 @@ namespace FTM.UI.MediaModule
         /// </summary>
         private void UpdateCurrentFilter(MediaListFilterType filter)
         {
-            if (_activeFilter == filter || ((filter == MediaListFilterType.People) && (_activeFilter == MediaListFilterType.Family)))
+            if (_activeFilter == filter || ((filter == MediaListFilterType.LinkedPerson) && (_activeFilter == MediaListFilterType.ImmediateFamily)))
             {
                 UpdateCurrentFilterList();
             }
@@ -907,7 +907,7 @@ namespace FTM.UI.MediaModule
 
                     break;
 
-                case MediaListFilterType.Categories:
+                case MediaListFilterType.MediaCategory:
                     string category = null;
 
                     GetMediaCategory();
@@ -956,7 +956,7 @@ namespace FTM.UI.MediaModule
                         break;
                     }
 
-                case MediaListFilterType.People:
+                case MediaListFilterType.LinkedPerson:
                     {
                         isSelected = true;      // Make this category a current select
                         IPerson selectedPerson = _selectedObject as IPerson;
@@ -974,7 +974,7 @@ namespace FTM.UI.MediaModule
                         break;
                     }
 
-                case MediaListFilterType.Family:
+                case MediaListFilterType.ImmediateFamily:
                     {
                         GetMediaImmediateFamily(true);
                         IPerson selectedFamilyPerson = _selectedObject as IPerson;
@@ -1078,7 +1078,7 @@ namespace FTM.UI.MediaModule
 
         public bool IsCategoryUsed(string category)
         {
-            return _dataManager.IsCategoryUsed(CategoryType.Present, category);
+            return _dataManager.IsCategoryUsed(CategoryType.Media, category);
         }
 
         /// <summary>
@@ -1203,19 +1203,19 @@ namespace FTM.UI.MediaModule
 
         public List<Color> GetColorsForPerson(int personID)
         {
-            return _dataManager.DynamicFilter.GetColorsForPerson(personID).ToList();
+            return ((FTM.Data.DataManager)_dataManager).GetColorsForPerson(personID);
         }
 
         public Task<IList<Color>> GetColorsForPersonAsync(int personID, CancellationToken ct = default)
         {
-            return _dataManager.DynamicFilter.GetColorsForPersonAsync(personID, ct);
+            return Task.Run<IList<Color>>(() => ((FTM.Data.DataManager)_dataManager).GetColorsForPerson(personID), ct);
         }
 
         public bool GetShowColorCodingColumn()
         {
             // The column is shown only when the setting is on and at least one colour group
             // exists. A missing data service gives false.
-            return FTM.UI.Common.Properties.Settings.Default.PeopleIndexColorCoding && (_dataManager?.DynamicFilter.IsAnyColorGroup() ?? false);
+            return Properties.Settings.Default.PeopleIndexColorCoding && ((_dataManager as FTM.Data.DataManager)?.IsAnyColorGroup() ?? false);
         }
 
         #endregion Support routines

@@ -14,5 +14,81 @@ namespace FTM.UI.MediaModule.Properties {
                 return defaultInstance;
             }
         }
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("True")]
+        public bool MediaCollectionListIndexOpen {
+            get {
+                return ((bool)(this["MediaCollectionListIndexOpen"]));
+            }
+            set {
+                this["MediaCollectionListIndexOpen"] = value;
+            }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("-1")]
+        public int MediaCollectionIndexSplitDistance {
+            get {
+                return ((int)(this["MediaCollectionIndexSplitDistance"]));
+            }
+            set {
+                this["MediaCollectionIndexSplitDistance"] = value;
+            }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("-1")]
+        public int MediaCollectionVerticalPanelSize {
+            get {
+                return ((int)(this["MediaCollectionVerticalPanelSize"]));
+            }
+            set {
+                this["MediaCollectionVerticalPanelSize"] = value;
+            }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("True")]
+        public bool MediaDetailsBottomPanelOpen {
+            get {
+                return ((bool)(this["MediaDetailsBottomPanelOpen"]));
+            }
+            set {
+                this["MediaDetailsBottomPanelOpen"] = value;
+            }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("-1")]
+        public int MediaDetailsPanelSize {
+            get {
+                return ((int)(this["MediaDetailsPanelSize"]));
+            }
+            set {
+                this["MediaDetailsPanelSize"] = value;
+            }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("-1")]
+        public int MediaDetailsVerticalPanelSize {
+            get {
+                return ((int)(this["MediaDetailsVerticalPanelSize"]));
+            }
+            set {
+                this["MediaDetailsVerticalPanelSize"] = value;
+            }
+        }
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("True")]
+        public bool PeopleIndexColorCoding {
+            get {
+                return ((bool)(this["PeopleIndexColorCoding"]));
+            }
+            set {
+                this["PeopleIndexColorCoding"] = value;
+            }
+        }
+
     }
 }
