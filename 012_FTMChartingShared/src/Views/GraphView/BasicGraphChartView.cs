@@ -6,6 +6,8 @@ using FTM.Charting.Shared.Gadgets;
 using FTM.Charting.Shared.Models;
 using FTM.Charting.Shared.Views.GraphView.Drawables;
 using FTM.Charting.Shared.Views.Person;
+using FTM.Charting.Shared.Containers.Graphs;
+using TaldaTor.Shared.Interfaces;
 
 namespace FTM.Charting.Shared.Views.GraphView
 {
@@ -15,19 +17,54 @@ namespace FTM.Charting.Shared.Views.GraphView
     /// person boxes as its content and draws the lines between them under the boxes. Its bounds
     /// are the graph's.
     /// </summary>
-    public class BasicGraphChartView : ViewRect, IGraphChartView
+    public class BasicGraphChartView : ViewRect, IGraphChartView, IChart
     {
         protected BaseChartOptions chartOptions;
         protected PersonPRGraph graph;
         protected TreeBracketRenderer bracketRenderer;
+        protected BasicGraphChartViewPresenter _presenter;
+        protected FontsBrushesPensAndStuff fontsBrushesPens;
+        protected ulong chartNumber = 1;
+        protected IList<PersonPRGraph> relatedGraphs;
 
         public BasicGraphChartView()
         {
+            _presenter = GeneratePresenter();
+            _presenter.View = this;
         }
 
         public BasicGraphChartView(BaseChartOptions chartOptions)
+            : this()
         {
             this.chartOptions = chartOptions;
+            _presenter.ChartOptions = chartOptions;
+        }
+
+        /// <summary>
+        /// The view's presenter, made as the view is.
+        /// </summary>
+        protected virtual BasicGraphChartViewPresenter GeneratePresenter()
+        {
+            return new BasicGraphChartViewPresenter();
+        }
+
+        /// <summary>
+        /// The chart's number among the charts one set of options yields (1 for the first).
+        /// </summary>
+        public ulong ChartNumber
+        {
+            get { return chartNumber; }
+            set { chartNumber = value; }
+        }
+
+        /// <summary>
+        /// The graphs of all the charts one set of options yields (this chart's alone when it is
+        /// the only one).
+        /// </summary>
+        public IList<PersonPRGraph> RelatedGraphs
+        {
+            get { return relatedGraphs ?? (graph != null ? new List<PersonPRGraph> { graph } : new List<PersonPRGraph>()); }
+            set { relatedGraphs = value; }
         }
 
         public BaseChartOptions ChartOptions
@@ -48,7 +85,9 @@ namespace FTM.Charting.Shared.Views.GraphView
         public virtual void LoadChart(FontsBrushesPensAndStuff fontsBrushesPens, IGraphicsGenerator graphicsGenerator)
         {
             UnloadChart();
-            graph = new PersonPRGraph();
+            this.fontsBrushesPens = fontsBrushesPens;
+            GraphicsGenerator = graphicsGenerator;
+            graph = _presenter.GraphFactory();
             BuildGraph(graph, fontsBrushesPens, graphicsGenerator);
             for (uint i = 0; i < graph.NodeCount; i++)
             {
@@ -56,6 +95,78 @@ namespace FTM.Charting.Shared.Views.GraphView
             }
             bracketRenderer = CreateBracketRenderer(graph);
             Bounds = graph.NodeCount > 0 ? graph.BoundingRect : RectangleF.Empty;
+            _presenter.UpdatePersonMap();
+        }
+
+        /// <summary>
+        /// Loads the chart (when it has none yet) with the graphics generator the message carries,
+        /// then passes the message on. The publish views test ShouldHandleEvent before calling.
+        /// </summary>
+        public override void GadgetLoaded(GadgetLoadedEventArgs eventArgs)
+        {
+            IGraphicsGenerator generator = eventArgs[EventArgConstants.GRAPHICSGENERATOR] as IGraphicsGenerator;
+            if (generator != null)
+            {
+                GraphicsGenerator = generator;
+            }
+            if (graph == null && chartOptions != null && GraphicsGenerator != null)
+            {
+                LoadChart(fontsBrushesPens, GraphicsGenerator);
+            }
+        }
+
+        /// <summary>
+        /// Rebuilds as much of the chart as the flag says and redraws it.
+        /// </summary>
+        public virtual void ChartChanged(ReloadFlag reloadFlag)
+        {
+            if (reloadFlag == ReloadFlag.ALL || reloadFlag == ReloadFlag.MEDIUM)
+            {
+                if (chartOptions != null && GraphicsGenerator != null)
+                {
+                    PointF location = Location;
+                    LoadChart(fontsBrushesPens, GraphicsGenerator);
+                    if (reloadFlag == ReloadFlag.MEDIUM)
+                    {
+                        Location = location;
+                    }
+                }
+            }
+            else if (reloadFlag == ReloadFlag.PROPERTIES_ONLY)
+            {
+                foreach (IGadget gadget in GetGadgetsAndPersonViewGadgets())
+                {
+                    (gadget as PersonView)?.Reload();
+                }
+            }
+            Invalidate();
+        }
+
+        /// <summary>
+        /// Asks for the chart to be drawn again; the views on screen pass it to their page control.
+        /// </summary>
+        public virtual void Invalidate()
+        {
+        }
+
+        /// <summary>
+        /// The graph's nodes showing the person (a person may stand in a chart more than once).
+        /// </summary>
+        public IList<INode<PersonView>> FindAllNodes(PersonID personID)
+        {
+            List<INode<PersonView>> nodes = new List<INode<PersonView>>();
+            if (graph != null)
+            {
+                for (uint i = 0; i < graph.NodeCount; i++)
+                {
+                    PersonView personView = graph[i].Value;
+                    if (personView != null && personView.Person != null && personView.Person.ID == personID)
+                    {
+                        nodes.Add(graph[i]);
+                    }
+                }
+            }
+            return nodes;
         }
 
         /// <summary>
@@ -135,6 +246,10 @@ namespace FTM.Charting.Shared.Views.GraphView
         public override void Dispose()
         {
             UnloadChart();
+            if (_presenter != null)
+            {
+                _presenter.Dispose();
+            }
             base.Dispose();
         }
     }

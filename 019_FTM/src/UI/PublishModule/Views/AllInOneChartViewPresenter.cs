@@ -154,7 +154,7 @@ namespace FTM.UI.PublishModule.Views
         public override void OnPersonViewGadgetsMoved(object sender, System.EventArgs args)
         {
             // Any person view move reloads the chart at View level.
-            _view.ChartChanged(ReloadFlag.View);
+            _view.ChartChanged(ReloadFlag.SOFT);
         }
 
         /// <summary>

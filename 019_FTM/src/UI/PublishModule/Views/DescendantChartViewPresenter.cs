@@ -109,7 +109,7 @@ namespace FTM.UI.PublishModule.Views
         [EventSubscription("PersonViewMoved", ThreadOption.UserInterface)]
         public override void OnPersonViewGadgetsMoved(Object sender, EventArgs args)
         {
-            _view.ChartChanged(Charting.Shared.Models.ReloadFlag.ReloadChart);
+            _view.ChartChanged(Charting.Shared.Models.ReloadFlag.ALL);
         }
 
         /// <summary>

@@ -124,7 +124,7 @@ namespace FTM.UI.PublishModule.Views
         public override void OnPersonViewGadgetsMoved(object sender, EventArgs args)
         {
             // Any person view move, from any chart, triggers a full chart reload here.
-            _view.ChartChanged(ReloadFlag.Chart);
+            _view.ChartChanged(ReloadFlag.ALL);
         }
 
         [EventSubscription("PersonViewSelectedEvent", Thread = ThreadOption.UserInterface)]

@@ -108,7 +108,7 @@ namespace FTM.UI.PublishModule.Views
         public override void OnPersonViewGadgetsMoved(Object sender, EventArgs args)
         {
             // A moved person view needs only a soft reload of the chart, not a full rebuild.
-            _view.ChartChanged(ReloadFlag.Soft);
+            _view.ChartChanged(ReloadFlag.SOFT);
         }
 
         [CompUIEventBroker.EventSubscription("PersonViewSelectedEvent", Thread = CompUIEventBroker.ThreadOption.UserInterface)]

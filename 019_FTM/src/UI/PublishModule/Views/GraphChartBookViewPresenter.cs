@@ -103,7 +103,7 @@ namespace FTM.UI.PublishModule.Views
         [CompUIEventBroker.EventSubscription("PersonViewMoved", Thread = CompUIEventBroker.ThreadOption.UserInterface)]
         public override void OnPersonViewGadgetsMoved(Object sender, EventArgs args)
         {
-            _view.ChartChanged(ReloadFlag.Soft);
+            _view.ChartChanged(ReloadFlag.SOFT);
         }
 
         [CompUIEventBroker.EventSubscription("PersonViewSelectedEvent", Thread = CompUIEventBroker.ThreadOption.UserInterface)]

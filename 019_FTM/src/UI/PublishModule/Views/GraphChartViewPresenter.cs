@@ -141,7 +141,7 @@ namespace FTM.UI.PublishModule.Views
         public override void OnPersonViewGadgetsMoved(object sender, System.EventArgs args)
         {
             // Any person-view move causes the whole chart to be processed again.
-            _view.ChartChanged(ReloadFlag.ProcessChart);
+            _view.ChartChanged(ReloadFlag.ALL);
         }
 
         /// <summary>

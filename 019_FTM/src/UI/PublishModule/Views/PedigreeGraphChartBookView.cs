@@ -6,7 +6,6 @@ using FTM.Charting.Shared.Gadgets;
 using FTM.Charting.Shared.Models;
 using FTM.Charting.Shared.Views.GraphView;
 using FTM.UI.PublishModule.Models;
-using FTM.UI.PublishModule.Presenters;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.EventBroker;
 

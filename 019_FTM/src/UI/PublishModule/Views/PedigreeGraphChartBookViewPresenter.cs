@@ -5,7 +5,6 @@ using FTM.Charting.Shared.Models;
 using FTM.Charting.Shared.Views.GraphView;
 using FTM.Charting.Shared.Views.Person;
 using FTM.UI.PublishModule.Models;
-using FTM.UI.PublishModule.Presenters;
 using FTM.UI.PublishModule.Utilities;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.EventBroker;
@@ -113,7 +112,7 @@ namespace FTM.UI.PublishModule.Views
         public override void OnPersonViewGadgetsMoved(object sender, System.EventArgs args)
         {
             // A moved person box only needs its graphics redrawn, not a full chart reload.
-            _view.ChartChanged(ReloadFlag.Graphics);
+            _view.ChartChanged(ReloadFlag.SOFT);
         }
 
         [EventSubscription("PersonViewSelectedEvent", ThreadOption.UserInterface)]

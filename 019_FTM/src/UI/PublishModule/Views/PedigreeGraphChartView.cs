@@ -10,7 +10,6 @@ using TaldaTor.Shared;
 using FTM.UI.PublishModule.Models;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.EventBroker;
-using FTM.UI.PublishModule.Presenters;
 
 namespace FTM.UI.PublishModule.Views
 {

@@ -142,7 +142,7 @@ namespace FTM.UI.PublishModule.Views
         [EventSubscription("PersonViewMoved", ThreadOption.UserInterface)]
         public override void OnPersonViewGadgetsMoved(object sender, EventArgs args)
         {
-            _view.ChartChanged(ReloadFlag.All);
+            _view.ChartChanged(ReloadFlag.ALL);
         }
 
         /// <summary>
