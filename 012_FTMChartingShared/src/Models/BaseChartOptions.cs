@@ -169,6 +169,14 @@ namespace FTM.Charting.Shared.Models
         /// Makes the chart's page numbers continue a book's from the given zero-based page index:
         /// page i of the chart prints as number firstPageIndex + i + 1.
         /// </summary>
+        /// <summary>
+        /// The zero-based book page index the chart's first page takes (0 outside a book).
+        /// </summary>
+        public int FirstPageIndex
+        {
+            get { lock (lockObj) { return firstPageIndex; } }
+        }
+
         public void SetupPageNumbering(int firstPageIndex)
         {
             lock (lockObj)

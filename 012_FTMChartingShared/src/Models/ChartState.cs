@@ -13,6 +13,15 @@ namespace FTM.Charting.Shared.Models
 
         public PersonID DirectDescendantPersonID { get; set; } = PersonID.None;
 
+        /// <summary>
+        /// Forgets whose chart it is.
+        /// </summary>
+        public void Reset()
+        {
+            PersonID = PersonID.None;
+            DirectDescendantPersonID = PersonID.None;
+        }
+
         public ChartState Clone()
         {
             return (ChartState)MemberwiseClone();
