@@ -1,6 +1,7 @@
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using FTM.Charting.Shared.Drawing;
 using FTM.Charting.Shared.Models;
 using FTM.Charting.Shared.Views.GraphView;
@@ -298,6 +299,156 @@ namespace FTM.Tests
                 Assert.True(Box(dan).Left > Box(cat).Right);
                 Assert.Equal((Box(ann).Left + Box(bob).Right) / 2, (Box(cat).Left + Box(dan).Right) / 2, 3);
                 Assert.Equal(0, view.Bounds.X, 3);
+            }
+        }
+    
+
+        /// <summary>
+        /// The page setup of a chart: the chart print document with letter paper.
+        /// </summary>
+        private sealed class LetterPrintDocument : FTM.Charting.Shared.Utilities.IChartPrintDocument
+        {
+            private readonly FTM.Charting.Shared.Utilities.ChartPrintDocument document = new FTM.Charting.Shared.Utilities.ChartPrintDocument();
+
+            public LetterPrintDocument()
+            {
+                document.SetPaperSize(new System.Drawing.Printing.PaperSize("Letter", 850, 1100));
+                document.SetMargins(new System.Drawing.Printing.Margins(50, 50, 50, 50));
+            }
+
+            public bool Landscape { get => document.Landscape; set => document.Landscape = value; }
+            public System.Drawing.Printing.PrintDocument PrintDocument => document;
+            public PointF PaperOriginInInches => document.PaperOriginInInches;
+            public SizeF PaperSizeInInches => document.PaperSizeInInches;
+            public SizeF DrawingAreaSizeInInches => document.DrawingAreaSizeInInches;
+            public PointF HardMargin { get => document.HardMargin; set => document.HardMargin = value; }
+            public MarginsF MarginsInInches => document.MarginsInInches;
+            public void SetPaperSize(System.Drawing.Printing.PaperSize paperSize) => document.SetPaperSize(paperSize);
+            public System.Drawing.Printing.PaperSize GetPaperSize() => document.GetPaperSize();
+            public void SetMargins(System.Drawing.Printing.Margins margins) => document.SetMargins(margins);
+            public System.Drawing.Printing.Margins GetMargins() => document.GetMargins();
+            public int PageCount() => 0;
+            public void Set(string xml) => document.Set(new FTM.Shared.XmlUtil.XmlDocUtil(xml));
+            public string GetXML() => document.GetXML();
+        }
+
+        [Fact]
+        public void PedigreeChartIsCutIntoLetterPagesAndSavedToAPictureFile()
+        {
+            var dm = Open(true);
+            var options = new BaseChartOptions { ChartReportType = ChartReportType.StandardPedigree, Generations = 3, Layout = ChartLayoutTypes.Poster };
+            options.RootPerson = ThreeGenerations(dm);
+            options.IDataService = dm;
+            options.ChartPrintDocument = new LetterPrintDocument();
+            // Paper of 3 x 3 in. with half-inch margins: 2 x 2 in. of chart a page.
+            options.ChartPrintDocument.SetPaperSize(new System.Drawing.Printing.PaperSize("Small", 300, 300));
+            string png = Path.Combine(_dir, "pedigree-pages.png");
+
+            using (var generator = new FTM.Charting.Shared.Utilities.BaseChartPageGenerator(options))
+            {
+                MetaChart chart = generator.MetaChart;
+                Assert.Equal(7, chart.FindAllPersonViews().Count);
+                RectangleF area = chart.CalculateGadgetsBounds();
+                // The chart is cut into 2 x 2 in. pieces: enough pages across and down, each showing its piece.
+                Assert.True(chart.Tome.Columns > 1);
+                Assert.Equal((int)System.Math.Ceiling(area.Width / 2f), chart.Tome.Columns);
+                Assert.Equal((int)System.Math.Ceiling(area.Height / 2f), chart.Tome.Rows);
+                Assert.Equal(chart.Tome.Columns * chart.Tome.Rows, chart.Tome.Count);
+                Assert.False(chart.MasterPageActive);
+                FTM.Charting.Shared.Gadgets.Page last = chart.Tome[chart.Tome.Count - 1];
+                Assert.Equal(area.X + (chart.Tome.Columns - 1) * 2f, last.MiddleViewOrigin.X, 3);
+                Assert.Equal(area.Y + (chart.Tome.Rows - 1) * 2f, last.MiddleViewOrigin.Y, 3);
+                Assert.Equal(chart.Tome.Count, last.PageNumber);
+
+                // Printing a page draws its piece of the chart inside the margins: the root's box on its page.
+                var root = chart.FindAllPersonViews().First(v => v.Person == options.RootPerson);
+                var rootPage = chart.FindPageWithGadget(root);
+                using (var pageImage = new Bitmap(3 * 96, 3 * 96))
+                {
+                    pageImage.SetResolution(96, 96);
+                    using (var renderer = ChartRendererWF.FromImage(pageImage))
+                    {
+                        rootPage.SetupGraphics(renderer);
+                        var args = new DrawableEventArgs(renderer);
+                        args.Add(FTM.Charting.Shared.Containers.EventArgs.EventArgConstants.PAGE_CLIP_RECT, rootPage.Bounds);
+                        rootPage.Draw(this, args);
+                    }
+                    RectangleF shown = RectangleF.Intersect(root.Bounds, new RectangleF(rootPage.MiddleViewOrigin, new SizeF(2, 2)));
+                    shown.Offset(0.5f - rootPage.MiddleViewOrigin.X, 0.5f - rootPage.MiddleViewOrigin.Y);
+                    shown.Inflate(-0.03f, -0.03f);
+                    Assert.True(DarkPixels(pageImage, shown, 96) > 0);
+                    Assert.Equal(0, DarkPixels(pageImage, new RectangleF(0, 0, 3, 0.45f), 96));
+                }
+
+                FTM.Charting.Shared.Utilities.BaseChartPageGenerator.SaveToFile(chart, ImageFormat.Png, png);
+                using (var image = new Bitmap(png))
+                {
+                    const float dpi = 96;
+                    Assert.Equal((int)System.Math.Ceiling(area.Width * dpi), image.Width);
+                    foreach (var box in chart.FindAllPersonViews())
+                    {
+                        RectangleF inImage = box.Bounds;
+                        inImage.Offset(-area.X, -area.Y);
+                        inImage.Inflate(-0.05f, -0.05f);
+                        Assert.True(DarkPixels(image, inImage, dpi) > 10);
+                    }
+                }
+            }
+        }
+
+        [Fact]
+        public void OnePageLayoutGrowsOneMasterPageToHoldTheWholeChart()
+        {
+            var dm = Open(true);
+            var options = new BaseChartOptions { ChartReportType = ChartReportType.Descendant, Generations = 3, Layout = ChartLayoutTypes.One_Page };
+            IPerson ann = ThreeGenerations(dm);
+            options.RootPerson = ann.GetParents().Single().Primary;
+            options.IDataService = dm;
+            options.ChartPrintDocument = new LetterPrintDocument();
+
+            using (var generator = new FTM.Charting.Shared.Utilities.BaseChartPageGenerator(options))
+            {
+                MetaChart chart = generator.MetaChart;
+                Assert.True(chart.MasterPageActive);
+                Assert.Single(chart.Tome);
+                RectangleF area = chart.CalculateGadgetsBounds();
+                RectangleF page = chart.Tome.MasterPage.Bounds;
+                Assert.True(page.Width >= area.Width + 1f && page.Height >= area.Height + 1f);
+                Assert.Equal(area.Location, chart.Tome.MasterPage.MiddleViewOrigin);
+                Assert.Same(chart.Tome.MasterPage, chart.FindPageWithGadget(chart.FindAllPersonViews()[0]));
+            }
+        }
+
+        [Fact]
+        public void SelectingAPersonAndAncestorsSelectsTheBoxAndItsAncestorsOnly()
+        {
+            var dm = Open(true);
+            var options = new BaseChartOptions { ChartReportType = ChartReportType.StandardPedigree, Generations = 3 };
+            options.RootPerson = ThreeGenerations(dm);
+
+            using (var scratch = new Bitmap(8, 8))
+            using (var view = new FTM.UI.PublishModule.Views.PedigreeGraphChartView(options))
+            using (var presenter = new FTM.UI.PublishModule.Views.PedigreeGraphChartViewPresenter { View = view })
+            {
+                view.LoadChart(null, new ImageGraphicsGenerator(scratch));
+                var tom = view.Graph.RootNode.Parents[0];
+                presenter.OnSelectPersonAndAllAncestors(tom.Value, System.EventArgs.Empty);
+                var selected = new System.Collections.Generic.List<string>();
+                for (uint i = 0; i < view.Graph.NodeCount; i++)
+                    if (view.Graph[i].Value.Selected)
+                        selected.Add(view.Graph[i].Value.Person.Name.FullNameReversed);
+                selected.Sort();
+                Assert.Equal(new[] { "Fox, Ida", "Lee, Ned", "Lee, Tom" }, selected);
+
+                // Marking takes the right-clicked box and the selected ones; unmarking all clears every mark.
+                var args = new FTM.Charting.Shared.Containers.EventArgs.StringDictionaryEventArgs();
+                args.Add("BOXTYPE", BoxType.Marking_2);
+                presenter.OnMarkNodeSelection(view.Graph.RootNode.Value, args);
+                Assert.Equal(FTM.Charting.Shared.Views.Person.PersonView.MARKS.MARKING_2, view.Graph.RootNode.Value.Marking);
+                Assert.Equal(FTM.Charting.Shared.Views.Person.PersonView.MARKS.MARKING_2, tom.Value.Marking);
+                Assert.Equal(FTM.Charting.Shared.Views.Person.PersonView.MARKS.UNMARKED, view.Graph.RootNode.Parents[1].Value.Marking);
+                presenter.OnUnmarkAllNodes(null, System.EventArgs.Empty);
+                Assert.Equal(FTM.Charting.Shared.Views.Person.PersonView.MARKS.UNMARKED, tom.Value.Marking);
             }
         }
     }
