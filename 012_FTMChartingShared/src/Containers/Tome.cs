@@ -14,5 +14,13 @@ namespace FTM.Charting.Shared.Containers
         public int Columns { get; set; }
 
         public int Rows { get; set; }
+
+        /// <summary>
+        /// The page at the row and column.
+        /// </summary>
+        public Page this[int row, int column]
+        {
+            get { return this[row * Columns + column]; }
+        }
     }
 }

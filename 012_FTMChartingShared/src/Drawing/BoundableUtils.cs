@@ -42,6 +42,14 @@ namespace FTM.Charting.Shared.Drawing
 		}
 
         /// <summary>
+        /// The smallest rectangle holding the chart views.
+        /// </summary>
+        public static RectangleF Bounds(IList<FTM.Charting.Shared.Views.GraphView.IGraphChartView> views)
+        {
+            return Bounds((IList<IBoundable>)new List<IBoundable>(views));
+        }
+
+        /// <summary>
         /// Finds the smallest encapsulating rectangle in a list of Boundable Interfaced objects.
         /// This includes  where each object only takes its horizontal, vertical extents into account not its stance.  This would include both above and below the system path.
         /// </summary>

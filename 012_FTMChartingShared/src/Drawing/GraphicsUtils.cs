@@ -77,6 +77,16 @@ namespace FTM.Charting.Shared.Drawing
 			return Point.Round( pt );
 		}
 
+		public static Rectangle ConvertRectangle( RectangleF rect )
+		{
+			return Rectangle.Round( rect );
+		}
+
+		public static RectangleF ConvertRectangle( Rectangle rect )
+		{
+			return rect;
+		}
+
 		public static Size ConvertSize( SizeF sz )
 		{
 			return Size.Round( sz );

@@ -526,6 +526,44 @@ namespace FTM.Charting.Shared.Gadgets
 		}
 
 		/// <summary>
+		/// The handle the user drags to size the gadget, at its bottom right corner (none unless
+		/// the gadget is user-sizeable).
+		/// </summary>
+		public virtual IGadget ResizeGadget
+		{
+			get
+			{
+				if( !userSizeable )
+				{
+					return null;
+				}
+				if( resizeGadget == null )
+				{
+					resizeGadget = new FTM.Charting.Shared.Gadgets.ResizeGadget( this );
+				}
+				resizeGadget.Position();
+				return resizeGadget;
+			}
+		}
+
+		/// <summary>
+		/// Whether the point (in the gadget's own space) is on its resize handle.
+		/// </summary>
+		public virtual bool HitResizeGadget( PointF point )
+		{
+			IGadget handle = ResizeGadget;
+			return handle != null && handle.Bounds.Contains( point );
+		}
+
+		/// <summary>
+		/// Whether the gadget has been disposed.
+		/// </summary>
+		public virtual bool Disposed
+		{
+			get { return disposed; }
+		}
+
+		/// <summary>
 		/// The user dragged the gadget: it takes the end location.
 		/// </summary>
 		public virtual void Moved( UserMoveableEventArgs eventArgs )
@@ -876,6 +914,12 @@ namespace FTM.Charting.Shared.Gadgets
 
 		public virtual void Dispose()
 		{
+			disposed = true;
+			if( resizeGadget != null )
+			{
+				resizeGadget.Dispose();
+				resizeGadget = null;
+			}
 			ClearGadgets();
 			managedObjects.Dispose();
 			owners.Clear();
@@ -897,6 +941,8 @@ namespace FTM.Charting.Shared.Gadgets
 		protected bool hittable = true;
 		protected bool userMoveable;
 		protected bool userSizeable;
+		protected FTM.Charting.Shared.Gadgets.ResizeGadget resizeGadget;
+		protected bool disposed;
 		protected IGraphicsGenerator graphicsGenerator;
 
 		protected Drawer drawer;

@@ -10,7 +10,7 @@ namespace FTM.Charting.Shared.Gadgets
 	/// selected gadgets). The sack owns what it holds only in the IOwnable sense: disposing or
 	/// clearing it releases that ownership but never disposes the gadgets.
 	/// </summary>
-	public class GadgetSack : IDisposable
+	public class GadgetSack : IDisposable, IEnumerable<IGadget>
 	{
 		protected readonly object parent;
 		protected readonly List<IGadget> gadgets = new List<IGadget>();
@@ -33,6 +33,59 @@ namespace FTM.Charting.Shared.Gadgets
 		public IGadget GetGadget( int index )
 		{
 			return gadgets[index];
+		}
+
+		public IGadget this[int index]
+		{
+			get { return gadgets[index]; }
+		}
+
+		/// <summary>
+		/// Adds each gadget of the other sack.
+		/// </summary>
+		public void Add( GadgetSack others )
+		{
+			foreach( IGadget gadget in others.ToList() )
+			{
+				Add( gadget );
+			}
+		}
+
+		/// <summary>
+		/// Adds the gadget unless the sack holds it already.
+		/// </summary>
+		public void AddIfNeeded( IGadget gadget )
+		{
+			if( !gadgets.Contains( gadget ) )
+			{
+				Add( gadget );
+			}
+		}
+
+		/// <summary>
+		/// A new sack of the gadgets of type T, in order.
+		/// </summary>
+		public GadgetSack Get<T>()
+		{
+			GadgetSack sack = new GadgetSack( parent );
+			foreach( IGadget gadget in gadgets )
+			{
+				if( gadget is T )
+				{
+					sack.Add( gadget );
+				}
+			}
+			return sack;
+		}
+
+		public IEnumerator<IGadget> GetEnumerator()
+		{
+			return gadgets.GetEnumerator();
+		}
+
+		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
+		{
+			return gadgets.GetEnumerator();
 		}
 
 		public void Add( IGadget gadget )
@@ -70,7 +123,7 @@ namespace FTM.Charting.Shared.Gadgets
 			return new List<IGadget>( gadgets );
 		}
 
-		public IList<T> GetList<T>()
+		public List<T> GetList<T>()
 		{
 			return gadgets.OfType<T>().ToList();
 		}

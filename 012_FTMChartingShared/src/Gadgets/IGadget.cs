@@ -29,11 +29,15 @@ namespace FTM.Charting.Shared.Gadgets
 		bool Selectable { get; set; }
 		bool Hittable { get; set; }
 		bool UserMoveable { get; set; }
+		bool UserSizeable { get; set; }
+		IGadget ResizeGadget { get; }
+		bool Disposed { get; }
 
 		bool HitTest( PointF point );
 		GadgetSack HitGadgets( PointF point );
 		void HitGadgets( PointF point, GadgetSack gadgetSack );
 		IGadget HitGadget( PointF point );
+		bool HitResizeGadget( PointF point );
 		PointF MapToMySpace( PointF point );
 
 		bool ShouldHandleEvent( GadgetMessageEventArgs eventArgs );

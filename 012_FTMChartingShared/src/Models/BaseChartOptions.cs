@@ -38,6 +38,14 @@ namespace FTM.Charting.Shared.Models
         protected ChartsPrimaryOrientation primaryOrientation = ChartsPrimaryOrientation.HorizontalChart;
         protected bool boxesOverlapPageBreaks;
         protected IChartPrintDocument chartPrintDocument;
+        protected IPerson directDescendantPerson;
+        protected RectangleF chartTitlePosition = RectangleF.Empty;
+        protected bool headerFooterIncludeSubmitterInfo;
+        protected bool headerFooterIncludeDate;
+        protected bool headerFooterIncludeTime;
+        protected bool headerFooterPrintCreatedWithFTM;
+        protected ItemsToIncludeOptions itemsToIncludeOptions = new ItemsToIncludeOptions();
+        protected bool posterPageBreaks;
         protected IBackgroundWorkerEx backgroundWorker = new NullBackgroundWorkerEx();
 
         // The consumers of each named change (AddConsumer), by name.
@@ -139,6 +147,14 @@ namespace FTM.Charting.Shared.Models
                     chartReportType = src.chartReportType;
                     primaryOrientation = src.primaryOrientation;
                     boxesOverlapPageBreaks = src.boxesOverlapPageBreaks;
+                    directDescendantPerson = src.directDescendantPerson;
+                    chartTitlePosition = src.chartTitlePosition;
+                    headerFooterIncludeSubmitterInfo = src.headerFooterIncludeSubmitterInfo;
+                    headerFooterIncludeDate = src.headerFooterIncludeDate;
+                    headerFooterIncludeTime = src.headerFooterIncludeTime;
+                    headerFooterPrintCreatedWithFTM = src.headerFooterPrintCreatedWithFTM;
+                    itemsToIncludeOptions = new ItemsToIncludeOptions(src.itemsToIncludeOptions);
+                    posterPageBreaks = src.posterPageBreaks;
                     chartState = src.chartState.Clone();
                     for (int i = 0; i < sexBoxOptions.Length; i++)
                     {
@@ -193,6 +209,153 @@ namespace FTM.Charting.Shared.Models
         {
             get { lock (lockObj) { return layoutOptions.RootPerson; } }
             set { lock (lockObj) { layoutOptions.RootPerson = value; } }
+        }
+
+        /// <summary>
+        /// The descendant a descendant chart leads down to (its line is the one shown), or null.
+        /// </summary>
+        public virtual IPerson DirectDescendantPerson
+        {
+            get { lock (lockObj) { return directDescendantPerson; } }
+            set
+            {
+                lock (lockObj)
+                {
+                    directDescendantPerson = value;
+                    chartState.DirectDescendantPersonID = value != null ? value.ID : PersonID.None;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Makes the person the chart's root; with publish the chart's consumers are told.
+        /// </summary>
+        public void SetRootPerson(IPerson person, bool publish)
+        {
+            RootPerson = person;
+            if (person != null)
+            {
+                lock (lockObj) { chartState.PersonID = person.ID; }
+            }
+            if (publish)
+            {
+                ValueChanged();
+            }
+        }
+
+        public void SetDirectDescendantPerson(IPerson person, bool publish)
+        {
+            DirectDescendantPerson = person;
+            if (publish)
+            {
+                ValueChanged();
+            }
+        }
+
+        /// <summary>
+        /// Where the user put the chart's title (empty: set above the chart).
+        /// </summary>
+        public RectangleF ChartTitlePosition
+        {
+            get { lock (lockObj) { return chartTitlePosition; } }
+            set { lock (lockObj) { chartTitlePosition = value; } }
+        }
+
+        /// <summary>
+        /// What the chart's header and footer show: the submitter, the date and time printed, and
+        /// the program's name.
+        /// </summary>
+        public bool HeaderFooterIncludeSubmitterInfo
+        {
+            get { lock (lockObj) { return headerFooterIncludeSubmitterInfo; } }
+            set { lock (lockObj) { headerFooterIncludeSubmitterInfo = value; } }
+        }
+
+        public bool HeaderFooterIncludeDate
+        {
+            get { lock (lockObj) { return headerFooterIncludeDate; } }
+            set { lock (lockObj) { headerFooterIncludeDate = value; } }
+        }
+
+        public bool HeaderFooterIncludeTime
+        {
+            get { lock (lockObj) { return headerFooterIncludeTime; } }
+            set { lock (lockObj) { headerFooterIncludeTime = value; } }
+        }
+
+        public bool HeaderFooterPrintCreatedWithFTM
+        {
+            get { lock (lockObj) { return headerFooterPrintCreatedWithFTM; } }
+            set { lock (lockObj) { headerFooterPrintCreatedWithFTM = value; } }
+        }
+
+        /// <summary>
+        /// Whether a poster shows where its pages break (boxes are kept off the breaks).
+        /// </summary>
+        public bool PosterPageBreaks
+        {
+            get { lock (lockObj) { return posterPageBreaks; } }
+            set
+            {
+                bool changed;
+                lock (lockObj)
+                {
+                    changed = posterPageBreaks != value;
+                    posterPageBreaks = value;
+                }
+                if (changed)
+                {
+                    PublishChange("PosterPageBreaksEvent");
+                }
+            }
+        }
+
+        /// <summary>
+        /// The facts, notes and sources the chart's boxes include.
+        /// </summary>
+        public ItemsToIncludeOptions ItemsToIncludeOptions
+        {
+            get { lock (lockObj) { return itemsToIncludeOptions; } }
+            set { lock (lockObj) { itemsToIncludeOptions = value; } }
+        }
+
+        /// <summary>
+        /// A file name for the chart's picture: its title without the characters a file name
+        /// cannot hold (the chart type's name when it has no title).
+        /// </summary>
+        public string SuggestedChartSaveName()
+        {
+            string name = string.IsNullOrWhiteSpace(ChartTitle) ? ChartTypeName : ChartTitle;
+            foreach (char c in System.IO.Path.GetInvalidFileNameChars())
+            {
+                name = name.Replace(c.ToString(), string.Empty);
+            }
+            return name.Trim();
+        }
+
+        /// <summary>
+        /// Asks the chart to be made again: what is kept of the current one is the level's part of
+        /// the chart state.
+        /// </summary>
+        public void ReloadChart(ChartStateLevel chartStateLevel)
+        {
+            if (chartStateLevel == ChartStateLevel.Reset)
+            {
+                chartState.Reset();
+            }
+            ValueChanged();
+        }
+
+        /// <summary>
+        /// The page unit and zoom of the options.
+        /// </summary>
+        public void SetupGraphicsFromChartOptions(Graphics graphics)
+        {
+            graphics.PageUnit = GraphicsUnit;
+            if (zoom.Width > 0 && zoom.Height > 0)
+            {
+                graphics.ScaleTransform(zoom.Width, zoom.Height);
+            }
         }
 
         public IDataService IDataService

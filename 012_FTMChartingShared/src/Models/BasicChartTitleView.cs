@@ -33,7 +33,7 @@ namespace FTM.Charting.Shared.Models
         /// </summary>
         public virtual void SizeAndPosition(Graphics graphics, RectangleF area)
         {
-            RectangleF viewsBounds = area.IsEmpty ? BoundableUtils.Bounds((System.Collections.IList)views) : area;
+            RectangleF viewsBounds = area.IsEmpty ? BoundableUtils.Bounds(views) : area;
             bool fontShouldDispose;
             Font font = GenerateFont(out fontShouldDispose);
             try

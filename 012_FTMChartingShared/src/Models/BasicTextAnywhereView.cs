@@ -28,6 +28,15 @@ namespace FTM.Charting.Shared.Models
             Bounds = metaData.Bounds;
         }
 
+        /// <summary>
+        /// The box's text.
+        /// </summary>
+        public string Text
+        {
+            get { return text; }
+            set { text = value ?? string.Empty; }
+        }
+
         public virtual void PageViewUpdated()
         {
         }

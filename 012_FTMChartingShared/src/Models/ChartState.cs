@@ -1,3 +1,7 @@
+using System.Collections.Generic;
+using FTM.Charting.Shared.Gadgets;
+using FTM.Charting.Shared.Views.GraphView;
+using FTM.Charting.Shared.Views.Person;
 using TaldaTor.Shared.Interfaces;
 
 namespace FTM.Charting.Shared.Models
@@ -13,6 +17,8 @@ namespace FTM.Charting.Shared.Models
 
         public PersonID DirectDescendantPersonID { get; set; } = PersonID.None;
 
+        Dictionary<PersonID, PersonView.MARKS> markings = new Dictionary<PersonID, PersonView.MARKS>();
+
         /// <summary>
         /// Forgets whose chart it is.
         /// </summary>
@@ -20,11 +26,55 @@ namespace FTM.Charting.Shared.Models
         {
             PersonID = PersonID.None;
             DirectDescendantPersonID = PersonID.None;
+            markings.Clear();
+        }
+
+        /// <summary>
+        /// Keeps whose chart it is and the marks on its boxes (by person) before the chart is made
+        /// again.
+        /// </summary>
+        public void SnapShotState(BaseChartOptions chartOptions, IGraphChartView view)
+        {
+            if (chartOptions.RootPerson != null)
+            {
+                PersonID = chartOptions.RootPerson.ID;
+            }
+            markings.Clear();
+            foreach (IGadget gadget in view.GetGadgetsAndPersonViewGadgets())
+            {
+                PersonView personView = gadget as PersonView;
+                if (personView != null && personView.Person != null && personView.Marking != PersonView.MARKS.UNMARKED)
+                {
+                    markings[personView.Person.ID] = personView.Marking;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Puts the kept marks back on the boxes of the same people (RestoreAll and Completed).
+        /// </summary>
+        public void Restore(BaseChartOptions chartOptions, IGraphChartView view, ChartStateLevel level)
+        {
+            if (level != ChartStateLevel.RestoreAll && level != ChartStateLevel.Completed)
+            {
+                return;
+            }
+            foreach (IGadget gadget in view.GetGadgetsAndPersonViewGadgets())
+            {
+                PersonView personView = gadget as PersonView;
+                PersonView.MARKS marking;
+                if (personView != null && personView.Person != null && markings.TryGetValue(personView.Person.ID, out marking))
+                {
+                    personView.Marking = marking;
+                }
+            }
         }
 
         public ChartState Clone()
         {
-            return (ChartState)MemberwiseClone();
+            ChartState clone = (ChartState)MemberwiseClone();
+            clone.markings = new Dictionary<PersonID, PersonView.MARKS>(markings);
+            return clone;
         }
     }
 }

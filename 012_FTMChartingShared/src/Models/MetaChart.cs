@@ -68,9 +68,35 @@ namespace FTM.Charting.Shared.Models
             get { return tome.MasterPage != null; }
         }
 
-        public float PageSeparation
+        /// <summary>
+        /// The strip between the first page and the next one to its right (the pages' divider).
+        /// </summary>
+        public RectangleF PageSeparation
         {
-            get { return pageSeparation; }
+            get
+            {
+                RectangleF first = tome.Count > 0 ? tome[0].Bounds : RectangleF.Empty;
+                return new RectangleF(first.Right, first.Top, pageSeparation, first.Height);
+            }
+        }
+
+        /// <summary>
+        /// The gadgets selected on the chart's pages, each once.
+        /// </summary>
+        public new HashSet<IGadget> SelectedGadgets()
+        {
+            HashSet<IGadget> selected = new HashSet<IGadget>();
+            foreach (Page page in MasterPageActive ? new List<Page> { tome.MasterPage } : (IList<Page>)tome)
+            {
+                using (GadgetSack pageSelected = page.SelectedGadgets)
+                {
+                    foreach (IGadget gadget in pageSelected)
+                    {
+                        selected.Add(gadget);
+                    }
+                }
+            }
+            return selected;
         }
 
         /// <summary>
@@ -354,7 +380,7 @@ namespace FTM.Charting.Shared.Models
         /// </summary>
         public RectangleF CalculateFullDrawingArea(IList<IGraphChartView> views)
         {
-            RectangleF area = BoundableUtils.Bounds((System.Collections.IList)views);
+            RectangleF area = BoundableUtils.Bounds(views);
             if (titleGadget != null)
             {
                 area = RectangleF.Union(area, titleGadget.Bounds);
@@ -474,12 +500,7 @@ namespace FTM.Charting.Shared.Models
         /// </summary>
         public void SetupGraphicsFromChartOptions(BaseChartOptions chartOptions, Graphics graphics)
         {
-            graphics.PageUnit = chartOptions.GraphicsUnit;
-            SizeF zoom = chartOptions.Zoom;
-            if (zoom.Width > 0 && zoom.Height > 0)
-            {
-                graphics.ScaleTransform(zoom.Width, zoom.Height);
-            }
+            chartOptions.SetupGraphicsFromChartOptions(graphics);
         }
 
         #endregion

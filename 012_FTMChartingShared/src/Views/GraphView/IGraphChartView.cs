@@ -8,7 +8,7 @@ namespace FTM.Charting.Shared.Views.GraphView
     /// A chart of person boxes laid out as a graph, one per chart (the meta chart lays its views
     /// into the tome's pages).
     /// </summary>
-    public interface IGraphChartView : IGadget
+    public interface IGraphChartView : IGadget, IChart
     {
         /// <summary>
         /// The chart's people, one box per node, laid out.

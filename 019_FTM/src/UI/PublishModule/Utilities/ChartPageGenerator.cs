@@ -147,7 +147,7 @@ namespace FTM.UI.PublishModule.Utilities
 
                 PersonID directDescendantPersonID = (PersonID)chartOptions.ChartState.DirectDescendantPersonID;
                 // Skipped when the saved ID is PersonID.Null.
-                if (directDescendantPersonID != TaldaTor.Shared.Interfaces.PersonID.Null)
+                if (directDescendantPersonID != TaldaTor.Shared.Interfaces.PersonID.None)
                 {
                     IPerson directDescendantPerson = dataService.People.Get(directDescendantPersonID);
                     chartOptions.SetDirectDescendantPerson(directDescendantPerson, false);

@@ -4,8 +4,6 @@ using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using FTM.Charting.Shared.Utilities;
 using TaldaTor.Shared.Interfaces;
-using FTM.UI.PublishModule.Models.PersistableReports;
-using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.Shared;
 using FTM.Charting.Shared.Models;
 using FTM.Data;
@@ -16,7 +14,7 @@ namespace FTM.UI.PublishModule.Utilities
     /// Wraps the base publication operations. Each change is skipped in read-only mode, and after a
     /// successful change a global event tells other modules about it.
     /// </summary>
-    public class PublicationManagerAssistant : SavedPublicationAssistant
+    public partial class PublicationManagerAssistant : SavedPublicationAssistant
     {
         protected WorkItem workItem = null;
 
@@ -156,34 +154,6 @@ namespace FTM.UI.PublishModule.Utilities
             }
         }
         #endregion
-
-        /// <summary>
-        /// Builds a report for a book and saves it through pubManAss.Create. It therefore returns
-        /// null in read-only mode and raises the saved event otherwise.
-        /// </summary>
-        public static IPublication CreateReportForBook(
-            ChartReportType type,
-            IPerson rootPerson,
-            BookProperties bookProperties,
-            PublicationManagerAssistant pubManAss,
-            DataManager dataManager
-            )
-        {
-            BaseReportOptions reportOptions = BaseReportOptions.GenerateReportOptionsForBook(type, rootPerson, bookProperties, pubManAss, dataManager);
-            // Set before GetXml, so the saved XML carries this root person.
-            reportOptions.RootPerson = rootPerson;
-
-            PersistableReport report = new PersistableReport(reportOptions);
-
-            PublicationData pubData = new PublicationData();
-            pubData.Name = ReportUtils.GetSuggestedReportSaveNameForABook(reportOptions.ChartReportType, rootPerson);
-            pubData.Category = PublicationCategory.Report;
-            pubData.Attributes = PublicationAttributes.Database;
-            pubData.Type = reportOptions.ReportTypeName;
-            pubData.Xml = report.GetXml();
-
-            return pubManAss.Create(pubData);
-        }
 
         /// <summary>
         /// Copies the name, type and XML unchanged. The copy is always filed as a database report,

@@ -60,6 +60,51 @@ namespace FTM.UI.PublishModule.Models.ChartOptions
 
         #region Public Properties
 
+        private bool allowSmartSnapping;
+        private bool dimSmartSnappingCheckbox;
+
+        /// <summary>
+        /// Whether dragged boxes snap to the other boxes and the page margins.
+        /// </summary>
+        public bool AllowSmartSnapping
+        {
+            get { lock (lockObj) { return allowSmartSnapping; } }
+            set
+            {
+                bool changed;
+                lock (lockObj)
+                {
+                    changed = allowSmartSnapping != value;
+                    allowSmartSnapping = value;
+                }
+                if (changed)
+                {
+                    PublishChange("AllowSmartSnappingEvent");
+                }
+            }
+        }
+
+        /// <summary>
+        /// Whether the smart snapping check box is dimmed (snapping concerns one dragged item).
+        /// </summary>
+        public bool DimSmartSnappingCheckbox
+        {
+            get { lock (lockObj) { return dimSmartSnappingCheckbox; } }
+            set
+            {
+                bool changed;
+                lock (lockObj)
+                {
+                    changed = dimSmartSnappingCheckbox != value;
+                    dimSmartSnappingCheckbox = value;
+                }
+                if (changed)
+                {
+                    PublishChange("DimSmartSnappingEvent");
+                }
+            }
+        }
+
         /// <summary>
         /// Injected by the application block. Registers the print document with the work item,
         /// subscribes to its updates, and picks up the root person and data service.

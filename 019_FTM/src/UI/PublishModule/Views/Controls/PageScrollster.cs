@@ -698,28 +698,28 @@ namespace FTM.UI.PublishModule.Views.Controls
 
         private void markSelectedToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            this.MarkNodeSelection(BoxType.Marking1);
+            this.MarkNodeSelection(BoxType.Marking_1);
             this.PublishChartChanged();
             this.OriginControl.Invalidate();
         }
         
         private void marking1ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            this.MarkNodeSelection(BoxType.Marking1);
+            this.MarkNodeSelection(BoxType.Marking_1);
             this.PublishChartChanged();
             this.OriginControl.Invalidate();
         }
 
         private void marking2ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            this.MarkNodeSelection(BoxType.Marking2);
+            this.MarkNodeSelection(BoxType.Marking_2);
             this.PublishChartChanged();
             this.OriginControl.Invalidate();
         }
 
         private void marking3ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            this.MarkNodeSelection(BoxType.Marking3);
+            this.MarkNodeSelection(BoxType.Marking_3);
             this.PublishChartChanged();
             this.OriginControl.Invalidate();
         }
@@ -941,42 +941,42 @@ namespace FTM.UI.PublishModule.Views.Controls
 
         private void centerToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            this.ProcessImageGadgets(sender, e, this.ChangeChartImagePosition, LayoutPosition.Center, false);
+            this.ProcessImageGadgets(sender, e, this.ChangeChartImagePosition, LayoutPosition.CENTER, false);
         }
 
         private void stretchToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            this.ProcessImageGadgets(sender, e, this.ChangeChartImagePosition, LayoutPosition.Stretch, false);
+            this.ProcessImageGadgets(sender, e, this.ChangeChartImagePosition, LayoutPosition.STRETCH, false);
         }
 
         private void zoomToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            this.ProcessImageGadgets(sender, e, this.ChangeChartImagePosition, LayoutPosition.Zoom, false);
+            this.ProcessImageGadgets(sender, e, this.ChangeChartImagePosition, LayoutPosition.ZOOM, false);
         }
 
         private void tileToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            this.ProcessImageGadgets(sender, e, this.ChangeChartImagePosition, LayoutPosition.Tiled, false);
+            this.ProcessImageGadgets(sender, e, this.ChangeChartImagePosition, LayoutPosition.TILE, false);
         }
 
         private void topToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            this.ProcessImageGadgets(sender, e, this.ChangeChartImagePosition, LayoutPosition.TopAligned, false);
+            this.ProcessImageGadgets(sender, e, this.ChangeChartImagePosition, LayoutPosition.TOP, false);
         }
 
         private void noneToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            this.ProcessImageGadgets(sender, e, this.ChangeChartImageBorder, ImageGadgetBorder.None, false);
+            this.ProcessImageGadgets(sender, e, this.ChangeChartImageBorder, ImageGadgetBorder.NONE, false);
         }
 
         private void singleToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            this.ProcessImageGadgets(sender, e, this.ChangeChartImageBorder, ImageGadgetBorder.Single, false);
+            this.ProcessImageGadgets(sender, e, this.ChangeChartImageBorder, ImageGadgetBorder.SINGLE, false);
         }
 
         private void doubleToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            this.ProcessImageGadgets(sender, e, this.ChangeChartImageBorder, ImageGadgetBorder.Double, false);
+            this.ProcessImageGadgets(sender, e, this.ChangeChartImageBorder, ImageGadgetBorder.DOUBLE, false);
         }
 
         #endregion
@@ -4030,13 +4030,13 @@ namespace FTM.UI.PublishModule.Views.Controls
 
                     switch (hitPersonView.Marking)
                     {
-                        case PersonView.MARKS.MARK_1:
+                        case PersonView.MARKS.MARKING_1:
                             master.markSelectedSubMenu_Marking1.Checked = true;
                             break;
-                        case PersonView.MARKS.MARK_2:
+                        case PersonView.MARKS.MARKING_2:
                             master.markSelectedSubMenu_Marking2.Checked = true;
                             break;
-                        case PersonView.MARKS.MARK_3:
+                        case PersonView.MARKS.MARKING_3:
                             master.markSelectedSubMenu_Marking3.Checked = true;
                             break;
                     }
@@ -4100,31 +4100,31 @@ namespace FTM.UI.PublishModule.Views.Controls
                     master.doubleToolStripMenuItem.Checked = false;
                     switch (imageGadget.PositionLayout)
                     {
-                        case LayoutPosition.Center:
+                        case LayoutPosition.CENTER:
                             master.centerToolStripMenuItem.Checked = true;
                             break;
-                        case LayoutPosition.Stretch:
+                        case LayoutPosition.STRETCH:
                             master.stretchToolStripMenuItem.Checked = true;
                             break;
-                        case LayoutPosition.Tiled:
+                        case LayoutPosition.TILE:
                             master.tileToolStripMenuItem.Checked = true;
                             break;
-                        case LayoutPosition.TopAligned:
+                        case LayoutPosition.TOP:
                             master.topToolStripMenuItem.Checked = true;
                             break;
-                        case LayoutPosition.Zoom:
+                        case LayoutPosition.ZOOM:
                             master.zoomToolStripMenuItem.Checked = true;
                             break;
                     }
                     switch (imageGadget.Border)
                     {
-                        case ImageGadgetBorder.None:
+                        case ImageGadgetBorder.NONE:
                             master.noneToolStripMenuItem.Checked = true;
                             break;
-                        case ImageGadgetBorder.Single:
+                        case ImageGadgetBorder.SINGLE:
                             master.singleToolStripMenuItem.Checked = true;
                             break;
-                        case ImageGadgetBorder.Double:
+                        case ImageGadgetBorder.DOUBLE:
                             master.doubleToolStripMenuItem.Checked = true;
                             break;
                     }
