@@ -20,7 +20,6 @@ using TaldaTor.Shared.Interfaces;
 using FTM.UI.PublishModule.Models;
 
 using FTM.UI.PublishModule.Utilities;
-using FTM.Shared.Utils.TracedExceptions;
 using FTM.UI.Common;
 using FTM.UI.Common.ProgramSettingsInfoChanged;
 

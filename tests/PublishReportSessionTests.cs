@@ -1,0 +1,45 @@
+using System.Linq;
+using System.Windows.Forms;
+using FTM.Charting.Shared.Models;
+using FTM.UI.PublishModule.Views.Dialogs;
+using TaldaTor.Shared.Interfaces;
+using Xunit;
+
+namespace FTM.Tests
+{
+    /// <summary>
+    /// The report side of the publish workspace (019) on a tree file the test makes.
+    /// </summary>
+    public class PublishReportSessionTests : TreeFileTestBase
+    {
+        public PublishReportSessionTests() : base("PublishReportSession") { }
+
+        // P81 items to include: the add-fact dialog lists the tree's person fact types under the
+        // individual group and shared ones under the shared group, offers the report-only custom
+        // items for a report, and hands back the picked item's options on OK.
+        [Fact]
+        public void AddFactDialogListsTreeFactTypesAndReturnsThePickedItem()
+        {
+            var dm = Open(true);
+            using (var dialog = new PublishAddFactDialog(dm, true, true))
+            {
+                dialog.Show();
+                var list = (ListView)dialog.Controls.Find("lstFacts", false)[0];
+                var items = list.Items.Cast<ListViewItem>().ToList();
+                var facts = items.Where(i => !((IncludedItemOptions)i.Tag).IsCustom).ToList();
+                Assert.NotEmpty(facts);
+                Assert.All(facts, i => Assert.Contains(i.Group.Name, new[] { "Individual", "Shared" }));
+                Assert.Contains(facts, i => i.Group.Name == "Individual");
+                Assert.All(facts, i => Assert.Equal(i.Group.Name == "Shared", i.SubItems[1].Text != ""));
+                Assert.DoesNotContain(items, i => ((IncludedItemOptions)i.Tag).CustomType == CustomItemTypes.Divider);
+
+                var spouse = items.Single(i => ((IncludedItemOptions)i.Tag).CustomType == CustomItemTypes.IncSpouseName);
+                list.SelectedItems.Clear();
+                spouse.Selected = true;
+                ((Button)dialog.Controls.Find("buttonOK", false)[0]).PerformClick();
+                Assert.True(dialog._addFact);
+                Assert.Same(spouse.Tag, dialog.selectedItems.Single());
+            }
+        }
+    }
+}
