@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Windows.Forms;
 using FTM.Charting.Shared.Models;
+using FTM.Charting.Shared.Utilities;
 using FTM.UI.PublishModule.Views.Dialogs;
 using TaldaTor.Shared.Interfaces;
 using Xunit;
@@ -40,6 +41,26 @@ namespace FTM.Tests
                 Assert.True(dialog._addFact);
                 Assert.Same(spouse.Tag, dialog.selectedItems.Single());
             }
+        }
+    
+
+        // P81/P82 saved publications: renaming a saved report from the collection gives it the new
+        // name on the tree file, numbered when another saved publication has it already.
+        [Fact]
+        public void RenameDialogRenamesTheSavedReportOnTheTree()
+        {
+            var dm = Open(true);
+            dm.Publications.Create(new PublicationData { Category = PublicationCategory.Report, Type = "FamilyGroupSheetReport", Name = "Smith sheet" });
+            var report = dm.Publications.Create(new PublicationData { Category = PublicationCategory.Report, Type = "PlaceUsageReport", Name = "Places" });
+            var id = report.ID;
+            using (var dialog = new RenamePublicationDialog(report.Name, new SavedPublicationAssistant(dm.Publications), report))
+            {
+                dialog.Show();
+                ((TextBox)dialog.Controls.Find("textBoxName", false)[0]).Text = " Smith sheet ";
+                ((Button)dialog.Controls.Find("buttonOK", false)[0]).PerformClick();
+            }
+            dm = Open(false);
+            Assert.Equal("Smith sheet (2)", dm.Publications.Get(id).Name);
         }
     }
 }

@@ -83,6 +83,11 @@ namespace FTM.Shared
             return Parallel.For(fromInclusive, toExclusive, body);
         }
 
+        public static ParallelLoopResult FtmParallelFor(int fromInclusive, int toExclusive, Action<int, ParallelLoopState> body, ParallelOptions options)
+        {
+            return Parallel.For(fromInclusive, toExclusive, options, body);
+        }
+
         public static ParallelLoopResult FtmParallelForEach<T>(IEnumerable<T> source, Action<T, ParallelLoopState> body)
         {
             return Parallel.ForEach(source, body);

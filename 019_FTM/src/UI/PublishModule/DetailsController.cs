@@ -14,6 +14,7 @@ using FTM.UI.PublishModule.Properties;
 using FTM.UI.PublishModule.Views;
 using FTM.Shared;
 using FTM.Charting.Shared.Models;
+using Settings = FTM.UI.PublishModule.Properties.Settings;
 
 namespace FTM.UI.PublishModule {
     public class DetailsController : WorkItemController {

@@ -131,7 +131,7 @@ namespace FTM.UI.PublishModule
         _viewMenuItem = new ToolStripMenuItem(Properties.Resources.Publish_ViewMenuItemText);
         _viewMenuItem.Enabled = WorkItem.Commands[CommandTopicNames.Publish_View].Status == CommandStatus.Enabled;
         // The display string is set by hand so the menu shows the localized Ctrl prefix.
-        _viewMenuItem.ShortcutKeys = (Keys)Shortcut.CtrlDig6;
+        _viewMenuItem.ShortcutKeys = (Keys)Shortcut.Ctrl6;
         _viewMenuItem.ShortcutKeyDisplayString = GlobalStrings.CtrlPlus + "6";
         WorkItem.Commands[CommandTopicNames.Publish_View].AddInvoker(_viewMenuItem, "Click");
         WorkItem.UIExtensionSites["ViewMenu"].Add<ToolStripMenuItem>(_viewMenuItem);

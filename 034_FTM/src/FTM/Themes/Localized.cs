@@ -10,5 +10,13 @@ namespace FTM.Themes
         {
             return text;
         }
+
+        /// <summary>
+        /// The localized text as a format, filled with the arguments.
+        /// </summary>
+        public static string Get(this string text, params object[] args)
+        {
+            return string.Format(Get(text), args);
+        }
     }
 }

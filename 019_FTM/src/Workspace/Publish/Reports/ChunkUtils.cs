@@ -538,7 +538,7 @@ namespace FTM.Workspace.Publish.Reports
     /// Every RTF paragraph mark calls StartParagraph, so consecutive marks open one paragraph, and
     /// marks after the last text open none.
     /// </summary>
-    public void AddRTF(string rtf, ChunkType type, ParagraphSpacing parSpacing)
+    public void AddRTF(string rtf, ChunkType type = ChunkType.Plain, ParagraphSpacing parSpacing = ParagraphSpacing.Single)
 			{
       AddRTF(rtf, () => { StartParagraph(parSpacing); }, (str, fmt) => { AddChunk(str, type, fmt); } );
 			}

@@ -96,9 +96,7 @@ namespace FTM.UI.PublishModule.Models.Reports
             WeakEventManagerHelper.DisableCleanup(true);
             try
             {
-                // The upper bound passed is Count - 1. The meaning of that bound is set by
-                // Utils.FtmParallelFor.
-                Utils.FtmParallelFor(0, resultList.Count - 1, (i, state) =>
+                Utils.FtmParallelFor(0, resultList.Count, (i, state) =>
                 {
                     if (CancelReportGeneration)
                     {
