@@ -29,6 +29,14 @@ namespace FTM.Data.NextDB.Managers
         /// </summary>
         IList<Tuple<long, long, long>> FindFactAndCitationsForPeople(IList<long> peopleFilter, bool amongPreferedFactsOnly, bool longOperation = true);
         IList<Tuple<long, long, long>> FindFactAndCitationsForRelationships(IList<long> peopleFilter, bool amongPreferedFactsOnly, bool longOperation = true);
+        /// <summary>
+        /// The cited facts of these people, each with its citation and person.
+        /// </summary>
+        IList<Data.FindFactAndCitationsForPersonSearchResult> FindFactAndCitationsForPeople(IList<int> peopleFilter, bool amongPreferedFactsOnly);
+        /// <summary>
+        /// The cited facts of these people's relationships, once for each partner among the people.
+        /// </summary>
+        IList<Data.FindFactAndCitationsForPersonSearchResult> FindFactAndCitationsForRelationships(IList<int> peopleFilter, bool amongPreferedFactsOnly);
         bool PersonHasAKA(int id);
         IEnumerable<int> PeopleWithAKA { get; }
         event EventHandler<DataEventArgs> FactSaved;

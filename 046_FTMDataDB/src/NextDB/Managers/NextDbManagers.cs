@@ -273,6 +273,30 @@ namespace FTM.Data.NextDB.Managers
             return FactsAndCitations(DbRelationship.Table.LinkTableID, peopleFilter, amongPreferedFactsOnly);
         }
 
+        public IList<Data.FindFactAndCitationsForPersonSearchResult> FindFactAndCitationsForPeople(IList<int> peopleFilter, bool amongPreferedFactsOnly)
+        {
+            return FactsAndCitations(DbPerson.Table.LinkTableID, peopleFilter.Select(id => (long)id).ToList(), amongPreferedFactsOnly)
+                .Select(t => new Data.FindFactAndCitationsForPersonSearchResult((int)t.Item2, (int)t.Item3, (int)t.Item1)).ToList();
+        }
+
+        public IList<Data.FindFactAndCitationsForPersonSearchResult> FindFactAndCitationsForRelationships(IList<int> peopleFilter, bool amongPreferedFactsOnly)
+        {
+            var people = new HashSet<int>(peopleFilter);
+            var result = new List<Data.FindFactAndCitationsForPersonSearchResult>();
+            foreach (var t in FactsAndCitations(DbRelationship.Table.LinkTableID, null, amongPreferedFactsOnly))
+            {
+                var relationship = Owner.Where<IDbRelationship>(DbUtil.Relationship, "ID = ?", (int)t.Item1).FirstOrDefault();
+                if (relationship == null)
+                    continue;
+                foreach (int personId in new[] { relationship.Person1ID, relationship.Person2ID }.Distinct())
+                {
+                    if (people.Contains(personId))
+                        result.Add(new Data.FindFactAndCitationsForPersonSearchResult((int)t.Item2, (int)t.Item3, personId));
+                }
+            }
+            return result.Distinct().ToList();
+        }
+
         /// <summary>
         /// Owner, fact and citation of every cited fact of the table's records (those in the
         /// filter, when one is given).

@@ -1,4 +1,5 @@
 using FTM.Data;
+using FTM.Data.NextDB.Managers.Data;
 using FTM.Reports;
 using FTM.UI.PublishModule.Models.Reports;
 using TaldaTor.Shared;
