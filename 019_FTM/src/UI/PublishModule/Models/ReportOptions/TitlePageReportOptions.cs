@@ -28,10 +28,10 @@ namespace FTM.UI.PublishModule.Models.ReportOptions
         {
             // The indexer throws if RemoveTextOptionsNotUsedByBooks has removed the title or
             // author entry.
-            fontOptions.TextOptionsDictionary[TextOptionType.BookTitlePageTitle].TextFont = 
+            fontOptions.TextOptionsDictionary[(int)TextType.Report_Title].TextFont = 
                 FontFactory.CreateFont(@"Times New Roman", 24f, System.Drawing.FontStyle.Regular);
             
-            fontOptions.TextOptionsDictionary[TextOptionType.BookTitlePageAuthor].TextFont = 
+            fontOptions.TextOptionsDictionary[(int)TextType.Report_Body].TextFont = 
                 FontFactory.CreateFont(@"Times New Roman", 14f, System.Drawing.FontStyle.Regular);
         }
 
@@ -42,7 +42,7 @@ namespace FTM.UI.PublishModule.Models.ReportOptions
                 TextOptions textOptions;
                 // On a missing key TryGetValue leaves textOptions null, and the next line then
                 // throws.
-                fontOptions.TextOptionsDictionary.TryGetValue(TextOptionType.BookTitlePageTitle, out textOptions);
+                fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Title, out textOptions);
                 return textOptions.TextFont;
             }
         }
@@ -52,7 +52,7 @@ namespace FTM.UI.PublishModule.Models.ReportOptions
             get
             {
                 TextOptions textOptions;
-                fontOptions.TextOptionsDictionary.TryGetValue(TextOptionType.BookTitlePageAuthor, out textOptions);
+                fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out textOptions);
                 return textOptions.TextFont;
             }
         }
