@@ -222,7 +222,7 @@ namespace FTM.Workspace.Publish.Reports.ListOfIndividuals
         {
             var facts = ((IFactContainer)Person)?.Facts;
             _personRef = "";
-            IFact personalInfo = facts.GetPreferred(FactTypeID.OldPersonalInfo);
+            IFact personalInfo = facts.GetPreferred(FactTypeID.PersonReferenceID);
             if (personalInfo != null && personalInfo.Text != null)
             {
                 _personRef = personalInfo.ToString("t");
@@ -242,11 +242,11 @@ namespace FTM.Workspace.Publish.Reports.ListOfIndividuals
             {
                 IRelationship preferredRel = Person.GetPreferredRelationship();
                 string relRefID = "";
-                // Same precedence for the union reference: stored UnionInfo text first, then the
+                // Same precedence for the union reference: stored union reference text first, then the
                 // auto number if enabled, else empty.
                 if (preferredRel != null)
                 {
-                    IFact refFact = ((IFactContainer)preferredRel)?.Facts?.GetPreferred(FactTypeID.UnionInfo);
+                    IFact refFact = ((IFactContainer)preferredRel)?.Facts?.GetPreferred(FactTypeID.UnionReferenceID);
                     if (refFact != null && refFact.Text != null)
                     {
                         relRefID = refFact.ToString("t");
