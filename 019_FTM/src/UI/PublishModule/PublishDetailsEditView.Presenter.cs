@@ -436,11 +436,10 @@ namespace FTM.UI.PublishModule {
         }
 
         private void LoadReportOptionsViewControl(ChartReportType selectedReportType, bool bookMode) {
-            UserControl tempControl = ReportUtils.SelectViewForReportType(selectedReportType);
+            Type viewType = ReportUtils.SelectViewForReportType(selectedReportType);
 
-            // Book mode always replaces the editor, even when its class matches. tempControl only
-            // serves as a type template: it is never added or shown, and it is not disposed here.
-            if ((_editControl != null && _editControl.GetType() != tempControl.GetType()) || bookMode) {
+            // Book mode always replaces the editor, even when its class matches.
+            if ((_editControl != null && _editControl.GetType() != viewType) || bookMode) {
                 // Attempt to remove the currently active edit control if there is one.
                 if (_editControl != null) {
                     _editControl.Visible = false;
@@ -451,12 +450,12 @@ namespace FTM.UI.PublishModule {
                 // that reference to the event broker and all the services are properly wired-up.  Calling the default
                 // constructor directly default constructor directly was causing a NullReferenceException when trying to access
                 // the event broker property in the OnLoading() method
-                _editControl = WorkItem.Items.AddNew(tempControl.GetType()) as UserControl;
+                _editControl = WorkItem.Items.AddNew(viewType) as UserControl;
                 _editControl.Visible = true;
             } else if (_editControl == null) {
-                _editControl = WorkItem.Items.AddNew(tempControl.GetType()) as UserControl;
+                _editControl = WorkItem.Items.AddNew(viewType) as UserControl;
                 _editControl.Visible = true;
-            } else if (_editControl != null && _editControl.GetType() == tempControl.GetType()) {
+            } else if (_editControl != null && _editControl.GetType() == viewType) {
                 _editControl.Visible = true;
                 (_editControl as IPublishDetailsEditReportView).Activate();
             }
@@ -534,7 +533,7 @@ namespace FTM.UI.PublishModule {
 
             // The editor class is picked from the type stored in the saved report, not from the
             // list selection.
-            return FTM.UI.PublishModule.Utilities.ReportUtils.SelectViewForReportType(loadedReport.ReportOptions.ChartReportType);
+            return (UserControl)Activator.CreateInstance(FTM.UI.PublishModule.Utilities.ReportUtils.SelectViewForReportType(loadedReport.ReportOptions.ChartReportType));
         }
 
         /// <summary>

@@ -34,6 +34,21 @@ namespace FTM.UI.PublishModule.Utilities
             set { workItem = value; }
         }
 
+        /// <summary>
+        /// The first saved publication of the category stored under this type name, or null.
+        /// </summary>
+        public IPublication Find(PublicationCategory category, string typeName)
+        {
+            foreach (IPublication publication in GetAll())
+            {
+                if (publication.Category == category && publication.Type == typeName)
+                {
+                    return publication;
+                }
+            }
+            return null;
+        }
+
         #region Overridden Functions
         /// <summary>
         /// Returns null in read-only mode, so callers must allow for that. The saved event fires

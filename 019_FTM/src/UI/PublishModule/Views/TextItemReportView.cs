@@ -122,7 +122,7 @@ namespace FTM.UI.PublishModule.Views
             }
 
             // The presenter caches the panel, so every call returns the same instance.
-            FTM.Media.Views.StoryOptionsPanel storyOptionsPanel = Presenter.GetStoryOptionsPanel();
+            StoryOptionsPanel storyOptionsPanel = Presenter.GetStoryOptionsPanel();
             storyOptionsPanel.Dock = DockStyle.Fill;
             this.Controls.Add(storyOptionsPanel);
         }
