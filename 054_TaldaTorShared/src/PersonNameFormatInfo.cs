@@ -15,6 +15,17 @@ namespace TaldaTor.Shared
     {
         public static readonly PersonNameFormatInfo Default = FormatInfo.GetDefault<IPersonName, PersonNameFormatInfo>();
 
+        private bool _caps;
+
+        /// <summary>
+        /// Family names are written in capitals.
+        /// </summary>
+        public bool FamilyNamesInAllCaps
+        {
+            get { return _caps; }
+            set { _caps = value; FlushCache(); }
+        }
+
         protected override string InnerFormat(string format, object obj, IFormatProvider formatProvider)
         {
             IPersonName name = obj as IPersonName;
@@ -53,6 +64,8 @@ namespace TaldaTor.Shared
         private string FormatName(string format, IPersonName name)
         {
             string given = name.GivenName, family = name.FamilyName, suffix = name.NameSuffix;
+            if (_caps && family != null)
+                family = family.ToUpper();
             switch (format)
             {
                 case null:
