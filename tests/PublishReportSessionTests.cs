@@ -62,5 +62,27 @@ namespace FTM.Tests
             dm = Open(false);
             Assert.Equal("Smith sheet (2)", dm.Publications.Get(id).Name);
         }
+    
+
+        // P81 name options of a report: ticking family names in capitals rebuilds the sample in
+        // capitals and makes the dialog's copy dirty; the caller's options stay as they were.
+        [Fact]
+        public void NameOptionsDialogShowsFamilyNamesInCapitalsOnTheCopy()
+        {
+            var options = new IncludedItemOptions(FactTypeID.Name);
+            using (var dialog = new NameOptionsDialog(options, "Name"))
+            {
+                dialog.Show();
+                var sample = (Label)dialog.Controls.Find("labelSampleText", true)[0];
+                var ok = (Button)dialog.Controls.Find("buttonOK", true)[0];
+                string before = sample.Text;
+                ((CheckBox)dialog.Controls.Find("checkBoxNameInCapps", true)[0]).Checked = true;
+                Assert.NotEqual(before, sample.Text);
+                Assert.Equal(before.ToUpper(), sample.Text.ToUpper());
+                Assert.True(ok.Enabled);
+                Assert.True(dialog.Options.NameLastNameInCapps);
+                Assert.False(options.NameLastNameInCapps);
+            }
+        }
     }
 }
