@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using FTM.Charting.Shared.Models;
 using FTM.Charting.Shared.Utilities;
 using FTM.UI.PublishModule.Views.Dialogs;
+using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using Xunit;
 
@@ -82,6 +83,31 @@ namespace FTM.Tests
                 Assert.True(ok.Enabled);
                 Assert.True(dialog.Options.NameLastNameInCapps);
                 Assert.False(options.NameLastNameInCapps);
+            }
+        }
+    
+
+        // P81 fact options of a report: leaving out the date of a birth drops it from the sample
+        // (the person's birth on the tree) and from the format string handed back on OK.
+        [Fact]
+        public void FactOptionsDialogLeavesTheDateOutOfTheBirthFormat()
+        {
+            var dm = Open(true);
+            var tom = dm.People.Create(new PersonData { Name = new PersonName("Tom /Lee/"), Sex = Sex.Male });
+            var birth = ((IFactContainer)tom).Facts.Create(new FactData(FactTypeData.GetDefault(FactTypeID.Birth), null,
+                Date.CreateInstance(SDNDate.Encode(1870, 3, 2)), null));
+            var options = new IncludedItemOptions(FactTypeID.Birth);
+            using (var dialog = new FactOptionsDialog(options, birth, birth.Type, true, true))
+            {
+                dialog.Show();
+                var sample = (Label)dialog.Controls.Find("labelSampleText", true)[0];
+                Assert.Contains("1870", sample.Text);
+                ((CheckBox)dialog.Controls.Find("checkBoxIncludeDate", true)[0]).Checked = false;
+                ((Button)dialog.Controls.Find("buttonOK", true)[0]).PerformClick();
+                Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                Assert.DoesNotContain(" d", dialog.Options.FactFormatString);
+                Assert.Contains(" p", dialog.Options.FactFormatString);
+                Assert.True(options.FactOptionsIncludeDate);
             }
         }
     }
