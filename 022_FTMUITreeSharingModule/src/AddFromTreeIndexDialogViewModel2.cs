@@ -24,6 +24,7 @@ using TaldaTor.Shared.Interfaces;
 using FTM.Data.NextDB;
 using FTM.UI;
 using FTM.Data.NextDB.Sort;
+using FTM.UI.TreeSharingModule.Views.FindTab.TreeIndex;
 
 namespace FTM.UI.TreeSharingModule
 {
@@ -41,7 +42,7 @@ namespace FTM.UI.TreeSharingModule
         private readonly Dispatcher _dispatcher;
         private const int _maxPersonCountForUpdate = 50;
 
-        public FromListToListViewModel<TreePersonIndexViewModel> FromListToListViewModel { get; }
+        public FromListToListViewModel<TreeIndexPersonViewModel> FromListToListViewModel { get; }
 
         public string TargetPerson
         {
@@ -180,7 +181,7 @@ namespace FTM.UI.TreeSharingModule
             {
                 {nameof(FamilyCirclelevel), Math.Max(_dbSettingsManager.ConnectWorkspaceLastCircleLevel, MinFamilyCirclelevel)},
             });
-            FromListToListViewModel = new FromListToListViewModel<TreePersonIndexViewModel>
+            FromListToListViewModel = new FromListToListViewModel<TreeIndexPersonViewModel>
             {
                 SearchProcessFunc = (x, y) => x == null ||
                                               (y.Name.IndexOf(x, StringComparison.OrdinalIgnoreCase) >= 0),
@@ -314,9 +315,9 @@ namespace FTM.UI.TreeSharingModule
         {
             // The current collection is detached before the provider's level or filter changes.
             // This keeps it from reading the provider while it changes.
-            if (FromListToListViewModel.From is VirtualizingCollection<TreePersonIndexViewModel>)
+            if (FromListToListViewModel.From is VirtualizingCollection<TreeIndexPersonViewModel>)
             {
-                (FromListToListViewModel.From as VirtualizingCollection<TreePersonIndexViewModel>).DetachProvider();
+                (FromListToListViewModel.From as VirtualizingCollection<TreeIndexPersonViewModel>).DetachProvider();
             }
 
             if (invalidateProcess != null)
@@ -330,7 +331,7 @@ namespace FTM.UI.TreeSharingModule
             // collection is bound to.
             _dispatcher.Invoke(() =>
             {
-                FromListToListViewModel.From = new VirtualizingCollection<TreePersonIndexViewModel>(_personProvider, Dispatcher.CurrentDispatcher);
+                FromListToListViewModel.From = new VirtualizingCollection<TreeIndexPersonViewModel>(_personProvider, Dispatcher.CurrentDispatcher);
             });
 
             return;
@@ -359,7 +360,7 @@ namespace FTM.UI.TreeSharingModule
             await _personProvider.SetFilter(guestsToFiterOut);
         }
 
-        private void AddPeopleToGuestList(IEnumerable<TreePersonIndexViewModel> selectedPeople,
+        private void AddPeopleToGuestList(IEnumerable<TreeIndexPersonViewModel> selectedPeople,
         ITreeVaultSharingService treeVaultSharingService)
         {
             // These are addresses that already have sent invitations, lowercased. Fact texts are
@@ -462,7 +463,7 @@ namespace FTM.UI.TreeSharingModule
         {
         }
 
-        private class PersonProviderSortable : IItemsProvider<TreePersonIndexViewModel>, IDisposable
+        private class PersonProviderSortable : IItemsProvider<TreeIndexPersonViewModel>, IDisposable
         {
             private readonly IDbFamilyCirclePeople _familyCirclePeople;
             private HashSet<int> _livingPeopleWithEmails;
@@ -482,7 +483,21 @@ namespace FTM.UI.TreeSharingModule
 
             public int FetchCount() => _familyCirclePeople.Count;
 
-            public int IndexOf(TreePersonIndexViewModel item) => item == null ? -1 : _familyCirclePeople.IndexOf(item.PersonId);
+            public IList<TreeIndexPersonViewModel> FetchRange(int startIndex, int count)
+            {
+                var list = new List<TreeIndexPersonViewModel>();
+                for (int i = startIndex; i < startIndex + count && i < _familyCirclePeople.Count; i++)
+                {
+                    var (id, name, age) = _familyCirclePeople[i];
+                    list.Add(new TreeIndexPersonViewModel(id, name, age, x => _personManager.Get(x), null)
+                    {
+                        IsAlive = _livingPersons?.Contains(id) == true
+                    });
+                }
+                return list;
+            }
+
+            public int IndexOf(TreeIndexPersonViewModel item) => item == null ? -1 : _familyCirclePeople.IndexOf(item.PersonId);
 
             public int FindFirst(string name)
             {

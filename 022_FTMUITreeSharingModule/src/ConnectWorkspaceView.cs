@@ -448,7 +448,7 @@ namespace FTM.UI.TreeSharingModule
             var currentService = GetSydeNorServiceId();
             switch (currentService)
             {
-                case SydeNorServiceId.DevDebug:
+                case SydeNorServiceId.Local:
                     return LocationProvider.Current.GetTreeVaultTipsConnectWSDevURL(GetTabIndexForTips().ToString()).AbsoluteUri;
 
                 case SydeNorServiceId.Stage:

@@ -26,7 +26,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using TaldaTor.Shared.Interfaces;
 using FTM.UI.TreeSharingModule.AntennaTreeIssue;
-using FTMMessageBox = FTM.UI.Common.Services.FTMMessageBox;
+using StatusEnum = FTM.Shared.TreeVault.ViewerDocument.StatusEnum;
 using System.Timers;
 using Timer = System.Timers.Timer;
 using DateTime = System.DateTime;
@@ -341,7 +341,7 @@ namespace FTM.UI.TreeSharingModule
         {
             get
             {
-                if (HttpConfiguration.Default.UsedServerId == Utils.SydeNorServiceId.FtmProd)
+                if (Utils.GetSydeNorServiceId() == Utils.SydeNorServiceId.Prod)
                     return LocationProvider.Current.TreeVaultTreeSharingURL;
                 return LocationProvider.Current.TreeVaultTreeSharingStageURL;
             }
@@ -411,7 +411,7 @@ namespace FTM.UI.TreeSharingModule
         {
             // Update send button
             CanSend = SelectedGuest != null && IsAcceptedForCompose(SelectedGuest);
-            SendEmailButtonText = SelectedGuest?.Status == StatusEnum.Yours && SelectedGuest.InvitationSent
+            SendEmailButtonText = SelectedGuest?.Status == StatusEnum.Unknown && SelectedGuest.InvitationSent
                 ? GlobalStrings.TreeSharing_ResendInvitation
                 : GlobalStrings.SendInvitation;
             SendCommand.RaiseCanExecuteChanged();
@@ -552,13 +552,13 @@ namespace FTM.UI.TreeSharingModule
         private static bool IsAcceptedForCompose(PersonViewModel guest)
         {
             return IsValidEmailForInvitationStatic(guest?.PersonEmail) &&
-                   (guest.Status == StatusEnum.Yours || guest.Status == StatusEnum.Sent);
+                   (guest.Status == StatusEnum.Unknown || guest.Status == StatusEnum.Invited);
         }
 
         private static bool IsAcceptedForCompose(GuestGroupViewModel<long> group)
         {
             return IsValidEmailForInvitationStatic(group?.PersonMainEmail) &&
-                   (group.Status == StatusEnum.Yours || group.Status == StatusEnum.Sent);
+                   (group.Status == StatusEnum.Unknown || group.Status == StatusEnum.Invited);
         }
 
         private bool IsTreeOwnerEmail(string email)
@@ -898,7 +898,7 @@ namespace FTM.UI.TreeSharingModule
                 senderNameSuffix = SenderPerson.Name.NameSuffix;
 
                 var emails = SenderPerson
-                    .Facts.FindAll(FactTypeID.EMAIL)
+                    .Facts.FindAll(FactTypeID.Email)
                     ?.Where(x => x.IsPreferred)
                     ?.FirstOrDefault()?.Text;
 
@@ -970,7 +970,7 @@ namespace FTM.UI.TreeSharingModule
 
                 CanSend = newValue != null && IsAcceptedForCompose(newValue);
 
-                SendEmailButtonText = newValue?.Status == StatusEnum.Yours && newValue.InvitationSent
+                SendEmailButtonText = newValue?.Status == StatusEnum.Unknown && newValue.InvitationSent
                     ? GlobalStrings.TreeSharing_ResendInvitation
                     : GlobalStrings.SendInvitation;
 
@@ -1064,7 +1064,7 @@ namespace FTM.UI.TreeSharingModule
                         var sData = SendData.FromJson(await registeredInvoker?.InvokeScriptAsync("getSendData"));
 
                         var pInvite =
-                            new Sync.SMK.SydeNor.Model.PersonalizedInvitation(sData.Email, sData.GuestName, sData.Title,
+                            new global::Sync.SMK.SydeNor.Model.PersonalizedInvitation(sData.Email, sData.GuestName, sData.Title,
                                 sData.Template,
                                 sData.Signature);
 
@@ -1098,7 +1098,7 @@ namespace FTM.UI.TreeSharingModule
                 return false;
             if (_scriptInvokerRef == null || !_scriptInvokerRef.TryGetTarget(out var registeredInvoker))
                 return false;
-            if (SelectedGuest?.Status == StatusEnum.ShouldNotBeInvited)
+            if (SelectedGuest?.Status == StatusEnum.Joined)
                 return false;
 
             return true;
@@ -1270,7 +1270,7 @@ namespace FTM.UI.TreeSharingModule
                 composerWi.State["MediaImagesOnly"] = true;
                 composerWi.State["FindMediaDialogHideTapFiles"] = true;
                 composerWi.State["SelectedCategories"] = MediaListFilterType.All;
-                composerWi.RootWorkItem.State["MediaViewByObject"] = ViewByObjectEnum.Person;
+                composerWi.RootWorkItem.State["MediaViewByObject"] = (int)MediaListFilterType.LinkedPerson;
                 composerWi.Commands["MediaNewMedia"].Status = CommandStatus.Enabled;
                 composerWi.Commands["MediaFindMedia"].Status = CommandStatus.Enabled;
                 composerWi.Commands["MediaFindMedia"].Execute();
@@ -1287,8 +1287,8 @@ namespace FTM.UI.TreeSharingModule
                             // The picture is worked on in a temp copy so that converting it to
                             // JPEG never touches the media file kept with the tree.
                             var dest = FileUtils.CreateNextTempFile("comp_", FileUtils.GetExtension(media.Filename),
-                                ref id, compressed: false);
-                            FileUtils.Copy(media.Filename, dest, overwrite: false);
+                                ref id, false);
+                            FileUtils.Copy(media.Filename, dest);
 
                             try
                             {
@@ -1301,7 +1301,7 @@ namespace FTM.UI.TreeSharingModule
                                     resultInfo = FTM.Shared.Controls.ImageProcessing.ImageUtils.GetOptimizedImageFile(fileInfo,
                                         imageMaxSize, new System.Drawing.Size(imageMaxSideLength, imageMaxSideLength),
                                         imageMaxQuality,
-                                        disableConversionToJpg: false);
+                                        noJpegConvert: false);
 
                                     // If optimising gives no file, the oversized JPEG is sent
                                     // rather than nothing.
@@ -1362,7 +1362,7 @@ namespace FTM.UI.TreeSharingModule
                     }
                 }
 
-                SendEmailButtonText = SelectedGuest?.Status == StatusEnum.Yours && SelectedGuest.InvitationSent
+                SendEmailButtonText = SelectedGuest?.Status == StatusEnum.Unknown && SelectedGuest.InvitationSent
                     ? GlobalStrings.TreeSharing_ResendInvitation
                     : GlobalStrings.SendInvitation;
             }

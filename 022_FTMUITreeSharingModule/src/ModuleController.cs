@@ -23,6 +23,7 @@ using FTM.UI.Common.InviteGuestIntro;
 using FTM.Connectivity;
 using FTM.UI.Common.Services;
 using FTM.UI.TreeSharingModule.Constants;
+using Settings = FTM.Shared.Settings;
 
 namespace FTM.UI.TreeSharingModule
 {

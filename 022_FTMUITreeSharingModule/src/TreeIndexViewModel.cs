@@ -40,6 +40,7 @@ using FTM.Data.NextDB.Managers;
 using FTM.Data.NextDB.Sort;
 using FTM.Shared.Controls;
 using Utils = FTM.Shared.Utils;
+using Settings = FTM.Shared.Settings;
 
 namespace FTM.UI.TreeSharingModule
 {
@@ -542,7 +543,7 @@ namespace FTM.UI.TreeSharingModule
         }
 
         public RelayCommand ChangeTargetPersonCommand => Get<RelayCommand>(nameof(ChangeTargetPersonCommand)) ??
-                                                         CreateCommand(ChangeTargetPersonCommandExecute, nameof(ChangeTargetPersonCommand));
+                                                         CreateCommand(ChangeTargetPersonCommandExecute, propertyName: nameof(ChangeTargetPersonCommand));
 
         public RelayCommand AddToGuestListCommand => Get<RelayCommand>(nameof(AddToGuestListCommand)) ??
                                                         CreateCommand(AddToGuestListCommandExecute, AddToGuestListCommandCanExecute, nameof(AddToGuestListCommand));
@@ -821,10 +822,10 @@ namespace FTM.UI.TreeSharingModule
             switch (familySearchRange)
             {
                 case FamilySearchRange.ImmediateFamily:
-                    people = _targetPerson.GetImmediateFamily();
+                    people = Utils.GetImmediateFamily(_targetPerson);
                     goto case FamilySearchRange.AllLivingPeople;
                 case FamilySearchRange.ExtendedFamily:
-                    people = _targetPerson.GetExtendedFamily();
+                    people = Utils.GetExtendedFamily(_targetPerson);
                     goto case FamilySearchRange.AllLivingPeople;
                 case FamilySearchRange.AllLivingPeople:
                     await personProvider.SetFamilyCircle(people?.Select(p => (int)p.ID));
@@ -1062,7 +1063,7 @@ namespace FTM.UI.TreeSharingModule
                                 ?.Facts
                                 ?.FindAll((FactTypeID)EmailFactTypeId)
                                 ?.Select(a => a.Text?.ToLowerInvariant())
-                                ?.Where(a => a.IsValidMail() && !emailOfGuest.Contains(a))
+                                ?.Where(a => Utils.IsValidMail(a) && !emailOfGuest.Contains(a))
                                 ?.ToList();
             if (personEmails == null)
                 personEmails = new List<string>();
@@ -1185,7 +1186,7 @@ namespace FTM.UI.TreeSharingModule
                 return personEmails.Any(f =>
                 {
                     var email = f.Text?.ToLowerInvariant();
-                    return email.IsValidMail() && !emailOfGuest.Contains(email);
+                    return Utils.IsValidMail(email) && !emailOfGuest.Contains(email);
                 });
             }
             // For a person already on the list, enabled when guest rows with an e-mail exist.
@@ -1526,7 +1527,7 @@ namespace FTM.UI.TreeSharingModule
                     if (_showOnlyWithEmails && ids != null)
                         ids = ids.Intersect(_livingPeopleWithEmailsWithEmailsOnly);
 
-                    await _familyCirclePeople.SetFilteredIds(ids?.Where(isItemInFilter).ToList(), FilterMode.AND, true);
+                    await _familyCirclePeople.SetFilteredIds(ids?.Where(isItemInFilter).ToList(), FilterMode.Include, true);
                 }
             }
 
@@ -1535,6 +1536,24 @@ namespace FTM.UI.TreeSharingModule
             public int FetchCount()
             {
                 return _familyCirclePeople.Count;
+            }
+
+            public IList<TreeIndexPersonViewModel> FetchRange(int startIndex, int count)
+            {
+                var list = new List<TreeIndexPersonViewModel>();
+                for (int i = startIndex; i < startIndex + count && i < _familyCirclePeople.Count; i++)
+                {
+                    var (id, name, age) = _familyCirclePeople[i];
+                    var person = new TreeIndexPersonViewModel(id, name, age, x => _personManager.Get(x), _isPersonInGuestList);
+                    if (_livingPeopleWithEmails?.Contains(id) == true)
+                    {
+                        person.IsAlive = true;
+                        // Only a living person can be new: one the previous session didn't show.
+                        person.IsAliveAndNew = !_alreadyShownItems.Contains(id);
+                    }
+                    list.Add(person);
+                }
+                return list;
             }
 
             public int IndexOf(TreeIndexPersonViewModel item)
@@ -1614,7 +1633,7 @@ namespace FTM.UI.TreeSharingModule
                 {
                     if (_foundIds == null && _familyCircle == null)
                     {
-                        await _familyCirclePeople.SetFilteredIds(new List<int>(), FilterMode.AND, true);
+                        await _familyCirclePeople.SetFilteredIds(new List<int>(), FilterMode.Include, true);
                     }
                     else
                     {

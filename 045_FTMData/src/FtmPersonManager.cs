@@ -19,7 +19,7 @@ using PersonFormatOption = TaldaTor.Shared.PersonFormatInfo.FormatOptions;
 
 namespace FTM.Data
 {
-    public class FtmPersonManager : PersonManager, ICaching, IFtmPersonManager, IFtmSortedPersonProvider, IFtmPersonManagerForReports
+    public partial class FtmPersonManager : PersonManager, ICaching, IFtmPersonManager, IFtmSortedPersonProvider, IFtmPersonManagerForReports
     {
         private IDictionary<string, int> _surnames;
         private readonly object _syncObj = new object();

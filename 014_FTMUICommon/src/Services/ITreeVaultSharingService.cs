@@ -37,6 +37,18 @@ namespace FTM.UI.Common.Services
         bool HasLocalGuests { get; }
 
         /// <summary>
+        /// True when the tree file open now is the one shared with the guests.
+        /// </summary>
+        bool IsOriginalUploadedTVFileOpenNow { get; }
+
+        /// <summary>
+        /// A guest's invitation draft, by the guest's key (null when none was saved).
+        /// </summary>
+        string LoadInvitationData(long guestKey);
+
+        void SaveInvitationData(long guestKey, string data);
+
+        /// <summary>
         /// Makes guests of address-book contacts, one record per contact e-mail (the e-mails of
         /// one contact share its guest id); isNew false lets a contact already a guest keep its
         /// record. Returns the contact-detail ids of the records.
@@ -138,6 +150,11 @@ namespace FTM.UI.Common.Services
         /// Saves guests entered by hand: their first record makes the guest; the others (the
         /// same ProviderId) add their address or phone to it.
         /// </summary>
-        void SaveGuests(IEnumerable<PersonViewModel> guests);
+        IEnumerable<long> SaveGuests(IEnumerable<PersonViewModel> guests);
+
+        /// <summary>
+        /// The guest's address changed from previousEmail to its PersonEmail.
+        /// </summary>
+        void SaveGuests(PersonViewModel guest, string previousEmail, bool newContact);
     }
 }

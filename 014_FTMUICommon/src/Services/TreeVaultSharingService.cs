@@ -315,8 +315,9 @@ namespace FTM.UI.Common.Services
             }
         }
 
-        public void SaveGuests(IEnumerable<PersonViewModel> guests)
+        public IEnumerable<long> SaveGuests(IEnumerable<PersonViewModel> guests)
         {
+            var ids = new List<long>();
             PersonViewModel first = null;
             foreach (var record in guests ?? Enumerable.Empty<PersonViewModel>())
             {
@@ -325,12 +326,34 @@ namespace FTM.UI.Common.Services
                 {
                     first = record;
                     SaveGuest(record, record.PersonEmail, phones, true);
+                    ids.Add(record.ContactDetailRecordId);
                 }
                 else
                 {
                     SaveGuest(first, record.PersonEmail, phones.Concat((first.PersonPhone ?? string.Empty).Split(',').Select(p => p.Trim()).Where(p => p.Length > 0)).Distinct(), true);
                 }
             }
+            return ids;
+        }
+
+        /// <summary>
+        /// The guest's address was changed from previousEmail to its PersonEmail: its record takes
+        /// the new address (a new record, the old one removed).
+        /// </summary>
+        public void SaveGuests(PersonViewModel guest, string previousEmail, bool newContact)
+        {
+            if (guest == null || !Loaded.Contains(guest))
+            {
+                SaveGuest(guest, guest?.PersonEmail, null, newContact);
+                return;
+            }
+            long previousRecord = guest.ContactRecordId;
+            guest.ContactRecordId = NewContact(guest.ContactDetailRecordId, guest.PersonEmail);
+            if (!string.IsNullOrEmpty(previousEmail) && previousRecord != guest.ContactRecordId)
+            {
+                Data?.NextDB.DbContactManager.RemoveContacts(new[] { previousRecord });
+            }
+            GuestCollectionChanged?.Invoke(this, EventArgs.Empty);
         }
 
         public async Task<bool> RemoveGuestsWithUIByProvidersIds(IEnumerable<(ContactProvider, string)> providersAndIds)
@@ -392,6 +415,40 @@ namespace FTM.UI.Common.Services
         /// The tree's owner, listed among the guests, does not count.
         /// </summary>
         public bool HasLocalGuests => Loaded.Any(g => !g.IsOwner);
+
+        /// <summary>
+        /// The tree vault's records of uploads can't be read here, so the tree file open now is
+        /// taken as the one its guests are invited to; false while no tree is open.
+        /// </summary>
+        public bool IsOriginalUploadedTVFileOpenNow => Data != null;
+
+        private readonly Dictionary<long, string> _invitationData = new Dictionary<long, string>();
+
+        /// <summary>
+        /// A guest's invitation draft (the composer's data), kept in the tree file's settings.
+        /// </summary>
+        public string LoadInvitationData(long guestKey)
+        {
+            var settings = Data?.NextDB.DbSettingsManager;
+            if (settings == null)
+            {
+                return _invitationData.TryGetValue(guestKey, out var data) ? data : null;
+            }
+            return settings.Get(InvitationDataSetting + guestKey)?.Value;
+        }
+
+        public void SaveInvitationData(long guestKey, string data)
+        {
+            var settings = Data?.NextDB.DbSettingsManager;
+            if (settings == null)
+            {
+                _invitationData[guestKey] = data;
+                return;
+            }
+            settings.Set(InvitationDataSetting + guestKey, data ?? string.Empty);
+        }
+
+        private const string InvitationDataSetting = "ConnectInvitationData.";
 
         public void SetMatchedPersonId(PersonViewModel guest, int? personId)
         {

@@ -16,6 +16,7 @@ namespace FTM.UI.Common.InviteGuestIntro
     {
         private readonly IConnectionManager _connectionManager;
         private readonly Func<string> _getUrl;
+        private WebView2WPF _browser;
 
         public InviteGuestIntroView(IConnectionManager connectionManager, string title)
             : this(connectionManager, title, null)
@@ -42,9 +43,18 @@ namespace FTM.UI.Common.InviteGuestIntro
                 return;
             }
 
-            var browser = new WebView2WPF();
-            Content = browser;
-            browser.Navigate(url);
+            _browser = new WebView2WPF();
+            Content = _browser;
+            _browser.Navigate(url);
+        }
+
+        /// <summary>
+        /// Runs a function of the tips page shown (e.g. the tab whose tips to show); nothing while
+        /// no page is shown.
+        /// </summary>
+        public void UpdateNavigationUsingJS(string functionName, params object[] args)
+        {
+            _browser?.InvokeScriptAsync(functionName, args);
         }
 
         /// <summary>

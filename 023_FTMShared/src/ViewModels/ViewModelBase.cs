@@ -48,6 +48,14 @@ namespace FTM.Shared.ViewModels
         }
 
         /// <summary>
+        /// The same for a command that can always run, kept under the name given.
+        /// </summary>
+        protected RelayCommand CreateCommand(Action execute, string propertyName)
+        {
+            return CreateCommand(execute, null, propertyName);
+        }
+
+        /// <summary>
         /// The same for a command that takes a parameter of type T.
         /// </summary>
         protected RelayCommand<T> CreateCommand<T>(Action<T> execute, [CallerMemberName] string propertyName = null)
@@ -55,6 +63,15 @@ namespace FTM.Shared.ViewModels
             var command = new RelayCommand<T>(execute);
             _values[propertyName] = command;
             return command;
+        }
+
+        /// <summary>
+        /// Gives properties their first values without raising PropertyChanged.
+        /// </summary>
+        protected void Initialize(IDictionary<string, object> values)
+        {
+            foreach (var pair in values)
+                _values[pair.Key] = pair.Value;
         }
 
         protected virtual void RaisePropertyChanged([CallerMemberName] string propertyName = null)

@@ -21,7 +21,10 @@ namespace FTM.Data.NextDB.Managers
 
         bool ContainsInvitationSource(string invitationSource);
 
-        IList<string> GetInvitationSources();
+        /// <summary>
+        /// The invitation addresses of the given kind, with their status.
+        /// </summary>
+        IList<(string, InvitationStatus)> GetInvitationSources(InvitationSourcesType type = InvitationSourcesType.Combined);
 
         IList<IDbContact> GetContactsByContactDetailId(long contactDetailId);
 

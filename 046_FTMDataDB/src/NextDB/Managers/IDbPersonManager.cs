@@ -56,6 +56,11 @@ namespace FTM.Data.NextDB.Managers
         /// The ids behind GetOrphanedReferencesData, with the ids of the people's research tasks.
         /// </summary>
         (IList<int> citations, IList<int> sources, IList<int> media, IList<int> tasks) GetPersonRelatedIds(IEnumerable<long> personIds);
+        /// <summary>
+        /// The people within level - 1 relationship steps of the person (IDbFamilyCirclePeople).
+        /// excludeFactOnly: the tree file marks no person as known from a fact only, so every relative is listed.
+        /// </summary>
+        Task<IDbFamilyCirclePeople> GetFamilyCirclePeople(int personId, int level, FamilyCircleSortOrder sortOrder, bool excludeFactOnly);
     }
 
     /// <summary>

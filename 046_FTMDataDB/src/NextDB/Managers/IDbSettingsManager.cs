@@ -42,6 +42,11 @@ namespace FTM.Data.NextDB.Managers
         bool RestoreGuestListAlertWasShown { get; set; }
 
         /// <summary>
+        /// The family circle level the Connect workspace's people lists last showed.
+        /// </summary>
+        int ConnectWorkspaceLastCircleLevel { get; set; }
+
+        /// <summary>
         /// The living adults (or people with an e-mail) of the tree when the Connect workspace last
         /// listed them, by id.
         /// </summary>

@@ -140,11 +140,12 @@ namespace FTM.Data.NextDB.Managers
             return GetByInvitationSource(invitationSource) != null;
         }
 
-        public IList<string> GetInvitationSources()
+        public IList<(string, InvitationStatus)> GetInvitationSources(InvitationSourcesType type = InvitationSourcesType.Combined)
         {
-            var sources = new List<string>();
+            var sources = new List<(string, InvitationStatus)>();
             foreach (var contact in Read("WHERE c.InvitationSource IS NOT NULL"))
-                sources.Add(contact.InvitationSource);
+                if (IsOfType(contact, type))
+                    sources.Add((contact.InvitationSource, contact.Status));
             return sources;
         }
 
@@ -198,23 +199,26 @@ namespace FTM.Data.NextDB.Managers
             {
                 if (status != null && contact.Status != status.Value)
                     continue;
-                bool isText = !contact.InvitationSource.Contains("@");
-                switch (type)
-                {
-                    case InvitationSourcesType.TEXT:
-                        if (!isText) continue;
-                        break;
-                    case InvitationSourcesType.Email:
-                    case InvitationSourcesType.ContactEmail:
-                        if (isText) continue;
-                        break;
-                    case InvitationSourcesType.Sent:
-                        if (contact.Status == InvitationStatus.NOTSENT) continue;
-                        break;
-                }
-                sources.Add(contact.InvitationSource);
+                if (IsOfType(contact, type))
+                    sources.Add(contact.InvitationSource);
             }
             return sources;
+        }
+
+        private static bool IsOfType(IDbContact contact, InvitationSourcesType type)
+        {
+            bool isText = !contact.InvitationSource.Contains("@");
+            switch (type)
+            {
+                case InvitationSourcesType.TEXT:
+                    return isText;
+                case InvitationSourcesType.Email:
+                case InvitationSourcesType.ContactEmail:
+                    return !isText;
+                case InvitationSourcesType.Sent:
+                    return contact.Status != InvitationStatus.NOTSENT;
+            }
+            return true;
         }
     }
 

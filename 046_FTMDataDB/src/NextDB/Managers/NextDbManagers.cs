@@ -657,6 +657,12 @@ namespace FTM.Data.NextDB.Managers
             set { Set(FTM.Shared.Constants.KnownSettings.RestoreGuestListAlertWasShown, value ? "1" : "0"); }
         }
 
+        public int ConnectWorkspaceLastCircleLevel
+        {
+            get { return IntSetting(FTM.Shared.Constants.KnownSettings.ConnectWorkspaceLastCircleLevel); }
+            set { Set(FTM.Shared.Constants.KnownSettings.ConnectWorkspaceLastCircleLevel, value.ToString()); }
+        }
+
         /// <summary>
         /// Kept as the ids joined by commas.
         /// </summary>
