@@ -65,6 +65,15 @@ namespace FTM.Shared.ViewModels
             return command;
         }
 
+        /// <summary>
+        /// Gives properties their first values without raising PropertyChanged.
+        /// </summary>
+        protected void Initialize(IDictionary<string, object> values)
+        {
+            foreach (var pair in values)
+                _values[pair.Key] = pair.Value;
+        }
+
         protected virtual void RaisePropertyChanged([CallerMemberName] string propertyName = null)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
