@@ -156,7 +156,16 @@ namespace FTM.Tests
         public void SyncLogSenderSendsNothingWhenTheLogServiceIsUnreachable()
         {
             var sender = WebServiceProxies.FTMSMKLogger.JALTALORSyncManualLogSenderProvider.Instance;
-            Assert.ThrowsAny<System.Exception>(() => sender.CreateLog("a@b.example", "Ann", "Lee", "sync failed", "24.0", "en-US"));
+            var keptUrl = global::Sync.BRATAVO.ATM3Settings.LogCollector_URL;
+            var closed = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            closed.Start();
+            global::Sync.BRATAVO.ATM3Settings.LogCollector_URL = "http://127.0.0.1:" + ((System.Net.IPEndPoint)closed.LocalEndpoint).Port;
+            closed.Stop();
+            try
+            {
+                Assert.ThrowsAny<System.Exception>(() => sender.CreateLog("a@b.example", "Ann", "Lee", "sync failed", "24.0", "en-US"));
+            }
+            finally { global::Sync.BRATAVO.ATM3Settings.LogCollector_URL = keptUrl; }
 
             var file = System.IO.Path.GetTempFileName();
             try

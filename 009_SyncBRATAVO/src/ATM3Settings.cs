@@ -11,5 +11,10 @@ namespace Sync.BRATAVO
         /// Base address put in front of most of the request end points below.
         /// </summary>
         public static string Fenbera_API_URL = "https://gateway.fenbera.com";
+
+        /// <summary>
+        /// Base address of the sync-log collector, where sync logs and reports are opened.
+        /// </summary>
+        public static string LogCollector_URL = "https://logcollector.example";
     }
 }

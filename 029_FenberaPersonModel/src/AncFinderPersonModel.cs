@@ -109,6 +109,19 @@ namespace Fenbera.PersonModel
         SealedToParents = 88,
         SealedToSpouse = 89,
         BiologicalFather = 90,
+        // The events the FamilySearch fact-type table names that have no value above.
+        Afn = 91,
+        Illness = 92,
+        MilitaryDraft = 93,
+        ChildrenCount = 94,
+        MarriageCount = 95,
+        Note = 96,
+        ScholasticAchievement = 97,
+        Stillbirth = 98,
+        RecordFileNumber = 99,
+        ReferenceNumber = 100,
+        Age = 101,
+        Sex = 102,
     }
     /// <summary>
     /// EnumMember values are the short serialized codes; changing them breaks stored data.

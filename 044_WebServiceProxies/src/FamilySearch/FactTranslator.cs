@@ -3,6 +3,8 @@ using TaldaTor.Shared.Interfaces;
 using TaldaTor.Shared.Data;
 using Fenbera.PersonModel;
 using Date = TaldaTor.Shared.Date;
+using Place = TaldaTor.Shared.Place;
+using PlaceName = TaldaTor.Shared.PlaceName;
 
 namespace WebServiceProxies.FamilySearch
 {
@@ -19,7 +21,7 @@ namespace WebServiceProxies.FamilySearch
             result.Type = service.Translate<EventType>(value.Type);
 
             // If this a custom event (unknown to AncPid) include the type of event.
-            if (result.Type == EventType.Other)
+            if (result.Type == EventType.CustomEvent)
                 result.TypeString = value.Type.Label;
 
             if (value.Date != null)

@@ -1,10 +1,10 @@
 using Fenbera.PersonModel;
 using TaldaTor.Shared.Data;
 using TaldaTor.Shared.Interfaces;
-using TaldaTor.Shared.Service;
 using TaldaTor.Shared.Translators;
 using System.Linq;
 using PersonShared = TaldaTor.Shared.Data.Person;
+using Person = Fenbera.PersonModel.Person;
 
 namespace WebServiceProxies.FamilySearch
 {
@@ -27,7 +27,7 @@ namespace WebServiceProxies.FamilySearch
             {
                 // Name and gender facts are skipped because they already travel in Names and
                 // Genders.
-                if (f.Type.ID != FactTypeID.Name && f.Type.ID != FactTypeID.Gender)
+                if (f.Type.ID != FactTypeID.Name && f.Type.ID != FactTypeID.Sex)
                 {
                     p.Events.Add(service.Translate<Event>(f));
                 }
@@ -51,10 +51,10 @@ namespace WebServiceProxies.FamilySearch
                     Sex = service.Translate<Sex>(value.Genders[0]),
                     
                 });
-            p.ExternalID = value.Identifiers.First(i=> i.Type == IdentifierType.Persistent).Value;
+            p.ExternalID = value.Identifiers.First(i=> i.Type == IdentifierType.FamilySearch).Value;
             foreach (var e in value.Events)
             {
-                p.Facts.Attach(service.Translate<IFact>(e));
+                ((IFactContainer)p).Facts.Attach(service.Translate<IFact>(e));
             }
 
             return p;

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using Fenbera.PersonModel;
 using TaldaTor.Shared.Data;
-using TaldaTor.Shared.Service;
 using TaldaTor.Shared.Translators;
+using Person = Fenbera.PersonModel.Person;
 
 namespace WebServiceProxies.FamilySearch
 {

@@ -1,12 +1,11 @@
 using Fenbera.PersonModel;
-using TaldaTor.Shared.Service;
 using TaldaTor.Shared.Translators;
 using System.Collections.Generic;
 
 namespace WebServiceProxies.FamilySearch
 {
     /// <summary>
-    /// Maps single-letter role codes to relation types. The empty string stands for NotSet.
+    /// Maps single-letter role codes to relation types. The empty string stands for Unknown.
     /// </summary>
     internal class RoleTranslator : EntityMapperTranslator<string, FamilyRelationType>
     {
@@ -19,7 +18,7 @@ namespace WebServiceProxies.FamilySearch
                                                           {"C", FamilyRelationType.Child},
                                                           {"H", FamilyRelationType.Husband},
                                                           {"W", FamilyRelationType.Wife},
-                                                          {"", FamilyRelationType.NotSet }
+                                                          {"", FamilyRelationType.Unknown }
             };
 
         private static Dictionary<FamilyRelationType, string> s_mapFrom =
@@ -28,24 +27,24 @@ namespace WebServiceProxies.FamilySearch
                                                           {FamilyRelationType.Child, "C"},
                                                           {FamilyRelationType.Husband, "H"},
                                                           {FamilyRelationType.Wife, "W"},
-                                                          {FamilyRelationType.NotSet, ""}
+                                                          {FamilyRelationType.Unknown, ""}
             };
 
         protected override FamilyRelationType BusinessToOther(IEntityTranslatorService service, string value)
         {
-            // Lookup is case-sensitive, so "f" or any unknown code becomes NotSet rather than
+            // Lookup is case-sensitive, so "f" or any unknown code becomes Unknown rather than
             // throwing. A null code throws from ContainsKey.
             if (s_mapTo.ContainsKey(value))
             {
                 return s_mapTo[value];
             }
 
-            return FamilyRelationType.NotSet;
+            return FamilyRelationType.Unknown;
         }
 
         protected override string OtherToBusiness(IEntityTranslatorService service, FamilyRelationType value)
         {
-            // Enum values missing from the table become "", the same code as NotSet.
+            // Enum values missing from the table become "", the same code as Unknown.
             if (s_mapFrom.ContainsKey(value))
             {
                 return s_mapFrom[value];

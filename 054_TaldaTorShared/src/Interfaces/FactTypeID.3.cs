@@ -106,5 +106,14 @@ namespace TaldaTor.Shared.Interfaces
 		public const int PersonRIN                 = PersonReferenceID;
 		public const int UnionRIN                  = UnionReferenceID;
 		public const int NoEvent                   = -11;
+
+		// The names the FamilySearch fact-type table gives to events with no fact type in this
+		// numbering (negative numbers, as above): no fact carries them, so none is sent or read.
+		public const int Illness                   = -12;
+		public const int MilitaryDraft             = -13;
+		public const int Note                      = -14;
+		public const int NumberOfMarriages         = -15;
+		public const int ScholasticAchievement     = -16;
+		public const int Stillbirth                = -17;
 	}
 }

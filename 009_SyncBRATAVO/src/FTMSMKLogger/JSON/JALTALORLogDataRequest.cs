@@ -24,7 +24,7 @@ namespace Sync.BRATAVO.FTMSMKLogger.JSON
         /// Virtual so that the manual report can open its log at its own endpoint.
         /// </summary>
         [JsonIgnore]
-        public virtual string EndPoint { get { return "https://logcollector.example/logs/create"; } }
+        public virtual string EndPoint { get { return ATM3Settings.LogCollector_URL + "/logs/create"; } }
 
         [JsonIgnore]
         public string RedirectedURL { get; set; }
@@ -39,6 +39,6 @@ namespace Sync.BRATAVO.FTMSMKLogger.JSON
     public class JALTALORManualLogDataRequest : JALTALORLogDataRequest
     {
         [JsonIgnore]
-        public override string EndPoint { get { return "https://logcollector.example/logs/report/create"; } }
+        public override string EndPoint { get { return ATM3Settings.LogCollector_URL + "/logs/report/create"; } }
     }
 }

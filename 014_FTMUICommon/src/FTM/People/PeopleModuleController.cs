@@ -1,7 +1,11 @@
 using System;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
+using FTM.Data;
+using FTM.Services.FamilySearch;
 using FTM.Shared;
+using FTM.Shared.Services;
 using FTM.UI.Common;
 using FTM.UI.Common.Constants;
 using Microsoft.Practices.CompositeUI.Commands;
@@ -100,6 +104,31 @@ namespace FTM.People
                 ShowPeople();
                 return WorkItem.Items.FindByType<PeopleMiniNavViewPresenter>().Single();
             }
+        }
+
+        /// <summary>
+        /// The LDS strip's FamilySearch menu, Match: the first FamilySearch person the service finds
+        /// becomes the match of the person the command carries, with its ordinance status. The
+        /// service signs in first; without a sign-in nothing is matched.
+        /// </summary>
+        [CommandHandler(CommandNames.FamilySearchConnectPerson)]
+        public void OnFamilySearchConnectPerson(object sender, EventArgs e)
+        {
+            var person = (e as EventArgs<IFamilySearchPerson>)?.Data;
+            var service = WorkItem.Services.Get<IFamilySearchService>();
+            if (person == null || service == null || !(service.IsLoggedIn || service.Login()))
+                return;
+            var match = service.FindPersonMatchesAsync(new FindPersonRequest(), CancellationToken.None).Result?.Data?.Persons?.FirstOrDefault();
+            var id = match?.Identifiers?.FirstOrDefault(i => i.Type == Fenbera.PersonModel.IdentifierType.FamilySearchId)?.Value;
+            if (!string.IsNullOrEmpty(id))
+                person.Connect(id, (match as FsPerson)?.OrdinanceStatus);
+        }
+
+        /// <summary>The LDS strip's FamilySearch menu, Unmatch: the person's FamilySearch match is removed.</summary>
+        [CommandHandler(CommandNames.FamilySearchDisconnectPerson)]
+        public void OnFamilySearchDisconnectPerson(object sender, EventArgs e)
+        {
+            (e as EventArgs<IFamilySearchPerson>)?.Data?.Disconnect();
         }
 
         [CommandHandler(CommandNames.AddFather)]

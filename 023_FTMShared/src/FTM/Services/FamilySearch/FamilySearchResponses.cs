@@ -58,8 +58,10 @@ namespace FTM.Services.FamilySearch
     {
     }
 
+    /// <summary>The FamilySearch persons found to match, best first.</summary>
     public class FindPersonResponse : FsResponse
     {
+        public Container Data { get; set; }
     }
 
     /// <summary>A person to add to the FamilySearch tree (sent as the callers build it).</summary>

@@ -1,0 +1,100 @@
+using System;
+using System.Linq;
+using FTM.Data;
+using FTM.People;
+using FTM.Shared;
+using FTM.Shared.Services;
+using Microsoft.Practices.CompositeUI;
+using Microsoft.Practices.SmartClient.Library;
+using Microsoft.Practices.SmartClient.Library.Commands;
+using TaldaTor.Shared.Interfaces;
+using WebServiceProxies.FamilySearch;
+using Xunit;
+using Fb = Fenbera.PersonModel;
+
+namespace FTM.Tests
+{
+    /// <summary>
+    /// The web-service clients brought in this session: FamilySearch translators, the match and
+    /// unmatch handlers of the LDS strip's FamilySearch menu.
+    /// </summary>
+    public class WebSessionTests
+    {
+        // P91: a FamilySearch person (the online person model) becomes the tree's person through
+        // the FamilySearch translators: name, sex, FamilySearch id, facts with date and place.
+        [Fact]
+        public void FamilySearchPersonIsTranslatedIntoTheTreesPerson()
+        {
+            var fs = new Fb.Person();
+            fs.Names.Add(new Fb.Name { Given = "Mary", Surname = "Smith" });
+            fs.Genders.Add(new Fb.Gender { Value = Fb.GenderEnum.Female });
+            fs.Identifiers.Add(new Fb.Identifier(Fb.IdentifierType.FamilySearch, "KWQ7-ABC"));
+            fs.Events.Add(new Fb.Event { Type = Fb.EventType.Birth, Date = "3 Mar 1850", Place = "Boston" });
+            var container = new Fb.Container();
+            container.Persons.Add(fs);
+
+            var record = WebServiceProxies.Translator.Service.Translate<TaldaTor.Shared.Data.Record>(container);
+
+            IPerson person = record.FocusPerson;
+            Assert.Equal("Mary", person.Name.GivenName);
+            Assert.Equal("Smith", person.Name.FamilyName);
+            Assert.Equal(Sex.Female, person.Sex);
+            Assert.Equal("KWQ7-ABC", person.ExternalID.ToString());
+            var birth = person.Facts.GetAll().Single(f => f.Type.ID == FactTypeID.Birth);
+            Assert.Equal("3 Mar 1850", birth.Date.ToString());
+            Assert.Contains("Boston", birth.Place.ToString());
+        }
+
+        // A tree fact type FamilySearch has no event for goes out as a custom event under its label;
+        // an incoming catch-all event (a phone number) comes back as a custom fact type labelled
+        // with its name, and an event the table doesn't know gives no fact type.
+        [Fact]
+        public void FactTypesWithoutACounterpartTravelAsCustomEvents()
+        {
+            var service = WebServiceProxies.Translator.Service;
+            var caste = new TaldaTor.Shared.Data.FactType(FactTypeData.GetDefault(FactTypeID.Caste));
+            Assert.Equal(Fb.EventType.Caste, service.Translate<Fb.EventType>(caste));
+            var settled = new TaldaTor.Shared.Data.FactType(FactTypeData.GetDefault(FactTypeID.Settled));
+            Assert.Equal(Fb.EventType.CustomEvent, service.Translate<Fb.EventType>(settled));
+
+            var phone = service.Translate<IFactType>(Fb.EventType.Phone);
+            Assert.Equal((FactTypeID)FactTypeID.UserDefined, phone.ID);
+            Assert.Equal("Phone", phone.Label);
+            Assert.Null(service.Translate<IFactType>(Fb.EventType.Vital));
+        }
+
+        private sealed class LinkedPerson : IFamilySearchPerson
+        {
+            public string Id { get; private set; }
+            public string Status { get; set; }
+            public void Connect(string id, string status) { Id = id; Status = status; }
+            public void Disconnect() { Id = null; Status = null; }
+        }
+
+        // P91 match/unmatch: the LDS strip's FamilySearch menu runs its commands, which the People
+        // module handles. Unmatch removes the person's FamilySearch link; Match asks FamilySearch
+        // for the sign-in first, and when the user cancels it nothing is matched.
+        [Fact]
+        public void MatchNeedsTheSignInAndUnmatchRemovesTheLink()
+        {
+            var root = new WorkItem();
+            root.Commands.AddNew<MyCommand>("FamilySearchConnectPerson");
+            root.Commands.AddNew<MyCommand>("FamilySearchDisconnectPerson");
+            var fsService = new FamilySearchService(null, null);
+            int asked = 0;
+            fsService.NeedCredentials += (s, e) => { asked++; e.Data.Cancelled = true; };
+            root.Services.Add<IFamilySearchService>(fsService);
+            root.WorkItems.AddNew<ControlledWorkItem<PeopleModuleController>>().Run();
+
+            var person = new LinkedPerson();
+            ((MyCommand)root.Commands["FamilySearchConnectPerson"]).Execute(new EventArgs<IFamilySearchPerson>(person));
+            Assert.Equal(1, asked);
+            Assert.Null(person.Id);
+
+            person.Connect("KWQ7-ABC", "READY");
+            ((MyCommand)root.Commands["FamilySearchDisconnectPerson"]).Execute(new EventArgs<IFamilySearchPerson>(person));
+            Assert.Null(person.Id);
+            Assert.Null(person.Status);
+        }
+    }
+}
