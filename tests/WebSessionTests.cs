@@ -1,8 +1,10 @@
 using System;
 using System.Linq;
 using FTM.Data;
+using FTM.Data.Commands;
 using FTM.People;
 using FTM.Shared;
+using FTM.Shared.Commands;
 using FTM.Shared.Services;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.SmartClient.Library;
@@ -95,6 +97,61 @@ namespace FTM.Tests
             ((MyCommand)root.Commands["FamilySearchDisconnectPerson"]).Execute(new EventArgs<IFamilySearchPerson>(person));
             Assert.Null(person.Id);
             Assert.Null(person.Status);
+        }
+    }
+
+    /// <summary>The session's jobs that run on a tree file the test makes.</summary>
+    public class WebSessionTreeTests : TreeFileTestBase
+    {
+        public WebSessionTreeTests() : base("WebSession") { }
+
+        // The change-log viewer's Unroll: the selected macro and every later one still on the undo
+        // stack are undone through the tree file's change log, the earlier edit stays.
+        [Fact]
+        public void HistoryViewerUnrollsTheSelectedMacroAndTheLaterOnes()
+        {
+            var dm = Open(true);
+            var task = dm.Tasks.Create(new TaskData { Text = "v0" });
+            var commands = FTM.Shared.Commands.CommandManager.Current = new FTM.Shared.Commands.CommandManager();
+            _db.TransactionCommandCreator = FTM.Data.Commands.CommandTransaction.FactoryMethod;
+            FtmTransactionScope.SetTransactionInitiationAction((boundary, checkKeys, table) => _db.BeginTransaction(boundary, checkKeys, table));
+            commands.CommandAdded += (s, e) => _db.DbChangeLogManager.UpdateCommand((FTM.Shared.Commands.MacroCommand)e.Data);
+            foreach (var value in new[] { "v1", "v2", "v3" })
+                using (FTM.Data.Commands.CommandCreators.TaskCommandCreator.Create<FTM.Data.Commands.Tasks.CommandEditTask>(task))
+                    task.Text = value;
+
+            var vm = new FTM.UI.Extra.CommandViewer.HistoryCommandViewerVm(_db.DbChangeLogManager);
+            Assert.False(vm.UnrollCommand.CanExecute(null));
+            vm.SelectedHistoryCommand = new FTM.UI.Extra.CommandViewer.MacroHistoryCommand { Id = 2 };
+            vm.UnrollCommand.Execute(null);
+
+            Assert.Equal("v1", new DataManager(_db).Tasks.Get(task.ID).Text);
+            Assert.True(commands.CanUndo);
+            Assert.True(commands.CanRedo);
+        }
+
+        // The check before a sync: a tree whose sync data was restored runs the caller's invalid
+        // sync dialog; a tree that needs no validation runs nothing. Without a sync service no
+        // state is answered.
+        [Fact]
+        public void InvalidSyncDialogRunsForARestoredTreeOnly()
+        {
+            var kept = FTM.Shared.Settings.Default.SyncValidateState;
+            try
+            {
+                int shown = 0;
+                FTM.Shared.Settings.Default.SyncValidateState = SyncValidateState.RestoreSyncError;
+                Assert.Null(FTM.Shared.Controls.InvalidSyncStateDialog.ShowSyncIsNotValidDialog(null, () => shown++));
+                Assert.Equal(1, shown);
+
+                FTM.Shared.Settings.Default.SyncValidateState = SyncValidateState.IsValid;
+                FTM.Shared.Controls.InvalidSyncStateDialog.ShowSyncIsNotValidDialog(null, () => shown++);
+                Assert.Equal(1, shown);
+            }
+            finally
+            {
+                FTM.Shared.Settings.Default.SyncValidateState = kept;
+            }
         }
     }
 }

@@ -265,6 +265,8 @@ namespace FTM.Shared
 
         // The whole tree file is being uploaded to the cloud (the recent-trees list shows it).
         UploadFile,
+        // The local tree was deleted (and opened again) after its sync was found invalid.
+        Deleted,
 
         // The names the shell's sync icon and validation read the same states under.
         Error = ValidateError,

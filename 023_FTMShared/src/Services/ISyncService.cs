@@ -24,6 +24,10 @@ namespace FTM.Shared.Services
         /// createIfNotExists defaults to true.
         /// </summary>
         void OpenDatabase(ISyncManager syncManager, Guid projectId, bool createIfNotExists = true);
+        /// <summary>
+        /// Opens the sync database of the tree file the connection string names.
+        /// </summary>
+        void OpenDatabase(string connectionString, Guid projectId, bool createIfNotExists = true);
         void SetDatabaseIsReadOnly(bool isReadOnly);
         void CloseDatabase();
         void DeleteDatabase(string ftmFilePath, FtmSyncState syncStateToDelete);

@@ -12,8 +12,8 @@ namespace FTM.Shared.Controls
         private ISyncService _syncService = null;
         private FtmSyncState _syncState = null;
         /// <summary>
-        /// The Validating states only show a warning. Restored, or Validated with an error other
-        /// than ApiException or UserMismatch, runs showInvalidDialogAction; those two errors get a
+        /// The Validating states only show a warning. RestoreSyncError, or Invalid/Error with an
+        /// error other than ApiCallExceptionOrTimeout or WrongFenberaAccount, runs showInvalidDialogAction; those two errors get a
         /// message box instead. The current state is returned in every case, or null when
         /// syncService is null.
         /// </summary>
@@ -22,30 +22,30 @@ namespace FTM.Shared.Controls
             FtmSyncState syncState = null;
             bool showInvalidDialog = false;
 
-            if (Settings.Default.SyncValidateSate == SyncValidateState.Validating
-                || Settings.Default.SyncValidateSate == SyncValidateState.Validating1)
+            if (Settings.Default.SyncValidateState == SyncValidateState.Validating
+                || Settings.Default.SyncValidateState == SyncValidateState.RequireValidation)
             {
                 //just show a dialog to tell the user that your sync is being validated
                 MessageBox.Show(GlobalStrings.ValidatingSyncMessage, GlobalStrings.ValidatingSync, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
-            else if (Settings.Default.SyncValidateSate == SyncValidateState.Restored)
+            else if (Settings.Default.SyncValidateState == SyncValidateState.RestoreSyncError)
             {
                 showInvalidDialog = true;
             }
-            else if (Settings.Default.SyncValidateSate == SyncValidateState.Validated || Settings.Default.SyncValidateSate == SyncValidateState.Validated1 )
+            else if (Settings.Default.SyncValidateState == SyncValidateState.Invalid || Settings.Default.SyncValidateState == SyncValidateState.Error )
             {
-                // syncService must not be null in the Validated states; it is dereferenced here
+                // syncService must not be null in the Invalid and Error states; it is dereferenced here
                 // without a check.
                 syncState = syncService.GetCurrentState();
                 showInvalidDialog = true;
 
                 string errorMessage = null;
-                if (Settings.Default.SyncValidateError == SyncValidateErrorType.ApiException)
+                if (Settings.Default.SyncValidateError == SyncValidateErrorType.ApiCallExceptionOrTimeout)
                 {
                     //for now, assume that this means the user has crossed over to a server where the sync id is not valid
                     errorMessage = GlobalStrings.SyncValidateErrorApiException;
                 }
-                else if (Settings.Default.SyncValidateError == SyncValidateErrorType.UserMismatch)
+                else if (Settings.Default.SyncValidateError == SyncValidateErrorType.WrongFenberaAccount)
                 {
                     errorMessage = String.Format(GlobalStrings.SyncValidateErrorWrongAccountFormatted, syncState?.TreeName);
                 }
@@ -109,24 +109,24 @@ namespace FTM.Shared.Controls
             helpProvider.HelpNamespace = Utils.GetHelpFilePath();
 
 
-            if (Settings.Default.SyncValidateSate == SyncValidateState.Validated 
-                        || Settings.Default.SyncValidateSate == SyncValidateState.Validated1 )
+            if (Settings.Default.SyncValidateState == SyncValidateState.Invalid 
+                        || Settings.Default.SyncValidateState == SyncValidateState.Error )
             {
                 switch (Settings.Default.SyncValidateError)
                 {
-                    case SyncValidateErrorType.Unlinked:
+                    case SyncValidateErrorType.UnlinkedOnline:
                         // delete local or relink to cloud
                         labelTxt = GlobalStrings.SyncValidateErrorUnlinkedOnline;
                         restoreAvailable = true;
                         deleteAvailable = true;
                         break;
-                    // TreeDeleted offers only the delete choice.
-                    case SyncValidateErrorType.TreeDeleted:
+                    // OnlineTreeDeleted offers only the delete choice.
+                    case SyncValidateErrorType.OnlineTreeDeleted:
                         labelTxt = GlobalStrings.SyncValidateErrorOnlineTreeDeleted;
                         restoreAvailable = false;
                         deleteAvailable = true;
                         break;
-                    case SyncValidateErrorType.SyncIdNotFound:
+                    case SyncValidateErrorType.MismatchSyncId:
                         labelTxt = GlobalStrings.SyncValidateErrorMismatchSyncId;
                         restoreAvailable = true;
                         deleteAvailable = true;
@@ -138,9 +138,9 @@ namespace FTM.Shared.Controls
                         break;
                 }
             }
-            else if (Settings.Default.SyncValidateSate == SyncValidateState.Restored )
+            else if (Settings.Default.SyncValidateState == SyncValidateState.RestoreSyncError )
             {
-                // In the Restored state _syncService must not be null.
+                // In the RestoreSyncError state _syncService must not be null.
                 if (_syncState == null)
                 {
                     _syncState = _syncService.GetCurrentState(true);
@@ -193,25 +193,25 @@ namespace FTM.Shared.Controls
                         // connection afterwards.
                         string cnnString = _syncService.GetConnectionString();
 
-                        _syncService.DeleteDatabase(FileUtils.FtmTreeDataFilePath, _syncState.FtmId, _syncState);
+                        _syncService.DeleteDatabase(FileUtils.FtmTreeDataFilePath, _syncState);
 
                         _syncService.OpenDatabase(cnnString, _syncState.FtmId, true);
 
                         // Set only after the delete and the reopen both succeed; any exception
                         // leaves the state unchanged.
-                        Settings.Default.SyncValidateSate = SyncValidateState.Deleted;
+                        Settings.Default.SyncValidateState = SyncValidateState.Deleted;
                     }
                     catch { }
                 }
                 else if (radioRestore.Checked && radioRestore.Enabled)
                 {
                     //double check - keep this as a one time shot
-                    if (Settings.Default.SyncValidateSate != SyncValidateState.Restored)
+                    if (Settings.Default.SyncValidateState != SyncValidateState.RestoreSyncError)
                     {
                         _syncService.SetStateToRestoreState();
                     }
 
-                    Settings.Default.SyncValidateSate = SyncValidateState.Validated;
+                    Settings.Default.SyncValidateState = SyncValidateState.Invalid;
                 }
             }
 

@@ -15,29 +15,29 @@ namespace FTM.Shared.Controls
             FtmSyncState currentSyncState = null;
             bool showDialog = false;
 
-            // Validating states only warn and return; ValidateFailure defers to the caller's
-            // dialog; Preempted and Error may show a specific error message instead of that
+            // Validating states only warn and return; RestoreSyncError defers to the caller's
+            // dialog; Invalid and Error may show a specific error message instead of that
             // dialog.
-            switch (Properties.Settings.Default.SyncValidateState)
+            switch (Settings.Default.SyncValidateState)
             {
-                case Properties.SyncValidateState.Validating:
-                case Properties.SyncValidateState.ValidatingAfterResolve:
+                case SyncValidateState.Validating:
+                case SyncValidateState.RequireValidation:
                     System.Windows.Forms.MessageBox.Show(GlobalStrings.ValidatingSyncMessage, GlobalStrings.ValidatingSync, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     break;
-                case Properties.SyncValidateState.ValidateFailure:
+                case SyncValidateState.RestoreSyncError:
                     showDialog = true;
                     break;
-                case Properties.SyncValidateState.Preempted:
-                case Properties.SyncValidateState.Error:
+                case SyncValidateState.Invalid:
+                case SyncValidateState.Error:
                     currentSyncState = syncService.GetCurrentState();
                     showDialog = true;
 
                     string errorMessage = null;
-                    if (Properties.Settings.Default.SyncValidateError == Properties.SyncValidateErrorType.ApiException)
+                    if (Settings.Default.SyncValidateError == SyncValidateErrorType.ApiCallExceptionOrTimeout)
                     {
                         errorMessage = GlobalStrings.SyncValidateErrorApiException;
                     }
-                    else if (Properties.Settings.Default.SyncValidateError == Properties.SyncValidateErrorType.WrongEmail)
+                    else if (Settings.Default.SyncValidateError == SyncValidateErrorType.WrongFenberaAccount)
                     {
                         // TreeName is null when no state was returned, and the formatted text then
                         // has an empty tree name.

@@ -35,6 +35,12 @@ namespace FTM.Data.NextDB.Managers
         /// While true, the log is not trimmed to its maximum size (the cloud sync is suspended).
         /// </summary>
         bool SuspendCleaner { get; set; }
+
+        /// <summary>
+        /// A command that undoes the logged macros back through the one with the given id (the
+        /// latest first), reporting the percentage done.
+        /// </summary>
+        UnrollCommand GetUnrollCommand(long macroId, IProgress<double> progress, bool sendNotifications);
     }
 
     internal sealed class NextDbChangeLogManager : IDbChangeLogManager
@@ -86,6 +92,14 @@ namespace FTM.Data.NextDB.Managers
             }
             if (_manager != null)
                 _manager.Initialize(_commands.ToList(), _manager.CurrentId);
+        }
+
+        public UnrollCommand GetUnrollCommand(long macroId, IProgress<double> progress, bool sendNotifications)
+        {
+            Watch(CommandManager.Current);
+            // Only the macros still on the undo stack (up to the manager's current one) are undone.
+            long current = _manager?.CurrentId ?? -1;
+            return new UnrollCommand(_manager, _commands.Count(c => c.Id >= macroId && c.Id <= current), progress, sendNotifications);
         }
 
         /// <summary>
