@@ -153,5 +153,35 @@ namespace FTM.Tests
                 FTM.Shared.Settings.Default.SyncValidateState = kept;
             }
         }
+    
+        // The people-collection fact selection's presenter on the open tree: it offers the file's
+        // person and union fact types (not the place ones), and the chosen order is kept in the
+        // tree's settings and read back in that order.
+        [Fact]
+        public void FactSelectionPresenterOffersPersonAndUnionFactsAndKeepsTheOrder()
+        {
+            var dm = Open(true);
+            var root = new WorkItem();
+            root.Services.Add<IDataService>(dm);
+            var presenter = root.Items.AddNew<FTM.UI.Common.PeopleCollectionEditFactsSelectFactsDialogPresenter>();
+
+            var offered = presenter.GetAllFactTypes().Select(t => (int)t.ID).ToList();
+            Assert.Contains((int)FactTypeID.Birth, offered);
+            Assert.Contains((int)FactTypeID.Marriage, offered);
+            Assert.DoesNotContain((int)FactTypeID.Settled, offered);
+
+            // The tree's own settings, read as they are once the program has opened the file.
+            FTM.Data.ProjectSettingsProvider.DataProvider = dm.NextDB;
+            try
+            {
+                var chosen = new OrderedFactTypesList { new OrderedFactTypeItem((int)FactTypeID.Marriage, 0), new OrderedFactTypeItem((int)FactTypeID.Death, 1) };
+                presenter.SaveSelectedFacts(chosen);
+                Assert.Equal(new[] { (int)FactTypeID.Marriage, (int)FactTypeID.Death }, presenter.GetSelectedFacts().Select(i => i.ID));
+            }
+            finally
+            {
+                FTM.Data.ProjectSettingsProvider.DataProvider = null;
+            }
+        }
     }
 }

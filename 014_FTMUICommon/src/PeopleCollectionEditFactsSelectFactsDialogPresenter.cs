@@ -16,9 +16,9 @@ namespace FTM.UI.Common {
     /// </summary>
     public class PeopleCollectionEditFactsSelectFactsDialogPresenter : Microsoft.Practices.SmartClient.Library.Presenter<IPeopleCollectionEditFactsSelectFactsDialog> {
         public IList<IFactType> GetAllFactTypes() {
-            // Only fact types matching these label, detail and category flags are listed.
+            // Only person and union fact types are listed.
             return WorkItem.Services.Get<IDataService>().FactTypes.FindAll(
-                FactTypeInfo.HasLabel | FactTypeInfo.HasDetail | FactTypeInfo.IsCategory
+                FactTypeInfo.Person | FactTypeInfo.Union
                 );
         }
 

@@ -80,9 +80,10 @@ namespace FTM.Shared {
         Settings,
         Filters,
         Relationship,
-        // Names a few callers trace sign-in failures under: the areas whose places they name
-        // ("Sync.LogInError", "FSHint.LogInError").
+        // Names a few callers trace events under: the areas whose places they name
+        // ("Sync.LogInError", "FSHint.LogInError", "Facts.New").
         Sync_LogInError = Sync,
+        FactsNew = Facts,
         BusinessLoginFailed = FSHint
     }
 

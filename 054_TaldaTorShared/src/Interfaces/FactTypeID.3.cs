@@ -115,5 +115,13 @@ namespace TaldaTor.Shared.Interfaces
 		public const int NumberOfMarriages         = -15;
 		public const int ScholasticAchievement     = -16;
 		public const int Stillbirth                = -17;
+
+		// The names the people-collection fact selection gives its pinned entries (the parent
+		// names and qualifiers columns, the union list's "other" column) and the LDS fact it
+		// leaves out: no fact type in this numbering (negative numbers, as above).
+		public const int ParentNames               = -18;
+		public const int Qualifiers                = -19;
+		public const int Other                     = -20;
+		public const int LDSStarted                = -21;
 	}
 }
