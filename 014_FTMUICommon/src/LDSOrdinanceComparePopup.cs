@@ -20,6 +20,7 @@ using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using MASDTO = Fenbera.PersonModel;
 using FTMModels = FTM.UI.Models;
+using Settings = FTM.Shared.Settings;
 using FTM.UI.Controls;
 using Microsoft.Practices.SmartClient.Library.Commands;
 
@@ -549,7 +550,7 @@ namespace FTM.UI.Common
             _ordinanceLabels = new Dictionary<EventType, OrdinanceLabels>
                 {
                     {
-                        EventType.LDS_Baptism, new OrdinanceLabels
+                        EventType.BaptismLDS, new OrdinanceLabels
                             {
                                 LabelFTM = lblBapFTM, 
                                 LabelDataFTM = lblBaptDataFTM, 
@@ -560,7 +561,7 @@ namespace FTM.UI.Common
                             }
                     },
                     {
-                        EventType.LDS_Confirmation, new OrdinanceLabels
+                        EventType.ConfirmationLDS, new OrdinanceLabels
                             {
                                 LabelFTM = lblConfFTM, 
                                 LabelDataFTM = lblConfDataFTM, 
@@ -571,7 +572,7 @@ namespace FTM.UI.Common
                             }
                     },
                     {
-                        EventType.LDS_Initiatory, new OrdinanceLabels
+                        EventType.InitiatoryLDS, new OrdinanceLabels
                             {
                                 LabelFTM = lblInitFTM, 
                                 LabelDataFTM = lblInitDataFTM, 
@@ -582,7 +583,7 @@ namespace FTM.UI.Common
                             }
                     },
                     {
-                        EventType.LDS_Endowment, new OrdinanceLabels
+                        EventType.EndowmentLDS, new OrdinanceLabels
                             {
                                 LabelFTM = lblEndowFTM, 
                                 LabelDataFTM = lblEndowDataFTM, 
@@ -593,7 +594,7 @@ namespace FTM.UI.Common
                             }
                     },
                     {
-                        EventType.SealChild, new OrdinanceLabels
+                        EventType.SealChildLDS, new OrdinanceLabels
                             {
                                 LabelFTM = lblSealParFTM, 
                                 LabelDataFTM = lblSealParDataFTM, 
@@ -604,7 +605,7 @@ namespace FTM.UI.Common
                             }
                     },
                     {
-                        EventType.SealSpouse, new OrdinanceLabels
+                        EventType.SealSpouseLDS, new OrdinanceLabels
                             {
                                 LabelFTM = lblSealSpFTM, 
                                 LabelDataFTM = lblSealSpDataFTM, 
@@ -808,6 +809,37 @@ namespace FTM.UI.Common
 
             // show the rendered form and hide the timer
             SetVisibleFS();
+        }
+
+        /// <summary>
+        /// Render the tree's own ordinances into the FTM panel: each ordinance's date and place,
+        /// and the roll-up status the person's FamilySearch link last recorded.
+        /// </summary>
+        private void SetOrdinancesFTM()
+        {
+            var status = _fsPerson?.Status;
+            if (!string.IsNullOrEmpty(status) && _fsRollUpStatusImages.ContainsKey(status))
+            {
+                lblRollUpFTM.Image = _fsRollUpStatusImages[status].StatusImage;
+                lblRollUpDataFTM.Text = _fsRollUpStatusImages[status].StatusText;
+                toolTip.SetToolTip(lblRollUpFTM, _fsRollUpStatusImages[status].StatusToolTipFTM);
+            }
+            else
+            {
+                lblRollUpFTM.Image = GlobalResources.FamilySearchUnknown;
+                lblRollUpDataFTM.Text = GlobalStrings.FamilySearchUnknownStatus;
+                toolTip.SetToolTip(lblRollUpFTM, GlobalStrings.FamilySearchUnknownTooltip.WrapString(40));
+            }
+
+            foreach (EventType ldsOrdinance in _ordinanceLabels.Keys)
+            {
+                var data = FormatLdsFact(_person.Events.FirstOrDefault(f => f.Type == ldsOrdinance));
+                var ordinanceType = new PMEventConverter().Convert(new MASDTO.Event { Type = ldsOrdinance }, typeof(string),
+                                                                   "L", Application.CurrentCulture);
+                _ordinanceLabels[ldsOrdinance].LabelDataFTM.Text = data;
+                toolTip.SetToolTip(_ordinanceLabels[ldsOrdinance].LabelFTM,
+                                   string.Format(CultureInfo.CurrentCulture, "{0}: {1}", ordinanceType, data).WrapString(40));
+            }
         }
 
         /// <summary>
