@@ -272,6 +272,8 @@ namespace FTM.Shared
 
         // The whole tree file is being uploaded to the cloud (the recent-trees list shows it).
         UploadFile,
+        // The local tree was deleted (and opened again) after its sync was found invalid.
+        Deleted,
 
         // Validation found the tree invalid: for another reason, for its person-event links, or
         // while downloading the online tree.
