@@ -83,7 +83,7 @@ namespace FTM.Tests
             {
                 ModalDialogs.OnUiThread(() =>
                 {
-                    var root = new WorkItem();
+                    var root = ShellRoot("LaunchFileCompacter");
                     PlanModule(root);
                     dialogs = Answering(() => root.Commands["LaunchFileCompacter"].Execute(), form =>
                     {
@@ -162,7 +162,7 @@ namespace FTM.Tests
             {
                 ModalDialogs.OnUiThread(() =>
                 {
-                    var root = new WorkItem();
+                    var root = ShellRoot("BackupFtmDatabase");
                     root.Services.Add<IDataService>(dm);
                     root.Workspaces.Add(new Microsoft.Practices.SmartClient.Library.Workspaces.WindowWorkspace(), "ModalWindows");
                     // The shell's activation service, with the root active as when the shell runs.
