@@ -86,7 +86,7 @@ namespace FTM.Tests
             {
                 ModalDialogs.OnUiThread(() =>
                 {
-                    var root = new WorkItem();
+                    var root = ShellRoot("LaunchFileCompacter");
                     PlanModule(root);
                     dialogs = Answering(() => root.Commands["LaunchFileCompacter"].Execute(), form =>
                     {
@@ -165,7 +165,7 @@ namespace FTM.Tests
             {
                 ModalDialogs.OnUiThread(() =>
                 {
-                    var root = new WorkItem();
+                    var root = ShellRoot("BackupFtmDatabase");
                     root.Services.Add<IDataService>(dm);
                     root.Workspaces.Add(new Microsoft.Practices.SmartClient.Library.Workspaces.WindowWorkspace(), "ModalWindows");
                     // The shell's activation service, with the root active as when the shell runs.
