@@ -31,9 +31,6 @@ namespace FTM.Tests
         private static ControlledWorkItem<ModuleController> PlanModule(WorkItem root)
         {
             root.CommandType = typeof(MyCommand);
-            // The shell's commands, made at the root before the modules load.
-            foreach (var name in new[] { "LaunchFileCompacter", "BackupFtmDatabase", "LaunchBackupDialog", "UserDecisionRequired", "OpenFtmDatabase", "CloseFtmDatabase" })
-                root.Commands.AddNew<MyCommand>(name);
             return root.WorkItems.AddNew<ControlledWorkItem<ModuleController>>();
         }
 
