@@ -31,7 +31,7 @@ namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel
     /// </summary>
     private bool CanBackupNow()
     {
-      return WorkItem.Services.Get<Connectivity.IConnectionManager>().ConnectionState == Connectivity.ConnectionState.ConnectedOnline
+      return WorkItem.Services.Get<Connectivity.IConnectionManager>().ConnectionState == Connectivity.ConnectionState.Online
         && WorkItem.RootWorkItem.Commands["JaltalorCloudCreateBackup"].Status == Microsoft.Practices.CompositeUI.Commands.CommandStatus.Enabled;
     }
 
