@@ -239,23 +239,40 @@ namespace FTM.Tests
             Assert.Equal("Parish register", dm.MasterSources.GetAll().Single().Title);
         }
 
-        // P12: a GEDCOM family's child is the child of both its spouses in the imported tree.
+        // P16: a family exported to GEDCOM 5.5 names its spouses and child, and the child points back at it;
+        // imported again as a new tree, the child has both parents.
         [Fact]
-        public void GedcomFamilyChildIsTheChildOfBothSpouses()
+        public void GedcomExportKeepsTheFamilyThroughAnImport()
         {
-            string ged = Path.Combine(_dir, "family.ged");
-            File.WriteAllText(ged, "0 HEAD\n1 GEDC\n2 VERS 5.5\n1 CHAR UTF-8\n" +
-                "0 @I1@ INDI\n1 NAME John /Lee/\n1 SEX M\n0 @I2@ INDI\n1 NAME Ann /Lee/\n1 SEX F\n0 @I3@ INDI\n1 NAME Mary /Lee/\n1 SEX F\n" +
-                "0 @F1@ FAM\n1 HUSB @I1@\n1 WIFE @I2@\n1 CHIL @I3@\n0 TRLR\n");
             var dm = Open(true);
+            var john = dm.People.Create(new PersonData { Name = new PersonName("John /Lee/"), Sex = Sex.Male });
+            var ann = dm.People.Create(new PersonData { Name = new PersonName("Ann /Lee/"), Sex = Sex.Female });
+            var mary = dm.People.Create(new PersonData { Name = new PersonName("Mary /Lee/"), Sex = Sex.Female });
+            dm.Relationships.Create(new RelationshipData { Primary = john, Secondary = ann }).AddChild(mary);
+
+            string ged = Path.Combine(_dir, "export.ged");
+            var exporter = new FTM.Export.GedcomExportProvider();
+            Assert.True(exporter.InitExport(dm, ged, false));
+            exporter.SelectedPeople = null;
+            exporter.IncludeLivingPeople = true;
+            Assert.True(exporter.RunExport());
+            var lines = File.ReadAllLines(ged).Select(l => l.Trim()).ToArray();
+            int fam = Array.FindIndex(lines, l => l.EndsWith(" FAM"));
+            Assert.True(fam > 0);
+            Assert.Contains(lines.Skip(fam + 1).TakeWhile(l => !l.StartsWith("0 ")), l => l.StartsWith("1 CHIL @"));
+            Assert.Contains(lines, l => l.StartsWith("1 FAMC @"));
+
+            _db.Close();
+            _db = null;
+            File.Delete(_file);
+            dm = Open(true);
             var provider = new FTM.Import.GedcomImportProvider(ged);
             Assert.True(provider.InitImport(FTM.Import.ImportMode.New, _db, dm, false));
             Assert.True(provider.DoImport(), provider.CriticalError);
-
             dm = Open(false);
-            var mary = dm.People.GetAll().Single(p => p.Name.GivenName == "Mary");
-            Assert.Equal("John", mary.Father.Name.GivenName);
-            Assert.Equal("Ann", mary.Mother.Name.GivenName);
+            var child = dm.People.GetAll().Single(p => p.Name.GivenName == "Mary");
+            Assert.Equal("John", child.Father.Name.GivenName);
+            Assert.Equal("Ann", child.Mother.Name.GivenName);
         }
     }
 }
