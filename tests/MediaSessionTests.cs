@@ -8,7 +8,9 @@ using FTM.Media.Views;
 using TaldaTor.Shared.Interfaces;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.EventBroker;
+using Microsoft.Practices.SmartClient.Library;
 using Xunit;
+using static FTM.Tests.ModalDialogs;
 
 namespace FTM.Tests
 {
@@ -74,6 +76,67 @@ namespace FTM.Tests
 
             Assert.Equal(new[] { Tuple.Create(media[1], true), Tuple.Create(media[1], false) }, listener.Changed.ToArray());
             Assert.Equal(media[1], listener.Missing.Single());
+        }
+        // P60 find, from the media workspace (017's module controller, as its Find Media command
+        // runs it): the picture chosen in the find dialog (view by type, the Photos row) becomes
+        // the selection of the workspace that was active.
+        [Fact]
+        public void PictureFoundFromTheMediaWorkspaceBecomesItsSelection()
+        {
+            var dm = Open(true);
+            var media = BusinessRules.Media.Add(dm, new List<string> { Image("ann.png", Color.Red), Image("bob.png", Color.Blue) });
+
+            IList<IMedia> chosen = null;
+            OnUiThread(() =>
+            {
+                var root = new WorkItem();
+                root.Services.Add<IDataService>(dm);
+                root.Services.AddNew<FTM.Sync.Composite.SyncManager, FTM.Shared.Services.ISyncService>();
+                root.Services.AddNew<WorkItemActivationService, IWorkItemActivationService>();
+                root.Workspaces.Add(new Microsoft.Practices.SmartClient.Library.Workspaces.WindowWorkspace(), "ModalWindows");
+                root.State["MediaViewByObject"] = 0;
+                var module = root.WorkItems.AddNew<ControlledWorkItem<FTM.UI.MediaModule.ModuleController>>();
+                var active = root.WorkItems.AddNew<WorkItem>();
+                active.Activate();
+
+                var context = new QueueContext();
+                System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
+                System.Threading.SynchronizationContext.SetSynchronizationContext(context);
+                try
+                {
+                    Modal(() => module.Controller.CommandFindMedia(null, EventArgs.Empty), form =>
+                    {
+                        var view = Controls(form).OfType<MediaListView>().Single();
+                        var lists = (System.Windows.Forms.ListView)form.Controls.Find("lstLists", true).Single();
+                        Pump(() => lists.VirtualListSize == 3, context);
+                        lists.Items[1].Selected = true;
+                        Pump(() => view.MediaCollection?.Count == 2, context);
+                        var bob = new List<IMedia> { view.MediaCollection.ToList().Single(m => m.ID == media[1].ID) };
+                        view.SelectedItems = bob;
+                        view.SelectMediaItems(bob);
+                        ((System.Windows.Forms.Button)form.Controls.Find("btnOK", true).Single()).PerformClick();
+                    });
+                }
+                finally { System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = true; }
+                chosen = active.State["SelectedMedia"] as IList<IMedia>;
+            });
+
+            Assert.Equal(media[1].ID, chosen.Single().ID);
+        }
+
+        private static IEnumerable<System.Windows.Forms.Control> Controls(System.Windows.Forms.Control parent) =>
+            parent.Controls.Cast<System.Windows.Forms.Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
+
+        // Runs the dialog's loop until the condition holds (its lists load in the background).
+        private static void Pump(Func<bool> done, QueueContext context)
+        {
+            var until = DateTime.Now.AddSeconds(20);
+            while (!done() && DateTime.Now < until)
+            {
+                context.Run();
+                System.Threading.Thread.Sleep(20);
+            }
+            Assert.True(done());
         }
     }
 }
