@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using FTM.Data;
+using TaldaTor.Shared;
 using FTM.Shared;
 using FTM.Media.Views;
 using TaldaTor.Shared.Interfaces;
@@ -122,6 +123,60 @@ namespace FTM.Tests
             });
 
             Assert.Equal(media[1].ID, chosen.Single().ID);
+        }
+
+        public class FilterListener
+        {
+            public IPerson Person;
+
+            [EventSubscription("MediaFilterPersonSelected")]
+            public void OnPersonSelected(object sender, EventArgs<IPerson> args)
+            {
+                Person = args.Data;
+            }
+        }
+
+        // P60 manage, the workspace's left list (017): viewed by people it lists the tree's
+        // people by name, then the row for media linked to nobody; choosing a person filters the
+        // media to that person's.
+        [Fact]
+        public void MediaViewedByPeopleListsThePeopleAndFiltersToTheOneChosen()
+        {
+            var dm = Open(true);
+            dm.People.Create(new PersonData { Name = new PersonName("Bob /Lee/"), Sex = Sex.Male });
+            var ann = dm.People.Create(new PersonData { Name = new PersonName("Ann /Lee/"), Sex = Sex.Female });
+
+            var rows = new List<string>();
+            FilterListener listener = null;
+            OnUiThread(() =>
+            {
+                var root = new WorkItem();
+                root.Services.Add<IDataService>(dm);
+                root.State["MediaViewByObject"] = (int)FTM.UI.MediaModule.MediaListFilterType.All;
+                listener = root.Items.AddNew<FilterListener>();
+                var context = new QueueContext();
+                System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
+                System.Threading.SynchronizationContext.SetSynchronizationContext(context);
+                try
+                {
+                    using (var form = new System.Windows.Forms.Form())
+                    {
+                        var view = root.WorkItems.AddNew<WorkItem>().Items.AddNew<FTM.UI.MediaModule.MediaCollectionListView>();
+                        form.Controls.Add(view);
+                        form.Show();
+                        var lists = (System.Windows.Forms.ListView)view.Controls.Find("lstLists", true).Single();
+                        Pump(() => lists.VirtualListSize == 3, context);
+                        view.ChangeCategory((int)FTM.UI.MediaModule.MediaListFilterType.LinkedPerson, -1);
+                        Pump(() => lists.VirtualListSize == 3 && lists.Items[0].Tag is IPerson, context);
+                        rows.AddRange(Enumerable.Range(0, lists.VirtualListSize).Select(i => lists.Items[i].Text));
+                        lists.Items[0].Selected = true;
+                    }
+                }
+                finally { System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = true; }
+            });
+
+            Assert.Equal(new[] { ann.ToString("R"), "Lee, Bob", GlobalStrings.MediaListUnlinked }, rows.ToArray());
+            Assert.Equal(ann.ID, listener.Person.ID);
         }
 
         private static IEnumerable<System.Windows.Forms.Control> Controls(System.Windows.Forms.Control parent) =>
