@@ -179,6 +179,52 @@ namespace FTM.Tests
             Assert.Equal(ann.ID, listener.Person.ID);
         }
 
+        // P62 slide show: the movie of the two pictures chosen in the save dialog is an AVI of
+        // one video stream, the pictures' frames in turn (the first frame red at its centre, the
+        // last blue).
+        [Fact]
+        public void SlideShowMovieOfThePicturesIsWrittenAsAnAvi()
+        {
+            var dm = Open(true);
+            var media = BusinessRules.Media.Add(dm, new List<string> { Image("ann.png", Color.Red), Image("bob.png", Color.Blue) });
+            string movie = System.IO.Path.Combine(_dir, "show.avi");
+
+            OnUiThread(() =>
+            {
+                var root = new WorkItem();
+                root.Services.Add<IDataService>(dm);
+                root.State["SelectedMedia"] = media;
+                var show = root.WorkItems.AddNew<ControlledWorkItem<SlideShowController>>();
+                Modal(() => show.Run(), dialog =>
+                {
+                    var name = Controls(dialog).OfType<System.Windows.Forms.ComboBox>().First(c => c.GetType() == typeof(System.Windows.Forms.ComboBox) && c.Text == "");
+                    name.Text = movie;
+                    Controls(dialog).OfType<System.Windows.Forms.Button>().First(b => b.Text.Replace("&", "") == "Save").PerformClick();
+                    // Its OK ends the dialog's loop; hidden now, so the helper does not close (cancel) it.
+                    dialog.Hide();
+                });
+            });
+
+            byte[] avi = System.IO.File.ReadAllBytes(movie);
+            Func<int, string> fourcc = at => System.Text.Encoding.ASCII.GetString(avi, at, 4);
+            Func<int, int> int32 = at => BitConverter.ToInt32(avi, at);
+            Assert.Equal("RIFF", fourcc(0));
+            Assert.Equal("AVI ", fourcc(8));
+            Assert.Equal(avi.Length - 8, int32(4));
+            Assert.Equal("vids", fourcc(108));
+            int frames = int32(48), width = int32(64), height = int32(68);
+            Assert.True(frames >= 2 && frames % 2 == 0);
+            Assert.Equal("movi", fourcc(220));
+            int frameSize = int32(228), stride = (width * 3 + 3) / 4 * 4;
+            Func<int, Color> centre = frame =>
+            {
+                int at = 232 + frame * (frameSize + 8) + (height / 2) * stride + (width / 2) * 3;
+                return Color.FromArgb(avi[at + 2], avi[at + 1], avi[at]);
+            };
+            Assert.Equal(Color.Red.ToArgb(), centre(0).ToArgb());
+            Assert.Equal(Color.Blue.ToArgb(), centre(frames - 1).ToArgb());
+        }
+
         private static IEnumerable<System.Windows.Forms.Control> Controls(System.Windows.Forms.Control parent) =>
             parent.Controls.Cast<System.Windows.Forms.Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
 

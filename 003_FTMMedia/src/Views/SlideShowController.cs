@@ -43,10 +43,14 @@ namespace FTM.Media.Views
 						dialog.DefaultExt = "avi";
 						if (dialog.ShowDialog() != DialogResult.OK)
 							return;
-						options.Video = dialog.FileName;
+						options.Output = dialog.FileName;
 					}
 
+					// The frames go to the intermediate video (deleted with the options), then to
+					// the file chosen.
+					options.Video = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".avi");
 					WriteMovie(options);
+					File.Copy(options.Video, options.Output, true);
 				}
 				catch (SlideShowError error)
 				{

@@ -91,12 +91,8 @@ namespace FTM.Media.Views.Slideshow
 		[DllImport("avifil32.dll", EntryPoint="AVIMakeCompressedStream")]
 		static extern private int AVIMakeCompressedStream(out IntPtr compressedStream, IntPtr sourceStream, ref AVICompressOptions options, IntPtr clsidHandler);
 
-		/// <summary>
-		/// Addresses pass as int, so this only works where pointers fit in 32 bits. IntPtr.ToInt32
-		/// throws OverflowException otherwise.
-		/// </summary>
 		[DllImport("ntdll.dll", EntryPoint="memcpy", CallingConvention = CallingConvention.Cdecl)]
-		static extern private int memcpy(int destination, int source, int count);
+		static extern private IntPtr memcpy(IntPtr destination, IntPtr source, int count);
 
 		[DllImport("kernel32.dll", SetLastError = true)]
 		static extern private bool GetDiskFreeSpaceEx(string directory, out ulong bytesAvailable, out ulong totalBytes, out ulong freeBytes);
@@ -426,8 +422,8 @@ namespace FTM.Media.Views.Slideshow
 				int srcStride = image.Stride;		
 				int dstStride = lineStride;
 				// Starts at the last source row and walks upward to produce the bottom-up order.
-				int src = image.Scan0.ToInt32() + srcStride*(frameSize.Height-1);
-				int dest = copyBuffer.ToInt32();
+				IntPtr src = image.Scan0 + srcStride*(frameSize.Height-1);
+				IntPtr dest = copyBuffer;
 				for (int i = 0; i < frameSize.Height; i++) 
 				{
 					memcpy(dest, src, dstStride);
