@@ -225,6 +225,43 @@ namespace FTM.Tests
             Assert.Equal(Color.Blue.ToArgb(), centre(frames - 1).ToArgb());
         }
 
+        private class LinksView : FTM.UI.MediaModule.IMediaDetailsPeoplePlaceView
+        {
+            public readonly System.Threading.ManualResetEventSlim Refreshed = new System.Threading.ManualResetEventSlim();
+            public void RefreshLinksList() { Refreshed.Set(); }
+            public void UpdateMedia(IList<IMedia> media) { }
+            public void SelectListItem(int index) { }
+            public void PreferencesChanged(FTM.UI.Common.ProgramSettingsInfoChanged.SettingsChanged info) { }
+            public void Wait(bool waiting) { }
+        }
+
+        // P60 details / usage (017's people-and-places list): the picture selected lists what it
+        // is linked to, by the owner's name (Ann before Bob, whatever the order of linking).
+        [Fact]
+        public void LinksOfTheSelectedPictureAreListedByTheOwnersName()
+        {
+            var dm = Open(true);
+            var bob = dm.People.Create(new PersonData { Name = new PersonName("Bob /Lee/"), Sex = Sex.Male });
+            var ann = dm.People.Create(new PersonData { Name = new PersonName("Ann /Lee/"), Sex = Sex.Female });
+            var media = BusinessRules.Media.Add(dm, new List<string> { Image("ann.png", Color.Red), Image("bob.png", Color.Blue) });
+            BusinessRules.Media.Link((IMediaContainer)bob, new List<IMedia> { media[0] });
+            BusinessRules.Media.Link((IMediaContainer)ann, new List<IMedia> { media[0] });
+
+            var root = new WorkItem();
+            root.Services.Add<IDataService>(dm);
+            var details = root.WorkItems.AddNew<WorkItem>();
+            details.Activate();
+            var presenter = details.Items.AddNew<FTM.UI.MediaModule.MediaDetailsPeoplePlaceViewPresenter>();
+            var view = new LinksView();
+            presenter.View = view;
+            presenter.OnMediaSelected(this, new MediaEventArgs(new List<IMedia> { media[0] }));
+
+            Assert.True(view.Refreshed.Wait(TimeSpan.FromSeconds(20)));
+            var links = presenter.SortedMediaLinksList;
+            Assert.Equal(new[] { (int)ann.ID, (int)bob.ID }, Enumerable.Range(0, links.Count).Select(i => links[i].OwnerId).ToArray());
+            Assert.Equal(1, links.FindFirstPersonIndex((int)bob.ID));
+        }
+
         private static IEnumerable<System.Windows.Forms.Control> Controls(System.Windows.Forms.Control parent) =>
             parent.Controls.Cast<System.Windows.Forms.Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
 
