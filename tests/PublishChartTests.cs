@@ -451,5 +451,50 @@ namespace FTM.Tests
                 Assert.Equal(FTM.Charting.Shared.Views.Person.PersonView.MARKS.UNMARKED, tom.Value.Marking);
             }
         }
+    
+
+        [Theory]
+        [InlineData(ChartReportType.StandardPedigree, false, 7)]
+        [InlineData(ChartReportType.Descendant, true, 3)]
+        // The fan keeps a place for every ancestor of its four generations, known or not.
+        [InlineData(ChartReportType.Fan180, false, 15)]
+        public void ChartIsMadeByThePublishPageGeneratorAndSavedToAPictureFile(ChartReportType type, bool fromFather, int boxes)
+        {
+            var dm = Open(true);
+            IPerson ann = ThreeGenerations(dm);
+            IPerson rootPerson = fromFather ? ann.GetParents().Single().Primary : ann;
+            var root = new Microsoft.Practices.CompositeUI.WorkItem();
+            root.Services.Add<IDataService>(dm);
+            root.State["SelectedPerson"] = rootPerson;
+            var options = FTM.UI.PublishModule.Models.ChartOptions.BasicChartOptions.GenerateChartOptions(type);
+            options.WorkItem = root;
+            string png = Path.Combine(_dir, "publish-" + type + ".png");
+
+            using (var generator = new FTM.UI.PublishModule.Utilities.ChartPageGenerator(options))
+            {
+                var chart = generator.MetaChart;
+                Assert.IsType<FTM.UI.PublishModule.Models.PublishMetaChart>(chart);
+                Assert.Same(rootPerson, options.RootPerson);
+                Assert.Equal(boxes, chart.FindAllPersonViews().Count);
+                Assert.NotEmpty(chart.Tome);
+                // The chart's views, title and boxes are owned by the work item, as the publish views are.
+                Assert.Contains(chart.CurrentChartViewList()[0], root.Items.Values);
+
+                FTM.UI.PublishModule.Utilities.ChartPageGenerator.SaveToFile(chart, ImageFormat.Png, png);
+                RectangleF area = chart.CalculateGadgetsBounds();
+                using (var image = new Bitmap(png))
+                {
+                    Assert.Equal((int)System.Math.Ceiling(area.Width * 96), image.Width);
+                    // Under Mono turned boxes draw incompletely (see the README), so the fan's boxes are not looked for.
+                    foreach (var box in type == ChartReportType.Fan180 ? new FTM.Charting.Shared.Views.Person.PersonView[0] : chart.FindAllPersonViews().ToArray())
+                    {
+                        RectangleF inImage = box.Bounds;
+                        inImage.Offset(-area.X, -area.Y);
+                        inImage.Inflate(-0.05f, -0.05f);
+                        Assert.True(DarkPixels(image, inImage, 96) > 10);
+                    }
+                }
+            }
+        }
     }
 }
