@@ -6,7 +6,7 @@ namespace FTM.Charting.Shared.Models
     /// The text a saved publication stores as its type, and back: a chart or report type is
     /// stored by its name.
     /// </summary>
-    public static class BasePublicationType
+    public class BasePublicationType
     {
         public static string TypeString(ChartReportType type)
         {
