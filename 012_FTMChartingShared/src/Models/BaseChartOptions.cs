@@ -290,6 +290,16 @@ namespace FTM.Charting.Shared.Models
         }
 
         /// <summary>
+        /// While true, changes are not published to the consumers (a template or settings being
+        /// applied as a whole).
+        /// </summary>
+        public bool SuppressPublication
+        {
+            get { lock (lockObj) { return suppressPublication; } }
+            set { lock (lockObj) { suppressPublication = value; } }
+        }
+
+        /// <summary>
         /// Whether a poster shows where its pages break (boxes are kept off the breaks).
         /// </summary>
         public bool PosterPageBreaks

@@ -157,7 +157,7 @@ namespace FTM.UI.PublishModule.Views.Controls
             }
         }
 
-        public void SetLayout(ImageGadgetLayout layout)
+        public void SetLayout(LayoutPosition layout)
         {
             // With a drop-down list, this selects the item whose text equals the enum name.
             cbxPosition.Text = layout.ToString();
@@ -167,11 +167,11 @@ namespace FTM.UI.PublishModule.Views.Controls
         {
         }
 
-        internal ImageGadgetLayout GetLayout()
+        internal LayoutPosition GetLayout()
         {
-            // The index is cast straight to ImageGadgetLayout, so the combo order must match that
+            // The index is cast straight to LayoutPosition, so the combo order must match that
             // enum.
-            return (ImageGadgetLayout)cbxPosition.SelectedIndex;
+            return (LayoutPosition)cbxPosition.SelectedIndex;
         }
 
         internal string GetImageName()

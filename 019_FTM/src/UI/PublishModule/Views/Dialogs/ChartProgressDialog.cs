@@ -1,6 +1,7 @@
 namespace FTM.UI.PublishModule.Views.Dialogs
 {
     using FTM.Charting.Shared.Containers.EventArgs;
+    using FTM.Charting.Shared.Models;
     using FTM.UI.PublishModule.Models.ChartOptions;
     using System;
     using System.ComponentModel;
