@@ -119,7 +119,14 @@ namespace FTM.Shared
         /// <summary>
         /// The upload or download of the file that maps a tree's media to the online media.
         /// </summary>
-        MediaUploadMapping
+        MediaUploadMapping,
+
+        /// <summary>
+        /// The tree read anew from the online tree, and the download of its media and data the
+        /// user asked for.
+        /// </summary>
+        TreeRefresh,
+        UserDownloadedMediaAndData
     }
 
     /// <summary>
@@ -265,6 +272,14 @@ namespace FTM.Shared
 
         // The whole tree file is being uploaded to the cloud (the recent-trees list shows it).
         UploadFile,
+        // The local tree was deleted (and opened again) after its sync was found invalid.
+        Deleted,
+
+        // Validation found the tree invalid: for another reason, for its person-event links, or
+        // while downloading the online tree.
+        InvalidOther,
+        InvalidPel,
+        ValidateDownload,
 
         // The names the shell's sync icon and validation read the same states under.
         Error = ValidateError,
