@@ -1,6 +1,7 @@
 using FTM.Reports;
 using FTM.Reports.Interfaces;
 using FTM.Shared.PersonFormatUtilities;
+using FTM.Themes.Controls;
 using System;
 using System.Collections.Generic;
 using System.Linq;

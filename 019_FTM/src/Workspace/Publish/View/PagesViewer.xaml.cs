@@ -935,7 +935,7 @@ namespace FTM.Workspace.Publish.View
 				}
 			}
 			var pt = e.GetPosition(drawingHost);
-			drawingHost.Data.OnMouseMove(pt, this);
+			((PageDrawData)drawingHost.Data).OnMouseMove(pt, this);
 		}
 
 		private void OnPageDrawingMouseLeave(object sender, MouseEventArgs e)
@@ -945,7 +945,7 @@ namespace FTM.Workspace.Publish.View
 			{
 				return;
 			}
-			drawingHost.Data.OnMouseLeave(this);
+			((PageDrawData)drawingHost.Data).OnMouseLeave(this);
 		}
 
 		private void OnPageDrawingMouseDown(object sender, MouseButtonEventArgs e)

@@ -86,6 +86,17 @@ namespace FTM.Reports.Interfaces
         {
         }
 
+        /// <summary>
+        /// The same look written in another brush.
+        /// </summary>
+        public TextAttributes Clone(Brush color)
+        {
+            return new TextAttributes(color, Size, Font, Style, Weight, Stretch, TextAlignment, TextTrimming, Capitals, Decorations)
+            {
+                ForceLimitedWidth = ForceLimitedWidth
+            };
+        }
+
         public FormattedText CreateFormattedText(string text)
         {
             var formatted = new FormattedText(text ?? string.Empty, CultureInfo.CurrentUICulture, FlowDirection.LeftToRight,
