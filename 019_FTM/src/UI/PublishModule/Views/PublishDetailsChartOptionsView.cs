@@ -25,7 +25,6 @@ using FTM.Shared.Controls;
 using FTM.UI.Common;
 using FTM.UI.PublishModule.Models;
 using FTM.UI.PublishModule.Models.ChartOptions;
-using FTM.UI.PublishModule.Presenters;
 using FTM.UI.PublishModule.Reports;
 using FTM.UI.PublishModule.Utilities;
 using FTM.UI.PublishModule.Views.Controls;
