@@ -496,5 +496,45 @@ namespace FTM.Tests
                 }
             }
         }
+    
+
+        [Fact]
+        public void OnePageChartWithTheSubmitterSetsTheSubmitterBlockClearOfTheBoxes()
+        {
+            var dm = Open(true);
+            IPerson ann = ThreeGenerations(dm);
+            ProjectSettingsProvider.DataProvider = dm.NextDB;
+            try
+            {
+                dm.Settings.SubmitterInfo = new FTM.Shared.SubmitterInfo { FirstName = "Kim", LastName = "Lee", City = "Leeds" };
+                var root = new Microsoft.Practices.CompositeUI.WorkItem();
+                root.Services.Add<IDataService>(dm);
+                root.State["SelectedPerson"] = ann;
+                var options = FTM.UI.PublishModule.Models.ChartOptions.BasicChartOptions.GenerateChartOptions(ChartReportType.StandardPedigree);
+                options.WorkItem = root;
+                options.Layout = ChartLayoutTypes.One_Page;
+                options.HeaderFooterIncludeSubmitterInfo = true;
+
+                using (var generator = new FTM.UI.PublishModule.Utilities.ChartPageGenerator(options))
+                {
+                    var chart = generator.MetaChart;
+                    var submitter = chart.Gadgets.GetList<FTM.UI.PublishModule.Views.SubmitterInfoView>().Single();
+                    foreach (var box in chart.FindAllPersonViews())
+                        Assert.False(submitter.Bounds.IntersectsWith(box.Bounds));
+                    Assert.True(chart.Tome.MasterPage.Bounds.Height >= chart.CalculateGadgetsBounds().Height);
+                }
+
+                // Without any header or footer item the one-page chart has no submitter block.
+                options.HeaderFooterIncludeSubmitterInfo = false;
+                using (var generator = new FTM.UI.PublishModule.Utilities.ChartPageGenerator(options))
+                {
+                    Assert.Empty(generator.MetaChart.Gadgets.GetList<FTM.UI.PublishModule.Views.SubmitterInfoView>());
+                }
+            }
+            finally
+            {
+                ProjectSettingsProvider.DataProvider = null;
+            }
+        }
     }
 }
