@@ -2,7 +2,9 @@ using System.Linq;
 using System.Windows.Forms;
 using FTM.Charting.Shared.Models;
 using FTM.Charting.Shared.Utilities;
+using FTM.UI.PublishModule;
 using FTM.UI.PublishModule.Views.Dialogs;
+using FTM.UI.PublishModule.Views.TextItemView;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using Xunit;
@@ -108,6 +110,42 @@ namespace FTM.Tests
                 Assert.DoesNotContain(" d", dialog.Options.FactFormatString);
                 Assert.Contains(" p", dialog.Options.FactFormatString);
                 Assert.True(options.FactOptionsIncludeDate);
+            }
+        }
+    
+
+        // P81 text item (smart story) save: the dialog lists the tree's saved reports for a text
+        // item and the story files for a media item, swapping the suggested name with the kind, and
+        // saves under a name no saved report has.
+        [Fact]
+        public void SaveSmartStoryDialogOffersReportsOrStoriesAndSavesANewName()
+        {
+            var dm = Open(true);
+            dm.Publications.Create(new PublicationData { Category = PublicationCategory.Report, Type = "TextItem", Name = "Lee story" });
+            using (var dialog = new SaveSmartStoryDialog
+            {
+                SaveStoryHelper = new SaveHelper(dm.Publications.GetAll(), _dir),
+                SavedReportTitles = new[] { "Lee story" },
+                SavedMediaFilenames = new[] { "Lee notes" },
+                SuggestedPublicationName = "Lee report",
+                SuggestedStoryName = "Lee media story"
+            })
+            {
+                dialog.ReportName = "Lee report";
+                dialog.Show();
+                var list = (ListBox)dialog.Controls.Find("listBoxItems", false)[0];
+                Assert.Equal(new object[] { "Lee story" }, list.Items.Cast<object>().ToArray());
+
+                ((RadioButton)dialog.Controls.Find("rbMediaItem", false)[0]).Checked = true;
+                Assert.Equal(SaveSmartStoryDialog.StoryType.Media, dialog.SelectedStoryType);
+                Assert.Equal(new object[] { "Lee notes" }, list.Items.Cast<object>().ToArray());
+                Assert.Equal("Lee media story", dialog.ReportName);
+
+                ((RadioButton)dialog.Controls.Find("rbTextItem", false)[0]).Checked = true;
+                Assert.Equal("Lee report", dialog.ReportName);
+                ((Button)dialog.Controls.Find("buttonSave", false)[0]).PerformClick();
+                Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                Assert.False(dialog.Replacing);
             }
         }
     }
