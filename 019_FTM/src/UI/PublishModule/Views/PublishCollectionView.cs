@@ -6,7 +6,6 @@ using FTM.UI.PublishModule.Properties;
 
 using DX = DevExpress.XtraPrinting;
 using FTM.UI.Common;
-using FTM.UI.PublishModule.Presenters;
 
 namespace FTM.UI.PublishModule.Views
 {

@@ -7,7 +7,6 @@ using FTM.UI.PublishModule.Models.ReportOptions;
 using FTM.UI.PublishModule.Properties;
 using Microsoft.Practices.ObjectBuilder;
 using FTM.UI.Common;
-using FTM.UI.PublishModule.Presenters;
 
 namespace FTM.UI.PublishModule.Views
 {
