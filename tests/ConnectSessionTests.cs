@@ -7,6 +7,7 @@ using FTM.Data.NextDB.Managers;
 using FTM.UI.Common.Services;
 using FTM.UI.TreeSharingModule;
 using FTM.UI.TreeSharingModule.Views.FindTab.TreeIndex;
+using FTM.UI.TreeSharingModule.Views.InvitationTab;
 using Microsoft.Practices.CompositeUI;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
@@ -91,6 +92,24 @@ namespace FTM.Tests
 
             var guest = Sharing(root).Guests.Single();
             Assert.Equal(("Sue Lee", "sue@example.org", (long?)(int)sue.ID), (guest.PersonName, guest.PersonEmail, guest.PersonId));
+        }
+
+        // P93, Invitations tab: the draft the compose page gives for a guest (its JSON, as the
+        // tab's view model saves it) is kept in the tree file and comes back equal after
+        // reopening; a guest without a draft has none.
+        [Fact]
+        public void InvitationDraftIsKeptInTheTreeFile()
+        {
+            var sharing = Sharing(Root(Open(true)));
+            var draft = InvitationTabView.ParseComposeData("{\"email\":\"sue@example.org\",\"title\":\"Join my tree\",\"image\":null}");
+            sharing.SaveInvitationData(7, draft.ToJson());
+
+            var reopened = Sharing(Root(Open(false)));
+            var back = InvitationTabView.ParseComposeData(reopened.LoadInvitationData(7));
+
+            Assert.Equal(draft, back);
+            Assert.Equal("sue@example.org", back.Email);
+            Assert.Null(reopened.LoadInvitationData(8));
         }
     }
 }

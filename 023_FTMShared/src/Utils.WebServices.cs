@@ -26,7 +26,12 @@ namespace FTM.Shared
             Prod,
             QA,
             Local,
-            FeatureLocal
+            FeatureLocal,
+            /// <summary>
+            /// The staging services, and no choice made (the production ones).
+            /// </summary>
+            Stage,
+            Default
         }
 
         /// <summary>

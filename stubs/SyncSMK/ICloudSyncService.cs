@@ -146,6 +146,11 @@ namespace Sync.SMK
         /// The page where the account's password is reset; null when the service does not give one.
         /// </summary>
         string GetRestorePasswordUrl(string login);
+
+        /// <summary>
+        /// Renews the signed-in account's session token with the server.
+        /// </summary>
+        System.Threading.Tasks.Task UpdateSessionToken(System.Threading.CancellationToken cancellationToken);
     }
 
     public class LoginStateChangedArgs : EventArgs

@@ -152,6 +152,14 @@ namespace Sync.SMK
         {
             return null;
         }
+
+        /// <summary>
+        /// The sign-in server can't be reached: the renewal fails.
+        /// </summary>
+        public System.Threading.Tasks.Task UpdateSessionToken(System.Threading.CancellationToken cancellationToken)
+        {
+            return System.Threading.Tasks.Task.FromException(new System.Net.Http.HttpRequestException("The sign-in service can't be reached."));
+        }
     }
 
     /// <summary>

@@ -53,6 +53,16 @@ namespace FTM.UI.Common.Services
                 GlobalStrings.StopSharingAntennaTreeDialogStopSharing, ownerHandle);
         }
 
+        /// <summary>
+        /// A privatized tree file can't be shared: no invitation goes out.
+        /// </summary>
+        public static void ShowSharingPrivitizedWarning(this IFTMMessageBoxService messageBoxService, IntPtr ownerHandle)
+        {
+            var okButton = MessageBoxButtonFactory.CreateClosingButton(GlobalStrings.OK);
+            messageBoxService.CreateStandardDialog(GlobalStrings.ProductName, GlobalStrings.FilePrivatizedTitle, GlobalStrings.PrivatizeFile,
+                MessageBoxImage.Warning, new[] { okButton }, okButton, ownerHandle).ShowDialog();
+        }
+
         private static bool Confirm(IFTMMessageBoxService messageBoxService, string header, string personName, string confirmText, IntPtr ownerHandle)
         {
             var cancelButton = MessageBoxButtonFactory.CreateClosingButton(GlobalStrings.Cancel);
