@@ -4,8 +4,10 @@ using System.Linq;
 using System.Threading.Tasks;
 using FTM.Data;
 using FTM.Data.NextDB.Managers;
+using FTM.Data.StickyNotes;
 using FTM.UI.Common.Services;
 using FTM.UI.TreeSharingModule;
+using FTM.UI.TreeSharingModule.Dialogs.RestoreStickyNoteDialog;
 using FTM.UI.TreeSharingModule.Views.FindTab.TreeIndex;
 using FTM.UI.TreeSharingModule.Views.InvitationTab;
 using Microsoft.Practices.CompositeUI;
@@ -110,6 +112,45 @@ namespace FTM.Tests
             Assert.Equal(draft, back);
             Assert.Equal("sue@example.org", back.Email);
             Assert.Null(reopened.LoadInvitationData(8));
+        }
+
+        // P93, sticky notes (the module's "restore deleted sticky notes" command): the restore
+        // dialog lists the tree file's deleted notes; the one chosen is restored in the tree file
+        // (with its author's name), the other stays deleted.
+        [Fact]
+        public void DeletedStickyNoteChosenInTheRestoreDialogIsRestored()
+        {
+            var dm = Open(true);
+            var service = new NoteService();
+            ((FtmStickyNoteManager)dm.StickyNoteManager).SetStickyNoteSyncServiceProvider(service);
+            service.Send(
+                new StickyNote { NoteID = "n1", Text = "Born in Leeds?", Author = "Jane Roe", AuthorEmail = "jane@example.org", Date = new DateTime(2024, 3, 1), IsDeleted = true },
+                new StickyNote { NoteID = "n2", Text = "Old photo", AuthorEmail = "tom@example.org", Date = new DateTime(2024, 3, 2), IsDeleted = true });
+            var dialog = new RestoreStickyNoteDialogViewModel(Root(dm), IntPtr.Zero);
+            Assert.Equal(2, dialog.StickyNotesItems.Count);
+            Assert.False(dialog.RestoreCommand.CanExecute(null));
+            bool? closed = null;
+            dialog.CloseRequest += (s, e) => closed = e;
+
+            dialog.StickyNotesItems.Single(i => i.StickyNote.NoteID == "n1").IsSelected = true;
+            dialog.RestoreCommand.Execute(null);
+
+            Assert.True(closed);
+            var reopened = Open(false).StickyNoteManager;
+            var restored = reopened.GetNotes().Single();
+            Assert.Equal(("n1", "Jane Roe"), (restored.NoteID, restored.Author));
+            Assert.Equal("n2", reopened.GetDeletedStickyNotes().Single().NoteID);
+        }
+
+        /// <summary>
+        /// The cloud copy's sticky-note service, sending what the test gives it.
+        /// </summary>
+        private class NoteService : IStickyNoteSyncServiceProvider
+        {
+            public event EventHandler<StickyNotesChagedArgs> StickyNotesChaged;
+            public event EventHandler<StickyNotesCountChagedArgs> StickyNotesCountChaged { add { } remove { } }
+
+            public void Send(params IStickyNote[] notes) => StickyNotesChaged?.Invoke(this, new StickyNotesChagedArgs { Notes = notes.ToList() });
         }
     }
 }

@@ -59,6 +59,7 @@ namespace FTM.Data.NextDB
             var contactStore = new NextDbContactStore(this);
             DbContactManager = new NextDbContactManager(contactStore);
             DbContactDetailManager = new NextDbContactDetailManager(contactStore);
+            DbStickyNoteManager = new NextDbStickyNoteManager(this);
             DbChangeLogManager = new NextDbChangeLogManager(this);
         }
 
@@ -610,6 +611,8 @@ namespace FTM.Data.NextDB
         public IDbPersonExternalManager DbPersonExternalManager { get; }
         public IDbPersonGroupManager DbPersonGroupManager { get; }
         public IDbContactManager DbContactManager { get; }
+
+        public IDbStickyNoteManager DbStickyNoteManager { get; }
         public IDbContactDetailManager DbContactDetailManager { get; }
 
         #endregion

@@ -40,6 +40,7 @@ namespace FTM.Data.NextDB
         IDbPersonGroupManager DbPersonGroupManager { get; }
         IDbContactManager DbContactManager { get; }
         IDbContactDetailManager DbContactDetailManager { get; }
+        IDbStickyNoteManager DbStickyNoteManager { get; }
 
         /// <summary>
         /// Every record manager, in no set order; entries may be null.

@@ -36,6 +36,11 @@ namespace TaldaTor.Shared
 
         string AuthorEmail { get; }
 
+        /// <summary>
+        /// The author's name as the note gives it.
+        /// </summary>
+        string Author { get; }
+
         DateTime Date { get; }
 
         bool IsLiked { get; }

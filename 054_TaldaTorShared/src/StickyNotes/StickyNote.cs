@@ -15,6 +15,7 @@ namespace TaldaTor.Shared
         public string AuthorID { get; set; }
         public int? AuthorPersonID { get; set; }
         public string AuthorEmail { get; set; }
+        public string Author { get; set; }
         public DateTime Date { get; set; }
         public bool IsLiked { get; set; }
         public StickyNoteProcessingStatus Status { get; set; }

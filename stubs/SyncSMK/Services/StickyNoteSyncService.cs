@@ -16,5 +16,15 @@ namespace Sync.SMK.Services
         /// The number of notes on a person changed in the cloud copy.
         /// </summary>
         event EventHandler<StickyNotesCountChagedArgs> StickyNotesCountChaged;
+
+        /// <summary>
+        /// Sends a note changed here (liked, viewed, restored) to the cloud copy.
+        /// </summary>
+        void ScheduleUpdateStickyNote(TaldaTor.Shared.IStickyNote note, bool immediately);
+
+        /// <summary>
+        /// Asks the cloud copy for new notes when the Connect workspace opens.
+        /// </summary>
+        System.Threading.Tasks.Task ConnectWSActivateAsync();
     }
 }

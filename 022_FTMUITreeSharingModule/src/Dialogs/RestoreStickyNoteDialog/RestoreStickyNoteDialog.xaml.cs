@@ -4,7 +4,6 @@ namespace FTM.UI.TreeSharingModule.Dialogs.RestoreStickyNoteDialog
     using Data.Commands;
     using CommandCreators = FTM.Data.Commands.CommandCreators;
     using Data.Commands.RelativeHints;
-    using Data.DataObjects;
     using Data.DB;
     using Data.NextDB.Managers;
     using FTM.Shared;
@@ -13,15 +12,14 @@ namespace FTM.UI.TreeSharingModule.Dialogs.RestoreStickyNoteDialog
     using FTM.UI.TreeSharingModule.Helpers;
     using TaldaTor.Shared;
     using TaldaTor.Shared.Interfaces;
-    using Shared.Native.Helpers;
     using Shared.ViewModels;
     using System;
     using System.Collections.Generic;
     using System.Linq;
     using System.Windows;
     using System.Windows.Controls;
-    using Sync.SMK;
-    using Sync.SMK.Services;
+    using global::Sync.SMK;
+    using global::Sync.SMK.Services;
 
     /// <summary>
     /// Interaction logic for RestoreStickyNoteDialog.xaml

@@ -13,7 +13,7 @@ namespace FTM.Data.DF.SQLiteImpl.DataObjectProvider
     /// </summary>
     internal class SQLiteStickyNoteProvider : IStickyNoteProvider
     {
-        private const string Columns = "NoteID, PersonID, PersonName, Text, AuthorID, AuthorPersonID, AuthorEmail, Date, Status, IsDeleted, IsLiked";
+        private const string Columns = "NoteID, PersonID, PersonName, Text, AuthorID, AuthorPersonID, AuthorEmail, Date, Status, IsDeleted, IsLiked, Author";
 
         private readonly IDatabaseQueue _databaseQueue;
         private bool _tableMade;
@@ -42,7 +42,7 @@ namespace FTM.Data.DF.SQLiteImpl.DataObjectProvider
                             cmd.CommandText = "CREATE TABLE [StickyNote] ([ID] integer PRIMARY KEY AUTOINCREMENT NOT NULL, [NoteID] text, " +
                                 "[PersonID] integer NOT NULL DEFAULT 0, [PersonName] text, [Text] text, [AuthorID] text, [AuthorPersonID] integer, " +
                                 "[AuthorEmail] text, [Date] datetime, [Status] integer NOT NULL DEFAULT 0, [IsDeleted] bit NOT NULL DEFAULT 0, " +
-                                "[IsLiked] bit NOT NULL DEFAULT 0)";
+                                "[IsLiked] bit NOT NULL DEFAULT 0, [Author] text)";
                             cmd.ExecuteNonQuery();
                             _tableMade = true;
                         }
@@ -80,7 +80,8 @@ namespace FTM.Data.DF.SQLiteImpl.DataObjectProvider
                                 Date = reader.IsDBNull(8) ? DateTime.MinValue : reader.GetDateTime(8),
                                 Status = (StickyNoteProcessingStatus)Convert.ToInt32(reader[9]),
                                 IsDeleted = Convert.ToBoolean(reader[10]),
-                                IsLiked = Convert.ToBoolean(reader[11])
+                                IsLiked = Convert.ToBoolean(reader[11]),
+                                Author = reader[12] as string
                             });
                         }
                     }
@@ -102,11 +103,11 @@ namespace FTM.Data.DF.SQLiteImpl.DataObjectProvider
 
                     cmd.Parameters.Clear();
                     cmd.CommandText = id == 0
-                        ? "INSERT INTO StickyNote (" + Columns + ") VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)"
+                        ? "INSERT INTO StickyNote (" + Columns + ") VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)"
                         : "UPDATE StickyNote SET NoteID = ?, PersonID = ?, PersonName = ?, Text = ?, AuthorID = ?, AuthorPersonID = ?, " +
-                          "AuthorEmail = ?, Date = ?, Status = ?, IsDeleted = ?, IsLiked = ? WHERE ID = ?";
+                          "AuthorEmail = ?, Date = ?, Status = ?, IsDeleted = ?, IsLiked = ?, Author = ? WHERE ID = ?";
                     foreach (object value in new object[] { note.NoteID, note.PersonID, note.PersonName, note.Text, note.AuthorID, note.AuthorPersonID,
-                        note.AuthorEmail, note.Date, (int)note.Status, note.IsDeleted, note.IsLiked })
+                        note.AuthorEmail, note.Date, (int)note.Status, note.IsDeleted, note.IsLiked, note.Author })
                     {
                         cmd.Parameters.Add(new SQLiteParameter { Value = value });
                     }
