@@ -30,6 +30,11 @@ namespace WebServiceProxies.API3
         /// <summary>Raised with the number of files processed so far.</summary>
         public event Action<int> MediaFileProcessed;
 
+        /// <summary>
+        /// How many media the running (or last) upload has to send.
+        /// </summary>
+        public int MediaToUploadCout { get; private set; }
+
         public event Action<TotalMediaCountArgs> NotifyTotalMediaCountToProcess;
 
         /// <summary>Raised when the service answers 429 (too many requests).</summary>
@@ -41,6 +46,7 @@ namespace WebServiceProxies.API3
             Func<int, int> validate = null, CancellationToken cancellationToken = default(CancellationToken))
         {
             var medias = mediaToUpload ?? new List<MediaUploaded>();
+            MediaToUploadCout = medias.Count;
             NotifyTotalMediaCountToProcess?.Invoke(new TotalMediaCountArgs { TotalCount = medias.Count });
 
             var artifacts = project?.Artifacts ?? new List<Artifact>();
@@ -121,6 +127,18 @@ namespace WebServiceProxies.API3
                     MediaFileProcessed?.Invoke(done);
                 });
             }
+        }
+
+        /// <summary>
+        /// The same upload for media listed as media id to local file path (the bulk upload's
+        /// form), with no handler for unsupported media.
+        /// </summary>
+        public void ProcessUploadMediaToFenbera(ref Project project, Dictionary<int, string> mediaToUpload,
+            List<Tuple<int, System.Exception>> failedMediaIDs, Dictionary<string, string> successMedias,
+            int maxTasksCount, int maxFailCount, CancellationToken cancellationToken = default(CancellationToken))
+        {
+            ProcessUploadMediaToFenbera(ref project, mediaToUpload?.Select(m => new MediaUploaded(m.Key, m.Value)).ToList(),
+                failedMediaIDs, successMedias, null, maxTasksCount, maxFailCount, null, cancellationToken);
         }
     }
 }

@@ -9,8 +9,6 @@ using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using FTM.Connectivity;
 using FTM.Data.DB;
-using FTM.Data.DB.DataAccess;
-using FTM.Data.DB.Db;
 using FTM.Services;
 using FTM.Shared;
 using FTM.Shared.Controls.WPFConverters;
@@ -20,7 +18,6 @@ using FTM.UI.Common.Services;
 using FTM.WPFControls;
 using WebServiceProxies;
 using WebServiceProxies.API3;
-using FTM.Data.DB.DataAccess.SyncData;
 
 namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.Fenbera
 {

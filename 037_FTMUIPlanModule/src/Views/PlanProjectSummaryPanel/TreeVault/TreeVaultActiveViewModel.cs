@@ -12,12 +12,12 @@ using FTM.Data.DF.SQLiteImpl.DataObjects;
 using FTM.Shared.TreeVault;
 using System.Windows.Input;
 using FTM.UI.Common.TreeVaultInviteGuest;
+using FTM.UI.Common.TreeVaultInviteGuest.ViewModels;
 using FTM.UI.Common.Services;
 using FTM.Data;
 using FTM.Shared;
 using Sync.SMK;
 using TaldaTor.Shared.Interfaces;
-using FTM.UI.Common.TreeInvitationState;
 
 #endregion
 
@@ -454,7 +454,7 @@ namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.TreeVault
         {
             // The topic comes from the root work item and is fired with global scope; ?. skips the
             // call when the lookup yields null.
-            _workItem.RootWorkItem.EventTopics["ShowUrlOnManageTreeVaultWindow"]?.Fire(this, new EventArgs<UI.Common.TreeVaultAccountManagerDialog.TreeVaultManagerView>(UI.Common.TreeVaultAccountManagerDialog.TreeVaultManagerView.TreeVaultGuests), _workItem.RootWorkItem, PublicationScope.Global);
+            _workItem.RootWorkItem.EventTopics["ShowUrlOnManageTreeVaultWindow"]?.Fire(this, new EventArgs<UI.Common.TreeVaultAccountManagerDialog.TreeVaultAccountManager.TreeVaultManagerView>(UI.Common.TreeVaultAccountManagerDialog.TreeVaultAccountManager.TreeVaultManagerView.TreeVaultGuests), _workItem.RootWorkItem, PublicationScope.Global);
         }
 
 
