@@ -3043,7 +3043,7 @@ namespace FTM.UI.TreeSharingModule
 
         public bool TipsCanExecute()
         {
-            return this._connectionManager?.ConnectionState == ConnectionState.OnLine;
+            return this._connectionManager?.ConnectionState == ConnectionState.Online;
         }
 
         public bool StatsCanExecute()

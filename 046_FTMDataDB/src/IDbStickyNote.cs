@@ -3,12 +3,14 @@ using TaldaTor.Shared;
 namespace FTM.Data.DB
 {
     /// <summary>
-    /// Where a sticky note stands with the online copy: changed here and not yet sent (Updated).
+    /// Where a sticky note stands with the online copy: changed here and not yet sent (Updated),
+    /// dealt with here (Completed).
     /// </summary>
     public enum ProcessingStatus
     {
         None,
-        Updated
+        Updated,
+        Completed
     }
 
     /// <summary>
