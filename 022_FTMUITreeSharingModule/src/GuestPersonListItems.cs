@@ -71,4 +71,44 @@ namespace FTM.UI.TreeSharingModule
             Key = $"{Name ?? string.Empty}_{Guest.ContactDetailRecordId}";
         }
     }
+
+    /// <summary>
+    /// A person of the tree whose sticky notes are listed. Notes on no person of the tree (their
+    /// person id resolves to none) share one entry, which collects their ids.
+    /// </summary>
+    public class GuestPersonListPersonItem : IGuestPersonItem
+    {
+        private readonly System.Collections.Generic.List<int> _ids = new System.Collections.Generic.List<int>();
+
+        public IPerson Person { get; }
+        public string Name { get; }
+        public string Key { get; }
+        public BitmapSource Picture { get; }
+
+        public GuestPersonListPersonItem(IPerson person)
+        {
+            Person = person;
+            Name = person?.Name?.ToString() ?? GlobalStrings.Unknown;
+            // The id keeps people with the same name apart: "Ann Lee" with id 42 gives "Ann Lee_42".
+            Key = person == null ? Name : $"{Name}_{(int)person.ID}";
+            var thumbnail = person?.Photo?.Thumbnail;
+            Picture = thumbnail != null ? thumbnail.ToBitmapSource()
+                : person?.Sex == Sex.Male ? GlobalResources.male_blue.ToBitmapSource()
+                : person?.Sex == Sex.Female ? GlobalResources.female_pink.ToBitmapSource()
+                : GlobalResources.silhouette_unknown_connectWS.ToBitmapSource();
+        }
+
+        public void AddId(int personId)
+        {
+            if (!_ids.Contains(personId))
+            {
+                _ids.Add(personId);
+            }
+        }
+
+        /// <summary>
+        /// The person ids of the notes this entry stands for.
+        /// </summary>
+        public System.Collections.Generic.IEnumerable<int> GetIds() => Person == null ? _ids.ToArray() : new[] { (int)Person.ID };
+    }
 }
