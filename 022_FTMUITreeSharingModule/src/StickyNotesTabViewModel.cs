@@ -30,6 +30,7 @@ using TaldaTor.Shared.Data;
 using TaldaTor.Shared.Interfaces;
 using TaldaTor.Shared.LocationConfiguration;
 using Sync.JALTALOR;
+using IFileSyncJaltalorCloudService = global::Sync.SMK.IFileSyncSmkCloudService;
 
 namespace FTM.UI.TreeSharingModule
 {
