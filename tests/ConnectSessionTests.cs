@@ -4,9 +4,12 @@ using System.Linq;
 using System.Threading.Tasks;
 using FTM.Data;
 using FTM.Data.NextDB.Managers;
+using FTM.Data.StickyNotes;
 using FTM.UI.Common.Services;
 using FTM.UI.TreeSharingModule;
+using FTM.UI.TreeSharingModule.Dialogs.RestoreStickyNoteDialog;
 using FTM.UI.TreeSharingModule.Views.FindTab.TreeIndex;
+using FTM.UI.TreeSharingModule.Views.InvitationTab;
 using Microsoft.Practices.CompositeUI;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
@@ -91,6 +94,63 @@ namespace FTM.Tests
 
             var guest = Sharing(root).Guests.Single();
             Assert.Equal(("Sue Lee", "sue@example.org", (long?)(int)sue.ID), (guest.PersonName, guest.PersonEmail, guest.PersonId));
+        }
+
+        // P93, Invitations tab: the draft the compose page gives for a guest (its JSON, as the
+        // tab's view model saves it) is kept in the tree file and comes back equal after
+        // reopening; a guest without a draft has none.
+        [Fact]
+        public void InvitationDraftIsKeptInTheTreeFile()
+        {
+            var sharing = Sharing(Root(Open(true)));
+            var draft = InvitationTabView.ParseComposeData("{\"email\":\"sue@example.org\",\"title\":\"Join my tree\",\"image\":null}");
+            sharing.SaveInvitationData(7, draft.ToJson());
+
+            var reopened = Sharing(Root(Open(false)));
+            var back = InvitationTabView.ParseComposeData(reopened.LoadInvitationData(7));
+
+            Assert.Equal(draft, back);
+            Assert.Equal("sue@example.org", back.Email);
+            Assert.Null(reopened.LoadInvitationData(8));
+        }
+
+        // P93, sticky notes (the module's "restore deleted sticky notes" command): the restore
+        // dialog lists the tree file's deleted notes; the one chosen is restored in the tree file
+        // (with its author's name), the other stays deleted.
+        [Fact]
+        public void DeletedStickyNoteChosenInTheRestoreDialogIsRestored()
+        {
+            var dm = Open(true);
+            var service = new NoteService();
+            ((FtmStickyNoteManager)dm.StickyNoteManager).SetStickyNoteSyncServiceProvider(service);
+            service.Send(
+                new StickyNote { NoteID = "n1", Text = "Born in Leeds?", Author = "Jane Roe", AuthorEmail = "jane@example.org", Date = new DateTime(2024, 3, 1), IsDeleted = true },
+                new StickyNote { NoteID = "n2", Text = "Old photo", AuthorEmail = "tom@example.org", Date = new DateTime(2024, 3, 2), IsDeleted = true });
+            var dialog = new RestoreStickyNoteDialogViewModel(Root(dm), IntPtr.Zero);
+            Assert.Equal(2, dialog.StickyNotesItems.Count);
+            Assert.False(dialog.RestoreCommand.CanExecute(null));
+            bool? closed = null;
+            dialog.CloseRequest += (s, e) => closed = e;
+
+            dialog.StickyNotesItems.Single(i => i.StickyNote.NoteID == "n1").IsSelected = true;
+            dialog.RestoreCommand.Execute(null);
+
+            Assert.True(closed);
+            var reopened = Open(false).StickyNoteManager;
+            var restored = reopened.GetNotes().Single();
+            Assert.Equal(("n1", "Jane Roe"), (restored.NoteID, restored.Author));
+            Assert.Equal("n2", reopened.GetDeletedStickyNotes().Single().NoteID);
+        }
+
+        /// <summary>
+        /// The cloud copy's sticky-note service, sending what the test gives it.
+        /// </summary>
+        private class NoteService : IStickyNoteSyncServiceProvider
+        {
+            public event EventHandler<StickyNotesChagedArgs> StickyNotesChaged;
+            public event EventHandler<StickyNotesCountChagedArgs> StickyNotesCountChaged { add { } remove { } }
+
+            public void Send(params IStickyNote[] notes) => StickyNotesChaged?.Invoke(this, new StickyNotesChagedArgs { Notes = notes.ToList() });
         }
     }
 }

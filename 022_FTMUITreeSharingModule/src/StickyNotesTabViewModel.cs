@@ -30,6 +30,7 @@ using TaldaTor.Shared.Data;
 using TaldaTor.Shared.Interfaces;
 using TaldaTor.Shared.LocationConfiguration;
 using Sync.JALTALOR;
+using IFileSyncJaltalorCloudService = global::Sync.SMK.IFileSyncSmkCloudService;
 
 namespace FTM.UI.TreeSharingModule
 {
@@ -3043,7 +3044,7 @@ namespace FTM.UI.TreeSharingModule
 
         public bool TipsCanExecute()
         {
-            return this._connectionManager?.ConnectionState == ConnectionState.OnLine;
+            return this._connectionManager?.ConnectionState == ConnectionState.Online;
         }
 
         public bool StatsCanExecute()
