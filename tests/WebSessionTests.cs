@@ -9,6 +9,7 @@ using FTM.Shared.Services;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.SmartClient.Library;
 using Microsoft.Practices.SmartClient.Library.Commands;
+using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using WebServiceProxies.FamilySearch;
 using Xunit;
@@ -182,6 +183,29 @@ namespace FTM.Tests
             {
                 FTM.Data.ProjectSettingsProvider.DataProvider = null;
             }
+        }
+    
+        // P94 web search: the record search for a person asks for the person's given name and
+        // surname (required), sex and birth year, and the father's names as a further group that
+        // only refines the match.
+        [Fact]
+        public void WebSearchQueryHoldsThePersonsNamesBirthYearAndParents()
+        {
+            var dm = Open(true);
+            var mary = dm.People.Create(new PersonData { Name = new TaldaTor.Shared.PersonName("Mary /Smith/"), Sex = Sex.Female });
+            var john = dm.People.Create(new PersonData { Name = new TaldaTor.Shared.PersonName("John /Smith/"), Sex = Sex.Male });
+            ((IFactContainer)mary).Facts.Create(new FactData(FactTypeData.GetDefault(FactTypeID.Birth), null,
+                TaldaTor.Shared.Date.CreateInstance(TaldaTor.Shared.SDNDate.Encode(1850, 3, 2)), null));
+            dm.Relationships.Create(new RelationshipData { Primary = john, Secondary = null }).AddChild(mary);
+
+            var json = Newtonsoft.Json.Linq.JObject.Parse(WebServiceProxies.API3.ServiceProvider.SearchQueryTermProvider.BuildQueryTermsSearch(dm.People.Get(mary.ID)));
+            var terms = json["QueryTerms"].ToList();
+            Assert.Contains(terms, t => (string)t["GivenName"] == "Mary" && (bool)t["Required"] && (string)t["Relationship"] == "REL_SELF");
+            Assert.Contains(terms, t => (string)t["Surname"] == "Smith" && (int)t["GroupId"] == 0);
+            Assert.Contains(terms, t => (string)t["Gender"] == "Female");
+            Assert.Contains(terms, t => (string)t["EventName"] == "birth" && (int)t["Date"]["Year"] == 1850);
+            Assert.Contains(terms, t => (string)t["GivenName"] == "John" && !(bool)t["Required"] && (int)t["GroupId"] == 1 && (string)t["Relationship"] == "REL_FATHER");
+            Assert.Contains("1|Category|SET=HistoricalRecords", json["FilterCriteria"].Select(f => (string)f));
         }
     }
 }

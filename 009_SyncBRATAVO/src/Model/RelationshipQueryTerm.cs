@@ -17,5 +17,23 @@ namespace Sync.BRATAVO.Model
         public RelationshipQueryTerm() : base()
         {
         }
+
+        /// <summary>
+        /// Whose fact or name the term is: the person searched for or one of the relatives.
+        /// </summary>
+        public enum RelationshipEnum
+        {
+            REL_SELF,
+            REL_FATHER,
+            REL_MOTHER,
+            REL_SPOUSE
+        }
+
+        /// <summary>
+        /// Gets or Sets Relationship
+        /// </summary>
+        [DataMember(Name="Relationship", EmitDefaultValue=false)]
+        [JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
+        public RelationshipEnum? Relationship { get; set; }
     }
 }

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using FTM.Shared;
-using TaldaTor.Shared.Data.Extensions;
-using TaldaTor.Shared.Data.Services.API3;
 using TaldaTor.Shared.Interfaces;
 using Newtonsoft.Json;
 using Sync.BRATAVO;
