@@ -75,23 +75,29 @@ namespace FTM.Tests
         }
 
         // P91 match/unmatch: the LDS strip's FamilySearch menu runs its commands, which the People
-        // module handles. Unmatch removes the person's FamilySearch link; Match asks FamilySearch
-        // for the sign-in first, and when the user cancels it nothing is matched.
+        // module handles. Match asks for the FamilySearch sign-in first (the registration dialog's
+        // login step); nobody signs in, so nothing is matched. Unmatch removes the person's link.
         [Fact]
         public void MatchNeedsTheSignInAndUnmatchRemovesTheLink()
         {
             var root = new WorkItem();
             root.Commands.AddNew<MyCommand>("FamilySearchConnectPerson");
             root.Commands.AddNew<MyCommand>("FamilySearchDisconnectPerson");
-            var fsService = new FamilySearchService(null, null);
-            int asked = 0;
-            fsService.NeedCredentials += (s, e) => { asked++; e.Data.Cancelled = true; };
-            root.Services.Add<IFamilySearchService>(fsService);
+            root.Services.AddNew<FamilySearchServices, FTM.Shared.Controls.ResearchService.IFamilySearchServices>();
             root.WorkItems.AddNew<ControlledWorkItem<PeopleModuleController>>().Run();
-
+            var steps = new System.Collections.Generic.List<InstallerLib.Registration.RegistrationSteps>();
+            Action<InstallerLib.Registration.RegistrationSteps> asked = steps.Add;
+            FamilySearchSecurity.OnDisplayRegistrationDialog += asked;
             var person = new LinkedPerson();
-            ((MyCommand)root.Commands["FamilySearchConnectPerson"]).Execute(new EventArgs<IFamilySearchPerson>(person));
-            Assert.Equal(1, asked);
+            try
+            {
+                ((MyCommand)root.Commands["FamilySearchConnectPerson"]).Execute(new EventArgs<IFamilySearchPerson>(person));
+            }
+            finally
+            {
+                FamilySearchSecurity.OnDisplayRegistrationDialog -= asked;
+            }
+            Assert.Equal(InstallerLib.Registration.RegistrationSteps.LoginAttempt, Assert.Single(steps));
             Assert.Null(person.Id);
 
             person.Connect("KWQ7-ABC", "READY");

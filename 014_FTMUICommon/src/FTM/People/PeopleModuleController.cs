@@ -107,16 +107,20 @@ namespace FTM.People
         }
 
         /// <summary>
-        /// The LDS strip's FamilySearch menu, Match: the first FamilySearch person the service finds
-        /// becomes the match of the person the command carries, with its ordinance status. The
-        /// service signs in first; without a sign-in nothing is matched.
+        /// The LDS strip's FamilySearch menu, Match: the user signs in to FamilySearch first (through
+        /// the FamilySearch front end); then the first FamilySearch person the FamilySearch client
+        /// finds becomes the match of the person the command carries, with its ordinance status.
+        /// Without a sign-in nothing is matched.
         /// </summary>
         [CommandHandler(CommandNames.FamilySearchConnectPerson)]
         public void OnFamilySearchConnectPerson(object sender, EventArgs e)
         {
             var person = (e as EventArgs<IFamilySearchPerson>)?.Data;
+            var signIn = WorkItem.Services.Get<FTM.Shared.Controls.ResearchService.IFamilySearchServices>();
+            if (person == null || signIn == null || !(signIn.IsLoggedIn || signIn.Login()))
+                return;
             var service = WorkItem.Services.Get<IFamilySearchService>();
-            if (person == null || service == null || !(service.IsLoggedIn || service.Login()))
+            if (service == null)
                 return;
             var match = service.FindPersonMatchesAsync(new FindPersonRequest(), CancellationToken.None).Result?.Data?.Persons?.FirstOrDefault();
             var id = match?.Identifiers?.FirstOrDefault(i => i.Type == Fenbera.PersonModel.IdentifierType.FamilySearchId)?.Value;
