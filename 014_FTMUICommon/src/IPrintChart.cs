@@ -1,12 +1,9 @@
-using System.Windows.Forms;
-
 namespace FTM.UI.Common
 {
     /// <summary>
-    /// A view that hosts charts: the panel they are shown and printed in.
+    /// A view that hosts charts.
     /// </summary>
     public interface IPrintChart
     {
-        Panel ChartMainPanel { get; }
     }
 }

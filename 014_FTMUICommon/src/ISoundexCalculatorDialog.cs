@@ -1,12 +1,10 @@
 namespace FTM.UI.Common
 {
     /// <summary>
-    /// The Soundex calculator's view: a surname and its Soundex code.
+    /// The Soundex calculator's view: its surname.
     /// </summary>
     public interface ISoundexCalculatorDialog
     {
         string Surname { get; set; }
-
-        string SoundexCode { get; }
     }
 }

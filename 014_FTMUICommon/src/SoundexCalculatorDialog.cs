@@ -64,11 +64,6 @@ namespace FTM.UI.Common
             set { txtSurname.Text = value ?? string.Empty; }
         }
 
-        public string SoundexCode
-        {
-            get { return lblCode.Text; }
-        }
-
         /// <summary>
         /// The American Soundex code: the first letter, then the digits of the following
         /// consonants (b f p v 1, c g j k q s x z 2, d t 3, l 4, m n 5, r 6), letters with the same

@@ -14,7 +14,6 @@ namespace TaldaTor.Shared
         /// The largest year a code can hold; it also stands in for a missing year.
         /// </summary>
         public const int MaxYear = 6000;
-        public const int MinYear = -4713;
 
         private const int MODIFIER_BITS = 9;
         private const uint MODIFIER_MASK = 0x1FF;

@@ -148,7 +148,6 @@ namespace Microsoft.Practices.CompositeUI.Services
 
     public interface IModuleLoaderService
     {
-        IList<LoadedModuleInfo> LoadedModules { get; }
         void Load(WorkItem workItem, params ModuleInfo[] modules);
         event EventHandler<DataEventArgs<LoadedModuleInfo>> ModuleLoaded;
     }
@@ -161,8 +160,6 @@ namespace Microsoft.Practices.CompositeUI.Services
     public class ModuleLoaderService : IModuleLoaderService
     {
         readonly List<LoadedModuleInfo> _loaded = new List<LoadedModuleInfo>();
-
-        public IList<LoadedModuleInfo> LoadedModules => _loaded.AsReadOnly();
 
         public event EventHandler<DataEventArgs<LoadedModuleInfo>> ModuleLoaded;
 

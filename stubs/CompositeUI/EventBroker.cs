@@ -104,11 +104,6 @@ namespace Microsoft.Practices.CompositeUI.EventBroker
             }
         }
 
-        public int SubscriptionCount
-        {
-            get { lock (_subscriptions) return _subscriptions.Count; }
-        }
-
         public void AddSubscription(object subscriber, string handlerMethodName, WorkItem workItem, ThreadOption threadOption)
         {
             AddSubscription(subscriber, FindMethod(subscriber, handlerMethodName), workItem, threadOption);

@@ -150,10 +150,5 @@ namespace Microsoft.Practices.CompositeUI.UIElements
         {
             _sites.Add(siteName, new UIExtensionSite(adapter));
         }
-
-        public void UnregisterSite(string siteName)
-        {
-            _sites.Remove(siteName);
-        }
     }
 }

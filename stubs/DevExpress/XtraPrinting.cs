@@ -154,7 +154,6 @@ namespace DevExpress.XtraPrinting
 
         public void SetCommandVisibility(PrintingSystemCommand command, CommandVisibility visibility) => _visibility[command] = visibility;
         public void SetCommandVisibility(PrintingSystemCommand[] commands, CommandVisibility visibility) { foreach (var c in commands) _visibility[c] = visibility; }
-        public CommandVisibility GetCommandVisibility(PrintingSystemCommand command) => _visibility.TryGetValue(command, out var v) ? v : CommandVisibility.All;
 
         /// <summary>
         /// Runs a command: an export asks for no file here (there is no preview window), printing

@@ -37,7 +37,6 @@ namespace Microsoft.Practices.EnterpriseLibrary.Caching
     /// <summary>Decides when a cached item has expired.</summary>
     public interface ICacheItemExpiration
     {
-        bool HasExpired();
         void Notify();
         void Initialize(CacheItem owningCacheItem);
     }
@@ -66,9 +65,6 @@ namespace Microsoft.Practices.EnterpriseLibrary.Caching
         public DateTime LastAccessedTime { get; set; }
 
         public ICacheItemExpiration[] GetExpirations() => (ICacheItemExpiration[])_expirations.Clone();
-
-        /// <summary>True when any of its expirations has expired.</summary>
-        public bool HasExpired() => _expirations.Any(e => e.HasExpired());
     }
 }
 
@@ -89,8 +85,6 @@ namespace Microsoft.Practices.EnterpriseLibrary.Caching.Expirations
         }
 
         public DateTime AbsoluteExpirationTime { get; }
-
-        public bool HasExpired() => DateTime.UtcNow >= AbsoluteExpirationTime;
 
         public void Notify()
         {

@@ -749,11 +749,6 @@ namespace FTM.Data.NextDB
             _syncManager?.SetExceptionNotifyee(_exceptionNotifyee);
         }
 
-        internal IDbSyncManager SyncMap
-        {
-            get { return _syncManager; }
-        }
-
         public void SetExceptionNotifyee(IExceptionNotifyee notifyee)
         {
             _exceptionNotifyee = notifyee;

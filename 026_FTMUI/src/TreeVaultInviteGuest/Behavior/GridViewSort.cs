@@ -12,7 +12,6 @@ namespace FTM.UI.Common.TreeVaultInviteGuest.Behavior
     /// </summary>
     public interface IGridViewSortComparerProvider
     {
-        IComparer GetComparer(string propertyName, ListSortDirection sortDirection);
     }
 
     /// <summary>

@@ -37,7 +37,6 @@ namespace FTM.BaseWPF.Reports.Document
 
     public interface IDocumentContentRenderer : IContentRenderer, IDisposable
     {
-        void AddAutoIndex();
         void AddPageBreak();
     }
 
@@ -90,7 +89,6 @@ namespace FTM.BaseWPF.Reports.Document
         void SetKeepWithNextParagraph(bool? doKeep);
         void SetMargins(double? top, double? bottom = null);
         void SetIndentation(double? left = null, double? right = null, double? firstLine = null);
-        void SetTabStops(params double[] positions);
         void SetTextAlignment(HorizontalAlignment? val);
         void SetVerticalAlignment(VerticalAlignment? val);
     }
@@ -104,7 +102,6 @@ namespace FTM.BaseWPF.Reports.Document
         void SetFontName(string name);
         void SetFontPosition(FontPosition? pos);
         void SetFontSize(double? points);
-        void SetSmallCaps(bool? flag);
     }
 
     public interface IStyleBase
@@ -142,7 +139,6 @@ namespace FTM.BaseWPF.Reports.Document
         IRunStyle GetRunStyle(RunStyleID id);
         IHeader CreateHeader(HeaderFooterType type);
         IFooter CreateFooter(HeaderFooterType type);
-        void SetColumns(short count, double spacing);
         void SetPageSize(double w, double h);
         void SetPageMargins(double left, double top, double right, double bottom);
         void SetHeaderFooterMargins(double? header, double? footer);
