@@ -8,7 +8,7 @@ using DevExpress.XtraReports.UI;
 
 namespace DevExpress.Utils
 {
-    public enum DefaultBoolean { True, False, Default }
+    public enum DefaultBoolean { True }
 }
 
 namespace DevExpress.XtraPrinting

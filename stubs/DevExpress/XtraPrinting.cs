@@ -21,7 +21,7 @@ namespace DevExpress.XtraPrinting
     [Flags]
     public enum BorderSide { None = 0, Left = 1, Top = 2, Right = 4, Bottom = 8, All = 15 }
 
-    public enum BorderDashStyle { Solid, Dash, Dot, DashDot, DashDotDot, Double }
+    public enum BorderDashStyle { Solid, Dot }
 
     public enum TextAlignment
     {
@@ -29,11 +29,11 @@ namespace DevExpress.XtraPrinting
         BottomLeft = 256, BottomCenter = 512, BottomRight = 1024, TopJustify = 2048, MiddleJustify = 4096, BottomJustify = 8192
     }
 
-    public enum ImageSizeMode { Normal, StretchImage, AutoSize, CenterImage, ZoomImage, Squeeze, Tile }
+    public enum ImageSizeMode { Normal, StretchImage, AutoSize, CenterImage, ZoomImage }
 
-    public enum PrintingSystemCommand { None, ExportPdf, ExportRtf, ExportCsv, ExportHtm, ExportTxt, ExportGraphic, ExportXls, ExportXlsx, ExportMht, Print, PrintDirect, PageSetup, SendPdf, SendRtf, SendFile }
+    public enum PrintingSystemCommand { None, ExportPdf, ExportRtf, ExportCsv, ExportHtm, ExportTxt, ExportGraphic, ExportMht, Print, PrintDirect, SendPdf }
 
-    public enum CommandVisibility { None, Toolbar, Menu, All }
+    public enum CommandVisibility { None }
 
     public struct PaddingInfo
     {

@@ -32,12 +32,12 @@ namespace DevExpress.XtraReports.UI
     public enum LineDirection { Horizontal, Vertical, Slant, BackSlant }
     public enum XRColumnSortOrder { None, Ascending, Descending }
     public enum GroupUnion { None, WholePage, WithFirstDetail }
-    public enum GroupFooterUnion { None, WithLastDetail }
+    public enum GroupFooterUnion { None }
     public enum PageInfo { None, Number, NumberOfTotal, RomNumber, RomLowNumber, DateTime, UserName, Total }
-    public enum ReportUnit { HundredthsOfAnInch, TenthsOfAMillimeter, Pixels }
+    public enum ReportUnit { HundredthsOfAnInch, TenthsOfAMillimeter }
     public enum MultiColumnMode { None, UseColumnCount, UseColumnWidth }
-    public enum ColumnDirection { DownThenAcross, AcrossThenDown }
-    public enum SummaryRunning { None, Group, Page, Report }
+    public enum ColumnDirection { DownThenAcross }
+    public enum SummaryRunning { None, Group }
     public enum SummaryFunc { Sum, Count, Avg, Min, Max, RecordNumber }
 
     public delegate void PrintOnPageEventHandler(object sender, PrintOnPageEventArgs e);
@@ -288,7 +288,7 @@ namespace DevExpress.XtraReports.UI
         public ImageAlignment ImageAlignment { get; set; }
     }
 
-    public enum ImageAlignment { Default, TopLeft, TopCenter, TopRight, MiddleLeft, MiddleCenter, MiddleRight, BottomLeft, BottomCenter, BottomRight }
+    public enum ImageAlignment { Default }
 
     /// <summary>
     /// Rich text; printed as its plain text.
@@ -312,7 +312,7 @@ namespace DevExpress.XtraReports.UI
         }
     }
 
-    public enum XRRichTextStreamType { RtfText, PlainText, HtmlText }
+    public enum XRRichTextStreamType { RtfText }
 
     public class XRTable : XRControl
     {

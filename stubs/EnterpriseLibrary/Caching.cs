@@ -23,9 +23,6 @@ namespace Microsoft.Practices.EnterpriseLibrary.Caching
     public enum CacheItemRemovedReason
     {
         Expired,
-        Removed,
-        Scavenged,
-        Unknown,
     }
 
     /// <summary>Told when an item leaves the cache, so the value can be refreshed.</summary>

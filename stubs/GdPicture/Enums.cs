@@ -20,20 +20,12 @@ namespace GdPicture9
         OK = 0,
         GenericError = 1,
         InvalidParameter = 2,
-        OutOfMemory = 3,
-        FileNotFound = 10,
         UnknownImageFormat = 13
     }
 
     public enum TiffCompression
     {
-        TiffCompressionAUTO = -1,
-        TiffCompressionNONE = 1,
-        TiffCompressionCCITT3 = 2,
-        TiffCompressionCCITT4 = 4,
         TiffCompressionLZW = 5,
-        TiffCompressionRLE = 6,
-        TiffCompressionJPEG = 7,
         TiffCompressionPACKBITS = 32773
     }
 
@@ -55,8 +47,7 @@ namespace GdPicture9
 
     public enum ViewerMouseWheelMode
     {
-        MouseWheelModeZoom,
-        MouseWheelModeVerticalScroll
+        MouseWheelModeZoom
     }
 
     public enum ViewerDocumentAlignment
@@ -77,7 +68,6 @@ namespace GdPicture9
 
     public enum MouseButton
     {
-        MouseButtonLeft,
-        MouseButtonRight
+        MouseButtonLeft
     }
 }

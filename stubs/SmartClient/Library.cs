@@ -257,8 +257,6 @@ namespace Microsoft.Practices.SmartClient.Library
     {
         /// <summary>A job not yet started is taken off the pool and never runs.</summary>
         RemoveWhenCanceled,
-        /// <summary>The job stays queued and runs; it is only marked cancelled.</summary>
-        LeaveWhenCanceled,
     }
 
     /// <summary>A work item queued on MyThreadPool.</summary>

@@ -10,8 +10,7 @@ namespace TXTextControl
 {
     public enum StringStreamType
     {
-        RichTextFormat,
-        PlainText
+        RichTextFormat
     }
 
     /// <summary>Frame lines drawn round an inserted object (flags).</summary>

@@ -7,8 +7,7 @@ namespace VistaDB
 {
     public enum CypherType
     {
-        None,
-        Blowfish
+        None
     }
 
     /// <summary>

@@ -8,24 +8,17 @@ namespace WIALib
 {
     public enum WiaDeviceType
     {
-        UnspecifiedDeviceType = 0,
-        ScannerDeviceType = 1,
-        CameraDeviceType = 2,
-        VideoDeviceType = 3
+        ScannerDeviceType = 1
     }
 
     public enum WiaImageIntent
     {
-        UnspecifiedIntent = 0,
-        ColorIntent = 1,
-        GrayscaleIntent = 2,
-        TextIntent = 4
+        ColorIntent = 1
     }
 
     public enum WiaImageBias
     {
-        MinimizeSize = 65536,
-        MaximizeQuality = 131072
+        MinimizeSize = 65536
     }
 
     public class DeviceInfo

@@ -10,27 +10,17 @@ namespace FTM.ShellLib
     {
         public enum FileOperations : uint
         {
-            FO_MOVE = 0x0001,
-            FO_COPY = 0x0002,
-            FO_DELETE = 0x0003,
-            FO_RENAME = 0x0004
+            FO_DELETE = 0x0003
         }
 
         [Flags]
         public enum ShellFileOperationFlags : ushort
         {
-            FOF_MULTIDESTFILES = 0x0001,
-            FOF_CONFIRMMOUSE = 0x0002,
             FOF_SILENT = 0x0004,
-            FOF_RENAMEONCOLLISION = 0x0008,
             FOF_NOCONFIRMATION = 0x0010,
-            FOF_WANTMAPPINGHANDLE = 0x0020,
             FOF_ALLOWUNDO = 0x0040,
-            FOF_FILESONLY = 0x0080,
-            FOF_SIMPLEPROGRESS = 0x0100,
             FOF_NOCONFIRMMKDIR = 0x0200,
-            FOF_NOERRORUI = 0x0400,
-            FOF_NOCOPYSECURITYATTRIBS = 0x0800
+            FOF_NOERRORUI = 0x0400
         }
 
         public FileOperations Operation { get; set; }

@@ -71,7 +71,6 @@ namespace Interop.Shell32
     /// </summary>
     public enum ShellSpecialFolderConstants
     {
-        ssfDESKTOP = 0,
         ssfBITBUCKET = 10
     }
 }
