@@ -444,6 +444,15 @@ namespace FTM.Charting.Shared.Models
         /// <summary>
         /// Space between generations (Width) and between boxes of a generation (Height).
         /// </summary>
+        /// <summary>
+        /// The named spacing of the boxes (setting it sets NodeSpacing to match).
+        /// </summary>
+        public virtual Spacing Spacing
+        {
+            get { lock (lockObj) { return layoutOptions.Spacing; } }
+            set { lock (lockObj) { layoutOptions.Spacing = value; } }
+        }
+
         public SizeF NodeSpacing
         {
             get { lock (lockObj) { return layoutOptions.NodeSpacing; } }
