@@ -3,12 +3,15 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using FTM.Data;
+using TaldaTor.Shared;
 using FTM.Shared;
 using FTM.Media.Views;
 using TaldaTor.Shared.Interfaces;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.EventBroker;
+using Microsoft.Practices.SmartClient.Library;
 using Xunit;
+using static FTM.Tests.ModalDialogs;
 
 namespace FTM.Tests
 {
@@ -74,6 +77,204 @@ namespace FTM.Tests
 
             Assert.Equal(new[] { Tuple.Create(media[1], true), Tuple.Create(media[1], false) }, listener.Changed.ToArray());
             Assert.Equal(media[1], listener.Missing.Single());
+        }
+        // P60 find, from the media workspace (017's module controller, as its Find Media command
+        // runs it): the picture chosen in the find dialog (view by type, the Photos row) becomes
+        // the selection of the workspace that was active.
+        [Fact]
+        public void PictureFoundFromTheMediaWorkspaceBecomesItsSelection()
+        {
+            var dm = Open(true);
+            var media = BusinessRules.Media.Add(dm, new List<string> { Image("ann.png", Color.Red), Image("bob.png", Color.Blue) });
+
+            IList<IMedia> chosen = null;
+            OnUiThread(() =>
+            {
+                var root = new WorkItem();
+                root.Services.Add<IDataService>(dm);
+                root.Services.AddNew<FTM.Sync.Composite.SyncManager, FTM.Shared.Services.ISyncService>();
+                root.Services.AddNew<WorkItemActivationService, IWorkItemActivationService>();
+                root.Workspaces.Add(new Microsoft.Practices.SmartClient.Library.Workspaces.WindowWorkspace(), "ModalWindows");
+                root.State["MediaViewByObject"] = 0;
+                var module = root.WorkItems.AddNew<ControlledWorkItem<FTM.UI.MediaModule.ModuleController>>();
+                var active = root.WorkItems.AddNew<WorkItem>();
+                active.Activate();
+
+                var context = new QueueContext();
+                System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
+                System.Threading.SynchronizationContext.SetSynchronizationContext(context);
+                try
+                {
+                    Modal(() => module.Controller.CommandFindMedia(null, EventArgs.Empty), form =>
+                    {
+                        var view = Controls(form).OfType<MediaListView>().Single();
+                        var lists = (System.Windows.Forms.ListView)form.Controls.Find("lstLists", true).Single();
+                        Pump(() => lists.VirtualListSize == 3, context);
+                        lists.Items[1].Selected = true;
+                        Pump(() => view.MediaCollection?.Count == 2, context);
+                        var bob = new List<IMedia> { view.MediaCollection.ToList().Single(m => m.ID == media[1].ID) };
+                        view.SelectedItems = bob;
+                        view.SelectMediaItems(bob);
+                        ((System.Windows.Forms.Button)form.Controls.Find("btnOK", true).Single()).PerformClick();
+                    });
+                }
+                finally { System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = true; }
+                chosen = active.State["SelectedMedia"] as IList<IMedia>;
+            });
+
+            Assert.Equal(media[1].ID, chosen.Single().ID);
+        }
+
+        public class FilterListener
+        {
+            public IPerson Person;
+
+            [EventSubscription("MediaFilterPersonSelected")]
+            public void OnPersonSelected(object sender, EventArgs<IPerson> args)
+            {
+                Person = args.Data;
+            }
+        }
+
+        // P60 manage, the workspace's left list (017): viewed by people it lists the tree's
+        // people by name, then the row for media linked to nobody; choosing a person filters the
+        // media to that person's.
+        [Fact]
+        public void MediaViewedByPeopleListsThePeopleAndFiltersToTheOneChosen()
+        {
+            var dm = Open(true);
+            dm.People.Create(new PersonData { Name = new PersonName("Bob /Lee/"), Sex = Sex.Male });
+            var ann = dm.People.Create(new PersonData { Name = new PersonName("Ann /Lee/"), Sex = Sex.Female });
+
+            var rows = new List<string>();
+            FilterListener listener = null;
+            OnUiThread(() =>
+            {
+                var root = new WorkItem();
+                root.Services.Add<IDataService>(dm);
+                root.State["MediaViewByObject"] = (int)FTM.UI.MediaModule.MediaListFilterType.All;
+                listener = root.Items.AddNew<FilterListener>();
+                var context = new QueueContext();
+                System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
+                System.Threading.SynchronizationContext.SetSynchronizationContext(context);
+                try
+                {
+                    using (var form = new System.Windows.Forms.Form())
+                    {
+                        var view = root.WorkItems.AddNew<WorkItem>().Items.AddNew<FTM.UI.MediaModule.MediaCollectionListView>();
+                        form.Controls.Add(view);
+                        form.Show();
+                        var lists = (System.Windows.Forms.ListView)view.Controls.Find("lstLists", true).Single();
+                        Pump(() => lists.VirtualListSize == 3, context);
+                        view.ChangeCategory((int)FTM.UI.MediaModule.MediaListFilterType.LinkedPerson, -1);
+                        Pump(() => lists.VirtualListSize == 3 && lists.Items[0].Tag is IPerson, context);
+                        rows.AddRange(Enumerable.Range(0, lists.VirtualListSize).Select(i => lists.Items[i].Text));
+                        lists.Items[0].Selected = true;
+                    }
+                }
+                finally { System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = true; }
+            });
+
+            Assert.Equal(new[] { ann.ToString("R"), "Lee, Bob", GlobalStrings.MediaListUnlinked }, rows.ToArray());
+            Assert.Equal(ann.ID, listener.Person.ID);
+        }
+
+        // P62 slide show: the movie of the two pictures chosen in the save dialog is an AVI of
+        // one video stream, the pictures' frames in turn (the first frame red at its centre, the
+        // last blue).
+        [Fact]
+        public void SlideShowMovieOfThePicturesIsWrittenAsAnAvi()
+        {
+            var dm = Open(true);
+            var media = BusinessRules.Media.Add(dm, new List<string> { Image("ann.png", Color.Red), Image("bob.png", Color.Blue) });
+            string movie = System.IO.Path.Combine(_dir, "show.avi");
+
+            OnUiThread(() =>
+            {
+                var root = new WorkItem();
+                root.Services.Add<IDataService>(dm);
+                root.State["SelectedMedia"] = media;
+                var show = root.WorkItems.AddNew<ControlledWorkItem<SlideShowController>>();
+                Modal(() => show.Run(), dialog =>
+                {
+                    var name = Controls(dialog).OfType<System.Windows.Forms.ComboBox>().First(c => c.GetType() == typeof(System.Windows.Forms.ComboBox) && c.Text == "");
+                    name.Text = movie;
+                    Controls(dialog).OfType<System.Windows.Forms.Button>().First(b => b.Text.Replace("&", "") == "Save").PerformClick();
+                    // Its OK ends the dialog's loop; hidden now, so the helper does not close (cancel) it.
+                    dialog.Hide();
+                });
+            });
+
+            byte[] avi = System.IO.File.ReadAllBytes(movie);
+            Func<int, string> fourcc = at => System.Text.Encoding.ASCII.GetString(avi, at, 4);
+            Func<int, int> int32 = at => BitConverter.ToInt32(avi, at);
+            Assert.Equal("RIFF", fourcc(0));
+            Assert.Equal("AVI ", fourcc(8));
+            Assert.Equal(avi.Length - 8, int32(4));
+            Assert.Equal("vids", fourcc(108));
+            int frames = int32(48), width = int32(64), height = int32(68);
+            Assert.True(frames >= 2 && frames % 2 == 0);
+            Assert.Equal("movi", fourcc(220));
+            int frameSize = int32(228), stride = (width * 3 + 3) / 4 * 4;
+            Func<int, Color> centre = frame =>
+            {
+                int at = 232 + frame * (frameSize + 8) + (height / 2) * stride + (width / 2) * 3;
+                return Color.FromArgb(avi[at + 2], avi[at + 1], avi[at]);
+            };
+            Assert.Equal(Color.Red.ToArgb(), centre(0).ToArgb());
+            Assert.Equal(Color.Blue.ToArgb(), centre(frames - 1).ToArgb());
+        }
+
+        private class LinksView : FTM.UI.MediaModule.IMediaDetailsPeoplePlaceView
+        {
+            public readonly System.Threading.ManualResetEventSlim Refreshed = new System.Threading.ManualResetEventSlim();
+            public void RefreshLinksList() { Refreshed.Set(); }
+            public void UpdateMedia(IList<IMedia> media) { }
+            public void SelectListItem(int index) { }
+            public void PreferencesChanged(FTM.UI.Common.ProgramSettingsInfoChanged.SettingsChanged info) { }
+            public void Wait(bool waiting) { }
+        }
+
+        // P60 details / usage (017's people-and-places list): the picture selected lists what it
+        // is linked to, by the owner's name (Ann before Bob, whatever the order of linking).
+        [Fact]
+        public void LinksOfTheSelectedPictureAreListedByTheOwnersName()
+        {
+            var dm = Open(true);
+            var bob = dm.People.Create(new PersonData { Name = new PersonName("Bob /Lee/"), Sex = Sex.Male });
+            var ann = dm.People.Create(new PersonData { Name = new PersonName("Ann /Lee/"), Sex = Sex.Female });
+            var media = BusinessRules.Media.Add(dm, new List<string> { Image("ann.png", Color.Red), Image("bob.png", Color.Blue) });
+            BusinessRules.Media.Link((IMediaContainer)bob, new List<IMedia> { media[0] });
+            BusinessRules.Media.Link((IMediaContainer)ann, new List<IMedia> { media[0] });
+
+            var root = new WorkItem();
+            root.Services.Add<IDataService>(dm);
+            var details = root.WorkItems.AddNew<WorkItem>();
+            details.Activate();
+            var presenter = details.Items.AddNew<FTM.UI.MediaModule.MediaDetailsPeoplePlaceViewPresenter>();
+            var view = new LinksView();
+            presenter.View = view;
+            presenter.OnMediaSelected(this, new MediaEventArgs(new List<IMedia> { media[0] }));
+
+            Assert.True(view.Refreshed.Wait(TimeSpan.FromSeconds(20)));
+            var links = presenter.SortedMediaLinksList;
+            Assert.Equal(new[] { (int)ann.ID, (int)bob.ID }, Enumerable.Range(0, links.Count).Select(i => links[i].OwnerId).ToArray());
+            Assert.Equal(1, links.FindFirstPersonIndex((int)bob.ID));
+        }
+
+        private static IEnumerable<System.Windows.Forms.Control> Controls(System.Windows.Forms.Control parent) =>
+            parent.Controls.Cast<System.Windows.Forms.Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
+
+        // Runs the dialog's loop until the condition holds (its lists load in the background).
+        private static void Pump(Func<bool> done, QueueContext context)
+        {
+            var until = DateTime.Now.AddSeconds(20);
+            while (!done() && DateTime.Now < until)
+            {
+                context.Run();
+                System.Threading.Thread.Sleep(20);
+            }
+            Assert.True(done());
         }
     }
 }
