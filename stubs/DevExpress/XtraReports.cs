@@ -177,7 +177,6 @@ namespace DevExpress.XtraReports.UI
         public XRControlCollection Controls { get; }
         public XRControl Parent { get; internal set; }
         public XRSummary Summary { get; set; }
-        public string StyleName { get; set; }
 
         public event PrintEventHandler BeforePrint;
         public event EventHandler AfterPrint;
@@ -285,10 +284,7 @@ namespace DevExpress.XtraReports.UI
         public Image Image { get; set; }
         public string ImageUrl { get; set; }
         public ImageSizeMode Sizing { get; set; }
-        public ImageAlignment ImageAlignment { get; set; }
     }
-
-    public enum ImageAlignment { Default }
 
     /// <summary>
     /// Rich text; printed as its plain text.
@@ -304,15 +300,7 @@ namespace DevExpress.XtraReports.UI
         }
 
         public string SerializableRtfString { get => Rtf; set => Rtf = value; }
-
-        public void LoadFile(System.IO.Stream stream, XRRichTextStreamType type)
-        {
-            using (var reader = new System.IO.StreamReader(stream))
-                Rtf = reader.ReadToEnd();
-        }
     }
-
-    public enum XRRichTextStreamType { RtfText }
 
     public class XRTable : XRControl
     {
@@ -388,7 +376,6 @@ namespace DevExpress.XtraReports.UI
         public bool PrintAtBottom { get; set; }
         public bool Expanded { get; set; } = true;
         public SortedControls SortedControls => new SortedControls(Controls.Cast<XRControl>());
-        public XRControlStyle Styles { get; set; }
     }
 
     public class SortedControls : List<XRControl>
