@@ -17,8 +17,6 @@ namespace TaldaTor.Shared.Contacts
         /// </summary>
         object Photo { get; }
 
-        IEnumerable<IContactGroup> Memberships { get; }
-
         IEnumerable<IEmailAddress> EmailAddresses { get; }
 
         IEnumerable<string> Phones { get; }
