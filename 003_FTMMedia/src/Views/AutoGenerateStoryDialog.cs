@@ -53,7 +53,7 @@ namespace FTM.Media.Views
             {
                 if (this.alwaysUseCheckBox.Checked)
                 {
-                    Settings.Default.Auto_PopulateSmartStories = AutoPopulateSmartStories.BlankPage;
+                    Settings.Default.Auto_PopulateSmartStories = AutoPopulateSmartStories.LeaveBlank;
                 }
 
                 this.DialogResult = DialogResult.No;
