@@ -11,6 +11,7 @@ using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using TaldaTor.Shared.Data.FactServiceAgent;
 using System.Collections;
+using Microsoft.Practices.ObjectBuilder;
 
 namespace FTM.Media.Views {
     [ToolboxItem(false)]
@@ -256,7 +257,7 @@ namespace FTM.Media.Views {
             // Only facts whose type carries the Date flag are listed. Facts whose date is null are
             // still dropped later, at insertion.
             foreach (IFact fact in selectedPerson.Facts.FindAll(HasDate())) {
-                item = new TimelineEventItem(TimelineEventType.Fact, fact);
+                item = new TimelineEventItem(TimelineEventType.Individual, fact);
                 _eventList.Add(item);
             }
 
@@ -272,7 +273,7 @@ namespace FTM.Media.Views {
                         otherPerson = relationship.Primary;
                     }
 
-                    item = new TimelineEventItem(TimelineEventType.Relationship, fact, otherPerson, relationship, null);
+                    item = new TimelineEventItem(TimelineEventType.Shared, fact, otherPerson, relationship, null);
                     _eventList.Add(item);
                 }
             }
@@ -404,7 +405,7 @@ namespace FTM.Media.Views {
 
             ICollection<HistoricalFact> bookFacts = Utils.GetHistoricalFactListForPerson(_presenter.SelectdPerson);
             foreach (HistoricalFact fact in bookFacts) {
-                alist.Add(new TimelineEventItem(TimelineEventType.Book, fact));
+                alist.Add(new TimelineEventItem(TimelineEventType.Historic, fact));
             }
             return alist;
         }
