@@ -136,7 +136,7 @@ namespace FTM.Import
             _treeName = System.IO.Path.GetFileNameWithoutExtension(ftmFile);
 
             IProvideData provider = Sync.Shared.API3.ProvideDataCreator.Create(downloadTreeRespons);
-            var project = dataReader.ReadProject(provider, true);
+            var project = dataReader.ReadProject(provider);
             project.Name = _treeName;
 
             //If data version is different from what we know how to process, don't process it
@@ -838,6 +838,579 @@ namespace FTM.Import
 
             }
         }
+
+        #region Mapping methods
+
+        private readonly Dictionary<string, int> _repositoryLookup = new Dictionary<string, int>();
+        private readonly List<Tuple<int, int>> _relationshipsToDelete = new List<Tuple<int, int>>();
+        private readonly Dictionary<string, string> _preferredPhotosToSend = new Dictionary<string, string>();
+
+        private void nameAuth_ParseFailure(object sender, NameParseEventArgs e)
+        {
+        }
+
+        private void dateAuth_ParseFailure(object sender, DateParseEventArgs e)
+        {
+            _dateError = e.Error;
+        }
+
+        /// <summary>
+        /// The local person a download id names: a person of this run by its cloud id, else a local id.
+        /// </summary>
+        private IDbPerson FindFtmPerson(string amtOrLocalId)
+        {
+            if (string.IsNullOrEmpty(amtOrLocalId))
+                return null;
+            PersonID pid;
+            int id;
+            if (_indAmtToFtmLookup.TryGetValue(amtOrLocalId, out pid))
+                id = (int)pid;
+            else if (!int.TryParse(amtOrLocalId, out id) && !int.TryParse(_syncManager.GetPersonFtmIdString(amtOrLocalId), out id))
+                return null;
+            return id > 0 && FtmDatabase.DbPersonManager.ContainsObject(id) ? FtmDatabase.DbPersonManager.Get(id) : null;
+        }
+
+        private IDbPerson GetFtmPerson(FTM.Sync.Data.Person amtPerson)
+        {
+            return FindFtmPerson(amtPerson.AmtId) ?? FindFtmPerson(amtPerson.Id);
+        }
+
+        private void ProcessNote(FTM.Sync.Data.Note note, NoteOwnerType ownerType, IList<IDbNote> notes, IDbDataObject owner)
+        {
+            int id;
+            IDbNote dbNote = int.TryParse(note.Id, out id) ? notes.FirstOrDefault(n => n.ID == id) : null;
+            if (dbNote == null)
+                dbNote = notes.FirstOrDefault(n => (n.Category == "Research") == note.IsResearchNote);
+            if (note.Operation == OperationType.Delete)
+            {
+                if (dbNote != null)
+                    FtmDatabase.DbNoteManager.RemoveObject(dbNote);
+                return;
+            }
+            if (dbNote == null)
+                dbNote = note.IsResearchNote ? FtmDatabase.DbNoteManager.CreateNote(owner, "Research") : FtmDatabase.DbNoteManager.CreateNote(owner);
+            dbNote.Text = note.Value;
+            dbNote.Private = note.IsPrivate;
+            dbNote.Save();
+            note.Id = dbNote.ID.ToString();
+        }
+
+        private void ProcessRepoAndSources()
+        {
+            foreach (var repo in _project.Repositories)
+            {
+                int id;
+                IDbRepository dbRepo = int.TryParse(repo.Id, out id) && FtmDatabase.DbRepositoryManager.ContainsObject(id) ? FtmDatabase.DbRepositoryManager.Get(id) : null;
+                if (repo.Operation == OperationType.Delete || WasDeletedOnFtm(FTM.Export.VeldaniaSyncExportProvider.GetDeletedRepositoryHash(repo.AmtId)))
+                {
+                    if (dbRepo != null && repo.Operation == OperationType.Delete)
+                        FtmDatabase.DbRepositoryManager.RemoveObject(dbRepo);
+                    continue;
+                }
+                if (dbRepo == null)
+                    dbRepo = FtmDatabase.DbRepositoryManager.CreateRepository();
+                dbRepo.Name = repo.Name;
+                dbRepo.Address = repo.Address;
+                dbRepo.Email = repo.Email;
+                dbRepo.Phone = repo.Phone;
+                FtmDatabase.DbRepositoryManager.SaveObject(dbRepo);
+                repo.Id = dbRepo.ID.ToString();
+                if (!string.IsNullOrEmpty(repo.AmtId))
+                    _repositoryLookup[repo.AmtId] = dbRepo.ID;
+            }
+
+            foreach (var source in _project.Sources)
+            {
+                int id;
+                IDbMasterSource dbSource = int.TryParse(source.Id, out id) && FtmDatabase.DbMasterSourceManager.ContainsObject(id) ? FtmDatabase.DbMasterSourceManager.Get(id) : null;
+                if (source.Operation == OperationType.Delete || WasDeletedOnFtm(FTM.Export.VeldaniaSyncExportProvider.GetDeletedSourceHash(source.AmtId)))
+                {
+                    if (dbSource != null && source.Operation == OperationType.Delete)
+                        FtmDatabase.DbMasterSourceManager.RemoveObject(dbSource);
+                    continue;
+                }
+                if (dbSource == null)
+                    dbSource = FtmDatabase.DbMasterSourceManager.CreateMasterSource();
+                dbSource.Title = source.Title;
+                dbSource.Author = source.Author;
+                dbSource.PublisherName = source.Publisher;
+                dbSource.PublisherLocation = source.PublishLocation;
+                dbSource.PublishDate = source.PublishDate;
+                dbSource.CallNumber = source.CallNumber;
+                dbSource.Comments = source.Comments;
+                int repoId;
+                if (!string.IsNullOrEmpty(source.RepositoryId) && (_repositoryLookup.TryGetValue(source.RepositoryId, out repoId) || int.TryParse(source.RepositoryId, out repoId)))
+                    dbSource.RepositoryID = repoId;
+                FtmDatabase.DbMasterSourceManager.SaveObject(dbSource);
+                source.Id = dbSource.ID.ToString();
+                if (!string.IsNullOrEmpty(source.AmtId))
+                    _masterSourceLookup[source.AmtId] = dbSource.ID;
+                _numSources++;
+            }
+        }
+
+        /// <summary>
+        /// The tree's fact type a download fact is of: names, sex, birth and death by their token, any
+        /// other by its type's name (made when the tree has no type of that name).
+        /// </summary>
+        private IDbFactType GetFactType(FTM.Sync.Data.Fact fact)
+        {
+            IDbFactType factType;
+            if (fact.Token != FactTokenName.EventOrFact)
+            {
+                if (!_FactTypeLookup.TryGetValue(fact.Token, out factType))
+                {
+                    int typeId = fact.Token == FactTokenName.Name ? (int)FactTypeID.Name : fact.Token == FactTokenName.Sex ? (int)FactTypeID.Sex
+                        : fact.Token == FactTokenName.Birth ? (int)FactTypeID.Birth : (int)FactTypeID.Death;
+                    factType = FtmDatabase.DbFactTypeManager.Get(typeId);
+                    _FactTypeLookup[fact.Token] = factType;
+                }
+                return factType;
+            }
+            string name = string.IsNullOrEmpty(fact.Type) ? "Unknown" : fact.Type;
+            if (!_CustomFactTypeQueried)
+            {
+                foreach (var type in FtmDatabase.DbFactTypeManager.GetAll())
+                {
+                    if (!string.IsNullOrEmpty(type.Name) && !_CustomFactTypeLookup.ContainsKey(type.Name))
+                        _CustomFactTypeLookup[type.Name] = type;
+                }
+                _CustomFactTypeQueried = true;
+            }
+            if (!_CustomFactTypeLookup.TryGetValue(name, out factType))
+            {
+                factType = FtmDatabase.DbFactTypeManager.CreateFactType();
+                factType.Name = name;
+                factType.ShortName = name;
+                factType.Abbreviation = name;
+                factType.FactClass = (int)(FactTypeInfo.HasDate | FactTypeInfo.HasPlace | FactTypeInfo.HasText | (fact.IsUnion ? FactTypeInfo.Union : FactTypeInfo.Person));
+                FtmDatabase.DbFactTypeManager.SaveObject(factType);
+                _CustomFactTypeLookup[name] = factType;
+            }
+            return factType;
+        }
+
+        /// <summary>
+        /// A download fact's values written into a tree fact: a name from its parts, sex from its
+        /// letter, an event's date, place and description.
+        /// </summary>
+        private void FillFact(IDbFact dbFact, FTM.Sync.Data.Fact fact)
+        {
+            if (fact.Token == FactTokenName.Name)
+            {
+                dbFact.Text = ((fact.Given ?? string.Empty) + " /" + (fact.Family ?? string.Empty) + "/ " + (fact.Suffix ?? string.Empty)).Trim();
+            }
+            else if (fact.Token == FactTokenName.Sex)
+            {
+                var sex = fact.Value == "M" ? TaldaTor.Shared.Interfaces.Sex.Male : fact.Value == "F" ? TaldaTor.Shared.Interfaces.Sex.Female : TaldaTor.Shared.Interfaces.Sex.Unknown;
+                dbFact.Text = ((int)sex).ToString();
+            }
+            else
+            {
+                dbFact.Text = fact.Value;
+                string dateText = fact.Date?.Value;
+                if (string.IsNullOrWhiteSpace(dateText))
+                {
+                    dbFact.Date = null;
+                }
+                else
+                {
+                    _dateError = null;
+                    var date = _dateAuth.ParseDate(dateText) as TaldaTor.Shared.Date;
+                    dbFact.Date = (_dateError == null || _dateError.Severity == DateParseError.SeverityLevel.Warning) && date != null ? date.EncodeDate() : dateText;
+                }
+                var oldPlace = dbFact.Place;
+                dbFact.Place = string.IsNullOrWhiteSpace(fact.Place?.Value) ? null : FindOrCreatePlace(fact.Place.Value);
+                if (oldPlace != null && (dbFact.Place == null || dbFact.Place.ID != oldPlace.ID))
+                    _placesToDelete.Add(oldPlace.ID);
+            }
+            dbFact.Private = fact.IsPrivate;
+        }
+
+        private IDbPlace FindOrCreatePlace(string placeText)
+        {
+            var name = new PlaceName(placeText.Trim());
+            IDbPlace place = null;
+            try
+            {
+                place = FtmDatabase.DbPlaceManager.Get((int)FtmDatabase.DbPlaceManager.PlaceProvider.GetIdByPlaceName(name.EncodePlaceName()));
+            }
+            catch (FTM.Data.DF.DataObjectProvider.ObjectNotFoundException)
+            {
+            }
+            if (place == null)
+            {
+                place = FtmDatabase.DbPlaceManager.CreatePlace(name);
+                place.Save();
+            }
+            return place;
+        }
+
+        private IDbPerson ProcessPersonAndIndFacts(FTM.Sync.Data.Person amtPerson, int id)
+        {
+            IDbPerson person = id > 0 && FtmDatabase.DbPersonManager.ContainsObject(id) ? FtmDatabase.DbPersonManager.Get(id) : null;
+            if (amtPerson.Operation == OperationType.Delete)
+            {
+                if (person != null)
+                    FtmDatabase.DbPersonManager.RemoveObject(person);
+                return null;
+            }
+            if (person == null)
+            {
+                person = FtmDatabase.DbPersonManager.CreatePerson();
+                FtmDatabase.DbPersonManager.SaveObject(person);
+                _createdPersons.Add(person.ID);
+            }
+
+            foreach (var fact in amtPerson.Facts.Where(f => !f.IsUnion && f.Operation != OperationType.Delete))
+            {
+                if (WasDeletedOnFtm(FTM.Export.VeldaniaSyncExportProvider.GetDeletedFactHash(fact.AmtId)))
+                    continue;
+                int factId;
+                IDbFact dbFact = int.TryParse(fact.Id, out factId) ? person.Facts.FirstOrDefault(f => f.ID == factId) : null;
+                if (dbFact == null)
+                {
+                    var factType = GetFactType(fact);
+                    if (factType == null)
+                        continue;
+                    dbFact = person.CreateFact(0, factType.ID);
+                }
+                FillFact(dbFact, fact);
+                dbFact.Save();
+                if (fact.Preferred || !person.PreferredFacts.Any(f => f.FactTypeId == dbFact.FactTypeId))
+                    person.SetFactPreferred(dbFact);
+                fact.Id = dbFact.ID.ToString();
+            }
+
+            if (amtPerson.Note != null)
+                ProcessNote(amtPerson.Note, NoteOwnerType.Person, person.Notes, person);
+            if (amtPerson.ResearchNote != null)
+                ProcessNote(amtPerson.ResearchNote, NoteOwnerType.Person, person.Notes, person);
+
+            FtmDatabase.DbPersonManager.SaveObject(person);
+            amtPerson.Id = person.ID.ToString();
+            if (!string.IsNullOrEmpty(amtPerson.AmtId))
+            {
+                _indAmtToFtmLookup[amtPerson.AmtId] = (PersonID)person.ID;
+                _indAmtToFtmGuid[amtPerson.AmtId] = person.Guid;
+            }
+            _recordsProcesed++;
+            return person;
+        }
+
+        /// <summary>
+        /// Removes the person's facts the download marks deleted.
+        /// </summary>
+        private void DeletePersonLevelItems(FTM.Sync.Data.Person amtPerson, IDbPerson person)
+        {
+            foreach (var fact in amtPerson.Facts.Where(f => !f.IsUnion && f.Operation == OperationType.Delete))
+            {
+                int factId;
+                var dbFact = int.TryParse(fact.Id, out factId) ? person.Facts.FirstOrDefault(f => f.ID == factId) : null;
+                if (dbFact != null)
+                {
+                    if (dbFact.Place != null)
+                        _placesToDelete.Add(dbFact.Place.ID);
+                    person.Remove(dbFact);
+                }
+            }
+        }
+
+        private IDbRelationship FindOrCreateCouple(IDbPerson husband, IDbPerson wife)
+        {
+            IDbRelationship couple = null;
+            if (husband != null && wife != null)
+                couple = FtmDatabase.DbRelationshipManager.GetPeopleRelationship(husband.ID, wife.ID);
+            else
+            {
+                var one = husband ?? wife;
+                couple = one.Relationships.FirstOrDefault(r => r.Person1ID == 0 || r.Person2ID == 0);
+            }
+            if (couple != null)
+                return couple;
+            couple = FtmDatabase.DbRelationshipManager.CreateRelationship(husband, wife);
+            FtmDatabase.DbRelationshipManager.SaveObject(couple);
+            foreach (var spouse in new[] { husband, wife }.Where(p => p != null && p.PreferredRelationshipId == 0))
+            {
+                spouse.SetPreferredRelationship(couple, null);
+                FtmDatabase.DbPersonManager.SaveObject(spouse);
+            }
+            _numFamilies++;
+            return couple;
+        }
+
+        private static bool IsFemale(IDbPerson person)
+        {
+            return FTM.Shared.Utils.TranslateSex(person.Sex) == TaldaTor.Shared.Interfaces.Sex.Female;
+        }
+
+        /// <summary>
+        /// Each person's relationships joined in the tree: a relationship's role is the role its
+        /// target plays for the person (a parent, a child or a spouse); children get the couple of
+        /// their father and mother. Deleted ones are kept for DeleteRelationships.
+        /// </summary>
+        private void ProcessRelationships()
+        {
+            var parents = new Dictionary<int, IDbPerson[]>();
+            foreach (var amtPerson in _project.People.Where(p => p.Operation != OperationType.Delete))
+            {
+                var person = GetFtmPerson(amtPerson);
+                if (person == null)
+                    continue;
+                foreach (var rel in amtPerson.Relationships)
+                {
+                    var target = FindFtmPerson(rel.Target);
+                    if (target == null || target.ID == person.ID)
+                        continue;
+                    if (rel.Operation == OperationType.Delete || WasDeletedOnFtm(FTM.Export.VeldaniaSyncExportProvider.GetDeletedRelationshipHash(rel.AmtId)))
+                    {
+                        if (rel.Operation == OperationType.Delete)
+                            _relationshipsToDelete.Add(Tuple.Create(person.ID, target.ID));
+                        continue;
+                    }
+                    switch (rel.Role)
+                    {
+                        case Role.HusbandFather:
+                        case Role.WifeMother:
+                        case Role.Parent:
+                            AddParent(parents, person, target, rel.Role);
+                            break;
+                        case Role.Child:
+                            AddParent(parents, target, person, Role.Parent);
+                            break;
+                        case Role.Husband:
+                        case Role.Wife:
+                        case Role.Spouse:
+                        case Role.Partner:
+                            bool targetIsWife = rel.Role == Role.Wife || (rel.Role != Role.Husband && (IsFemale(target) || !IsFemale(person)));
+                            FindOrCreateCouple(targetIsWife ? person : target, targetIsWife ? target : person);
+                            break;
+                    }
+                }
+            }
+
+            foreach (var entry in parents)
+            {
+                var child = FtmDatabase.DbPersonManager.Get(entry.Key);
+                var couple = FindOrCreateCouple(entry.Value[0], entry.Value[1]);
+                if (child.ChildRelationships.Any(c => c.RelationshipId == couple.ID))
+                    continue;
+                foreach (var single in child.ChildRelationships.Where(c => c.Relationship != null && (c.Relationship.Person1ID == 0 || c.Relationship.Person2ID == 0)))
+                    _childrenToRemoveFromNullRelationships.Add(single);
+                var childRel = couple.CreateChildRelationship(child);
+                if (child.PreferredChildRelationshipId == 0)
+                    child.PreferredChildRelationship = childRel;
+                FtmDatabase.DbPersonManager.SaveObject(child);
+            }
+        }
+
+        private static void AddParent(Dictionary<int, IDbPerson[]> parents, IDbPerson child, IDbPerson parent, Role role)
+        {
+            IDbPerson[] pair;
+            if (!parents.TryGetValue(child.ID, out pair))
+                parents[child.ID] = pair = new IDbPerson[2];
+            bool mother = role == Role.WifeMother || (role != Role.HusbandFather && IsFemale(parent));
+            pair[mother ? 1 : 0] = parent;
+        }
+
+        /// <summary>
+        /// A child given both parents by this download leaves the one-parent couple it stood in.
+        /// </summary>
+        private void RemoveChildrenFromNullRelationships()
+        {
+            foreach (var childRel in _childrenToRemoveFromNullRelationships)
+            {
+                var single = childRel.Relationship;
+                single.Remove(childRel);
+                FtmDatabase.DbRelationshipManager.SaveObject(single);
+            }
+            _childrenToRemoveFromNullRelationships.Clear();
+        }
+
+        /// <summary>
+        /// The relationships the download marks deleted: the couple of the two, or the child's tie
+        /// to the parent's couples.
+        /// </summary>
+        private void DeleteRelationships()
+        {
+            foreach (var pair in _relationshipsToDelete)
+            {
+                var couple = FtmDatabase.DbRelationshipManager.GetPeopleRelationship(pair.Item1, pair.Item2);
+                if (couple != null)
+                {
+                    FtmDatabase.DbRelationshipManager.RemoveObject(couple);
+                    continue;
+                }
+                foreach (var ids in new[] { pair, Tuple.Create(pair.Item2, pair.Item1) })
+                {
+                    var child = FtmDatabase.DbPersonManager.Get(ids.Item1);
+                    foreach (var childRel in child.ChildRelationships.Where(c => c.Relationship != null && (c.Relationship.Person1ID == ids.Item2 || c.Relationship.Person2ID == ids.Item2)).ToList())
+                        child.Remove(childRel);
+                }
+            }
+            _relationshipsToDelete.Clear();
+        }
+
+        /// <summary>
+        /// A person whose preferred photo this download set is sent back up with it.
+        /// </summary>
+        private void SendUpPreferredPhoto(IDbPerson dbPerson, string imageId, int mediaFileId)
+        {
+            if (!_isIncrementalSync || _peopleReferencedForUpload == null)
+                return;
+            string key = dbPerson.ID.ToString();
+            _preferredPhotosToSend[key] = imageId;
+            if (!_peopleReferencedForUpload.Contains(key))
+                _peopleReferencedForUpload.Add(key);
+        }
+
+        private void AddPersonToUpload(string key)
+        {
+            string imageId;
+            _preferredPhotosToSend.TryGetValue(key, out imageId);
+            _projectToUpload.People.Add(new FTM.Sync.Data.Person
+            {
+                Id = key,
+                AmtId = _syncManager.GetPersonAmtId(key),
+                ImageId = imageId,
+                Operation = OperationType.Modify
+            });
+        }
+
+        /// <summary>
+        /// The person's couple facts (marriage ...), on the couple with the fact's spouse, once for both spouses.
+        /// </summary>
+        private void ProcessUnionFacts(FTM.Sync.Data.Person amtPerson)
+        {
+            var person = GetFtmPerson(amtPerson);
+            foreach (var fact in amtPerson.Facts.Where(f => f.IsUnion))
+            {
+                var spouse = FindFtmPerson(fact.Spouse);
+                if (person == null || spouse == null)
+                    continue;
+                var couple = FtmDatabase.DbRelationshipManager.GetPeopleRelationship(person.ID, spouse.ID);
+                int factId;
+                string key = fact.AmtId ?? fact.Id;
+                if (fact.Operation == OperationType.Delete)
+                {
+                    if (couple != null && int.TryParse(fact.Id, out factId) && !_deletedUnionFacts.Contains(factId))
+                    {
+                        var dbFact = couple.Facts.FirstOrDefault(f => f.ID == factId);
+                        if (dbFact != null)
+                            FtmDatabase.DbFactManager.RemoveObject(dbFact);
+                        _deletedUnionFacts.Add(factId);
+                    }
+                    continue;
+                }
+                if (key != null && _RelationshipFactByHash.TryGetValue(key, out factId))
+                {
+                    fact.Id = factId.ToString();
+                    continue;
+                }
+                if (couple == null)
+                    couple = IsFemale(person) ? FindOrCreateCouple(spouse, person) : FindOrCreateCouple(person, spouse);
+                IDbFact unionFact = int.TryParse(fact.Id, out factId) ? couple.Facts.FirstOrDefault(f => f.ID == factId) : null;
+                if (unionFact == null)
+                    unionFact = couple.CreateFact(0, GetFactType(fact).ID);
+                FillFact(unionFact, fact);
+                unionFact.Save();
+                fact.Id = unionFact.ID.ToString();
+                if (key != null)
+                    _RelationshipFactByHash[key] = unionFact.ID;
+            }
+        }
+
+        /// <summary>
+        /// The person's web links the download marks deleted are removed (a download link names no address).
+        /// </summary>
+        private void ProcessWeblinks(IDbPerson person, FTM.Sync.Data.Person amtPerson)
+        {
+            foreach (var link in amtPerson.Weblinks.Where(w => w.Operation == OperationType.Delete))
+            {
+                int linkId;
+                var dbLink = int.TryParse(link.Id, out linkId) ? person.WebLinks.FirstOrDefault(w => w.ID == linkId) : null;
+                if (dbLink != null)
+                    person.Remove(dbLink);
+            }
+        }
+
+        /// <summary>
+        /// The person's citations: each of its source, page and text, linked to the facts its
+        /// references name (to the preferred name when it names none); a record citation is kept
+        /// for its image.
+        /// </summary>
+        private void ProcessCitations(IDbPerson person, FTM.Sync.Data.Person amtPerson)
+        {
+            foreach (var cit in amtPerson.Citations)
+            {
+                int citId;
+                IDbSource dbSource = int.TryParse(cit.Id, out citId) && FtmDatabase.DbCitationManager.ContainsObject(citId) ? FtmDatabase.DbCitationManager.Get(citId) : null;
+                if (cit.Operation == OperationType.Delete || WasDeletedOnFtm(FTM.Export.VeldaniaSyncExportProvider.GetDeletedPersonCitationHash(cit.AmtId)))
+                {
+                    if (dbSource != null && cit.Operation == OperationType.Delete)
+                        FtmDatabase.DbCitationManager.RemoveObject(dbSource);
+                    continue;
+                }
+                if (dbSource == null && !string.IsNullOrEmpty(cit.AmtId) && _sharedCitationLookup.TryGetValue(cit.AmtId, out citId))
+                    dbSource = FtmDatabase.DbCitationManager.Get(citId);
+                if (dbSource == null)
+                {
+                    dbSource = FtmDatabase.DbCitationManager.CreateSource();
+                    int masterId;
+                    string sourceKey = cit.SourceAmtId ?? cit.SourceId;
+                    if (sourceKey != null && (_masterSourceLookup.TryGetValue(sourceKey, out masterId) || int.TryParse(cit.SourceId, out masterId)))
+                        dbSource.MasterSourceID = masterId;
+                    if (cit.ReadOnly && !string.IsNullOrEmpty(cit.DatabaseId) && !string.IsNullOrEmpty(cit.RecordId) && _mediaFileDownloadList != null)
+                        _mediaFileDownloadList[dbSource] = cit;
+                }
+                dbSource.PageNumber = cit.Page;
+                dbSource.Comment = cit.Text;
+                FtmDatabase.DbCitationManager.SaveObject(dbSource);
+                cit.Id = dbSource.ID.ToString();
+                if (!string.IsNullOrEmpty(cit.AmtId))
+                    _sharedCitationLookup[cit.AmtId] = dbSource.ID;
+                if (cit.RtfNote != null)
+                    ProcessNote(cit.RtfNote, NoteOwnerType.Citation, dbSource.Notes, dbSource);
+
+                var facts = new List<IDbFact>();
+                foreach (var reference in cit.References.Where(r => r.Operation != OperationType.Delete && r.FactId != null))
+                {
+                    int factId;
+                    if (_currentPersonFactLookup.TryGetValue(reference.FactId, out factId) || int.TryParse(reference.FactId, out factId))
+                    {
+                        var fact = person.Facts.FirstOrDefault(f => f.ID == factId);
+                        if (fact != null)
+                            facts.Add(fact);
+                    }
+                }
+                if (facts.Count == 0)
+                {
+                    var name = person.PreferredFacts.FirstOrDefault(f => f.FactTypeId == (int)FactTypeID.Name);
+                    if (name != null)
+                        facts.Add(name);
+                }
+                foreach (var fact in facts)
+                    fact.AddSource(dbSource);
+            }
+        }
+
+        /// <summary>
+        /// Places a changed or deleted fact left are deleted when no fact names them any more.
+        /// </summary>
+        private void DeleteUnreferencedPlaces()
+        {
+            foreach (var placeId in _placesToDelete.Distinct())
+            {
+                if (!FtmDatabase.DbPlaceManager.ContainsObject(placeId))
+                    continue;
+                var place = FtmDatabase.DbPlaceManager.Get(placeId);
+                if (place.ReferenceCount == 0)
+                    FtmDatabase.DbPlaceManager.RemoveObject(place);
+            }
+            _placesToDelete.Clear();
+        }
+
+        #endregion // Mapping methods
 
         #region Helper Functions
 
