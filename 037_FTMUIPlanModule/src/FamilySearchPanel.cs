@@ -411,7 +411,7 @@ namespace FTM.UI.PlanModule
         {
             _progressDlg.Dispose();
             // The temp file is imported as unlinked into the path shown in the location label.
-            _presenter.ImportFile(_blankTempFile, txtProjectLocation.Text, LinkedUnlinkedAction.Unlinked, null);
+            _presenter.ImportFile(_blankTempFile, txtProjectLocation.Text, linkAction: LinkedUnlinkedAction.Unlinked, syncState: null);
         }
 
         private void CancelDownload(object sender, EventArgs e)

@@ -30,6 +30,10 @@ using FTM.UI.PlanModule.Constants;
 using FTM.UI.PlanModule.Views.PlanNewProjectPanel.NewTreeVault;
 using FTM.UI.PlanModule.Views.PlanNewProjectPanel.NewTreeVault.Behaviours;
 using FTM.Shared.Instrumentation;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using FTM.Services.FamilySearch;
 
 namespace FTM.UI.PlanModule
 {
@@ -704,5 +708,76 @@ namespace FTM.UI.PlanModule
 		{
 			return ImportFile(fileToImport, fileToSave, useMemoryDatabase, linkAction, syncState);
 		}
+
+		#region FamilySearch
+		/// <summary>
+		/// Empty until GetFamilySearchTreeName succeeds. StartFamilySearchDownload falls back to it
+		/// when no root is given.
+		/// </summary>
+		private string _fsUserPersonId = string.Empty;
+
+		internal void GetFamilySearchTreeName()
+		{
+			var fsService = WorkItem.Services.Get<IFamilySearchService>();
+			// A default token can never be cancelled.
+			CancellationToken token = new CancellationToken();
+
+			fsService.GetCurrentUserAsync(token).ContinueWith((t) =>
+			{
+			    // On failure or a null result, the tree name is cleared and the stored person id
+			    // keeps its previous value.
+			    if (t.IsFaulted || t.Result == null)
+			    {
+			        View.TreeName = "";
+			        return;
+			    }
+			    GetCurrentUserResponse currentUserResponse = t.Result;
+
+			    _fsUserPersonId = currentUserResponse.User.PersonId;
+			    // The last space-separated word of the full name is used; "Ann Marie Lee" gives
+			    // "Lee".
+			    View.TreeName = !string.IsNullOrEmpty(currentUserResponse.User.FullName) ?
+			        (currentUserResponse.User.FullName.Split(' ')).LastOrDefault() : string.Empty;
+			}, token);
+		}
+
+		internal Task<ExportPersonResponse> StartFamilySearchDownload(string rootId, int numGens, bool includeFam, DownloadProgress progress,
+			CancellationToken token)
+		{
+			// A null or empty root means download from the signed-in user's own person.
+			if (string.IsNullOrEmpty(rootId))
+			{
+			    rootId = _fsUserPersonId;
+			}
+			return WorkItem.Services.Get<FTM.Shared.Services.IFamilySearchService>().ExportTreeAsync(rootId, token,
+			    progress, numGens, includeFam);
+		}
+
+		internal bool LoginToFamilySearch()
+		{
+			IFamilySearchService _fs = WorkItem.Services.Get<IFamilySearchService>();
+			// An already signed-in session returns true without prompting.
+			if (_fs != null && _fs.IsLoggedIn)
+			    return true;
+
+			return _fs.Login();
+		}
+
+		internal void LogoutFromFamilySearch()
+		{
+			IFamilySearchService _fs = WorkItem.Services.Get<IFamilySearchService>();
+			if (_fs.IsLoggedIn)
+			    _fs.Logout();
+		}
+
+		internal string GetFamilySearchTreeNameUserName()
+		{
+			IFamilySearchService _fs = WorkItem.Services.Get<IFamilySearchService>();
+			if (_fs.IsLoggedIn)
+			    return _fs.UserName;
+
+			return string.Empty;
+		}
+		#endregion
 	}
 }

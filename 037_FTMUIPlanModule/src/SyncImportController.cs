@@ -1,0 +1,159 @@
+using System;
+using System.IO;
+using FTM.Data;
+using FTM.Data.NextDB;
+using FTM.Import;
+using FTM.Services;
+using FTM.Shared;
+using FTM.Sync.Manager;
+using FTM.Sync.Shared;
+using FTM.UI.Common.Services;
+using DbProviderFactory = FTM.Data.NextDB.DbProviderFactory;
+
+namespace FTM.UI.PlanModule
+{
+    /// <summary>
+    /// Imports an online tree's download file (the sync XML) as a new tree file. RunImport reads the
+    /// download, creates the tree file and brings the people, families, sources and media in
+    /// through VeldaniaSyncImportProvider, with the sync manager on the new file for the online
+    /// ids. A linked tree keeps its sync state and mappings; an unlinked copy keeps no sync tables.
+    /// The caller learns the outcome through ImportCompleted, ImportFailed (with the reason) or
+    /// ImportCancelled.
+    /// </summary>
+    public class SyncImportController
+    {
+        private readonly long _treeId;
+        private readonly string _fileToImport;
+        private readonly string _fileToSave;
+        private readonly SyncManager _syncManager;
+        private readonly ILocatorService _locatorService;
+        private readonly IFTMMessageBoxService _messageBoxService;
+        private readonly LinkedUnlinkedAction _linkAction;
+        private readonly FtmSyncState _syncState;
+
+        public SyncImportController(long treeId, string fileToImport, string fileToSave, SyncManager syncManager, ILocatorService locatorService,
+            IFTMMessageBoxService messageBoxService, LinkedUnlinkedAction linkAction, FtmSyncState syncState)
+        {
+            _treeId = treeId;
+            _fileToImport = fileToImport;
+            _fileToSave = fileToSave;
+            _syncManager = syncManager;
+            _locatorService = locatorService;
+            _messageBoxService = messageBoxService;
+            _linkAction = linkAction;
+            _syncState = syncState;
+        }
+
+        public event EventHandler ImportCompleted;
+
+        public event EventHandler<EventArgs<string>> ImportFailed;
+
+        public event EventHandler ImportCancelled;
+
+        /// <summary>
+        /// A first download builds the tree in memory and writes it to its file when done.
+        /// </summary>
+        public bool UseMemoryDbIfNotIncrementalSync { get; set; }
+
+        /// <summary>
+        /// The new tree's file.
+        /// </summary>
+        public string FileName
+        {
+            get { return _fileToSave; }
+        }
+
+        public bool RunImport()
+        {
+            string error = null;
+            bool success = false;
+            bool cancelled = false;
+            try
+            {
+                var project = _syncManager.ReadProject(SchemaType.API3, _fileToImport);
+                var state = _syncState ?? new FtmSyncState { TreeId = _treeId };
+                if (string.IsNullOrEmpty(state.TreeName))
+                    state.TreeName = Path.GetFileNameWithoutExtension(_fileToSave);
+                if (state.FtmId == Guid.Empty)
+                    state.FtmId = Guid.NewGuid();
+                state.TaskType = SyncType.BulkDownload;
+
+                var factory = DbProviderFactory.Default;
+                var storage = factory.CreateStorageProvider(_fileToSave);
+                if (!storage.Create(true, true, false, false, UseMemoryDbIfNotIncrementalSync))
+                {
+                    OnFailed(GlobalStrings.CannotCreateTree);
+                    return false;
+                }
+                var db = factory.CreateDataProvider(storage, true);
+                OpenSyncTables(state);
+                VeldaniaSyncImportProvider provider = null;
+                try
+                {
+                    provider = new VeldaniaSyncImportProvider(project, null, _syncManager, false, _locatorService, false);
+                    if (provider.InitImport(ImportMode.New, db, new DataManager(db), true))
+                        success = provider.DoImport();
+                    error = _syncManager.Error?.Message ?? ((ImportProvider)provider).CriticalError;
+                    cancelled = provider.IsCancelling;
+                }
+                finally
+                {
+                    db.Close();
+                    _syncManager.CloseDatabase();
+                }
+
+                if (success && _linkAction == LinkedUnlinkedAction.Linked)
+                {
+                    // The tree written from memory replaces the file, so the mappings are written again.
+                    OpenSyncTables(state);
+                    try
+                    {
+                        _syncManager.ClearMappings();
+                        _syncManager.ImportMappingsBulk(project);
+                    }
+                    finally
+                    {
+                        _syncManager.CloseDatabase();
+                    }
+                }
+                else if (success)
+                {
+                    SyncManager.RemoveSyncTables(_fileToSave);
+                }
+            }
+            catch (Exception ex)
+            {
+                success = false;
+                error = ex.Message;
+            }
+
+            if (cancelled)
+            {
+                File.Delete(_fileToSave);
+                ImportCancelled?.Invoke(this, EventArgs.Empty);
+            }
+            else if (success)
+            {
+                ImportCompleted?.Invoke(this, EventArgs.Empty);
+            }
+            else
+            {
+                OnFailed(error);
+            }
+            return success;
+        }
+
+#pragma warning disable CS0618 // only the sync tables of the new file are written through the sync manager
+        private void OpenSyncTables(FtmSyncState state)
+        {
+            _syncManager.OpenDatabase("Data Source=" + _fileToSave + ";Pooling=False", state.FtmId, true);
+            _syncManager.SetSyncState(state);
+        }
+#pragma warning restore CS0618
+
+        private void OnFailed(string error)
+        {
+            ImportFailed?.Invoke(this, new EventArgs<string>(error));
+        }
+    }
+}
