@@ -15,7 +15,7 @@ namespace FTM.UI.PlanModule
     /// <summary>
     /// Imports an online tree's download file (the sync XML) as a new tree file. RunImport reads the
     /// download, creates the tree file and brings the people, families, sources and media in
-    /// through VeldaniaSyncImportProvider, with the sync manager on the new file for the online
+    /// through VeldaniaSyncImportProvider, with the sync manager on the new tree for the online
     /// ids. A linked tree keeps its sync state and mappings; an unlinked copy keeps no sync tables.
     /// The caller learns the outcome through ImportCompleted, ImportFailed (with the reason) or
     /// ImportCancelled.
@@ -77,6 +77,9 @@ namespace FTM.UI.PlanModule
                 if (state.FtmId == Guid.Empty)
                     state.FtmId = Guid.NewGuid();
                 state.TaskType = SyncType.BulkDownload;
+                // The tree stands as it was when it was downloaded.
+                if (state.LastSync == default(DateTime))
+                    state.LastSync = File.GetLastWriteTimeUtc(_fileToImport);
 
                 var factory = DbProviderFactory.Default;
                 var storage = factory.CreateStorageProvider(_fileToSave);
@@ -86,7 +89,9 @@ namespace FTM.UI.PlanModule
                     return false;
                 }
                 var db = factory.CreateDataProvider(storage, true);
-                OpenSyncTables(state);
+                // The sync tables are written through the tree's own connection (in memory too).
+                _syncManager.OpenDatabase(db.Storage.IDatabaseManager().SyncManager, state.FtmId, true);
+                _syncManager.SetSyncState(state);
                 VeldaniaSyncImportProvider provider = null;
                 try
                 {
@@ -98,25 +103,11 @@ namespace FTM.UI.PlanModule
                 }
                 finally
                 {
-                    db.Close();
                     _syncManager.CloseDatabase();
+                    db.Close();
                 }
 
-                if (success && _linkAction == LinkedUnlinkedAction.Linked)
-                {
-                    // The tree written from memory replaces the file, so the mappings are written again.
-                    OpenSyncTables(state);
-                    try
-                    {
-                        _syncManager.ClearMappings();
-                        _syncManager.ImportMappingsBulk(project);
-                    }
-                    finally
-                    {
-                        _syncManager.CloseDatabase();
-                    }
-                }
-                else if (success)
+                if (success && _linkAction != LinkedUnlinkedAction.Linked)
                 {
                     SyncManager.RemoveSyncTables(_fileToSave);
                 }
@@ -142,14 +133,6 @@ namespace FTM.UI.PlanModule
             }
             return success;
         }
-
-#pragma warning disable CS0618 // only the sync tables of the new file are written through the sync manager
-        private void OpenSyncTables(FtmSyncState state)
-        {
-            _syncManager.OpenDatabase("Data Source=" + _fileToSave + ";Pooling=False", state.FtmId, true);
-            _syncManager.SetSyncState(state);
-        }
-#pragma warning restore CS0618
 
         private void OnFailed(string error)
         {
