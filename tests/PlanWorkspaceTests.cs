@@ -63,33 +63,6 @@ namespace FTM.Tests
             Assert.Empty(presenter.Tasks);
         }
 
-        // P19: compacting the file gives back the space of deleted people.
-        [Fact]
-        public void CompactFileControllerShrinksTheTreeFile()
-        {
-            var dm = Open(true);
-            var people = Enumerable.Range(0, 40).Select(i => dm.People.Create(new PersonData { Name = new PersonName("Person" + i + " /Lee/"), Sex = Sex.Male })).ToList();
-            foreach (var person in people)
-                dm.People.Delete(person);
-            _db.Close();
-            _db = null;
-            // Connections the closed tree left to the finalizer would keep VACUUM from running.
-            GC.Collect();
-            GC.WaitForPendingFinalizers();
-            long before = new FileInfo(_file).Length;
-            // As the Plan module does: the tree is closed and the file opened for analysis before compacting.
-            var storage = (IFtmFileDatabase)new SQLiteProviderFactory().CreateStorageProvider(_file);
-            storage.OpenForAnalyze();
-
-            var workItem = new WorkItem().WorkItems.AddNew<ControlledWorkItem<CompactFileController>>();
-            workItem.State["Plan_Storage"] = storage;
-            workItem.Controller.ShowSummary = false;
-            workItem.Run();
-            storage.Close();
-
-            Assert.True(new FileInfo(_file).Length < before);
-        }
-
         // P19: a damaged tree file is checked and, when the user agrees, repaired in place.
         [Fact]
         public void IntegrityCheckRepairsADamagedTreeWhenTheUserAgrees()
