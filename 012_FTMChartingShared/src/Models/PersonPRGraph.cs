@@ -370,6 +370,29 @@ namespace FTM.Charting.Shared.Models
 		}
 
 		/// <summary>
+		/// The offset of each generation from first to last, each one past the one before by that
+		/// generation's largest box extent plus the gap.
+		/// </summary>
+		private Dictionary<int, float> GenerationOffsets( int first, int last, Func<RectangleF, float> extent, float gap )
+		{
+			Dictionary<int, IList<GraphNode>> generations = GetGenerationLists();
+			Dictionary<int, float> offsets = new Dictionary<int, float>();
+			int step = first <= last ? 1 : -1;
+			float offset = 0;
+			for( int generation = first; generation != last + step; generation += step )
+			{
+				offsets[generation] = offset;
+				float largest = 0;
+				foreach( GraphNode node in generations[generation] )
+				{
+					largest = Math.Max( largest, extent( node.Value.Bounds ) );
+				}
+				offset += largest + gap;
+			}
+			return offsets;
+		}
+
+		/// <summary>
 		/// Rows: generation n + 1 sits below generation n by that row's tallest box plus
 		/// NodeSpacing.Width. Each person is set with the partners beside (to the right), the
 		/// family's children side by side in the row below, NodeSpacing.Height apart; a person's
@@ -379,20 +402,7 @@ namespace FTM.Charting.Shared.Models
 		private void LayoutDescendants()
 		{
 			SizeF spacing = chartOptions.NodeSpacing;
-			IntRange range = GenerationsRange();
-			Dictionary<int, float> rowY = new Dictionary<int, float>();
-			float y = 0;
-			Dictionary<int, IList<GraphNode>> generations = GetGenerationLists();
-			for( int generation = 0; generation <= range.UpperRange; generation++ )
-			{
-				rowY[generation] = y;
-				float tallest = 0;
-				foreach( GraphNode node in generations[generation] )
-				{
-					tallest = Math.Max( tallest, node.Value.Bounds.Height );
-				}
-				y += tallest + spacing.Width;
-			}
+			Dictionary<int, float> rowY = GenerationOffsets( 0, GenerationsRange().UpperRange, bounds => bounds.Height, spacing.Width );
 
 			Dictionary<GraphNode, float> widths = new Dictionary<GraphNode, float>();
 			MeasureBranch( RootNode, spacing.Height, widths );
@@ -466,20 +476,7 @@ namespace FTM.Charting.Shared.Models
 		private void LayoutPedigree()
 		{
 			SizeF spacing = chartOptions.NodeSpacing;
-			Dictionary<int, IList<GraphNode>> generations = GetGenerationLists();
-			IntRange range = GenerationsRange();
-			Dictionary<int, float> columnX = new Dictionary<int, float>();
-			float x = 0;
-			for( int generation = 0; generation >= range.LowerRange; generation-- )
-			{
-				columnX[generation] = x;
-				float widest = 0;
-				foreach( GraphNode node in generations[generation] )
-				{
-					widest = Math.Max( widest, node.Value.Bounds.Width );
-				}
-				x += widest + spacing.Width;
-			}
+			Dictionary<int, float> columnX = GenerationOffsets( 0, GenerationsRange().LowerRange, bounds => bounds.Width, spacing.Width );
 
 			float nextTop = 0;
 			PlaceRows( RootNode, columnX, spacing.Height, ref nextTop );
@@ -494,20 +491,7 @@ namespace FTM.Charting.Shared.Models
 		private void LayoutVerticalPedigree()
 		{
 			SizeF spacing = chartOptions.NodeSpacing;
-			Dictionary<int, IList<GraphNode>> generations = GetGenerationLists();
-			IntRange range = GenerationsRange();
-			Dictionary<int, float> rowY = new Dictionary<int, float>();
-			float y = 0;
-			for( int generation = range.LowerRange; generation <= 0; generation++ )
-			{
-				rowY[generation] = y;
-				float tallest = 0;
-				foreach( GraphNode node in generations[generation] )
-				{
-					tallest = Math.Max( tallest, node.Value.Bounds.Height );
-				}
-				y += tallest + spacing.Width;
-			}
+			Dictionary<int, float> rowY = GenerationOffsets( GenerationsRange().LowerRange, 0, bounds => bounds.Height, spacing.Width );
 
 			float nextLeft = 0;
 			PlaceColumns( RootNode, rowY, spacing.Height, ref nextLeft );
@@ -523,20 +507,8 @@ namespace FTM.Charting.Shared.Models
 		private void LayoutHourglass()
 		{
 			SizeF spacing = chartOptions.NodeSpacing;
-			Dictionary<int, IList<GraphNode>> generations = GetGenerationLists();
 			IntRange range = GenerationsRange();
-			Dictionary<int, float> rowY = new Dictionary<int, float>();
-			float y = 0;
-			for( int generation = range.LowerRange; generation <= range.UpperRange; generation++ )
-			{
-				rowY[generation] = y;
-				float tallest = 0;
-				foreach( GraphNode node in generations[generation] )
-				{
-					tallest = Math.Max( tallest, node.Value.Bounds.Height );
-				}
-				y += tallest + spacing.Width;
-			}
+			Dictionary<int, float> rowY = GenerationOffsets( range.LowerRange, range.UpperRange, bounds => bounds.Height, spacing.Width );
 
 			float nextLeft = 0;
 			PlaceColumns( RootNode, rowY, spacing.Height, ref nextLeft );
