@@ -819,7 +819,7 @@ namespace FTM
 
             // Matching needs both a FamilySearch login and a current person.
             fsMatchToolStripMenuItem.Enabled = FamilySearchSecurity.IsLoggedIn && person != null;
-            var id = person?.Facts.GetPreferred((FactTypeID)FactType.PidFs);
+            var id = person?.Facts.GetPreferred((FactTypeID)TaldaTor.Shared.FactType.PidFs);
             // A person who already has a preferred FamilySearch fact is offered unmatching instead
             // of matching.
             fsMatchToolStripMenuItem.Text = id == null

@@ -156,6 +156,12 @@ namespace FTM.Services
 
         DPRT, 
 
-        EVEN
+        EVEN,
+
+        BirthRegistration,
+
+        Photo,
+
+        Land
     }
 }

@@ -27,5 +27,7 @@ namespace FTM.Services
 		Daughter,
 		
 		Other,
+		
+		Sibling,
 	}
 }

@@ -8,5 +8,9 @@ namespace FTM.Services
 		TaldaTor,
 		
 		Other,
+		
+		Person,
+		
+		Web,
 	}
 }

@@ -5,5 +5,7 @@ namespace FTM.Services
         public const string CryptographerSalt = "-- Vendor.example --";
 
         public const string XmlDocumentTag = "<?xml";
+
+        public const int English_1033 = 1033;
     }
 }

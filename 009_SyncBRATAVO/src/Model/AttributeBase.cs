@@ -44,5 +44,11 @@ namespace Sync.BRATAVO.Model
         /// </summary>
         [DataMember(Name="p", EmitDefaultValue=false)]
         public string P { get; set; }
+
+        /// <summary>
+        /// The attribute's date in its normalized form.
+        /// </summary>
+        [DataMember(Name="nd", EmitDefaultValue=false)]
+        public string Nd { get; set; }
     }
 }

@@ -75,5 +75,11 @@ namespace Sync.BRATAVO.Model
         /// </summary>
         [DataMember(Name="note", EmitDefaultValue=false)]
         public string Note { get; set; }
+
+        /// <summary>
+        /// The ids of the record images the citation points at.
+        /// </summary>
+        [DataMember(Name="iids", EmitDefaultValue=false)]
+        public List<string> Iids { get; set; }
     }
 }

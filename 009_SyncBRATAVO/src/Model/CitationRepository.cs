@@ -63,5 +63,11 @@ namespace Sync.BRATAVO.Model
         /// </summary>
         [DataMember(Name="note", EmitDefaultValue=false)]
         public string Note { get; set; }
+
+        /// <summary>
+        /// The repository's call number (the search records carry the phone there).
+        /// </summary>
+        [DataMember(Name="cn", EmitDefaultValue=false)]
+        public string Cn { get; set; }
     }
 }

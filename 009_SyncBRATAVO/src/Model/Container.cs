@@ -82,5 +82,11 @@ namespace Sync.BRATAVO.Model
         /// </summary>
         [DataMember(Name="Trees", EmitDefaultValue=false)]
         public List<Tree> Trees { get; set; }
+
+        /// <summary>
+        /// The record's focus person.
+        /// </summary>
+        [DataMember(Name="Focus", EmitDefaultValue=false)]
+        public Gid Focus { get; set; }
     }
 }

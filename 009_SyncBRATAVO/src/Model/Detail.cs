@@ -29,5 +29,11 @@ namespace Sync.BRATAVO.Model
         /// </summary>
         [DataMember(Name="v", EmitDefaultValue=false)]
         public string V { get; set; }
+
+        /// <summary>
+        /// Its original text, as the record wrote it.
+        /// </summary>
+        [DataMember(Name="o", EmitDefaultValue=false)]
+        public string O { get; set; }
     }
 }

@@ -212,7 +212,19 @@ namespace Sync.BRATAVO.Model {
             /// Enum W for value: W
             /// </summary>
             [EnumMember(Value = "W")]
-            W = 5
+            W = 5,
+
+            /// <summary>
+            /// Enum Sibling for value: Sibling (the record search's relations)
+            /// </summary>
+            [EnumMember(Value = "Sibling")]
+            Sibling = 6,
+
+            /// <summary>
+            /// Enum UNBIOLOGICAL_CHILD for value: UNBIOLOGICAL_CHILD (the record search's relations)
+            /// </summary>
+            [EnumMember(Value = "UNBIOLOGICAL_CHILD")]
+            UNBIOLOGICAL_CHILD = 7
         }
 
         /// <summary>

@@ -16,5 +16,14 @@ namespace Sync.BRATAVO.Model
 
         [DataMember(Name="g", EmitDefaultValue=false)]
         public string G { get; set; }
+
+        /// <summary>
+        /// The codes G takes.
+        /// </summary>
+        public static class GEnum
+        {
+            public const string Male = "m";
+            public const string Female = "f";
+        }
     }
 }

@@ -60,5 +60,17 @@ namespace Sync.BRATAVO.Model
         /// </summary>
         [DataMember(Name="d", EmitDefaultValue=false)]
         public string D { get; set; }
+
+        /// <summary>
+        /// The record image's id in its collection.
+        /// </summary>
+        [DataMember(Name="coid", EmitDefaultValue=false)]
+        public string Coid { get; set; }
+
+        /// <summary>
+        /// The collection the record image belongs to.
+        /// </summary>
+        [DataMember(Name="ctid", EmitDefaultValue=false)]
+        public long? Ctid { get; set; }
     }
 }

@@ -542,7 +542,97 @@ namespace Sync.BRATAVO.Model
       /// Enum Will for Will
       /// </summary>
       [EnumMember(Value = "Will")]
-      Will = 86
+      Will = 86,
+
+      /// <summary>
+      /// Enum Other for Other (the record search's event kinds)
+      /// </summary>
+      [EnumMember(Value = "Other")]
+      Other = 87,
+
+      /// <summary>
+      /// Enum Name for Name (the record search's event kinds)
+      /// </summary>
+      [EnumMember(Value = "Name")]
+      Name = 88,
+
+      /// <summary>
+      /// Enum Land for Land (the record search's event kinds)
+      /// </summary>
+      [EnumMember(Value = "Land")]
+      Land = 89,
+
+      /// <summary>
+      /// Enum Visit for Visit (the record search's event kinds)
+      /// </summary>
+      [EnumMember(Value = "Visit")]
+      Visit = 90,
+
+      /// <summary>
+      /// Enum SchoolAttended for SchoolAttended (the record search's event kinds)
+      /// </summary>
+      [EnumMember(Value = "SchoolAttended")]
+      SchoolAttended = 91,
+
+      /// <summary>
+      /// Enum DNATest for DNATest (the record search's event kinds)
+      /// </summary>
+      [EnumMember(Value = "DNATest")]
+      DNATest = 92,
+
+      /// <summary>
+      /// Enum DNAConfirmation for DNAConfirmation (the record search's event kinds)
+      /// </summary>
+      [EnumMember(Value = "DNAConfirmation")]
+      DNAConfirmation = 93,
+
+      /// <summary>
+      /// Enum Search for Search (the record search's event kinds)
+      /// </summary>
+      [EnumMember(Value = "Search")]
+      Search = 94,
+
+      /// <summary>
+      /// Enum Gender for Gender (the record search's event kinds)
+      /// </summary>
+      [EnumMember(Value = "Gender")]
+      Gender = 95,
+
+      /// <summary>
+      /// Enum Naming for Naming (the record search's event kinds)
+      /// </summary>
+      [EnumMember(Value = "Naming")]
+      Naming = 96,
+
+      /// <summary>
+      /// Enum Temp for Temp (the record search's event kinds)
+      /// </summary>
+      [EnumMember(Value = "Temp")]
+      Temp = 97,
+
+      /// <summary>
+      /// Enum Photo for Photo (the record search's event kinds)
+      /// </summary>
+      [EnumMember(Value = "Photo")]
+      Photo = 98,
+
+      /// <summary>
+      /// Enum BirthRegistration for BirthRegistration (the record search's event kinds)
+      /// </summary>
+      [EnumMember(Value = "BirthRegistration")]
+      BirthRegistration = 99,
+
+      /// <summary>
+      /// Enum Image for Image (the record search's event kinds)
+      /// </summary>
+      [EnumMember(Value = "Image")]
+      Image = 100,
+
+      /// <summary>
+      /// Enum OtherBaptism for OtherBaptism (the record search's event kinds)
+      /// </summary>
+      [EnumMember(Value = "OtherBaptism")]
+      OtherBaptism = 101
 
     }
 

@@ -8,43 +8,18 @@ using System.ServiceModel;
 using FTM.Data.DB;
 
 using Microsoft.Practices.CompositeUI.EventBroker;
-using TaldaTor.Shared.Feedback;
 
-using TaldaTor.Shared.Tasks;
 using Sync.BRATAVO.JSON;
 using Microsoft.Practices.SmartClient.Library;
 using TaldaTor.Shared.Translators;
 using WebServiceProxies.SearchService.Commands;
-using Sync.BRATAVO.Model;
-using Sync.BRATAVO.JSON.FS;
-using Sync.BRATAVO.JSON.FS.Model;
 
 
-using TaldaTor.Shared.CQRS;
-using Sync.Data;
-using Sync.Data.Client;
-using Sync.Data.CQRS;
-using Sync.Shared.Result;
-using TaldaTor.Shared.Tasks.API3;
-using FTM.Common.Statistics;
 
-using WebServiceProxies.SearchService.Commands.FenberaSearch;
-using Sync.BRATAVO.CloudWS.Search;
 using Sync.BRATAVO.FMP.Model;
 using FTM.Shared;
-using APPInterrupt;
-using WebServiceProxies.SearchService.Exceptions;
-using Fenbera.SearchService.Contracts.Categories;
-using WebServiceProxies.SearchService.Cache;
 
-using HintModel = FTM.Data.DB.Hint;
-using FTM.Common.Messages;
 using WebServiceProxies.SearchService.Commands.SolreRio;
-using WebServiceProxies.SearchService.Commands.FSAuth;
-using FTM.Common.Platform.Storage;
-using WebServiceProxies.SearchService.Commands.FSSearch;
-using Gedcomx.Model.Fs;
-using SearchServiceAPI.V2.Json.ATM;
 
 namespace WebServiceProxies.SearchService
 {

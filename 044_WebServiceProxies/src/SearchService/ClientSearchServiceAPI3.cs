@@ -9,9 +9,8 @@ using System.Net.Http;
 using System.ServiceModel.Description;
 using Microsoft.Practices.SmartClient.Library.Commands;
 
-using SearchResults = FTM.Services.SearchResults;
-using MatchPersonRequest = Sync.BRATAVO.FMP.Model.MatchPersonRequest;
-using MatchPersonResponse = Sync.BRATAVO.FMP.Model.MatchPersonResponse;
+using MatchPersonResponse = Sync.BRATAVO.RestResponse;
+using RoleType = FTM.Services.RoleType;
 
 using FTM.Shared;
 using TaldaTor.Shared.LocationConfiguration;
@@ -19,7 +18,6 @@ using Sync.BRATAVO;
 using TaldaTor.Shared.Translators;
 using WebServiceProxies.API3.ServiceProvider;
 using Newtonsoft.Json;
-using FTM.Services.Shared;
 using WebServiceProxies.SolreRio.ServiceProvider;
 using Sync.BRATAVO.JSON;
 using System.Runtime.InteropServices;
@@ -30,6 +28,8 @@ using Gedcomx.Model;
 
 namespace WebServiceProxies.SearchService
 {
+    using Constants = FTM.Services.Constants;
+
     public class ClientSearchServiceAPI3 : ClientService, ISearchService, ISupportsTimeout, IFenberaSearchService, ISolreRioSearchService
     {
         #region Labels
@@ -310,11 +310,11 @@ namespace WebServiceProxies.SearchService
 
                         // A fact with no year leaves any earlier value in place. When several
                         // birth or death facts carry a year, the last one wins.
-                        if (fact.Type.Name == FactTypeTypeName.Birth && !String.IsNullOrWhiteSpace(displayValue))
+                        if (fact.Type.Name == FactTypeTypeName.BIRT && !String.IsNullOrWhiteSpace(displayValue))
                         {
                             dateBirth = displayValue;
                         }
-                        else if (fact.Type.Name == FactTypeTypeName.Death && !String.IsNullOrWhiteSpace(displayValue))
+                        else if (fact.Type.Name == FactTypeTypeName.DEAT && !String.IsNullOrWhiteSpace(displayValue))
                         {
                             dateDeath = displayValue;
                         }
@@ -869,7 +869,7 @@ namespace WebServiceProxies.SearchService
                     }
 
                     //Sex
-                    personType.Sex = SexType.Unknown;
+                    personType.Sex = SexType.U;
                     if (person.Genders?.Count > 0)
                     {
                         // A male or female entry is preferred over any earlier entry of another
@@ -880,16 +880,16 @@ namespace WebServiceProxies.SearchService
 
                         if (gender.G == Gender.GEnum.Male)
                         {
-                            personType.Sex = SexType.Male;
+                            personType.Sex = SexType.M;
                         }
                         else if (gender.G == Gender.GEnum.Female)
                         {
-                            personType.Sex = SexType.Female;
+                            personType.Sex = SexType.F;
                         }
 
                         var genderFact = new FactType();
 
-                        genderFact.Type = new FactTypeType { Name = FactTypeTypeName.Gender, Label = FactTypeTypeName.Gender.ToString() };
+                        genderFact.Type = new FactTypeType { Name = FactTypeTypeName.SEX, Label = FactTypeTypeName.SEX.ToString() };
 
                         if (!string.IsNullOrEmpty(gender.P))
                         {
@@ -938,7 +938,7 @@ namespace WebServiceProxies.SearchService
                                     retFamilyFact.Type = GetFactTypeByAPI3(personEvent.T);
                                     // For an unrecognised event type the raw type string becomes
                                     // the label, so the source's own name for the event is kept.
-                                    if (retFamilyFact.Type.Name == FactTypeTypeName.Unknown && personEvent.T == ModelEvent.TEnum.Unknown)
+                                    if (retFamilyFact.Type.Name == FactTypeTypeName.EVEN && personEvent.T == ModelEvent.TEnum.unknown)
                                     {
                                         retFamilyFact.Type.Label = personEvent.TInt;
                                     }
@@ -1033,13 +1033,13 @@ namespace WebServiceProxies.SearchService
                                     switch (retFamilyFact.Type.Name)
                                     {
                                         case FactTypeTypeName.BirthRegistration:
-                                        case FactTypeTypeName.Marriage:
-                                        case FactTypeTypeName.Education:
-                                        case FactTypeTypeName.Immigration:
-                                        case FactTypeTypeName.Military:
+                                        case FactTypeTypeName.MARR:
+                                        case FactTypeTypeName.EDUC:
+                                        case FactTypeTypeName.IMMI:
+                                        case FactTypeTypeName._MILT:
                                         case FactTypeTypeName.Photo:
-                                        case FactTypeTypeName.Occupation:
-                                        case FactTypeTypeName.Census:
+                                        case FactTypeTypeName.OCCU:
+                                        case FactTypeTypeName.CENS:
                                             retClanFacts.Add(retFamilyFact);
                                             break;
                                         default:
@@ -1268,7 +1268,7 @@ namespace WebServiceProxies.SearchService
                         var clanMemberPerson = new ClanMemberType();
 
                         clanMemberPerson.Person = personID;
-                        clanMemberPerson.Role = RoleType.Person;
+                        clanMemberPerson.Role = RoleType.Self;
 
                         // With no family, the person gets a one-member clan carrying the clan
                         // facts. Otherwise "children" collects the person plus parents and
@@ -1298,7 +1298,7 @@ namespace WebServiceProxies.SearchService
                             {
                                 // Unknown relations are skipped, and so are any other values that
                                 // fall to the default case below; neither adds a member.
-                                if (rel.T != FamilyRelation.TEnum.Unknown)  //what would it mean if the requested relationship is Unknown.  Skip it.
+                                if (rel.T != FamilyRelation.TEnum.unknown)  //what would it mean if the requested relationship is Unknown.  Skip it.
                                 {
                                     ClanMemberType relative = new ClanMemberType();
 
@@ -1306,15 +1306,17 @@ namespace WebServiceProxies.SearchService
 
                                     switch (rel.T)
                                     {
-                                        case FamilyRelation.TEnum.Parent:
+                                        case FamilyRelation.TEnum.F:
+                                        case FamilyRelation.TEnum.M:
                                             relative.Role = RoleType.Parent;
                                             children.Add(relative);
                                             break;
-                                        case FamilyRelation.TEnum.Spouse:
+                                        case FamilyRelation.TEnum.H:
+                                        case FamilyRelation.TEnum.W:
                                             relative.Role = RoleType.Spouse;
                                             children.Add(relative);
                                             break;
-                                        case FamilyRelation.TEnum.Child:
+                                        case FamilyRelation.TEnum.C:
                                         case FamilyRelation.TEnum.UNBIOLOGICAL_CHILD:
                                             relative.Role = RoleType.Child;
                                             crossLine.Add(relative);
@@ -1532,7 +1534,7 @@ namespace WebServiceProxies.SearchService
             string group = (monikerComponents.Length > 2) ? monikerComponents[2] : String.Empty;
 
 
-            var citation = new Citation(null, null, null, GidHelper.GenerateGID(identifier, collection, group), null, null, null, null, null, container.Sources.FirstOrDefault().Gid, "", null, null, null, null);
+            var citation = new Citation(GidHelper.GenerateGID(identifier, collection, group)) { Sgid = container.Sources.FirstOrDefault().Gid, Title = "" };
 
             container.Citations = new List<Citation>() { citation };
         }
@@ -1584,24 +1586,24 @@ namespace WebServiceProxies.SearchService
         /// </summary>
         public static readonly Dictionary<ModelEvent.TEnum, FactTypeTypeName> kEventFactTockenDict = new Dictionary<ModelEvent.TEnum, FactTypeTypeName>
         {
-            {ModelEvent.TEnum.Adoption, FactTypeTypeName.Adoption}, {ModelEvent.TEnum.Birth, FactTypeTypeName.Birth},            {ModelEvent.TEnum.Other, FactTypeTypeName.Unknown},
-            {ModelEvent.TEnum.Baptism, FactTypeTypeName.Baptism},   {ModelEvent.TEnum.Burial, FactTypeTypeName.Burial},          {ModelEvent.TEnum.Caste, FactTypeTypeName.Title},
-            {ModelEvent.TEnum.Census, FactTypeTypeName.Census},     {ModelEvent.TEnum.Christening, FactTypeTypeName.Christening}, {ModelEvent.TEnum.Cremation, FactTypeTypeName.Cremation},
-            {ModelEvent.TEnum.Death, FactTypeTypeName.Death},       {ModelEvent.TEnum.Education, FactTypeTypeName.Education},     {ModelEvent.TEnum.Emigration, FactTypeTypeName.Emigration},
-            {ModelEvent.TEnum.FirstCommunion, FactTypeTypeName.FirstCommunion},       {ModelEvent.TEnum.Graduation, FactTypeTypeName.Education},    {ModelEvent.TEnum.Immigration, FactTypeTypeName.Immigration},
-            {ModelEvent.TEnum.Land, FactTypeTypeName.Land},         {ModelEvent.TEnum.Marriage, FactTypeTypeName.Marriage},       {ModelEvent.TEnum.Military, FactTypeTypeName.Military},            
-            {ModelEvent.TEnum.Nationality, FactTypeTypeName.Nationality},             {ModelEvent.TEnum.Visit, FactTypeTypeName.Residence},         {ModelEvent.TEnum.Occupation, FactTypeTypeName.Occupation},
-            {ModelEvent.TEnum.Property, FactTypeTypeName.Property}, {ModelEvent.TEnum.Probate, FactTypeTypeName.Probate},         {ModelEvent.TEnum.Residence, FactTypeTypeName.Residence},
-            {ModelEvent.TEnum.Retirement, FactTypeTypeName.Retirement}, {ModelEvent.TEnum.SchoolAttended, FactTypeTypeName.Residence},   {ModelEvent.TEnum.Will, FactTypeTypeName.Will},
-            {ModelEvent.TEnum.Title, FactTypeTypeName.Title},        {ModelEvent.TEnum.Search, FactTypeTypeName.Unknown},             {ModelEvent.TEnum.DNATest, FactTypeTypeName.DNATest},
-            {ModelEvent.TEnum.DNAConfirmation, FactTypeTypeName.DNATest},             {ModelEvent.TEnum.Gender, FactTypeTypeName.Gender},           {ModelEvent.TEnum.Naming, FactTypeTypeName.Name},
-            {ModelEvent.TEnum.Photo, FactTypeTypeName.Photo},        {ModelEvent.TEnum.BirthRegistration, FactTypeTypeName.BirthRegistration},         {ModelEvent.TEnum.Temp, FactTypeTypeName.Residence},          
-            {ModelEvent.TEnum.OtherBaptism, FactTypeTypeName.Baptism},                {ModelEvent.TEnum.Image, FactTypeTypeName.Unknown},
+            {ModelEvent.TEnum.Adoption, FactTypeTypeName.ADOP}, {ModelEvent.TEnum.Birth, FactTypeTypeName.BIRT},            {ModelEvent.TEnum.Other, FactTypeTypeName.EVEN},
+            {ModelEvent.TEnum.Baptism, FactTypeTypeName.BAPM},   {ModelEvent.TEnum.Burial, FactTypeTypeName.BURI},          {ModelEvent.TEnum.Caste, FactTypeTypeName.TITL},
+            {ModelEvent.TEnum.Census, FactTypeTypeName.CENS},     {ModelEvent.TEnum.Christening, FactTypeTypeName.CHR}, {ModelEvent.TEnum.Cremation, FactTypeTypeName.CREM},
+            {ModelEvent.TEnum.Death, FactTypeTypeName.DEAT},       {ModelEvent.TEnum.Education, FactTypeTypeName.EDUC},     {ModelEvent.TEnum.Emigration, FactTypeTypeName.EMIG},
+            {ModelEvent.TEnum.Firstcommunion, FactTypeTypeName.FCOM},       {ModelEvent.TEnum.Graduation, FactTypeTypeName.EDUC},    {ModelEvent.TEnum.Immigration, FactTypeTypeName.IMMI},
+            {ModelEvent.TEnum.Land, FactTypeTypeName.Land},         {ModelEvent.TEnum.Marriage, FactTypeTypeName.MARR},       {ModelEvent.TEnum.Military, FactTypeTypeName._MILT},            
+            {ModelEvent.TEnum.Nationality, FactTypeTypeName.NATI},             {ModelEvent.TEnum.Visit, FactTypeTypeName.RESI},         {ModelEvent.TEnum.Occupation, FactTypeTypeName.OCCU},
+            {ModelEvent.TEnum.Property, FactTypeTypeName.PROP}, {ModelEvent.TEnum.Probate, FactTypeTypeName.PROB},         {ModelEvent.TEnum.Residence, FactTypeTypeName.RESI},
+            {ModelEvent.TEnum.Retirement, FactTypeTypeName.RETI}, {ModelEvent.TEnum.SchoolAttended, FactTypeTypeName.RESI},   {ModelEvent.TEnum.Will, FactTypeTypeName.WILL},
+            {ModelEvent.TEnum.Title, FactTypeTypeName.TITL},        {ModelEvent.TEnum.Search, FactTypeTypeName.EVEN},             {ModelEvent.TEnum.DNATest, FactTypeTypeName._DNA},
+            {ModelEvent.TEnum.DNAConfirmation, FactTypeTypeName._DNA},             {ModelEvent.TEnum.Gender, FactTypeTypeName.SEX},           {ModelEvent.TEnum.Naming, FactTypeTypeName.NAME},
+            {ModelEvent.TEnum.Photo, FactTypeTypeName.Photo},        {ModelEvent.TEnum.BirthRegistration, FactTypeTypeName.BirthRegistration},         {ModelEvent.TEnum.Temp, FactTypeTypeName.RESI},          
+            {ModelEvent.TEnum.OtherBaptism, FactTypeTypeName.BAPM},                {ModelEvent.TEnum.Image, FactTypeTypeName.EVEN},
         };
 
         /// <summary>
         /// The label is the enum name, except for Name, which gets "NAME". Types not in the table,
-        /// Unknown among them, map to FactTypeTypeName.Unknown.
+        /// Unknown among them, map to FactTypeTypeName.EVEN.
         /// </summary>
         private FactTypeType GetFactTypeByAPI3(ModelEvent.TEnum tEnum)
         {
@@ -1615,12 +1617,12 @@ namespace WebServiceProxies.SearchService
             else if (tEnum == ModelEvent.TEnum.Name)
             {
                 factType.Label = "NAME";
-                factType.Name = FactTypeTypeName.Name;
+                factType.Name = FactTypeTypeName.NAME;
 
             }
             else
             {
-                factType.Name = FactTypeTypeName.Unknown;
+                factType.Name = FactTypeTypeName.EVEN;
             }
 
             return factType;
@@ -1660,6 +1662,16 @@ namespace WebServiceProxies.SearchService
                 return null;
             }
             var provider = new UpdateHintsProvider(request);
+            return provider.SendRequest();
+        }
+
+        public GetHintsResponse GetHintV3(GetHintsRequest request)
+        {
+            if (request == null)
+            {
+                return null;
+            }
+            var provider = new GetHintsProvider(request);
             return provider.SendRequest();
         }
 
@@ -1707,6 +1719,16 @@ namespace WebServiceProxies.SearchService
         }
 
         public string[] GetRecordsByStatus(int providerId, PersonType context, int status)
+        {
+            throw new NotSupportedException();
+        }
+
+        public void PushHints(int providerId, PersonType[] people)
+        {
+            throw new NotSupportedException();
+        }
+
+        public void PullHints(int providerId, PersonType[] people)
         {
             throw new NotSupportedException();
         }

@@ -135,6 +135,12 @@ namespace WebServiceProxies.SearchService
 	   string[] GetRecordsByStatus(int providerId, PersonType context, int status);
 
 	   /// <summary>
+	   /// Send the people's hint state to the provider, or fetch it back
+	   /// </summary>
+	   void PushHints(int providerId, PersonType[] people);
+	   void PullHints(int providerId, PersonType[] people);
+
+	   /// <summary>
 	   /// List of domains that deny web site previews
 	   /// </summary>
 	   string[] GetDenyUrls();

@@ -323,9 +323,9 @@ namespace WebServiceProxies.SearchService
 
         private void UnpackCSSTo(string tmpSearchPathOtherItems, string resource)
         {
-            // DefaultCodePage is static, so this setting applies to every later zip operation in
+            // CodePage is static, so this setting applies to every later zip operation in
             // the process, not just this one.
-            ICSharpCode.SharpZipLib.Zip.ZipConstants.DefaultCodePage = 850;
+            ICSharpCode.SharpZipLib.Zip.ZipStrings.CodePage = 850;
             ICSharpCode.SharpZipLib.Zip.FastZip zip = new ICSharpCode.SharpZipLib.Zip.FastZip();
 
 

@@ -6,14 +6,11 @@ using Microsoft.Practices.SmartClient.Library.Commands;
 using WebServiceProxies.SearchService.Commands;
 using System;
 using Sync.BRATAVO.Model;
-using Sync.BRATAVO.JSON.FS.Model;
 using Sync.BRATAVO.JSON;
 using System.Threading;
 using System.Threading.Tasks;
 using FTM.Shared;
-using FTM.Logging;
 using Sync.BRATAVO.FMP.Model;
-using WebServiceProxies.SearchService.Commands.Fenbera;
 
 namespace WebServiceProxies.SearchService
 {
@@ -36,6 +33,12 @@ namespace WebServiceProxies.SearchService
         /// <summary>
         /// Does nothing when Service is not a ClientSearchServiceAPI3.
         /// </summary>
+        private SearchServiceProxy(ISearchService service)
+            : base(service)
+        {
+            _cancellationTokenSource = new CancellationTokenSource();
+        }
+
         public void SetTranslator(TaldaTor.Shared.Translators.IEntityTranslatorService translator)
         {
             (Service as ClientSearchServiceAPI3)?.SetTranslator(translator);

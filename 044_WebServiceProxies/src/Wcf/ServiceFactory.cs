@@ -20,6 +20,11 @@ namespace FTM.Services.Wcf
             return Create<ITransferService>(WebServiceProxies.Properties.Settings.Default.TransferServiceEndpoint, timeout);
         }
 
+        public static ISearchService CreateSearchService(int timeout)
+        {
+            return Create<ISearchService>(WebServiceProxies.Properties.Settings.Default.SearchServiceEndpoint, timeout);
+        }
+
         private static T Create<T>(string address, int timeout)
         {
             var uri = new Uri(address);

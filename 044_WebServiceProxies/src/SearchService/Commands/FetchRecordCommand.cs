@@ -1,22 +1,13 @@
-using FTM.Logging;
 
 namespace WebServiceProxies.SearchService.Commands
 {
-    using FenberaPerson;
     using System;
 
-    using Extensions;
     using Microsoft.Practices.SmartClient.Library.Commands;
     using global::Fenbera.PersonModel;
-    using global::Fenbera.PersonModel.Client;
     using FTM.Services;
-    using FTM.Shared.NativeExtensions;
     using Sync.BRATAVO.Model;
     using Sync.BRATAVO;
-    using WebServiceProxies.SearchService.Exceptions;
-    using SearchResult = Sync.BRATAVO.JSON.FS.DocumentsModel.SearchResult;
-    using Treetops = Sync.BRATAVO.JSON.PersonModel.Pid.Treetops;
-    using CTP.Shared.Tokens;
 
     /// <summary>
     /// Fetches one record by moniker through Service.FenberaSearchService, and the tuple that call

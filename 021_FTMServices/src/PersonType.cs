@@ -6,5 +6,8 @@ namespace FTM.Services
     public class PersonType
     {
         public string ID { get; set; }
+        public PersonNameType Name { get; set; }
+        public SexType Sex { get; set; }
+        public FactType[] Facts { get; set; }
     }
 }

@@ -1,0 +1,10 @@
+namespace FTM.Services
+{
+    /// <summary>
+    /// A place name as written.
+    /// </summary>
+    public class PlaceNameType
+    {
+        public string Text { get; set; }
+    }
+}

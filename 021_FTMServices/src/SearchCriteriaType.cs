@@ -1,0 +1,10 @@
+namespace FTM.Services
+{
+    /// <summary>
+    /// What a search template or hint is asked for: the people to search for.
+    /// </summary>
+    public class SearchCriteriaType
+    {
+        public PersonType[] People { get; set; }
+    }
+}
