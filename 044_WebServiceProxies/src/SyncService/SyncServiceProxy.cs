@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Net;
 using System.ServiceModel;
 using System.Text;
@@ -604,6 +605,73 @@ namespace WebServiceProxies.SyncService
     public virtual void CancelSync(Guid syncId)
     {
       this.MakeServiceCall(SyncAction.CancelSync, syncId);
+    }
+
+    /// <summary>
+    /// The WCF service has no calls for the tree list pages and the titles of a tree's people,
+    /// citations, sources, repositories and media: like UnlinkTrees, they go through the tree web
+    /// API's proxy, which keeps the list's paging state.
+    /// </summary>
+    private readonly SyncServiceAPI3Proxy api3Proxy = new SyncServiceAPI3Proxy();
+
+    public IDictionary<string, string> GetTreePeopleNames(long treeId, IEnumerable<string> amtIds)
+    {
+      return this.api3Proxy.GetTreePeopleNames(treeId, amtIds);
+    }
+
+    public IDictionary<string, (string title, string trans)> GetCitationsTitles(long treeId, IEnumerable<string> citationsList)
+    {
+      return this.api3Proxy.GetCitationsTitles(treeId, citationsList);
+    }
+
+    public IDictionary<string, string> GetSourcesTitles(long treeId, IEnumerable<string> sourcesList)
+    {
+      return this.api3Proxy.GetSourcesTitles(treeId, sourcesList);
+    }
+
+    public IDictionary<string, string> GetRepositoriesTitles(long treeId, IEnumerable<string> repositoriesList)
+    {
+      return this.api3Proxy.GetRepositoriesTitles(treeId, repositoriesList);
+    }
+
+    public IDictionary<string, string> GetMediasTitles(long treeId, IEnumerable<string> artifactList)
+    {
+      return this.api3Proxy.GetMediasTitles(treeId, artifactList);
+    }
+
+    public MemberTreeAttributes[] ListMemberTreesFullData(Action<List<MemberTreeAttributes>> addTreesPortion)
+    {
+      return this.api3Proxy.ListMemberTreesFullData(addTreesPortion);
+    }
+
+    public void StartGetCommonTreeInfoForTreeList(int countElements)
+    {
+      this.api3Proxy.StartGetCommonTreeInfoForTreeList(countElements);
+    }
+
+    public List<MemberTreeAttributes> GetCommonTreeInfoForTreeList()
+    {
+      return this.api3Proxy.GetCommonTreeInfoForTreeList();
+    }
+
+    public List<MemberTreeAttributes> GetCommonTreeInfoForSharedTreeList()
+    {
+      return this.api3Proxy.GetCommonTreeInfoForSharedTreeList();
+    }
+
+    public bool IsLastCommonTreeInfoForTreeList()
+    {
+      return this.api3Proxy.IsLastCommonTreeInfoForTreeList();
+    }
+
+    public void UpdateTreeInfoForTreeListByTreeInfo(ref MemberTreeAttributes resultTree, Action<MemberTreeAttributes> updateTreeInfo)
+    {
+      this.api3Proxy.UpdateTreeInfoForTreeListByTreeInfo(ref resultTree, updateTreeInfo);
+    }
+
+    public void UpdateTreeInfoWithInviteesAndRootGid(ref MemberTreeAttributes resultTree, Action<MemberTreeAttributes> updateTreeInfo)
+    {
+      this.api3Proxy.UpdateTreeInfoWithInviteesAndRootGid(ref resultTree, updateTreeInfo);
     }
   }
 }

@@ -25,6 +25,11 @@ namespace FTM.Services.Wcf
             return Create<ISearchService>(WebServiceProxies.Properties.Settings.Default.SearchServiceEndpoint, timeout);
         }
 
+        public static IMultiSyncService CreateSyncService(int timeout)
+        {
+            return Create<IMultiSyncService>(WebServiceProxies.Properties.Settings.Default.SyncServiceEndpoint, timeout);
+        }
+
         private static T Create<T>(string address, int timeout)
         {
             var uri = new Uri(address);
