@@ -125,6 +125,34 @@ namespace FTM.Tests
             Assert.Equal("Salem", children.Facts.Single(f => f.Type.Name == FactTypeTypeName.MARR).Place.Name.Text);
         }
 
+        // P94 web search on the web: the search page of a web provider is made for the person
+        // searched for, the names in its query.
+        [Fact]
+        public void WebProviderSearchPageCarriesThePersonsNames()
+        {
+            var criteria = new SearchCriteriaType
+            {
+                People = new[] { new PersonType { Name = new PersonNameType { GivenName = "John", LastName = "Smith" } } }
+            };
+            var done = new System.Threading.ManualResetEventSlim();
+            bool ok = false;
+            SearchTemplateType template = null;
+            using (ISearchServiceProxy proxy = new SearchServiceProxy())
+            {
+                proxy.GetTemplate(30, (int)ClientSearchServiceAPI3.SearchProviderID.BingSearch, criteria, (success, result) =>
+                {
+                    ok = success;
+                    template = result;
+                    done.Set();
+                });
+                Assert.True(done.Wait(60000));
+            }
+
+            Assert.True(ok);
+            Assert.StartsWith("file:///", template.Location);
+            Assert.EndsWith(".html?gsln=Smith&gsfn=John&gsby=&gsdy=", template.Location);
+        }
+
         // Error path: the record service answers 500; the fetch ends with no record.
         [Fact]
         public void RecordFetchEndsWithoutARecordWhenTheRecordServiceFails()
