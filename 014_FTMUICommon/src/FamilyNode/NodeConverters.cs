@@ -12,6 +12,7 @@ using DrColor = System.Drawing.Color;
 using WmColor = System.Windows.Media.Color;
 using PersonCollection = FTM.UI.Common.PeopleCollection;
 using FTM.Shared;
+using FTM.Shared.Controls;
 
 namespace FTM.UI.Common.FamilyNode
 {
@@ -76,7 +77,7 @@ namespace FTM.UI.Common.FamilyNode
 					var groupName = ColorCodingUtil.GetGroupName(personGroup);
 					if (!string.IsNullOrWhiteSpace(groupName))
 					{
-						if (personGroup.Type == GroupType.ColumnGroup)
+						if (personGroup.Type == GroupType.AutoChoice)
 						{
 							sb.Append(GlobalStrings.SavedList);    // "Saved list "
 						}
@@ -85,7 +86,7 @@ namespace FTM.UI.Common.FamilyNode
 					}
 					// Saved-list (column) groups show no person name, only the "Saved list" prefix
 					// and the group name.
-					if (personGroup.Type != GroupType.ColumnGroup)
+					if (personGroup.Type != GroupType.AutoChoice)
 					{
 						var personName = personGroup.PersonName;
 						if (!string.IsNullOrWhiteSpace(personName))
@@ -134,7 +135,7 @@ namespace FTM.UI.Common.FamilyNode
 				if (!string.IsNullOrWhiteSpace(groupName))
 				{
 					tooltip.Add(new PersonCollection.TextLine(GlobalStrings.RootPerson, true));
-					if (personGroup.Type == GroupType.ColumnGroup)
+					if (personGroup.Type == GroupType.AutoChoice)
 					{
 						tooltip.Add(new PersonCollection.TextLine(GlobalStrings.SavedList, false));
 					}
@@ -146,13 +147,13 @@ namespace FTM.UI.Common.FamilyNode
 				var groupName = ColorCodingUtil.GetGroupName(personGroup);
 				if (!string.IsNullOrWhiteSpace(groupName))
 				{
-					if (personGroup.Type == GroupType.ColumnGroup)
+					if (personGroup.Type == GroupType.AutoChoice)
 					{
 						tooltip.Add(new PersonCollection.TextLine(GlobalStrings.SavedList, false));
 					}
 					tooltip.Add(new PersonCollection.TextLine(groupName, false));
 				}
-				if (personGroup.Type != GroupType.ColumnGroup)
+				if (personGroup.Type != GroupType.AutoChoice)
 				{
 					var personName = personGroup.PersonName;
 					if (!string.IsNullOrWhiteSpace(personName))

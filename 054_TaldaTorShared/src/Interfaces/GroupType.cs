@@ -52,5 +52,6 @@ namespace TaldaTor.Shared.Interfaces
 		MatrilinealDescendantsFromFather,
 		MatrilinealDescendantsFromMother,
 		AutoChoice,
+		ParentsChildren,
 	}
 }
