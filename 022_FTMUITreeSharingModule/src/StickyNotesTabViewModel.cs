@@ -438,7 +438,7 @@ namespace FTM.UI.TreeSharingModule
         /// <summary>
         /// Enabled when there is at least one merge fact or when the focus person has notes.
         /// </summary>
-        private bool MergeCanExecute() => MergeFactItems.Count > 0 || Record?.FocusPerson?.Notes?.HasItems == true;
+        private bool MergeCanExecute() => MergeFactItems.Count > 0 || (Record?.FocusPerson as INoteContainer)?.Notes?.HasItems == true;
 
         /// <summary>
         /// Order matters. Autosave, database updates and cloud sync are suspended before any fact
@@ -577,7 +577,7 @@ namespace FTM.UI.TreeSharingModule
             wizard.MergeRecordProviderID = 0;
             wizard.MergeRecord = Record;
             wizard.MergeMedia = GetMedia().Count > 0;
-            wizard.MergeNotes = Record?.FocusPerson is IPerson ? 0 < Record.FocusPerson.Notes.Count : false;
+            wizard.MergeNotes = Record?.FocusPerson is INoteContainer noteContainer ? 0 < noteContainer.Notes.Count : false;
 
             System.Windows.Forms.DialogResult dlgResult;
             using (var behavior = new Microsoft.Practices.SmartClient.Library.PublishBehavior(this, WorkItem))
@@ -798,7 +798,7 @@ namespace FTM.UI.TreeSharingModule
             if (Record?.FocusPerson == null)
                 return;
 
-            if ((fact.Type.Info & FactTypeInfo.Family) == FactTypeInfo.Family)
+            if ((fact.Type.Info & FactTypeInfo.Union) == FactTypeInfo.Union)
             {
                 //add all facts to the same family clan
                 //first, check if it has already been added to another fact
@@ -1446,8 +1446,7 @@ namespace FTM.UI.TreeSharingModule
             try
             {
                 var kinship =
-                    await _dataManager.Kinship.CalculateKinshipAsync(snPerson.ID, authorPerson.ID,
-                        CancellationToken.None);
+                    await _dataManager.Kinship.CalculateKinshipAsync(snPerson.ID, authorPerson.ID);
 
                 if (kinship != null)
                 {
@@ -1624,12 +1623,12 @@ namespace FTM.UI.TreeSharingModule
                 IPlace pl = new TaldaTor.Shared.Place {Name = selection.DecodePlaceName()};
 
                 f.Fact.Place = pl;
-                f.Fact.Type.Info |= FactTypeInfo.Place;
+                f.Fact.Type.Info |= FactTypeInfo.HasPlace;
             }
             else if (parameter == Shared.GlobalStrings.FactTypeDesc)
             {
                 f.Fact.Text = selection;
-                f.Fact.Type.Info |= FactTypeInfo.Text;
+                f.Fact.Type.Info |= FactTypeInfo.HasText;
             }
 
             f.Update();
@@ -1655,7 +1654,7 @@ namespace FTM.UI.TreeSharingModule
                 dontShowFactTypes.Add(TaldaTor.Shared.Interfaces.FactTypeID.NAME);
             }
 
-            using (FTM.Research.AddFactDialog dlg = new FTM.Research.AddFactDialog(_dataManager, FactTypeInfo.NotFamily,
+            using (FTM.Research.AddFactDialog dlg = new FTM.Research.AddFactDialog(_dataManager, FactTypeInfo.Person,
                        dontShowFactTypes, true))
             {
                 dlg._addFact = false;
@@ -1677,18 +1676,18 @@ namespace FTM.UI.TreeSharingModule
                     if (fact?.Place != null)
                     {
                         factData.Place = fact.Place;
-                        if ((dlg._fact.Info & FactTypeInfo.Place) != FactTypeInfo.Place)
+                        if ((dlg._fact.Info & FactTypeInfo.HasPlace) != FactTypeInfo.HasPlace)
                         {
-                            currentFactInfo |= FactTypeInfo.Place;
+                            currentFactInfo |= FactTypeInfo.HasPlace;
                         }
                     }
 
                     if (!string.IsNullOrEmpty(fact?.Text))
                     {
-                        (_dataManager.FactTypes.Get(dlg._fact.ID)).Info = dlg._fact.Info | FactTypeInfo.Text;
-                        if ((dlg._fact.Info & FactTypeInfo.Text) != FactTypeInfo.Text)
+                        (_dataManager.FactTypes.Get(dlg._fact.ID)).Info = dlg._fact.Info | FactTypeInfo.HasText;
+                        if ((dlg._fact.Info & FactTypeInfo.HasText) != FactTypeInfo.HasText)
                         {
-                            currentFactInfo |= FactTypeInfo.Text;
+                            currentFactInfo |= FactTypeInfo.HasText;
                         }
 
                         factData = new FactData(new FactTypeData(GetFactType(dlg._fact.ID)));

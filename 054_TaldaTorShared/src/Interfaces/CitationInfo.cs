@@ -25,7 +25,13 @@ namespace TaldaTor.Shared.Interfaces
 		/// Set on a citation with no footnote text, and on one with no abbreviation text.
 		/// </summary>
 		NoFootnote = 1 << 6,
-		NoAbbreviation = 1 << 7
+		NoAbbreviation = 1 << 7,
+		/// <summary>
+		/// The sticky notes' names: a citation made with its citation text (HasCitationText) and
+		/// with a location (its citation detail).
+		/// </summary>
+		CitationText = HasCitationText,
+		Location = 1 << 8
 	}
 
 	/// <summary>

@@ -123,5 +123,11 @@ namespace TaldaTor.Shared.Interfaces
 		public const int Qualifiers                = -19;
 		public const int Other                     = -20;
 		public const int LDSStarted                = -21;
+
+		// The names the sticky notes' merge gives the partners row of the people view's facts
+		// (left out of its add-fact menu) and the facts it leaves out of its count: no fact type
+		// in this numbering (negative numbers, as above).
+		public const int PARTNERS                  = -40;
+		public const int NotFamily                 = -41;
 	}
 }

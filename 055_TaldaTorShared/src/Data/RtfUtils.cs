@@ -26,5 +26,19 @@ namespace TaldaTor.Shared.Data
         {
             return RtfFormatInfo.StringIsRtf(s);
         }
+
+        /// <summary>
+        /// The text as RTF written in the font and colour given (a note's header line, for one).
+        /// </summary>
+        public static string TextToRtf(string text, System.Drawing.Font font, System.Drawing.Color color)
+        {
+            using (var box = new System.Windows.Forms.RichTextBox())
+            {
+                box.SelectionFont = font;
+                box.SelectionColor = color;
+                box.SelectedText = text ?? string.Empty;
+                return box.Rtf;
+            }
+        }
     }
 }

@@ -11,12 +11,13 @@ using static TaldaTor.Shared.DataChecker;
 using FTM.UI.TreeSharingModule.Controls.SelectIndividualControl;
 using FTM.UI.TreeSharingModule.Controls.SpouseSelectionControls;
 using System.ComponentModel;
-using static FTM.UI.Common.DateCalculatorWindow;
+using static FTM.UI.Common.DateCalculatorDlg;
 using FTM.UI.Common.Properties;
 using FTM.UI.TreeSharingModule.Views.StickyNotesTab.StickyNotesList;
 using System.Drawing;
 using System.Windows;
 using FTM.UI.Common.Helpers;
+using FTM.Shared.Controls;
 
 namespace FTM.UI.TreeSharingModule.Views.StickyNotesTab.AddFactDialog
 {
@@ -134,7 +135,7 @@ namespace FTM.UI.TreeSharingModule.Views.StickyNotesTab.AddFactDialog
             {
                 // All of the Union bits must be set, and the Name fact never counts as a union
                 // even if it has them.
-                return _factType != null && (_factType.Info & FactInfoFlags.Union) == FactInfoFlags.Union && IsNameFact == false;
+                return _factType != null && (_factType.Info & FactTypeInfo.Union) == FactTypeInfo.Union && IsNameFact == false;
             }
         }
         /// <summary>
@@ -144,7 +145,7 @@ namespace FTM.UI.TreeSharingModule.Views.StickyNotesTab.AddFactDialog
         {
             get
             {
-                return _factType != null && (_factType.Info & FactInfoFlags.Date) == FactInfoFlags.Date && IsNameFact == false;
+                return _factType != null && (_factType.Info & FactTypeInfo.Date) == FactTypeInfo.Date && IsNameFact == false;
             }
         }
         /// <summary>
@@ -154,7 +155,7 @@ namespace FTM.UI.TreeSharingModule.Views.StickyNotesTab.AddFactDialog
         {
             get
             {
-                return _factType != null && (_factType.Info & FactInfoFlags.Place) == FactInfoFlags.Place && IsNameFact == false;
+                return _factType != null && (_factType.Info & FactTypeInfo.HasPlace) == FactTypeInfo.HasPlace && IsNameFact == false;
             }
         }
         /// <summary>
@@ -164,7 +165,7 @@ namespace FTM.UI.TreeSharingModule.Views.StickyNotesTab.AddFactDialog
         {
             get
             {
-                return _factType != null && (_factType.Info & FactInfoFlags.Text) == FactInfoFlags.Text && IsNameFact == false;
+                return _factType != null && (_factType.Info & FactTypeInfo.HasText) == FactTypeInfo.HasText && IsNameFact == false;
             }
         }
         /// <summary>
@@ -371,16 +372,16 @@ namespace FTM.UI.TreeSharingModule.Views.StickyNotesTab.AddFactDialog
 
                     // A saved double-date decision is applied without asking. Without a saved
                     // decision the error stays until the user clicks the calculator.
-                    if ((_parseError.Reason == DateParseErrorType.DoubleDate)
-                        && FTM.Shared.Settings.Default.DateDoubleDateDecision != DateAuthority.DoubleDate.Unset)
+                    if ((_parseError.Reason == DateParseErrorType.DoubleDateAmbiguous)
+                        && FTM.Shared.Settings.Default.DateDoubleDateDecision != DateAuthority.DoubleDate.PromptMe)
                     {
                         settingsChanged = true;
 
                         FixDoubleDate(FTM.Shared.Settings.Default.DateDoubleDateDecision, ref newvalue);
                     }
-                    else if ((_parseError.Reason == DateParseErrorType.Ambiguous2DigitYear
-                        || _parseError.Reason == DateParseErrorType.Ambiguous4DigitYear)
-                        && FTM.Shared.Settings.Default.OneTwoDigitYear != DateAuthority.Century.Unset)
+                    else if ((_parseError.Reason == DateParseErrorType.AmbiguousYear
+                        || _parseError.Reason == DateParseErrorType.AmbiguousYearDoubleDate)
+                        && FTM.Shared.Settings.Default.OneTwoDigitYear != DateAuthority.Century.PromptMe)
                     {
                         settingsChanged = true;
 
@@ -550,19 +551,19 @@ namespace FTM.UI.TreeSharingModule.Views.StickyNotesTab.AddFactDialog
         private void OpenEditDialog(IDate date, ref string text, bool clicked)
         {
             //Our best chance to fixup date conditions, convert, erase etc..
-            if (_parseError != null && _parseError.Reason != DateParseErrorType.DateNoError)
+            if (_parseError != null && _parseError.Reason != DateParseErrorType.None)
             {
                 // Double-date and ambiguous-year errors have dedicated dialogs and only open on an
                 // explicit click.
-                if (_parseError.Reason == DateParseErrorType.DoubleDate)
+                if (_parseError.Reason == DateParseErrorType.DoubleDateAmbiguous)
                 {
                     if (clicked)
                     {
                         OpenDoubleDateDialog(ref text);
                     }
                 }
-                else if (_parseError.Reason == DateParseErrorType.Ambiguous2DigitYear
-                    || _parseError.Reason == DateParseErrorType.Ambiguous4DigitYear)
+                else if (_parseError.Reason == DateParseErrorType.AmbiguousYear
+                    || _parseError.Reason == DateParseErrorType.AmbiguousYearDoubleDate)
                 {
                     if (clicked)
                     {
@@ -652,7 +653,7 @@ namespace FTM.UI.TreeSharingModule.Views.StickyNotesTab.AddFactDialog
             // what they want - then on to the next
             Date combinedDates = TaldaTor.Shared.Date.CreateInstance(_parseError.FirstDate, _parseError.SecondDate);
             // The cast assumes CreateInstance returned an SDNDate; any other type throws here.
-            _date = decision == DateAuthority.DoubleDate.MakeDoubleDate ? ((SDNDate)combinedDates).ToDoubleDate() : ((SDNDate)combinedDates).ToSingleDate();
+            _date = decision == DateAuthority.DoubleDate.Leave_DoubleDate ? ((SDNDate)combinedDates).ToDoubleDate() : ((SDNDate)combinedDates).ToSingleDate();
             // Reference comparison: any newly built date counts as a change and rewrites the text.
             if (_origDate != _date)
             {
@@ -685,8 +686,8 @@ namespace FTM.UI.TreeSharingModule.Views.StickyNotesTab.AddFactDialog
 
             foreach (DateParseErrorInfo info in _parseError.ErrorInfo)
             {
-                if (info.Reason == DateParseErrorType.Ambiguous2DigitYear
-                    || info.Reason == DateParseErrorType.Ambiguous4DigitYear)
+                if (info.Reason == DateParseErrorType.AmbiguousYear
+                    || info.Reason == DateParseErrorType.AmbiguousYearDoubleDate)
                 {
                     // The flag on each error entry says which half of a range the offending year
                     // belongs to.
@@ -715,7 +716,7 @@ namespace FTM.UI.TreeSharingModule.Views.StickyNotesTab.AddFactDialog
                 // it.
                 if ((cutt == 0 || (newYear <= cutt && newYear >= 0)) == false)
                 {
-                    dmod &= ~DateModifier.IsAbout;  //we're no longer certain about this date.
+                    dmod &= ~DateModifier.Uncertain;  //we're no longer certain about this date.
                 }
                 newDate = SDNDate.Encode(newYear, newMonth, newDay, dmod);
             }
@@ -733,13 +734,13 @@ namespace FTM.UI.TreeSharingModule.Views.StickyNotesTab.AddFactDialog
             {
                 year = nYear;
                 // The year no longer matches the EDTF text, so that flag is dropped.
-                ism &= ~DateModifier.IsEdtf;
+                ism &= ~DateModifier.CalendarChangeImplied;
             }
             // Same rule as for the second part. A null year compares false on both sides and keeps
             // IsAbout.
             if ((cutt == 0 || !(year > cutt || year < 0)) == false)
             {
-                ism &= ~DateModifier.IsAbout;  //we're no longer certain about this date.
+                ism &= ~DateModifier.Uncertain;  //we're no longer certain about this date.
             }
             // The first part is always rebuilt, even when its year could not be converted.
             this._date = TaldaTor.Shared.Date.CreateInstance(SDNDate.Encode(year, month, day, ism), newDate);
@@ -777,7 +778,7 @@ namespace FTM.UI.TreeSharingModule.Views.StickyNotesTab.AddFactDialog
                 nYear = Convert.ToInt32(offendingYear);
                 result = true;
 
-                if (decision == DateAuthority.Century.CE)
+                if (decision == DateAuthority.Century.ChangeToMostRecent)
                 {
                     // Integer division drops the last two digits of the current year, giving its
                     // century. With a current year of 1987 the floor is 1900: "95" becomes 1995,
@@ -806,7 +807,7 @@ namespace FTM.UI.TreeSharingModule.Views.StickyNotesTab.AddFactDialog
         private void ParseFailureHandler(object sender, DateParseEventArgs e)
         {
             //Special handling for this bad boy
-            if (e.Error.Reason == DateParseErrorType.BcDateRangeFound)
+            if (e.Error.Reason == DateParseErrorType.WrongAncientDateFormat)
             {
                 // The prompt is shown once, and not at all when the ancient format is already 1.
                 if (DateSettings.Default.AlreadyAskedAboutAncientFormat == false
