@@ -7,6 +7,9 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using System.IO;
+using System.Windows.Forms;
+using System.Xml.Linq;
 using FTM.Data;
 using FTM.Data.StickyNotes;
 using FTM.Connectivity;
@@ -14,6 +17,10 @@ using FTM.UI.Common.Services;
 using FTM.UI.TreeSharingModule;
 using FTM.UI.TreeSharingModule.AntennaTreeIssue;
 using Microsoft.Practices.CompositeUI;
+using Microsoft.Practices.CompositeUI.Configuration;
+using Microsoft.Practices.CompositeUI.EventBroker;
+using Microsoft.Practices.CompositeUI.Services;
+using Microsoft.Practices.CompositeUI.WinForms;
 using Microsoft.Graph;
 using Microsoft.Kiota.Abstractions.Authentication;
 using OutlookNewContacts;
@@ -259,6 +266,42 @@ namespace FTM.Tests
                     : new HttpResponseMessage(HttpStatusCode.NotFound) { Content = new StringContent("{\"error\":{\"code\":\"ErrorItemNotFound\"}}", Encoding.UTF8, "application/json") };
                 return Task.FromResult(response);
             }
+        }
+
+        // P93: the catalog lists the Connect module; loaded, it puts its button on the toolbar and
+        // its item in the View menu, enabled while a tree is open. The button runs the workspace's
+        // view command: its handler activates the module's work item (the button shows it checked),
+        // which builds the workspace's own work item, whose controller (its workspace view holds an
+        // ElementHost) Mono can't load. Closing the tree turns the button off.
+        [Fact]
+        public void ConnectButtonRunsTheWorkspaceFromTheCatalog()
+        {
+            var dm = Open(true);
+            var root = new WorkItem();
+            root.Services.Add<IDataService>(dm);
+            root.Services.AddNew<Microsoft.Practices.SmartClient.Library.WorkItemActivationService, IWorkItemActivationService>();
+            root.Services.AddNew<ConnectionManager, IConnectionManager>();
+            root.Workspaces.Add(new DeckWorkspace(), "MainWorkspace");
+            var toolbar = new ToolStrip();
+            var viewMenu = new ToolStripMenuItem();
+            root.UIExtensionSites.RegisterSite("MainToolbar", toolbar);
+            root.UIExtensionSites.RegisterSite("ViewMenu", viewMenu.DropDownItems);
+            string catalog = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ProfileCatalog.xml"));
+            string file = XDocument.Parse(catalog).Descendants("ModuleInfo").Select(e => (string)e.Attribute("AssemblyFile"))
+                .Single(f => f == "FTM.UI.TreeSharingModule.dll");
+            new ModuleLoaderService().Load(root, new ModuleInfo(file));
+
+            var button = Assert.IsType<ToolStripButton>(Assert.Single(toolbar.Items.Cast<ToolStripItem>()));
+            Assert.True(button.Enabled);
+            Assert.True(Assert.Single(viewMenu.DropDownItems.Cast<ToolStripItem>()).Enabled);
+            Exception stop = Record.Exception(() => button.PerformClick());
+
+            Assert.True(button.Checked);
+            Assert.IsType<TypeLoadException>(stop.GetBaseException());
+            Assert.Contains("TreeSharingController", stop.GetBaseException().Message);
+
+            root.EventTopics["FtmDatabaseClosed"].Fire(this, EventArgs.Empty, root, PublicationScope.Global);
+            Assert.False(button.Enabled);
         }
     }
 }
