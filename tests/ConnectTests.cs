@@ -84,6 +84,7 @@ namespace FTM.Tests
         public CloudProfile Profile;
         public IUserProfileService GetUserProfileService() => Profile;
         public bool IsLoggedIn => true;
+        public global::Sync.SMK.AlbumWalk.IAlbumWalkGalleryService AlbumWalkGallery => null;
         public string Id => "1";
         public string UserEmail => "a@b.c";
         public IDocumentsCloudService Documents => null;

@@ -145,33 +145,6 @@ namespace FTM.Tests
             Assert.Equal("Dear Ann", File.ReadAllText(Path.Combine(_db.MediaDirectory, "letter.txt")));
         }
 
-        // The Plan workspace as its module runs it: the container panel in the main workspace, the
-        // Plan main view in the panel's whole-window workspace; the panel is off while another workspace is shown.
-        [Fact]
-        public void PlanWorkItemShowsTheMainViewInTheWholeWindowWorkspace()
-        {
-            ModalDialogs.OnUiThread(() =>
-            {
-                var root = new WorkItem();
-                var main = new Microsoft.Practices.CompositeUI.WinForms.DeckWorkspace();
-                root.Workspaces.Add(main, "MainWorkspace");
-                var plan = root.WorkItems.AddNew<ControlledWorkItem<PlanController>>("PlanWorkItem");
-                plan.Run();
-
-                var panel = Assert.IsType<NonSplitPanel>(main.ActiveSmartPart);
-                var whole = (Microsoft.Practices.CompositeUI.SmartParts.IWorkspace)panel.Controls["deckWorkspaceWholeWindow"];
-                var view = Assert.IsType<PlanMainPanelView>(whole.ActiveSmartPart);
-                Assert.Same(view.ChartMainPanel, view.Controls["DetailsPanel"]);
-
-                // Left for another workspace the panel is disabled, and enabled again on return.
-                plan.Activate();
-                plan.Deactivate();
-                Assert.False(panel.Enabled);
-                plan.Activate();
-                Assert.True(panel.Enabled);
-            });
-        }
-
         private static System.Collections.Generic.IEnumerable<Control> AllControls(Control parent)
         {
             foreach (Control c in parent.Controls)

@@ -153,5 +153,50 @@ namespace FTM.Tests
             Assert.Equal("Bob Lee", view.Controls.Find("linkHomePerson", true).Single().Text);
             Assert.Equal("2", view.Controls.Find("labelPeople", true).Single().Text);
         }
+
+        // P10: the new-tree panel as the Plan workspace makes it; its create view writes the tree
+        // file with the first person, her birth and her parents, and asks the shell to open it.
+        [Fact]
+        public void NewTreeCreatedInTheNewTreePanelHoldsThePersonAndHerParents()
+        {
+            typeof(DbProviderFactory).GetField("s_default", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                .SetValue(null, new SQLiteProviderFactory());
+            string opened = null;
+            ModalDialogs.OnUiThread(() =>
+            {
+                var root = ShellRoot("CloseFtmDatabase", "Plan_View");
+                var listener = root.Items.AddNew<PlanModuleTests.OpenFtmFileListener>();
+                var panel = root.Items.AddNew<PlanNewProjectPanel>();
+                var create = panel._createView;
+                create.projectNameTextBox.Text = "Lee";
+                create.projectLocationLabel.Text = _dir;
+                create.givenNamesTextBox.Text = "Mary";
+                create.surnameTextBox.Text = "Lee";
+                create.sexComboBox.SelectedItem = Sex.Female;
+                create.birthDateTextBox.Text = "1901";
+                create.birthPlaceTextBox.Text = "Boston";
+                create.fatherGivenNamesTextBox.Text = "John";
+                create.fatherSurnameTextBox.Text = "Lee";
+                create.motherGivenNamesTextBox.Text = "Ann";
+                create.motherSurnameTextBox.Text = "Smith";
+                create.btnCreate.PerformClick();
+                opened = listener.Opened;
+                // The form is cleared once the tree is made.
+                Assert.Equal(string.Empty, create.givenNamesTextBox.Text);
+            });
+
+            Assert.Equal(Path.Combine(_dir, "Lee.ftm"), opened);
+            var storage = new SQLiteProviderFactory().CreateStorageProvider(opened);
+            Assert.True(storage.Open());
+            _db = new SQLiteProviderFactory().CreateDataProvider(storage, true);
+            var people = new DataManager(_db).People.GetAll().ToDictionary(p => p.Name.GivenName);
+            Assert.Equal(new[] { "Ann", "John", "Mary" }, people.Keys.OrderBy(k => k));
+            var mary = people["Mary"];
+            Assert.Equal(Sex.Female, mary.Sex);
+            Assert.Equal(1901, ((Date)mary.Birth.Date).Year);
+            Assert.Equal("Boston", mary.Birth.Place.Name.Text);
+            Assert.Equal("John", mary.Father.Name.GivenName);
+            Assert.Equal("Ann", mary.Mother.Name.GivenName);
+        }
     }
 }

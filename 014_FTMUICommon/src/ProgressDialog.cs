@@ -15,7 +15,7 @@ namespace FTM.UI.Common
     /// methods may be called from the worker thread.
     /// </summary>
     [ToolboxItem(false)]
-    public class ProgressDialog : Form
+    public class ProgressDialog : Form, FTM.Shared.Controls.IProgressCallback
     {
         private readonly Thread _worker;
         private readonly System.Threading.Tasks.Task _task;
@@ -105,6 +105,20 @@ namespace FTM.UI.Common
         public int Position
         {
             get { return _position; }
+        }
+
+        bool FTM.Shared.Controls.IProgressCallback.IsCancelling
+        {
+            get { return IsCancelling; }
+            set { IsCancelling = value; }
+        }
+
+        /// <summary>
+        /// Moves the bar on by that many steps.
+        /// </summary>
+        public void Increment(int val)
+        {
+            SetPosition(_position + val);
         }
 
         public void StepTo(int position)

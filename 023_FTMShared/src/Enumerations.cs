@@ -84,7 +84,13 @@ namespace FTM.Shared {
         // ("Sync.LogInError", "FSHint.LogInError", "Facts.New").
         Sync_LogInError = Sync,
         FactsNew = Facts,
-        BusinessLoginFailed = FSHint
+        BusinessLoginFailed = FSHint,
+        // The Plan presenter's export and album-walk import ("App.ExportFile", "Media.Add",
+        // "TVSync.AlbumWALKPhotoImported").
+        Plan_ExportFile = Plan,
+        Media_Add = Media,
+        TVSync_AlbumWALKPhotoImported = TVSync,
+        TVSync_AlbumWALKPhotoImportError = TVSync
     }
 
     /// <summary>

@@ -24,6 +24,14 @@ namespace FTM.UI
         }
 
         /// <summary>
+        /// Shows the stored default workspace (as TrySwitchWorkspaceTo).
+        /// </summary>
+        public static bool TrySwitchWorkspace(WorkItem workItem)
+        {
+            return TrySwitchWorkspaceTo(GetDefaultWorkspace(workItem), workItem);
+        }
+
+        /// <summary>
         /// Shows the workspace when a module has registered its command and the command is
         /// enabled; otherwise nothing changes and false is returned.
         /// </summary>

@@ -38,5 +38,14 @@ namespace FTM.UI.Extra
                 FTM.Shared.Services.MessageBoxService.Image.Warning, new[] { stop, keep }, keep, IntPtr.Zero);
             return box?.ShowDialog() == 0;
         }
+
+        /// <summary>
+        /// Stops an upload of the tree to the cloud that still runs; nothing else.
+        /// </summary>
+        public static void InterruptUploadingToCloudIfCan(ISmkCloudTreeUploadService uploadService)
+        {
+            if (uploadService?.IsUploading == true)
+                uploadService.Cancel();
+        }
     }
 }

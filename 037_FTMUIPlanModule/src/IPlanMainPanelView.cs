@@ -17,6 +17,14 @@ namespace FTM.UI.PlanModule
         IWorkspace DashboardWorkspace { get; }
         void UpdateLoggedInState(bool loggedIn, string username);
         /// <summary>
+        /// The signed-in state of the service the login control shows.
+        /// </summary>
+        void UpdateLoggedInState(bool loggedIn, string username, FTM.UI.Extra.SearchService service);
+        /// <summary>
+        /// Shows the open tree's page, or the new-tree page when no tree is open.
+        /// </summary>
+        void DisplayCurrentProjectTab();
+        /// <summary>
         /// bDisable defaults to true, so a call with no argument disables the button; pass false to
         /// enable it again.
         /// </summary>

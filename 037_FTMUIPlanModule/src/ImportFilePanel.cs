@@ -1,5 +1,4 @@
 using FTM.Shared;
-using FTM.Shared.WinFormsUi.Forms;
 using FTM.UI.Common;
 using System;
 using System.ComponentModel;
@@ -274,7 +273,7 @@ namespace FTM.UI.PlanModule
                     _projectCreated = true;
                     _projectNameSetByUser = false; // save doesn't make sense for name changes anymore
                     Utils.CheckIfPathForFileExists(_filepath, true);
-                    _presenter.ImportFile(txtImportFile.Text, _filepath, LinkedUnlinkedAction.Unlinked , null);
+                    _presenter.ImportFile(txtImportFile.Text, _filepath, linkAction: LinkedUnlinkedAction.Unlinked, syncState: null);
                 }
                 catch (DirectoryNotFoundException)
                 {

@@ -16,23 +16,17 @@ using FTM.Connectivity;
 using FTM.Data;
 using FTM.Data.DB;
 using FTM.Data.NextDB;
-using FTM.Data.NextDB.DbSync;
 using FTM.Import;
-using FTM.Import.Sync3.Upgrade;
 using FTM.Services;
-using FTM.Services.Contracts;
 using FTM.Shared;
 using FTM.Shared.AlbumWalk;
 using FTM.Shared.AlbumWalk.Interfaces;
 using FTM.Shared.AlbumWalk.SerializationModels;
 using FTM.Shared.Controls;
 using FTM.Shared.Controls.WinForm;
-using FTM.Shared.Resx.Localization;
-using FTM.Shared.Ribbon;
 using FTM.Shared.Services;
 using static FTM.Shared.Utils;
 using FTM.Sync.Manager;
-using FTM.Sync.Manager.Sync3.ExportCmd;
 using FTM.Sync.Shared;
 using FTM.UI.Common;
 using FTM.UI.Common.AlbumWalkGallery;
@@ -43,7 +37,6 @@ using FTM.UI.CustomMessageBoxes;
 using FTM.UI.Extra;
 using FTM.UI.PlanModule.SearchManager;
 using FTM.UI.PlanModule.Views;
-using FTM.UI.PlanModule.Views.Launcher;
 using FTM.UI.PlanModule.Views.PlanProjectTabView;
 using FTM.UI.PlanModule.Views.PlanProjectWelcomePanel;
 using FTM.UI.PlanModule.Views.TreeDashBoard.View;
@@ -53,22 +46,12 @@ using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using TaldaTor.Shared.LocationConfiguration;
 using Newtonsoft.Json;
-using SMK;
-using Sync.ATM4;
-using Sync.ATM4.Search;
-using Sync.Manager;
 using Sync.SMK;
-using Sync.SMK.AlbumWalk;
-using Sync.Sound.Recorders;
 using WebServiceProxies;
 using WebServiceProxies.API3.Exception;
 using WebServiceProxies.API3.ServiceProvider;
-using FTM.UI.Avatar;
 using Point = System.Drawing.Point;
-using FTM.Data.DB.Modifiers;
 using System.Web;
-using Activity = FTM.Data.Activity;
-using Whiteboard = FTM.UI.Common.Whiteboard.Whiteboard;
 using Application = System.Windows.Forms.Application;
 using MessageBox = System.Windows.Forms.MessageBox;
 using IWin32Window = System.Windows.Forms.IWin32Window;
@@ -79,14 +62,9 @@ namespace FTM.UI.PlanModule
     using System.Diagnostics;
 
     using FTM.Data;
-    using FTM.Data.ActivityForFacebook;
-    using FTM.Data.DataModels;
     using FTM.Shared;
     using FTM.Shared.AlbumWalk;
-    using FTM.Shared.Resx.Localization;
-    using FTM.Shared.Ribbon;
     using FTM.UI.Common;
-    using FTM.UI.Common.Ribbon;
     using FTM.UI.CustomMessageBoxes;
     using static FTM.Shared.Utils;
 
@@ -97,6 +75,7 @@ namespace FTM.UI.PlanModule
     using Microsoft.Practices.SmartClient.Library.Commands;
 
     using TaldaTor.Shared.Interfaces;
+    using Settings = FTM.Shared.Settings;
 
     public class PlanMainPanelViewPresenter : Presenter<IPlanMainPanelView>
     {
@@ -315,7 +294,7 @@ namespace FTM.UI.PlanModule
                 try
                 {
                     locator.GetEndpoint(
-                        Location.SaaSLocationA,
+                        Location.DASHBOARD,
                         Encoding.UTF8.GetBytes(args.ToString()),
                         (success, result) =>
                             {
@@ -697,7 +676,7 @@ namespace FTM.UI.PlanModule
                     WorkItem.Services.Get<IFTMMessageBoxService>(),
                     GlobalStrings.WindowTitleBlank, 
                     GlobalStrings.PlanDeleteDB_UnableToGetMediaList,
-                    FTM.Shared.Services.MessageBoxService.Image.Owncondition).ShowDialog();
+                    FTM.Shared.Services.MessageBoxService.Image.Error).ShowDialog();
                 return null;
             }
             return files;
@@ -705,7 +684,7 @@ namespace FTM.UI.PlanModule
 
         internal FTM.Services.Endpoint getURL(FTM.Services.Location location)
         {
-           return this.WorkItem.Services.Get<ILocatorService>(true).GetEndpoint(location);
+           return this.WorkItem.Services.Get<ILocatorService>(true).GetEndpoint(location, null);
         }
 
         internal void SavedPublicationsUpdated()
@@ -813,7 +792,7 @@ namespace FTM.UI.PlanModule
 
             // OpenActionUtils chooses by file name alone whether to open, restore, import or do
             // nothing.
-            DateExtensions.ClearDateHash();
+            FTM.Data.DB.DateExtensions.ClearDateHash();
 
             OpenAction openAction = OpenActionUtils.GetOpenActionForFile(fi.Name);
             switch (openAction)
@@ -861,7 +840,7 @@ namespace FTM.UI.PlanModule
             {
                 dlg.DefaultExt = Settings.Default.ProjectExtension;
                 dlg.Filter = GlobalStrings.PlanOpenDialogFileFilter;
-                dlg.Title = GlobalStrings.SelectFTMFile;
+                dlg.Title = GlobalStrings.OpenFilePrompt;
 
                 if (this._currFtmDatabase != null)
                 {

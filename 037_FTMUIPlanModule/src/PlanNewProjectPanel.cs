@@ -5,7 +5,6 @@ using FTM.UI.Common;
 using FTM.Connectivity;
 using FTM.Shared;
 using FTM.UI.PlanModule.Views.PlanNewProjectPanel;
-using FTM.UI.Shared;
 
 namespace FTM.UI.PlanModule
 {
@@ -209,6 +208,31 @@ namespace FTM.UI.PlanModule
             EnableView(_importView);
             if (launchBrowse)
                 _importView.BrowseForFile();
+        }
+
+        void IPlanNewProjectPanel.OpenImportView(string filename)
+        {
+            labelGettingStarted.Text = FTM.Shared.GlobalStrings.GettingStartedImportTree;
+            if (_mainPanel != null)
+                _mainPanel.DisplayNewProjectTab();
+            InitiateImportView(filename, string.Empty);
+        }
+
+        /// <summary>
+        /// The cloud copies are the account's online trees: the download view.
+        /// </summary>
+        void IPlanNewProjectPanel.OpenCloudSyncView()
+        {
+            ((IPlanNewProjectPanel)this).OpenDownloadView();
+        }
+
+        /// <summary>
+        /// The recent trees changed: the main view's list shows them again.
+        /// </summary>
+        void IPlanNewProjectPanel.MRUChanged()
+        {
+            if (_mainPanel != null)
+                _mainPanel.RefreshMruList();
         }
 
         void IPlanNewProjectPanel.OpenDownloadView()

@@ -17,6 +17,7 @@ namespace FTM.UI.PlanModule
     using TaldaTor.Shared.Interfaces;
     using Microsoft.Practices.SmartClient.Library;
     using Microsoft.Practices.CompositeUI.EventBroker;
+    using FTM.UI.PlanModule.Views.PlanProjectSummaryPanel;
 
 	/// <summary>
 	/// Presents the sharing state of the open tree and, after a sync finishes, reports failures and
@@ -25,8 +26,8 @@ namespace FTM.UI.PlanModule
 	public class PlanProjectSummaryContainerControlPresenter : Presenter<IPlanProjectSummaryContainerControl>
 	{
 		private PlanProjectSummaryPanel _projectSummaryPanel;
-		private PlanProjectSharingNotSharedPanel _projectSharingNotSharedPanel;
-		private PlanProjectSharingSharedPanel _projectSharingSharedPanel;
+		private PlanProjectFenberaPanel _projectSharingNotSharedPanel;
+		private PlanProjectFenberaPanel _projectSharingSharedPanel;
 		/// <summary>
 		/// True once the panels reflect the current sync state; cleared whenever the database or
 		/// online state changes so the next update recomputes.
@@ -65,20 +66,20 @@ namespace FTM.UI.PlanModule
 			return this._projectSummaryPanel;
 		}
 
-		internal PlanProjectSharingNotSharedPanel GetProjectSharingNotSharedPanel()
+		internal PlanProjectFenberaPanel GetProjectSharingNotSharedPanel()
 		{
 			if (this._projectSharingNotSharedPanel == null)
 			{
-				this._projectSharingNotSharedPanel = this.WorkItem.Items.AddNew<PlanProjectSharingNotSharedPanel>();
+				this._projectSharingNotSharedPanel = this.WorkItem.Items.AddNew<PlanProjectFenberaPanel>();
 			}
 			return this._projectSharingNotSharedPanel;
 		}
 
-		internal PlanProjectSharingSharedPanel GetProjectSharingSharedPanel()
+		internal PlanProjectFenberaPanel GetProjectSharingSharedPanel()
 		{
 			if (this._projectSharingSharedPanel == null)
 			{
-				this._projectSharingSharedPanel = this.WorkItem.Items.AddNew<PlanProjectSharingSharedPanel>();
+				this._projectSharingSharedPanel = this.WorkItem.Items.AddNew<PlanProjectFenberaPanel>();
 			}
 			return this._projectSharingSharedPanel;
 		}
@@ -134,7 +135,7 @@ namespace FTM.UI.PlanModule
 								{
 									// The saved state does not match this database, so it is
 									// dropped and the project shows as not shared.
-									using (var projects = new SyncProjects(useGlobalSystemDb: false, applicationId: false))
+									using (var projects = new SyncProjects(false, false))
 									{
 										projects.RemoveProject(savedState);
 									}
@@ -180,7 +181,7 @@ namespace FTM.UI.PlanModule
 				return null;
 			var projectID = dataService.Settings.ProjectID;
 
-            return new SyncProjects(useGlobalSystemDb: false, applicationId: false).FindProject(projectID);
+            return new SyncProjects(false, false).FindProject(projectID);
         }
 
 		[EventSubscription("FtmDatabaseClosed", ThreadOption.UserInterface)]
@@ -214,26 +215,26 @@ namespace FTM.UI.PlanModule
 				{
 					// An error is shown only for uploads; for other task types the error passes
 					// silently and the panel is left as it was.
-					if (e.Data.TaskType == SyncType.Upload)
+					if (e.Data.TaskType == SyncType.BulkUpload)
 					{
 						var messageBox = new SyncMessageBox(runOnMainThread: false);
 						messageBox.Show(Application.OpenForms[0], GlobalStrings.ThereWasAnErrorUploadingYourTreeToFenbera + lastError.Message, GlobalStrings.SyncStatus, MessageBoxIcon.Warning, null);
 						this.View.ShowSyncNotSharedPanel();
 					}
 				}
-				else if (e.Data.Status != null && e.Data.Status.State == SyncState.Cancel)
+				else if (e.Data.Status != null && e.Data.Status.State == SyncState.Aborted)
 				// Either the user cancelled or an error occurred.
 				{
 					var messageBox = new SyncMessageBox(runOnMainThread: false);
 					messageBox.Show(Application.OpenForms[0], GlobalStrings.TheLastProcessWasAborted, GlobalStrings.SyncStatus, MessageBoxIcon.Warning, null);
 					this.View.ShowSyncNotSharedPanel();
 				}
-				else if (e.Data.TaskType != SyncType.Copy)
+				else if (e.Data.TaskType != SyncType.BulkDownload)
 				// Copied projects will exit correctly, but then the tree will open and show good too.
 				{
 					// Only uploads and shares switch to the shared panel and repair the current
 					// and home person.
-					if (e.Data.TaskType == SyncType.Upload || e.Data.TaskType == SyncType.Share)
+					if (e.Data.TaskType == SyncType.BulkUpload)
 					{
 						bool changedHome = false;
 						this.View.ShowSyncSharedPanel();

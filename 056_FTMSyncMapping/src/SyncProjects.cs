@@ -50,6 +50,14 @@ namespace FTM.Sync.Shared
         }
 
         /// <summary>
+        /// Every listed tree, keyed by its tree file's id.
+        /// </summary>
+        public IEnumerable<KeyValuePair<Guid, FtmSyncState>> GetAllProjects()
+        {
+            return _projects.Select(p => new KeyValuePair<Guid, FtmSyncState>(p.FtmId, p)).ToList();
+        }
+
+        /// <summary>
         /// Replaces the tree's entry (matched by tree id, else by tree file id), or adds it.
         /// </summary>
         public void UpdateProject(FtmSyncState state)

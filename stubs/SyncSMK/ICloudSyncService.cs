@@ -39,6 +39,11 @@ namespace Sync.SMK
         bool IsLoggedIn { get; }
 
         /// <summary>
+        /// The account's album-walk gallery online.
+        /// </summary>
+        Sync.SMK.AlbumWalk.IAlbumWalkGalleryService AlbumWalkGallery { get; }
+
+        /// <summary>
         /// The signed-in account's id; null when signed out.
         /// </summary>
         string Id { get; }

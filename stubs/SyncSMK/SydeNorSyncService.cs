@@ -40,6 +40,8 @@ namespace Sync.SMK
 
         public bool IsLoggedIn => false;
 
+        public Sync.SMK.AlbumWalk.IAlbumWalkGalleryService AlbumWalkGallery { get; } = new Sync.SMK.AlbumWalk.AlbumWalkGalleryService();
+
         public string Id => null;
 
         public string UserEmail => null;

@@ -23,7 +23,8 @@ namespace FTM.UI.PlanModule.SearchManager
     {
         Import,
         Open,
-        Restore
+        Restore,
+        Abort
     }
 
     public enum FTMFileVersion
