@@ -115,6 +115,30 @@ namespace FTM.UI.PlanModule.Properties {
             }
         }
         
+        internal static string TreeNameSortByOption {
+            get {
+                return ResourceManager.GetString("TreeNameSortByOption", resourceCulture);
+            }
+        }
+        
+        internal static string DateCreatedSortByOption {
+            get {
+                return ResourceManager.GetString("DateCreatedSortByOption", resourceCulture);
+            }
+        }
+        
+        internal static string DateModifiedSortByOption {
+            get {
+                return ResourceManager.GetString("DateModifiedSortByOption", resourceCulture);
+            }
+        }
+        
+        internal static string StatusSortByOption {
+            get {
+                return ResourceManager.GetString("StatusSortByOption", resourceCulture);
+            }
+        }
+        
         internal static string ImportFilesFilter {
             get {
                 return ResourceManager.GetString("ImportFilesFilter", resourceCulture);

@@ -18,6 +18,11 @@ namespace FTM.UI.PlanModule.Views.PlanNewProjectPanel.CloudSyncUI.ViewModel
     public class NewBackupVM
     {
         /// <summary>
+        /// The dispatcher of the view showing this model (set by EmergencyTreeRestoreView).
+        /// </summary>
+        public System.Windows.Threading.Dispatcher Dispatcher { get; set; }
+
+        /// <summary>
         /// Deletes the account's tree syncId (named docName) on the server, after the user agrees
         /// when askConfirmation is set. keepGuests and resetSNPersonIDs go to the server as
         /// IDocumentsCloudService.DeleteDocument says. True when the tree was deleted; a failure is

@@ -7,6 +7,7 @@ namespace FTM.UI.PlanModule.Views.PlanNewProjectPanel.DownloadTreePanel.ViewMode
 	using System.Windows.Data;
 	using System.Windows.Forms;
 	using FTM.Connectivity;
+	using SyncException = FTM.Data.DF.Sync.SyncException;
 	using FTM.Services;
 	using FTM.Shared;
 	using FTM.Sync.Manager;
@@ -571,6 +572,245 @@ namespace FTM.UI.PlanModule.Views.PlanNewProjectPanel.DownloadTreePanel.ViewMode
 			await this.StopDownloadTreeAsync();
 
 			Clear();
+		}
+	}
+
+	/// <summary>
+	/// Card view model for one MemberTreeAttributes. Details load on pool threads in two stages:
+	/// summary data when StartDownloadItem is first set, and invitee data when the card is
+	/// selected.
+	/// </summary>
+	public class TreeItem : FTM.Shared.ViewModels.BaseVM
+	{
+		public System.Threading.Tasks.Task DetailInformationTask { get; private set; }
+		public SyncManager SyncService { get; set; }
+		public MemberTreeAttributes Tree { get; set; }
+		/// <summary>
+		/// Details show only after both the summary load and the selection-triggered load have
+		/// finished.
+		/// </summary>
+		public bool IsDetailInformation => CompleteDownloadItem && _isDetailInformation;
+
+		public string Name
+		{
+			get
+			{
+				return Tree?.Name;
+			}
+		}
+
+		public DateTime Modified
+		{
+			get
+			{
+				// Dates are shown and sorted in local time.
+				return Tree.DateModified.ToLocalTime();
+			}
+		}
+
+		public DateTime Created
+		{
+			get
+			{
+				return Tree.DateCreated.ToLocalTime();
+			}
+		}
+
+		public int SharedCount
+		{
+			get
+			{
+				return Tree.ShareCount;
+			}
+		}
+
+		public bool Private
+		{
+			get
+			{
+				return !Tree.IsPublic;
+			}
+		}
+
+		public int PeopleCount
+		{
+			get
+			{
+				return Tree.PeopleCount;
+			}
+		}
+
+		public int MediaCount
+		{
+			get
+			{
+				return Tree.MediaCount;
+			}
+		}
+
+		public string HomePerson
+		{
+			get
+			{
+				return Tree.HomePerson;
+			}
+		}
+
+		public SexType HomePersonSex
+		{
+			get
+			{
+				return Tree.HomePersonSex;
+			}
+		}
+
+		private bool _isDetailInformation = false;
+
+		private bool _linked;
+
+		public bool Linked
+		{
+			get { return _linked; }
+			set { _linked = value; RaisePropertyChanged(() => Linked); }
+		}
+
+		private string _linkedTree;
+		public string LinkedTree
+		{
+			get { return _linkedTree; }
+			set
+			{
+				_linkedTree = value;
+				// Linked follows LinkedTree: any non-empty filename counts as linked.
+				Linked = !String.IsNullOrEmpty(value);
+
+				RaisePropertyChanged(() => LinkedTree);
+			}
+		}
+
+		private bool _completeDownloadItem;
+		public bool CompleteDownloadItem
+		{
+			get { return _completeDownloadItem; }
+			set
+			{
+				_completeDownloadItem = value;
+				RaisePropertyChanged(() => CompleteDownloadItem);
+			}
+		}
+
+		private bool _startDownloadItem;
+		public bool StartDownloadItem
+		{
+			get { return _startDownloadItem; }
+			set
+			{
+				_startDownloadItem = value;
+
+				// Starts the summary load at most once per card. Setting the flag back to false
+				// does not stop it.
+				if (_startDownloadItem && _downloadThumbnailTask == null)
+				{
+					_downloadThumbnailTask = TaskTreeInfo();
+				}
+
+				RaisePropertyChanged(() => StartDownloadItem);
+			}
+		}
+
+		/// <summary>
+		/// Uses the cached entry when its DateModified matches. Otherwise it loads invitees and the
+		/// root, then asks the sync manager for the rest, which reports back through
+		/// UpdateTreeInfo.
+		/// </summary>
+		private System.Threading.Tasks.Task TaskTreeInfo()
+		{
+			return System.Threading.Tasks.Task.Run(() =>
+			{
+				var memberTree = Tree;
+				var cacheInfo = TreeInfoCache.Instance.GetTreeInfo(memberTree);
+
+				if (cacheInfo != null)
+				{
+					UpdateTreeInfo(cacheInfo);
+					return;
+				}
+
+				var tree = Tree;
+				SyncService.UpdateTreeInfoWithInviteesAndRootGid(ref tree, null);
+				Tree = tree;
+
+				SyncService.UpdateTreeInfoForTreeListByTreeInfo(ref memberTree, UpdateTreeInfo);
+			});
+		}
+
+		private System.Threading.Tasks.Task _downloadThumbnailTask;
+
+		private System.Windows.Media.Imaging.BitmapSource _thumbnail;
+		public System.Windows.Media.Imaging.BitmapSource Thumbnail
+		{
+			get
+			{
+				// Until a bitmap is set, each read builds a new BitmapImage from the home person's
+				// thumbnail URI. When there is no URI it returns null, and the card shows the
+				// placeholder for the home person's sex.
+				if (_thumbnail == null)
+				{
+					if (Tree?.HomePersonThumbnailUri != null)
+						return new System.Windows.Media.Imaging.BitmapImage(Tree.HomePersonThumbnailUri);
+				}
+
+				return _thumbnail;
+			}
+			set
+			{
+				_thumbnail = value;
+				RaisePropertyChanged(() => Thumbnail);
+			}
+		}
+
+		/// <summary>
+		/// Caches the result, so another card for the same tree with the same DateModified skips
+		/// the sync calls. It also raises the card's change notifications and marks the summary
+		/// stage done.
+		/// </summary>
+		private void UpdateTreeInfo(MemberTreeAttributes newTree)
+		{
+			Tree = newTree;
+			TreeInfoCache.Instance.AddTreeInfo(newTree);
+			RaisePersonInfo();
+			CompleteDownloadItem = true;
+		}
+
+		private void RaisePersonInfo()
+		{
+			RaisePropertyChanged(() => Thumbnail);
+			RaisePropertyChanged(() => SharedCount);
+			RaisePropertyChanged(() => PeopleCount);
+			RaisePropertyChanged(() => MediaCount);
+			RaisePropertyChanged(() => HomePersonSex);
+			RaisePropertyChanged(() => HomePerson);
+			RaisePropertyChanged(() => IsDetailInformation);
+		}
+
+		/// <summary>
+		/// Runs at most once per card, because DetailInformationTask is never reset. Change
+		/// notifications are raised from the pool thread.
+		/// </summary>
+		public void CheckUpdateDetails()
+		{
+			if (DetailInformationTask == null)
+			{
+				DetailInformationTask = System.Threading.Tasks.Task.Run(() =>
+				{
+					var tree = Tree;
+					SyncService.UpdateTreeInfoWithInviteesAndRootGid(ref tree, null);
+					Tree = tree;
+					_isDetailInformation = true;
+					RaisePropertyChanged("IsDetailInformation");
+					RaisePropertyChanged("SharedCount");
+				});
+			}
 		}
 	}
 }
