@@ -198,5 +198,70 @@ namespace FTM.Tests
             Assert.Equal("John", mary.Father.Name.GivenName);
             Assert.Equal("Ann", mary.Mother.Name.GivenName);
         }
+
+        // The shell's part in opening a tree: it opens the file it is asked to and offers the tree
+        // as the data service.
+        public class ShellOpener
+        {
+            [ServiceDependency]
+            public WorkItem WorkItem { get; set; }
+
+            public string Opened;
+            public IFtmDatabaseNext Db;
+
+            [Microsoft.Practices.CompositeUI.EventBroker.EventSubscription("OpenFtmFile")]
+            public void OnOpenFtmFile(object sender, FTM.Shared.EventArgs<Tuple<string, bool>> e)
+            {
+                Opened = e.Data.Item1;
+                var factory = new SQLiteProviderFactory();
+                var storage = factory.CreateStorageProvider(Opened);
+                Assert.True(storage.Open());
+                Db = factory.CreateDataProvider(storage, true);
+                WorkItem.Services.Add<IDataService>(new DataManager(Db));
+            }
+        }
+
+        // P13: File > Import as the new-tree panel runs it: the command opens the import view on the
+        // file, Save imports it through the import dialog into a new tree in the trees folder, and
+        // the shell is asked to open that tree.
+        [Fact]
+        public void GedcomImportedFromTheNewTreePanelIsOpenedAsANewTree()
+        {
+            typeof(DbProviderFactory).GetField("s_default", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                .SetValue(null, new SQLiteProviderFactory());
+            string ged = Path.Combine(_dir, "family.ged");
+            File.WriteAllText(ged, "0 HEAD\n1 GEDC\n2 VERS 5.5\n1 CHAR UTF-8\n0 @I1@ INDI\n1 NAME John /Smith/\n1 SEX M\n" +
+                "0 @I2@ INDI\n1 NAME Mary /Jones/\n1 SEX F\n0 @F1@ FAM\n1 HUSB @I1@\n1 WIFE @I2@\n0 TRLR\n");
+            string folder = FTM.Shared.Settings.Default.ProjectFolder;
+            FTM.Shared.Settings.Default.ProjectFolder = _dir;
+            ShellOpener shell = null;
+            try
+            {
+                ModalDialogs.OnUiThread(() =>
+                {
+                    var root = ShellRoot("CloseFtmDatabase", "Plan_View", "ImportNewDatabase");
+                    shell = root.Items.AddNew<ShellOpener>();
+                    var panel = root.Items.AddNew<PlanNewProjectPanel>();
+                    ((Microsoft.Practices.SmartClient.Library.Commands.MyCommand)root.Commands["ImportNewDatabase"]).Execute(new FTM.Shared.EventArgs<string>(ged));
+                    ((Button)panel.Controls.Find("btnSaveProject", true).Single()).PerformClick();
+                    var watch = System.Diagnostics.Stopwatch.StartNew();
+                    while (shell.Opened == null && watch.Elapsed < TimeSpan.FromSeconds(60))
+                    {
+                        Application.DoEvents();
+                        System.Threading.Thread.Sleep(20);
+                    }
+                });
+            }
+            finally
+            {
+                FTM.Shared.Settings.Default.ProjectFolder = folder;
+            }
+
+            Assert.Equal(Path.Combine(_dir, "family.ftm"), shell.Opened);
+            _db = shell.Db;
+            var dm = new DataManager(_db);
+            Assert.Equal(new[] { "Jones", "Smith" }, dm.People.GetAll().Select(p => p.Name.FamilyName).OrderBy(n => n));
+            Assert.Single(dm.Relationships.GetAll());
+        }
     }
 }

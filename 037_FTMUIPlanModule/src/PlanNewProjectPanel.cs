@@ -215,7 +215,7 @@ namespace FTM.UI.PlanModule
             labelGettingStarted.Text = FTM.Shared.GlobalStrings.GettingStartedImportTree;
             if (_mainPanel != null)
                 _mainPanel.DisplayNewProjectTab();
-            InitiateImportView(filename, string.Empty);
+            InitiateImportView(filename, null);
         }
 
         /// <summary>
