@@ -199,6 +199,30 @@ namespace FTM.Tests
             Assert.Equal("Ann", mary.Mother.Name.GivenName);
         }
 
+        // P10: a tree file of that name already there is replaced only when the user agrees; declined,
+        // the file is left as it was and nothing is opened.
+        [Fact]
+        public void NewTreeOverAnExistingFileIsNotMadeWhenTheUserDeclines()
+        {
+            string existing = Path.Combine(_dir, "Lee.ftm");
+            File.WriteAllText(existing, "keep");
+            string opened = null;
+            ModalDialogs.OnUiThread(() =>
+            {
+                var root = ShellRoot("CloseFtmDatabase", "Plan_View");
+                var listener = root.Items.AddNew<PlanModuleTests.OpenFtmFileListener>();
+                var create = root.Items.AddNew<PlanNewProjectPanel>()._createView;
+                create.projectNameTextBox.Text = "Lee";
+                create.projectLocationLabel.Text = _dir;
+                create.givenNamesTextBox.Text = "Mary";
+                ModalDialogs.Modal(() => create.btnCreate.PerformClick(), form => { });
+                opened = listener.Opened;
+            });
+
+            Assert.Null(opened);
+            Assert.Equal("keep", File.ReadAllText(existing));
+        }
+
         // The shell's part in opening a tree: it opens the file it is asked to and offers the tree
         // as the data service.
         public class ShellOpener
