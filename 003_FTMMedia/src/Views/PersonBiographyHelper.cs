@@ -6,7 +6,6 @@ using FTM.Shared;
 using FTM.Shared.Controls.FullTextEditor;
 using FTM.Shared.PersonFormatUtilities;
 using FTM.UI.Common;
-using FTM.UI.Common.Utilities;
 using ICSharpCode.SharpZipLib.Zip;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
@@ -70,7 +69,7 @@ namespace FTM.Media.Views
             // Private for the first and subsequent: I was born on ..., My wife was...
             // Public for the first and subsequent: John Smith was born on ..., His wife was...
             // Private for the first and public for the subsequent: I was born..., His wife was...
-            PersonTokenContext ptContext = PersonTokenContext.Unknown;
+            PersonTokenContext ptContext = PersonTokenContext.FormattedName;
 
             var birth = person.Facts.GetPreferred(FactTypeID.Birth);
             // Without a Birth fact, the Name fact stands in. It then yields only a
@@ -86,7 +85,7 @@ namespace FTM.Media.Views
                 {
                     // Once a public birth sentence has been written, later sentences use the
                     // public context, e.g. "His wife was ...".
-                    ptContext = PersonTokenContext._public;
+                    ptContext = PersonTokenContext.Pronoun;
 
                     var birthSentenceInfo = new CustomFactSentenceFormatInfo();
                     birthSentenceInfo.RootPerson = person;
@@ -105,9 +104,9 @@ namespace FTM.Media.Views
                 }
                 else if (person.GetPreferredParents() != null)
                 {
-                    ptContext = PersonTokenContext._public;
+                    ptContext = PersonTokenContext.Pronoun;
 
-                    var bioPart = GetDataItem(birth, FormattedElementType.Name);
+                    var bioPart = GetDataItem(birth, FormattedElementType.PersonName);
 
                     list.Add(new FormattableDataObject(bioPart));
                     if (includeParentage)
@@ -124,7 +123,7 @@ namespace FTM.Media.Views
                     IEnumerable<IPerson> siblings = GetSiblings(person.GetPreferredParents());
                     if (siblings != null && siblings.Count() > 0)
                     {
-                        ptContext = PersonTokenContext._public;
+                        ptContext = PersonTokenContext.Pronoun;
                         list.AddRange(GetSiblingObjects(person, siblings));
                     }
                 }
@@ -236,7 +235,7 @@ namespace FTM.Media.Views
 
                     // Only the first written fact uses the default token context; every later one
                     // uses the public form.
-                    customInfo.PersonTokenContext = PersonTokenContext._public;
+                    customInfo.PersonTokenContext = PersonTokenContext.Pronoun;
                 }
             }
 
@@ -307,7 +306,7 @@ namespace FTM.Media.Views
                 }
 
                 // Add the data object for the person's name element
-                elementTokens.Add(FormattedElementType.Name, person.Name.ToString());
+                elementTokens.Add(FormattedElementType.PersonName, person.Name.ToString());
 
                 var elementTypes = CustomFactSentenceFormatInfo.ExtractElementsFromString(elementTokens, relationshipSentence);
 
@@ -342,7 +341,7 @@ namespace FTM.Media.Views
                         }
                     }
 
-                    list.Add(new FormattableDataObject(new SmartStoryControlObject() { TypeOfControl = SmartStoryControlType.End }));
+                    list.Add(new FormattableDataObject(new SmartStoryControlObject() { TypeOfControl = SmartStoryControlType.EndList }));
 
                 }
                 else
@@ -392,7 +391,7 @@ namespace FTM.Media.Views
                     InsertableDataItem p;
                     switch (element.FormattedElementType)
                     {
-                        case FormattedElementType.Name: // the person's own name
+                        case FormattedElementType.PersonName: // the person's own name
                             p = GetDataItem(person.Facts.GetPreferred(FactTypeID.Name), element.FormattedElementType);
                             break;
 
@@ -506,7 +505,7 @@ namespace FTM.Media.Views
             var parentage = new InsertableDataItem();
             if (father != null)
             {
-                parentage = GetDataItem(father, FormattedElementType.Name);
+                parentage = GetDataItem(father, FormattedElementType.PersonName);
                 list.Add(new FormattableDataObject(parentage));
             }
 
@@ -518,7 +517,7 @@ namespace FTM.Media.Views
                     list.Add(new FormattableDataObject(GlobalStrings.BioSentenceAnd));
                 }
 
-                parentage = GetDataItem(mother, FormattedElementType.Name);
+                parentage = GetDataItem(mother, FormattedElementType.PersonName);
                 list.Add(new FormattableDataObject(parentage));
             }
 
@@ -555,11 +554,11 @@ namespace FTM.Media.Views
                     pdi.FormatString = formatString ?? "p";
                     break;
 
-                case FormattedElementType.Part:
+                case FormattedElementType.Text:
                     pdi.FormatString = formatString ?? "t";
                     break;
 
-                case FormattedElementType.Name:
+                case FormattedElementType.PersonName:
                     pdi.FormatString = formatString ?? "G";
                     break;
             }
@@ -632,7 +631,7 @@ namespace FTM.Media.Views
                         {
                             formatString = "";
                         }
-                        var part = GetDataItem(nameFact, FormattedElementType.Name);
+                        var part = GetDataItem(nameFact, FormattedElementType.PersonName);
                         part.FormatString = formatString;
                         list.Add(new FormattableDataObject(part));
                         list.Add(new FormattableDataObject(", "));
@@ -782,7 +781,7 @@ namespace FTM.Media.Views
 
             var start = new SmartStoryControlObject
                 {
-                    TypeOfControl = SmartStoryControlType.List,
+                    TypeOfControl = SmartStoryControlType.StartListFormat,
                     ControlParameters = listFormatParam
                 };
             
@@ -837,7 +836,7 @@ namespace FTM.Media.Views
                 var birthSentence = birth.ToString(birth.Type.SentenceFormat, sentenceInfo);
                 list.AddRange(GetFormattableDataObjectsFromFact(person, birth, birthSentence, sentenceInfo.FormattedElements));
 
-                sentenceInfo.PersonTokenContext = PersonTokenContext._public;
+                sentenceInfo.PersonTokenContext = PersonTokenContext.Pronoun;
             }
             else
             {
@@ -850,10 +849,10 @@ namespace FTM.Media.Views
                     formatString = "";
                 }
 
-                list.Add(new FormattableDataObject(GetDataItem(nameFact, FormattedElementType.Name, formatString)));
+                list.Add(new FormattableDataObject(GetDataItem(nameFact, FormattedElementType.PersonName, formatString)));
                 list.Add(new FormattableDataObject("."));
 
-                sentenceInfo.PersonTokenContext = PersonTokenContext._public;
+                sentenceInfo.PersonTokenContext = PersonTokenContext.Pronoun;
             }
 
             if (death != null)
@@ -861,7 +860,7 @@ namespace FTM.Media.Views
                 var deathSentence = death.ToString(death.Type.SentenceFormat, sentenceInfo);
                 list.AddRange(GetFormattableDataObjectsFromFact(person, death, deathSentence, sentenceInfo.FormattedElements));
 
-                sentenceInfo.PersonTokenContext = PersonTokenContext._public;
+                sentenceInfo.PersonTokenContext = PersonTokenContext.Pronoun;
             }
 
             foreach (var marriageFact in marriageFacts)
@@ -874,7 +873,7 @@ namespace FTM.Media.Views
                                         marriageSentence,
                                         sentenceInfo.FormattedElements));
 
-                    sentenceInfo.PersonTokenContext = PersonTokenContext._public;
+                    sentenceInfo.PersonTokenContext = PersonTokenContext.Pronoun;
                 }
             }
 

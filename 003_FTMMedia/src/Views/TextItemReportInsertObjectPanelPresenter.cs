@@ -1,10 +1,12 @@
 namespace FTM.Media.Views
 {
     using System;
+    using System.Collections.Generic;
 
     using FTM.Data;
     using FTM.Shared;
 
+    using Microsoft.Practices.CompositeUI;
     using Microsoft.Practices.CompositeUI.EventBroker;
     using Microsoft.Practices.SmartClient.Library;
 
@@ -40,6 +42,17 @@ namespace FTM.Media.Views
                 }
                 return _selectedPerson;
             }
+        }
+
+        /// <summary>
+        /// Opens the media viewer dialog on the media chosen (it shows the first).
+        /// </summary>
+        internal void GetMediaViewerDialog(IList<IMedia> selectedMedia)
+        {
+            var viewer = WorkItem.WorkItems.AddNew<ControlledWorkItem<MediaViewerDialogController>>();
+            viewer.State["SelectedMedia"] = selectedMedia;
+            viewer.Run();
+            viewer.Terminate();
         }
     }
 }
