@@ -12,6 +12,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using FTM.Shared;
 using FTM.Shared.Controls;
+using FTM.Shared.AlbumWalk;
 using FTM.UI.Common;
 
 namespace FTM.Media.Views
@@ -504,6 +505,135 @@ namespace FTM.Media.Views
 
         public bool IgnoreMediaSize { get; set; }
 
+        #region IMediaListView Members (the tab's list)
+
+        public event EventHandler<EventArgs<string>> DisplayHelp;
+
+        public IMediaContainer MediaContainer
+        {
+            get { return mediaListView.MediaContainer; }
+            set { mediaListView.MediaContainer = value; }
+        }
+
+        public IList<IMedia> SelectedItems
+        {
+            get { return mediaListView.SelectedItems; }
+            set { mediaListView.SelectedItems = value; }
+        }
+
+        public Internal.IMediaCollection MediaCollection => mediaListView.MediaCollection;
+
+        public MediaSize ImageSize
+        {
+            get { return mediaListView.ImageSize; }
+            set { mediaListView.ImageSize = value; }
+        }
+
+        public bool SelectFirstItem
+        {
+            get { return mediaListView.SelectFirstItem; }
+            set { mediaListView.SelectFirstItem = value; }
+        }
+
+        public bool ShowDetailsView
+        {
+            get { return mediaListView.ShowDetailsView; }
+            set { mediaListView.ShowDetailsView = value; }
+        }
+
+        public bool AllowEdit
+        {
+            get { return mediaListView.AllowEdit; }
+            set { mediaListView.AllowEdit = value; }
+        }
+
+        public bool AllowDelete
+        {
+            get { return mediaListView.AllowDelete; }
+            set { mediaListView.AllowDelete = value; }
+        }
+
+        public bool AllowDragIn
+        {
+            get { return mediaListView.AllowDragIn; }
+            set { mediaListView.AllowDragIn = value; }
+        }
+
+        public bool AllowDragOut
+        {
+            get { return mediaListView.AllowDragOut; }
+            set { mediaListView.AllowDragOut = value; }
+        }
+
+        public bool AllowDragMove
+        {
+            get { return mediaListView.AllowDragMove; }
+            set { mediaListView.AllowDragMove = value; }
+        }
+
+        public bool AllowDragBetween
+        {
+            get { return mediaListView.AllowDragBetween; }
+            set { mediaListView.AllowDragBetween = value; }
+        }
+
+        public bool ShowContextMenu
+        {
+            get { return mediaListView.ShowContextMenu; }
+            set { mediaListView.ShowContextMenu = value; }
+        }
+
+        public bool ShowToolTips
+        {
+            get { return mediaListView.ShowToolTips; }
+            set { mediaListView.ShowToolTips = value; }
+        }
+
+        public bool MultipleSelect
+        {
+            get { return mediaListView.MultipleSelect; }
+            set { mediaListView.MultipleSelect = value; }
+        }
+
+        public bool IgnoreSavedMediaSize
+        {
+            get { return mediaListView.IgnoreSavedMediaSize; }
+            set { mediaListView.IgnoreSavedMediaSize = value; }
+        }
+
+        public Task InitializeView(FTM.Data.Sort.IFtmMediaSortedList collection, IList<IMedia> selected) => mediaListView.InitializeView(collection, selected);
+        public void InitializeToolTips(int delay, int duration) => mediaListView.InitializeToolTips(delay, duration);
+        public void ChangeThumbSize(MediaSize size) => UpdateThumbSize((int)size);
+        public void UpdateMedia(IMedia media, bool refresh) => mediaListView.UpdateMedia(media, refresh);
+        public void UpdateMediaView(int mediaId) => mediaListView.UpdateMediaView(mediaId);
+        public void UpdateMedia(IList<IMedia> mediaList) => mediaListView.UpdateMedia(mediaList);
+        public void MoveItemsUp() => mediaListView.MoveItemsUp();
+        public void MoveItemsDown() => mediaListView.MoveItemsDown();
+        public void MoveItemsFirst() => mediaListView.MoveItemsFirst();
+        public void MoveItemsLast() => mediaListView.MoveItemsLast();
+        public void RemoveItems() => mediaListView.RemoveItems();
+        public void SortItems(SortOrder order) => mediaListView.SortItems(order);
+        public void AddMedia() => mediaListView.AddMedia();
+        public void LinkMedia() => mediaListView.LinkMedia();
+        public void ScanMedia() => mediaListView.ScanMedia();
+        public void ShowDetails() => mediaListView.ShowDetails();
+        public void OpenMedia() => mediaListView.OpenMedia();
+        public void UnlinkMedia() => mediaListView.UnlinkMedia();
+        public void ShowUsage() => mediaListView.ShowUsage();
+        public void RefreshView() => mediaListView.RefreshView();
+        public void ShowBusy(bool isShow) => mediaListView.ShowBusy(isShow);
+
+        /// <summary>
+        /// A person taken out of the tree: the tab showing that person's media is emptied.
+        /// </summary>
+        public void RemovePersonMedia(IPerson person)
+        {
+            if (person != null && person.Equals(mediaListView.MediaContainer))
+                DisplayMedia(null, true);
+        }
+
+        #endregion
+
         private bool CanAddMedia
         {
             // Requires keyboard focus inside this view. That is why the New button, drop-down and
@@ -991,7 +1121,7 @@ namespace FTM.Media.Views
         private void sortButton_Click(object sender, EventArgs args)
         {
             this.Cursor = Cursors.WaitCursor;
-            mediaListView.SortItems(FTM.Shared.SortOrder.Auto);
+            mediaListView.SortItems(SortOrder.Auto);
             viewPresenter.UpdateMediaCommands();
             // Reloads the container shallowly and clears the selection so the sorted order is
             // shown.
