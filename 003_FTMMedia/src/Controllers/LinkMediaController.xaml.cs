@@ -180,7 +180,7 @@ namespace FTM.Media.Controllers
 
                         // An existing link is reported as a duplicate and the media is not queued
                         // for this container.
-                        IDbMediaLinkObject mediaLink = mediaLinkMgr?.GetMediaLink((int) media.ID, containerObject);
+                        IDbMediaLink mediaLink = mediaLinkMgr?.GetMediaLink((int) media.ID, containerObject);
                         if (mediaLink != null)
                         {
                             if (mediaContainer is IFact)

@@ -127,9 +127,9 @@ namespace FTM.Media.Views
         {
             try
             {
-                // DefaultCodePage is static in SharpZipLib, so this setting applies to all zip
+                // The code page is static in SharpZipLib, so this setting applies to all zip
                 // handling in the process.
-                ZipConstants.DefaultCodePage = 850; // http://forum.icsharpcode.net/topic605.html
+                ZipStrings.CodePage = 850; // http://forum.icsharpcode.net/topic605.html
 
                 var fastZip = new FastZip();
 
