@@ -76,6 +76,70 @@ namespace FTM.Tests
             Assert.Equal(new[] { "Ann Story.ftms" }, shown[2]);
         }
 
+        // Ann, born 1890, the child of Tom and Eve.
+        private IPerson AnnWithParents(DataManager dm, out IPerson tom, out IPerson eve, out IFact birth)
+        {
+            IPerson Add(string name, Sex sex) => dm.People.Create(new PersonData { Name = new PersonName(name), Sex = sex });
+            var ann = Add("Ann /Lee/", Sex.Female);
+            tom = Add("Tom /Lee/", Sex.Male);
+            eve = Add("Eve /Ray/", Sex.Female);
+            birth = ((IFactContainer)ann).Facts.Create(new FactData(FactTypeData.GetDefault(FactTypeID.Birth), null,
+                Date.CreateInstance(SDNDate.Encode(1890, 3, 2)), null));
+            dm.Relationships.Create(new RelationshipData { Primary = tom, Secondary = eve }).AddChild(ann);
+            return ann;
+        }
+
+        // Shows a story insert panel made by the story's work item in a form and hands it to body.
+        private static void InPanel<T>(DataManager dm, Action<T> body) where T : Control
+        {
+            OnUiThread(() =>
+            {
+                var root = new WorkItem();
+                root.Services.Add<IDataService>(dm);
+                using (var form = new Form())
+                {
+                    var panel = root.WorkItems.AddNew<WorkItem>().Items.AddNew<T>();
+                    panel.Dock = DockStyle.Fill;
+                    form.Controls.Add(panel);
+                    form.Show();
+                    form.Activate();
+                    Application.DoEvents();
+                    body(panel);
+                }
+            });
+        }
+
+        // P65 story, the fact insert panel: choosing the person's birth builds its date, data and
+        // sentence pieces; the sentence is the item to insert, linked to the birth fact.
+        [Fact]
+        public void FactPanelOffersTheChosenFactsSentenceLinkedToTheFact()
+        {
+            var dm = Open(true);
+            var ann = AnnWithParents(dm, out _, out _, out var birth);
+            InsertableDataItem item = null;
+
+            InPanel<InsertFactDataPanel>(dm, panel =>
+            {
+                panel.Update(ann);
+                var list = (ListView)panel.Controls.Find("listView1", true).Single();
+                list.Items.Cast<ListViewItem>().Single(i => ((IFact)i.Tag).ID == birth.ID).Selected = true;
+                Application.DoEvents();
+                // The user clicks into the sentence piece (the window manager of the test display
+                // gives no focus by itself).
+                var sentence = AllControls(panel).OfType<FactDisplayPanel>().Single(p => p.Title == "Sentence");
+                panel.ActiveControl = sentence;
+                item = (InsertableDataItem)((FormattableDataObject)panel.ItemToInsert).DataItem;
+            });
+
+            Assert.Equal(SmartStoryObjectType.Fact, item.ObjectType);
+            Assert.Equal(birth.ID.ToString(), item.ObjectId);
+            Assert.IsType<FTM.Shared.PersonFormatUtilities.CustomFactSentenceFormatInfo>(item.FormatProvider);
+            Assert.Null(item.citationIDs);
+        }
+
+        private static IEnumerable<Control> AllControls(Control parent) =>
+            parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
+
         private static void Pump(Func<bool> done, QueueContext context)
         {
             var until = DateTime.Now.AddSeconds(20);
