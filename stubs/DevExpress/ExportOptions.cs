@@ -21,6 +21,7 @@ namespace DevExpress.XtraPrinting
         readonly HashSet<ExportOptionKind> _hidden = new HashSet<ExportOptionKind>();
 
         public CsvExportOptions Csv { get; } = new CsvExportOptions();
+        public HtmlExportOptions Html { get; } = new HtmlExportOptions();
         public ImageExportOptions Image { get; } = new ImageExportOptions();
         public PdfExportOptions Pdf { get; } = new PdfExportOptions();
         public EmailOptions Email { get; } = new EmailOptions();
@@ -62,6 +63,21 @@ namespace DevExpress.XtraPrinting
     public class CsvExportOptions : ExportOptionsBase
     {
         public string Separator { get; set; } = ",";
+    }
+
+    public enum HtmlExportMode
+    {
+        SingleFile,
+        SingleFilePageByPage,
+        DifferentFiles
+    }
+
+    /// <summary>
+    /// Kept as set; the HTML export writes one file, page by page.
+    /// </summary>
+    public class HtmlExportOptions : PageByPageExportOptionsBase
+    {
+        public HtmlExportMode ExportMode { get; set; } = HtmlExportMode.SingleFile;
     }
 
     public enum ImageExportMode

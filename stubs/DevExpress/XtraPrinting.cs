@@ -1,7 +1,8 @@
 // Stand-in for DevExpress printing (DevExpress.XtraPrinting): the printing system that holds a
 // report's laid-out pages and writes them out: PDF through the PDF engine stand-in (Pdf.cs), RTF,
 // CSV (one line per printed band, its texts as cells), HTML, plain text and images through
-// System.Drawing; printing goes to System.Drawing.Printing's document. Also the look values the
+// System.Drawing; printing goes to System.Drawing.Printing's document; an export command asks for
+// its file in a save dialog. Also the look values the
 // report controls carry (padding, borders, alignment, image sizing).
 using System;
 using System.Collections.Generic;
@@ -31,7 +32,12 @@ namespace DevExpress.XtraPrinting
 
     public enum ImageSizeMode { Normal, StretchImage, AutoSize, CenterImage, ZoomImage }
 
-    public enum PrintingSystemCommand { None, ExportPdf, ExportRtf, ExportCsv, ExportHtm, ExportTxt, ExportGraphic, ExportMht, Print, PrintDirect, SendPdf }
+    public enum PrintingSystemCommand { None, ExportPdf, ExportRtf, ExportCsv, ExportHtm, ExportTxt, ExportGraphic, ExportMht, Print, PrintDirect, SendPdf, SendCsv, SendGraphic, SendMail }
+
+    /// <summary>
+    /// The order a multi-column band fills its columns in.
+    /// </summary>
+    public enum ColumnLayout { DownThenAcross, AcrossThenDown }
 
     public enum CommandVisibility { None }
 
@@ -64,20 +70,29 @@ namespace DevExpress.XtraPrinting
         public string Text { get; set; }
     }
 
-    public class Page
+    /// <summary>
+    /// Something laid out in the document (a page here): its rectangle and whether drawing it
+    /// clips to a given rectangle.
+    /// </summary>
+    public class BrickBase
+    {
+        public bool NoClip { get; set; }
+        public virtual RectangleF Rect => RectangleF.Empty;
+    }
+
+    public class Page : BrickBase
     {
         public Page() { }
         public Page(int width, int height) { PageSize = new Size(width, height); }
         public Size PageSize { get; } = new Size(850, 1100);
         public List<PageItem> Items { get; } = new List<PageItem>();
         public int Index { get; internal set; }
-        public bool NoClip { get; set; }
         /// <summary>
         /// The page's margins (the stand-in lays pages out inside the report's margins, so the
         /// page itself has none).
         /// </summary>
         public Margins MarginsF { get; } = new Margins(0, 0, 0, 0);
-        public RectangleF Rect => new RectangleF(PointF.Empty, PageSize);
+        public override RectangleF Rect => new RectangleF(PointF.Empty, PageSize);
     }
 
     public class PageList : List<Page>
@@ -145,7 +160,14 @@ namespace DevExpress.XtraPrinting
         /// </summary>
         public event PagePaintEventHandler AfterPagePaint;
 
+        /// <summary>
+        /// Raised for each page as it is drawn for output (exported as PDF or an image, or printed).
+        /// </summary>
+        public event PagePaintEventHandler BeforePagePaint;
+
         internal void RaiseAfterPagePaint(Page page) => AfterPagePaint?.Invoke(this, new PagePaintEventArgs(page));
+
+        private void RaiseBeforePagePaint(Page page) => BeforePagePaint?.Invoke(this, new PagePaintEventArgs(page));
 
         /// <summary>
         /// The bounds of the document's pages (the first page's size).
@@ -156,8 +178,9 @@ namespace DevExpress.XtraPrinting
         public void SetCommandVisibility(PrintingSystemCommand[] commands, CommandVisibility visibility) { foreach (var c in commands) _visibility[c] = visibility; }
 
         /// <summary>
-        /// Runs a command: an export asks for no file here (there is no preview window), printing
-        /// goes to the default printer.
+        /// Runs a command: an export asks for its file (a save dialog named after the document)
+        /// and writes it; a send writes the file into the temp folder for the mail program (a
+        /// host the stand-in has not); printing goes to the default printer.
         /// </summary>
         public void ExecCommand(PrintingSystemCommand command) => ExecCommand(command, new object[0]);
 
@@ -166,15 +189,37 @@ namespace DevExpress.XtraPrinting
             var path = args != null && args.Length > 0 ? args[0] as string : null;
             switch (command)
             {
-                case PrintingSystemCommand.ExportPdf: if (path != null) ExportToPdf(path); break;
-                case PrintingSystemCommand.ExportRtf: if (path != null) ExportToRtf(path); break;
-                case PrintingSystemCommand.ExportCsv: if (path != null) ExportToCsv(path); break;
-                case PrintingSystemCommand.ExportHtm: if (path != null) ExportToHtml(path); break;
-                case PrintingSystemCommand.ExportTxt: if (path != null) ExportToText(path); break;
-                case PrintingSystemCommand.ExportGraphic: if (path != null) ExportToImage(path); break;
+                case PrintingSystemCommand.ExportPdf: Export(path, "PDF (*.pdf)|*.pdf", ExportToPdf); break;
+                case PrintingSystemCommand.ExportRtf: Export(path, "RTF (*.rtf)|*.rtf", ExportToRtf); break;
+                case PrintingSystemCommand.ExportCsv: Export(path, "CSV (*.csv)|*.csv", ExportToCsv); break;
+                case PrintingSystemCommand.ExportHtm: Export(path, "HTML (*.html)|*.html", ExportToHtml); break;
+                case PrintingSystemCommand.ExportTxt: Export(path, "Text (*.txt)|*.txt", ExportToText); break;
+                case PrintingSystemCommand.ExportGraphic: Export(path, "PNG (*.png)|*.png", ExportToImage); break;
+                case PrintingSystemCommand.SendPdf: ExportToPdf(path ?? TempPath(".pdf")); break;
+                case PrintingSystemCommand.SendCsv: ExportToCsv(path ?? TempPath(".csv")); break;
+                case PrintingSystemCommand.SendGraphic: ExportToImage(path ?? TempPath(".png")); break;
                 case PrintingSystemCommand.Print:
                 case PrintingSystemCommand.PrintDirect: Print(null); break;
             }
+        }
+
+        private void Export(string path, string filter, Action<string> export)
+        {
+            if (path == null)
+            {
+                using (var dialog = new System.Windows.Forms.SaveFileDialog { Filter = filter, FileName = Document.Name ?? string.Empty })
+                {
+                    if (dialog.ShowDialog() != System.Windows.Forms.DialogResult.OK) return;
+                    path = dialog.FileName;
+                }
+            }
+            export(path);
+        }
+
+        private string TempPath(string extension)
+        {
+            var name = string.IsNullOrEmpty(Document.Name) ? "Document" : string.Concat(Document.Name.Split(Path.GetInvalidFileNameChars()));
+            return Path.Combine(Path.GetTempPath(), name + extension);
         }
 
         private const float ToPoints = 72F / 100F;
@@ -195,6 +240,7 @@ namespace DevExpress.XtraPrinting
                 foreach (var index in PageRangeIndices(options.PageRange))
                 {
                     var page = Pages[index];
+                    RaiseBeforePagePaint(page);
                     using (var g = processor.CreateGraphics())
                     {
                         foreach (var item in page.Items)
@@ -388,6 +434,7 @@ namespace DevExpress.XtraPrinting
                 g.ScaleTransform(scale, scale);
                 foreach (var page in Pages)
                 {
+                    RaiseBeforePagePaint(page);
                     DrawPage(g, page);
                     g.TranslateTransform(0, page.PageSize.Height);
                 }
@@ -429,6 +476,7 @@ namespace DevExpress.XtraPrinting
                 document.PrintPage += (s, e) =>
                 {
                     e.Graphics.PageUnit = GraphicsUnit.Display;
+                    RaiseBeforePagePaint(Pages[index]);
                     DrawPage(e.Graphics, Pages[index++]);
                     e.HasMorePages = index < Pages.Count;
                 };

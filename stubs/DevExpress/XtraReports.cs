@@ -36,7 +36,6 @@ namespace DevExpress.XtraReports.UI
     public enum PageInfo { None, Number, NumberOfTotal, RomNumber, RomLowNumber, DateTime, UserName, Total }
     public enum ReportUnit { HundredthsOfAnInch, TenthsOfAMillimeter }
     public enum MultiColumnMode { None, UseColumnCount, UseColumnWidth }
-    public enum ColumnDirection { DownThenAcross }
     public enum SummaryRunning { None, Group }
     public enum SummaryFunc { Sum, Count, Avg, Min, Max, RecordNumber }
 
@@ -365,7 +364,7 @@ namespace DevExpress.XtraReports.UI
         public MultiColumnMode Mode { get; set; }
         public int ColumnCount { get; set; } = 1;
         public float ColumnWidth { get; set; }
-        public ColumnDirection Layout { get; set; }
+        public ColumnLayout Layout { get; set; }
     }
 
     public class Band : XRControl
