@@ -2,7 +2,8 @@
 // graphics and save options as the report exporter calls them. The work is handed on to PDFsharp:
 // a page's graphics record the drawing calls (in 1/96 inch units, like the vendor's) and replay
 // them onto a PDFsharp page when the page is rendered; the file is written when the processor
-// is disposed.
+// is disposed. Page contents are left uncompressed and a text line Windows ANSI holds is one
+// plain string, so a page's text can be read in the file.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -12,7 +13,6 @@ using System.Linq;
 using System.Security;
 using System.Security.Cryptography.X509Certificates;
 using PdfSharp.Drawing;
-using PdfSharp.Drawing.Layout;
 using PdfSharp.Fonts;
 using SharpDocument = PdfSharp.Pdf.PdfDocument;
 
@@ -124,6 +124,8 @@ namespace DevExpress.Pdf
             _path = path;
             _saveOptions = saveOptions;
             _document = new SharpDocument();
+            // page contents are written uncompressed, so a page's text can be read in the file
+            _document.Options.CompressContentStreams = false;
             if (creationOptions?.Compatibility == PdfCompatibility.PdfA2b)
                 _document.SetPdfA();
             Document = new PdfDocument();
@@ -289,7 +291,9 @@ namespace DevExpress.Pdf
             var fmt = (PdfStringFormat)format.Clone();
             _ops.Add(g =>
             {
-                var xfont = new XFont(family, emSize, style);
+                // text that Windows ANSI holds is written as plain strings, other text as glyphs
+                var plain = text.All(ch => ch < 0x80 || (ch >= 0xA0 && ch <= 0xFF));
+                var xfont = new XFont(family, emSize, style, new XPdfFontOptions(plain ? PdfSharp.Pdf.PdfFontEncoding.WinAnsi : PdfSharp.Pdf.PdfFontEncoding.Unicode));
                 var xbrush = new XSolidBrush(color);
                 if ((fmt.FormatFlags & PdfStringFormatFlags.NoWrap) != 0)
                 {
@@ -303,14 +307,58 @@ namespace DevExpress.Pdf
                 }
                 else
                 {
-                    var tf = new XTextFormatter(g)
-                    {
-                        Alignment = fmt.Alignment == PdfStringAlignment.Center ? XParagraphAlignment.Center
-                            : fmt.Alignment == PdfStringAlignment.Far ? XParagraphAlignment.Right : XParagraphAlignment.Left
-                    };
-                    tf.DrawString(text, xfont, xbrush, R(layout), XStringFormats.TopLeft);
+                    DrawWrapped(g, text, xfont, xbrush, layout, fmt.Alignment);
                 }
             });
+        }
+
+        /// <summary>
+        /// Breaks the text into lines that fit the layout's width (at spaces, or inside a word
+        /// longer than a line) and draws each line as one string, top down, while the lines fit
+        /// the layout's height (the first line always).
+        /// </summary>
+        private static void DrawWrapped(XGraphics g, string text, XFont font, XBrush brush, RectangleF layout, PdfStringAlignment alignment)
+        {
+            var lineHeight = font.GetHeight();
+            var y = (double)layout.Y;
+            var sf = new XStringFormat
+            {
+                Alignment = alignment == PdfStringAlignment.Center ? XStringAlignment.Center
+                    : alignment == PdfStringAlignment.Far ? XStringAlignment.Far : XStringAlignment.Near,
+                LineAlignment = XLineAlignment.Near
+            };
+            foreach (var paragraph in text.Replace("\r\n", "\n").Split('\n'))
+            {
+                var line = string.Empty;
+                foreach (var word in paragraph.Split(' '))
+                {
+                    var candidate = line.Length == 0 ? word : line + " " + word;
+                    if (line.Length > 0 && g.MeasureString(candidate, font).Width > layout.Width)
+                    {
+                        if (!DrawLine(g, line, font, brush, layout, ref y, lineHeight, sf)) return;
+                        candidate = word;
+                    }
+                    while (candidate.Length > 1 && g.MeasureString(candidate, font).Width > layout.Width)
+                    {
+                        int n = candidate.Length - 1;
+                        while (n > 1 && g.MeasureString(candidate.Substring(0, n), font).Width > layout.Width) n--;
+                        if (!DrawLine(g, candidate.Substring(0, n), font, brush, layout, ref y, lineHeight, sf)) return;
+                        candidate = candidate.Substring(n);
+                    }
+                    line = candidate;
+                }
+                if (!DrawLine(g, line, font, brush, layout, ref y, lineHeight, sf)) return;
+            }
+        }
+
+        private static bool DrawLine(XGraphics g, string line, XFont font, XBrush brush, RectangleF layout, ref double y, double lineHeight, XStringFormat sf)
+        {
+            if (y > layout.Y && y + lineHeight > layout.Bottom + 0.5)
+                return false;
+            if (line.Length > 0)
+                g.DrawString(line, font, brush, new XRect(layout.X, y, layout.Width, lineHeight), sf);
+            y += lineHeight;
+            return true;
         }
 
         public void FillPath(Brush brush, GraphicsPath path)

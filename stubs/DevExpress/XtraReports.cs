@@ -135,7 +135,7 @@ namespace DevExpress.XtraReports.UI
             List.Insert(Math.Min(index, List.Count), control);
         }
         public void Insert(int index, XRControl control) { control.Parent = _owner; List.Insert(index, control); }
-        IEnumerator<XRControl> IEnumerable<XRControl>.GetEnumerator() => List.Cast<XRControl>().GetEnumerator();
+        IEnumerator<XRControl> IEnumerable<XRControl>.GetEnumerator() => InnerList.Cast<XRControl>().GetEnumerator();
     }
 
     /// <summary>
@@ -490,7 +490,9 @@ namespace DevExpress.XtraReports.UI
         public void CreateDocument(bool buildPagesInBackground)
         {
             PrintingSystem.Pages.Clear();
+            if (!RaiseBeforePrint()) return;
             new ReportRenderer(this, PrintingSystem).Render();
+            RaiseAfterPrint();
             foreach (var page in PrintingSystem.Pages)
                 PrintingSystem.RaiseAfterPagePaint(page);
         }
@@ -555,8 +557,15 @@ namespace DevExpress.XtraReports.UI
                 {
                     if (item.Source is XRPageInfo info)
                         item.Text = PageText(info, i, _ps.Pages.Count);
-                    if (item.Source != null && item.Source.HasPrintOnPage && !item.Source.RaisePrintOnPage(i, _ps.Pages.Count))
-                        _ps.Pages[i].Items.Remove(item);
+                    if (item.Source != null && item.Source.HasPrintOnPage)
+                    {
+                        // a handler that sets the control's text sets what this page prints
+                        var before = item.Source.Text;
+                        if (!item.Source.RaisePrintOnPage(i, _ps.Pages.Count))
+                            _ps.Pages[i].Items.Remove(item);
+                        else if (item.Text != null && item.Source.Text != before)
+                            item.Text = item.Source.Text;
+                    }
                 }
             }
         }
@@ -782,20 +791,109 @@ namespace DevExpress.XtraReports.UI
             if (atY == 0) { _y = _report.Margins.Top - band.HeightF; }
             var items = new List<PageItem>();
             float height = Layout(owner, band, row, 0, 0, items, out bool pageBreak);
-            if (!pageBand && (band.PageBreak || _y + height > _bottom) && _page.Items.Count > 0 && !(_y <= _report.Margins.Top + 0.5f))
+            bool fitsFreshPage = _y + height <= _bottom || height <= _bottom - _report.Margins.Top - BandHeight(Band<PageHeaderBand>(_report));
+            if (!pageBand && (band.PageBreak || (_y + height > _bottom && fitsFreshPage)) && _page.Items.Count > 0 && !(_y <= _report.Margins.Top + 0.5f))
             {
                 FinishPage();
                 NewPage();
             }
-            foreach (var item in items)
+            if (pageBand || _y + height <= _bottom)
             {
-                item.Bounds = new RectangleF(item.Bounds.X + _left, item.Bounds.Y + _y, item.Bounds.Width, item.Bounds.Height);
-                _page.Items.Add(item);
+                foreach (var item in items)
+                {
+                    item.Bounds = new RectangleF(item.Bounds.X + _left, item.Bounds.Y + _y, item.Bounds.Width, item.Bounds.Height);
+                    _page.Items.Add(item);
+                }
+                _y += height;
             }
-            _y += height;
+            else
+                EmitAcrossPages(items, height);
             band.RaiseAfterPrint();
             if (atY == 0) _y = _report.Margins.Top;
             if (pageBreak && !pageBand) { FinishPage(); NewPage(); }
+        }
+
+        /// <summary>
+        /// Places a band taller than the room left on the page over as many pages as it needs:
+        /// what ends above a page's bottom goes on that page, a text crossing it is cut between
+        /// lines and goes on, anything else crossing it moves to the next page.
+        /// </summary>
+        private void EmitAcrossPages(List<PageItem> items, float height)
+        {
+            float offset = 0;
+            var pending = items.OrderBy(i => i.Bounds.Top).ToList();
+            while (true)
+            {
+                float cut = offset + Math.Max(1, _bottom - _y);
+                var next = new List<PageItem>();
+                foreach (var item in pending)
+                {
+                    var b = item.Bounds;
+                    bool atTop = b.Top <= offset + 0.5f && offset > 0;
+                    if (b.Bottom <= cut + 0.5f || (atTop && string.IsNullOrEmpty(item.Text)))
+                    {
+                        item.Bounds = new RectangleF(b.X + _left, b.Y - offset + _y, b.Width, b.Height);
+                        _page.Items.Add(item);
+                    }
+                    else if (b.Top < cut && !string.IsNullOrEmpty(item.Text))
+                    {
+                        var head = FittingText(item.Source, item.Text, b.Width, cut - b.Top);
+                        var tail = item.Text.Substring(head.Length).TrimStart(' ', '\n');
+                        if (atTop && head.Length == 0)
+                        {
+                            // taller than a page and no line fits: printed as it is
+                            item.Bounds = new RectangleF(b.X + _left, b.Y - offset + _y, b.Width, b.Height);
+                            _page.Items.Add(item);
+                            continue;
+                        }
+                        if (head.Length == 0 || tail.Length == 0)
+                        {
+                            // nothing fits above the cut (or all of it does): the whole text goes on
+                            item.Bounds = new RectangleF(b.X, cut, b.Width, b.Height);
+                            next.Add(item);
+                            continue;
+                        }
+                        _page.Items.Add(new PageItem(item.Source, new RectangleF(b.X + _left, b.Y - offset + _y, b.Width, cut - b.Top)) { Text = head });
+                        item.Text = tail;
+                        item.Bounds = new RectangleF(b.X, cut, b.Width, TextHeight(item.Source, tail, b.Width));
+                        next.Add(item);
+                    }
+                    else
+                    {
+                        if (b.Top < cut) item.Bounds = new RectangleF(b.X, cut, b.Width, b.Height);
+                        next.Add(item);
+                    }
+                }
+                if (next.Count == 0)
+                {
+                    _y = Math.Max(_y + Math.Max(0, height - offset), pending.Max(i => i.Bounds.Bottom));
+                    return;
+                }
+                FinishPage();
+                NewPage();
+                offset = cut;
+                pending = next;
+            }
+        }
+
+        /// <summary>
+        /// The longest start of the text, cut after a word or line, that fits the height.
+        /// </summary>
+        private static string FittingText(XRControl control, string text, float width, float height)
+        {
+            int best = 0, low = 0;
+            var cuts = new List<int>();
+            for (int i = 0; i < text.Length; i++)
+                if (text[i] == ' ' || text[i] == '\n') cuts.Add(i);
+            cuts.Add(text.Length);
+            int high = cuts.Count - 1;
+            while (low <= high)
+            {
+                int mid = (low + high) / 2;
+                if (TextHeight(control, text.Substring(0, cuts[mid]), width) <= height) { best = cuts[mid]; low = mid + 1; }
+                else high = mid - 1;
+            }
+            return text.Substring(0, best);
         }
 
         /// <summary>
@@ -937,14 +1035,16 @@ namespace DevExpress.XtraReports.UI
             }
         }
 
-        private static float TextHeight(XRControl control, float width)
+        private static float TextHeight(XRControl control, float width) => TextHeight(control, control.Text, width);
+
+        private static float TextHeight(XRControl control, string text, float width)
         {
             using (var bmp = new Bitmap(1, 1))
             using (var g = Graphics.FromImage(bmp))
             {
                 g.PageUnit = GraphicsUnit.Display;
                 float pad = control.Padding.Left + control.Padding.Right;
-                var size = g.MeasureString(control.Text ?? string.Empty, control.EffectiveFont, (int)Math.Max(1, width - pad));
+                var size = g.MeasureString(text ?? string.Empty, control.EffectiveFont, (int)Math.Max(1, width - pad));
                 return size.Height + control.Padding.Top + control.Padding.Bottom + 2;
             }
         }
