@@ -25,6 +25,14 @@ namespace DevExpress.XtraPrinting
     }
 
     /// <summary>
+    /// The bookmark a printed element carries (the report binds a person's id to it).
+    /// </summary>
+    public class BookmarkInfo
+    {
+        public string Bookmark { get; set; } = string.Empty;
+    }
+
+    /// <summary>
     /// Measures texts for a graphics target.
     /// </summary>
     public class Measurer
@@ -45,6 +53,7 @@ namespace DevExpress.XtraPrinting
     {
         public Color BackColor { get; set; } = Color.Transparent;
         public object Value { get; set; }
+        public BookmarkInfo BookmarkInfo { get; } = new BookmarkInfo();
         public void Dispose() { }
     }
 }

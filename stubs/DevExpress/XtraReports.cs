@@ -143,7 +143,7 @@ namespace DevExpress.XtraReports.UI
     /// and data bindings.
     /// </summary>
     [ToolboxItem(false)]
-    public class XRControl : Component
+    public class XRControl : Component, ISupportInitialize
     {
         private float _x, _y, _w = 100, _h = 23;
 
@@ -758,12 +758,48 @@ namespace DevExpress.XtraReports.UI
         {
             _page = new Page(_report.PageWidth, _report.PageHeight);
             _ps.Pages.Add(_page);
+            AddWatermark();
             _y = _report.Margins.Top;
             _bottom = ContentBottom;
             Emit(_report, Band<TopMarginBand>(_report), _report.CurrentRow, 0, true);
             Emit(_report, Band<PageHeaderBand>(_report), _report.CurrentRow, -1, true);
             foreach (var r in _repeat.ToList())
                 Emit(r.owner, r.band, r.row, -1, true);
+        }
+
+        /// <summary>
+        /// The report's watermark picture, first on the page so that it lies under the content:
+        /// stretched over the page, zoomed to fit it, tiled, or at its own size where aligned.
+        /// </summary>
+        private void AddWatermark()
+        {
+            var mark = _report.Watermark;
+            if (mark.Image == null) return;
+            var page = new RectangleF(0, 0, _report.PageWidth, _report.PageHeight);
+            var size = new SizeF(mark.Image.Width * 100F / Math.Max(1, mark.Image.HorizontalResolution), mark.Image.Height * 100F / Math.Max(1, mark.Image.VerticalResolution));
+            var places = new List<RectangleF>();
+            if (mark.ImageViewMode == ImageViewMode.Stretch)
+                places.Add(page);
+            else if (mark.ImageTiling)
+            {
+                for (float y = 0; y < page.Height; y += Math.Max(1, size.Height))
+                    for (float x = 0; x < page.Width; x += Math.Max(1, size.Width))
+                        places.Add(new RectangleF(x, y, size.Width, size.Height));
+            }
+            else
+            {
+                if (mark.ImageViewMode == ImageViewMode.Zoom)
+                {
+                    float f = Math.Min(page.Width / Math.Max(1, size.Width), page.Height / Math.Max(1, size.Height));
+                    size = new SizeF(size.Width * f, size.Height * f);
+                }
+                string align = mark.ImageAlign.ToString();
+                float x = align.EndsWith("Left") ? 0 : align.EndsWith("Right") ? page.Width - size.Width : (page.Width - size.Width) / 2;
+                float y = align.StartsWith("Top") ? 0 : align.StartsWith("Bottom") ? page.Height - size.Height : (page.Height - size.Height) / 2;
+                places.Add(new RectangleF(x, y, size.Width, size.Height));
+            }
+            foreach (var place in places)
+                _page.Items.Add(new PageItem(new XRPictureBox { Image = mark.Image }, place));
         }
 
         private void FinishPage()
