@@ -73,16 +73,17 @@ namespace DevExpress.XtraPrinting.BrickExporters
         }
 
         /// <summary>
-        /// Draws the page's items, offset by the page rectangle's corner; items outside the clip
-        /// rectangle are skipped unless the page is drawn without clipping.
+        /// Draws the page's items in document units (1/300 inch), offset by the page rectangle's
+        /// corner; items outside the clip rectangle are skipped unless the page is drawn without
+        /// clipping.
         /// </summary>
         public void Draw(IGraphics gr, RectangleF rect, RectangleF clipRect)
         {
             foreach (var item in _page.Items)
             {
                 var c = item.Source;
-                var r = item.Bounds;
-                r.Offset(rect.X, rect.Y);
+                var b = item.Bounds;
+                var r = new RectangleF(b.X * Page.DocumentUnits + rect.X, b.Y * Page.DocumentUnits + rect.Y, b.Width * Page.DocumentUnits, b.Height * Page.DocumentUnits);
                 if (!_page.NoClip && !clipRect.IntersectsWith(r))
                     continue;
                 if (c is XRLine line)

@@ -83,8 +83,19 @@ namespace DevExpress.XtraPrinting
     public class Page : BrickBase
     {
         public Page() { }
-        public Page(int width, int height) { PageSize = new Size(width, height); }
-        public Size PageSize { get; } = new Size(850, 1100);
+        public Page(int width, int height) { ReportSize = new Size(width, height); }
+
+        /// <summary>
+        /// The page's size in report units (hundredths of an inch), in which its items are laid out.
+        /// </summary>
+        internal Size ReportSize { get; } = new Size(850, 1100);
+
+        /// <summary>
+        /// The page's size in document units (1/300 inch), as bricks are measured.
+        /// </summary>
+        public Size PageSize => new Size(ReportSize.Width * DocumentUnits, ReportSize.Height * DocumentUnits);
+
+        internal const int DocumentUnits = 3;
         public List<PageItem> Items { get; } = new List<PageItem>();
         public int Index { get; internal set; }
         /// <summary>
@@ -172,7 +183,7 @@ namespace DevExpress.XtraPrinting
         /// <summary>
         /// The bounds of the document's pages (the first page's size).
         /// </summary>
-        public Rectangle PageBounds => new Rectangle(Point.Empty, Pages.First?.PageSize ?? new Page().PageSize);
+        public Rectangle PageBounds => new Rectangle(Point.Empty, Pages.First?.ReportSize ?? new Page().ReportSize);
 
         public void SetCommandVisibility(PrintingSystemCommand command, CommandVisibility visibility) => _visibility[command] = visibility;
         public void SetCommandVisibility(PrintingSystemCommand[] commands, CommandVisibility visibility) { foreach (var c in commands) _visibility[c] = visibility; }
@@ -245,7 +256,7 @@ namespace DevExpress.XtraPrinting
                     {
                         foreach (var item in page.Items)
                             DrawPdf(g, item);
-                        processor.RenderNewPage(new PdfRectangle(0, 0, page.PageSize.Width * ToPoints, page.PageSize.Height * ToPoints), g);
+                        processor.RenderNewPage(new PdfRectangle(0, 0, page.ReportSize.Width * ToPoints, page.ReportSize.Height * ToPoints), g);
                     }
                 }
             }
@@ -368,7 +379,7 @@ namespace DevExpress.XtraPrinting
             var sb = new StringBuilder("<html><head><meta charset=\"utf-8\"></head><body>\n");
             foreach (var page in Pages)
             {
-                sb.AppendFormat("<div style=\"position:relative;width:{0}px;height:{1}px;page-break-after:always\">\n", (int)(page.PageSize.Width * ToPixels96), (int)(page.PageSize.Height * ToPixels96));
+                sb.AppendFormat("<div style=\"position:relative;width:{0}px;height:{1}px;page-break-after:always\">\n", (int)(page.ReportSize.Width * ToPixels96), (int)(page.ReportSize.Height * ToPixels96));
                 foreach (var item in page.Items.Where(i => !string.IsNullOrEmpty(i.Text)))
                 {
                     var r = Scale(item.Bounds, ToPixels96);
@@ -424,8 +435,8 @@ namespace DevExpress.XtraPrinting
         public void ExportToImage(string path, ImageFormat format)
         {
             float scale = ExportOptions.Image.Resolution / 100F;
-            int width = Pages.Count == 0 ? 1 : (int)(Pages.Max(p => p.PageSize.Width) * scale);
-            int height = Math.Max(1, (int)(Pages.Sum(p => p.PageSize.Height) * scale));
+            int width = Pages.Count == 0 ? 1 : (int)(Pages.Max(p => p.ReportSize.Width) * scale);
+            int height = Math.Max(1, (int)(Pages.Sum(p => p.ReportSize.Height) * scale));
             using (var bmp = new Bitmap(width, height))
             using (var g = Graphics.FromImage(bmp))
             {
@@ -436,7 +447,7 @@ namespace DevExpress.XtraPrinting
                 {
                     RaiseBeforePagePaint(page);
                     DrawPage(g, page);
-                    g.TranslateTransform(0, page.PageSize.Height);
+                    g.TranslateTransform(0, page.ReportSize.Height);
                 }
                 bmp.Save(path, format);
             }
