@@ -1,9 +1,9 @@
 // Stand-in for DevExpress printing (DevExpress.XtraPrinting): the printing system that holds a
-// report's laid-out pages and writes them out: PDF through the PDF engine stand-in (Pdf.cs), RTF,
-// CSV (one line per printed band, its texts as cells), HTML, plain text and images through
-// System.Drawing; printing goes to System.Drawing.Printing's document; an export command asks for
-// its file in a save dialog. Also the look values the
-// report controls carry (padding, borders, alignment, image sizing).
+// report's laid-out pages and writes them out: PDF through the PDF engine stand-in (Pdf.cs), RTF
+// and HTML (a paragraph per printed line), CSV (a row per printed line, its texts as cells), plain
+// text and images through System.Drawing; printing goes to System.Drawing.Printing's document; an
+// export command asks for its file in a save dialog. Also the look values the report controls
+// carry (padding, borders, alignment, image sizing).
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -374,20 +374,19 @@ namespace DevExpress.XtraPrinting
             File.WriteAllLines(path, Lines().Select(l => string.Join("\t", l.Select(i => i.Text))), Encoding.UTF8);
         }
 
+        /// <summary>
+        /// The pages' text as paragraphs, one a printed line (its texts in a line's order), each
+        /// page in a block of its own.
+        /// </summary>
         public void ExportToHtml(string path)
         {
-            var sb = new StringBuilder("<html><head><meta charset=\"utf-8\"></head><body>\n");
+            var sb = new StringBuilder("<html><head><meta charset=\"utf-8\"><title>").Append(System.Net.WebUtility.HtmlEncode(Document.Name ?? string.Empty)).Append("</title></head><body>\n");
+            var lines = Lines().ToList();
             foreach (var page in Pages)
             {
-                sb.AppendFormat("<div style=\"position:relative;width:{0}px;height:{1}px;page-break-after:always\">\n", (int)(page.ReportSize.Width * ToPixels96), (int)(page.ReportSize.Height * ToPixels96));
-                foreach (var item in page.Items.Where(i => !string.IsNullOrEmpty(i.Text)))
-                {
-                    var r = Scale(item.Bounds, ToPixels96);
-                    var font = item.Source.EffectiveFont;
-                    sb.AppendFormat("<div style=\"position:absolute;left:{0}px;top:{1}px;width:{2}px;font-family:'{3}';font-size:{4}pt{5}\">{6}</div>\n",
-                        (int)r.X, (int)r.Y, (int)r.Width, font.Name, font.SizeInPoints, font.Bold ? ";font-weight:bold" : string.Empty,
-                        System.Net.WebUtility.HtmlEncode(item.Text).Replace("\n", "<br/>"));
-                }
+                sb.Append("<div style=\"page-break-after:always\">\n");
+                foreach (var line in lines.Where(l => page.Items.Contains(l[0])))
+                    sb.Append("<p>").Append(string.Join(" ", line.Select(i => System.Net.WebUtility.HtmlEncode(i.Text).Replace("\n", "<br/>")))).Append("</p>\n");
                 sb.Append("</div>\n");
             }
             sb.Append("</body></html>\n");
