@@ -644,6 +644,7 @@ namespace DevExpress.XtraReports.UI
             {
                 if (current is DataRowView v)
                 {
+                    if (part == v.Row.Table.TableName && !v.Row.Table.Columns.Contains(part)) continue;
                     if (v.Row.Table.Columns.Contains(part)) { current = v.Row.RowState == DataRowState.Detached ? null : v[part]; continue; }
                     if (v.Row.Table.ChildRelations.Contains(part)) { current = v.CreateChildView(part).Cast<DataRowView>().FirstOrDefault(); continue; }
                     if (v.Row.Table.ParentRelations.Contains(part)) { var p = v.Row.GetParentRow(part); current = p == null ? null : p.Table.DefaultView.Cast<DataRowView>().FirstOrDefault(r => r.Row == p); continue; }
