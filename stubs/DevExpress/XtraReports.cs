@@ -280,9 +280,21 @@ namespace DevExpress.XtraReports.UI
 
     public class XRPictureBox : XRControl
     {
-        public Image Image { get; set; }
+        private Image _image;
+        private ImageSizeMode _sizing;
+
+        public Image Image { get => _image; set { _image = value; AutoSize(); } }
         public string ImageUrl { get; set; }
-        public ImageSizeMode Sizing { get; set; }
+        public ImageSizeMode Sizing { get => _sizing; set { _sizing = value; AutoSize(); } }
+
+        /// <summary>
+        /// Sized to the picture (in hundredths of an inch, from its resolution) when it sizes itself.
+        /// </summary>
+        private void AutoSize()
+        {
+            if (_sizing == ImageSizeMode.AutoSize && _image != null)
+                SizeF = new SizeF(_image.Width * 100F / Math.Max(1, _image.HorizontalResolution), _image.Height * 100F / Math.Max(1, _image.VerticalResolution));
+        }
     }
 
     /// <summary>
@@ -535,6 +547,7 @@ namespace DevExpress.XtraReports.UI
         private float _bottom;
         private float _left;
         private readonly List<(Band band, object row, XtraReportBase owner)> _repeat = new List<(Band, object, XtraReportBase)>();
+        private bool _breakPending;
 
         public ReportRenderer(XtraReport report, PrintingSystemBase ps)
         {
@@ -827,14 +840,24 @@ namespace DevExpress.XtraReports.UI
             if (!band.RaiseBeforePrint() || !band.Visible) return;
             if (atY == 0) { _y = _report.Margins.Top - band.HeightF; }
             var items = new List<PageItem>();
-            float height = Layout(owner, band, row, 0, 0, items, out bool pageBreak);
+            var breaks = new List<float>();
+            float height = Layout(owner, band, row, 0, 0, items, breaks);
+            // a page break with printed controls below it cuts the band; one below them all
+            // starts the next band that prints something on a new page
+            var inner = breaks.Where(b => items.Any(i => i.Bounds.Top >= b - 0.5f)).OrderBy(b => b).ToList();
+            if (!pageBand && _breakPending && items.Count > 0)
+            {
+                _breakPending = false;
+                FinishPage();
+                NewPage();
+            }
             bool fitsFreshPage = _y + height <= _bottom || height <= _bottom - _report.Margins.Top - BandHeight(Band<PageHeaderBand>(_report));
             if (!pageBand && (band.PageBreak || (_y + height > _bottom && fitsFreshPage)) && _page.Items.Count > 0 && !(_y <= _report.Margins.Top + 0.5f))
             {
                 FinishPage();
                 NewPage();
             }
-            if (pageBand || _y + height <= _bottom)
+            if (pageBand || (_y + height <= _bottom && inner.Count == 0))
             {
                 foreach (var item in items)
                 {
@@ -844,24 +867,28 @@ namespace DevExpress.XtraReports.UI
                 _y += height;
             }
             else
-                EmitAcrossPages(items, height);
+                EmitAcrossPages(items, height, inner);
             band.RaiseAfterPrint();
             if (atY == 0) _y = _report.Margins.Top;
-            if (pageBreak && !pageBand) { FinishPage(); NewPage(); }
+            if (breaks.Count > inner.Count && !pageBand) _breakPending = true;
         }
 
         /// <summary>
-        /// Places a band taller than the room left on the page over as many pages as it needs:
-        /// what ends above a page's bottom goes on that page, a text crossing it is cut between
-        /// lines and goes on, anything else crossing it moves to the next page.
+        /// Places a band taller than the room left on the page, or holding page breaks, over as
+        /// many pages as it needs: what ends above a page's bottom (or the next page break) goes on
+        /// that page, a text crossing it is cut between lines and goes on, anything else crossing
+        /// it moves to the next page.
         /// </summary>
-        private void EmitAcrossPages(List<PageItem> items, float height)
+        private void EmitAcrossPages(List<PageItem> items, float height, List<float> breaks)
         {
             float offset = 0;
             var pending = items.OrderBy(i => i.Bounds.Top).ToList();
             while (true)
             {
                 float cut = offset + Math.Max(1, _bottom - _y);
+                bool forced = false;
+                foreach (var b in breaks)
+                    if (b > offset + 0.5f && b < cut + 0.5f) { cut = b; forced = true; break; }
                 var next = new List<PageItem>();
                 foreach (var item in pending)
                 {
@@ -908,7 +935,8 @@ namespace DevExpress.XtraReports.UI
                 }
                 FinishPage();
                 NewPage();
-                offset = cut;
+                // after a page break the next page starts with the first control below it
+                offset = forced ? Math.Max(cut, next.Min(i => i.Bounds.Top)) : cut;
                 pending = next;
             }
         }
@@ -937,9 +965,8 @@ namespace DevExpress.XtraReports.UI
         /// Lays a container's visible controls out; a control that grows pushes down the
         /// controls below it. Returns the container's printed height.
         /// </summary>
-        private float Layout(XtraReportBase owner, XRControl container, object row, float ox, float oy, List<PageItem> items, out bool pageBreak)
+        private float Layout(XtraReportBase owner, XRControl container, object row, float ox, float oy, List<PageItem> items, List<float> breaks)
         {
-            pageBreak = false;
             float shift = 0, lastBottom = 0;
             float height = container.HeightF;
             foreach (var control in container.Controls.Cast<XRControl>().OrderBy(c => c.TopF).ThenBy(c => c.LeftF).ToList())
@@ -952,7 +979,7 @@ namespace DevExpress.XtraReports.UI
                 }
                 float top = control.TopF + (control.TopF >= lastBottom - 0.5f ? shift : 0);
                 float h = control.HeightF;
-                if (control is XRPageBreak) { pageBreak = true; continue; }
+                if (control is XRPageBreak) { breaks.Add(oy + top); continue; }
                 if (control is XRSubreport sub && sub.ReportSource != null)
                 {
                     h = LayoutSubreport(sub, ox + control.LeftF, oy + top, items);
@@ -992,8 +1019,7 @@ namespace DevExpress.XtraReports.UI
                 else if (control is XRPanel)
                 {
                     items.Add(new PageItem(control, new RectangleF(ox + control.LeftF, oy + top, control.WidthF, control.HeightF)) { Text = null });
-                    h = Math.Max(control.HeightF, Layout(owner, control, row, ox + control.LeftF, oy + top, items, out bool inner));
-                    pageBreak |= inner;
+                    h = Math.Max(control.HeightF, Layout(owner, control, row, ox + control.LeftF, oy + top, items, breaks));
                 }
                 else
                 {
@@ -1021,16 +1047,16 @@ namespace DevExpress.XtraReports.UI
             if (!sub.RaiseBeforePrint() && false) return 0;
             float y = 0;
             foreach (var band in new Band[] { Band<ReportHeaderBand>(report) })
-                if (band != null && band.RaiseBeforePrint() && band.Visible) y += Layout(report, band, null, ox, oy + y, items, out _);
+                if (band != null && band.RaiseBeforePrint() && band.Visible) y += Layout(report, band, null, ox, oy + y, items, new List<float>());
             var rows = Rows(report, null, null) ?? new object[] { null };
             foreach (var row in rows)
             {
                 report.CurrentRow = row;
                 foreach (var band in report.Bands.OfType<GroupHeaderBand>().Cast<Band>().Concat(new Band[] { Band<DetailBand>(report) }).Concat(report.Bands.OfType<GroupFooterBand>()))
-                    if (band != null && band.RaiseBeforePrint() && band.Visible) y += Layout(report, band, row, ox, oy + y, items, out _);
+                    if (band != null && band.RaiseBeforePrint() && band.Visible) y += Layout(report, band, row, ox, oy + y, items, new List<float>());
             }
             var footer = Band<ReportFooterBand>(report);
-            if (footer != null && footer.RaiseBeforePrint() && footer.Visible) y += Layout(report, footer, null, ox, oy + y, items, out _);
+            if (footer != null && footer.RaiseBeforePrint() && footer.Visible) y += Layout(report, footer, null, ox, oy + y, items, new List<float>());
             report.CurrentRow = null;
             return y;
         }
