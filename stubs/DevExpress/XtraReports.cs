@@ -466,11 +466,39 @@ namespace DevExpress.XtraReports.UI
         public XtraReport() { Margins = new Margins(100, 100, 100, 100); }
 
         public Margins Margins { get; set; }
-        public PaperKind PaperKind { get; set; } = PaperKind.Letter;
+        private PaperKind _paperKind = PaperKind.Letter;
+        private Size _paper = new Size(850, 1100);
+
+        /// <summary>
+        /// The paper; a standard one sets the page's size (hundredths of an inch), a custom one keeps it.
+        /// </summary>
+        public PaperKind PaperKind
+        {
+            get => _paperKind;
+            set { _paperKind = value; if (PaperSizes.TryGetValue(value, out var size)) _paper = size; }
+        }
+
+        private static readonly Dictionary<PaperKind, Size> PaperSizes = new Dictionary<PaperKind, Size>
+        {
+            { PaperKind.Letter, new Size(850, 1100) }, { PaperKind.Legal, new Size(850, 1400) }, { PaperKind.Tabloid, new Size(1100, 1700) },
+            { PaperKind.Ledger, new Size(1700, 1100) }, { PaperKind.Executive, new Size(725, 1050) }, { PaperKind.A3, new Size(1169, 1654) },
+            { PaperKind.A4, new Size(827, 1169) }, { PaperKind.A5, new Size(583, 827) }, { PaperKind.B4, new Size(984, 1390) },
+            { PaperKind.B5, new Size(717, 1012) }
+        };
+
         public bool Landscape { get; set; }
-        public Size PageSize { get; set; } = new Size(850, 1100);
-        public int PageWidth { get => Landscape ? PageSize.Height : PageSize.Width; set => PageSize = Landscape ? new Size(PageSize.Width, value) : new Size(value, PageSize.Height); }
-        public int PageHeight { get => Landscape ? PageSize.Width : PageSize.Height; set => PageSize = Landscape ? new Size(value, PageSize.Height) : new Size(PageSize.Width, value); }
+
+        /// <summary>
+        /// The page's size as it prints: the paper turned when the report is landscape.
+        /// </summary>
+        public Size PageSize
+        {
+            get => Landscape ? new Size(_paper.Height, _paper.Width) : _paper;
+            set => _paper = Landscape ? new Size(value.Height, value.Width) : value;
+        }
+
+        public int PageWidth { get => PageSize.Width; set => PageSize = new Size(value, PageSize.Height); }
+        public int PageHeight { get => PageSize.Height; set => PageSize = new Size(PageSize.Width, value); }
         public ReportUnit ReportUnit { get; set; }
         public string Version { get; set; }
         public string PrinterName { get; set; }
