@@ -36,7 +36,6 @@ namespace DevExpress.XtraReports.UI
     public enum PageInfo { None, Number, NumberOfTotal, RomNumber, RomLowNumber, DateTime, UserName, Total }
     public enum ReportUnit { HundredthsOfAnInch, TenthsOfAMillimeter }
     public enum MultiColumnMode { None, UseColumnCount, UseColumnWidth }
-    public enum ColumnDirection { DownThenAcross }
     public enum SummaryRunning { None, Group }
     public enum SummaryFunc { Sum, Count, Avg, Min, Max, RecordNumber }
 
@@ -136,7 +135,7 @@ namespace DevExpress.XtraReports.UI
             List.Insert(Math.Min(index, List.Count), control);
         }
         public void Insert(int index, XRControl control) { control.Parent = _owner; List.Insert(index, control); }
-        IEnumerator<XRControl> IEnumerable<XRControl>.GetEnumerator() => List.Cast<XRControl>().GetEnumerator();
+        IEnumerator<XRControl> IEnumerable<XRControl>.GetEnumerator() => InnerList.Cast<XRControl>().GetEnumerator();
     }
 
     /// <summary>
@@ -144,7 +143,7 @@ namespace DevExpress.XtraReports.UI
     /// and data bindings.
     /// </summary>
     [ToolboxItem(false)]
-    public class XRControl : Component
+    public class XRControl : Component, ISupportInitialize
     {
         private float _x, _y, _w = 100, _h = 23;
 
@@ -281,9 +280,21 @@ namespace DevExpress.XtraReports.UI
 
     public class XRPictureBox : XRControl
     {
-        public Image Image { get; set; }
+        private Image _image;
+        private ImageSizeMode _sizing;
+
+        public Image Image { get => _image; set { _image = value; AutoSize(); } }
         public string ImageUrl { get; set; }
-        public ImageSizeMode Sizing { get; set; }
+        public ImageSizeMode Sizing { get => _sizing; set { _sizing = value; AutoSize(); } }
+
+        /// <summary>
+        /// Sized to the picture (in hundredths of an inch, from its resolution) when it sizes itself.
+        /// </summary>
+        private void AutoSize()
+        {
+            if (_sizing == ImageSizeMode.AutoSize && _image != null)
+                SizeF = new SizeF(_image.Width * 100F / Math.Max(1, _image.HorizontalResolution), _image.Height * 100F / Math.Max(1, _image.VerticalResolution));
+        }
     }
 
     /// <summary>
@@ -365,7 +376,7 @@ namespace DevExpress.XtraReports.UI
         public MultiColumnMode Mode { get; set; }
         public int ColumnCount { get; set; } = 1;
         public float ColumnWidth { get; set; }
-        public ColumnDirection Layout { get; set; }
+        public ColumnLayout Layout { get; set; }
     }
 
     public class Band : XRControl
@@ -455,11 +466,39 @@ namespace DevExpress.XtraReports.UI
         public XtraReport() { Margins = new Margins(100, 100, 100, 100); }
 
         public Margins Margins { get; set; }
-        public PaperKind PaperKind { get; set; } = PaperKind.Letter;
+        private PaperKind _paperKind = PaperKind.Letter;
+        private Size _paper = new Size(850, 1100);
+
+        /// <summary>
+        /// The paper; a standard one sets the page's size (hundredths of an inch), a custom one keeps it.
+        /// </summary>
+        public PaperKind PaperKind
+        {
+            get => _paperKind;
+            set { _paperKind = value; if (PaperSizes.TryGetValue(value, out var size)) _paper = size; }
+        }
+
+        private static readonly Dictionary<PaperKind, Size> PaperSizes = new Dictionary<PaperKind, Size>
+        {
+            { PaperKind.Letter, new Size(850, 1100) }, { PaperKind.Legal, new Size(850, 1400) }, { PaperKind.Tabloid, new Size(1100, 1700) },
+            { PaperKind.Ledger, new Size(1700, 1100) }, { PaperKind.Executive, new Size(725, 1050) }, { PaperKind.A3, new Size(1169, 1654) },
+            { PaperKind.A4, new Size(827, 1169) }, { PaperKind.A5, new Size(583, 827) }, { PaperKind.B4, new Size(984, 1390) },
+            { PaperKind.B5, new Size(717, 1012) }
+        };
+
         public bool Landscape { get; set; }
-        public Size PageSize { get; set; } = new Size(850, 1100);
-        public int PageWidth { get => Landscape ? PageSize.Height : PageSize.Width; set => PageSize = Landscape ? new Size(PageSize.Width, value) : new Size(value, PageSize.Height); }
-        public int PageHeight { get => Landscape ? PageSize.Width : PageSize.Height; set => PageSize = Landscape ? new Size(value, PageSize.Height) : new Size(PageSize.Width, value); }
+
+        /// <summary>
+        /// The page's size as it prints: the paper turned when the report is landscape.
+        /// </summary>
+        public Size PageSize
+        {
+            get => Landscape ? new Size(_paper.Height, _paper.Width) : _paper;
+            set => _paper = Landscape ? new Size(value.Height, value.Width) : value;
+        }
+
+        public int PageWidth { get => PageSize.Width; set => PageSize = new Size(value, PageSize.Height); }
+        public int PageHeight { get => PageSize.Height; set => PageSize = new Size(PageSize.Width, value); }
         public ReportUnit ReportUnit { get; set; }
         public string Version { get; set; }
         public string PrinterName { get; set; }
@@ -491,7 +530,9 @@ namespace DevExpress.XtraReports.UI
         public void CreateDocument(bool buildPagesInBackground)
         {
             PrintingSystem.Pages.Clear();
+            if (!RaiseBeforePrint()) return;
             new ReportRenderer(this, PrintingSystem).Render();
+            RaiseAfterPrint();
             foreach (var page in PrintingSystem.Pages)
                 PrintingSystem.RaiseAfterPagePaint(page);
         }
@@ -534,6 +575,7 @@ namespace DevExpress.XtraReports.UI
         private float _bottom;
         private float _left;
         private readonly List<(Band band, object row, XtraReportBase owner)> _repeat = new List<(Band, object, XtraReportBase)>();
+        private bool _breakPending;
 
         public ReportRenderer(XtraReport report, PrintingSystemBase ps)
         {
@@ -556,8 +598,15 @@ namespace DevExpress.XtraReports.UI
                 {
                     if (item.Source is XRPageInfo info)
                         item.Text = PageText(info, i, _ps.Pages.Count);
-                    if (item.Source != null && item.Source.HasPrintOnPage && !item.Source.RaisePrintOnPage(i, _ps.Pages.Count))
-                        _ps.Pages[i].Items.Remove(item);
+                    if (item.Source != null && item.Source.HasPrintOnPage)
+                    {
+                        // a handler that sets the control's text sets what this page prints
+                        var before = item.Source.Text;
+                        if (!item.Source.RaisePrintOnPage(i, _ps.Pages.Count))
+                            _ps.Pages[i].Items.Remove(item);
+                        else if (item.Text != null && item.Source.Text != before)
+                            item.Text = item.Source.Text;
+                    }
                 }
             }
         }
@@ -636,6 +685,7 @@ namespace DevExpress.XtraReports.UI
             {
                 if (current is DataRowView v)
                 {
+                    if (part == v.Row.Table.TableName && !v.Row.Table.Columns.Contains(part)) continue;
                     if (v.Row.Table.Columns.Contains(part)) { current = v.Row.RowState == DataRowState.Detached ? null : v[part]; continue; }
                     if (v.Row.Table.ChildRelations.Contains(part)) { current = v.CreateChildView(part).Cast<DataRowView>().FirstOrDefault(); continue; }
                     if (v.Row.Table.ParentRelations.Contains(part)) { var p = v.Row.GetParentRow(part); current = p == null ? null : p.Table.DefaultView.Cast<DataRowView>().FirstOrDefault(r => r.Row == p); continue; }
@@ -750,12 +800,48 @@ namespace DevExpress.XtraReports.UI
         {
             _page = new Page(_report.PageWidth, _report.PageHeight);
             _ps.Pages.Add(_page);
+            AddWatermark();
             _y = _report.Margins.Top;
             _bottom = ContentBottom;
             Emit(_report, Band<TopMarginBand>(_report), _report.CurrentRow, 0, true);
             Emit(_report, Band<PageHeaderBand>(_report), _report.CurrentRow, -1, true);
             foreach (var r in _repeat.ToList())
                 Emit(r.owner, r.band, r.row, -1, true);
+        }
+
+        /// <summary>
+        /// The report's watermark picture, first on the page so that it lies under the content:
+        /// stretched over the page, zoomed to fit it, tiled, or at its own size where aligned.
+        /// </summary>
+        private void AddWatermark()
+        {
+            var mark = _report.Watermark;
+            if (mark.Image == null) return;
+            var page = new RectangleF(0, 0, _report.PageWidth, _report.PageHeight);
+            var size = new SizeF(mark.Image.Width * 100F / Math.Max(1, mark.Image.HorizontalResolution), mark.Image.Height * 100F / Math.Max(1, mark.Image.VerticalResolution));
+            var places = new List<RectangleF>();
+            if (mark.ImageViewMode == ImageViewMode.Stretch)
+                places.Add(page);
+            else if (mark.ImageTiling)
+            {
+                for (float y = 0; y < page.Height; y += Math.Max(1, size.Height))
+                    for (float x = 0; x < page.Width; x += Math.Max(1, size.Width))
+                        places.Add(new RectangleF(x, y, size.Width, size.Height));
+            }
+            else
+            {
+                if (mark.ImageViewMode == ImageViewMode.Zoom)
+                {
+                    float f = Math.Min(page.Width / Math.Max(1, size.Width), page.Height / Math.Max(1, size.Height));
+                    size = new SizeF(size.Width * f, size.Height * f);
+                }
+                string align = mark.ImageAlign.ToString();
+                float x = align.EndsWith("Left") ? 0 : align.EndsWith("Right") ? page.Width - size.Width : (page.Width - size.Width) / 2;
+                float y = align.StartsWith("Top") ? 0 : align.StartsWith("Bottom") ? page.Height - size.Height : (page.Height - size.Height) / 2;
+                places.Add(new RectangleF(x, y, size.Width, size.Height));
+            }
+            foreach (var place in places)
+                _page.Items.Add(new PageItem(new XRPictureBox { Image = mark.Image }, place));
         }
 
         private void FinishPage()
@@ -782,30 +868,133 @@ namespace DevExpress.XtraReports.UI
             if (!band.RaiseBeforePrint() || !band.Visible) return;
             if (atY == 0) { _y = _report.Margins.Top - band.HeightF; }
             var items = new List<PageItem>();
-            float height = Layout(owner, band, row, 0, 0, items, out bool pageBreak);
-            if (!pageBand && (band.PageBreak || _y + height > _bottom) && _page.Items.Count > 0 && !(_y <= _report.Margins.Top + 0.5f))
+            var breaks = new List<float>();
+            float height = Layout(owner, band, row, 0, 0, items, breaks);
+            // a page break with printed controls below it cuts the band; one below them all
+            // starts the next band that prints something on a new page
+            var inner = breaks.Where(b => items.Any(i => i.Bounds.Top >= b - 0.5f)).OrderBy(b => b).ToList();
+            if (!pageBand && _breakPending && items.Count > 0)
+            {
+                _breakPending = false;
+                FinishPage();
+                NewPage();
+            }
+            bool fitsFreshPage = _y + height <= _bottom || height <= _bottom - _report.Margins.Top - BandHeight(Band<PageHeaderBand>(_report));
+            if (!pageBand && (band.PageBreak || (_y + height > _bottom && fitsFreshPage)) && _page.Items.Count > 0 && !(_y <= _report.Margins.Top + 0.5f))
             {
                 FinishPage();
                 NewPage();
             }
-            foreach (var item in items)
+            if (pageBand || (_y + height <= _bottom && inner.Count == 0))
             {
-                item.Bounds = new RectangleF(item.Bounds.X + _left, item.Bounds.Y + _y, item.Bounds.Width, item.Bounds.Height);
-                _page.Items.Add(item);
+                foreach (var item in items)
+                {
+                    item.Bounds = new RectangleF(item.Bounds.X + _left, item.Bounds.Y + _y, item.Bounds.Width, item.Bounds.Height);
+                    _page.Items.Add(item);
+                }
+                _y += height;
             }
-            _y += height;
+            else
+                EmitAcrossPages(items, height, inner);
             band.RaiseAfterPrint();
             if (atY == 0) _y = _report.Margins.Top;
-            if (pageBreak && !pageBand) { FinishPage(); NewPage(); }
+            if (breaks.Count > inner.Count && !pageBand) _breakPending = true;
+        }
+
+        /// <summary>
+        /// Places a band taller than the room left on the page, or holding page breaks, over as
+        /// many pages as it needs: what ends above a page's bottom (or the next page break) goes on
+        /// that page, a text crossing it is cut between lines and goes on, anything else crossing
+        /// it moves to the next page.
+        /// </summary>
+        private void EmitAcrossPages(List<PageItem> items, float height, List<float> breaks)
+        {
+            float offset = 0;
+            var pending = items.OrderBy(i => i.Bounds.Top).ToList();
+            while (true)
+            {
+                float cut = offset + Math.Max(1, _bottom - _y);
+                bool forced = false;
+                foreach (var b in breaks)
+                    if (b > offset + 0.5f && b < cut + 0.5f) { cut = b; forced = true; break; }
+                var next = new List<PageItem>();
+                foreach (var item in pending)
+                {
+                    var b = item.Bounds;
+                    bool atTop = b.Top <= offset + 0.5f && offset > 0;
+                    if (b.Bottom <= cut + 0.5f || (atTop && string.IsNullOrEmpty(item.Text)))
+                    {
+                        item.Bounds = new RectangleF(b.X + _left, b.Y - offset + _y, b.Width, b.Height);
+                        _page.Items.Add(item);
+                    }
+                    else if (b.Top < cut && !string.IsNullOrEmpty(item.Text))
+                    {
+                        var head = FittingText(item.Source, item.Text, b.Width, cut - b.Top);
+                        var tail = item.Text.Substring(head.Length).TrimStart(' ', '\n');
+                        if (atTop && head.Length == 0)
+                        {
+                            // taller than a page and no line fits: printed as it is
+                            item.Bounds = new RectangleF(b.X + _left, b.Y - offset + _y, b.Width, b.Height);
+                            _page.Items.Add(item);
+                            continue;
+                        }
+                        if (head.Length == 0 || tail.Length == 0)
+                        {
+                            // nothing fits above the cut (or all of it does): the whole text goes on
+                            item.Bounds = new RectangleF(b.X, cut, b.Width, b.Height);
+                            next.Add(item);
+                            continue;
+                        }
+                        _page.Items.Add(new PageItem(item.Source, new RectangleF(b.X + _left, b.Y - offset + _y, b.Width, cut - b.Top)) { Text = head });
+                        item.Text = tail;
+                        item.Bounds = new RectangleF(b.X, cut, b.Width, TextHeight(item.Source, tail, b.Width));
+                        next.Add(item);
+                    }
+                    else
+                    {
+                        if (b.Top < cut) item.Bounds = new RectangleF(b.X, cut, b.Width, b.Height);
+                        next.Add(item);
+                    }
+                }
+                if (next.Count == 0)
+                {
+                    _y = Math.Max(_y + Math.Max(0, height - offset), pending.Max(i => i.Bounds.Bottom));
+                    return;
+                }
+                FinishPage();
+                NewPage();
+                // after a page break the next page starts with the first control below it
+                offset = forced ? Math.Max(cut, next.Min(i => i.Bounds.Top)) : cut;
+                pending = next;
+            }
+        }
+
+        /// <summary>
+        /// The longest start of the text, cut after a word or line, that fits the height.
+        /// </summary>
+        private static string FittingText(XRControl control, string text, float width, float height)
+        {
+            int best = 0, low = 0;
+            var cuts = new List<int>();
+            for (int i = 0; i < text.Length; i++)
+                if (text[i] == ' ' || text[i] == '\n') cuts.Add(i);
+            cuts.Add(text.Length);
+            int high = cuts.Count - 1;
+            while (low <= high)
+            {
+                int mid = (low + high) / 2;
+                if (TextHeight(control, text.Substring(0, cuts[mid]), width) <= height) { best = cuts[mid]; low = mid + 1; }
+                else high = mid - 1;
+            }
+            return text.Substring(0, best);
         }
 
         /// <summary>
         /// Lays a container's visible controls out; a control that grows pushes down the
         /// controls below it. Returns the container's printed height.
         /// </summary>
-        private float Layout(XtraReportBase owner, XRControl container, object row, float ox, float oy, List<PageItem> items, out bool pageBreak)
+        private float Layout(XtraReportBase owner, XRControl container, object row, float ox, float oy, List<PageItem> items, List<float> breaks)
         {
-            pageBreak = false;
             float shift = 0, lastBottom = 0;
             float height = container.HeightF;
             foreach (var control in container.Controls.Cast<XRControl>().OrderBy(c => c.TopF).ThenBy(c => c.LeftF).ToList())
@@ -818,7 +1007,7 @@ namespace DevExpress.XtraReports.UI
                 }
                 float top = control.TopF + (control.TopF >= lastBottom - 0.5f ? shift : 0);
                 float h = control.HeightF;
-                if (control is XRPageBreak) { pageBreak = true; continue; }
+                if (control is XRPageBreak) { breaks.Add(oy + top); continue; }
                 if (control is XRSubreport sub && sub.ReportSource != null)
                 {
                     h = LayoutSubreport(sub, ox + control.LeftF, oy + top, items);
@@ -858,8 +1047,7 @@ namespace DevExpress.XtraReports.UI
                 else if (control is XRPanel)
                 {
                     items.Add(new PageItem(control, new RectangleF(ox + control.LeftF, oy + top, control.WidthF, control.HeightF)) { Text = null });
-                    h = Math.Max(control.HeightF, Layout(owner, control, row, ox + control.LeftF, oy + top, items, out bool inner));
-                    pageBreak |= inner;
+                    h = Math.Max(control.HeightF, Layout(owner, control, row, ox + control.LeftF, oy + top, items, breaks));
                 }
                 else
                 {
@@ -887,16 +1075,16 @@ namespace DevExpress.XtraReports.UI
             if (!sub.RaiseBeforePrint() && false) return 0;
             float y = 0;
             foreach (var band in new Band[] { Band<ReportHeaderBand>(report) })
-                if (band != null && band.RaiseBeforePrint() && band.Visible) y += Layout(report, band, null, ox, oy + y, items, out _);
+                if (band != null && band.RaiseBeforePrint() && band.Visible) y += Layout(report, band, null, ox, oy + y, items, new List<float>());
             var rows = Rows(report, null, null) ?? new object[] { null };
             foreach (var row in rows)
             {
                 report.CurrentRow = row;
                 foreach (var band in report.Bands.OfType<GroupHeaderBand>().Cast<Band>().Concat(new Band[] { Band<DetailBand>(report) }).Concat(report.Bands.OfType<GroupFooterBand>()))
-                    if (band != null && band.RaiseBeforePrint() && band.Visible) y += Layout(report, band, row, ox, oy + y, items, out _);
+                    if (band != null && band.RaiseBeforePrint() && band.Visible) y += Layout(report, band, row, ox, oy + y, items, new List<float>());
             }
             var footer = Band<ReportFooterBand>(report);
-            if (footer != null && footer.RaiseBeforePrint() && footer.Visible) y += Layout(report, footer, null, ox, oy + y, items, out _);
+            if (footer != null && footer.RaiseBeforePrint() && footer.Visible) y += Layout(report, footer, null, ox, oy + y, items, new List<float>());
             report.CurrentRow = null;
             return y;
         }
@@ -938,14 +1126,16 @@ namespace DevExpress.XtraReports.UI
             }
         }
 
-        private static float TextHeight(XRControl control, float width)
+        private static float TextHeight(XRControl control, float width) => TextHeight(control, control.Text, width);
+
+        private static float TextHeight(XRControl control, string text, float width)
         {
             using (var bmp = new Bitmap(1, 1))
             using (var g = Graphics.FromImage(bmp))
             {
                 g.PageUnit = GraphicsUnit.Display;
                 float pad = control.Padding.Left + control.Padding.Right;
-                var size = g.MeasureString(control.Text ?? string.Empty, control.EffectiveFont, (int)Math.Max(1, width - pad));
+                var size = g.MeasureString(text ?? string.Empty, control.EffectiveFont, (int)Math.Max(1, width - pad));
                 return size.Height + control.Padding.Top + control.Padding.Bottom + 2;
             }
         }
