@@ -279,7 +279,7 @@ namespace FTM.Tests
             var family = dm.Relationships.Create(new RelationshipData { Primary = bob, Secondary = ann });
             family.AddChild(cat);
             family.AddChild(dan);
-            var options = new BaseChartOptions { ChartReportType = ChartReportType.Hourglass, Generations = 3 };
+            var options = new BaseChartOptions { ChartReportType = ChartReportType.Hourglass, AncestorGenerations = 3, DescendantsGenerations = 3 };
             options.RootPerson = ann;
 
             using (var scratch = new Bitmap(8, 8))

@@ -26,6 +26,7 @@ namespace FTM.Charting.Shared.Models
         protected readonly object lockObj = new object();
 
         protected BasicLayoutOptions layoutOptions;
+        protected int pageCount;
         protected IDataService dataService;
         protected bool privatized;
         protected SizeF drawingAreaSize;
@@ -442,9 +443,6 @@ namespace FTM.Charting.Shared.Models
         }
 
         /// <summary>
-        /// Space between generations (Width) and between boxes of a generation (Height).
-        /// </summary>
-        /// <summary>
         /// The named spacing of the boxes (setting it sets NodeSpacing to match).
         /// </summary>
         public virtual Spacing Spacing
@@ -453,6 +451,9 @@ namespace FTM.Charting.Shared.Models
             set { lock (lockObj) { layoutOptions.Spacing = value; } }
         }
 
+        /// <summary>
+        /// Space between generations (Width) and between boxes of a generation (Height).
+        /// </summary>
         public SizeF NodeSpacing
         {
             get { lock (lockObj) { return layoutOptions.NodeSpacing; } }
@@ -463,6 +464,36 @@ namespace FTM.Charting.Shared.Models
         {
             get { lock (lockObj) { return layoutOptions.Generations; } }
             set { lock (lockObj) { layoutOptions.Generations = value; } }
+        }
+
+        /// <summary>
+        /// The hourglass's generations of ancestors and of descendants, the root's included.
+        /// </summary>
+        public virtual int AncestorGenerations
+        {
+            get { lock (lockObj) { return layoutOptions.AncestorGenerations; } }
+            set { lock (lockObj) { layoutOptions.AncestorGenerations = value; } }
+        }
+
+        public virtual int DescendantsGenerations
+        {
+            get { lock (lockObj) { return layoutOptions.DescendantsGenerations; } }
+            set { lock (lockObj) { layoutOptions.DescendantsGenerations = value; } }
+        }
+
+        public virtual bool IncludeUnrelatedIndividuals
+        {
+            get { lock (lockObj) { return layoutOptions.IncludeUnrelatedIndividuals; } }
+            set { lock (lockObj) { layoutOptions.IncludeUnrelatedIndividuals = value; } }
+        }
+
+        /// <summary>
+        /// The pages the chart was last cut into (the chart preview sets it).
+        /// </summary>
+        public int PageCount
+        {
+            get { lock (lockObj) { return pageCount; } }
+            set { lock (lockObj) { pageCount = value; } }
         }
 
         public virtual bool LastGenerationVertical
@@ -862,6 +893,8 @@ namespace FTM.Charting.Shared.Models
                 sb.Append("<LayoutOptions>");
                 sb.AppendFormat(CultureInfo.InvariantCulture, "<zoom>{0},{1}</zoom>", zoom.Width, zoom.Height);
                 sb.AppendFormat("<generations>{0}</generations>", layoutOptions.Generations);
+                sb.AppendFormat("<hourglassAncestorGenerations>{0}</hourglassAncestorGenerations>", layoutOptions.AncestorGenerations);
+                sb.AppendFormat("<hourglassDescendantGenerations>{0}</hourglassDescendantGenerations>", layoutOptions.DescendantsGenerations);
                 sb.AppendFormat("<layout>{0}</layout>", layoutOptions.Layout);
                 sb.AppendFormat("<overlap>{0}</overlap>", layoutOptions.Overlap);
                 sb.AppendFormat("<spacing>{0}</spacing>", layoutOptions.Spacing);
@@ -870,6 +903,7 @@ namespace FTM.Charting.Shared.Models
                 sb.AppendFormat("<includeSpousesOfRootNode>{0}</includeSpousesOfRootNode>", layoutOptions.IncludeSpousesOfRootNode);
                 sb.AppendFormat("<includeGenerationLabels>{0}</includeGenerationLabels>", layoutOptions.IncludeGenerationLabels);
                 sb.Append("</LayoutOptions>");
+                sb.AppendFormat("<PageCount>{0}</PageCount>", pageCount);
                 sb.AppendFormat("<ChartBackgroundColor>{0}</ChartBackgroundColor>", XmlDocUtil.EncodeXML(chartBackgroundColor));
                 sb.AppendFormat("<ChartLineColor>{0}</ChartLineColor>", XmlDocUtil.EncodeXML(chartLineColor));
                 sb.AppendFormat("<PedigreeLineColor>{0}</PedigreeLineColor>", XmlDocUtil.EncodeXML(pedigreeLineColor));
@@ -911,6 +945,9 @@ namespace FTM.Charting.Shared.Models
                         zoom = new SizeF(float.Parse(parts[0], CultureInfo.InvariantCulture), float.Parse(parts[1], CultureInfo.InvariantCulture));
                     }
                     if (doc.GetXMLNodeValue("//ChartOptions/LayoutOptions/generations", out value)) layoutOptions.Generations = int.Parse(value, CultureInfo.InvariantCulture);
+                    if (doc.GetXMLNodeValue("//ChartOptions/LayoutOptions/hourglassAncestorGenerations", out value)) layoutOptions.AncestorGenerations = int.Parse(value, CultureInfo.InvariantCulture);
+                    if (doc.GetXMLNodeValue("//ChartOptions/LayoutOptions/hourglassDescendantGenerations", out value)) layoutOptions.DescendantsGenerations = int.Parse(value, CultureInfo.InvariantCulture);
+                    if (doc.GetXMLNodeValue("//ChartOptions/PageCount", out value)) pageCount = int.Parse(value, CultureInfo.InvariantCulture);
                     if (doc.GetXMLNodeValue("//ChartOptions/LayoutOptions/layout", out value)) layoutOptions.Layout = (ChartLayoutTypes)Enum.Parse(typeof(ChartLayoutTypes), value);
                     if (doc.GetXMLNodeValue("//ChartOptions/LayoutOptions/overlap", out value)) Overlap = (Overlap)Enum.Parse(typeof(Overlap), value);
                     if (doc.GetXMLNodeValue("//ChartOptions/LayoutOptions/spacing", out value)) layoutOptions.SetNodeSpacing((Spacing)Enum.Parse(typeof(Spacing), value));

@@ -27,6 +27,8 @@ namespace FTM.Charting.Shared.Models
         protected Spacing spacing = Spacing.Perfect;
         protected SizeF nodeSpacing;
         protected int generations = 4;
+        protected int ancestorGenerations = 4;
+        protected int descendantsGenerations = 4;
 
         public BasicLayoutOptions()
         {
@@ -51,6 +53,8 @@ namespace FTM.Charting.Shared.Models
                 spacing = src.spacing;
                 nodeSpacing = src.nodeSpacing;
                 generations = src.generations;
+                ancestorGenerations = src.ancestorGenerations;
+                descendantsGenerations = src.descendantsGenerations;
             }
         }
 
@@ -117,6 +121,22 @@ namespace FTM.Charting.Shared.Models
         {
             get { lock (lockObj) { return generations; } }
             set { lock (lockObj) { generations = value; } }
+        }
+
+        /// <summary>
+        /// The hourglass's generations above the root (its ancestors) and below it (its
+        /// descendants), the root's included.
+        /// </summary>
+        public virtual int AncestorGenerations
+        {
+            get { lock (lockObj) { return ancestorGenerations; } }
+            set { lock (lockObj) { ancestorGenerations = value; } }
+        }
+
+        public virtual int DescendantsGenerations
+        {
+            get { lock (lockObj) { return descendantsGenerations; } }
+            set { lock (lockObj) { descendantsGenerations = value; } }
         }
 
         public virtual Overlap Overlap

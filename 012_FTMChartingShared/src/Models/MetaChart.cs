@@ -121,30 +121,69 @@ namespace FTM.Charting.Shared.Models
                 return;
             }
             RectangleF templatePageRect = CalculatePageLogicalContentTemplateRectangle();
+            using (GadgetSack gadgets = GetGadgets(templatePageRect))
+            {
+                foreach (IGadget gadget in gadgets.ToList())
+                {
+                    Gadgets.Add(gadget);
+                }
+            }
+            Paginate(templatePageRect);
+
+            GadgetLoadedEventArgs loaded = new GadgetLoadedEventArgs();
+            loaded.Add(EventArgConstants.GRAPHICSGENERATOR, graphicsGenerator);
+            loaded.Add(EventArgConstants.METACHART, this);
+            GadgetsLoaded(loaded);
+        }
+
+        /// <summary>
+        /// The chart's gadgets in a sack of their own (the chart preview makes them on a worker
+        /// and moves them into Gadgets when done): the views from the chart type's factory, which
+        /// become the chart's views, then the title and submitter gadgets.
+        /// </summary>
+        public GadgetSack GetGadgets(RectangleF templatePageRect)
+        {
+            GadgetSack gadgets = new GadgetSack(this);
+            if (chartOptions == null || chartPrintDoc == null)
+            {
+                return gadgets;
+            }
             IChartViewFactory factory = GenerateViewFactory(templatePageRect);
             IList<IGraphChartView> views = factory.GenerateViews(graphicsGenerator, chartOptions, 1);
-            MoveViews(views, chartViews, Gadgets);
+            MoveViews(views, chartViews, gadgets);
             if (chartViews.Count > 0)
             {
                 titleGadget = GetTitleGadget(chartViews);
                 if (titleGadget != null)
                 {
-                    Gadgets.Add(titleGadget);
+                    gadgets.Add(titleGadget);
                 }
                 submitterInfoGadget = GetSubmitterInfoGadget(chartViews, DataManager);
                 if (submitterInfoGadget != null)
                 {
-                    Gadgets.Add(submitterInfoGadget);
+                    gadgets.Add(submitterInfoGadget);
                 }
             }
-            GeneratePages();
+            return gadgets;
+        }
 
-            GadgetLoadedEventArgs loaded = new GadgetLoadedEventArgs();
-            loaded.Add(EventArgConstants.GRAPHICSGENERATOR, graphicsGenerator);
-            loaded.Add(EventArgConstants.METACHART, this);
+        /// <summary>
+        /// Cuts the loaded gadgets into the tome's pages (see GeneratePages); the template page is
+        /// the options' own (CalculatePageLogicalContentTemplateRectangle).
+        /// </summary>
+        public void Paginate(RectangleF templatePageRect)
+        {
+            GeneratePages();
+        }
+
+        /// <summary>
+        /// Tells the gadgets of every page that they are loaded.
+        /// </summary>
+        public void GadgetsLoaded(GadgetLoadedEventArgs args)
+        {
             foreach (Page page in tome)
             {
-                page.GadgetLoaded(loaded);
+                page.GadgetLoaded(args);
             }
         }
 
@@ -515,9 +554,37 @@ namespace FTM.Charting.Shared.Models
         /// <summary>
         /// Forgets the saved chart state (whose chart it is stays with the options' root person).
         /// </summary>
-        protected void ResetChartState()
+        public void ResetChartState()
         {
             chartOptions?.ChartState.Reset();
+        }
+
+        /// <summary>
+        /// Keeps whose chart it is and the marks on the first view's boxes before the chart is
+        /// made again (see ChartState.SnapShotState).
+        /// </summary>
+        public void SnapShotChartState()
+        {
+            if (chartOptions != null && chartViews.Count > 0)
+            {
+                chartOptions.ChartState.SnapShotState(chartOptions, chartViews[0]);
+            }
+        }
+
+        /// <summary>
+        /// Puts the kept marks back on the boxes of the chart's views, as the level asks (see
+        /// ChartState.Restore).
+        /// </summary>
+        public void RestoreChartState(ChartStateLevel chartStateLevel)
+        {
+            if (chartOptions == null)
+            {
+                return;
+            }
+            foreach (IGraphChartView view in chartViews)
+            {
+                chartOptions.ChartState.Restore(chartOptions, view, chartStateLevel);
+            }
         }
 
         /// <summary>

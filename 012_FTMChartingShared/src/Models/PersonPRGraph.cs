@@ -52,17 +52,17 @@ namespace FTM.Charting.Shared.Models
 		}
 
 		/// <summary>
-		/// Loads the root person's ancestors and descendants, generations - 1 generations each
-		/// way, and lays them out top down: the ancestors in rows above the root as the vertical
+		/// Loads the root person's ancestors (ancestorGenerations - 1 generations) and descendants
+		/// (descendantGenerations - 1), and lays them out top down: the ancestors in rows above the root as the vertical
 		/// pedigree, the root's partners beside the root and the descendants in rows below as the
 		/// descendant chart (see LayoutHourglass).
 		/// </summary>
-		public void InitializeHourglassGraph( IPerson rootPerson, int generations, BaseChartOptions chartOptions,
+		public void InitializeHourglassGraph( IPerson rootPerson, int ancestorGenerations, int descendantGenerations, BaseChartOptions chartOptions,
 			FontsBrushesPensAndStuff fontsBrushesPens, IGraphicsGenerator graphicsGenerator )
 		{
 			GraphNode root = StartGraph( rootPerson, chartOptions, fontsBrushesPens, graphicsGenerator );
-			AddAncestors( root, 1, generations );
-			AddDescendants( root, generations );
+			AddAncestors( root, 1, ancestorGenerations );
+			AddDescendants( root, descendantGenerations );
 			LayoutHourglass();
 		}
 

@@ -32,6 +32,12 @@ namespace TaldaTor.Shared.Interfaces
         Event,
         Macro,
         Micro,
-        Tasks
+        Tasks,
+
+        /// <summary>
+        /// A chart being customized in the Publish workspace (the chart preview reports a chart it
+        /// could not make under it).
+        /// </summary>
+        Customize
     }
 }

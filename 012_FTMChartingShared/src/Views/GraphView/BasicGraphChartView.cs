@@ -181,7 +181,7 @@ namespace FTM.Charting.Shared.Views.GraphView
             }
             else if (chartOptions.ChartReportType == ChartReportType.Hourglass)
             {
-                graph.InitializeHourglassGraph(chartOptions.RootPerson, chartOptions.Generations, chartOptions, fontsBrushesPens, graphicsGenerator);
+                graph.InitializeHourglassGraph(chartOptions.RootPerson, chartOptions.AncestorGenerations, chartOptions.DescendantsGenerations, chartOptions, fontsBrushesPens, graphicsGenerator);
             }
             else
             {

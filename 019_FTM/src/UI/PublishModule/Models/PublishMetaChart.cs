@@ -393,6 +393,52 @@ namespace FTM.UI.PublishModule.Models
             }
         }
 
+        /// <summary>
+        /// Sets the chart in the middle of its pages: each page's piece of the chart moves back by
+        /// half the room the chart leaves on the pages, across and down. The master page of the
+        /// one-page layout is made to the chart's size and is left as it is.
+        /// </summary>
+        public void CenterCharts()
+        {
+            if (tome.Columns == 0 || tome.MasterPage != null)
+            {
+                return;
+            }
+            RectangleF chartBounds = CalculateGadgetsBounds();
+            RectangleF template = CalculatePageLogicalContentTemplateRectangle();
+            float dx = (tome.Columns * template.Width - chartBounds.Width) / 2;
+            float dy = (tome.Rows * template.Height - chartBounds.Height) / 2;
+            for (int row = 0; row < tome.Rows; row++)
+            {
+                for (int column = 0; column < tome.Columns; column++)
+                {
+                    tome[row, column].MiddleViewOrigin = new PointF(chartBounds.X - dx + column * template.Width, chartBounds.Y - dy + row * template.Height);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Asks for the chart to be laid out again with its boxes kept off the page breaks.
+        /// </summary>
+        public void AvoidPageBreaks()
+        {
+            if (chartOptions != null)
+            {
+                chartOptions.BoxesOverlapPageBreaks = false;
+                chartOptions.ReloadChart(ChartStateLevel.Layout);
+            }
+        }
+
+        /// <summary>
+        /// The boxes' spacing changed: the views are laid out again and the chart cut into pages
+        /// anew.
+        /// </summary>
+        public void SpacingChanged()
+        {
+            RecalculateChartSizes();
+            GeneratePages();
+        }
+
         public void ReloadChart(ChartStateLevel chartStateLevel)
         {
             chartOptions.ReloadChart(chartStateLevel);

@@ -47,6 +47,40 @@ namespace FTM.UI.PublishModule.Utilities
             return null;
         }
 
+        /// <summary>
+        /// Keeps the chart's options as the hidden default chart of its type, under the name
+        /// ChartReportTypeInfo gives that type (a type without one keeps none); an existing hidden
+        /// chart of that name gets the new options. Nothing is kept in read-only mode, and no saved
+        /// event is raised (the chart is not listed among the saved ones).
+        /// </summary>
+        public void SaveHiddenDefaultChart(MetaChart metaChart)
+        {
+            BaseChartOptions chartOptions = metaChart.ChartOptions;
+            string name = FTM.UI.PublishModule.Models.ChartReportTypeInfo.MapTypeToHiddenDefaultChartName(chartOptions.ChartReportType);
+            if (IsReadOnly || String.IsNullOrEmpty(name))
+            {
+                return;
+            }
+
+            string xml = chartOptions.GetXML(ChartStateLevel.FULL_CHART);
+            foreach (IPublication publication in GetAll())
+            {
+                if ((publication.Attributes & PublicationAttributes.Hidden) != 0 && publication.Name == name)
+                {
+                    publication.Xml = xml;
+                    return;
+                }
+            }
+
+            PublicationData pubData = new PublicationData();
+            pubData.Name = name;
+            pubData.Category = PublicationCategory.Chart;
+            pubData.Attributes = PublicationAttributes.Hidden;
+            pubData.Type = BasePublicationType.TypeString(chartOptions.ChartReportType);
+            pubData.Xml = xml;
+            pubManager.Create(pubData);
+        }
+
         #region Overridden Functions
         /// <summary>
         /// Returns null in read-only mode, so callers must allow for that. The saved event fires

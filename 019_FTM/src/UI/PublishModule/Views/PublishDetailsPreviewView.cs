@@ -638,7 +638,7 @@ namespace FTM.UI.PublishModule.Views
             if (this.metaChart != null)
             {
                 // Pages are re-laid out against the new width; metaChart is null after Dispose.
-                this.metaChart.RepositionPagesWithinParent(SCROLLBARHINT.HORIZONTAL);
+                this.metaChart.RepositionPagesWithinParent(SCROLLBARHINT.SCROLLBARHINT_RECALCULATE);
             }
         }
 

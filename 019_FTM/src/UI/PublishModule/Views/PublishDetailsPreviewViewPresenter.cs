@@ -1,0 +1,70 @@
+using System;
+
+using FTM.Shared;
+using FTM.UI.PublishModule.Models.ChartOptions;
+using FTM.UI.PublishModule.Utilities;
+
+using Microsoft.Practices.CompositeUI;
+using Microsoft.Practices.CompositeUI.EventBroker;
+using Microsoft.Practices.SmartClient.Library;
+
+namespace FTM.UI.PublishModule.Views
+{
+    /// <summary>
+    /// Presenter of the chart preview. It hands the view the selected chart options (the work
+    /// item's ChartOptionsManager, then each chart option selection of the preview container) and
+    /// the tree's publication assistant.
+    /// </summary>
+    public class PublishDetailsPreviewViewPresenter : Presenter<IPublishDetailsPreviewView>
+    {
+        private BasicChartOptions _chartOptions;
+
+        /// <summary>
+        /// The options of the chart the view shows: the selection last published, else the
+        /// selected options of the work item's ChartOptionsManager.
+        /// </summary>
+        public BasicChartOptions ChartOptions
+        {
+            get
+            {
+                if (_chartOptions == null && WorkItem != null)
+                {
+                    ChartOptionsManager manager = WorkItem.Items["ChartOptionsManager"] as ChartOptionsManager;
+                    if (manager != null)
+                    {
+                        _chartOptions = manager.SelectedItem;
+                    }
+                }
+                return _chartOptions;
+            }
+        }
+
+        /// <summary>
+        /// The publication assistant the Publish workspace keeps in the root work item's state.
+        /// </summary>
+        public PublicationManagerAssistant PublicationManagerAssistant
+        {
+            get { return (PublicationManagerAssistant)WorkItem.RootWorkItem.State["PublicationManagerAssistant"]; }
+        }
+
+        [EventSubscription("topic://TaldaTor/FTM/UI/PublishModule/PublishDetailsPreviewContainerViewPresenter/ChartOptionSelection", ThreadOption.UserInterface)]
+        public void OnChartOptionsSelectionChanged(object sender, EventArgs<BasicChartOptions> eventArgs)
+        {
+            // A null selection keeps the options last shown.
+            if (eventArgs.Data != null)
+            {
+                _chartOptions = eventArgs.Data;
+                View.ChartOptions = _chartOptions;
+            }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                _chartOptions = null;
+            }
+            base.Dispose(disposing);
+        }
+    }
+}
