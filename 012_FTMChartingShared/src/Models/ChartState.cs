@@ -51,11 +51,12 @@ namespace FTM.Charting.Shared.Models
         }
 
         /// <summary>
-        /// Puts the kept marks back on the boxes of the same people (RestoreAll and Completed).
+        /// Puts the kept marks back on the boxes of the same people; a chart made at the Reset
+        /// level starts unmarked.
         /// </summary>
         public void Restore(BaseChartOptions chartOptions, IGraphChartView view, ChartStateLevel level)
         {
-            if (level != ChartStateLevel.RestoreAll && level != ChartStateLevel.Completed)
+            if (level == ChartStateLevel.Reset)
             {
                 return;
             }

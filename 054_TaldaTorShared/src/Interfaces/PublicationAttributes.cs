@@ -20,6 +20,9 @@ namespace TaldaTor.Shared.Interfaces
         IsABook = 0x100000,
         IsPersonalCopy = 0x1000000,
         PreLoaded = 0x10000000,
-        Database = 0x2
+        Database = 0x2,
+        // Publications the Publish collection lists leave out (shown with Alt+Ctrl+Shift).
+        Private = 0x4,
+        Remote = 0x8
     }
 }

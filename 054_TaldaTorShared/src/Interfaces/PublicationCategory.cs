@@ -38,6 +38,16 @@ namespace TaldaTor.Shared.Interfaces
         /// A chart being customized in the Publish workspace (the chart preview reports a chart it
         /// could not make under it).
         /// </summary>
-        Customize
+        Customize,
+
+        /// <summary>
+        /// A text item the Publish workspace made from a story.
+        /// </summary>
+        PublishModule,
+
+        /// <summary>
+        /// A folder of combined publications (the saved books the save-book dialog lists).
+        /// </summary>
+        CombinedPublicationsFolder
     }
 }

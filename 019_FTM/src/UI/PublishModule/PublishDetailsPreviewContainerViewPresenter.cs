@@ -136,7 +136,7 @@ namespace FTM.UI.PublishModule
                 return;
             }
 
-            ChartOptionsManager.SelectedType = chartOptions.ChartReportType;
+            ChartOptionsManager.SelectedType = item.Type;
             PublishChartOptionSelection(chartOptions);
 
             if (_chartPreview == null)

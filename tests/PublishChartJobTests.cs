@@ -1,0 +1,136 @@
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using FTM.Charting.Shared.Containers;
+using FTM.Charting.Shared.Containers.EventArgs;
+using FTM.Charting.Shared.Models;
+using FTM.Data;
+using FTM.UI.PublishModule;
+using FTM.UI.PublishModule.Models;
+using FTM.UI.PublishModule.Models.ChartOptions;
+using FTM.UI.PublishModule.Utilities;
+using FTM.UI.PublishModule.Views;
+using Microsoft.Practices.CompositeUI;
+using Microsoft.Practices.CompositeUI.EventBroker;
+using TaldaTor.Shared;
+using TaldaTor.Shared.Interfaces;
+using Xunit;
+
+namespace FTM.Tests
+{
+    /// <summary>
+    /// Publish charts (P80, P83) in the details pane as the details controller makes it: the chart
+    /// chosen in the Publish list is previewed by the preview container and written to a picture.
+    /// </summary>
+    public class PublishChartJobTests : TreeFileTestBase
+    {
+        public PublishChartJobTests() : base("PublishChartJob") { }
+
+        // Ann, her parents and her father's parents.
+        private static IPerson Family(DataManager dm)
+        {
+            IPerson Add(string name, Sex sex) => dm.People.Create(new PersonData { Name = new PersonName(name), Sex = sex });
+            IPerson ann = Add("Ann /Lee/", Sex.Female), tom = Add("Tom /Lee/", Sex.Male), eve = Add("Eve /Ray/", Sex.Female);
+            dm.Relationships.Create(new RelationshipData { Primary = tom, Secondary = eve }).AddChild(ann);
+            dm.Relationships.Create(new RelationshipData { Primary = Add("Ned /Lee/", Sex.Male), Secondary = Add("Ida /Fox/", Sex.Female) }).AddChild(tom);
+            return ann;
+        }
+
+        // The details work item with its preview container, the chart type chosen in the Publish
+        // list (the root work item's "ChartReportTypeList") and the details activated.
+        private static WorkItem Details(DataManager dm, IPerson selected, ChartReportType type, out PublishDetailsPreviewContainerView container)
+        {
+            var root = new WorkItem();
+            root.Services.Add<IDataService>(dm);
+            root.State["SelectedPerson"] = selected;
+            root.State["PublicationManagerAssistant"] = new PublicationManagerAssistant(dm.Publications);
+            var list = new GroupedList<ChartReportGroup, ChartReportTypeInfo>(ChartReportGroup.Undefined);
+            list.Add(new ChartReportTypeInfo(type, ChartReportGroup.Charts, null), ChartReportGroup.Charts);
+            list.SelectedIndex = 0;
+            root.State["ChartReportTypeList"] = list;
+            var details = root.WorkItems.AddNew<WorkItem>();
+            container = details.Items.AddNew<PublishDetailsPreviewContainerView>("PublishDetailsPreviewContainerView");
+            details.Activate();
+            return details;
+        }
+
+        // The chart options view's Generate button.
+        private static void Generate(WorkItem details, ChartStateLevel level)
+        {
+            details.RootWorkItem.EventTopics["topic://TaldaTor/FTM/UI/PublishModule/GenerateChart"].Fire(null,
+                new EventArgsWithKeyData<ChartStateLevel>(level, Keys.None), details, PublicationScope.Global);
+        }
+
+        [Theory]
+        [InlineData(ChartReportType.StandardPedigree, false, 5)]
+        [InlineData(ChartReportType.Descendant, true, 3)]
+        [InlineData(ChartReportType.Fan, false, 11)]
+        public void ChartChosenInTheDetailsIsPreviewedAndWrittenToAPicture(ChartReportType type, bool fromFather, int boxes)
+        {
+            ModalDialogs.OnUiThread(() =>
+            {
+                var dm = Open(true);
+                IPerson ann = Family(dm);
+                IPerson rootPerson = fromFather ? ann.GetParents().Single().Primary : ann;
+                WorkItem details = Details(dm, rootPerson, type, out var container);
+
+                // The container shows the chart preview and tells the chart views which options
+                // are chosen.
+                var preview = (PublishDetailsPreviewView)details.Items["PublishDetailsPreviewView"];
+                Assert.Contains(preview, container.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).SelectMany(c => c.Controls.Cast<Control>()));
+                BasicChartOptions options = preview.Presenter.ChartOptions;
+                Assert.Same(((ChartOptionsManager)details.Items["ChartOptionsManager"]).Get(type), options);
+
+                Generate(details, ChartStateLevel.NoChange);
+                Assert.True(preview.GadgetsAreLoaded);
+                Assert.Same(rootPerson, options.RootPerson);
+                Assert.Equal(boxes, preview.MetaChart.FindAllPersonViews().Count);
+                Assert.NotEmpty(preview.Pages);
+                Assert.Equal(preview.Pages.Count, options.PageCount);
+
+                string png = Path.Combine(_dir, type + ".png");
+                ChartPageGenerator.SaveToFile(preview.MetaChart, ImageFormat.Png, png);
+                using (var image = new Bitmap(png))
+                    Assert.Equal((int)System.Math.Ceiling(preview.MetaChart.CalculateGadgetsBounds().Width * 96), image.Width);
+            });
+        }
+
+        // A chart made again (the Generate button) keeps the marks on its boxes; the Reset button's
+        // chart starts unmarked.
+        [Fact]
+        public void MarksOnTheBoxesSurviveARegenerationButNotAReset()
+        {
+            ModalDialogs.OnUiThread(() =>
+            {
+                var dm = Open(true);
+                IPerson ann = Family(dm);
+                WorkItem details = Details(dm, ann, ChartReportType.StandardPedigree, out _);
+                var preview = (PublishDetailsPreviewView)details.Items["PublishDetailsPreviewView"];
+                Generate(details, ChartStateLevel.NoChange);
+                preview.MetaChart.FindAllPersonViews().Single(v => v.Person == ann).Marking = FTM.Charting.Shared.Views.Person.PersonView.MARKS.MARKING_2;
+
+                Generate(details, ChartStateLevel.NoChange);
+                Assert.Equal(FTM.Charting.Shared.Views.Person.PersonView.MARKS.MARKING_2,
+                    preview.MetaChart.FindAllPersonViews().Single(v => v.Person == ann).Marking);
+
+                Generate(details, ChartStateLevel.Reset);
+                Assert.All(preview.MetaChart.FindAllPersonViews(), v => Assert.Equal(FTM.Charting.Shared.Views.Person.PersonView.MARKS.UNMARKED, v.Marking));
+            });
+        }
+
+        // A report chosen in the list has no chart preview: the pane is emptied.
+        [Fact]
+        public void AReportChosenLeavesThePreviewPaneWithoutAChart()
+        {
+            ModalDialogs.OnUiThread(() =>
+            {
+                var dm = Open(true);
+                WorkItem details = Details(dm, Family(dm), ChartReportType.RelationshipReport_B_Kinship, out var container);
+                Assert.False(details.Items.Contains("PublishDetailsPreviewView"));
+                Assert.Empty(container.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).SelectMany(c => c.Controls.Cast<Control>()));
+            });
+        }
+    }
+}
