@@ -120,6 +120,29 @@ namespace FTM.Tests
             });
         }
 
+        // The descendant chart's selector (on the chart options) lists the root's descendants once
+        // the chart is made, and selects the chart's direct descendant.
+        [Fact]
+        public void DescendantSelectorListsTheRootsDescendantsWhenTheChartIsMade()
+        {
+            ModalDialogs.OnUiThread(() =>
+            {
+                var dm = Open(true);
+                IPerson ann = Family(dm);
+                IPerson ned = ann.GetParents().Single().Primary.GetParents().Single().Primary;
+                WorkItem details = Details(dm, ned, ChartReportType.Descendant, out _);
+                var selector = details.Items.AddNew<FTM.UI.PublishModule.Views.Controls.DescendantSelector>("DescendantSelector");
+                var preview = (PublishDetailsPreviewView)details.Items["PublishDetailsPreviewView"];
+                preview.Presenter.ChartOptions.DirectDescendantPerson = ann;
+
+                Generate(details, ChartStateLevel.NoChange);
+                var combo = selector.Controls.OfType<ComboBox>().Single();
+                // Ned's son Tom, then Tom's daughter Ann, after the box's own first item.
+                Assert.Equal(new[] { "Lee, Tom", "Lee, Ann" }, combo.Items.Cast<object>().Skip(1).Select(i => i.ToString().Split(' ')[0] + " " + i.ToString().Split(' ')[1]).ToArray());
+                Assert.Equal(2, combo.SelectedIndex);
+            });
+        }
+
         // A report chosen in the list has no chart preview: the pane is emptied.
         [Fact]
         public void AReportChosenLeavesThePreviewPaneWithoutAChart()

@@ -346,6 +346,43 @@ namespace FTM.Charting.Shared.Models
 			}
 		}
 
+		/// <summary>
+		/// The root person's descendants in the tree, children first, then grandchildren and so on,
+		/// each once: the people a descendant chart can be narrowed to.
+		/// </summary>
+		public IList<IPerson> DirectDescendantsOfRoot
+		{
+			get
+			{
+				List<IPerson> descendants = new List<IPerson>();
+				if( RootNode == null || RootNode.Value.Person == null )
+				{
+					return descendants;
+				}
+				List<IPerson> current = new List<IPerson> { RootNode.Value.Person };
+				while( current.Count > 0 )
+				{
+					List<IPerson> next = new List<IPerson>();
+					foreach( IPerson person in current )
+					{
+						foreach( IRelationship family in person.GetRelationships() )
+						{
+							foreach( IChild child in family.GetChildren() )
+							{
+								if( child.Person != null && !descendants.Contains( child.Person ) )
+								{
+									descendants.Add( child.Person );
+									next.Add( child.Person );
+								}
+							}
+						}
+					}
+					current = next;
+				}
+				return descendants;
+			}
+		}
+
 		private void AddDescendants( GraphNode node, int generations )
 		{
 			IPerson person = node.Value.Person;

@@ -62,7 +62,7 @@ namespace FTM.UI.PublishModule.Views.Controls
         /// <param name="chartOptions"></param>
         public void Setup(BaseChartOptions chartOptions)
         {
-            if (chartOptions != null && chartOptions.ChartReportType == ChartReportType.Descendants)
+            if (chartOptions != null && chartOptions.ChartReportType == ChartReportType.DescendantChart)
             {
                 PublishDetailsPreviewView previewView = PublishDetailsPreviewView;
                 if (previewView != null)
@@ -317,7 +317,7 @@ namespace FTM.UI.PublishModule.Views.Controls
             BaseChartOptions chartOptions = metaChart.ChartOptions;
             // Any other chart type empties the list, so people from an earlier descendant chart do
             // not linger.
-            if (chartOptions != null && chartOptions.ChartReportType == ChartReportType.Descendants)
+            if (chartOptions != null && chartOptions.ChartReportType == ChartReportType.DescendantChart)
             {
                 Setup(chartOptions);
 
