@@ -64,9 +64,9 @@ namespace FTM.Tests
         }
 
         [Theory]
-        [InlineData(ChartReportType.StandardPedigree, false, 5)]
-        [InlineData(ChartReportType.Descendant, true, 3)]
-        [InlineData(ChartReportType.Fan, false, 11)]
+        [InlineData(ChartReportType.AncestorChart_A_Pedigree, false, 5)]
+        [InlineData(ChartReportType.AncestorChart_B_Descendant, true, 3)]
+        [InlineData(ChartReportType.AncestorChart_M_FanChart, false, 11)]
         public void ChartChosenInTheDetailsIsPreviewedAndWrittenToAPicture(ChartReportType type, bool fromFather, int boxes)
         {
             ModalDialogs.OnUiThread(() =>
@@ -106,7 +106,7 @@ namespace FTM.Tests
             {
                 var dm = Open(true);
                 IPerson ann = Family(dm);
-                WorkItem details = Details(dm, ann, ChartReportType.StandardPedigree, out _);
+                WorkItem details = Details(dm, ann, ChartReportType.AncestorChart_A_Pedigree, out _);
                 var preview = (PublishDetailsPreviewView)details.Items["PublishDetailsPreviewView"];
                 Generate(details, ChartStateLevel.NoChange);
                 preview.MetaChart.FindAllPersonViews().Single(v => v.Person == ann).Marking = FTM.Charting.Shared.Views.Person.PersonView.MARKS.MARKING_2;
@@ -130,7 +130,7 @@ namespace FTM.Tests
                 var dm = Open(true);
                 IPerson ann = Family(dm);
                 IPerson ned = ann.GetParents().Single().Primary.GetParents().Single().Primary;
-                WorkItem details = Details(dm, ned, ChartReportType.Descendant, out _);
+                WorkItem details = Details(dm, ned, ChartReportType.AncestorChart_B_Descendant, out _);
                 var selector = details.Items.AddNew<FTM.UI.PublishModule.Views.Controls.DescendantSelector>("DescendantSelector");
                 var preview = (PublishDetailsPreviewView)details.Items["PublishDetailsPreviewView"];
                 preview.Presenter.ChartOptions.DirectDescendantPerson = ann;

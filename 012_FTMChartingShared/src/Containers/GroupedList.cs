@@ -47,6 +47,14 @@ namespace FTM.Charting.Shared.Containers
         }
 
         /// <summary>
+        /// Adds the item to the list's default group (the one the list was made with).
+        /// </summary>
+        public void Add(TItem item)
+        {
+            Add(item, defaultGroup);
+        }
+
+        /// <summary>
         /// Adds the item at the end of its group (a new group goes at the end of the list).
         /// </summary>
         public void Add(TItem item, TGroup group)

@@ -27,6 +27,7 @@ namespace FTM.Charting.Shared.Models
 
         protected BasicLayoutOptions layoutOptions;
         protected int pageCount;
+        protected bool allBoxesSameSize = true;
         protected IDataService dataService;
         protected bool privatized;
         protected SizeF drawingAreaSize;
@@ -129,6 +130,8 @@ namespace FTM.Charting.Shared.Models
                     drawingAreaSize = src.drawingAreaSize;
                     landscape = src.landscape;
                     chartTitle = src.chartTitle;
+                    pageCount = src.pageCount;
+                    allBoxesSameSize = src.allBoxesSameSize;
                     zoom = src.zoom;
                     chartBackgroundColor = src.chartBackgroundColor;
                     chartLineColor = src.chartLineColor;
@@ -479,6 +482,21 @@ namespace FTM.Charting.Shared.Models
         {
             get { lock (lockObj) { return layoutOptions.DescendantsGenerations; } }
             set { lock (lockObj) { layoutOptions.DescendantsGenerations = value; } }
+        }
+
+        public virtual int GenerationsPerPage
+        {
+            get { lock (lockObj) { return layoutOptions.GenerationsPerPage; } }
+            set { lock (lockObj) { layoutOptions.GenerationsPerPage = value; } }
+        }
+
+        /// <summary>
+        /// Whether every box of the chart takes the size of the largest.
+        /// </summary>
+        public bool AllBoxesSameSize
+        {
+            get { lock (lockObj) { return allBoxesSameSize; } }
+            set { lock (lockObj) { allBoxesSameSize = value; } }
         }
 
         public virtual bool IncludeUnrelatedIndividuals
@@ -893,6 +911,7 @@ namespace FTM.Charting.Shared.Models
                 sb.Append("<LayoutOptions>");
                 sb.AppendFormat(CultureInfo.InvariantCulture, "<zoom>{0},{1}</zoom>", zoom.Width, zoom.Height);
                 sb.AppendFormat("<generations>{0}</generations>", layoutOptions.Generations);
+                sb.AppendFormat("<generationsPerPage>{0}</generationsPerPage>", layoutOptions.GenerationsPerPage);
                 sb.AppendFormat("<hourglassAncestorGenerations>{0}</hourglassAncestorGenerations>", layoutOptions.AncestorGenerations);
                 sb.AppendFormat("<hourglassDescendantGenerations>{0}</hourglassDescendantGenerations>", layoutOptions.DescendantsGenerations);
                 sb.AppendFormat("<layout>{0}</layout>", layoutOptions.Layout);
@@ -904,6 +923,7 @@ namespace FTM.Charting.Shared.Models
                 sb.AppendFormat("<includeGenerationLabels>{0}</includeGenerationLabels>", layoutOptions.IncludeGenerationLabels);
                 sb.Append("</LayoutOptions>");
                 sb.AppendFormat("<PageCount>{0}</PageCount>", pageCount);
+                sb.AppendFormat("<AllBoxesSameSize>{0}</AllBoxesSameSize>", allBoxesSameSize);
                 sb.AppendFormat("<ChartBackgroundColor>{0}</ChartBackgroundColor>", XmlDocUtil.EncodeXML(chartBackgroundColor));
                 sb.AppendFormat("<ChartLineColor>{0}</ChartLineColor>", XmlDocUtil.EncodeXML(chartLineColor));
                 sb.AppendFormat("<PedigreeLineColor>{0}</PedigreeLineColor>", XmlDocUtil.EncodeXML(pedigreeLineColor));
@@ -948,6 +968,8 @@ namespace FTM.Charting.Shared.Models
                     if (doc.GetXMLNodeValue("//ChartOptions/LayoutOptions/hourglassAncestorGenerations", out value)) layoutOptions.AncestorGenerations = int.Parse(value, CultureInfo.InvariantCulture);
                     if (doc.GetXMLNodeValue("//ChartOptions/LayoutOptions/hourglassDescendantGenerations", out value)) layoutOptions.DescendantsGenerations = int.Parse(value, CultureInfo.InvariantCulture);
                     if (doc.GetXMLNodeValue("//ChartOptions/PageCount", out value)) pageCount = int.Parse(value, CultureInfo.InvariantCulture);
+                    if (doc.GetXMLNodeValue("//ChartOptions/LayoutOptions/generationsPerPage", out value)) layoutOptions.GenerationsPerPage = int.Parse(value, CultureInfo.InvariantCulture);
+                    if (doc.GetXMLNodeValue("//ChartOptions/AllBoxesSameSize", out value)) allBoxesSameSize = bool.Parse(value);
                     if (doc.GetXMLNodeValue("//ChartOptions/LayoutOptions/layout", out value)) layoutOptions.Layout = (ChartLayoutTypes)Enum.Parse(typeof(ChartLayoutTypes), value);
                     if (doc.GetXMLNodeValue("//ChartOptions/LayoutOptions/overlap", out value)) Overlap = (Overlap)Enum.Parse(typeof(Overlap), value);
                     if (doc.GetXMLNodeValue("//ChartOptions/LayoutOptions/spacing", out value)) layoutOptions.SetNodeSpacing((Spacing)Enum.Parse(typeof(Spacing), value));

@@ -10,7 +10,7 @@ namespace FTM.Charting.Shared.Models
     {
         private readonly ChartReportType type;
         private readonly ChartReportGroup group;
-        private readonly IPublication publication;
+        private IPublication publication;
 
         public BaseChartReportTypeInfo(ChartReportType type, ChartReportGroup group, IPublication publication)
         {
@@ -29,9 +29,13 @@ namespace FTM.Charting.Shared.Models
             get { return group; }
         }
 
+        /// <summary>
+        /// Set again when the saved publication is updated in the tree.
+        /// </summary>
         public IPublication Publication
         {
             get { return publication; }
+            set { publication = value; }
         }
 
         /// <summary>

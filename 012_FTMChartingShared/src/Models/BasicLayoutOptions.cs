@@ -29,6 +29,7 @@ namespace FTM.Charting.Shared.Models
         protected int generations = 4;
         protected int ancestorGenerations = 4;
         protected int descendantsGenerations = 4;
+        protected int generationsPerPage = 4;
 
         public BasicLayoutOptions()
         {
@@ -55,6 +56,7 @@ namespace FTM.Charting.Shared.Models
                 generations = src.generations;
                 ancestorGenerations = src.ancestorGenerations;
                 descendantsGenerations = src.descendantsGenerations;
+                generationsPerPage = src.generationsPerPage;
             }
         }
 
@@ -137,6 +139,15 @@ namespace FTM.Charting.Shared.Models
         {
             get { lock (lockObj) { return descendantsGenerations; } }
             set { lock (lockObj) { descendantsGenerations = value; } }
+        }
+
+        /// <summary>
+        /// The generations a book pedigree shows on each page.
+        /// </summary>
+        public virtual int GenerationsPerPage
+        {
+            get { lock (lockObj) { return generationsPerPage; } }
+            set { lock (lockObj) { generationsPerPage = value; } }
         }
 
         public virtual Overlap Overlap

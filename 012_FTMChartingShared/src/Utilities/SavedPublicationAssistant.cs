@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
+using FTM.Charting.Shared.Models;
 
 namespace FTM.Charting.Shared.Utilities
 {
@@ -94,6 +95,44 @@ namespace FTM.Charting.Shared.Utilities
             }
 
             return name;
+        }
+
+        /// <summary>
+        /// A new chart of the type for the person, saved as a book's chart (a database chart, its
+        /// options the type's and its title the person's); without a name it is named as its
+        /// options suggest.
+        /// </summary>
+        public static IPublication CreateChartForBook(ChartReportType type, IPerson rootPerson, string name, SavedPublicationAssistant assistant)
+        {
+            using (BaseChartOptions options = new BaseChartOptions())
+            {
+                options.ChartReportType = type;
+                options.RootPerson = rootPerson;
+                options.ChartTitle = options.GenerateChartTitle(rootPerson);
+
+                PublicationData pubData = new PublicationData();
+                pubData.Name = name ?? options.SuggestedChartSaveName();
+                pubData.Category = PublicationCategory.Chart;
+                pubData.Attributes = PublicationAttributes.Database;
+                pubData.Type = BasePublicationType.TypeString(type);
+                pubData.Xml = new PersistableChart(type, options.GetXML(ChartStateLevel.FULL_CHART)).GetPersistablePayload();
+                return assistant.Create(pubData);
+            }
+        }
+
+        /// <summary>
+        /// A copy of a saved chart for a book: the name, type and XML unchanged, filed as a database
+        /// chart.
+        /// </summary>
+        public static IPublication CopyChartForBook(BaseChartReportTypeInfo source, SavedPublicationAssistant assistant)
+        {
+            PublicationData pubData = new PublicationData();
+            pubData.Name = source.Publication.Name;
+            pubData.Category = PublicationCategory.Chart;
+            pubData.Attributes = PublicationAttributes.Database;
+            pubData.Type = source.Publication.Type;
+            pubData.Xml = source.Publication.Xml;
+            return assistant.Create(pubData);
         }
 
         /// <summary>

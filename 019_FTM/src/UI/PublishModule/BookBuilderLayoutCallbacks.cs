@@ -15,6 +15,7 @@ namespace FTM.UI.PublishModule
     using TaldaTor.Shared.Interfaces;
 
     using DevExpress.XtraPrinting;
+    using DevExpress.XtraPrinting.BrickExporters;
     using DevExpress.XtraReports.UI;
 
     /// <summary>

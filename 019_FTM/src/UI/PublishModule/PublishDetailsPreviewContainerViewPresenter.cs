@@ -117,14 +117,14 @@ namespace FTM.UI.PublishModule
             if (reportTypeList != null && reportTypeList.SelectedIndex != -1)
             {
                 item = reportTypeList.SelectedItem;
-                BasicChartOptions typeOptions = BasicChartOptions.GenerateChartOptions(item.Type);
+                BasicChartOptions typeOptions = BasicChartOptions.GenerateChartOptions(item.Type, false);
                 if (typeOptions != null)
                 {
                     typeOptions.Dispose();
                     chartOptions = ChartOptionsManager.Get(item.Type);
                     if (item.Publication != null && item.Publication.Category == PublicationCategory.Chart && !String.IsNullOrEmpty(item.Publication.Xml))
                     {
-                        chartOptions.Set(item.Publication.Xml);
+                        chartOptions.Set(PersistableChart.Factory(item.Publication.Xml).ChartOptionsXml);
                     }
                 }
             }

@@ -32,18 +32,19 @@ namespace FTM.UI.PublishModule.Models
             : base(ChartReportGroup.Undefined)
         {
             //load up the collection within this class because we're
-            //dealing with an enumeration here.
-            LoadGroup(ChartReportGroup.Lds);
+            //dealing with an enumeration here. The groups are those of the Publish list's
+            //captions (ChartTypeResources A to I), in their order.
+            LoadGroup(ChartReportGroup.Charts);
             // Groups are loaded in this order, so it fixes the order in which the groups and their
             // members are added to the list.
-            LoadGroup(ChartReportGroup.ReportDocuments);
-            LoadGroup(ChartReportGroup.People);
-            LoadGroup(ChartReportGroup.SourcesMedia);
-            LoadGroup(ChartReportGroup.Places);
-            LoadGroup(ChartReportGroup.Questions);
-            LoadGroup(ChartReportGroup.StoredReports);
-            LoadGroup(ChartReportGroup.Utilities);
-            LoadGroup(ChartReportGroup.DataIntegrity);
+            LoadGroup(ChartReportGroup.Genealogy);
+            LoadGroup(ChartReportGroup.Person);
+            LoadGroup(ChartReportGroup.Relationship);
+            LoadGroup(ChartReportGroup.Place);
+            LoadGroup(ChartReportGroup.Media);
+            LoadGroup(ChartReportGroup.Source);
+            LoadGroup(ChartReportGroup.Other);
+            LoadGroup(ChartReportGroup.Books);
             
             // Selects the first loaded item; with the groups above non-empty this is never -1
             // after construction.
@@ -426,12 +427,20 @@ namespace FTM.UI.PublishModule.Models
         /// </summary>
         public void LoadListModelWithAllSavedNonBookItems()
         {
+            LoadListModelWithAllSavedNonBookItems(this.pubManagerAssistant.GetAll());
+        }
+
+        /// <summary>
+        /// The same from the publications given (the book's add-item dialog hands the tree's).
+        /// </summary>
+        public void LoadListModelWithAllSavedNonBookItems(IList<IPublication> publications)
+        {
             this.RemoveGroup(ChartReportGroup.SavedBooks);
             this.RemoveGroup(ChartReportGroup.SavedOthers);
             this.RemoveGroup(ChartReportGroup.SavedReports);
 
             // Then reload with all saved publications that are not books
-            foreach (IPublication publication in this.pubManagerAssistant.GetAll())
+            foreach (IPublication publication in publications)
             {
                 // Bit 0 of the attributes is tested; e.g. attributes 3 is skipped and 2 is kept.
                 if (((int)publication.Attributes & 1) != 1)

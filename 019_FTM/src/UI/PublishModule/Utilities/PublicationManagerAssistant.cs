@@ -62,7 +62,7 @@ namespace FTM.UI.PublishModule.Utilities
                 return;
             }
 
-            string xml = chartOptions.GetXML(ChartStateLevel.FULL_CHART);
+            string xml = PersistableChart.Factory(metaChart).GetPersistablePayload();
             foreach (IPublication publication in GetAll())
             {
                 if ((publication.Attributes & PublicationAttributes.Hidden) != 0 && publication.Name == name)

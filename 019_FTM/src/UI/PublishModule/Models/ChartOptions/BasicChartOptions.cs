@@ -521,39 +521,52 @@ namespace FTM.UI.PublishModule.Models.ChartOptions
         public static BasicChartOptions GenerateChartOptions(ChartReportType chartType, bool useFactorySettings)
         {
             BasicChartOptions result = null;
+            // The Publish list names the chart types AncestorChart_*: the same charts in other words.
             switch (chartType)
             {
                 case ChartReportType.BowTie:
+                case ChartReportType.AncestorChart_I_BowTie:
                     result = GenerateBowTieChartOptions(useFactorySettings);
                     break;
                 case ChartReportType.Descendant:
+                case ChartReportType.AncestorChart_B_Descendant:
                     result = GenerateDescendantChartOptions(useFactorySettings);
                     break;
                 case ChartReportType.Fan180:
+                case ChartReportType.AncestorChart_J_180fan:
                     result = Generate180FanChartOptions(useFactorySettings);
                     break;
                 case ChartReportType.Fan:
+                case ChartReportType.AncestorChart_M_FanChart:
+                case ChartReportType.AncestorChart_J_360fan:
                     result = GenerateFanChartOptions(useFactorySettings);
                     break;
                 case ChartReportType.HorizontalHourglass:
+                case ChartReportType.AncestorChart_G_HorizontalHourglass:
                     result = GenerateHorizontalHourglassChartOptions(useFactorySettings);
                     break;
                 case ChartReportType.Hourglass:
+                case ChartReportType.AncestorChart_D_Hourglass:
                     result = GenerateHourglassChartOptions(useFactorySettings);
                     break;
                 case ChartReportType.StandardPedigree:
+                case ChartReportType.AncestorChart_A_Pedigree:
                     result = GenerateStandardPedigreeChartOptions(useFactorySettings);
                     break;
                 case ChartReportType.Tree:
+                case ChartReportType.AncestorChart_K_Tree:
                     result = GenerateTreeChartOptions(useFactorySettings);
                     break;
                 case ChartReportType.VerticalPedigree:
+                case ChartReportType.AncestorChart_E_VerticalPedigree:
                     result = GenerateVerticalPedigreeChartOptions(useFactorySettings);
                     break;
                 case ChartReportType.ExtendedFamily:
+                case ChartReportType.AncestorChart_K_ExtendedFamily:
                     result = GenerateExtendedFamilyChartOptions(useFactorySettings);
                     break;
                 case ChartReportType.AllInOneFanChart:
+                case ChartReportType.AncestorChart_N_AllInOne:
                     result = GenerateAllInOneChartOptions(useFactorySettings);
                     break;
             }
