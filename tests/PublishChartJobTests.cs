@@ -143,6 +143,33 @@ namespace FTM.Tests
             });
         }
 
+        // The extended family chart: the root's parents above, children below, spouse beside and
+        // brothers and sisters left of the root in its row.
+        [Fact]
+        public void ExtendedFamilyChartSetsTheSiblingsBesideTheRootBetweenItsParentsAndChildren()
+        {
+            ModalDialogs.OnUiThread(() =>
+            {
+                var dm = Open(true);
+                IPerson ann = Family(dm);
+                IPerson tom = ann.GetParents().Single().Primary;
+                IPerson sue = dm.People.Create(new PersonData { Name = new PersonName("Sue /Lee/"), Sex = Sex.Female });
+                tom.GetParents().Single().AddChild(sue);
+                WorkItem details = Details(dm, tom, ChartReportType.AncestorChart_K_ExtendedFamily, out _);
+                var preview = (PublishDetailsPreviewView)details.Items["PublishDetailsPreviewView"];
+
+                Generate(details, ChartStateLevel.NoChange);
+                var boxes = preview.MetaChart.FindAllPersonViews();
+                RectangleF Box(IPerson p) => boxes.Single(v => v.Person == p).Bounds;
+                Assert.Equal(6, boxes.Count);
+                IPerson ned = tom.GetParents().Single().Primary;
+                Assert.True(Box(ned).Bottom < Box(tom).Top);
+                Assert.True(Box(ann).Top > Box(tom).Bottom);
+                Assert.Equal(Box(tom).Y, Box(sue).Y);
+                Assert.True(Box(sue).Right < Box(tom).Left);
+            });
+        }
+
         // A report chosen in the list has no chart preview: the pane is emptied.
         [Fact]
         public void AReportChosenLeavesThePreviewPaneWithoutAChart()

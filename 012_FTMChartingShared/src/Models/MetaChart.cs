@@ -205,8 +205,10 @@ namespace FTM.Charting.Shared.Models
                 case ChartReportType.Fan180:
                     return GenerateFan180ChartViewFactory(templatePageRect);
                 case ChartReportType.AllInOneFanChart:
+                case ChartReportType.AllInOneDescendantAncestorChart:
                     return GenerateAllInOneChartViewFactory(templatePageRect);
                 case ChartReportType.ExtendedFamily:
+                case ChartReportType.ExtendedFamilyChart:
                     return GenerateExtendedFamilyChartViewFactory(templatePageRect);
                 default:
                     return book ? GenerateGraphChartBookViewFactory(templatePageRect) : GenerateGraphChartViewFactory(templatePageRect);

@@ -67,6 +67,21 @@ namespace FTM.Charting.Shared.Models
 		}
 
 		/// <summary>
+		/// The extended family: the root person's ancestors and descendants (generations - 1 each
+		/// way) and the root's brothers and sisters, laid out top down as the hourglass with the
+		/// brothers and sisters beside the root (see LayoutHourglass).
+		/// </summary>
+		public void InitializeExtendedFamilyGraph( IPerson rootPerson, int generations, BaseChartOptions chartOptions,
+			FontsBrushesPensAndStuff fontsBrushesPens, IGraphicsGenerator graphicsGenerator )
+		{
+			GraphNode root = StartGraph( rootPerson, chartOptions, fontsBrushesPens, graphicsGenerator );
+			AddAncestors( root, 1, generations );
+			AddSiblings( root );
+			AddDescendants( root, generations );
+			LayoutHourglass();
+		}
+
+		/// <summary>
 		/// Loads the root person's pedigree as InitializeGraph does and lays it out as a half
 		/// circle fan (see LayoutFan180).
 		/// </summary>
@@ -383,6 +398,30 @@ namespace FTM.Charting.Shared.Models
 			}
 		}
 
+		/// <summary>
+		/// The other children of the node's parents' families, each once.
+		/// </summary>
+		private void AddSiblings( GraphNode node )
+		{
+			IPerson person = node.Value.Person;
+			if( person == null )
+			{
+				return;
+			}
+			List<IPerson> added = new List<IPerson> { person };
+			foreach( IRelationship family in person.GetParents() )
+			{
+				foreach( IChild child in family.GetChildren() )
+				{
+					if( child.Person != null && !added.Contains( child.Person ) )
+					{
+						added.Add( child.Person );
+						AddSibling( node, NewView( child.Person, 0, PersonView.DirectRelationshipType.NONE ) );
+					}
+				}
+			}
+		}
+
 		private void AddDescendants( GraphNode node, int generations )
 		{
 			IPerson person = node.Value.Person;
@@ -568,6 +607,17 @@ namespace FTM.Charting.Shared.Models
 			{
 				PlaceBranch( child, childX, rowY, spacing.Height, widths );
 				childX += widths[child] + spacing.Height;
+			}
+
+			// The root's brothers and sisters stand left of the root in its row, nearest first.
+			float siblingRight = RootNode.Value.Bounds.Left - spacing.Height;
+			foreach( GraphNode sibling in RootNode.Siblings )
+			{
+				RectangleF bounds = sibling.Value.Bounds;
+				bounds.X = siblingRight - bounds.Width;
+				bounds.Y = rowY[sibling.Generation];
+				sibling.Value.Bounds = bounds;
+				siblingRight = bounds.Left - spacing.Height;
 			}
 
 			float minX = float.MaxValue;
