@@ -170,6 +170,43 @@ namespace FTM.Tests
             });
         }
 
+        // Quick print of a standard pedigree (the module's pedigree command): the dialog's preview
+        // makes the chart of the options the work item's ChartOptionsManager holds.
+        [Fact]
+        public void QuickPrintDialogPreviewsThePedigreeOfTheSelectedPerson()
+        {
+            ModalDialogs.OnUiThread(() =>
+            {
+                var dm = Open(true);
+                IPerson ann = Family(dm);
+                var root = new WorkItem();
+                root.Services.Add<IDataService>(dm);
+                root.State["SelectedPerson"] = ann;
+                root.State["PublicationManagerAssistant"] = new PublicationManagerAssistant(dm.Publications);
+                var active = root.WorkItems.AddNew<WorkItem>();
+                BasicChartOptions options = BasicChartOptions.GenerateStandardPedigreeChartOptions(true);
+                options.RootPerson = ann;
+                options.Generations = 3;
+                active.Items.Add(options);
+                var manager = new ChartOptionsManager();
+                manager.Add(options);
+                manager.SelectedType = options.ChartReportType;
+                active.Items.Add(manager, "ChartOptionsManager");
+
+                using (var dialog = active.Items.AddNew<FTM.UI.PublishModule.Views.Dialogs.StandardPedigreeQuickPrintDialog>("StandardPedigreeQuickPrintDialog"))
+                {
+                    dialog.ChartOptions = options;
+                    ModalDialogs.Modal(() => dialog.ShowDialog(), form =>
+                    {
+                        var preview = (PublishDetailsPreviewView)active.Items["PublishDetailsPreviewViewForQuickPrint"];
+                        Assert.True(preview.GadgetsAreLoaded);
+                        Assert.Equal(5, preview.MetaChart.FindAllPersonViews().Count);
+                        Assert.NotEmpty(preview.Pages);
+                    });
+                }
+            });
+        }
+
         // A report chosen in the list has no chart preview: the pane is emptied.
         [Fact]
         public void AReportChosenLeavesThePreviewPaneWithoutAChart()

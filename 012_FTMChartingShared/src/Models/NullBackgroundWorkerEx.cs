@@ -7,7 +7,7 @@ namespace FTM.Charting.Shared.Models
     /// The non-threaded worker: RunWorkerAsync does the work on the caller's thread and raises
     /// ProgressChanged and RunWorkerCompleted there before it returns.
     /// </summary>
-    public class NullBackgroundWorkerEx : IBackgroundWorkerEx
+    public class NullBackgroundWorkerEx : IBackgroundWorkerEx, IDisposable
     {
         private bool isBusy;
         private bool cancellationPending;
@@ -64,6 +64,13 @@ namespace FTM.Charting.Shared.Models
             {
                 ProgressChanged(this, new ProgressChangedEventArgs(percentProgress, userState));
             }
+        }
+
+        /// <summary>
+        /// Holds nothing to release (the chart preview disposes its workers alike).
+        /// </summary>
+        public void Dispose()
+        {
         }
     }
 }
