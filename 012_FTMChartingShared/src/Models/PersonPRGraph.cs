@@ -52,16 +52,31 @@ namespace FTM.Charting.Shared.Models
 		}
 
 		/// <summary>
-		/// Loads the root person's ancestors and descendants, generations - 1 generations each
-		/// way, and lays them out top down: the ancestors in rows above the root as the vertical
+		/// Loads the root person's ancestors (ancestorGenerations - 1 generations) and descendants
+		/// (descendantGenerations - 1), and lays them out top down: the ancestors in rows above the root as the vertical
 		/// pedigree, the root's partners beside the root and the descendants in rows below as the
 		/// descendant chart (see LayoutHourglass).
 		/// </summary>
-		public void InitializeHourglassGraph( IPerson rootPerson, int generations, BaseChartOptions chartOptions,
+		public void InitializeHourglassGraph( IPerson rootPerson, int ancestorGenerations, int descendantGenerations, BaseChartOptions chartOptions,
+			FontsBrushesPensAndStuff fontsBrushesPens, IGraphicsGenerator graphicsGenerator )
+		{
+			GraphNode root = StartGraph( rootPerson, chartOptions, fontsBrushesPens, graphicsGenerator );
+			AddAncestors( root, 1, ancestorGenerations );
+			AddDescendants( root, descendantGenerations );
+			LayoutHourglass();
+		}
+
+		/// <summary>
+		/// The extended family: the root person's ancestors and descendants (generations - 1 each
+		/// way) and the root's brothers and sisters, laid out top down as the hourglass with the
+		/// brothers and sisters beside the root (see LayoutHourglass).
+		/// </summary>
+		public void InitializeExtendedFamilyGraph( IPerson rootPerson, int generations, BaseChartOptions chartOptions,
 			FontsBrushesPensAndStuff fontsBrushesPens, IGraphicsGenerator graphicsGenerator )
 		{
 			GraphNode root = StartGraph( rootPerson, chartOptions, fontsBrushesPens, graphicsGenerator );
 			AddAncestors( root, 1, generations );
+			AddSiblings( root );
 			AddDescendants( root, generations );
 			LayoutHourglass();
 		}
@@ -346,6 +361,67 @@ namespace FTM.Charting.Shared.Models
 			}
 		}
 
+		/// <summary>
+		/// The root person's descendants in the tree, children first, then grandchildren and so on,
+		/// each once: the people a descendant chart can be narrowed to.
+		/// </summary>
+		public IList<IPerson> DirectDescendantsOfRoot
+		{
+			get
+			{
+				List<IPerson> descendants = new List<IPerson>();
+				if( RootNode == null || RootNode.Value.Person == null )
+				{
+					return descendants;
+				}
+				List<IPerson> current = new List<IPerson> { RootNode.Value.Person };
+				while( current.Count > 0 )
+				{
+					List<IPerson> next = new List<IPerson>();
+					foreach( IPerson person in current )
+					{
+						foreach( IRelationship family in person.GetRelationships() )
+						{
+							foreach( IChild child in family.GetChildren() )
+							{
+								if( child.Person != null && !descendants.Contains( child.Person ) )
+								{
+									descendants.Add( child.Person );
+									next.Add( child.Person );
+								}
+							}
+						}
+					}
+					current = next;
+				}
+				return descendants;
+			}
+		}
+
+		/// <summary>
+		/// The other children of the node's parents' families, each once.
+		/// </summary>
+		private void AddSiblings( GraphNode node )
+		{
+			IPerson person = node.Value.Person;
+			if( person == null )
+			{
+				return;
+			}
+			List<IPerson> added = new List<IPerson> { person };
+			foreach( IRelationship family in person.GetParents() )
+			{
+				foreach( IChild child in family.GetChildren() )
+				{
+					if( child.Person != null && !added.Contains( child.Person ) )
+					{
+						added.Add( child.Person );
+						AddSibling( node, NewView( child.Person, 0, PersonView.DirectRelationshipType.NONE ) );
+					}
+				}
+			}
+		}
+
 		private void AddDescendants( GraphNode node, int generations )
 		{
 			IPerson person = node.Value.Person;
@@ -531,6 +607,17 @@ namespace FTM.Charting.Shared.Models
 			{
 				PlaceBranch( child, childX, rowY, spacing.Height, widths );
 				childX += widths[child] + spacing.Height;
+			}
+
+			// The root's brothers and sisters stand left of the root in its row, nearest first.
+			float siblingRight = RootNode.Value.Bounds.Left - spacing.Height;
+			foreach( GraphNode sibling in RootNode.Siblings )
+			{
+				RectangleF bounds = sibling.Value.Bounds;
+				bounds.X = siblingRight - bounds.Width;
+				bounds.Y = rowY[sibling.Generation];
+				sibling.Value.Bounds = bounds;
+				siblingRight = bounds.Left - spacing.Height;
 			}
 
 			float minX = float.MaxValue;
