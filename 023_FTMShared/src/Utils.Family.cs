@@ -105,6 +105,15 @@ namespace FTM.Shared
             get { return threadRichTextBox ?? (threadRichTextBox = new RichTextBox()); }
         }
 
+        /// <summary>
+        /// The source numbers of a fact's citations as the superscript cross-reference shows
+        /// them: in the given order, joined by commas.
+        /// </summary>
+        public static string GetSourceXRefString(IList<int> sourceNumbers)
+        {
+            return string.Join(",", sourceNumbers);
+        }
+
         private static void AddFamilyMember(List<IPerson> family, IPerson person)
         {
             if (person != null && !family.Exists(p => p.ID.Equals(person.ID)))

@@ -640,6 +640,14 @@ namespace FTM.Data
                 .ConvertAll(dbPerson => InnerInflate(dbPerson.ID, dbPerson));
         }
 
+        /// <summary>
+        /// Everyone, loaded as for the data errors report (the report reads each person's LDS facts).
+        /// </summary>
+        public IList<IPerson> GetAllPersonsForLdsSummaryReport()
+        {
+            return GetAllPersonsForDataErrorsReport();
+        }
+
         #endregion
 
         #region IFtmSortedPersonProvider

@@ -22,5 +22,9 @@ namespace FTM.Data
         /// Gets all persons for data errors report.
         /// </summary>
         IList<IPerson> GetAllPersonsForDataErrorsReport();
+        /// <summary>
+        /// Gets all persons for the LDS summary report.
+        /// </summary>
+        IList<IPerson> GetAllPersonsForLdsSummaryReport();
     }
 }

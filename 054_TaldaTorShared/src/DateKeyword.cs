@@ -31,6 +31,8 @@ namespace TaldaTor.Shared
 		/// The keywords biography sentences write with the word "date" before or after them.
 		/// </summary>
 		Date,
-		People
+		People,
+		// The keyword of a death date the calendar report skips.
+		DeathOutOfFocus
 	}
 }

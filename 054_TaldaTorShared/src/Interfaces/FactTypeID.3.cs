@@ -123,5 +123,19 @@ namespace TaldaTor.Shared.Interfaces
 		public const int Qualifiers                = -19;
 		public const int Other                     = -20;
 		public const int LDSStarted                = -21;
+
+		// The names the report options give the included-items list's own entries (the facts
+		// block, the person's id line, the relationship line, a media alias, the custom facts no
+		// entry names, the FamilySearch parent relation and the pedigree) and the contacts list's
+		// submitter and order lines: no fact type in this numbering (negative numbers, as above).
+		public const int Fact                      = -22;
+		public const int PersonID                  = -23;
+		public const int Relationship              = -24;
+		public const int MediaAlias                = -25;
+		public const int RESERVED_UnspecifiedCustomFacts = -26;
+		public const int FSParentsRelation         = -27;
+		public const int Pedigree                  = -28;
+		public const int Submitter                 = -29;
+		public const int Order                     = -30;
 	}
 }

@@ -47,6 +47,11 @@ namespace TaldaTor.Shared.Interfaces
 		/// The name the event grid and the reports give the same bits: a fact a relationship holds.
 		/// </summary>
 		Relationship = ManagedByRelationship,
+		/// <summary>
+		/// The types a report lists with a blank line when the person has no such fact: those
+		/// with a date or a place.
+		/// </summary>
+		CanBeBlank = HasDate | HasPlace,
 
 		/// <summary>
 		/// kShowInEventFact marks a type whose text some report formats show with the event;
@@ -107,5 +112,17 @@ namespace TaldaTor.Shared.Interfaces
 		/// </summary>
 		PrimaryRelationshipFact = Union,
 		IsMarriage	= Union
+	}
+
+	public static class FactTypeInfoExtensions
+	{
+		/// <summary>
+		/// Whether facts of the type are shared by both people of a relationship (a relationship
+		/// holds them).
+		/// </summary>
+		public static bool IsShared(this FactTypeInfo info)
+		{
+			return (info & FactTypeInfo.Relationship) != 0;
+		}
 	}
 }

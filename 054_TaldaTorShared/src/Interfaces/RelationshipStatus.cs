@@ -40,6 +40,12 @@ namespace TaldaTor.Shared.Interfaces
         /// Public is the status a new relationship starts with. It has its own number (the
         /// status converter needs one text per value) and is not part of Any.
         /// </summary>
-        Public = 9
+        Public = 9,
+        /// <summary>
+        /// The statuses the calendar report leaves out of anniversaries besides Divorced; like
+        /// Public they have their own numbers and are not part of Any.
+        /// </summary>
+        Engaged = 10,
+        DivorcedSubMax = 11
     }
 }

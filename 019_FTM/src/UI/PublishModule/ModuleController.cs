@@ -433,7 +433,7 @@ namespace FTM.UI.PublishModule
         standardPedigreeChartOptions.PersonNodeSizeForPoster = new System.Drawing.SizeF(2.25f, 1.5f);
         standardPedigreeChartOptions.UseThumbnailImage = true;
         standardPedigreeChartOptions.IncludeEmptyNodes = _includeEmptyBranches;
-        standardPedigreeChartOptions.SourcesInclude = _includeSources;
+        standardPedigreeChartOptions.ItemsToIncludeOptions.CitationsInclude = _includeSources;
         activeWorkItem.Items.Add(standardPedigreeChartOptions);
 
         chartOptionsManager.Add(standardPedigreeChartOptions);
@@ -507,7 +507,7 @@ namespace FTM.UI.PublishModule
         standardPedigreeChartOptions.ItemsToIncludeOptions = BasicChartOptions.GenerateStandardPedigreeChartOptions(true).ItemsToIncludeOptions;
         standardPedigreeChartOptions.Spacing = Spacing.None;
         standardPedigreeChartOptions.RootPerson = selectedPerson;
-        standardPedigreeChartOptions.DescendantsGenerations = _generations;
+        standardPedigreeChartOptions.Generations = _generations;
         standardPedigreeChartOptions.DrawPersonImage = _includeThumbnails;
         standardPedigreeChartOptions.DrawSilhouetteImage = _useSilhouettes;
         standardPedigreeChartOptions.ImageSize = new System.Drawing.SizeF(0.5f, 0.5f);
@@ -516,7 +516,7 @@ namespace FTM.UI.PublishModule
         // one-and-a-half spacing of the pedigree chart.
         standardPedigreeChartOptions.AllBoxesSameSize = false;
         standardPedigreeChartOptions.UseThumbnailImage = true;
-        standardPedigreeChartOptions.SourcesInclude = _includeSources;
+        standardPedigreeChartOptions.ItemsToIncludeOptions.CitationsInclude = _includeSources;
         activeWorkItem.Items.Add(standardPedigreeChartOptions);
 
         chartOptionsManager.Add(standardPedigreeChartOptions);
@@ -1468,7 +1468,7 @@ namespace FTM.UI.PublishModule
                 // Tree.ftm gives "Tree" in place of {0}.
                 context.Title = FTM.Themes.Localized.Get(
                     "{0} Change Log", FTM.Shared.FileUtils.GetFileNameWithoutExtension(dataMgr.FileName));
-                context.SetLogData(logs, ((FTM.Data.IManagersProvider)dataMgr).NextDB.DbChangeLogManager);
+                context.SetLogData(logs, ((FTM.Data.IManagersProvider)dataMgr).NextDB.DbChangeLogManager as FTM.Shared.Commands.IDetailedMicroCommandInfoProvider);
                 ShowReportPreview(wrp, FTM.Workspace.Publish.View.DisplayOptions.Send | FTM.Workspace.Publish.View.DisplayOptions.Print);
               }
               break;

@@ -100,7 +100,7 @@ namespace FTM.UI.PublishModule
 
                 foreach (var str in groupItems)
                 {
-                    var group1 = BasePublicationGroup.Group(str);
+                    var group1 = ChartReportTypeInfo.MapDisplayableGroup(str);
                     // Entries that map to the Error group are left out of the list.
                     if (group1 == ChartReportGroup.Error)
                         continue;

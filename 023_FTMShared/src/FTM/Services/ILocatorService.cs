@@ -49,7 +49,12 @@ namespace FTM.Services
         TREEPRIVACY,
         SYNCTERMS,
         SYNCMEDIAINFO,
-        MoreLink
+        MoreLink,
+        // The Publish workspace's web links: the publishing centre, the store's collection, the
+        // press start page.
+        PublishingCenter,
+        StoreCollection,
+        APressInit
     }
 
 	public interface ILocatorService

@@ -93,6 +93,13 @@ namespace TaldaTor.Shared
             /// The name the person name box gives a name with no improbability found.
             /// </summary>
             NameIsOTH = None,
+            /// <summary>
+            /// The names the data errors report gives the first three free bits (a name with two
+            /// given, middle or family names); no check of this version sets them.
+            /// </summary>
+            TwoFirstName = Available1,
+            TwoMiddleName = Available2,
+            TwoLastName = Available3,
         }
 
         private DateAuthority _dateAuth = new DateAuthority();

@@ -25,6 +25,12 @@ namespace FTM.Data.NextDB.Managers
         int HomePerson { get; set; }
 
         /// <summary>
+        /// The task list's category filter, kept in numbered settings TasksFilteredCategoriesList0, 1, ...
+        /// (read up to the first empty one) and given back joined.
+        /// </summary>
+        string TasksFilteredCategoriesList { get; }
+
+        /// <summary>
         /// How many changes the file's change log (and so undo) keeps; 5000 until set.
         /// </summary>
         int ChangeMacroCommandMaxCount { get; set; }

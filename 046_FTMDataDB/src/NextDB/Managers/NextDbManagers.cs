@@ -710,6 +710,19 @@ namespace FTM.Data.NextDB.Managers
         public string AutoRinUnionValue { get { return Get(FTM.Shared.Constants.KnownSettings.AutoRinUnionValue)?.Value ?? string.Empty; } set { Set(FTM.Shared.Constants.KnownSettings.AutoRinUnionValue, value); } }
         public string FenberaTempTree { get { return Get(FTM.Shared.Constants.KnownSettings.FenberaTempTree)?.Value ?? string.Empty; } set { Set(FTM.Shared.Constants.KnownSettings.FenberaTempTree, value); } }
 
+        public string TasksFilteredCategoriesList
+        {
+            get
+            {
+                var list = new System.Text.StringBuilder();
+                for (int x = 0; !string.IsNullOrEmpty(Get(FTM.Shared.Constants.KnownSettings.TasksFilteredCategoriesList + x)?.Value); x++)
+                {
+                    list.Append(Get(FTM.Shared.Constants.KnownSettings.TasksFilteredCategoriesList + x).Value);
+                }
+                return list.ToString();
+            }
+        }
+
         private int IntSetting(string name) { var setting = Get(name); return setting == null ? 0 : setting.IntValue; }
 
         public event EventHandler<FTM.Shared.EventArgs<DateTime>> LatestDateTimeLocalChanged;

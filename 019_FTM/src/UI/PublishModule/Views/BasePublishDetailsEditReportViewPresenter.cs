@@ -1076,10 +1076,6 @@ public abstract class BasePublishDetailsEditReportViewPresenter(
         // instead.
         _options.RootPerson = _dbManager.People.Get(_persistableReport.RootPersonId) ?? (IPerson)WorkItem.RootWorkItem.State["SelectedPerson"];
         _options.ReportTitle = _persistableReport.ReportOptions.ReportTitle;
-        if (_options is SelectedIndividualReportOptions)
-        {
-            ((SelectedIndividualReportOptions)_options).FilterGroup = (_persistableReport.ReportOptions as SelectedIndividualReportOptions)?.FilterGroup;
-        }
 
         _loadedFromSavedReport = true;
         _persistableReport.ReportOptions.IDataService = dataService;

@@ -444,34 +444,19 @@ namespace FTM.UI.PublishModule.Views
             {
                 // The AKA sort order is used when any name option adds an AKA, a title or a
                 // married name.
-                FtmPersonSortOrder order = (Settings.Default.NameOptionsUseAKA || Settings.Default.NameOptionsUseTitle || Settings.Default.NameOptionsUseMarriedName) ? FtmPersonSortOrder.BirthFirstMiddleLastAka : FtmPersonSortOrder.BirthFirstMiddleLast;
+                FtmPersonSortOrder order = (Settings.Default.NameOptionsUseAKA || Settings.Default.NameOptionsUseTitle || Settings.Default.NameOptionsUseMarriedName) ? FtmPersonSortOrder.PersonNameFormatterFunction : FtmPersonSortOrder.FullName;
 
                 var manager = (FtmPersonManager)_dbManager.People;
 
-                //Set viewmodel
-                personFilterDialog.ViewModel = new PeopleCollectionListView.ChangedFilterItem("Untitled", new List<int>(), 0L);
                 personFilterDialog.DataManager = _dbManager;
 
                 //do the filters
-                var peoplesListTask = manager.GetSortedBySortOrder(order, FtmPersonSortOrder.BirthFirstLastMiddle, PersonFormatInfo.Default);
-                var peoplesIndexedListTask = manager.GetSortedBySortOrder(order, FtmPersonSortOrder.BirthFirstLastMiddle, PersonFormatInfo.Default);
+                var peoplesListTask = manager.GetSortedBySortOrder(order, FtmPersonSortOrder.GivenName, PersonFormatInfo.Default);
+                var peoplesIndexedListTask = manager.GetSortedBySortOrder(order, FtmPersonSortOrder.GivenName, PersonFormatInfo.Default);
                 
                 personFilterDialog.SetPersonListTask(peoplesListTask, peoplesIndexedListTask);
 
-                var opt = ReportOptions as SelectedIndividualReportOptions; 
-                // The group stored in the report options replaces the one currently held.
-                FilterGroup = opt?.FilterGroup;
-
-                if (FilterGroup != null)
-                {
-                    // The group's members are recomputed from current data before display, so
-                    // people added or removed since the group was saved are reflected.
-                    FilterGroup.FilteredList = FilterGroup.RefereshPersonsByFilterInMemory(_dbManager);
-                    personFilterDialog.ViewModel = new PeopleCollectionListView.ChangedFilterItem(FilterGroup, false);
-                }
-
-                // Pre-selection order: the group's list, then the IDs in FilterList, then nothing.
-                personFilterDialog.FilterList = FilterGroup?.FilteredList ?? FilterList?.ConvertAll((person) => (int)person.ID) ?? new List<int>();
+                personFilterDialog.FilterList = FilterList?.ConvertAll((person) => (int)person.ID) ?? new List<int>();
                 
                 var dr = personFilterDialog.ShowDialog();
 
@@ -480,9 +465,6 @@ namespace FTM.UI.PublishModule.Views
                     // Chosen IDs are turned back into people. SaveReport later skips any null
                     // entries.
                     FilterList = personFilterDialog.FilterList.ToList().ConvertAll((id) => _dbManager.People.Get(id));
-                    FilterGroup = personFilterDialog.ViewModel;
-                    // Also written to the options so the chosen group is saved with the report.
-                    ReportOptions.FilterGroup = personFilterDialog.ViewModel;
                     hasFilteredList = true;
                 }
 
@@ -509,10 +491,6 @@ namespace FTM.UI.PublishModule.Views
 						options.PersonIds.Add((int)person.ID);
 					}
 				}
-                else if (options.IndividualsToInclude == IndividualsToInclude.Filter)
-                {
-                    options.FilterGroup = FilterGroup;
-                }
 			}
 
 			base.SaveReport(reportTitle);
@@ -555,7 +533,7 @@ namespace FTM.UI.PublishModule.Views
         private IList<IPerson> GetPersonsFromGroup(Int64 groupId)
         {
             var people = new List<IPerson>();
-            var ids = DataManager.DynamicFilter.GetPersonsForGroup(groupId);
+            var ids = DataManager.GetPersonsForGroup(groupId);
             foreach (long t in ids)
             {
                 // Group members come back as long, while People.Get takes an int.

@@ -59,13 +59,13 @@ namespace FTM.UI.PublishModule.Models.ReportOptions
         private void InitFontOptions()
         {
             TextOptions options;
-            fontOptions.TextOptionsDictionary.TryGetValue((int) FontOptionType.PrimaryName, out options);
+            fontOptions.TextOptionsDictionary.TryGetValue((int) TextType.Report_Title, out options);
             options.TextAlignment = TextAlignment.Center;
-            fontOptions.TextOptionsDictionary.TryGetValue((int) FontOptionType.SpouseName, out options);
+            fontOptions.TextOptionsDictionary.TryGetValue((int) TextType.Report_Title, out options);
             options.TextAlignment = TextAlignment.Center;
-            fontOptions.TextOptionsDictionary.TryGetValue((int) FontOptionType.ChildName, out options);
+            fontOptions.TextOptionsDictionary.TryGetValue((int) TextType.Report_Body, out options);
             options.TextAlignment = TextAlignment.Left;
-            fontOptions.TextOptionsDictionary.TryGetValue((int) FontOptionType.ChildDetail, out options);
+            fontOptions.TextOptionsDictionary.TryGetValue((int) TextType.Report_Footer, out options);
             options.TextAlignment = TextAlignment.Right;
             // Body label font options are dropped for these reports after the alignments are set.
             fontOptions.RemoveBodyLabelOptionsForReports();

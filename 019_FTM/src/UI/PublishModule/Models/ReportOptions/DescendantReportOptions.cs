@@ -46,7 +46,7 @@ namespace FTM.UI.PublishModule.Models.ReportOptions
       chartReportType = ChartReportType.Descendant;
       Generations = 4;
       IncludeParentChildRelationType = false;
-      AncestorGenerationType = AncestorGenerationType.Display;
+      AncestorGenerationType = AncestorGenerationType.PrimaryIndividual;
       NumberingSystem = DescendantNumberingSystem.Modified_Register_System;
       IncludePhoto = false;
       UsePhotoSilhouette = true;
@@ -169,7 +169,7 @@ namespace FTM.UI.PublishModule.Models.ReportOptions
 
           case ChartReportType.Ancestor: //2
             ListNonVitalFacts = false;
-            AncestorGenerationType = AncestorGenerationType.Display;
+            AncestorGenerationType = AncestorGenerationType.PrimaryIndividual;
             NumberingSystem = DescendantNumberingSystem.Modified_Register_System;
             tempNode = xmlUtil.GetXMLNode("//numGenerations");
             if (tempNode != null) {
@@ -182,7 +182,7 @@ namespace FTM.UI.PublishModule.Models.ReportOptions
             // SecondFamily differs from Ancestor only in turning ListNonVitalFacts on.
             ListNonVitalFacts = true;
             NumberingSystem = DescendantNumberingSystem.Modified_Register_System;
-            AncestorGenerationType = AncestorGenerationType.Display;
+            AncestorGenerationType = AncestorGenerationType.PrimaryIndividual;
 
             tempNode = xmlUtil.GetXMLNode("//numGenerations");
             if (tempNode != null) {

@@ -141,6 +141,14 @@ namespace FTM.Workspace.Publish.Reports.Ancestors
     }
 
     /// <summary>
+    /// An ancestor's entry: the same full entry as the root's, the ancestor written as a parent.
+    /// </summary>
+    protected internal void GenerateDataForAncestor(ReportInlinesProcessor proc, PRDirectedGraph<AncestorPerson>.GraphNode node)
+    {
+      GenerateCompleteDataForPerson(proc, node.Value.Person, PersonFlags.Parent);
+    }
+
+    /// <summary>
     /// Writes the person's birth and death, then goes through each relationship in sorted order.
     /// Each relationship gets a marriage line even without a spouse. The spouse's birth and death
     /// follow only when a spouse exists.

@@ -195,30 +195,13 @@ namespace FTM.Workspace.Publish.Reports.DataErrors
                                     {
                                         var person = pair.Value;
                                         var errStrings = new List<string>();
-                                        var nameParseError = default(NameParseError);
-                                        person.NameParseError += (o, e) => nameParseError = e.Error;
+                                        ErrorsToStrings(checker.CheckPersonForErrors(nameErrorsFilter, person, null, null), person, errStrings,
+                                                        id => StatusFormatter.Default.PersonNameImprobableErrorShortened(person, person.Name, id));
 
-                                        // When the name parse reported an incomplete conjunction,
-                                        // MaleOrFemale is inspected instead of Name.
-                                        using (var nameParseInfo = checker.InspectParsedName(nameParseError == NameParseError.IncompleteConjunction
-                                                                                             ? person.MaleOrFemale
-                                                                                             : person.Name))
+                                        foreach (var fact in ((IFactContainer)person).Facts.GetAll())
                                         {
-                                            if (nameParseInfo != null)
-                                                ErrorsToStrings(nameParseInfo.ImprobableNames(nameErrorsFilter), person, errStrings,
-                                                                id => StatusFormatter.Default.PersonNameImprobableErrorShortened(person, person.Name, id));
-                                        }
-
-                                        using (var dataParseInfo = checker.InspectParsedDates(person, peopleFactBox, relationshipsFactbox))
-                                        {
-                                            if (dataParseInfo != null)
-                                                ErrorsToString(dataParseInfo.ImprobableDates(dataErrorsFilter), person, dataParseInfo.SourceFact,
-                                                               errStrings);
-                                        }
-
-                                        using (var dataParseInfo = checker.InspectDuplicateParsedDates(person, peopleFactBox, relationshipsFactbox))
-                                        {
-                                            ErrorsToString(dataParseInfo.ImprobableDates(dataErrorsFilter), person, dataParseInfo.SourceFact, errStrings);
+                                            ErrorsToString(checker.CheckPersonFactForErrors(dataErrorsFilter, person, fact as IOwned, fact, fact.Date),
+                                                           person, fact, errStrings);
                                         }
 
                                         if (errStrings.Count > 0)

@@ -119,6 +119,28 @@ namespace FTM.Workspace.Publish.Reports.Descendants
 		}
 
 		/// <summary>
+		/// Adds the parents of the start nodes, their parents and so on to ancestors, each node
+		/// once, nearest generation first.
+		/// </summary>
+		private static void GetAncestors(List<GraphNode> startNodes, List<GraphNode> ancestors)
+		{
+			var next = new List<GraphNode>();
+			foreach (GraphNode node in startNodes)
+			{
+				foreach (GraphNode parent in node.Parents)
+				{
+					if (!ancestors.Contains(parent))
+					{
+						ancestors.Add(parent);
+						next.Add(parent);
+					}
+				}
+			}
+			if (next.Count > 0)
+				GetAncestors(next, ancestors);
+		}
+
+		/// <summary>
 		/// Given a starting node in the graph, return its male ancestors.
 		/// </summary>
 		public List<GraphNode> GetPaternalAncestors(GraphNode startNode)

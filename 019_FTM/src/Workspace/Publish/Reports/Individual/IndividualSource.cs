@@ -485,7 +485,7 @@ namespace FTM.Workspace.Publish.Reports.Individual
 					}
 					// Only the first child row gets the "Children:" label.
 					bool isFirst = true;
-					IList<IChild> children = item.GetChildren(includeBlended: true);
+					IList<IChild> children = item.GetChildren();
 					foreach (IChild item3 in children)
 					{
 						BlendedFamilyChildOwner blendedFamilyChildOwner = BlendedFamilyChildOwner.Unknown;

@@ -133,7 +133,7 @@ namespace FTM.Workspace.Publish.Reports.ListOfIndividuals
                     var facts = ((IFactContainer) Person)?.Facts;
                     
                     // Display Email / Phone number - Replaced by submitter, could be expanded to multiple emails and phones
-                    var submitterInfo = facts?.GetById<IContact>(FactTypeID.Submitter);
+                    var submitterInfo = facts?.GetPreferred(FactTypeID.Submitter);
                     if (submitterInfo != null)
                     {
                         var emailString = submitterInfo.ToString("t");
@@ -145,12 +145,12 @@ namespace FTM.Workspace.Publish.Reports.ListOfIndividuals
                     }
                     
                     // Added submitter address - Replaced by patronymic, could be expanded to multiple addresses
-                    var submitterAddress = facts?.GetById<IContact>(FactTypeID.Order);
+                    var submitterAddress = facts?.GetPreferred(FactTypeID.Order);
                     if (submitterAddress != null)
                         address = submitterAddress.ToString("t");
                     
                     // Added submitter name - Replaced by Occupation
-                    var submitterName = facts?.GetById<IContact>(FactTypeID.Occupation); 
+                    var submitterName = facts?.GetPreferred(FactTypeID.Occupation); 
                     if (submitterName != null)
                         phone = submitterName.ToString("t"); // name
                     

@@ -90,7 +90,7 @@ namespace FTM.Workspace.Publish.Reports.Notes
             {
                 token.ThrowIfCancellationRequested();
                 // Blocks until the filter is applied.
-                sorted.SetFilteredIds(new List<int>(indexedPersons.Keys), FilterMode.Nocache).Wait();
+                sorted.SetFilteredIds(new List<int>(indexedPersons.Keys), FilterMode.Include).Wait();
 
                 _prototypes = new List<NotesItemPrototype>();
 
