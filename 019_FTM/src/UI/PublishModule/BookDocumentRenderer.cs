@@ -293,7 +293,7 @@ namespace FTM.UI.PublishModule
 							par.AddText($"{_properties.BookTitle}: {ChapterNumber} - ");
 						else
 							par.AddText($"{_properties.BookTitle}: ");
-						par.AddField(FieldType.Page);
+						par.AddField(FieldType.PageNumber);
 						break;
 					case BookHeaderFooterFormat.ChapterName:
 						par.AddText(ChapterName);
@@ -303,12 +303,12 @@ namespace FTM.UI.PublishModule
 							par.AddText($"{ChapterName}: {ChapterNumber} - ");
 						else
 							par.AddText($"{ChapterName}: ");
-						par.AddField(FieldType.Page);
+						par.AddField(FieldType.PageNumber);
 						break;
 					case BookHeaderFooterFormat.PageNumber:
 						if (_properties.UseChapterPageNumbering)
 							par.AddText($"{ChapterNumber} - ");
-						par.AddField(FieldType.Page);
+						par.AddField(FieldType.PageNumber);
 						break;
 				}
 			}
@@ -455,7 +455,7 @@ namespace FTM.UI.PublishModule
 		/// </summary>
 		public void ProcessPersonIndex(IParagraph par, PersonID personId)
 		{
-			if (personId == PersonID.Invalid)
+			if (personId == PersonID.None)
 				return;
 			switch (_mode)
 			{

@@ -29,7 +29,7 @@ namespace FTM.UI.PublishModule
 
         public IReportPaginatedViewSource PagesSource => _source;
         public ExportFeatures ExportFeatures => ExportFeatures.PDF;
-        public PublicationID PublicationID => PublicationID.None;
+        public PublicationID PublicationID => PublicationID.Invalid;
 
         public BookWrapper(PersistableBook book, BookProperties bookProperties, IDataService dataManager)
         {

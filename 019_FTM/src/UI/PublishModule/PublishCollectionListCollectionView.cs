@@ -271,8 +271,8 @@ namespace FTM.UI.PublishModule
 				
 				// Show only publications that have neither the Private nor the Remote attribute
 				// set, unless the Alt override below changes it.
-				bool isPublic = (chartReportTypeInfo.Publication.Attributes & PublicationAttribute.Private) == PublicationAttribute.Private;
-                bool isRemote = (chartReportTypeInfo.Publication.Attributes & PublicationAttribute.Remote) == PublicationAttribute.Remote;
+				bool isPublic = (chartReportTypeInfo.Publication.Attributes & PublicationAttributes.Private) == PublicationAttributes.Private;
+                bool isRemote = (chartReportTypeInfo.Publication.Attributes & PublicationAttributes.Remote) == PublicationAttributes.Remote;
 				bool show = (!isPublic && !isRemote);
 
                 // check special case where ALT key is pressed, show 

@@ -262,7 +262,7 @@ namespace FTM.UI.PublishModule
         public void OnPublicationRemovedFromDatabase(object sender, EventArgs<IPublication> e)
         {
             var pub = e.Data;
-            if (pub != null && pub.Category == PublicationCategory.PUB_BOOK && (bool)WorkItem.RootWorkItem.State["BookMode"])
+            if (pub != null && pub.Category == PublicationCategory.Book && (bool)WorkItem.RootWorkItem.State["BookMode"])
             {
                 _savedBookPublication = null;
                 View.UnloadBook();
@@ -459,7 +459,7 @@ namespace FTM.UI.PublishModule
             {
                 if (dialog.ShowDialog() == DialogResult.OK)
                 {
-                    bip.Set(dialog.Bip);
+                    bip.Set(dialog.Bip.GetXml());
                     return true;
                 }
             }
@@ -623,6 +623,14 @@ namespace FTM.UI.PublishModule
         /// name always wins over any title saved in the XML. The author falls back to the
         /// submitter's name only when the XML gave none.
         /// </summary>
+        /// <summary>
+        /// A saved item of the loaded book, by its publication id (null when it no longer exists).
+        /// </summary>
+        internal IPublication GetBookItem(int publicationId)
+        {
+            return publicationManagerAssistant.Get(publicationId);
+        }
+
         internal PersistableBook CreateSavedBook(IPublication savedPublication)
         {
             _savedBook = new PersistableBook(new BookProperties());
@@ -966,7 +974,7 @@ namespace FTM.UI.PublishModule
 
             // Book publications are not reselected in the outline, which lists only the book's
             // items.
-            if (selectedItem.Category != PublicationCategory.PUB_BOOK)
+            if (selectedItem.Category != PublicationCategory.Book)
             {
                 this.View.ReSelectPublicationItem(selectedItem);
             }

@@ -276,7 +276,7 @@ namespace FTM.UI.PublishModule.Views.Dialogs {
 				listView1.Groups.Add(lvGroup);
 
 				foreach (string item in _pubTypesList.GetPublicationTypeItems(group)) {
-					ChartReportGroup reportGroup = BasePublicationGroup.Group(item);
+					ChartReportGroup reportGroup = ChartReportTypeInfo.MapDisplayableGroup(item);
 
 					string reportGroupDispString =
 							ChartReportTypeInfo.MapDisplayableGroup(reportGroup);
