@@ -7,4 +7,13 @@ namespace FTM.Shared
     {
         Media = 3
     }
+
+    /// <summary>
+    /// The profiler's kinds of events; miscellaneous ones (the Publish workspace's book items)
+    /// go under OtherMiscellaneous.
+    /// </summary>
+    public enum ProfilerEventTypes
+    {
+        OtherMiscellaneous
+    }
 }

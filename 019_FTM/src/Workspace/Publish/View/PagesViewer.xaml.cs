@@ -1,6 +1,7 @@
 using FTM.Charting.Shared.Indexers;
 using FTM.Reports;
 using FTM.Themes;
+using FTM.Themes.Controls;
 using FTM.Workspace.Publish.Reports;
 using FTM.UI.PublishModule.ReportWPF.UI;
 using System;
