@@ -477,7 +477,7 @@ namespace FTM.UI.PublishModule
 
             ChartReportTypesList crtList = new ChartReportTypesList(this.chartReportTypesList.PublicationManagerAssitant);
             IList<IPublication> publications = publicationManagerAssistant.GetAll();
-            crtList.LoadListModelWithAllSavedNonBookItems();
+            crtList.LoadListModelWithAllSavedNonBookItems(publications);
 
             using (BookAddItemDialog dialog = new BookAddItemDialog(this.pubTypesList, crtList, publications))
             {
