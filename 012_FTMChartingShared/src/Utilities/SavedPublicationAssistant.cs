@@ -83,6 +83,24 @@ namespace FTM.Charting.Shared.Utilities
         }
 
         /// <summary>
+        /// The publications of the given categories that carry every attribute of mustHave and,
+        /// when anyOf is not None, at least one attribute of anyOf.
+        /// </summary>
+        public static IList<IPublication> FilterTheseItems(IList<IPublication> items, IList<PublicationCategory> categories, PublicationAttributes mustHave, PublicationAttributes anyOf)
+        {
+            var result = new List<IPublication>();
+            foreach (IPublication item in items)
+            {
+                if (categories.Contains(item.Category) && (item.Attributes & mustHave) == mustHave
+                    && (anyOf == PublicationAttributes.None || (item.Attributes & anyOf) != PublicationAttributes.None))
+                {
+                    result.Add(item);
+                }
+            }
+            return result;
+        }
+
+        /// <summary>
         /// The suggested name when no publication of the list (book items aside) has it, else the
         /// name with the first free number: "Name (2)", "Name (3)"...
         /// </summary>
