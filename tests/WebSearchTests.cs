@@ -137,8 +137,13 @@ namespace FTM.Tests
             var done = new System.Threading.ManualResetEventSlim();
             bool ok = false;
             SearchTemplateType template = null;
+            // A new client empties the search page folder in the background: let that end first.
+            string searchFolder = System.IO.Path.Combine(FTM.Shared.FileUtils.TempDirectory, "Search");
+            System.IO.Directory.CreateDirectory(searchFolder);
             using (ISearchServiceProxy proxy = new SearchServiceProxy())
             {
+                for (int i = 0; i < 100 && System.IO.Directory.Exists(searchFolder); i++)
+                    System.Threading.Thread.Sleep(100);
                 proxy.GetTemplate(30, (int)ClientSearchServiceAPI3.SearchProviderID.BingSearch, criteria, (success, result) =>
                 {
                     ok = success;
