@@ -16,6 +16,7 @@ using System.Windows.Input;
 using System.Windows.Controls;
 using FTM.Shared.Controls.ImageProcessing;
 using System.Diagnostics.CodeAnalysis;
+using ImageUtils = FTM.Shared.Controls.ImageProcessing.ImageUtils;
 
 
 namespace FTM.UI.TreeSharingModule

@@ -12,5 +12,10 @@ namespace FTM.Data
     {
         Task<IFtmSortedList<IPlace>> GetSortedByName();
         IDbPlaceManager DbManager { get; }
+
+        /// <summary>
+        /// The names of the tree's places, grouped by their full text, in text order.
+        /// </summary>
+        System.Collections.Generic.IEnumerable<System.Linq.IGrouping<string, TaldaTor.Shared.PlaceName>> GetAllFullPlaceNames();
     }
 }

@@ -753,5 +753,15 @@ namespace FTM.Data
         }
 
         IFtmSortedList<IPlace> _listSortedByName = null;
+
+        public IEnumerable<System.Linq.IGrouping<string, PlaceName>> GetAllFullPlaceNames ()
+        {
+            return GetAll ()
+                .Where (p => p?.Name != null)
+                .Select (p => new PlaceName (p.Name))
+                .GroupBy (n => n.ToString ())
+                .OrderBy (g => g.Key, StringComparer.CurrentCultureIgnoreCase)
+                .ToList ();
+        }
     }
 }

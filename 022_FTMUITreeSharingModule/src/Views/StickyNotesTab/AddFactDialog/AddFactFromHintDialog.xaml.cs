@@ -1,13 +1,12 @@
 using System.Windows;
 using System.Windows.Interop;
 using FTM.Shared;
-using TaldaTor.Shared;
 
 namespace FTM.UI.TreeSharingModule.Views.StickyNotesTab.AddFactDialog
 {
     /// <summary>
     /// Adds a fact from a sticky note (AddFactFromHintDialogViewModel): the person (and spouse for
-    /// a couple's fact), the date, place and description the fact type has, and the note as a
+    /// a couple's fact), the date, place (the place field) and description the fact type has, and the note as a
     /// citation; closed with the result the view model asks for.
     /// </summary>
     public partial class AddFactFromHintDialog : Window
@@ -35,24 +34,12 @@ namespace FTM.UI.TreeSharingModule.Views.StickyNotesTab.AddFactDialog
             if (e.NewValue is AddFactFromHintDialogViewModel factViewModel)
             {
                 factViewModel.OwnerWindow = this;
-                placeText.Text = factViewModel.PlaceName?.ToString() ?? string.Empty;
             }
         }
 
         private void ViewModel_CloseRequest(object sender, bool? result)
         {
             DialogResult = result;
-        }
-
-        /// <summary>
-        /// The place typed in becomes the fact's place name.
-        /// </summary>
-        private void PlaceText_LostFocus(object sender, RoutedEventArgs e)
-        {
-            if (DataContext is AddFactFromHintDialogViewModel viewModel)
-            {
-                viewModel.PlaceName = string.IsNullOrWhiteSpace(placeText.Text) ? null : placeText.Text.DecodePlaceName();
-            }
         }
     }
 }
