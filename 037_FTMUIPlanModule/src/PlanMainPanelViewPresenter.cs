@@ -47,6 +47,7 @@ using TaldaTor.Shared.Interfaces;
 using TaldaTor.Shared.LocationConfiguration;
 using Newtonsoft.Json;
 using Sync.SMK;
+using Sync.SMK.AlbumWalk;
 using WebServiceProxies;
 using WebServiceProxies.API3.Exception;
 using WebServiceProxies.API3.ServiceProvider;
