@@ -35,7 +35,9 @@ namespace FTM.Shared {
     public enum HintsSyncState {
         None,
         Pushed,
-        Pulled
+        Pulled,
+        // A tree just downloaded: its hints look for online changes.
+        CheckOnlineChanges
     }
 
     public enum FtmStatusType {

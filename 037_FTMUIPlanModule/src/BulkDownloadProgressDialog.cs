@@ -12,7 +12,7 @@ using FTM.Data;
 using FTM.Data.NextDB;
 using FTM.Services;
 using FTM.Shared;
-using FTM.Shared.PowerManagment;
+using VELBELIO.Shared.PowerManagment;
 using FTM.Shared.Services;
 using FTM.Sync.Composite;
 using FTM.Sync.Manager;
@@ -20,6 +20,8 @@ using FTM.Sync.Shared;
 using FTM.UI.Extra.BulkDownloadProgressDialog.ViewModels;
 using FTM.UI.Extra.BulkDownloadProgressDialog.Views;
 using FTM.UI.PlanModule;
+using FTM.UI.Common.SyncProgress;
+using SyncManager = FTM.Sync.Manager.SyncManager;
 using TaldaTor.Shared.Data;
 using TaldaTor.Shared.Interfaces;
 using Newtonsoft.Json;
@@ -67,6 +69,23 @@ namespace FTM.UI.PlanModule
         private bool _readyForMappingsImport;
         private bool _progressUpdatedForMappings;
         private bool _cancelHandled;
+        /// <summary>
+        /// The download failed because the sign-in was cancelled.
+        /// </summary>
+        private bool _isAuthProblem;
+
+        /// <summary>
+        /// The links the download could not make (citation to person, source to citation,
+        /// repository to source), kept for the caller.
+        /// </summary>
+        public Dictionary<global::Sync.BRATAVO.Model.Gid, List<global::Sync.BRATAVO.Model.Gid>> FailedCitationsLinks { get; private set; }
+        public Dictionary<global::Sync.BRATAVO.Model.Gid, List<Tuple<global::Sync.BRATAVO.Model.Gid, global::Sync.BRATAVO.Model.Gid>>> FailedSourcesLinks { get; private set; }
+        public Dictionary<global::Sync.BRATAVO.Model.Gid, List<global::Sync.BRATAVO.Model.Gid>> FailedRepositoryLinks { get; private set; }
+
+        /// <summary>
+        /// How bad the last error was; Critical when the import failed.
+        /// </summary>
+        public SyncErrorLevel ErrorLevel { get; private set; }
         
         /// <summary>
         /// Defaults to true. It is cleared for an empty tree and for a missing target directory.
@@ -385,7 +404,7 @@ namespace FTM.UI.PlanModule
                     FtmSyncState projState = projects.FindProject(_treeToDownload.TreeId);
                     if (projState != null)
                     {
-                        projState.Status = new SyncStatus() { State = SyncState.Complete };
+                        projState.Status = new SyncStatus() { State = SyncState.Finished };
                         projState.SyncEnd = DateTime.UtcNow;
                         projects.UpdateProject(projState);
                     }
@@ -444,6 +463,25 @@ namespace FTM.UI.PlanModule
 
             SetupCurrentProgress(GlobalStrings.DownloadingDataFromFenbera, count);
         }
+        /// <summary>
+        /// The service asked the download to slow down: the message is shown on the dialog's
+        /// thread, and resetEvent is set once the user has closed it.
+        /// </summary>
+        private void Process429FenberaError(string message, AutoResetEvent resetEvent)
+        {
+            BeginInvoke(new Action(() =>
+            {
+                try
+                {
+                    MessageBox.Show(this, message, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                }
+                finally
+                {
+                    resetEvent.Set();
+                }
+            }));
+        }
+
         /// <summary>
         /// Blocks the provider's thread until resetEvent is signalled. The event is handed to
         /// Process429FenberaError together with the rate-limit message. Exceptions are swallowed
@@ -513,7 +551,7 @@ namespace FTM.UI.PlanModule
         internal void Run()
         {
             SetupCurrentProgress(GlobalStrings.ConnectingToServer, 100, ProgressBarStyle.Marquee);            
-            _success = _syncManager.AuthorizeSync(SyncOperation.Export);
+            _success = _syncManager.AuthorizeSync(SyncOperation.BulkDown);
 
             if (!_success)
             {
@@ -626,7 +664,7 @@ namespace FTM.UI.PlanModule
                 //
                 if (e.Data != null)
                 {
-                    if (e.Data.State == SyncState.Downloading)
+                    if (e.Data.State == SyncState.Running)
                     {
                         //
                         // Update progress bar and log informational entry.
@@ -808,7 +846,7 @@ namespace FTM.UI.PlanModule
             // An unlinked import first removes the online sync. The merge dialog is offered only
             // for a writable, non-privatized data service whose file is not read-only. Otherwise
             // the tree is imported directly.
-            if (_linkOrUnlink == LinkedUnlinkedAction.Unlink)
+            if (_linkOrUnlink == LinkedUnlinkedAction.Unlinked)
             {
                 RemoveSyncToOnlineTree();
                 //
@@ -856,7 +894,7 @@ namespace FTM.UI.PlanModule
                 // The state is read again because RemoveSyncToOnlineTree may have deleted the
                 // project. After an unlink it can be null.
                 state = new SyncProjects().FindProject(_treeToDownload.TreeId);
-                if (_linkOrUnlink == LinkedUnlinkedAction.Link)
+                if (_linkOrUnlink == LinkedUnlinkedAction.Linked)
                 {
                     // Mapping progress is tracked only for a linked tree. The handler is attached
                     // before RunImport and removed after it.
@@ -881,7 +919,7 @@ namespace FTM.UI.PlanModule
 
                 this.Hints = importController.Hints;
 
-                if (this._linkOrUnlink == LinkedUnlinkedAction.Link)
+                if (this._linkOrUnlink == LinkedUnlinkedAction.Linked)
                 {
                     this._syncManager.MappingsImportProgress -= this._syncManager_MappingsImportProgress;
                 }
@@ -955,7 +993,7 @@ namespace FTM.UI.PlanModule
                     }
                     catch(Exception ex)
                     {
-                        SyncLog.AddLogEntry(ex, state);
+                        SyncLog.AddLogEntry(ex, data: state);
                     }
 
                     DeleteGlobalSyncStateEntry(state);
@@ -1010,7 +1048,7 @@ namespace FTM.UI.PlanModule
                 }
                 catch (Exception ex)
                 {
-                    SyncLog.AddLogEntry(ex, syncState);
+                    SyncLog.AddLogEntry(ex, data: syncState);
                 }
             }
         }

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using FTM.Data;
 using FTM.Data.NextDB;
 using FTM.Import;
@@ -30,6 +32,9 @@ namespace FTM.UI.PlanModule
         private readonly IFTMMessageBoxService _messageBoxService;
         private readonly LinkedUnlinkedAction _linkAction;
         private readonly FtmSyncState _syncState;
+        private readonly global::Sync.BRATAVO.JSON.API3DownloadTreeResponse _downloadResponse;
+        private readonly MemberTreeAttributes _treeAttributes;
+        private readonly bool _isIncrementalSync;
 
         public SyncImportController(long treeId, string fileToImport, string fileToSave, SyncManager syncManager, ILocatorService locatorService,
             IFTMMessageBoxService messageBoxService, LinkedUnlinkedAction linkAction, FtmSyncState syncState)
@@ -44,6 +49,22 @@ namespace FTM.UI.PlanModule
             _syncState = syncState;
         }
 
+        /// <summary>
+        /// The bulk download's import: the tree as the download service answered (no file),
+        /// with the online tree's attributes as they were before its data was read; errors go to
+        /// the caller through ImportFailed and RunImport's result (errorHandler, the download
+        /// dialog, is not asked).
+        /// </summary>
+        public SyncImportController(long treeId, global::Sync.BRATAVO.JSON.API3DownloadTreeResponse downloadResponse, MemberTreeAttributes treeAttributes,
+            string fileToSave, SyncManager syncManager, ILocatorService locatorService, LinkedUnlinkedAction linkAction, FtmSyncState syncState,
+            FTM.Shared.Services.ISyncErrorHandler errorHandler, bool isIncrementalSync)
+            : this(treeId, null, fileToSave, syncManager, locatorService, null, linkAction, syncState)
+        {
+            _downloadResponse = downloadResponse;
+            _treeAttributes = treeAttributes;
+            _isIncrementalSync = isIncrementalSync;
+        }
+
         public event EventHandler ImportCompleted;
 
         public event EventHandler<EventArgs<string>> ImportFailed;
@@ -54,6 +75,16 @@ namespace FTM.UI.PlanModule
         /// A first download builds the tree in memory and writes it to its file when done.
         /// </summary>
         public bool UseMemoryDbIfNotIncrementalSync { get; set; }
+
+        /// <summary>
+        /// The media of the imported tree still to download; null when there are none.
+        /// </summary>
+        public List<FTM.Sync.Composite.MediaDownloadInfo> MediaDownloadInfos { get; private set; }
+
+        /// <summary>
+        /// The hints the download brought; null when there are none.
+        /// </summary>
+        public List<TaldaTor.Shared.Data.Person> Hints { get; private set; }
 
         /// <summary>
         /// The new tree's file.
@@ -70,7 +101,6 @@ namespace FTM.UI.PlanModule
             bool cancelled = false;
             try
             {
-                var project = _syncManager.ReadProject(SchemaType.API3, _fileToImport);
                 var state = _syncState ?? new FtmSyncState { TreeId = _treeId };
                 if (string.IsNullOrEmpty(state.TreeName))
                     state.TreeName = Path.GetFileNameWithoutExtension(_fileToSave);
@@ -79,11 +109,11 @@ namespace FTM.UI.PlanModule
                 state.TaskType = SyncType.BulkDownload;
                 // The tree stands as it was when it was downloaded.
                 if (state.LastSync == default(DateTime))
-                    state.LastSync = File.GetLastWriteTimeUtc(_fileToImport);
+                    state.LastSync = _downloadResponse != null ? (_treeAttributes?.DateModified ?? DateTime.UtcNow) : File.GetLastWriteTimeUtc(_fileToImport);
 
                 var factory = DbProviderFactory.Default;
                 var storage = factory.CreateStorageProvider(_fileToSave);
-                if (!storage.Create(true, true, false, false, UseMemoryDbIfNotIncrementalSync))
+                if (!storage.Create(true, true, false, false, UseMemoryDbIfNotIncrementalSync && !_isIncrementalSync))
                 {
                     OnFailed(GlobalStrings.CannotCreateTree);
                     return false;
@@ -95,11 +125,15 @@ namespace FTM.UI.PlanModule
                 VeldaniaSyncImportProvider provider = null;
                 try
                 {
-                    provider = new VeldaniaSyncImportProvider(project, null, _syncManager, false, _locatorService, false);
+                    provider = _downloadResponse != null
+                        ? new VeldaniaSyncImportProvider(_syncManager, state.FtmId, _downloadResponse, _fileToSave, new global::FTM.Sync.Shared.API3.AP3TreesDataReader(_treeId, SchemaType.API3), _locatorService)
+                        : new VeldaniaSyncImportProvider(_syncManager.ReadProject(SchemaType.API3, _fileToImport), null, _syncManager, false, _locatorService, false);
                     if (provider.InitImport(ImportMode.New, db, new DataManager(db), true))
                         success = provider.DoImport();
                     error = _syncManager.Error?.Message ?? ((ImportProvider)provider).CriticalError;
                     cancelled = provider.IsCancelling;
+                    MediaDownloadInfos = provider.MediaToDownload?.Values.ToList();
+                    Hints = provider.Hints;
                 }
                 finally
                 {

@@ -20,6 +20,7 @@ namespace FTM.UI.Common.SyncProgress
         protected bool _isCancelling;
         protected string _lastErrorMessage;
         private int _maxFailCount;
+        private bool _askBeforeCancel;
 
         private readonly Label _headingLabel = new Label();
         private readonly Label _currentLabel = new Label();
@@ -48,6 +49,17 @@ namespace FTM.UI.Common.SyncProgress
             Controls.AddRange(new Control[] { _headingLabel, _totalProgress, _currentLabel, _currentProgress, _cancelButton });
             CancelButton = _cancelButton;
         }
+
+        /// <summary>
+        /// The message box service the dialog's own messages go through.
+        /// </summary>
+        public SyncProgressDialog(FTM.Shared.Services.IMessageBoxService messageBoxService)
+            : this()
+        {
+            MessageBoxService = messageBoxService;
+        }
+
+        protected FTM.Shared.Services.IMessageBoxService MessageBoxService { get; private set; }
 
         public SyncType SyncType { get; set; }
 
@@ -89,6 +101,40 @@ namespace FTM.UI.Common.SyncProgress
         protected void IncrementCurrentProgress(int value)
         {
             RunOnUI(() => _currentProgress.Value = Math.Max(_currentProgress.Minimum, Math.Min(value, _currentProgress.Maximum)));
+        }
+
+        /// <summary>
+        /// Moves the current bar on by value and shows text as the current step (unless empty).
+        /// </summary>
+        protected void IncrementCurrentProgress(int value, string text)
+        {
+            RunOnUI(() =>
+            {
+                _currentProgress.Value = Math.Max(_currentProgress.Minimum, Math.Min(_currentProgress.Value + value, _currentProgress.Maximum));
+                if (!string.IsNullOrEmpty(text))
+                    _currentLabel.Text = text;
+            });
+        }
+
+        protected void SetupCurrentProgress(string text, int maximum)
+        {
+            SetupCurrentProgress(text, maximum, ProgressBarStyle.Continuous);
+        }
+
+        /// <summary>
+        /// While set, Cancel asks the user before the step is cancelled.
+        /// </summary>
+        protected void SetCancelMessage(bool askBeforeCancel)
+        {
+            _askBeforeCancel = askBeforeCancel;
+        }
+
+        /// <summary>
+        /// Off, the step can't be cancelled (the Cancel button is disabled).
+        /// </summary>
+        protected void SetCancellable(bool cancellable)
+        {
+            RunOnUI(() => _cancelButton.Enabled = cancellable);
         }
 
         protected void SetupCurrentProgress(string text, int maximum, ProgressBarStyle style)
@@ -138,6 +184,11 @@ namespace FTM.UI.Common.SyncProgress
 
         private void Cancel()
         {
+            if (_askBeforeCancel && MessageBox.Show(this, GlobalStrings.YouHaveRequestedToCancelTheCurrentSyncProcess, GlobalStrings.ReallyCancel,
+                    MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+            {
+                return;
+            }
             _cancelButton.Enabled = false;
             if (Canceled != null)
             {
