@@ -10,5 +10,12 @@ namespace FTM.Shared {
         public MediaList() { }
 
         public MediaList(IEnumerable<IMedia> collection) : base(collection) { }
+
+        /// <summary>
+        /// Adds the item; a derived list may choose what it keeps.
+        /// </summary>
+        public new virtual void Add(IMedia item) { base.Add(item); }
+
+        public new virtual void AddRange(IEnumerable<IMedia> collection) { base.AddRange(collection); }
     }
 }
