@@ -50,7 +50,7 @@ namespace FTM.Media.Controllers
 							dialog.UseEXDialog = true;
 							if (dialog.ShowDialog() == DialogResult.OK)
 							{
-								PrintDefault();
+								PrintDefault(dialog.PrinterSettings);
 							}
 						}
 					}
@@ -68,7 +68,7 @@ namespace FTM.Media.Controllers
 			
 		}
 		
-		private void PrintDefault()
+		private void PrintDefault(PrinterSettings printerSettings)
 		{
 			try
 			{
@@ -82,6 +82,7 @@ namespace FTM.Media.Controllers
                 using (PrintDocument document = new PrintDocument())
                 {
 					document.DocumentName = Path.GetFileName(mediaItem.Filename);
+					document.PrinterSettings = printerSettings;
 					// PrintPage fires once per page. Text printing keeps it firing through
 					// HasMorePages.
 					document.PrintPage += document_PrintPage;
