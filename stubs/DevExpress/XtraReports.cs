@@ -576,6 +576,7 @@ namespace DevExpress.XtraReports.UI
         private float _left;
         private readonly List<(Band band, object row, XtraReportBase owner)> _repeat = new List<(Band, object, XtraReportBase)>();
         private bool _breakPending;
+        private readonly Dictionary<XRControl, int> _recordNumbers = new Dictionary<XRControl, int>();
 
         public ReportRenderer(XtraReport report, PrintingSystemBase ps)
         {
@@ -721,6 +722,7 @@ namespace DevExpress.XtraReports.UI
                 else
                     return;
             }
+            ResetRecordNumbers(owner);
             var sorted = rows.Cast<object>().ToList();
             if (headers.Count > 0 || (detail?.SortFields.Count ?? 0) > 0)
             {
@@ -749,6 +751,7 @@ namespace DevExpress.XtraReports.UI
                 for (int h = changed; h < headers.Count; h++)
                 {
                     lastKeys[h] = string.Join("\u0001", headers[h].GroupFields.Select(f => Convert.ToString(Resolve(owner, row, f.FieldName, out _))));
+                    ResetRecordNumbers(owner);
                     Emit(owner, headers[h], row);
                     if (headers[h].RepeatEveryPage) { _repeat.RemoveAll(r => r.band == headers[h]); _repeat.Add((headers[h], row, owner)); }
                 }
@@ -782,6 +785,16 @@ namespace DevExpress.XtraReports.UI
                 }
             }
             owner.CurrentRow = null;
+        }
+
+        /// <summary>
+        /// Record numbers count the rows a control prints: from 1 again for each group, or for
+        /// each time its report or detail report prints.
+        /// </summary>
+        private void ResetRecordNumbers(XtraReportBase owner)
+        {
+            foreach (var control in _recordNumbers.Keys.Where(c => c.Report == owner).ToList())
+                _recordNumbers.Remove(control);
         }
 
         private static int CompareValues(object a, object b)
@@ -1000,6 +1013,12 @@ namespace DevExpress.XtraReports.UI
             foreach (var control in container.Controls.Cast<XRControl>().OrderBy(c => c.TopF).ThenBy(c => c.LeftF).ToList())
             {
                 Bind(owner, control, row);
+                if (control.Summary != null && control.Summary.Func == SummaryFunc.RecordNumber)
+                {
+                    _recordNumbers.TryGetValue(control, out int number);
+                    _recordNumbers[control] = ++number;
+                    control.Text = string.IsNullOrEmpty(control.Summary.FormatString) ? number.ToString() : string.Format(control.Summary.FormatString, number);
+                }
                 if (!control.RaiseBeforePrint() || !control.Visible)
                 {
                     if (control is XRLabel && control.CanShrink) shift -= control.HeightF;
