@@ -126,9 +126,18 @@ namespace FTM.Charting.Shared.Utilities
         /// </summary>
         public static IPublication CopyChartForBook(BaseChartReportTypeInfo source, SavedPublicationAssistant assistant)
         {
+            return CopyForBook(source, PublicationCategory.Chart, assistant);
+        }
+
+        /// <summary>
+        /// A copy of the saved publication for a book, filed as a database publication of the
+        /// category; its name is not made unique here.
+        /// </summary>
+        public static IPublication CopyForBook(BaseChartReportTypeInfo source, PublicationCategory category, SavedPublicationAssistant assistant)
+        {
             PublicationData pubData = new PublicationData();
             pubData.Name = source.Publication.Name;
-            pubData.Category = PublicationCategory.Chart;
+            pubData.Category = category;
             pubData.Attributes = PublicationAttributes.Database;
             pubData.Type = source.Publication.Type;
             pubData.Xml = source.Publication.Xml;

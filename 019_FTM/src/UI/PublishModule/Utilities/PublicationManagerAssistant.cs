@@ -210,14 +210,7 @@ namespace FTM.UI.PublishModule.Utilities
         /// </summary>
         public static IPublication CopyReportForBook(BaseChartReportTypeInfo source, PublicationManagerAssistant pubManAss)
         {
-            PublicationData pubData = new PublicationData();
-            pubData.Name = source.Publication.Name;
-            pubData.Category = PublicationCategory.Report;
-            pubData.Attributes = PublicationAttributes.Database;
-            pubData.Type = source.Publication.Type;
-            pubData.Xml = source.Publication.Xml;
-
-            return pubManAss.Create(pubData);
+            return CopyForBook(source, PublicationCategory.Report, pubManAss);
         }
     }
 }
