@@ -22,7 +22,8 @@ namespace FTM.Tests
 {
     /// <summary>
     /// Publish charts (P80, P83) in the details pane as the details controller makes it: the chart
-    /// chosen in the Publish list is previewed by the preview container and written to a picture.
+    /// chosen in the Publish list is previewed by the preview container and written to a picture
+    /// or a PDF file.
     /// </summary>
     public class PublishChartJobTests : TreeFileTestBase
     {
@@ -94,6 +95,30 @@ namespace FTM.Tests
                 ChartPageGenerator.SaveToFile(preview.MetaChart, ImageFormat.Png, png);
                 using (var image = new Bitmap(png))
                     Assert.Equal((int)System.Math.Ceiling(preview.MetaChart.CalculateGadgetsBounds().Width * 96), image.Width);
+            });
+        }
+
+        // The one-page PDF export of a fan chart (the chart options' export): the chart's picture on
+        // a page of its size, written by the report printing system.
+        [Fact]
+        public void FanChartIsExportedToAOnePagePdf()
+        {
+            ModalDialogs.OnUiThread(() =>
+            {
+                var dm = Open(true);
+                WorkItem details = Details(dm, Family(dm), ChartReportType.AncestorChart_M_FanChart, out _);
+                var preview = (PublishDetailsPreviewView)details.Items["PublishDetailsPreviewView"];
+                Generate(details, ChartStateLevel.NoChange);
+
+                string pdf = Path.Combine(_dir, "fan.pdf");
+                using (var report = new FTM.UI.PublishModule.Reports.ConvertedReport(preview.Presenter.ChartOptions.PublishPrintDocument, true, details))
+                {
+                    report.CreateDocument();
+                    report.ExportToPdf(pdf);
+                }
+                string text = File.ReadAllText(pdf);
+                Assert.StartsWith("%PDF", text);
+                Assert.Contains("/Image", text);
             });
         }
 
