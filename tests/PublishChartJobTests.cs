@@ -122,6 +122,26 @@ namespace FTM.Tests
             });
         }
 
+        // A fan chart of half a circle (the options' 180 degree span): the ancestors' boxes stand
+        // above the root's middle.
+        [Fact]
+        public void FanChartOfHalfACircleSetsTheAncestorsAboveTheRoot()
+        {
+            ModalDialogs.OnUiThread(() =>
+            {
+                var dm = Open(true);
+                IPerson ann = Family(dm);
+                WorkItem details = Details(dm, ann, ChartReportType.AncestorChart_M_FanChart, out _);
+                var preview = (PublishDetailsPreviewView)details.Items["PublishDetailsPreviewView"];
+                preview.Presenter.ChartOptions.FanAngle = 180;
+
+                Generate(details, ChartStateLevel.NoChange);
+                var boxes = preview.MetaChart.FindAllPersonViews();
+                float rootMiddle = boxes.Single(v => v.Person == ann).Bounds.Top + boxes.Single(v => v.Person == ann).Bounds.Height / 2;
+                Assert.All(boxes.Where(v => v.Person != ann), v => Assert.True(v.Bounds.Top + v.Bounds.Height / 2 < rootMiddle));
+            });
+        }
+
         // A chart made again (the Generate button) keeps the marks on its boxes; the Reset button's
         // chart starts unmarked.
         [Fact]

@@ -28,6 +28,7 @@ namespace FTM.Charting.Shared.Models
         protected BasicLayoutOptions layoutOptions;
         protected int pageCount;
         protected bool allBoxesSameSize = true;
+        protected int fanAngle = 360;
         protected IDataService dataService;
         protected bool privatized;
         protected SizeF drawingAreaSize;
@@ -132,6 +133,7 @@ namespace FTM.Charting.Shared.Models
                     chartTitle = src.chartTitle;
                     pageCount = src.pageCount;
                     allBoxesSameSize = src.allBoxesSameSize;
+                    fanAngle = src.fanAngle;
                     zoom = src.zoom;
                     chartBackgroundColor = src.chartBackgroundColor;
                     chartLineColor = src.chartLineColor;
@@ -497,6 +499,15 @@ namespace FTM.Charting.Shared.Models
         {
             get { lock (lockObj) { return allBoxesSameSize; } }
             set { lock (lockObj) { allBoxesSameSize = value; } }
+        }
+
+        /// <summary>
+        /// The span of the full fan chart, in degrees (360, 180, 135, 90 or 45), centred on the top.
+        /// </summary>
+        public int FanAngle
+        {
+            get { lock (lockObj) { return fanAngle; } }
+            set { lock (lockObj) { fanAngle = value; } }
         }
 
         public virtual bool IncludeUnrelatedIndividuals
@@ -924,6 +935,7 @@ namespace FTM.Charting.Shared.Models
                 sb.Append("</LayoutOptions>");
                 sb.AppendFormat("<PageCount>{0}</PageCount>", pageCount);
                 sb.AppendFormat("<AllBoxesSameSize>{0}</AllBoxesSameSize>", allBoxesSameSize);
+                sb.AppendFormat("<FanAngle>{0}</FanAngle>", fanAngle);
                 sb.AppendFormat("<ChartBackgroundColor>{0}</ChartBackgroundColor>", XmlDocUtil.EncodeXML(chartBackgroundColor));
                 sb.AppendFormat("<ChartLineColor>{0}</ChartLineColor>", XmlDocUtil.EncodeXML(chartLineColor));
                 sb.AppendFormat("<PedigreeLineColor>{0}</PedigreeLineColor>", XmlDocUtil.EncodeXML(pedigreeLineColor));
@@ -970,6 +982,7 @@ namespace FTM.Charting.Shared.Models
                     if (doc.GetXMLNodeValue("//ChartOptions/PageCount", out value)) pageCount = int.Parse(value, CultureInfo.InvariantCulture);
                     if (doc.GetXMLNodeValue("//ChartOptions/LayoutOptions/generationsPerPage", out value)) layoutOptions.GenerationsPerPage = int.Parse(value, CultureInfo.InvariantCulture);
                     if (doc.GetXMLNodeValue("//ChartOptions/AllBoxesSameSize", out value)) allBoxesSameSize = bool.Parse(value);
+                    if (doc.GetXMLNodeValue("//ChartOptions/FanAngle", out value)) fanAngle = int.Parse(value, CultureInfo.InvariantCulture);
                     if (doc.GetXMLNodeValue("//ChartOptions/LayoutOptions/layout", out value)) layoutOptions.Layout = (ChartLayoutTypes)Enum.Parse(typeof(ChartLayoutTypes), value);
                     if (doc.GetXMLNodeValue("//ChartOptions/LayoutOptions/overlap", out value)) Overlap = (Overlap)Enum.Parse(typeof(Overlap), value);
                     if (doc.GetXMLNodeValue("//ChartOptions/LayoutOptions/spacing", out value)) layoutOptions.SetNodeSpacing((Spacing)Enum.Parse(typeof(Spacing), value));

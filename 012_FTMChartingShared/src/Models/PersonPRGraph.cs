@@ -321,8 +321,10 @@ namespace FTM.Charting.Shared.Models
 			rootBounds.X = -rootBounds.Width / 2;
 			rootBounds.Y = fullCircle ? -rootBounds.Height / 2 : -rootBounds.Height;
 			RootNode.Value.Bounds = rootBounds;
-			double sweep = fullCircle ? 2 * Math.PI : Math.PI;
-			double start = fullCircle ? -Math.PI : -Math.PI / 2;
+			// The full fan spans the options' fan angle, the half fan half a circle, either centred
+			// on the top.
+			double sweep = fullCircle ? chartOptions.FanAngle * Math.PI / 180 : Math.PI;
+			double start = -sweep / 2;
 
 			Dictionary<int, IList<GraphNode>> generations = GetGenerationLists();
 			IntRange range = GenerationsRange();
