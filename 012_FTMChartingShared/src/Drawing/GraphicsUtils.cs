@@ -134,6 +134,14 @@ namespace FTM.Charting.Shared.Drawing
 			}
 		}
 
+		/// <summary>
+		/// Draws the outline of a rectangle given in floating point.
+		/// </summary>
+		public static void DrawRectangle( Graphics gr, Pen pen, RectangleF rect )
+		{
+			gr.DrawRectangle( pen, rect.X, rect.Y, rect.Width, rect.Height );
+		}
+
 		public static void ShadowRect( Graphics gr, Brush brush, RectangleF rect )
 		{
 			if( brush == null )

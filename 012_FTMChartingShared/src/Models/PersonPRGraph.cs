@@ -24,6 +24,7 @@ namespace FTM.Charting.Shared.Models
 		private IGraphicsGenerator graphicsGenerator;
 		private int nextViewId;
 		private bool viewsDisposed = true;
+		private Action layout;
 
 		/// <summary>
 		/// Loads the root person and generations - 1 generations of ancestors (father before
@@ -35,7 +36,8 @@ namespace FTM.Charting.Shared.Models
 		{
 			GraphNode root = StartGraph( rootPerson, chartOptions, fontsBrushesPens, graphicsGenerator );
 			AddAncestors( root, 1, generations );
-			LayoutPedigree();
+			layout = LayoutPedigree;
+			layout();
 		}
 
 		/// <summary>
@@ -48,7 +50,8 @@ namespace FTM.Charting.Shared.Models
 		{
 			GraphNode root = StartGraph( rootPerson, chartOptions, fontsBrushesPens, graphicsGenerator );
 			AddAncestors( root, 1, generations );
-			LayoutVerticalPedigree();
+			layout = LayoutVerticalPedigree;
+			layout();
 		}
 
 		/// <summary>
@@ -63,7 +66,8 @@ namespace FTM.Charting.Shared.Models
 			GraphNode root = StartGraph( rootPerson, chartOptions, fontsBrushesPens, graphicsGenerator );
 			AddAncestors( root, 1, ancestorGenerations );
 			AddDescendants( root, descendantGenerations );
-			LayoutHourglass();
+			layout = LayoutHourglass;
+			layout();
 		}
 
 		/// <summary>
@@ -78,7 +82,8 @@ namespace FTM.Charting.Shared.Models
 			AddAncestors( root, 1, generations );
 			AddSiblings( root );
 			AddDescendants( root, generations );
-			LayoutHourglass();
+			layout = LayoutHourglass;
+			layout();
 		}
 
 		/// <summary>
@@ -90,7 +95,8 @@ namespace FTM.Charting.Shared.Models
 		{
 			GraphNode root = StartGraph( rootPerson, chartOptions, fontsBrushesPens, graphicsGenerator );
 			AddAncestors( root, 1, generations );
-			LayoutFan( false );
+			layout = () => LayoutFan( false );
+			layout();
 		}
 
 		/// <summary>
@@ -102,7 +108,8 @@ namespace FTM.Charting.Shared.Models
 		{
 			GraphNode root = StartGraph( rootPerson, chartOptions, fontsBrushesPens, graphicsGenerator );
 			AddAncestors( root, 1, generations );
-			LayoutFan( true );
+			layout = () => LayoutFan( true );
+			layout();
 		}
 
 		/// <summary>
@@ -115,7 +122,8 @@ namespace FTM.Charting.Shared.Models
 		{
 			GraphNode root = StartGraph( rootPerson, chartOptions, fontsBrushesPens, graphicsGenerator );
 			AddDescendants( root, generations );
-			LayoutDescendants();
+			layout = LayoutDescendants;
+			layout();
 		}
 
 		/// <summary>
@@ -239,11 +247,89 @@ namespace FTM.Charting.Shared.Models
 		}
 
 		/// <summary>
-		/// The centre of the root box, which fan charts turn about.
+		/// The centre of the root box, which fan charts turn about. Set, the whole graph moves so
+		/// that the root box's centre comes there.
 		/// </summary>
 		public PointF GraphOrigin
 		{
 			get { return RootNode == null ? PointF.Empty : GraphicsUtils.RectangleCenter( RootNode.Value.Bounds ); }
+			set
+			{
+				PointF origin = GraphOrigin;
+				Translate( new PointF( value.X - origin.X, value.Y - origin.Y ) );
+			}
+		}
+
+		/// <summary>
+		/// How many generations the graph holds.
+		/// </summary>
+		public int GenerationCount
+		{
+			get { return NodeCount == 0 ? 0 : GenerationsRange().UpperRange - GenerationsRange().LowerRange + 1; }
+		}
+
+		/// <summary>
+		/// Moves every box by the offset.
+		/// </summary>
+		public void Translate( PointF delta )
+		{
+			for( uint i = 0; i < NodeCount; i++ )
+			{
+				RectangleF bounds = this[i].Value.Bounds;
+				bounds.Offset( delta );
+				this[i].Value.Bounds = bounds;
+			}
+		}
+
+		/// <summary>
+		/// Places the boxes again as the chart type laid them out first, with the chart options'
+		/// present spacing.
+		/// </summary>
+		internal void Relayout()
+		{
+			if( layout != null && RootNode != null )
+			{
+				layout();
+			}
+		}
+
+		/// <summary>
+		/// Where each box stands, by generation (in the order GetGenerationLists gives), for
+		/// RestoreNodesState to put back. The chart number is the chart's among the charts one set
+		/// of options yields; a graph holds one chart.
+		/// </summary>
+		public Dictionary<int, List<PersonViewState>> GetNodesState( ulong chartNumber )
+		{
+			Dictionary<int, List<PersonViewState>> state = new Dictionary<int, List<PersonViewState>>();
+			foreach( KeyValuePair<int, IList<GraphNode>> generation in GetGenerationLists() )
+			{
+				state[generation.Key] = generation.Value.Select( node => new PersonViewState( node.Value ) ).ToList();
+			}
+			return state;
+		}
+
+		/// <summary>
+		/// Puts the boxes back where GetNodesState found them, generation by generation, box by
+		/// box in order (boxes the state does not hold stay where they are).
+		/// </summary>
+		public void RestoreNodesState( Dictionary<int, List<PersonViewState>> state, ulong chartNumber, ChartStateLevel chartStateLevel )
+		{
+			if( state == null )
+			{
+				return;
+			}
+			foreach( KeyValuePair<int, IList<GraphNode>> generation in GetGenerationLists() )
+			{
+				List<PersonViewState> saved;
+				if( !state.TryGetValue( generation.Key, out saved ) )
+				{
+					continue;
+				}
+				for( int i = 0; i < generation.Value.Count && i < saved.Count; i++ )
+				{
+					saved[i].Restore( generation.Value[i].Value );
+				}
+			}
 		}
 
 		/// <summary>

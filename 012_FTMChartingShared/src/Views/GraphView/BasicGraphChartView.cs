@@ -49,6 +49,23 @@ namespace FTM.Charting.Shared.Views.GraphView
         }
 
         /// <summary>
+        /// The view's presenter (its chart options and the layout transforms of its graph).
+        /// </summary>
+        public BasicGraphChartViewPresenter Presenter
+        {
+            get { return _presenter; }
+        }
+
+        /// <summary>
+        /// Sets the generation labels over their generations' boxes after the boxes moved. The
+        /// view makes no generation labels of its own (the options' IncludeGenerationLabels is
+        /// only kept), so there is none to place.
+        /// </summary>
+        public virtual void PositionGenerationLabels()
+        {
+        }
+
+        /// <summary>
         /// The chart's number among the charts one set of options yields (1 for the first).
         /// </summary>
         public ulong ChartNumber

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
 using FTM.Charting.Shared.Containers.EventArgs;
 using FTM.Charting.Shared.Gadgets;
 using FTM.Charting.Shared.Models;
@@ -43,6 +45,105 @@ namespace FTM.Charting.Shared.Views.GraphView
         {
             return new PersonPRGraph();
         }
+
+        #region Layout transforms
+
+        /// <summary>
+        /// A layout transform that runs a given change of the graph's places.
+        /// </summary>
+        private class GraphLayoutTransform : ILayoutTransform
+        {
+            private Action _transform;
+
+            public GraphLayoutTransform(Action transform)
+            {
+                _transform = transform;
+            }
+
+            public void TransformLayout()
+            {
+                _transform?.Invoke();
+            }
+
+            public void Dispose()
+            {
+                _transform = null;
+            }
+        }
+
+        /// <summary>
+        /// Adds the transform that places the graph's boxes again as the chart type lays them out,
+        /// with the chart options' present spacing (the caller moves the graph back to where it
+        /// stood, e.g. the view's location).
+        /// </summary>
+        public virtual void GenerateInitialLayoutTransform(IList<ILayoutTransform> transforms, PersonPRGraph graph, PointF location)
+        {
+            transforms.Add(new GraphLayoutTransform(() => graph.Relayout()));
+        }
+
+        /// <summary>
+        /// Adds the transform that centres the graph on the pages it takes (pages of the given
+        /// size laid from the origin): the graph moves so that the space left over on those pages
+        /// is shared equally on both sides, across and down.
+        /// </summary>
+        public virtual void GenerateCenterTransform(IList<ILayoutTransform> transforms, PersonPRGraph graph, SizeF pageSize)
+        {
+            transforms.Add(new GraphLayoutTransform(() =>
+            {
+                RectangleF bounds = graph.BoundingRect;
+                if (graph.NodeCount == 0 || pageSize.Width <= 0 || pageSize.Height <= 0)
+                {
+                    return;
+                }
+                float across = (float)Math.Max(1, Math.Ceiling(bounds.Width / pageSize.Width)) * pageSize.Width;
+                float down = (float)Math.Max(1, Math.Ceiling(bounds.Height / pageSize.Height)) * pageSize.Height;
+                graph.Translate(new PointF((across - bounds.Width) / 2 - bounds.X, (down - bounds.Height) / 2 - bounds.Y));
+            }));
+        }
+
+        /// <summary>
+        /// Adds the transform that keeps boxes off the page breaks (pages of the given size laid
+        /// from the origin): going down the chart, a box that a break between pages would cut
+        /// moves down to start on the next page, and the boxes below it move with it; then the
+        /// same across the chart.
+        /// </summary>
+        public virtual void GenerateAvoidOverlapTransform(IList<ILayoutTransform> transforms, PersonPRGraph graph, SizeF pageSize)
+        {
+            transforms.Add(new GraphLayoutTransform(() =>
+            {
+                if (pageSize.Width <= 0 || pageSize.Height <= 0)
+                {
+                    return;
+                }
+                List<PersonView> views = new List<PersonView>();
+                for (uint i = 0; i < graph.NodeCount; i++)
+                {
+                    views.Add(graph[i].Value);
+                }
+                MoveOffBreaks(views, pageSize.Height, r => r.Top, r => r.Bottom, (r, d) => { r.Offset(0, d); return r; });
+                MoveOffBreaks(views, pageSize.Width, r => r.Left, r => r.Right, (r, d) => { r.Offset(d, 0); return r; });
+            }));
+        }
+
+        private static void MoveOffBreaks(List<PersonView> views, float page, Func<RectangleF, float> start, Func<RectangleF, float> end, Func<RectangleF, float, RectangleF> move)
+        {
+            float shift = 0;
+            foreach (PersonView view in views.OrderBy(v => start(v.Bounds)).ToList())
+            {
+                RectangleF bounds = move(view.Bounds, shift);
+                float first = (float)Math.Floor(start(bounds) / page);
+                float last = (float)Math.Floor((end(bounds) - 0.0001f) / page);
+                if (last > first && end(bounds) - start(bounds) <= page)
+                {
+                    float extra = (first + 1) * page - start(bounds);
+                    shift += extra;
+                    bounds = move(bounds, extra);
+                }
+                view.Bounds = bounds;
+            }
+        }
+
+        #endregion
 
         /// <summary>
         /// The view has loaded its chart.

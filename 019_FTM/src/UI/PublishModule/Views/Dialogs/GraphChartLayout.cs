@@ -302,7 +302,7 @@ namespace FTM.UI.PublishModule.Views.Dialogs
 		{
 			this.ResetPages();
 
-			System.Drawing.RectangleF area = GadgetUtils.Bounds(gadgets);
+			System.Drawing.RectangleF area = BoundableUtils.Bounds(gadgets.ToList());
 			SizeF drawingAreaSize = this.chartPrintDoc.DrawingAreaSizeInInches;
 			// The page count is measured from the origin, not from the chart's left or top edge,
 			// because pages are laid out starting at 0,0. For example, a chart bottom at 1 + 9
@@ -470,7 +470,7 @@ namespace FTM.UI.PublishModule.Views.Dialogs
 				this.basicGraphChartView.Graph.RestoreNodesState(this.graphState, this.basicGraphChartView.ChartNumber, ChartStateLevel.Level7MenuData);
 				this.chartOptions.NodeSpacing = this.originalNodeSpacing;
 				this.basicGraphChartView.Graph.GraphOrigin = this.originalGraphOrigin;
-				this.basicGraphChartView.ChartChanged(ReloadFlag.All);
+				this.basicGraphChartView.ChartChanged(ReloadFlag.SOFT);
 				this.basicGraphChartView.PositionGenerationLabels();
 				this.Paginate();
 				// Setting Value from code does not raise Scroll, so this does not trigger another
@@ -499,7 +499,7 @@ namespace FTM.UI.PublishModule.Views.Dialogs
 				transform.Dispose();
 			}
 			transforms.Clear();
-			this.basicGraphChartView.ChartChanged(ReloadFlag.All);
+			this.basicGraphChartView.ChartChanged(ReloadFlag.SOFT);
 			this.Paginate();
 			this.SetupUIForChangedChart();
 		}
@@ -514,7 +514,7 @@ namespace FTM.UI.PublishModule.Views.Dialogs
 				transform.Dispose();
 			}
 			transforms.Clear();
-			this.basicGraphChartView.ChartChanged(ReloadFlag.All);
+			this.basicGraphChartView.ChartChanged(ReloadFlag.SOFT);
 			this.Paginate();
 			this.SetupUIForChangedChart();
 		}
@@ -551,7 +551,7 @@ namespace FTM.UI.PublishModule.Views.Dialogs
 				this.basicGraphChartView.Graph.RestoreNodesState(this.graphState, this.basicGraphChartView.ChartNumber, ChartStateLevel.Level7MenuData);
 				this.chartOptions.NodeSpacing = this.originalNodeSpacing;
 				this.basicGraphChartView.Graph.GraphOrigin = this.originalGraphOrigin;
-				this.basicGraphChartView.ChartChanged(ReloadFlag.Chart);
+				this.basicGraphChartView.ChartChanged(ReloadFlag.SOFT);
 				this.basicGraphChartView.PositionGenerationLabels();
 			}
 
@@ -593,7 +593,7 @@ namespace FTM.UI.PublishModule.Views.Dialogs
 		private void ApplyNewSpacing()
 		{
 			// get upper left corner of the graph before
-			PointF upperLeftBefore = this.basicGraphChartView.Graph.RenderedBounds.Location;
+			PointF upperLeftBefore = this.basicGraphChartView.Graph.BoundingRect.Location;
 			// apply new positions
 			List<ILayoutTransform> transforms = new List<ILayoutTransform>();
 			this.basicGraphChartView.Presenter.GenerateInitialLayoutTransform(transforms, this.basicGraphChartView.Graph, this.basicGraphChartView.Location);
@@ -604,10 +604,10 @@ namespace FTM.UI.PublishModule.Views.Dialogs
 			}
 			transforms.Clear();
 			// get delta and move graph by the delta to put it back where it was
-			RectangleF upperLeftAfter = this.basicGraphChartView.Graph.RenderedBounds;
+			RectangleF upperLeftAfter = this.basicGraphChartView.Graph.BoundingRect;
 			PointF delta = new PointF(upperLeftBefore.X - upperLeftAfter.X, upperLeftBefore.Y - upperLeftAfter.Y);
 			this.basicGraphChartView.Graph.Translate(delta);
-			this.basicGraphChartView.ChartChanged(ReloadFlag.Chart);
+			this.basicGraphChartView.ChartChanged(ReloadFlag.SOFT);
 			this.basicGraphChartView.PositionGenerationLabels();
 			// The zoom is refitted before pagination so the preview matches the new size.
 			this.Zoom = this.FindZoomThatFitsPages();
@@ -653,7 +653,7 @@ namespace FTM.UI.PublishModule.Views.Dialogs
 					bounds = GraphicsUtils.TransformRectangle(graphics, System.Drawing.Drawing2D.CoordinateSpace.Device, System.Drawing.Drawing2D.CoordinateSpace.Page, bounds);
 
 				}
-				this.scrollster.ScrollArea(GraphicsUtils.ConvertRectangle(bounds), SCROLLBARHINT.OnlySetScrollBars);
+				this.scrollster.ScrollArea(GraphicsUtils.ConvertRectangle(bounds), SCROLLBARHINT.SCROLLBARHINT_UPDATE);
 			}
 		}
 
@@ -664,7 +664,7 @@ namespace FTM.UI.PublishModule.Views.Dialogs
 				IGadget g = gadgets.GetGadget(i);
 				foreach (Page page in pages)
 				{
-					g.UserGadgets.Remove(page);
+					page.MiddleViewGadgets.Remove(g);
 				}
 			}
 		}
@@ -695,7 +695,7 @@ namespace FTM.UI.PublishModule.Views.Dialogs
 				BasicGraphChartView gcView = gadgets.GetGadget(i) as BasicGraphChartView;
 				if (gcView != null)
 				{
-					gcView.ChartChanged(ReloadFlag.Chart);
+					gcView.ChartChanged(ReloadFlag.SOFT);
 				}
 			}
 		}
