@@ -29,6 +29,17 @@ namespace FTM.Charting.Shared.Models
         protected int pageCount;
         protected bool allBoxesSameSize = true;
         protected int fanAngle = 360;
+        protected bool rootNodeAtFanOrigin = true;
+        protected bool centerTreeOnPage;
+        protected bool includeDuplicateAncestorLines = true;
+        protected PedigreeBracketAlignment pedigreeBracketAlignment = PedigreeBracketAlignment.Center;
+        protected LayoutPosition nodeImagePosition = LayoutPosition.UpperLeft;
+        protected RectangleF chartSubmitterInfoPosition = RectangleF.Empty;
+        protected ImageGadgetMetaData backgroundImageMetaData;
+        protected string imageName = string.Empty;
+        protected LayoutPosition imageLayout = LayoutPosition.CENTER;
+        protected float transparency;
+        protected FontOptions fontOptions = new FontOptions();
         protected IDataService dataService;
         protected bool privatized;
         protected SizeF drawingAreaSize;
@@ -134,6 +145,17 @@ namespace FTM.Charting.Shared.Models
                     pageCount = src.pageCount;
                     allBoxesSameSize = src.allBoxesSameSize;
                     fanAngle = src.fanAngle;
+                    rootNodeAtFanOrigin = src.rootNodeAtFanOrigin;
+                    centerTreeOnPage = src.centerTreeOnPage;
+                    includeDuplicateAncestorLines = src.includeDuplicateAncestorLines;
+                    pedigreeBracketAlignment = src.pedigreeBracketAlignment;
+                    nodeImagePosition = src.nodeImagePosition;
+                    chartSubmitterInfoPosition = src.chartSubmitterInfoPosition;
+                    backgroundImageMetaData = src.backgroundImageMetaData;
+                    imageName = src.imageName;
+                    imageLayout = src.imageLayout;
+                    transparency = src.transparency;
+                    fontOptions = (FontOptions)src.fontOptions.Clone();
                     zoom = src.zoom;
                     chartBackgroundColor = src.chartBackgroundColor;
                     chartLineColor = src.chartLineColor;
@@ -510,6 +532,111 @@ namespace FTM.Charting.Shared.Models
             set { lock (lockObj) { fanAngle = value; } }
         }
 
+        /// <summary>
+        /// Whether the fan's root box stands at the fan's centre.
+        /// </summary>
+        public bool RootNodeAtFanOrigin
+        {
+            get { lock (lockObj) { return rootNodeAtFanOrigin; } }
+            set { lock (lockObj) { rootNodeAtFanOrigin = value; } }
+        }
+
+        /// <summary>
+        /// Whether a tree chart is set in the middle of its page.
+        /// </summary>
+        public bool CenterTreeOnPage
+        {
+            get { lock (lockObj) { return centerTreeOnPage; } }
+            set { lock (lockObj) { centerTreeOnPage = value; } }
+        }
+
+        /// <summary>
+        /// Whether an ancestor met again on another line of the pedigree gets its line again.
+        /// </summary>
+        public bool IncludeDuplicateAncestorLines
+        {
+            get { lock (lockObj) { return includeDuplicateAncestorLines; } }
+            set { lock (lockObj) { includeDuplicateAncestorLines = value; } }
+        }
+
+        public bool IncludeGenerationLabels
+        {
+            get { lock (lockObj) { return layoutOptions.IncludeGenerationLabels; } }
+            set { lock (lockObj) { layoutOptions.IncludeGenerationLabels = value; } }
+        }
+
+        public PedigreeBracketAlignment PedigreeBracketAlignment
+        {
+            get { lock (lockObj) { return pedigreeBracketAlignment; } }
+            set { lock (lockObj) { pedigreeBracketAlignment = value; } }
+        }
+
+        /// <summary>
+        /// The corner of the box a person's picture takes.
+        /// </summary>
+        public LayoutPosition NodeImagePosition
+        {
+            get { lock (lockObj) { return nodeImagePosition; } }
+            set { lock (lockObj) { nodeImagePosition = value; } }
+        }
+
+        /// <summary>
+        /// Where the user put the submitter's block (Empty: placed by default).
+        /// </summary>
+        public RectangleF ChartSubmitterInfoPosition
+        {
+            get { lock (lockObj) { return chartSubmitterInfoPosition; } }
+            set { lock (lockObj) { chartSubmitterInfoPosition = value; } }
+        }
+
+        /// <summary>
+        /// The chart's background picture: its gadget data, file name, layout and transparency.
+        /// </summary>
+        public ImageGadgetMetaData BackgroundImageMetaData
+        {
+            get { lock (lockObj) { return backgroundImageMetaData; } }
+            set { lock (lockObj) { backgroundImageMetaData = value; } }
+        }
+
+        public bool HasBackgroundImageMetaData
+        {
+            get { lock (lockObj) { return backgroundImageMetaData != null; } }
+        }
+
+        public string ImageName
+        {
+            get { lock (lockObj) { return imageName; } }
+            set { lock (lockObj) { imageName = value; } }
+        }
+
+        public LayoutPosition ImageLayout
+        {
+            get { lock (lockObj) { return imageLayout; } }
+            set { lock (lockObj) { imageLayout = value; } }
+        }
+
+        public float Transparency
+        {
+            get { lock (lockObj) { return transparency; } }
+            set { lock (lockObj) { transparency = value; } }
+        }
+
+        /// <summary>
+        /// The fonts of the chart's texts.
+        /// </summary>
+        public FontOptions FontOptions
+        {
+            get { lock (lockObj) { return fontOptions; } }
+        }
+
+        /// <summary>
+        /// The items the boxes show (the items-to-include options' list).
+        /// </summary>
+        public List<IncludedItemOptions> IncludedItemsList
+        {
+            get { return ItemsToIncludeOptions.IncludedItemsList; }
+        }
+
         public virtual bool IncludeUnrelatedIndividuals
         {
             get { lock (lockObj) { return layoutOptions.IncludeUnrelatedIndividuals; } }
@@ -883,6 +1010,44 @@ namespace FTM.Charting.Shared.Models
         public void BackgroundWorkerChanged()
         {
             PublishChange("BackgroundWorkerEvent");
+        }
+
+        /// <summary>
+        /// The chart's background colour or picture changed.
+        /// </summary>
+        public void BackgroundColorChanged()
+        {
+            PublishChange("BackgroundImageColorEvent");
+        }
+
+        /// <summary>
+        /// The boxes' borders or lines changed: they are drawn again.
+        /// </summary>
+        public void ChartBorderChanged()
+        {
+            ValueChanged();
+        }
+
+        public void BoxesRedraw()
+        {
+            ValueChanged();
+        }
+
+        /// <summary>
+        /// The boxes' sizes changed: the chart is laid out again and cut into pages anew, as for
+        /// a change of spacing.
+        /// </summary>
+        public void BoxesResize()
+        {
+            PublishChange("SpacingEvent");
+        }
+
+        /// <summary>
+        /// The spacing is applied to the chart again (reapply: even when it did not change).
+        /// </summary>
+        public void SpacingChanged(bool reapply)
+        {
+            PublishChange("SpacingEvent");
         }
 
         #endregion

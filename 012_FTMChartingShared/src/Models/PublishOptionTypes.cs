@@ -22,6 +22,18 @@ namespace FTM.Charting.Shared.Models
     }
 
     /// <summary>
+    /// Where a pedigree's bracket meets the parents' boxes, in the chart options' alignment list
+    /// order (top, centre, curved, straight).
+    /// </summary>
+    public enum PedigreeBracketAlignment
+    {
+        Top,
+        Center,
+        Bezier,
+        Straight
+    }
+
+    /// <summary>
     /// How much of a chart's state a change touches or a save writes.
     /// </summary>
     public enum ChartStateLevel

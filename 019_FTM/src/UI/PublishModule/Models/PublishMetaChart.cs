@@ -394,6 +394,14 @@ namespace FTM.UI.PublishModule.Models
         }
 
         /// <summary>
+        /// The chart views the chart is made of (none before it is loaded).
+        /// </summary>
+        public int GraphChartViewCount
+        {
+            get { return chartViews.Count; }
+        }
+
+        /// <summary>
         /// Sets the chart in the middle of its pages: each page's piece of the chart moves back by
         /// half the room the chart leaves on the pages, across and down. The master page of the
         /// one-page layout is made to the chart's size and is left as it is.

@@ -476,6 +476,12 @@ namespace FTM.UI.PublishModule.Properties {
             }
         }
         
+        internal static string LinkToFamilyChartMasters {
+            get {
+                return ResourceManager.GetString("LinkToFamilyChartMasters", resourceCulture);
+            }
+        }
+        
         internal static string Publish_ExportChartToPDF {
             get {
                 return ResourceManager.GetString("Publish_ExportChartToPDF", resourceCulture);

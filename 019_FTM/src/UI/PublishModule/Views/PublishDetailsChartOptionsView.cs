@@ -448,7 +448,7 @@ namespace FTM.UI.PublishModule.Views
                 comboBoxPictureLocation.SelectedIndex = (int)chartOptions.NodeImageLocation;
                 // The size field and its label are hidden when pictures sit inside the
                 // individual's box, because the box then sets the size.
-                if (chartOptions.NodeImageLocation == NodeImageLocation.IndividualsBox)
+                if (chartOptions.NodeImageLocation == NodeImageLocation.BACKGROUND)
                 {
                     textBoxPictureDimension.Visible = false;
                     labelPictureDimension.Visible = false;
@@ -1910,7 +1910,7 @@ namespace FTM.UI.PublishModule.Views
                     // must follow the enum order.
                     NodeImageLocation loc = (NodeImageLocation)comboBoxPictureLocation.SelectedIndex;
                     _presenter.ChartOptions.NodeImageLocation = loc;
-                    if (loc == NodeImageLocation.IndividualsBox)
+                    if (loc == NodeImageLocation.BACKGROUND)
                     {
                         textBoxPictureDimension.Visible = false;
                         labelPictureDimension.Visible = false;

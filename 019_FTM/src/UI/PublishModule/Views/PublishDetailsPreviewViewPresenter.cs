@@ -1,5 +1,6 @@
 using System;
 
+using FTM.Charting.Shared.Models;
 using FTM.Shared;
 using FTM.UI.PublishModule.Models.ChartOptions;
 using FTM.UI.PublishModule.Utilities;
@@ -33,6 +34,7 @@ namespace FTM.UI.PublishModule.Views
                     if (manager != null)
                     {
                         _chartOptions = manager.SelectedItem;
+                        AddConsumers();
                     }
                 }
                 return _chartOptions;
@@ -53,15 +55,42 @@ namespace FTM.UI.PublishModule.Views
             // A null selection keeps the options last shown.
             if (eventArgs.Data != null)
             {
+                RemoveConsumers();
                 _chartOptions = eventArgs.Data;
+                AddConsumers();
                 View.ChartOptions = _chartOptions;
             }
+        }
+
+        /// <summary>
+        /// A change of the boxes' spacing or sizes lays the shown chart out again.
+        /// </summary>
+        private void AddConsumers()
+        {
+            if (_chartOptions != null)
+            {
+                _chartOptions.AddConsumer("SpacingEvent", OnSpacingEvent);
+            }
+        }
+
+        private void RemoveConsumers()
+        {
+            if (_chartOptions != null)
+            {
+                _chartOptions.RemoveConsumer("SpacingEvent", OnSpacingEvent);
+            }
+        }
+
+        public void OnSpacingEvent(object sender, ChartOptionsEventArgs eventArgs)
+        {
+            View.SpacingChanged();
         }
 
         protected override void Dispose(bool disposing)
         {
             if (disposing)
             {
+                RemoveConsumers();
                 _chartOptions = null;
             }
             base.Dispose(disposing);
