@@ -148,5 +148,31 @@ namespace FTM.Tests
                 Assert.False(dialog.Replacing);
             }
         }
+
+        // P80/P81 chart styles: the box, border and line styles are edited on a copy; on OK a new
+        // background asks for the background to be repainted, a double-lined box for the boxes to
+        // be resized, and the chart's own options are left as they were until the caller sets them.
+        [Fact]
+        public void BoxBorderLineDialogEditsACopyAndRecommendsWhatTheChartRedoes()
+        {
+            var options = FTM.UI.PublishModule.Models.ChartOptions.BasicChartOptions.GenerateChartOptions(ChartReportType.StandardPedigree);
+            string background = options.ChartBackgroundColor;
+            using (var dialog = new BoxBorderLineDialog(options, null, null))
+            {
+                dialog.Show();
+                var controls = dialog.Controls[0].Controls;
+                ((ComboBox)controls[1]).SelectedIndex = 1;
+                controls.OfType<CheckBox>().Single(c => c.Text == "Double line").Checked = true;
+                controls.OfType<ComboBox>().ElementAt(4).Text = "LightBlue";
+                Assert.Equal(BoxBorderLineDialog.RecommendedAction.CHART_RESIZE, dialog.Recommendation);
+                dialog.DialogResult = DialogResult.OK;
+                dialog.Close();
+                Assert.Equal(BoxBorderLineDialog.RecommendedAction.BACKGROUND_RELOAD | BoxBorderLineDialog.RecommendedAction.CHART_RESIZE, dialog.Recommendation);
+                Assert.True(dialog.Options.GetBoxOptions(0, Sex.Female).DoubleLine);
+                Assert.Equal("LightBlue", dialog.Options.ChartBackgroundColor);
+            }
+            Assert.False(options.GetBoxOptions(0, Sex.Female).DoubleLine);
+            Assert.Equal(background, options.ChartBackgroundColor);
+        }
     }
 }
