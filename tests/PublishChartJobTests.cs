@@ -252,6 +252,32 @@ namespace FTM.Tests
             });
         }
 
+        // Saving a chart or report under a name a saved chart has: the dialog suggests the next free
+        // numbered name, and OK saves the publication under it.
+        [Fact]
+        public void SaveDialogSuggestsAFreeNameAndSavesThePublication()
+        {
+            ModalDialogs.OnUiThread(() =>
+            {
+                var dm = Open(true);
+                var assistant = new PublicationManagerAssistant(dm.Publications);
+                assistant.Create(new PublicationData { Name = "Ann", Category = PublicationCategory.UserDefined, Attributes = PublicationAttributes.IsAChart, Type = "Pedigree", Xml = "<SavedChart/>" });
+                var pub = new PublicationData { Category = PublicationCategory.UserDefined, Attributes = PublicationAttributes.IsAChart, Type = "Pedigree", Xml = "<SavedChart/>" };
+
+                using (var dialog = new FTM.UI.PublishModule.Views.Dialogs.SaveChartDialog("Ann", assistant, pub, "Saved Charts"))
+                {
+                    ModalDialogs.Modal(() => dialog.ShowDialog(), form =>
+                    {
+                        var name = form.Controls.OfType<TextBox>().Single();
+                        Assert.Equal("Ann (2)", name.Text);
+                        form.AcceptButton.PerformClick();
+                    });
+                    Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                }
+                Assert.Equal(new[] { "Ann", "Ann (2)" }, assistant.GetAll().Select(p => p.Name).OrderBy(n => n).ToArray());
+            });
+        }
+
         // A report chosen in the list has no chart preview: the pane is emptied.
         [Fact]
         public void AReportChosenLeavesThePreviewPaneWithoutAChart()
