@@ -22,7 +22,8 @@ namespace FTM.Tests
 {
     /// <summary>
     /// Publish charts (P80, P83) in the details pane as the details controller makes it: the chart
-    /// chosen in the Publish list is previewed by the preview container and written to a picture.
+    /// chosen in the Publish list is previewed by the preview container and written to a picture
+    /// or a PDF file.
     /// </summary>
     public class PublishChartJobTests : TreeFileTestBase
     {
@@ -94,6 +95,50 @@ namespace FTM.Tests
                 ChartPageGenerator.SaveToFile(preview.MetaChart, ImageFormat.Png, png);
                 using (var image = new Bitmap(png))
                     Assert.Equal((int)System.Math.Ceiling(preview.MetaChart.CalculateGadgetsBounds().Width * 96), image.Width);
+            });
+        }
+
+        // The one-page PDF export of a fan chart (the chart options' export): the chart's picture on
+        // a page of its size, written by the report printing system.
+        [Fact]
+        public void FanChartIsExportedToAOnePagePdf()
+        {
+            ModalDialogs.OnUiThread(() =>
+            {
+                var dm = Open(true);
+                WorkItem details = Details(dm, Family(dm), ChartReportType.AncestorChart_M_FanChart, out _);
+                var preview = (PublishDetailsPreviewView)details.Items["PublishDetailsPreviewView"];
+                Generate(details, ChartStateLevel.NoChange);
+
+                string pdf = Path.Combine(_dir, "fan.pdf");
+                using (var report = new FTM.UI.PublishModule.Reports.ConvertedReport(preview.Presenter.ChartOptions.PublishPrintDocument, true, details))
+                {
+                    report.CreateDocument();
+                    report.ExportToPdf(pdf);
+                }
+                string text = File.ReadAllText(pdf);
+                Assert.StartsWith("%PDF", text);
+                Assert.Contains("/Image", text);
+            });
+        }
+
+        // A fan chart of half a circle (the options' 180 degree span): the ancestors' boxes stand
+        // above the root's middle.
+        [Fact]
+        public void FanChartOfHalfACircleSetsTheAncestorsAboveTheRoot()
+        {
+            ModalDialogs.OnUiThread(() =>
+            {
+                var dm = Open(true);
+                IPerson ann = Family(dm);
+                WorkItem details = Details(dm, ann, ChartReportType.AncestorChart_M_FanChart, out _);
+                var preview = (PublishDetailsPreviewView)details.Items["PublishDetailsPreviewView"];
+                preview.Presenter.ChartOptions.FanAngle = 180;
+
+                Generate(details, ChartStateLevel.NoChange);
+                var boxes = preview.MetaChart.FindAllPersonViews();
+                float rootMiddle = boxes.Single(v => v.Person == ann).Bounds.Top + boxes.Single(v => v.Person == ann).Bounds.Height / 2;
+                Assert.All(boxes.Where(v => v.Person != ann), v => Assert.True(v.Bounds.Top + v.Bounds.Height / 2 < rootMiddle));
             });
         }
 
@@ -204,6 +249,32 @@ namespace FTM.Tests
                         Assert.NotEmpty(preview.Pages);
                     });
                 }
+            });
+        }
+
+        // Saving a chart or report under a name a saved chart has: the dialog suggests the next free
+        // numbered name, and OK saves the publication under it.
+        [Fact]
+        public void SaveDialogSuggestsAFreeNameAndSavesThePublication()
+        {
+            ModalDialogs.OnUiThread(() =>
+            {
+                var dm = Open(true);
+                var assistant = new PublicationManagerAssistant(dm.Publications);
+                assistant.Create(new PublicationData { Name = "Ann", Category = PublicationCategory.UserDefined, Attributes = PublicationAttributes.IsAChart, Type = "Pedigree", Xml = "<SavedChart/>" });
+                var pub = new PublicationData { Category = PublicationCategory.UserDefined, Attributes = PublicationAttributes.IsAChart, Type = "Pedigree", Xml = "<SavedChart/>" };
+
+                using (var dialog = new FTM.UI.PublishModule.Views.Dialogs.SaveChartDialog("Ann", assistant, pub, "Saved Charts"))
+                {
+                    ModalDialogs.Modal(() => dialog.ShowDialog(), form =>
+                    {
+                        var name = form.Controls.OfType<TextBox>().Single();
+                        Assert.Equal("Ann (2)", name.Text);
+                        form.AcceptButton.PerformClick();
+                    });
+                    Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                }
+                Assert.Equal(new[] { "Ann", "Ann (2)" }, assistant.GetAll().Select(p => p.Name).OrderBy(n => n).ToArray());
             });
         }
 
