@@ -326,6 +326,7 @@ namespace FTM.UI.PublishModule {
                         break;
                     // code to handle saved reports
                     case ChartReportGroup.Saved:
+                    case ChartReportGroup.SavedReports:
                         IPublication loadedPublication = null;
                         if (publication != null) {
                             loadedPublication = publication;

@@ -176,31 +176,38 @@ namespace FTM.UI.PublishModule.Models.PersistableReports
                 switch (reportType)
                 {
                     case ChartReportType.UpcomingEvents:
+                    case ChartReportType.CalendarReportChartType:
                         persistableReport = 
                             new PersistableReport(new CalendarReportOptions());
                         break;
 
                     case ChartReportType.CustomReport:
+                    case ChartReportType.CustomReportChartType:
                         persistableReport = 
                             new PersistableReport(new CustomReportOptions());
                         break;
                     case ChartReportType.LdsReport:
+                    case ChartReportType.LdsReportChartType:
                         persistableReport = 
                             new PersistableReport(new LdsReportOptions());
                         break;
                     case ChartReportType.LdsSummaryReport:
+                    case ChartReportType.LdsSummary:
                         persistableReport =
                             new PersistableReport(new LdsSummaryReportOptions());
                         break;
                     case ChartReportType.MarriageReport:
+                    case ChartReportType.MarriageReportChartType:
                         persistableReport = 
                             new PersistableReport(new MarriageReportOptions());
                         break;
                     case ChartReportType.PlaceUsage:
+                    case ChartReportType.PlaceReportA:
                         persistableReport = 
                             new PersistableReport(new PlaceUsageReportOptions());
                         break;
                     case ChartReportType.SourceUsage:
+                    case ChartReportType.SourceReportA:
                         persistableReport = 
                             new PersistableReport(new SourceUsageReportOptions());
                         break;
@@ -209,6 +216,7 @@ namespace FTM.UI.PublishModule.Models.PersistableReports
                             new PersistableReport(new DocumentedFactsReportOptions());
                         break;
                     case ChartReportType.UnDocumentedFacts:
+                    case ChartReportType.UnDocumentedEvents:
                         persistableReport =
                             new PersistableReport(new UnDocumentedFactsReportOptions());
                         break;
@@ -221,6 +229,7 @@ namespace FTM.UI.PublishModule.Models.PersistableReports
                             new PersistableReport(new KinshipReportOptions());
                         break;
                     case ChartReportType.ResearchNote:
+                    case ChartReportType.ReportsResearchNote:
                         persistableReport =
                             new PersistableReport(new ResearchNoteReportOptions());
                         break;
@@ -233,34 +242,41 @@ namespace FTM.UI.PublishModule.Models.PersistableReports
                             new PersistableReport(new FamilyViewReportOptions());
                         break;
                     case ChartReportType.IndividualReport:
+                    case ChartReportType.Individual:
                         persistableReport =
                             new PersistableReport(new IndividualReportOptions());
                         break;
                     case ChartReportType.OutlineDescendantReport:
+                    case ChartReportType.OutlineDescendant:
                         persistableReport =
                             new PersistableReport(new OutlineDescendantReportOptions());
                         break;
                     case ChartReportType.OutlineAncestorReport:
+                    case ChartReportType.OutlineAncestor:
                         persistableReport =
                             new PersistableReport(new OutlineAncestorReportOptions());
                         break;
                     case ChartReportType.AncestorReport:
                     // Pedigree charts share the ancestor options.
                     case ChartReportType.PedigreeChart:
+                    case ChartReportType.Ancestor:
                         persistableReport =
                             new PersistableReport(new AncestorReportOptions());
                         break;
 
                     case ChartReportType.PhotoAlbum:
+                    case ChartReportType.ReportsPhotoAlbum:
                         persistableReport =
                             new PersistableReport(new PhotoAlbumReportOptions());
                         break;
                     case ChartReportType.MediaItemReport:
+                    case ChartReportType.MediaItemChartType:
                         persistableReport =
                             new PersistableReport(new MediaItemReportOptions());
                         break;
 
                     case ChartReportType.MediaUsage:
+                    case ChartReportType.MediaUsageChartType:
                         persistableReport =
                             new PersistableReport(new MediaUsageReportOptions());
                         break;
@@ -271,6 +287,7 @@ namespace FTM.UI.PublishModule.Models.PersistableReports
                         break;
 
                     case ChartReportType.RelationshipReport:
+                    case ChartReportType.ReportsRelationship:
                         persistableReport =
                             new PersistableReport(new RelationshipReportOptions());
                         break;
@@ -288,14 +305,17 @@ namespace FTM.UI.PublishModule.Models.PersistableReports
                             new PersistableReport(new TableOfContentsReportOptions());
                         break;
                     case ChartReportType.Index:
+                    case ChartReportType.BookIndex:
                         persistableReport =
                            new PersistableReport(new IndexReportOptions());
                         break;
                     case ChartReportType.TaskListReport:
+                    case ChartReportType.TaskList:
                         persistableReport =
                             new PersistableReport(new TaskListReportOptions());
                         break;
                     case ChartReportType.DataErrorsReport:                  
+                    case ChartReportType.DataErrorsChartType:
                         persistableReport =
                            new PersistableReport(new DataErrorsReportOptions());
                         break;
@@ -305,6 +325,7 @@ namespace FTM.UI.PublishModule.Models.PersistableReports
                         break;
 
                     case ChartReportType.TimelineReport:
+                    case ChartReportType.Timeline:
                         persistableReport =
                            new PersistableReport(new TimelineReportOptions());
                         break;
@@ -312,14 +333,17 @@ namespace FTM.UI.PublishModule.Models.PersistableReports
                     // These three types share the descendant options.
                     case ChartReportType.LDSPedigree:
                     case ChartReportType.TreeDiagram:
+                    case ChartReportType.Descendant:
                         persistableReport =
                             new PersistableReport(new DescendantReportOptions());
                         break;
                     case ChartReportType.SurnameReport:
+                    case ChartReportType.Surname:
                         persistableReport =
                            new PersistableReport(new SurnameReportOptions());
                         break;
                     case ChartReportType.IndexOfIndividuals:
+                    case ChartReportType.ListOfIndividuals:
                         persistableReport =
                            new PersistableReport(new IndexOfIndividualsReportOptions());
                         break;
