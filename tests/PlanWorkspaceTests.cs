@@ -153,5 +153,139 @@ namespace FTM.Tests
             Assert.Equal("Bob Lee", view.Controls.Find("linkHomePerson", true).Single().Text);
             Assert.Equal("2", view.Controls.Find("labelPeople", true).Single().Text);
         }
+
+        // P10: the new-tree panel as the Plan workspace makes it; its create view writes the tree
+        // file with the first person, her birth and her parents, and asks the shell to open it.
+        [Fact]
+        public void NewTreeCreatedInTheNewTreePanelHoldsThePersonAndHerParents()
+        {
+            typeof(DbProviderFactory).GetField("s_default", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                .SetValue(null, new SQLiteProviderFactory());
+            string opened = null;
+            ModalDialogs.OnUiThread(() =>
+            {
+                var root = ShellRoot("CloseFtmDatabase", "Plan_View");
+                var listener = root.Items.AddNew<PlanModuleTests.OpenFtmFileListener>();
+                var panel = root.Items.AddNew<PlanNewProjectPanel>();
+                var create = panel._createView;
+                create.projectNameTextBox.Text = "Lee";
+                create.projectLocationLabel.Text = _dir;
+                create.givenNamesTextBox.Text = "Mary";
+                create.surnameTextBox.Text = "Lee";
+                create.sexComboBox.SelectedItem = Sex.Female;
+                create.birthDateTextBox.Text = "1901";
+                create.birthPlaceTextBox.Text = "Boston";
+                create.fatherGivenNamesTextBox.Text = "John";
+                create.fatherSurnameTextBox.Text = "Lee";
+                create.motherGivenNamesTextBox.Text = "Ann";
+                create.motherSurnameTextBox.Text = "Smith";
+                create.btnCreate.PerformClick();
+                opened = listener.Opened;
+                // The form is cleared once the tree is made.
+                Assert.Equal(string.Empty, create.givenNamesTextBox.Text);
+            });
+
+            Assert.Equal(Path.Combine(_dir, "Lee.ftm"), opened);
+            var storage = new SQLiteProviderFactory().CreateStorageProvider(opened);
+            Assert.True(storage.Open());
+            _db = new SQLiteProviderFactory().CreateDataProvider(storage, true);
+            var people = new DataManager(_db).People.GetAll().ToDictionary(p => p.Name.GivenName);
+            Assert.Equal(new[] { "Ann", "John", "Mary" }, people.Keys.OrderBy(k => k));
+            var mary = people["Mary"];
+            Assert.Equal(Sex.Female, mary.Sex);
+            Assert.Equal(1901, ((Date)mary.Birth.Date).Year);
+            Assert.Equal("Boston", mary.Birth.Place.Name.Text);
+            Assert.Equal("John", mary.Father.Name.GivenName);
+            Assert.Equal("Ann", mary.Mother.Name.GivenName);
+        }
+
+        // P10: a tree file of that name already there is replaced only when the user agrees; declined,
+        // the file is left as it was and nothing is opened.
+        [Fact]
+        public void NewTreeOverAnExistingFileIsNotMadeWhenTheUserDeclines()
+        {
+            string existing = Path.Combine(_dir, "Lee.ftm");
+            File.WriteAllText(existing, "keep");
+            string opened = null;
+            ModalDialogs.OnUiThread(() =>
+            {
+                var root = ShellRoot("CloseFtmDatabase", "Plan_View");
+                var listener = root.Items.AddNew<PlanModuleTests.OpenFtmFileListener>();
+                var create = root.Items.AddNew<PlanNewProjectPanel>()._createView;
+                create.projectNameTextBox.Text = "Lee";
+                create.projectLocationLabel.Text = _dir;
+                create.givenNamesTextBox.Text = "Mary";
+                ModalDialogs.Modal(() => create.btnCreate.PerformClick(), form => { });
+                opened = listener.Opened;
+            });
+
+            Assert.Null(opened);
+            Assert.Equal("keep", File.ReadAllText(existing));
+        }
+
+        // The shell's part in opening a tree: it opens the file it is asked to and offers the tree
+        // as the data service.
+        public class ShellOpener
+        {
+            [ServiceDependency]
+            public WorkItem WorkItem { get; set; }
+
+            public string Opened;
+            public IFtmDatabaseNext Db;
+
+            [Microsoft.Practices.CompositeUI.EventBroker.EventSubscription("OpenFtmFile")]
+            public void OnOpenFtmFile(object sender, FTM.Shared.EventArgs<Tuple<string, bool>> e)
+            {
+                Opened = e.Data.Item1;
+                var factory = new SQLiteProviderFactory();
+                var storage = factory.CreateStorageProvider(Opened);
+                Assert.True(storage.Open());
+                Db = factory.CreateDataProvider(storage, true);
+                WorkItem.Services.Add<IDataService>(new DataManager(Db));
+            }
+        }
+
+        // P13: File > Import as the new-tree panel runs it: the command opens the import view on the
+        // file, Save imports it through the import dialog into a new tree in the trees folder, and
+        // the shell is asked to open that tree.
+        [Fact]
+        public void GedcomImportedFromTheNewTreePanelIsOpenedAsANewTree()
+        {
+            typeof(DbProviderFactory).GetField("s_default", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                .SetValue(null, new SQLiteProviderFactory());
+            string ged = Path.Combine(_dir, "family.ged");
+            File.WriteAllText(ged, "0 HEAD\n1 GEDC\n2 VERS 5.5\n1 CHAR UTF-8\n0 @I1@ INDI\n1 NAME John /Smith/\n1 SEX M\n" +
+                "0 @I2@ INDI\n1 NAME Mary /Jones/\n1 SEX F\n0 @F1@ FAM\n1 HUSB @I1@\n1 WIFE @I2@\n0 TRLR\n");
+            string folder = FTM.Shared.Settings.Default.ProjectFolder;
+            FTM.Shared.Settings.Default.ProjectFolder = _dir;
+            ShellOpener shell = null;
+            try
+            {
+                ModalDialogs.OnUiThread(() =>
+                {
+                    var root = ShellRoot("CloseFtmDatabase", "Plan_View", "ImportNewDatabase");
+                    shell = root.Items.AddNew<ShellOpener>();
+                    var panel = root.Items.AddNew<PlanNewProjectPanel>();
+                    ((Microsoft.Practices.SmartClient.Library.Commands.MyCommand)root.Commands["ImportNewDatabase"]).Execute(new FTM.Shared.EventArgs<string>(ged));
+                    ((Button)panel.Controls.Find("btnSaveProject", true).Single()).PerformClick();
+                    var watch = System.Diagnostics.Stopwatch.StartNew();
+                    while (shell.Opened == null && watch.Elapsed < TimeSpan.FromSeconds(60))
+                    {
+                        Application.DoEvents();
+                        System.Threading.Thread.Sleep(20);
+                    }
+                });
+            }
+            finally
+            {
+                FTM.Shared.Settings.Default.ProjectFolder = folder;
+            }
+
+            Assert.Equal(Path.Combine(_dir, "family.ftm"), shell.Opened);
+            _db = shell.Db;
+            var dm = new DataManager(_db);
+            Assert.Equal(new[] { "Jones", "Smith" }, dm.People.GetAll().Select(p => p.Name.FamilyName).OrderBy(n => n));
+            Assert.Single(dm.Relationships.GetAll());
+        }
     }
 }

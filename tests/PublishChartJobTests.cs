@@ -143,6 +143,70 @@ namespace FTM.Tests
             });
         }
 
+        // The extended family chart: the root's parents above, children below, spouse beside and
+        // brothers and sisters left of the root in its row.
+        [Fact]
+        public void ExtendedFamilyChartSetsTheSiblingsBesideTheRootBetweenItsParentsAndChildren()
+        {
+            ModalDialogs.OnUiThread(() =>
+            {
+                var dm = Open(true);
+                IPerson ann = Family(dm);
+                IPerson tom = ann.GetParents().Single().Primary;
+                IPerson sue = dm.People.Create(new PersonData { Name = new PersonName("Sue /Lee/"), Sex = Sex.Female });
+                tom.GetParents().Single().AddChild(sue);
+                WorkItem details = Details(dm, tom, ChartReportType.AncestorChart_K_ExtendedFamily, out _);
+                var preview = (PublishDetailsPreviewView)details.Items["PublishDetailsPreviewView"];
+
+                Generate(details, ChartStateLevel.NoChange);
+                var boxes = preview.MetaChart.FindAllPersonViews();
+                RectangleF Box(IPerson p) => boxes.Single(v => v.Person == p).Bounds;
+                Assert.Equal(6, boxes.Count);
+                IPerson ned = tom.GetParents().Single().Primary;
+                Assert.True(Box(ned).Bottom < Box(tom).Top);
+                Assert.True(Box(ann).Top > Box(tom).Bottom);
+                Assert.Equal(Box(tom).Y, Box(sue).Y);
+                Assert.True(Box(sue).Right < Box(tom).Left);
+            });
+        }
+
+        // Quick print of a standard pedigree (the module's pedigree command): the dialog's preview
+        // makes the chart of the options the work item's ChartOptionsManager holds.
+        [Fact]
+        public void QuickPrintDialogPreviewsThePedigreeOfTheSelectedPerson()
+        {
+            ModalDialogs.OnUiThread(() =>
+            {
+                var dm = Open(true);
+                IPerson ann = Family(dm);
+                var root = new WorkItem();
+                root.Services.Add<IDataService>(dm);
+                root.State["SelectedPerson"] = ann;
+                root.State["PublicationManagerAssistant"] = new PublicationManagerAssistant(dm.Publications);
+                var active = root.WorkItems.AddNew<WorkItem>();
+                BasicChartOptions options = BasicChartOptions.GenerateStandardPedigreeChartOptions(true);
+                options.RootPerson = ann;
+                options.Generations = 3;
+                active.Items.Add(options);
+                var manager = new ChartOptionsManager();
+                manager.Add(options);
+                manager.SelectedType = options.ChartReportType;
+                active.Items.Add(manager, "ChartOptionsManager");
+
+                using (var dialog = active.Items.AddNew<FTM.UI.PublishModule.Views.Dialogs.StandardPedigreeQuickPrintDialog>("StandardPedigreeQuickPrintDialog"))
+                {
+                    dialog.ChartOptions = options;
+                    ModalDialogs.Modal(() => dialog.ShowDialog(), form =>
+                    {
+                        var preview = (PublishDetailsPreviewView)active.Items["PublishDetailsPreviewViewForQuickPrint"];
+                        Assert.True(preview.GadgetsAreLoaded);
+                        Assert.Equal(5, preview.MetaChart.FindAllPersonViews().Count);
+                        Assert.NotEmpty(preview.Pages);
+                    });
+                }
+            });
+        }
+
         // A report chosen in the list has no chart preview: the pane is emptied.
         [Fact]
         public void AReportChosenLeavesThePreviewPaneWithoutAChart()

@@ -280,9 +280,21 @@ namespace DevExpress.XtraReports.UI
 
     public class XRPictureBox : XRControl
     {
-        public Image Image { get; set; }
+        private Image _image;
+        private ImageSizeMode _sizing;
+
+        public Image Image { get => _image; set { _image = value; AutoSize(); } }
         public string ImageUrl { get; set; }
-        public ImageSizeMode Sizing { get; set; }
+        public ImageSizeMode Sizing { get => _sizing; set { _sizing = value; AutoSize(); } }
+
+        /// <summary>
+        /// Sized to the picture (in hundredths of an inch, from its resolution) when it sizes itself.
+        /// </summary>
+        private void AutoSize()
+        {
+            if (_sizing == ImageSizeMode.AutoSize && _image != null)
+                SizeF = new SizeF(_image.Width * 100F / Math.Max(1, _image.HorizontalResolution), _image.Height * 100F / Math.Max(1, _image.VerticalResolution));
+        }
     }
 
     /// <summary>
@@ -454,11 +466,39 @@ namespace DevExpress.XtraReports.UI
         public XtraReport() { Margins = new Margins(100, 100, 100, 100); }
 
         public Margins Margins { get; set; }
-        public PaperKind PaperKind { get; set; } = PaperKind.Letter;
+        private PaperKind _paperKind = PaperKind.Letter;
+        private Size _paper = new Size(850, 1100);
+
+        /// <summary>
+        /// The paper; a standard one sets the page's size (hundredths of an inch), a custom one keeps it.
+        /// </summary>
+        public PaperKind PaperKind
+        {
+            get => _paperKind;
+            set { _paperKind = value; if (PaperSizes.TryGetValue(value, out var size)) _paper = size; }
+        }
+
+        private static readonly Dictionary<PaperKind, Size> PaperSizes = new Dictionary<PaperKind, Size>
+        {
+            { PaperKind.Letter, new Size(850, 1100) }, { PaperKind.Legal, new Size(850, 1400) }, { PaperKind.Tabloid, new Size(1100, 1700) },
+            { PaperKind.Ledger, new Size(1700, 1100) }, { PaperKind.Executive, new Size(725, 1050) }, { PaperKind.A3, new Size(1169, 1654) },
+            { PaperKind.A4, new Size(827, 1169) }, { PaperKind.A5, new Size(583, 827) }, { PaperKind.B4, new Size(984, 1390) },
+            { PaperKind.B5, new Size(717, 1012) }
+        };
+
         public bool Landscape { get; set; }
-        public Size PageSize { get; set; } = new Size(850, 1100);
-        public int PageWidth { get => Landscape ? PageSize.Height : PageSize.Width; set => PageSize = Landscape ? new Size(PageSize.Width, value) : new Size(value, PageSize.Height); }
-        public int PageHeight { get => Landscape ? PageSize.Width : PageSize.Height; set => PageSize = Landscape ? new Size(value, PageSize.Height) : new Size(PageSize.Width, value); }
+
+        /// <summary>
+        /// The page's size as it prints: the paper turned when the report is landscape.
+        /// </summary>
+        public Size PageSize
+        {
+            get => Landscape ? new Size(_paper.Height, _paper.Width) : _paper;
+            set => _paper = Landscape ? new Size(value.Height, value.Width) : value;
+        }
+
+        public int PageWidth { get => PageSize.Width; set => PageSize = new Size(value, PageSize.Height); }
+        public int PageHeight { get => PageSize.Height; set => PageSize = new Size(PageSize.Width, value); }
         public ReportUnit ReportUnit { get; set; }
         public string Version { get; set; }
         public string PrinterName { get; set; }
@@ -535,6 +575,7 @@ namespace DevExpress.XtraReports.UI
         private float _bottom;
         private float _left;
         private readonly List<(Band band, object row, XtraReportBase owner)> _repeat = new List<(Band, object, XtraReportBase)>();
+        private bool _breakPending;
 
         public ReportRenderer(XtraReport report, PrintingSystemBase ps)
         {
@@ -827,14 +868,24 @@ namespace DevExpress.XtraReports.UI
             if (!band.RaiseBeforePrint() || !band.Visible) return;
             if (atY == 0) { _y = _report.Margins.Top - band.HeightF; }
             var items = new List<PageItem>();
-            float height = Layout(owner, band, row, 0, 0, items, out bool pageBreak);
+            var breaks = new List<float>();
+            float height = Layout(owner, band, row, 0, 0, items, breaks);
+            // a page break with printed controls below it cuts the band; one below them all
+            // starts the next band that prints something on a new page
+            var inner = breaks.Where(b => items.Any(i => i.Bounds.Top >= b - 0.5f)).OrderBy(b => b).ToList();
+            if (!pageBand && _breakPending && items.Count > 0)
+            {
+                _breakPending = false;
+                FinishPage();
+                NewPage();
+            }
             bool fitsFreshPage = _y + height <= _bottom || height <= _bottom - _report.Margins.Top - BandHeight(Band<PageHeaderBand>(_report));
             if (!pageBand && (band.PageBreak || (_y + height > _bottom && fitsFreshPage)) && _page.Items.Count > 0 && !(_y <= _report.Margins.Top + 0.5f))
             {
                 FinishPage();
                 NewPage();
             }
-            if (pageBand || _y + height <= _bottom)
+            if (pageBand || (_y + height <= _bottom && inner.Count == 0))
             {
                 foreach (var item in items)
                 {
@@ -844,24 +895,28 @@ namespace DevExpress.XtraReports.UI
                 _y += height;
             }
             else
-                EmitAcrossPages(items, height);
+                EmitAcrossPages(items, height, inner);
             band.RaiseAfterPrint();
             if (atY == 0) _y = _report.Margins.Top;
-            if (pageBreak && !pageBand) { FinishPage(); NewPage(); }
+            if (breaks.Count > inner.Count && !pageBand) _breakPending = true;
         }
 
         /// <summary>
-        /// Places a band taller than the room left on the page over as many pages as it needs:
-        /// what ends above a page's bottom goes on that page, a text crossing it is cut between
-        /// lines and goes on, anything else crossing it moves to the next page.
+        /// Places a band taller than the room left on the page, or holding page breaks, over as
+        /// many pages as it needs: what ends above a page's bottom (or the next page break) goes on
+        /// that page, a text crossing it is cut between lines and goes on, anything else crossing
+        /// it moves to the next page.
         /// </summary>
-        private void EmitAcrossPages(List<PageItem> items, float height)
+        private void EmitAcrossPages(List<PageItem> items, float height, List<float> breaks)
         {
             float offset = 0;
             var pending = items.OrderBy(i => i.Bounds.Top).ToList();
             while (true)
             {
                 float cut = offset + Math.Max(1, _bottom - _y);
+                bool forced = false;
+                foreach (var b in breaks)
+                    if (b > offset + 0.5f && b < cut + 0.5f) { cut = b; forced = true; break; }
                 var next = new List<PageItem>();
                 foreach (var item in pending)
                 {
@@ -908,7 +963,8 @@ namespace DevExpress.XtraReports.UI
                 }
                 FinishPage();
                 NewPage();
-                offset = cut;
+                // after a page break the next page starts with the first control below it
+                offset = forced ? Math.Max(cut, next.Min(i => i.Bounds.Top)) : cut;
                 pending = next;
             }
         }
@@ -937,9 +993,8 @@ namespace DevExpress.XtraReports.UI
         /// Lays a container's visible controls out; a control that grows pushes down the
         /// controls below it. Returns the container's printed height.
         /// </summary>
-        private float Layout(XtraReportBase owner, XRControl container, object row, float ox, float oy, List<PageItem> items, out bool pageBreak)
+        private float Layout(XtraReportBase owner, XRControl container, object row, float ox, float oy, List<PageItem> items, List<float> breaks)
         {
-            pageBreak = false;
             float shift = 0, lastBottom = 0;
             float height = container.HeightF;
             foreach (var control in container.Controls.Cast<XRControl>().OrderBy(c => c.TopF).ThenBy(c => c.LeftF).ToList())
@@ -952,7 +1007,7 @@ namespace DevExpress.XtraReports.UI
                 }
                 float top = control.TopF + (control.TopF >= lastBottom - 0.5f ? shift : 0);
                 float h = control.HeightF;
-                if (control is XRPageBreak) { pageBreak = true; continue; }
+                if (control is XRPageBreak) { breaks.Add(oy + top); continue; }
                 if (control is XRSubreport sub && sub.ReportSource != null)
                 {
                     h = LayoutSubreport(sub, ox + control.LeftF, oy + top, items);
@@ -992,8 +1047,7 @@ namespace DevExpress.XtraReports.UI
                 else if (control is XRPanel)
                 {
                     items.Add(new PageItem(control, new RectangleF(ox + control.LeftF, oy + top, control.WidthF, control.HeightF)) { Text = null });
-                    h = Math.Max(control.HeightF, Layout(owner, control, row, ox + control.LeftF, oy + top, items, out bool inner));
-                    pageBreak |= inner;
+                    h = Math.Max(control.HeightF, Layout(owner, control, row, ox + control.LeftF, oy + top, items, breaks));
                 }
                 else
                 {
@@ -1021,16 +1075,16 @@ namespace DevExpress.XtraReports.UI
             if (!sub.RaiseBeforePrint() && false) return 0;
             float y = 0;
             foreach (var band in new Band[] { Band<ReportHeaderBand>(report) })
-                if (band != null && band.RaiseBeforePrint() && band.Visible) y += Layout(report, band, null, ox, oy + y, items, out _);
+                if (band != null && band.RaiseBeforePrint() && band.Visible) y += Layout(report, band, null, ox, oy + y, items, new List<float>());
             var rows = Rows(report, null, null) ?? new object[] { null };
             foreach (var row in rows)
             {
                 report.CurrentRow = row;
                 foreach (var band in report.Bands.OfType<GroupHeaderBand>().Cast<Band>().Concat(new Band[] { Band<DetailBand>(report) }).Concat(report.Bands.OfType<GroupFooterBand>()))
-                    if (band != null && band.RaiseBeforePrint() && band.Visible) y += Layout(report, band, row, ox, oy + y, items, out _);
+                    if (band != null && band.RaiseBeforePrint() && band.Visible) y += Layout(report, band, row, ox, oy + y, items, new List<float>());
             }
             var footer = Band<ReportFooterBand>(report);
-            if (footer != null && footer.RaiseBeforePrint() && footer.Visible) y += Layout(report, footer, null, ox, oy + y, items, out _);
+            if (footer != null && footer.RaiseBeforePrint() && footer.Visible) y += Layout(report, footer, null, ox, oy + y, items, new List<float>());
             report.CurrentRow = null;
             return y;
         }

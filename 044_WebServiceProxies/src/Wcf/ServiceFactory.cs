@@ -20,6 +20,16 @@ namespace FTM.Services.Wcf
             return Create<ITransferService>(WebServiceProxies.Properties.Settings.Default.TransferServiceEndpoint, timeout);
         }
 
+        public static ISearchService CreateSearchService(int timeout)
+        {
+            return Create<ISearchService>(WebServiceProxies.Properties.Settings.Default.SearchServiceEndpoint, timeout);
+        }
+
+        public static IMultiSyncService CreateSyncService(int timeout)
+        {
+            return Create<IMultiSyncService>(WebServiceProxies.Properties.Settings.Default.SyncServiceEndpoint, timeout);
+        }
+
         private static T Create<T>(string address, int timeout)
         {
             var uri = new Uri(address);

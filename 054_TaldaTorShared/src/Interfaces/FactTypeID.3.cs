@@ -137,5 +137,11 @@ namespace TaldaTor.Shared.Interfaces
 		public const int Pedigree                  = -28;
 		public const int Submitter                 = -29;
 		public const int Order                     = -30;
+
+		// The names the sticky notes' merge gives the partners row of the people view's facts
+		// (left out of its add-fact menu) and the facts it leaves out of its count: no fact type
+		// in this numbering (negative numbers, as above).
+		public const int PARTNERS                  = -40;
+		public const int NotFamily                 = -41;
 	}
 }
