@@ -278,6 +278,29 @@ namespace FTM.Tests
             });
         }
 
+        // The chart options' "save settings" as preferred: a new chart of the type starts from them,
+        // a chart at the factory settings does not.
+        [Fact]
+        public void SavedPreferredSettingsAreWhereANewChartOfTheTypeStarts()
+        {
+            var settings = FTM.UI.PublishModule.Properties.Settings.Default;
+            try
+            {
+                BasicChartOptions options = BasicChartOptions.GenerateChartOptions(ChartReportType.AncestorChart_A_Pedigree, false);
+                bool factory = options.IncludeEmptyNodes;
+                options.IncludeEmptyNodes = !factory;
+                options.SaveSettings();
+
+                Assert.Equal(!factory, BasicChartOptions.GenerateChartOptions(ChartReportType.AncestorChart_A_Pedigree, false).IncludeEmptyNodes);
+                Assert.Equal(factory, BasicChartOptions.GenerateChartOptions(ChartReportType.AncestorChart_A_Pedigree, true).IncludeEmptyNodes);
+                Assert.Equal(factory, BasicChartOptions.GenerateChartOptions(ChartReportType.AncestorChart_B_Descendant, false).IncludeEmptyNodes);
+            }
+            finally
+            {
+                settings.ChartPreferredSettings = string.Empty;
+            }
+        }
+
         // A report chosen in the list has no chart preview: the pane is emptied.
         [Fact]
         public void AReportChosenLeavesThePreviewPaneWithoutAChart()

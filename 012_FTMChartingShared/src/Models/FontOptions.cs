@@ -117,6 +117,32 @@ namespace FTM.Charting.Shared.Models
 
         #region Copying and persistence
 
+        /// <summary>
+        /// Gives each included fact a font entry of its own (keyed by its fact type), as the facts'
+        /// text has it, unless it has one already.
+        /// </summary>
+        public void AddFactFontOptions(List<IncludedItemOptions> includedItems)
+        {
+            lock (lockObj)
+            {
+                TextOptions facts;
+                if (!textOptionsDictionary.TryGetValue((int)TextType.Facts, out facts))
+                {
+                    return;
+                }
+                foreach (IncludedItemOptions item in includedItems)
+                {
+                    int key = item.FactTypeID;
+                    if (!item.IsCustom && !textOptionsDictionary.ContainsKey(key))
+                    {
+                        TextOptions options = (TextOptions)facts.Clone();
+                        options.Key = key;
+                        textOptionsDictionary[key] = options;
+                    }
+                }
+            }
+        }
+
         public object Clone()
         {
             FontOptions result = new FontOptions();

@@ -42,6 +42,18 @@ namespace FTM.UI.PublishModule.Properties {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string ChartPreferredSettings {
+            get {
+                return ((string)(this["ChartPreferredSettings"]));
+            }
+            set {
+                this["ChartPreferredSettings"] = value;
+            }
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string CustomReportPreferredSettings {
             get {
                 return ((string)(this["CustomReportPreferredSettings"]));

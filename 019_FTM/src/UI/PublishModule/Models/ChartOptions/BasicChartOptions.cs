@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Text;
+using System.Xml;
 using System.Xml.XPath;
 using FTM.Charting.Shared.Models;
 using Microsoft.Practices.CompositeUI;
@@ -258,6 +259,63 @@ namespace FTM.UI.PublishModule.Models.ChartOptions
                     suppressPublication = false;
                 }
             }
+        }
+
+        /// <summary>
+        /// Keeps the chart's settings template as the preferred settings of its chart type (one
+        /// Chart element a type in the ChartPreferredSettings setting): a new chart of the type and
+        /// a reset to the preferred settings start from them.
+        /// </summary>
+        public void SaveSettings()
+        {
+            XmlDocument doc = PreferredSettingsDocument();
+            XmlElement chart = PreferredSettingsElement(doc);
+            if (chart == null)
+            {
+                chart = doc.CreateElement("Chart");
+                chart.SetAttribute("type", BasePublicationType.TypeString(ChartReportType));
+                doc.DocumentElement.AppendChild(chart);
+            }
+            chart.InnerXml = GetSettingsTemplateXML();
+            FTM.UI.PublishModule.Properties.Settings.Default.ChartPreferredSettings = doc.OuterXml;
+        }
+
+        /// <summary>
+        /// The preferred settings start from the chart type's settings, then take the saved
+        /// preferred settings of the type when there are any.
+        /// </summary>
+        protected override void SetToChartTypeSettings(bool useFactorySettings)
+        {
+            base.SetToChartTypeSettings(useFactorySettings);
+            if (!useFactorySettings)
+            {
+                XmlElement chart = PreferredSettingsElement(PreferredSettingsDocument());
+                if (chart != null)
+                {
+                    ApplySettingsTemplate(chart.InnerXml);
+                }
+            }
+        }
+
+        private static XmlDocument PreferredSettingsDocument()
+        {
+            XmlDocument doc = new XmlDocument();
+            string xml = FTM.UI.PublishModule.Properties.Settings.Default.ChartPreferredSettings;
+            doc.LoadXml(string.IsNullOrEmpty(xml) ? "<PreferredChartSettings/>" : xml);
+            return doc;
+        }
+
+        private XmlElement PreferredSettingsElement(XmlDocument doc)
+        {
+            string type = BasePublicationType.TypeString(ChartReportType);
+            foreach (XmlElement chart in doc.DocumentElement.ChildNodes.OfType<XmlElement>())
+            {
+                if (chart.GetAttribute("type") == type)
+                {
+                    return chart;
+                }
+            }
+            return null;
         }
 
         #region IPersistable Members
