@@ -60,6 +60,54 @@ namespace FTM.UI.PublishModule.Models.ChartOptions
 
         #region Public Properties
 
+        private string headerFooterNote = string.Empty;
+        private bool headerFooterDrawBox;
+        private bool headerFooterPageChartNumbers;
+        private PageNumberLocation headerFooterPageChartNumberLocation = PageNumberLocation.Bottom;
+        private int headerFooterStartingNumber = 1;
+        private int headerFooterContinuationNumber = 1;
+
+        /// <summary>
+        /// The note the chart's header and footer carry, whether they are boxed, and the chart's
+        /// page numbers: shown or not, at the bottom or top, and the numbers the first page and
+        /// the continuation pages start from (the header and footer dialog edits them on a copy).
+        /// </summary>
+        public string HeaderFooterNote
+        {
+            get { lock (lockObj) { return headerFooterNote; } }
+            set { lock (lockObj) { headerFooterNote = value; } }
+        }
+
+        public bool HeaderFooterDrawBox
+        {
+            get { lock (lockObj) { return headerFooterDrawBox; } }
+            set { lock (lockObj) { headerFooterDrawBox = value; } }
+        }
+
+        public bool HeaderFooterPageChartNumbers
+        {
+            get { lock (lockObj) { return headerFooterPageChartNumbers; } }
+            set { lock (lockObj) { headerFooterPageChartNumbers = value; } }
+        }
+
+        public PageNumberLocation HeaderFooterPageChartNumberLocation
+        {
+            get { lock (lockObj) { return headerFooterPageChartNumberLocation; } }
+            set { lock (lockObj) { headerFooterPageChartNumberLocation = value; } }
+        }
+
+        public int HeaderFooterStartingNumber
+        {
+            get { lock (lockObj) { return headerFooterStartingNumber; } }
+            set { lock (lockObj) { headerFooterStartingNumber = value; } }
+        }
+
+        public int HeaderFooterContinuationNumber
+        {
+            get { lock (lockObj) { return headerFooterContinuationNumber; } }
+            set { lock (lockObj) { headerFooterContinuationNumber = value; } }
+        }
+
         private bool allowSmartSnapping;
         private bool dimSmartSnappingCheckbox;
 
@@ -217,6 +265,12 @@ namespace FTM.UI.PublishModule.Models.ChartOptions
             lock (lockObj)
             {
                 base.Set(src);
+                headerFooterNote = src.headerFooterNote;
+                headerFooterDrawBox = src.headerFooterDrawBox;
+                headerFooterPageChartNumbers = src.headerFooterPageChartNumbers;
+                headerFooterPageChartNumberLocation = src.headerFooterPageChartNumberLocation;
+                headerFooterStartingNumber = src.headerFooterStartingNumber;
+                headerFooterContinuationNumber = src.headerFooterContinuationNumber;
                 BackgroundWorker = src.BackgroundWorker;       // set's up & replaces the BW for scans    
                 pubPrintDocument.Set(src.PublishPrintDocument);
             }
