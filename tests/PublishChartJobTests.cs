@@ -301,6 +301,26 @@ namespace FTM.Tests
             }
         }
 
+        // The chart options pane (as the details' edit pane makes it for a chart): its Generate
+        // button makes the chosen chart in the preview.
+        [Fact]
+        public void GenerateOfTheChartOptionsMakesTheChosenChart()
+        {
+            ModalDialogs.OnUiThread(() =>
+            {
+                var dm = Open(true);
+                IPerson ann = Family(dm);
+                WorkItem details = Details(dm, ann, ChartReportType.AncestorChart_A_Pedigree, out _);
+                var optionsView = details.Items.AddNew<PublishDetailsChartOptionsView>();
+                var preview = (PublishDetailsPreviewView)details.Items["PublishDetailsPreviewView"];
+                Assert.False(preview.GadgetsAreLoaded);
+
+                optionsView.GenerateChart(false);
+                Assert.True(preview.GadgetsAreLoaded);
+                Assert.Equal(5, preview.MetaChart.FindAllPersonViews().Count);
+            });
+        }
+
         // A report chosen in the list has no chart preview: the pane is emptied.
         [Fact]
         public void AReportChosenLeavesThePreviewPaneWithoutAChart()

@@ -430,6 +430,14 @@ namespace FTM.Charting.Shared.Models
         }
 
         /// <summary>
+        /// The area the chart's gadgets take (see CalculateFullDrawingArea(GadgetSack)).
+        /// </summary>
+        public RectangleF CalculateFullDrawingArea()
+        {
+            return CalculateFullDrawingArea(Gadgets);
+        }
+
+        /// <summary>
         /// The area of the gadgets given.
         /// </summary>
         public RectangleF CalculateFullDrawingArea(GadgetSack gadgets)
