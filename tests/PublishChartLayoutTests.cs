@@ -88,5 +88,36 @@ namespace FTM.Tests
                 }
             });
         }
+
+        // The header and footer dialog edits a copy of the chart options: OK is offered only while
+        // a value differs from the chart's, and OK hands the copy back.
+        [Fact]
+        public void HeaderFooterDialogHandsBackTheEditedNoteOnACopy()
+        {
+            ModalDialogs.OnUiThread(() =>
+            {
+                var dm = Open(true);
+                var options = Pedigree(dm).Presenter.ChartOptions;
+                using (var dialog = new HeaderFooterDialog(options))
+                {
+                    dialog.Show();
+                    var note = dialog.Controls.Find("textBoxNote", true).Single();
+                    var ok = (Button)dialog.Controls.Find("buttonOK", true).Single();
+                    Assert.False(ok.Enabled);
+
+                    note.Text = "Lee family";
+                    Assert.True(ok.Enabled);
+                    note.Text = string.Empty;
+                    Assert.False(ok.Enabled);
+
+                    note.Text = "Lee family";
+                    ok.PerformClick();
+                    Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                    Assert.Equal("Lee family", dialog.Options.HeaderFooterNote);
+                    Assert.NotSame(options, dialog.Options);
+                    Assert.Equal(string.Empty, options.HeaderFooterNote);
+                }
+            });
+        }
     }
 }
