@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Text;
+using System.Xml;
 using System.Xml.XPath;
 using FTM.Charting.Shared.Models;
 using Microsoft.Practices.CompositeUI;
@@ -59,6 +60,54 @@ namespace FTM.UI.PublishModule.Models.ChartOptions
         #endregion
 
         #region Public Properties
+
+        private string headerFooterNote = string.Empty;
+        private bool headerFooterDrawBox;
+        private bool headerFooterPageChartNumbers;
+        private PageNumberLocation headerFooterPageChartNumberLocation = PageNumberLocation.Bottom;
+        private int headerFooterStartingNumber = 1;
+        private int headerFooterContinuationNumber = 1;
+
+        /// <summary>
+        /// The note the chart's header and footer carry, whether they are boxed, and the chart's
+        /// page numbers: shown or not, at the bottom or top, and the numbers the first page and
+        /// the continuation pages start from (the header and footer dialog edits them on a copy).
+        /// </summary>
+        public string HeaderFooterNote
+        {
+            get { lock (lockObj) { return headerFooterNote; } }
+            set { lock (lockObj) { headerFooterNote = value; } }
+        }
+
+        public bool HeaderFooterDrawBox
+        {
+            get { lock (lockObj) { return headerFooterDrawBox; } }
+            set { lock (lockObj) { headerFooterDrawBox = value; } }
+        }
+
+        public bool HeaderFooterPageChartNumbers
+        {
+            get { lock (lockObj) { return headerFooterPageChartNumbers; } }
+            set { lock (lockObj) { headerFooterPageChartNumbers = value; } }
+        }
+
+        public PageNumberLocation HeaderFooterPageChartNumberLocation
+        {
+            get { lock (lockObj) { return headerFooterPageChartNumberLocation; } }
+            set { lock (lockObj) { headerFooterPageChartNumberLocation = value; } }
+        }
+
+        public int HeaderFooterStartingNumber
+        {
+            get { lock (lockObj) { return headerFooterStartingNumber; } }
+            set { lock (lockObj) { headerFooterStartingNumber = value; } }
+        }
+
+        public int HeaderFooterContinuationNumber
+        {
+            get { lock (lockObj) { return headerFooterContinuationNumber; } }
+            set { lock (lockObj) { headerFooterContinuationNumber = value; } }
+        }
 
         private bool allowSmartSnapping;
         private bool dimSmartSnappingCheckbox;
@@ -217,6 +266,12 @@ namespace FTM.UI.PublishModule.Models.ChartOptions
             lock (lockObj)
             {
                 base.Set(src);
+                headerFooterNote = src.headerFooterNote;
+                headerFooterDrawBox = src.headerFooterDrawBox;
+                headerFooterPageChartNumbers = src.headerFooterPageChartNumbers;
+                headerFooterPageChartNumberLocation = src.headerFooterPageChartNumberLocation;
+                headerFooterStartingNumber = src.headerFooterStartingNumber;
+                headerFooterContinuationNumber = src.headerFooterContinuationNumber;
                 BackgroundWorker = src.BackgroundWorker;       // set's up & replaces the BW for scans    
                 pubPrintDocument.Set(src.PublishPrintDocument);
             }
@@ -258,6 +313,63 @@ namespace FTM.UI.PublishModule.Models.ChartOptions
                     suppressPublication = false;
                 }
             }
+        }
+
+        /// <summary>
+        /// Keeps the chart's settings template as the preferred settings of its chart type (one
+        /// Chart element a type in the ChartPreferredSettings setting): a new chart of the type and
+        /// a reset to the preferred settings start from them.
+        /// </summary>
+        public void SaveSettings()
+        {
+            XmlDocument doc = PreferredSettingsDocument();
+            XmlElement chart = PreferredSettingsElement(doc);
+            if (chart == null)
+            {
+                chart = doc.CreateElement("Chart");
+                chart.SetAttribute("type", BasePublicationType.TypeString(ChartReportType));
+                doc.DocumentElement.AppendChild(chart);
+            }
+            chart.InnerXml = GetSettingsTemplateXML();
+            FTM.UI.PublishModule.Properties.Settings.Default.ChartPreferredSettings = doc.OuterXml;
+        }
+
+        /// <summary>
+        /// The preferred settings start from the chart type's settings, then take the saved
+        /// preferred settings of the type when there are any.
+        /// </summary>
+        protected override void SetToChartTypeSettings(bool useFactorySettings)
+        {
+            base.SetToChartTypeSettings(useFactorySettings);
+            if (!useFactorySettings)
+            {
+                XmlElement chart = PreferredSettingsElement(PreferredSettingsDocument());
+                if (chart != null)
+                {
+                    ApplySettingsTemplate(chart.InnerXml);
+                }
+            }
+        }
+
+        private static XmlDocument PreferredSettingsDocument()
+        {
+            XmlDocument doc = new XmlDocument();
+            string xml = FTM.UI.PublishModule.Properties.Settings.Default.ChartPreferredSettings;
+            doc.LoadXml(string.IsNullOrEmpty(xml) ? "<PreferredChartSettings/>" : xml);
+            return doc;
+        }
+
+        private XmlElement PreferredSettingsElement(XmlDocument doc)
+        {
+            string type = BasePublicationType.TypeString(ChartReportType);
+            foreach (XmlElement chart in doc.DocumentElement.ChildNodes.OfType<XmlElement>())
+            {
+                if (chart.GetAttribute("type") == type)
+                {
+                    return chart;
+                }
+            }
+            return null;
         }
 
         #region IPersistable Members
