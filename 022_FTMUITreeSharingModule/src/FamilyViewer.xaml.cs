@@ -281,7 +281,7 @@ namespace FTM.UI.TreeSharingModule
             var values = layoutValues.Split(';');
             var nodes = new FamilyNodeViewModel[values.Length];
             var lines = new ConcurrentBag<string>();
-            await
+            await Task.Run(() =>
                 Utils.FtmParallelFor(0, values.Length,
                     (i, state) =>
                                         {
@@ -333,7 +333,7 @@ namespace FTM.UI.TreeSharingModule
                         //is line info
                         if (nodeValues.Length > 4)
                             lines.Add(nodeValues[4]);
-                    }, new ParallelOptions { CancellationToken = token });
+                    }, new ParallelOptions { CancellationToken = token }));
 
             // Copy nodes from temporary container to observable collection (in serial manner)
             var createdNodes = nodes.Where(a => a != null).ToList();

@@ -56,6 +56,14 @@ namespace FTM.UI.Common.FamilyNode
 
 		#endregion
 		/// <summary>
+		/// A node with no search service, no show-more button and no colour groups (the family viewer's).
+		/// </summary>
+		public FamilyNodeViewModel(IPerson person, PersonID childId)
+			: this(person, null, false, childId, null)
+		{
+		}
+
+		/// <summary>
 		/// Person.ID decides the mode: a value above zero is a stored person that gets a "more"
 		/// button and hint lookups, and a value below zero is a placeholder node that starts in the
 		/// AddNewNode state.

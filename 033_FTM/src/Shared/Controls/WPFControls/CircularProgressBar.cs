@@ -1,6 +1,6 @@
 using System.Windows.Controls;
 
-namespace FTM.UI.PlanModule.Views.PlanNewProjectPanel.DownloadTreePanel
+namespace FTM.Shared.Controls.WPFControls
 {
     /// <summary>
     /// The busy indicator shown over the tree list while trees are read or downloaded: a progress
