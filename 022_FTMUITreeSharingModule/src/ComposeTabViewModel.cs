@@ -463,7 +463,7 @@ namespace FTM.UI.TreeSharingModule
             {
                 //Cloud 전송을 위해 Privitize를 끝낸 상황이면 최신 데이터 전송을 위해 재업로드를 하길 요구한다.
                 IntPtr hwnd = FTMApplicationContext.Instance.MainForm.Handle;
-                ((IMessageBoxService)_workItem.Services.Get<IFTMMessageBoxService>()).ShowSharingPrivitizedWarning(hwnd);
+                _workItem.Services.Get<IFTMMessageBoxService>().ShowSharingPrivitizedWarning(hwnd);
                 return;
             }
 
@@ -722,7 +722,7 @@ namespace FTM.UI.TreeSharingModule
                 var kinship = kinshipManager?.CalculateKinship(sender.ID, recipient.ID);
                 if (kinship != null && kinship.Role != "" && kinship.Role != "I")
                 {
-                    var retrievedRole = Kinship.KinshipRoleReducerForEmails.ReduceKinshipString(kinship.ToString(), out bool isKinshipOnly);
+                    var retrievedRole = FTM.Data.Kinship.KinshipRoleReducerForEmails.ReduceKinshipString(kinship.ToString(), out bool isKinshipOnly);
                     if (!string.IsNullOrEmpty(retrievedRole))
                     {
                         // A kinship-only reduced role, or a missing first name, gives a salutation

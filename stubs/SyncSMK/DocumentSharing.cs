@@ -29,6 +29,14 @@ namespace Sync.SMK.SydeNor.Model
         public string Template { get; }
         public string Signature { get; }
     }
+
+    /// <summary>
+    /// The sharing mail template: the mail body as Base64 of its UTF-8 bytes.
+    /// </summary>
+    public class MailTemplateInformation
+    {
+        public string Template { get; set; }
+    }
 }
 
 namespace Sync.SMK.SydeNor.Api
@@ -40,6 +48,11 @@ namespace Sync.SMK.SydeNor.Api
         }
 
         public Task SendInvitationAsync(string syncId, PersonalizedInvitation invitation, CancellationToken cancellationToken)
+        {
+            throw new HttpRequestException("The tree-sharing service can't be reached.");
+        }
+
+        public Task<MailTemplateInformation> GetSharingMailTemplateAsync(CancellationToken cancellationToken)
         {
             throw new HttpRequestException("The tree-sharing service can't be reached.");
         }

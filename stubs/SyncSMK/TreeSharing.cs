@@ -7,7 +7,8 @@ namespace Sync.SMK
 {
     public enum TreeSharingOperations
     {
-        AddNewSharedUser
+        AddNewSharedUser,
+        Invitation
     }
 
     public enum TreeSharingOperationFailureCauses
