@@ -10,6 +10,8 @@ using FTM.UI.TreeSharingModule.AntennaTreeIssue;
 using Microsoft.Practices.CompositeUI.Services;
 using Microsoft.Practices.SmartClient.Library;
 using Sync.JALTALOR.SSO.Client;
+using Sync.SMK.SSO.Client;
+using Sync.SMK.SydeNor.Model;
 using FTM.Shared;
 using FTM.Shared.Interfaces;
 using Newtonsoft.Json;
@@ -520,7 +522,7 @@ namespace FTM.UI.TreeSharingModule
                 senderFamilyName = SenderPerson.Name.FamilyName;
                 senderSuffix = SenderPerson.Name.NameSuffix;
                 // The about-me text is the text of the sender's first preferred note.
-                aboutMe = SenderPerson.Facts.FindAll(FactID.Note)?.Where(x => x.IsPreferred)?.FirstOrDefault()?.Text;
+                aboutMe = SenderPerson.Facts.FindAll(FactTypeID.Note)?.Where(x => x.IsPreferred)?.FirstOrDefault()?.Text;
             }
             else
             {

@@ -306,7 +306,7 @@ namespace FTM.UI.TreeSharingModule
             // Extended family members already in the guest list are skipped. Others are skipped
             // when they are not living while the living-only filter is on, or when they are
             // already excluded, which covers already included people too.
-            foreach (var famMember in SelectedPerson.Person.GetExtendedFamily().Where(x=>!PresentInGuestListPersonIds.Contains(x.ID)))
+            foreach (var famMember in Utils.GetExtendedFamily(SelectedPerson.Person).Where(x=>!PresentInGuestListPersonIds.Contains(x.ID)))
             {
                 if (!IncludedPersons.Any(p => p.Person.ID == famMember.ID))
                 {
@@ -531,7 +531,7 @@ namespace FTM.UI.TreeSharingModule
                     data.People is FtmPersonManager personManager)
                 {
                     // Only non-empty email facts that pass EmailValidationRule are kept.
-                    _emailFactsOfPersons = personManager.GetPersonsEmailFacts(x => !string.IsNullOrEmpty(x) && EmailValidationRule.IsEmailAddressValid(x));
+                    _emailFactsOfPersons = personManager.GetPersonsEmailFacts(x => !string.IsNullOrEmpty(x) && Utils.IsValidMail(x));
                     
                     _emailsToPersons.Clear();
                     

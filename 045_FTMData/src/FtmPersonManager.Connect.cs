@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using TaldaTor.Shared;
@@ -19,6 +20,21 @@ namespace FTM.Data
 		{
 			var living = GetAll().Where(p => !p.IsDead).ToList();
 			return (living.Where(p => HasEmail(p) || IsAdult(p)).Select(p => (int)p.ID).ToList(), living.Select(p => (int)p.ID).ToList());
+		}
+
+		/// <summary>
+		/// The people with e-mail facts whose text passes the filter, by id, with those addresses.
+		/// </summary>
+		public IDictionary<long, IList<string>> GetPersonsEmailFacts(Func<string, bool> filter)
+		{
+			var result = new Dictionary<long, IList<string>>();
+			foreach (var person in GetAll())
+			{
+				var emails = person.Facts.FindAll(FactTypeID.Email).Select(f => f.Text?.Trim()).Where(filter).Distinct().ToList();
+				if (emails.Count > 0)
+					result[(int)person.ID] = emails;
+			}
+			return result;
 		}
 
 		private static bool HasEmail(IPerson person) =>

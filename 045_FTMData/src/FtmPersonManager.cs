@@ -679,6 +679,26 @@ namespace FTM.Data
             return resultTask;
         }
 
+        /// <summary>
+        /// The descriptor form: each (order, ascending, argument) in turn; the argument of
+        /// IfPassesFilter is a Predicate&lt;int&gt; on the person's id, of the other orders the
+        /// PersonFormatInfo (Name sorts by the name as it writes it).
+        /// </summary>
+        public Task<IFtmPersonSortedList> GetSortedBySortOrder((FtmPersonSortOrder, bool, object)[] sortOrders)
+        {
+            var orders = sortOrders.Select(o => Tuple.Create(
+                o.Item1 == FtmPersonSortOrder.Name ? PersonSortOrder.PersonNameFormatterFunction : ConvertFtmPersonSortOrderToPersonOrderEnum(o.Item1),
+                o.Item2, o.Item3 as PersonFormatInfo, o.Item1 == FtmPersonSortOrder.IfPassesFilter ? o.Item3 as Predicate<int> : null)).ToList();
+            return DbManager.GetSortedBySortOrder(orders).ContinueWith<IFtmPersonSortedList>(t =>
+            {
+                if (t.Status == TaskStatus.Faulted)
+                {
+                    throw t.Exception.InnerException;
+                }
+                return new FtmPersonSortedList(t.Result, InflateImpl);
+            }).IgnoreExceptions();
+        }
+
         public Task<IFtmPersonSortedList> GetSortedBySortOrder(FtmPersonSortOrder primarySortOrder, FtmPersonSortOrder alternateSortOrder, PersonFormatInfo formatInfo)
         {
             Task<IFtmPersonSortedList> recordsTask = this.GetSortedBySortOrder(primarySortOrder, true, alternateSortOrder, true, formatInfo);

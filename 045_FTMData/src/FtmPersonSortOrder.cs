@@ -17,6 +17,14 @@ namespace FTM.Data
         PersonNameFormatterFunctionReversed,
 
         /// <summary>
+        /// Descriptor-only orders (FtmPersonManager.GetSortedBySortOrder's descriptor form): whether
+        /// the person's id passes the predicate given with the order; the name as the
+        /// PersonFormatInfo given writes it.
+        /// </summary>
+        IfPassesFilter,
+        Name,
+
+        /// <summary>
         /// The names the change-fact-data dialog gives the surname, given-name and birth-date orders.
         /// </summary>
         ByLastNameThenFirstNameThenLocation = FamilyName,

@@ -19,6 +19,8 @@ namespace FTM.Data.NextDB.Managers
         /// </summary>
         IDbContact GetByInvitationSource(string invitationSource);
 
+        IDbContact GetDataObject(int id);
+
         bool ContainsInvitationSource(string invitationSource);
 
         /// <summary>

@@ -34,6 +34,10 @@ namespace FTM.Data.NextDB.Managers
         /// </summary>
         Task<IDbUpdatablePersonSortedList> GetSortedBySortOrder(IEnumerable<Tuple<PersonSortOrder, bool, PersonFormatInfo>> sortOrders);
         /// <summary>
+        /// As GetSortedBySortOrder; an order with a predicate sorts by whether the person's id passes it.
+        /// </summary>
+        Task<IDbUpdatablePersonSortedList> GetSortedBySortOrder(IEnumerable<Tuple<PersonSortOrder, bool, PersonFormatInfo, Predicate<int>>> sortOrders);
+        /// <summary>
         /// As GetSortedBySortOrder, with one more row for each person who has an also-known-as name.
         /// </summary>
         Task<IPersonWithAKAEntitiesSortedList> GetSortedPeopleWithAKAEntities(IEnumerable<Tuple<PersonSortOrder, bool, PersonFormatInfo>> sortOrders);

@@ -135,6 +135,12 @@ namespace FTM.Data.NextDB.Managers
             return contacts.Count > 0 ? contacts[0] : null;
         }
 
+        public IDbContact GetDataObject(int id)
+        {
+            var contacts = Read("WHERE c.ID = ?", id);
+            return contacts.Count > 0 ? contacts[0] : null;
+        }
+
         public bool ContainsInvitationSource(string invitationSource)
         {
             return GetByInvitationSource(invitationSource) != null;

@@ -108,11 +108,23 @@ namespace FTM.Data.NextDB.Managers
         /// </summary>
         private IList<int> Ordered(IList<Row> rows, IEnumerable<Tuple<PersonSortOrder, bool, PersonFormatInfo>> sortOrders)
         {
+            return Ordered(rows, (sortOrders ?? new Tuple<PersonSortOrder, bool, PersonFormatInfo>[0])
+                .Select(o => Tuple.Create(o.Item1, o.Item2, o.Item3, (Predicate<int>)null)));
+        }
+
+        private IList<int> Ordered(IList<Row> rows, IEnumerable<Tuple<PersonSortOrder, bool, PersonFormatInfo, Predicate<int>>> sortOrders)
+        {
             IOrderedEnumerable<Row> ordered = null;
             var names = StringComparer.CurrentCultureIgnoreCase;
-            foreach (var order in sortOrders ?? new Tuple<PersonSortOrder, bool, PersonFormatInfo>[0])
+            foreach (var order in sortOrders)
             {
                 bool asc = order.Item2;
+                if (order.Item4 != null)
+                {
+                    var passes = order.Item4;
+                    ordered = NextDbQueries.OrderBy(rows, ordered, r => passes(r.Id), asc);
+                    continue;
+                }
                 switch (order.Item1)
                 {
                     case PersonSortOrder.surname: ordered = NextDbQueries.OrderBy(rows, ordered, r => r.Family, asc, names); break;
@@ -138,6 +150,16 @@ namespace FTM.Data.NextDB.Managers
         }
 
         public Task<IDbUpdatablePersonSortedList> GetSortedBySortOrder(IEnumerable<Tuple<PersonSortOrder, bool, PersonFormatInfo>> sortOrders)
+        {
+            var orders = sortOrders.ToList();
+            return Task.Run<IDbUpdatablePersonSortedList>(() =>
+            {
+                IList<Row> rows = null;
+                return new DbPersonSortedList(() => Ordered(rows = Rows(false), orders), Get, NameOf(() => rows));
+            });
+        }
+
+        public Task<IDbUpdatablePersonSortedList> GetSortedBySortOrder(IEnumerable<Tuple<PersonSortOrder, bool, PersonFormatInfo, Predicate<int>>> sortOrders)
         {
             var orders = sortOrders.ToList();
             return Task.Run<IDbUpdatablePersonSortedList>(() =>
