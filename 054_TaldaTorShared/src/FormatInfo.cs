@@ -109,10 +109,15 @@ namespace TaldaTor.Shared
         }
 
         /// <summary>
-        /// A null format uses DefaultFormat. The result is cached when the object has a cache key.
+        /// A provider that is another formatter formats the object itself. A null format uses
+        /// DefaultFormat. The result is cached when the object has a cache key.
         /// </summary>
         internal string FormatObject(string format, object arg, IFormatProvider formatProvider)
         {
+            FormatInfo provider = formatProvider as FormatInfo;
+            if (provider != null && provider != this)
+                return provider.FormatObject(format, arg, formatProvider);
+
             if (format == null)
                 format = defaultFormat;
 

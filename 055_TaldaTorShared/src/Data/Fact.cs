@@ -6,7 +6,7 @@ namespace TaldaTor.Shared.Data
 	/// <summary>
 	/// Summary description for Fact.
 	/// </summary>
-	public class Fact : IFact, IMediaContainer, INoteContainer
+	public class Fact : IFact, IMediaContainer, INoteContainer, IOwned
 	{
 		#region Class Members
 
