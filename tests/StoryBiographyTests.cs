@@ -53,5 +53,21 @@ namespace FTM.Tests
             var name = ann.Facts.GetPreferred(FactTypeID.Name);
             Assert.Equal("[" + name.ID + " G] was born on [" + birth.ID + " d].", summary);
         }
+
+        // Manage facts > Add: the custom fact dialog's example reads the typed sentence for John Doe.
+        [Fact]
+        public void CustomFactDialogShowsTheSentenceForTheExamplePerson()
+        {
+            string example;
+            using (var dialog = new FTM.UI.Common.CustomFactDialog(Open(true), null))
+            {
+                dialog.Show();
+                dialog.Controls.Find("txtLabel", true).Single().Text = "Apprenticeship";
+                dialog.Controls.Find("textBoxInput", true).Single().Text = "{person} was apprenticed";
+                example = dialog.Controls.Find("labelExampleOutput", true).Single().Text;
+            }
+
+            Assert.Equal("John Doe was apprenticed", example);
+        }
     }
 }
