@@ -15,7 +15,7 @@ using FTM.UI.Extra;
 
 namespace FTM.UI.PlanModule
 {
-    public partial class PlanMainPanelView : BaseView, IPrintChart, IPlanMainPanelView
+    public partial class PlanMainPanelView : FTM.UI.Common.BaseView, IPrintChart, IPlanMainPanelView
     {
         private PlanMainPanelViewPresenter _presenter;
 

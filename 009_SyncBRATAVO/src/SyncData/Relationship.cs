@@ -27,6 +27,11 @@ namespace FTM.Sync.Data
         public bool Preferred { get; set; }
 
         /// <summary>
+        /// How a conflict on this relationship was settled (set on both ends of the relationship).
+        /// </summary>
+        public ConflictResolutionType ConflictResolution { get; set; }
+
+        /// <summary>
         /// Relationships are equal when role, nature and note are.
         /// </summary>
         public override bool Equals(object obj)

@@ -22,6 +22,8 @@ namespace FTM.Sync.Data
         Guardian,
         Witness,
         Partner,
-        SyncAssociateFamily
+        SyncAssociateFamily,
+        /// <summary>The person's own end of a relationship, kept on the other person too.</summary>
+        Self
     }
 }

@@ -139,6 +139,18 @@ namespace FTM.UI.PlanModule.Properties {
             }
         }
         
+        internal static string Me {
+            get {
+                return ResourceManager.GetString("Me", resourceCulture);
+            }
+        }
+        
+        internal static string InvalidPersonID {
+            get {
+                return ResourceManager.GetString("InvalidPersonID", resourceCulture);
+            }
+        }
+        
         internal static string ImportFilesFilter {
             get {
                 return ResourceManager.GetString("ImportFilesFilter", resourceCulture);

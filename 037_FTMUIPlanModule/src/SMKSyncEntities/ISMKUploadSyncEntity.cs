@@ -1,3 +1,4 @@
+using Sync.SMK.Merge;
 using System;
 using System.Threading;
 using System.Threading.Tasks;

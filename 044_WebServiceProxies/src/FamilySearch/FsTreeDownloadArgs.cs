@@ -18,5 +18,10 @@ namespace FTM.Shared.Controls.ResearchService
         public IMessageBoxService MessageBoxService { get; set; }
         public ICustomDoubleProgress Progress { get; set; }
         public IFamilySearchServices FamilySearchServices { get; set; }
+
+        /// <summary>
+        /// The open tree's data manager (its media thumbnails are made once the new tree is open).
+        /// </summary>
+        public FTM.Data.DataManager DataManager { get; set; }
     }
 }

@@ -143,21 +143,21 @@ namespace FTM.UI.PlanModule.Views.SyncUI
                        resolvedProject.CropRects.FirstOrDefault(c => c.ClientId == originalPerson.ClientId ||
                                                                      c.Id == originalPerson.Id);
 
-                    // The person is reset to DoNothing only when no fact, citation, relationship,
+                    // The person is reset to None only when no fact, citation, relationship,
                     // artifact reference, note or resolved crop still carries an operation.
                     bool isRemove = true;
                     if (originalPerson.Facts.Any(fact => fact != null &&
-                                                         fact.Operation != OperationType.DoNothing))
+                                                         fact.Operation != OperationType.None))
                     {
                         isRemove = false;
                     }
                     if (originalPerson.Citations.Any(citation => citation != null &&
-                                                         citation.Operation != OperationType.DoNothing))
+                                                         citation.Operation != OperationType.None))
                     {
                         isRemove = false;
                     }
                     if (originalPerson.Relationships.Any(relationship => relationship != null &&
-                                                          relationship.Operation != OperationType.DoNothing))
+                                                          relationship.Operation != OperationType.None))
                     {
                         isRemove = false;
                     }
@@ -169,7 +169,7 @@ namespace FTM.UI.PlanModule.Views.SyncUI
                             // operation. An artifact with no references never keeps it, because
                             // All on an empty sequence is true.
                             if (!artifact.AllReferences.All(reference => reference != null &&
-                                                         reference.Operation == OperationType.DoNothing))
+                                                         reference.Operation == OperationType.None))
                             {
                                 isRemove = false;
                                 break;
@@ -180,16 +180,16 @@ namespace FTM.UI.PlanModule.Views.SyncUI
                     // && binds tighter than ||, so this is (note has an operation) or (resolved
                     // crop has an operation).
                     if (originalPerson.Note != null &&
-                        originalPerson.Note.Operation != OperationType.DoNothing ||
+                        originalPerson.Note.Operation != OperationType.None ||
                         resolvedCrop != null &&
-                        resolvedCrop.Operation != OperationType.DoNothing)
+                        resolvedCrop.Operation != OperationType.None)
                     {
                         isRemove = false;
                     }
 
                     if (isRemove)
                     {
-                        originalPerson.Operation = OperationType.DoNothing;
+                        originalPerson.Operation = OperationType.None;
                     }
 
                     originalProject.People.Add(originalPerson);

@@ -26,6 +26,13 @@ namespace FTM.UI.PlanModule.Views.PlanNewProjectPanel.FamilySearchPanel
         #region Methods
 
         /// <summary>
+        /// The WPF view lays itself out.
+        /// </summary>
+        public void ResizeControls()
+        {
+        }
+
+        /// <summary>
         /// This panel ignores preference changes.
         /// </summary>
         public void PreferencesChanged(Common.ProgramSettingsInfoChanged.SettingsChanged info)

@@ -17,7 +17,7 @@ using FTM.UI.Common;
 using FTM.UI.Common.DoubleProgressDialog;
 using FTM.UI.Common.Services;
 using FTM.UI.CustomMessageBoxes;
-using Gx.Fs.Users;
+using User = FTM.Services.FamilySearch.FsUser;
 using FormsHelpNavigator = System.Windows.Forms.HelpNavigator;
 using IMessageBoxService = FTM.Shared.Services.IMessageBoxService;
 using MessageBox = System.Windows.MessageBox;
@@ -124,7 +124,7 @@ namespace FTM.UI.PlanModule.Views.PlanNewProjectPanel.FamilySearchPanel
         /// Any failure yields (false, "", "", "") instead of throwing. With no user returned, the
         /// id and name are null and there is no tree.
         /// </summary>
-        public async Task<(bool isAccountWithTree, string userId, string userName, string treeName)> GetFamilySearchTreeName()
+        public async Task<(bool result, string personID, string personName, string path)> GetFamilySearchTreeName()
         {
             try
             {
@@ -190,7 +190,7 @@ namespace FTM.UI.PlanModule.Views.PlanNewProjectPanel.FamilySearchPanel
             {
                 // This marks the download as the source of any file-open failure while it runs.
                 // The finally block clears it even on an exception.
-                WorkItem.RootWorkItem.State["AppFileSourceFailedSource"] = AppFileSourceFailedSource.FamilySearchTree;
+                WorkItem.RootWorkItem.State["AppFileSourceFailedSource"] = AppFileSourceFailedSource.FamilySearch;
 
                 try
                 {

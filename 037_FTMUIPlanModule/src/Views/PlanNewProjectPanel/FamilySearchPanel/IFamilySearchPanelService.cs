@@ -1,7 +1,6 @@
 using FTM.Connectivity;
 using FTM.Shared;
 using FTM.Shared.Controls.ResearchService;
-using FTM.UI.Common.Innovations;
 using FTM.UI.Common.ProgramSettingsInfoChanged;
 using System;
 using System.Threading.Tasks;

@@ -68,7 +68,7 @@ namespace FTM.UI.PlanModule.Views.PlanNewProjectPanel.ImportFilePanel
         {
         }
 
-        public void LoginStateChanged(bool isUserLoggedIn, SearchService controlLogin_SearchService)
+        public void LoginStateChanged(bool isUserLoggedIn)
         {
         }
 

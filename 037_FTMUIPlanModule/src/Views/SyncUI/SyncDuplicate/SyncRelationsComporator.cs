@@ -51,8 +51,8 @@ namespace FTM.UI.PlanModule.Views.SyncUI.SyncDuplicate
       var nearestAmtRelatives = new List<Tuple<Role, Person>>();
 
       var amtPerson = amtPersonList.FirstOrDefault(p => p.AmtId == amtId);
-      var amtRelations = amtPerson?.Relationships?.Where(x => x.Role == Role.Father ||
-                                                             x.Role == Role.Mother ||
+      var amtRelations = amtPerson?.Relationships?.Where(x => x.Role == Role.HusbandFather ||
+                                                             x.Role == Role.WifeMother ||
                                                              x.Role == Role.Child ||
                                                              x.Role == Role.Spouse)
                                                   .ToList();
@@ -77,8 +77,8 @@ namespace FTM.UI.PlanModule.Views.SyncUI.SyncDuplicate
       var nearestFtmRelatives = new List<Tuple<Role, Person>>();
 
       var ftmPerson = ftmPersonList.FirstOrDefault(p => p.Id == ftmId);
-      var ftmRelations = ftmPerson?.Relationships?.Where(x => x.Role == Role.Father ||
-                                                              x.Role == Role.Mother ||
+      var ftmRelations = ftmPerson?.Relationships?.Where(x => x.Role == Role.HusbandFather ||
+                                                              x.Role == Role.WifeMother ||
                                                               x.Role == Role.Child ||
                                                               x.Role == Role.Spouse)
                                                   .ToList();

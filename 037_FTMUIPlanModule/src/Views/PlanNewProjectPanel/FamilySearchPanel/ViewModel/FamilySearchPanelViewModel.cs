@@ -16,7 +16,6 @@ namespace FTM.UI.PlanModule.Views.PlanNewProjectPanel.FamilySearchPanel.ViewMode
 	using FTM.Shared;
 	using FTM.Shared.ViewModels;
 	using FTM.UI.Common;
-	using FTM.UI.Infrastructure;
 	using FTM.Shared.Controls;
 	using Microsoft.Practices.CompositeUI;
 
@@ -201,7 +200,7 @@ namespace FTM.UI.PlanModule.Views.PlanNewProjectPanel.FamilySearchPanel.ViewMode
 			_service.OpenFtmFile += RaiseOpenFtmFile;
 
 			// Notify the dispose of the work item.
-			workItem.Disposed += WorkItem_Disposed;
+			workItem.Terminated += WorkItem_Disposed;
 
 			_parent = parent;
 
@@ -1237,7 +1236,7 @@ namespace FTM.UI.PlanModule.Views.PlanNewProjectPanel.FamilySearchPanel.ViewMode
 				}
 
 				// Create download arguments.
-				var args = new ResearchService.FsTreeDownloadArgs()
+				var args = new FTM.Shared.Controls.ResearchService.FsTreeDownloadArgs()
 				{
 					RootId = StartWithMe || string.IsNullOrEmpty(this.RootIdText) ? MeIdText : RootIdText,
 					NumberOfDescendantGenerations = NumberOfDescendantGenerations,
