@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using FTM.Data;
 using FTM.Shared;
 using FTM.Sync.Data;
+using FTM.UI.PlanModule.Views.PlanNewProjectPanel.FamilySearchPanel;
 using FTM.UI.PlanModule.Views.SyncUI;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
@@ -98,6 +99,60 @@ namespace FTM.Tests
 
             Assert.Equal(OperationType.None, Assert.Single(Assert.Single(ftmChanges.People).Facts).Operation);
             Assert.Equal(OperationType.Modify, Assert.Single(Assert.Single(amtChanges.People).Facts).Operation);
+        }
+
+        // The new-tree panel's FamilySearch download view, through its service as its view model
+        // registers it on the work item: the account's tree name needs the FamilySearch sign-in (the
+        // sign-in stand-in); nobody signs in, so there is none and the view stays disabled.
+        [Fact]
+        public void FamilySearchDownloadViewGetsNoTreeWithoutTheSignIn()
+        {
+            var steps = new List<InstallerLib.Registration.RegistrationSteps>();
+            Action<InstallerLib.Registration.RegistrationSteps> asked = steps.Add;
+            WebServiceProxies.FamilySearch.FamilySearchSecurity.OnDisplayRegistrationDialog += asked;
+            try
+            {
+                var root = new Microsoft.Practices.CompositeUI.WorkItem();
+                root.Services.AddNew<WebServiceProxies.FamilySearch.FamilySearchServices, FTM.Shared.Controls.ResearchService.IFamilySearchServices>();
+                var service = root.Services.AddNew<FamilySearchPanelService, IFamilySearchPanelService>();
+
+                var (isAccountWithTree, personId, _, treeName) = service.GetFamilySearchTreeName().Result;
+
+                Assert.False(isAccountWithTree);
+                Assert.Equal(string.Empty, personId);
+                Assert.Equal(string.Empty, treeName);
+                Assert.Equal(InstallerLib.Registration.RegistrationSteps.LoginAttempt, Assert.Single(steps));
+            }
+            finally
+            {
+                WebServiceProxies.FamilySearch.FamilySearchSecurity.OnDisplayRegistrationDialog -= asked;
+            }
+        }
+
+        // Sync duplicates: a tree file's person and an online person match when their father, mother,
+        // spouses and children match by name, sex, birth and death; one relative born elsewhere is
+        // no match.
+        [Fact]
+        public void PeopleMatchWhenTheirRelativesMatchByFacts()
+        {
+            // The tree file's people are keyed by Id, the online people by AmtId.
+            Person Someone(string id, string amtId, string given, string birthPlace)
+            {
+                var person = new Person { Id = id, AmtId = amtId };
+                person.Facts.Add(new Fact { Token = FactTokenName.Name, Given = given, Family = "Lee" });
+                person.Facts.Add(new Fact { Token = FactTokenName.Birth, Date = new FTM.Sync.Data.Date { Value = "1870" }, Place = new FTM.Sync.Data.Place { Value = birthPlace } });
+                return person;
+            }
+            List<Person> Family(string prefix, string fatherBirthPlace)
+            {
+                var child = Someone(prefix == "" ? "1" : null, prefix + "1", "Ann", "York");
+                child.Relationships.Add(new Relationship { Role = Role.HusbandFather, Target = prefix == "" ? "2" : prefix + "2" });
+                return new List<Person> { child, Someone(prefix == "" ? "2" : null, prefix + "2", "John", fatherBirthPlace) };
+            }
+            var comparer = new FTM.UI.PlanModule.Views.SyncUI.SyncDuplicate.SyncRelationsComporator(null);
+
+            Assert.True(comparer.IsEqual("1", "A1", Family("", "Leeds"), Family("A", "Leeds")));
+            Assert.False(comparer.IsEqual("1", "A1", Family("", "Leeds"), Family("A", "Hull")));
         }
     }
 }
