@@ -63,12 +63,14 @@ namespace FTM.Tests
         }
 
         // The root work item with the media module loaded from the catalog's line for it
-        // (FTM.Media.dll), and an active work item under it, as a view's.
+        // (FTM.Media.dll), and an active work item under it, as a view's; the services are those
+        // the program's controller adds (the data, the activation service, the tap-file pool).
         private WorkItem Load(DataManager dm)
         {
             var root = new WorkItem();
             root.Services.Add<IDataService>(dm);
             root.Services.AddNew<WorkItemActivationService, IWorkItemActivationService>();
+            root.Services.AddOnDemand<FTM.Data.AlbumWalk.AlbumWalkTapFilePool, FTM.Shared.AlbumWalk.Interfaces.IAlbumWalkTapFilePool>();
             string catalog = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ProfileCatalog.xml"));
             string file = XDocument.Parse(catalog).Descendants("ModuleInfo").Select(e => (string)e.Attribute("AssemblyFile"))
                 .Single(f => f == "FTM.Media.dll");
@@ -242,8 +244,9 @@ namespace FTM.Tests
             Assert.Equal(media[1].ID, chosen.Single().ID);
         }
 
-        // P60 delete: the picture selected and confirmed in the delete dialog leaves the tree (its
-        // file stays: the dialog's delete-files box left unchecked); the other picture stays.
+        // P60 delete: the picture selected and confirmed in the delete dialog (shown over the main
+        // window) leaves the tree (its file stays: the dialog's delete-files box left unchecked);
+        // the other picture stays.
         [Fact]
         public void DeletedPictureLeavesTheTreeAndKeepsItsFile()
         {
@@ -252,12 +255,16 @@ namespace FTM.Tests
 
             OnUiThread(() =>
             {
-                var active = Load(dm);
-                active.RootWorkItem.Services.AddNew<FTM.Sync.Composite.SyncManager, FTM.Shared.Services.ISyncService>();
-                active.State["SelectedMedia"] = new List<IMedia> { media[0] };
-                Select(active);
-                Modal(() => Execute(active, "MediaDeleteMedia"),
-                    dialog => ((System.Windows.Forms.Button)dialog.Controls.Find("buttonYes", true).Single()).PerformClick());
+                using (var main = new System.Windows.Forms.Form())
+                {
+                    main.Show();
+                    var active = Load(dm);
+                    active.RootWorkItem.Services.AddNew<FTM.Sync.Composite.SyncManager, FTM.Shared.Services.ISyncService>();
+                    active.State["SelectedMedia"] = new List<IMedia> { media[0] };
+                    Select(active);
+                    Modal(() => Execute(active, "MediaDeleteMedia"),
+                        dialog => ((System.Windows.Forms.Button)dialog.Controls.Find("buttonYes", true).Single()).PerformClick());
+                }
             });
 
             Assert.Equal(media[1].ID, Open(false).Media.GetAll().Single().ID);

@@ -47,6 +47,7 @@ namespace FTM.Tests
         {
             var root = new WorkItem();
             root.Services.Add<IDataService>(dm);
+            root.Services.AddOnDemand<FTM.Data.AlbumWalk.AlbumWalkTapFilePool, FTM.Shared.AlbumWalk.Interfaces.IAlbumWalkTapFilePool>();
             var workItem = root.WorkItems.AddNew<ControlledWorkItem<T>>();
             workItem.State["SelectedMediaContainer"] = container;
             workItem.State["SelectedMedia"] = media;
@@ -92,6 +93,7 @@ namespace FTM.Tests
 
             var root = new WorkItem();
             root.Services.Add<IDataService>(dm);
+            root.Services.AddOnDemand<FTM.Data.AlbumWalk.AlbumWalkTapFilePool, FTM.Shared.AlbumWalk.Interfaces.IAlbumWalkTapFilePool>();
             var workItem = root.WorkItems.AddNew<ControlledWorkItem<UnlinkAllMediaController>>();
             workItem.State["MediaLinksCollection"] = links;
             workItem.State["MediaDeleteItems"] = false;

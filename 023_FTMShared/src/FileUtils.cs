@@ -1239,7 +1239,7 @@ namespace FTM.Shared
             return fileName?.StartsWith(@"~\", StringComparison.Ordinal) ?? false;
         }
 
-        public static bool IsMediaInMediaFolder(string fileName, string baseMediaFolder)
+        public static bool IsMediaInMediaFolder(this string fileName, string baseMediaFolder)
         {
 			if(string.IsNullOrEmpty(baseMediaFolder)) return false;
             return (fileName?.StartsWith(@"~\", StringComparison.Ordinal) == true) || (fileName?.StartsWith(baseMediaFolder, StringComparison.OrdinalIgnoreCase) ?? false);

@@ -709,13 +709,30 @@ namespace FTM.Data
 
 			public static IList<IMedia> Add(IMediaContainer mediaContainer, IList<String> fileList, IList<String> categoryList)
 			{
+				return Add(mediaContainer, fileList, categoryList, 0);
+			}
+
+			/// <summary>
+			/// The files are added into the media folder of that id (0: the top).
+			/// </summary>
+			public static IList<IMedia> Add(IMediaContainer mediaContainer, IList<String> fileList, IList<String> categoryList, int folderId)
+			{
 				var newDatas = new List<MediaData>();
 				foreach (var f in fileList)
 				{
-					newDatas.Add(new MediaData() { Caption = String.Empty, Date = DateTime.Now.ToString(), Description = String.Empty, Filename = f });
+					newDatas.Add(new MediaData() { Caption = String.Empty, Date = DateTime.Now.ToString(), Description = String.Empty, Filename = f, ParentID = folderId });
 				}
 
 				return Add(mediaContainer, newDatas, categoryList);
+			}
+
+			/// <summary>
+			/// One media record (a file, or a folder or album that holds others); null when none was made.
+			/// </summary>
+			public static IMedia Add(IMediaContainer mediaContainer, MediaData data, IList<String> categoryList)
+			{
+				var result = Add(mediaContainer, new List<MediaData> { data }, categoryList);
+				return result.Count > 0 ? result[0] : null;
 			}
 
 			public static IList<IMedia> Add(IMediaContainer mediaContainer, IList<MediaData> dataList, IList<String> categoryList)
@@ -770,11 +787,27 @@ namespace FTM.Data
 
 			public static void Delete(IDataService dataService, IMediaContainer mediaContainer, IList<IMedia> mediaList, bool recycleItems)
 			{
+				Delete(dataService, mediaContainer, mediaList, null, recycleItems, System.Threading.CancellationToken.None, null);
+			}
+
+			/// <summary>
+			/// Deletes the media one by one, reporting each (its number from 1, the count, its file)
+			/// before it goes, until the token is cancelled; a tap file's album walk data is released
+			/// from the pool. Returns the media deleted.
+			/// </summary>
+			public static IList<IMedia> Delete(IDataService dataService, IMediaContainer mediaContainer, IList<IMedia> mediaList, FTM.Shared.AlbumWalk.Interfaces.IAlbumWalkTapFilePool tapFilePool,
+				bool recycleItems, System.Threading.CancellationToken cancellationToken, Action<int, int, string> progress)
+			{
+				var deleted = new List<IMedia>();
 				if (mediaContainer != null && mediaList != null && mediaList.Count > 0)
 				{
 					var fileNames = new List<String>(mediaList.Count);
 					foreach (var media in mediaList)
 					{
+						if (cancellationToken.IsCancellationRequested)
+							break;
+						progress?.Invoke(deleted.Count + 1, mediaList.Count, media.Filename);
+						tapFilePool?.Clear(media.Filename);
 						if (dataService != null)
 						{
 							dataService.Media.Delete(media);
@@ -796,6 +829,7 @@ namespace FTM.Data
 						}
 
 						fileNames.Add(media.Filename);
+						deleted.Add(media);
 					}
 
 					// Files are sent to the file-delete command only when recycling is requested.
@@ -807,6 +841,7 @@ namespace FTM.Data
 						CommandManager.Current.DoNoSendNotification = false;
 					}
 				}
+				return deleted;
 			}
 
 			public static void Link(IMediaContainer mediaContainer, IList<IMedia> mediaList)

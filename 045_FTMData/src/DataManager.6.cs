@@ -78,6 +78,16 @@ namespace FTM.Data
                 }
 
                 var dbMedia = _dbMediaFileManager.CreateMediaFile(mediaData);
+                // Media going into a folder or album, or being one, is read back whole to take
+                // those columns (the file's records know one kind of container: an album is kept
+                // as a folder).
+                bool container = mediaData.FileType == FileTypeEnum.Folder || mediaData.FileType == FileTypeEnum.Album;
+                if (mediaData.ParentID != 0 || container) {
+                    dbMedia = _dbMediaFileManager.Get(dbMedia.ID);
+                    dbMedia.IsFolder = container;
+                    dbMedia.ParentId = mediaData.ParentID;
+                    _dbMediaFileManager.SaveObject(dbMedia);
+                }
                 return Inflate((MediaID)dbMedia.ID, dbMedia);
             }
 

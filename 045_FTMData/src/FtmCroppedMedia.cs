@@ -130,6 +130,8 @@ namespace FTM.Data
 
 		public int ParentId { get => _source.ParentId; set => _source.ParentId = value; }
 
+		public IMedia Parent => _source.Parent;
+
 		public void MediaFileContentChanged()
 		{
 			_source.MediaFileContentChanged();

@@ -280,6 +280,8 @@ namespace FTM.Data
 			}
 		}
 
+		public IMedia Parent => Record.ParentId == 0 ? null : _managersProvider.MediaManager.Get(Record.ParentId);
+
 		private bool _hashCalculationDisabled;
 
 		/// <summary>

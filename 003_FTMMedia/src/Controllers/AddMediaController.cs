@@ -396,7 +396,7 @@ namespace FTM.Media.Controllers
                             var payload = awTvItems.FirstOrDefault(b => (MediaID)b.Id == albumData.ID)?.Payload;
                             // The AW node records the album's child count and the payload of the
                             // matching source item.
-                            var dbAwNode = dbAwNodeManager?.CreateAWNode(null, (int)addedAlbum.ID, DbAWNodeObjectType.Album, mediaData.Count, payload);
+                            var dbAwNode = dbAwNodeManager?.CreateAWNode(null, (int)addedAlbum.ID, AlbumWalkNodeType.Album, mediaData.Count, payload);
 
                             var mediaFilenames = awTvItems.FirstOrDefault(b => (MediaID)b.Id == albumData.ID)?.AWAlbum?.MediaIdList ?? new List<string>();
                             // Album files are looked up in the "Albums" subfolder of the media
@@ -634,7 +634,7 @@ namespace FTM.Media.Controllers
             {
                 // Only files inside the media folder are deleted, so files that were not copied
                 // stay untouched.
-                if (FTM.Shared.Settings.Default.CopyMediaFilesDefault && FTM.Shared.Settings.Default.CopyMediaFiles != CopyMediaFilesWarning.Disable)
+                if (FTM.Shared.Settings.Default.CopyMediaFilesDefault && FTM.Shared.Settings.Default.CopyMediaFiles != CopyMediaFilesWarning.DontCopy)
                 {
                     foreach (var file in fileList)
                     {

@@ -4,7 +4,7 @@ using FTM.Data.Commands.Media;
 using FTM.Media.Views;
 using FTM.Shared;
 using FTM.Shared.AlbumWalk.Interfaces;
-using FTM.Shared.Controllers;
+using FTM.UI.Common;
 using FTM.Shared.Controls;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.EventBroker;

@@ -1,6 +1,6 @@
 using FTM.Shared;
 using FTM.Shared.AlbumWalk;
-using FTM.Shared.Controllers;
+using FTM.UI.Common;
 using ICSharpCode.SharpZipLib.Zip;
 using Microsoft.Practices.CompositeUI;
 using TaldaTor.Shared;
@@ -166,7 +166,7 @@ namespace FTM.Media.Controllers
         private void AddDownloadItemsFromTV(IList<(string fileName, string descr, string cat, string year)> tvList, IList<string> fileList)
         {
             // Downloaded items are never copied. Only the second result list (Item2) is used.
-            var copyResult = CopyFiles(fileList, copy: false);
+            var copyResult = CopyFiles(fileList, false);
 
             if (copyResult?.Item2 != null)
             {

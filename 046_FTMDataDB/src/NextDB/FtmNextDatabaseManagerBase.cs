@@ -60,6 +60,9 @@ namespace FTM.Data.NextDB
             DbContactManager = new NextDbContactManager(contactStore);
             DbContactDetailManager = new NextDbContactDetailManager(contactStore);
             DbStickyNoteManager = new NextDbStickyNoteManager(this);
+            var awNodeStore = new NextDbAwNodeStore(this);
+            DbAwNodeManager = new NextDbAwNodeManager(awNodeStore);
+            DbAwNodeMediaManager = new NextDbAwNodeMediaManager(awNodeStore);
             DbChangeLogManager = new NextDbChangeLogManager(this);
         }
 
@@ -265,7 +268,8 @@ namespace FTM.Data.NextDB
         T IFtmDatabase.GetColumnData<T>(IDbDataObject obj, int columnIndex)
         {
             var table = obj.Table;
-            IDataObject source = ProviderFor(table).GetObject(obj.ID, table.ColumnName(columnIndex));
+            // The whole row: a read of some columns only takes its first column for the row's ID.
+            IDataObject source = ProviderFor(table).GetObject(obj.ID);
             object value = source == null ? null : FromField(table.Columns[columnIndex].Type, source[table.ColumnName(columnIndex)]);
             return value == null ? default(T) : (T)value;
         }
@@ -614,6 +618,8 @@ namespace FTM.Data.NextDB
 
         public IDbStickyNoteManager DbStickyNoteManager { get; }
         public IDbContactDetailManager DbContactDetailManager { get; }
+        public IDbAwNodeManager DbAwNodeManager { get; }
+        public IDbAwNodeMediaManager DbAwNodeMediaManager { get; }
 
         #endregion
 

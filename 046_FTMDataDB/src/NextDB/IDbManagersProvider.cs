@@ -41,6 +41,8 @@ namespace FTM.Data.NextDB
         IDbContactManager DbContactManager { get; }
         IDbContactDetailManager DbContactDetailManager { get; }
         IDbStickyNoteManager DbStickyNoteManager { get; }
+        IDbAwNodeManager DbAwNodeManager { get; }
+        IDbAwNodeMediaManager DbAwNodeMediaManager { get; }
 
         /// <summary>
         /// Every record manager, in no set order; entries may be null.

@@ -68,6 +68,11 @@ namespace TaldaTor.Shared.Interfaces
         int ParentId { get; set; }
 
         /// <summary>
+        /// The folder or album holding this media; null at the top.
+        /// </summary>
+        IMedia Parent { get; }
+
+        /// <summary>
         /// Notifies the item that the file on disk has changed.
         /// </summary>
         void MediaFileContentChanged();

@@ -17,6 +17,14 @@ namespace TaldaTor.Shared.Interfaces
 		public Image Thumbnail;
 		public string Type;
 		public bool IsPrivate;
+		/// <summary>
+		/// The kind of record to make (a folder or album holds other media).
+		/// </summary>
+		public FileTypeEnum FileType;
+		/// <summary>
+		/// The folder or album the new media goes into (0: the top).
+		/// </summary>
+		public int ParentID;
 
 		public MediaData() { }
 

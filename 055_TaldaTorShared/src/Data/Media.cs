@@ -179,6 +179,8 @@ namespace TaldaTor.Shared.Data
 
 		int IMedia.ParentId { get; set; }
 
+		IMedia IMedia.Parent => null;
+
 		string IMedia.FileHash
 		{
 			get

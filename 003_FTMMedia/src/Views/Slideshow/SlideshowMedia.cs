@@ -39,6 +39,7 @@ namespace FTM.Media.Views.Slideshow
         public string FileHash => Original.FileHash;
         public IList<IMedia> ChildMedia => Original.ChildMedia;
         public int ParentId { get => Original.ParentId; set => Original.ParentId = value; }
+        public IMedia Parent => Original.Parent;
         public void MediaFileContentChanged() => Original.MediaFileContentChanged();
         public void MediaItemUpdateCreationDateToNowUtc() => Original.MediaItemUpdateCreationDateToNowUtc();
     }

@@ -44,6 +44,10 @@ namespace FTM.Data.NextDB.Managers
         Task<IDbUpdatableMediaSortedList> GetSortedUncategorizedMedia(MediaFileSortOrder sortOrder, bool ascending);
         Task<IDbUpdatableMediaSortedList> GetSortedUnlinkedPersonMedia(MediaFileSortOrder sortOrder, bool ascending);
         Task<IDbUpdatableMediaSortedList> GetSortedUnlinkedMasterSourceMedia(MediaFileSortOrder sortOrder, bool ascending);
+        /// <summary>
+        /// The media files with that caption, or (startsWith) whose caption starts with it.
+        /// </summary>
+        IList<IDbMediaFile> GetMediaByFileCaption(string caption, bool startsWith);
     }
 
     /// <summary>

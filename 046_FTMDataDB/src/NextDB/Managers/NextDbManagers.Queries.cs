@@ -450,6 +450,11 @@ namespace FTM.Data.NextDB.Managers
         {
             return Sorted(sortOrder, () => Files.GetSortedMediaIDsNotLinkedToMasterSources(NextDbQueries.MediaOrder(sortOrder, ascending)));
         }
+
+        public IList<IDbMediaFile> GetMediaByFileCaption(string caption, bool startsWith)
+        {
+            return startsWith ? Where("substr(FileCaption, 1, length(?)) = ?", caption, caption) : Where("FileCaption = ?", caption);
+        }
     }
 
     internal sealed partial class NextDbMediaLinkManager
