@@ -76,7 +76,7 @@ namespace FTM.Tests
             Assert.All(added, m => Assert.Equal(folder.ID, m.Parent.ID));
         }
 
-        // P90 album walk download: the albums downloaded from the gallery, handed to the module's
+        // The album-walk gallery download (037): the albums downloaded, handed to the module's
         // new-media command as the download does, are added as an album (kept as a folder) holding
         // its pictures; an album whose caption the tree already has is numbered past it.
         [Fact]
@@ -105,6 +105,25 @@ namespace FTM.Tests
             Assert.True(added.IsFolder);
             Assert.Equal(new[] { "ann.png", "bob.png" }, added.ChildMedia.Select(m => Path.GetFileName(m.Filename)).OrderBy(n => n).ToArray());
             Assert.Equal("ann.png", Path.GetFileName(selected.Single().Filename));
+
+            // The album's node is kept in the file: an album node of the album's record, holding two.
+            int albumId = added.ID;
+            _db.Close();
+            _db = null;
+            using (var conn = new System.Data.SQLite.SQLiteConnection("Data Source=" + _file + ";Pooling=False"))
+            {
+                conn.Open();
+                using (var cmd = conn.CreateCommand())
+                {
+                    cmd.CommandText = "SELECT MediaFileID, ObjectType, ChildCount FROM AWNode";
+                    using (var reader = cmd.ExecuteReader())
+                    {
+                        Assert.True(reader.Read());
+                        Assert.Equal(new long[] { albumId, (long)AlbumWalkNodeType.Album, 2 }, new[] { reader.GetInt64(0), reader.GetInt64(1), reader.GetInt64(2) });
+                        Assert.False(reader.Read());
+                    }
+                }
+            }
         }
 
         // P60 delete: a folder whose media are all deleted goes with them; a folder keeping one of
