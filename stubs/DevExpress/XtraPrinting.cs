@@ -500,6 +500,13 @@ namespace DevExpress.XtraPrinting
     public class PrintingSystem : PrintingSystemBase { }
 }
 
+namespace DevExpress.XtraPrinting.Shape
+{
+    public class ShapeBase { }
+
+    public class ShapeRectangle : ShapeBase { }
+}
+
 namespace DevExpress.XtraPrinting.Drawing
 {
     public enum ImageViewMode { Clip, Stretch, Zoom }

@@ -29,6 +29,7 @@ namespace DevExpress.Utils
 
 namespace DevExpress.XtraReports.UI
 {
+    public enum PageBreak { None, BeforeBandExceptFirstEntry }
     public enum LineDirection { Horizontal, Vertical, Slant, BackSlant }
     public enum XRColumnSortOrder { None, Ascending, Descending }
     public enum GroupUnion { None, WholePage, WithFirstDetail }
@@ -276,6 +277,23 @@ namespace DevExpress.XtraReports.UI
 
     public class XRPanel : XRControl { }
 
+    /// <summary>
+    /// A drawn shape; laid out as the other controls (its outline is not drawn).
+    /// </summary>
+    public class XRShape : XRControl
+    {
+        public int LineWidth { get; set; } = 1;
+        public DevExpress.XtraPrinting.Shape.ShapeBase Shape { get; set; }
+    }
+
+    /// <summary>
+    /// A Windows Forms control printed in a report; it takes its room on the page.
+    /// </summary>
+    public class WinControlContainer : XRControl
+    {
+        public System.Windows.Forms.Control WinControl { get; set; }
+    }
+
     public class XRPageBreak : XRControl { }
 
     public class XRPictureBox : XRControl
@@ -382,7 +400,7 @@ namespace DevExpress.XtraReports.UI
     public class Band : XRControl
     {
         public Band() { Height = 100; CanGrow = true; }
-        public bool PageBreak { get; set; }
+        public PageBreak PageBreak { get; set; }
         public bool KeepTogetherWithDetailReports { get; set; }
         public bool PrintAtBottom { get; set; }
         public bool Expanded { get; set; } = true;
@@ -444,6 +462,11 @@ namespace DevExpress.XtraReports.UI
         public string DataMember { get; set; } = string.Empty;
 
         internal object CurrentRow { get; set; }
+
+        /// <summary>
+        /// The index of the row printing, among the rows in print order.
+        /// </summary>
+        public int CurrentRowIndex { get; internal set; } = -1;
 
         public new object GetCurrentColumnValue(string columnName) => ReportRenderer.Resolve(this, CurrentRow, columnName, out _);
         public object GetCurrentRow() => CurrentRow;
@@ -742,6 +765,7 @@ namespace DevExpress.XtraReports.UI
             {
                 var row = sorted[i];
                 owner.CurrentRow = row;
+                owner.CurrentRowIndex = i;
                 int changed = headers.Count;
                 for (int h = 0; h < headers.Count; h++)
                 {
@@ -893,7 +917,7 @@ namespace DevExpress.XtraReports.UI
                 NewPage();
             }
             bool fitsFreshPage = _y + height <= _bottom || height <= _bottom - _report.Margins.Top - BandHeight(Band<PageHeaderBand>(_report));
-            if (!pageBand && (band.PageBreak || (_y + height > _bottom && fitsFreshPage)) && _page.Items.Count > 0 && !(_y <= _report.Margins.Top + 0.5f))
+            if (!pageBand && (band.PageBreak == PageBreak.BeforeBandExceptFirstEntry || (_y + height > _bottom && fitsFreshPage)) && _page.Items.Count > 0 && !(_y <= _report.Margins.Top + 0.5f))
             {
                 FinishPage();
                 NewPage();

@@ -3,8 +3,10 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Threading.Tasks;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.UI;
+using DevExpress.XtraScheduler.Printing;
 using FTM.Charting.Shared.Models;
 using FTM.UI.PublishModule.Models.ReportOptions;
 using TaldaTor.Shared.Interfaces;
@@ -87,7 +89,7 @@ namespace FTM.UI.PublishModule.Reports
         /// Layout is set up before the data set is filled and the document is built, so the
         /// document reflects the current options.
         /// </summary>
-        public override void GenerateReport()
+        public override Task GenerateReport()
         {
             try
             {
@@ -98,10 +100,12 @@ namespace FTM.UI.PublishModule.Reports
                 CreateDataSet();
                 // Create the document for preview.
                 CreateDocument();
+                return Task.FromResult(true);
             }
             catch (Exception)
             {
             }
+            return Task.FromResult(false);
         }
 
         /// <summary>

@@ -3,6 +3,7 @@ using DevExpress.XtraPrinting.Drawing;
 using FTM.Charting.Shared.Gadgets;
 using FTM.Charting.Shared.Models;
 using FTM.UI.PublishModule.Models.ReportOptions;
+using FTM.UI.PublishModule.Utilities;
 
 namespace FTM.UI.PublishModule.Reports
 {
@@ -10,7 +11,7 @@ namespace FTM.UI.PublishModule.Reports
     /// Monthly calendar page for publishing. Callers hook drawing through the two forwarded events
     /// and set the printed range with SetTimeInterval.
     /// </summary>
-    public class CalendarSubreport : DevExpress.XtraScheduler.Reporting.XtraSchedulerReport, DevExpress.XtraScheduler.Reporting.ISchedulerControl
+    public class CalendarSubreport : DevExpress.XtraScheduler.Reporting.XtraSchedulerReport, ISchedulerControl
     {
         private System.ComponentModel.IContainer components;
         private DevExpress.XtraScheduler.Reporting.HorizontalWeek horizontalWeek1;
@@ -72,7 +73,7 @@ namespace FTM.UI.PublishModule.Reports
                     Watermark.Image = null;
                 }
                 Watermark.ImageTiling = options.TiledImage;
-                if (options.BackgroundImageLayout == LayoutPosition.Centered)
+                if (options.BackgroundImageLayout == LayoutPosition.CENTER)
                 {
                     // in case of centered layout use special properties
                     Watermark.ImageAlign = System.Drawing.ContentAlignment.TopLeft;
@@ -83,7 +84,7 @@ namespace FTM.UI.PublishModule.Reports
                     // Non-centered layouts map straight onto the watermark view mode and are
                     // centered on the page.
                     Watermark.ImageAlign = System.Drawing.ContentAlignment.MiddleCenter;
-                    Watermark.ImageViewMode = options.BackgroundImageLayout;
+                    Watermark.ImageViewMode = ReportUtils.GetImageViewMode(options.BackgroundImageLayout);
                 }
             }
         }

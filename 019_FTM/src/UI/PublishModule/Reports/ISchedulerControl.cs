@@ -1,4 +1,5 @@
 using System;
+using DevExpress.XtraScheduler;
 
 namespace FTM.UI.PublishModule.Reports
 {

@@ -1,4 +1,5 @@
 using System;
+using DevExpress.Data;
 
 namespace FTM.UI.PublishModule.Reports
 {

@@ -11,12 +11,12 @@ namespace FTM.UI.PublishModule.Reports
     /// </summary>
     public class JaltalorDetailWriterWithGroups : DetailWriterWithGroups
     {
-        private readonly IJaltalorBaseReport _jaltalorReport;
+        private readonly ISmkBaseReport _jaltalorReport;
         private HashSet<(int controllerRow, int level)> _groups;
 
         public JaltalorDetailWriterWithGroups(XtraReportBase report, DevExpress.XtraPrinting.Native.DocumentBand root) : base(report, root)
         {
-            _jaltalorReport = report as IJaltalorBaseReport;
+            _jaltalorReport = report as ISmkBaseReport;
         }
 
         protected override int FindNextGroupIndex()

@@ -1,3 +1,4 @@
+using DevExpress.XtraPrinting.Native;
 using DevExpress.XtraReports.UI;
 
 namespace FTM.UI.PublishModule.Reports
@@ -20,7 +21,7 @@ namespace FTM.UI.PublishModule.Reports
         {
             // The group-aware writer is used only when the report says it has groups. Other
             // reports get the library's default writer.
-            if (report is IJaltalorBaseReport jaltalorReport && jaltalorReport.HasGroups)
+            if (report is ISmkBaseReport jaltalorReport && jaltalorReport.HasGroups)
             {
                 return new JaltalorDetailWriterWithGroups(report, RootBand);
             }
