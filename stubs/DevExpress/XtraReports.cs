@@ -672,7 +672,8 @@ namespace DevExpress.XtraReports.UI
                     var value = Resolve(parentOwner, parentRow, member, out _);
                     if (value is IEnumerable e && !(value is string)) return e.Cast<object>().ToList();
                 }
-                return null;
+                // a detail report with neither data source nor member prints once, over its master's row
+                return member.Length == 0 ? new[] { parentRow } : null;
             }
             if (source is DataSet ds)
             {
