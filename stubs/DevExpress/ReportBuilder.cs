@@ -36,9 +36,9 @@ namespace DevExpress.XtraPrinting.Native
     /// </summary>
     public class DocumentBand
     {
-        public DocumentBand(DocumentBandKind kind) { Kind = kind; }
-        public DocumentBandKind Kind { get; }
-        public List<DocumentBand> Bands { get; } = new List<DocumentBand>();
+        internal DocumentBand(DocumentBandKind kind) { Kind = kind; }
+        internal DocumentBandKind Kind { get; }
+        internal List<DocumentBand> Bands { get; } = new List<DocumentBand>();
         public DocumentBand GetPageBand(DocumentBandKind kind) => Bands.FirstOrDefault(b => b.Kind == kind);
     }
 }
@@ -60,7 +60,7 @@ namespace DevExpress.XtraReports.UI
     public class DetailWriterBase
     {
         protected readonly XtraReportBase fReport;
-        protected readonly DocumentBand fRoot;
+        private readonly DocumentBand fRoot;
 
         protected DetailWriterBase(XtraReportBase report, DocumentBand root)
         {

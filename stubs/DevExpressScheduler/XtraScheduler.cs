@@ -27,7 +27,7 @@ namespace DevExpress.XtraScheduler
     /// </summary>
     public class TimeInterval
     {
-        public TimeInterval() { }
+        internal TimeInterval() { }
         public TimeInterval(DateTime start, DateTime end) { Start = start; Duration = end - start; }
         public DateTime Start { get; set; }
         public TimeSpan Duration { get; set; }
@@ -102,7 +102,6 @@ namespace DevExpress.XtraScheduler
     /// </summary>
     public class SchedulerStorage : Component, ISupportInitialize
     {
-        public SchedulerStorage() { }
         public SchedulerStorage(IContainer container) { container?.Add(this); }
         public bool EnableReminders { get; set; } = true;
         public int RemindersCheckInterval { get; set; }
