@@ -163,7 +163,12 @@ namespace DevExpress.XtraReports.UI
         public bool WordWrap { get; set; } = true;
         public bool Multiline { get; set; }
         public float Dpi { get; set; } = 100F;
-        public Font Font { get; set; }
+        private Font _font;
+
+        /// <summary>
+        /// The control's font; one not set is its parent's (the report's default at the top).
+        /// </summary>
+        public Font Font { get => EffectiveFont; set => _font = value; }
         public Color ForeColor { get; set; } = Color.Empty;
         public Color BackColor { get; set; } = Color.Empty;
         public Color BorderColor { get; set; } = Color.Empty;
@@ -246,7 +251,7 @@ namespace DevExpress.XtraReports.UI
 
         internal Font EffectiveFont
         {
-            get { for (var c = this; c != null; c = c.Parent) if (c.Font != null) return c.Font; return new Font(FontFamily.GenericSansSerif, 9.75F); }
+            get { for (var c = this; c != null; c = c.Parent) if (c._font != null) return c._font; return new Font(FontFamily.GenericSansSerif, 9.75F); }
         }
 
         internal Color EffectiveForeColor
@@ -1035,7 +1040,10 @@ namespace DevExpress.XtraReports.UI
         {
             float shift = 0, lastBottom = 0;
             float height = container.HeightF;
-            foreach (var control in container.Controls.Cast<XRControl>().OrderBy(c => c.TopF).ThenBy(c => c.LeftF).ToList())
+            // top to bottom; controls on one line print from the last added to the first (a table of
+            // contents' leader line, added first, is sized from the labels printed before it)
+            var added = container.Controls.Cast<XRControl>().ToList();
+            foreach (var control in added.OrderBy(c => c.TopF).ThenByDescending(c => added.IndexOf(c)).ToList())
             {
                 Bind(owner, control, row);
                 if (control.Summary != null && control.Summary.Func == SummaryFunc.RecordNumber)
