@@ -29,6 +29,7 @@ namespace DevExpress.Utils
 
 namespace DevExpress.XtraReports.UI
 {
+    public enum PageBreak { None, BeforeBandExceptFirstEntry }
     public enum LineDirection { Horizontal, Vertical, Slant, BackSlant }
     public enum XRColumnSortOrder { None, Ascending, Descending }
     public enum GroupUnion { None, WholePage, WithFirstDetail }
@@ -162,7 +163,12 @@ namespace DevExpress.XtraReports.UI
         public bool WordWrap { get; set; } = true;
         public bool Multiline { get; set; }
         public float Dpi { get; set; } = 100F;
-        public Font Font { get; set; }
+        private Font _font;
+
+        /// <summary>
+        /// The control's font; one not set is its parent's (the report's default at the top).
+        /// </summary>
+        public Font Font { get => EffectiveFont; set => _font = value; }
         public Color ForeColor { get; set; } = Color.Empty;
         public Color BackColor { get; set; } = Color.Empty;
         public Color BorderColor { get; set; } = Color.Empty;
@@ -245,7 +251,7 @@ namespace DevExpress.XtraReports.UI
 
         internal Font EffectiveFont
         {
-            get { for (var c = this; c != null; c = c.Parent) if (c.Font != null) return c.Font; return new Font(FontFamily.GenericSansSerif, 9.75F); }
+            get { for (var c = this; c != null; c = c.Parent) if (c._font != null) return c._font; return new Font(FontFamily.GenericSansSerif, 9.75F); }
         }
 
         internal Color EffectiveForeColor
@@ -275,6 +281,23 @@ namespace DevExpress.XtraReports.UI
     }
 
     public class XRPanel : XRControl { }
+
+    /// <summary>
+    /// A drawn shape; laid out as the other controls (its outline is not drawn).
+    /// </summary>
+    public class XRShape : XRControl
+    {
+        public int LineWidth { get; set; } = 1;
+        public DevExpress.XtraPrinting.Shape.ShapeBase Shape { get; set; }
+    }
+
+    /// <summary>
+    /// A Windows Forms control printed in a report; it takes its room on the page.
+    /// </summary>
+    public class WinControlContainer : XRControl
+    {
+        public System.Windows.Forms.Control WinControl { get; set; }
+    }
 
     public class XRPageBreak : XRControl { }
 
@@ -382,7 +405,7 @@ namespace DevExpress.XtraReports.UI
     public class Band : XRControl
     {
         public Band() { Height = 100; CanGrow = true; }
-        public bool PageBreak { get; set; }
+        public PageBreak PageBreak { get; set; }
         public bool KeepTogetherWithDetailReports { get; set; }
         public bool PrintAtBottom { get; set; }
         public bool Expanded { get; set; } = true;
@@ -444,6 +467,11 @@ namespace DevExpress.XtraReports.UI
         public string DataMember { get; set; } = string.Empty;
 
         internal object CurrentRow { get; set; }
+
+        /// <summary>
+        /// The index of the row printing, among the rows in print order.
+        /// </summary>
+        public int CurrentRowIndex { get; internal set; } = -1;
 
         public new object GetCurrentColumnValue(string columnName) => ReportRenderer.Resolve(this, CurrentRow, columnName, out _);
         public object GetCurrentRow() => CurrentRow;
@@ -649,7 +677,8 @@ namespace DevExpress.XtraReports.UI
                     var value = Resolve(parentOwner, parentRow, member, out _);
                     if (value is IEnumerable e && !(value is string)) return e.Cast<object>().ToList();
                 }
-                return null;
+                // a detail report with neither data source nor member prints once, over its master's row
+                return member.Length == 0 ? new[] { parentRow } : null;
             }
             if (source is DataSet ds)
             {
@@ -742,6 +771,7 @@ namespace DevExpress.XtraReports.UI
             {
                 var row = sorted[i];
                 owner.CurrentRow = row;
+                owner.CurrentRowIndex = i;
                 int changed = headers.Count;
                 for (int h = 0; h < headers.Count; h++)
                 {
@@ -893,7 +923,7 @@ namespace DevExpress.XtraReports.UI
                 NewPage();
             }
             bool fitsFreshPage = _y + height <= _bottom || height <= _bottom - _report.Margins.Top - BandHeight(Band<PageHeaderBand>(_report));
-            if (!pageBand && (band.PageBreak || (_y + height > _bottom && fitsFreshPage)) && _page.Items.Count > 0 && !(_y <= _report.Margins.Top + 0.5f))
+            if (!pageBand && (band.PageBreak == PageBreak.BeforeBandExceptFirstEntry || (_y + height > _bottom && fitsFreshPage)) && _page.Items.Count > 0 && !(_y <= _report.Margins.Top + 0.5f))
             {
                 FinishPage();
                 NewPage();
@@ -1010,7 +1040,10 @@ namespace DevExpress.XtraReports.UI
         {
             float shift = 0, lastBottom = 0;
             float height = container.HeightF;
-            foreach (var control in container.Controls.Cast<XRControl>().OrderBy(c => c.TopF).ThenBy(c => c.LeftF).ToList())
+            // top to bottom; controls on one line print from the last added to the first (a table of
+            // contents' leader line, added first, is sized from the labels printed before it)
+            var added = container.Controls.Cast<XRControl>().ToList();
+            foreach (var control in added.OrderBy(c => c.TopF).ThenByDescending(c => added.IndexOf(c)).ToList())
             {
                 Bind(owner, control, row);
                 if (control.Summary != null && control.Summary.Func == SummaryFunc.RecordNumber)
