@@ -34,7 +34,7 @@ namespace FTM.UI.PublishModule.Reports
             //the width of the Page
             TextOptions options;
             // If there is no ContentText entry, options stays null and is passed on as null.
-            fontOptions.TextOptionsDictionary.TryGetValue((int)StyleUseType.ContentText, out options);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out options);
 
             ReportUtils.SetControlOptions(xrRichTextBio, options);
             ReportUtils.SetControlOptions(xrLabelAncestorNumber, options);

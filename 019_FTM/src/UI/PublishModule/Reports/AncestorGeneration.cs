@@ -31,7 +31,7 @@ namespace FTM.UI.PublishModule.Reports
             //Make sure the "Info" white space fits
             //the width of the Page
             TextOptions options;
-            fontOptions.TextOptionsDictionary.TryGetValue((int)StyleUseType.HeadingPageHeader, out options);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Headers, out options);
             ReportUtils.SetControlOptions(xrLabelGenerationNumber, options, false);
             xrLabelGenerationNumber.Width = width;
 

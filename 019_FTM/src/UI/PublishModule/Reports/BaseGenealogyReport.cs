@@ -421,13 +421,13 @@ namespace FTM.UI.PublishModule.Reports
             TextOptions labelOptions;
 
             // The Generation
-            fontOptions.TextOptionsDictionary.TryGetValue((int)ReportOptionControls.LabelControl.Level, out labelOptions);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_BodyLabel, out labelOptions);
             ReportUtils.SetControlOptions(xrDataGeneration, labelOptions, true);
 
             // The Source Labels
             ReportUtils.SetControlOptions(xrLabelSources, labelOptions, true);
 
-            fontOptions.TextOptionsDictionary.TryGetValue((int)ReportOptionControls.LabelControl.ReferenceKey, out labelOptions);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_BodyLabel, out labelOptions);
             ReportUtils.SetControlOptions(xrLabelChildNo, labelOptions, true);
             ReportUtils.SetControlOptions(xrLabelPersonNo, labelOptions, true);
             ReportUtils.SetControlOptions(xrXRefSource, labelOptions, true);
@@ -437,7 +437,7 @@ namespace FTM.UI.PublishModule.Reports
                 xrXRefSource.Font = font;
             }
 
-            fontOptions.TextOptionsDictionary.TryGetValue((int)ReportOptionControls.LabelControl.PersonText, out labelOptions);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out labelOptions);
             ReportUtils.SetControlOptions(xrLabelPersonBio, labelOptions, true);
             ReportUtils.SetControlOptions(xrDataSource, labelOptions, true);
 
@@ -492,7 +492,7 @@ namespace FTM.UI.PublishModule.Reports
                 label.Left = 66;
             
             TextOptions labelOptions;
-            fontOptions.TextOptionsDictionary.TryGetValue((int)ReportOptionControls.LabelControl.PersonText, out labelOptions);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out labelOptions);
             label.Font = labelOptions.TextFont;
             label.ForeColor = Color.FromName(labelOptions.TextColor);
 
@@ -528,7 +528,7 @@ namespace FTM.UI.PublishModule.Reports
             XRLabel label = sender as XRLabel;
 
             TextOptions labelOptions;
-            fontOptions.TextOptionsDictionary.TryGetValue((int)ReportOptionControls.LabelControl.PersonText, out labelOptions);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out labelOptions);
             label.Font = labelOptions.TextFont;
             label.ForeColor = Color.FromName(labelOptions.TextColor);
 

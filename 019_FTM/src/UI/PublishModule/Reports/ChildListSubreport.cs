@@ -54,7 +54,7 @@ namespace FTM.UI.PublishModule.Reports
 
             TextOptions to;
 
-            fontOptions.TextOptionsDictionary.TryGetValue((int)TextOptionTypeId.NormalText, out to);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out to);
             ReportUtils.SetControlOptions(xrLabelPreliminaryInfo, to, false);
             // Ends the label at the given width. For example, width 650 and Left 40 give 610. Abs
             // keeps the result non-negative if Left exceeds width.
@@ -103,7 +103,7 @@ namespace FTM.UI.PublishModule.Reports
 
             TextOptions to;
 
-            fontOptions.TextOptionsDictionary.TryGetValue((int)TextOptionTypeId.NormalText, out to);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out to);
             ReportUtils.SetControlOptions(xrLabelPreliminaryInfo, to, false);
             xrLabelPreliminaryInfo.Width = Math.Abs(width - xrLabelPreliminaryInfo.Left);
 

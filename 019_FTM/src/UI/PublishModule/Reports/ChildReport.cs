@@ -53,7 +53,7 @@ namespace FTM.UI.PublishModule.Reports
             TextOptions options;
             // If the key is missing, options stays null and that null is passed on to
             // SetControlOptions as is.
-            fontOptions.TextOptionsDictionary.TryGetValue((int)GenealogyReportDataColumns.All, out options);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out options);
             ReportUtils.SetControlOptions(this.xrRichTextBio, options, false);
             ReportUtils.SetControlOptions(this.xrLabelBirthOrder, options, true);
             ReportUtils.SetControlOptions(this.xrLabelDescendantNumber, options, true);
@@ -87,7 +87,7 @@ namespace FTM.UI.PublishModule.Reports
         public void Init(GenealogyReportData reportData, int width, FontOptions fontOptions)
         {
             TextOptions options;
-            fontOptions.TextOptionsDictionary.TryGetValue((int)GenealogyReportDataColumns.All, out options);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out options);
             ReportUtils.SetControlOptions(xrRichTextBio, options, false);
             ReportUtils.SetControlOptions(xrLabelBirthOrder, options, true);
             ReportUtils.SetControlOptions(xrLabelDescendantNumber, options, true);

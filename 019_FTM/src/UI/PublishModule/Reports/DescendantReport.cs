@@ -1,5 +1,4 @@
 using TaldaTor.Shared.Interfaces;
-using ChartingSharedModelsTextAndData = FTM.Charting.Shared.Models.TextAndData;
 using ChartingSharedModels = FTM.Charting.Shared.Models;
 using DevExpress.XtraReports.UI;
 using FTM.Charting.Shared.Drawing;

@@ -25,7 +25,7 @@ namespace FTM.UI.PublishModule.Reports
         {
             TextOptions spouseOptions;
             // If there is no spouse text entry, spouseOptions is null when passed on.
-            fontOptions.TextOptionsDictionary.TryGetValue((int)TextKey.SpouseText, out spouseOptions);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out spouseOptions);
             ReportUtils.SetControlOptions(this.xrRichTextBio, spouseOptions, true);
 
             // Henry and Kekule spread the bio over the full width. Other systems keep the

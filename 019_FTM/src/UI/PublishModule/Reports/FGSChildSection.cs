@@ -42,10 +42,10 @@ namespace FTM.UI.PublishModule.Reports
             
             TextOptions options;
             // A missing entry leaves options null; the discard only quiets the unused bool result.
-            _ = fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.SubTitle, out options);
+            _ = fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Headers, out options);
             ReportUtils.SetControlOptions(xrLabelOrder, options, true);
             ReportUtils.SetControlOptions(xrLabelGender, options, true);
-            _ = fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Normal, out options);
+            _ = fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out options);
             ReportUtils.SetControlOptions(xrLabelSpouse, options, false);
             ReportUtils.SetControlOptions(xrLabelOtherSpouses, options, false);
             

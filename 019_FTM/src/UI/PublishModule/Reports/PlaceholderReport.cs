@@ -29,11 +29,11 @@ namespace FTM.UI.PublishModule.Reports
         {
             // The roman number is taken from pagenumberOffset, cast to int, not from the printed
             // page index.
-            if (isPreliminaryPage && bt.UseRomanNumbersForPreliminaries)
+            if (isPreliminaryPage && bookProps.UseRomanNumbersForPreliminaries)
             {
                 (sender as XRLabel).Text = RomanNumerals.FromInteger((int)pagenumberOffset).ToLower();
             }
-            else if (isPreliminaryPage && !bt.UseRomanNumbersForPreliminaries)
+            else if (isPreliminaryPage && !bookProps.UseRomanNumbersForPreliminaries)
             {
                 // Cancelling the print hides the footer on preliminary pages when roman numbering
                 // is off.

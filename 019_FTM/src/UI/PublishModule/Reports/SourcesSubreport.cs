@@ -41,11 +41,11 @@ namespace FTM.UI.PublishModule.Reports
 		public void Init(ReportSources sources, int width, FontOptions fontOptions)
 		{
 			TextOptions textOptions;
-			fontOptions.TextOptionsDictionary.TryGetValue(TextType.SourceTitle, out textOptions);
+			fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Headers, out textOptions);
 			ReportUtils.SetControlOptions(this.xrLabelSources, textOptions, false);
-			// From here on, textOptions holds the SourceText options, which the cap and alignment
+			// From here on, textOptions holds the Report_Sources options, which the cap and alignment
 			// below use.
-			fontOptions.TextOptionsDictionary.TryGetValue(TextType.SourceText, out textOptions);
+			fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Sources, out textOptions);
 			ReportUtils.SetControlOptions(this.xrDataSource, textOptions, false);
 			ReportUtils.SetControlOptions(this.xrLabelSourceNumber, textOptions, true);
 			this.xrLabelSources.Width = width - this.xrLabelSources.Left;

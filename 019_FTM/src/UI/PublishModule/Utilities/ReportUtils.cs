@@ -25,7 +25,7 @@ using TextAlignment = DevExpress.XtraPrinting.TextAlignment;
 
 namespace FTM.UI.PublishModule.Utilities
 {
-    public class ReportUtils
+    public static class ReportUtils
     {
         /// <summary>
         /// A process-wide switch that PersonFormatInfoFactory reads each time it builds a name
@@ -131,7 +131,7 @@ namespace FTM.UI.PublishModule.Utilities
         /// from factContainer. Either container may be null, which just yields no facts from that
         /// side.
         /// </summary>
-        public static IList<IFact> GetFactListForFactContainer(IFactContainer factContainer, ItemsToIncludeOptions options, IDataService dataService, IFactContainer sharedFactContainer)
+        public static IList<IFact> GetFactListForFactContainer(IFactContainer factContainer, ItemsToIncludeOptions options, IDataService dataService, IFactContainer sharedFactContainer = null)
         {
             var returnFactList = new List<IFact>();
             for (var tmp = 0; tmp < options.IncludedItemsList.Count; tmp++)
@@ -489,7 +489,7 @@ namespace FTM.UI.PublishModule.Utilities
             xmlWriter.WriteEndElement();
         }
 
-        public static string RemoveLastParagraphTag(string rtfText)
+        public static string RemoveLastParagraphTag(this string rtfText)
         {
             return RTFUtils.RemoveLastParagraphTag(rtfText);
         }
@@ -508,7 +508,7 @@ namespace FTM.UI.PublishModule.Utilities
         /// options.TextAlignment. For example, MiddleRight with Center becomes MiddleCenter. Any
         /// option other than Center or Right gives the Left variant.
         /// </summary>
-        public static void SetControlOptions(XRControl control, TextOptions options, bool useDefaultAlignment)
+        public static void SetControlOptions(this XRControl control, TextOptions options, bool useDefaultAlignment = false)
         {
             control.Font = options.TextFont;
             control.ForeColor = Color.FromName(options.TextColor);
@@ -563,9 +563,14 @@ namespace FTM.UI.PublishModule.Utilities
 
         }
 
-        public static void AppendTextToRtb2(RichTextBox rtb, String textToAppend, Font textFont, Color fontColor)
+        public static void AppendTextToRtb2(this RichTextBox rtb, String textToAppend, Font textFont, Color fontColor)
         {
             RTFUtils.AppendTextToRtb(rtb, textToAppend, textFont, fontColor);
+        }
+
+        public static void SetSuperscriptForDelimitedRegion(this RichTextBox rtb, string leftDelimiter, string rightDelimiter)
+        {
+            RTFUtils.SetSuperscriptForDelimitedRegion(rtb, leftDelimiter, rightDelimiter);
         }
 
         public static bool StringIsRtf(string s)
