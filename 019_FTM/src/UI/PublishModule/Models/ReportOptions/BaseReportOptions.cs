@@ -349,7 +349,7 @@ namespace FTM.UI.PublishModule.Models.ReportOptions {
                 case ChartReportType.UnDocumentedFactsReport:
                     part1 = SourceReportsResource.SourceReport_D_UnDocumented_Events;
                     break;
-                case ChartReportType.FamilyGroupSheetReport:
+                case ChartReportType.FamilyGroupSheet:
                     part1 = RelationshipReportsResource.RelationshipReport_A_Family_Group_Sheet;
                     break;
                 case ChartReportType.FamilyViewReport:
@@ -814,7 +814,7 @@ namespace FTM.UI.PublishModule.Models.ReportOptions {
                 case ChartReportType.UnDocumentedFactsReport:
                     result = new UnDocumentedFactsReportOptions();
                     break;
-                case ChartReportType.FamilyGroupSheetReport:
+                case ChartReportType.FamilyGroupSheet:
                     result = new FamilyGroupSheetReportOptions();
                     break;
                 case ChartReportType.FamilyViewReport:
@@ -946,7 +946,7 @@ namespace FTM.UI.PublishModule.Models.ReportOptions {
                 case ChartReportType.PhotoAlbumReport:
                 case ChartReportType.MediaUsageReport:
                 case ChartReportType.PlaceUsageReport:
-                case ChartReportType.FamilyGroupSheetReport:
+                case ChartReportType.FamilyGroupSheet:
                 case ChartReportType.FamilyViewReport:
                 case ChartReportType.KinshipReport:
                 case ChartReportType.MarriageReport:
@@ -1032,7 +1032,7 @@ namespace FTM.UI.PublishModule.Models.ReportOptions {
                 case ChartReportType.UnDocumentedFactsReport:
                     Settings.Default.UnDocumentedFactsPreferredSettings = currSettings;
                     break;
-                case ChartReportType.FamilyGroupSheetReport:
+                case ChartReportType.FamilyGroupSheet:
                     Settings.Default.FamilyGroupSheetPreferredSettings = currSettings;
                     break;
                 case ChartReportType.FamilyViewReport:

@@ -8,7 +8,7 @@ namespace FTM.UI.PublishModule.Models.ReportOptions
     /// <summary>
     /// Encapsulates the data used to configure report options for the 'Timeline' option.
     /// </summary>
-    public sealed class TimelineReportOptions : BaseReportOptions
+    public sealed class TimelineReportOptions : BaseReportOptions, Reports.ITimelineReportOptions
     {
         #region Declarations
 

@@ -518,7 +518,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                 // for sorting order
                 string tag = "0";
 
-                if (FactTypeID.GivenSurname == fact.Type.ID)
+                if (FactTypeID.Name == fact.Type.ID)
                 {
                     if (ReportUtils.FactIsPreferredNameFact(person, fact))
                     {
@@ -569,7 +569,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                 // Primary nor Secondary, the data is left unchanged.
                 if (0 < (fact.Type.Info & FactTypeInfo.Relationship))
                 {
-                    var relation = fact.Owner as IRelationship;
+                    var relation = (fact as IOwned).Owner as IRelationship;
 
                     if (relation.Primary != null && relation.Primary.ID == person.ID)
                     {

@@ -302,7 +302,7 @@ namespace FTM.UI.PublishModule.Models.Reports
         {
             string beginningLife;
 
-            var birthFact = person.Facts.GetPreferred(FactTypeID.BirthFact);
+            var birthFact = person.Facts.GetPreferred(FactTypeID.Birth);
 
             IndividualFactSentenceFormatterBuilder sentenceFormatterBuilder = 
                 new IndividualFactSentenceFormatterBuilder(_includedItemLookup[FactTypeID.Name], _citationGenerator,
@@ -346,7 +346,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                 {
                     // Children get a plain name and ancestors a bold one; FormatNames turns the
                     // bold markers into real bold text later.
-                    INameStringGenerator nameStringGenerator = isForChild
+                    NameStringGenerator nameStringGenerator = isForChild
                                                                    ? new NameStringGenerator(ReportUtils.Privatize,
                                                                                              _includedItemLookup[
                                                                                                 FactTypeID.Name])
@@ -396,7 +396,7 @@ namespace FTM.UI.PublishModule.Models.Reports
             }
             else 
             {
-                INameStringGenerator nameStringGenerator;
+                NameStringGenerator nameStringGenerator;
                 if (isForChild)
                 {
                     nameStringGenerator = new NameStringGenerator(ReportUtils.Privatize, _includedItemLookup[FactTypeID.Name]);
@@ -442,7 +442,7 @@ namespace FTM.UI.PublishModule.Models.Reports
 
             //endOfLife
             string endOfLife = string.Empty;
-            var deathPlaceFact = person.Facts.GetPreferred(FactTypeID.DeathFact);
+            var deathPlaceFact = person.Facts.GetPreferred(FactTypeID.Death);
             // && binds tighter than ||, so this reads as: the fact exists and is either not
             // private, or private while private facts are shown.
             if (deathPlaceFact != null && !deathPlaceFact.IsPrivate || (deathPlaceFact != null && deathPlaceFact.IsPrivate && _showPrivateFacts))
@@ -493,7 +493,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                 {
                     reportData.AddPersonId(spouse);
                     string spouseSentence = string.Empty;
-                    IFact spouseLifeEvent = spouse.Facts.GetPreferred(FactTypeID.BirthFact);
+                    IFact spouseLifeEvent = spouse.Facts.GetPreferred(FactTypeID.Birth);
                     if (spouseLifeEvent != null && !spouseLifeEvent.IsPrivate || (spouseLifeEvent != null && spouseLifeEvent.IsPrivate && _showPrivateFacts))
                     {
                         if (_includeSources)
@@ -508,7 +508,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                     }
 
                     string spouseEndsLife = string.Empty;
-                    var spousedeathFact = spouse.Facts.GetPreferred(FactTypeID.DeathFact);
+                    var spousedeathFact = spouse.Facts.GetPreferred(FactTypeID.Death);
                     if (spousedeathFact != null && !spousedeathFact.IsPrivate || (spousedeathFact != null && spousedeathFact.IsPrivate && _showPrivateFacts))
                     {
                         if (_includeSources)
@@ -755,7 +755,7 @@ namespace FTM.UI.PublishModule.Models.Reports
             formatInfo.ShowPrivateFacts = _reportOptions.ItemsToIncludeOptions.FactsIncludePrivateFacts;
 
             string nonDeathSummary;
-            var birthFact = person.Facts.GetPreferred(FactTypeID.BirthFact);
+            var birthFact = person.Facts.GetPreferred(FactTypeID.Birth);
             if (birthFact != null && (birthFact.Date != null || birthFact.Place != null) && 
                 (!birthFact.IsPrivate || (birthFact.IsPrivate && _showPrivateFacts)))
             {
@@ -773,7 +773,7 @@ namespace FTM.UI.PublishModule.Models.Reports
             }
 
             string deathSummary = string.Empty;
-            var deathFact = person.Facts.GetPreferred(FactTypeID.DeathFact);
+            var deathFact = person.Facts.GetPreferred(FactTypeID.Death);
             if (deathFact != null && (!deathFact.IsPrivate || (deathFact.IsPrivate && _showPrivateFacts)))
             {
                 if (_includeSources)
@@ -861,7 +861,7 @@ namespace FTM.UI.PublishModule.Models.Reports
             {
                 NameStringGeneratorFactory nameStringGeneratorFactory = new NameStringGeneratorFactory(ReportUtils.Privatize, _includedItemLookup[FactTypeID.Name]);
                 NameStringGeneratorFactory.NameStringType nameStringType = putSpouseInBoldText ? NameStringGeneratorFactory.NameStringType.BoldName : NameStringGeneratorFactory.NameStringType.Name;
-                INameStringGenerator spouseNameGenerator = nameStringGeneratorFactory.GetNameStringGeneratorForNameType(nameStringType);
+                NameStringGenerator spouseNameGenerator = nameStringGeneratorFactory.GetNameStringGeneratorForNameType(nameStringType);
 
                 marriageFormat = FormatNonstandardMarriageFact(person, spouse, -1, relationship, marriageFact, spouse == null ? string.Empty : spouseNameGenerator.GetFormattedPersonName(spouse));
             }
@@ -900,7 +900,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                 reportData.GenerationNumber = node.Generation + 1;
             }
 
-            var facts = ReportUtils.GetFactListForFactContainer(person, _reportOptions.ItemsToIncludeOptions, _dataService);
+            var facts = ReportUtils.GetFactListForFactContainer(person, _reportOptions.ItemsToIncludeOptions, _dataService, null);
             string lifeStory = GenerateLifeStory(person, facts);
             string notes = string.Empty;
             if (_reportOptions.ItemsToIncludeOptions.NotesInclude)
@@ -949,7 +949,7 @@ namespace FTM.UI.PublishModule.Models.Reports
 
                     if (spouse != null)
                     {
-                        spouseFacts = ReportUtils.GetFactListForFactContainer(spouse, _reportOptions.ItemsToIncludeOptions, _dataService);
+                        spouseFacts = ReportUtils.GetFactListForFactContainer(spouse, _reportOptions.ItemsToIncludeOptions, _dataService, null);
                         spouseLifeStory = GenerateLifeStory(spouse, spouseFacts);
 
                         spouseNotes = string.Empty;

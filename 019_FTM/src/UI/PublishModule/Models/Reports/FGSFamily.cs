@@ -321,7 +321,7 @@ namespace FTM.UI.PublishModule.Models.Reports
             if (wife.Person != null)
             {
                 var spouseFactList =
-                  ReportUtils.GetFactListForFactContainer(wife.Person, reportOptions.ItemsToIncludeOptions, this.dbManager);
+                  ReportUtils.GetFactListForFactContainer(wife.Person, reportOptions.ItemsToIncludeOptions, this.dbManager, null);
                 // Passing false removes shared facts such as marriage from the wife's list, and a
                 // null relationship skips relationship notes for her.
                 this.GenerateSpouseInfo(wife, husband, false, null, spouseFactList);
@@ -622,7 +622,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                 formatter.PlaceFormat = "DN";
             
             TextOptions contentOptions;
-            reportOptions.FontOptions.TextOptionsDictionary.TryGetValue(FormFieldTypes.ReportContent, out contentOptions);
+            reportOptions.FontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out contentOptions);
             String reportContent;
             // Name facts take their format string from the Name options, no matter which item
             // options are passed in.
@@ -664,7 +664,7 @@ namespace FTM.UI.PublishModule.Models.Reports
         private void GatherNotes(FGSPerson spouse, IRelationship relationship, IList<IFact> facts)
         {
             TextOptions noteTextOptions;
-            reportOptions.FontOptions.TextOptionsDictionary.TryGetValue(FormFieldTypes.ReportContent, out noteTextOptions);
+            reportOptions.FontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out noteTextOptions);
             if (reportOptions.ItemsToIncludeOptions.NotesRelationshipInclude)
                 this.GatherRelationshipNotes(spouse.Person, relationship, noteTextOptions);
 
@@ -970,7 +970,7 @@ namespace FTM.UI.PublishModule.Models.Reports
             fgsPerson.OtherSpousesIds = ids.ToString();
 
             TextOptions contentOptions;
-            reportOptions.FontOptions.TextOptionsDictionary.TryGetValue(FormFieldTypes.ReportContent, out contentOptions);
+            reportOptions.FontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out contentOptions);
             // Unlike FormatFootnotes, the brackets are kept here, so other-spouse citation markers
             // show as [n] in superscript.
             return ReportUtils.FormatSuperscript(
@@ -989,7 +989,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                 var preferredFact = relationship.Facts.GetPreferred(FactTypeID.Marriage);
                 if (preferredFact != null)
                 {
-                    IncludedItemOptions iio = new IncludedItemOptions(preferredFact.Type);
+                    IncludedItemOptions iio = new IncludedItemOptions(preferredFact.Type.ID);
                     if (includedItemsLookup.ContainsKey(FactTypeID.Marriage))
                         iio = includedItemsLookup[FactTypeID.Marriage];
                     var formatter = (FactFormatInfo)preferredFact.Formatter.Clone();
@@ -1013,7 +1013,7 @@ namespace FTM.UI.PublishModule.Models.Reports
         private string GetFormattedPreferredName(IPerson person)
         {
             TextOptions options;
-            reportOptions.FontOptions.TextOptionsDictionary.TryGetValue(FormFieldTypes.ReportContent, out options);
+            reportOptions.FontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out options);
             string retVal = ReportUtils.FormatPersonName(person, includedItemsLookup[FactTypeID.Name]);
             retVal = FormatPlainTextToRtf(retVal, options);
 

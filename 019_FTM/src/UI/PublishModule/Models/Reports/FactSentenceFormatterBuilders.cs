@@ -78,4 +78,93 @@ namespace FTM.UI.PublishModule.Models.Reports
             };
         }
     }
+
+    /// <summary>
+    /// The formatter of an ancestor report's opening sentence (the person's name with the birth):
+    /// the name bold for an ancestor and plain for a child, the parentage after it, citations
+    /// when sources are included, private facts shown as the report says.
+    /// </summary>
+    public class AncestorNameAndBirthSentenceFormatterBuilder : GenealogyReportSentenceFormatterBuilder
+    {
+        private readonly IPerson _person;
+        private readonly IncludedItemOptions _nameOptions;
+        private readonly bool _includeSources;
+        private readonly bool _includePrivateFacts;
+        private readonly ICitationStringGenerator _citationGenerator;
+        private readonly bool _privatize;
+        private readonly bool _includeParentChildRelationType;
+        private readonly bool _isForChild;
+
+        public AncestorNameAndBirthSentenceFormatterBuilder(IPerson person, IncludedItemOptions nameOptions, bool includeSources, bool includePrivateFacts,
+            ICitationStringGenerator citationGenerator, bool privatize, bool includeParentChildRelationType, bool isForChild)
+        {
+            _person = person;
+            _nameOptions = nameOptions;
+            _includeSources = includeSources;
+            _includePrivateFacts = includePrivateFacts;
+            _citationGenerator = citationGenerator;
+            _privatize = privatize;
+            _includeParentChildRelationType = includeParentChildRelationType;
+            _isForChild = isForChild;
+        }
+
+        public override GenealogyFactSentenceFormatInfo BuildSentenceFormatter()
+        {
+            var nameStringType = _isForChild ? NameStringGeneratorFactory.NameStringType.Name : NameStringGeneratorFactory.NameStringType.BoldName;
+            var formatInfo = new AncestorFactSentenceFormatInfo
+            {
+                NameStringGenerator = new NameStringGeneratorFactory(_privatize, _nameOptions).GetNameStringGeneratorForNameType(nameStringType),
+                ParentageStringGenerator = new ParentageStringGenerator(new NameStringGenerator(_privatize, _nameOptions), _includeParentChildRelationType),
+                CitationStringGenerator = _includeSources ? _citationGenerator : null,
+                RootPerson = _person,
+                ShowPrivateFacts = _includePrivateFacts
+            };
+            formatInfo.Options |= FormatOptions.IncludeParentage | (_includeSources ? FormatOptions.IncludeCitations : FormatOptions.None);
+            return formatInfo;
+        }
+    }
+
+    /// <summary>
+    /// The formatter of an ancestor report's marriage sentence, written from the person's side:
+    /// the spouse's name bold when asked, citations when sources are included.
+    /// </summary>
+    public class AncestorMarriageFactSentenceFormatterBuilder : GenealogyReportSentenceFormatterBuilder
+    {
+        private readonly IPerson _person;
+        private readonly bool _includeSources;
+        private readonly bool _includePrivateFacts;
+        private readonly ICitationStringGenerator _citationGenerator;
+        private readonly bool _putSpouseInBoldText;
+        private readonly bool _privatize;
+        private readonly IncludedItemOptions _nameOptions;
+        private readonly bool _includeParentChildRelationType;
+
+        public AncestorMarriageFactSentenceFormatterBuilder(IPerson person, bool includeSources, bool includePrivateFacts, ICitationStringGenerator citationGenerator,
+            bool putSpouseInBoldText, bool privatize, IncludedItemOptions nameOptions, bool includeParentChildRelationType)
+        {
+            _person = person;
+            _includeSources = includeSources;
+            _includePrivateFacts = includePrivateFacts;
+            _citationGenerator = citationGenerator;
+            _putSpouseInBoldText = putSpouseInBoldText;
+            _privatize = privatize;
+            _nameOptions = nameOptions;
+            _includeParentChildRelationType = includeParentChildRelationType;
+        }
+
+        public override GenealogyFactSentenceFormatInfo BuildSentenceFormatter()
+        {
+            var nameStringType = _putSpouseInBoldText ? NameStringGeneratorFactory.NameStringType.BoldName : NameStringGeneratorFactory.NameStringType.Name;
+            var formatInfo = new AncestorFactSentenceFormatInfo
+            {
+                NameStringGenerator = new NameStringGeneratorFactory(_privatize, _nameOptions).GetNameStringGeneratorForNameType(nameStringType),
+                ParentageStringGenerator = new ParentageStringGenerator(new NameStringGenerator(_privatize, _nameOptions), _includeParentChildRelationType),
+                CitationStringGenerator = _includeSources ? _citationGenerator : null,
+                RootPerson = _person,
+                ShowPrivateFacts = _includePrivateFacts
+            };
+            formatInfo.Options |= FormatOptions.IncludeParentage | (_includeSources ? FormatOptions.IncludeCitations : FormatOptions.None);
+            return formatInfo;
+        }
+    }
 }
