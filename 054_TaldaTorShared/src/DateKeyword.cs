@@ -33,6 +33,9 @@ namespace TaldaTor.Shared
 		Date,
 		People,
 		// The keyword of a death date the calendar report skips.
-		DeathOutOfFocus
+		DeathOutOfFocus,
+		// The keywords of a marriage date that stands for the marriage (or its contract) itself.
+		Married,
+		Contract
 	}
 }

@@ -242,8 +242,8 @@ namespace FTM.UI.PublishModule
                     // The host form owns the dialog so it stays modal and centered over the main
                     // window.
                     dialog.ShowDialog((this.View as Control).FindForm());
-                    // Choosing no format counts as a cancel, just like the Cancel button.
-                    if (dialog.Result == DialogResult.Cancel || dialog.CSVExportFormat == CSVExportFormatTypes.None)
+                    // The dialog always has a format chosen (columns or rows); only Cancel stops the export.
+                    if (dialog.Result == DialogResult.Cancel)
                     {
                         cancel = true;
                     }

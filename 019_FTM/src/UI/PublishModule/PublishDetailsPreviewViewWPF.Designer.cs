@@ -155,7 +155,7 @@ namespace FTM.UI.PublishModule
 
             void AddItemToMenu(string textKey, Func<System.Windows.Visibility> checkVisibilityFunc, Action action)
             {
-                var item = new System.Windows.Controls.MenuItem { Header = Themes.Localized.Get(textKey) };
+                var item = new System.Windows.Controls.MenuItem { Header = FTM.Themes.Localized.Get(textKey) };
                 item.Click += (s, args) => action();
                 menu.Opened += (s, args) => item.Visibility = checkVisibilityFunc();
                 menu.Items.Add(item);

@@ -163,11 +163,11 @@ namespace FTM.UI.PublishModule.Models.Reports
 
                     // The body runs in the onComplete callback. The memory check after it assumes
                     // this batch has finished being prepared by then.
-                    factsManager.PreparePeopleFactBox(personsLookup, null, onlyPreferred: onlyPreferred, privatized: false,
-                        onComplete: peopleFactBox =>
+                    factsManager.PreparePeopleFactBox(personsLookup, null, onlyPreferred: onlyPreferred, addFactsToCache: false,
+                        boxScope: peopleFactBox =>
                         {
-                            factsManager.PrepareRelationshipsFactBox(relationshipsIds, null, onlyPreferred: onlyPreferred, privatized: false,
-                             onComplete: relationshipsFactbox =>
+                            factsManager.PrepareRelationshipsFactBox(relationshipsIds, null, onlyPreferred: onlyPreferred, addFactsToCache: false,
+                             boxScope: relationshipsFactbox =>
                              {
                                  // The parallel loop shares errorsLookup and each person's error
                                  // list, so every read or write of them takes this lock.
@@ -329,9 +329,9 @@ namespace FTM.UI.PublishModule.Models.Reports
 
         private void ErrorsToStrings(IEnumerable<DataChecker.ImprobableName> errors, IPerson person, List<string> errStrings, Func<DataChecker.ImprobableName, string> formatter)
         {
-            // When privatized is set, the surname, forename and name case-and-order findings are
+            // When privatized is set, the findings on the name itself (DataChecker's Name checks) are
             // left out. Cancellation stops the loop early.
-            foreach (var id in errors.TakeWhile(id => !CancelReportGeneration).Where(id => (privatized == true && (id != DataChecker.ImprobableName.Surnames && id != DataChecker.ImprobableName.Forenames && id != DataChecker.ImprobableName.NameCaseAndOrder)) || privatized == false))
+            foreach (var id in errors.TakeWhile(id => !CancelReportGeneration).Where(id => (privatized == true && (id & DataChecker.ImprobableName.Name) == 0) || privatized == false))
             {
                 try
                 {
@@ -348,14 +348,14 @@ namespace FTM.UI.PublishModule.Models.Reports
 
         private DataChecker.ImprobableDate BuildDataErrorFilter()
         {
-            // Combines the chosen flags into one mask. With nothing chosen the mask is Correct,
+            // Combines the chosen flags into one mask. With nothing chosen the mask is None,
             // and no findings pass the filter.
-            return ((ReportOptions.DataErrorsReportOptions)this.reportOptions).ErrorsToInclude.IncludedDateErrors.Aggregate(DataChecker.ImprobableDate.Correct, (x, y) => x | y);
+            return ((ReportOptions.DataErrorsReportOptions)this.reportOptions).ErrorsToInclude.IncludedDateErrors.Aggregate(DataChecker.ImprobableDate.None, (x, y) => x | y);
         }
 
         private DataChecker.ImprobableName BuildNameErrorFilter()
         {
-            return ((ReportOptions.DataErrorsReportOptions)this.reportOptions).ErrorsToInclude.IncludedNameErrors.Aggregate(DataChecker.ImprobableName.Correct, (x, y) => x | y);
+            return ((ReportOptions.DataErrorsReportOptions)this.reportOptions).ErrorsToInclude.IncludedNameErrors.Aggregate(DataChecker.ImprobableName.None, (x, y) => x | y);
         }
 	}
 }

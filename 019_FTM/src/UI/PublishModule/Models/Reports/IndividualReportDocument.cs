@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using System.Xml;
 using DevExpress.XtraReports.UI;
 using FTM.Charting.Shared.Utilities;
+using FTM.Data;
 using FTM.Shared;
 using FTM.UI.PublishModule.Utilities;
 using TaldaTor.Shared;
@@ -58,10 +59,10 @@ namespace FTM.UI.PublishModule.Models.Reports
             TextOptions textOptions;
             // TryGetValue leaves the options null when the key is missing, and later calls read
             // their font and colour without checking.
-            reportOptions.FontOptions.TextOptionsDictionary.TryGetValue((int)TextIDType.UserEditableText, out textOptions);
+            reportOptions.FontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out textOptions);
 
             TextOptions sourceTextOptions;
-            reportOptions.FontOptions.TextOptionsDictionary.TryGetValue((int)TextIDType.SourceBody, out sourceTextOptions);
+            reportOptions.FontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Sources, out sourceTextOptions);
 
             var nameOptions = ReportUtils.GetNameOptions(reportOptions.ItemsToIncludeOptions.IncludedItemsList);
             var personFormatInfo = ReportUtils.PersonFormatInfoFactory(nameOptions);
@@ -277,7 +278,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                     bool sharedFact = Utils.IsSharedFact(fact);
 
                     // shared facts are written in a later loop. Also checking this here prevents the inclusion of notes on shared facts in an individual report
-                    if (!sharedFact && !ReportUtils.FactIsPreferredNameFact(reportOptions.RootPerson, fact) && fact.Type.ID != FactTypeID.Gender)
+                    if (!sharedFact && !ReportUtils.FactIsPreferredNameFact(reportOptions.RootPerson, fact) && fact.Type.ID != FactTypeID.Sex)
                     {
                         // Indexing the lookup throws if the fact type has no included-item entry;
                         // only Name is given a fallback in GenerateReportSpecificData.
@@ -341,9 +342,9 @@ namespace FTM.UI.PublishModule.Models.Reports
                     //// loop through relationship facts
                     foreach (IFact fact in facts)
                     {
-                        // Facts whose type does not show in publish are left out, along with their
+                        // Facts whose type does not show in publish (with no type flag at all) are left out, along with their
                         // notes, but they still count toward facts.Count.
-                        if (null != fact.Type && 0 != (fact.Type.Info & FactTypeInfo.ShowsInPublish))
+                        if (null != fact.Type && 0 != (fact.Type.Info & FactTypeInfo.All))
                         {
                             List<int> sourceXrefList = null;
                             if (reportOptions.ItemsToIncludeOptions.CitationsInclude)
@@ -494,7 +495,7 @@ namespace FTM.UI.PublishModule.Models.Reports
 
                         // i still goes up for skipped items, so each row's sort index matches its
                         // item's position in the included list.
-                        if ((null == factType) || ((factType.Info & FactTypeInfo.ShowsInPublish) == 0))
+                        if ((null == factType) || ((factType.Info & FactTypeInfo.All) == 0))
                         {
                             i++;
                             continue;
@@ -755,7 +756,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                     //// Handles names with prefix or suffix
                     description = ((IPersonName) fact).ToString(nameFormat);
                 }
-                else if ((int) FactTypeID.Gender == (int) factType.ID)
+                else if ((int) FactTypeID.Sex == (int) factType.ID)
                 {
                     // The gender description comes from the person's sex, not from the fact's own
                     // text.
@@ -946,8 +947,8 @@ namespace FTM.UI.PublishModule.Models.Reports
                     personName = ReportUtils.FormatPersonName(person, nameOptions);
                 }
                 TextOptions tmpTextOptions;
-                reportOptions.FontOptions.TextOptionsDictionary.TryGetValue((int)TextIDType.Name, out tmpTextOptions);
-                // tmpTextOptions must exist for TextIDType.Name; a missing key leaves it null and
+                reportOptions.FontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out tmpTextOptions);
+                // tmpTextOptions must exist for the body text; a missing key leaves it null and
                 // this throws.
                 using(var tmpRtb = new RichTextBox {Font = tmpTextOptions.TextFont, ForeColor = Color.FromName(tmpTextOptions.TextColor), Text = personName})
                 {
@@ -985,7 +986,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                 ReportUtils.WriteElement(this.xmlWriter, "colLifespan", lifespan);                
 
                 // Gender
-                var genderFact = person.Facts.GetPreferred(FactTypeID.Gender);
+                var genderFact = person.Facts.GetPreferred(FactTypeID.Sex);
                 if (null != genderFact)
                 {
                     var factFormatInfoT = (FactFormatInfo)genderFact.Formatter.Clone();
@@ -996,7 +997,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                     string genderValue = genderFact.ToString(factFormatInfoT);
                     
                     TextOptions tmpTextOptions2;
-                    reportOptions.FontOptions.TextOptionsDictionary.TryGetValue((int)TextIDType.UserEditableText, out tmpTextOptions2);
+                    reportOptions.FontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out tmpTextOptions2);
                     // This control is disposed only in the else branch below; when citations are
                     // on it is left for the garbage collector.
                     var rtbForGender = new RichTextBox {Font = tmpTextOptions2.TextFont, ForeColor = Color.FromName(tmpTextOptions2.TextColor), Text = genderValue};
@@ -1004,7 +1005,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                     {
                         // Gender citations are numbered right after the name's, so they come
                         // before any from the fact list.
-                        genderValue = AppendSourcesForFact(tmpTextOptions2, genderValue, person.Facts.GetPreferred(FactTypeID.Gender));
+                        genderValue = AppendSourcesForFact(tmpTextOptions2, genderValue, person.Facts.GetPreferred(FactTypeID.Sex));
                     }
                     else
                     {
@@ -1017,8 +1018,8 @@ namespace FTM.UI.PublishModule.Models.Reports
 
                     // Unlike Name, gender has no fallback added to the lookup, so a fresh default
                     // options object is used for the label.
-                    var genderInfo = includedItemsLookup.ContainsKey((int)FactTypeID.Gender)
-                                         ? includedItemsLookup[(int)FactTypeID.Gender]
+                    var genderInfo = includedItemsLookup.ContainsKey((int)FactTypeID.Sex)
+                                         ? includedItemsLookup[(int)FactTypeID.Sex]
                                          : new IncludedItemOptions();
                     ReportUtils.WriteElement(this.xmlWriter, "colGenderType", ReportUtils.GetFormattedFactLabel(genderFact, genderInfo, 
                         reportOptions.ItemsToIncludeOptions.FactsUseShortPlaceName));
@@ -1165,7 +1166,7 @@ namespace FTM.UI.PublishModule.Models.Reports
         /// <returns>List of source id if any or else null</returns>
         public static List<int> GetFactSourceXref(ref List<SourceID> sourceXref, IFact fact)
         {
-            var citations = fact.Citations.GetAll();
+            var citations = ((ICitationContainer)fact).Citations.GetAll();
             var sourceXrefList = new List<int>(citations.Count);
             foreach (ICitation citation in citations)
             {

@@ -108,7 +108,7 @@ namespace FTM.UI.PublishModule.Models.Reports
 								ReportUtils.WriteElement(xmlWriter, "colBaptStatus", (fact.Date != null) ? "Date" : "PlaceText");
 							}
 
-							fact = person.Facts.GetPreferred(FactTypeID.Confirmed);
+							fact = person.Facts.GetPreferred(FactTypeID.ConfirmationLds);
 							if ((fact != null) && HasData(fact))
 							{
 								text = fact.ToString(factFormatLDS);
@@ -116,7 +116,7 @@ namespace FTM.UI.PublishModule.Models.Reports
 								ReportUtils.WriteElement(xmlWriter, "colConfStatus", (fact.Date != null) ? "Date" : "PlaceText");
 							}
 
-							fact = person.Facts.GetPreferred(FactTypeID.Initiatory);
+							fact = person.Facts.GetPreferred(FactTypeID.InitiatoryLds);
 							if ((fact != null) && HasData(fact))
 							{
 								text = fact.ToString(factFormatLDS);
@@ -124,7 +124,7 @@ namespace FTM.UI.PublishModule.Models.Reports
 								ReportUtils.WriteElement(xmlWriter, "colInitStatus", (fact.Date != null) ? "Date" : "PlaceText");
 							}
 
-							fact = person.Facts.GetPreferred(FactTypeID.Endowed);
+							fact = person.Facts.GetPreferred(FactTypeID.EndowmentLds);
 							if ((fact != null) && HasData(fact))
 							{
 								text = fact.ToString(factFormatLDS);
@@ -218,9 +218,9 @@ namespace FTM.UI.PublishModule.Models.Reports
 		{
 			List<FactTypeID> ordSingle = new List<FactTypeID>();
 			ordSingle.Add(FactTypeID.BaptismLds);
-			ordSingle.Add(FactTypeID.Confirmed);
-			ordSingle.Add(FactTypeID.Initiatory);
-			ordSingle.Add(FactTypeID.Endowed);
+			ordSingle.Add(FactTypeID.ConfirmationLds);
+			ordSingle.Add(FactTypeID.InitiatoryLds);
+			ordSingle.Add(FactTypeID.EndowmentLds);
 			ordSingle.Add(FactTypeID.SealedToParentsLDS);
 			foreach (FactTypeID ft in ordSingle)
 			{

@@ -49,11 +49,11 @@ namespace FTM.UI.PublishModule.Models.Reports
 				// "X" marks an ordinance only when a dated preferred fact exists; undated facts
 				// print as blank.
 				string baptism = ((fact != null) && (fact.Date != null)) ? "X" : string.Empty;
-				fact = person.Facts.GetPreferred(FactTypeID.Confirmed);
+				fact = person.Facts.GetPreferred(FactTypeID.ConfirmationLds);
 				string confirmation = ((fact != null) && (fact.Date != null)) ? "X" : string.Empty;
-				fact = person.Facts.GetPreferred(FactTypeID.Initiatory);
+				fact = person.Facts.GetPreferred(FactTypeID.InitiatoryLds);
 				string initiatory = ((fact != null) && (fact.Date != null)) ? "X" : string.Empty;
-				fact = person.Facts.GetPreferred(FactTypeID.Endowed);
+				fact = person.Facts.GetPreferred(FactTypeID.EndowmentLds);
 				string endowment = ((fact != null) && (fact.Date != null)) ? "X" : string.Empty;
 				fact = person.Facts.GetPreferred(FactTypeID.SealedToParentsLDS);
 				string sealParents = ((fact != null) && (fact.Date != null)) ? "X" : string.Empty;

@@ -119,7 +119,7 @@ namespace FTM.UI.PublishModule.Models.Reports
             if ( rel.Primary != null )
             {
                 string relID = rel.Primary.ID.ToString();
-                string relName = rel.Primary.FullNameReversed;
+                string relName = rel.Primary.ToString("R");
                 string relPrimaryID = rel.Primary.ID.ToString();
 
                 ReportUtils.WriteElement( xmlWriter, "colID1", relID );
@@ -136,7 +136,7 @@ namespace FTM.UI.PublishModule.Models.Reports
             if ( rel.Secondary != null )
             {
                 string relID = rel.Secondary.ID.ToString();
-                string relName = rel.Secondary.FullNameReversed;
+                string relName = rel.Secondary.ToString("R");
                 string relSecondaryID = rel.Secondary.ID.ToString();
 
                 ReportUtils.WriteElement( xmlWriter, "colID2", relID );

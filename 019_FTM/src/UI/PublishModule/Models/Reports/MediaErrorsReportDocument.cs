@@ -34,7 +34,7 @@ namespace FTM.UI.PublishModule.Models.Reports
 
 				List<MediaChecker.ImprobableMedia> improbableMediaWarnings = TaldaTor.Shared.MediaChecker.Default.CheckMediaForErrors
 				(
-					this.dbManager, media, TaldaTor.Shared.MediaChecker.All
+					this.dbManager, media, TaldaTor.Shared.MediaChecker.ImprobableMedia.All
 				);
 				// With IncludeMediaWithoutErrors set but no warnings, the inner loop runs zero
 				// times, so no row is written for that media.

@@ -60,7 +60,7 @@ namespace FTM.UI.PublishModule.Models.Reports
           foreach ( IMedia reference in references )
           {
             // Null check
-            object owner = reference.Owner;
+            object owner = (reference as IOwned)?.Owner;
             if ( owner != null )
             {
               // Only people, relationships, facts, citations and master sources produce a row; any
@@ -100,7 +100,7 @@ namespace FTM.UI.PublishModule.Models.Reports
               else if ( owner is IFact )
               {
                 IFact fact = ( IFact )owner;
-                object factOwner = fact.Owner;
+                object factOwner = (fact as IOwned)?.Owner;
                 // A fact owned by neither a person nor a relationship is skipped and adds no
                 // match.
                 if ( factOwner != null && factOwner is IPerson )

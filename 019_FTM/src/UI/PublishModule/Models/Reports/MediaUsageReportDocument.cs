@@ -67,7 +67,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                   break;
                 }
 
-                object owner = reference.Owner;
+                object owner = (reference as IOwned)?.Owner;
                 if ( owner == null )
                 {
                   continue;
@@ -110,7 +110,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                   else if ( owner is IFact )
                   {
                     IFact fact = ( IFact )owner;
-                    object factOwner = fact.Owner;
+                    object factOwner = (fact as IOwned)?.Owner;
                     if ( factOwner != null && factOwner is IPerson )
                     {
                       IPerson person = factOwner as IPerson;
@@ -218,7 +218,7 @@ namespace FTM.UI.PublishModule.Models.Reports
       }
       else if ( owner is IFact && reportOptions.ShowFactMedia )
       {
-        object factOwner = ( ( IFact )owner ).Owner;
+        object factOwner = ( ( IFact )owner as IOwned )?.Owner;
         if ( factOwner is IRelationship && RelationshipContainsIncludedPerson( ( IRelationship )factOwner ) )
         {
           includeMediaUsage = true;

@@ -150,29 +150,24 @@ namespace FTM.UI.PublishModule.Models.Reports
             }
             else
             {
-                // Uncertainty in date
+                // Uncertainty in date (this version's dates carry no estimated or inferred
+                // modifiers; a calculated one is the Calculated bit)
                 switch (date.Modifier)
                 {
                     case DateModifier.About:
-                    case DateModifier.AboutEstimate:
-                    case DateModifier.AboutCalculated:
-                    case DateModifier.AboutInferred:
+                    case DateModifier.About | DateModifier.Calculated:
                         retValue = PersonFormatUtilities.BioSentences.About + " " + date.Year;
                         break;
 
                     // After
                     case DateModifier.After:
-                    case DateModifier.AfterEstimate:
-                    case DateModifier.AfterCalculated:
-                    case DateModifier.AfterInferred:
+                    case DateModifier.After | DateModifier.Calculated:
                         retValue = PersonFormatUtilities.BioSentences.After + " " + date.Year;
                         break;
 
                     // Before
                     case DateModifier.Before:
-                    case DateModifier.BeforeEstimate:
-                    case DateModifier.BeforeCalculated:
-                    case DateModifier.BeforeInferred:
+                    case DateModifier.Before | DateModifier.Calculated:
                         retValue = PersonFormatUtilities.BioSentences.Before + " " + date.Year;
                         break;
 

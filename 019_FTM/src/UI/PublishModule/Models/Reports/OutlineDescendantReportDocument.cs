@@ -179,28 +179,19 @@ namespace FTM.UI.PublishModule.Models.Reports
 			}
 			else
 			{
-				// Every From/To variant collapses onto its base qualifier, and only the year is
-				// shown. For example, About 1850 gives "about 1850".
+				// Each qualifier shows with the year only (this version's dates carry no From/To
+				// variants). For example, About 1850 gives "about 1850".
 				switch (date.Modifier)
 				{
 					case DateModifier.About:
-					case DateModifier.FromAbout:
-					case DateModifier.ToAbout:
-					case DateModifier.FromToAbout:
 						value = PersonFormatUtilities.BioSentences.About + " " + date.Year;
 						break;
 					
 					case DateModifier.After:
-					case DateModifier.FromAfter:
-					case DateModifier.ToAfter:
-					case DateModifier.FromToAfter:
 						value = PersonFormatUtilities.BioSentences.After + " " + date.Year;
 						break;
 					
 					case DateModifier.Before:
-					case DateModifier.FromBefore:
-					case DateModifier.ToBefore:
-					case DateModifier.FromToBefore:
 						value = PersonFormatUtilities.BioSentences.Before + " " + date.Year;
 						break;
 					
@@ -304,7 +295,7 @@ namespace FTM.UI.PublishModule.Models.Reports
             }
             var factsString = new StringBuilder(" ");
 
-            List<IFact> factsTemp = ReportUtils.GetFactListForFactContainer(person, reportOptions.ItemsToIncludeOptions, dbManager, relationship);
+            List<IFact> factsTemp = new List<IFact>(ReportUtils.GetFactListForFactContainer(person, reportOptions.ItemsToIncludeOptions, dbManager, relationship));
 
             //filter out shared facts that don't belong to this relationship
             factsTemp = FilterSharedFactsNotAssociatedToRelationship(relationship, factsTemp);
@@ -351,7 +342,7 @@ namespace FTM.UI.PublishModule.Models.Reports
 					retList.AddRange(facts);
 				return retList;
 			}
-			List<IFact> relFacts = relationship.Facts.GetAll();
+			IList<IFact> relFacts = relationship.Facts.GetAll();
 			Dictionary<FactID, IFact> relFactsDict = new Dictionary<FactID, IFact>(relFacts.Count);
 			foreach (IFact factTemp in relFacts)
 			{

@@ -72,7 +72,7 @@ namespace FTM.UI.PublishModule.Models.Reports {
 
             mediaList = new MediaList();
             
-            if (ro.ReportType == PhotoAlbumReportType.Subject) {
+            if (ro.ReportType == PhotoAlbumReportType.Person) {
                 IMediaContainer imc = reportOptions.RootPerson as IMediaContainer;
                 if (imc != null && imc.Media != null) {
                     // Make sure we don't have duplicates
@@ -146,7 +146,7 @@ namespace FTM.UI.PublishModule.Models.Reports {
             foreach (IMedia m in list) {
                 if (m is IOwned) {
                     IOwned owner = m as IOwned;
-                    if (owner.Owner is IPerson && type == PhotoAlbumReportType.Subject) {
+                    if (owner.Owner is IPerson && type == PhotoAlbumReportType.Person) {
                         newList.Add(new Media(new MediaData(m)));
                     } else if (owner.Owner is IRelationship
                         && type == PhotoAlbumReportType.Relationship) {
@@ -215,7 +215,7 @@ namespace FTM.UI.PublishModule.Models.Reports {
                 // Subject reports, the person's Spouse property and preferred parents are used
                 // further down. Either way, colSpouse is written only once.
                 if (((PhotoAlbumReportOptions)this.reportOptions).ReportType
-                    != PhotoAlbumReportType.Subject) {
+                    != PhotoAlbumReportType.Person) {
                     IRelationship preferredMarriage = this.reportOptions.RootPerson.GetRelationship(((PhotoAlbumReportOptions)this.reportOptions).SelectedRelationshipId);
                     if (preferredMarriage != null) {
                         IPerson spouse = ReportUtils.GetSpouse(this.reportOptions.RootPerson, preferredMarriage);
@@ -248,7 +248,7 @@ namespace FTM.UI.PublishModule.Models.Reports {
                     ReportUtils.WriteElement(xmlWriter, "colDeathDate", this.reportOptions.RootPerson.Death.Date.ToString());
                 }
                 if (((PhotoAlbumReportOptions)this.reportOptions).ReportType
-                    == PhotoAlbumReportType.Subject) {
+                    == PhotoAlbumReportType.Person) {
                     if (this.reportOptions.RootPerson.Spouse != null) {
                         ReportUtils.WriteElement(xmlWriter, "colSpouse", ReportUtils.FormatPersonName(this.reportOptions.RootPerson.Spouse, ieNames));
                         personIdList.Add(this.reportOptions.RootPerson.Spouse.ID);

@@ -53,9 +53,8 @@ namespace FTM.UI.PublishModule.Models.Reports {
         #region Public Methods
         public override void SetupSavedElements() {
             base.SetupSavedElements();
-            // The "as" cast yields null if GetAllPlaces returns some other list type, and the
-            // foreach in GenerateReportSpecificData would then throw.
-            placeList = Utils.GetAllPlaces(this.dbManager) as List<IPlace>;
+            // Every place of the tree, in the order the place manager lists them.
+            placeList = new List<IPlace>(this.dbManager.Places.GetAll());
         }
 
         #endregion Public Methods
@@ -71,7 +70,7 @@ namespace FTM.UI.PublishModule.Models.Reports {
                 TextOptions pageOpts1;
 
                 reportOptions.FontOptions.TextOptionsDictionary.TryGetValue(
-                     (int)FontElements.DataItem, out pageOpts1);
+                     (int)TextType.Report_Body, out pageOpts1);
 
                 Dictionary<int, IPerson> personLookup = (reportOptions as SelectedIndividualReportOptions).PersonLookup;
                 PlaceUsageReportOptions ro = reportOptions as PlaceUsageReportOptions;

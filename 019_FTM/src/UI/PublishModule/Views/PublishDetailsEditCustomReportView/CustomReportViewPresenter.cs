@@ -1,5 +1,6 @@
 using FTM.Charting.Shared.Models;
 using FTM.UI.PublishModule.Models.ReportOptions;
+using FTM.UI.PublishModule.Models.Reports;
 using FTM.UI.PublishModule.Utilities;
 using FTM.UI.PublishModule.Views.Dialogs;
 using TaldaTor.Shared.Interfaces;
@@ -15,6 +16,15 @@ namespace FTM.UI.PublishModule.Views.PublishDetailsEditCustomReportView
 			ReportOptions = (SelectedIndividualReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.CustomIndividual, dbManager);
 
 			SetReportObject(new CustomReportWrapper());
+		}
+
+		/// <summary>
+		/// The report's rows as the older XML report document builds them from the present
+		/// options (the CSV export dialog writes them).
+		/// </summary>
+		public CustomReportDocument ReportDocument
+		{
+			get { return new CustomReportDocument(ReportOptions, DataManager); }
 		}
 
 		/// <summary>
