@@ -142,10 +142,10 @@ namespace FTM.UI.PublishModule.Models.ReportOptions
 			}
 
 			// sort primarily by Person > infodata > indURName
-			itemsToIncludeOptions.PrimarySortField.SortFieldFactTypeId = FactTypeID.Name;
+			itemsToIncludeOptions.PrimarySortField = new FactSortField { SortFieldFactTypeId = FactTypeID.Name };
 
 			// sort secondarily by RelationshipFact (Start Date Fact) > focus on Start Date property
-			itemsToIncludeOptions.SecondarySortField.SortFieldFactTypeId = FactTypeID.Marriage;
+			itemsToIncludeOptions.SecondarySortField = new FactSortField { SortFieldFactTypeId = FactTypeID.Marriage };
 			itemsToIncludeOptions.SecondarySortField.SortFactProperty = SortFactProperty.PropertyStart;
 
 			// remove notes

@@ -185,17 +185,16 @@ namespace FTM.UI.PublishModule.Models.Reports
 
                                     var person = x.Value;
 
-                                    IList<IFact> personFacts = null;
-                                    if (peopleFactBox.FactsByPerson.ContainsKey(person.ID))
-                                        personFacts = peopleFactBox.FactsByPerson[person.ID];
+                                    IList<IFact> personFacts = peopleFactBox.GetPreparedFactsForPerson((int)person.ID);
 
                                     foreach (IFact f in personFacts ?? new List<IFact>())
                                     {
                                         if (f == null) continue;
                                         IList<DataChecker.ImprobableDate> foundIdates = new List<DataChecker.ImprobableDate>();
-                                        // A false result means the fact has improbable dates. Only
+                                        // An empty result means the fact has no improbable dates. Only
                                         // dates whose flag is in the report filter are kept.
-                                        dataErrRes = checker.IsFactLogical(f, out foundIdates);
+                                        foundIdates = checker.CheckPersonFactForErrors(person, f as IOwned, f, f.Date);
+                                        dataErrRes = foundIdates.Count == 0;
 
                                         // When privatized is set, only birth, death, christening
                                         // and burial facts keep their findings.
@@ -231,9 +230,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                                         return;
                                     }
 
-                                    List<IRelationship> personRelations = null;
-                                    if (relationshipsFactbox.RelationshipsByPerson.ContainsKey(person.ID))
-                                        personRelations = new List<IRelationship>(relationshipsFactbox.RelationshipsByPerson[person.ID]);
+                                    List<IRelationship> personRelations = new List<IRelationship>(person.GetRelationships());
 
                                     foreach (var rel in personRelations ?? new List<IRelationship>())
                                     {
@@ -243,7 +240,13 @@ namespace FTM.UI.PublishModule.Models.Reports
                                         }
 
                                         if (rel == null) continue;
-                                        dataErrRes = checker.IsRelationshipLogical(rel, out var foundIdates);
+                                        // The couple's facts, each checked from the person's side.
+                                        var relFactErrors = new List<Tuple<IFact, DataChecker.ImprobableDate>>();
+                                        foreach (IFact relFact in relationshipsFactbox.GetPreparedFactsForRelationship((int)rel.ID) ?? new List<IFact>())
+                                            if (relFact != null)
+                                                relFactErrors.AddRange(checker.CheckPersonFactForErrors(person, relFact as IOwned, relFact, relFact.Date).Select(d => Tuple.Create(relFact, d)));
+                                        var foundIdates = relFactErrors.Select(t => t.Item2).ToList();
+                                        dataErrRes = foundIdates.Count == 0;
                                         lock (errorsLookupLockObject)
                                         {
                                             if (!dataErrRes)
@@ -258,10 +261,10 @@ namespace FTM.UI.PublishModule.Models.Reports
                                                     // are always filed under the person being checked.
                                                     if (person != null)
                                                         relPerson = person;
-                                                    else if (rel.Person1 != null && rel.Person1.ID != person.ID && factsManager != null)
-                                                        relPerson = peopleFactBox.PeopleByID[rel.Person1.ID];
-                                                    else if (rel.Person2 != null && rel.Person2.ID != person.ID && factsManager != null)
-                                                        relPerson = peopleFactBox.PeopleByID[rel.Person2.ID];
+                                                    else if (rel.Primary != null && factsManager != null)
+                                                        relPerson = rel.Primary;
+                                                    else if (rel.Secondary != null && factsManager != null)
+                                                        relPerson = rel.Secondary;
 
                                                     if (relPerson != null)
                                                         tuple = errorsLookup.FirstOrDefault(t => t.Item1.ID == relPerson.ID);
@@ -273,9 +276,11 @@ namespace FTM.UI.PublishModule.Models.Reports
                                                         errorsLookup.Add(tuple);
                                                     }
                                                 // The same relationship can be checked for both
-                                                // partners. Duplicate texts within one person's list
-                                                // are dropped in ErrorsToString.
-                                                ErrorsToString(foundIdates.ToList(), person, rel, tuple.Item2);
+                                                // partners. Each finding is worded with the fact it
+                                                // was found on; duplicate texts within one person's
+                                                // list are dropped in ErrorsToString.
+                                                foreach (var factError in relFactErrors.Where(t => foundIdates.Contains(t.Item2)))
+                                                    ErrorsToString(new List<DataChecker.ImprobableDate> { factError.Item2 }, person, factError.Item1, tuple.Item2);
                                                 }
                                             }
                                         }
