@@ -52,16 +52,16 @@ namespace FTM.UI.PublishModule.Reports
         protected override void SetupReportSpecificSections()
         {
             TextOptions options;
-            this.fontOptions.TextOptionsDictionary.TryGetValue((int)IndexColumnTextOptionsDictionaryKeys.BookTitle, out options);
+            this.fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Title, out options);
             if (options != null)
                 ReportUtils.SetControlOptions(this.xrLabelReportTitle, options, false);
 
-            this.fontOptions.TextOptionsDictionary.TryGetValue((int)IndexColumnTextOptionsDictionaryKeys.ChapterTextBlock, out options);
+            this.fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Headers, out options);
             if (options != null)
                 ReportUtils.SetControlOptions(this.xrLabelFirstLetter, options, true);
 
             //Set the font for the index entry label
-            this.fontOptions.TextOptionsDictionary.TryGetValue((int)IndexColumnTextOptionsDictionaryKeys.IndexRegularText, out options);
+            this.fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out options);
             if (options != null)
                 ReportUtils.SetControlOptions(this.xrLabelPersonIndexInfo, options, false);
 

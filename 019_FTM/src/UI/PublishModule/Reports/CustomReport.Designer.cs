@@ -56,13 +56,13 @@ namespace FTM.UI.PublishModule.Reports
 
             TextOptions options;
 
-            fontOptions.TextOptionsDictionary.TryGetValue(ReportFontOptions.PersonMiddle, out options);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out options);
             xrDataPerson.SetControlOptions(options, false);
 
-            fontOptions.TextOptionsDictionary.TryGetValue(ReportFontOptions.HeadingMiddle, out options);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Headers, out options);
             xrLabelType.SetControlOptions(options, false);
 
-            fontOptions.TextOptionsDictionary.TryGetValue(ReportFontOptions.DataLeft, out options);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out options);
             xrDataData.SetControlOptions(options, false);
 
             xrLine1.Width = width;

@@ -63,16 +63,16 @@ namespace FTM.UI.PublishModule.Reports
         {
             // Get the font info
             TextOptions options;
-            fontOptions.TextOptionsDictionary.TryGetValue((int)TextOptionsTypeEnum.Data, out options);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out options);
             ReportUtils.SetControlOptions(xrDataPerson, options, false);
 
-            fontOptions.TextOptionsDictionary.TryGetValue((int)TextOptionsTypeEnum.LabelStrong, out options);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_BodyLabel, out options);
             ReportUtils.SetControlOptions(xrLabelType, options, false);
             ReportUtils.SetControlOptions(xrDataSourceNo, options, false);
             ReportUtils.SetControlOptions(xrLabelNotes, options);
             ReportUtils.SetControlOptions(xrLabelRating, options);
 
-            fontOptions.TextOptionsDictionary.TryGetValue((int)TextOptionsTypeEnum.DataStrong, out options);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out options);
             ReportUtils.SetControlOptions(xrDataFactData, options, false);
             ReportUtils.SetControlOptions(xrDataSourceCitation, options, false);
             ReportUtils.SetControlOptions(xrRichTextNotes, options, false);

@@ -26,7 +26,7 @@ namespace FTM.UI.PublishModule.Reports
         private IndexOfIndividualsReportOptions iiro;      // Report options
 
         private bool showDivider;
-        private IndexOfIndividualsReportOptions.IndexListType listType;
+        private IndexListType listType;
 
         #endregion
 
@@ -119,59 +119,59 @@ namespace FTM.UI.PublishModule.Reports
         {
             // Each header label and its data label share one visibility, so a column never shows a
             // heading without values or values without a heading.
-            xrLabelPerId.Visible = listType == IndexOfIndividualsReportOptions.IndexListType.IndexWithIDs;
+            xrLabelPerId.Visible = listType == IndexListType.IndexWithIDs;
             xrLabelPerIdData.Visible = xrLabelPerId.Visible;
 
             xrLabelName.Visible = true;
             xrLabelNameData.Visible = xrLabelName.Visible;
 
             xrLabelBirth.Visible
-                = listType == IndexOfIndividualsReportOptions.IndexListType.IndexKeyDates
-                || listType == IndexOfIndividualsReportOptions.IndexListType.Birthday;
+                = listType == IndexListType.Index
+                || listType == IndexListType.Birthday;
             xrLabelBirthData.Visible = xrLabelBirth.Visible;
 
-            xrLabelBirthday.Visible = listType == IndexOfIndividualsReportOptions.IndexListType.Birthday;
+            xrLabelBirthday.Visible = listType == IndexListType.Birthday;
             xrLabelBirthdayData.Visible = xrLabelBirthday.Visible;
 
-            xrLabelLifespan.Visible = listType == IndexOfIndividualsReportOptions.IndexListType.IndexWithIDs;
+            xrLabelLifespan.Visible = listType == IndexListType.IndexWithIDs;
             xrLabelLifespanData.Visible = xrLabelLifespan.Visible;
 
             xrLabelMarriage.Visible
-                = listType == IndexOfIndividualsReportOptions.IndexListType.IndexKeyDates
-                || listType == IndexOfIndividualsReportOptions.IndexListType.Anniversary;
+                = listType == IndexListType.Index
+                || listType == IndexListType.Anniversary;
             xrLabelMarriageData.Visible = xrLabelMarriage.Visible;
 
             // && binds tighter than ||. Death shows for every key-dates list, and for a birthday
             // list only when deceased people are included.
             xrLabelDeath.Visible
-                = listType == IndexOfIndividualsReportOptions.IndexListType.IndexKeyDates
-                || listType == IndexOfIndividualsReportOptions.IndexListType.Birthday && !iiro.LivingOnly;
+                = listType == IndexListType.Index
+                || listType == IndexListType.Birthday && !iiro.LivingOnly;
             xrLabelDeathData.Visible = xrLabelDeath.Visible;
 
             // Age at death only makes sense when deceased people are listed, so living-only
             // birthday lists drop it.
-            xrLabelAge.Visible = listType == IndexOfIndividualsReportOptions.IndexListType.Birthday && !iiro.LivingOnly;
+            xrLabelAge.Visible = listType == IndexListType.Birthday && !iiro.LivingOnly;
             xrLabelAgeData.Visible = xrLabelAge.Visible;
 
-            xrLabelRelId.Visible = listType == IndexOfIndividualsReportOptions.IndexListType.IndexWithIDs;
+            xrLabelRelId.Visible = listType == IndexListType.IndexWithIDs;
             xrLabelRelIdData.Visible = xrLabelRelId.Visible;
 
             // Spouse appears in the key-dates, with-IDs and anniversary lists, but not in the
             // birthday or contacts lists.
             xrLabelSpouseName.Visible
-                = listType == IndexOfIndividualsReportOptions.IndexListType.IndexKeyDates
-                || listType == IndexOfIndividualsReportOptions.IndexListType.IndexWithIDs
-                || listType == IndexOfIndividualsReportOptions.IndexListType.Anniversary;
+                = listType == IndexListType.Index
+                || listType == IndexListType.IndexWithIDs
+                || listType == IndexListType.Anniversary;
             xrLabelSpouseNameData.Visible = xrLabelSpouseName.Visible;
 
-            xrLabelAnniv.Visible = listType == IndexOfIndividualsReportOptions.IndexListType.Anniversary;
+            xrLabelAnniv.Visible = listType == IndexListType.Anniversary;
             xrLabelAnnivData.Visible = xrLabelAnniv.Visible;
 
-            xrLabelAddress.Visible = listType == IndexOfIndividualsReportOptions.IndexListType.Contacts;
+            xrLabelAddress.Visible = listType == IndexListType.Contacts;
             xrLabelAddressData.Visible = xrLabelAddress.Visible;
-            xrLabelEmail.Visible = listType == IndexOfIndividualsReportOptions.IndexListType.Contacts;
+            xrLabelEmail.Visible = listType == IndexListType.Contacts;
             xrLabelEmailData.Visible = xrLabelEmail.Visible;
-            xrLabelPhone.Visible = listType == IndexOfIndividualsReportOptions.IndexListType.Contacts;
+            xrLabelPhone.Visible = listType == IndexListType.Contacts;
             xrLabelPhoneData.Visible = xrLabelPhone.Visible;
         }
 
@@ -182,27 +182,27 @@ namespace FTM.UI.PublishModule.Reports
         {
             // Each list type owns one layout method. A type not matched here keeps the designer
             // positions.
-            if (listType == IndexOfIndividualsReportOptions.IndexListType.IndexKeyDates)
+            if (listType == IndexListType.Index)
             {
                 SetControlLayoutIndex();
                 return;
             }
-            if (listType == IndexOfIndividualsReportOptions.IndexListType.IndexWithIDs)
+            if (listType == IndexListType.IndexWithIDs)
             {
                 SetControlLayoutIndexWithIDs();
                 return;
             }
-            if (listType == IndexOfIndividualsReportOptions.IndexListType.Anniversary)
+            if (listType == IndexListType.Anniversary)
             {
                 SetControlLayoutAnniversary();
                 return;
             }
-            if (listType == IndexOfIndividualsReportOptions.IndexListType.Birthday)
+            if (listType == IndexListType.Birthday)
             {
                 SetControlLayoutBirthday();
                 return;
             }
-            if (listType == IndexOfIndividualsReportOptions.IndexListType.Contacts)
+            if (listType == IndexListType.Contacts)
             {
                 SetControlLayoutContacts();
                 return;
@@ -379,7 +379,7 @@ namespace FTM.UI.PublishModule.Reports
             TextOptions textOptions;
 
             // Font style for header
-            fontOptions.TextOptionsDictionary.TryGetValue((int)TextStyle.ReportIndex, out textOptions);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Headers, out textOptions);
             ReportUtils.SetControlOptions(this.xrLabelPerId, textOptions, false);
             ReportUtils.SetControlOptions(this.xrLabelName, textOptions, false);
             ReportUtils.SetControlOptions(this.xrLabelBirth, textOptions, false);
@@ -396,7 +396,7 @@ namespace FTM.UI.PublishModule.Reports
             ReportUtils.SetControlOptions(this.xrLabelPhone, textOptions, false);
 
             // Font style for members
-            fontOptions.TextOptionsDictionary.TryGetValue((int)TextStyle.ReportIndexData, out textOptions);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out textOptions);
             ReportUtils.SetControlOptions(this.xrLabelPerIdData, textOptions, false);
             ReportUtils.SetControlOptions(this.xrLabelNameData, textOptions, false);
             ReportUtils.SetControlOptions(this.xrLabelBirthData, textOptions, false);
@@ -434,7 +434,7 @@ namespace FTM.UI.PublishModule.Reports
         /// Setting this after InitializeFromOptions overrides the list type taken from the options.
         /// It must be set before SetupReportSpecificSections runs to affect visibility and layout.
         /// </summary>
-        public IndexOfIndividualsReportOptions.IndexListType ListType
+        public IndexListType ListType
         {
             get { return this.listType; }
             set { this.listType = value; }

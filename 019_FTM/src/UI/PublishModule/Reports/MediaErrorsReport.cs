@@ -52,13 +52,13 @@ namespace FTM.UI.PublishModule.Reports
 		{
 			Charting.Shared.Models.TextOptions options;
 
-			fontOptions.TextOptionsDictionary.TryGetValue(FmtElements.eMediaErrorNum, out options);
+			fontOptions.TextOptionsDictionary.TryGetValue((int)Charting.Shared.Models.TextType.Report_Body, out options);
 			ReportUtils.SetControlOptions(xrDataErrors, options);
 
-			fontOptions.TextOptionsDictionary.TryGetValue(FmtElements.eMediaErrFilename, out options);
+			fontOptions.TextOptionsDictionary.TryGetValue((int)Charting.Shared.Models.TextType.Report_BodyLabel, out options);
 			ReportUtils.SetControlOptions(xrLabelFilename, options);
 
-			fontOptions.TextOptionsDictionary.TryGetValue(FmtElements.eMediaErrTitle, out options);
+			fontOptions.TextOptionsDictionary.TryGetValue((int)Charting.Shared.Models.TextType.Report_Body, out options);
 			ReportUtils.SetControlOptions(xrDataMediaTitle, options);
 			ReportUtils.SetControlOptions(xrDataFilename, options);
 

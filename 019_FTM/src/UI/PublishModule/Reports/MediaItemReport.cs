@@ -114,11 +114,11 @@ namespace FTM.UI.PublishModule.Reports
                 {
                     try
                     {
-                        if (_media.Filename.IsAwalk())
+                        if (ImageUtils.IsAwalk(_media.Filename))
                         {
                             // The image is copied into a new Bitmap so the report keeps an image
                             // that does not depend on the source after loading.
-                            xrPictMedia.Image = new Bitmap(ImageUtils.GetImageAwalk(_media.Filename));
+                            xrPictMedia.Image = new Bitmap(FTM.Shared.Controls.ImageProcessing.ImageUtils.GetImageFromTap(_media.Filename));
                         }
                         else
                         {
@@ -136,7 +136,7 @@ namespace FTM.UI.PublishModule.Reports
                     {
                         // If loading the file fails for any reason, the media's own image is
                         // printed instead.
-                        xrPictMedia.Image = new Bitmap(_media.GetMediaImage());
+                        xrPictMedia.Image = new Bitmap(ImageUtils.GetMediaImage(_media));
                     }
                     finally
                     {

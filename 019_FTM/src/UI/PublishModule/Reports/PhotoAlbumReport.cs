@@ -210,7 +210,7 @@ namespace FTM.UI.PublishModule.Reports
                         {
                             if (ImageUtils.IsAwalk(new FileInfo(media.Filename)))
                             {
-                                picBox.Image = ImageUtils.GetImageAwalk(media.Filename);
+                                picBox.Image = FTM.Shared.Controls.ImageProcessing.ImageUtils.GetImageFromTap(media.Filename);
                             }
                             else
                             {

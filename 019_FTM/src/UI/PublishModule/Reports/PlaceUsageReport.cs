@@ -46,13 +46,13 @@ namespace FTM.UI.PublishModule.Reports
 		protected override void SetupReportSpecificSections()
 		{
 			FTM.Charting.Shared.Models.TextOptions options;
-			this.fontOptions.TextOptionsDictionary.TryGetValue((int)FTM.UI.PublishModule.Utilities.PublishingUtility.PublishingStyles.ReportSubtitle2, out options);
+			this.fontOptions.TextOptionsDictionary.TryGetValue((int)FTM.Charting.Shared.Models.TextType.Report_Headers, out options);
 			ReportUtils.SetControlOptions(this.xrDataPlaceTitle, options, false);
 
-			this.fontOptions.TextOptionsDictionary.TryGetValue((int)FTM.UI.PublishModule.Utilities.PublishingUtility.PublishingStyles.ReportSubtitle3, out options);
+			this.fontOptions.TextOptionsDictionary.TryGetValue((int)FTM.Charting.Shared.Models.TextType.Report_BodyLabel, out options);
 			ReportUtils.SetControlOptions(this.xrLabelFactType, options, false);
 
-			this.fontOptions.TextOptionsDictionary.TryGetValue((int)FTM.UI.PublishModule.Utilities.PublishingUtility.PublishingStyles.ReportBody1, out options);
+			this.fontOptions.TextOptionsDictionary.TryGetValue((int)FTM.Charting.Shared.Models.TextType.Report_Body, out options);
 			ReportUtils.SetControlOptions(this.xrDataPerson, options, false);
 			ReportUtils.SetControlOptions(this.xrDataFactData, options, false);
 

@@ -50,13 +50,13 @@ namespace FTM.UI.PublishModule.Reports
 		{
 			TextOptions options;
 
-			fontOptions.TextOptionsDictionary.TryGetValue(ReportFontOptions.PersonMiddle, out options);
+			fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out options);
 			xrDataPerson.SetControlOptions(options, false);
 
-			fontOptions.TextOptionsDictionary.TryGetValue(ReportFontOptions.HeadingMiddle, out options);
+			fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Headers, out options);
 			xrLabelNote.SetControlOptions(options, false);
 
-			fontOptions.TextOptionsDictionary.TryGetValue(ReportFontOptions.DataLeft, out options);
+			fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out options);
 			xrDataNote.SetControlOptions(options, false);
 
 			xrLineTitle.Width = width;

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing.Printing;
+using System.Threading.Tasks;
 using DevExpress.XtraReports.UI;
 using FTM.Shared;
 using FTM.UI.PublishModule.Models;
@@ -94,14 +95,13 @@ namespace FTM.UI.PublishModule.Reports
             primaryDisplayFieldInitialHeight = xrLabelPrimaryField.Height;
         }
 
-        public override void GenerateReport()
+        public override Task GenerateReport()
         {
             // Outside book mode the base class generates the report, and bookmarks are left as
             // they are.
             if (!inBookMode)
             {
-                base.GenerateReport();
-                return;
+                return base.GenerateReport();
             }
             try
             {
@@ -115,6 +115,7 @@ namespace FTM.UI.PublishModule.Reports
             catch
             {
             }
+            return Task.FromResult(true);
         }
 
         /// <summary>

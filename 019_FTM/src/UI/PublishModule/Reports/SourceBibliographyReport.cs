@@ -31,7 +31,7 @@ namespace FTM.UI.PublishModule.Reports
 			InitializeComponent();
 
 			this.reportName = "SourceBibliographyReport";
-			this.Name = Resources.SourceReportsResource.SourceReport_B_Bibliography;
+			this.Name = SourceReportsResource.SourceReport_B_Bibliography;
 		}
 
 		#endregion
@@ -42,7 +42,7 @@ namespace FTM.UI.PublishModule.Reports
 		{
 			FTM.Charting.Shared.Models.TextOptions options;
 			// If the style is missing, options stays null and is passed on as null.
-			this.fontOptions.TextOptionsDictionary.TryGetValue((int)FTM.UI.PublishModule.Utilities.PublishingUtility.PublishingStyles.ReportBody1, out options);
+			this.fontOptions.TextOptionsDictionary.TryGetValue((int)FTM.Charting.Shared.Models.TextType.Report_Body, out options);
 			ReportUtils.SetControlOptions(this.xrDataSourceBibliography, options, false);
 			this.xrLineTitle.Width = this.width;
 			this.xrLineDivider.Width = this.width;

@@ -75,14 +75,14 @@ namespace FTM.UI.PublishModule.Reports {
       TextOptions textOptions;
 
       // get the text options for the report title
-      fontOptions.TextOptionsDictionary.TryGetValue((int)TextOptionId.TableOfContentsReportTitle, out textOptions);
+      fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Title, out textOptions);
       // TryGetValue leaves textOptions null when no title entry exists; the title then keeps the
       // font and layout from the resource file.
       if (textOptions != null)
         ReportUtils.SetControlOptions(xrLabelReportTitle, textOptions, false);
 
       // Get text options for the name and page labels
-      fontOptions.TextOptionsDictionary.TryGetValue((int)TextOptionId.TableOfContentsReport, out textOptions);
+      fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out textOptions);
 
       // The same options go to both name and page labels so the item name and its page number
       // share one font; when no entry exists both keep their designer settings.
