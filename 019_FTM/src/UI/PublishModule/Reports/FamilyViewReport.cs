@@ -12,6 +12,8 @@ namespace FTM.UI.PublishModule.Reports
     using FTM.UI.PublishModule.Models.ReportOptions;
     using TaldaTor.Shared.Interfaces;
     using FTM.UI.Common;
+    using FTM.Shared;
+    using FTM.Charting.Shared.Models;
 
     public partial class FamilyViewReport : BaseReport
     {
@@ -218,7 +220,7 @@ namespace FTM.UI.PublishModule.Reports
             TextOptions option;
             // TryGetValue leaves option null when the font setting is missing, and null is what
             // gets passed on.
-            fontOptions.TextOptionsDictionary.TryGetValue((int)ReportFontOptions.SpouseAndChildren_NameFont, out option);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Headers, out option);
             ReportUtils.SetControlOptions(xrPersonName, option);
             ReportUtils.SetControlOptions(xrFatherName, option);
             ReportUtils.SetControlOptions(xrMotherName, option);
@@ -244,7 +246,7 @@ namespace FTM.UI.PublishModule.Reports
             ReportUtils.SetControlOptions(xrLabelDeath, option, true);
 
             // Label
-            fontOptions.TextOptionsDictionary.TryGetValue((int)ReportFontOptions.SpouseAndChildren_LabelFont, out option);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_BodyLabel, out option);
             ReportUtils.SetControlOptions(xrLabelBorn1, option, true);
             ReportUtils.SetControlOptions(xrLabelDied1, option, true);
             ReportUtils.SetControlOptions(xrLabelBorn2, option, true);
@@ -252,7 +254,7 @@ namespace FTM.UI.PublishModule.Reports
             ReportUtils.SetControlOptions(xrLabelMarriage, option, true);
 
             // Address
-            fontOptions.TextOptionsDictionary.TryGetValue((int)ReportFontOptions.SpouseAndChildren_AddressFont, out option);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out option);
             ReportUtils.SetControlOptions(xrPersonLifespan, option);
             ReportUtils.SetControlOptions(xrFatherLifespan, option);
             ReportUtils.SetControlOptions(xrMotherLifespan, option);

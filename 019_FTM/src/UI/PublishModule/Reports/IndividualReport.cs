@@ -123,7 +123,7 @@ namespace FTM.UI.PublishModule.Reports
             reportName = "IndividualReport";
             // The report's display name comes from the resource strings, so it follows the user's
             // language.
-            base.Name = FTM.UI.PublishModule.Reports.PersonReportsResource.PersonReport_A_Individual;
+            base.Name = PersonReportsResource.PersonReport_A_Individual;
 
         }
 
@@ -138,7 +138,7 @@ namespace FTM.UI.PublishModule.Reports
             // Shared report field font formats
             TextOptions sharedFactFontOptions;
             fontOptions.TextOptionsDictionary.TryGetValue(
-                (int)TextBlockItemType.Header, out sharedFactFontOptions);
+                (int)TextType.Report_Headers, out sharedFactFontOptions);
             ReportUtils.SetControlOptions(xrLabelSummary,
                 sharedFactFontOptions, false);
             ReportUtils.SetControlOptions(xrRichTextPersonName,
@@ -156,7 +156,7 @@ namespace FTM.UI.PublishModule.Reports
 
             // Label row
             fontOptions.TextOptionsDictionary.TryGetValue(
-                (int)TextBlockItemType.MajorFacts, out sharedFactFontOptions);
+                (int)TextType.Report_BodyLabel, out sharedFactFontOptions);
             ReportUtils.SetControlOptions(xrLabelPersonGender,
                 sharedFactFontOptions, false);
             ReportUtils.SetControlOptions(xrLabelPersonFather,
@@ -171,7 +171,7 @@ namespace FTM.UI.PublishModule.Reports
                 sharedFactFontOptions, false);
 
             fontOptions.TextOptionsDictionary.TryGetValue(
-               (int)TextBlockItemType.Regular, out sharedFactFontOptions);
+               (int)TextType.Report_Body, out sharedFactFontOptions);
             ReportUtils.SetControlOptions(xrPersonLifespan,
                 sharedFactFontOptions, false);
             ReportUtils.SetControlOptions(xrRichTextPersonGender,
@@ -188,7 +188,7 @@ namespace FTM.UI.PublishModule.Reports
                sharedFactFontOptions, false);
 
             fontOptions.TextOptionsDictionary.TryGetValue(
-               (int)TextBlockItemType.FootnoteData, out sharedFactFontOptions);
+               (int)TextType.Report_Sources, out sharedFactFontOptions);
             ReportUtils.SetControlOptions(xrDataSource,
                 sharedFactFontOptions, false);
             ReportUtils.SetControlOptions(xrXRefSource,

@@ -76,7 +76,7 @@ namespace FTM.UI.PublishModule.Reports
             Charting.Shared.Models.TextOptions options;
             // Header labels take the HeaderLabel0 font options. The same variable is then reused
             // for the data cells with the Label0 options.
-            this.fontOptions.TextOptionsDictionary.TryGetValue((int)Utilities.ReportUtils.ReportItem.HeaderLabel0, out options);
+            this.fontOptions.TextOptionsDictionary.TryGetValue((int)Charting.Shared.Models.TextType.Report_Headers, out options);
             Utilities.ReportUtils.SetControlOptions(this.xrLabelName, options, false);
             Utilities.ReportUtils.SetControlOptions(this.xrLabelBirthDate, options, false);
             Utilities.ReportUtils.SetControlOptions(this.xrLabelRelationship, options, false);
@@ -84,7 +84,7 @@ namespace FTM.UI.PublishModule.Reports
             Utilities.ReportUtils.SetControlOptions(this.xrLabelCanon, options, false);
 
 
-            this.fontOptions.TextOptionsDictionary.TryGetValue((int)Utilities.ReportUtils.ReportItem.Label0, out options);
+            this.fontOptions.TextOptionsDictionary.TryGetValue((int)Charting.Shared.Models.TextType.Report_Body, out options);
 
             Utilities.ReportUtils.SetControlOptions(this.xrDataPerson, options, false);
             Utilities.ReportUtils.SetControlOptions(this.xrDataBirthDate, options, false);

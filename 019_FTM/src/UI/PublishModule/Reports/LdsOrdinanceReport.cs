@@ -82,9 +82,9 @@ namespace FTM.UI.PublishModule.Reports
             TextOptions to;
             // TryGetValue leaves 'to' at its default when the chart item is missing, and that
             // value is still passed on.
-            fontOptions.TextOptionsDictionary.TryGetValue((int)FTM.Charting.Shared.Models.ChartItem.PersonReportFather, out to);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Headers, out to);
             ReportUtils.SetControlOptions(this.xrPersonName, to, true);
-            fontOptions.TextOptionsDictionary.TryGetValue((int)FTM.Charting.Shared.Models.ChartItem.PersonReportFatherLabels, out to);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_BodyLabel, out to);
             ReportUtils.SetControlOptions(this.xrLabelFSID, to);
             ReportUtils.SetControlOptions(this.xrLabelBirth, to);
             ReportUtils.SetControlOptions(this.xrLabelDeath, to);
@@ -95,7 +95,7 @@ namespace FTM.UI.PublishModule.Reports
             ReportUtils.SetControlOptions(this.xrLabelEndow, to, true);
             ReportUtils.SetControlOptions(this.xrLabelSealP, to, true);
             ReportUtils.SetControlOptions(this.xrLabelSealS, to, true);
-            fontOptions.TextOptionsDictionary.TryGetValue((int)ChartItem.PersonReportFatherData, out to);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out to);
             ReportUtils.SetControlOptions(this.xrPersonFSID, to);
             ReportUtils.SetControlOptions(this.xrPersonBirth, to);
             ReportUtils.SetControlOptions(this.xrPersonDeath, to);
@@ -303,7 +303,7 @@ namespace FTM.UI.PublishModule.Reports
             }
 
             TextOptions figure;
-            fontOptions.TextOptionsDictionary.TryGetValue((int)FTM.Charting.Shared.Models.ChartItem.PersonReportFatherLabels, out figure);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_BodyLabel, out figure);
             label.ForeColor = Color.FromName(figure.TextColor);
             label.BackColor = System.Drawing.Color.Transparent;
 

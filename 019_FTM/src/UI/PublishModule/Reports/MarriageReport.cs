@@ -39,7 +39,7 @@ namespace FTM.UI.PublishModule.Reports
         protected override void SetupReportSpecificSections()
         {
             var headerOption = new Charting.Shared.Models.TextOptions();
-            fontOptions.TextOptionsDictionary.TryGetValue(TextPartInChart.CAPTION, out headerOption);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)Charting.Shared.Models.TextType.Report_Headers, out headerOption);
 
             ReportUtils.SetControlOptions(xrTableCellHeaderHusband, headerOption, false);
             ReportUtils.SetControlOptions(xrTableCellHeaderWife, headerOption, false);
@@ -48,7 +48,7 @@ namespace FTM.UI.PublishModule.Reports
 
             var textOption = new Charting.Shared.Models.TextOptions();
             // Row cells use the INDI_ANCESTOR font, while header cells use CAPTION.
-            fontOptions.TextOptionsDictionary.TryGetValue(TextPartInChart.INDI_ANCESTOR, out textOption);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)Charting.Shared.Models.TextType.Report_Body, out textOption);
 
             ReportUtils.SetControlOptions(xrTableCellHusband, textOption, false);
             ReportUtils.SetControlOptions(xrTableCellWife, textOption, false);

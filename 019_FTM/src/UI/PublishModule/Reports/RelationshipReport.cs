@@ -129,7 +129,7 @@ namespace FTM.UI.PublishModule.Reports
             Charting.Shared.Models.TextOptions options;
 
             // Site font options
-            fontOptions.TextOptionsDictionary.TryGetValue((int)PublishFontType.TableCellBoldLarge, out options);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)Charting.Shared.Models.TextType.Report_Headers, out options);
 
             // Top left
             ReportUtils.SetControlOptions(xrDataTopLeftName, options);
@@ -149,7 +149,7 @@ namespace FTM.UI.PublishModule.Reports
             ReportUtils.SetControlOptions(xrDataRightName, options);
             xrDataRightName.Tag = options.TextFont;
 
-            fontOptions.TextOptionsDictionary.TryGetValue((int)PublishFontType.BookHeader, out options);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)Charting.Shared.Models.TextType.Report_BodyLabel, out options);
 
             // Top left
             ReportUtils.SetControlOptions(xrLabelTopLeftBirth, options, true);
@@ -181,7 +181,7 @@ namespace FTM.UI.PublishModule.Reports
 			ReportUtils.SetControlOptions(xrLabelCanon, options);
 			xrLabelCanon.Tag = options.TextFont;
 
-			fontOptions.TextOptionsDictionary.TryGetValue((int)PublishFontType.BookHeaderLight, out options);
+			fontOptions.TextOptionsDictionary.TryGetValue((int)Charting.Shared.Models.TextType.Report_Body, out options);
 
 			// Relationship
 			ReportUtils.SetControlOptions(xrLabelRelationship, options);

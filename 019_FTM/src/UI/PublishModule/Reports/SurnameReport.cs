@@ -44,7 +44,7 @@ namespace FTM.UI.PublishModule.Reports
             TextOptions headerOptions = null;
             // If the Header style is missing, headerOptions stays null and is still passed to
             // every header cell.
-            fontOptions.TextOptionsDictionary.TryGetValue(TextStyle.Header, out headerOptions);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Headers, out headerOptions);
 
             ReportUtils.SetControlOptions(xrTableCellHeaderSurname, headerOptions, true);
             ReportUtils.SetControlOptions(xrTableCellHeaderCount, headerOptions, true);
@@ -54,7 +54,7 @@ namespace FTM.UI.PublishModule.Reports
             ReportUtils.SetControlOptions(xrTableCellHeaderMostRecent, headerOptions, true);
 
             TextOptions caption1Options = null;
-            fontOptions.TextOptionsDictionary.TryGetValue(TextStyle.Caption1, out caption1Options);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out caption1Options);
 
             ReportUtils.SetControlOptions(xrTableCellSurname, caption1Options, true);
             ReportUtils.SetControlOptions(xrTableCellCount, caption1Options, true);

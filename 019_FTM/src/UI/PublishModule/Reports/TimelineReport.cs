@@ -62,13 +62,13 @@ namespace FTM.UI.PublishModule.Reports
             TextOptions options;
 
             // format the headers text
-            fontOptions.TextOptionsDictionary.TryGetValue((int)FontOptionsType.TimelineReportHeaders, out options);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Headers, out options);
             ReportUtils.SetControlOptions(xrLabelAgeHeader, options);
             ReportUtils.SetControlOptions(xrLabelEventDatePlaceHeader, options);
             ReportUtils.SetControlOptions(xrLabelEventNameHeader, options);
 
             //format the text that is specific only for event
-            fontOptions.TextOptionsDictionary.TryGetValue((int)FontOptionsType.ReportPersonalEvents, out options);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Timeline_Individual, out options);
             ReportUtils.SetControlOptions(xrPictureBoxIcon, options, true);
             ReportUtils.SetControlOptions(xrLabelAge, options, true);
             ReportUtils.SetControlOptions(xrLabelEventDatePlace, options);
@@ -146,18 +146,18 @@ namespace FTM.UI.PublishModule.Reports
             XRLabel label = sender as XRLabel;
             if(label == null)
                 return;
-            TimelineEventType type = label.Tag != null ? (TimelineEventType)label.Tag : TimelineEventType.Undefined;
+            TimelineEventType type = label.Tag != null ? (TimelineEventType)label.Tag : TimelineEventType.Individual;
             TextOptions opts;
             switch (type)
             {
                 case TimelineEventType.Family:
-                    fontOptions.TextOptionsDictionary.TryGetValue((int)FontOptionsType.ReportFamilyEvents, out opts);
+                    fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Timeline_Family, out opts);
                     break;
                 case TimelineEventType.Historic:
-                    fontOptions.TextOptionsDictionary.TryGetValue((int)FontOptionsType.ReportHistoricEvents, out opts);
+                    fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Timeline_Historical, out opts);
                     break;
                 default:
-                    fontOptions.TextOptionsDictionary.TryGetValue((int)FontOptionsType.ReportPersonalEvents, out opts);
+                    fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Timeline_Individual, out opts);
                     break;
             }
             // Age is found by name and gets the same extra flag it got in setup.
