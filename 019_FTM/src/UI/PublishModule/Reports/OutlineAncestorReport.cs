@@ -69,10 +69,10 @@ namespace FTM.UI.PublishModule.Reports
 		{
 			TextOptions options;
 
-			fontOptions.TextOptionsDictionary.TryGetValue(FmtElements.eOutLineAncestorLevel, out options);
+			fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_BodyLabel, out options);
 			ReportUtils.SetControlOptions(xrDataLevel, options, true);
 
-			fontOptions.TextOptionsDictionary.TryGetValue(FmtElements.eOutLineAncestorPerson, out options);
+			fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out options);
 			ReportUtils.SetControlOptions(xrDataAncestor, options);
 
 			xrLineTitle.Width = width;
