@@ -44,8 +44,8 @@ namespace FTM.UI.PublishModule.Reports
         {
             // setup page header styles
             FTM.Charting.Shared.Models.TextOptions options;
-            // The header cells use text options entry 10, and the detail cells use entry 12.
-            fontOptions.TextOptionsDictionary.TryGetValue(10, out options);
+            // The header cells use the title font, and the detail cells the body font.
+            fontOptions.TextOptionsDictionary.TryGetValue((int)FTM.Charting.Shared.Models.TextType.Report_Title, out options);
             ReportUtils.SetControlOptions(xrCellHeaderPerson, options, false);
             ReportUtils.SetControlOptions(xrCellHeaderLifespan, options, false);
             ReportUtils.SetControlOptions(xrCellHeaderSpouse, options, false);
@@ -57,7 +57,7 @@ namespace FTM.UI.PublishModule.Reports
             ReportUtils.SetControlOptions(xrCellHeaderSealSS, options);
 
             // setup detail section styles
-            fontOptions.TextOptionsDictionary.TryGetValue(12, out options);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)FTM.Charting.Shared.Models.TextType.Report_Body, out options);
             ReportUtils.SetControlOptions(xrCellPerson, options, false);
             ReportUtils.SetControlOptions(xrCellLifespan, options, false);
             ReportUtils.SetControlOptions(xrCellSpouse, options, false);

@@ -62,11 +62,11 @@ namespace FTM.UI.PublishModule.Reports
             // format the font for all the control
             TextOptions indexOptions;
             // Missing option keys leave the options null, which are passed on unchanged.
-            fontOptions.TextOptionsDictionary.TryGetValue(11, out indexOptions);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Headers, out indexOptions);
             ReportUtils.SetControlOptions(xrDataLevel, indexOptions, true);
 
             TextOptions dataOptions;
-            fontOptions.TextOptionsDictionary.TryGetValue(12, out dataOptions);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out dataOptions);
             ReportUtils.SetControlOptions(xrDataDescendant, dataOptions, false);
 
             //set the width of the title line and the footer line to the paper width
