@@ -154,5 +154,38 @@ namespace FTM.Tests
             Assert.True(comparer.IsEqual("1", "A1", Family("", "Leeds"), Family("A", "Leeds")));
             Assert.False(comparer.IsEqual("1", "A1", Family("", "Leeds"), Family("A", "Hull")));
         }
+
+        // P91 FamilySearch download: the export is read into a sync project by the download's reader
+        // and imported as a new tree file, as TreeDownloader joins them (its WPF progress dialog
+        // can't run under Mono); the new tree holds the two people, the child's father linked.
+        [Fact]
+        public void FamilySearchExportIsImportedAsANewTree()
+        {
+            typeof(FTM.Data.NextDB.DbProviderFactory).GetField("s_default", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                .SetValue(null, new FTM.Data.DB.SQLite.SQLiteProviderFactory());
+            Fenbera.PersonModel.Person Fs(string gid, string given, Fenbera.PersonModel.GenderEnum sex)
+            {
+                var person = new Fenbera.PersonModel.Person { Gid = new Fenbera.PersonModel.GID(gid) };
+                person.Names.Add(new Fenbera.PersonModel.Name { Given = given, Surname = "Lee" });
+                person.Genders.Add(new Fenbera.PersonModel.Gender(sex));
+                return person;
+            }
+            var father = Fs("1:1030", "John", Fenbera.PersonModel.GenderEnum.Male);
+            var child = Fs("2:1030", "Ann", Fenbera.PersonModel.GenderEnum.Female);
+            child.Family.Add(new Fenbera.PersonModel.FamilyRelation { Type = Fenbera.PersonModel.FamilyRelationType.Father, TargetGid = father.Gid });
+            var export = new FTM.Services.FamilySearch.ExportPersonResponse { Data = new Fenbera.PersonModel.Container() };
+            export.Data.Persons.Add(father);
+            export.Data.Persons.Add(child);
+
+            var provided = FTM.Sync.Shared.API3.ProvideDataCreator.Create(export);
+            var project = new FTM.Sync.Shared.FS.FSTreesDataReader(FTM.Sync.Shared.SchemaType.FamilySearchTrees, null)
+                .ReadProjectAsync(provided, System.Threading.CancellationToken.None).Result;
+            Assert.True(new FTM.Sync.Shared.FS.TreeImporter(null, null).ImportFile(project, _file, System.Threading.CancellationToken.None).Result);
+
+            var people = Open(false).People.GetAll().ToDictionary(p => p.Name.GivenName);
+            Assert.Equal(new[] { "Ann", "John" }, people.Keys.OrderBy(k => k));
+            Assert.Equal(Sex.Female, people["Ann"].Sex);
+            Assert.Equal("John", people["Ann"].Father.Name.GivenName);
+        }
     }
 }

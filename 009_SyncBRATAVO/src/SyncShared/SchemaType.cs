@@ -10,6 +10,8 @@ namespace FTM.Sync.Shared
         ATM,
         API3,
         IncrementalApi3,
-        IncrementalApi3Media
+        IncrementalApi3Media,
+        /// <summary>A FamilySearch tree export read into a project.</summary>
+        FamilySearchTrees
     }
 }

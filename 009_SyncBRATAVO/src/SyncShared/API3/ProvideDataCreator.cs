@@ -34,6 +34,15 @@ namespace FTM.Sync.Shared.API3
             return new ProvideData(null, string.Empty, response);
         }
 
+        /// <summary>
+        /// Another service's answer (a FamilySearch tree export) for the reader of its schema, with
+        /// an empty project for the reader to fill.
+        /// </summary>
+        public static IProvideData Create<TResponse>(TResponse response) where TResponse : class
+        {
+            return new ResponseProvideData<TResponse>(new Project(), response);
+        }
+
         private class ProvideData : IProvideData
         {
             public ProvideData(Project project, string fileName, BaseResponse response)

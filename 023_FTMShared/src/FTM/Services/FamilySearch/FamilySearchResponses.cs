@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Fenbera.PersonModel;
 
 namespace FTM.Services.FamilySearch
@@ -51,6 +52,18 @@ namespace FTM.Services.FamilySearch
     public class ExportPersonResponse : FsResponse
     {
         public Container Data { get; set; }
+
+        /// <summary>The exported people (null until the export is complete).</summary>
+        public Set<Person> Persons => Data?.Persons;
+
+        /// <summary>The exported sources.</summary>
+        public Set<CitationSource> Sources => Data?.Sources;
+
+        /// <summary>The exported people's parents, spouses and children.</summary>
+        public List<FamilyRelation> ChildRelations => Persons?.SelectMany(p => p.Family).ToList();
+
+        /// <summary>The exported people's other relations.</summary>
+        public List<Relation> Relations => Persons?.SelectMany(p => p.Relations).ToList();
     }
 
     /// <summary>A search for a person's matches on FamilySearch (sent as the callers build it).</summary>

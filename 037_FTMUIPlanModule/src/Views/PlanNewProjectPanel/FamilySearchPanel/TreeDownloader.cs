@@ -248,7 +248,7 @@ namespace FTM.UI.PlanModule.Views.PlanNewProjectPanel.FamilySearchPanel
             // The buttons are passed as Cancel, then Import. A result of 1 means Import was
             // chosen.
             var result = CustomMessageBoxHelper.CreateStandardDialog(_messageBoxService, GlobalStrings.ProductName, GlobalStrings.IncompleteDownloadFromFamilySearch,
-                GlobalStrings.AnErrorOccurredSomePartsOfTheTreeHaveNotBeenDownloaded, MessageBoxService.Image.Warning, new[] { cancelButton, closeButton }, cancelButton, cancelButton).ShowDialog();
+                GlobalStrings.AnErrorOccurredSomePartsOfTheTreeHaveNotBeenDownloaded, FTM.Shared.Services.MessageBoxService.Image.Warning, new[] { cancelButton, closeButton }, cancelButton, cancelButton).ShowDialog();
 
             return result == 1;
         }
