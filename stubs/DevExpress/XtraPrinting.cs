@@ -502,9 +502,7 @@ namespace DevExpress.XtraPrinting
 
 namespace DevExpress.XtraPrinting.Shape
 {
-    public class ShapeBase { }
-
-    public class ShapeRectangle : ShapeBase { }
+    public class ShapeRectangle { }
 }
 
 namespace DevExpress.XtraPrinting.Drawing

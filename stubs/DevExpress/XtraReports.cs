@@ -288,7 +288,7 @@ namespace DevExpress.XtraReports.UI
     public class XRShape : XRControl
     {
         public int LineWidth { get; set; } = 1;
-        public DevExpress.XtraPrinting.Shape.ShapeBase Shape { get; set; }
+        public DevExpress.XtraPrinting.Shape.ShapeRectangle Shape { get; set; }
     }
 
     /// <summary>
