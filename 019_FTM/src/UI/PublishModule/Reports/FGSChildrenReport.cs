@@ -39,7 +39,7 @@ namespace FTM.UI.PublishModule.Reports
         /// Keeps the layout for the child sections, which are made when the children arrive
         /// (InitDataSources runs after this).
         /// </summary>
-        new public void SetupReportSpecificSections(bool includeThumbnails, FontOptions fontOptions, int width, Margins margins, bool includeOtherSpouses, bool includeBlankFacts, bool useSilhouettes)
+        public void SetupReportSpecificSections(bool includeThumbnails, FontOptions fontOptions, int width, Margins margins, bool includeOtherSpouses, bool includeBlankFacts, bool useSilhouettes)
         {
             this.Margins = margins;
             this.includeThumbnails = includeThumbnails;

@@ -28,7 +28,7 @@ namespace FTM.UI.PublishModule.Reports
             InitializeComponent();
         }
 
-        new public void SetupReportSpecificSections(FontOptions fontOptions, int width, Margins margins)
+        public void SetupReportSpecificSections(FontOptions fontOptions, int width, Margins margins)
         {
             this.Margins = margins;
             TextOptions textOptions;
@@ -51,6 +51,15 @@ namespace FTM.UI.PublishModule.Reports
             xrLineNotes.Width = width;
             xrDataPerson.Width = width;
             xrDataNotes.Width = width - xrDataNotes.Left;
+        }
+
+        /// <summary>
+        /// The heading prints only over notes.
+        /// </summary>
+        private void ReportHeader_BeforePrint(object sender, PrintEventArgs e)
+        {
+            ICollection<FGSNotes> notes = DataSource as ICollection<FGSNotes>;
+            e.Cancel = notes == null || notes.Count == 0;
         }
 
         /// <summary>
@@ -94,6 +103,7 @@ namespace FTM.UI.PublishModule.Reports
             this.xrLineNotes});
             this.ReportHeader.Height = 33;
             this.ReportHeader.Name = "ReportHeader";
+            this.ReportHeader.BeforePrint += new PrintEventHandler(this.ReportHeader_BeforePrint);
             // 
             // xrLabelNotes
             // 

@@ -26,7 +26,7 @@ namespace FTM.UI.PublishModule.Reports
             xrSubreportSources.ReportSource = sourcesSubreport;
         }
 
-        new public void SetupReportSpecificSections(FontOptions fontOptions, int width, Margins margins)
+        public void SetupReportSpecificSections(FontOptions fontOptions, int width, Margins margins)
         {
             this.Margins = margins;
             sourceFontOptions = fontOptions;

@@ -8,7 +8,7 @@ namespace FTM.UI.PublishModule.Reports
 {
     /// <summary>
     /// The facts of a person on the family group sheet: one row per formatted fact, its type
-    /// as a label and its text beside it. The data source is the person's list of
+    /// (a label ending in a colon) and its text beside it. The data source is the person's list of
     /// FormattedFact.
     /// </summary>
     public class FGSSpouseFactSection : FGSClickableReport
@@ -25,7 +25,7 @@ namespace FTM.UI.PublishModule.Reports
         /// <summary>
         /// The type takes a quarter of the width given, the fact text the rest.
         /// </summary>
-        new public void SetupReportSpecificSections(FontOptions fontOptions, int width)
+        public void SetupReportSpecificSections(FontOptions fontOptions, int width)
         {
             TextOptions textOptions;
             fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_BodyLabel, out textOptions);
@@ -59,7 +59,7 @@ namespace FTM.UI.PublishModule.Reports
             // xrLabelFactType
             // 
             this.xrLabelFactType.DataBindings.AddRange(new XRBinding[] {
-            new XRBinding("Text", null, "Type", "{0}:")});
+            new XRBinding("Text", null, "Type")});
             this.xrLabelFactType.Location = new Point(0, 0);
             this.xrLabelFactType.Name = "xrLabelFactType";
             this.xrLabelFactType.Size = new Size(150, 20);

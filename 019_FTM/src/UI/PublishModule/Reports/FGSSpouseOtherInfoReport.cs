@@ -40,7 +40,7 @@ namespace FTM.UI.PublishModule.Reports
         /// The labels take a quarter of the width given, the names the rest; a thin divider line
         /// tops the section when section dividers are included.
         /// </summary>
-        new public void SetupReportSpecificSections(FontOptions fontOptions, bool includeSectionDividers, bool includeOtherSpouses, bool includeBlankFacts, int width)
+        public void SetupReportSpecificSections(FontOptions fontOptions, bool includeSectionDividers, bool includeOtherSpouses, bool includeBlankFacts, int width)
         {
             this.includeOtherSpouses = includeOtherSpouses;
             this.includeBlankFacts = includeBlankFacts;
