@@ -47,7 +47,7 @@ namespace FTM.UI.PublishModule.Reports
         {
             TextOptions textOptions;
             
-            fontOptions.TextOptionsDictionary.TryGetValue(12, out textOptions);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out textOptions);
             ReportUtils.SetControlOptions(xrRichTextBio, textOptions, false);
 
             // These numbering systems drop the separate number label, and the bio starts at 0

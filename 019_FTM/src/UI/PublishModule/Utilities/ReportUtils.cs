@@ -131,7 +131,7 @@ namespace FTM.UI.PublishModule.Utilities
         /// from factContainer. Either container may be null, which just yields no facts from that
         /// side.
         /// </summary>
-        public static IList<IFact> GetFactListForFactContainer(IFactContainer factContainer, ItemsToIncludeOptions options, IDataService dataService, IFactContainer sharedFactContainer = null)
+        public static IList<IFact> GetFactListForFactContainer(IFactContainer factContainer, ItemsToIncludeOptions options, IDataService dataService, IFactContainer sharedFactContainer)
         {
             var returnFactList = new List<IFact>();
             for (var tmp = 0; tmp < options.IncludedItemsList.Count; tmp++)
