@@ -24,8 +24,8 @@ namespace FTM.Tests
     {
         public PublishReportNamingTests() : base("PublishReportNaming") { }
 
-        // A book's family group sheet starts from the options the user keeps as preferred for the
-        // report, rooted at the person it is made for.
+        // A book's family group sheet, as the Publish list offers it, starts from the options the user
+        // keeps as preferred for the report, rooted at the person it is made for.
         [Fact]
         public void BooksFamilyGroupSheetGetsThePreferredOptions()
         {
@@ -42,11 +42,13 @@ namespace FTM.Tests
             new ModuleLoaderService().Load(root, new ModuleInfo("FTM.UI.PublishModule.dll"));
             root.Commands["Publish_View"].Execute();
             var assistant = (PublicationManagerAssistant)root.State["PublicationManagerAssistant"];
+            var list = (FTM.UI.PublishModule.Models.ChartReportTypesList)root.State["ChartReportTypeList"];
+            var listed = list.GetChartReportGroupMembers(ChartReportGroup.Relationship).Single(i => i.Type == ChartReportType.FamilyGroupSheet);
 
             new FamilyGroupSheetReportOptions { ExtraChildren = 3 }.SaveReportSettings();
             try
             {
-                var report = PublicationManagerAssistant.CreateReportForBook(ChartReportType.FamilyGroupSheet, tom, new BookProperties(), assistant, dm);
+                var report = PublicationManagerAssistant.CreateReportForBook(listed.Type, tom, new BookProperties(), assistant, dm);
                 var saved = PersistableReport.Factory(report.Xml);
                 Assert.Equal(3, Assert.IsType<FamilyGroupSheetReportOptions>(saved.ReportOptions).ExtraChildren);
                 Assert.Equal((int)tom.ID, saved.RootPersonId);

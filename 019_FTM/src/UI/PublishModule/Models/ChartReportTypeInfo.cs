@@ -189,7 +189,7 @@ namespace FTM.UI.PublishModule.Models
             returnedValue = ChartReportType.PersonReport_E_TaskList;
 
          else if( type == RelationshipReportsResource.RelationshipReport_A_Family_Group_Sheet )
-            returnedValue = ChartReportType.RelationshipReport_A_Family_Group_Sheet;
+            returnedValue = ChartReportType.FamilyGroupSheet;
          else if( type == RelationshipReportsResource.RelationshipReport_F_Family_View )
             returnedValue = ChartReportType.RelationshipReport_F_Family_View;
          else if( type == RelationshipReportsResource.RelationshipReport_B_Kinship )
@@ -306,7 +306,7 @@ namespace FTM.UI.PublishModule.Models
          else if( crt == ChartReportType.PersonReport_E_TaskList )
             returnedValue = PersonReportsResource.PersonReport_E_TaskList;
 
-         else if( crt == ChartReportType.RelationshipReport_A_Family_Group_Sheet )
+         else if( crt == ChartReportType.FamilyGroupSheet )
             returnedValue = RelationshipReportsResource.RelationshipReport_A_Family_Group_Sheet;
          else if( crt == ChartReportType.RelationshipReport_F_Family_View )
             returnedValue = RelationshipReportsResource.RelationshipReport_F_Family_View;
@@ -437,7 +437,7 @@ namespace FTM.UI.PublishModule.Models
                returnedValue = ChartReportGroup.Person;
                break;
             }
-            case ChartReportType.RelationshipReport_A_Family_Group_Sheet:
+            case ChartReportType.FamilyGroupSheet:
             case ChartReportType.RelationshipReport_F_Family_View:
             case ChartReportType.RelationshipReport_B_Kinship:
             case ChartReportType.RelationshipReport_C_Marriage:
