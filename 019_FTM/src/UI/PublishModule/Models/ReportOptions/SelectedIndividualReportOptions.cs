@@ -184,7 +184,7 @@ namespace FTM.UI.PublishModule.Models.ReportOptions
 			get
 			{
 				TextOptions options;
-				fontOptions.TextOptionsDictionary.TryGetValue(12, out options);
+				fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out options);
 				return options;
 			}
 		}

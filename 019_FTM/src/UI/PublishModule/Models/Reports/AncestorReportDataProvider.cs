@@ -621,9 +621,9 @@ namespace FTM.UI.PublishModule.Models.Reports
                 }
 
                 TextOptions textOptions;
-                // Options key 12 holds the body text alignment. TryGetValue leaves textOptions
+                // The body text key holds the body text alignment. TryGetValue leaves textOptions
                 // null when the key is missing, and the next line would then throw.
-                _reportOptions.FontOptions.TextOptionsDictionary.TryGetValue(12, out textOptions);
+                _reportOptions.FontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out textOptions);
                 result = RTFUtils.ReplaceTextAlignment(result, textOptions.TextAlignment);
                 // The trailing paragraph mark is removed so the layout does not get an extra empty
                 // line at the end of the bio.
@@ -684,7 +684,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                 }
 
                 TextOptions textOptions;
-                _reportOptions.FontOptions.TextOptionsDictionary.TryGetValue(12, out textOptions);
+                _reportOptions.FontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out textOptions);
                 result = RTFUtils.ReplaceTextAlignment(result, textOptions.TextAlignment);
                 result = RTFUtils.RemoveLastParagraphTag(result);
             }
@@ -700,7 +700,7 @@ namespace FTM.UI.PublishModule.Models.Reports
             RichTextBox rtb = GetRichTextBox();
             rtb.Rtf = rtfIn;
             TextOptions textOptions;
-            _reportOptions.FontOptions.TextOptionsDictionary.TryGetValue(12, out textOptions);
+            _reportOptions.FontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out textOptions);
 
             Font boldFont = FontFactory.CreateFont(_bodyTextFont, _bodyTextFont.Style | FontStyle.Bold);
 

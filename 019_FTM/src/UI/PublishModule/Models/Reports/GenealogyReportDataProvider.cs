@@ -125,16 +125,16 @@ namespace FTM.UI.PublishModule.Models.Reports
             // also passed to the sentence formatters.
             _placeFormat = _reportOptions.ItemsToIncludeOptions.FactsUseShortPlaceName ? "DN" : "G";
             TextOptions bodyTextOptions;
-            // Key 12 holds the body text options and key 16 (used below) holds the source text
+            // The body text key holds the body text options and the sources key (used below) holds the source text
             // options. TryGetValue leaves the variable null when a key is absent, so the property
             // reads that follow would then throw.
-            _reportOptions.FontOptions.TextOptionsDictionary.TryGetValue(12, out bodyTextOptions);
+            _reportOptions.FontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out bodyTextOptions);
 
             _bodyTextColor = Color.FromName(bodyTextOptions.TextColor);
             _bodyTextFont = FontFactory.CreateFont(bodyTextOptions.TextFont, bodyTextOptions.TextFont.Style);
 
             TextOptions sourceTextOptions;
-            _reportOptions.FontOptions.TextOptionsDictionary.TryGetValue(16, out sourceTextOptions);
+            _reportOptions.FontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Sources, out sourceTextOptions);
 
             _sourcesTextColor = Color.FromName(sourceTextOptions.TextColor);
             _sourcesTextFont = FontFactory.CreateFont(sourceTextOptions.TextFont, sourceTextOptions.TextFont.Style);
@@ -150,7 +150,7 @@ namespace FTM.UI.PublishModule.Models.Reports
         protected string FormatFootnotes(string richTextWithFootnotes)
         {
             TextOptions bodyTextOptions;
-            _reportOptions.FontOptions.TextOptionsDictionary.TryGetValue(12, out bodyTextOptions);
+            _reportOptions.FontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out bodyTextOptions);
 
             return ReportUtils.FormatSuperscript(richTextWithFootnotes, "<CitLft>", "</CitRt>", false, bodyTextOptions.TextFont).Replace("<CitLft>", string.Empty).Replace("</CitRt>", string.Empty);
         }
@@ -746,7 +746,7 @@ namespace FTM.UI.PublishModule.Models.Reports
 
                 TextOptions bodyTextOptions;
 
-                _reportOptions.FontOptions.TextOptionsDictionary.TryGetValue(12, out bodyTextOptions);
+                _reportOptions.FontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out bodyTextOptions);
                 output = RTFUtils.ReplaceTextAlignment(output, bodyTextOptions.TextAlignment);
                 output = RTFUtils.RemoveLastParagraphTag(output);
             }

@@ -69,9 +69,9 @@ namespace FTM.UI.PublishModule.Models.Reports
              */
 
             TextOptions textOptions;
-            // Key 12 selects the body text style; if it is absent textOptions stays null and is
+            // The body text key selects the body text style; if it is absent textOptions stays null and is
             // still passed to the formatting calls.
-            _reportOptions.FontOptions.TextOptionsDictionary.TryGetValue(12, out textOptions);
+            _reportOptions.FontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out textOptions);
             IncludedItemOptions nameOptions = ReportUtils.GetNameOptions(_reportOptions.ItemsToIncludeOptions.IncludedItemsList);
 
             IFtmSortedPersonProvider sortedPeopleProvider = _reportOptions.IDataService.People as IFtmSortedPersonProvider;

@@ -19,9 +19,9 @@ namespace FTM.UI.PublishModule.Models.Reports
         protected override void GenerateReportSpecificData(System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken))
         {
             TextOptions textOptions;
-            // Text options under key 12 format the note body; if the key is missing, null is
+            // Text options under the body text key format the note body; if the key is missing, null is
             // passed on.
-            this.reportOptions.FontOptions.TextOptionsDictionary.TryGetValue(12, out textOptions);
+            this.reportOptions.FontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out textOptions);
 
             ResearchNoteReportOptions reportOpts = this.reportOptions as ResearchNoteReportOptions;
             List<IPerson> PersonList = reportOpts.SortablePersonList;

@@ -30,9 +30,9 @@ namespace FTM.UI.PublishModule.Models.Reports
 		protected override void GenerateReportSpecificData(System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken))
 		{
 			TextOptions regularTextOptions;
-			// Key 12 selects the body text style; if it is absent, regularTextOptions stays null
+			// The body text key selects the body text style; if it is absent, regularTextOptions stays null
 			// and is passed on as is.
-			reportOptions.FontOptions.TextOptionsDictionary.TryGetValue(12, out regularTextOptions);
+			reportOptions.FontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out regularTextOptions);
 			var masterSources = dbManager.MasterSources.GetAll() as List<IMasterSource>;
 			if (masterSources == null)
 				return;

@@ -62,9 +62,9 @@ namespace FTM.UI.PublishModule.Models.Reports
         protected override void GenerateReportSpecificData(System.Threading.CancellationToken cancellationToken = default(System.Threading.CancellationToken))
         {
             TextOptions textOptions;
-            // TryGetValue leaves textOptions at its default when key 12 is absent, and that value
+            // TryGetValue leaves textOptions at its default when the body text key is absent, and that value
             // is passed on as is.
-            reportOptions.FontOptions.TextOptionsDictionary.TryGetValue(12, out textOptions);
+            reportOptions.FontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out textOptions);
             Dictionary<int, IPerson> personLookup = ((SelectedIndividualReportOptions)reportOptions).PersonLookup;
             if (CancelReportGeneration)
             {
