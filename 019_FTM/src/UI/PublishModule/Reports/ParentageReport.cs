@@ -67,14 +67,14 @@ namespace FTM.UI.PublishModule.Reports
 		{
 			TextOptions options;
 
-			// TryGetValue leaves options null when key 10 is absent, and that null is passed on as
-			// is. Header cells use entry 10 and body cells use entry 12.
-			fontOptions.TextOptionsDictionary.TryGetValue(10, out options);
+			// TryGetValue leaves options null when the title key is absent, and that null is passed on
+			// as is. Header cells use the title font and body cells the body font.
+			fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Title, out options);
 			ReportUtils.SetControlOptions( xrTableCellHeaderName, options, false );
 			ReportUtils.SetControlOptions( xrTableCellHeaderParents, options, false );
 			ReportUtils.SetControlOptions( xrTableCellHeaderRelationship, options, false );
 
-			fontOptions.TextOptionsDictionary.TryGetValue(12, out options);
+			fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out options);
 			ReportUtils.SetControlOptions( xrTableCellPerson, options, false );
 			ReportUtils.SetControlOptions( xrTableCellFather, options, false );
 			ReportUtils.SetControlOptions( xrTableCellMother, options, false );
