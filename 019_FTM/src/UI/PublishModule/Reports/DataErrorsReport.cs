@@ -72,7 +72,7 @@ namespace FTM.UI.PublishModule.Reports
             ReportUtils.SetControlOptions(xrTableCellHeaderError, textOptions, false);
             ReportUtils.SetControlOptions(xrTableCellHeaderBirth, textOptions, false);
 
-            fontOptions.TextOptionsDictionary.TryGetValue(12, out textOptions);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out textOptions);
             ReportUtils.SetControlOptions(xrTableCellName, textOptions, false);
             ReportUtils.SetControlOptions(xrTableCellError, textOptions, false);
             ReportUtils.SetControlOptions(xrTableCellBirthDate, textOptions, false);

@@ -65,8 +65,8 @@ namespace FTM.UI.PublishModule.Reports
         {
             TextOptions textOpts;
 
-            // Font option key 9 styles the title; when it is absent the designer styling stays.
-            fontOptions.TextOptionsDictionary.TryGetValue(9, out textOpts);
+            // The title font styles the title; when it is absent the designer styling stays.
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Title, out textOpts);
             // Setup Front matter page title
 
             if (textOpts != null)
@@ -74,8 +74,8 @@ namespace FTM.UI.PublishModule.Reports
                ReportUtils.SetControlOptions(xrLabelReportTitle, textOpts, false);
             }
 
-            // Key 12 styles both detail labels; page numbers get true, names get false.
-            fontOptions.TextOptionsDictionary.TryGetValue(12, out textOpts);
+            // The body font styles both detail labels; page numbers get true, names get false.
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out textOpts);
             // Setup details elements
 
             if (textOpts != null)

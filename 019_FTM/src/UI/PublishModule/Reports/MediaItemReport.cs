@@ -72,7 +72,7 @@ namespace FTM.UI.PublishModule.Reports
             ReportUtils.SetControlOptions(xrLabelNotes, textOptions, false);
             ReportUtils.SetControlOptions(xrLabelLinkType, textOptions, false);
 
-            fontOptions.TextOptionsDictionary.TryGetValue(12, out textOptions);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out textOptions);
             ReportUtils.SetControlOptions(xrDataCaption, textOptions, false);
             ReportUtils.SetControlOptions(xrDataDate, textOptions, false);
             ReportUtils.SetControlOptions(xrDataCategories, textOptions, false);

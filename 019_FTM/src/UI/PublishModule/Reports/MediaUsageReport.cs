@@ -109,7 +109,7 @@ namespace FTM.UI.PublishModule.Reports
 
             // Data
             FTM.Charting.Shared.Models.TextOptions dataOptions;
-            fontOptions.TextOptionsDictionary.TryGetValue(12, out dataOptions);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)FTM.Charting.Shared.Models.TextType.Report_Body, out dataOptions);
             ReportUtils.SetControlOptions(xrDataDate, dataOptions, false);
             ReportUtils.SetControlOptions(xrDataDescription, dataOptions, false);
             ReportUtils.SetControlOptions(xrDataCategories, dataOptions, false);

@@ -83,7 +83,7 @@ namespace FTM.UI.PublishModule.Reports
             ReportUtils.SetControlOptions(this.xrLabelSpouseBirth, txtOption, false);
             ReportUtils.SetControlOptions(this.xrLabelSpouseDeath, txtOption, false);
 
-            fontOptions.TextOptionsDictionary.TryGetValue(12, out txtOption); //data options
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out txtOption); //data options
             ReportUtils.SetControlOptions(this.xrDataBirth, txtOption, false);
             ReportUtils.SetControlOptions(this.xrDataDeath, txtOption, false);
             ReportUtils.SetControlOptions(this.xrDataMarriage, txtOption, false);

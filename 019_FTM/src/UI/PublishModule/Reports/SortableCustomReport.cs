@@ -180,7 +180,7 @@ namespace FTM.UI.PublishModule.Reports
             // passed on to SetControlOptions.
             fontOptions.TextOptionsDictionary.TryGetValue(10, out defaultOptions);
             ReportUtils.SetControlOptions(xrLabelPrimaryField, defaultOptions, false);
-            fontOptions.TextOptionsDictionary.TryGetValue(12, out defaultOptions);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)FTM.Charting.Shared.Models.TextType.Report_Body, out defaultOptions);
             ReportUtils.SetControlOptions(xrRichTextDisplayableFactText, defaultOptions, true);
             ReportUtils.SetControlOptions(xrRichTextNoteText, defaultOptions, true);
             fontOptions.TextOptionsDictionary.TryGetValue(11, out defaultOptions);

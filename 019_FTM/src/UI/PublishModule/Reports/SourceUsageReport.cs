@@ -43,7 +43,7 @@ namespace FTM.UI.PublishModule.Reports
       ReportUtils.SetControlOptions(xrLabelNotes, labelTextOptions, false);
 
       TextOptions dataTextOptions;
-      fontOptions.TextOptionsDictionary.TryGetValue(12, out dataTextOptions);
+      fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out dataTextOptions);
       ReportUtils.SetControlOptions(xrDataData, dataTextOptions, false);
       ReportUtils.SetControlOptions(xrDataRepository, dataTextOptions, false);
       ReportUtils.SetControlOptions(xrDataPerson, dataTextOptions, false);

@@ -68,7 +68,7 @@ namespace FTM.UI.PublishModule.Reports
             // Change label font for group header
             TextOptions options;
 
-            // Key 11 holds the group header text options and key 12 the detail text options; the
+            // Key 11 holds the group header text options and the body font the detail text options; the
             // second lookup reuses the same variable.
             fontOptions.TextOptionsDictionary.TryGetValue(11, out options);
 
@@ -80,7 +80,7 @@ namespace FTM.UI.PublishModule.Reports
             ReportUtils.SetControlOptions(xrLabelCreated, options, false);
 
             // Change label font for details
-            fontOptions.TextOptionsDictionary.TryGetValue(12, out options);
+            fontOptions.TextOptionsDictionary.TryGetValue((int)TextType.Report_Body, out options);
 
             ReportUtils.SetControlOptions(xrDataTask, options, false);
             ReportUtils.SetControlOptions(xrDataDue, options, true);
