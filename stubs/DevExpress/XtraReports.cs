@@ -451,7 +451,7 @@ namespace DevExpress.XtraReports.UI
     {
         private readonly XtraReportBase _owner;
         public BandCollection(XtraReportBase owner) { _owner = owner; }
-        public new void Add(Band band) { band.Parent = _owner; base.Add(band); }
+        public new void Add(Band band) { if (Contains(band)) return; band.Parent = _owner; base.Add(band); }
         public void AddRange(Band[] bands) { foreach (var b in bands) Add(b); }
         public Band this[string name] => this.FirstOrDefault(b => b.Name == name);
     }
@@ -616,9 +616,15 @@ namespace DevExpress.XtraReports.UI
         {
             _left = _report.Margins.Left;
             NewPage();
-            Emit(_report, Band<ReportHeaderBand>(_report), null);
-            RenderData(_report, Rows(_report, null, null));
-            Emit(_report, Band<ReportFooterBand>(_report), null);
+            // the report header and footer bind to the first row of the report's data
+            var rows = Rows(_report, null, null);
+            var first = rows != null && rows.Count > 0 ? rows[0] : null;
+            _report.CurrentRow = first;
+            Emit(_report, Band<ReportHeaderBand>(_report), first);
+            RenderData(_report, rows);
+            _report.CurrentRow = first;
+            Emit(_report, Band<ReportFooterBand>(_report), first);
+            _report.CurrentRow = null;
             FinishPage();
             // page-numbered controls and PrintOnPage handlers now know the page count
             for (int i = 0; i < _ps.Pages.Count; i++)
@@ -1126,18 +1132,43 @@ namespace DevExpress.XtraReports.UI
             var report = sub.ReportSource;
             if (!sub.RaiseBeforePrint() && false) return 0;
             float y = 0;
-            foreach (var band in new Band[] { Band<ReportHeaderBand>(report) })
-                if (band != null && band.RaiseBeforePrint() && band.Visible) y += Layout(report, band, null, ox, oy + y, items, new List<float>());
             var rows = Rows(report, null, null) ?? new object[] { null };
+            // the report header and footer bind to the first row of the subreport's data
+            var first = rows.Count > 0 ? rows[0] : null;
+            report.CurrentRow = first;
+            var header = Band<ReportHeaderBand>(report);
+            if (header != null && header.RaiseBeforePrint() && header.Visible) y += Layout(report, header, first, ox, oy + y, items, new List<float>());
+            y += LayoutRows(report, rows, ox, oy + y, items);
+            report.CurrentRow = first;
+            var footer = Band<ReportFooterBand>(report);
+            if (footer != null && footer.RaiseBeforePrint() && footer.Visible) y += Layout(report, footer, first, ox, oy + y, items, new List<float>());
+            report.CurrentRow = null;
+            return y;
+        }
+
+        /// <summary>
+        /// A subreport's rows: for each, its group headers, detail, detail reports (over the row) and
+        /// group footers.
+        /// </summary>
+        private float LayoutRows(XtraReportBase owner, IList rows, float ox, float oy, List<PageItem> items)
+        {
+            float y = 0;
             foreach (var row in rows)
             {
-                report.CurrentRow = row;
-                foreach (var band in report.Bands.OfType<GroupHeaderBand>().Cast<Band>().Concat(new Band[] { Band<DetailBand>(report) }).Concat(report.Bands.OfType<GroupFooterBand>()))
-                    if (band != null && band.RaiseBeforePrint() && band.Visible) y += Layout(report, band, row, ox, oy + y, items, new List<float>());
+                owner.CurrentRow = row;
+                foreach (var band in owner.Bands.OfType<GroupHeaderBand>().Cast<Band>().Concat(new Band[] { Band<DetailBand>(owner) }))
+                    if (band != null && band.RaiseBeforePrint() && band.Visible) y += Layout(owner, band, row, ox, oy + y, items, new List<float>());
+                foreach (var detail in owner.Bands.OfType<DetailReportBand>().OrderBy(b => b.Level).ToList())
+                {
+                    detail.CurrentRow = null;
+                    var subRows = Rows(detail, row, owner);
+                    if (subRows != null && subRows.Count > 0) y += LayoutRows(detail, subRows, ox, oy + y, items);
+                    owner.CurrentRow = row;
+                }
+                foreach (var band in owner.Bands.OfType<GroupFooterBand>())
+                    if (band.RaiseBeforePrint() && band.Visible) y += Layout(owner, band, row, ox, oy + y, items, new List<float>());
             }
-            var footer = Band<ReportFooterBand>(report);
-            if (footer != null && footer.RaiseBeforePrint() && footer.Visible) y += Layout(report, footer, null, ox, oy + y, items, new List<float>());
-            report.CurrentRow = null;
+            owner.CurrentRow = null;
             return y;
         }
 
