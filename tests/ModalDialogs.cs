@@ -18,6 +18,9 @@ namespace FTM.Tests
             var thread = new System.Threading.Thread(() =>
             {
                 try { body(); } catch (Exception ex) { error = ex; }
+                // A form left open here would stay the first open form with no loop to answer it.
+                foreach (var form in Application.OpenForms.Cast<Form>().Where(f => !f.InvokeRequired).ToList())
+                    try { form.Dispose(); } catch (Exception) { }
             });
             thread.SetApartmentState(System.Threading.ApartmentState.STA);
             thread.Start();
