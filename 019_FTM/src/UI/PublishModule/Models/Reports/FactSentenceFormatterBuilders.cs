@@ -111,15 +111,22 @@ namespace FTM.UI.PublishModule.Models.Reports
         public override GenealogyFactSentenceFormatInfo BuildSentenceFormatter()
         {
             var nameStringType = _isForChild ? NameStringGeneratorFactory.NameStringType.Name : NameStringGeneratorFactory.NameStringType.BoldName;
+            return Build(_person, nameStringType, _nameOptions, _privatize, _includeSources, _includePrivateFacts, _citationGenerator, _includeParentChildRelationType);
+        }
+
+        // The ancestor sentences' formatter: the name as asked, parentage, citations when sources are included.
+        internal static GenealogyFactSentenceFormatInfo Build(IPerson person, NameStringGeneratorFactory.NameStringType nameStringType, IncludedItemOptions nameOptions,
+            bool privatize, bool includeSources, bool includePrivateFacts, ICitationStringGenerator citationGenerator, bool includeParentChildRelationType)
+        {
             var formatInfo = new AncestorFactSentenceFormatInfo
             {
-                NameStringGenerator = new NameStringGeneratorFactory(_privatize, _nameOptions).GetNameStringGeneratorForNameType(nameStringType),
-                ParentageStringGenerator = new ParentageStringGenerator(new NameStringGenerator(_privatize, _nameOptions), _includeParentChildRelationType),
-                CitationStringGenerator = _includeSources ? _citationGenerator : null,
-                RootPerson = _person,
-                ShowPrivateFacts = _includePrivateFacts
+                NameStringGenerator = new NameStringGeneratorFactory(privatize, nameOptions).GetNameStringGeneratorForNameType(nameStringType),
+                ParentageStringGenerator = new ParentageStringGenerator(new NameStringGenerator(privatize, nameOptions), includeParentChildRelationType),
+                CitationStringGenerator = includeSources ? citationGenerator : null,
+                RootPerson = person,
+                ShowPrivateFacts = includePrivateFacts
             };
-            formatInfo.Options |= FormatOptions.IncludeParentage | (_includeSources ? FormatOptions.IncludeCitations : FormatOptions.None);
+            formatInfo.Options |= FormatOptions.IncludeParentage | (includeSources ? FormatOptions.IncludeCitations : FormatOptions.None);
             return formatInfo;
         }
     }
@@ -155,16 +162,8 @@ namespace FTM.UI.PublishModule.Models.Reports
         public override GenealogyFactSentenceFormatInfo BuildSentenceFormatter()
         {
             var nameStringType = _putSpouseInBoldText ? NameStringGeneratorFactory.NameStringType.BoldName : NameStringGeneratorFactory.NameStringType.Name;
-            var formatInfo = new AncestorFactSentenceFormatInfo
-            {
-                NameStringGenerator = new NameStringGeneratorFactory(_privatize, _nameOptions).GetNameStringGeneratorForNameType(nameStringType),
-                ParentageStringGenerator = new ParentageStringGenerator(new NameStringGenerator(_privatize, _nameOptions), _includeParentChildRelationType),
-                CitationStringGenerator = _includeSources ? _citationGenerator : null,
-                RootPerson = _person,
-                ShowPrivateFacts = _includePrivateFacts
-            };
-            formatInfo.Options |= FormatOptions.IncludeParentage | (_includeSources ? FormatOptions.IncludeCitations : FormatOptions.None);
-            return formatInfo;
+            return AncestorNameAndBirthSentenceFormatterBuilder.Build(_person, nameStringType, _nameOptions, _privatize, _includeSources, _includePrivateFacts,
+                _citationGenerator, _includeParentChildRelationType);
         }
     }
 }
