@@ -8,19 +8,12 @@ namespace VideoTool
 {
     public class VideoExport
     {
-        private string _source;
-
-        public string OutputFile { get; private set; }
-
-        public int FramesWritten { get; private set; }
-
         public void InitializeMediaInfo()
         {
         }
 
         public void OpenMedia(string fileName)
         {
-            _source = fileName;
         }
 
         /// <summary>
@@ -41,8 +34,6 @@ namespace VideoTool
 
         public void PrepareVideoExport(string outputFile, uint width, uint height, uint framesPerSecond)
         {
-            OutputFile = outputFile;
-            FramesWritten = 0;
         }
 
         public void AddSound(string fileName, long start, long length, bool loop)
@@ -55,7 +46,6 @@ namespace VideoTool
 
         public void WriteImage32bppARGB(Bitmap image)
         {
-            FramesWritten++;
         }
 
         public void FinalizeVideoExport()

@@ -4,11 +4,8 @@ namespace ManagedClass
 {
     public class ViewerBridge
     {
-        private readonly ViewerManagerWrap.ViewerManagerWrap _viewerManager;
-
         public ViewerBridge(ViewerManagerWrap.ViewerManagerWrap viewerManager)
         {
-            _viewerManager = viewerManager;
         }
 
         /// <summary>
