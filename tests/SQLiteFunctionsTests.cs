@@ -372,8 +372,8 @@ namespace FTM.Tests
 
                     var title = add(listed(TaldaTor.Shared.Data.TemplatizedSourceFormatInfo.Default, new[] { "ID", "Title", "SourceType", "TemplateData", "Author", "PublisherLocation", "PublisherName", "PublishDate", "RepositoryID" }));
                     string sourceTitle = (string)row("SELECT FORMAT_SOURCE_TITLE('" + title + "', m.ID, m.Title, m.SourceType, m.TemplateData, m.Author, m.PublisherLocation, m.PublisherName, m.PublishDate, m.RepositoryID, r.Name, r.Address) FROM MasterSource m JOIN Repository r ON r.ID = m.RepositoryID");
-                    // Source type 0 (a legacy source) is laid out by its title template.
-                    Assert.Equal(TaldaTor.Shared.Data.Properties.Resources.ResourceManager.GetString("LegacySource_SourceTitle"), sourceTitle);
+                    // Source type 0 (a legacy source) is laid out by its title template: its title and author.
+                    Assert.Equal("Parish Register, St Paul", sourceTitle);
                     var citation = add(listed(TaldaTor.Shared.Data.CitationFormatInfo.Default, new[] { "ID", "Footnote", "IncludeComment", "Abbreviated", "Comment", "PageNumber", "Title" }));
                     string note = (string)row("SELECT FORMAT_SOURCE('" + citation + "', s.ID, s.Footnote, s.IncludeComment, s.Abbreviated, s.Comment, s.PageNumber, m.Title, m.SourceType, m.TemplateData, m.CallNumber) FROM Source s JOIN MasterSource m ON m.ID = s.MasterSourceID");
                     Assert.Contains("Register, p. 12.", note);

@@ -102,8 +102,7 @@ namespace FTM.Tests
             {
                 dialog.Show();
                 var kinship = (ComboBox)dialog.Controls.Find("comboBoxKinship", true).Single();
-                // The role in kinship letters: the father's father (the tree has no kinship terms to
-                // word it with, so the label reads "F's F").
+                // The role in kinship letters: the father's father.
                 Assert.Equal("FF", ((IKinship)kinship.SelectedItem).Role);
                 dialog.Close();
             }

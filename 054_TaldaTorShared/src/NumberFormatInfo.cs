@@ -33,7 +33,7 @@ namespace TaldaTor.Shared
             if (n < 100)
                 return Words(n - n % 10) + "-" + Words(n % 10);
             int[] scales = { 1000000000, 1000000, 1000, 100 };
-            string[] keys = { "_000000000", "_000000", "_000", "_00" };
+            string[] keys = { "#000000000", "#000000", "#000", "#00" };
             for (int i = 0; i < scales.Length; i++)
             {
                 if (n >= scales[i])
