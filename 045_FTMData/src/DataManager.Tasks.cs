@@ -135,7 +135,7 @@ namespace FTM.Data
 
 		/// <summary>
 		/// A fresh list on each read: adding or removing a name links or unlinks the task tag of
-		/// that name (when one exists).
+		/// that name (when one exists); clearing it unlinks every task tag of the task.
 		/// </summary>
 		public IList<string> Categories
 		{
@@ -145,6 +145,7 @@ namespace FTM.Data
 					_managersProvider.NextDB.DbTagManager.GetTags(Record).Select(t => t.Name));
 				categories.ItemAdded += (s, e) => Link(e.Data, true);
 				categories.ItemRemoved += (s, e) => Link(e.Data, false);
+				categories.ItemsCleared += (s, e) => _managersProvider.NextDB.DbTagManager.GetTags(Record).ToList().ForEach(t => Link(t.Name, false));
 				return categories;
 			}
 		}

@@ -315,6 +315,13 @@ namespace FTM.Data
 			_hashCalculationDisabled = true;
 		}
 
+		/// <summary>
+		/// The hash is read from the file on each read of FileHash, so nothing kept needs refreshing.
+		/// </summary>
+		void IMediaFileHashService.UpdateFileHash()
+		{
+		}
+
 		#endregion
 
 		#region ICategorized<string> Members

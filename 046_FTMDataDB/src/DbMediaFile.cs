@@ -603,6 +603,21 @@ namespace FTM.Data.DB
       }
     }
 
+    /// <summary>
+    /// Read from the file each time, with the same checksum as the media item's.
+    /// </summary>
+    string IDbMediaFile.FileHash
+    {
+      get
+      {
+        string filename = ((IDbMediaFile)this).FileName;
+        if (string.IsNullOrEmpty(filename) || !System.IO.File.Exists(filename))
+          return null;
+        using (var stream = System.IO.File.OpenRead(filename))
+          return new FtmMd5.FtmMd5().ComputeHash(stream);
+      }
+    }
+
     bool IDbMediaFile.IsValid
     {
       get { return IsValid; }

@@ -22,6 +22,11 @@ namespace FTM.Data.DB
         bool IsFolder { get; set; }
 
         /// <summary>
+        /// The MD5 of the file, as the media item gives it; null when the file is missing.
+        /// </summary>
+        string FileHash { get; }
+
+        /// <summary>
         /// This includes anything this MediaFile is directly / indirectly linked to
         /// </summary>
         IList<IDbFact> AssociatedFacts { get; }

@@ -109,7 +109,7 @@ namespace FTM.Data.DB.SQLite
         /// </summary>
         bool IFtmDatabase.HasDeathRelatedFact(IDbPerson person)
         {
-            return person.Facts.Any(f => f.FactTypeId == TaldaTor.Shared.Interfaces.FactTypeID.Cremation
+            return ((IFtmDatabase)this).GetFacts((IDbDataObject)person).Any(f => f.FactTypeId == TaldaTor.Shared.Interfaces.FactTypeID.Cremation
                 || f.FactTypeId == TaldaTor.Shared.Interfaces.FactTypeID.Burial || f.FactTypeId == TaldaTor.Shared.Interfaces.FactTypeID.Funeral);
         }
     }

@@ -714,7 +714,6 @@ namespace FTM.Import
             {
                 return;
             }
-#if MEDIA_HASH_SERVICE // the media file's hash service (IMediaServiceContainer, IDbMediaFile.FileHash) exists in no data part yet
 
             var indies = FtmDatabase?.DbPersonManager?.EnumerateAllObjects()
                 .Where(
@@ -736,7 +735,7 @@ namespace FTM.Import
                 dbMediaFile = dbInd.PreferredMediaFile;
                 if (ImageUtils.TryGetImageSize(dbMediaFile.FileName, out imgWidth, out imgHeight))
                 {
-                    if (dbMediaFile is IMediaServiceContainer container)
+                    if ((DataService as IMediaContainer)?.Media.Get((MediaID)dbMediaFile.ID) is IMediaServiceContainer container)
                     {
                         // The hash is refreshed first because the new crop stores it.
                         container.GetHashService()?.UpdateFileHash();
@@ -755,7 +754,6 @@ namespace FTM.Import
                     }
                 }
             }
-#endif
         }
 
 

@@ -17,5 +17,10 @@ namespace TaldaTor.Shared.Interfaces
         void EnableCalculation();
 
         void DisableCalculation();
+
+        /// <summary>
+        /// Recomputes the media item's file hash after its file changed.
+        /// </summary>
+        void UpdateFileHash();
     }
 }

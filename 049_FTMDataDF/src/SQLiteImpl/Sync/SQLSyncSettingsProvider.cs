@@ -79,6 +79,9 @@ namespace FTM.Data.DF.SQLiteImpl.Sync
 
                     command.Parameters.Add(param1);
                     command.Parameters.Add(param2);
+                    // Name is no unique key of the table, so a setting's rows go before it is written again.
+                    SQLiteCommand deleteCommand = GetSQLiteCommand("DELETE FROM " + TableName + " WHERE Name = @1");
+                    deleteCommand.Parameters.Add(param1);
 
                     // The settings sequence is enumerated inside the database callback, so a lazy
                     // sequence runs on that call. An empty sequence writes nothing, and duplicate
@@ -88,6 +91,7 @@ namespace FTM.Data.DF.SQLiteImpl.Sync
                         param1.Value = setting.Name;
                         param2.Value = setting.StringValue;
 
+                        deleteCommand.ExecuteNonQuery();
                         command.ExecuteNonQuery();
                     }
                 });
