@@ -749,7 +749,7 @@ namespace FTM.Import
 
                         this.FtmDatabase.DbPersonManager.SaveObject(dbInd);
 
-                        dbInd.PreferredMediaFile.Thumbnail = ImageUtils.CreateThumbnail(dbMediaFile.FileName, crop) as Image;
+                        dbMediaFile.Thumbnail = ImageUtils.CreateThumbnail(dbMediaFile.FileName, crop) as Image;
                         this.FtmDatabase.DbMediaFileManager.SaveObject(dbMediaFile);
                     }
                 }

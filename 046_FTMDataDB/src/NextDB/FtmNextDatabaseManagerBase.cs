@@ -198,8 +198,19 @@ namespace FTM.Data.NextDB
                     return value;
                 case ColumnType.DateTime:
                     return value is DateTime ? value : DateTimeOffset.FromUnixTimeSeconds(Convert.ToInt64(value)).UtcDateTime;
+                case ColumnType.BlobBitmap:
+                    return value is byte[] ? FTM.Shared.ImageUtils.ImageFromBytes((byte[])value) : value;
                 default: return value;
             }
+        }
+
+        /// <summary>
+        /// A record's image (a media thumbnail) is kept in the file as the bytes of the thumbnail
+        /// encoding, as the older provider keeps it.
+        /// </summary>
+        private static object ToField(object value)
+        {
+            return value is System.Drawing.Image ? FTM.Shared.ImageUtils.SaveThumbnail(value) : value;
         }
 
         internal IList<T> Records<T>(T prototype, IEnumerable<IDataObject> dataObjects) where T : class, IDbDataObject
@@ -228,7 +239,7 @@ namespace FTM.Data.NextDB
             for (int i = 1; i < Math.Min(row.Length, table.Columns.Length); i++)
             {
                 if (!Equals(FromField(table.Columns[i].Type, target[table.ColumnName(i)]), row[i]))
-                    target[table.ColumnName(i)] = row[i];
+                    target[table.ColumnName(i)] = ToField(row[i]);
             }
         }
 
@@ -239,7 +250,7 @@ namespace FTM.Data.NextDB
             var values = new Dictionary<string, object>();
             for (int i = 0; i < Math.Min(row.Length, table.Columns.Length); i++)
                 if (row[i] != null)
-                    values[table.ColumnName(i)] = row[i];
+                    values[table.ColumnName(i)] = ToField(row[i]);
             var provider = ProviderFor(table);
             Raise(obj, null, row, true);
             provider.CreateObjectWithData(values);

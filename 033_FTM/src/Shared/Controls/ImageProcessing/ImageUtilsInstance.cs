@@ -26,7 +26,11 @@ namespace FTM.Shared.Controls.ImageProcessing
         public string GetBase64Image(object img, bool usePrefix = true) =>
             img is BitmapSource bitmapSource ? ImageUtils.GetBase64Image(bitmapSource, usePrefix) : ImageUtils.GetBase64Image((Image)img, usePrefix);
 
-        public object CreateThumbnail(string fileName, object cropShape) => ImageUtils.CreateThumbnail(fileName, (Rectangle)cropShape);
+        /// <summary>
+        /// The importer hands the person's photo crop (an ICropShape).
+        /// </summary>
+        public object CreateThumbnail(string fileName, object cropShape) => ImageUtils.CreateThumbnail(fileName, cropShape is TaldaTor.Shared.Interfaces.ICropShape crop
+            ? new Rectangle((int)crop.X, (int)crop.Y, (int)crop.Width, (int)crop.Height) : (Rectangle)cropShape);
 
         public bool SaveProfilePicture(string sourcePath, string targetPath, object rectangle) =>
             ImageUtils.SaveProfilePicture(sourcePath, targetPath, (Rect)rectangle);
