@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using FTM.Shared;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.Commands;
+using Microsoft.Practices.CompositeUI.EventBroker;
 using Microsoft.Practices.SmartClient.Library;
 using Microsoft.Practices.SmartClient.Library.Commands;
 
@@ -63,16 +64,35 @@ namespace FTM.UI.MediaModule
             _viewMenuItem = new ToolStripMenuItem(GlobalStrings.TabMediaText);
             WorkItem.Commands["Media_View"].AddInvoker(_viewMenuItem, "Click");
             WorkItem.UIExtensionSites["ViewMenu"].Add(_viewMenuItem);
-
-            WorkItem.WorkItems.AddNew<ControlledWorkItem<MediaCollectionController>>(CollectionWorkItem).Run();
-            WorkItem.WorkItems.AddNew<ControlledWorkItem<MediaDetailsController>>(DetailsWorkItem).Run();
         }
 
         private void WorkItem_Activated(object sender, EventArgs e)
         {
             _toolStripButton.Checked = true;
             _viewMenuItem.Checked = true;
-            WorkItem.WorkItems.Get(_activeView).Activate();
+            ActiveView().Activate();
+        }
+
+        /// <summary>
+        /// The chosen view's work item. Both views are made when the workspace is first shown, as
+        /// the publish workspace makes its own: their presenters take the open tree's data
+        /// service, which the shell adds only when a tree opens; a closed tree's views are ended.
+        /// </summary>
+        private WorkItem ActiveView()
+        {
+            if (WorkItem.WorkItems.Get(CollectionWorkItem) == null)
+            {
+                WorkItem.WorkItems.AddNew<ControlledWorkItem<MediaCollectionController>>(CollectionWorkItem).Run();
+                WorkItem.WorkItems.AddNew<ControlledWorkItem<MediaDetailsController>>(DetailsWorkItem).Run();
+            }
+            return WorkItem.WorkItems.Get(_activeView);
+        }
+
+        [EventSubscription("FtmDatabaseClosed", ThreadOption.UserInterface)]
+        public void OnFtmDatabaseClosed(object sender, EventArgs e)
+        {
+            WorkItem.WorkItems.Get(CollectionWorkItem)?.Terminate();
+            WorkItem.WorkItems.Get(DetailsWorkItem)?.Terminate();
         }
 
         private void WorkItem_Deactivated(object sender, EventArgs e)
@@ -99,7 +119,7 @@ namespace FTM.UI.MediaModule
             // Activating the module's work item shows the view chosen last; when it is already
             // active, the chosen view is activated directly.
             if (WorkItem.Status == WorkItemStatus.Active)
-                WorkItem.WorkItems.Get(_activeView).Activate();
+                ActiveView().Activate();
             else
                 WorkItem.Activate();
         }

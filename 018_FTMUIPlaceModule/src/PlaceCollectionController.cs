@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Windows.Forms.VisualStyles;
+using Microsoft.Practices.CompositeUI.Commands;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using TaldaTor.Shared.Interfaces;
 using FTM.UI.Common;
@@ -234,6 +235,28 @@ namespace FTM.UI.PlaceModule
         public void OnProgramSettingsChanged(object sender, EventArgs<ProgramSettingsInfoChanged.SettingsChanged> e)
         {
             _view.PreferencesChanged(e.Data);
+        }
+
+        /// <summary>
+        /// The button panel's Add: the place-name dialog (the place authority's matches for the
+        /// typed name) names the new place, created as one undo step. The tree's own PlaceAdded
+        /// event then refreshes the places list.
+        /// </summary>
+        [CommandHandler("AddPlace")]
+        public void OnAddPlace(object sender, EventArgs e)
+        {
+            IDataService dataService = WorkItem.Services.Get<IDataService>();
+            using (PlaceNameInputDialog dialog = new PlaceNameInputDialog { PlaceName = new TaldaTor.Shared.PlaceName(string.Empty), AllowIgnore = false })
+            {
+                dialog.SetupPlaceOptions();
+                if (DialogResult.OK == dialog.ShowDialog() && !string.IsNullOrEmpty(dialog.PlaceName.ToString()))
+                {
+                    using (new FTM.Data.Commands.Places.CommandCreatePlace(dialog.PlaceName))
+                    {
+                        dataService.Places.Create(dialog.PlaceName);
+                    }
+                }
+            }
         }
 
         /// <summary>

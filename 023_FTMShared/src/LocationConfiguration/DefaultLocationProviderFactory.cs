@@ -15,9 +15,10 @@ namespace FTM.Shared.LocationConfiguration
         }
 
         /// <summary>
-        /// Lazy iterator that yields exactly two streams, locations first and then service
-        /// locations. Settings are read on enumeration, and each enumeration creates new streams
-        /// for the caller to dispose.
+        /// Lazy iterator that yields up to two streams, locations first and then service
+        /// locations; built-in data that the string protection does not decode yields none, so
+        /// the set holds no locations for it. Settings are read on enumeration, and each
+        /// enumeration creates new streams for the caller to dispose.
         /// </summary>
         internal static IEnumerable<Stream> GetLocationsData()
         {
@@ -30,7 +31,8 @@ namespace FTM.Shared.LocationConfiguration
             {
                 var PrivateLocations = FTM.Shared.Properties.Resources.EncryptedLocationsData;
                 var PublicLocations = SharedFTMSecure.SecureUtils.UnPrivatizeSMK(PrivateLocations, false, false);
-                yield return new MemoryStream(Encoding.UTF8.GetBytes(PublicLocations));
+                if (PublicLocations != null)
+                    yield return new MemoryStream(Encoding.UTF8.GetBytes(PublicLocations));
             }
 
             var serviceLocationsData = FTM.Shared.Settings.Default.ServiceLocationsData;
@@ -40,7 +42,8 @@ namespace FTM.Shared.LocationConfiguration
             {
                 var PrivateLocations = FTM.Shared.Properties.Resources.EncryptedServiceLocationsData;
                 var PublicLocations = SharedFTMSecure.SecureUtils.UnPrivatizeSMK(PrivateLocations, false, false);
-                yield return new MemoryStream(Encoding.UTF8.GetBytes(PublicLocations));
+                if (PublicLocations != null)
+                    yield return new MemoryStream(Encoding.UTF8.GetBytes(PublicLocations));
             }
         }
     }
