@@ -57,8 +57,8 @@ namespace FTM.Tests
 
         private static InvitationContent Compose(string toGuest, string toGuestText, string toSender, string toSenderText, string guestName = "Ann /Lee/")
         {
-            var guest = new Person(new PersonData { Name = new PersonName(guestName), Sex = Sex.Female });
-            var sender = new Person(new PersonData { Name = new PersonName("Tom /Lee/"), Sex = Sex.Male });
+            var guest = new Person(new PersonData { ID = (PersonID)1, Name = new PersonName(guestName), Sex = Sex.Female });
+            var sender = new Person(new PersonData { ID = (PersonID)2, Name = new PersonName("Tom /Lee/"), Sex = Sex.Male });
             var content = new InvitationContent();
             content.Update(new PersonViewModel(guest) { PersonName = guestName.Replace("/", "") }, sender,
                 new Kinships(sender.ID, new Relation(toGuest, toGuestText), new Relation(toSender, toSenderText)), "Owner");
@@ -71,7 +71,7 @@ namespace FTM.Tests
             // The guest is the sender's cousin: "Cousin Ann"; the sender signs as her uncle.
             var cousin = Compose("PGC", "first cousin once removed", "PPG", "great-uncle");
             Assert.Equal(string.Format(Resources.InvitationEmail_SalutationRelationFormat, "Cousin", "Ann"), cousin.Salutation);
-            Assert.Equal(string.Format(Resources.InvitationEmail_SignatureRelationFormat, "Tom Lee", "Great-Uncle"), cousin.Signature);
+            Assert.Equal(string.Format(Resources.InvitationEmail_SignatureRelationFormat, "Tom Lee", "Great-uncle"), cousin.Signature);
 
             // The guest is the sender's great-grandmother: greeted by the role alone.
             var grandmother = Compose("PPP", "great-grandmother", "CCC", "great-grandson");

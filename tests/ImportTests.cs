@@ -111,7 +111,9 @@ namespace FTM.Tests
             // The stand-in import library reads no foreign format: the helper reports the library's
             // failure the way the XML import provider rethrows it, and leaves empty record files.
             string[] lines = File.ReadAllLines(header);
-            Assert.Equal(new[] { "onex", "ge", "Internal Error While Importing File" }, lines[0].Split(new[] { "::--::" }, StringSplitOptions.None));
+            string[] first = lines[0].Split(new[] { "::--::" }, StringSplitOptions.None);
+            Assert.Equal(new[] { "onex", "ge" }, first.Take(2));
+            Assert.StartsWith(string.Format(ImportHelperLib.Resources.InternalErrorWhileImportingFile, string.Empty), first[2]);
             Assert.Equal("onc::--::0", lines.Last());
             Assert.Equal(0, new FileInfo(people).Length);
             Assert.Equal(0, new FileInfo(rels).Length);

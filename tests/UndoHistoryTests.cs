@@ -61,11 +61,12 @@ namespace FTM.Tests
             MacroCommand step = null;
             commands.CommandAdded += (s, e) => step = (MacroCommand)e.Data;
 
-            using (PersonCommandCreator.Create<CommandDeletePerson>(person.ToString(), id))
+            string shown = person.ToString();
+            using (PersonCommandCreator.Create<CommandDeletePerson>(shown, id))
                 dm.People.Delete(person);
 
             Assert.Null(new DataManager(_db).People.Get(id));
-            Assert.Equal(string.Format(FTM.Data.Properties.Resources.DeletePersonCommandString, person.ToString()), commands.UndoContext);
+            Assert.Equal(string.Format(FTM.Data.Properties.Resources.DeletePersonCommandString, shown), commands.UndoContext);
             Assert.Equal(CommandOwner.Person, step.Owner);
             Assert.Equal(id, step.OwnerId);
             commands.Undo();
