@@ -74,7 +74,7 @@ namespace FTM.Tests
             root.Commands["Publish_ViewDetails"].Execute();
             var assistant = (FTM.UI.PublishModule.Utilities.PublicationManagerAssistant)root.State["PublicationManagerAssistant"];
             var report = FTM.UI.PublishModule.Utilities.PublicationManagerAssistant.CreateReportForBook(
-                FTM.Charting.Shared.Models.ChartReportType.AhnentafelReport, tom, new FTM.Charting.Shared.Models.BookProperties(), assistant, dm);
+                FTM.Charting.Shared.Models.ChartReportType.Ancestor, tom, new FTM.Charting.Shared.Models.BookProperties(), assistant, dm);
             var book = new FTM.Charting.Shared.Models.PersistableBook(new FTM.Charting.Shared.Models.BookProperties { BookTitle = "Lee family" });
             book.SavedItems[report.ID] = new FTM.Charting.Shared.Models.BookItemProperties { ItemName = report.Name };
             var bookId = assistant.Create(new PublicationData { Category = PublicationCategory.Book, Type = "BOOK", Name = "Lee family", Xml = book.GetXml() }).ID;

@@ -17,7 +17,7 @@ namespace FTM.Tests
         [Fact]
         public void LdsReportOptionsSortByNameThenMarriageStart()
         {
-            var options = Assert.IsType<LdsReportOptions>(ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.LdsReport, null));
+            var options = Assert.IsType<LdsReportOptions>(ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.LdsReportChartType, null));
             Assert.Equal(FactTypeID.Name, (int)options.ItemsToIncludeOptions.PrimarySortField.SortFieldFactTypeId);
             Assert.Equal(FactTypeID.Marriage, (int)options.ItemsToIncludeOptions.SecondarySortField.SortFieldFactTypeId);
             Assert.Equal(SortFactProperty.PropertyStart, options.ItemsToIncludeOptions.SecondarySortField.SortFactProperty);

@@ -71,9 +71,13 @@ namespace Microsoft.Practices.CompositeUI
             if (!workItem.Registrations.TryAdd(item))
                 return;
             Type type = item.GetType();
-            foreach (PropertyInfo prop in type.GetProperties(BindingFlags.Instance | BindingFlags.Public))
+            PropertyInfo[] props = type.GetProperties(BindingFlags.Instance | BindingFlags.Public);
+            foreach (PropertyInfo prop in props)
             {
                 if (!prop.CanWrite || prop.GetIndexParameters().Length > 0)
+                    continue;
+                // A property a derived class hides (same name) is injected through the derived one only.
+                if (props.Any(p => p.Name == prop.Name && p.DeclaringType != prop.DeclaringType && p.DeclaringType.IsSubclassOf(prop.DeclaringType)))
                     continue;
                 object value;
                 var sd = (ServiceDependencyAttribute)prop.GetCustomAttribute(typeof(ServiceDependencyAttribute), true);

@@ -33,7 +33,7 @@ namespace FTM.Charting.Shared.Models
 
         public BasicLayoutOptions()
         {
-            layout.SelectedItem = ChartLayoutTypes.Standard;
+            layout.SelectedItem = ChartLayoutTypes.Poster;
             SetNodeSpacing(spacing);
         }
 

@@ -550,7 +550,7 @@ namespace FTM.UI.PublishModule
         {
             // Starts from the user's preferred options for the media report type, then the
             // document and report are built on those same options.
-            _reportOptions = ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.PEMedia, dbManager);
+            _reportOptions = ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.MediaItemChartType, dbManager);
             _reportDoc = new MediaItemReportDocument(_reportOptions, _dbManager);
             _report = new MediaItemReport();
 

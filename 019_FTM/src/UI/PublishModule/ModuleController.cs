@@ -801,7 +801,7 @@ namespace FTM.UI.PublishModule
       }//using
 
       IndividualReportOptions ir = (IndividualReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(
-        ChartReportType.IndividualReport, WorkItem.Services.Get<IDataService>());
+        ChartReportType.Individual, WorkItem.Services.Get<IDataService>());
       ir.RootPerson = person;
       ir.ShowIndThumbnail = _includeThumbnails;
       ir.ShowBlendedFamilies = _includeBlended;
@@ -846,7 +846,7 @@ namespace FTM.UI.PublishModule
       IDataService dataManager = WorkItem.Services.Get<IDataService>();
 
       OutlineDescendantReportOptions ro = (OutlineDescendantReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(
-        ChartReportType.OutlineDescendantReport, WorkItem.Services.Get<IDataService>());
+        ChartReportType.OutlineDescendant, WorkItem.Services.Get<IDataService>());
       ro.RootPerson = person;
       ro.IDataService = dataManager;
       return ro.CreateReportWrapper();
@@ -886,7 +886,7 @@ namespace FTM.UI.PublishModule
       IDataService dataManager = WorkItem.Services.Get<IDataService>();
 
       OutlineAncestorReportOptions ro = (OutlineAncestorReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(
-        ChartReportType.OutlineAncestorReport, WorkItem.Services.Get<IDataService>());
+        ChartReportType.OutlineAncestor, WorkItem.Services.Get<IDataService>());
       ro.RootPerson = person;
       ro.IDataService = dataManager;
       return ro.CreateReportWrapper();
@@ -923,7 +923,7 @@ namespace FTM.UI.PublishModule
     private ReportsWPF.ReportWrapper InitPhotoAlbumReport(IPerson person)
     {
       PhotoAlbumReportOptions pa = (PhotoAlbumReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(
-        ChartReportType.PhotoAlbum, WorkItem.Services.Get<IDataService>());
+        ChartReportType.ReportsPhotoAlbum, WorkItem.Services.Get<IDataService>());
       pa.RootPerson = person;
       // Person photos are always turned off for this album, whatever the preferred options say.
       pa.UsePersonPhotos = false;
@@ -961,7 +961,7 @@ namespace FTM.UI.PublishModule
 
     private ReportsWPF.ReportWrapper InitRelationshipReport(IKinship kinship)
     {
-      RelationshipReportOptions rr = ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.RelationshipReport, WorkItem.Services.Get<IDataService>()) as RelationshipReportOptions;
+      RelationshipReportOptions rr = ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.ReportsRelationship, WorkItem.Services.Get<IDataService>()) as RelationshipReportOptions;
 
       // A null kinship leaves the people from the preferred options unchanged.
       if (kinship != null)
@@ -980,7 +980,7 @@ namespace FTM.UI.PublishModule
     {
       IDataService dataManager = WorkItem.Services.Get<IDataService>();
 
-      RelationshipReportOptions rr = ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.RelationshipReport, dataManager) as RelationshipReportOptions;
+      RelationshipReportOptions rr = ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.ReportsRelationship, dataManager) as RelationshipReportOptions;
       rr.FromPerson = fromPerson;
       rr.RootPerson = toPerson;
       return rr.CreateReportWrapper();
@@ -1032,7 +1032,7 @@ namespace FTM.UI.PublishModule
     {
       IDataService dataManager = WorkItem.Services.Get<IDataService>();
 
-      PlaceUsageReportOptions po = ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.PlaceUsageReport, WorkItem.Services.Get<IDataService>()) as PlaceUsageReportOptions;
+      PlaceUsageReportOptions po = ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.PlaceReportA, WorkItem.Services.Get<IDataService>()) as PlaceUsageReportOptions;
       WorkItem localWorkItem = (WorkItem.Services.Get<IWorkItemActivationService>(true) as WorkItemActivationService).ActiveWorkItem;
       // The root person comes from the selection in the active work item's root State, and every
       // person in the file is added to the report.
@@ -1105,7 +1105,7 @@ namespace FTM.UI.PublishModule
     {
       IDataService dataManager = WorkItem.Services.Get<IDataService>();
 
-      MediaItemReportOptions miro = ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.MediaItemReport, WorkItem.Services.Get<IDataService>()) as MediaItemReportOptions;
+      MediaItemReportOptions miro = ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.MediaItemChartType, WorkItem.Services.Get<IDataService>()) as MediaItemReportOptions;
       miro.SelectedMedia = media;
       miro.IDataService = dataManager;
       return miro.CreateReportWrapper();
@@ -1145,7 +1145,7 @@ namespace FTM.UI.PublishModule
       IPerson person = (IPerson)localWorkItem.RootWorkItem.State["SelectedPerson"];
       IDataService dataManager = WorkItem.Services.Get<IDataService>();
 
-      MediaUsageReportOptions muro = ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.MediaUsageReport, WorkItem.Services.Get<IDataService>()) as MediaUsageReportOptions;
+      MediaUsageReportOptions muro = ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.MediaUsageChartType, WorkItem.Services.Get<IDataService>()) as MediaUsageReportOptions;
       muro.RootPerson = person;
       muro.SelectedMediaList = selectedMedia;
       // Media usage is always reported across all individuals, whatever the preferred options say.
@@ -1197,7 +1197,7 @@ namespace FTM.UI.PublishModule
     {
       IDataService dataManager = WorkItem.Services.Get<IDataService>();
 
-      SourceUsageReportOptions suro = ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.SourceUsageReport, dataManager) as SourceUsageReportOptions;
+      SourceUsageReportOptions suro = ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.SourceReportA, dataManager) as SourceUsageReportOptions;
       suro.RootPerson = selectedPerson;
       suro.AddPeople(dataManager.People.GetAll());
       suro.ShowCitations = showCitations;
@@ -1241,7 +1241,7 @@ namespace FTM.UI.PublishModule
     {
       IDataService dataManager = WorkItem.Services.Get<IDataService>();
 
-      SourceUsageReportOptions suro = ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.SourceUsageReport, dataManager) as SourceUsageReportOptions;
+      SourceUsageReportOptions suro = ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.SourceReportA, dataManager) as SourceUsageReportOptions;
       suro.RootPerson = selectedPerson;
       suro.AddPeople(dataManager.People.GetAll());
       suro.ShowCitations = showCitations;
@@ -1372,7 +1372,7 @@ namespace FTM.UI.PublishModule
 
     private ReportsWPF.ReportWrapper InitTimelineReport(IPerson person)
     {
-      TimelineReportOptions tro = ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.TimelineReport, WorkItem.Services.Get<IDataService>()) as TimelineReportOptions;
+      TimelineReportOptions tro = ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.Timeline, WorkItem.Services.Get<IDataService>()) as TimelineReportOptions;
       // Both root State entries must hold booleans, because a missing entry fails the unboxing
       // cast.
       tro.IncludeImmediateFamilyEvents = (bool)WorkItem.RootWorkItem.State["ShowFamilyEventsInTimeline"];

@@ -485,15 +485,15 @@ namespace FTM.UI.PublishModule
 
                 if (dialog.ShowDialog() == DialogResult.OK)
                 {
-                    // The list stays locked after OK. The INDEX and TABLE_OF_CONTENT duplicate
+                    // The list stays locked after OK. The index and table of contents duplicate
                     // paths re-enable controls themselves, because no item is generated for them.
                     this.View.LockList();
 
                     // For addition of an index, it can only be added at the start of the document.
                     bool raiseEvent = true;
-                    ChartReportType pubType = dialog.SelectedPublication.Type;
+                    ChartReportType pubType = ChartReportTypeInfo.MapReportOptionsType(dialog.SelectedPublication.Type);
 
-                    if (pubType == ChartReportType.INDEX)
+                    if (pubType == ChartReportType.BookIndex)
                     {
                         if (this.View.ContainsIndex())
                         {
@@ -502,7 +502,7 @@ namespace FTM.UI.PublishModule
                         }
                         else
                         {
-                            // INDEX and TABLE_OF_CONTENT items are given the current book through
+                            // Index and table of contents items are given the current book through
                             // State["SavedBook"] before they are generated. Other item types do
                             // not set it.
                             WorkItem.RootWorkItem.State["SavedBook"] = _savedBook;
@@ -510,7 +510,7 @@ namespace FTM.UI.PublishModule
                     }
 
                     // For addition of a Table of Contents, it can only be added once, also at the top of the document after the Index.
-                    if (pubType == ChartReportType.TABLE_OF_CONTENT)
+                    if (pubType == ChartReportType.TableOfContents)
                     {
                         if (this.View.ContainsTOC())
                         {
@@ -528,7 +528,7 @@ namespace FTM.UI.PublishModule
 
                         // COLLECTION is excluded here, so choosing it from the charts group falls
                         // through to CreateReportForBook.
-                        if (dialog.CurrentGroup == ChartReportGroup.CHARTS && dialog.SelectedPublication.Type != ChartReportType.COLLECTION)
+                        if (dialog.CurrentGroup == ChartReportGroup.Charts && dialog.SelectedPublication.Type != ChartReportType.COLLECTION)
                         {
                             try
                             {
@@ -667,7 +667,7 @@ namespace FTM.UI.PublishModule
 
                 ChartReportGroup group = BaseChartReportTypeInfo.MapPublicationCategoryToSavedGroup(pub.Category);
                 ChartReportType reportType = BasePublicationType.Type(pub.Type);
-                if (reportType == ChartReportType.INDEX || reportType == ChartReportType.TABLE_OF_CONTENT)
+                if (reportType == ChartReportType.BookIndex || reportType == ChartReportType.TableOfContents)
                 {
                     WorkItem.RootWorkItem.State["SavedBook"] = _savedBook;
                 }
@@ -928,7 +928,7 @@ namespace FTM.UI.PublishModule
 
         internal void AddTitlePage()
         {
-            AddReportToBook(ChartReportType.TITLE_PAGE);
+            AddReportToBook(ChartReportType.TitlePage);
         }
 
         /// <summary>

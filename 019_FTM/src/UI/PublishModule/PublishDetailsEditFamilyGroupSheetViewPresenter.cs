@@ -23,7 +23,7 @@ namespace FTM.UI.PublishModule
 		public PublishDetailsEditFamilyGroupSheetViewPresenter([ServiceDependency] IDataService dbManager) :
 			base(dbManager)
 		{
-			ReportOptions = (FamilyGroupSheetReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.FamilyGroup, dbManager);
+			ReportOptions = (FamilyGroupSheetReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.FamilyGroupSheet, dbManager);
 			ReportOptions.IDataService = _dbManager;
 			_relationshipMediaLookup = new Dictionary<MediaID, string>();
 			SetReportObject(new FamilyGroupReportWrapper());

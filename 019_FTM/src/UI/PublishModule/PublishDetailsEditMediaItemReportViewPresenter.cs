@@ -27,7 +27,7 @@ namespace FTM.UI.PublishModule
         {
             // This starts from the user's preferred options for this report type. The cast assumes
             // that type is returned.
-            ReportOptions = (MediaItemReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.MediaItem, dbManager);
+            ReportOptions = (MediaItemReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.MediaItemChartType, dbManager);
             ReportOptions.IDataService = _dbManager;
             this.SetReportObject(new MediaItemReportWrapper());
         }

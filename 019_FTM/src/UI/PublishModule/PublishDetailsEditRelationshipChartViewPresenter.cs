@@ -48,7 +48,7 @@ namespace FTM.UI.PublishModule
 		{
 			// Starts from the preferred options for this chart type. The cast assumes those
 			// options are RelationshipReportOptions.
-			ReportOptions = (RelationshipReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.RelationshipView, dbManager);
+			ReportOptions = (RelationshipReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.ReportsRelationship, dbManager);
 			SetReportObject(new RelationshipViewReportWrapper()); // We'll use WPF version
 		} // PublishDetailsEditRelationshipChartViewPresenter
 

@@ -18,7 +18,7 @@ namespace FTM.UI.PublishModule
         public PublishDetailsEditTaskListReportViewPresenter([ServiceDependency] IDataService dbManager)
             : base(dbManager)
         {
-            this.ReportOptions = (TaskListReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.Tasks, dbManager);
+            this.ReportOptions = (TaskListReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.TaskList, dbManager);
 
             // Set the report and View afterward so that the presenter is set up when it
             // is loaded

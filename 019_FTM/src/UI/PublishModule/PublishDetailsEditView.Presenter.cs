@@ -251,17 +251,17 @@ namespace FTM.UI.PublishModule {
                 // Figure out which kind of control we need for the selected item.
                 ChartReportGroup group = reportTypeList.GetGroup(reportTypeList.SelectedItem);
                 IPublication publication = reportTypeList.SelectedItem.Publication;
-                ChartReportType chartReportType = reportTypeList.SelectedItem.Type;
+                ChartReportType chartReportType = ChartReportTypeInfo.MapReportOptionsType(reportTypeList.SelectedItem.Type);
 
                 // show blank for index report till index report is save to databse
                 View.SetEditControl(null, String.Empty);
 
                 switch (group) {
-                    case ChartReportGroup.Relationship:
+                    case ChartReportGroup.Charts:
                         // For the relationship report, book mode always builds a fresh editor.
                         // Outside book mode an existing relationship editor is reused and only
                         // reactivated.
-                        if (chartReportType == ChartReportType.RelationshipReport) { // this is not new, this is published at the presenter level
+                        if (chartReportType == ChartReportType.ReportsRelationship) { // this is not new, this is published at the presenter level
                             if (!(_editControl is PublishDetailsEditRelationshipChartView)) {
                                 if (_editControl != null) {
                                     _editControl.Visible = false;
@@ -297,20 +297,20 @@ namespace FTM.UI.PublishModule {
                             }
                         }
                         break;
-                    case ChartReportGroup.Fan:
-                    case ChartReportGroup.Descendant:
-                    case ChartReportGroup.Hourglass:
-                    case ChartReportGroup.Ancestor:
-                    case ChartReportGroup.Horizontal:
-                    case ChartReportGroup.Vertical:
-                    case ChartReportGroup.MiniTree:
-                        // Every chart group shares one path, which picks the editor class from the
-                        // chart type.
+                    case ChartReportGroup.Genealogy:
+                    case ChartReportGroup.Person:
+                    case ChartReportGroup.Relationship:
+                    case ChartReportGroup.Place:
+                    case ChartReportGroup.Media:
+                    case ChartReportGroup.Source:
+                    case ChartReportGroup.Other:
+                        // Every report group shares one path, which picks the editor class from the
+                        // report type.
                         LoadReportOptionsViewControl(chartReportType, (bool)WorkItem.RootWorkItem.State["BookMode"]);
                         break;
-                    case ChartReportGroup.Missing:
+                    case ChartReportGroup.Books:
                     case ChartReportGroup.Textitem:
-                        // Missing-info and text items have no options editor, so the current one
+                        // Books and text items have no options editor, so the current one
                         // is dropped and the side panels are hidden.
                         if (_editControl != null) {
                             _editControl.Visible = false;
@@ -375,7 +375,7 @@ namespace FTM.UI.PublishModule {
                                 }
                                 // Saved index reports hide the side panels even after an editor is
                                 // loaded.
-                                if (chartReportType == ChartReportType.IndexReport) {
+                                if (chartReportType == ChartReportType.BookIndex) {
                                     hideRightPanel = true;
                                 }
                             }
@@ -400,7 +400,7 @@ namespace FTM.UI.PublishModule {
                 ShowPublishPanels();
 
                 // Don't show the 'Remember' prompt if the settings are currently being loaded
-                if (chartReportType == ChartReportType.AhnentafelReport && PublishModule.Properties.Settings.Default.AhnentafelReportCombined_Prompt) {
+                if (chartReportType == ChartReportType.Ancestor && PublishModule.Properties.Settings.Default.AhnentafelReportCombined_Prompt) {
                     // On the first run the prompt is turned off rather than shown. Otherwise the
                     // choice from the dialog is kept only when it is closed with OK; a cancel
                     // keeps prompting next time.
@@ -413,7 +413,7 @@ namespace FTM.UI.PublishModule {
                             }
                         }
                     }
-                } else if (chartReportType == ChartReportType.DescendantReport && PublishModule.Properties.Settings.Default.DescendantReportCombined_Prompt) {
+                } else if (chartReportType == ChartReportType.Descendant && PublishModule.Properties.Settings.Default.DescendantReportCombined_Prompt) {
                     if (FTM.Shared.Settings.Default.IsFirstRunEver) {
                         PublishModule.Properties.Settings.Default.DescendantReportCombined_Prompt = false;
                     } else {

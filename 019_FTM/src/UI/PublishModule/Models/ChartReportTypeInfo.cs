@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using TaldaTor.Shared.Interfaces;
 using FTM.Charting.Shared.Models;
 
@@ -17,6 +18,71 @@ namespace FTM.UI.PublishModule.Models
       public ChartReportTypeInfo(ChartReportType type, ChartReportGroup group, IPublication publication) : base(type, group, publication)
       {
       }
+
+      /// <summary>
+      /// An entry made again for a type, group and saved publication (as the list view selects
+      /// one) is the entry the list holds for them.
+      /// </summary>
+      public override bool Equals(object obj)
+      {
+         ChartReportTypeInfo other = obj as ChartReportTypeInfo;
+         return other != null && other.Type == Type && other.Group == Group &&
+            (Publication == null ? other.Publication == null : other.Publication != null && Publication.ID.Equals(other.Publication.ID));
+      }
+
+      public override int GetHashCode()
+      {
+         return ((int)Type * 397) ^ (int)Group;
+      }
+
+      /// <summary>
+      /// The report type the report option models hold (and the report views, preferred settings,
+      /// book items and report wrappers are chosen by) for a report as the Publish list names it;
+      /// a type the list names as the option models do is returned as it is.
+      /// </summary>
+      public static ChartReportType MapReportOptionsType(ChartReportType listType)
+      {
+         ChartReportType reportType;
+         return ReportOptionsTypes.TryGetValue(listType, out reportType) ? reportType : listType;
+      }
+
+      private static readonly Dictionary<ChartReportType, ChartReportType> ReportOptionsTypes = new Dictionary<ChartReportType, ChartReportType>
+      {
+         { ChartReportType.AncestorChart_F_Relationship, ChartReportType.ReportsRelationship },
+         { ChartReportType.GenealogyReport_B_Ahnentafel, ChartReportType.Ancestor },
+         { ChartReportType.GenealogyReport_E_Descendant, ChartReportType.Descendant },
+         { ChartReportType.Register, ChartReportType.Descendant },
+         { ChartReportType.PersonReport_A_Individual, ChartReportType.Individual },
+         { ChartReportType.PersonReport_B_Custom, ChartReportType.CustomReportChartType },
+         { ChartReportType.PersonReport_C_ResearchNote, ChartReportType.ReportsResearchNote },
+         { ChartReportType.PersonReport_D_LDS, ChartReportType.LdsReportChartType },
+         { ChartReportType.PersonReport_D_LDS_Summary, ChartReportType.LdsSummary },
+         { ChartReportType.PersonReport_E_TaskList, ChartReportType.TaskList },
+         { ChartReportType.PersonReport_F_DataErrors, ChartReportType.DataErrorsChartType },
+         { ChartReportType.PersonReport_G_Timeline, ChartReportType.Timeline },
+         { ChartReportType.PersonReport_H_Surname, ChartReportType.Surname },
+         { ChartReportType.PersonReport_I_ListOfIndividuals, ChartReportType.ListOfIndividuals },
+         { ChartReportType.RelationshipReport_B_Kinship, ChartReportType.KinshipReport },
+         { ChartReportType.RelationshipReport_C_Marriage, ChartReportType.MarriageReportChartType },
+         { ChartReportType.RelationshipReport_D_Parentage, ChartReportType.ReportsParentage },
+         { ChartReportType.RelationshipReport_E_Outline, ChartReportType.OutlineDescendant },
+         { ChartReportType.RelationshipReport_F_Family_View, ChartReportType.FamilyView },
+         { ChartReportType.RelationshipReport_G_OutlineAncestor, ChartReportType.OutlineAncestor },
+         { ChartReportType.PlaceReport_A_PlaceUsage, ChartReportType.PlaceReportA },
+         { ChartReportType.MediaReport_A_MediaItem, ChartReportType.MediaItemChartType },
+         { ChartReportType.MediaReport_B_PhotoAlbum, ChartReportType.ReportsPhotoAlbum },
+         { ChartReportType.MediaReport_C_MediaUsage, ChartReportType.MediaUsageChartType },
+         { ChartReportType.SourceReport_A_Source_Usage, ChartReportType.SourceReportA },
+         { ChartReportType.SourceReport_B_Bibilography, ChartReportType.SourceBibliography },
+         { ChartReportType.SourceReport_C_Documented_Events, ChartReportType.DocumentedFacts },
+         { ChartReportType.SourceReport_D_UnDocumented_Events, ChartReportType.UnDocumentedEvents },
+         { ChartReportType.OtherReport_A_Calendar, ChartReportType.CalendarReportChartType },
+         { ChartReportType.OtherReport_B_TextItem, ChartReportType.TextItem },
+         { ChartReportType.OtherReport_C_TitlePage, ChartReportType.TitlePage },
+         { ChartReportType.OtherReport_D_TableOfContents, ChartReportType.TableOfContents },
+         { ChartReportType.OtherReport_E_Index, ChartReportType.BookIndex },
+         { ChartReportType.OtherReport_F_PlaceHolder, ChartReportType.Placeholder },
+      };
 
       /// <summary>
       /// Falls back to the resource name for Type when the base class gives an empty string, so
@@ -157,6 +223,8 @@ namespace FTM.UI.PublishModule.Models
          else if( type == AncestorChartResources.Chart_L_AllInOne )
             returnedValue = ChartReportType.AncestorChart_N_AllInOne;
 
+         else if( type == GenealogyReportsResource.GenealogyReport_A_Register )
+            returnedValue = ChartReportType.Register;
          else if( type == GenealogyReportsResource.GenealogyReport_B_Ahnentafel )
             returnedValue = ChartReportType.GenealogyReport_B_Ahnentafel;
          else if( type == GenealogyReportsResource.GenealogyReport_E_Descendant )
@@ -275,6 +343,8 @@ namespace FTM.UI.PublishModule.Models
          else if( crt == ChartReportType.AncestorChart_N_AllInOne )
             returnedValue = AncestorChartResources.Chart_L_AllInOne;
 
+         else if( crt == ChartReportType.Register )
+            returnedValue = GenealogyReportsResource.GenealogyReport_A_Register;
          else if( crt == ChartReportType.GenealogyReport_B_Ahnentafel )
             returnedValue = GenealogyReportsResource.GenealogyReport_B_Ahnentafel;
          else if( crt == ChartReportType.GenealogyReport_E_Descendant )
@@ -368,8 +438,8 @@ namespace FTM.UI.PublishModule.Models
       {
          string returnedValue = String.Empty;
 
-         // Only charts are listed; AncestorChart_F_Relationship, AncestorChart_J_360fan, reports
-         // and books return an empty string, meaning no hidden slot.
+         // Only charts are listed; AncestorChart_F_Relationship (made as a report), reports and
+         // books return an empty string, meaning no hidden slot.
          if( crt == ChartReportType.AncestorChart_A_Pedigree )
             returnedValue = "_Last_Pedigree_Chart_S_LINK";
          else if( crt == ChartReportType.AncestorChart_B_Descendant )
@@ -417,8 +487,7 @@ namespace FTM.UI.PublishModule.Models
          {
             case ChartReportType.GenealogyReport_B_Ahnentafel:
             case ChartReportType.GenealogyReport_E_Descendant:
-            // OtherReport_Relationship_Chart falls under Genealogy, not Other, despite its prefix.
-            case ChartReportType.OtherReport_Relationship_Chart:
+            case ChartReportType.Register:
             {
                returnedValue = ChartReportGroup.Genealogy;
                break;
@@ -487,9 +556,6 @@ namespace FTM.UI.PublishModule.Models
             case ChartReportType.AncestorChart_G_HorizontalHourglass:
             case ChartReportType.AncestorChart_I_BowTie:
             case ChartReportType.AncestorChart_J_180fan:
-            // AncestorChart_J_360fan has a group here but no caption or hidden slot in the other
-            // maps.
-            case ChartReportType.AncestorChart_J_360fan:
             case ChartReportType.AncestorChart_K_ExtendedFamily:
             case ChartReportType.AncestorChart_K_Tree:
             case ChartReportType.AncestorChart_M_FanChart:

@@ -28,7 +28,7 @@ namespace FTM.UI.PublishModule.Presenters
             : base(dbManager)
         {
             // Starts from the preferred options saved for this report type.
-            this._reportOptions = ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.IndexOfIndividuals, dbManager);
+            this._reportOptions = ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.ListOfIndividuals, dbManager);
             this._reportDoc = new BaseReportDocument(this._reportOptions, dbManager);
             this._report = new IndexOfIndividualsReport();
 

@@ -21,7 +21,7 @@ namespace FTM.UI.PublishModule.Utilities
             DataManager dataManager
             )
         {
-            BaseReportOptions reportOptions = BaseReportOptions.GenerateReportOptionsForBook(type, rootPerson, bookProperties, pubManAss, dataManager);
+            BaseReportOptions reportOptions = BaseReportOptions.GenerateReportOptionsForBook(Models.ChartReportTypeInfo.MapReportOptionsType(type), rootPerson, bookProperties, pubManAss, dataManager);
             // Set before GetXml, so the saved XML carries this root person.
             reportOptions.RootPerson = rootPerson;
 

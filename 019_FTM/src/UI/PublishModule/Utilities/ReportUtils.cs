@@ -593,10 +593,10 @@ namespace FTM.UI.PublishModule.Utilities
 
             switch (reportType)
             {
-                case ChartReportType.AhnentafelReport:
+                case ChartReportType.Ancestor:
                     savedAs = GenealogyReportsResource.GenealogyReport_B_Ahnentafel;
                     break;
-                case ChartReportType.Calendar:
+                case ChartReportType.CalendarReportChartType:
                     savedAs = OtherReportsResource.OtherReport_A_Calendar;
                     break;
                 case ChartReportType.TextItem:
@@ -605,13 +605,13 @@ namespace FTM.UI.PublishModule.Utilities
                 case ChartReportType.TitlePage:
                     savedAs = OtherReportsResource.OtherReport_C_TitlePage;
                     break;
-                case ChartReportType.Custom:
+                case ChartReportType.CustomReportChartType:
                     savedAs = PersonReportsResource.PersonReport_B_Custom;
                     break;
                 case ChartReportType.DocumentedFacts:
                     savedAs = SourceReportsResource.SourceReport_C_Documented_Events;
                     break;
-                case ChartReportType.UnDocumentedFacts:
+                case ChartReportType.UnDocumentedEvents:
                     savedAs = SourceReportsResource.SourceReport_D_UnDocumented_Events;
                     break;
                 case ChartReportType.FamilyGroupSheet:
@@ -623,55 +623,55 @@ namespace FTM.UI.PublishModule.Utilities
                 case ChartReportType.Individual:
                     savedAs = PersonReportsResource.PersonReport_A_Individual;
                     break;
-                case ChartReportType.Kinship:
+                case ChartReportType.KinshipReport:
                     savedAs = RelationshipReportsResource.RelationshipReport_B_Kinship;
                     break;
-                case ChartReportType.LdsReport:
+                case ChartReportType.LdsReportChartType:
                     savedAs = PersonReportsResource.PersonReport_D_LDS;
                     break;
-                case ChartReportType.LdsSummaryReport:
+                case ChartReportType.LdsSummary:
                     savedAs = PersonReportsResource.PersonReport_D_LDS_Summary;
                     break;
-                case ChartReportType.Marriage:
+                case ChartReportType.MarriageReportChartType:
                     savedAs = RelationshipReportsResource.RelationshipReport_C_Marriage;
                     break;
-                case ChartReportType.MediaItem:
+                case ChartReportType.MediaItemChartType:
                     savedAs = ErrorReportsResource.MediaReport_A_MediaItem;
                     break;
-                case ChartReportType.MediaUsage:
+                case ChartReportType.MediaUsageChartType:
                     savedAs = ErrorReportsResource.MediaReport_C_MediaUsage;
                     break;
-                case ChartReportType.Outline:
+                case ChartReportType.OutlineDescendant:
                     savedAs = RelationshipReportsResource.RelationshipReport_E_Outline;
                     break;
                 case ChartReportType.OutlineAncestor:
                     savedAs = RelationshipReportsResource.RelationshipReport_G_OutlineAncestor;
                     break;
-                case ChartReportType.Parentage:
+                case ChartReportType.ReportsParentage:
                     savedAs = RelationshipReportsResource.RelationshipReport_D_Parentage;
                     break;
-                case ChartReportType.PhotoAlbum:
+                case ChartReportType.ReportsPhotoAlbum:
                     savedAs = ErrorReportsResource.MediaReport_B_PhotoAlbum;
                     break;
-                case ChartReportType.PlaceUsage:
+                case ChartReportType.PlaceReportA:
                     savedAs = SpecialtyChartResource.PlaceReport_A_PlaceUsage;
                     break;
-                case ChartReportType.Surname:
+                case ChartReportType.Register:
                     savedAs = GenealogyReportsResource.GenealogyReport_A_Register;
                     break;
-                case ChartReportType.Relationship:
+                case ChartReportType.ReportsRelationship:
                     savedAs = AncestorChartResources.Chart_C_Relationship;
                     break;
-                case ChartReportType.ResearchNote:
+                case ChartReportType.ReportsResearchNote:
                     savedAs = PersonReportsResource.PersonReport_C_ResearchNote;
                     break;
                 case ChartReportType.SourceBibliography:
                     savedAs = SourceReportsResource.SourceReport_B_Bibliography;
                     break;
-                case ChartReportType.SourceUsage:
+                case ChartReportType.SourceReportA:
                     savedAs = SourceReportsResource.SourceReport_A_Source_Usage;
                     break;
-                case ChartReportType.TaskListReport:
+                case ChartReportType.TaskList:
                     savedAs = PersonReportsResource.PersonReport_E_TaskList;
                     break;
                 case ChartReportType.Legacy_Ahnentafel_Report:
@@ -680,28 +680,28 @@ namespace FTM.UI.PublishModule.Utilities
                 case ChartReportType.Legacy_Register_Report:
                     savedAs = GenealogyReportsResource.GenealogyReport_C_Legacy_Register;
                     break;
-                case ChartReportType.DataErrorsReport:
+                case ChartReportType.DataErrorsChartType:
                     savedAs = PersonReportsResource.PersonReport_F_DataErrors;
                     break;
                 case ChartReportType.TableOfContents:
                     savedAs = OtherReportsResource.OtherReport_D_TableOfContents;
                     break;
-                case ChartReportType.Index:
+                case ChartReportType.BookIndex:
                     savedAs = OtherReportsResource.OtherReport_E_Index;
                     break;
                 case ChartReportType.Placeholder:
                     savedAs = OtherReportsResource.OtherReport_F_PlaceHolder;
                     break;
-                case ChartReportType.TimelineReport:
+                case ChartReportType.Timeline:
                     savedAs = PersonReportsResource.PersonReport_G_Timeline;
                     break;
-                case ChartReportType.DescendantAhnentafelReport:
+                case ChartReportType.Descendant:
                     savedAs = GenealogyReportsResource.GenealogyReport_E_Descendant;
                     break;
-                case ChartReportType.SurnameReport:
+                case ChartReportType.Surname:
                     savedAs = PersonReportsResource.PersonReport_H_Surname;
                     break;
-                case ChartReportType.IndexOfIndividualsReport:
+                case ChartReportType.ListOfIndividuals:
                     savedAs = PersonReportsResource.PersonReport_I_ListOfIndividuals;
                     break;
                 case ChartReportType.Unknown:
@@ -725,7 +725,7 @@ namespace FTM.UI.PublishModule.Utilities
         {
             string suggestedSaveName;
             if (reportType == ChartReportType.TitlePage || reportType == ChartReportType.TextItem || reportType == ChartReportType.Placeholder
-                || reportType == ChartReportType.TableOfContents || reportType == ChartReportType.Index)
+                || reportType == ChartReportType.TableOfContents || reportType == ChartReportType.BookIndex)
             {
                 suggestedSaveName = GetSuggestedReportSaveName(reportType, null);
             }
@@ -825,20 +825,20 @@ namespace FTM.UI.PublishModule.Utilities
             var returnType = typeof(BasePublishDetailsEditReportView);
             switch (reportType)
             {
-                case ChartReportType.AhnentafelReport:
+                case ChartReportType.Ancestor:
                 case ChartReportType.Legacy_Ahnentafel_Report:
                     returnType = typeof(AncestorReportView);
                     break;
-                case ChartReportType.Calendar:
+                case ChartReportType.CalendarReportChartType:
                     returnType = typeof(PublishDetailsEditCalendarReportView);
                     break;
-                case ChartReportType.Custom:
+                case ChartReportType.CustomReportChartType:
                     returnType = typeof(PublishDetailsEditCustomReportView);
                     break;
                 case ChartReportType.DocumentedFacts:
                     returnType = typeof(PublishDetailsEditDocumentedFactsReportView);
                     break;
-                case ChartReportType.UnDocumentedFacts:
+                case ChartReportType.UnDocumentedEvents:
                     returnType = typeof(PublishDetailsEditUnDocumentedFactsReportView);
                     break;
                 case ChartReportType.FamilyGroupSheet:
@@ -850,52 +850,52 @@ namespace FTM.UI.PublishModule.Utilities
                 case ChartReportType.Individual:
                     returnType = typeof(PublishDetailsEditIndividualReportView);
                     break;
-                case ChartReportType.Kinship:
+                case ChartReportType.KinshipReport:
                     returnType = typeof(PublishDetailsEditKinshipReportView);
                     break;
-                case ChartReportType.LdsReport:
+                case ChartReportType.LdsReportChartType:
                     returnType = typeof(PublishDetailsEditLdsReportView);
                     break;
-                case ChartReportType.LdsSummaryReport:
+                case ChartReportType.LdsSummary:
                     returnType = typeof(PublishDetailsEditLdsSummaryReportView);
                     break;
-                case ChartReportType.Marriage:
+                case ChartReportType.MarriageReportChartType:
                     returnType = typeof(PublishDetailsEditMarriageReportView);
                     break;
-                case ChartReportType.MediaItem:
+                case ChartReportType.MediaItemChartType:
                     returnType = typeof(PublishDetailsEditMediaItemReportView);
                     break;
-                case ChartReportType.MediaUsage:
+                case ChartReportType.MediaUsageChartType:
                     returnType = typeof(PublishDetailsEditMediaUsageReportView);
                     break;
-                case ChartReportType.Outline:
+                case ChartReportType.OutlineDescendant:
                     returnType = typeof(PublishDetailsEditOutlineDescendantReportView);
                     break;
                 case ChartReportType.OutlineAncestor:
                     returnType = typeof(PublishDetailsEditOutlineAncestorReportView);
                     break;
-                case ChartReportType.Parentage:
+                case ChartReportType.ReportsParentage:
                     returnType = typeof(PublishDetailsEditParentageReportView);
                     break;
-                case ChartReportType.PhotoAlbum:
+                case ChartReportType.ReportsPhotoAlbum:
                     returnType = typeof(PublishDetailsEditPhotoAlbumReportView);
                     break;
-                case ChartReportType.PlaceUsage:
+                case ChartReportType.PlaceReportA:
                     returnType = typeof(PublishDetailsEditPlaceUsageReportView);
                     break;
-                case ChartReportType.Relationship:
+                case ChartReportType.ReportsRelationship:
                     returnType = typeof(PublishDetailsEditRelationshipChartView);
                     break;
-                case ChartReportType.ResearchNote:
+                case ChartReportType.ReportsResearchNote:
                     returnType = typeof(PublishDetailsEditResearchNoteReportView);
                     break;
                 case ChartReportType.SourceBibliography:
                     returnType = typeof(PublishDetailsEditSourceBibliographyReportView);
                     break;
-                case ChartReportType.SourceUsage:
+                case ChartReportType.SourceReportA:
                     returnType = typeof(PublishDetailsEditSourceUsageReportView);
                     break;
-                case ChartReportType.TaskListReport:
+                case ChartReportType.TaskList:
                     returnType = typeof(PublishDetailsEditTaskListReportView);
                     break;
                 case ChartReportType.TextItem:
@@ -907,27 +907,27 @@ namespace FTM.UI.PublishModule.Utilities
                 case ChartReportType.TableOfContents:
                     returnType = typeof(TableOfContentsReportView);
                     break;
-                case ChartReportType.Index:
+                case ChartReportType.BookIndex:
                     returnType = typeof(IndexReportView);
                     break;
-                case ChartReportType.DataErrorsReport:
+                case ChartReportType.DataErrorsChartType:
                     returnType = typeof(DataErrorsReportView);
                     break;
                 case ChartReportType.Placeholder:
                     returnType = typeof(PlaceholderReportView);
                     break;
-                case ChartReportType.TimelineReport:
+                case ChartReportType.Timeline:
                     returnType = typeof(TimelineReportView);
                     break;
                 case ChartReportType.Legacy_Register_Report:
-                case ChartReportType.DescendantAhnentafelReport:
-                case ChartReportType.Surname:
+                case ChartReportType.Descendant:
+                case ChartReportType.Register:
                     returnType = typeof(DescendantReportView);
                     break;
-                case ChartReportType.SurnameReport:
+                case ChartReportType.Surname:
                     returnType = typeof(SurnameReportView);
                     break;
-                case ChartReportType.IndexOfIndividualsReport:
+                case ChartReportType.ListOfIndividuals:
                     returnType = typeof(IndexOfIndividualsReportView);
                     break;
             }
@@ -1313,27 +1313,27 @@ namespace FTM.UI.PublishModule.Utilities
 
             switch (reportType)
             {
-                case ChartReportType.AhnentafelReport:
+                case ChartReportType.Ancestor:
                 case ChartReportType.Legacy_Ahnentafel_Report:
                     // Both Ahnentafel variants share one saved setting and one options class.
                     xmlString = Settings.Default.AhnentafelReportPreferredSettings;
                     returnOptions = new AncestorReportOptions();
                     break;
-                case ChartReportType.Calendar:
+                case ChartReportType.CalendarReportChartType:
                     xmlString = Settings.Default.CalendarReportPreferredSettings;
                     returnOptions = new CalendarReportOptions();
                     break;
-                case ChartReportType.Custom:
+                case ChartReportType.CustomReportChartType:
                     xmlString = Settings.Default.CustomReportPreferredSettings;
                     returnOptions = new CustomReportOptions();
                     break;
-                case ChartReportType.DataErrorsReport:
+                case ChartReportType.DataErrorsChartType:
                     xmlString = Settings.Default.DataErrorsReportPreferredSettings;
                     returnOptions = new DataErrorsReportOptions();
                     break;
                 case ChartReportType.Legacy_Register_Report:
-                case ChartReportType.DescendantAhnentafelReport:
-                case ChartReportType.Surname:
+                case ChartReportType.Descendant:
+                case ChartReportType.Register:
                     // The three descendant-style types share one saved setting, so changing
                     // preferences for one changes them for all three.
                     xmlString = Settings.Default.DescendanctReportPreferredSettings;
@@ -1343,7 +1343,7 @@ namespace FTM.UI.PublishModule.Utilities
                     xmlString = Settings.Default.DocumentedFactsPreferredSettings;
                     returnOptions = new DocumentedFactsReportOptions();
                     break;
-                case ChartReportType.UnDocumentedFacts:
+                case ChartReportType.UnDocumentedEvents:
                     xmlString = Settings.Default.UnDocumentedFactsPreferredSettings;
                     returnOptions = new UnDocumentedFactsReportOptions();
                     break;
@@ -1359,31 +1359,31 @@ namespace FTM.UI.PublishModule.Utilities
                     xmlString = Settings.Default.IndividualReportPreferredSettings;
                     returnOptions = new IndividualReportOptions(dataService);
                     break;
-                case ChartReportType.Kinship:
+                case ChartReportType.KinshipReport:
                     xmlString = Settings.Default.KinshipReportPreferredSettings;
                     returnOptions = new KinshipReportOptions();
                     break;
-                case ChartReportType.LdsReport:
+                case ChartReportType.LdsReportChartType:
                     xmlString = Settings.Default.LDSOrdinanceReportPreferredSettings;
                     returnOptions = new LdsReportOptions();
                     break;
-                case ChartReportType.LdsSummaryReport:
+                case ChartReportType.LdsSummary:
                     xmlString = Settings.Default.LDSOrdinanceSummaryReportPreferredSettings;
                     returnOptions = new LdsSummaryReportOptions();
                     break;
-                case ChartReportType.Marriage:
+                case ChartReportType.MarriageReportChartType:
                     xmlString = Settings.Default.MarriageReportPreferredSettings;
                     returnOptions = new MarriageReportOptions();
                     break;
-                case ChartReportType.MediaItem:
+                case ChartReportType.MediaItemChartType:
                     xmlString = Settings.Default.MediaItemReportPreferredSettings;
                     returnOptions = new MediaItemReportOptions();
                     break;
-                case ChartReportType.MediaUsage:
+                case ChartReportType.MediaUsageChartType:
                     xmlString = Settings.Default.MediaUsageReportPreferredSettings;
                     returnOptions = new MediaUsageReportOptions();
                     break;
-                case ChartReportType.Outline:
+                case ChartReportType.OutlineDescendant:
                     xmlString = Settings.Default.OutlineDescendantReportPreferredSettings;
                     returnOptions = new OutlineDescendantReportOptions();
                     break;
@@ -1391,23 +1391,23 @@ namespace FTM.UI.PublishModule.Utilities
                     xmlString = Settings.Default.OutlineAncestorReportPreferredSettings;
                     returnOptions = new OutlineAncestorReportOptions();
                     break;
-				case ChartReportType.Parentage:
+				case ChartReportType.ReportsParentage:
                     xmlString = Settings.Default.ParentageReportPreferredSettings;
                     returnOptions = SelectedIndividualReportOptions.GenerateParentageReportOptions();
                     break;
-                case ChartReportType.PhotoAlbum:
+                case ChartReportType.ReportsPhotoAlbum:
                     xmlString = Settings.Default.PhotoAlbumReportPreferredSettings;
                     returnOptions = new PhotoAlbumReportOptions();
                     break;
-                case ChartReportType.PlaceUsage:
+                case ChartReportType.PlaceReportA:
                     xmlString = Settings.Default.PlaceUsageReportPreferredSettings;
                     returnOptions = new PlaceUsageReportOptions();
                     break;
-                case ChartReportType.Relationship:
+                case ChartReportType.ReportsRelationship:
                     xmlString = Settings.Default.RelationshipReportPreferredSettings;
                     returnOptions = new RelationshipReportOptions();
                     break;
-                case ChartReportType.ResearchNote:
+                case ChartReportType.ReportsResearchNote:
                     xmlString = Settings.Default.ResearchNoteReportPreferredSettings;
                     returnOptions = new ResearchNoteReportOptions();
                     break;
@@ -1415,15 +1415,15 @@ namespace FTM.UI.PublishModule.Utilities
                     xmlString = Settings.Default.SourceBibliographyPreferredSettings;
                     returnOptions = new SourceBibliographyReportOptions();
                     break;
-                case ChartReportType.SourceUsage:
+                case ChartReportType.SourceReportA:
                     xmlString = Settings.Default.SourceUsageReportPreferredSettings;
                     returnOptions = new SourceUsageReportOptions();
                     break;
-                case ChartReportType.SurnameReport:
+                case ChartReportType.Surname:
                     xmlString = Settings.Default.SurnameReportPreferredSettings;
                     returnOptions = new SurnameReportOptions();
                     break;
-                case ChartReportType.TaskListReport:
+                case ChartReportType.TaskList:
                     xmlString = Settings.Default.TaskListReportPreferredSettings;
                     returnOptions = new TaskListReportOptions();
                     break;
@@ -1431,11 +1431,11 @@ namespace FTM.UI.PublishModule.Utilities
                     xmlString = Settings.Default.TextItemReportPreferredSettings;
                     returnOptions = new TextItemReportOptions();
                     break;
-                case ChartReportType.TimelineReport:
+                case ChartReportType.Timeline:
                     xmlString = Settings.Default.TimelineReportPreferredSettings;
                     returnOptions = new TimelineReportOptions();
                     break;
-                case ChartReportType.IndexOfIndividualsReport:
+                case ChartReportType.ListOfIndividuals:
                     xmlString = Settings.Default.IndexOfIndividualsReportPreferredSettings;
                     returnOptions = new IndexOfIndividualsReportOptions();
                     break;
@@ -1503,28 +1503,28 @@ namespace FTM.UI.PublishModule.Utilities
             string localizedReport = string.Empty;
             switch (reportType)
             {
-                case ChartReportType.AhnentafelReport:
+                case ChartReportType.Ancestor:
                 case ChartReportType.Legacy_Ahnentafel_Report:
                     localizedReport = GenealogyReportsResource.GenealogyReport_B_Ahnentafel;
                     break;
-                case ChartReportType.Calendar:
+                case ChartReportType.CalendarReportChartType:
                     localizedReport = OtherReportsResource.OtherReport_A_Calendar;
                     break;
-                case ChartReportType.Custom:
+                case ChartReportType.CustomReportChartType:
                     localizedReport = PersonReportsResource.PersonReport_B_Custom;
                     break;
-                case ChartReportType.DataErrorsReport:
+                case ChartReportType.DataErrorsChartType:
                     localizedReport = PersonReportsResource.PersonReport_F_DataErrors;
                     break;
                 case ChartReportType.Legacy_Register_Report:
-                case ChartReportType.DescendantAhnentafelReport:
-                case ChartReportType.Surname:
+                case ChartReportType.Descendant:
+                case ChartReportType.Register:
                     localizedReport = GenealogyReportsResource.GenealogyReport_E_Descendant;
                     break;
                 case ChartReportType.DocumentedFacts:
                     localizedReport = SourceReportsResource.SourceReport_C_Documented_Events;
                     break;
-                case ChartReportType.UnDocumentedFacts:
+                case ChartReportType.UnDocumentedEvents:
                     localizedReport = SourceReportsResource.SourceReport_D_UnDocumented_Events;
                     break;
                 case ChartReportType.FamilyGroupSheet:
@@ -1536,64 +1536,64 @@ namespace FTM.UI.PublishModule.Utilities
                 case ChartReportType.Individual:
                     localizedReport = PersonReportsResource.PersonReport_A_Individual;
                     break;
-                case ChartReportType.Kinship:
+                case ChartReportType.KinshipReport:
                     localizedReport = RelationshipReportsResource.RelationshipReport_B_Kinship;
                     break;
-                case ChartReportType.LdsReport:
+                case ChartReportType.LdsReportChartType:
                     localizedReport = PersonReportsResource.PersonReport_D_LDS;
                     break;
-                case ChartReportType.LdsSummaryReport:
+                case ChartReportType.LdsSummary:
                     localizedReport = PersonReportsResource.PersonReport_D_LDS_Summary;
                     break;
-                case ChartReportType.Marriage:
+                case ChartReportType.MarriageReportChartType:
                     localizedReport = RelationshipReportsResource.RelationshipReport_C_Marriage;
                     break;
-                case ChartReportType.MediaItem:
+                case ChartReportType.MediaItemChartType:
                     localizedReport = ErrorReportsResource.MediaReport_A_MediaItem;
                     break;
-                case ChartReportType.MediaUsage:
+                case ChartReportType.MediaUsageChartType:
                     localizedReport = ErrorReportsResource.MediaReport_C_MediaUsage;
                     break;
-                case ChartReportType.Outline:
+                case ChartReportType.OutlineDescendant:
                     localizedReport = RelationshipReportsResource.RelationshipReport_E_Outline;
                     break;
                 case ChartReportType.OutlineAncestor:
                     localizedReport = RelationshipReportsResource.RelationshipReport_G_OutlineAncestor;
                     break;
-                case ChartReportType.Parentage:
+                case ChartReportType.ReportsParentage:
                     localizedReport = RelationshipReportsResource.RelationshipReport_D_Parentage;
                     break;
-                case ChartReportType.PhotoAlbum:
+                case ChartReportType.ReportsPhotoAlbum:
                     localizedReport = ErrorReportsResource.MediaReport_B_PhotoAlbum;
                     break;
-                case ChartReportType.PlaceUsage:
+                case ChartReportType.PlaceReportA:
                     localizedReport = SpecialtyChartResource.PlaceReport_A_PlaceUsage;
                     break;
-                case ChartReportType.Relationship:
+                case ChartReportType.ReportsRelationship:
                     localizedReport = AncestorChartResources.Chart_C_Relationship;
                     break;
-                case ChartReportType.ResearchNote:
+                case ChartReportType.ReportsResearchNote:
                     localizedReport = PersonReportsResource.PersonReport_C_ResearchNote;
                     break;
                 case ChartReportType.SourceBibliography:
                     localizedReport = SourceReportsResource.SourceReport_B_Bibliography;
                     break;
-                case ChartReportType.SourceUsage:
+                case ChartReportType.SourceReportA:
                     localizedReport = SourceReportsResource.SourceReport_A_Source_Usage;
                     break;
-                case ChartReportType.SurnameReport:
+                case ChartReportType.Surname:
                     localizedReport = PersonReportsResource.PersonReport_H_Surname;
                     break;
-                case ChartReportType.TaskListReport:
+                case ChartReportType.TaskList:
                     localizedReport = PersonReportsResource.PersonReport_E_TaskList;
                     break;
                 case ChartReportType.TextItem:
                     localizedReport = OtherReportsResource.OtherReport_B_TextItem;
                     break;
-                case ChartReportType.TimelineReport:
+                case ChartReportType.Timeline:
                     localizedReport = PersonReportsResource.PersonReport_G_Timeline;
                     break;
-                case ChartReportType.IndexOfIndividualsReport:
+                case ChartReportType.ListOfIndividuals:
                     localizedReport = PersonReportsResource.PersonReport_I_ListOfIndividuals;
                     break;
             }

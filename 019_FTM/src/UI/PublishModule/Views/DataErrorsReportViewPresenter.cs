@@ -19,7 +19,7 @@ namespace FTM.UI.PublishModule.Views
         {
             // Direct cast: if the stored preferred options for DATA_ERRORS_REPORT are of another
             // type, this throws InvalidCastException.
-            ReportOptions = (DataErrorsReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.DATA_ERRORS_REPORT, dbManager);
+            ReportOptions = (DataErrorsReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.DataErrorsChartType, dbManager);
             SetReportObject(new DataErrorsReportWrapper());
         }
 

@@ -19,7 +19,7 @@ namespace FTM.UI.PublishModule.Views
         public DescendantReportViewPresenter(IDataService dbManager)
             : base(dbManager)
         {
-            ReportOptions = (DescendantReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(Charting.Shared.Models.ChartReportType.Descendants, dbManager);
+            ReportOptions = (DescendantReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(Charting.Shared.Models.ChartReportType.Descendant, dbManager);
             SetReportObject(new DescendantReportWrapper());
         }
 

@@ -19,7 +19,7 @@ namespace FTM.UI.PublishModule.Views
         {
             // The explicit cast throws InvalidCastException if the options stored for
             // SourceDocSummary are not DocumentedFactsReportOptions.
-            ReportOptions = (DocumentedFactsReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.SourceDocSummary, dbManager);
+            ReportOptions = (DocumentedFactsReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.DocumentedFacts, dbManager);
             // Options are loaded before the wrapper is attached, so ReportOptions is already set
             // when the wrapper is attached.
             SetReportObject(new SourceDocFactsReportWrapper());

@@ -14,7 +14,7 @@ namespace FTM.UI.PublishModule.Views
 		{
 			// The stored preferred options are loaded first because the report document is built
 			// from them.
-			_reportOptions = Utilities.ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.MediaErrorsReport,
+			_reportOptions = Utilities.ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.MediaErrors,
 			                                                                             dbManager);
 			_reportDoc = new MediaErrorsReportDocument(_reportOptions, _dbManager);
 			_report = new Reports.MediaErrorsReport();

@@ -133,12 +133,12 @@ namespace FTM.UI.PublishModule.Views
 
         public bool ContainsIndex()
         {
-            return ContainsType(ChartReportType.INDEX);
+            return ContainsType(ChartReportType.BookIndex);
         }
 
         public bool ContainsTOC()
         {
-            return ContainsType(ChartReportType.TABLE_OF_CONTENT);
+            return ContainsType(ChartReportType.TableOfContents);
         }
 
         private bool ContainsType(ChartReportType type)

@@ -206,11 +206,11 @@ namespace FTM.UI.PublishModule.Views
             ChartLayoutTypes chartLayout)
         {
             bool updated=false;
-            // Threshold is deeper than 13 generations in Standard layout. The check is skipped
+            // Threshold is deeper than 13 generations in Poster layout. The check is skipped
             // only when empty nodes are already off and Spacing is not its default value. If it
             // fires, empty nodes are forced off and spacing set to Normal. Returns true so the
             // caller refreshes the view.
-            if (generations > 13 && chartLayout==ChartLayoutTypes.Standard && !( (_chartOptions.IncludeEmptyNodes==false) && (_chartOptions.Spacing!=default(FTM.Charting.Shared.Models.Spacing))))
+            if (generations > 13 && chartLayout==ChartLayoutTypes.Poster && !( (_chartOptions.IncludeEmptyNodes==false) && (_chartOptions.Spacing!=default(FTM.Charting.Shared.Models.Spacing))))
             {
                 var caption = Resources.ChartWarning;
                 
@@ -282,10 +282,10 @@ namespace FTM.UI.PublishModule.Views
                         gens = Math.Max(_chartOptions.AncestorGenerations,
                             _chartOptions.DescendantsGenerations);
                     }
-                    // Empty branches cannot be turned on for a Standard chart deeper than 13
+                    // Empty branches cannot be turned on for a Poster chart deeper than 13
                     // generations. The request is refused with a warning, and the view is
                     // refreshed so the checkbox shows the stored value again.
-                    if (gens > 13 && _chartOptions.Layout==ChartLayoutTypes.Standard)
+                    if (gens > 13 && _chartOptions.Layout==ChartLayoutTypes.Poster)
                     {
                         var caption = Resources.ChartWarning;
                        

@@ -67,7 +67,7 @@ namespace FTM.UI.PublishModule.Views
             : base(dbManager)
         {
 			// so results cards don't get put in options...
-			ReportOptions = (SourceBibliographyReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartModels.ChartReportType.SourceBibliographyReport, dbManager);
+			ReportOptions = (SourceBibliographyReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartModels.ChartReportType.SourceBibliography, dbManager);
 
 			// The wrapper generates the bibliography report on the background generation thread.
 			SetReportObject(new SourceBiblioReportWrapper());

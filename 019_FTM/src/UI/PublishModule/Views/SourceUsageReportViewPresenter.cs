@@ -17,7 +17,7 @@ namespace FTM.UI.PublishModule.Views
         {
             // The explicit cast throws InvalidCastException if the options saved for
             // SourceUsageSummary are not SourceUsageReportOptions.
-            ReportOptions = (SourceUsageReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.SourceUsageSummary, dbManager);
+            ReportOptions = (SourceUsageReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.SourceReportA, dbManager);
             SetReportObject(new SourceUsageReportWrapper());
         }
         #endregion constructor

@@ -15,7 +15,7 @@ namespace FTM.UI.PublishModule.Views
         {
             // Starts from the preferred saved options for SurnameProfile. The stored options must
             // be SurnameReportOptions or the cast throws.
-            this.ReportOptions = (SurnameReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.SurnameProfile, dbManager);
+            this.ReportOptions = (SurnameReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.Surname, dbManager);
             this.SetReportObject(new SurnameReportWrapper());
         }
 

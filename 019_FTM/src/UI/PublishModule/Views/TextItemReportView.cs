@@ -116,7 +116,7 @@ namespace FTM.UI.PublishModule.Views
         private void InitOptionPanel()
         {
             // Calendar reports get no story options panel.
-            if (Presenter.ReportOptions.ChartReportType == FTM.Charting.Shared.Models.ChartReportType.Calendar)
+            if (Presenter.ReportOptions.ChartReportType == FTM.Charting.Shared.Models.ChartReportType.CalendarReportChartType)
             {
                 return;
             }

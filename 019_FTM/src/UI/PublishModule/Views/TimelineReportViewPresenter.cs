@@ -19,7 +19,7 @@ namespace FTM.UI.PublishModule.Views
         {
             // Starts from the preferred options for the timeline report type, looked up through
             // the data service, rather than from defaults.
-            ReportOptions = (TimelineReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.StatisticTimeLine, dbManager);
+            ReportOptions = (TimelineReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.Timeline, dbManager);
             SetReportObject(new TimelineReportWrapper());
         }
 

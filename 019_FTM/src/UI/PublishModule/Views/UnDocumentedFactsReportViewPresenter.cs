@@ -10,7 +10,7 @@ namespace FTM.UI.PublishModule.Views
         {
             // Casting through object compiles whatever type the lookup returns; saved options of
             // another type throw InvalidCastException here.
-            ReportOptions = (UnDocumentedFactsReportOptions)(object)Utilities.ReportUtils.RetrievePreferredOptionsForReportType(Charting.Shared.Models.ChartReportType.UndocumentedFacts, dbManager);
+            ReportOptions = (UnDocumentedFactsReportOptions)(object)Utilities.ReportUtils.RetrievePreferredOptionsForReportType(Charting.Shared.Models.ChartReportType.UnDocumentedEvents, dbManager);
 
             this.SetReportObject(new SourceUndocFactsReportWrapper());
 

@@ -236,7 +236,7 @@ namespace FTM.UI.PublishModule.Models.Books
             foreach (BookItem item in bookBodyItems)
             {
                 var reportType = (item.PersistableItem as PersistableReport)?.ReportOptions?.ChartReportType;
-                if (reportType == ChartReportType.Index)
+                if (reportType == ChartReportType.BookIndex)
                 {
                     indexReport = item;
                     continue;

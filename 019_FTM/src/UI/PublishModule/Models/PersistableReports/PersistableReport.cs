@@ -221,6 +221,7 @@ namespace FTM.UI.PublishModule.Models.PersistableReports
                             new PersistableReport(new UnDocumentedFactsReportOptions());
                         break;
                     case ChartReportType.SelectedIndividual:
+                    case ChartReportType.ReportsParentage:
                         persistableReport =
                             new PersistableReport(new SelectedIndividualReportOptions());
                         break;

@@ -72,13 +72,21 @@ namespace FTM.UI.PublishModule.Models.ReportOptions
         }
 
         /// <summary>
-        /// Rebuilds the default fact list in a fixed order: birth, baptism, child sealing, death.
+        /// Rebuilds the default fact list in a fixed order: name, birth, baptism, child sealing, death.
         /// The list is cleared first so repeated calls never duplicate entries.
         /// </summary>
         public override void InitItemsToInclude()
         {
             // Clearing before the base call means the base resets defaults against this list only.
             itemsToIncludeOptions.IncludedItemsList.Clear();
+            IncludedItemOptions nameIncludedItemOptions =
+                new IncludedItemOptions
+                {
+                    FactTypeID = FactTypeID.Name,
+                    FactFormatString = "G",
+                    NameFormatString = "G"
+                };
+            itemsToIncludeOptions.IncludedItemsList.Add(nameIncludedItemOptions);
             IncludedItemOptions birthIncludedItemOptions =
                 new IncludedItemOptions
                 {

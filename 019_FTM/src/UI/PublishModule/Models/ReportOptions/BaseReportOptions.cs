@@ -322,97 +322,97 @@ namespace FTM.UI.PublishModule.Models.ReportOptions {
             string part1 = string.Empty;
 
             switch (chartReportType) {
-                case ChartReportType.IndividualReport:
+                case ChartReportType.Individual:
                     part1 = PersonReportsResource.PersonReport_A_Individual;
                     break;
-                case ChartReportType.AhnentafelReport:
+                case ChartReportType.Ancestor:
                     part1 = GenealogyReportsResource.GenealogyReport_B_Ahnentafel;
                     break;
-                case ChartReportType.DescendantReport:
+                case ChartReportType.Descendant:
                     part1 = GenealogyReportsResource.GenealogyReport_A_Register;
                     break;
-                case ChartReportType.CalendarReport:
+                case ChartReportType.CalendarReportChartType:
                     part1 = OtherReportsResource.OtherReport_A_Calendar;
                     break;
-                case ChartReportType.TextItemReport:
+                case ChartReportType.TextItem:
                     part1 = OtherReportsResource.OtherReport_B_TextItem;
                     break;
-                case ChartReportType.CustomReport:
+                case ChartReportType.CustomReportChartType:
                     part1 = PersonReportsResource.PersonReport_B_Custom;
                     break;
-                case ChartReportType.DataErrorsReport:
+                case ChartReportType.DataErrorsChartType:
                     part1 = PersonReportsResource.PersonReport_F_DataErrors;
                     break;
-                case ChartReportType.DocumentedFactsReport:
+                case ChartReportType.DocumentedFacts:
                     part1 = SourceReportsResource.SourceReport_C_Documented_Events;
                     break;
-                case ChartReportType.UnDocumentedFactsReport:
+                case ChartReportType.UnDocumentedEvents:
                     part1 = SourceReportsResource.SourceReport_D_UnDocumented_Events;
                     break;
                 case ChartReportType.FamilyGroupSheet:
                     part1 = RelationshipReportsResource.RelationshipReport_A_Family_Group_Sheet;
                     break;
-                case ChartReportType.FamilyViewReport:
+                case ChartReportType.FamilyView:
                     part1 = RelationshipReportsResource.RelationshipReport_F_Family_View;
                     break;
                 case ChartReportType.KinshipReport:
                     part1 = RelationshipReportsResource.RelationshipReport_B_Kinship;
                     break;
-                case ChartReportType.LDSReport:
+                case ChartReportType.LdsReportChartType:
                     part1 = PersonReportsResource.PersonReport_D_LDS;
                     break;
-                case ChartReportType.LDSSummaryReport:
+                case ChartReportType.LdsSummary:
                     part1 = PersonReportsResource.PersonReport_D_LDS_Summary;
                     break;
-                case ChartReportType.MarriageReport:
+                case ChartReportType.MarriageReportChartType:
                     part1 = RelationshipReportsResource.RelationshipReport_C_Marriage;
                     break;
-                case ChartReportType.MediaItemReport:
+                case ChartReportType.MediaItemChartType:
                     part1 = ErrorReportsResource.MediaReport_A_MediaItem;
                     break;
-                case ChartReportType.PhotoAlbumReport:
+                case ChartReportType.ReportsPhotoAlbum:
                     part1 = ErrorReportsResource.MediaReport_B_PhotoAlbum;
                     break;
-                case ChartReportType.MediaUsageReport:
+                case ChartReportType.MediaUsageChartType:
                     part1 = ErrorReportsResource.MediaReport_C_MediaUsage;
                     break;
-                case ChartReportType.OutlineDescendantReport:
+                case ChartReportType.OutlineDescendant:
                     part1 = RelationshipReportsResource.RelationshipReport_E_Outline;
                     break;
-                case ChartReportType.OutlineAncestorReport:
+                case ChartReportType.OutlineAncestor:
                     part1 = RelationshipReportsResource.RelationshipReport_G_OutlineAncestor;
                     break;
-                case ChartReportType.ParentageReport:
+                case ChartReportType.ReportsParentage:
                     part1 = RelationshipReportsResource.RelationshipReport_D_Parentage;
                     break;
-                case ChartReportType.PlaceUsageReport:
+                case ChartReportType.PlaceReportA:
                     part1 = SpecialtyChartResource.PlaceReport_A_PlaceUsage;
                     break;
-                case ChartReportType.ResearchNoteReport:
+                case ChartReportType.ReportsResearchNote:
                     part1 = PersonReportsResource.PersonReport_C_ResearchNote;
                     break;
-                case ChartReportType.SourceBibliographyReport:
+                case ChartReportType.SourceBibliography:
                     part1 = SourceReportsResource.SourceReport_B_Bibliography;
                     break;
-                case ChartReportType.SourceUsageReport:
+                case ChartReportType.SourceReportA:
                     part1 = SourceReportsResource.SourceReport_A_Source_Usage;
                     break;
-                case ChartReportType.TaskListReport:
+                case ChartReportType.TaskList:
                     part1 = PersonReportsResource.PersonReport_E_TaskList;
                     break;
-                case ChartReportType.TableOfContentsReport:
+                case ChartReportType.TableOfContents:
                     part1 = OtherReportsResource.OtherReport_D_TableOfContents;
                     break;
-                case ChartReportType.IndexReport:
+                case ChartReportType.BookIndex:
                     part1 = OtherReportsResource.OtherReport_E_Index;
                     break;
-                case ChartReportType.TimelineReport:
+                case ChartReportType.Timeline:
                     part1 = PersonReportsResource.PersonReport_G_Timeline;
                     break;
-                case ChartReportType.SurnameReport:
+                case ChartReportType.Surname:
                     part1 = PersonReportsResource.PersonReport_H_Surname;
                     break;
-                case ChartReportType.IndexOfIndividualsReport:
+                case ChartReportType.ListOfIndividuals:
                     part1 = PersonReportsResource.PersonReport_I_ListOfIndividuals;
                     break;
             }
@@ -793,43 +793,43 @@ namespace FTM.UI.PublishModule.Models.ReportOptions {
             BaseReportOptions result = null;
 
             switch (reportType) {
-                case ChartReportType.AhnentafelReport:
+                case ChartReportType.Ancestor:
                     result = new AncestorReportOptions();
                     break;
-                case ChartReportType.DescendantReport:
+                case ChartReportType.Descendant:
                     result = new DescendantReportOptions();
                     break;
-                case ChartReportType.CalendarReport:
+                case ChartReportType.CalendarReportChartType:
                     result = new CalendarReportOptions();
                     break;
-                case ChartReportType.CustomReport:
+                case ChartReportType.CustomReportChartType:
                     result = new CustomReportOptions();
                     break;
-                case ChartReportType.DataErrorsReport:
+                case ChartReportType.DataErrorsChartType:
                     result = new DataErrorsReportOptions();
                     break;
-                case ChartReportType.DocumentedFactsReport:
+                case ChartReportType.DocumentedFacts:
                     result = new DocumentedFactsReportOptions();
                     break;
-                case ChartReportType.UnDocumentedFactsReport:
+                case ChartReportType.UnDocumentedEvents:
                     result = new UnDocumentedFactsReportOptions();
                     break;
                 case ChartReportType.FamilyGroupSheet:
                     result = new FamilyGroupSheetReportOptions();
                     break;
-                case ChartReportType.FamilyViewReport:
+                case ChartReportType.FamilyView:
                     result = new FamilyViewReportOptions();
                     break;
-                case ChartReportType.IndividualReport:
+                case ChartReportType.Individual:
                     result = new IndividualReportOptions();
                     break;
                 case ChartReportType.KinshipReport:
                     result = new KinshipReportOptions();
                     break;
-                case ChartReportType.LDSReport:
+                case ChartReportType.LdsReportChartType:
                     result = new LdsReportOptions();
                     break;
-                case ChartReportType.LDSSummaryReport:
+                case ChartReportType.LdsSummary:
                     result = new LdsSummaryReportOptions();
                     break;
                 case ChartReportType.LimitedAncestorReport:
@@ -838,67 +838,67 @@ namespace FTM.UI.PublishModule.Models.ReportOptions {
                 case ChartReportType.LimitedDescendantReport:
                     result = new DescendantReportOptions();
                     break;
-                case ChartReportType.MarriageReport:
+                case ChartReportType.MarriageReportChartType:
                     result = new MarriageReportOptions();
                     break;
-                case ChartReportType.MediaItemReport:
+                case ChartReportType.MediaItemChartType:
                     result = new MediaItemReportOptions();
                     break;
-                case ChartReportType.PhotoAlbumReport:
+                case ChartReportType.ReportsPhotoAlbum:
                     result = new PhotoAlbumReportOptions();
                     break;
-                case ChartReportType.MediaUsageReport:
+                case ChartReportType.MediaUsageChartType:
                     result = new MediaUsageReportOptions();
                     break;
-                case ChartReportType.OutlineDescendantReport:
+                case ChartReportType.OutlineDescendant:
                     result = new OutlineDescendantReportOptions();
                     break;
-                case ChartReportType.OutlineAncestorReport:
+                case ChartReportType.OutlineAncestor:
                     result = new OutlineAncestorReportOptions();
                     break;
-                case ChartReportType.ParentageReport:
+                case ChartReportType.ReportsParentage:
                     result = SelectedIndividualReportOptions.GenerateParentageReportOptions();
                     break;
-                case ChartReportType.PlaceUsageReport:
+                case ChartReportType.PlaceReportA:
                     result = new PlaceUsageReportOptions();
                     break;
-                case ChartReportType.RelationshipReport:
+                case ChartReportType.ReportsRelationship:
                     result = new RelationshipReportOptions();
                     break;
-                case ChartReportType.ResearchNoteReport:
+                case ChartReportType.ReportsResearchNote:
                     result = new ResearchNoteReportOptions();
                     break;
-                case ChartReportType.SourceBibliographyReport:
+                case ChartReportType.SourceBibliography:
                     result = new SourceBibliographyReportOptions();
                     break;
-                case ChartReportType.SourceUsageReport:
+                case ChartReportType.SourceReportA:
                     result = new SourceUsageReportOptions();
                     break;
-                case ChartReportType.TaskListReport:
+                case ChartReportType.TaskList:
                     result = new TaskListReportOptions();
                     break;
-                case ChartReportType.TitlePageReport:
+                case ChartReportType.TitlePage:
                     result = new TitlePageReportOptions();
                     break;
-                case ChartReportType.TextItemReport:
+                case ChartReportType.TextItem:
                     result = new TextItemReportOptions();
                     break;
-                case ChartReportType.TableOfContentsReport:
+                case ChartReportType.TableOfContents:
                     result = new TableOfContentsReportOptions();
                     break;
-                case ChartReportType.IndexReport:
+                case ChartReportType.BookIndex:
                     result = new IndexReportOptions();
                     break;
-                case ChartReportType.TimelineReport:
+                case ChartReportType.Timeline:
                     result = new TimelineReportOptions();
                     break;
                 case ChartReportType.DescendantAgnosticReport:
                     result = new DescendantReportOptions();
                     break;
-                case ChartReportType.SurnameReport:
+                case ChartReportType.Surname:
                     result = new SurnameReportOptions();
                     break;
-                case ChartReportType.IndexOfIndividualsReport:
+                case ChartReportType.ListOfIndividuals:
                     result = new IndexOfIndividualsReportOptions();
                     break;
             }
@@ -925,52 +925,52 @@ namespace FTM.UI.PublishModule.Models.ReportOptions {
             BaseReportOptions result = null;
 
             switch (reportType) {
-                case ChartReportType.RelationshipReport:
-                case ChartReportType.AhnentafelReport:
-                case ChartReportType.DescendantReport:
+                case ChartReportType.ReportsRelationship:
+                case ChartReportType.Ancestor:
+                case ChartReportType.Descendant:
                 case ChartReportType.LimitedAncestorReport:
                 case ChartReportType.LimitedDescendantReport:
                 case ChartReportType.DescendantAgnosticReport:
-                case ChartReportType.OutlineDescendantReport:
-                case ChartReportType.OutlineAncestorReport:
-                case ChartReportType.ParentageReport:
-                case ChartReportType.IndividualReport:
-                case ChartReportType.CalendarReport:
-                case ChartReportType.TextItemReport:
-                case ChartReportType.CustomReport:
-                case ChartReportType.ResearchNoteReport:
-                case ChartReportType.LDSReport:
-                case ChartReportType.TaskListReport:
-                case ChartReportType.DataErrorsReport:
-                case ChartReportType.MediaItemReport:
-                case ChartReportType.PhotoAlbumReport:
-                case ChartReportType.MediaUsageReport:
-                case ChartReportType.PlaceUsageReport:
+                case ChartReportType.OutlineDescendant:
+                case ChartReportType.OutlineAncestor:
+                case ChartReportType.ReportsParentage:
+                case ChartReportType.Individual:
+                case ChartReportType.CalendarReportChartType:
+                case ChartReportType.TextItem:
+                case ChartReportType.CustomReportChartType:
+                case ChartReportType.ReportsResearchNote:
+                case ChartReportType.LdsReportChartType:
+                case ChartReportType.TaskList:
+                case ChartReportType.DataErrorsChartType:
+                case ChartReportType.MediaItemChartType:
+                case ChartReportType.ReportsPhotoAlbum:
+                case ChartReportType.MediaUsageChartType:
+                case ChartReportType.PlaceReportA:
                 case ChartReportType.FamilyGroupSheet:
-                case ChartReportType.FamilyViewReport:
+                case ChartReportType.FamilyView:
                 case ChartReportType.KinshipReport:
-                case ChartReportType.MarriageReport:
-                case ChartReportType.SourceUsageReport:
-                case ChartReportType.SourceBibliographyReport:
-                case ChartReportType.DocumentedFactsReport:
-                case ChartReportType.UnDocumentedFactsReport:
-                case ChartReportType.SurnameReport:
-                case ChartReportType.TimelineReport:
-                case ChartReportType.IndexOfIndividualsReport:
-                case ChartReportType.LDSSummaryReport:
+                case ChartReportType.MarriageReportChartType:
+                case ChartReportType.SourceReportA:
+                case ChartReportType.SourceBibliography:
+                case ChartReportType.DocumentedFacts:
+                case ChartReportType.UnDocumentedEvents:
+                case ChartReportType.Surname:
+                case ChartReportType.Timeline:
+                case ChartReportType.ListOfIndividuals:
+                case ChartReportType.LdsSummary:
                     result = ReportUtils.RetrievePreferredOptionsForReportType(reportType, dataManager);
                     break;
-                case ChartReportType.TitlePageReport:
+                case ChartReportType.TitlePage:
                     result = new TitlePageReportOptions();
                     ((TitlePageReportOptions)result).RichText = ReportUtils.GenerateRtfForDefaultTitlePage(bookProperties.BookTitle, bookProperties.Author);
                     break;
-                case ChartReportType.TableOfContentsReport:
+                case ChartReportType.TableOfContents:
                     result = new TableOfContentsReportOptions();
                     break;
-                case ChartReportType.IndexReport:
+                case ChartReportType.BookIndex:
                     result = new IndexReportOptions();
                     break;
-                case ChartReportType.PlaceholderReport:
+                case ChartReportType.Placeholder:
                     result = new PlaceholderReportOptions();
                     break;
             }
@@ -1008,100 +1008,100 @@ namespace FTM.UI.PublishModule.Models.ReportOptions {
             currSettings = RemoveNonuserSettings(currSettings);
 
             switch (chartReportType) {
-                case ChartReportType.AhnentafelReport:
+                case ChartReportType.Ancestor:
                 case ChartReportType.LimitedAncestorReport:
                     Settings.Default.AhnentafelReportPreferredSettings = currSettings;
                     break;
-                case ChartReportType.CalendarReport:
+                case ChartReportType.CalendarReportChartType:
                     Settings.Default.CalendarReportPreferredSettings = currSettings;
                     break;
-                case ChartReportType.CustomReport:
+                case ChartReportType.CustomReportChartType:
                     Settings.Default.CustomReportPreferredSettings = currSettings;
                     break;
-                case ChartReportType.DataErrorsReport:
+                case ChartReportType.DataErrorsChartType:
                     Settings.Default.DataErrorsReportPreferredSettings = currSettings;
                     break;
-                case ChartReportType.DescendantReport:
+                case ChartReportType.Descendant:
                 case ChartReportType.LimitedDescendantReport:
                 case ChartReportType.DescendantAgnosticReport:
                     Settings.Default.DescendanctReportPreferredSettings = currSettings;
                     break;
-                case ChartReportType.DocumentedFactsReport:
+                case ChartReportType.DocumentedFacts:
                     Settings.Default.DocumentedFactsPreferredSettings = currSettings;
                     break;
-                case ChartReportType.UnDocumentedFactsReport:
+                case ChartReportType.UnDocumentedEvents:
                     Settings.Default.UnDocumentedFactsPreferredSettings = currSettings;
                     break;
                 case ChartReportType.FamilyGroupSheet:
                     Settings.Default.FamilyGroupSheetPreferredSettings = currSettings;
                     break;
-                case ChartReportType.FamilyViewReport:
+                case ChartReportType.FamilyView:
                     Settings.Default.FamilyViewPreferredSettings = currSettings;
                     break;
-                case ChartReportType.IndividualReport:
+                case ChartReportType.Individual:
                     Settings.Default.IndividualReportPreferredSettings = currSettings;
                     break;
                 case ChartReportType.KinshipReport:
                     Settings.Default.KinshipReportPreferredSettings = currSettings;
                     break;
-                case ChartReportType.LDSReport:
+                case ChartReportType.LdsReportChartType:
                     Settings.Default.LDSOrdinanceReportPreferredSettings = currSettings;
                     break;
-                case ChartReportType.LDSSummaryReport:
+                case ChartReportType.LdsSummary:
                     Settings.Default.LDSOrdinanceSummaryReportPreferredSettings = currSettings;
                     break;
-                case ChartReportType.MarriageReport:
+                case ChartReportType.MarriageReportChartType:
                     Settings.Default.MarriageReportPreferredSettings = currSettings;
                     break;
-                case ChartReportType.MediaItemReport:
+                case ChartReportType.MediaItemChartType:
                     Settings.Default.MediaItemReportPreferredSettings = currSettings;
                     break;
-                case ChartReportType.PhotoAlbumReport:
+                case ChartReportType.ReportsPhotoAlbum:
                     Settings.Default.PhotoAlbumReportPreferredSettings = currSettings;
                     break;
-                case ChartReportType.MediaUsageReport:
+                case ChartReportType.MediaUsageChartType:
                     Settings.Default.MediaUsageReportPreferredSettings = currSettings;
                     break;
-                case ChartReportType.OutlineDescendantReport:
+                case ChartReportType.OutlineDescendant:
                     Settings.Default.OutlineDescendantReportPreferredSettings = currSettings;
 
                     break;
-                case ChartReportType.OutlineAncestorReport:
+                case ChartReportType.OutlineAncestor:
                     Settings.Default.OutlineAncestorReportPreferredSettings = currSettings;
 
                     break;
-                case ChartReportType.ParentageReport:
+                case ChartReportType.ReportsParentage:
                     Settings.Default.ParentageReportPreferredSettings = currSettings;
 
                     break;
-                case ChartReportType.PlaceUsageReport:
+                case ChartReportType.PlaceReportA:
                     Settings.Default.PlaceUsageReportPreferredSettings = currSettings;
                     break;
-                case ChartReportType.RelationshipReport:
+                case ChartReportType.ReportsRelationship:
                     Settings.Default.RelationshipReportPreferredSettings = currSettings;
                     break;
-                case ChartReportType.ResearchNoteReport:
+                case ChartReportType.ReportsResearchNote:
                     Settings.Default.ResearchNoteReportPreferredSettings = currSettings;
                     break;
-                case ChartReportType.SourceBibliographyReport:
+                case ChartReportType.SourceBibliography:
                     Settings.Default.SourceBibliographyPreferredSettings = currSettings;
                     break;
-                case ChartReportType.SourceUsageReport:
+                case ChartReportType.SourceReportA:
                     Settings.Default.SourceUsageReportPreferredSettings = currSettings;
                     break;
-                case ChartReportType.SurnameReport:
+                case ChartReportType.Surname:
                     Settings.Default.SurnameReportPreferredSettings = currSettings;
                     break;
-                case ChartReportType.TaskListReport:
+                case ChartReportType.TaskList:
                     Settings.Default.TaskListReportPreferredSettings = currSettings;
                     break;
-                case ChartReportType.TextItemReport:
+                case ChartReportType.TextItem:
                     Settings.Default.TextItemReportPreferredSettings = currSettings;
                     break;
-                case ChartReportType.TimelineReport:
+                case ChartReportType.Timeline:
                     Settings.Default.TimelineReportPreferredSettings = currSettings;
                     break;
-                case ChartReportType.IndexOfIndividualsReport:
+                case ChartReportType.ListOfIndividuals:
                     Settings.Default.IndexOfIndividualsReportPreferredSettings = currSettings;
                     break;
             }

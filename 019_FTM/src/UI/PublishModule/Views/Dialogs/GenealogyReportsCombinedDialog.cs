@@ -17,7 +17,7 @@ namespace FTM.UI.PublishModule.Views.Dialogs
 
         public GenealogyReportsCombinedDialog(ChartReportType reportType)
         {
-            string report = reportType == ChartReportType.AhnentafelReport ? "Ahnentafel report" : "Descendant report";
+            string report = reportType == ChartReportType.Ancestor ? "Ahnentafel report" : "Descendant report";
             this.labelMessage = new Label
             {
                 Text = string.Format("The genealogy report styles of the {0} are combined in one report: choose the style in the report's options.", report),

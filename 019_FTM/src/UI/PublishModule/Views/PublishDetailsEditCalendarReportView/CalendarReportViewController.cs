@@ -55,7 +55,7 @@ namespace FTM.UI.PublishModule.Views.PublishDetailsEditCalendarReportView
         public CalendarReportViewPresenter(IDataService dbManager)
             : base(dbManager)
         {
-            ReportOptions = (CalendarReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.Calendar, dbManager as IDataService);
+            ReportOptions = (CalendarReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.CalendarReportChartType, dbManager as IDataService);
             SetReportObject(new CalendarReportWrapper());
         }
         #endregion

@@ -26,7 +26,7 @@ namespace FTM.UI.PublishModule.Views.PublishDetailsEditCalendarReportView
             : base(dbManager)
         {
 			// Options are loaded first, because the document is built from them.
-			_reportOptions = ReportUtils.RetrievePreferredOptionsForReportType(FTM.Charting.Shared.Models.ChartReportType.CalendarReport, dbManager);
+			_reportOptions = ReportUtils.RetrievePreferredOptionsForReportType(FTM.Charting.Shared.Models.ChartReportType.CalendarReportChartType, dbManager);
             _reportDoc = new CalendarReportDocument(this._reportOptions, _dbManager);
             // The new report is attached to the document below, so the presenter and the document
             // share one CalendarReport.

@@ -13,7 +13,7 @@ namespace FTM.UI.PublishModule.Views.PublishDetailsEditCustomReportView
 		public CustomReportViewPresenter(IDataService dbManager)
 			: base(dbManager)
 		{
-			ReportOptions = (SelectedIndividualReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.CustomIndividual, dbManager);
+			ReportOptions = (SelectedIndividualReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.CustomReportChartType, dbManager);
 
 			SetReportObject(new CustomReportWrapper());
 		}

@@ -16,7 +16,7 @@ namespace FTM.UI.PublishModule.Views.PublishDetailsEditDescendancyOutlineReportV
 		public OutlineAncestorReportViewPresenter(IDataService dbManager)
 			: base(dbManager)
 		{
-			ReportOptions = (OutlineAncestorReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.OutlineAncestorChart, dbManager);
+			ReportOptions = (OutlineAncestorReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.OutlineAncestor, dbManager);
 
 			SetReportObject(new OutlineAncestorReportWrapper());
 		}

@@ -25,7 +25,7 @@ namespace FTM.UI.PublishModule.Views.PublishDetailsEditDescendancyOutlineReportV
 		{
 			kinshipMgr = dbManager.Kinship;
 
-			ReportOptions = (OutlineDescendantReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.OutlineDescendantChart, dbManager);
+			ReportOptions = (OutlineDescendantReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.OutlineDescendant, dbManager);
 
 			SetReportObject(new OutlineDescendantReportWrapper());
 		}

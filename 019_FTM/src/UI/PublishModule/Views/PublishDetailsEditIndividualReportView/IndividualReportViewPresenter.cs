@@ -26,7 +26,7 @@ namespace FTM.UI.PublishModule.Views.PublishDetailsEditIndividualReportView
         public IndividualReportViewPresenter(IDataService dbManager)
             : base(dbManager)
         {
-            _reportOptions = ReportUtils.RetrievePreferredOptionsForReportType(Charting.Shared.Models.ChartReportType.IndividualFamily, dbManager);
+            _reportOptions = ReportUtils.RetrievePreferredOptionsForReportType(Charting.Shared.Models.ChartReportType.Individual, dbManager);
 
             _reportDoc = new IndividualReportDocument(_reportOptions, _dbManager);
             _report = new IndividualReport();

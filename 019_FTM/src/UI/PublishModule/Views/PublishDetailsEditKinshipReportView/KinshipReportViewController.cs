@@ -70,7 +70,7 @@ namespace FTM.UI.PublishModule.Views.PublishDetailsEditKinshipReportView
         public KinshipReportViewPresenter(IDataService dbManager)
             : base(dbManager)
         {
-            ReportOptions = (KinshipReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.Kinship, dbManager as IDataService);
+            ReportOptions = (KinshipReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.KinshipReport, dbManager as IDataService);
 
             _reportWrapper = new KinshipReportWrapper();
             SetReportObject(_reportWrapper);

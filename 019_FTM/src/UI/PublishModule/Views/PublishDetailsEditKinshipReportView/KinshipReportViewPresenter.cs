@@ -27,7 +27,7 @@ namespace FTM.UI.PublishModule.Views.PublishDetailsEditKinshipReportView
         public KinshipReportViewPresenter(IDataService dbManager)
             : base(dbManager)
         {
-            _reportOptions = ReportUtils.RetrievePreferredOptionsForReportType(Charting.Shared.Models.ChartReportType.Kinship, dbManager);
+            _reportOptions = ReportUtils.RetrievePreferredOptionsForReportType(Charting.Shared.Models.ChartReportType.KinshipReport, dbManager);
 
             // create the report
             _reportDoc = new KinshipReportDocument(_reportOptions, _dbManager);

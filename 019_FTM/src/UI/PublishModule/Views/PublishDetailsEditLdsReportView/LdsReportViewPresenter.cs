@@ -12,7 +12,7 @@ namespace FTM.UI.PublishModule.Views.PublishDetailsEditLdsReportView
 		{
 			// ReportOptions is assigned before SetReportObject, so options are already loaded when
 			// the wrapper is set.
-			ReportOptions = (LdsReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.LDSo, dbManager);
+			ReportOptions = (LdsReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.LdsReportChartType, dbManager);
 
 			SetReportObject(new LDSOReportWrapper());
 		}

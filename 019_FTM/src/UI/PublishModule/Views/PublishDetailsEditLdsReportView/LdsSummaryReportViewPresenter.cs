@@ -24,7 +24,7 @@ namespace FTM.UI.PublishModule.Views.PublishDetailsEditLdsReportView
         {
             // Options are loaded from the preferred settings for this report type before the
             // report wrapper is attached.
-            ReportOptions = (LdsSummaryReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.LDSOrdinanceStatusSummary, dbManager);
+            ReportOptions = (LdsSummaryReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.LdsSummary, dbManager);
             SetReportObject(new LDSOSummaryReportWrapper());
         }
 

@@ -52,7 +52,7 @@ namespace FTM.UI.PublishModule.Views.PublishDetailsEditMarriageReportView
         public MarriageReportViewPresenter(IDataService dbManager)
             : base(dbManager)
         {
-            ReportOptions = (MarriageReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.Marriage, dbManager as IDataService);
+            ReportOptions = (MarriageReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.MarriageReportChartType, dbManager as IDataService);
 
             SetReportObject(new MarriageReportWrapper());
         }

@@ -22,7 +22,7 @@ namespace FTM.UI.PublishModule.Views.PublishDetailsEditMarriageReportView
         public MarriageReportViewPresenter(IDataService dbManager)
             : base(dbManager)
         {
-            _reportOptions = ReportUtils.RetrievePreferredOptionsForReportType(Charting.Shared.Models.ChartReportType.Marriage, dbManager);
+            _reportOptions = ReportUtils.RetrievePreferredOptionsForReportType(Charting.Shared.Models.ChartReportType.MarriageReportChartType, dbManager);
 
             // create the report
             _reportDoc = new MarriageReportDocument(_reportOptions, _dbManager);

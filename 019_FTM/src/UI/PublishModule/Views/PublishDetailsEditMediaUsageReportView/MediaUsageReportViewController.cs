@@ -54,7 +54,7 @@ namespace FTM.UI.PublishModule.Views.PublishDetailsEditMediaUsageReportView
         public MediaUsageReportViewPresenter(IDataService dbManager)
             : base(dbManager)
         {
-            ReportOptions = (MediaUsageReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.MediaUsage, dbManager as IDataService);
+            ReportOptions = (MediaUsageReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.MediaUsageChartType, dbManager as IDataService);
             SetReportObject(new MediaUsageReportWrapper());
         }
         #endregion

@@ -24,7 +24,7 @@ namespace FTM.UI.PublishModule.Views.PublishDetailsEditMediaUsageReportView
         public MediaUsageReportViewPresenter(IDataService dbManager)
             : base(dbManager)
         {
-            _reportOptions = ReportUtils.RetrievePreferredOptionsForReportType(Charting.Shared.Models.ChartReportType.MediaUsage, dbManager);
+            _reportOptions = ReportUtils.RetrievePreferredOptionsForReportType(Charting.Shared.Models.ChartReportType.MediaUsageChartType, dbManager);
 
             // create the report
             _reportDoc = new MediaUsageReportDocument(_reportOptions, _dbManager);

@@ -40,7 +40,7 @@ namespace FTM.UI.PublishModule.Views.PublishDetailsEditParentageReportView
         public ParentageReportViewPresenter(IDataService dbManager)
             : base(dbManager)
         {
-            ReportOptions = (SelectedIndividualReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.Parentage, dbManager as IDataService);
+            ReportOptions = (SelectedIndividualReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.ReportsParentage, dbManager as IDataService);
 
             SetReportObject(new ParentageReportWrapper());
 

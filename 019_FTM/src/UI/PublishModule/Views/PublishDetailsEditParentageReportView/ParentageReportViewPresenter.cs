@@ -22,7 +22,7 @@ namespace FTM.UI.PublishModule.Views.PublishDetailsEditParentageReportView
         public ParentageReportViewPresenter(IDataService dbManager)
              : base(dbManager)
         {
-            _reportOptions = ReportUtils.RetrievePreferredOptionsForReportType(Charting.Shared.Models.ChartReportType.Parentage,dbManager);
+            _reportOptions = ReportUtils.RetrievePreferredOptionsForReportType(Charting.Shared.Models.ChartReportType.ReportsParentage,dbManager);
 
             // create the report
             _reportDoc = new ParentageReportDocument(_reportOptions, _dbManager);

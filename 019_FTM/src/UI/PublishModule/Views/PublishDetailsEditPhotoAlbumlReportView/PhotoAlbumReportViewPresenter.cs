@@ -27,7 +27,7 @@ namespace FTM.UI.PublishModule.Views.PublishDetailsEditPhotoAlbumlReportView
         public PhotoAlbumReportViewPresenter(IDataService dbManager)
             : base(dbManager)
         {
-            ReportOptions = (PhotoAlbumReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.PhotoAlbum, dbManager as IDataService);
+            ReportOptions = (PhotoAlbumReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.ReportsPhotoAlbum, dbManager as IDataService);
 
             SetReportObject(new MediaAlbumReportWrapper());
         }

@@ -14,7 +14,7 @@ namespace FTM.UI.PublishModule.Views.PublishDetailsEditPlaceUsageReportView
             : base(dbManager)
         {
             // Starts from the preferred options for the place usage type.
-            ReportOptions = (PlaceUsageReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.PlaceUsage, dbManager);
+            ReportOptions = (PlaceUsageReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.PlaceReportA, dbManager);
             SetReportObject(new PlaceUsageReportWrapper());
         }
 

@@ -14,7 +14,7 @@ namespace FTM.UI.PublishModule.Views.PublishDetailsEditResearchNoteReportView
             : base(dbManager)
         {
             // Starts from the preferred options for the research note type.
-            ReportOptions = (ResearchNoteReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.ResearchNote, dbManager);
+            ReportOptions = (ResearchNoteReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.ReportsResearchNote, dbManager);
             SetReportObject(new NotesReportWrapper());
         }
 
