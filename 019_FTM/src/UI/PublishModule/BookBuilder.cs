@@ -397,11 +397,11 @@ namespace FTM.UI.PublishModule
                         {
                             switch (report.ReportOptions.ChartReportType)
                             {
-                                case ChartReportType.AllDraftsReport:
+                                case ChartReportType.BookIndex:
                                     allDraftsReport = report;
                                     allDraftsReportItem = item;
                                     continue;  // !!! Process this last, after we've generated the index/toc
-                                case ChartReportType.Letter:
+                                case ChartReportType.TextItem:
                                 case ChartReportType.TitlePage:
                                     PaginateTextItemReport(report, item, token);
                                     continue;

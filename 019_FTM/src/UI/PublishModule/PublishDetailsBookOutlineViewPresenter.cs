@@ -631,6 +631,20 @@ namespace FTM.UI.PublishModule
             return publicationManagerAssistant.Get(publicationId);
         }
 
+        /// <summary>
+        /// An item added to the loaded book is kept in the book, and the book's publication is
+        /// saved with it.
+        /// </summary>
+        internal void AddBookItem(IPublication item)
+        {
+            if (_savedBook != null && _savedBookPublication != null)
+            {
+                _savedBook.SavedItems[item.ID] = new BookItemProperties { ItemName = item.Name };
+                _savedBookPublication.Xml = _savedBook.GetXml();
+                OnPersistableBookChanged();
+            }
+        }
+
         internal PersistableBook CreateSavedBook(IPublication savedPublication)
         {
             _savedBook = new PersistableBook(new BookProperties());

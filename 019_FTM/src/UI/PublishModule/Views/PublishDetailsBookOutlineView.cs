@@ -95,13 +95,14 @@ namespace FTM.UI.PublishModule.Views
         }
 
         /// <summary>
-        /// Adds the item at the end of the book; a locked list takes none.
+        /// Adds the item at the end of the book, and the book is saved with it.
         /// </summary>
         public bool AddPublication(IPublication iPublication, bool headerFooter)
         {
-            if (_locked || iPublication == null)
+            if (iPublication == null)
                 return false;
             listItems.Items.Add(new ListViewItem(iPublication.Name) { Tag = iPublication });
+            _presenter.AddBookItem(iPublication);
             return true;
         }
 
@@ -166,6 +167,7 @@ namespace FTM.UI.PublishModule.Views
 
         public void EnableControls()
         {
+            _locked = false;
             listItems.Enabled = !_locked;
         }
     }

@@ -873,6 +873,15 @@ namespace FTM.UI.PublishModule.Views
                 _view.ExportChart(DevExpress.XtraPrinting.PrintingSystemCommand.ExportPdf, true);
             }
         }
+
+        [EventSubscription("Publish_ExportChartImage", ThreadOption.UserInterface)]
+        public void OnPublish_ExportChartImage(Object sender, EventArgs eventArgs)
+        {
+            if (_view.IsActive())
+            {
+                _view.ExportChart(DevExpress.XtraPrinting.PrintingSystemCommand.ExportGraphic, true);
+            }
+        }
         #endregion
 
         [EventSubscription("SelectToThisDescendantEvent", ThreadOption.UserInterface)]

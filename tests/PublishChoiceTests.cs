@@ -1,0 +1,228 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using FTM.Charting.Shared.Models;
+using FTM.Data;
+using FTM.UI.PublishModule;
+using FTM.UI.PublishModule.Models;
+using FTM.UI.PublishModule.Models.PersistableReports;
+using FTM.UI.PublishModule.Models.ReportOptions;
+using FTM.UI.PublishModule.Utilities;
+using FTM.UI.PublishModule.Views;
+using Microsoft.Practices.CompositeUI;
+using Microsoft.Practices.CompositeUI.Configuration;
+using Microsoft.Practices.CompositeUI.Services;
+using Microsoft.Practices.CompositeUI.WinForms;
+using Microsoft.Practices.SmartClient.Library;
+using TaldaTor.Shared;
+using TaldaTor.Shared.Interfaces;
+using Xunit;
+
+namespace FTM.Tests
+{
+    /// <summary>
+    /// The Publish list's charts, reports and book items chosen as the list view chooses them
+    /// (the collection presenter's SelectItem), with the Publish module loaded from its catalog
+    /// name on a tree of two generations.
+    /// </summary>
+    public class PublishChoiceTests : TreeFileTestBase
+    {
+        public PublishChoiceTests() : base("PublishChoice") { }
+
+        // Tom and Eve, and their daughter Ann.
+        private static IPerson TwoGenerations(DataManager dm)
+        {
+            IPerson Add(string name, Sex sex) => dm.People.Create(new PersonData { Name = new PersonName(name), Sex = sex });
+            IPerson ann = Add("Ann /Lee/", Sex.Female), tom = Add("Tom /Lee/", Sex.Male), eve = Add("Eve /Ray/", Sex.Female);
+            dm.Relationships.Create(new RelationshipData { Primary = tom, Secondary = eve }).AddChild(ann);
+            return tom;
+        }
+
+        // The shell's root with the Publish module loaded, its collection and details opened.
+        private static WorkItem PublishModule(DataManager dm, IPerson selected)
+        {
+            var root = ShellRoot("Publish_View", "Publish_ViewCollection", "Publish_ViewDetails", "MediaPrintMediaItemReport");
+            root.Services.Add<IDataService>(dm);
+            root.Services.AddNew<WorkItemActivationService, IWorkItemActivationService>();
+            root.Workspaces.Add(new DeckWorkspace(), "MainWorkspace");
+            root.UIExtensionSites.RegisterSite("MainToolbar", new ToolStrip());
+            root.UIExtensionSites.RegisterSite("ViewMenu", new ToolStripMenuItem());
+            root.State["SelectedPerson"] = selected;
+            root.State["BookMode"] = false;
+            new ModuleLoaderService().Load(root, new ModuleInfo("FTM.UI.PublishModule.dll"));
+            root.Commands["Publish_View"].Execute();
+            root.Commands["Publish_ViewDetails"].Execute();
+            return root;
+        }
+
+        private static WorkItem ModuleWorkItem(WorkItem root, string name) =>
+            root.WorkItems.FindByType<ControlledWorkItem<FTM.UI.PublishModule.ModuleController>>().Single().WorkItems.Get<WorkItem>(name);
+
+        // Chooses the list's entry as the list view does, and gives the options pane's editor.
+        private static Control Choose(WorkItem root, ChartReportTypeInfo info)
+        {
+            var presenter = ModuleWorkItem(root, "CollectionWorkItem").Items.FindByType<PublishCollectionListCollectionViewPresenter>().Single();
+            presenter.SelectItem(info.Group, info.DisplayableText, null);
+            var editView = ModuleWorkItem(root, "DetailsWorkItem").Items.FindByType<PublishDetailsEditView>().Single();
+            return editView.Controls.Find("panelEditView", true).Single().Controls.Cast<Control>().SingleOrDefault();
+        }
+
+        private static ChartReportTypesList PublishList(WorkItem root) => (ChartReportTypesList)root.State["ChartReportTypeList"];
+
+        // P80: every chart of the Publish list reaches its options panel (the relationship chart
+        // its report view), and the options' Generate makes the chosen chart of the selected
+        // person in the preview.
+        [Fact]
+        public void EachChartChosenReachesItsOptionsAndGenerateMakesItsPreview()
+        {
+            ModalDialogs.OnUiThread(() =>
+            {
+                var dm = Open(true);
+                IPerson tom = TwoGenerations(dm);
+                WorkItem root = PublishModule(dm, tom);
+                var charts = PublishList(root).GetChartReportGroupMembers(ChartReportGroup.Charts);
+                Assert.Equal(12, charts.Count);
+                foreach (var chart in charts)
+                {
+                    Control editor = Choose(root, chart);
+                    if (chart.Type == ChartReportType.AncestorChart_F_Relationship)
+                    {
+                        Assert.IsType<PublishDetailsEditRelationshipChartView>(editor);
+                        continue;
+                    }
+                    var options = Assert.IsType<PublishDetailsChartOptionsView>(editor);
+                    options.GenerateChart(false);
+                    var preview = (PublishDetailsPreviewView)ModuleWorkItem(root, "DetailsWorkItem").Items["PublishDetailsPreviewView"];
+                    Assert.True(preview.GadgetsAreLoaded, chart.DisplayableText);
+                    Assert.Same(tom, preview.Presenter.ChartOptions.RootPerson);
+                    Assert.Contains(preview.MetaChart.FindAllPersonViews(), v => v.Person == tom);
+                    Assert.NotEmpty(preview.Pages);
+                }
+            });
+        }
+
+        // P83: a chart chosen and made in the Publish details is exported through the details'
+        // export buttons to a PDF file and to a picture, each saved where the save dialog says.
+        [Fact]
+        public void ChartChosenIsExportedToPdfAndImage()
+        {
+            ModalDialogs.OnUiThread(() =>
+            {
+                var dm = Open(true);
+                IPerson tom = TwoGenerations(dm);
+                WorkItem root = PublishModule(dm, tom);
+                using (var window = new Form())
+                {
+                    window.Controls.Add((Control)root.Workspaces["MainWorkspace"]);
+                    window.Show();
+                    var pedigree = PublishList(root).GetChartReportGroupMembers(ChartReportGroup.Charts).Single(i => i.Type == ChartReportType.AncestorChart_A_Pedigree);
+                    ((PublishDetailsChartOptionsView)Choose(root, pedigree)).GenerateChart(false);
+                    var buttons = ModuleWorkItem(root, "DetailsWorkItem").Items.FindByType<PublishButtonPanelPresenter>().Single();
+
+                    string pdf = Path.Combine(_dir, "pedigree.pdf"), png = Path.Combine(_dir, "pedigree.png");
+                    // The tree's settings (the submitter printed on the chart) as the open tree gives them.
+                    ProjectSettingsProvider.DataProvider = dm.NextDB;
+                    try
+                    {
+                        ModalDialogs.Modal(() => buttons.OnPublish_ExportChartToOnePagePDF(EventArgs.Empty), dialog => SaveAs(dialog, pdf));
+                        ModalDialogs.Modal(() => buttons.OnPublish_ExportChartImage(EventArgs.Empty), dialog => SaveAs(dialog, png));
+                    }
+                    finally
+                    {
+                        ProjectSettingsProvider.DataProvider = null;
+                    }
+
+                    Assert.StartsWith("%PDF", File.ReadAllText(pdf));
+                    using (var image = new System.Drawing.Bitmap(png))
+                        Assert.True(image.Width > 0);
+                }
+            });
+        }
+
+        // P82: a book is built in the details' book outline from the Publish list's register,
+        // family group sheet and kinship report (the outline's add-item dialog), saved with them,
+        // and on the reopened tree the outline lists the three reports, each read back as its
+        // report rooted at the person the book was made for.
+        [Fact]
+        public void BookWithARegisterFamilyGroupSheetAndKinshipReportIsBuiltSavedAndReopened()
+        {
+            var chosen = new[] { ChartReportType.Register, ChartReportType.FamilyGroupSheet, ChartReportType.RelationshipReport_B_Kinship };
+            int bookId = 0;
+            IPerson tom = null;
+            ModalDialogs.OnUiThread(() =>
+            {
+                var dm = Open(true);
+                tom = TwoGenerations(dm);
+                WorkItem root = PublishModule(dm, tom);
+                var assistant = (PublicationManagerAssistant)root.State["PublicationManagerAssistant"];
+                var book = assistant.Create(new PublicationData { Category = PublicationCategory.Book, Type = "BOOK", Name = "Lee family",
+                    Xml = new PersistableBook(new BookProperties { BookTitle = "Lee family" }).GetXml() });
+                bookId = book.ID;
+                WorkItem details = ModuleWorkItem(root, "DetailsWorkItem");
+                var outline = (PublishDetailsBookOutlineView)details.Items["PublishDetailsBookOutlineView"];
+                var presenter = details.Items.FindByType<PublishDetailsBookOutlineViewPresenter>().Single();
+                ProjectSettingsProvider.DataProvider = dm.NextDB;
+                try
+                {
+                    outline.LoadSavedBook(book);
+                    foreach (ChartReportType type in chosen)
+                    {
+                        var item = PublishList(root).Single(i => i.Type == type);
+                        ModalDialogs.Modal(() => presenter.LaunchAddBookItems(), dialog =>
+                        {
+                            var groups = (ListView)dialog.Controls.Find("listView1", true).Single();
+                            groups.Items.Cast<ListViewItem>().Single(i => i.Text == ChartReportTypeInfo.MapDisplayableGroup(item.Group)).Selected = true;
+                            var items = (ListView)dialog.Controls.Find("listView2", true).Single();
+                            items.Items.Cast<ListViewItem>().Single(i => i.Text == item.DisplayableText).Selected = true;
+                            ((Button)dialog.Controls.Find("buttonOK", true).Single()).PerformClick();
+                        });
+                    }
+                }
+                finally
+                {
+                    ProjectSettingsProvider.DataProvider = null;
+                }
+            });
+
+            ModalDialogs.OnUiThread(() =>
+            {
+                var dm = Open(false);
+                WorkItem root = PublishModule(dm, dm.People.Get(tom.ID));
+                var outline = (PublishDetailsBookOutlineView)ModuleWorkItem(root, "DetailsWorkItem").Items["PublishDetailsBookOutlineView"];
+                ProjectSettingsProvider.DataProvider = dm.NextDB;
+                try
+                {
+                    outline.LoadSavedBook(dm.Publications.Get(bookId));
+                }
+                finally
+                {
+                    ProjectSettingsProvider.DataProvider = null;
+                }
+                var reports = outline.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>()
+                    .Select(i => PersistableReport.Factory(((IPublication)i.Tag).Xml)).ToList();
+                Assert.Equal(new[] { typeof(DescendantReportOptions), typeof(FamilyGroupSheetReportOptions), typeof(KinshipReportOptions) },
+                    reports.Select(r => r.ReportOptions.GetType()).ToArray());
+                Assert.All(reports, r => Assert.Equal((int)tom.ID, r.RootPersonId));
+            });
+        }
+
+        // The save dialog's file name box takes the path; its accept button saves.
+        private static void SaveAs(Form dialog, string path)
+        {
+            ControlsOf(dialog).OfType<ComboBox>().Last(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = path;
+            dialog.AcceptButton.PerformClick();
+        }
+
+        private static IEnumerable<Control> ControlsOf(Control c)
+        {
+            foreach (Control child in c.Controls)
+            {
+                yield return child;
+                foreach (Control inner in ControlsOf(child))
+                    yield return inner;
+            }
+        }
+    }
+}
