@@ -103,6 +103,43 @@ namespace FTM.Tests
             });
         }
 
+        // P81: every report of the Publish list reaches the options its report views start from
+        // (the preferred-settings lookup by the name the list's entry stands for, fresh options
+        // for the book pages that keep none), each holding that same name, which the saved
+        // report, its preferred settings and its wrapper are chosen by. (The report views and the
+        // WPF wrappers can't load under Mono.) The register's text is made with its default
+        // options, the root and his daughter numbered in their generations.
+        [Fact]
+        public void EachReportChosenReachesItsOptionsAndTheRegisterItsText()
+        {
+            ModalDialogs.OnUiThread(() =>
+            {
+                var dm = Open(true);
+                IPerson tom = TwoGenerations(dm);
+                WorkItem root = PublishModule(dm, tom);
+                var groups = new[] { ChartReportGroup.Genealogy, ChartReportGroup.Person, ChartReportGroup.Relationship, ChartReportGroup.Place,
+                    ChartReportGroup.Media, ChartReportGroup.Source, ChartReportGroup.Other };
+                var reports = groups.SelectMany(g => PublishList(root).GetChartReportGroupMembers(g)).ToList();
+                Assert.Equal(33, reports.Count);
+                Assert.All(reports, report => Assert.NotEmpty(report.DisplayableText));
+                foreach (var report in reports)
+                {
+                    ChartReportType type = ChartReportTypeInfo.MapReportOptionsType(report.Type);
+                    BaseReportOptions options = ReportUtils.RetrievePreferredOptionsForReportType(type, dm) ?? BaseReportOptions.GenerateReportOptions(type);
+                    Assert.True(options != null, report.DisplayableText);
+                    Assert.Equal(type, options.ChartReportType);
+                }
+
+                var register = (DescendantReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(
+                    ChartReportTypeInfo.MapReportOptionsType(ChartReportType.Register), dm);
+                register.RootPerson = tom;
+                var text = new FTM.UI.PublishModule.Models.Reports.DescendantReportDataProvider(register, dm);
+                text.GenerateData();
+                Assert.Equal(new[] { 1, 2 }, text.ReportDataByGeneration.Keys.ToArray());
+                Assert.Contains("Tom", text.ReportDataByGeneration[1].Single().Bio);
+            });
+        }
+
         // P83: a chart chosen and made in the Publish details is exported through the details'
         // export buttons to a PDF file and to a picture, each saved where the save dialog says.
         [Fact]
