@@ -191,6 +191,54 @@ namespace FTM
 			}
 		}
 
+		/// <summary>
+		/// Sync now (the main window's Sync now and the linked-tree widget; the automatic sync at
+		/// exit runs IncrementalSyncDownOnShutdown): the incremental sync with the online tree.
+		/// </summary>
+		[CommandHandler("IncrementalSyncDown")]
+		[CommandHandler("IncrementalSyncDownOnShutdown")]
+		public void IncrementalSyncDown(object sender, EventArgs e)
+		{
+			var syncSvc = WorkItem.Services.Get<ISyncService>();
+			var state = syncSvc?.GetCurrentState();
+			var wi = WorkItem.WorkItems.AddNew<ControlledWorkItem<global::FTM.Sync.IncrementalSyncController>>();
+			incrementalSyncControllerCount++;
+			try
+			{
+				wi.Run();
+			}
+			finally
+			{
+				incrementalSyncControllerCount--;
+			}
+			if (state != null)
+			{
+				if (wi.Controller.Success)
+					SendSMKEventSyncOK(state.TreeId.ToString(), state.FtmId.ToString());
+				else
+					SendSMKEventSyncOtherFailed(state.TreeId.ToString(), state.FtmId.ToString(), syncSvc.GetLastError());
+			}
+			wi.Terminate();
+			OnSyncCompleted(SyncType.IncrementalDownload);
+		}
+
+		/// <summary>
+		/// Upload and link the open tree (the sync icon, the linked-tree widget, the People, Media,
+		/// Places and Publish button panels): the upload dialog, which runs the bulk upload.
+		/// </summary>
+		[CommandHandler("UploadToFenbera")]
+		[CommandHandler("InitialSyncToFenbera")]
+		public void UploadToFenbera(object sender, EventArgs e)
+		{
+			var db = WorkItem.Services.Get<IDataService>();
+			if (db == null)
+				return;
+			using (var dialog = new FTM.UI.UploadToVeldaniaDialog(db, WorkItem))
+			{
+				dialog.ShowDialog(FTMForm.Instance);
+			}
+		}
+
 		[CommandHandler("Logout")]
 		public void Logout(object sender, EventArgs e)
 		{
@@ -304,6 +352,72 @@ namespace FTM
 		private string AssemblyVersion
 		{
 			get { return Assembly.GetExecutingAssembly().GetName().Version.ToString(); }
+		}
+
+		private SydeNorSyncLoginUiService CloudLoginUiService =>
+			(WorkItem.Services.Get<global::Sync.SMK.ICloudSyncService>() as global::Sync.SMK.SydeNorSyncService)?.LoginUiService as SydeNorSyncLoginUiService;
+
+		/// <summary>
+		/// The Plan page's cloud widget and the registration's web page: the cloud account's
+		/// sign-in window.
+		/// </summary>
+		[CommandHandler("LoginWindowTreeVault")]
+		public void LoginWindowTreeVault(object sender, EventArgs e)
+		{
+			CloudLoginUiService?.LoginWindowTreeVault();
+		}
+
+		/// <summary>
+		/// The Plan page's cloud widget: signs the cloud account out (not while a tree is
+		/// uploading or downloading: the user is told).
+		/// </summary>
+		[CommandHandler("LogoutTreeVault")]
+		public async void LogoutTreeVault(object sender, EventArgs e)
+		{
+			var loginUi = CloudLoginUiService;
+			if (loginUi != null)
+				await loginUi.LogoutTreeVault();
+		}
+
+		/// <summary>
+		/// The cloud account's subscription (an expired or guest account's cloud commands, the
+		/// tree-vault controller); with the service under maintenance, the maintenance notice.
+		/// </summary>
+		[CommandHandler("ManageTreeVaultSubscription")]
+		public void ManageTreeVaultSubscription(object sender, EventArgs e)
+		{
+			var cloud = WorkItem.Services.Get<global::Sync.SMK.ICloudSyncService>();
+			var window = WorkItem.State["IsServerMaintenance"] as bool? == true
+				? new FTM.UI.Common.TreeVaultAccountManagerDialog.TreeVaultAccountManager(System.Threading.Tasks.Task.FromResult(WorkItem.State["ServerMaintenanceURL"]?.ToString()), WorkItem.Services.Get<IConnectionManager>())
+				: new FTM.UI.Common.TreeVaultAccountManagerDialog.TreeVaultAccountManager(WorkItem,
+					FTM.UI.Common.TreeVaultAccountManagerDialog.TreeVaultAccountManager.TreeVaultManagerView.Subscription,
+					cloud != null && cloud.IsLoggedIn ? cloud.UserEmail : null);
+			new System.Windows.Interop.WindowInteropHelper(window).Owner = FTMForm.Instance.Handle;
+			window.ShowDialog();
+		}
+
+		/// <summary>
+		/// The main window's FamilySearch menu for a person not matched yet: the ordinance compare
+		/// window of the current person, whose button matches the person.
+		/// </summary>
+		[CommandHandler("ViewFamilySearchPersonHint")]
+		public void ViewFamilySearchPersonHint(object sender, EventArgs e)
+		{
+			var person = _dbManager?.People.Get(_dbManager.CurrentPerson);
+			if (person == null)
+				return;
+			new LDSOrdinanceComparePopup(person, WorkItem).Show(FTMForm.Instance);
+		}
+
+		/// <summary>
+		/// The main window's FamilySearch menu for a matched person: the match is removed (the
+		/// People module's FamilySearchDisconnectPerson).
+		/// </summary>
+		[CommandHandler("UnMatchPerson")]
+		public void UnMatchPerson(object sender, EventArgs e)
+		{
+			if (_dbManager?.People.Get(_dbManager.CurrentPerson) is IFamilySearchPerson person)
+				((MyCommand)WorkItem.Commands["FamilySearchDisconnectPerson"]).Execute(new EventArgs<IFamilySearchPerson>(person));
 		}
 
 		[CommandHandler("SmkCloudCreateBackup")]

@@ -105,7 +105,11 @@ namespace FTM.UI.PlanModule.Views.PlanNewProjectPanel
                         var project = projects.FindProject(treeId);
                         file = project != null ? (!string.IsNullOrEmpty(project.FtmFilePath) ? project.FtmFilePath : project.ProjectFile) : null;
                     }
-                    items.Add(new ListViewItem(new[] { tree.Name ?? string.Empty, file ?? string.Empty }) { Tag = file });
+                    // A tree not linked here carries what its download needs.
+                    items.Add(new ListViewItem(new[] { tree.Name ?? string.Empty, file ?? string.Empty })
+                    {
+                        Tag = file ?? (object)new FTM.Services.MemberTreeAttributes { TreeId = treeId, Name = tree.Name }
+                    });
                 }
             }
             catch (Exception ex)
@@ -117,10 +121,41 @@ namespace FTM.UI.PlanModule.Views.PlanNewProjectPanel
 
         private void OnTreeActivate(object sender, EventArgs e)
         {
-            var file = _trees.SelectedItems.Count == 1 ? _trees.SelectedItems[0].Tag as string : null;
+            var tag = _trees.SelectedItems.Count == 1 ? _trees.SelectedItems[0].Tag : null;
+            var file = tag as string;
             if (!string.IsNullOrEmpty(file) && File.Exists(file))
             {
                 _presenter.DoOpenFtmFile(file);
+            }
+            else if (tag is FTM.Services.MemberTreeAttributes tree)
+            {
+                DownloadTree(tree);
+            }
+        }
+
+        /// <summary>
+        /// Downloads an online tree not linked here into a new tree file linked to it, in the
+        /// default tree folder, and opens it; a failed download tells the user why.
+        /// </summary>
+        private void DownloadTree(FTM.Services.MemberTreeAttributes tree)
+        {
+            var services = _presenter.WorkItem.RootWorkItem.Services;
+            var syncManager = services.Get<FTM.Shared.Services.ISyncService>() as FTM.Sync.Manager.SyncManager;
+            string fileToSave = Utils.FindNextAvailableFileName(Utils.GetDefaultProjectFolder(), tree.Name, ".ftm", "_", null, true);
+            using (var dialog = new BulkDownloadProgressDialog(services.Get<FTM.UI.Common.Services.IFTMMessageBoxService>()))
+            {
+                dialog.InitBulkDownload(_presenter.DataService, syncManager, _presenter.Locator, tree, LinkedUnlinkedAction.Linked, fileToSave);
+                dialog.ShowDialog(this);
+                if (dialog.Success)
+                {
+                    _presenter.DoOpenFtmFile(fileToSave);
+                    return;
+                }
+                if (!dialog.IsCancelling)
+                {
+                    MessageBox.Show(this, syncManager?.Error?.Message ?? GlobalStrings.AnErrorOccurredWhileDownloadingTheTreeFromFenbera,
+                        GlobalStrings.SyncError, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                }
             }
         }
 

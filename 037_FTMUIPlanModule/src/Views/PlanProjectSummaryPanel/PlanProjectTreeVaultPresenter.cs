@@ -32,7 +32,7 @@ namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel
     private bool CanBackupNow()
     {
       return WorkItem.Services.Get<Connectivity.IConnectionManager>().ConnectionState == Connectivity.ConnectionState.Online
-        && WorkItem.RootWorkItem.Commands["JaltalorCloudCreateBackup"].Status == Microsoft.Practices.CompositeUI.Commands.CommandStatus.Enabled;
+        && WorkItem.RootWorkItem.Commands["SmkCloudCreateBackup"].Status == Microsoft.Practices.CompositeUI.Commands.CommandStatus.Enabled;
     }
 
   }

@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using FTM.Data;
+using FTM.Export;
+using FTM.Import;
+using FTM.Services;
+using FTM.Shared;
+using FTM.Shared.Services;
+using FTM.Sync.Data;
+using FTM.UI.PlanModule.Views.SyncUI;
+using Microsoft.Practices.SmartClient.Library;
+using TaldaTor.Shared.Interfaces;
+using SyncManager = FTM.Sync.Composite.SyncManager;
+
+namespace FTM.Sync
+{
+    /// <summary>
+    /// Sync now with the linked online tree (FTMController's IncrementalSyncDown and
+    /// IncrementalSyncDownOnShutdown): with a member signed in, the tree file's changes are read,
+    /// the online tree's changes downloaded, the conflicts between the two settled by the user,
+    /// the online changes written into the tree file and the tree file's changes uploaded. A run
+    /// that fails tells the user why.
+    /// </summary>
+    public class IncrementalSyncController : WorkItemController
+    {
+        /// <summary>
+        /// Whether the whole run completed.
+        /// </summary>
+        public bool Success { get; private set; }
+
+        public override void Run()
+        {
+            var sync = WorkItem.Services.Get<ISyncService>() as SyncManager;
+            var dm = WorkItem.Services.Get<IDataService>() as DataManager;
+            FtmSyncState state = sync?.GetCurrentState();
+            if (dm == null || state == null || state.TreeId <= 0)
+            {
+                Tell(GlobalStrings.ThereWasAnErrorWhilePreparingToSyncYourTree, sync);
+                return;
+            }
+
+            // Declining or failing the sign-in ends the run, as the automatic sync does.
+            if (!WebServiceProxies.FTMSecurity.IsLoggedIn && !WebServiceProxies.FTMSecurity.Login())
+                return;
+
+            var working = WorkItem.Services.Get<IWorkingSyncService>() as WorkingSyncService;
+            working?.SyncBegin();
+            string message = null;
+            bool cancelled = false;
+            try
+            {
+                MemberTreeAttributes tree = sync.GetTreeAttributes(state.TreeId, true);
+                if (tree == null)
+                {
+                    message = GlobalStrings.ThereWasAnErrorConnectingToYourOnlineTree;
+                    return;
+                }
+
+                Project ftmChanges = new VeldaniaSyncExportGenerator().GenerateProject(dm, sync);
+                Project amtChanges = sync.IncrementalDownload(tree)?.Project;
+                if (amtChanges == null || sync.Error != null)
+                    return;
+
+                cancelled = !SettleConflicts(sync.IdentifyConflicts(ftmChanges, amtChanges, new HashSet<string>()), ref ftmChanges, ref amtChanges);
+                if (cancelled)
+                    return;
+
+                var import = new VeldaniaSyncImportProvider(amtChanges, ftmChanges, sync, true, WorkItem.Services.Get<ILocatorService>());
+                if (!import.InitImport(ImportMode.Merge, dm.NextDB, dm, true) || !import.DoImport())
+                    return;
+
+                sync.IncrementalUpload(ftmChanges, null);
+                Success = sync.Error == null;
+            }
+            catch (Exception ex)
+            {
+                message = ex.Message;
+            }
+            finally
+            {
+                sync.EndIncrementalSync();
+                working?.SyncEnd();
+                if (!Success && !cancelled)
+                    Tell(message ?? sync.GetLastError()?.Message ?? GlobalStrings.AnErrorOccurredWhileSynchronizingThisTree, sync);
+            }
+        }
+
+        /// <summary>
+        /// The conflicts step: changes made both in the tree file and online are shown in the
+        /// conflicts dialog, and the versions the user keeps stay in the two change sets. False
+        /// when the user cancels the sync there.
+        /// </summary>
+        internal bool SettleConflicts(ConflictCollection conflicts, ref Project ftmChanges, ref Project amtChanges)
+        {
+            if (conflicts == null || conflicts.People.Count + conflicts.Repositories.Count + conflicts.Sources.Count + conflicts.Artifacts.Count == 0)
+                return true;
+
+            using (var dialog = new AutoResolveConflictsDialog { Presenter = new AutoResolveConflictsDialogPresenter() })
+            {
+                dialog.Conflicts = conflicts;
+                dialog.IsSyncConflict = true;
+                if (dialog.ShowDialog(Form.ActiveForm) != DialogResult.OK)
+                    return false;
+                amtChanges = dialog.AmtProject(amtChanges);
+                ftmChanges = dialog.FtmProject(ftmChanges);
+            }
+            return true;
+        }
+
+        private static void Tell(string message, ISyncService sync)
+        {
+            new SyncMessageBox(false).Show(Form.ActiveForm, message, GlobalStrings.SyncError, MessageBoxIcon.Warning, sync);
+        }
+    }
+}
