@@ -219,7 +219,7 @@ namespace FTM
 					SendSMKEventSyncOtherFailed(state.TreeId.ToString(), state.FtmId.ToString(), syncSvc.GetLastError());
 			}
 			wi.Terminate();
-			OnSyncCompleted(SyncType.IncrementalDownload);
+			OnSyncCompleted(SyncType.Incremental);
 		}
 
 		/// <summary>

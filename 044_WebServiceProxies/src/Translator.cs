@@ -5,7 +5,7 @@ namespace WebServiceProxies {
 	/// Holds one shared EntityTranslatorService, built once in the static constructor. Service
 	/// always returns that instance, so a translator is usable only if it is registered there.
 	/// </summary>
-	internal class Translator : EntityTranslatorService {
+	public class Translator : EntityTranslatorService {
 
 		private static readonly EntityTranslatorService _translatorService;
 
