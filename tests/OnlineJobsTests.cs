@@ -28,8 +28,10 @@ namespace FTM.Tests
     /// <summary>
     /// The online jobs (issue 37) from the handlers the program runs them with, as far as the
     /// stand-ins' answers: the sync now run, its conflicts step, the upload and the download of
-    /// an online tree, the FamilySearch match of the tree's people and the cloud sign-out.
+    /// an online tree and the FamilySearch match of the tree's people. The sync engine keeps its
+    /// running instance in a static, so these run in the sync engine's collection.
     /// </summary>
+    [Collection("SyncEngine")]
     public class OnlineJobsTests : TreeFileTestBase
     {
         public OnlineJobsTests() : base("OnlineJobs") { }
@@ -90,7 +92,7 @@ namespace FTM.Tests
             using (var engine = new FTM.Sync.Composite.SyncManager())
             {
                 engine.OpenDatabase("Data Source=" + _file + ";Pooling=False", ftmId, true);
-                engine.SetSyncState(new FtmSyncState { FtmId = ftmId, TreeId = 42, TreeName = "Lee" }, false);
+                engine.SetSyncState(new FtmSyncState { FtmId = ftmId, TreeId = 4201, TreeName = "Lee" }, false);
                 var root = new WorkItem();
                 root.Services.Add<IDataService>(dm);
                 root.Services.Add<ISyncService>(engine);
@@ -133,7 +135,7 @@ namespace FTM.Tests
             using (var engine = new FTM.Sync.Manager.SyncManager(true))
             {
                 engine.OpenDatabase("Data Source=" + _file + ";Pooling=False", ftmId, true);
-                engine.SetSyncState(new FtmSyncState { FtmId = ftmId, TreeId = 42, TreeName = "Lee" }, false);
+                engine.SetSyncState(new FtmSyncState { FtmId = ftmId, TreeId = 4202, TreeName = "Lee" }, false);
                 conflicts = engine.IdentifyConflicts(ftmChanges, amtChanges, new HashSet<string>());
             }
 #pragma warning restore CS0618
@@ -193,10 +195,10 @@ namespace FTM.Tests
         {
             var fileToSave = Path.Combine(_dir, "Lee family.ftm");
             using (new AtAnUnreachableServer())
-            using (var engine = new FTM.Sync.Composite.SyncManager())
+            using (var engine = new FTM.Sync.Manager.SyncManager(true))
             using (var dialog = new BulkDownloadProgressDialog(null))
             {
-                dialog.InitBulkDownload(null, engine, null, new FTM.Services.MemberTreeAttributes { TreeId = 77, Name = "Lee family" },
+                dialog.InitBulkDownload(null, engine, null, new FTM.Services.MemberTreeAttributes { TreeId = 4203, Name = "Lee family" },
                     LinkedUnlinkedAction.Linked, fileToSave);
 
                 dialog.API3DownloadTree();
