@@ -27,6 +27,7 @@ namespace FTM.Tests
     /// The media workspace's jobs not yet tested elsewhere, over a tree file with two image files
     /// the test makes.
     /// </summary>
+    [Collection("SyncEngine")]
     public class MediaModuleTests : MediaTreeTestBase
     {
         public MediaModuleTests() : base("MediaModuleTests") { }

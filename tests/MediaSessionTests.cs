@@ -19,6 +19,7 @@ namespace FTM.Tests
     /// The media workspace's pieces brought in this session (the viewer's presenter, 017's module),
     /// over a tree file with two image files the test makes.
     /// </summary>
+    [Collection("SyncEngine")]
     public class MediaSessionTests : MediaTreeTestBase
     {
         public MediaSessionTests() : base("MediaSessionTests") { }

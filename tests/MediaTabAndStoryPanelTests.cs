@@ -20,6 +20,7 @@ namespace FTM.Tests
     /// The media tab of a person (003 MediaTabView with its presenter) and the story insert panels,
     /// over a tree file with image files the test makes.
     /// </summary>
+    [Collection("SyncEngine")]
     public class MediaTabAndStoryPanelTests : MediaTreeTestBase
     {
         public MediaTabAndStoryPanelTests() : base("MediaTabAndStoryPanelTests") { }

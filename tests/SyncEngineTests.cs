@@ -19,6 +19,7 @@ namespace FTM.Tests
     /// tree file's sync tables, and an upload through the program's SyncManager (016's, over the
     /// engine) that reaches the online tree service, which can't be had (an unreachable server).
     /// </summary>
+    [Collection("SyncEngine")]
     public class SyncEngineTests : TreeFileTestBase
     {
         public SyncEngineTests() : base("SyncEngine")

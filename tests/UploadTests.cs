@@ -20,6 +20,7 @@ namespace FTM.Tests
     /// progress dialog exports the tree file into a sync project and hands it to the bulk upload
     /// entity, which makes the online tree and fills it.
     /// </summary>
+    [Collection("SyncEngine")]
     public class UploadTests : TreeFileTestBase
     {
         public UploadTests() : base("Upload") { }

@@ -1563,7 +1563,7 @@ namespace FTM
             RootWorkItem.Services.AddNew<NavigationManager, NavigationManager>();
             // The modules and the controller read the network state from this service.
             RootWorkItem.Services.AddNew<FTM.Connectivity.ConnectionManager, FTM.Connectivity.IConnectionManager>();
-            RootWorkItem.Services.AddNew<EntityTranslatorService, IEntityTranslatorService>();
+            RootWorkItem.Services.Add<IEntityTranslatorService>(WebServiceProxies.Translator.Service);
             RootWorkItem.Services.AddNew<FTM.Connectivity.Services.LocatorAPI3Service, FTM.Services.ILocatorService>();
             RootWorkItem.Services.AddNew<FTM.Sync.Composite.SyncManager, FTM.Shared.Services.ISyncService>();
             RootWorkItem.Services.AddNew<WebServiceProxies.FamilySearch.FamilySearchServices, FTM.Shared.Controls.ResearchService.IFamilySearchServices>();
