@@ -57,7 +57,7 @@ namespace FTM.UI.MediaModule
             WorkItem.Deactivated += WorkItem_Deactivated;
 
             _toolStripButton = new ToolStripButton(GlobalStrings.TabMediaText, GlobalResources.ToolStripArtifact);
-            _toolStripButton.ToolTipText = GlobalStrings.TabMediaToolTip;
+            _toolStripButton.ToolTipText = GlobalStrings.Media;
             WorkItem.Commands["Media_View"].AddInvoker(_toolStripButton, "Click");
             WorkItem.UIExtensionSites["MainToolbar"].Add(_toolStripButton);
 

@@ -103,7 +103,7 @@ namespace FTM.UI.PlanModule
 
             if (!Presenter.CreateNewProject(filePath, forceCreate, name, (Sex)sexComboBox.SelectedItem, birthDate, birthPlaceTextBox.Text.Trim(), null, father, mother, null, null, null))
             {
-                MessageBox.Show(this, string.Format(GlobalStrings.PlanImportError_FileAreadyExist, filePath), GlobalStrings.PlanTreeExistsCaption);
+                MessageBox.Show(this, GlobalStrings.PlanImportError_FileAreadyExist, GlobalStrings.PlanTreeExistsCaption);
             }
         }
 

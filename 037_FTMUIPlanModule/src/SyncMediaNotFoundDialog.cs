@@ -25,7 +25,7 @@ namespace FTM.UI.PlanModule
             ShowInTaskbar = false;
             ClientSize = new System.Drawing.Size(460, 260);
 
-            var label = new Label { Text = GlobalStrings.FileNotFoundWarning, Dock = DockStyle.Top, Height = 40 };
+            var label = new Label { Text = GlobalStrings.FileNotFound, Dock = DockStyle.Top, Height = 40 };
             _files = new ListBox { Dock = DockStyle.Fill, HorizontalScrollbar = true };
             var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 36 };
             var cancel = new Button { Text = GlobalStrings.Cancel, DialogResult = DialogResult.Cancel };
