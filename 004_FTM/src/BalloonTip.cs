@@ -22,7 +22,7 @@ namespace FTM
                 Dock = DockStyle.Fill,
                 TextAlign = ContentAlignment.MiddleCenter,
                 ForeColor = SystemColors.InfoText,
-                Text = GlobalStrings.ProductNameWorldExpress
+                Text = string.Format(GlobalStrings.ProductNameWorldExpress, GlobalStrings.ProductName)
             });
         }
 

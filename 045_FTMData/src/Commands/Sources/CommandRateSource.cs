@@ -9,7 +9,7 @@ namespace FTM.Data.Commands.Sources
     public class CommandRateSource : CommandBoundary
     {
         public CommandRateSource()
-            : base(GlobalStrings.SourceRating, CommandManager.Current)
+            : base(GlobalStrings.Rate, CommandManager.Current)
         {
         }
     }
