@@ -471,7 +471,10 @@ namespace FTM.UI.Common
                     btnOK.Enabled = true;
                 }
                 _PlaceSelected = _presenter.GetPlace(_PlaceList[index]);
-                lstPlace.Items[index].Selected = true;
+                // Selecting the row again raises SelectedIndexChanged again (under Mono every time),
+                // whose handler comes back here.
+                if (!lstPlace.Items[index].Selected)
+                    lstPlace.Items[index].Selected = true;
                 lstPlace.FocusedItem = lstPlace.Items[index];
 
                 // If the ListView used to have focus then we don't want to shift 

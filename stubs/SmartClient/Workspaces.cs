@@ -108,8 +108,14 @@ namespace Microsoft.Practices.SmartClient.Library.Workspaces
                 }
                 finally
                 {
-                    Release(control, form);
-                    form.Dispose();
+                    // The smart part stays in its closed form after Show returns (callers read
+                    // the form's DialogResult through Parent); the form goes when the part
+                    // leaves it or is disposed.
+                    _windows.Remove(control);
+                    if (ReferenceEquals(_active, control))
+                        _active = null;
+                    control.ParentChanged += (s, e) => { if (!ReferenceEquals(control.Parent, form)) form.Dispose(); };
+                    control.Disposed += (s, e) => form.Dispose();
                 }
             }
             else

@@ -22,6 +22,7 @@ namespace FTM.Media.Views
 		public StoryDialog()
 		{
 			Text = GlobalStrings.Story.Trim();
+			ClientSize = new System.Drawing.Size(760, 520);
 			_personLabel = new Label { Name = "lblPerson", Dock = DockStyle.Top, AutoSize = false, Height = 24 };
 			var choosePerson = new Button { Name = "btnPerson", Text = "...", Dock = DockStyle.Right, Width = 32 };
 			choosePerson.Click += (s, e) => _presenter.LaunchPersonIndexDialog();
@@ -56,7 +57,11 @@ namespace FTM.Media.Views
 			_editor.Dock = DockStyle.Fill;
 			Controls.Add(_editor);
 			_editor.BringToFront();
-			_presenter.GetOptionsPanel().InitView();
+			StoryOptionsPanel options = _presenter.GetOptionsPanel();
+			options.Dock = DockStyle.Right;
+			options.Width = 220;
+			Controls.Add(options);
+			options.InitView();
 			ShowPersonName(_presenter.SelectedPerson);
 			IsReady = true;
 		}

@@ -59,6 +59,9 @@ namespace FTM.Sources.Controllers.Sources
                     using (SourceCommandCreator.Create<CommandCreateSource>())
                     {
                         master = DataService.MasterSources.Create(new MasterSourceData { Title = dialog.SourceEditor.Title });
+                        // The chosen template and its fields, in the template's field order.
+                        ((ITemplatized)master).TemplateId = (int)dialog.SourceEditor.Template;
+                        ((ITemplatized)master).Data = dialog.SourceEditor.View.Record.ItemArray;
                     }
                     MasterSourceAdded?.Invoke(this, new EventArgs<IMasterSource>(master));
                 }
