@@ -197,5 +197,44 @@ namespace FTM.Tests
             Assert.Contains("1875", text);
             Assert.Contains("1920", text);
         }
+
+        // P60 delete, from the media workspace's delete button (017's button panel, with the media
+        // module loaded from the catalog and the services the program adds): the picture selected
+        // in the collection and confirmed in the delete dialog, shown over the main window, leaves
+        // the tree file; the other stays.
+        [Fact]
+        public void PictureDeletedWithTheWorkspaceButtonLeavesTheTree()
+        {
+            var dm = Open(true);
+            var media = BusinessRules.Media.Add(dm, new List<string> { Image("ann.png", Color.Red), Image("bob.png", Color.Blue) });
+
+            OnUiThread(() =>
+            {
+                using (var main = new Form())
+                {
+                    main.Show();
+                    var root = new WorkItem();
+                    root.Services.Add<IDataService>(dm);
+                    root.Services.AddNew<FTM.Sync.Composite.SyncManager, FTM.Shared.Services.ISyncService>();
+                    root.Services.AddNew<WorkItemActivationService, IWorkItemActivationService>();
+                    root.Services.AddOnDemand<FTM.Data.AlbumWalk.AlbumWalkTapFilePool, FTM.Shared.AlbumWalk.Interfaces.IAlbumWalkTapFilePool>();
+                    string catalog = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ProfileCatalog.xml"));
+                    new ModuleLoaderService().Load(root, new ModuleInfo(XDocument.Parse(catalog).Descendants("ModuleInfo")
+                        .Select(e => (string)e.Attribute("AssemblyFile")).Single(f => f == "FTM.Media.dll")));
+                    var collection = root.WorkItems.AddNew<WorkItem>();
+                    collection.Activate();
+                    var panel = collection.Items.AddNew<FTM.UI.MediaModule.MediaButtonPanel>();
+                    main.Controls.Add(panel);
+                    // What the collection's media list publishes for the picture selected in it.
+                    root.EventTopics["MediaSelected"].Fire(this, new MediaEventArgs(new List<IMedia> { media[0] }), collection, PublicationScope.Global);
+                    root.EventTopics["MediaCommandStateChanged"].Fire(this, new EventArgs<MediaCommandStateEventArgs>(
+                        new MediaCommandStateEventArgs { HasMedia = true, HasSelected = true, HasImages = true }), collection, PublicationScope.Global);
+                    Modal(() => panel._MediaButtonPanel.buttonDelete.PerformClick(),
+                        dialog => Find<Button>(dialog, "buttonYes").PerformClick());
+                }
+            });
+
+            Assert.Equal(new[] { media[1].ID }, Open(false).Media.GetAll().Select(m => m.ID).ToArray());
+        }
     }
 }
