@@ -99,11 +99,11 @@ namespace FTM.Tests
             Assert.Equal(boston.ID, dm.Facts.Get(birth.ID).Place.ID);
         }
 
-        // P70: a citation added on a fact's sources tab through a source template (the sources
-        // modules loaded from their assemblies, as the catalog lists them) keeps, in the tree
-        // file's source row, the template and the values of its fields.
-        [Fact]
-        public void TemplatedSourceKeepsItsTemplateAndFieldsInTheTreeFile()
+        // Adds a citation to a birth on its fact's sources tab (the sources modules loaded from
+        // their assemblies, as the catalog lists them), with a new source filled in the given
+        // template's view; returns the tree file's row of the source: title, author, source type,
+        // template data.
+        private object[] AddSource(SourceType template, params (string box, string text)[] fields)
         {
             var dm = Open(true);
             var tom = dm.People.Create(new PersonData { Name = new PersonName("Tom /Lee/"), Sex = Sex.Male });
@@ -126,9 +126,9 @@ namespace FTM.Tests
                 Modal(() => tab.Presenter.AddSource(birth), form =>
                 {
                     var dialog = (AddEditSourceDialog)form;
-                    dialog.SourceEditor.Template = SourceType.G7_5_VitalRecordsCertificateSource;
-                    Find<HintTextBox>(dialog.SourceEditor.View, "stateCountryHintTextBox").Text = "Ohio";
-                    Find<HintTextBox>(dialog.SourceEditor.View, "countyHintTextBox").Text = "Franklin";
+                    dialog.SourceEditor.Template = template;
+                    foreach (var field in fields)
+                        Find<HintTextBox>(dialog.SourceEditor.View, field.box).Text = field.text;
                     Find<Button>(dialog, "okButton").PerformClick();
                 });
             });
@@ -140,16 +140,39 @@ namespace FTM.Tests
                 conn.Open();
                 using (var cmd = conn.CreateCommand())
                 {
-                    cmd.CommandText = "SELECT SourceType, TemplateData FROM MasterSource";
+                    cmd.CommandText = "SELECT Title, Author, SourceType, TemplateData FROM MasterSource";
                     using (var reader = cmd.ExecuteReader())
                     {
                         Assert.True(reader.Read());
-                        Assert.Equal((long)SourceType.G7_5_VitalRecordsCertificateSource, reader.GetInt64(0));
-                        Assert.Equal(new object[] { "Ohio", "Franklin", "", "" }, DbMasterSource.DeserializeTemplateData(reader.GetString(1)));
+                        var row = new object[4];
+                        reader.GetValues(row);
                         Assert.False(reader.Read());
+                        return row;
                     }
                 }
             }
+        }
+
+        // P70: a new source made through a source template keeps, in the tree file, the template
+        // and the values of its fields, in the template's order.
+        [Fact]
+        public void TemplatedSourceKeepsItsTemplateAndFieldsInTheTreeFile()
+        {
+            var row = AddSource(SourceType.G7_5_VitalRecordsCertificateSource, ("stateCountryHintTextBox", "Ohio"), ("countyHintTextBox", "Franklin"));
+
+            Assert.Equal("Ohio, Franklin", row[0]);
+            Assert.Equal((long)SourceType.G7_5_VitalRecordsCertificateSource, row[2]);
+            Assert.Equal(new object[] { "Ohio", "Franklin", "", "" }, DbMasterSource.DeserializeTemplateData((string)row[3]));
+        }
+
+        // P70: a new free-form source (the legacy template) keeps its fields as the source's own
+        // (title, author) and no template data.
+        [Fact]
+        public void FreeFormSourceKeepsItsFieldsAsTheSourcesOwn()
+        {
+            var row = AddSource(SourceType.LegacySource, ("titleHintTextBox", "Parish register"), ("authorHintTextBox", "St Mary"));
+
+            Assert.Equal(new object[] { "Parish register", "St Mary", 0L, DBNull.Value }, row);
         }
 
         // P65 smart story: the story dialog (as the Launch story command's controller opens it on a

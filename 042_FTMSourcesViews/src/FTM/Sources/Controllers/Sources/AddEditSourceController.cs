@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Windows.Forms;
 using FTM.Data.Commands.CommandCreators;
 using FTM.Data.Commands.Sources;
@@ -58,10 +59,22 @@ namespace FTM.Sources.Controllers.Sources
                 {
                     using (SourceCommandCreator.Create<CommandCreateSource>())
                     {
-                        master = DataService.MasterSources.Create(new MasterSourceData { Title = dialog.SourceEditor.Title });
-                        // The chosen template and its fields, in the template's field order.
-                        ((ITemplatized)master).TemplateId = (int)dialog.SourceEditor.Template;
-                        ((ITemplatized)master).Data = dialog.SourceEditor.View.Record.ItemArray;
+                        // Reading the title writes what the text boxes hold into the record.
+                        string title = dialog.SourceEditor.Title;
+                        DataRow fields = dialog.SourceEditor.View.Record;
+                        if (dialog.SourceEditor.Template == SourceType.LegacySource)
+                        {
+                            // A free-form source's fields are the source's own.
+                            master = DataService.MasterSources.Create(new MasterSourceData { Title = fields["Title"] as string, Author = fields["Author"] as string,
+                                PublisherName = fields["PublisherName"] as string, PublisherLocation = fields["PublisherLocation"] as string, PublishDate = fields["PublishDate"] as string });
+                        }
+                        else
+                        {
+                            // A templated source keeps its template and the template's fields, in the view's order.
+                            master = DataService.MasterSources.Create(new MasterSourceData { Title = title });
+                            ((ITemplatized)master).TemplateId = (int)dialog.SourceEditor.Template;
+                            ((ITemplatized)master).Data = fields.ItemArray;
+                        }
                     }
                     MasterSourceAdded?.Invoke(this, new EventArgs<IMasterSource>(master));
                 }
