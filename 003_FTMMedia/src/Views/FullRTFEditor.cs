@@ -6,7 +6,6 @@ using FTM.Shared;
 using FTM.UI.Common;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.EventBroker;
-using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 
 namespace FTM.Media.Views
@@ -54,8 +53,10 @@ namespace FTM.Media.Views
 			{
 				if (o.DataItem is string s)
 				{
-					// Text after a sentence's end starts one space on, unless it opens with punctuation or a new line.
-					bool spaced = text.Length > 0 && (text[text.Length - 1] == '.' || text[text.Length - 1] == ')') && !s.StartsWith(",") && !s.StartsWith(")") && !s.StartsWith(".") && !s.StartsWith("\n");
+					// Text after a sentence's end starts one space on, unless it opens with punctuation
+					// or a new line.
+					bool spaced = text.Length > 0 && (text[text.Length - 1] == '.' || text[text.Length - 1] == ')')
+						&& !s.StartsWith(",") && !s.StartsWith(")") && !s.StartsWith(".") && !s.StartsWith("\n");
 					text.Append(spaced ? " " + s.TrimStart(' ') : s);
 				}
 				else if (o.DataItem is InsertableDataItem item && item.ObjectType == SmartStoryObjectType.Fact && dataService.Facts.Get((FactID)item.ObjectId) is IFormattable fact)
