@@ -135,7 +135,8 @@ namespace FTM.Tests
             Assert.Equal(tom.ID, view.Person.ID);
             var tabs = view.Controls.OfType<TabControl>().Single();
             Assert.Equal(1, tabs.SelectedIndex);
-            Assert.Contains(tabs.SelectedTab.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>(), i => ((IFact)i.Tag).ID.Equals(birth.ID));
+            var facts = (ListView)tabs.SelectedTab.Controls.OfType<EventGrid>().Single().Controls.Find("listEventGrid", true).Single();
+            Assert.Contains(facts.Items.Cast<ListViewItem>(), i => i.Tag is IFact fact && fact.ID.Equals(birth.ID));
         }
         private static Date On(int year)
         {

@@ -106,9 +106,9 @@ namespace FTM.Tests
 
             Assert.Same(view, _main.ActiveSmartPart);
             Assert.Equal(tom.ID, view.Person.ID);
-            var tabs = Flatten(view).OfType<TabControl>().Single();
+            var tabs = Flatten(view).OfType<TabControl>().First();
             Assert.Equal(1, tabs.SelectedIndex);
-            var facts = Flatten(tabs.SelectedTab).OfType<ListView>().Single();
+            var facts = Flatten(Flatten(tabs.SelectedTab).OfType<EventGrid>().Single()).OfType<ListView>().Single();
             var row = Assert.Single(facts.Items.Cast<ListViewItem>(), i => i.Selected);
             Assert.Equal(birth.ID, ((IFact)row.Tag).ID);
         }

@@ -452,6 +452,27 @@ namespace FTM.UI.Common {
         }
 
         /// <summary>
+        /// Adds a person related to nobody: the add-person dialog without a role (it offers no
+        /// existing person to attach), the person made in one undo step and selected.
+        /// </summary>
+        internal void AddUnrelatedPerson()
+        {
+            var personData = PromptCreatePerson("", this.Family);
+
+            if (personData != null)
+            {
+                using (new CommandCreatePerson(personData))
+                {
+                    var newPerson = this._dataManager.People.Create(personData);
+
+                    MiniNavPersonSelected(newPerson);
+
+                    EventExtensions.Raise(PersonAdded, this, new EventArgs<IPerson>(newPerson));
+                }
+            }
+        }
+
+        /// <summary>
         /// Returns the entered data only when a new person was typed in. If an existing person was
         /// chosen, that person is attached here and null is returned. A cancelled dialog also
         /// returns null.

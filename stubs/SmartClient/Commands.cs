@@ -65,22 +65,36 @@ namespace Microsoft.Practices.SmartClient.Library.Commands
         }
     }
 
-    /// <summary>One entry of the navigation history: the command to run again.</summary>
+    /// <summary>
+    /// One entry of the navigation history: the command to run again, with the arguments it ran
+    /// with (a person shown, for the People views), if any.
+    /// </summary>
     public class NavigationCommand
     {
         public NavigationCommand(Command command, string text)
+            : this(command, text, null)
+        {
+        }
+
+        public NavigationCommand(Command command, string text, System.EventArgs arguments)
         {
             Command = command;
             Text = text;
+            Arguments = arguments;
         }
 
         public Command Command { get; }
         public string Text { get; }
+        public System.EventArgs Arguments { get; }
 
         public override string ToString() => Text;
     }
 
-    /// <summary>Back/forward history of navigation commands.</summary>
+    /// <summary>
+    /// Back/forward history of navigation commands: the workspace commands the handlers marked
+    /// [NavigationHandler] run, and the entries views hand it (the People module hands each
+    /// person shown, as the Edit person command with that person).
+    /// </summary>
     public class NavigationManager
     {
         readonly List<NavigationCommand> _back = new List<NavigationCommand>();
@@ -104,7 +118,7 @@ namespace Microsoft.Practices.SmartClient.Library.Commands
         {
             if (_replaying)
                 return;
-            if (_current != null && ReferenceEquals(_current.Command, command.Command))
+            if (_current != null && ReferenceEquals(_current.Command, command.Command) && Equals(_current.Arguments, command.Arguments))
                 return;
             if (_current != null)
                 _back.Add(_current);
@@ -148,7 +162,10 @@ namespace Microsoft.Practices.SmartClient.Library.Commands
             _replaying = true;
             try
             {
-                _current.Command.Execute();
+                if (_current.Arguments != null && _current.Command is MyCommand withArguments)
+                    withArguments.Execute(_current.Arguments);
+                else
+                    _current.Command.Execute();
             }
             finally
             {

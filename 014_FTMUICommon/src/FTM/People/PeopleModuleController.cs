@@ -11,6 +11,7 @@ using FTM.UI.Common.Constants;
 using Microsoft.Practices.CompositeUI.Commands;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using Microsoft.Practices.SmartClient.Library;
+using Microsoft.Practices.SmartClient.Library.Commands;
 using Microsoft.Practices.CompositeUI;
 using TaldaTor.Shared.Interfaces;
 
@@ -20,11 +21,18 @@ namespace FTM.People
     /// Shows the People workspace (PeopleView: the family navigator and the person's facts, with
     /// the people button panel shown in its top workspace) in the main workspace when the People
     /// commands run, and adds the people the button panel asks for through the navigator's add
-    /// actions.
+    /// actions. The Person page hosts the person's notes editor, web links and tasks, and a fact
+    /// double-clicked there opens the change-fact dialog; each person shown is handed to the
+    /// navigation history, so Back returns to the person shown before.
     /// </summary>
     public class PeopleModuleController : WorkItemController
     {
         private PeopleView _view;
+        private NotesEditor _notes;
+        private WebLinksTabView _webLinks;
+        private TaskTabView _tasks;
+        private IPerson _shown;
+        private IPerson _added;
 
         private PeopleView ShowPeople()
         {
@@ -34,8 +42,78 @@ namespace FTM.People
             WorkItem.Activate();
             WorkItem.Workspaces["MainWorkspace"].Show(_view);
             if (created)
+            {
+                ShowPersonViews();
                 ShowButtonPanel();
+            }
             return _view;
+        }
+
+        /// <summary>
+        /// The Person page's notes editor (the person's general and research notes), web links
+        /// and tasks, and the change-fact dialog for a fact double-clicked in its fact list.
+        /// </summary>
+        private void ShowPersonViews()
+        {
+            _view.FactEditRequested += (sender, e) => EditFact(e.Data);
+            _notes = WorkItem.Items.AddNew<NotesEditor>();
+            _notes.InitNotesEditor(NoteOwner.Person);
+            _notes.Dock = DockStyle.Fill;
+            WorkItem.Workspaces[PeopleView.NotesWorkspace].Show(_notes);
+            _webLinks = WorkItem.Items.AddNew<WebLinksTabView>();
+            _webLinks.Dock = DockStyle.Fill;
+            WorkItem.Workspaces[PeopleView.WebLinksWorkspace].Show(_webLinks);
+            _tasks = WorkItem.Items.AddNew<TaskTabView>();
+            _tasks.Dock = DockStyle.Fill;
+            WorkItem.Workspaces[PeopleView.TasksWorkspace].Show(_tasks);
+            ShowPersonDetails(SelectedPerson);
+        }
+
+        private IPerson SelectedPerson
+        {
+            get { return WorkItem.RootWorkItem.State[SearchCriterion.SELECTED_PERSON] as IPerson; }
+        }
+
+        private void ShowPersonDetails(IPerson person)
+        {
+            if (person == null)
+                return;
+            _notes.DisplayNote(person);
+            _webLinks.DisplayLinks(person as IWebLinkContainer);
+            _tasks.DisplayTasks(person as ITaskContainer);
+        }
+
+        /// <summary>
+        /// A person selected in the People workspace (or anywhere): the Person page's notes, web
+        /// links and tasks follow, and the person is handed to the navigation history.
+        /// </summary>
+        [EventSubscription("PersonSelected", ThreadOption.UserInterface)]
+        public void OnPersonSelected(object sender, EventArgs<Tuple<IPerson, bool>> e)
+        {
+            IPerson person = e.Data.Item1;
+            if (_notes != null)
+                ShowPersonDetails(person);
+            RecordShown(person);
+        }
+
+        /// <summary>
+        /// Hands the navigation history the person shown, as the Edit person command with that
+        /// person, so Back and Forward show that person again.
+        /// </summary>
+        private void RecordShown(IPerson person)
+        {
+            if (person == null || (_shown != null && _shown.ID.Equals(person.ID)))
+                return;
+            _shown = person;
+            WorkItem.Services.Get<NavigationManager>()?.Navigated(new NavigationCommand(WorkItem.Commands[CommandNames.EditPerson], person.ToString(), new EventArgs<IPerson>(person)));
+        }
+
+        /// <summary>The change-fact dialog (ChangeFactData) on the person's fact.</summary>
+        private void EditFact(IFact fact)
+        {
+            var edit = WorkItem.WorkItems.AddNew<ControlledWorkItem<ChangeFactDataController>>();
+            edit.Controller.SetFact(fact, _view.Person);
+            edit.Run();
         }
 
         private void ShowButtonPanel()
@@ -50,12 +128,14 @@ namespace FTM.People
         public void OnPeopleView(object sender, EventArgs e)
         {
             ShowPeople();
+            RecordShown(SelectedPerson);
         }
 
         [CommandHandler(CommandNames.People_ViewFamily)]
         public void OnPeopleViewFamily(object sender, EventArgs e)
         {
             ShowPeople().ShowFamily();
+            RecordShown(SelectedPerson);
         }
 
         [CommandHandler(CommandNames.People_ViewPerson)]
@@ -63,6 +143,7 @@ namespace FTM.People
         public void OnPeopleViewPerson(object sender, EventArgs e)
         {
             ShowPeople().ShowPerson();
+            RecordShown(SelectedPerson);
         }
 
         [EventPublication("PersonSelected", PublicationScope.Global)]
@@ -138,25 +219,76 @@ namespace FTM.People
         [CommandHandler(CommandNames.AddFather)]
         public void OnAddFather(object sender, EventArgs e)
         {
-            Navigator.AddFather();
+            CheckAdded(Navigator.AddFather);
         }
 
         [CommandHandler(CommandNames.AddMother)]
         public void OnAddMother(object sender, EventArgs e)
         {
-            Navigator.AddMother();
+            CheckAdded(Navigator.AddMother);
         }
 
         [CommandHandler(CommandNames.AddSpouse)]
         public void OnAddSpouse(object sender, EventArgs e)
         {
-            Navigator.AddSpouse();
+            CheckAdded(Navigator.AddSpouse);
         }
 
         [CommandHandler(CommandNames.AddChild)]
         public void OnAddChild(object sender, EventArgs e)
         {
-            Navigator.AddChild();
+            CheckAdded(Navigator.AddChild);
+        }
+
+        /// <summary>
+        /// The button panel's Add unrelated person: the add-person dialog without a relative, the
+        /// person made on their own and selected.
+        /// </summary>
+        [CommandHandler(CommandNames.AddUnreleatedPerson)]
+        public void OnAddUnrelatedPerson(object sender, EventArgs e)
+        {
+            CheckAdded(Navigator.AddUnrelatedPerson);
+        }
+
+        [EventPublication(EventTopicNames.CheckForDuplicatePerson, PublicationScope.Global)]
+        public event EventHandler<EventArgs<IPerson>> CheckForDuplicatePerson;
+
+        [EventSubscription("PersonAdded", ThreadOption.UserInterface)]
+        public void OnPersonAdded(object sender, EventArgs<IPerson> e)
+        {
+            _added = e.Data;
+        }
+
+        /// <summary>
+        /// Runs an add; the person it added (PersonAdded) is handed to the duplicate check
+        /// (FTMController.CheckDuplicatePerson) once the add's undo step is closed, as the check
+        /// does not run while a command is recording.
+        /// </summary>
+        private void CheckAdded(Action add)
+        {
+            _added = null;
+            add();
+            if (_added != null)
+                CheckForDuplicatePerson?.Invoke(this, new EventArgs<IPerson>(_added));
+        }
+
+        /// <summary>
+        /// Merge duplicate facts (CommandNames.MergeDuplicateFacts): the facts of one type of the
+        /// person or relationship owning the fact the command carries (else the fact selected),
+        /// merged in MergeDuplicateFactsDialog.
+        /// </summary>
+        [CommandHandler(CommandNames.MergeDuplicateFacts)]
+        public void OnMergeDuplicateFacts(object sender, EventArgs e)
+        {
+            IFact fact = (e as EventArgs<IFact>)?.Data ?? WorkItem.RootWorkItem.State["SelectedPersonFact"] as IFact;
+            if (!((fact as IOwned)?.Owner is IFactContainer owner))
+                return;
+            using (var dialog = WorkItem.Items.AddNew<MergeDuplicateFactsDialog>())
+            {
+                dialog.SetFacts(owner, fact.Type);
+                dialog.ShowDialog();
+                WorkItem.Items.Remove(dialog);
+            }
         }
         /// <summary>
         /// A person just added or renamed whom the user chose to merge with the existing person

@@ -1,0 +1,413 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using FTM.Data;
+using FTM.People;
+using FTM.Shared;
+using FTM.Shared.Commands;
+using FTM.UI.Common;
+using Microsoft.Practices.CompositeUI;
+using Microsoft.Practices.CompositeUI.Configuration;
+using Microsoft.Practices.CompositeUI.EventBroker;
+using Microsoft.Practices.CompositeUI.Services;
+using Microsoft.Practices.CompositeUI.WinForms;
+using Microsoft.Practices.SmartClient.Library;
+using Microsoft.Practices.SmartClient.Library.Commands;
+using Microsoft.Practices.SmartClient.Library.Workspaces;
+using TaldaTor.Shared;
+using TaldaTor.Shared.Data;
+using TaldaTor.Shared.Interfaces;
+using Xunit;
+using static FTM.Tests.ModalDialogs;
+using Record = Xunit.Record;
+using Settings = FTM.Shared.Settings;
+
+namespace FTM.Tests
+{
+    /// <summary>
+    /// The People jobs of issue 33, through the People module as the module catalog loads it
+    /// (FTM.UI.Common.dll), on a tree file made in the test and read again from the file.
+    /// </summary>
+    public class PeopleJobsTests : TreeFileTestBase
+    {
+        public PeopleJobsTests() : base("PeopleJobs") { }
+
+        private WorkItem _root;
+        private DeckWorkspace _main;
+
+        /// <summary>
+        /// A shell's root work item as the shell leaves it (the tree, the selected person, the
+        /// main and modal workspaces, the recent people, the navigation history, undo recording),
+        /// with the module loaded from the catalog's line for FTM.UI.Common.
+        /// </summary>
+        private void LoadModule(DataManager dm, IPerson selected, params string[] myCommands)
+        {
+            CommandManager.Current = new CommandManager();
+            _db.TransactionCommandCreator = FTM.Data.Commands.CommandTransaction.FactoryMethod;
+            FtmTransactionScope.SetTransactionInitiationAction((boundary, checkKeys, table) => _db.BeginTransaction(boundary, checkKeys, table));
+            Settings.Default.ShowBackupWarningDialog = false;
+            _root = ShellRoot(myCommands);
+            _root.Services.Add<IDataService>(dm);
+            _root.Services.AddNew<WorkItemActivationService, IWorkItemActivationService>();
+            _root.Services.AddNew<NavigationManager, NavigationManager>();
+            _main = new DeckWorkspace { Dock = DockStyle.Fill };
+            _root.Workspaces.Add(_main, "MainWorkspace");
+            // The main form, shown, holding the main workspace (lists keep their selection only
+            // once made).
+            var shell = new Form();
+            shell.Controls.Add(_main);
+            shell.Show();
+            _root.Workspaces.Add(new WindowWorkspace(), "ModalWindows");
+            _root.State[SearchCriterion.SELECTED_PERSON] = selected;
+            _root.State["PersonMru"] = new System.Collections.Generic.List<IPerson>();
+            string catalog = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ProfileCatalog.xml"));
+            string file = XDocument.Parse(catalog).Descendants("ModuleInfo").Select(e => (string)e.Attribute("AssemblyFile"))
+                .Single(f => f == "FTM.UI.Common.dll");
+            new ModuleLoaderService().Load(_root, new ModuleInfo(file));
+        }
+
+        private static IPerson Add(DataManager dm, string name, Sex sex, int? born = null)
+        {
+            var person = dm.People.Create(new PersonData { Name = new PersonName(name), Sex = sex });
+            if (born != null)
+                ((IFactContainer)person).Facts.Create(new FactData(FactTypeData.GetDefault(FactTypeID.Birth), null, new DateAuthority().ParseDate(born.ToString()), null));
+            return person;
+        }
+
+        /// <summary>
+        /// People_View (the button panel stops it under Mono: its WPF popup), then the person
+        /// selected as the shell's FTMController selects one (root state and PersonSelected).
+        /// </summary>
+        private PeopleView ShowPerson(IPerson person)
+        {
+            Record.Exception(() => _root.Commands["People_View"].Execute());
+            var view = Assert.IsType<PeopleView>(_main.ActiveSmartPart);
+            Select(person);
+            view.ShowPerson();
+            return view;
+        }
+
+        private void Select(IPerson person)
+        {
+            _root.State[SearchCriterion.SELECTED_PERSON] = person;
+            _root.EventTopics["PersonSelected"].Fire(this, new EventArgs<Tuple<IPerson, bool>>(Tuple.Create(person, false)), _root, PublicationScope.Global);
+        }
+
+        private WorkItem People => _root.WorkItems.FindByType<ControlledWorkItem<PeopleModuleController>>().Single();
+
+        private static System.Collections.Generic.IEnumerable<Control> Flatten(Control parent) =>
+            parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Flatten(c)));
+
+        private static T Find<T>(Control parent, string name) where T : Control => (T)parent.Controls.Find(name, true).Single();
+
+        private static bool IsMessageBox(Form form) => form.GetType().Name.Contains("MessageBox");
+
+        /// <summary>
+        /// Runs open, which shows modal forms one after another; each is handed, once up, to the
+        /// next step.
+        /// </summary>
+        private static void Answering(Action open, params Action<Form>[] steps)
+        {
+            int next = 0;
+            Form handled = null;
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Modal);
+                if (form == null || form == handled || next >= steps.Length)
+                    return;
+                handled = form;
+                steps[next++](form);
+            };
+            timer.Start();
+            open();
+            timer.Dispose();
+            Assert.Equal(steps.Length, next);
+        }
+
+        // P31 facts: a fact double-clicked on the Person page (EventGrid) opens the change-fact
+        // dialog (ChangeFactData) on it, its row ticked; made private there, it is private in the
+        // tree file. (OK hands the change to a worker thread behind a progress dialog that the
+        // worker closes from its own thread, which crashes Mono's X11 driver once an earlier test
+        // has run a UI thread: the change is run as that worker runs it, through the dialog's
+        // presenter.)
+        [Fact]
+        public void FactDoubleClickedOnThePersonPageIsMadePrivateInTheFactDialog()
+        {
+            var dm = Open(true);
+            IPerson ann = Add(dm, "Ann /Lee/", Sex.Female, 1850);
+            IFact birth = ((IFactContainer)ann).Facts.FindAll(FactTypeID.Birth).Single();
+            OnUiThread(() =>
+            {
+                LoadModule(dm, ann, "People_View", "EditPerson");
+                PeopleView view = ShowPerson(ann);
+                var grid = Flatten(view).OfType<EventGrid>().Single();
+                grid.SelectFactByID(birth.ID);
+                Assert.Equal(birth.ID, grid.SelectedFact.ID);
+
+                Answering(() => typeof(Control).GetMethod("OnMouseDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Left, 2, 10, 10, 0) }),
+                    dialog =>
+                    {
+                        var change = Flatten(dialog).OfType<ChangeFactData>().Single();
+                        var row = Flatten(change).OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>().Single();
+                        Assert.Equal(true, row.Cells[0].Value);
+                        var fact = (IFact)row.Cells[0].Tag;
+                        Assert.Equal(birth.ID, fact.ID);
+                        var presenter = (ChangeFactDataPresenter)typeof(ChangeFactData).GetField("_presenter", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(change);
+                        Assert.Equal(1, presenter.ChangeFacts(new System.Collections.Generic.List<IFact> { fact }, null, ChangeFactMoveDataAction.DoNothing, ChangeFactPrivateAction.SetPrivate));
+                        dialog.Close();
+                    });
+            });
+
+            Assert.True(((IFactContainer)Open(false).People.Get(ann.ID)).Facts.FindAll(FactTypeID.Birth).Single().IsPrivate);
+        }
+
+        // P31 notes: the Person page's notes editor shows the selected person's notes; a note
+        // written there is kept as hers in the tree file.
+        [Fact]
+        public void NoteWrittenOnThePersonPageIsKeptAsThePersonsNote()
+        {
+            var dm = Open(true);
+            IPerson ann = Add(dm, "Ann /Lee/", Sex.Female), tom = Add(dm, "Tom /Lee/", Sex.Male);
+            OnUiThread(() =>
+            {
+                LoadModule(dm, tom, "People_View", "EditPerson");
+                PeopleView view = ShowPerson(ann);
+                var editor = Flatten(view).OfType<NotesEditor>().Single();
+                Find<RichTextBox>(editor, "rtb").Text = "Born in the mill house";
+                Assert.True(editor.Save());
+            });
+
+            dm = Open(false);
+            var note = ((INoteContainer)dm.People.Get(ann.ID)).Notes.GetAll().Single();
+            Assert.Contains("Born in the mill house", note.Text);
+            Assert.Empty(((INoteContainer)dm.People.Get(tom.ID)).Notes.GetAll());
+        }
+
+        // P31 web links: the Person page's Web Links tab (WebLinksTabView) adds a link to the
+        // person shown; the tab lists it and the tree file keeps it.
+        [Fact]
+        public void WebLinkAddedOnThePersonPageIsListedAndKept()
+        {
+            var dm = Open(true);
+            IPerson ann = Add(dm, "Ann /Lee/", Sex.Female);
+            OnUiThread(() =>
+            {
+                LoadModule(dm, ann, "People_View", "EditPerson");
+                PeopleView view = ShowPerson(ann);
+                var links = Flatten(view).OfType<WebLinksTabView>().Single();
+                var presenter = People.Items.FindByType<WebLinksTabViewPresenter>().Single();
+                Modal(presenter.CreateWebLink, form =>
+                {
+                    Find<TextBox>(form, "txtLinkName").Text = "Parish register";
+                    Find<TextBox>(form, "txtWebbAddress").Text = "http://example.org/register";
+                    ((Button)form.AcceptButton).PerformClick();
+                });
+                Assert.Equal("Parish register", Find<ListView>(links, "lstLinks").Items.Cast<ListViewItem>().Single().Text);
+            });
+
+            var link = ((IWebLinkContainer)Open(false).People.Get(ann.ID)).WebLinks.GetAll().Single();
+            Assert.Equal("http://example.org/register", link.URL);
+        }
+
+        // P34 Edit › Merge individuals: the Find Individual dialog (FindPersonDialog) picks the
+        // other Tom (the home person, through its Home button); once the user agrees he is merged
+        // into the Tom selected, and the tree file holds one Tom with both occupations.
+        [Fact]
+        public void MergeIndividualsMergesThePersonPickedInTheFindIndividualDialog()
+        {
+            var dm = Open(true);
+            IPerson tom = Add(dm, "Tom /Lee/", Sex.Male), other = Add(dm, "Tom /Lee/", Sex.Male);
+            ((IFactContainer)other).Facts.Create(new FactData(FactTypeData.GetDefault(FactTypeID.Occupation), new Text("miller"), null, null));
+            dm.HomePerson = other.ID;
+            dm.CurrentPerson = tom.ID;
+            string title = null;
+            OnUiThread(() =>
+            {
+                LoadModule(dm, tom, "People_View", "MergeIndividuals");
+                Answering(() => _root.Commands["MergeIndividuals"].Execute(),
+                    find =>
+                    {
+                        title = find.Text;
+                        ((ToolStrip)Find<ToolStrip>(find, "toolStrip")).Items["tsbHome"].PerformClick();
+                        Find<Button>(find, "btnOK").PerformClick();
+                    },
+                    box =>
+                    {
+                        Assert.True(IsMessageBox(box));
+                        box.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == "Yes").PerformClick();
+                    });
+            });
+
+            Assert.Equal(GlobalStrings.CommandStringMergePeople, title);
+            dm = Open(false);
+            Assert.Null(dm.People.Get(other.ID));
+            Assert.Equal("miller", ((IFactContainer)dm.People.Get(tom.ID)).Facts.FindAll(FactTypeID.Occupation).Single().Text);
+        }
+
+        /// <summary>Stands where the shell's FTMController subscribes to the duplicate check.</summary>
+        public class DuplicateCheck
+        {
+            public IPerson Person;
+            public bool DuringCommand;
+
+            [EventSubscription("CheckForDuplicatePerson")]
+            public void OnCheck(object sender, EventArgs<IPerson> e)
+            {
+                Person = e.Data;
+                DuringCommand = CommandManager.Executing;
+            }
+        }
+
+        // P30 duplicate check on add: a father added through the button panel is handed to the
+        // duplicate check (CheckForDuplicatePerson, which FTMController answers) once his undo
+        // step is closed (the check does nothing while a command records); he is in the tree file
+        // as Sam's father.
+        [Fact]
+        public void PersonAddedIsHandedToTheDuplicateCheckAfterHisUndoStep()
+        {
+            var dm = Open(true);
+            IPerson sam = Add(dm, "Sam /Lee/", Sex.Male);
+            var check = new DuplicateCheck();
+            OnUiThread(() =>
+            {
+                LoadModule(dm, sam, "People_View", "AddFather");
+                _root.Items.Add(check);
+                Record.Exception(() => _root.Commands["People_View"].Execute());
+                var presenter = People.Items.AddNew<PeopleButtonPanelPresenter>();
+                Modal(() => presenter.ShowAddPersonDialog("F"), form =>
+                {
+                    var addPerson = Assert.IsType<AddPersonDialog>(form);
+                    addPerson.textBoxName.Focus();
+                    addPerson.textBoxName.Text = "John Lee";
+                    ((Button)addPerson.AcceptButton).Focus();
+                    ((Button)addPerson.AcceptButton).PerformClick();
+                });
+            });
+
+            Assert.NotNull(check.Person);
+            Assert.False(check.DuringCommand);
+            Assert.Equal((int)Open(false).People.Get(sam.ID).Father.ID, (int)check.Person.ID);
+        }
+
+        // P30 add an unrelated person: AddUnrelatedPerson (the button panel's last add) opens the
+        // add-person dialog without the select-person button; the person entered is in the tree
+        // file, related to nobody, and the People views show her.
+        [Fact]
+        public void AddUnrelatedPersonAddsAPersonRelatedToNobody()
+        {
+            var dm = Open(true);
+            IPerson sam = Add(dm, "Sam /Lee/", Sex.Male);
+            bool selectPersonShown = true;
+            PeopleView view = null;
+            OnUiThread(() =>
+            {
+                LoadModule(dm, sam, "People_View", "AddUnrelatedPerson");
+                Record.Exception(() => _root.Commands["People_View"].Execute());
+                view = (PeopleView)_main.ActiveSmartPart;
+                Modal(() => _root.Commands["AddUnrelatedPerson"].Execute(), form =>
+                {
+                    var addPerson = Assert.IsType<AddPersonDialog>(form);
+                    selectPersonShown = Find<Button>(addPerson, "buttonSelectPerson").Visible;
+                    addPerson.textBoxName.Focus();
+                    addPerson.textBoxName.Text = "Eve Ray";
+                    ((Button)addPerson.AcceptButton).Focus();
+                    ((Button)addPerson.AcceptButton).PerformClick();
+                });
+            });
+
+            Assert.False(selectPersonShown);
+            dm = Open(false);
+            IPerson eve = dm.People.GetAll().Single(p => p.Name.GivenName == "Eve");
+            Assert.Equal("Ray", eve.Name.FamilyName);
+            Assert.Empty(eve.GetRelationships(false));
+            Assert.Null(eve.GetPreferredParents());
+            Assert.Empty(dm.People.Get(sam.ID).GetRelationships(false));
+            Assert.Equal((int)eve.ID, (int)view.Person.ID);
+        }
+
+        // P34 merge duplicate facts: MergeDuplicateFacts run with Ann's occupation opens
+        // MergeDuplicateFactsDialog on her occupations; Merge leaves one in the tree file.
+        [Fact]
+        public void MergeDuplicateFactsMergesThePersonsFactsOfOneType()
+        {
+            var dm = Open(true);
+            IPerson ann = Add(dm, "Ann /Lee/", Sex.Female);
+            var occupation = FactTypeData.GetDefault(FactTypeID.Occupation);
+            IFact farmer = ((IFactContainer)ann).Facts.Create(new FactData(occupation, new Text("farmer"), new DateAuthority().ParseDate("1850"), null));
+            ((IFactContainer)ann).Facts.Create(new FactData(occupation, new Text("farmer"), null, null));
+            OnUiThread(() =>
+            {
+                LoadModule(dm, ann, "People_View", "MergeDuplicateFacts");
+                Modal(() => ((MyCommand)_root.Commands["MergeDuplicateFacts"]).Execute(new EventArgs<IFact>(farmer)), dialog =>
+                {
+                    Assert.IsType<MergeDuplicateFactsDialog>(dialog);
+                    Assert.Equal(2, Find<CheckedListBox>(dialog, "listFacts").CheckedItems.Count);
+                    Find<Button>(dialog, "buttonMerge").PerformClick();
+                });
+            });
+
+            var left = ((IFactContainer)Open(false).People.Get(ann.ID)).Facts.FindAll(FactTypeID.Occupation).Single();
+            Assert.Equal("farmer", left.Text);
+            Assert.Equal(1850, left.Date.Year);
+        }
+
+        // P31 sort relationships, as FTMController's SortRelationships handler runs the dialog:
+        // Tom's second wife moved up is his first in the tree file.
+        [Fact]
+        public void SortRelationshipsPutsTheSpouseMovedUpFirst()
+        {
+            var dm = Open(true);
+            IPerson tom = Add(dm, "Tom /Lee/", Sex.Male), ann = Add(dm, "Ann /Ray/", Sex.Female), eve = Add(dm, "Eve /Hall/", Sex.Female);
+            dm.Relationships.Create(new RelationshipData { Primary = tom, Secondary = ann });
+            dm.Relationships.Create(new RelationshipData { Primary = tom, Secondary = eve });
+            OnUiThread(() =>
+            {
+                using (var dialog = new SortRelationshipDialog())
+                {
+                    dialog.SelectedPerson = dm.People.Get(tom.ID);
+                    Modal(() => Assert.Equal(DialogResult.OK, dialog.ShowDialog()), form =>
+                    {
+                        var list = Find<ListView>(form, "lstPeople");
+                        Assert.Contains("Eve", list.Items[1].Text);
+                        list.Items[1].Selected = true;
+                        Find<Button>(form, "buttonSpouseOrderMoveUp").PerformClick();
+                        Find<Button>(form, "btnOk").PerformClick();
+                    });
+                }
+            });
+
+            var spouses = Open(false).People.Get(tom.ID).GetRelationships(true).Select(r => r.Secondary.Name.GivenName).ToArray();
+            Assert.Equal(new[] { "Eve", "Ann" }, spouses);
+        }
+
+        // P33 Back/Forward: the People module hands the navigation history each person shown;
+        // Back shows the person shown before, Forward the one after.
+        [Fact]
+        public void BackShowsThePersonShownBefore()
+        {
+            var dm = Open(true);
+            IPerson ann = Add(dm, "Ann /Lee/", Sex.Female), tom = Add(dm, "Tom /Lee/", Sex.Male);
+            OnUiThread(() =>
+            {
+                LoadModule(dm, ann, "People_View", "EditPerson");
+                PeopleView view = ShowPerson(ann);
+                Select(tom);
+                var history = _root.Services.Get<NavigationManager>();
+                Assert.True(history.CanUndo);
+
+                history.Undo();
+                Assert.Equal(ann.ID, view.Person.ID);
+                Assert.Same(view, _main.ActiveSmartPart);
+
+                history.Redo();
+                Assert.Equal(tom.ID, view.Person.ID);
+                Assert.False(history.CanRedo);
+            });
+        }
+    }
+}
