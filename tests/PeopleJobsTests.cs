@@ -40,14 +40,13 @@ namespace FTM.Tests
 
         /// <summary>
         /// A shell's root work item as the shell leaves it (the tree, the selected person, the
-        /// main and modal workspaces, the recent people, the navigation history, undo recording),
+        /// main and modal workspaces, the recent people, the navigation history, the command
+        /// manager),
         /// with the module loaded from the catalog's line for FTM.UI.Common.
         /// </summary>
         private void LoadModule(DataManager dm, IPerson selected, params string[] myCommands)
         {
             CommandManager.Current = new CommandManager();
-            _db.TransactionCommandCreator = FTM.Data.Commands.CommandTransaction.FactoryMethod;
-            FtmTransactionScope.SetTransactionInitiationAction((boundary, checkKeys, table) => _db.BeginTransaction(boundary, checkKeys, table));
             Settings.Default.ShowBackupWarningDialog = false;
             _root = ShellRoot(myCommands);
             _root.Services.Add<IDataService>(dm);
