@@ -137,6 +137,8 @@ namespace FTM.Tests
             Assert.Equal(1, tabs.SelectedIndex);
             var facts = (ListView)tabs.SelectedTab.Controls.OfType<EventGrid>().Single().Controls.Find("listEventGrid", true).Single();
             Assert.Contains(facts.Items.Cast<ListViewItem>(), i => i.Tag is IFact fact && fact.ID.Equals(birth.ID));
+            // The Person page's notes editor saves on a timer: it goes with the work items.
+            root.Dispose();
         }
         private static Date On(int year)
         {

@@ -95,6 +95,12 @@ namespace FTM.Tests
             _root.EventTopics["PersonSelected"].Fire(this, new EventArgs<Tuple<IPerson, bool>>(Tuple.Create(person, false)), _root, PublicationScope.Global);
         }
 
+        /// <summary>
+        /// Runs body on a UI thread of its own; the shell's work items (and with them the Person
+        /// page's notes editor, which saves on a timer) end with it.
+        /// </summary>
+        private void OnUiThread(Action body) => ModalDialogs.OnUiThread(() => { try { body(); } finally { _root?.Dispose(); } });
+
         private WorkItem People => _root.WorkItems.FindByType<ControlledWorkItem<PeopleModuleController>>().Single();
 
         private static System.Collections.Generic.IEnumerable<Control> Flatten(Control parent) =>

@@ -85,6 +85,7 @@ namespace FTM.Tests
             var navigator = Flatten(view).OfType<PeopleMiniNavView>().Single();
             var focus = navigator.Controls.OfType<MiniNavSplitButton>().Single(n => n.Selected);
             Assert.Equal(ann.ID, ((IPerson)focus.Tag).ID);
+            _root.Dispose();
         }
 
         // People_ViewPerson with a fact, as the Media workspace goes to a linked person: the Person
@@ -111,6 +112,7 @@ namespace FTM.Tests
             var facts = Flatten(Flatten(tabs.SelectedTab).OfType<EventGrid>().Single()).OfType<ListView>().Single();
             var row = Assert.Single(facts.Items.Cast<ListViewItem>(), i => i.Selected);
             Assert.Equal(birth.ID, ((IFact)row.Tag).ID);
+            _root.Dispose();
         }
 
         // P30: the button panel's Add Father (its presenter, built in the People work item as the
@@ -137,6 +139,7 @@ namespace FTM.Tests
                     ((Button)addPerson.AcceptButton).Focus();
                     ((Button)addPerson.AcceptButton).PerformClick();
                 });
+                _root.Dispose();
             });
 
             IPerson father = Open(false).People.Get(sam.ID).GetPreferredParents().Primary;
