@@ -290,14 +290,7 @@ namespace FTM.Data
 		/// </summary>
 		public string FileHash
 		{
-			get
-			{
-				string filename = Record.FileName;
-				if (_hashCalculationDisabled || string.IsNullOrEmpty(filename) || !File.Exists(filename))
-					return null;
-				using (var stream = File.OpenRead(filename))
-					return new FtmMd5.FtmMd5().ComputeHash(stream);
-			}
+			get { return _hashCalculationDisabled ? null : Record.FileHash; }
 		}
 
 		public IMediaFileHashService GetHashService()

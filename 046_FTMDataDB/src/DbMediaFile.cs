@@ -604,7 +604,7 @@ namespace FTM.Data.DB
     }
 
     /// <summary>
-    /// Read from the file each time, with the same checksum as the media item's.
+    /// The MD5 of the file, read from the file each time; null when the file is missing.
     /// </summary>
     string IDbMediaFile.FileHash
     {

@@ -22,7 +22,7 @@ namespace FTM.Data.DB
         bool IsFolder { get; set; }
 
         /// <summary>
-        /// The MD5 of the file, as the media item gives it; null when the file is missing.
+        /// The MD5 of the file; null when the file is missing.
         /// </summary>
         string FileHash { get; }
 
