@@ -7,8 +7,8 @@ using TaldaTor.Shared.Interfaces;
 namespace FTM.Sources.Views
 {
     /// <summary>
-    /// The tree's repositories: the list, the chosen one's details, and its usage, delete and merge
-    /// (the chosen repository merged into the one picked in the merge box).
+    /// The tree's repositories: the list, the chosen one's details, adding and editing one, and its
+    /// usage, delete and merge (the chosen repository merged into the one picked in the merge box).
     /// </summary>
     public class MasterRepositoryView : Form, IMasterRepositoryView
     {
@@ -28,6 +28,10 @@ namespace FTM.Sources.Views
             _infoLabel = new Label { Name = "infoLabel", Dock = DockStyle.Bottom, Height = 40 };
             _mergeComboBox = new ComboBox { Name = "mergeComboBox", DropDownStyle = ComboBoxStyle.DropDownList, DisplayMember = "Name", Width = 150 };
 
+            Button addButton = new Button { Name = "addButton", Text = GlobalStrings.Add, AutoSize = true };
+            addButton.Click += (sender, e) => _presenter.PerformAddRepository();
+            Button editButton = new Button { Name = "editButton", Text = GlobalStrings.Edit, AutoSize = true };
+            editButton.Click += (sender, e) => { if (SelectedRepository != null) SelectedRepository = _presenter.PerformEditRepository(SelectedRepository); };
             Button usageButton = new Button { Name = "usageButton", Text = GlobalStrings.SourceCitationsCount, AutoSize = true };
             usageButton.Click += (sender, e) => _presenter.ShowUsage(SelectedRepository);
             Button deleteButton = new Button { Name = "deleteButton", Text = GlobalStrings.DeleteRepository, AutoSize = true };
@@ -35,8 +39,8 @@ namespace FTM.Sources.Views
             Button mergeButton = new Button { Name = "mergeButton", Text = GlobalStrings.SourcesMergeLabel, AutoSize = true };
             mergeButton.Click += (sender, e) => Merge();
             Button closeButton = new Button { Name = "closeButton", Text = GlobalStrings.Close, DialogResult = DialogResult.Cancel, AutoSize = true };
-            FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 32 };
-            buttons.Controls.AddRange(new Control[] { usageButton, deleteButton, mergeButton, _mergeComboBox, closeButton });
+            FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, AutoSize = true };
+            buttons.Controls.AddRange(new Control[] { addButton, editButton, usageButton, deleteButton, mergeButton, _mergeComboBox, closeButton });
             CancelButton = closeButton;
 
             Controls.Add(_repositoryListBox);

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using FTM.Shared;
+using FTM.Shared.Commands;
+using FTM.UI.Common.Categories;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.Commands;
 using Microsoft.Practices.CompositeUI.EventBroker;
@@ -32,7 +34,7 @@ namespace FTM.Sources
         [InjectionConstructor]
         public ModuleController([ServiceDependency] WorkItem workItem)
         {
-            foreach (string name in new[] { "AddSourceCitation", "EditSourceCitation", "ViewCitationUsage", "LinkSourceCitation", "ReplaceCitation" })
+            foreach (string name in new[] { "AddSourceCitation", "EditSourceCitation", "ViewCitationUsage", "LinkSourceCitation", "ReplaceCitation", "AddRepository", "EditRepository" })
                 _ = workItem.RootWorkItem.Commands[name];
         }
 
@@ -64,6 +66,71 @@ namespace FTM.Sources
             dataService.Repositories.Delete(repository);
             WorkItem.RootWorkItem.State["SelectedRepository"] = null;
             MasterRepositoryDeleted?.Invoke(this, new EventArgs<IRepository>(repository));
+        }
+
+        [EventPublication("MasterRepositoryAdded", PublicationScope.Global)]
+        public event EventHandler<EventArgs<IRepository>> MasterRepositoryAdded;
+
+        /// <summary>
+        /// Adds a repository named under "RepositoryName", or, where the caller gives no name, as
+        /// the user names it; its id is left in the root state under "SelectedRepository" (null
+        /// when nothing is added).
+        /// </summary>
+        [CommandHandler("AddRepository")]
+        public void OnAddRepository(object sender, EventArgs e)
+        {
+            var dataService = WorkItem.Services.Get<IDataService>();
+            WorkItem stateWorkItem = StateWorkItem;
+            string name = stateWorkItem.State["RepositoryName"] as string;
+            stateWorkItem.State["RepositoryName"] = null;
+            if (string.IsNullOrEmpty(name))
+                name = AskRepositoryName(null);
+
+            IRepository repository = null;
+            if (!string.IsNullOrEmpty(name) && !dataService.IsReadOnly)
+            {
+                using (new CommandBoundary(GlobalStrings.AddEditMasterRepositoryTitle, CommandOwner.Repository, null, CommandOperationType.Insert))
+                {
+                    repository = dataService.Repositories.Create(new RepositoryData { Name = name });
+                }
+            }
+            WorkItem.RootWorkItem.State["SelectedRepository"] = repository == null ? (RepositoryID?)null : repository.ID;
+            if (repository != null)
+                MasterRepositoryAdded?.Invoke(this, new EventArgs<IRepository>(repository));
+        }
+
+        /// <summary>
+        /// Renames the repository whose id the caller left under "SelectedRepository", as the user
+        /// names it; the id stays there.
+        /// </summary>
+        [CommandHandler("EditRepository")]
+        public void OnEditRepository(object sender, EventArgs e)
+        {
+            var dataService = WorkItem.Services.Get<IDataService>();
+            var repositoryID = StateWorkItem.State["SelectedRepository"] as RepositoryID?;
+            var repository = repositoryID == null ? null : dataService.Repositories.Get(repositoryID.Value);
+            if (repository == null || dataService.IsReadOnly)
+                return;
+
+            string name = AskRepositoryName(repository.Name);
+            if (!string.IsNullOrEmpty(name) && name != repository.Name)
+            {
+                using (new CommandBoundary(GlobalStrings.AddEditMasterRepositoryTitle, CommandOwner.Repository, repository.ID, CommandOperationType.Update))
+                {
+                    repository.Name = name;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The name typed in the name dialog (filled with name); null when cancelled.
+        /// </summary>
+        private static string AskRepositoryName(string name)
+        {
+            using (AddEditDialog dialog = new AddEditDialog(name) { Text = GlobalStrings.AddEditMasterRepositoryTitle })
+            {
+                return dialog.ShowDialog() == DialogResult.OK ? dialog.CategoryName : null;
+            }
         }
 
         /// <summary>
@@ -144,8 +211,8 @@ namespace FTM.Sources
         }
 
         /// <summary>
-        /// Replaces the citation left under "SelectedCitation" by one the user finds: each person
-        /// and fact citing it cites the new one instead.
+        /// Replaces the citation left under "SelectedCitation" by one the user finds: each fact of
+        /// a person that cites it cites the new one instead.
         /// </summary>
         [CommandHandler("ReplaceCitation")]
         public void OnReplaceCitation(object sender, EventArgs e)
@@ -162,9 +229,7 @@ namespace FTM.Sources
             {
                 foreach (IPerson person in dataService.People.FindAll(dataService.FilterPerson_ByCitation(replaced.ID)))
                 {
-                    var containers = new List<ICitationContainer> { (ICitationContainer)person };
-                    containers.AddRange(((IFactContainer)person).Facts.GetAll().OfType<ICitationContainer>());
-                    foreach (ICitationContainer container in containers)
+                    foreach (ICitationContainer container in ((IFactContainer)person).Facts.GetAll().OfType<ICitationContainer>())
                     {
                         ICitation linked = container.Citations.Get(replaced.ID);
                         if (linked != null)
