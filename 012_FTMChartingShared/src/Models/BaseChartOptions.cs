@@ -839,19 +839,35 @@ namespace FTM.Charting.Shared.Models
         public virtual string GenerateChartTitle(IPerson person)
         {
             string part1;
+            // The chart options name their type as they do (DescendantChart, ExtendedFamilyChart, ...),
+            // the Publish list (a book's chart) as AncestorChart_*: the same charts in other words.
             switch (ChartReportType)
             {
-                case ChartReportType.StandardPedigree: part1 = GlobalStrings.PedigreeChartFor; break;
-                case ChartReportType.VerticalPedigree: part1 = GlobalStrings.VerticalPedigreeChartFor; break;
-                case ChartReportType.Descendant: part1 = GlobalStrings.DescendantChartFor; break;
-                case ChartReportType.Hourglass: part1 = GlobalStrings.HourglassChartFor; break;
-                case ChartReportType.HorizontalHourglass: part1 = GlobalStrings.HorizontalHourglassChartFor; break;
-                case ChartReportType.BowTie: part1 = GlobalStrings.BowtieChartFor; break;
+                case ChartReportType.StandardPedigree:
+                case ChartReportType.AncestorChart_A_Pedigree: part1 = GlobalStrings.PedigreeChartFor; break;
+                case ChartReportType.VerticalPedigree:
+                case ChartReportType.AncestorChart_E_VerticalPedigree: part1 = GlobalStrings.VerticalPedigreeChartFor; break;
+                case ChartReportType.Descendant:
+                case ChartReportType.DescendantChart:
+                case ChartReportType.AncestorChart_B_Descendant: part1 = GlobalStrings.DescendantChartFor; break;
+                case ChartReportType.Hourglass:
+                case ChartReportType.AncestorChart_D_Hourglass: part1 = GlobalStrings.HourglassChartFor; break;
+                case ChartReportType.HorizontalHourglass:
+                case ChartReportType.AncestorChart_G_HorizontalHourglass: part1 = GlobalStrings.HorizontalHourglassChartFor; break;
+                case ChartReportType.BowTie:
+                case ChartReportType.AncestorChart_I_BowTie: part1 = GlobalStrings.BowtieChartFor; break;
                 case ChartReportType.Fan180:
-                case ChartReportType.FanChart: part1 = GlobalStrings.FanChartFor; break;
-                case ChartReportType.Tree: part1 = GlobalStrings.TreeChartFor; break;
-                case ChartReportType.ExtendedFamily: part1 = GlobalStrings.ExtendedFamilyChartFor; break;
-                case ChartReportType.AllInOneFanChart: part1 = GlobalStrings.AllInOneChartFor; break;
+                case ChartReportType.FanChart:
+                case ChartReportType.AncestorChart_J_180fan:
+                case ChartReportType.AncestorChart_M_FanChart: part1 = GlobalStrings.FanChartFor; break;
+                case ChartReportType.Tree:
+                case ChartReportType.AncestorChart_K_Tree: part1 = GlobalStrings.TreeChartFor; break;
+                case ChartReportType.ExtendedFamily:
+                case ChartReportType.ExtendedFamilyChart:
+                case ChartReportType.AncestorChart_K_ExtendedFamily: part1 = GlobalStrings.ExtendedFamilyChartFor; break;
+                case ChartReportType.AllInOneFanChart:
+                case ChartReportType.AllInOneDescendantAncestorChart:
+                case ChartReportType.AncestorChart_N_AllInOne: part1 = GlobalStrings.AllInOneChartFor; break;
                 default: part1 = GlobalStrings.ChartFor; break;
             }
             string name = person != null && person.Name != null ? person.Name.Text : null;

@@ -487,17 +487,17 @@ namespace FTM.UI.PublishModule
                     itemActive = reportInfo.Publication.Category == PublicationCategory.Report;
                 }
                 else
-                    if (reportInfo.Type == ChartReportType.FT251 ||
-                           reportInfo.Type == ChartReportType.GreatGrandparentReport ||
-                           reportInfo.Type == ChartReportType.FT253 ||
-                          reportInfo.Type == ChartReportType.Family_Data ||
-                          reportInfo.Type == ChartReportType.OccupationReport ||
-                           reportInfo.Type == ChartReportType.Transcript ||
-                          reportInfo.Type == ChartReportType.DataErrorsReport ||
-                          reportInfo.Type == ChartReportType.KinshipReport ||
-                           reportInfo.Type == ChartReportType.IndividualSummaryReport ||
-                          reportInfo.Type == ChartReportType.CensusReport ||
-                           reportInfo.Type == ChartReportType.SubtreeReport)
+                    if (reportInfo.Type == ChartReportType.AncestorChart_A_Pedigree ||
+                           reportInfo.Type == ChartReportType.AncestorChart_B_Descendant ||
+                           reportInfo.Type == ChartReportType.AncestorChart_D_Hourglass ||
+                          reportInfo.Type == ChartReportType.AncestorChart_E_VerticalPedigree ||
+                          reportInfo.Type == ChartReportType.AncestorChart_G_HorizontalHourglass ||
+                           reportInfo.Type == ChartReportType.AncestorChart_I_BowTie ||
+                          reportInfo.Type == ChartReportType.AncestorChart_J_180fan ||
+                          reportInfo.Type == ChartReportType.AncestorChart_K_ExtendedFamily ||
+                           reportInfo.Type == ChartReportType.AncestorChart_K_Tree ||
+                          reportInfo.Type == ChartReportType.AncestorChart_M_FanChart ||
+                           reportInfo.Type == ChartReportType.AncestorChart_N_AllInOne)
                 {
                     itemActive = false;
                 }
@@ -518,8 +518,8 @@ namespace FTM.UI.PublishModule
                 if (reportInfo == null)
                     return false;
 
-                // Pictographic charts count as charts along with the plain Chart group.
-                return reportInfo.Group == ChartReportGroup.Chart || reportInfo.Group == ChartReportGroup.PictographicChart;
+                // Pictographic charts count as charts along with the plain Charts group.
+                return reportInfo.Group == ChartReportGroup.Charts || reportInfo.Group == ChartReportGroup.PictographicChart;
             }
             return false;
         }
@@ -540,17 +540,17 @@ namespace FTM.UI.PublishModule
                     itemActive = reportInfo.Publication.Category == PublicationCategory.Chart;
                 }
                 else
-                    if (reportInfo.Type == ChartReportType.FT251 ||
-                           reportInfo.Type == ChartReportType.GreatGrandparentReport ||
-                           reportInfo.Type == ChartReportType.FT253 ||
-                          reportInfo.Type == ChartReportType.Family_Data ||
-                          reportInfo.Type == ChartReportType.OccupationReport ||
-                           reportInfo.Type == ChartReportType.Transcript ||
-                          reportInfo.Type == ChartReportType.DataErrorsReport ||
-                          reportInfo.Type == ChartReportType.KinshipReport ||
-                           reportInfo.Type == ChartReportType.IndividualSummaryReport ||
-                          reportInfo.Type == ChartReportType.CensusReport ||
-                           reportInfo.Type == ChartReportType.SubtreeReport)
+                    if (reportInfo.Type == ChartReportType.AncestorChart_A_Pedigree ||
+                           reportInfo.Type == ChartReportType.AncestorChart_B_Descendant ||
+                           reportInfo.Type == ChartReportType.AncestorChart_D_Hourglass ||
+                          reportInfo.Type == ChartReportType.AncestorChart_E_VerticalPedigree ||
+                          reportInfo.Type == ChartReportType.AncestorChart_G_HorizontalHourglass ||
+                           reportInfo.Type == ChartReportType.AncestorChart_I_BowTie ||
+                          reportInfo.Type == ChartReportType.AncestorChart_J_180fan ||
+                          reportInfo.Type == ChartReportType.AncestorChart_K_ExtendedFamily ||
+                           reportInfo.Type == ChartReportType.AncestorChart_K_Tree ||
+                          reportInfo.Type == ChartReportType.AncestorChart_M_FanChart ||
+                           reportInfo.Type == ChartReportType.AncestorChart_N_AllInOne)
                 {
                     itemActive = true;
                 }
@@ -616,14 +616,14 @@ namespace FTM.UI.PublishModule
                 ChartReportGroup group = reportList.GetGroup(reportList.SelectedItem);
                 ChartReportTypeInfo reportInfo = reportList.SelectedItem;
 
-                // Pedigree is the one chart type that keeps HTML export. Every other Chart or
+                // Pedigree is the one chart type that keeps HTML export. Every other Charts or
                 // PictographicChart, and GrandparentReport, turns it off. Other reports, and no
                 // selection at all, leave it on.
-                if (group == ChartReportGroup.Chart && reportInfo.Type == ChartReportType.Pedigree)
+                if (group == ChartReportGroup.Charts && reportInfo.Type == ChartReportType.Pedigree)
                 {
                     enabled = true;
                 }
-                else if (reportInfo.Type == ChartReportType.GrandparentReport || group == ChartReportGroup.Chart ||
+                else if (reportInfo.Type == ChartReportType.GrandparentReport || group == ChartReportGroup.Charts ||
                     group == ChartReportGroup.PictographicChart)
                 {
                     enabled = false;
