@@ -246,7 +246,7 @@ namespace FTM.Import
                     string preProcessPeopleFile = Path.Combine(preProcessDir, "people.ftmx");
                     string preProcessRelationFile = Path.Combine(preProcessDir, "rels.ftmx");
 
-                    ProcessStartInfo pi = new ProcessStartInfo("ImportHelper.exe");
+                    ProcessStartInfo pi = new ProcessStartInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ImportHelper.exe"));
                     // Each path is quoted so paths with spaces reach the helper as single
                     // arguments.
                     pi.Arguments = string.Format("\"{0}\" \"{1}\" \"{2}\" \"{3}\"", new object[] { _fileToImport, preProcessHeaderFile, preProcessPeopleFile, preProcessRelationFile });

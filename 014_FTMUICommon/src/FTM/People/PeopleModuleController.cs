@@ -189,21 +189,76 @@ namespace FTM.People
 
         /// <summary>
         /// The LDS strip's FamilySearch menu, Match: the user signs in to FamilySearch first (through
-        /// the FamilySearch front end); then the first FamilySearch person the FamilySearch client
-        /// finds becomes the match of the person the command carries, with its ordinance status.
-        /// Without a sign-in nothing is matched.
+        /// the FamilySearch front end); then the FamilySearch client searches for the person the
+        /// command carries (name, sex, birth and death), when the client finds enough known of the
+        /// person and their parents, spouse and children to search, and the first person found
+        /// becomes the match, with its ordinance status. The client's own sign-in is answered from
+        /// the front end's sign-in, and cancelled once that is refused. Without a sign-in, or with a
+        /// failed search, nothing is matched.
         /// </summary>
         [CommandHandler(CommandNames.FamilySearchConnectPerson)]
         public void OnFamilySearchConnectPerson(object sender, EventArgs e)
         {
             var person = (e as EventArgs<IFamilySearchPerson>)?.Data;
             var signIn = WorkItem.Services.Get<FTM.Shared.Controls.ResearchService.IFamilySearchServices>();
-            if (person == null || signIn == null || !(signIn.IsLoggedIn || signIn.Login()))
+            if (!(person is IPerson treePerson) || signIn == null || !(signIn.IsLoggedIn || signIn.Login()))
                 return;
             var service = WorkItem.Services.Get<IFamilySearchService>();
             if (service == null)
                 return;
-            var match = service.FindPersonMatchesAsync(new FindPersonRequest(), CancellationToken.None).Result?.Data?.Persons?.FirstOrDefault();
+            var translator = WebServiceProxies.Translator.Service;
+            var fsPerson = translator.Translate<Fenbera.PersonModel.Person>(treePerson);
+            var container = new Fenbera.PersonModel.Container();
+            container.Persons.Add(fsPerson);
+            void AddRelative(IPerson relative, Fenbera.PersonModel.FamilyRelationType type)
+            {
+                if (relative == null)
+                    return;
+                var other = translator.Translate<Fenbera.PersonModel.Person>(relative);
+                container.Persons.Add(other);
+                fsPerson.Family.Add(new Fenbera.PersonModel.FamilyRelation { Type = type, TargetGid = other.Gid });
+            }
+            AddRelative(treePerson.Father, Fenbera.PersonModel.FamilyRelationType.Father);
+            AddRelative(treePerson.Mother, Fenbera.PersonModel.FamilyRelationType.Mother);
+            AddRelative(treePerson.Spouse, Fenbera.PersonModel.FamilyRelationType.Spouse);
+            foreach (var child in treePerson.GetChildren())
+                AddRelative(child.Person, Fenbera.PersonModel.FamilyRelationType.Child);
+            if (!service.IsSufficientDataForSearch(fsPerson, container))
+                return;
+            var request = new FindPersonRequest
+            {
+                GivenName = fsPerson.Names[0].Given,
+                Surname = fsPerson.Names[0].Surname,
+                Gender = fsPerson.Genders.FirstOrDefault(g => g != null)?.ValueString,
+                BirthDate = treePerson.Birth?.Date?.ToString(),
+                BirthPlace = treePerson.Birth?.Place?.ToString(),
+                DeathDate = treePerson.Death?.Date?.ToString(),
+                DeathPlace = treePerson.Death?.Place?.ToString()
+            };
+            EventHandler<EventArgs<LoginViewModel>> answer = (s, a) =>
+            {
+                var user = WebServiceProxies.FamilySearch.FamilySearchSecurity.GetCredentials()?.UserName;
+                a.Data.Cancelled = a.Data.IsRetry || !signIn.IsLoggedIn || user == null;
+                if (a.Data.Cancelled)
+                    return;
+                a.Data.Username = user.UserName;
+                a.Data.Password = user.Password;
+            };
+            service.NeedCredentials += answer;
+            FindPersonResponse found;
+            try
+            {
+                found = service.FindPersonMatchesAsync(request, CancellationToken.None).Result;
+            }
+            catch (AggregateException)
+            {
+                found = null;
+            }
+            finally
+            {
+                service.NeedCredentials -= answer;
+            }
+            var match = found?.Data?.Persons?.FirstOrDefault();
             var id = match?.Identifiers?.FirstOrDefault(i => i.Type == Fenbera.PersonModel.IdentifierType.FamilySearchId)?.Value;
             if (!string.IsNullOrEmpty(id))
                 person.Connect(id, (match as FsPerson)?.OrdinanceStatus);

@@ -66,9 +66,16 @@ namespace FTM.Services.FamilySearch
         public List<Relation> Relations => Persons?.SelectMany(p => p.Relations).ToList();
     }
 
-    /// <summary>A search for a person's matches on FamilySearch (sent as the callers build it).</summary>
+    /// <summary>A search for a person's matches on FamilySearch: the person's name, sex, birth and death.</summary>
     public class FindPersonRequest
     {
+        public string GivenName { get; set; }
+        public string Surname { get; set; }
+        public string Gender { get; set; }
+        public string BirthDate { get; set; }
+        public string BirthPlace { get; set; }
+        public string DeathDate { get; set; }
+        public string DeathPlace { get; set; }
     }
 
     /// <summary>The FamilySearch persons found to match, best first.</summary>
