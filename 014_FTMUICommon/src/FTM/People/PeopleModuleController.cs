@@ -201,10 +201,10 @@ namespace FTM.People
         {
             var person = (e as EventArgs<IFamilySearchPerson>)?.Data;
             var signIn = WorkItem.Services.Get<FTM.Shared.Controls.ResearchService.IFamilySearchServices>();
-            if (!(person is IPerson treePerson) || signIn == null || !(signIn.IsLoggedIn || signIn.Login()))
+            if (person == null || signIn == null || !(signIn.IsLoggedIn || signIn.Login()))
                 return;
             var service = WorkItem.Services.Get<IFamilySearchService>();
-            if (service == null)
+            if (!(person is IPerson treePerson) || service == null)
                 return;
             var translator = WebServiceProxies.Translator.Service;
             var fsPerson = translator.Translate<Fenbera.PersonModel.Person>(treePerson);
