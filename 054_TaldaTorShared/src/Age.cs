@@ -150,5 +150,17 @@ namespace TaldaTor.Shared
         {
             get { return _inDays; }
         }
+
+        /// <summary>
+        /// The whole years; under a year the months, under a month the days, in the age formats.
+        /// </summary>
+        public override string ToString()
+        {
+            if (_years != 0)
+                return _years.ToString();
+            if (_months != 0)
+                return string.Format(Properties.Resources.AgeMonthsFormat, _months);
+            return string.Format(Math.Abs(_days) == 1 ? Properties.Resources.AgeDayFormat : Properties.Resources.AgeDaysFormat, _days);
+        }
     }
 }

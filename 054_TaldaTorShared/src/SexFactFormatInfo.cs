@@ -8,6 +8,8 @@ namespace TaldaTor.Shared
     /// </summary>
     public class SexFactFormatInfo : FactFormatInfo
     {
+        public static readonly FactFormatInfo Default = new SexFactFormatInfo();
+
         /// <summary>
         /// Форматирует значение объекта <paramref name="obj"/> в соответствии со строкой формата 
         /// <paramref name="format"/> и учетом региональных установок

@@ -1,6 +1,8 @@
 // Stand-in for the TX Text Control document control (TXTextControl.TextControl and the types its
-// callers name): it keeps the document loaded as RTF, can be cleared, and prints the document's
-// text within its page margins through the default printer.
+// callers name): a rich-text box that loads and saves the document as RTF, keeps its text fields
+// where they stand as the text round them is edited, writes at the current selection or input
+// position in the selection's format, and prints the document's text within its page margins
+// through the default printer.
 using System;
 using System.Drawing;
 using System.Drawing.Printing;
@@ -22,7 +24,8 @@ namespace TXTextControl
         RightLine = 2,
         TopLine = 4,
         BottomLine = 8,
-        BoxFrame = LeftLine | RightLine | TopLine | BottomLine
+        BoxFrame = LeftLine | RightLine | TopLine | BottomLine,
+        NameBorderShadow = 16
     }
 
     /// <summary>Page margins in hundredths of an inch.</summary>
@@ -42,29 +45,122 @@ namespace TXTextControl
         public int Bottom { get; set; }
     }
 
-    public class TextControl : Control
+    public class TextControl : RichTextBox
     {
-        private readonly RichTextBox _document = new RichTextBox();
+        /// <summary>Twips (1/1440 inch) in one pixel of the screen (96 dpi).</summary>
+        internal const int TwipsPerPixel = 15;
+
+        // The text as last seen, to tell where an edit the user typed took place.
+        private string _shownText = string.Empty;
+        private bool _editing;
+
+        public TextControl()
+        {
+            TextFields = new TextFieldCollection(this);
+            InputFormat = new InputFormat(this);
+            ParagraphFormat = new ParagraphFormat(this);
+        }
 
         public PageMargins PageMargins { get; set; } = new PageMargins(100, 100, 100, 100);
 
-        public void Load(string data, StringStreamType type)
+        public TextFieldCollection TextFields { get; }
+
+        /// <summary>The document's images; the stand-in document holds none.</summary>
+        public ImageCollection Images { get; } = new ImageCollection();
+
+        /// <summary>The document's links; the stand-in document holds none.</summary>
+        public DocumentLinkCollection DocumentLinks { get; } = new DocumentLinkCollection();
+
+        /// <summary>The character format of the current selection (where typed text goes).</summary>
+        public InputFormat InputFormat { get; }
+
+        /// <summary>The format of the paragraph at the current selection.</summary>
+        internal ParagraphFormat ParagraphFormat { get; }
+
+        /// <summary>
+        /// The current selection; a selection assigned becomes the current one and gets the
+        /// character format set on it.
+        /// </summary>
+        public Selection Selection
         {
-            if (type == StringStreamType.RichTextFormat)
-                _document.Rtf = data;
-            else
-                _document.Text = data;
+            get { return new Selection(this); }
+            set
+            {
+                Select(value.Start, value.Length);
+                value.ApplyTo(new Selection(this));
+            }
         }
 
-        public void Clear()
+        /// <summary>The position of the caret (0-based), where text is written next.</summary>
+        public InputPosition InputPosition
         {
-            _document.Clear();
+            get { return new InputPosition(SelectionStart); }
+            set { Select(Math.Max(0, Math.Min(value.TextPosition, TextLength)), 0); }
+        }
+
+        public void Load(string data, StringStreamType type)
+        {
+            TextFields.Clear();
+            _editing = true;
+            if (type == StringStreamType.RichTextFormat)
+                Rtf = data;
+            else
+                Text = data;
+            _editing = false;
+            _shownText = Text;
+        }
+
+        public void Save(out string data, StringStreamType type)
+        {
+            data = Rtf;
+        }
+
+        /// <summary>
+        /// Replaces length characters from start with text (RTF when rtf is set), selects the
+        /// end of what was written and moves the text fields after it; the field written into
+        /// (if any) is left to its caller.
+        /// </summary>
+        internal int Replace(int start, int length, string text, bool rtf, TextField writtenField = null)
+        {
+            int before = TextLength;
+            _editing = true;
+            Select(start, length);
+            if (rtf)
+                SelectedRtf = text;
+            else
+                SelectedText = text;
+            _editing = false;
+            int written = TextLength - (before - length);
+            TextFields.Follow(start, length, written, writtenField);
+            _shownText = Text;
+            Select(start + written, 0);
+            return written;
+        }
+
+        protected override void OnTextChanged(EventArgs e)
+        {
+            if (!_editing)
+            {
+                // An edit typed by the user: the changed run lies between the longest common
+                // start and end of the text before and after.
+                string now = Text;
+                int same = 0;
+                while (same < _shownText.Length && same < now.Length && _shownText[same] == now[same])
+                    same++;
+                int sameEnd = 0;
+                while (sameEnd < _shownText.Length - same && sameEnd < now.Length - same
+                    && _shownText[_shownText.Length - 1 - sameEnd] == now[now.Length - 1 - sameEnd])
+                    sameEnd++;
+                TextFields.Follow(same, _shownText.Length - same - sameEnd, now.Length - same - sameEnd, null);
+                _shownText = now;
+            }
+            base.OnTextChanged(e);
         }
 
         /// <summary>Prints the document text under the given document name.</summary>
         public void Print(string docName)
         {
-            string remaining = _document.Text;
+            string remaining = Text;
             using (PrintDocument print = new PrintDocument())
             using (Font font = new Font(FontFamily.GenericSansSerif, 10f))
             {
@@ -80,13 +176,6 @@ namespace TXTextControl
                 };
                 print.Print();
             }
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing)
-                _document.Dispose();
-            base.Dispose(disposing);
         }
     }
 }

@@ -1,23 +1,25 @@
 using System;
-using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using FTM.Shared;
+using FTM.Shared.Controls.FullTextEditor;
 using FTM.UI.Common;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using TaldaTor.Shared.Interfaces;
+using TXTextControl;
 
 namespace FTM.Media.Views
 {
 	/// <summary>
-	/// The story editor: a rich-text box holding the story's RTF text, into which the story
-	/// options insert their items (TxTextInsertExternalItem).
+	/// The story editor: a text control holding the story's RTF text, into which the story
+	/// options insert their items (TxTextInsertExternalItem) as the text-field helper writes them.
 	/// </summary>
 	internal class FullRTFEditor : UserControl
 	{
-		private readonly RichTextBox _textBox;
+		private readonly TextControl _textBox;
 		private readonly WorkItem _workItem;
+		private readonly SmartStoryTextFieldHelper _fields = new SmartStoryTextFieldHelper();
 
 		/// <summary>
 		/// The story text given (RTF, empty for a new story) is loaded unless the dialog was closed
@@ -25,11 +27,11 @@ namespace FTM.Media.Views
 		/// </summary>
 		public FullRTFEditor(string content, WorkItem workItem, CancellationToken ct)
 		{
-			_textBox = new RichTextBox { Name = "richTextBox", Dock = DockStyle.Fill };
+			_textBox = new TextControl { Name = "richTextBox", Dock = DockStyle.Fill };
 			Controls.Add(_textBox);
 			if (!ct.IsCancellationRequested && !string.IsNullOrEmpty(content))
 			{
-				_textBox.Rtf = content;
+				_textBox.Load(content, StringStreamType.RichTextFormat);
 			}
 			_workItem = workItem;
 			workItem.EventTopics["TxTextInsertExternalItem"].AddSubscription(this, nameof(InsertItem), workItem, ThreadOption.UserInterface);
@@ -38,31 +40,26 @@ namespace FTM.Media.Views
 		/// <summary>
 		/// The story as RTF.
 		/// </summary>
-		public string Rtf => _textBox.Rtf;
+		public string Rtf
+		{
+			get
+			{
+				_textBox.Save(out string rtf, StringStreamType.RichTextFormat);
+				return rtf;
+			}
+		}
 
 		/// <summary>
-		/// Writes the item (one part or an array of parts) at the caret: text as it is, a fact as
-		/// its value in the part's format; other parts (kinship words, list marks) are left out.
+		/// Writes the item (one part, or an array of parts written as one block) at the caret,
+		/// each part as the text-field helper writes it, then the list of the sources cited.
 		/// </summary>
 		public void InsertItem(object sender, EventArgs<object> e)
 		{
 			var parts = e.Data as FormattableDataObject[] ?? (e.Data is FormattableDataObject part ? new[] { part } : new FormattableDataObject[0]);
-			var text = new StringBuilder();
 			IDataService dataService = _workItem.Services.Get<IDataService>();
 			foreach (FormattableDataObject o in parts)
-			{
-				if (o.DataItem is string s)
-				{
-					// Text after a sentence's end starts one space on, unless it opens with punctuation
-					// or a new line.
-					bool spaced = text.Length > 0 && (text[text.Length - 1] == '.' || text[text.Length - 1] == ')')
-						&& !s.StartsWith(",") && !s.StartsWith(")") && !s.StartsWith(".") && !s.StartsWith("\n");
-					text.Append(spaced ? " " + s.TrimStart(' ') : s);
-				}
-				else if (o.DataItem is InsertableDataItem item && item.ObjectType == SmartStoryObjectType.Fact && dataService.Facts.Get((FactID)item.ObjectId) is IFormattable fact)
-					text.Append(fact.ToString(item.FormatString, item.FormatProvider));
-			}
-			_textBox.SelectedText = text.ToString();
+				_fields.InsertObject(_textBox, dataService, o, parts.Length > 1);
+			_fields.ReloadDocumentCitations(_textBox, dataService);
 		}
 
 		protected override void Dispose(bool disposing)

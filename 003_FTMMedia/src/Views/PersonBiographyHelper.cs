@@ -471,7 +471,7 @@ namespace FTM.Media.Views
                 }
 
                 var p = new InsertableDataItem();
-                p.ObjectType = SmartStoryObjectType.Relationship;
+                p.ObjectType = SmartStoryObjectType.ChildNumber;
                 // The relationship item is keyed by the person's ID, not by a fact ID.
                 p.ObjectId = person.ID.ToString();
 
@@ -611,7 +611,7 @@ namespace FTM.Media.Views
                 list.Add(new FormattableDataObject(string.Format(GlobalStrings.BioSentenceHad, person.Sex == Sex.Male ? GlobalStrings.BioSentenceHeUpper : person.Sex == Sex.Female ? GlobalStrings.BioSentenceSheUpper : person.Name?.FullNameReversed)));
 
                 InsertableDataItem strPart = new InsertableDataItem();
-                strPart.ObjectType = SmartStoryObjectType.Sibling;
+                strPart.ObjectType = SmartStoryObjectType.SiblingCount;
                 strPart.ObjectId = person.ID.ToString();
 
                 //the dataobject send will contain the no of siblings
@@ -929,7 +929,7 @@ namespace FTM.Media.Views
                 list.Add(str);
                 InsertableDataItem pdi = new InsertableDataItem
                 {
-                    ObjectType = SmartStoryObjectType.AgeAtFact,
+                    ObjectType = SmartStoryObjectType.Age,
                     ObjectId = string.Format("{0}:{1}", birthFact.ID, factForAgeId)
                 };
                 list.Add(new FormattableDataObject(pdi));

@@ -513,14 +513,14 @@ public class CustomFactSentenceFormatInfo : FormatInfo
 	}
 
 	/// <summary>
-	/// Requires non-empty IText text. Alias and AKA facts use the fact's own formatting instead of
-	/// the raw text.
+	/// Requires non-empty IText text. Alias, AKA and sex facts use the fact's own formatting
+	/// instead of the raw text (a sex fact keeps its sex as a number).
 	/// </summary>
 	private static void GetFormattedDescription(IFact fact, bool parenthetical, IInlinedTextProcessor result)
 	{
 		if (!string.IsNullOrEmpty((fact as IText)?.Text))
 		{
-			string text = ((fact.Type.ID == FactTypeID.Alias || fact.Type.ID == FactTypeID.AKA) ? fact.ToString() : fact.Text);
+			string text = ((fact.Type.ID == FactTypeID.Alias || fact.Type.ID == FactTypeID.AKA || fact.Type.ID == FactTypeID.Sex) ? fact.ToString() : fact.Text);
 			if (parenthetical)
 			{
 				result.AddChunk("(", ChunkType.Unknown);

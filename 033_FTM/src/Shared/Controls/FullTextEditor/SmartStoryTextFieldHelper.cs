@@ -472,14 +472,14 @@ namespace FTM.Shared.Controls.FullTextEditor
             insertObject.FormatString = insertObject.FormatString.Replace("autoID", "");
             if (person == null)
               break;
-            var firstNameFact = person.Facts.GetPreferred(FactTypeID.FirstName);
+            var firstNameFact = person.Facts.GetPreferred(FactTypeID.Name);
             if (firstNameFact != null)
             {
               text = GetText(firstNameFact, insertObject.FormatString, insertObject.FormatProvider);
             }
             else
             {
-              var firstNameFactData = new FactData(new FactTypeData(FactTypeID.FirstName));
+              var firstNameFactData = new FactData(new FactTypeData(FactTypeID.Name));
               text = GetText(new Fact(person, firstNameFactData), insertObject.FormatString, insertObject.FormatProvider);
             }
           }
@@ -496,10 +496,10 @@ namespace FTM.Shared.Controls.FullTextEditor
               insertObject.FormatString = insertObject.FormatString.Replace("autoID", "");
             }
 
-            var relationShipFact = relationship.Facts.GetPreferred(FactTypeID.RelationshipName);
+            var relationShipFact = relationship.Facts.GetPreferred(FactTypeID.Marriage);
             if (relationShipFact == null)
             {
-              var familiyNameFactData = new FactData(new FactTypeData(FactTypeID.RelationshipName));
+              var familiyNameFactData = new FactData(new FactTypeData(FactTypeID.Marriage));
               text = GetText(new Fact(relationship, familiyNameFactData), insertObject.FormatString, insertObject.FormatProvider);
             }
             else
