@@ -472,7 +472,7 @@ namespace FTM.Media.Views
 
                 var p = new InsertableDataItem();
                 p.ObjectType = SmartStoryObjectType.ChildNumber;
-                // The relationship item is keyed by the person's ID, not by a fact ID.
+                // The child-number item is keyed by the person's ID, not by a fact ID.
                 p.ObjectId = person.ID.ToString();
 
                 list.Add(new FormattableDataObject(p));

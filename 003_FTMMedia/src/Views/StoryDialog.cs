@@ -79,7 +79,8 @@ namespace FTM.Media.Views
 			_personLabel.Text = name;
 		}
 
-		// The plain editor holds the story as text only: no inserted facts or notes to refresh.
+		// The items inserted into the story editor are written once: nothing refreshes them when
+		// their facts or notes change.
 		public void UpdateFactField(FactID factId)
 		{
 		}
