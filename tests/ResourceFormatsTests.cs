@@ -78,8 +78,8 @@ namespace FTM.Tests
             string Show(object part) => part is InsertableDataItem item ? "[" + item.ObjectId + "]" : (string)part;
             var summary = string.Concat(bio.Select(o => Show(o.DataItem))).Split(new[] { "\n\n" }, StringSplitOptions.None)[0];
             string Name(IPerson p) => "[" + p.Facts.GetPreferred(FactTypeID.Name).ID + "]";
-            Assert.Equal(Name(ann) + " was born on [" + birth.ID + "] as the[" + ann.ID + "] " + "C".ToKinship() + " of "
-                + Name(john) + " and " + Name(mary) + ". She had[" + ann.ID + "] sibling, namely " + Name(tom) + ".", summary);
+            Assert.Equal(Name(ann) + " was born on [" + birth.ID + "] as the [" + ann.ID + "] " + "C".ToKinship() + " of "
+                + Name(john) + " and " + Name(mary) + ". She had [" + ann.ID + "] sibling, namely " + Name(tom) + ".", summary);
         }
     }
 }
