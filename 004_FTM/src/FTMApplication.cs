@@ -1565,8 +1565,10 @@ namespace FTM
             RootWorkItem.Services.AddNew<FTM.Connectivity.ConnectionManager, FTM.Connectivity.IConnectionManager>();
             RootWorkItem.Services.Add<IEntityTranslatorService>(WebServiceProxies.Translator.Service);
             RootWorkItem.Services.AddNew<FTM.Connectivity.Services.LocatorAPI3Service, FTM.Services.ILocatorService>();
+            RootWorkItem.Services.AddNew<FTM.Connectivity.Services.TransferAPI3Service, FTM.Services.ITransferService>();
             RootWorkItem.Services.AddNew<FTM.Sync.Composite.SyncManager, FTM.Shared.Services.ISyncService>();
             RootWorkItem.Services.AddNew<WebServiceProxies.FamilySearch.FamilySearchServices, FTM.Shared.Controls.ResearchService.IFamilySearchServices>();
+            RootWorkItem.Services.AddNew<WebServiceProxies.FamilySearch.FamilySearchService, FTM.Shared.Services.IFamilySearchService>();
             RootWorkItem.Services.AddNew<FTM.Shared.Services.ConcurrentFilePasswordService, FTM.Shared.Services.IFilePasswordService>();
             RootWorkItem.Services.AddNew<FTM.UI.Common.Services.FTMMessageBoxService, FTM.UI.Common.Services.IFTMMessageBoxService>();
             global::Sync.JALTALOR.Utils.ExceptionToUserMessageAdapter.DefaultMessageBoxService = RootWorkItem.Services.Get<FTM.UI.Common.Services.IFTMMessageBoxService>();

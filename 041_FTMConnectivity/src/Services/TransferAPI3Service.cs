@@ -12,7 +12,7 @@ namespace FTM.Connectivity.Services {
 	/// Same contract as TransferService, but over TransferAPI3ServiceProxy, and it flags
 	/// authorizations as API3 content.
 	/// </summary>
-	internal class TransferAPI3Service : FTM.Services.ITransferService {
+	public class TransferAPI3Service : FTM.Services.ITransferService {
 
 		private int TIMEOUT;
 
