@@ -176,5 +176,87 @@ namespace FTM.Tests
                 factory.SetValue(null, kept);
             }
         }
+
+        // P90 upload and link (UploadToFenbera, InitialSyncToFenbera): the upload dialog's progress
+        // dialog exports the tree into the upload it hands back; the handler runs that upload with
+        // its progress (under the toolbar), which follows the upload's steps as far as the online
+        // tree service, which can't be reached: nothing is linked.
+        [Fact]
+        public void UploadTheDialogMakesRunsWithItsProgressAsFarAsTheUnreachableServer()
+        {
+            var dm = Open(true);
+            dm.People.Create(new PersonData { Name = new PersonName("Ann /Lee/"), Sex = Sex.Female });
+            var options = new SyncImportOptions { TreeName = "Lee family", FtmFullFilename = _file, FtmFilename = "tree" };
+            var keptLocations = TaldaTor.Shared.LocationConfiguration.LocationProvider.Current;
+            string keptUrl = global::Sync.BRATAVO.ATM3Settings.Fenbera_API_URL;
+            var keptValidateState = FTM.Shared.Settings.Default.SyncValidateState;
+            // A member signed in, the online tree at an address where nothing answers.
+            WebServiceProxies.SyncService.API3ThrottleManager.SetWorkItem(new WorkItem());
+            TaldaTor.Shared.LocationConfiguration.LocationProvider.Current = new FTM.Shared.LocationConfiguration.LocationProviders.JsonLocationProvider(
+                () => new[] { new MemoryStream(System.Text.Encoding.UTF8.GetBytes("{\"version\":\"1\"}")) });
+            WebServiceProxies.FTMSecurity.SetCredentials(new WebServiceProxies.FTMSecurityContext(new System.IdentityModel.Tokens.UserNameSecurityToken("member", "secret"),
+                new API3Token { access_token = "token", token_type = "Bearer", expires_in = "3600", refresh_expires_in = "90000" }));
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            global::Sync.BRATAVO.ATM3Settings.Fenbera_API_URL = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            ProjectSettingsProvider.DataProvider = dm.NextDB;
+            try
+            {
+                using (var engine = new SyncManager())
+                {
+                    engine.OpenDatabase("Data Source=" + _file + ";Pooling=False", dm.Settings.ProjectID, true);
+                    FTM.UI.PlanModule.SpecificSyncEntities.IUploadSyncEntity upload = null;
+                    Exception stop = null;
+                    System.Threading.ThreadExceptionEventHandler atLoad = (s, e) => stop = e.Exception;
+                    // The upload dialog's OK (UploadToVeldaniaDialog.RunExport). The progress
+                    // dialog's view is WPF: under Mono its Load stops there (its loop reports it),
+                    // while its workers export the tree and make the upload.
+                    ModalDialogs.OnUiThread(() =>
+                    {
+                        System.Windows.Forms.Application.ThreadException += atLoad;
+                        try
+                        {
+                            using (var dialog = new BulkUploadProgressDialog(false, null))
+                            {
+                                dialog.InitBulkUpload(dm, engine, options, null);
+                                dialog.ShowDialog();
+                                upload = dialog.Success ? dialog.SyncEntity : null;
+                            }
+                        }
+                        finally
+                        {
+                            System.Windows.Forms.Application.ThreadException -= atLoad;
+                        }
+                    });
+                    Assert.True(stop is FileNotFoundException, stop?.ToString());
+                    Assert.NotNull(upload);
+
+                    // The handler's run of it (FTMController.RunUpload).
+                    var cancel = new CancellationTokenSource();
+                    var progress = new UploadProgressViewModel(GlobalStrings.UploadProgress, GlobalStrings.UploadingToFenberaFromFTM, "tree", Environment.MachineName, upload);
+                    progress.CancelationRequested += (s, a) => cancel.Cancel();
+                    bool success = upload.ExecuteAsync(cancel.Token).Result;
+
+                    Assert.False(success);
+                    Assert.Equal("Lee family", progress.FenberaMemberTree);
+                    Assert.Equal(13, progress.TotalStepCount);
+                    Assert.Equal(2, progress.CurrentTotalStep);
+                    Assert.Equal(GlobalStrings.CreatingYourFamilyTreeOnFenbera, progress.StepDescription);
+                    var error = Assert.IsType<RestServiceProviderException>(engine.Error);
+                    Assert.Equal(WebExceptionStatus.ConnectFailure, Assert.IsType<WebException>(error.InnerException).Status);
+                    Assert.Null(engine.GetCurrentState());
+                }
+            }
+            finally
+            {
+                ProjectSettingsProvider.DataProvider = null;
+                FTM.Shared.Settings.Default.SyncValidateState = keptValidateState;
+                global::Sync.BRATAVO.ATM3Settings.Fenbera_API_URL = keptUrl;
+                WebServiceProxies.FTMSecurity.SetCredentials(WebServiceProxies.FTMSecurity.DefaultCredentials);
+                TaldaTor.Shared.LocationConfiguration.LocationProvider.Current = keptLocations;
+                WebServiceProxies.SyncService.API3ThrottleManager.SetWorkItem(null);
+            }
+        }
     }
 }

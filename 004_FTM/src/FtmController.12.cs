@@ -224,7 +224,8 @@ namespace FTM
 
 		/// <summary>
 		/// Upload and link the open tree (the sync icon, the linked-tree widget, the People, Media,
-		/// Places and Publish button panels): the upload dialog, which runs the bulk upload.
+		/// Places and Publish button panels): the upload dialog exports the tree into the upload,
+		/// which then runs with its progress under the toolbar. A cancelled dialog uploads nothing.
 		/// </summary>
 		[CommandHandler("UploadToFenbera")]
 		[CommandHandler("InitialSyncToFenbera")]
@@ -233,10 +234,38 @@ namespace FTM
 			var db = WorkItem.Services.Get<IDataService>();
 			if (db == null)
 				return;
+			FTM.UI.PlanModule.SpecificSyncEntities.IUploadSyncEntity upload;
 			using (var dialog = new FTM.UI.UploadToVeldaniaDialog(db, WorkItem))
 			{
 				dialog.ShowDialog(FTMForm.Instance);
+				upload = dialog.Completed ? dialog.SyncEntity : null;
 			}
+			if (upload != null)
+				RunUpload(upload, Path.GetFileNameWithoutExtension(db.FileName));
+		}
+
+		/// <summary>
+		/// Sends the exported tree and links it; the progress's cancel (and the main window's cancel
+		/// sync) stops it. A failed upload is told as the upload's progress dialog tells it.
+		/// </summary>
+		private async void RunUpload(FTM.UI.PlanModule.SpecificSyncEntities.IUploadSyncEntity upload, string ftmTree)
+		{
+			var cancel = new System.Threading.CancellationTokenSource();
+			var progress = new FTM.Sync.UploadProgressViewModel(GlobalStrings.UploadProgress, GlobalStrings.UploadingToFenberaFromFTM, ftmTree, Environment.MachineName, upload);
+			EventHandler stop = (s, a) => cancel.Cancel();
+			progress.CancelationRequested += stop;
+			FTMForm.Instance.SyncCancelBtnClicked += stop;
+			FTMForm.Instance.ShowSyncProgressStatus(progress);
+			bool success = await upload.ExecuteAsync(cancel.Token);
+			FTMForm.Instance.HideSyncProgressStatus();
+			FTMForm.Instance.SyncCancelBtnClicked -= stop;
+			var syncSvc = WorkItem.Services.Get<ISyncService>();
+			var state = syncSvc.GetCurrentState();
+			if (success && state != null)
+				SendSMKEventUploadOK(state.TreeId.ToString(), state.FtmId.ToString());
+			else if (!cancel.IsCancellationRequested)
+				new SyncMessageBox(false).Show(FTMForm.Instance, GlobalStrings.AnErrorOccurredDuringTheDataUploadToFenbera, GlobalStrings.SyncError, MessageBoxIcon.Warning, syncSvc);
+			OnSyncCompleted(SyncType.BulkUpload);
 		}
 
 		[CommandHandler("Logout")]
