@@ -234,7 +234,8 @@ namespace FTM.Tests
 
                     // The handler's run of it (FTMController.RunUpload).
                     var cancel = new CancellationTokenSource();
-                    var progress = new UploadProgressViewModel(GlobalStrings.UploadProgress, GlobalStrings.UploadingToFenberaFromFTM, "tree", Environment.MachineName, upload);
+                    var progress = new UploadProgressViewModel(GlobalStrings.UploadProgress,
+                        string.Format(GlobalStrings.UploadingToFenberaFromFTM, "tree", upload.VeldaniaTreeName), "tree", Environment.MachineName, upload);
                     progress.CancelationRequested += (s, a) => cancel.Cancel();
                     bool success = upload.ExecuteAsync(cancel.Token).Result;
 

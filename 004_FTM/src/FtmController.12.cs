@@ -251,7 +251,8 @@ namespace FTM
 		private async void RunUpload(FTM.UI.PlanModule.SpecificSyncEntities.IUploadSyncEntity upload, string ftmTree)
 		{
 			var cancel = new System.Threading.CancellationTokenSource();
-			var progress = new FTM.Sync.UploadProgressViewModel(GlobalStrings.UploadProgress, GlobalStrings.UploadingToFenberaFromFTM, ftmTree, Environment.MachineName, upload);
+			var progress = new FTM.Sync.UploadProgressViewModel(GlobalStrings.UploadProgress,
+				string.Format(GlobalStrings.UploadingToFenberaFromFTM, ftmTree, upload.VeldaniaTreeName), ftmTree, Environment.MachineName, upload);
 			EventHandler stop = (s, a) => cancel.Cancel();
 			progress.CancelationRequested += stop;
 			FTMForm.Instance.SyncCancelBtnClicked += stop;
