@@ -54,9 +54,11 @@ namespace FTM.UI.PublishModule.Models
         }
 
         /// <summary>
-        /// DataManager becomes null when the registered IDataService is not a DataManager.
+        /// DataManager becomes null when the registered IDataService is not a DataManager. A book's
+        /// chart made from its saved chart and the data service alone (ChartPageGenerator) has no
+        /// work item: its gadgets are then owned by no work item.
         /// </summary>
-        public WorkItem WorkItem { set { _workItem = value; DataManager = _workItem.Services.Get<IDataService>() as DataManager; } }
+        public WorkItem WorkItem { set { _workItem = value; DataManager = _workItem?.Services.Get<IDataService>() as DataManager; } }
         public virtual Rectangle ContainerClientRect
         {
             get { return originControl.ClientRectangle; }
@@ -141,7 +143,7 @@ namespace FTM.UI.PublishModule.Models
             {
                 // Moved views are registered with the WorkItem before the base class moves them,
                 // so the WorkItem owns them and they are released with it.
-                _workItem.Items.Add(o);
+                _workItem?.Items.Add(o);
             }
 
             base.MoveViews(src, dest, gadgets);
@@ -151,7 +153,7 @@ namespace FTM.UI.PublishModule.Models
         {
             var gadget = new ChartTitleView(this, views);
             // The title gadget is registered with the WorkItem for the same ownership reason.
-            _workItem.Items.Add(gadget);
+            _workItem?.Items.Add(gadget);
             Graphics graphics = graphicsGenerator.CreateGraphics();
             // The page unit must match the chart units before measuring, or the computed size
             // would be in the wrong units.
@@ -190,7 +192,7 @@ namespace FTM.UI.PublishModule.Models
                     var needBoundsToIntersectWith = BoundableUtils.Bounds(views);
                     var submitterInfo = dataManager.Settings.SubmitterInfo;
                     submitterInfoGadget = new SubmitterInfoView(chartOptions as BasicChartOptions, chartPrintDoc, fullDrawingArea, submitterInfo);
-                    _workItem.Items.Add(submitterInfoGadget);
+                    _workItem?.Items.Add(submitterInfoGadget);
                     Graphics graphics = graphicsGenerator.CreateGraphics();
                     graphics.PageUnit = chartOptions.GraphicsUnit;
 

@@ -84,7 +84,7 @@ namespace FTM.UI.PublishModule.Utilities
         /// </summary>
         public static BasicChartOptions GenerateChartOptions(IPersistableChart savedChart, WorkItem workItem)
         {
-            BasicChartOptions chartOptions = FTM.UI.PublishModule.Models.ChartOptions.BasicChartOptions.GenerateChartOptions(savedChart.Type);
+            BasicChartOptions chartOptions = FTM.UI.PublishModule.Models.ChartOptions.BasicChartOptions.GenerateChartOptions(savedChart.Type, true);
 
             // set the generation to NOT block...
             chartOptions.WorkItem = workItem;
@@ -122,7 +122,7 @@ namespace FTM.UI.PublishModule.Utilities
         /// </summary>
         public static BaseChartOptions GenerateChartOptions(IPersistableChart savedChart, IDataService dataService)
         {
-            BasicChartOptions chartOptions = FTM.UI.PublishModule.Models.ChartOptions.BasicChartOptions.GenerateChartOptions(savedChart.Type);
+            BasicChartOptions chartOptions = FTM.UI.PublishModule.Models.ChartOptions.BasicChartOptions.GenerateChartOptions(savedChart.Type, true);
 
             // set the generation to NOT block...
             chartOptions.IDataService = dataService;

@@ -61,9 +61,9 @@ namespace FTM.UI.PublishModule.Models.Books
                     if (publication != null)
                     {
                         XmlDocUtil xml = new XmlDocUtil(publication.Xml);
-                        // "//Chart" matches a Chart element at any depth. Any publication XML that
-                        // has one is loaded as a chart, and everything else as a report.
-                        if (xml.GetXMLNode("//Chart") == null)
+                        // A saved chart is written as a SavedChart element (PersistableChart). Any
+                        // publication XML that has one is loaded as a chart, and everything else as a report.
+                        if (xml.GetXMLNode("//SavedChart") == null)
                         {
                             IPersistable report = (PersistableReports.PersistableReport.Factory(publication.Xml));
                             manifest.BookItems.Add(new BookItem(report, kv.Value, pubId));
