@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
+using FTM.Charting.Shared.Gadgets;
 using FTM.Charting.Shared.Models;
 using FTM.Data;
 using FTM.Shared;
@@ -18,49 +21,19 @@ using Microsoft.Practices.SmartClient.Library;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using Xunit;
+using static FTM.Tests.PublishChoiceTests;
 
 namespace FTM.Tests
 {
     /// <summary>
     /// A chart of the Publish list as the button panel's share menu offers it, and the titles of
-    /// the charts a book is given, with the Publish module loaded from its catalog name.
+    /// the charts a book is given and the pages its builder makes of them, with the Publish
+    /// module loaded from its catalog name.
     /// </summary>
     [Collection("SyncEngine")]
     public class PublishChartExportTitleTests : TreeFileTestBase
     {
         public PublishChartExportTitleTests() : base("PublishChartExportTitle") { }
-
-        // Tom and Eve, and their daughter Ann.
-        private static IPerson TwoGenerations(DataManager dm)
-        {
-            IPerson Add(string name, Sex sex) => dm.People.Create(new PersonData { Name = new PersonName(name), Sex = sex });
-            IPerson ann = Add("Ann /Lee/", Sex.Female), tom = Add("Tom /Lee/", Sex.Male), eve = Add("Eve /Ray/", Sex.Female);
-            dm.Relationships.Create(new RelationshipData { Primary = tom, Secondary = eve }).AddChild(ann);
-            return tom;
-        }
-
-        // The shell's root with the Publish module loaded, its collection and details opened.
-        private static WorkItem PublishModule(DataManager dm, IPerson selected)
-        {
-            var root = ShellRoot("Publish_View", "Publish_ViewCollection", "Publish_ViewDetails", "MediaPrintMediaItemReport");
-            root.Services.Add<IDataService>(dm);
-            root.Services.AddNew<WorkItemActivationService, IWorkItemActivationService>();
-            root.Services.AddNew<FTM.Sync.Composite.SyncManager, FTM.Shared.Services.ISyncService>();
-            root.Workspaces.Add(new DeckWorkspace(), "MainWorkspace");
-            root.UIExtensionSites.RegisterSite("MainToolbar", new ToolStrip());
-            root.UIExtensionSites.RegisterSite("ViewMenu", new ToolStripMenuItem());
-            root.State["SelectedPerson"] = selected;
-            root.State["BookMode"] = false;
-            new ModuleLoaderService().Load(root, new ModuleInfo("FTM.UI.PublishModule.dll"));
-            root.Commands["Publish_View"].Execute();
-            root.Commands["Publish_ViewDetails"].Execute();
-            return root;
-        }
-
-        private static WorkItem ModuleWorkItem(WorkItem root, string name) =>
-            root.WorkItems.FindByType<ControlledWorkItem<FTM.UI.PublishModule.ModuleController>>().Single().WorkItems.Get<WorkItem>(name);
-
-        private static ChartReportTypesList PublishList(WorkItem root) => (ChartReportTypesList)root.State["ChartReportTypeList"];
 
         // P83: the pedigree chart chosen in the Publish list and made: the share button's menu
         // offers the chart's exports (PDF, one-page PDF, image) and not the report ones (CSV, RTF,
@@ -72,16 +45,13 @@ namespace FTM.Tests
             {
                 var dm = Open(true);
                 IPerson tom = TwoGenerations(dm);
-                WorkItem root = PublishModule(dm, tom);
+                WorkItem root = PublishModule(dm, tom, true);
                 using (var window = new Form())
                 {
                     window.Controls.Add((Control)root.Workspaces["MainWorkspace"]);
                     window.Show();
                     var pedigree = PublishList(root).GetChartReportGroupMembers(ChartReportGroup.Charts).Single(i => i.Type == ChartReportType.AncestorChart_A_Pedigree);
-                    ModuleWorkItem(root, "CollectionWorkItem").Items.FindByType<PublishCollectionListCollectionViewPresenter>().Single()
-                        .SelectItem(pedigree.Group, pedigree.DisplayableText, null);
-                    var editView = ModuleWorkItem(root, "DetailsWorkItem").Items.FindByType<PublishDetailsEditView>().Single();
-                    ((PublishDetailsChartOptionsView)editView.Controls.Find("panelEditView", true).Single().Controls[0]).GenerateChart(false);
+                    ((PublishDetailsChartOptionsView)Choose(root, pedigree)).GenerateChart(false);
 
                     var panel = (PublishButtonPanel)ModuleWorkItem(root, "DetailsWorkItem").Items.FindByType<PublishButtonPanelPresenter>().Single().View;
                     panel._PublishButtonPanel.buttonShare.PerformClick();
@@ -108,9 +78,9 @@ namespace FTM.Tests
             });
         }
 
-        // P80/P82: a pedigree and a descendant chart of the Publish list added to a book through
+        // P80/P82/P83: a pedigree and a descendant chart of the Publish list added to a book through
         // the book outline's add-item dialog are saved with the title of their own type for the
-        // person the book is made for.
+        // person the book is made for, and reach the book's pages with it.
         [Fact]
         public void PedigreeAndDescendantChartsAddedToABookCarryTheirOwnTitles()
         {
@@ -157,24 +127,29 @@ namespace FTM.Tests
                 }).ToArray();
                 string name = tom.Name.Text;
                 Assert.Equal(new[] { GlobalStrings.PedigreeChartFor + " " + name, GlobalStrings.DescendantChartFor + " " + name }, titles);
+
+                // The saved book as its outputs (PDF, DOCX, print) read it: the book builder hands
+                // on each chart's pages with its title.
+                var saved = new PersistableBook(new BookProperties());
+                saved.Set(dm.Publications.Get(book.ID).Xml);
+                var pages = new PageRecorder();
+                new BookBuilder(saved, saved.BookProperties, dm).PaginateBook(pages, null, CancellationToken.None);
+                Assert.Equal(titles, pages.ChartTitles.Distinct());
             });
         }
 
-        // The save dialog's file name box takes the path; its accept button saves.
-        private static void SaveAs(Form dialog, string path)
+        // Takes the pages the book builder hands on, as an export's page sink does (theirs need WPF).
+        private class PageRecorder : IBookBuilderCallbacks
         {
-            ControlsOf(dialog).OfType<ComboBox>().Last(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = path;
-            dialog.AcceptButton.PerformClick();
-        }
-
-        private static IEnumerable<Control> ControlsOf(Control c)
-        {
-            foreach (Control child in c.Controls)
-            {
-                yield return child;
-                foreach (Control inner in ControlsOf(child))
-                    yield return inner;
-            }
+            internal readonly List<string> ChartTitles = new List<string>();
+            public void DocumentRenderWillStart() { }
+            public void DocumentRenderDidFinish(bool res) { }
+            public void ReportPaginationWillStart(bool isChart) { }
+            public void DocumentRenderProgressUpdated(double p) { }
+            public void AddEmptyPage(System.Windows.Size pageSize, BookHeaderFooterReportInfo extras, CancellationToken token) { }
+            public void AddPageFromPaginator(FTM.Reports.ReportPaginator paginator, int pageIdx, CancellationToken token) { }
+            public void AddPageFromChart(Page page, BookHeaderFooterChartInfo extras, GraphicsUnit graphicsUnit, CancellationToken token) { ChartTitles.Add(page.ChartOptions.ChartTitle); }
+            public void AddPageFromDevExReport(DevExpress.XtraPrinting.Page page, DevExpress.XtraReports.UI.XtraReport report, CancellationToken token) { }
         }
     }
 }

@@ -32,7 +32,7 @@ namespace FTM.Tests
         public PublishChoiceTests() : base("PublishChoice") { }
 
         // Tom and Eve, and their daughter Ann.
-        private static IPerson TwoGenerations(DataManager dm)
+        internal static IPerson TwoGenerations(DataManager dm)
         {
             IPerson Add(string name, Sex sex) => dm.People.Create(new PersonData { Name = new PersonName(name), Sex = sex });
             IPerson ann = Add("Ann /Lee/", Sex.Female), tom = Add("Tom /Lee/", Sex.Male), eve = Add("Eve /Ray/", Sex.Female);
@@ -40,12 +40,15 @@ namespace FTM.Tests
             return tom;
         }
 
-        // The shell's root with the Publish module loaded, its collection and details opened.
-        private static WorkItem PublishModule(DataManager dm, IPerson selected)
+        // The shell's root with the Publish module loaded, its collection and details opened (with
+        // the shell's sync service where the share menu is used).
+        internal static WorkItem PublishModule(DataManager dm, IPerson selected, bool sync = false)
         {
             var root = ShellRoot("Publish_View", "Publish_ViewCollection", "Publish_ViewDetails", "MediaPrintMediaItemReport");
             root.Services.Add<IDataService>(dm);
             root.Services.AddNew<WorkItemActivationService, IWorkItemActivationService>();
+            if (sync)
+                root.Services.AddNew<FTM.Sync.Composite.SyncManager, FTM.Shared.Services.ISyncService>();
             root.Workspaces.Add(new DeckWorkspace(), "MainWorkspace");
             root.UIExtensionSites.RegisterSite("MainToolbar", new ToolStrip());
             root.UIExtensionSites.RegisterSite("ViewMenu", new ToolStripMenuItem());
@@ -57,11 +60,11 @@ namespace FTM.Tests
             return root;
         }
 
-        private static WorkItem ModuleWorkItem(WorkItem root, string name) =>
+        internal static WorkItem ModuleWorkItem(WorkItem root, string name) =>
             root.WorkItems.FindByType<ControlledWorkItem<FTM.UI.PublishModule.ModuleController>>().Single().WorkItems.Get<WorkItem>(name);
 
         // Chooses the list's entry as the list view does, and gives the options pane's editor.
-        private static Control Choose(WorkItem root, ChartReportTypeInfo info)
+        internal static Control Choose(WorkItem root, ChartReportTypeInfo info)
         {
             var presenter = ModuleWorkItem(root, "CollectionWorkItem").Items.FindByType<PublishCollectionListCollectionViewPresenter>().Single();
             presenter.SelectItem(info.Group, info.DisplayableText, null);
@@ -69,7 +72,7 @@ namespace FTM.Tests
             return editView.Controls.Find("panelEditView", true).Single().Controls.Cast<Control>().SingleOrDefault();
         }
 
-        private static ChartReportTypesList PublishList(WorkItem root) => (ChartReportTypesList)root.State["ChartReportTypeList"];
+        internal static ChartReportTypesList PublishList(WorkItem root) => (ChartReportTypesList)root.State["ChartReportTypeList"];
 
         // P80: every chart of the Publish list reaches its options panel (the relationship chart
         // its report view), and the options' Generate makes the chosen chart of the selected
@@ -246,13 +249,13 @@ namespace FTM.Tests
         }
 
         // The save dialog's file name box takes the path; its accept button saves.
-        private static void SaveAs(Form dialog, string path)
+        internal static void SaveAs(Form dialog, string path)
         {
             ControlsOf(dialog).OfType<ComboBox>().Last(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = path;
             dialog.AcceptButton.PerformClick();
         }
 
-        private static IEnumerable<Control> ControlsOf(Control c)
+        internal static IEnumerable<Control> ControlsOf(Control c)
         {
             foreach (Control child in c.Controls)
             {
