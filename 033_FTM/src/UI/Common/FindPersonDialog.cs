@@ -654,7 +654,10 @@ namespace FTM.UI.Common
                 // A person who is not in the current list clears the selection and disables OK.
                 if (0 <= index && index < lstPeople.VirtualListSize)
                 {
-                    lstPeople.Items[index].Selected = true;
+                    // Selecting the row again raises SelectedIndexChanged again (under Mono every
+                    // time), whose handler comes back here.
+                    if (!lstPeople.Items[index].Selected)
+                        lstPeople.Items[index].Selected = true;
                     lstPeople.Items[index].Focused = true;
                     lstPeople.EnsureVisible(index);
                     // OK is enabled only when the selection differs from the one the dialog opened
