@@ -258,11 +258,11 @@ namespace FTM.UI.Common
             }
             finally
             {
-                // The progress dialog closes with OK only when at least one record changed; an
-                // exception from the presenter is swallowed and leaves _recordsChanged at its
-                // previous value, so a failed run after an earlier successful one still reports
-                // OK.
-                progressDlg.DialogResult = _recordsChanged > 0 ? DialogResult.OK : DialogResult.Cancel;
+                // The progress dialog closes, on its own (UI) thread, with OK only when at least
+                // one record changed; an exception from the presenter is swallowed and leaves
+                // _recordsChanged at its previous value, so a failed run after an earlier
+                // successful one still reports OK.
+                progressDlg.BeginInvoke(new MethodInvoker(() => { progressDlg.DialogResult = _recordsChanged > 0 ? DialogResult.OK : DialogResult.Cancel; }));
             }
         }
 
