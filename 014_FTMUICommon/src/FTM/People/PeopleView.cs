@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using FTM.Shared;
 using FTM.UI.Common;
+using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.CompositeUI.EventBroker;
 using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.CompositeUI.WinForms;
@@ -66,6 +67,9 @@ namespace FTM.People
         /// <summary>The person whose facts the Person page lists.</summary>
         public IPerson Person { get; private set; }
 
+        [ServiceDependency]
+        public IDataService DataService { get; set; }
+
         public void ShowFamily()
         {
             _tabs.SelectedTab = _familyPage;
@@ -82,6 +86,9 @@ namespace FTM.People
             Person = e.Data.Item1;
             _personName.Text = Person.ToString();
             _facts.FactContainer = (IFactContainer)Person;
+            // The generated record-number rows are headed by the tree's record-number fact types.
+            _facts.PersonRINFactType = DataService.FactTypes.Get(FactTypeID.PersonRIN);
+            _facts.UnionRINFactType = DataService.FactTypes.Get(FactTypeID.UnionRIN);
             _facts.InitEventGrid();
         }
 
