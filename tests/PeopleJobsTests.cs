@@ -133,44 +133,6 @@ namespace FTM.Tests
             Assert.Equal(steps.Length, next);
         }
 
-        // P31 facts: a fact double-clicked on the Person page (EventGrid) opens the change-fact
-        // dialog (ChangeFactData) on it, its row ticked; made private there, it is private in the
-        // tree file. (OK hands the change to a worker thread behind a progress dialog that the
-        // worker closes from its own thread, which crashes Mono's X11 driver once an earlier test
-        // has run a UI thread: the change is run as that worker runs it, through the dialog's
-        // presenter.)
-        [Fact]
-        public void FactDoubleClickedOnThePersonPageIsMadePrivateInTheFactDialog()
-        {
-            var dm = Open(true);
-            IPerson ann = Add(dm, "Ann /Lee/", Sex.Female, 1850);
-            IFact birth = ((IFactContainer)ann).Facts.FindAll(FactTypeID.Birth).Single();
-            OnUiThread(() =>
-            {
-                LoadModule(dm, ann, "People_View", "EditPerson");
-                PeopleView view = ShowPerson(ann);
-                var grid = Flatten(view).OfType<EventGrid>().Single();
-                grid.SelectFactByID(birth.ID);
-                Assert.Equal(birth.ID, grid.SelectedFact.ID);
-
-                Answering(() => typeof(Control).GetMethod("OnMouseDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic)
-                        .Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Left, 2, 10, 10, 0) }),
-                    dialog =>
-                    {
-                        var change = Flatten(dialog).OfType<ChangeFactData>().Single();
-                        var row = Flatten(change).OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>().Single();
-                        Assert.Equal(true, row.Cells[0].Value);
-                        var fact = (IFact)row.Cells[0].Tag;
-                        Assert.Equal(birth.ID, fact.ID);
-                        var presenter = (ChangeFactDataPresenter)typeof(ChangeFactData).GetField("_presenter", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(change);
-                        Assert.Equal(1, presenter.ChangeFacts(new System.Collections.Generic.List<IFact> { fact }, null, ChangeFactMoveDataAction.DoNothing, ChangeFactPrivateAction.SetPrivate));
-                        dialog.Close();
-                    });
-            });
-
-            Assert.True(((IFactContainer)Open(false).People.Get(ann.ID)).Facts.FindAll(FactTypeID.Birth).Single().IsPrivate);
-        }
-
         // P31 notes: the Person page's notes editor shows the selected person's notes; a note
         // written there is kept as hers in the tree file.
         [Fact]
@@ -413,6 +375,142 @@ namespace FTM.Tests
                 Assert.Equal(tom.ID, view.Person.ID);
                 Assert.False(history.CanRedo);
             });
+        }
+
+        // P33 Index of Individuals, as FTMController's IndexOfIndividuals runs the find-person
+        // dialog (FindPersonDialogController under the active work item): Ann's row clicked and OK
+        // hands back Ann.
+        [Fact]
+        public void RowClickedInTheIndexOfIndividualsPicksThatPerson()
+        {
+            var dm = Open(true);
+            IPerson tom = Add(dm, "Tom /Lee/", Sex.Male), ann = Add(dm, "Ann /Lee/", Sex.Female), eve = Add(dm, "Eve /Ray/", Sex.Female);
+            IPerson picked = null;
+            OnUiThread(() =>
+            {
+                LoadModule(dm, tom);
+                // The shell's root is active while the program runs.
+                _root.Activate();
+                var wi = ((WorkItemActivationService)_root.Services.Get<IWorkItemActivationService>(true)).ActiveWorkItem
+                    .WorkItems.AddNew<ControlledWorkItem<FindPersonDialogController>>();
+                wi.Controller.Person = tom;
+                // The dialog's sort posts its list back to the UI thread's context; Mono's
+                // WinForms context posts to the first thread that made one, so the test's own.
+                var context = new QueueContext();
+                WindowsFormsSynchronizationContext.AutoInstall = false;
+                System.Threading.SynchronizationContext.SetSynchronizationContext(context);
+                try
+                {
+                    Answering(wi.Run, dialog =>
+                    {
+                        Assert.IsType<FindPersonDialog>(dialog);
+                        var list = Find<ListView>(dialog, "lstPeople");
+                        for (var until = DateTime.Now.AddSeconds(20); list.VirtualListSize < 3 && DateTime.Now < until; )
+                        {
+                            context.Run();
+                            System.Threading.Thread.Sleep(20);
+                        }
+                        int row = Enumerable.Range(0, list.VirtualListSize).Single(i => list.Items[i].Text.Contains("Ann"));
+                        list.Items[row].Selected = true;
+                        Find<Button>(dialog, "btnOK").PerformClick();
+                    });
+                }
+                finally { WindowsFormsSynchronizationContext.AutoInstall = true; }
+                picked = wi.Controller.Person;
+            });
+
+            Assert.Equal(ann.ID, picked.ID);
+        }
+
+        // P31 change fact data: the fact double-clicked on the Person page opens ChangeFactData;
+        // Change private status and OK run the change on a worker behind the progress dialog,
+        // which is closed on its own (UI) thread; the fact is private in the tree file.
+        [Fact]
+        public void OkInTheChangeFactDialogMakesTheFactPrivate()
+        {
+            var dm = Open(true);
+            IPerson ann = Add(dm, "Ann /Lee/", Sex.Female, 1850);
+            IFact birth = ((IFactContainer)ann).Facts.FindAll(FactTypeID.Birth).Single();
+            var progress = new ProgressWatch();
+            System.Threading.Thread ui = null;
+            OnUiThread(() =>
+            {
+                // The views subscribe on this thread with no WinForms context: Mono's posts to the
+                // first thread that made one, so what the worker raises would wait for a thread
+                // that has ended.
+                WindowsFormsSynchronizationContext.AutoInstall = false;
+                System.Threading.SynchronizationContext.SetSynchronizationContext(new QueueContext());
+                try
+                {
+                    LoadModule(dm, ann, "People_View", "EditPerson");
+                    _root.Items.Add(progress);
+                    ui = System.Threading.Thread.CurrentThread;
+                    PeopleView view = ShowPerson(ann);
+                    var grid = Flatten(view).OfType<EventGrid>().Single();
+                    grid.SelectFactByID(birth.ID);
+
+                    ModalDialogs.Modal(() => typeof(Control).GetMethod("OnMouseDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                            .Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Left, 2, 10, 10, 0) }),
+                        dialog =>
+                        {
+                            var change = Flatten(dialog).OfType<ChangeFactData>().Single();
+                            // Change private status ticked as a click ticks it; its first choice is Private.
+                            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                                .Invoke(Find<CheckBox>(change, "chkChangePrivateStatus"), new object[] { EventArgs.Empty });
+                            Assert.Equal(0, Find<ComboBox>(change, "cmbPrivateStatus").SelectedIndex);
+                            Find<Button>(change, "btnOk").PerformClick();
+                            Assert.Equal(1, change.RecordsChanged);
+                        });
+                }
+                finally { WindowsFormsSynchronizationContext.AutoInstall = true; }
+            });
+
+            Assert.Equal(ui.ManagedThreadId, progress.ClosedOn?.ManagedThreadId);
+            Assert.True(((IFactContainer)Open(false).People.Get(ann.ID)).Facts.FindAll(FactTypeID.Birth).Single().IsPrivate);
+        }
+
+        /// <summary>
+        /// Told, on the worker's thread, of the refresh the change raises while the progress dialog
+        /// is up; notes the thread that closes that dialog.
+        /// </summary>
+        public class ProgressWatch
+        {
+            public System.Threading.Thread ClosedOn;
+
+            [EventSubscription("GlobalRefresh")]
+            public void OnRefresh(object sender, EventArgs e)
+            {
+                foreach (ProgressDialog dialog in Application.OpenForms.OfType<ProgressDialog>().ToList())
+                    dialog.FormClosing += (s, a) => ClosedOn = System.Threading.Thread.CurrentThread;
+            }
+        }
+
+        // P31 the Person page: with automatic record numbers on, the person's generated record
+        // number row is headed by the tree's person record-number fact type.
+        [Fact]
+        public void PersonPageHeadsTheRecordNumberRowWithItsFactType()
+        {
+            var dm = Open(true);
+            IPerson ann = Add(dm, "Ann /Lee/", Sex.Female);
+            bool auto = Settings.Default.AutoRINPersonEnabled;
+            Settings.Default.AutoRINPersonEnabled = true;
+            string[] rows = null;
+            try
+            {
+                OnUiThread(() =>
+                {
+                    LoadModule(dm, ann, "People_View", "EditPerson");
+                    PeopleView view = ShowPerson(ann);
+                    var list = Find<ListView>(Flatten(view).OfType<EventGrid>().Single(), "listEventGrid");
+                    rows = list.Items.Cast<ListViewItem>().Where(i => i.Tag is IPerson).Select(i => i.Text).ToArray();
+                });
+            }
+            finally
+            {
+                Settings.Default.AutoRINPersonEnabled = auto;
+            }
+
+            Assert.Equal(new[] { dm.FactTypes.Get(FactTypeID.PersonRIN).ToString() }, rows);
         }
     }
 }
