@@ -68,8 +68,8 @@ namespace FTM.Tests
 
         // P11, P16, P13: the build puts convert.exe and ImportHelper.exe, with what they load, beside
         // FTM.exe. The converter is found in the program's base folder (GetConverter asks convert.exe
-        // for its route); the XML import starts "ImportHelper.exe" in the working folder, which
-        // FTMApplication's constructor sets to FTM.exe's: there it writes the header the import reads.
+        // for its route); the XML import starts ImportHelper.exe from the program's folder, where it
+        // writes the header the import reads.
         [Fact]
         public void ConvertAndImportHelperRunFromTheProgramsFolder()
         {
