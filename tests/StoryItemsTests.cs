@@ -29,7 +29,7 @@ namespace FTM.Tests
         // P65 smart story: the biography of Ann (the second child of Tom and Eve, Bob's sister,
         // married to Jim at 25), inserted from the story dialog's options, reads in the editor
         // with each of its items written: her child number, her count of siblings, her age at
-        // the marriage, and her sex as its word.
+        // the marriage, and her sex as its word ("Female").
         [Fact]
         public void BiographyInsertedIntoTheStoryReadsEachItem()
         {
@@ -75,7 +75,7 @@ namespace FTM.Tests
             Assert.Contains(Words.OrdinalWord_2 + string.Format(GlobalStrings.Of, "C".ToKinship()) + "Tom Lee", text);
             Assert.Contains(Words.CardinalWord_1 + string.Format(GlobalStrings.BioSentenceNamely, GlobalStrings.BioSentenceSibling) + "Bob", text);
             Assert.Contains(string.Format(GlobalStrings.BioSentenceWhen, GlobalStrings.BioSentenceShe) + "25, she married Jim Day on 02 Jun 1915.", text);
-            Assert.Contains("Ann Lee was recorded as " + Words.SexFemale + ".", text);
+            Assert.Contains("Ann Lee was recorded as Female.", text);
         }
     }
 }

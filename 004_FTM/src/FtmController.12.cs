@@ -246,7 +246,7 @@ namespace FTM
 
 		/// <summary>
 		/// Sends the exported tree and links it; the progress's cancel (and the main window's cancel
-		/// sync) stops it. A failed upload is told as the upload's progress dialog tells it.
+		/// sync) stops it at any moment, also before the upload's task has started. A failed upload is told as the upload's progress dialog tells it.
 		/// </summary>
 		private async void RunUpload(FTM.UI.PlanModule.SpecificSyncEntities.IUploadSyncEntity upload, string ftmTree)
 		{
@@ -257,7 +257,9 @@ namespace FTM
 			progress.CancelationRequested += stop;
 			FTMForm.Instance.SyncCancelBtnClicked += stop;
 			FTMForm.Instance.ShowSyncProgressStatus(progress);
-			bool success = await upload.ExecuteAsync(cancel.Token);
+			bool success;
+			try { success = await upload.ExecuteAsync(cancel.Token); }
+			catch (OperationCanceledException) { success = false; }
 			FTMForm.Instance.HideSyncProgressStatus();
 			FTMForm.Instance.SyncCancelBtnClicked -= stop;
 			var syncSvc = WorkItem.Services.Get<ISyncService>();
