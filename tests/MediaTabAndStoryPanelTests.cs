@@ -138,7 +138,7 @@ namespace FTM.Tests
             Assert.Null(item.citationIDs);
         }
 
-        private static IEnumerable<Control> AllControls(Control parent) =>
+        internal static IEnumerable<Control> AllControls(Control parent) =>
             parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
 
         private static void Pump(Func<bool> done, QueueContext context)

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -23,8 +24,30 @@ namespace FTM.Tests
     {
         public StoryItemsTests() : base("StoryItemsTests") { }
 
-        private static IFact Fact(IFactContainer owner, FactTypeID type, int year, int month, int day) =>
+        internal static IFact Fact(IFactContainer owner, FactTypeID type, int year, int month, int day) =>
             owner.Facts.Create(new FactData(FactTypeData.GetDefault(type), null, Date.CreateInstance(SDNDate.Encode(year, month, day)), null));
+
+        // Opens the story dialog, as the Media module does, on a new story file of the tree; body
+        // gets the dialog's work item and the dialog once it is up.
+        internal static void InStoryDialog(DataManager dm, string file, Action<WorkItem, Form> body)
+        {
+            using (var box = new RichTextBox())
+                File.WriteAllText(file, box.Rtf);
+            var story = BusinessRules.Media.Add(dm, new List<string> { file }).Single();
+            OnUiThread(() =>
+            {
+                var root = new WorkItem();
+                root.Services.Add<IDataService>(dm);
+                var workItem = root.WorkItems.AddNew<ControlledWorkItem<StoryDialogController>>();
+                workItem.Controller.Story = story;
+                Modal(() => workItem.Run(), dialog =>
+                {
+                    body(workItem, dialog);
+                    dialog.Close();
+                });
+                workItem.Terminate();
+            });
+        }
 
         // P65 smart story: the biography of Ann (the second child of Tom and Eve, Bob's sister,
         // married to Jim at 25), inserted from the story dialog's options, reads in the editor
@@ -50,25 +73,12 @@ namespace FTM.Tests
             var couple = dm.Relationships.Create(new RelationshipData { Primary = jim, Secondary = ann });
             Fact((IFactContainer)couple, FactTypeID.Marriage, 1915, 6, 2).Type.SentenceFormat = "{person} married {spouse} {onDate}.";
             dm.CurrentPerson = ann.ID;
-            string file = Path.Combine(_dir, "Ann Lee Story.ftms");
-            using (var box = new RichTextBox())
-                File.WriteAllText(file, box.Rtf);
-            var story = BusinessRules.Media.Add(dm, new List<string> { file }).Single();
 
             string text = null;
-            OnUiThread(() =>
+            InStoryDialog(dm, Path.Combine(_dir, "Ann Lee Story.ftms"), (workItem, dialog) =>
             {
-                var root = new WorkItem();
-                root.Services.Add<IDataService>(dm);
-                var workItem = root.WorkItems.AddNew<ControlledWorkItem<StoryDialogController>>();
-                workItem.Controller.Story = story;
-                Modal(() => workItem.Run(), dialog =>
-                {
-                    ((Button)dialog.Controls.Find("btnInsertBiography", true).Single()).PerformClick();
-                    text = dialog.Controls.Find("richTextBox", true).Single().Text;
-                    dialog.Close();
-                });
-                workItem.Terminate();
+                ((Button)dialog.Controls.Find("btnInsertBiography", true).Single()).PerformClick();
+                text = dialog.Controls.Find("richTextBox", true).Single().Text;
             });
 
             Assert.Contains("Ann Lee was born on 02 Mar 1890", text);
