@@ -36,206 +36,206 @@ namespace FTM.UI.PublishModule
                 BasePublicationType.TypeString(ChartReportType.Unknown), GlobalResources.publish_unknown);
             // chart types
             dicChartDesc.Add(
-                BasePublicationType.TypeString(ChartReportType.PedigreeChart), ChartTypeDescriptions.Chart_Pedigree);
+                BasePublicationType.TypeString(ChartReportType.AncestorChart_A_Pedigree), ChartTypeDescriptions.Chart_Pedigree);
             dicChartDesc.Add(
-                BasePublicationType.TypeString(ChartReportType.DescendantChart), ChartTypeDescriptions.Chart_Descendant);
+                BasePublicationType.TypeString(ChartReportType.AncestorChart_B_Descendant), ChartTypeDescriptions.Chart_Descendant);
             dicChartDesc.Add(
-                BasePublicationType.TypeString(ChartReportType.HourglassChart), ChartTypeDescriptions.Chart_Hourglass);
+                BasePublicationType.TypeString(ChartReportType.AncestorChart_D_Hourglass), ChartTypeDescriptions.Chart_Hourglass);
             dicChartDesc.Add(
-                BasePublicationType.TypeString(ChartReportType.RelationshipChart), ChartTypeDescriptions.Chart_Relationship);
+                BasePublicationType.TypeString(ChartReportType.AncestorChart_F_Relationship), ChartTypeDescriptions.Chart_Relationship);
             dicChartDesc.Add(
-                BasePublicationType.TypeString(ChartReportType.VerticalPedigreeChart), ChartTypeDescriptions.Chart_VerticalPedigree);
+                BasePublicationType.TypeString(ChartReportType.AncestorChart_E_VerticalPedigree), ChartTypeDescriptions.Chart_VerticalPedigree);
             dicChartDesc.Add(
-                BasePublicationType.TypeString(ChartReportType.HorizontalHourglassChart), ChartTypeDescriptions.Chart_HorizontalHourglass);
+                BasePublicationType.TypeString(ChartReportType.AncestorChart_G_HorizontalHourglass), ChartTypeDescriptions.Chart_HorizontalHourglass);
             dicChartDesc.Add(
-                BasePublicationType.TypeString(ChartReportType.BowTieChart), ChartTypeDescriptions.Chart_BowTie);
+                BasePublicationType.TypeString(ChartReportType.AncestorChart_I_BowTie), ChartTypeDescriptions.Chart_BowTie);
             dicChartDesc.Add(
-                BasePublicationType.TypeString(ChartReportType.FanChart180), ChartTypeDescriptions.Chart_Fan180);
+                BasePublicationType.TypeString(ChartReportType.AncestorChart_J_180fan), ChartTypeDescriptions.Chart_Fan180);
             dicChartDesc.Add(
-                BasePublicationType.TypeString(ChartReportType.TreeChart), ChartTypeDescriptions.Chart_Tree);
+                BasePublicationType.TypeString(ChartReportType.AncestorChart_K_Tree), ChartTypeDescriptions.Chart_Tree);
             dicChartDesc.Add(
-                BasePublicationType.TypeString(ChartReportType.ExtendedFamilyChart), ChartTypeDescriptions.Chart_ExtendedFamily);
+                BasePublicationType.TypeString(ChartReportType.AncestorChart_K_ExtendedFamily), ChartTypeDescriptions.Chart_ExtendedFamily);
             dicChartDesc.Add(
-                BasePublicationType.TypeString(ChartReportType.FanChart360), ChartTypeDescriptions.Chart_Fan);
+                BasePublicationType.TypeString(ChartReportType.AncestorChart_M_FanChart), ChartTypeDescriptions.Chart_Fan);
             dicChartDesc.Add(
-                BasePublicationType.TypeString(ChartReportType.AllInOne), ChartTypeDescriptions.Chart_AllInOne);
+                BasePublicationType.TypeString(ChartReportType.AncestorChart_N_AllInOne), ChartTypeDescriptions.Chart_AllInOne);
 
             imageListChartExamples.Images.Add(
-                BasePublicationType.TypeString(ChartReportType.PedigreeChart), GlobalResources.publish_standard_pedigree);
+                BasePublicationType.TypeString(ChartReportType.AncestorChart_A_Pedigree), GlobalResources.publish_standard_pedigree);
             imageListChartExamples.Images.Add(
-                BasePublicationType.TypeString(ChartReportType.DescendantChart), GlobalResources.publish_descendant);
+                BasePublicationType.TypeString(ChartReportType.AncestorChart_B_Descendant), GlobalResources.publish_descendant);
             imageListChartExamples.Images.Add(
-                BasePublicationType.TypeString(ChartReportType.HourglassChart), GlobalResources.publish_hourglass);
+                BasePublicationType.TypeString(ChartReportType.AncestorChart_D_Hourglass), GlobalResources.publish_hourglass);
             imageListChartExamples.Images.Add(
-                BasePublicationType.TypeString(ChartReportType.RelationshipChart), GlobalResources.publish_relationship_chart);
+                BasePublicationType.TypeString(ChartReportType.AncestorChart_F_Relationship), GlobalResources.publish_relationship_chart);
             imageListChartExamples.Images.Add(
-                BasePublicationType.TypeString(ChartReportType.VerticalPedigreeChart), GlobalResources.publish_vertical_ancestor);
+                BasePublicationType.TypeString(ChartReportType.AncestorChart_E_VerticalPedigree), GlobalResources.publish_vertical_ancestor);
             imageListChartExamples.Images.Add(
-                BasePublicationType.TypeString(ChartReportType.HorizontalHourglassChart), GlobalResources.publish_HorizontalHourglass);
+                BasePublicationType.TypeString(ChartReportType.AncestorChart_G_HorizontalHourglass), GlobalResources.publish_HorizontalHourglass);
             imageListChartExamples.Images.Add(
-                BasePublicationType.TypeString(ChartReportType.BowTieChart), GlobalResources.publish_BowTieChart);
+                BasePublicationType.TypeString(ChartReportType.AncestorChart_I_BowTie), GlobalResources.publish_BowTieChart);
             imageListChartExamples.Images.Add(
-                BasePublicationType.TypeString(ChartReportType.FanChart180), GlobalResources.publish_180Fan);
+                BasePublicationType.TypeString(ChartReportType.AncestorChart_J_180fan), GlobalResources.publish_180Fan);
             imageListChartExamples.Images.Add(
-                BasePublicationType.TypeString(ChartReportType.TreeChart), GlobalResources.publish_TreeChart);
+                BasePublicationType.TypeString(ChartReportType.AncestorChart_K_Tree), GlobalResources.publish_TreeChart);
             imageListChartExamples.Images.Add(
-                BasePublicationType.TypeString(ChartReportType.ExtendedFamilyChart), GlobalResources.publish_ExtendedFamilyTree);
+                BasePublicationType.TypeString(ChartReportType.AncestorChart_K_ExtendedFamily), GlobalResources.publish_ExtendedFamilyTree);
             imageListChartExamples.Images.Add(
-                BasePublicationType.TypeString(ChartReportType.FanChart360), GlobalResources.publish_Fan);
+                BasePublicationType.TypeString(ChartReportType.AncestorChart_M_FanChart), GlobalResources.publish_Fan);
             imageListChartExamples.Images.Add(
-                BasePublicationType.TypeString(ChartReportType.AllInOne), GlobalResources.publish_allInOne);
+                BasePublicationType.TypeString(ChartReportType.AncestorChart_N_AllInOne), GlobalResources.publish_allInOne);
 
             // specialized reports
             dicChartDesc.Add(
                 BasePublicationType.TypeString(ChartReportType.Register), ChartTypeDescriptions.GenealogyReport_Register);
             dicChartDesc.Add(
-                BasePublicationType.TypeString(ChartReportType.Ahnentafel), ChartTypeDescriptions.GenealogyReport_Ahnentafel);
+                BasePublicationType.TypeString(ChartReportType.GenealogyReport_B_Ahnentafel), ChartTypeDescriptions.GenealogyReport_Ahnentafel);
             dicChartDesc.Add(
                 BasePublicationType.TypeString(ChartReportType.SimpleRegister), ChartTypeDescriptions.GenealogyReport_SimpleRegister);
             dicChartDesc.Add(
                 BasePublicationType.TypeString(ChartReportType.SimpleAhnentafel), ChartTypeDescriptions.GenealogyReport_SimpleAhnentafel);
             dicChartDesc.Add(
-                BasePublicationType.TypeString(ChartReportType.RegisterDescendant), ChartTypeDescriptions.GenealogyReport_RegisterDescendant);
+                BasePublicationType.TypeString(ChartReportType.GenealogyReport_E_Descendant), ChartTypeDescriptions.GenealogyReport_RegisterDescendant);
 
             imageListChartExamples.Images.Add(
                 BasePublicationType.TypeString(ChartReportType.Register), GlobalResources.publish_register);
             imageListChartExamples.Images.Add(
-                BasePublicationType.TypeString(ChartReportType.Ahnentafel), GlobalResources.publish_ahnentafel);
+                BasePublicationType.TypeString(ChartReportType.GenealogyReport_B_Ahnentafel), GlobalResources.publish_ahnentafel);
             imageListChartExamples.Images.Add(
                 BasePublicationType.TypeString(ChartReportType.SimpleRegister), GlobalResources.publish_register_simple);
             imageListChartExamples.Images.Add(
                 BasePublicationType.TypeString(ChartReportType.SimpleAhnentafel), GlobalResources.publish_ahnentafel_simple);
             // Shares the simple register picture.
             imageListChartExamples.Images.Add(
-                BasePublicationType.TypeString(ChartReportType.RegisterDescendant), GlobalResources.publish_register_simple);
+                BasePublicationType.TypeString(ChartReportType.GenealogyReport_E_Descendant), GlobalResources.publish_register_simple);
 
             // person reports
             dicChartDesc.Add(
-                BasePublicationType.TypeString(ChartReportType.IndividualSheet), ChartTypeDescriptions.PersonReport_Individual);
+                BasePublicationType.TypeString(ChartReportType.PersonReport_A_Individual), ChartTypeDescriptions.PersonReport_Individual);
             dicChartDesc.Add(
-                BasePublicationType.TypeString(ChartReportType.CustomReport), ChartTypeDescriptions.PersonReport_Custom);
+                BasePublicationType.TypeString(ChartReportType.PersonReport_B_Custom), ChartTypeDescriptions.PersonReport_Custom);
             dicChartDesc.Add(
-                BasePublicationType.TypeString(ChartReportType.ResearchNotes), ChartTypeDescriptions.PersonReport_ResearchNote);
+                BasePublicationType.TypeString(ChartReportType.PersonReport_C_ResearchNote), ChartTypeDescriptions.PersonReport_ResearchNote);
             dicChartDesc.Add(
-                BasePublicationType.TypeString(ChartReportType.TaskList), ChartTypeDescriptions.PersonReport_TaskList);
+                BasePublicationType.TypeString(ChartReportType.PersonReport_E_TaskList), ChartTypeDescriptions.PersonReport_TaskList);
             dicChartDesc.Add(
-                BasePublicationType.TypeString(ChartReportType.DataErrors), ChartTypeDescriptions.PersonReport_DataErrors);
+                BasePublicationType.TypeString(ChartReportType.PersonReport_F_DataErrors), ChartTypeDescriptions.PersonReport_DataErrors);
             dicChartDesc.Add(
-                BasePublicationType.TypeString(ChartReportType.Timeline), ChartTypeDescriptions.PersonReport_Timeline);
+                BasePublicationType.TypeString(ChartReportType.PersonReport_G_Timeline), ChartTypeDescriptions.PersonReport_Timeline);
             dicChartDesc.Add(
-                BasePublicationType.TypeString(ChartReportType.Surnames), ChartTypeDescriptions.PersonReport_Surname);
+                BasePublicationType.TypeString(ChartReportType.PersonReport_H_Surname), ChartTypeDescriptions.PersonReport_Surname);
             dicChartDesc.Add(
-                BasePublicationType.TypeString(ChartReportType.IndexOfIndividuals), ChartTypeDescriptions.PersonReport_IndexOfIndividuals);
+                BasePublicationType.TypeString(ChartReportType.PersonReport_I_ListOfIndividuals), ChartTypeDescriptions.PersonReport_IndexOfIndividuals);
             dicChartDesc.Add(
-                BasePublicationType.TypeString(ChartReportType.LDSInformation), ChartTypeDescriptions.PersonReport_LDS);
+                BasePublicationType.TypeString(ChartReportType.PersonReport_D_LDS), ChartTypeDescriptions.PersonReport_LDS);
             dicChartDesc.Add(
-                BasePublicationType.TypeString(ChartReportType.LDSOrdinationSummary), ChartTypeDescriptions.PersonReport_LDS_Summary);
+                BasePublicationType.TypeString(ChartReportType.PersonReport_D_LDS_Summary), ChartTypeDescriptions.PersonReport_LDS_Summary);
 
             imageListChartExamples.Images.Add(
-                BasePublicationType.TypeString(ChartReportType.IndividualSheet), GlobalResources.publish_individual_report);
+                BasePublicationType.TypeString(ChartReportType.PersonReport_A_Individual), GlobalResources.publish_individual_report);
             imageListChartExamples.Images.Add(
-                BasePublicationType.TypeString(ChartReportType.CustomReport), GlobalResources.publish_custom);
+                BasePublicationType.TypeString(ChartReportType.PersonReport_B_Custom), GlobalResources.publish_custom);
             imageListChartExamples.Images.Add(
-                BasePublicationType.TypeString(ChartReportType.ResearchNotes), GlobalResources.publish_research_note);
+                BasePublicationType.TypeString(ChartReportType.PersonReport_C_ResearchNote), GlobalResources.publish_research_note);
             imageListChartExamples.Images.Add(
-                BasePublicationType.TypeString(ChartReportType.TaskList), GlobalResources.publish_task_list);
+                BasePublicationType.TypeString(ChartReportType.PersonReport_E_TaskList), GlobalResources.publish_task_list);
             imageListChartExamples.Images.Add(
-                BasePublicationType.TypeString(ChartReportType.DataErrors), GlobalResources.publish_data_errors);
+                BasePublicationType.TypeString(ChartReportType.PersonReport_F_DataErrors), GlobalResources.publish_data_errors);
             imageListChartExamples.Images.Add(
-                BasePublicationType.TypeString(ChartReportType.Timeline), GlobalResources.publish_timeline);
+                BasePublicationType.TypeString(ChartReportType.PersonReport_G_Timeline), GlobalResources.publish_timeline);
             imageListChartExamples.Images.Add(
-                BasePublicationType.TypeString(ChartReportType.Surnames), GlobalResources.publish_surname);
+                BasePublicationType.TypeString(ChartReportType.PersonReport_H_Surname), GlobalResources.publish_surname);
             imageListChartExamples.Images.Add(
-                BasePublicationType.TypeString(ChartReportType.IndexOfIndividuals), GlobalResources.publish_index_of_individuals);
+                BasePublicationType.TypeString(ChartReportType.PersonReport_I_ListOfIndividuals), GlobalResources.publish_index_of_individuals);
             imageListChartExamples.Images.Add(
-                BasePublicationType.TypeString(ChartReportType.LDSInformation), GlobalResources.publish_lds_ordinance);
+                BasePublicationType.TypeString(ChartReportType.PersonReport_D_LDS), GlobalResources.publish_lds_ordinance);
             imageListChartExamples.Images.Add(
-                BasePublicationType.TypeString(ChartReportType.LDSOrdinationSummary), GlobalResources.publish_lds_ordinance_summary);
+                BasePublicationType.TypeString(ChartReportType.PersonReport_D_LDS_Summary), GlobalResources.publish_lds_ordinance_summary);
             
             // Relationship Reports
             dicChartDesc.Add(
                 BasePublicationType.TypeString(ChartReportType.FamilyGroupSheet), ChartTypeDescriptions.RelationshipReport_Family_Group_Sheet);
             dicChartDesc.Add(
-                BasePublicationType.TypeString(ChartReportType.KinshipReport), ChartTypeDescriptions.RelationshipReport_Kinship);
+                BasePublicationType.TypeString(ChartReportType.RelationshipReport_B_Kinship), ChartTypeDescriptions.RelationshipReport_Kinship);
             dicChartDesc.Add(
-                BasePublicationType.TypeString(ChartReportType.MarriageReport), ChartTypeDescriptions.RelationshipReport_Marriage);
+                BasePublicationType.TypeString(ChartReportType.RelationshipReport_C_Marriage), ChartTypeDescriptions.RelationshipReport_Marriage);
             dicChartDesc.Add(
-                BasePublicationType.TypeString(ChartReportType.ParentageReport), ChartTypeDescriptions.RelationshipReport_Parentage);
+                BasePublicationType.TypeString(ChartReportType.RelationshipReport_D_Parentage), ChartTypeDescriptions.RelationshipReport_Parentage);
             dicChartDesc.Add(
-                BasePublicationType.TypeString(ChartReportType.OutlineDescendantReport), ChartTypeDescriptions.RelationshipReport_OutlineDescendant);
+                BasePublicationType.TypeString(ChartReportType.RelationshipReport_E_Outline), ChartTypeDescriptions.RelationshipReport_OutlineDescendant);
             dicChartDesc.Add(
-                BasePublicationType.TypeString(ChartReportType.OutlineAncestorReport), ChartTypeDescriptions.RelationshipReport_OutlineAncestor);
+                BasePublicationType.TypeString(ChartReportType.RelationshipReport_G_OutlineAncestor), ChartTypeDescriptions.RelationshipReport_OutlineAncestor);
             dicChartDesc.Add(
-                BasePublicationType.TypeString(ChartReportType.FamilyViewReport), ChartTypeDescriptions.RelationshipReport_Family_View);
+                BasePublicationType.TypeString(ChartReportType.RelationshipReport_F_Family_View), ChartTypeDescriptions.RelationshipReport_Family_View);
 
             imageListChartExamples.Images.Add(
                 BasePublicationType.TypeString(ChartReportType.FamilyGroupSheet), GlobalResources.publish_family_group_sheet);
             imageListChartExamples.Images.Add(
-                BasePublicationType.TypeString(ChartReportType.KinshipReport), GlobalResources.publish_kinship);
+                BasePublicationType.TypeString(ChartReportType.RelationshipReport_B_Kinship), GlobalResources.publish_kinship);
             imageListChartExamples.Images.Add(
-                BasePublicationType.TypeString(ChartReportType.MarriageReport), GlobalResources.publish_marriage);
+                BasePublicationType.TypeString(ChartReportType.RelationshipReport_C_Marriage), GlobalResources.publish_marriage);
             imageListChartExamples.Images.Add(
-                BasePublicationType.TypeString(ChartReportType.ParentageReport), GlobalResources.publish_parentage);
+                BasePublicationType.TypeString(ChartReportType.RelationshipReport_D_Parentage), GlobalResources.publish_parentage);
             imageListChartExamples.Images.Add(
-                BasePublicationType.TypeString(ChartReportType.OutlineDescendantReport), GlobalResources.publish_outline_descendant);
+                BasePublicationType.TypeString(ChartReportType.RelationshipReport_E_Outline), GlobalResources.publish_outline_descendant);
             // Shares the outline descendant picture.
             imageListChartExamples.Images.Add(
-                BasePublicationType.TypeString(ChartReportType.OutlineAncestorReport), GlobalResources.publish_outline_descendant);
+                BasePublicationType.TypeString(ChartReportType.RelationshipReport_G_OutlineAncestor), GlobalResources.publish_outline_descendant);
             imageListChartExamples.Images.Add(
-                BasePublicationType.TypeString(ChartReportType.FamilyViewReport), GlobalResources.publish_family_view);
+                BasePublicationType.TypeString(ChartReportType.RelationshipReport_F_Family_View), GlobalResources.publish_family_view);
 
             // Place Reports
             dicChartDesc.Add(
-                BasePublicationType.TypeString(ChartReportType.PlaceUsageReport), ChartTypeDescriptions.PlaceReport_PlaceUsage);
+                BasePublicationType.TypeString(ChartReportType.PlaceReport_A_PlaceUsage), ChartTypeDescriptions.PlaceReport_PlaceUsage);
             imageListChartExamples.Images.Add(
-                BasePublicationType.TypeString(ChartReportType.PlaceUsageReport), GlobalResources.publish_place_usage);
+                BasePublicationType.TypeString(ChartReportType.PlaceReport_A_PlaceUsage), GlobalResources.publish_place_usage);
 
             // Media Reports
             dicChartDesc.Add(
-                BasePublicationType.TypeString(ChartReportType.MediaItem), ChartTypeDescriptions.MediaReport_MediaItem);
+                BasePublicationType.TypeString(ChartReportType.MediaReport_A_MediaItem), ChartTypeDescriptions.MediaReport_MediaItem);
             dicChartDesc.Add(
-                BasePublicationType.TypeString(ChartReportType.PhotoAlbum), ChartTypeDescriptions.MediaReport_PhotoAlbum);
+                BasePublicationType.TypeString(ChartReportType.MediaReport_B_PhotoAlbum), ChartTypeDescriptions.MediaReport_PhotoAlbum);
             dicChartDesc.Add(
-                BasePublicationType.TypeString(ChartReportType.MediaUsage), ChartTypeDescriptions.MediaReport_MediaUsage);
+                BasePublicationType.TypeString(ChartReportType.MediaReport_C_MediaUsage), ChartTypeDescriptions.MediaReport_MediaUsage);
 
-            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.MediaItem), GlobalResources.publish_media_item);
-            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.PhotoAlbum), GlobalResources.publish_photo_album);
-            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.MediaUsage), GlobalResources.publish_media_usage);
+            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.MediaReport_A_MediaItem), GlobalResources.publish_media_item);
+            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.MediaReport_B_PhotoAlbum), GlobalResources.publish_photo_album);
+            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.MediaReport_C_MediaUsage), GlobalResources.publish_media_usage);
 
             // Source Reports
             dicChartDesc.Add(
-                BasePublicationType.TypeString(ChartReportType.SourceUsage), ChartTypeDescriptions.SourceReport_Source_Usage);
+                BasePublicationType.TypeString(ChartReportType.SourceReport_A_Source_Usage), ChartTypeDescriptions.SourceReport_Source_Usage);
             dicChartDesc.Add(
-                BasePublicationType.TypeString(ChartReportType.Bibliography), ChartTypeDescriptions.SourceReport_Bibliography);
+                BasePublicationType.TypeString(ChartReportType.SourceReport_B_Bibilography), ChartTypeDescriptions.SourceReport_Bibliography);
             dicChartDesc.Add(
-                BasePublicationType.TypeString(ChartReportType.DocumentedFacts), ChartTypeDescriptions.SourceReport_Documented_Events);
+                BasePublicationType.TypeString(ChartReportType.SourceReport_C_Documented_Events), ChartTypeDescriptions.SourceReport_Documented_Events);
             dicChartDesc.Add(
-                BasePublicationType.TypeString(ChartReportType.UnDocumentedFacts), ChartTypeDescriptions.SourceReport_UnDocumented_Events);
+                BasePublicationType.TypeString(ChartReportType.SourceReport_D_UnDocumented_Events), ChartTypeDescriptions.SourceReport_UnDocumented_Events);
             
-            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.SourceUsage), GlobalResources.publish_source_usage);
-            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.Bibliography), GlobalResources.publish_source_biobliography);
-            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.DocumentedFacts), GlobalResources.publish_documented_facts);
-            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.UnDocumentedFacts), GlobalResources.publish_undocumented_facts);
+            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.SourceReport_A_Source_Usage), GlobalResources.publish_source_usage);
+            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.SourceReport_B_Bibilography), GlobalResources.publish_source_biobliography);
+            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.SourceReport_C_Documented_Events), GlobalResources.publish_documented_facts);
+            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.SourceReport_D_UnDocumented_Events), GlobalResources.publish_undocumented_facts);
             
             // Other General Reports
-            dicChartDesc.Add(BasePublicationType.TypeString(ChartReportType.Calendar), ChartTypeDescriptions.OtherReport_Calendar);
-            dicChartDesc.Add(BasePublicationType.TypeString(ChartReportType.TextItem), ChartTypeDescriptions.OtherReport_TextItem);
+            dicChartDesc.Add(BasePublicationType.TypeString(ChartReportType.OtherReport_A_Calendar), ChartTypeDescriptions.OtherReport_Calendar);
+            dicChartDesc.Add(BasePublicationType.TypeString(ChartReportType.OtherReport_B_TextItem), ChartTypeDescriptions.OtherReport_TextItem);
             
-            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.Calendar), GlobalResources.publish_Calendar);
-            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.TextItem), GlobalResources.publish_TextItem);
+            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.OtherReport_A_Calendar), GlobalResources.publish_Calendar);
+            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.OtherReport_B_TextItem), GlobalResources.publish_TextItem);
             // Book Reports
-            dicChartDesc.Add(BasePublicationType.TypeString(ChartReportType.OrthographyPressPedigree), ChartTypeDescriptions.Books_FenberaPress);
+            dicChartDesc.Add(BasePublicationType.TypeString(ChartReportType.Books_B_FenberaPress_Start), ChartTypeDescriptions.Books_FenberaPress);
             // Both press types share the same description and the same picture.
-            dicChartDesc.Add(BasePublicationType.TypeString(ChartReportType.OrthographyPressDescendant), ChartTypeDescriptions.Books_FenberaPress);
-            dicChartDesc.Add(BasePublicationType.TypeString(ChartReportType.ClassicPress), ChartTypeDescriptions.Books_GenealogyBook);
-            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.OrthographyPressPedigree), GlobalResources.publish_fenbera_press2);
-            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.OrthographyPressDescendant), GlobalResources.publish_fenbera_press2);
+            dicChartDesc.Add(BasePublicationType.TypeString(ChartReportType.Books_C_FenberaPress_Existing), ChartTypeDescriptions.Books_FenberaPress);
+            dicChartDesc.Add(BasePublicationType.TypeString(ChartReportType.Books_A_GenealogyBook), ChartTypeDescriptions.Books_GenealogyBook);
+            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.Books_B_FenberaPress_Start), GlobalResources.publish_fenbera_press2);
+            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.Books_C_FenberaPress_Existing), GlobalResources.publish_fenbera_press2);
             // Disabled pictures use the type string plus GlobalStrings.Disabled as their key.
             // Chart_ReportSelected builds the same key for synced trees, so the suffix must match
             // on both sides.
-            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.OrthographyPressPedigree) + GlobalStrings.Disabled, GlobalResources.publish_fenbera_press2_gray);
-            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.OrthographyPressDescendant) + GlobalStrings.Disabled, GlobalResources.publish_fenbera_press2_gray);
-            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.ClassicPress), GlobalResources.publish_genealogy_book);
+            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.Books_B_FenberaPress_Start) + GlobalStrings.Disabled, GlobalResources.publish_fenbera_press2_gray);
+            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.Books_C_FenberaPress_Existing) + GlobalStrings.Disabled, GlobalResources.publish_fenbera_press2_gray);
+            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.Books_A_GenealogyBook), GlobalResources.publish_genealogy_book);
 
             // Colours are applied once here and again whenever the user-interface settings change.
             SetDisplayColors();
@@ -390,16 +390,16 @@ namespace FTM.UI.PublishModule
                     btnCreate.Text = String.Format(GlobalStrings.CreateChartReport, GlobalStrings.ChartType);
                     break;
                 case ChartReportGroup.Genealogy:
-                case ChartReportGroup.People:
+                case ChartReportGroup.Person:
                 case ChartReportGroup.Relationship:
                 case ChartReportGroup.Place:
                 case ChartReportGroup.Media:
                 case ChartReportGroup.Source:
-                case ChartReportGroup.OtherGeneral:
+                case ChartReportGroup.Other:
                 case ChartReportGroup.FenberaReports:
                     btnCreate.Text = String.Format(GlobalStrings.CreateChartReport, GlobalStrings.ReportType);
                     break;
-                case ChartReportGroup.Book:
+                case ChartReportGroup.Books:
                     btnCreate.Text = String.Format(GlobalStrings.CreateChartReport, GlobalStrings.BookType);
                     break;
                 default:
@@ -417,7 +417,7 @@ namespace FTM.UI.PublishModule
                 pictureBox1.Image = imageListChartExamples.Images[key];
                 // Both press types share one caption and show the information link. The caption
                 // set just above is overwritten.
-                if (item.Type == ChartReportType.OrthographyPressPedigree || item.Type == ChartReportType.OrthographyPressDescendant)
+                if (item.Type == ChartReportType.Books_B_FenberaPress_Start || item.Type == ChartReportType.Books_C_FenberaPress_Existing)
                 {
                     captionPanel1.CaptionText = GlobalStrings.FenberaPress;
                     labelLinkDescription.Text = GlobalStrings.ForMoreInformationPleaseVisitFenberaPress;
@@ -445,7 +445,7 @@ namespace FTM.UI.PublishModule
                 // with no picture at all and a disabled button.
                 if (_presenter.IsTreeSynced)
                 {
-                    if (item.Type == ChartReportType.OrthographyPressPedigree || item.Type == ChartReportType.OrthographyPressDescendant)
+                    if (item.Type == ChartReportType.Books_B_FenberaPress_Start || item.Type == ChartReportType.Books_C_FenberaPress_Existing)
                     {
                         pictureBox1.Image = null;
                         btnCreate.Enabled = false;
@@ -487,7 +487,7 @@ namespace FTM.UI.PublishModule
                             linkDestination.Tag = _presenter.getURL(Services.Location.PublishingCenter, "FGS").Location.ToString();
                         else if (item.Type == ChartReportType.Bibliography || item.Type == ChartReportType.DocumentedFacts || item.Type == ChartReportType.UnDocumentedFacts || item.Type == ChartReportType.SourceUsage)
                             linkDestination.Tag = _presenter.getURL(Services.Location.PublishingCenter, "SOURCE").Location.ToString();
-                        else if (item.Type == ChartReportType.OrthographyPressPedigree || item.Type == ChartReportType.OrthographyPressDescendant)
+                        else if (item.Type == ChartReportType.Books_B_FenberaPress_Start || item.Type == ChartReportType.Books_C_FenberaPress_Existing)
                             linkDestination.Tag = _presenter.getURL(Services.Location.StoreCollection, null).Location.ToString();
 
                         System.Diagnostics.Process p = new System.Diagnostics.Process();
