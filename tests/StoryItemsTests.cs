@@ -50,7 +50,21 @@ namespace FTM.Tests
             var couple = dm.Relationships.Create(new RelationshipData { Primary = jim, Secondary = ann });
             Fact((IFactContainer)couple, FactTypeID.Marriage, 1915, 6, 2).Type.SentenceFormat = "{person} married {spouse} {onDate}.";
             dm.CurrentPerson = ann.ID;
-            string file = Path.Combine(_dir, "Ann Lee Story.ftms");
+
+            string text = StoryText(dm, _dir, dialog => ((Button)dialog.Controls.Find("btnInsertBiography", true).Single()).PerformClick());
+
+            Assert.Contains("Ann Lee was born on 02 Mar 1890", text);
+            Assert.Contains(Words.OrdinalWord_2 + string.Format(GlobalStrings.Of, "C".ToKinship()) + "Tom Lee", text);
+            Assert.Contains(Words.CardinalWord_1 + string.Format(GlobalStrings.BioSentenceNamely, GlobalStrings.BioSentenceSibling) + "Bob", text);
+            Assert.Contains(string.Format(GlobalStrings.BioSentenceWhen, GlobalStrings.BioSentenceShe) + "25, she married Jim Day on 02 Jun 1915.", text);
+            Assert.Contains("Ann Lee was recorded as " + Words.SexFemale + ".", text);
+        }
+
+        // Opens the story dialog on a new story file of the tree (the dialog the Media module
+        // opens), lets options work the options tab and returns the text of the story editor.
+        internal static string StoryText(DataManager dm, string dir, System.Action<Form> options)
+        {
+            string file = Path.Combine(dir, "Ann Lee Story.ftms");
             using (var box = new RichTextBox())
                 File.WriteAllText(file, box.Rtf);
             var story = BusinessRules.Media.Add(dm, new List<string> { file }).Single();
@@ -64,18 +78,13 @@ namespace FTM.Tests
                 workItem.Controller.Story = story;
                 Modal(() => workItem.Run(), dialog =>
                 {
-                    ((Button)dialog.Controls.Find("btnInsertBiography", true).Single()).PerformClick();
+                    options(dialog);
                     text = dialog.Controls.Find("richTextBox", true).Single().Text;
                     dialog.Close();
                 });
                 workItem.Terminate();
             });
-
-            Assert.Contains("Ann Lee was born on 02 Mar 1890", text);
-            Assert.Contains(Words.OrdinalWord_2 + string.Format(GlobalStrings.Of, "C".ToKinship()) + "Tom Lee", text);
-            Assert.Contains(Words.CardinalWord_1 + string.Format(GlobalStrings.BioSentenceNamely, GlobalStrings.BioSentenceSibling) + "Bob", text);
-            Assert.Contains(string.Format(GlobalStrings.BioSentenceWhen, GlobalStrings.BioSentenceShe) + "25, she married Jim Day on 02 Jun 1915.", text);
-            Assert.Contains("Ann Lee was recorded as " + Words.SexFemale + ".", text);
+            return text;
         }
     }
 }
