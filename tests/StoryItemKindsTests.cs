@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using FTM.Data;
 using FTM.Data.Commands.Sources;
@@ -23,8 +22,8 @@ namespace FTM.Tests
     {
         public StoryItemKindsTests() : base("StoryItemKindsTests") { }
 
-        // P65 story, item kinds: the date of Ann's birth from the fact-data panel and the birth's
-        // citation from the fact-source panel, both made by the story dialog's options presenter,
+        // P65 story, item kinds: the date of Ann's birth from the facts panel and the birth's
+        // citation from the fact-source panel, both chosen in the story dialog's options tab,
         // are written into the story, the citation as its text; each field reads back as the
         // kind it was written as.
         [Fact]
@@ -42,27 +41,23 @@ namespace FTM.Tests
             SmartStoryObjectType[] kinds = null;
             StoryItemsTests.InStoryDialog(dm, Path.Combine(_dir, "Ann Lee Story.ftms"), (workItem, dialog) =>
             {
-                var options = workItem.Items.FindByType<StoryOptionsPresenter>().Single();
-                object Call(string name, params object[] args) =>
-                    typeof(StoryOptionsPresenter).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(options, args);
-                // The panel shown in the dialog, with the birth chosen in its list of Ann's facts.
-                T Show<T>(string get) where T : BaseInsertFactDataPanel
+                // The panel chosen in the options tab, with the birth chosen in its list of Ann's facts.
+                T Show<T>(string name) where T : BaseInsertFactDataPanel
                 {
-                    var panel = (T)Call(get);
-                    dialog.Controls.Add(panel);
-                    panel.Update(ann);
+                    ((ComboBox)dialog.Controls.Find("cboInsertPanel", true).Single()).SelectedItem = name;
+                    var panel = MediaTabAndStoryPanelTests.AllControls(dialog).OfType<T>().Single();
                     var list = (ListView)panel.Controls.Find("listView1", true).Single();
                     list.Items.Cast<ListViewItem>().Single(i => ((IFact)i.Tag).ID == ((IFact)birth).ID).Selected = true;
                     Application.DoEvents();
                     return panel;
                 }
 
-                var facts = Show<InsertFactDataPanel>("GetFactDataPanel");
+                var facts = Show<InsertFactDataPanel>(GlobalStrings.InsertOrDragFactsIntoYourDocument);
                 facts.ActiveControl = MediaTabAndStoryPanelTests.AllControls(facts).OfType<FactDisplayPanel>().Single(p => p.Title == GlobalStrings.Date);
-                Call("SendObjectToTxTextEditor", facts.ItemToInsert);
+                ((Button)dialog.Controls.Find("btnInsertFacts", true).Single()).PerformClick();
 
-                var sources = Show<InsertFactSourcePanel>("GetFactSourcePanel");
-                Call("SendObjectToTxTextEditor", sources.ItemToInsert);
+                Show<InsertFactSourcePanel>(GlobalStrings.InsertOrDragCitationsIntoYourDocument);
+                ((Button)dialog.Controls.Find("btnInsertCitations", true).Single()).PerformClick();
 
                 var editor = (TextControl)dialog.Controls.Find("richTextBox", true).Single();
                 text = editor.Text;
