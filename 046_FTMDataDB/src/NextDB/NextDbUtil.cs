@@ -65,9 +65,10 @@ namespace FTM.Data.NextDB
         private static string[] sKey = new string[8];
 
         /// <summary>
-        /// Rebuilds a damaged tree file: its schema goes into a new file, every table's readable
-        /// rows are copied over, then indexes and triggers are made and the new file replaces the
-        /// old one (kept beside it as .bak). Returns false when the file cannot be read at all.
+        /// Rebuilds a damaged tree file: its schema goes into a new file with the format's page
+        /// reserve, every table's readable rows are copied over, then indexes and triggers are
+        /// made and the new file replaces the old one (kept beside it as .bak). Returns false when
+        /// the file cannot be read at all.
         /// </summary>
         public static bool FixFile(string fileName, string password)
         {
@@ -99,6 +100,7 @@ namespace FTM.Data.NextDB
 
             using (var target = OpenFile(fixedName, password))
             {
+                FTM.Data.DF.SQLiteImpl.SQLiteDatabaseManager.InitPageReserve(target);
                 using (var cmd = target.CreateCommand())
                 {
                     foreach (var item in schema)

@@ -18,6 +18,11 @@ namespace FTM.Data.DF.SQLiteImpl
 		private readonly bool _isReadOnly;
 		public const int cDatabaseVersion = 20170913;
 		/// <summary>
+		/// The bytes the tree format keeps free at the end of every page (byte 20 of the file
+		/// header).
+		/// </summary>
+		public const int cPageReserve = 12;
+		/// <summary>
 		/// Extent param list if needed. Currently - only password
 		/// </summary>
 		/// <param name="dbPath">Path to existing database or becomes a path for new database</param>
@@ -84,9 +89,11 @@ namespace FTM.Data.DF.SQLiteImpl
 						}
 					});
 				// The version check only runs for files that existed before this call; a newly
-				// created file is stamped with cDatabaseVersion instead.
+				// created file gets the format's page reserve and is stamped with cDatabaseVersion
+				// instead.
 				if (!isFileExists)
 				{
+					theDatabaseQueue.ExecuteSync(InitPageReserve);
 					InitNewDB(theDatabaseQueue, createIndex, seedData);
 				}
 				else
@@ -380,6 +387,59 @@ namespace FTM.Data.DF.SQLiteImpl
 				return result;
 				}, LazyThreadSafetyMode.ExecutionAndPublication);
 			}
+
+		/// <summary>
+		/// Gives a new, empty database the format's page reserve before any table is written.
+		/// SQLite (3.15 here) has no setting for it, but keeps for every later page the reserve
+		/// that the first page's header gives. So SQLite writes an empty one-page database of the
+		/// same page size, its header is given the reserve (byte 20, and the page's cell-content
+		/// start at offset 105 lowered by as much), and that page is backed up into the database.
+		/// In-memory databases get it too: their pages are backed up into the file as they are.
+		/// </summary>
+		public static void InitPageReserve(SQLiteConnection conn)
+		{
+			string emptyDbPath = Path.GetTempFileName();
+			try
+			{
+				string connectionString = new SQLiteConnectionStringBuilder { DataSource = FileUtils.PrepareDataSourceFilePath(emptyDbPath), Pooling = false }.ConnectionString;
+				using (var sqlCommand = new SQLiteCommand("PRAGMA page_size", conn))
+				using (var emptyDb = new SQLiteConnection(connectionString))
+				{
+					int pageSize = Convert.ToInt32(sqlCommand.ExecuteScalar());
+					emptyDb.Open();
+					sqlCommand.Connection = emptyDb;
+					sqlCommand.CommandText = string.Format("PRAGMA page_size={0}", pageSize);
+					sqlCommand.ExecuteNonQuery();
+					// Writing the header writes the empty first page.
+					sqlCommand.CommandText = "PRAGMA user_version=0";
+					sqlCommand.ExecuteNonQuery();
+				}
+
+				using (var file = new FileStream(emptyDbPath, FileMode.Open, FileAccess.ReadWrite))
+				{
+					byte[] header = new byte[107];
+					file.Read(header, 0, header.Length);
+					// Lowered in two bytes: a start of 0 stands for 65536, and 0 - 12 gives 65524
+					// in the same two bytes.
+					int cellContentStart = ((header[105] << 8) | header[106]) - cPageReserve;
+					header[20] = cPageReserve;
+					header[105] = (byte)(cellContentStart >> 8);
+					header[106] = (byte)cellContentStart;
+					file.Position = 0;
+					file.Write(header, 0, header.Length);
+				}
+
+				using (var emptyDb = new SQLiteConnection(connectionString))
+				{
+					emptyDb.Open();
+					emptyDb.BackupDatabase(conn, "main", "main", -1, null, 0);
+				}
+			}
+			finally
+			{
+				File.Delete(emptyDbPath);
+			}
+		}
 
 		/// <summary>
 		/// Builds a new database inside one transaction: version stamp, schema, then optional
