@@ -49,7 +49,8 @@ namespace FTM.Charting.Shared.Models
 
         /// <summary>
         /// The saved group a publication is listed under: books with the saved books, reports with
-        /// the saved reports, charts and every other kind with the other saved items.
+        /// the saved reports, charts with the saved charts (the group the Publish details open a
+        /// saved chart from), every other kind with the other saved items.
         /// </summary>
         public static ChartReportGroup MapPublicationCategoryToSavedGroup(PublicationCategory category)
         {
@@ -59,6 +60,8 @@ namespace FTM.Charting.Shared.Models
                     return ChartReportGroup.SavedBooks;
                 case PublicationCategory.Report:
                     return ChartReportGroup.SavedReports;
+                case PublicationCategory.Chart:
+                    return ChartReportGroup.SavedChart;
                 default:
                     return ChartReportGroup.SavedOthers;
             }

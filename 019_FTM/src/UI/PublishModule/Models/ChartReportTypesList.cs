@@ -407,6 +407,7 @@ namespace FTM.UI.PublishModule.Models
             this.RemoveGroup(ChartReportGroup.SavedBooks);
             this.RemoveGroup(ChartReportGroup.SavedOthers);
             this.RemoveGroup(ChartReportGroup.SavedReports);
+            this.RemoveGroup(ChartReportGroup.SavedChart);
 
             // Then reload with all saved publications
             foreach (IPublication publication in this.pubManagerAssistant.GetAll())
@@ -438,6 +439,7 @@ namespace FTM.UI.PublishModule.Models
             this.RemoveGroup(ChartReportGroup.SavedBooks);
             this.RemoveGroup(ChartReportGroup.SavedOthers);
             this.RemoveGroup(ChartReportGroup.SavedReports);
+            this.RemoveGroup(ChartReportGroup.SavedChart);
 
             // Then reload with all saved publications that are not books
             foreach (IPublication publication in publications)
