@@ -125,6 +125,14 @@ namespace FTM.UI.PublishModule
                     if (item.Publication != null && item.Publication.Category == PublicationCategory.Chart && !String.IsNullOrEmpty(item.Publication.Xml))
                     {
                         chartOptions.Set(PersistableChart.Factory(item.Publication.Xml).ChartOptionsXml);
+                        // The saved chart's root as its tree holds it, and its publication, which
+                        // the chart's later changes are saved to.
+                        IPerson rootPerson = WorkItem.Services.Get<IDataService>().People.Get(chartOptions.ChartState.PersonID);
+                        if (rootPerson != null)
+                        {
+                            chartOptions.SetRootPerson(rootPerson, false);
+                        }
+                        chartOptions.PublicationID = item.Publication.ID;
                     }
                 }
             }
