@@ -633,7 +633,8 @@ namespace FTM.UI.PublishModule.Models.ChartOptions
         public static BasicChartOptions GenerateChartOptions(ChartReportType chartType, bool useFactorySettings)
         {
             BasicChartOptions result = null;
-            // The Publish list names the chart types AncestorChart_*: the same charts in other words.
+            // The Publish list names the chart types AncestorChart_*, the chart options (and the
+            // charts saved from them) as the options do: the same charts in other words.
             switch (chartType)
             {
                 case ChartReportType.BowTie:
@@ -641,6 +642,7 @@ namespace FTM.UI.PublishModule.Models.ChartOptions
                     result = GenerateBowTieChartOptions(useFactorySettings);
                     break;
                 case ChartReportType.Descendant:
+                case ChartReportType.DescendantChart:
                 case ChartReportType.AncestorChart_B_Descendant:
                     result = GenerateDescendantChartOptions(useFactorySettings);
                     break;
@@ -649,6 +651,7 @@ namespace FTM.UI.PublishModule.Models.ChartOptions
                     result = Generate180FanChartOptions(useFactorySettings);
                     break;
                 case ChartReportType.Fan:
+                case ChartReportType.FanChart:
                 case ChartReportType.AncestorChart_M_FanChart:
                 case ChartReportType.AncestorChart_J_360fan:
                     result = GenerateFanChartOptions(useFactorySettings);
@@ -674,10 +677,12 @@ namespace FTM.UI.PublishModule.Models.ChartOptions
                     result = GenerateVerticalPedigreeChartOptions(useFactorySettings);
                     break;
                 case ChartReportType.ExtendedFamily:
+                case ChartReportType.ExtendedFamilyChart:
                 case ChartReportType.AncestorChart_K_ExtendedFamily:
                     result = GenerateExtendedFamilyChartOptions(useFactorySettings);
                     break;
                 case ChartReportType.AllInOneFanChart:
+                case ChartReportType.AllInOneDescendantAncestorChart:
                 case ChartReportType.AncestorChart_N_AllInOne:
                     result = GenerateAllInOneChartOptions(useFactorySettings);
                     break;

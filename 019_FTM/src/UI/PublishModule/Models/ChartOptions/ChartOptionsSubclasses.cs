@@ -14,10 +14,11 @@ namespace FTM.UI.PublishModule.Models.ChartOptions
 
         public Fan180ChartOptions()
         {
-            // These assignments go through the overridden setters, most of which ignore the value.
+            // The chart type is written through base, as its overridden setter ignores writes. The
+            // other assignments go through the overridden setters, most of which ignore the value.
             // They are kept so the constructor reads as the type's defaults; the getters return
             // the fixed values either way.
-            ChartReportType = ChartReportType.Fan180;
+            base.ChartReportType = ChartReportType.Fan180;
             PrimaryOrientation = ChartsPrimaryOrientation.RowsHorizontal;
             BoxesOverlapPageBreaks = true;
             IncludeSiblingsOfRootNode = false;
@@ -152,7 +153,7 @@ namespace FTM.UI.PublishModule.Models.ChartOptions
 
         public HorizontalHourglassChartOptions()
         {
-            ChartReportType = ChartReportType.HorizontalHourglass;
+            base.ChartReportType = ChartReportType.HorizontalHourglass;
             // Overlap is not overridden here, so Page is only the starting value and a later Set
             // or template can change it.
             Overlap = Overlap.Page;
@@ -231,7 +232,7 @@ namespace FTM.UI.PublishModule.Models.ChartOptions
 
         public HourglassChartOptions()
         {
-            ChartReportType = ChartReportType.Hourglass;
+            base.ChartReportType = ChartReportType.Hourglass;
             PrimaryOrientation = ChartsPrimaryOrientation.RowsHorizontal;
         }
 
@@ -304,7 +305,7 @@ namespace FTM.UI.PublishModule.Models.ChartOptions
 
         public StandardPedigreeChartOptions()
         {
-            ChartReportType = ChartReportType.StandardPedigree;
+            base.ChartReportType = ChartReportType.StandardPedigree;
             IncludeSiblingsOfRootNode = false;
             IncludeSpousesOfRootNode = false;
         }
@@ -382,7 +383,7 @@ namespace FTM.UI.PublishModule.Models.ChartOptions
 
         public TreeChartOptions()
         {
-            ChartReportType = ChartReportType.Tree;
+            base.ChartReportType = ChartReportType.Tree;
             PrimaryOrientation = ChartsPrimaryOrientation.RowsHorizontal;
             Overlap = Overlap.Page;
             IncludeSiblingsOfRootNode = false;
@@ -495,7 +496,7 @@ namespace FTM.UI.PublishModule.Models.ChartOptions
 
         public VerticalPedigreeChartOptions()
         {
-            ChartReportType = ChartReportType.VerticalPedigree;
+            base.ChartReportType = ChartReportType.VerticalPedigree;
             PrimaryOrientation = ChartsPrimaryOrientation.RowsHorizontal;
         }
 
