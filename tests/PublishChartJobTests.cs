@@ -30,7 +30,7 @@ namespace FTM.Tests
         public PublishChartJobTests() : base("PublishChartJob") { }
 
         // Ann, her parents and her father's parents.
-        private static IPerson Family(DataManager dm)
+        internal static IPerson Family(DataManager dm)
         {
             IPerson Add(string name, Sex sex) => dm.People.Create(new PersonData { Name = new PersonName(name), Sex = sex });
             IPerson ann = Add("Ann /Lee/", Sex.Female), tom = Add("Tom /Lee/", Sex.Male), eve = Add("Eve /Ray/", Sex.Female);
@@ -58,7 +58,7 @@ namespace FTM.Tests
         }
 
         // The chart options view's Generate button.
-        private static void Generate(WorkItem details, ChartStateLevel level)
+        internal static void Generate(WorkItem details, ChartStateLevel level)
         {
             details.RootWorkItem.EventTopics["topic://TaldaTor/FTM/UI/PublishModule/GenerateChart"].Fire(null,
                 new EventArgsWithKeyData<ChartStateLevel>(level, Keys.None), details, PublicationScope.Global);

@@ -63,11 +63,12 @@ namespace FTM.Tests
         internal static WorkItem ModuleWorkItem(WorkItem root, string name) =>
             root.WorkItems.FindByType<ControlledWorkItem<FTM.UI.PublishModule.ModuleController>>().Single().WorkItems.Get<WorkItem>(name);
 
-        // Chooses the list's entry as the list view does, and gives the options pane's editor.
+        // Chooses the list's entry as the list view does (a saved one with its publication), and
+        // gives the options pane's editor.
         internal static Control Choose(WorkItem root, ChartReportTypeInfo info)
         {
             var presenter = ModuleWorkItem(root, "CollectionWorkItem").Items.FindByType<PublishCollectionListCollectionViewPresenter>().Single();
-            presenter.SelectItem(info.Group, info.DisplayableText, null);
+            presenter.SelectItem(info.Group, info.DisplayableText, info.Publication);
             var editView = ModuleWorkItem(root, "DetailsWorkItem").Items.FindByType<PublishDetailsEditView>().Single();
             return editView.Controls.Find("panelEditView", true).Single().Controls.Cast<Control>().SingleOrDefault();
         }

@@ -1,0 +1,104 @@
+using System.Linq;
+using System.Windows.Forms;
+using FTM.Charting.Shared.Models;
+using FTM.Data;
+using FTM.Shared;
+using FTM.UI.PublishModule;
+using FTM.UI.PublishModule.Models;
+using FTM.UI.PublishModule.Utilities;
+using FTM.UI.PublishModule.Views;
+using Microsoft.Practices.CompositeUI;
+using Microsoft.Practices.CompositeUI.EventBroker;
+using TaldaTor.Shared;
+using TaldaTor.Shared.Interfaces;
+using Xunit;
+using static FTM.Tests.PublishChoiceTests;
+
+namespace FTM.Tests
+{
+    /// <summary>
+    /// Saved charts (P80, P82) chosen again in the Publish list, with the Publish module loaded from
+    /// its catalog name.
+    /// </summary>
+    public class PublishSavedChartTests : TreeFileTestBase
+    {
+        public PublishSavedChartTests() : base("PublishSavedChart") { }
+
+        // A pedigree of Ann's father and a descendant chart of her grandfather are saved as a book's
+        // charts (the book outline's add-item dialog, each while its root is the selected person),
+        // opened from the outline and made with three generations (the outline keeps the chart as
+        // made); on the reopened tree, with Ann selected, each chosen from the Publish list's saved
+        // charts (after another entry) opens in the chart options with its own type, root and
+        // generations.
+        [Fact]
+        public void SavedPedigreeAndDescendantChartsReopenWithTheirTypeRootAndSettings()
+        {
+            var charts = new[] { ChartReportType.AncestorChart_A_Pedigree, ChartReportType.AncestorChart_B_Descendant };
+            var saved = new PublicationID[2];
+            var roots = new PersonID[2];
+            PersonID annId = PersonID.None;
+            ModalDialogs.OnUiThread(() =>
+            {
+                var dm = Open(true);
+                IPerson ann = PublishChartJobTests.Family(dm), tom = ann.GetParents().Single().Primary;
+                IPerson[] rootOf = { tom, tom.GetParents().Single().Primary };
+                annId = ann.ID;
+                WorkItem root = PublishModule(dm, ann);
+                WorkItem details = ModuleWorkItem(root, "DetailsWorkItem");
+                var assistant = (PublicationManagerAssistant)root.State["PublicationManagerAssistant"];
+                var book = assistant.Create(new PublicationData { Category = PublicationCategory.Book, Type = "BOOK", Name = "Lee family",
+                    Xml = new PersistableBook(new BookProperties { BookTitle = "Lee family" }).GetXml() });
+                var outline = details.Items.FindByType<PublishDetailsBookOutlineViewPresenter>().Single();
+                ProjectSettingsProvider.DataProvider = dm.NextDB;
+                try
+                {
+                    // The saved book opened from the Publish list.
+                    root.EventTopics["LoadSavedBook"].Fire(null, new EventArgs<IPublication>(book), null, PublicationScope.Global);
+                    for (int i = 0; i < charts.Length; i++)
+                    {
+                        root.State["SelectedPerson"] = rootOf[i];
+                        var chart = PublishList(root).Single(c => c.Type == charts[i]);
+                        ModalDialogs.Modal(() => outline.LaunchAddBookItems(), dialog =>
+                        {
+                            var groups = (ListView)dialog.Controls.Find("listView1", true).Single();
+                            groups.Items.Cast<ListViewItem>().Single(g => g.Text == ChartReportTypeInfo.MapDisplayableGroup(chart.Group)).Selected = true;
+                            var items = (ListView)dialog.Controls.Find("listView2", true).Single();
+                            items.Items.Cast<ListViewItem>().Single(c => c.Text == chart.DisplayableText).Selected = true;
+                            ((Button)dialog.Controls.Find("buttonOK", true).Single()).PerformClick();
+                        });
+                        // The chart chosen in the outline (its list's selection), made anew.
+                        IPublication added = dm.Publications.GetAll().Last();
+                        outline.SelectItem(added);
+                        ((PublishDetailsPreviewView)details.Items["PublishDetailsPreviewView"]).Presenter.ChartOptions.Generations = 3;
+                        PublishChartJobTests.Generate(details, ChartStateLevel.NoChange);
+                        saved[i] = added.ID;
+                        roots[i] = rootOf[i].ID;
+                    }
+                }
+                finally
+                {
+                    ProjectSettingsProvider.DataProvider = null;
+                }
+            });
+
+            ModalDialogs.OnUiThread(() =>
+            {
+                var dm = Open(false);
+                WorkItem root = PublishModule(dm, dm.People.Get(annId));
+                PublishList(root).LoadListModelWithAllSavedItems();
+                var expectedTypes = new[] { ChartReportType.StandardPedigree, ChartReportType.DescendantChart };
+                for (int i = 0; i < charts.Length; i++)
+                {
+                    // Chosen after another entry (the relationship chart: a report view edits it).
+                    Choose(root, PublishList(root).Single(c => c.Type == ChartReportType.AncestorChart_F_Relationship));
+                    var chart = PublishList(root).Single(c => c.Publication != null && c.Publication.ID == saved[i]);
+                    Assert.IsType<PublishDetailsChartOptionsView>(Choose(root, chart));
+                    var options = ((PublishDetailsPreviewView)ModuleWorkItem(root, "DetailsWorkItem").Items["PublishDetailsPreviewView"]).Presenter.ChartOptions;
+                    Assert.Equal(expectedTypes[i], options.ChartReportType);
+                    Assert.Equal(roots[i], options.RootPerson.ID);
+                    Assert.Equal(3, options.Generations);
+                }
+            });
+        }
+    }
+}
