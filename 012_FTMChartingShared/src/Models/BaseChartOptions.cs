@@ -44,7 +44,7 @@ namespace FTM.Charting.Shared.Models
         protected bool privatized;
         protected SizeF drawingAreaSize;
         protected bool landscape;
-        protected string chartTitle = string.Empty;
+        protected string chartTitle;
         protected bool suppressPublication;
         protected PublicationID publicationID = -1;
         protected int firstPageIndex;
@@ -436,7 +436,7 @@ namespace FTM.Charting.Shared.Models
         public string ChartTitle
         {
             get { lock (lockObj) { return chartTitle; } }
-            set { lock (lockObj) { chartTitle = value ?? string.Empty; } }
+            set { lock (lockObj) { chartTitle = value; } }
         }
 
         public virtual SizeF DrawingAreaSize
@@ -870,7 +870,7 @@ namespace FTM.Charting.Shared.Models
                 case ChartReportType.AncestorChart_N_AllInOne: part1 = GlobalStrings.AllInOneChartFor; break;
                 default: part1 = GlobalStrings.ChartFor; break;
             }
-            string name = person != null && person.Name != null ? person.Name.Text : null;
+            string name = new NameStringGenerator().GetFormattedPersonName(person);
             return string.IsNullOrEmpty(name) ? part1 : part1 + " " + name;
         }
 
@@ -886,7 +886,7 @@ namespace FTM.Charting.Shared.Models
         {
             lock (lockObj)
             {
-                chartTitle = string.Empty;
+                chartTitle = null;
                 zoom = new SizeF(1.0f, 1.0f);
             }
         }
@@ -1097,7 +1097,7 @@ namespace FTM.Charting.Shared.Models
             lock (lockObj)
             {
                 sb.AppendFormat("<ChartReportType>{0}</ChartReportType>", BasePublicationType.TypeString(chartReportType));
-                sb.AppendFormat("<ChartTitle>{0}</ChartTitle>", XmlDocUtil.EncodeXML(chartTitle));
+                if (chartTitle != null) sb.AppendFormat("<ChartTitle>{0}</ChartTitle>", XmlDocUtil.EncodeXML(chartTitle));
                 sb.AppendFormat("<PrimaryOrientation>{0}</PrimaryOrientation>", primaryOrientation);
                 sb.AppendFormat("<BoxesOverlapPageBreaks>{0}</BoxesOverlapPageBreaks>", boxesOverlapPageBreaks);
                 sb.Append("<LayoutOptions>");
