@@ -338,6 +338,8 @@ namespace FTM.UI.PublishModule.Views
                 if (panelPageContainer != null)
                 {
                     panelPageContainer.ChartOptions = value;
+                    // Another chart chosen in the same preview is reloaded as a new preview is.
+                    this.metaChart.EnqueueEvent(new KeyValuePair<PublishMessageFlags, object>(PublishMessageFlags.RELOAD_ALL_DATA, null));
                 }
             }
         }
