@@ -38,7 +38,7 @@ namespace FTM.Charting.Shared.Models
             Font font = GenerateFont(out fontShouldDispose);
             try
             {
-                SizeF size = graphics.MeasureString(text, font, PointF.Empty, stringFormat);
+                SizeF size = SmlDocument.Measure(graphics, text, font);
                 Bounds = new RectangleF(viewsBounds.X + (viewsBounds.Width - size.Width) / 2, viewsBounds.Y - size.Height - FontHeight / 2, size.Width, size.Height);
             }
             finally

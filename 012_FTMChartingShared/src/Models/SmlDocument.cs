@@ -337,7 +337,7 @@ namespace FTM.Charting.Shared.Models
 		/// The size of text in the page unit, measured in device pixels and converted here (some
 		/// GDI+ implementations measure in pixels whatever the page unit).
 		/// </summary>
-		private static SizeF Measure( Graphics graphics, string text, Font font )
+		internal static SizeF Measure( Graphics graphics, string text, Font font )
 		{
 			GraphicsUnit unit = graphics.PageUnit;
 			float scale = graphics.PageScale;
