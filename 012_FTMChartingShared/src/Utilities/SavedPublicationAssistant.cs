@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Xml;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using FTM.Charting.Shared.Models;
@@ -133,7 +134,16 @@ namespace FTM.Charting.Shared.Utilities
                 pubData.Category = PublicationCategory.Chart;
                 pubData.Attributes = PublicationAttributes.Database;
                 pubData.Type = BasePublicationType.TypeString(type);
-                pubData.Xml = new PersistableChart(type, options.GetXML(ChartStateLevel.FULL_CHART)).GetPersistablePayload();
+                // Only the type, the title and whose chart it is are saved: the generic options'
+                // other values would stand over the type's own settings when the book reads it back.
+                XmlDocument doc = new XmlDocument();
+                doc.LoadXml(options.GetXML(ChartStateLevel.FULL_CHART));
+                XmlNodeList generic = doc.SelectNodes("/ChartOptions/*[not(self::ChartReportType or self::ChartTitle or self::ChartState)]");
+                for (int i = generic.Count - 1; i >= 0; i--)
+                {
+                    doc.DocumentElement.RemoveChild(generic[i]);
+                }
+                pubData.Xml = new PersistableChart(type, doc.OuterXml).GetPersistablePayload();
                 return assistant.Create(pubData);
             }
         }
