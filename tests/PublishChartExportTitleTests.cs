@@ -89,33 +89,8 @@ namespace FTM.Tests
                 var dm = Open(true);
                 IPerson tom = TwoGenerations(dm);
                 WorkItem root = PublishModule(dm, tom);
-                var assistant = (PublicationManagerAssistant)root.State["PublicationManagerAssistant"];
-                var book = assistant.Create(new PublicationData { Category = PublicationCategory.Book, Type = "BOOK", Name = "Lee family",
-                    Xml = new PersistableBook(new BookProperties { BookTitle = "Lee family" }).GetXml() });
-                WorkItem details = ModuleWorkItem(root, "DetailsWorkItem");
-                var outline = (PublishDetailsBookOutlineView)details.Items["PublishDetailsBookOutlineView"];
-                var presenter = details.Items.FindByType<PublishDetailsBookOutlineViewPresenter>().Single();
-                ProjectSettingsProvider.DataProvider = dm.NextDB;
-                try
-                {
-                    outline.LoadSavedBook(book);
-                    foreach (ChartReportType type in new[] { ChartReportType.AncestorChart_A_Pedigree, ChartReportType.AncestorChart_B_Descendant })
-                    {
-                        var chart = PublishList(root).Single(i => i.Type == type);
-                        ModalDialogs.Modal(() => presenter.LaunchAddBookItems(), dialog =>
-                        {
-                            var groups = (ListView)dialog.Controls.Find("listView1", true).Single();
-                            groups.Items.Cast<ListViewItem>().Single(i => i.Text == ChartReportTypeInfo.MapDisplayableGroup(chart.Group)).Selected = true;
-                            var items = (ListView)dialog.Controls.Find("listView2", true).Single();
-                            items.Items.Cast<ListViewItem>().Single(i => i.Text == chart.DisplayableText).Selected = true;
-                            ((Button)dialog.Controls.Find("buttonOK", true).Single()).PerformClick();
-                        });
-                    }
-                }
-                finally
-                {
-                    ProjectSettingsProvider.DataProvider = null;
-                }
+                IPublication book = BookOfCharts(dm, root, ChartReportType.AncestorChart_A_Pedigree, ChartReportType.AncestorChart_B_Descendant);
+                var outline = (PublishDetailsBookOutlineView)ModuleWorkItem(root, "DetailsWorkItem").Items["PublishDetailsBookOutlineView"];
 
                 var titles = outline.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>().Select(i =>
                 {
@@ -125,7 +100,7 @@ namespace FTM.Tests
                         return options.ChartTitle;
                     }
                 }).ToArray();
-                string name = tom.Name.Text;
+                string name = "Tom Lee";
                 Assert.Equal(new[] { GlobalStrings.PedigreeChartFor + " " + name, GlobalStrings.DescendantChartFor + " " + name }, titles);
 
                 // The saved book as its outputs (PDF, DOCX, print) read it: the book builder hands
@@ -138,17 +113,53 @@ namespace FTM.Tests
             });
         }
 
+        // A saved book opened in the details' book outline, with the Publish list's charts of the
+        // types added through the outline's add-item dialog.
+        internal static IPublication BookOfCharts(DataManager dm, WorkItem root, params ChartReportType[] types)
+        {
+            var assistant = (PublicationManagerAssistant)root.State["PublicationManagerAssistant"];
+            var book = assistant.Create(new PublicationData { Category = PublicationCategory.Book, Type = "BOOK", Name = "Lee family",
+                Xml = new PersistableBook(new BookProperties { BookTitle = "Lee family" }).GetXml() });
+            WorkItem details = ModuleWorkItem(root, "DetailsWorkItem");
+            var outline = (PublishDetailsBookOutlineView)details.Items["PublishDetailsBookOutlineView"];
+            var presenter = details.Items.FindByType<PublishDetailsBookOutlineViewPresenter>().Single();
+            ProjectSettingsProvider.DataProvider = dm.NextDB;
+            try
+            {
+                outline.LoadSavedBook(book);
+                foreach (ChartReportType type in types)
+                {
+                    var chart = PublishList(root).Single(i => i.Type == type);
+                    ModalDialogs.Modal(() => presenter.LaunchAddBookItems(), dialog =>
+                    {
+                        var groups = (ListView)dialog.Controls.Find("listView1", true).Single();
+                        groups.Items.Cast<ListViewItem>().Single(i => i.Text == ChartReportTypeInfo.MapDisplayableGroup(chart.Group)).Selected = true;
+                        var items = (ListView)dialog.Controls.Find("listView2", true).Single();
+                        items.Items.Cast<ListViewItem>().Single(i => i.Text == chart.DisplayableText).Selected = true;
+                        ((Button)dialog.Controls.Find("buttonOK", true).Single()).PerformClick();
+                    });
+                }
+            }
+            finally
+            {
+                ProjectSettingsProvider.DataProvider = null;
+            }
+            return book;
+        }
+
         // Takes the pages the book builder hands on, as an export's page sink does (theirs need WPF).
-        private class PageRecorder : IBookBuilderCallbacks
+        internal class PageRecorder : IBookBuilderCallbacks
         {
             internal readonly List<string> ChartTitles = new List<string>();
+            // Where each page's part of its chart starts.
+            internal readonly List<PointF> Origins = new List<PointF>();
             public void DocumentRenderWillStart() { }
             public void DocumentRenderDidFinish(bool res) { }
             public void ReportPaginationWillStart(bool isChart) { }
             public void DocumentRenderProgressUpdated(double p) { }
             public void AddEmptyPage(System.Windows.Size pageSize, BookHeaderFooterReportInfo extras, CancellationToken token) { }
             public void AddPageFromPaginator(FTM.Reports.ReportPaginator paginator, int pageIdx, CancellationToken token) { }
-            public void AddPageFromChart(Page page, BookHeaderFooterChartInfo extras, GraphicsUnit graphicsUnit, CancellationToken token) { ChartTitles.Add(page.ChartOptions.ChartTitle); }
+            public void AddPageFromChart(Page page, BookHeaderFooterChartInfo extras, GraphicsUnit graphicsUnit, CancellationToken token) { ChartTitles.Add(page.ChartOptions.ChartTitle); Origins.Add(page.MiddleViewOrigin); }
             public void AddPageFromDevExReport(DevExpress.XtraPrinting.Page page, DevExpress.XtraReports.UI.XtraReport report, CancellationToken token) { }
         }
     }
