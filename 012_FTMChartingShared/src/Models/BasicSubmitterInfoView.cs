@@ -53,7 +53,7 @@ namespace FTM.Charting.Shared.Models
             Font font = GenerateFont(out fontShouldDispose);
             try
             {
-                SizeF size = graphics.MeasureString(text, font, PointF.Empty, stringFormat);
+                SizeF size = SmlDocument.Measure(graphics, text, font);
                 Bounds = new RectangleF(chartBounds.Left, chartBounds.Bottom - size.Height, size.Width, size.Height);
             }
             finally
