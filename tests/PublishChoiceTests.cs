@@ -196,35 +196,7 @@ namespace FTM.Tests
             {
                 var dm = Open(true);
                 tom = TwoGenerations(dm);
-                WorkItem root = PublishModule(dm, tom);
-                var assistant = (PublicationManagerAssistant)root.State["PublicationManagerAssistant"];
-                var book = assistant.Create(new PublicationData { Category = PublicationCategory.Book, Type = "BOOK", Name = "Lee family",
-                    Xml = new PersistableBook(new BookProperties { BookTitle = "Lee family" }).GetXml() });
-                bookId = book.ID;
-                WorkItem details = ModuleWorkItem(root, "DetailsWorkItem");
-                var outline = (PublishDetailsBookOutlineView)details.Items["PublishDetailsBookOutlineView"];
-                var presenter = details.Items.FindByType<PublishDetailsBookOutlineViewPresenter>().Single();
-                ProjectSettingsProvider.DataProvider = dm.NextDB;
-                try
-                {
-                    outline.LoadSavedBook(book);
-                    foreach (ChartReportType type in chosen)
-                    {
-                        var item = PublishList(root).Single(i => i.Type == type);
-                        ModalDialogs.Modal(() => presenter.LaunchAddBookItems(), dialog =>
-                        {
-                            var groups = (ListView)dialog.Controls.Find("listView1", true).Single();
-                            groups.Items.Cast<ListViewItem>().Single(i => i.Text == ChartReportTypeInfo.MapDisplayableGroup(item.Group)).Selected = true;
-                            var items = (ListView)dialog.Controls.Find("listView2", true).Single();
-                            items.Items.Cast<ListViewItem>().Single(i => i.Text == item.DisplayableText).Selected = true;
-                            ((Button)dialog.Controls.Find("buttonOK", true).Single()).PerformClick();
-                        });
-                    }
-                }
-                finally
-                {
-                    ProjectSettingsProvider.DataProvider = null;
-                }
+                bookId = PublishChartExportTitleTests.BookOfCharts(dm, PublishModule(dm, tom), chosen).ID;
             });
 
             ModalDialogs.OnUiThread(() =>
