@@ -24,6 +24,7 @@ using FTM.UI.Extra;
 using FTM.UI.PublishModule.Models;
 using FTM.UI.PublishModule.Models.ChartOptions;
 using FTM.UI.PublishModule.Properties;
+using FTM.UI.PublishModule.Utilities;
 using FTM.UI.PublishModule.Views.Dialogs;
 
 namespace FTM.UI.PublishModule.Views
@@ -168,6 +169,7 @@ namespace FTM.UI.PublishModule.Views
                 OnChartOptionsRootPersonChanged);
             _chartOptions.AddConsumer("DirectDescendantPersonEvent",
                 OnChartOptionsDirectDescendantPersonChanged);
+            _chartOptions.AddConsumer("SaveChartEvent", OnSaveChart);
         }
 
         private void RemoveEventHooks()
@@ -181,6 +183,7 @@ namespace FTM.UI.PublishModule.Views
                 OnChartOptionsRootPersonChanged);
             _chartOptions.RemoveConsumer("DirectDescendantPersonEvent",
                 OnChartOptionsDirectDescendantPersonChanged);
+            _chartOptions.RemoveConsumer("SaveChartEvent", OnSaveChart);
         }
 
         public uint Generations
@@ -928,6 +931,23 @@ namespace FTM.UI.PublishModule.Views
         public void OnBackgroundColorChanged(Object sender, ChartOptionsEventArgs eventArgs)
         {
             _view.ChartBackgroundColorChanged(_chartOptions);
+        }
+
+        /// <summary>
+        /// The options' Save: the chart as it stands (its type and whole options, with its root)
+        /// is saved as a chart publication under the name the save dialog is given.
+        /// </summary>
+        public void OnSaveChart(Object sender, ChartOptionsEventArgs eventArgs)
+        {
+            var publication = new PublicationData();
+            publication.Category = PublicationCategory.Chart;
+            publication.Type = BasePublicationType.TypeString(_chartOptions.ChartReportType);
+            publication.Xml = new PersistableChart(_chartOptions.ChartReportType, _chartOptions.GetXML(ChartStateLevel.FULL_CHART)).GetPersistablePayload();
+            using (var dialog = new SaveChartDialog(_chartOptions.SuggestedChartSaveName(),
+                (PublicationManagerAssistant)WorkItem.RootWorkItem.State["PublicationManagerAssistant"], publication, SavedPublicationsResources.I_SavedCharts))
+            {
+                dialog.ShowDialog();
+            }
         }
 
         #endregion
