@@ -164,17 +164,17 @@ namespace FTM.UI.PublishModule
 
 			switch (currentGroup)
 			{
-				case ChartReportGroup.TaldaTorBooks:
+				case ChartReportGroup.SavedBooks:
 					presenter.LoadListModelWithAllSavedItems();
 					LoadSavedPublication(PublicationCategory.Book, currentGroup, selID);
 					break;
 
-				case ChartReportGroup.TaldaTorReports:
+				case ChartReportGroup.SavedReports:
 					presenter.LoadListModelWithAllSavedItems();
 					LoadSavedPublication(PublicationCategory.Report, currentGroup, selID);
 					break;
 
-				case ChartReportGroup.TaldaTorCharts:
+				case ChartReportGroup.SavedChart:
 					presenter.LoadListModelWithAllSavedItems();
 					LoadSavedPublication(PublicationCategory.Chart, currentGroup, selID);
 					break;
@@ -432,9 +432,9 @@ namespace FTM.UI.PublishModule
 			{
 				// Delete applies only in the saved publication groups. It acts on the publication
 				// last reported by the presenter, not on the row text.
-				if ((currentGroup.Equals(ChartReportGroup.TaldaTorBooks) ||
-					 currentGroup.Equals(ChartReportGroup.TaldaTorReports) ||
-					 currentGroup.Equals(ChartReportGroup.TaldaTorCharts)) &&
+				if ((currentGroup.Equals(ChartReportGroup.SavedBooks) ||
+					 currentGroup.Equals(ChartReportGroup.SavedReports) ||
+					 currentGroup.Equals(ChartReportGroup.SavedChart)) &&
 					 (null != savedPublication))
 				{
 					presenter.DeleteSavedPublication(savedPublication);
@@ -547,7 +547,7 @@ namespace FTM.UI.PublishModule
             deleteToolStripMenuItem.Enabled = true;
             toolStripMenuItemRenamePublication.Enabled = true;
 
-            if (currentGroup.Equals(ChartReportGroup.TaldaTorCharts))
+            if (currentGroup.Equals(ChartReportGroup.SavedChart))
             {
                 createChartToolStripMenuItem.Text = string.Format(GlobalStrings.OpenCombined, GlobalStrings.ChartType);
                 deleteToolStripMenuItem.Text = string.Format(GlobalStrings.DeleteCombined, GlobalStrings.ChartType);
@@ -555,7 +555,7 @@ namespace FTM.UI.PublishModule
                 toolStripMenuItemRenamePublication.Text = string.Format(GlobalStrings.RenameCombined, GlobalStrings.ChartType);
                 toolStripMenuItemRenamePublication.Visible = true;
             }
-            else if (currentGroup.Equals(ChartReportGroup.TaldaTorReports))
+            else if (currentGroup.Equals(ChartReportGroup.SavedReports))
             {
                 createChartToolStripMenuItem.Text = string.Format(GlobalStrings.OpenCombined, GlobalStrings.ReportType);
                 deleteToolStripMenuItem.Text = string.Format(GlobalStrings.DeleteCombined, GlobalStrings.ReportType);
@@ -563,7 +563,7 @@ namespace FTM.UI.PublishModule
                 toolStripMenuItemRenamePublication.Text = string.Format(GlobalStrings.RenameCombined, GlobalStrings.ReportType);
                 toolStripMenuItemRenamePublication.Visible = true;
             }
-            else if (currentGroup.Equals(ChartReportGroup.TaldaTorBooks))
+            else if (currentGroup.Equals(ChartReportGroup.SavedBooks))
             {
                 createChartToolStripMenuItem.Text = string.Format(GlobalStrings.OpenCombined, GlobalStrings.BookType);
                 deleteToolStripMenuItem.Text = string.Format(GlobalStrings.DeleteCombined, GlobalStrings.BookType);
@@ -626,9 +626,9 @@ namespace FTM.UI.PublishModule
 
         private void deleteToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			if (currentGroup.Equals(ChartReportGroup.TaldaTorBooks) ||
-				currentGroup.Equals(ChartReportGroup.TaldaTorReports) ||
-				currentGroup.Equals(ChartReportGroup.TaldaTorCharts))
+			if (currentGroup.Equals(ChartReportGroup.SavedBooks) ||
+				currentGroup.Equals(ChartReportGroup.SavedReports) ||
+				currentGroup.Equals(ChartReportGroup.SavedChart))
 			{
 				if (null != savedPublication)
 					presenter.DeleteSavedPublication(savedPublication);
@@ -637,9 +637,9 @@ namespace FTM.UI.PublishModule
 
 		private void toolStripMenuItemRenamePublication_Click(object sender, EventArgs e)
 		{
-			if (currentGroup.Equals(ChartReportGroup.TaldaTorBooks) ||
-				currentGroup.Equals(ChartReportGroup.TaldaTorReports) ||
-				currentGroup.Equals(ChartReportGroup.TaldaTorCharts))
+			if (currentGroup.Equals(ChartReportGroup.SavedBooks) ||
+				currentGroup.Equals(ChartReportGroup.SavedReports) ||
+				currentGroup.Equals(ChartReportGroup.SavedChart))
 			{
 				if (null != savedPublication)
 					presenter.RenameSavedPublication(savedPublication);

@@ -135,11 +135,11 @@ namespace FTM.UI.PublishModule.Models
          else if( group == ChartTypeResources.F_Media )
             returnedValue = ChartReportGroup.Media;
          else if( group == SavedPublicationsResources.K_SavedBooks )
-            returnedValue = ChartReportGroup.UserDefinedBook;
+            returnedValue = ChartReportGroup.SavedBooks;
          else if( group == SavedPublicationsResources.I_SavedCharts )
-            returnedValue = ChartReportGroup.UserDefinedChart;
+            returnedValue = ChartReportGroup.SavedChart;
          else if( group == SavedPublicationsResources.J_SavedReports )
-            returnedValue = ChartReportGroup.UserDefinedReport;
+            returnedValue = ChartReportGroup.SavedReports;
          else if (group == SavedPublicationsResources.L_SavedStories)
             returnedValue = ChartReportGroup.UserDefinedEssay;
          // None is returned for unknown or null input; callers must treat None as "not found" and
@@ -173,11 +173,11 @@ namespace FTM.UI.PublishModule.Models
             returnedValue = ChartTypeResources.H_Other;
          else if( crg == ChartReportGroup.Books )
             returnedValue = ChartTypeResources.I_Books;
-         else if( crg == ChartReportGroup.UserDefinedChart )
+         else if( crg == ChartReportGroup.SavedChart )
             returnedValue = SavedPublicationsResources.I_SavedCharts;
-         else if( crg == ChartReportGroup.UserDefinedReport )
+         else if( crg == ChartReportGroup.SavedReports )
             returnedValue = SavedPublicationsResources.J_SavedReports;
-         else if( crg == ChartReportGroup.UserDefinedBook )
+         else if( crg == ChartReportGroup.SavedBooks )
             returnedValue = SavedPublicationsResources.K_SavedBooks;
          else if( crg == ChartReportGroup.UserDefinedEssay )
             returnedValue = SavedPublicationsResources.L_SavedStories;
