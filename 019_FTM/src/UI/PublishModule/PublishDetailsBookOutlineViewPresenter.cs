@@ -539,11 +539,11 @@ namespace FTM.UI.PublishModule
                                 MessageBox.Show(GlobalStrings.ErrorGeneratingChart, GlobalStrings.ErrorCaption);
                             }
                         }
-                        else if (dialog.CurrentGroup == ChartReportGroup.SAVED_CHARTS)
+                        else if (dialog.CurrentGroup == ChartReportGroup.SavedChart)
                         {
                             addItem = CopyChartForBook(dialog.SelectedPublication);
                         }
-                        else if (dialog.CurrentGroup == ChartReportGroup.SAVED_REPORTS)
+                        else if (dialog.CurrentGroup == ChartReportGroup.SavedReports)
                         {
                             addItem = CopyReportForBook(dialog.SelectedPublication);
                         }

@@ -367,9 +367,9 @@ namespace FTM.UI.PublishModule.Views.Dialogs {
 			listView2.Items.Clear();
 			listView1.Refresh();
 
-			if (_group == ChartReportGroup.CG_SavedPublications) {
+			if (_group == ChartReportGroup.SavedChart) {
 				LoadSavedPublication(PublicationCategory.Chart, _group);
-			} else if (_group == ChartReportGroup.CG_SavedReports) {
+			} else if (_group == ChartReportGroup.SavedReports) {
 				LoadSavedPublication(PublicationCategory.Report, _group);
 			} else if (_group == ChartReportGroup.CG_SavedStories) {
 				LoadSavedStories();
