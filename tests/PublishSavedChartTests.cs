@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Windows.Forms;
 using FTM.Charting.Shared.Models;
@@ -98,6 +99,56 @@ namespace FTM.Tests
                     Assert.Equal(roots[i], options.RootPerson.ID);
                     Assert.Equal(3, options.Generations);
                 }
+            });
+        }
+
+        // A pedigree of Ann's father, chosen in the Publish list while he is the selected person,
+        // is saved with the chart options' Save button under the name its save dialog suggests; on
+        // the reopened tree, with Ann selected, a click on the list's "Saved Charts" category lists
+        // it, and a click on its row opens it as his pedigree.
+        [Fact]
+        public void ChartSavedWithTheOptionsSaveButtonIsListedAndOpensFromTheSavedChartsCategory()
+        {
+            PersonID annId = PersonID.None, tomId = PersonID.None;
+            string name = null;
+            ModalDialogs.OnUiThread(() =>
+            {
+                var dm = Open(true);
+                IPerson ann = PublishChartJobTests.Family(dm), tom = ann.GetParents().Single().Primary;
+                annId = ann.ID;
+                tomId = tom.ID;
+                WorkItem root = PublishModule(dm, tom);
+                var options = (PublishDetailsChartOptionsView)Choose(root, PublishList(root).Single(c => c.Type == ChartReportType.AncestorChart_A_Pedigree));
+                options.GenerateChart(false);
+                var save = ControlsOf(options).OfType<ToolStrip>().SelectMany(t => t.Items.Cast<ToolStripItem>()).Single(i => i.Name == "toolStripButtonSaveChart");
+                ModalDialogs.Modal(() => save.PerformClick(), dialog =>
+                {
+                    name = dialog.Controls.Find("textBoxChartName", true).Single().Text;
+                    ((Button)dialog.Controls.Find("buttonOK", true).Single()).PerformClick();
+                });
+            });
+
+            ModalDialogs.OnUiThread(() =>
+            {
+                var dm = Open(false);
+                WorkItem root = PublishModule(dm, dm.People.Get(annId));
+                root.Commands["Publish_ViewCollection"].Execute();
+                var views = ModuleWorkItem(root, "CollectionWorkItem").Items;
+                // The list views as shown (their handles made; the list isn't painted here).
+                var categories = (ListView)views.FindByType<PublishCollectionListView>().Single().Controls.Find("listView1", true).Single();
+                var list = views.FindByType<PublishCollectionListCollectionView>().Single();
+                var rows = (ListView)list.Controls.Find("listView1", true).Single();
+                Assert.NotEqual(IntPtr.Zero, categories.Handle);
+                Assert.NotEqual(IntPtr.Zero, rows.Handle);
+                categories.Items.Cast<ListViewItem>().Single(i => i.Text == SavedPublicationsResources.I_SavedCharts).Selected = true;
+                ListViewItem row = rows.Items.Cast<ListViewItem>().Single();
+                Assert.Equal(name, row.Text);
+                // The row chosen and opened (its double-click).
+                row.Selected = true;
+                list.CreateChartReport();
+                var chart = ((PublishDetailsPreviewView)ModuleWorkItem(root, "DetailsWorkItem").Items["PublishDetailsPreviewView"]).Presenter.ChartOptions;
+                Assert.Equal(ChartReportType.StandardPedigree, chart.ChartReportType);
+                Assert.Equal(tomId, chart.RootPerson.ID);
             });
         }
     }
