@@ -143,6 +143,7 @@ namespace FTM.Tests
                 categories.Items.Cast<ListViewItem>().Single(i => i.Text == SavedPublicationsResources.I_SavedCharts).Selected = true;
                 ListViewItem row = rows.Items.Cast<ListViewItem>().Single();
                 Assert.Equal(name, row.Text);
+                Assert.NotEqual(-1, row.ImageIndex);
                 // The row chosen and opened (its double-click).
                 row.Selected = true;
                 list.CreateChartReport();

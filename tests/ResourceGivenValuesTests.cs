@@ -22,7 +22,7 @@ namespace FTM.Tests
 
         // P80: the Publish workspace opens on its first category, the charts, and the collection
         // list names each chart by its caption: the category and the pedigree chart by the texts
-        // their resources give, not by their keys made readable.
+        // their resources give, not by their keys made readable, each with its picture.
         [Fact]
         public void PublishListNamesThePedigreeChartByItsCaption()
         {
@@ -50,6 +50,8 @@ namespace FTM.Tests
                     var categories = (ListView)items.FindByType<PublishCollectionListView>().Single().Controls.Find("listView1", true).Single();
                     var list = (ListView)items.FindByType<PublishCollectionListCollectionView>().Single().Controls.Find("listView1", true).Single();
                     var captions = list.Items.Cast<ListViewItem>().Select(i => i.Text).ToList();
+                    // The list draws each row with its picture (a row without one throws in the draw).
+                    Assert.All(list.Items.Cast<ListViewItem>(), i => Assert.NotEqual(-1, i.ImageIndex));
 
                     Assert.Equal(ChartTypeResources.A_Charts, categories.SelectedItems.Cast<ListViewItem>().Single().Text);
                     Assert.NotEqual("A Charts", ChartTypeResources.A_Charts);

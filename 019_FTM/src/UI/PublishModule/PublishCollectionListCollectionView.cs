@@ -27,60 +27,75 @@ namespace FTM.UI.PublishModule
 			// Images are keyed by the publication type string. Rows look up their image with
 			// IndexOfKey, so a type with no entry here gets index -1.
 			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.Unknown), FTM.Shared.GlobalResources.publish_unknown);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FTMIndividualPedigree), FTM.Shared.GlobalResources.publish_standard_pedigree);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FTMIndividualDescendant), FTM.Shared.GlobalResources.publish_descendant);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FTMIndividualHourglass), FTM.Shared.GlobalResources.publish_hourglass);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FTMRelationship), FTM.Shared.GlobalResources.publish_relationship_chart);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FTMIndividualVerticalAncestor), FTM.Shared.GlobalResources.publish_vertical_ancestor);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FTMIndividualHorizontalHourglass), FTM.Shared.GlobalResources.publish_HorizontalHourglass);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FTMIndividualBowTieChart), FTM.Shared.GlobalResources.publish_BowTieChart);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FTMIndividualHalfFanChart), FTM.Shared.GlobalResources.publish_180Fan);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FTMIndividualTreeChart), FTM.Shared.GlobalResources.publish_TreeChart);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FTMIndividualFamilyCenteredTreechart), FTM.Shared.GlobalResources.publish_ExtendedFamilyTree);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FTMIndividualFanChart), FTM.Shared.GlobalResources.publish_Fan);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FTMIndividualRectangularFanChart), FTM.Shared.GlobalResources.publish_allInOne);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FTMReportRegister), FTM.Shared.GlobalResources.publish_register);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FTMReportAhnentafel), FTM.Shared.GlobalResources.publish_ahnentafel);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FTMReportRegisterSimple), FTM.Shared.GlobalResources.publish_register_simple);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.AncestorChart_A_Pedigree), FTM.Shared.GlobalResources.publish_standard_pedigree);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.AncestorChart_B_Descendant), FTM.Shared.GlobalResources.publish_descendant);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.AncestorChart_D_Hourglass), FTM.Shared.GlobalResources.publish_hourglass);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.AncestorChart_F_Relationship), FTM.Shared.GlobalResources.publish_relationship_chart);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.AncestorChart_E_VerticalPedigree), FTM.Shared.GlobalResources.publish_vertical_ancestor);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.AncestorChart_G_HorizontalHourglass), FTM.Shared.GlobalResources.publish_HorizontalHourglass);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.AncestorChart_I_BowTie), FTM.Shared.GlobalResources.publish_BowTieChart);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.AncestorChart_J_180fan), FTM.Shared.GlobalResources.publish_180Fan);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.AncestorChart_K_Tree), FTM.Shared.GlobalResources.publish_TreeChart);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.AncestorChart_K_ExtendedFamily), FTM.Shared.GlobalResources.publish_ExtendedFamilyTree);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.AncestorChart_M_FanChart), FTM.Shared.GlobalResources.publish_Fan);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.AncestorChart_N_AllInOne), FTM.Shared.GlobalResources.publish_allInOne);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.Register), FTM.Shared.GlobalResources.publish_register);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.GenealogyReport_B_Ahnentafel), FTM.Shared.GlobalResources.publish_ahnentafel);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.GenealogyReport_E_Descendant), FTM.Shared.GlobalResources.publish_register_simple);
 			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FTMReportAhnentafelSimple), FTM.Shared.GlobalResources.publish_ahnentafel_simple);
 			// The NCP register variant deliberately reuses the simple register image under its own
 			// key.
 			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FTMReportRegisterSimpleNCP), FTM.Shared.GlobalResources.publish_register_simple);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FTMIndividualReport), FTM.Shared.GlobalResources.publish_individual_report);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FTMCustomReport), FTM.Shared.GlobalResources.publish_custom);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FTMResearchNotes), FTM.Shared.GlobalResources.publish_research_note);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FTMTaskList), FTM.Shared.GlobalResources.publish_task_list);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FTMDataErrorsReport), FTM.Shared.GlobalResources.publish_data_errors);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FTMIndividualTimeline), FTM.Shared.GlobalResources.publish_timeline);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FTMSurnameBookReport), FTM.Shared.GlobalResources.publish_surname);
-            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.IndexOfIndividualsReport), FTM.Shared.GlobalResources.publish_index_of_individuals);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.PersonReport_A_Individual), FTM.Shared.GlobalResources.publish_individual_report);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.PersonReport_B_Custom), FTM.Shared.GlobalResources.publish_custom);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.PersonReport_C_ResearchNote), FTM.Shared.GlobalResources.publish_research_note);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.PersonReport_E_TaskList), FTM.Shared.GlobalResources.publish_task_list);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.PersonReport_F_DataErrors), FTM.Shared.GlobalResources.publish_data_errors);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.PersonReport_G_Timeline), FTM.Shared.GlobalResources.publish_timeline);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.PersonReport_H_Surname), FTM.Shared.GlobalResources.publish_surname);
+            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.PersonReport_I_ListOfIndividuals), FTM.Shared.GlobalResources.publish_index_of_individuals);
 
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.LDSOrdinanceReport), FTM.Shared.GlobalResources.publish_lds_ordinance);
-            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.LDSOrdinanceSummary), FTM.Shared.GlobalResources.publish_lds_ordinance_summary);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FTMReportFamilyGroupSheet), FTM.Shared.GlobalResources.publish_family_group_sheet);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FTMIndividualsKinshipReport), FTM.Shared.GlobalResources.publish_kinship);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FTMIndividualsMarriageReport), FTM.Shared.GlobalResources.publish_marriage);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FTMIndividualsParentageReport), FTM.Shared.GlobalResources.publish_parentage);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FTMOutlineDescendantReport), FTM.Shared.GlobalResources.publish_outline_descendant);
-            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FTMKekuleDescendantReport), FTM.Shared.GlobalResources.publish_outline_descendant);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FTMReportFamilyViewSheet), FTM.Shared.GlobalResources.publish_family_view);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FTMPlaceUsageReport), FTM.Shared.GlobalResources.publish_place_usage);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FTMSourceUsageReport), FTM.Shared.GlobalResources.publish_source_usage);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.BibliographyReport), FTM.Shared.GlobalResources.publish_source_biobliography);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.DocumentedFactsReport), FTM.Shared.GlobalResources.publish_documented_facts);
-            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.UndocumentedFactsReport), FTM.Shared.GlobalResources.publish_undocumented_facts);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FTMMediaItemReport), FTM.Shared.GlobalResources.publish_media_item);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FTMPhotoAlbumReport), FTM.Shared.GlobalResources.publish_photo_album);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FTMMediaItemUsageReport), FTM.Shared.GlobalResources.publish_media_usage);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FTMCalendar), FTM.Shared.GlobalResources.publish_Calendar);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FTMTextItem), FTM.Shared.GlobalResources.publish_TextItem);//TEXT ITEM Image
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.PersonReport_D_LDS), FTM.Shared.GlobalResources.publish_lds_ordinance);
+            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.PersonReport_D_LDS_Summary), FTM.Shared.GlobalResources.publish_lds_ordinance_summary);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FamilyGroupSheet), FTM.Shared.GlobalResources.publish_family_group_sheet);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.RelationshipReport_B_Kinship), FTM.Shared.GlobalResources.publish_kinship);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.RelationshipReport_C_Marriage), FTM.Shared.GlobalResources.publish_marriage);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.RelationshipReport_D_Parentage), FTM.Shared.GlobalResources.publish_parentage);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.RelationshipReport_E_Outline), FTM.Shared.GlobalResources.publish_outline_descendant);
+            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.RelationshipReport_G_OutlineAncestor), FTM.Shared.GlobalResources.publish_outline_descendant);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.RelationshipReport_F_Family_View), FTM.Shared.GlobalResources.publish_family_view);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.PlaceReport_A_PlaceUsage), FTM.Shared.GlobalResources.publish_place_usage);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.SourceReport_A_Source_Usage), FTM.Shared.GlobalResources.publish_source_usage);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.SourceReport_B_Bibilography), FTM.Shared.GlobalResources.publish_source_biobliography);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.SourceReport_C_Documented_Events), FTM.Shared.GlobalResources.publish_documented_facts);
+            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.SourceReport_D_UnDocumented_Events), FTM.Shared.GlobalResources.publish_undocumented_facts);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.MediaReport_A_MediaItem), FTM.Shared.GlobalResources.publish_media_item);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.MediaReport_B_PhotoAlbum), FTM.Shared.GlobalResources.publish_photo_album);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.MediaReport_C_MediaUsage), FTM.Shared.GlobalResources.publish_media_usage);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.OtherReport_A_Calendar), FTM.Shared.GlobalResources.publish_Calendar);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.OtherReport_B_TextItem), FTM.Shared.GlobalResources.publish_TextItem);//TEXT ITEM Image
 			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FTMFenberaPress), FTM.Shared.GlobalResources.publish_fenbera_press);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FenberaPress_v2), FTM.Shared.GlobalResources.publish_fenbera_press2);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.Books_B_FenberaPress_Start), FTM.Shared.GlobalResources.publish_fenbera_press2);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.Books_C_FenberaPress_Existing), FTM.Shared.GlobalResources.publish_fenbera_press2);
 			// Disabled Press images are stored under the type key with GlobalStrings.Disabled
 			// appended. LoadList builds the same key to find them.
 			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FTMFenberaPress) + GlobalStrings.Disabled, FTM.Shared.GlobalResources.publish_fenbera_press_gray);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FenberaPress_v2) + GlobalStrings.Disabled, FTM.Shared.GlobalResources.publish_fenbera_press2_gray);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FTMGenealogyBook), FTM.Shared.GlobalResources.publish_genealogy_book);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.Books_B_FenberaPress_Start) + GlobalStrings.Disabled, FTM.Shared.GlobalResources.publish_fenbera_press2_gray);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.Books_C_FenberaPress_Existing) + GlobalStrings.Disabled, FTM.Shared.GlobalResources.publish_fenbera_press2_gray);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.Books_A_GenealogyBook), FTM.Shared.GlobalResources.publish_genealogy_book);
+
+			// Saved charts carry the chart options' type names.
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.StandardPedigree), FTM.Shared.GlobalResources.publish_standard_pedigree);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.DescendantChart), FTM.Shared.GlobalResources.publish_descendant);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.Hourglass), FTM.Shared.GlobalResources.publish_hourglass);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.VerticalPedigree), FTM.Shared.GlobalResources.publish_vertical_ancestor);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.HorizontalHourglass), FTM.Shared.GlobalResources.publish_HorizontalHourglass);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.BowTie), FTM.Shared.GlobalResources.publish_BowTieChart);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.Fan180), FTM.Shared.GlobalResources.publish_180Fan);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.Tree), FTM.Shared.GlobalResources.publish_TreeChart);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.ExtendedFamilyChart), FTM.Shared.GlobalResources.publish_ExtendedFamilyTree);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FanChart), FTM.Shared.GlobalResources.publish_Fan);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.AllInOneDescendantAncestorChart), FTM.Shared.GlobalResources.publish_allInOne);
 
 			// These types are filtered out of the type lists unless LDS support is enabled.
 			ldsReports = new List<ChartReportType>(new ChartReportType[] { ChartReportType.LDSOrdinanceReport, ChartReportType.LDSOrdinanceSummary });
@@ -216,7 +231,7 @@ namespace FTM.UI.PublishModule
 								/* When the tree is synced, the Press items are marked as unavailable:
 								 * they are grayed out, checked and shown with the grayed image
 								 */
-								if (chartReportTypeInfo.Type == ChartReportType.FTMFenberaPress || chartReportTypeInfo.Type == ChartReportType.FenberaPress_v2)
+								if (chartReportTypeInfo.Type == ChartReportType.Books_B_FenberaPress_Start || chartReportTypeInfo.Type == ChartReportType.Books_C_FenberaPress_Existing)
 								{
 									titleItem.ForeColor = SystemColors.GrayText;
 									titleItem.Checked = true;
