@@ -800,6 +800,12 @@ namespace FTM
         [EventSubscription("SplashScreenClosed", ThreadOption.UserInterface)]
         public void OnSplashScreenClosed(object sender, EventArgs eventArgs)
         {
+            // The tree named at start (kept in State by FTMApplication.AfterShellCreated) opens as
+            // File > Open opens a tree, once the main window is up.
+            var startupProject = WorkItem.RootWorkItem.State["StartupProject"] as string;
+            if (!string.IsNullOrEmpty(startupProject))
+                OnOpenFtmFile(this, new OpenFtmFileEventArgs(startupProject, false, WorkItem.RootWorkItem.State["StartupProjectRelink"] as string));
+
             // Tree vault failures are ignored so the copilot controller is still notified.
             try
             {
