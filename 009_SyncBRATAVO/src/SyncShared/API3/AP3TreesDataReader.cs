@@ -127,7 +127,8 @@ namespace FTM.Sync.Shared.API3
                 AmtId = _treeId.ToString(),
                 RootPerson = GidHelper.GetIdentifier(response.RootPersonGid),
                 FromAmt = true,
-                CropRects = new List<CropRect>()
+                CropRects = new List<CropRect>(),
+                Version = response.Version
             };
 
             foreach (Model.Person onlinePerson in response.PersonsCollection ?? new List<Model.Person>())
