@@ -13,8 +13,9 @@ using Xunit;
 namespace FTM.Tests
 {
     /// <summary>
-    /// The resource strings the formatters fill (054's fact sentences and kinship terms, 055's
-    /// source templates), read through the code that formats a tree file's people and sources.
+    /// The resource strings the formatters fill (054's fact sentences, kinship terms and relationship
+    /// words, 055's source templates, 023's window title), read through the code that formats a tree
+    /// file's people and sources.
     /// </summary>
     public class ResourceTermsTests : TreeFileTestBase
     {
@@ -75,6 +76,29 @@ namespace FTM.Tests
                 Assert.Equal("first cousin", kinship.Text);
                 dialog.Close();
             }
+        }
+
+        // The main window's title names the open tree before the program's name (FTMController fills
+        // the title format with the tree's name; with no tree FTMForm keeps what follows " - ", the
+        // name the About box and message boxes give); the marriage report and the timelines word a
+        // couple by its nature and status.
+        [Fact]
+        public void TitleNamesTheTreeAndACoupleReadsByItsNatureAndStatus()
+        {
+            var title = string.Format(GlobalStrings.WindowTitle, "Lee Family");
+            Assert.Equal("Lee Family - Product Name", title);
+            Assert.Equal(GlobalStrings.WindowTitleBlank, title.Substring(title.IndexOf(" - ") + 3));
+
+            var dm = Open(true);
+            var couple = dm.Relationships.Create(new RelationshipData
+            {
+                Primary = dm.People.Create(new PersonData { Name = new PersonName("Tom /Lee/"), Sex = Sex.Male }),
+                Secondary = dm.People.Create(new PersonData { Name = new PersonName("Ann /Ray/"), Sex = Sex.Female }),
+            });
+            couple.Nature = RelationshipNature.Spouse;
+            couple.Status = RelationshipStatus.Divorced;
+
+            Assert.Equal("Spouse - Divorced", RelationshipFormatInfo.Format(RelationshipFormatInfo.Info, couple));
         }
     }
 }
