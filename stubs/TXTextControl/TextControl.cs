@@ -1,7 +1,7 @@
 // Stand-in for the TX Text Control document control (TXTextControl.TextControl and the types its
 // callers name): a rich-text box that loads and saves the document as RTF, keeps its text fields
-// where they stand as the text round them is edited, writes at the current selection or input
-// position in the selection's format, and prints the document's text within its page margins
+// and images where they stand as the text round them is edited, writes at the current selection or
+// input position in the selection's format, and prints the document's text within its page margins
 // through the default printer.
 using System;
 using System.Drawing;
@@ -57,6 +57,7 @@ namespace TXTextControl
         public TextControl()
         {
             TextFields = new TextFieldCollection(this);
+            Images = new ImageCollection(this);
             InputFormat = new InputFormat(this);
             ParagraphFormat = new ParagraphFormat(this);
         }
@@ -65,8 +66,8 @@ namespace TXTextControl
 
         public TextFieldCollection TextFields { get; }
 
-        /// <summary>The document's images; the stand-in document holds none.</summary>
-        public ImageCollection Images { get; } = new ImageCollection();
+        /// <summary>The document's images, saved and loaded with it as RTF pictures.</summary>
+        public ImageCollection Images { get; }
 
         /// <summary>The document's links; the stand-in document holds none.</summary>
         public DocumentLinkCollection DocumentLinks { get; } = new DocumentLinkCollection();
@@ -101,9 +102,10 @@ namespace TXTextControl
         public void Load(string data, StringStreamType type)
         {
             TextFields.Clear();
+            Images.Clear();
             _editing = true;
             if (type == StringStreamType.RichTextFormat)
-                Rtf = data;
+                Rtf = Images.ReadPictures(data);
             else
                 Text = data;
             _editing = false;
@@ -112,7 +114,7 @@ namespace TXTextControl
 
         public void Save(out string data, StringStreamType type)
         {
-            data = Rtf;
+            data = Images.WritePictures(Rtf);
         }
 
         /// <summary>
@@ -126,7 +128,7 @@ namespace TXTextControl
             _editing = true;
             Select(start, length);
             if (rtf)
-                SelectedRtf = text;
+                SelectedRtf = Images.ReadPictures(text);
             else
                 SelectedText = text;
             _editing = false;

@@ -1,5 +1,5 @@
 // Stand-in for the TX Text Control text fields and the document's other collections
-// (TXTextControl.TextField, TextFieldCollection, ImageCollection, Image, DocumentLinkCollection):
+// (TXTextControl.TextField, TextFieldCollection, DocumentLinkCollection):
 // a text field is a named run of the document's text, written at the caret when added, whose text
 // can be read and replaced; the fields keep their place as the text round them is edited.
 using System;
@@ -148,21 +148,6 @@ namespace TXTextControl
         private IEnumerable<TextField> InDocumentOrder()
         {
             return _fields.OrderBy(f => f.Start);
-        }
-    }
-
-    /// <summary>An image of the document.</summary>
-    public class Image
-    {
-    }
-
-    /// <summary>The document's images; the stand-in's documents hold none.</summary>
-    public class ImageCollection
-    {
-        /// <summary>The image at the caret: none.</summary>
-        public Image GetItem()
-        {
-            return null;
         }
     }
 
