@@ -367,6 +367,11 @@ namespace FTM.Shared.Controls.FullTextEditor
       {
         InsertInsertableDataItem(textControl, dataManager, (InsertableDataItem)o.DataItem, blockInsert);
       }
+      else if (o.DataItem is IMedia)
+      {
+        InsertPicture(textControl, (IMedia)o.DataItem);
+        _lastItemWasTextField = false;
+      }
       else if (o.DataItem is SmartStoryControlObject)
       {
         var objCont = (SmartStoryControlObject)o.DataItem;
@@ -388,6 +393,20 @@ namespace FTM.Shared.Controls.FullTextEditor
             break;
         }
       }
+    }
+
+    /// <summary>
+    /// Writes the media item's picture (its image file) at the caret, outside any field; a media
+    /// item that is no image file writes nothing.
+    /// </summary>
+    private void InsertPicture(TextControl textControl, IMedia media)
+    {
+      if (!ImageUtils.IsImage(media.Filename))
+      {
+        return;
+      }
+      AdjustInputPositionForTextfield(textControl);
+      textControl.Images.Add(new Image(media.Filename, 0), textControl.InputPosition.TextPosition);
     }
 
     public void AdjustInputPositionForTextfield(TextControl textControl)
