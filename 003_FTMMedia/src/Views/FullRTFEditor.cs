@@ -1,4 +1,6 @@
 using System;
+using System.Drawing;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using FTM.Shared;
@@ -13,7 +15,8 @@ namespace FTM.Media.Views
 {
 	/// <summary>
 	/// The story editor: a text control holding the story's RTF text, into which the story
-	/// options insert their items (TxTextInsertExternalItem) as the text-field helper writes them.
+	/// options insert their items (TxTextInsertExternalItem, or dropped from their panels) as the
+	/// text-field helper writes them.
 	/// </summary>
 	internal class FullRTFEditor : UserControl
 	{
@@ -27,7 +30,9 @@ namespace FTM.Media.Views
 		/// </summary>
 		public FullRTFEditor(string content, WorkItem workItem, CancellationToken ct)
 		{
-			_textBox = new TextControl { Name = "richTextBox", Dock = DockStyle.Fill };
+			_textBox = new TextControl { Name = "richTextBox", Dock = DockStyle.Fill, AllowDrop = true };
+			_textBox.DragEnter += TextBox_DragEnter;
+			_textBox.DragDrop += TextBox_DragDrop;
 			Controls.Add(_textBox);
 			if (!ct.IsCancellationRequested && !string.IsNullOrEmpty(content))
 			{
@@ -60,6 +65,39 @@ namespace FTM.Media.Views
 			foreach (FormattableDataObject o in parts)
 				_fields.InsertObject(_textBox, dataService, o, parts.Length > 1);
 			_fields.ReloadDocumentCitations(_textBox, dataService);
+		}
+
+		private void TextBox_DragEnter(object sender, DragEventArgs e)
+		{
+			e.Effect = DroppedItem(e.Data) != null ? DragDropEffects.Copy : DragDropEffects.None;
+		}
+
+		/// <summary>
+		/// Writes the item dropped where it is dropped, as the insert button writes it.
+		/// </summary>
+		private void TextBox_DragDrop(object sender, DragEventArgs e)
+		{
+			object item = DroppedItem(e.Data);
+			if (item == null)
+				return;
+			_textBox.Select(_textBox.GetCharIndexFromPosition(_textBox.PointToClient(new Point(e.X, e.Y))), 0);
+			InsertItem(this, new EventArgs<object>(item));
+		}
+
+		/// <summary>
+		/// The item a panel drags (one part or an array of parts), or the media of the tree whose
+		/// files the media panel's list drags; null for anything else.
+		/// </summary>
+		private object DroppedItem(IDataObject data)
+		{
+			if (data.GetDataPresent(typeof(FormattableDataObject)))
+				return data.GetData(typeof(FormattableDataObject));
+			if (data.GetDataPresent(typeof(FormattableDataObject[])))
+				return data.GetData(typeof(FormattableDataObject[]));
+			var files = data.GetData(DataFormats.FileDrop) as string[];
+			var media = files?.Select(file => _workItem.Services.Get<IDataService>().Media.GetMediaByFileName(file, true))
+				.Where(m => m != null).Select(m => new FormattableDataObject(m)).ToArray();
+			return media?.Length > 0 ? media : null;
 		}
 
 		protected override void Dispose(bool disposing)
