@@ -141,7 +141,7 @@ namespace FTM.Tests
         internal static IEnumerable<Control> AllControls(Control parent) =>
             parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
 
-        private static void Pump(Func<bool> done, QueueContext context)
+        internal static void Pump(Func<bool> done, QueueContext context)
         {
             var until = DateTime.Now.AddSeconds(20);
             while (!done() && DateTime.Now < until)

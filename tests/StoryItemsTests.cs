@@ -31,13 +31,26 @@ namespace FTM.Tests
         // gets the dialog's work item and the dialog once it is up.
         internal static void InStoryDialog(DataManager dm, string file, Action<WorkItem, Form> body)
         {
+            InStoryDialog(dm, NewStory(dm, file), body);
+        }
+
+        // A new (empty) story file added to the tree.
+        internal static IMedia NewStory(DataManager dm, string file)
+        {
             using (var box = new RichTextBox())
                 File.WriteAllText(file, box.Rtf);
-            var story = BusinessRules.Media.Add(dm, new List<string> { file }).Single();
+            return BusinessRules.Media.Add(dm, new List<string> { file }).Single();
+        }
+
+        // Opens the story dialog, as the Media module does, on a story of the tree; services adds
+        // the root's services besides the tree.
+        internal static void InStoryDialog(DataManager dm, IMedia story, Action<WorkItem, Form> body, Action<WorkItem> services = null)
+        {
             OnUiThread(() =>
             {
                 var root = new WorkItem();
                 root.Services.Add<IDataService>(dm);
+                services?.Invoke(root);
                 var workItem = root.WorkItems.AddNew<ControlledWorkItem<StoryDialogController>>();
                 workItem.Controller.Story = story;
                 Modal(() => workItem.Run(), dialog =>
