@@ -1,19 +1,25 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
 using FTM.Sync.Shared;
 using FTM.UI.PlanModule;
+using Newtonsoft.Json;
 using Sync.BRATAVO;
-using Sync.BRATAVO.JSON;
 using Sync.BRATAVO.Model;
+using WebServiceProxies.API3.Authorization;
+using WebServiceProxies.API3.ServiceProvider;
 using Xunit;
 
 namespace FTM.Tests
 {
     /// <summary>
-    /// P90 download an online tree: the download service's answer imported as the bulk download
+    /// P90 download an online tree: 044's DownloadFullTreeServiceProvider downloads the tree from
+    /// a server stand-in as the bulk download dialog calls it, and the answer is imported as the
     /// dialog imports it (SyncImportController's second constructor, 011's
-    /// VeldaniaSyncImportProvider with 009's AP3TreesDataReader). The tree service has no
-    /// stand-in, so the answer is made as 044's DownloadFullTreeServiceProvider makes it.
+    /// VeldaniaSyncImportProvider with 009's AP3TreesDataReader).
     /// </summary>
     [Collection("SyncEngine")]
     public class DownloadVersionTests : TreeFileTestBase
@@ -33,19 +39,70 @@ namespace FTM.Tests
         // The downloaded tree carries the version of the data it holds, which the import provider
         // checks: the new tree file holds the online tree's people.
         [Fact]
-        public void DownloadedTreeImportedThroughTheImportProviderHoldsItsPeople()
+        public void TreeDownloadedFromTheServerAndImportedThroughTheImportProviderHoldsItsPeople()
         {
-            var download = new API3DownloadTreeResponse { Version = ATM3Settings.CurrentVersion };
-            download.PersonsCollection.Add(OnlinePerson("1", "John", Gender.GEnum.Male));
-            download.PersonsCollection.Add(OnlinePerson("2", "Ann", Gender.GEnum.Female));
+            // The server answers the person count, list and records with the two people, and every
+            // other request (sources, repositories, trees, media) with an empty answer.
+            var people = new List<Person> { OnlinePerson("1", "John", Gender.GEnum.Male), OnlinePerson("2", "Ann", Gender.GEnum.Female) };
+            var persons = JsonConvert.SerializeObject(new ContainerResponse(new Container(people)) { ServerDateTime = DateTime.UtcNow });
+            var replies = new Dictionary<string, string>
+            {
+                ["/btas/io/GetTreeDownloadCounts"] = "{\"PersonasCount\":2,\"ObjectsCount\":0}",
+                ["/btas/io/ListTreePersons"] = persons,
+                ["/btas/person/getpersons"] = persons
+            };
+            var asked = new List<string>();
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            string url = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            var server = new HttpListener();
+            server.Prefixes.Add(url + "/");
+            server.Start();
+            Task.Run(() =>
+            {
+                while (server.IsListening)
+                {
+                    HttpListenerContext context;
+                    try { context = server.GetContext(); } catch (Exception) { return; }
+                    string path = context.Request.Url.AbsolutePath;
+                    lock (asked) asked.Add(path);
+                    var reply = System.Text.Encoding.UTF8.GetBytes(replies.TryGetValue(path, out var json) ? json : "{}");
+                    context.Response.ContentType = "application/json";
+                    context.Response.OutputStream.Write(reply, 0, reply.Length);
+                    context.Response.Close();
+                }
+            });
+            string keptUrl = ATM3Settings.Fenbera_API_URL;
+            WebServiceProxies.SyncService.API3ThrottleManager.SetWorkItem(new Microsoft.Practices.CompositeUI.WorkItem());
+            try
+            {
+                ATM3Settings.Fenbera_API_URL = url;
+                var token = new API3Token { access_token = "token", token_type = "Bearer", expires_in = "3600", refresh_expires_in = "90000" };
+                WebServiceProxies.FTMSecurity.SetCredentials(new WebServiceProxies.FTMSecurityContext(
+                    new System.IdentityModel.Tokens.UserNameSecurityToken("member", "secret"), token));
 
-            var syncManager = new FTM.Sync.Manager.SyncManager();
-            var controller = new SyncImportController(4204, download, null, _file, syncManager, null, LinkedUnlinkedAction.Unlinked, null, null, false);
-            string failure = null;
-            controller.ImportFailed += (s, e) => failure = e.Data;
-            Assert.True(controller.RunImport(), failure);
+                // The dialog's download step.
+                var provider = new DownloadFullTreeServiceProvider(4204);
+                provider.InitializeResponseObjectsPool();
+                var download = provider.SendRequest(() => false);
+                provider.ReleaseResponseObjectsPool();
+                Assert.False(provider.HasErrors, string.Join(" ", asked));
 
-            Assert.Equal(new[] { "Ann", "John" }, Open(false).People.GetAll().Select(p => p.Name.GivenName).OrderBy(n => n));
+                var controller = new SyncImportController(4204, download, null, _file, new FTM.Sync.Manager.SyncManager(), null, LinkedUnlinkedAction.Unlinked, null, null, false);
+                string failure = null;
+                controller.ImportFailed += (s, e) => failure = e.Data;
+                Assert.True(controller.RunImport(), failure);
+
+                Assert.Equal(new[] { "Ann", "John" }, Open(false).People.GetAll().Select(p => p.Name.GivenName).OrderBy(n => n));
+            }
+            finally
+            {
+                ATM3Settings.Fenbera_API_URL = keptUrl;
+                WebServiceProxies.FTMSecurity.SetCredentials(WebServiceProxies.FTMSecurity.DefaultCredentials);
+                WebServiceProxies.SyncService.API3ThrottleManager.SetWorkItem(null);
+                server.Close();
+            }
         }
     }
 }
