@@ -225,11 +225,11 @@ namespace FTM.UI.PublishModule
         // items, the event that selects the saved publication.
         public IPublication SelectItem(ChartReportGroup group, string displayableText, IPublication pub)
         {
-            // Both are reset first; only the Book and NewBook branches below set them again.
+            // Both are reset first; only the saved books and books branches below set them again.
             _savedBook = null;
             _createNewBook = false;
 
-            WorkItem.RootWorkItem.State["BookMode"] = group.Equals(ChartReportGroup.Book);
+            WorkItem.RootWorkItem.State["BookMode"] = group.Equals(ChartReportGroup.SavedBooks);
 
             ChartReportTypeInfo value;
             if (pub == null)
@@ -247,19 +247,19 @@ namespace FTM.UI.PublishModule
             // subscribers see the type before the saved data.
             this.OnPublish_Chart_Report_Selected(null);
 
-            if (group.Equals(ChartReportGroup.UserPreset))
+            if (group.Equals(ChartReportGroup.SavedChart))
             {
                 SelectSavedPublication(_chartReportTypesList.SelectedItem.Publication);
-            } else if (group.Equals(ChartReportGroup.Preset))
+            } else if (group.Equals(ChartReportGroup.SavedReports))
             {
                 SelectSavedPublication(_chartReportTypesList.SelectedItem.Publication);
-            }else if(group.Equals(ChartReportGroup.Book))
+            }else if(group.Equals(ChartReportGroup.SavedBooks))
             {
                 _savedBook = _chartReportTypesList.SelectedItem.Publication;
                 SelectSavedPublication(_chartReportTypesList.SelectedItem.Publication);
-            }else if (group.Equals(ChartReportGroup.NewBook))
+            }else if (group.Equals(ChartReportGroup.Books))
             {
-                // NewBook sets book mode and only marks a book as pending. The save dialog opens
+                // A book row sets book mode and only marks a book as pending. The save dialog opens
                 // later, in ActivateChartDetails.
                 WorkItem.RootWorkItem.State["BookMode"] = true;
                 _createNewBook = true;
@@ -285,7 +285,7 @@ namespace FTM.UI.PublishModule
             _chartReportTypesList.Select(group, value);
             this.OnPublish_Chart_Report_Selected(null);
 
-            if (group.Equals(ChartReportGroup.UserPreset) || group.Equals(ChartReportGroup.Preset) || group.Equals(ChartReportGroup.Book))
+            if (group.Equals(ChartReportGroup.SavedChart) || group.Equals(ChartReportGroup.SavedReports) || group.Equals(ChartReportGroup.SavedBooks))
                 SelectSavedPublication(_chartReportTypesList.SelectedItem.Publication);
         }
 
@@ -371,7 +371,7 @@ namespace FTM.UI.PublishModule
                 // publication. Cancelling leaves the panels closed.
                 if (_createNewBook)
                 {
-                    var savedBook = new PublicationData { Category = PublicationCategory.Book, Type = BooksChartResource.Books_A_GenealogyBook };
+                    var savedBook = new PublicationData { Category = PublicationCategory.Book, Type = BasePublicationType.TypeString(ChartReportType.BOOK) };
                     using (var dialog = new SaveBookDialog("", _pubManagerAssistant, savedBook, SavedPublicationsResources.K_SavedBooks, false))
                     {
                         if (dialog.ShowDialog() == DialogResult.OK)
@@ -557,7 +557,7 @@ namespace FTM.UI.PublishModule
                     // Books are renamed through the save-book dialog in rename mode, and the
                     // rename is applied only on OK. Charts and reports rename through their own
                     // dialog; any other category does nothing.
-                    var savedBook = new PublicationData { Category = PublicationCategory.Book, Type = BooksChartResource.Books_A_GenealogyBook };
+                    var savedBook = new PublicationData { Category = PublicationCategory.Book, Type = BasePublicationType.TypeString(ChartReportType.BOOK) };
                     using (var dialog = new SaveBookDialog(savedPublication.Name, _pubManagerAssistant, savedBook, SavedPublicationsResources.K_SavedBooks, true))
                     {
                         if (dialog.ShowDialog() == DialogResult.OK)

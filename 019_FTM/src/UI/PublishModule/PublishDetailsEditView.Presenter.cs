@@ -309,9 +309,10 @@ namespace FTM.UI.PublishModule {
                         LoadReportOptionsViewControl(chartReportType, (bool)WorkItem.RootWorkItem.State["BookMode"]);
                         break;
                     case ChartReportGroup.Books:
+                    case ChartReportGroup.SavedBooks:
                     case ChartReportGroup.Textitem:
-                        // Books and text items have no options editor, so the current one
-                        // is dropped and the side panels are hidden.
+                        // Books (new or saved) and text items have no options editor, so the
+                        // current one is dropped and the side panels are hidden.
                         if (_editControl != null) {
                             _editControl.Visible = false;
                             hideRightPanel = true;
