@@ -97,6 +97,23 @@ namespace FTM.UI.PublishModule
 			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FanChart), FTM.Shared.GlobalResources.publish_Fan);
 			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.AllInOneDescendantAncestorChart), FTM.Shared.GlobalResources.publish_allInOne);
 
+			// A book's title page, table of contents, index and placeholder are listed with the
+			// saved reports, saved books as BOOK.
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.OtherReport_C_TitlePage), FTM.Shared.GlobalResources.publish_book_TitlePage);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.OtherReport_D_TableOfContents), FTM.Shared.GlobalResources.publish_book_TOC);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.OtherReport_E_Index), FTM.Shared.GlobalResources.publish_book_Index);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.OtherReport_F_PlaceHolder), FTM.Shared.GlobalResources.publish_book_Placeholder);
+			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.BOOK), FTM.Shared.GlobalResources.publish_genealogy_book);
+			// Saved reports carry the report option models' type names: each has the picture of
+			// the list's report it stands for.
+			foreach (ChartReportType listType in Enum.GetValues(typeof(ChartReportType)))
+			{
+				string optionsKey = BasePublicationType.TypeString(ChartReportTypeInfo.MapReportOptionsType(listType));
+				int index = imageListChartExamples.Images.IndexOfKey(BasePublicationType.TypeString(listType));
+				if (index != -1 && !imageListChartExamples.Images.ContainsKey(optionsKey))
+					imageListChartExamples.Images.Add(optionsKey, imageListChartExamples.Images[index]);
+			}
+
 			// These types are filtered out of the type lists unless LDS support is enabled.
 			ldsReports = new List<ChartReportType>(new ChartReportType[] { ChartReportType.LDSOrdinanceReport, ChartReportType.LDSOrdinanceSummary });
 		}
@@ -208,9 +225,9 @@ namespace FTM.UI.PublishModule
                         // never appear as their own rows in the type lists.
                         if (chartReportTypeInfo.DisplayableText != null && chartReportTypeInfo.DisplayableText != "" &&
 					 chartReportTypeInfo.Type != ChartReportType.PersonalStory &&
-					 chartReportTypeInfo.Type != ChartReportType.FTMTitlePage &&
-					 chartReportTypeInfo.Type != ChartReportType.FTMTableOfContents &&
-					 chartReportTypeInfo.Type != ChartReportType.FTMIndex &&
+					 chartReportTypeInfo.Type != ChartReportType.OtherReport_C_TitlePage &&
+					 chartReportTypeInfo.Type != ChartReportType.OtherReport_D_TableOfContents &&
+					 chartReportTypeInfo.Type != ChartReportType.OtherReport_E_Index &&
 					 chartReportTypeInfo.Type != ChartReportType.FTMIndividualHalfFanChart &&
 					 chartReportTypeInfo.Type != ChartReportType.FTMReportRegister &&
 					 chartReportTypeInfo.Type != ChartReportType.FTMReportRegisterSimple &&
