@@ -236,6 +236,39 @@ namespace FTM.UI.PublishModule
             imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.Books_B_FenberaPress_Start) + GlobalStrings.Disabled, GlobalResources.publish_fenbera_press2_gray);
             imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.Books_C_FenberaPress_Existing) + GlobalStrings.Disabled, GlobalResources.publish_fenbera_press2_gray);
             imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.Books_A_GenealogyBook), GlobalResources.publish_genealogy_book);
+            // Saved books are typed BOOK.
+            dicChartDesc.Add(BasePublicationType.TypeString(ChartReportType.BOOK), ChartTypeDescriptions.Books_GenealogyBook);
+            imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.BOOK), GlobalResources.publish_genealogy_book);
+
+            // Charts saved from the chart options carry the options' type names.
+            ChartReportType[,] optionsCharts = {
+                { ChartReportType.StandardPedigree, ChartReportType.AncestorChart_A_Pedigree },
+                { ChartReportType.DescendantChart, ChartReportType.AncestorChart_B_Descendant },
+                { ChartReportType.Hourglass, ChartReportType.AncestorChart_D_Hourglass },
+                { ChartReportType.VerticalPedigree, ChartReportType.AncestorChart_E_VerticalPedigree },
+                { ChartReportType.HorizontalHourglass, ChartReportType.AncestorChart_G_HorizontalHourglass },
+                { ChartReportType.BowTie, ChartReportType.AncestorChart_I_BowTie },
+                { ChartReportType.Fan180, ChartReportType.AncestorChart_J_180fan },
+                { ChartReportType.Tree, ChartReportType.AncestorChart_K_Tree },
+                { ChartReportType.ExtendedFamilyChart, ChartReportType.AncestorChart_K_ExtendedFamily },
+                { ChartReportType.FanChart, ChartReportType.AncestorChart_M_FanChart },
+                { ChartReportType.AllInOneDescendantAncestorChart, ChartReportType.AncestorChart_N_AllInOne } };
+            for (int i = 0; i < optionsCharts.GetLength(0); i++)
+            {
+                string listKey = BasePublicationType.TypeString(optionsCharts[i, 1]), optionsKey = BasePublicationType.TypeString(optionsCharts[i, 0]);
+                dicChartDesc.Add(optionsKey, dicChartDesc[listKey]);
+                imageListChartExamples.Images.Add(optionsKey, imageListChartExamples.Images[listKey]);
+            }
+            // Saved reports carry the report option models' type names.
+            foreach (ChartReportType listType in Enum.GetValues(typeof(ChartReportType)))
+            {
+                string listKey = BasePublicationType.TypeString(listType), optionsKey = BasePublicationType.TypeString(ChartReportTypeInfo.MapReportOptionsType(listType));
+                if (dicChartDesc.ContainsKey(listKey) && !dicChartDesc.ContainsKey(optionsKey))
+                {
+                    dicChartDesc.Add(optionsKey, dicChartDesc[listKey]);
+                    imageListChartExamples.Images.Add(optionsKey, imageListChartExamples.Images[listKey]);
+                }
+            }
 
             // Colours are applied once here and again whenever the user-interface settings change.
             SetDisplayColors();
@@ -292,7 +325,8 @@ namespace FTM.UI.PublishModule
             btnCreate.Visible = true;
             if (savedPublication != null)
             {
-                ChartReportTypeInfo info = ChartReportTypeInfo.Generate(savedPublication);
+                // Listed under the saved group of its category.
+                ChartReportTypeInfo info = ChartReportTypeInfo.GenerateSavedInfo(savedPublication);
 
                 BasePublicationType bptype = new BasePublicationType();
                 string key = BasePublicationType.TypeString(info.Type);
@@ -310,7 +344,7 @@ namespace FTM.UI.PublishModule
                 linkDestination.Tag = "";
                 switch (info.Group)
                 {
-                    case ChartReportGroup.Charts:
+                    case ChartReportGroup.SavedChart:
                         // Appends the saved name and creation date below the type description.
                         // ToLocalTime treats an Unspecified kind as UTC and leaves a Local one
                         // unchanged.
@@ -321,20 +355,13 @@ namespace FTM.UI.PublishModule
                         // group's type word.
                         btnCreate.Text = String.Format(GlobalStrings.OpenCombined, GlobalStrings.ChartType);
                         break;
-                    case ChartReportGroup.Genealogy:
-                    case ChartReportGroup.People:
-                    case ChartReportGroup.Relationship:
-                    case ChartReportGroup.Place:
-                    case ChartReportGroup.Media:
-                    case ChartReportGroup.Source:
-                    case ChartReportGroup.OtherGeneral:
-                    case ChartReportGroup.FenberaReports:
+                    case ChartReportGroup.SavedReports:
                         sDesc += "\n \n" + String.Format(GlobalStrings.SavedReportChartNameLabel, GlobalStrings.ReportType) + " \n" +
                             savedPublication.Name + "\n \n" + GlobalStrings.SavedPublicationCreationDate + "\n" +
 							savedPublication.CreateDate.ToLocalTime();
                         btnCreate.Text = String.Format(GlobalStrings.OpenCombined, GlobalStrings.ReportType);
                         break;
-                    case ChartReportGroup.Book:
+                    case ChartReportGroup.SavedBooks:
                         sDesc += "\n \n" + String.Format(GlobalStrings.SavedReportChartNameLabel, GlobalStrings.BookType) + " \n" +
                             savedPublication.Name + "\n \n" + GlobalStrings.SavedPublicationCreationDate + "\n" +
 							savedPublication.CreateDate.ToLocalTime();
@@ -402,6 +429,14 @@ namespace FTM.UI.PublishModule
                 case ChartReportGroup.Books:
                     btnCreate.Text = String.Format(GlobalStrings.CreateChartReport, GlobalStrings.BookType);
                     break;
+                case ChartReportGroup.SavedChart:
+                case ChartReportGroup.SavedReports:
+                case ChartReportGroup.SavedBooks:
+                    // A saved chart, report or book shows its saved name and date, and its button
+                    // opens it.
+                    ((IPublishCollectionInfoView)this).SavedPublicationSelected(item.Publication);
+                    this.Update();
+                    return;
                 default:
                     btnCreate.Text = GlobalStrings.CreateWithAmpersand;
                     break;

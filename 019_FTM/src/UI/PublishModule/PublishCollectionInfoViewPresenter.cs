@@ -122,9 +122,10 @@ namespace FTM.UI.PublishModule
 
             _savedPublication = e.Data;
             // The view updates for any selection while the work item is inactive. Otherwise it
-            // updates only for genealogy books, so a null publication updates it only when the
-            // work item is inactive.
-            if ((_workItem.Status == WorkItemStatus.Inactive) || (_savedPublication != null && _savedPublication.Type == BooksChartResource.Books_A_GenealogyBook))
+            // updates only for saved books (chosen in book mode, where the chart and report
+            // selection leaves the panel as it is), so a null publication updates it only when
+            // the work item is inactive.
+            if ((_workItem.Status == WorkItemStatus.Inactive) || (_savedPublication != null && _savedPublication.Category == PublicationCategory.Book))
             {
                 _view.SavedPublicationSelected(_savedPublication);
             }

@@ -327,7 +327,7 @@ namespace FTM.UI.PublishModule
             // Only the saved-item groups depend on the database. When the view is hidden the list
             // is cleared rather than reloaded, so it gets filled again when the category is next
             // chosen.
-            if (_group == ChartReportGroup.Book || _group == ChartReportGroup.UserPreset || _group == ChartReportGroup.Preset)
+            if (_group == ChartReportGroup.SavedBooks || _group == ChartReportGroup.SavedChart || _group == ChartReportGroup.SavedReports)
                 if (View.IsVisible)
                 {
                     View.LoadList(_group);
