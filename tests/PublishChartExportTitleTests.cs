@@ -122,29 +122,34 @@ namespace FTM.Tests
                 Xml = new PersistableBook(new BookProperties { BookTitle = "Lee family" }).GetXml() });
             WorkItem details = ModuleWorkItem(root, "DetailsWorkItem");
             var outline = (PublishDetailsBookOutlineView)details.Items["PublishDetailsBookOutlineView"];
-            var presenter = details.Items.FindByType<PublishDetailsBookOutlineViewPresenter>().Single();
             ProjectSettingsProvider.DataProvider = dm.NextDB;
             try
             {
                 outline.LoadSavedBook(book);
                 foreach (ChartReportType type in types)
-                {
-                    var chart = PublishList(root).Single(i => i.Type == type);
-                    ModalDialogs.Modal(() => presenter.LaunchAddBookItems(), dialog =>
-                    {
-                        var groups = (ListView)dialog.Controls.Find("listView1", true).Single();
-                        groups.Items.Cast<ListViewItem>().Single(i => i.Text == ChartReportTypeInfo.MapDisplayableGroup(chart.Group)).Selected = true;
-                        var items = (ListView)dialog.Controls.Find("listView2", true).Single();
-                        items.Items.Cast<ListViewItem>().Single(i => i.Text == chart.DisplayableText).Selected = true;
-                        ((Button)dialog.Controls.Find("buttonOK", true).Single()).PerformClick();
-                    });
-                }
+                    AddToBook(root, type);
             }
             finally
             {
                 ProjectSettingsProvider.DataProvider = null;
             }
             return book;
+        }
+
+        // The Publish list's item of the type added to the book the outline has loaded, through
+        // the outline's add-item dialog.
+        internal static void AddToBook(WorkItem root, ChartReportType type)
+        {
+            var presenter = ModuleWorkItem(root, "DetailsWorkItem").Items.FindByType<PublishDetailsBookOutlineViewPresenter>().Single();
+            var chart = PublishList(root).Single(i => i.Type == type);
+            ModalDialogs.Modal(() => presenter.LaunchAddBookItems(), dialog =>
+            {
+                var groups = (ListView)dialog.Controls.Find("listView1", true).Single();
+                groups.Items.Cast<ListViewItem>().Single(i => i.Text == ChartReportTypeInfo.MapDisplayableGroup(chart.Group)).Selected = true;
+                var items = (ListView)dialog.Controls.Find("listView2", true).Single();
+                items.Items.Cast<ListViewItem>().Single(i => i.Text == chart.DisplayableText).Selected = true;
+                ((Button)dialog.Controls.Find("buttonOK", true).Single()).PerformClick();
+            });
         }
 
         // Takes the pages the book builder hands on, as an export's page sink does (theirs need WPF).
