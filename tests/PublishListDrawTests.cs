@@ -29,7 +29,8 @@ namespace FTM.Tests
         // P80-P82: with a book of a kinship report, a pedigree and a title page saved, each
         // category of the list is chosen and each of its rows drawn as the list's owner draw
         // draws it (the list's draw handler takes the row's picture); the title page is no row of
-        // the other reports, the book's items and the book are listed under the saved categories.
+        // the other reports, nor are the LDS reports without LDS support; the book's items and the
+        // book are listed under the saved categories.
         [Fact]
         public void EachCategoryIsDrawnRowByRow()
         {
@@ -53,6 +54,8 @@ namespace FTM.Tests
                 }
                 // The book's title page is no row of its own among the other reports.
                 Assert.Equal(new[] { OtherReportsResource.OtherReport_A_Calendar, OtherReportsResource.OtherReport_B_TextItem }, Listed(collection, ChartTypeResources.H_Other));
+                // The LDS reports are listed only with LDS support on (off by default).
+                Assert.DoesNotContain(PersonReportsResource.PersonReport_D_LDS, Listed(collection, ChartTypeResources.C_Person));
                 Assert.Equal(new[] { "Lee family" }, Listed(collection, SavedPublicationsResources.K_SavedBooks));
                 Assert.Equal(2, Listed(collection, SavedPublicationsResources.J_SavedReports).Length);
                 Assert.Single(Listed(collection, SavedPublicationsResources.I_SavedCharts));

@@ -115,7 +115,7 @@ namespace FTM.UI.PublishModule
 			}
 
 			// These types are filtered out of the type lists unless LDS support is enabled.
-			ldsReports = new List<ChartReportType>(new ChartReportType[] { ChartReportType.LDSOrdinanceReport, ChartReportType.LDSOrdinanceSummary });
+			ldsReports = new List<ChartReportType>(new ChartReportType[] { ChartReportType.PersonReport_D_LDS, ChartReportType.PersonReport_D_LDS_Summary });
 		}
 
 		#endregion Construction
