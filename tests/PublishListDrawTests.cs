@@ -103,7 +103,7 @@ namespace FTM.Tests
 
         // The chart in the options made and saved with their Save under the name given, else the
         // one its dialog suggests.
-        private static string SaveChart(WorkItem root, PublishDetailsChartOptionsView options, string name = null)
+        internal static string SaveChart(WorkItem root, PublishDetailsChartOptionsView options, string name = null)
         {
             options.GenerateChart(false);
             var save = ControlsOf(options).OfType<ToolStrip>().SelectMany(t => t.Items.Cast<ToolStripItem>()).Single(i => i.Name == "toolStripButtonSaveChart");

@@ -152,5 +152,39 @@ namespace FTM.Tests
                 Assert.Equal(tomId, chart.RootPerson.ID);
             });
         }
+
+        // The pedigree created from the list and saved with the chart options' Save, then, back in
+        // the list, the relationship chart created (its report view replaces the options), and the
+        // descendant chart created, set to three generations and saved the same way: the second
+        // save stores the descendant chart with its three generations, as it opens again.
+        [Fact]
+        public void EachSaveFromTheChartOptionsStoresTheChartShown()
+        {
+            ModalDialogs.OnUiThread(() =>
+            {
+                var dm = Open(true);
+                IPerson ann = PublishChartJobTests.Family(dm);
+                WorkItem root = PublishModule(dm, ann.GetParents().Single().Primary.GetParents().Single().Primary);
+                foreach (var type in new[] { ChartReportType.AncestorChart_A_Pedigree, ChartReportType.AncestorChart_F_Relationship, ChartReportType.AncestorChart_B_Descendant })
+                {
+                    var collection = PublishBookListTests.Collection(root);
+                    PublishBookListTests.Click(collection.Categories, ChartTypeResources.A_Charts);
+                    PublishBookListTests.Click(collection.Rows, PublishList(root).Single(c => c.Type == type).DisplayableText);
+                    collection.List.CreateChartReport();
+                    var editView = ModuleWorkItem(root, "DetailsWorkItem").Items.FindByType<PublishDetailsEditView>().Single();
+                    if (type == ChartReportType.AncestorChart_F_Relationship) continue;
+                    var options = (PublishDetailsChartOptionsView)editView.Controls.Find("panelEditView", true).Single().Controls[0];
+                    if (type == ChartReportType.AncestorChart_B_Descendant)
+                        ControlsOf(options).OfType<NumericUpDown>().Single(n => n.Name == "numericUpDownGenerations").Value = 3;
+                    PublishListDrawTests.SaveChart(root, options);
+                }
+                var saved = dm.Publications.GetAll().Last().ID;
+                PublishList(root).LoadListModelWithAllSavedItems();
+                Choose(root, PublishList(root).Single(c => c.Publication != null && c.Publication.ID == saved));
+                var chart = ((PublishDetailsPreviewView)ModuleWorkItem(root, "DetailsWorkItem").Items["PublishDetailsPreviewView"]).Presenter.ChartOptions;
+                Assert.Equal(ChartReportType.DescendantChart, chart.ChartReportType);
+                Assert.Equal(3, chart.Generations);
+            });
+        }
     }
 }

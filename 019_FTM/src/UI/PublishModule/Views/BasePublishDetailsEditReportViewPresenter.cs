@@ -1019,7 +1019,7 @@ public abstract class BasePublishDetailsEditReportViewPresenter(
             // use.
             _persistableReport = new PersistableReport(_options);
             var publication = new PublicationData();
-            publication.Category = PublicationCategory.Book;
+            publication.Category = PublicationCategory.Report;
             publication.Type = _options.ReportTypeName;
             publication.Xml = _persistableReport.GetXml();
 
