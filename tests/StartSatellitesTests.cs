@@ -18,6 +18,8 @@ namespace FTM.Tests
     /// <summary>
     /// The pieces the main program starts beside its main window (004).
     /// </summary>
+    // Sets the online service's address and locations that the other online tests set too.
+    [Collection("SyncEngine")]
     public class StartSatellitesTests
     {
         // The copilot log keeps each traced event with the tree open at the time, in the user's settings folder;

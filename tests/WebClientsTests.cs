@@ -11,6 +11,8 @@ using Fb = Fenbera.PersonModel;
 
 namespace FTM.Tests
 {
+    // Sets the online service's address and locations that the other online tests set too.
+    [Collection("SyncEngine")]
     public class WebClientsTests
     {
         static Fact FsFact(FactType type, string date, string place)

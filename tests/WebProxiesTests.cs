@@ -12,6 +12,8 @@ using Xunit;
 
 namespace FTM.Tests
 {
+    // Sets the online service's address and locations that the other online tests set too.
+    [Collection("SyncEngine")]
     public class WebProxiesTests
     {
         class HeaderResponse : WebResponse

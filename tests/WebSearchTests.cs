@@ -11,6 +11,8 @@ namespace FTM.Tests
     /// P94 web search: a record is fetched through the search proxy from a local listener standing
     /// for the record service, and the record service's answer is turned into the search record.
     /// </summary>
+    // Sets the online service's address and locations that the other online tests set too.
+    [Collection("SyncEngine")]
     public class WebSearchTests
     {
         const string RecordJson =
