@@ -40,9 +40,9 @@ namespace FTM.Tests
         internal static void Click(ListView list, string text) => list.Items.Cast<ListViewItem>().Single(i => i.Text == text).Selected = true;
 
         // "A Genealogy Book" chosen under Books and created: the save dialog names it, and it opens
-        // in book mode in the outline, where a pedigree is added; on the reopened tree the book,
-        // listed under Saved Books (the info panel offering to open it), opens from its row in
-        // book mode with its pedigree (and no options editor).
+        // in book mode in the outline; on the reopened tree the book, still empty, listed under
+        // Saved Books (the info panel offering to open it), opens from its row in book mode (and
+        // no options editor), where a pedigree is added, and the saved book keeps it.
         [Fact]
         public void BookMadeFromTheBooksRowReopensFromSavedBooksWithItsItems()
         {
@@ -68,7 +68,6 @@ namespace FTM.Tests
                     Assert.Equal(PublicationCategory.Book, dm.Publications.GetAll().Single(p => p.Name == "Lee family").Category);
                     Assert.True((bool)root.State["BookMode"]);
                     Assert.Equal("Lee family", outline.Controls.OfType<Label>().Single().Text);
-                    AddToBook(root, ChartReportType.AncestorChart_A_Pedigree);
                 }
                 finally
                 {
@@ -91,19 +90,22 @@ namespace FTM.Tests
                     var info = ModuleWorkItem(root, "CollectionWorkItem").Items.FindByType<PublishCollectionInfoView>().Single();
                     Assert.Equal(string.Format(GlobalStrings.OpenCombined, GlobalStrings.BookType), info.Controls.Find("btnCreate", true).Single().Text);
                     collection.List.CreateChartReport();
+                    WorkItem details = ModuleWorkItem(root, "DetailsWorkItem");
+                    var outline = (PublishDetailsBookOutlineView)details.Items["PublishDetailsBookOutlineView"];
+                    Assert.True((bool)root.State["BookMode"]);
+                    Assert.Equal("Lee family", outline.Controls.OfType<Label>().Single().Text);
+                    Assert.Empty(outline.Controls.OfType<ListView>().Single().Items);
+                    var editView = details.Items.FindByType<PublishDetailsEditView>().Single();
+                    Assert.Empty(editView.Controls.Find("panelEditView", true).Single().Controls);
+                    AddToBook(root, ChartReportType.AncestorChart_A_Pedigree);
                 }
                 finally
                 {
                     ProjectSettingsProvider.DataProvider = null;
                 }
-                WorkItem details = ModuleWorkItem(root, "DetailsWorkItem");
-                var outline = (PublishDetailsBookOutlineView)details.Items["PublishDetailsBookOutlineView"];
-                Assert.True((bool)root.State["BookMode"]);
-                Assert.Equal("Lee family", outline.Controls.OfType<Label>().Single().Text);
-                IPublication item = (IPublication)outline.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>().Single().Tag;
-                Assert.Equal(ChartReportType.AncestorChart_A_Pedigree, BasePublicationType.Type(item.Type));
-                var editView = details.Items.FindByType<PublishDetailsEditView>().Single();
-                Assert.Empty(editView.Controls.Find("panelEditView", true).Single().Controls);
+                var book = new PersistableBook(new BookProperties());
+                book.Set(dm.Publications.GetAll().Single(p => p.Name == "Lee family").Xml);
+                Assert.Equal(ChartReportType.AncestorChart_A_Pedigree, BasePublicationType.Type(dm.Publications.Get(book.SavedItems.Keys.Single()).Type));
             });
         }
     }

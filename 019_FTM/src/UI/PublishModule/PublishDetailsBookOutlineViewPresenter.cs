@@ -662,6 +662,11 @@ namespace FTM.UI.PublishModule
             // Edits from the properties dialog, and the exports that read bookProperties,
             // therefore act on the loaded book itself.
             bookProperties = _savedBook.BookProperties;
+            // A new book, saved with no items yet, is saved as a book so that it opens again.
+            if (string.IsNullOrEmpty(savedPublication.Xml))
+            {
+                savedPublication.Xml = _savedBook.GetXml();
+            }
             OnPersistableBookChanged();
             return _savedBook;
         }
