@@ -58,15 +58,7 @@ namespace FTM.Tests
                     for (int i = 0; i < charts.Length; i++)
                     {
                         root.State["SelectedPerson"] = rootOf[i];
-                        var chart = PublishList(root).Single(c => c.Type == charts[i]);
-                        ModalDialogs.Modal(() => outline.LaunchAddBookItems(), dialog =>
-                        {
-                            var groups = (ListView)dialog.Controls.Find("listView1", true).Single();
-                            groups.Items.Cast<ListViewItem>().Single(g => g.Text == ChartReportTypeInfo.MapDisplayableGroup(chart.Group)).Selected = true;
-                            var items = (ListView)dialog.Controls.Find("listView2", true).Single();
-                            items.Items.Cast<ListViewItem>().Single(c => c.Text == chart.DisplayableText).Selected = true;
-                            ((Button)dialog.Controls.Find("buttonOK", true).Single()).PerformClick();
-                        });
+                        PublishChartExportTitleTests.AddToBook(root, charts[i]);
                         // The chart chosen in the outline (its list's selection), made anew.
                         IPublication added = dm.Publications.GetAll().Last();
                         outline.SelectItem(added);
