@@ -246,7 +246,8 @@ namespace FTM
 
 		/// <summary>
 		/// Sends the exported tree and links it; the progress's cancel (and the main window's cancel
-		/// sync) stops it at any moment, also before the upload's task has started. A failed upload is told as the upload's progress dialog tells it.
+		/// sync) stops it at any moment, also before the upload's task has started. A failed upload
+		/// is told as the upload's progress dialog tells it.
 		/// </summary>
 		private async void RunUpload(FTM.UI.PlanModule.SpecificSyncEntities.IUploadSyncEntity upload, string ftmTree)
 		{

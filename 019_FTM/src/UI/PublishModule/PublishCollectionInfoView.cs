@@ -241,21 +241,9 @@ namespace FTM.UI.PublishModule
             imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.BOOK), GlobalResources.publish_genealogy_book);
 
             // Charts saved from the chart options carry the options' type names.
-            ChartReportType[,] optionsCharts = {
-                { ChartReportType.StandardPedigree, ChartReportType.AncestorChart_A_Pedigree },
-                { ChartReportType.DescendantChart, ChartReportType.AncestorChart_B_Descendant },
-                { ChartReportType.Hourglass, ChartReportType.AncestorChart_D_Hourglass },
-                { ChartReportType.VerticalPedigree, ChartReportType.AncestorChart_E_VerticalPedigree },
-                { ChartReportType.HorizontalHourglass, ChartReportType.AncestorChart_G_HorizontalHourglass },
-                { ChartReportType.BowTie, ChartReportType.AncestorChart_I_BowTie },
-                { ChartReportType.Fan180, ChartReportType.AncestorChart_J_180fan },
-                { ChartReportType.Tree, ChartReportType.AncestorChart_K_Tree },
-                { ChartReportType.ExtendedFamilyChart, ChartReportType.AncestorChart_K_ExtendedFamily },
-                { ChartReportType.FanChart, ChartReportType.AncestorChart_M_FanChart },
-                { ChartReportType.AllInOneDescendantAncestorChart, ChartReportType.AncestorChart_N_AllInOne } };
-            for (int i = 0; i < optionsCharts.GetLength(0); i++)
+            foreach (KeyValuePair<ChartReportType, ChartReportType> chart in ChartReportTypeInfo.OptionsChartTypes)
             {
-                string listKey = BasePublicationType.TypeString(optionsCharts[i, 1]), optionsKey = BasePublicationType.TypeString(optionsCharts[i, 0]);
+                string listKey = BasePublicationType.TypeString(chart.Value), optionsKey = BasePublicationType.TypeString(chart.Key);
                 dicChartDesc.Add(optionsKey, dicChartDesc[listKey]);
                 imageListChartExamples.Images.Add(optionsKey, imageListChartExamples.Images[listKey]);
             }

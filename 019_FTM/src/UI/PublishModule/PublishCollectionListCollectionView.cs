@@ -84,18 +84,10 @@ namespace FTM.UI.PublishModule
 			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.Books_C_FenberaPress_Existing) + GlobalStrings.Disabled, FTM.Shared.GlobalResources.publish_fenbera_press2_gray);
 			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.Books_A_GenealogyBook), FTM.Shared.GlobalResources.publish_genealogy_book);
 
-			// Saved charts carry the chart options' type names.
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.StandardPedigree), FTM.Shared.GlobalResources.publish_standard_pedigree);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.DescendantChart), FTM.Shared.GlobalResources.publish_descendant);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.Hourglass), FTM.Shared.GlobalResources.publish_hourglass);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.VerticalPedigree), FTM.Shared.GlobalResources.publish_vertical_ancestor);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.HorizontalHourglass), FTM.Shared.GlobalResources.publish_HorizontalHourglass);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.BowTie), FTM.Shared.GlobalResources.publish_BowTieChart);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.Fan180), FTM.Shared.GlobalResources.publish_180Fan);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.Tree), FTM.Shared.GlobalResources.publish_TreeChart);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.ExtendedFamilyChart), FTM.Shared.GlobalResources.publish_ExtendedFamilyTree);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.FanChart), FTM.Shared.GlobalResources.publish_Fan);
-			imageListChartExamples.Images.Add(BasePublicationType.TypeString(ChartReportType.AllInOneDescendantAncestorChart), FTM.Shared.GlobalResources.publish_allInOne);
+			// Saved charts carry the chart options' type names: each has the picture of the list's
+			// chart it stands for.
+			foreach (KeyValuePair<ChartReportType, ChartReportType> chart in ChartReportTypeInfo.OptionsChartTypes)
+				imageListChartExamples.Images.Add(BasePublicationType.TypeString(chart.Key), imageListChartExamples.Images[BasePublicationType.TypeString(chart.Value)]);
 
 			// A book's title page, table of contents, index and placeholder are listed with the
 			// saved reports, saved books as BOOK.

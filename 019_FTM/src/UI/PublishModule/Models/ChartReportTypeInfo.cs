@@ -46,6 +46,25 @@ namespace FTM.UI.PublishModule.Models
          return ReportOptionsTypes.TryGetValue(listType, out reportType) ? reportType : listType;
       }
 
+      /// <summary>
+      /// The Publish list's chart for each chart options' type name (the name a chart saved from
+      /// the chart options carries).
+      /// </summary>
+      internal static readonly Dictionary<ChartReportType, ChartReportType> OptionsChartTypes = new Dictionary<ChartReportType, ChartReportType>
+      {
+         { ChartReportType.StandardPedigree, ChartReportType.AncestorChart_A_Pedigree },
+         { ChartReportType.DescendantChart, ChartReportType.AncestorChart_B_Descendant },
+         { ChartReportType.Hourglass, ChartReportType.AncestorChart_D_Hourglass },
+         { ChartReportType.VerticalPedigree, ChartReportType.AncestorChart_E_VerticalPedigree },
+         { ChartReportType.HorizontalHourglass, ChartReportType.AncestorChart_G_HorizontalHourglass },
+         { ChartReportType.BowTie, ChartReportType.AncestorChart_I_BowTie },
+         { ChartReportType.Fan180, ChartReportType.AncestorChart_J_180fan },
+         { ChartReportType.Tree, ChartReportType.AncestorChart_K_Tree },
+         { ChartReportType.ExtendedFamilyChart, ChartReportType.AncestorChart_K_ExtendedFamily },
+         { ChartReportType.FanChart, ChartReportType.AncestorChart_M_FanChart },
+         { ChartReportType.AllInOneDescendantAncestorChart, ChartReportType.AncestorChart_N_AllInOne }
+      };
+
       private static readonly Dictionary<ChartReportType, ChartReportType> ReportOptionsTypes = new Dictionary<ChartReportType, ChartReportType>
       {
          { ChartReportType.AncestorChart_F_Relationship, ChartReportType.ReportsRelationship },
