@@ -30,24 +30,29 @@ namespace FTM.Tests
                 .SetValue(null, new FTM.Data.DB.SQLite.SQLiteProviderFactory());
         }
 
-        private static Person OnlinePerson(string id, string given, string sex) => new Person(new Gid(id + ":1000:4204"))
+        // A person as the upload writes one: sex "m"/"f", each relation by the other person's kind.
+        private static Person OnlinePerson(string id, string given, string sex, params string[] family) => new Person(new Gid(id + ":1000:4204"))
         {
             Names = new List<Name> { new Name(given, null, "Lee") { Id = id + "n" } },
-            Genders = new List<Gender> { new Gender(sex) { Id = id + "s" } }
+            Genders = new List<Gender> { new Gender(sex) { Id = id + "s" } },
+            Family = family.Select(f => new FamilyRelation(T: f.Substring(0, 1), Tgid: new Gid(f.Substring(1) + ":1000:4204"))).ToList()
         };
 
         // The downloaded tree carries the version of the data it holds, which the import provider
-        // checks: the new tree file holds the online tree's people.
+        // checks: the new tree file holds the online tree's people with their sex, their birth's date
+        // and place, and one family of both parents and their child.
         [Fact]
         public void TreeDownloadedFromTheServerAndImportedThroughTheImportProviderHoldsItsPeople()
         {
-            // The server answers the person count, list and records with the two people, and every
+            // The server answers the person count, list and records with the three people, and every
             // other request (sources, repositories, trees, media) with an empty answer.
-            var people = new List<Person> { OnlinePerson("1", "John", Gender.GEnum.Male), OnlinePerson("2", "Ann", Gender.GEnum.Female) };
+            var ann = OnlinePerson("2", "Ann", Gender.GEnum.Female, "H1", "C3");
+            ann.Events = new List<ModelEvent> { new ModelEvent(Det: new List<Detail> { new Detail { T = "Date", V = "12 May 1901" }, new Detail { T = "Place", V = "Springfield, Ohio" } }) { T = ModelEvent.TEnum.Birth, Id = "2b" } };
+            var people = new List<Person> { OnlinePerson("1", "Bob", Gender.GEnum.Male, "W2", "C3"), ann, OnlinePerson("3", "Cy", "u", "M2", "F1") };
             var persons = JsonConvert.SerializeObject(new ContainerResponse(new Container(people)) { ServerDateTime = DateTime.UtcNow });
             var replies = new Dictionary<string, string>
             {
-                ["/btas/io/GetTreeDownloadCounts"] = "{\"PersonasCount\":2,\"ObjectsCount\":0}",
+                ["/btas/io/GetTreeDownloadCounts"] = "{\"PersonasCount\":3,\"ObjectsCount\":0}",
                 ["/btas/io/ListTreePersons"] = persons,
                 ["/btas/person/getpersons"] = persons
             };
@@ -94,7 +99,17 @@ namespace FTM.Tests
                 controller.ImportFailed += (s, e) => failure = e.Data;
                 Assert.True(controller.RunImport(), failure);
 
-                Assert.Equal(new[] { "Ann", "John" }, Open(false).People.GetAll().Select(p => p.Name.GivenName).OrderBy(n => n));
+                var dm = Open(false);
+                Assert.Equal(new[] { "Ann", "Bob", "Cy" }, dm.People.GetAll().Select(p => p.Name.GivenName).OrderBy(n => n));
+                var wife = dm.People.GetAll().Single(p => p.Name.GivenName == "Ann");
+                Assert.Equal(TaldaTor.Shared.Interfaces.Sex.Female, wife.Sex);
+                Assert.Equal(TaldaTor.Shared.Interfaces.Sex.Male, dm.People.GetAll().Single(p => p.Name.GivenName == "Bob").Sex);
+                Assert.Equal("12 May 1901", wife.Birth.Date?.ToString());
+                Assert.Equal("Springfield, Ohio", wife.Birth.Place?.Name.Text);
+                var family = Assert.Single(dm.Relationships.GetAll());
+                Assert.Equal(new[] { "Bob", "Ann" }, new[] { family.Primary.Name.GivenName, family.Secondary.Name.GivenName });
+                var cy = dm.People.GetAll().Single(p => p.Name.GivenName == "Cy");
+                Assert.Equal(new[] { "Bob", "Ann" }, new[] { cy.Father.Name.GivenName, cy.Mother.Name.GivenName });
             }
             finally
             {

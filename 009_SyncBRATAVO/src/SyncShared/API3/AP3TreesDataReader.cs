@@ -211,7 +211,7 @@ namespace FTM.Sync.Shared.API3
 
             foreach (Model.Gender gender in onlinePerson.Genders ?? new List<Model.Gender>())
             {
-                AddFact(person, new Fact { Token = FactTokenName.Sex, Type = "Sex", Value = gender.G }, gender);
+                AddFact(person, new Fact { Token = FactTokenName.Sex, Type = "Sex", Value = gender.G?.ToUpperInvariant() }, gender);
             }
 
             foreach (Model.ModelEvent onlineEvent in onlinePerson.Events ?? new List<Model.ModelEvent>())
@@ -219,7 +219,9 @@ namespace FTM.Sync.Shared.API3
                 var token = onlineEvent.T == Model.ModelEvent.TEnum.Birth ? FactTokenName.Birth
                     : onlineEvent.T == Model.ModelEvent.TEnum.Death ? FactTokenName.Death
                     : FactTokenName.EventOrFact;
-                AddFact(person, new Fact { Token = token, Type = onlineEvent.TInt, Value = onlineEvent.Desc }, onlineEvent);
+                string place = onlineEvent.Det?.FirstOrDefault(d => d.T == "Place")?.V;
+                AddFact(person, new Fact { Token = token, Type = onlineEvent.TInt, Value = onlineEvent.Desc,
+                    Date = Date.Parse(onlineEvent.Det?.FirstOrDefault(d => d.T == "Date")?.V), Place = place == null ? null : new Place { Value = place } }, onlineEvent);
             }
 
             foreach (Model.FamilyRelation relation in onlinePerson.Family ?? new List<Model.FamilyRelation>())
@@ -235,7 +237,8 @@ namespace FTM.Sync.Shared.API3
                     Source = personAmtId,
                     Target = targetAmtId,
                     Role = relation.T == Model.FamilyRelation.TEnum.C ? Role.Child
-                        : relation.T == Model.FamilyRelation.TEnum.H || relation.T == Model.FamilyRelation.TEnum.W ? Role.Spouse
+                        : relation.T == Model.FamilyRelation.TEnum.F ? Role.HusbandFather : relation.T == Model.FamilyRelation.TEnum.M ? Role.WifeMother
+                        : relation.T == Model.FamilyRelation.TEnum.H ? Role.Husband : relation.T == Model.FamilyRelation.TEnum.W ? Role.Wife
                         : Role.Parent,
                     Operation = GetOperation(relation.Cd)
                 };
