@@ -57,13 +57,7 @@ namespace FTM.Tests
                 ProjectSettingsProvider.DataProvider = dm.NextDB;
                 try
                 {
-                    Click(collection.Categories, ChartTypeResources.I_Books);
-                    Click(collection.Rows, BooksChartResource.Books_A_GenealogyBook);
-                    ModalDialogs.Modal(() => collection.List.CreateChartReport(), dialog =>
-                    {
-                        dialog.Controls.Find("textBoxChartName", true).Single().Text = "Lee family";
-                        ((Button)dialog.Controls.Find("buttonOK", true).Single()).PerformClick();
-                    });
+                    NewBook(collection, "Lee family");
                     var outline = (PublishDetailsBookOutlineView)ModuleWorkItem(root, "DetailsWorkItem").Items["PublishDetailsBookOutlineView"];
                     Assert.Equal(PublicationCategory.Book, dm.Publications.GetAll().Single(p => p.Name == "Lee family").Category);
                     Assert.True((bool)root.State["BookMode"]);
@@ -103,10 +97,60 @@ namespace FTM.Tests
                 {
                     ProjectSettingsProvider.DataProvider = null;
                 }
-                var book = new PersistableBook(new BookProperties());
-                book.Set(dm.Publications.GetAll().Single(p => p.Name == "Lee family").Xml);
-                Assert.Equal(ChartReportType.AncestorChart_A_Pedigree, BasePublicationType.Type(dm.Publications.Get(book.SavedItems.Keys.Single()).Type));
+                Assert.Equal(new[] { ChartReportType.AncestorChart_A_Pedigree }, ItemTypes(dm, "Lee family"));
             });
+        }
+
+        // P82: a saved book opened from Saved Books, then, back in the list, "A Genealogy Book"
+        // created as "Lee book": the outline shows the new book, the pedigree then added goes
+        // into it, and the book opened before keeps what it had.
+        [Fact]
+        public void NewBookFromTheBooksRowAfterAnotherBookIsTheOneLoadedAndTakesTheItems()
+        {
+            ModalDialogs.OnUiThread(() =>
+            {
+                var dm = Open(true);
+                WorkItem root = PublishModule(dm, PublishChartJobTests.Family(dm));
+                string earlier = BookOfCharts(dm, root, ChartReportType.AncestorChart_B_Descendant).Xml;
+                var collection = Collection(root);
+                ProjectSettingsProvider.DataProvider = dm.NextDB;
+                try
+                {
+                    Click(collection.Categories, SavedPublicationsResources.K_SavedBooks);
+                    Click(collection.Rows, "Lee family");
+                    collection.List.CreateChartReport();
+                    NewBook(Collection(root), "Lee book");
+                    var outline = (PublishDetailsBookOutlineView)ModuleWorkItem(root, "DetailsWorkItem").Items["PublishDetailsBookOutlineView"];
+                    Assert.Equal("Lee book", outline.Controls.OfType<Label>().Single().Text);
+                    AddToBook(root, ChartReportType.AncestorChart_A_Pedigree);
+                }
+                finally
+                {
+                    ProjectSettingsProvider.DataProvider = null;
+                }
+                Assert.Equal(new[] { ChartReportType.AncestorChart_A_Pedigree }, ItemTypes(dm, "Lee book"));
+                Assert.Equal(earlier, dm.Publications.GetAll().Single(p => p.Name == "Lee family").Xml);
+            });
+        }
+
+        // "A Genealogy Book" chosen under Books and created under the name given in its save dialog.
+        private static void NewBook((ListView Categories, PublishCollectionListCollectionView List, ListView Rows) collection, string name)
+        {
+            Click(collection.Categories, ChartTypeResources.I_Books);
+            Click(collection.Rows, BooksChartResource.Books_A_GenealogyBook);
+            ModalDialogs.Modal(() => collection.List.CreateChartReport(), dialog =>
+            {
+                dialog.Controls.Find("textBoxChartName", true).Single().Text = name;
+                ((Button)dialog.Controls.Find("buttonOK", true).Single()).PerformClick();
+            });
+        }
+
+        // The types of the items the saved book of this name keeps.
+        private static ChartReportType[] ItemTypes(DataManager dm, string name)
+        {
+            var book = new PersistableBook(new BookProperties());
+            book.Set(dm.Publications.GetAll().Single(p => p.Name == name).Xml);
+            return book.SavedItems.Keys.Select(id => BasePublicationType.Type(dm.Publications.Get(id).Type)).ToArray();
         }
     }
 }

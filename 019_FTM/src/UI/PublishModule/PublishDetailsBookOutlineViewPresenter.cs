@@ -367,7 +367,8 @@ namespace FTM.UI.PublishModule
         [EventSubscription("LoadSavedBook", ThreadOption.UserInterface)]
         public void LoadSavedBook(object sender, EventArgs<IPublication> e)
         {
-            if (!bookLoaded)
+            // The book asked for replaces another one the activation loaded.
+            if (!bookLoaded || _savedBookPublication.ID != e.Data.ID)
             {
                 bookLoaded = true;
                 _bookMode = true;
