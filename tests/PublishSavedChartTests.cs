@@ -145,6 +145,39 @@ namespace FTM.Tests
             });
         }
 
+        // The pedigree chosen in the list and saved with the chart options' Save under the name
+        // its save dialog suggests; saved again, the dialog suggests that name with its number;
+        // saved under the first name, the dialog asks to replace it, and one chart keeps the name.
+        [Fact]
+        public void ChartSavedAgainGetsANumberedNameOrReplacesTheChartOfItsName()
+        {
+            ModalDialogs.OnUiThread(() =>
+            {
+                var dm = Open(true);
+                WorkItem root = PublishModule(dm, PublishChartJobTests.Family(dm));
+                var options = (PublishDetailsChartOptionsView)Choose(root, PublishList(root).Single(c => c.Type == ChartReportType.AncestorChart_A_Pedigree));
+                string first = PublishListDrawTests.SaveChart(root, options);
+                Assert.Equal(first + " (2)", PublishListDrawTests.SaveChart(root, options));
+                bool asked = false;
+                using (var answer = new Timer { Interval = 100 })
+                {
+                    answer.Tick += (s, e) =>
+                    {
+                        Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                        if (box != null && box.Text == FTM.UI.PublishModule.Properties.Resources.ReplaceItem)
+                        {
+                            asked = true;
+                            box.DialogResult = DialogResult.Yes;
+                        }
+                    };
+                    answer.Start();
+                    PublishListDrawTests.SaveChart(root, options, first);
+                }
+                Assert.True(asked);
+                Assert.Single(dm.Publications.GetAll(), p => p.Name == first);
+            });
+        }
+
         // The pedigree created from the list and saved with the chart options' Save, then, back in
         // the list, the relationship chart created (its report view replaces the options), and the
         // descendant chart created, set to three generations and saved the same way: the second

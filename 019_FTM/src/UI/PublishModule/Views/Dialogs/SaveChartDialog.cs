@@ -19,8 +19,8 @@ namespace FTM.UI.PublishModule.Views.Dialogs
     public partial class SaveChartDialog : Form
     {
         /// <summary>
-        /// _filteredItems holds the saved charts, reports and books shown in the list. It is also
-        /// used for name suggestion and duplicate checks.
+        /// _filteredItems holds the saved charts and reports shown in the list. It is also used for
+        /// name suggestion and duplicate checks.
         /// </summary>
         readonly PublicationManagerAssistant _pubManAss;
         readonly PublicationData _pubData;
@@ -101,14 +101,14 @@ namespace FTM.UI.PublishModule.Views.Dialogs
             this.listBox1.BeginUpdate();
             //1. get a list of all items from this._pubManAss.GetAll
             var result = this._pubManAss.GetAll();
-            // Only user-defined and distributed publications are kept.
+            // Only the saved charts and reports (as the Publish list shows them) are kept.
             var myPublicationCategoryList = new List<PublicationCategory>
             {
-                PublicationCategory.UserDefined,
-                PublicationCategory.Distributed
+                PublicationCategory.Chart,
+                PublicationCategory.Report
             };
             var myPublicationAttributes = PublicationAttributes.None;
-            var myPublicationAttributes2 = PublicationAttributes.IsAChart | PublicationAttributes.IsAReport | PublicationAttributes.IsABook;
+            var myPublicationAttributes2 = PublicationAttributes.None;
 
             this._filteredItems = new List<IPublication>();
             this._filteredItems.AddRange(SavedPublicationAssistant.FilterTheseItems(result, myPublicationCategoryList, myPublicationAttributes, myPublicationAttributes2));
