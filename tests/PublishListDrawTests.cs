@@ -71,8 +71,9 @@ namespace FTM.Tests
         // P80: a pedigree saved with the options' Save is listed under Saved Charts; opened from
         // its row and saved again under another name, it is listed twice when the collection is
         // shown again (the list cleared while hidden is reloaded); the new row chosen, the info
-        // panel shows its type's description and picture, its saved name and date, and a button
-        // that opens it.
+        // panel shows its type's description and picture, its saved name and date, a button that
+        // opens it, and a caption naming it a saved pedigree (a saved book's a saved book, a saved
+        // kinship report's a saved kinship report).
         [Fact]
         public void ChartSavedFromASavedChartIsListedAndTheInfoPanelShowsIt()
         {
@@ -98,6 +99,14 @@ namespace FTM.Tests
                 Assert.Contains(second, description);
                 Assert.Equal(string.Format(GlobalStrings.OpenCombined, GlobalStrings.ChartType), info.Controls.Find("btnCreate", true).Single().Text);
                 Assert.NotNull(((PictureBox)info.Controls.Find("pictureBox1", true).Single()).Image);
+                Func<string, string> saved = kind => string.Format(GlobalStrings.SavedReportsChartsLabel.Replace("&", ""), kind);
+                Func<string> caption = () => ((CaptionPanel)info.Controls.Find("captionPanel1", true).Single()).CaptionText;
+                Assert.Equal(saved(AncestorChartResources.Chart_A_Pedigree), caption());
+                BookOfCharts(dm, root, ChartReportType.RelationshipReport_B_Kinship);
+                Click(collection.Rows, Listed(collection, SavedPublicationsResources.K_SavedBooks).Single());
+                Assert.Equal(saved(GlobalStrings.BookType), caption());
+                Click(collection.Rows, Listed(collection, SavedPublicationsResources.J_SavedReports).Single());
+                Assert.Equal(saved(RelationshipReportsResource.RelationshipReport_B_Kinship), caption());
             });
         }
 

@@ -324,8 +324,12 @@ namespace FTM.UI.PublishModule
                 dicChartDesc.TryGetValue(key, out sDesc);
 
                 // Removes the ampersand that marks a mnemonic in the label string, since here the
-                // text is a caption. The {0} slot gets the displayable type name.
-                captionPanel1.CaptionText = String.Format(GlobalStrings.SavedReportsChartsLabel.Replace("&", ""), ChartReportTypeInfo.MapDisplayableType(info.Type));
+                // text is a caption. The {0} slot gets the kind's name: a book, the list's chart a
+                // chart options' type stands for, else the list's or the report options' name.
+                ChartReportType listType;
+                string kind = info.Type == ChartReportType.BOOK ? GlobalStrings.BookType : ChartReportTypeInfo.MapDisplayableType(
+                    ChartReportTypeInfo.OptionsChartTypes.TryGetValue(info.Type, out listType) ? listType : info.Type);
+                captionPanel1.CaptionText = String.Format(GlobalStrings.SavedReportsChartsLabel.Replace("&", ""), kind != "" ? kind : Utilities.ReportUtils.GetLocalizedReportTypeName(info.Type));
                 labelLinkDescription.Text = "";
                 linkDestination.Text = "";
                 // Cleared so a later click cannot reuse a URL from an earlier selection.
