@@ -261,8 +261,8 @@ namespace FTM.Tests
             {
                 var dm = Open(true);
                 var assistant = new PublicationManagerAssistant(dm.Publications);
-                assistant.Create(new PublicationData { Name = "Ann", Category = PublicationCategory.UserDefined, Attributes = PublicationAttributes.IsAChart, Type = "Pedigree", Xml = "<SavedChart/>" });
-                var pub = new PublicationData { Category = PublicationCategory.UserDefined, Attributes = PublicationAttributes.IsAChart, Type = "Pedigree", Xml = "<SavedChart/>" };
+                assistant.Create(new PublicationData { Name = "Ann", Category = PublicationCategory.Chart, Type = "Pedigree", Xml = "<SavedChart/>" });
+                var pub = new PublicationData { Category = PublicationCategory.Chart, Type = "Pedigree", Xml = "<SavedChart/>" };
 
                 using (var dialog = new FTM.UI.PublishModule.Views.Dialogs.SaveChartDialog("Ann", assistant, pub, "Saved Charts"))
                 {

@@ -13,11 +13,7 @@ namespace TaldaTor.Shared.Interfaces
         BookItem = 0x1,
         Hidden = 0x10,
         ReadOnly = 0x100,
-        // What a saved item is (the save dialogs filter by them), where it comes from, and
-        // whether it is kept in the tree file.
-        IsAChart = 0x1000,
-        IsAReport = 0x10000,
-        IsABook = 0x100000,
+        // Where a saved item comes from, and whether it is kept in the tree file.
         IsPersonalCopy = 0x1000000,
         PreLoaded = 0x10000000,
         Database = 0x2,

@@ -10,16 +10,6 @@ namespace TaldaTor.Shared.Interfaces
         Book,
 
         /// <summary>
-        /// A chart or report the user saved in the Publish workspace.
-        /// </summary>
-        UserDefined,
-
-        /// <summary>
-        /// A publication that came with the program.
-        /// </summary>
-        Distributed,
-
-        /// <summary>
         /// A chart, report or book made for a person in the Publish workspace.
         /// </summary>
         IndividualPublication,
