@@ -40,15 +40,17 @@ namespace FTM.Tests
 
         // The downloaded tree carries the version of the data it holds, which the import provider
         // checks: the new tree file holds the online tree's people with their sex, their birth's date
-        // and place, and one family of both parents and their child.
+        // and place, and one family of both parents and their child, with the couple's marriage
+        // (served as the wife's event naming her husband; she, of unknown sex, is read after the child).
         [Fact]
         public void TreeDownloadedFromTheServerAndImportedThroughTheImportProviderHoldsItsPeople()
         {
             // The server answers the person count, list and records with the three people, and every
             // other request (sources, repositories, trees, media) with an empty answer.
-            var ann = OnlinePerson("2", "Ann", Gender.GEnum.Female, "H1", "C3");
-            ann.Events = new List<ModelEvent> { new ModelEvent(Det: new List<Detail> { new Detail { T = "Date", V = "12 May 1901" }, new Detail { T = "Place", V = "Springfield, Ohio" } }) { T = ModelEvent.TEnum.Birth, Id = "2b" } };
-            var people = new List<Person> { OnlinePerson("1", "Bob", Gender.GEnum.Male, "W2", "C3"), ann, OnlinePerson("3", "Cy", "u", "M2", "F1") };
+            var ann = OnlinePerson("2", "Ann", "u", "H1", "C3");
+            ann.Events = new List<ModelEvent> { new ModelEvent(Det: new List<Detail> { new Detail { T = "Date", V = "12 May 1901" }, new Detail { T = "Place", V = "Springfield, Ohio" } }) { T = ModelEvent.TEnum.Birth, Id = "2b" },
+                new ModelEvent(Det: new List<Detail> { new Detail { T = "Date", V = "1870" }, new Detail { T = "Place", V = "York" } }, T: "Marriage", Tgid: new Gid("1:1000:4204")) { Id = "2m" } };
+            var people = new List<Person> { OnlinePerson("1", "Bob", Gender.GEnum.Male, "W2", "C3"), OnlinePerson("3", "Cy", "u", "M2", "F1"), ann };
             var persons = JsonConvert.SerializeObject(new ContainerResponse(new Container(people)) { ServerDateTime = DateTime.UtcNow });
             var replies = new Dictionary<string, string>
             {
@@ -102,12 +104,14 @@ namespace FTM.Tests
                 var dm = Open(false);
                 Assert.Equal(new[] { "Ann", "Bob", "Cy" }, dm.People.GetAll().Select(p => p.Name.GivenName).OrderBy(n => n));
                 var wife = dm.People.GetAll().Single(p => p.Name.GivenName == "Ann");
-                Assert.Equal(TaldaTor.Shared.Interfaces.Sex.Female, wife.Sex);
+                Assert.Equal(TaldaTor.Shared.Interfaces.Sex.Unknown, wife.Sex);
                 Assert.Equal(TaldaTor.Shared.Interfaces.Sex.Male, dm.People.GetAll().Single(p => p.Name.GivenName == "Bob").Sex);
                 Assert.Equal("12 May 1901", wife.Birth.Date?.ToString());
                 Assert.Equal("Springfield, Ohio", wife.Birth.Place?.Name.Text);
                 var family = Assert.Single(dm.Relationships.GetAll());
                 Assert.Equal(new[] { "Bob", "Ann" }, new[] { family.Primary.Name.GivenName, family.Secondary.Name.GivenName });
+                var marriage = Assert.Single(((TaldaTor.Shared.Interfaces.IFactContainer)family).Facts.GetAll());
+                Assert.Equal(new[] { "Marriage", "1870", "York" }, new[] { marriage.Type.Label, marriage.Date?.ToString(), marriage.Place?.Name.Text });
                 var cy = dm.People.GetAll().Single(p => p.Name.GivenName == "Cy");
                 Assert.Equal(new[] { "Bob", "Ann" }, new[] { cy.Father.Name.GivenName, cy.Mother.Name.GivenName });
             }

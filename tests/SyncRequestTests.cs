@@ -5,6 +5,7 @@ using FTM.Sync.Shared;
 using FTM.Sync.Shared.API3;
 using Sync.BRATAVO.JSON;
 using Sync.BRATAVO.Model;
+using TaldaTor.Shared.Interfaces;
 using Xunit;
 using Person = FTM.Sync.Data.Person;
 
@@ -13,8 +14,10 @@ namespace FTM.Tests
     /// <summary>
     /// The upload's request writer: what a changed person's update request carries.
     /// </summary>
-    public class SyncRequestTests
+    public class SyncRequestTests : TreeFileTestBase
     {
+        public SyncRequestTests() : base("SyncRequest") { }
+
         [Fact]
         public void ChangedPersonGivesUpdateOfChangedFactCreateOfNewFactAndLinkToSpouse()
         {
@@ -55,6 +58,40 @@ namespace FTM.Tests
             // The attribute ids the service answers with reach the new fact through the dummy list.
             newFacts.FillAtmIds(new Dictionary<string, string> { { "7:101", "a101" } });
             Assert.Equal("a101", newFacts.GetAmtIdByFtmId("7:101"));
+        }
+
+        // A couple's marriage in the tree, exported as the upload exports it, goes up as the wife's
+        // event naming her husband.
+        [Fact]
+        public void CouplesMarriageInTheTreeIsWrittenAsAnEventNamingTheSpouse()
+        {
+            var dm = Open(true);
+            var bob = dm.People.Create(new PersonData { Name = new TaldaTor.Shared.PersonName("Bob /Lee/"), Sex = Sex.Male });
+            var ann = dm.People.Create(new PersonData { Name = new TaldaTor.Shared.PersonName("Ann /Lee/"), Sex = Sex.Female });
+            ((IFactContainer)dm.Relationships.Create(new TaldaTor.Shared.RelationshipData { Primary = bob, Secondary = ann })).Facts.Create(
+                new FactData(FactTypeData.GetDefault(FactTypeID.Marriage), null, null, dm.Places.Create(new TaldaTor.Shared.PlaceName("York"))));
+            Project project;
+#pragma warning disable CS0618
+            using (var engine = new FTM.Sync.Manager.SyncManager(true))
+            {
+                engine.OpenDatabase("Data Source=" + _file + ";Pooling=False", System.Guid.NewGuid(), true);
+                project = new FTM.Export.VeldaniaSyncExportGenerator().GenerateProject(dm, engine);
+            }
+#pragma warning restore CS0618
+            // The people are online (the upload's first request made them).
+            project.People.ForEach(p => p.AmtId = "p" + p.Id);
+            var writer = new AP3TreesDataWriter(SchemaType.API3) { Project = project };
+            writer.SetTreeID(42);
+
+            API3UpdateContainerRequest newPersons = null;
+            var personsMap = new Dictionary<string, string>();
+            var followUps = new List<API3UpdateContainerRequest>();
+            DummyFactList newFacts = null;
+            var sent = writer.GetPersonsRequestContainerList(project.People, ref newPersons, ref personsMap, ref followUps, true, "session", ref newFacts, null, 0, 2, null).Single().Container.Persons;
+
+            var marriage = sent.Single(p => p.Gid.V == "p" + ann.ID + ":1030:42").Events.Single();
+            Assert.Equal("Marriage", marriage.TInt);
+            Assert.Equal("p" + bob.ID + ":1030:42", marriage.Tgid?.V);
         }
     }
 }

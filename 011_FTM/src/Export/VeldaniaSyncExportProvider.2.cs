@@ -618,6 +618,7 @@ namespace FTM.Export
                     if (sFact != null)
                     {
                         sFact.IsPrivate = f.Private;
+                        sFact.IsUnion = isRelFact;
                         // The online copy of an already known fact is moved from Add to NoChange,
                         // so it is not added twice.
                         if (this._isIncrementalSync && sFact.Operation == FTM.Sync.Data.OperationType.Add && !string.IsNullOrEmpty(sFact.AmtId) && newSyncPersonFromAmt != null)

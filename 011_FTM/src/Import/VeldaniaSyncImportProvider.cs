@@ -1209,6 +1209,8 @@ namespace FTM.Import
             IDbPerson[] pair;
             if (!parents.TryGetValue(child.ID, out pair))
                 parents[child.ID] = pair = new IDbPerson[2];
+            if (pair.Any(p => p?.ID == parent.ID))
+                return;
             bool mother = role == Role.WifeMother || (role != Role.HusbandFather && IsFemale(parent));
             pair[mother ? 1 : 0] = parent;
         }

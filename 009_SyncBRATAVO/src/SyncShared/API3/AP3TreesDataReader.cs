@@ -220,7 +220,8 @@ namespace FTM.Sync.Shared.API3
                     : onlineEvent.T == Model.ModelEvent.TEnum.Death ? FactTokenName.Death
                     : FactTokenName.EventOrFact;
                 string place = onlineEvent.Det?.FirstOrDefault(d => d.T == "Place")?.V;
-                AddFact(person, new Fact { Token = token, Type = onlineEvent.TInt, Value = onlineEvent.Desc,
+                string spouse = GidHelper.GetIdentifier(onlineEvent.Tgid);
+                AddFact(person, new Fact { Token = token, Type = onlineEvent.TInt, Value = onlineEvent.Desc, Spouse = spouse, IsUnion = spouse != string.Empty,
                     Date = Date.Parse(onlineEvent.Det?.FirstOrDefault(d => d.T == "Date")?.V), Place = place == null ? null : new Place { Value = place } }, onlineEvent);
             }
 
