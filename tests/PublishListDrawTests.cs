@@ -73,7 +73,7 @@ namespace FTM.Tests
         // shown again (the list cleared while hidden is reloaded); the new row chosen, the info
         // panel shows its type's description and picture, its saved name and date, a button that
         // opens it, and a caption naming it a saved pedigree (a saved book's a saved book, a saved
-        // kinship report's a saved kinship report).
+        // kinship report's a saved kinship report, a book's title page a saved title page).
         [Fact]
         public void ChartSavedFromASavedChartIsListedAndTheInfoPanelShowsIt()
         {
@@ -107,6 +107,9 @@ namespace FTM.Tests
                 Assert.Equal(saved(GlobalStrings.BookType), caption());
                 Click(collection.Rows, Listed(collection, SavedPublicationsResources.J_SavedReports).Single());
                 Assert.Equal(saved(RelationshipReportsResource.RelationshipReport_B_Kinship), caption());
+                BookOfCharts(dm, root, ChartReportType.OtherReport_C_TitlePage);
+                Click(collection.Rows, dm.Publications.GetAll().Last().Name);
+                Assert.Equal(saved(OtherReportsResource.OtherReport_C_TitlePage), caption());
             });
         }
 

@@ -158,24 +158,49 @@ namespace FTM.Tests
                 var options = (PublishDetailsChartOptionsView)Choose(root, PublishList(root).Single(c => c.Type == ChartReportType.AncestorChart_A_Pedigree));
                 string first = PublishListDrawTests.SaveChart(root, options);
                 Assert.Equal(first + " (2)", PublishListDrawTests.SaveChart(root, options));
-                bool asked = false;
-                using (var answer = new Timer { Interval = 100 })
-                {
-                    answer.Tick += (s, e) =>
-                    {
-                        Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
-                        if (box != null && box.Text == FTM.UI.PublishModule.Properties.Resources.ReplaceItem)
-                        {
-                            asked = true;
-                            box.DialogResult = DialogResult.Yes;
-                        }
-                    };
-                    answer.Start();
-                    PublishListDrawTests.SaveChart(root, options, first);
-                }
-                Assert.True(asked);
+                Assert.True(SavedAskingToReplace(root, options, first));
                 Assert.Single(dm.Publications.GetAll(), p => p.Name == first);
             });
+        }
+
+        // A book with a pedigree page (the outline's add-item dialog); the list's pedigree saved
+        // with the options' Save under that page's name: no question, and the book keeps its page.
+        [Fact]
+        public void ChartSavedUnderTheNameOfABooksPageLeavesThePage()
+        {
+            ModalDialogs.OnUiThread(() =>
+            {
+                var dm = Open(true);
+                WorkItem root = PublishModule(dm, PublishChartJobTests.Family(dm));
+                PublishChartExportTitleTests.BookOfCharts(dm, root, ChartReportType.AncestorChart_A_Pedigree);
+                IPublication page = dm.Publications.GetAll().Last();
+                var options = (PublishDetailsChartOptionsView)Choose(root, PublishList(root).Single(c => c.Type == ChartReportType.AncestorChart_A_Pedigree && c.Publication == null));
+                Assert.False(SavedAskingToReplace(root, options, page.Name));
+                Assert.Contains(dm.Publications.GetAll(), p => p.ID == page.ID);
+                Assert.Equal(2, dm.Publications.GetAll().Count(p => p.Name == page.Name));
+            });
+        }
+
+        // The chart saved with the options' Save under the name, a question to replace the saved
+        // item of that name answered Yes: whether it was asked.
+        private static bool SavedAskingToReplace(WorkItem root, PublishDetailsChartOptionsView options, string name)
+        {
+            bool asked = false;
+            using (var answer = new Timer { Interval = 100 })
+            {
+                answer.Tick += (s, e) =>
+                {
+                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                    if (box != null && box.Text == FTM.UI.PublishModule.Properties.Resources.ReplaceItem)
+                    {
+                        asked = true;
+                        box.DialogResult = DialogResult.Yes;
+                    }
+                };
+                answer.Start();
+                PublishListDrawTests.SaveChart(root, options, name);
+            }
+            return asked;
         }
 
         // The pedigree created from the list and saved with the chart options' Save, then, back in

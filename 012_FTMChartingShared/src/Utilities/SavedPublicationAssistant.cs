@@ -117,7 +117,7 @@ namespace FTM.Charting.Shared.Utilities
         }
 
         /// <summary>
-        /// A new chart of the type for the person, saved as a book's chart (a database chart, its
+        /// A new chart of the type for the person, saved as a book's chart (a book item, its
         /// options the type's and its title the person's); without a name it is named as its
         /// options suggest.
         /// </summary>
@@ -132,7 +132,7 @@ namespace FTM.Charting.Shared.Utilities
                 PublicationData pubData = new PublicationData();
                 pubData.Name = name ?? options.SuggestedChartSaveName();
                 pubData.Category = PublicationCategory.Chart;
-                pubData.Attributes = PublicationAttributes.Database;
+                pubData.Attributes = PublicationAttributes.BookItem;
                 pubData.Type = BasePublicationType.TypeString(type);
                 // Only the type, the title and whose chart it is are saved: the generic options'
                 // other values would stand over the type's own settings when the book reads it back.
@@ -149,8 +149,7 @@ namespace FTM.Charting.Shared.Utilities
         }
 
         /// <summary>
-        /// A copy of a saved chart for a book: the name, type and XML unchanged, filed as a database
-        /// chart.
+        /// A copy of a saved chart for a book: the name, type and XML unchanged, filed as a book item.
         /// </summary>
         public static IPublication CopyChartForBook(BaseChartReportTypeInfo source, SavedPublicationAssistant assistant)
         {
@@ -158,15 +157,15 @@ namespace FTM.Charting.Shared.Utilities
         }
 
         /// <summary>
-        /// A copy of the saved publication for a book, filed as a database publication of the
-        /// category; its name is not made unique here.
+        /// A copy of the saved publication for a book, filed as a book item of the category; its
+        /// name is not made unique here.
         /// </summary>
         public static IPublication CopyForBook(BaseChartReportTypeInfo source, PublicationCategory category, SavedPublicationAssistant assistant)
         {
             PublicationData pubData = new PublicationData();
             pubData.Name = source.Publication.Name;
             pubData.Category = category;
-            pubData.Attributes = PublicationAttributes.Database;
+            pubData.Attributes = PublicationAttributes.BookItem;
             pubData.Type = source.Publication.Type;
             pubData.Xml = source.Publication.Xml;
             return assistant.Create(pubData);

@@ -16,7 +16,6 @@ namespace TaldaTor.Shared.Interfaces
         // Where a saved item comes from, and whether it is kept in the tree file.
         IsPersonalCopy = 0x1000000,
         PreLoaded = 0x10000000,
-        Database = 0x2,
         // Publications the Publish collection lists leave out (shown with Alt+Ctrl+Shift).
         Private = 0x4,
         Remote = 0x8

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using FTM.Charting.Shared.Models;
 
@@ -325,11 +326,14 @@ namespace FTM.UI.PublishModule
 
                 // Removes the ampersand that marks a mnemonic in the label string, since here the
                 // text is a caption. The {0} slot gets the kind's name: a book, the list's chart a
-                // chart options' type stands for, else the list's or the report options' name.
+                // chart options' type stands for, else the list's or the report options' name, else
+                // the list's report a report options' type stands for (a book's title page...).
                 ChartReportType listType;
                 string kind = info.Type == ChartReportType.BOOK ? GlobalStrings.BookType : ChartReportTypeInfo.MapDisplayableType(
                     ChartReportTypeInfo.OptionsChartTypes.TryGetValue(info.Type, out listType) ? listType : info.Type);
-                captionPanel1.CaptionText = String.Format(GlobalStrings.SavedReportsChartsLabel.Replace("&", ""), kind != "" ? kind : Utilities.ReportUtils.GetLocalizedReportTypeName(info.Type));
+                kind = kind != "" ? kind : Utilities.ReportUtils.GetLocalizedReportTypeName(info.Type);
+                captionPanel1.CaptionText = String.Format(GlobalStrings.SavedReportsChartsLabel.Replace("&", ""), kind != "" ? kind
+                    : ChartReportTypeInfo.MapDisplayableType(ChartReportTypeInfo.ReportOptionsTypes.FirstOrDefault(t => t.Value == info.Type).Key));
                 labelLinkDescription.Text = "";
                 linkDestination.Text = "";
                 // Cleared so a later click cannot reuse a URL from an earlier selection.

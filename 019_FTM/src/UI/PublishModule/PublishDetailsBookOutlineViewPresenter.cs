@@ -478,7 +478,8 @@ namespace FTM.UI.PublishModule
 
             ChartReportTypesList crtList = new ChartReportTypesList(this.chartReportTypesList.PublicationManagerAssitant);
             IList<IPublication> publications = publicationManagerAssistant.GetAll();
-            crtList.LoadListModelWithAllSavedNonBookItems(publications);
+            // Every saved item, a book's pages too, as the dialog lists them to be copied.
+            crtList.LoadListModelWithAllSavedItems();
 
             using (BookAddItemDialog dialog = new BookAddItemDialog(this.pubTypesList, crtList, publications))
             {

@@ -65,7 +65,7 @@ namespace FTM.UI.PublishModule.Models
          { ChartReportType.AllInOneDescendantAncestorChart, ChartReportType.AncestorChart_N_AllInOne }
       };
 
-      private static readonly Dictionary<ChartReportType, ChartReportType> ReportOptionsTypes = new Dictionary<ChartReportType, ChartReportType>
+      internal static readonly Dictionary<ChartReportType, ChartReportType> ReportOptionsTypes = new Dictionary<ChartReportType, ChartReportType>
       {
          { ChartReportType.AncestorChart_F_Relationship, ChartReportType.ReportsRelationship },
          { ChartReportType.GenealogyReport_B_Ahnentafel, ChartReportType.Ancestor },

@@ -432,7 +432,7 @@ namespace FTM.UI.PublishModule.Models
         }
 
         /// <summary>
-        /// The same from the publications given (the book's add-item dialog hands the tree's).
+        /// The same from the publications given.
         /// </summary>
         public void LoadListModelWithAllSavedNonBookItems(IList<IPublication> publications)
         {

@@ -30,7 +30,7 @@ namespace FTM.UI.PublishModule.Utilities
             PublicationData pubData = new PublicationData();
             pubData.Name = ReportUtils.GetSuggestedReportSaveNameForABook(reportOptions.ChartReportType, rootPerson);
             pubData.Category = PublicationCategory.Report;
-            pubData.Attributes = PublicationAttributes.Database;
+            pubData.Attributes = PublicationAttributes.BookItem;
             pubData.Type = reportOptions.ReportTypeName;
             pubData.Xml = report.GetXml();
 
