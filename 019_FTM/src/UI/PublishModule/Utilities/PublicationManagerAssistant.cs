@@ -205,7 +205,7 @@ namespace FTM.UI.PublishModule.Utilities
         #endregion
 
         /// <summary>
-        /// Copies the name, type and XML unchanged. The copy is always filed as a database report,
+        /// Copies the name, type and XML unchanged. The copy is always filed as a book item,
         /// and its name is not made unique here.
         /// </summary>
         public static IPublication CopyReportForBook(BaseChartReportTypeInfo source, PublicationManagerAssistant pubManAss)
