@@ -30,14 +30,9 @@ namespace FTM.Tests
             var project = new Project();
             project.People.Add(person);
             project.People.Add(new Person { Id = "8", AmtId = "p8" });
-            var writer = new AP3TreesDataWriter(SchemaType.API3) { Project = project };
-            writer.SetTreeID(42);
-
-            API3UpdateContainerRequest newPersons = null;
             var personsMap = new Dictionary<string, string>();
-            var followUps = new List<API3UpdateContainerRequest>();
-            DummyFactList newFacts = null;
-            List<API3UpdateContainerRequest> requests = writer.GetPersonsRequestContainerList(project.People, ref newPersons, ref personsMap, ref followUps, true, "session", ref newFacts, null, 0, 1, null);
+            DummyFactList newFacts;
+            List<API3UpdateContainerRequest> requests = Write(project, 1, personsMap, out newFacts);
 
             var sent = requests.Single().Container.Persons.Single();
             Assert.Equal("p7:1030:42", sent.Gid.V);
@@ -80,18 +75,23 @@ namespace FTM.Tests
 #pragma warning restore CS0618
             // The people are online (the upload's first request made them).
             project.People.ForEach(p => p.AmtId = "p" + p.Id);
-            var writer = new AP3TreesDataWriter(SchemaType.API3) { Project = project };
-            writer.SetTreeID(42);
-
-            API3UpdateContainerRequest newPersons = null;
-            var personsMap = new Dictionary<string, string>();
-            var followUps = new List<API3UpdateContainerRequest>();
-            DummyFactList newFacts = null;
-            var sent = writer.GetPersonsRequestContainerList(project.People, ref newPersons, ref personsMap, ref followUps, true, "session", ref newFacts, null, 0, 2, null).Single().Container.Persons;
+            DummyFactList newFacts;
+            var sent = Write(project, 2, new Dictionary<string, string>(), out newFacts).Single().Container.Persons;
 
             var marriage = sent.Single(p => p.Gid.V == "p" + ann.ID + ":1030:42").Events.Single();
             Assert.Equal("Marriage", marriage.TInt);
             Assert.Equal("p" + bob.ID + ":1030:42", marriage.Tgid?.V);
+        }
+
+        // The update requests the upload's writer makes for the project's people, on tree 42.
+        private static List<API3UpdateContainerRequest> Write(Project project, int count, Dictionary<string, string> personsMap, out DummyFactList newFacts)
+        {
+            var writer = new AP3TreesDataWriter(SchemaType.API3) { Project = project };
+            writer.SetTreeID(42);
+            API3UpdateContainerRequest newPersons = null;
+            var followUps = new List<API3UpdateContainerRequest>();
+            newFacts = null;
+            return writer.GetPersonsRequestContainerList(project.People, ref newPersons, ref personsMap, ref followUps, true, "session", ref newFacts, null, 0, count, null);
         }
     }
 }
