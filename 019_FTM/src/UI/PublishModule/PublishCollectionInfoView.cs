@@ -331,9 +331,11 @@ namespace FTM.UI.PublishModule
                 ChartReportType listType;
                 string kind = info.Type == ChartReportType.BOOK ? GlobalStrings.BookType : ChartReportTypeInfo.MapDisplayableType(
                     ChartReportTypeInfo.OptionsChartTypes.TryGetValue(info.Type, out listType) ? listType : info.Type);
-                kind = kind != "" ? kind : Utilities.ReportUtils.GetLocalizedReportTypeName(info.Type);
-                captionPanel1.CaptionText = String.Format(GlobalStrings.SavedReportsChartsLabel.Replace("&", ""), kind != "" ? kind
-                    : ChartReportTypeInfo.MapDisplayableType(ChartReportTypeInfo.ReportOptionsTypes.FirstOrDefault(t => t.Value == info.Type).Key));
+                if (kind == "")
+                    kind = Utilities.ReportUtils.GetLocalizedReportTypeName(info.Type);
+                if (kind == "")
+                    kind = ChartReportTypeInfo.MapDisplayableType(ChartReportTypeInfo.ReportOptionsTypes.FirstOrDefault(t => t.Value == info.Type).Key);
+                captionPanel1.CaptionText = String.Format(GlobalStrings.SavedReportsChartsLabel.Replace("&", ""), kind);
                 labelLinkDescription.Text = "";
                 linkDestination.Text = "";
                 // Cleared so a later click cannot reuse a URL from an earlier selection.
