@@ -1,12 +1,15 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using System.Threading.Tasks;
 using FTM.Export;
 using FTM.Shared;
 using FTM.Sync.Data;
 using FTM.UI.PlanModule.SpecificSyncEntities;
+using Newtonsoft.Json.Linq;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using WebServiceProxies.API3.Authorization;
@@ -38,23 +41,11 @@ namespace FTM.Tests
 
             // A member is signed in, and the online tree is at an address where nothing answers
             // (as SyncEngineTests sets it up).
-            var keptLocations = TaldaTor.Shared.LocationConfiguration.LocationProvider.Current;
-            string keptUrl = global::Sync.BRATAVO.ATM3Settings.Fenbera_API_URL;
-            WebServiceProxies.SyncService.API3ThrottleManager.SetWorkItem(new Microsoft.Practices.CompositeUI.WorkItem());
-            TaldaTor.Shared.LocationConfiguration.LocationProvider.Current = new FTM.Shared.LocationConfiguration.LocationProviders.JsonLocationProvider(
-                () => new[] { new MemoryStream(System.Text.Encoding.UTF8.GetBytes("{\"version\":\"1\"}")) });
-            var token = new API3Token { access_token = "token", token_type = "Bearer", expires_in = "3600", refresh_expires_in = "90000" };
-            WebServiceProxies.FTMSecurity.SetCredentials(new WebServiceProxies.FTMSecurityContext(
-                new System.IdentityModel.Tokens.UserNameSecurityToken("member", "secret"), token));
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            global::Sync.BRATAVO.ATM3Settings.Fenbera_API_URL = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            string url = FreeLocalUrl();
             try
             {
-                using (var engine = new FTM.Sync.Composite.SyncManager())
+                using (var engine = SignedInEngineAt(url, ftmId))
                 {
-                    engine.OpenDatabase("Data Source=" + _file + ";Pooling=False", ftmId, true);
                     // What the dialog's upload worker hands the entity: the exported project.
                     Project project = new VeldaniaSyncExportGenerator().GenerateProject(dm, engine);
                     var entity = new BulkUploadEntity(engine, ftmId, project, null, options, dm);
@@ -77,11 +68,149 @@ namespace FTM.Tests
             finally
             {
                 Settings.Default.SyncValidateState = keptValidateState;
-                global::Sync.BRATAVO.ATM3Settings.Fenbera_API_URL = keptUrl;
-                WebServiceProxies.FTMSecurity.SetCredentials(WebServiceProxies.FTMSecurity.DefaultCredentials);
-                TaldaTor.Shared.LocationConfiguration.LocationProvider.Current = keptLocations;
-                WebServiceProxies.SyncService.API3ThrottleManager.SetWorkItem(null);
+                SignOut();
             }
+        }
+
+        // Issue 64: a tree holding a family uploads to a service that answers each request as the
+        // upload reads it, and each family link's mapping row takes the online id the service gave it.
+        [Fact]
+        public void TreeWithAFamilyUploadsAndItsFamilyLinksTakeTheOnlineIdsTheServiceGave()
+        {
+            var dm = Open(true);
+            var bob = dm.People.Create(new PersonData { Name = new PersonName("Bob /Lee/"), Sex = Sex.Male });
+            var ann = dm.People.Create(new PersonData { Name = new PersonName("Ann /Lee/"), Sex = Sex.Female });
+            var cy = dm.People.Create(new PersonData { Name = new PersonName("Cy /Lee/"), Sex = Sex.Male });
+            var couple = dm.Relationships.Create(new RelationshipData { Primary = bob, Secondary = ann });
+            ((IFactContainer)couple).Facts.Create(new FactData(FactTypeData.GetDefault(FactTypeID.Marriage),
+                null, TaldaTor.Shared.Date.CreateInstance(SDNDate.Encode(1870, 0, 0)), dm.Places.Create(new PlaceName("York"))));
+            couple.AddChild(cy);
+            var ftmId = Guid.NewGuid();
+            var options = new SyncImportOptions { TreeName = "Lee family", TreeRights = 1, FtmFullFilename = _file };
+            var keptValidateState = Settings.Default.SyncValidateState;
+            var keptValidateError = Settings.Default.SyncValidateError;
+            // Each new family link sent, by its local id, with the online id the service gave it.
+            var linkIds = new Dictionary<string, string>();
+            string url = FreeLocalUrl();
+            var server = new HttpListener();
+            server.Prefixes.Add(url + "/");
+            server.Start();
+            Task.Run(() =>
+            {
+                int next = 0;
+                while (server.IsListening)
+                {
+                    HttpListenerContext context;
+                    try { context = server.GetContext(); } catch (Exception) { return; }
+                    string body = new StreamReader(context.Request.InputStream).ReadToEnd();
+                    var sent = body.StartsWith("{") ? JObject.Parse(body) : new JObject();
+                    var reply = new JObject();
+                    switch (context.Request.Url.AbsolutePath)
+                    {
+                        case "/btas/person/addtrees":
+                            reply["GidMap"] = new JObject { [(string)sent["Trees"][0]["gid"]["v"]] = new JObject { ["v"] = ":1030:4204" } };
+                            break;
+                        case "/btas/person/gettrees":
+                            reply["Container"] = new JObject { ["Trees"] = new JArray(new JObject { ["gid"] = new JObject { ["v"] = sent["TreeGids"][0]["v"] }, ["name"] = "Lee family" }) };
+                            break;
+                        case "/btas/person/addpersons":
+                            // Each person made empty gets an online id, and its placeholder name one.
+                            var persons = new JObject();
+                            var names = new JObject();
+                            foreach (var person in sent["Persons"])
+                            {
+                                persons[(string)person["gid"]["v"]] = new JObject { ["v"] = ++next + ":1000:4204" };
+                                names[(string)person["gid"]["v"]] = "n" + next;
+                            }
+                            reply["GidMap"] = persons;
+                            reply["AttributeIdMap"] = names;
+                            break;
+                        case "/btas/person/updatecontainer":
+                            // Each new attribute of a person gets an online id.
+                            var attributes = new JObject();
+                            foreach (var attribute in sent.SelectTokens("Container.Persons[*].*[?(@.us == 'CreateNew' && @.id)]"))
+                            {
+                                attributes[(string)attribute["id"]] = "a" + ++next;
+                                if (attribute.Parent.Parent is JProperty kind && kind.Name == "family")
+                                {
+                                    lock (linkIds) linkIds[(string)attribute["id"]] = "a" + next;
+                                }
+                            }
+                            if (attributes.Count > 0)
+                            {
+                                reply["UpdatePersonsResponse"] = new JObject { ["AttributeIdMap"] = attributes };
+                            }
+                            break;
+                    }
+                    var bytes = System.Text.Encoding.UTF8.GetBytes(reply.ToString());
+                    context.Response.ContentType = "application/json";
+                    context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                    context.Response.Close();
+                }
+            });
+            try
+            {
+                using (var engine = SignedInEngineAt(url, ftmId))
+                {
+                    Project project = new VeldaniaSyncExportGenerator().GenerateProject(dm, engine);
+                    var entity = new BulkUploadEntity(engine, ftmId, project, null, options, dm);
+
+                    Assert.True(entity.ExecuteAsync(CancellationToken.None).Result, engine.Error?.ToString());
+
+                    Assert.Equal(4204, engine.GetCurrentState().TreeId);
+                    // Bob and Ann are each linked to the other, and Cy to both.
+                    Assert.Equal(4, linkIds.Count);
+                    foreach (var link in linkIds)
+                    {
+                        Assert.Equal(link.Value, engine.GetRelationshipAmtId(link.Key));
+                    }
+                }
+            }
+            finally
+            {
+                Settings.Default.SyncValidateState = keptValidateState;
+                Settings.Default.SyncValidateError = keptValidateError;
+                SignOut();
+                server.Close();
+            }
+        }
+
+        // An address on this machine where nothing listens yet.
+        private static string FreeLocalUrl()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            string url = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return url;
+        }
+
+        // A sync engine on the test's tree file, with a member signed in to the online tree at url.
+        private FTM.Sync.Composite.SyncManager SignedInEngineAt(string url, Guid ftmId)
+        {
+            _keptLocations = TaldaTor.Shared.LocationConfiguration.LocationProvider.Current;
+            _keptUrl = global::Sync.BRATAVO.ATM3Settings.Fenbera_API_URL;
+            WebServiceProxies.SyncService.API3ThrottleManager.SetWorkItem(new Microsoft.Practices.CompositeUI.WorkItem());
+            TaldaTor.Shared.LocationConfiguration.LocationProvider.Current = new FTM.Shared.LocationConfiguration.LocationProviders.JsonLocationProvider(
+                () => new[] { new MemoryStream(System.Text.Encoding.UTF8.GetBytes("{\"version\":\"1\"}")) });
+            var token = new API3Token { access_token = "token", token_type = "Bearer", expires_in = "3600", refresh_expires_in = "90000" };
+            WebServiceProxies.FTMSecurity.SetCredentials(new WebServiceProxies.FTMSecurityContext(
+                new System.IdentityModel.Tokens.UserNameSecurityToken("member", "secret"), token));
+            global::Sync.BRATAVO.ATM3Settings.Fenbera_API_URL = url;
+            var engine = new FTM.Sync.Composite.SyncManager();
+            engine.OpenDatabase("Data Source=" + _file + ";Pooling=False", ftmId, true);
+            return engine;
+        }
+
+        private TaldaTor.Shared.LocationConfiguration.ILocationProvider _keptLocations;
+        private string _keptUrl;
+
+        private void SignOut()
+        {
+            global::Sync.BRATAVO.ATM3Settings.Fenbera_API_URL = _keptUrl;
+            WebServiceProxies.FTMSecurity.SetCredentials(WebServiceProxies.FTMSecurity.DefaultCredentials);
+            TaldaTor.Shared.LocationConfiguration.LocationProvider.Current = _keptLocations;
+            WebServiceProxies.SyncService.API3ThrottleManager.SetWorkItem(null);
         }
     }
 }

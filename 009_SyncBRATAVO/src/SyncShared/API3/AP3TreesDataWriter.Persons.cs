@@ -122,7 +122,7 @@ namespace FTM.Sync.Shared.API3
         }
 
         /// <summary>
-        /// Puts the online ids the service gave the facts (local fact id to online id) on the project's facts.
+        /// Puts the online ids the service gave the facts and family links (local id to online id) on the project's facts and relationships.
         /// </summary>
         public void UpdateProject(Dictionary<string, string> factIdMap, ref Data.Project project)
         {
@@ -130,12 +130,13 @@ namespace FTM.Sync.Shared.API3
             {
                 return;
             }
-            foreach (Data.Fact fact in project.People.SelectMany(p => p.Facts ?? new List<Data.Fact>()))
+            var attributes = project.People.SelectMany(p => (p.Facts ?? new List<Data.Fact>()).Cast<Data.Identity>().Concat(p.Relationships ?? new List<Data.Relationship>()));
+            foreach (Data.Identity attribute in attributes)
             {
                 string amtId;
-                if (fact.Id != null && factIdMap.TryGetValue(fact.Id, out amtId) && !string.IsNullOrEmpty(amtId))
+                if (attribute.Id != null && factIdMap.TryGetValue(attribute.Id, out amtId) && !string.IsNullOrEmpty(amtId))
                 {
-                    fact.AmtId = amtId;
+                    attribute.AmtId = amtId;
                 }
             }
         }
@@ -365,7 +366,8 @@ namespace FTM.Sync.Shared.API3
         /// <summary>
         /// The person's changed relationships to persons online, by the kind of the other person
         /// (father, mother, child, husband, wife). A parent link's role names the parent; a
-        /// spouse link's role names the person itself (a husband's link is to a wife).
+        /// spouse link's role names the person itself (a husband's link is to a wife). A new link
+        /// is sent under its local id, as a new fact is.
         /// </summary>
         private List<FamilyRelation> ToFamily(Data.Person person)
         {
@@ -395,7 +397,7 @@ namespace FTM.Sync.Shared.API3
                 }
                 else
                 {
-                    relation.Id = string.IsNullOrEmpty(relationship.AmtId) ? null : relationship.AmtId;
+                    relation.Id = string.IsNullOrEmpty(relationship.AmtId) ? relationship.Id : relationship.AmtId;
                     relation.Us = string.IsNullOrEmpty(relationship.AmtId) ? EntityBase.UsEnum.CreateNew : EntityBase.UsEnum.Update;
                 }
                 family.Add(relation);
