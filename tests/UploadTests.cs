@@ -111,6 +111,8 @@ namespace FTM.Tests
                             reply["GidMap"] = new JObject { [(string)sent["Trees"][0]["gid"]["v"]] = new JObject { ["v"] = ":1030:4204" } };
                             break;
                         case "/btas/person/gettrees":
+                            // The tree asked for, as the upload reads its attributes at the end (an empty
+                            // answer reads as "not found", and the program keeps the last answer).
                             reply["Container"] = new JObject { ["Trees"] = new JArray(new JObject { ["gid"] = new JObject { ["v"] = sent["TreeGids"][0]["v"] }, ["name"] = "Lee family" }) };
                             break;
                         case "/btas/person/addpersons":
