@@ -122,7 +122,8 @@ namespace FTM.Sync.Shared.API3
         }
 
         /// <summary>
-        /// Puts the online ids the service gave the facts and family links (local id to online id) on the project's facts and relationships.
+        /// Puts the online ids the service gave the facts and family links (local id to online id)
+        /// on the project's facts and relationships.
         /// </summary>
         public void UpdateProject(Dictionary<string, string> factIdMap, ref Data.Project project)
         {
