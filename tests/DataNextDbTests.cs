@@ -81,5 +81,18 @@ namespace FTM.Tests
             Assert.Equal(salem.ID, dm.Facts.Get(birth.ID).Place.ID);
             Assert.Null(dm.Places.Get(boston.ID));
         }
+
+        // Sync now's import drops a place whose reference count (the facts there) reads 0.
+        [Fact]
+        public void PlaceReferenceCountCountsTheFactsThere()
+        {
+            var dm = Open(true);
+            var leeds = dm.Places.Create(new PlaceName("Leeds"));
+            var york = dm.Places.Create(new PlaceName("York"));
+            Born(dm.People.Create(new PersonData { Name = new PersonName("Ann /Lee/"), Sex = Sex.Female }), leeds);
+
+            Assert.Equal(1, dm.NextDB.DbPlaceManager.Get((int)leeds.ID).ReferenceCount);
+            Assert.Equal(0, dm.NextDB.DbPlaceManager.Get((int)york.ID).ReferenceCount);
+        }
     }
 }

@@ -7,8 +7,8 @@ namespace FTM.Data.DB
 {
     /// <summary>
     /// IFtmDatabase members that only a storage provider can answer. Each provider derived from
-    /// this base re-implements IFtmDatabase and supplies them; the members here only complete
-    /// the interface for the compiler and are never reached through a provider.
+    /// this base re-implements IFtmDatabase and supplies those it answers; a member its provider
+    /// does not answer falls through to these and throws NotSupportedException.
     /// </summary>
     public abstract partial class FtmDatabaseManagerBase
     {

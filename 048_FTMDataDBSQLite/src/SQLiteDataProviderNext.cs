@@ -112,5 +112,13 @@ namespace FTM.Data.DB.SQLite
             return ((IFtmDatabase)this).GetFacts((IDbDataObject)person).Any(f => f.FactTypeId == TaldaTor.Shared.Interfaces.FactTypeID.Cremation
                 || f.FactTypeId == TaldaTor.Shared.Interfaces.FactTypeID.Burial || f.FactTypeId == TaldaTor.Shared.Interfaces.FactTypeID.Funeral);
         }
+
+        /// <summary>
+        /// The number of facts at the place, counted as the older SQLiteDataProvider counts them.
+        /// </summary>
+        int IFtmDatabase.PlaceReferenceCount(IDbPlace place)
+        {
+            return (int)ProviderFor(DbFact.Table).GetNumberOfObjectsByFilter("PlaceID = ?", place.ID);
+        }
     }
 }
