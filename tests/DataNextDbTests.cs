@@ -1,5 +1,8 @@
+using System;
 using System.Linq;
+using System.Threading;
 using FTM.Data;
+using FTM.Data.DB;
 using FTM.Data.Commands.Sources;
 using FTM.UI.PlaceModule;
 using Microsoft.Practices.CompositeUI;
@@ -93,6 +96,48 @@ namespace FTM.Tests
 
             Assert.Equal(1, dm.NextDB.DbPlaceManager.Get((int)leeds.ID).ReferenceCount);
             Assert.Equal(0, dm.NextDB.DbPlaceManager.Get((int)york.ID).ReferenceCount);
+        }
+
+        // Sync now sends the persons and couples the tree file lists as changed since the last sync:
+        // an edit of a fact's place lists its person, and of a couple's fact the couple.
+        [Fact]
+        public void FactPlaceEditListsItsPersonAndCoupleAsChanged()
+        {
+            var dm = Open(true);
+            var bradford = dm.Places.Create(new PlaceName("Bradford"));
+            var ann = dm.People.Create(new PersonData { Name = new PersonName("Ann /Lee/"), Sex = Sex.Female });
+            var bob = dm.People.Create(new PersonData { Name = new PersonName("Bob /Lee/"), Sex = Sex.Male });
+            var couple = dm.Relationships.Create(new RelationshipData { Primary = bob, Secondary = ann });
+            var birth = Born(ann, null);
+            var marriage = ((IFactContainer)couple).Facts.Create(new FactData(FactTypeData.GetDefault(FactTypeID.Marriage), null, null, null));
+            Thread.Sleep(1100); // the file keeps update times in whole seconds
+            var since = DateTime.Now;
+
+            birth.Place = bradford;
+            marriage.Place = bradford;
+
+            var changes = dm.NextDB.GetChanges(since, DateTime.Now.AddSeconds(1));
+            Assert.Contains(changes, c => typeof(IDbPerson).IsAssignableFrom(c.ItemType) && c.ItemID == (int)ann.ID);
+            Assert.Contains(changes, c => typeof(IDbRelationship).IsAssignableFrom(c.ItemType) && c.ItemID == (int)couple.ID);
+        }
+
+        // A person's row carries the preferred birth's place after its edit, also where the person,
+        // as read before the edit, is saved after it (as sync now's import saves it).
+        [Fact]
+        public void PreferredBirthPlaceEditShowsOnThePersonRow()
+        {
+            var dm = Open(true);
+            var ann = dm.People.Create(new PersonData { Name = new PersonName("Ann /Lee/"), Sex = Sex.Female });
+            var birth = Born(ann, dm.Places.Create(new PlaceName("Leeds")));
+            var before = dm.NextDB.DbPersonManager.Get((int)ann.ID);
+
+            var bradford = dm.Places.Create(new PlaceName("Bradford"));
+            birth.Place = bradford;
+            dm.NextDB.DbPersonManager.SaveObject(before);
+
+            var row = dm.NextDB.DbPersonManager.Get((int)ann.ID);
+            Assert.Equal((int)bradford.ID, row.BirthPlaceID);
+            Assert.Equal(new PlaceName("Bradford").EncodePlaceName(), row.BirthPlace);
         }
     }
 }

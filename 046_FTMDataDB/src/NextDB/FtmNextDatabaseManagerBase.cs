@@ -257,6 +257,7 @@ namespace FTM.Data.NextDB
             provider.Commit();
             Raise(obj, null, row, false);
             RecordCommand(obj, null, row);
+            SaveOwner(obj);
             return true;
         }
 
@@ -267,13 +268,31 @@ namespace FTM.Data.NextDB
             if (target == null)
                 return ((IFtmDatabase)this).Insert(obj);
             object[] oldRow = RowOf(obj.Table, target);
+            (obj as NextDbPerson)?.FollowPreferredFacts();
             Raise(obj, oldRow, obj.Data, true);
             WriteRow(target, obj);
             target.Save();
             provider.Commit();
             Raise(obj, oldRow, obj.Data, false);
             RecordCommand(obj, oldRow, obj.Data);
+            SaveOwner(obj);
             return true;
+        }
+
+        /// <summary>
+        /// A fact's insert, save or removal saves the person or couple it belongs to with a new
+        /// update date, so GetChanges lists them as changed, as a note's change touches its
+        /// person's (DbNote's triggers); a person's save also takes its preferred birth and death.
+        /// Writes of an import or a sync are no local change (as for RecordCommand): the import
+        /// saves each person after its facts.
+        /// </summary>
+        private void SaveOwner(IDbDataObject obj)
+        {
+            var owner = obj is IDbFact && !Importing && !Syncing ? ((IFtmDatabase)this).GetAssociatedObject((IDbFact)obj) as DbRecord : null;
+            if (owner == null)
+                return;
+            owner.Modified = true;
+            owner.Save();
         }
 
         T IFtmDatabase.GetColumnData<T>(IDbDataObject obj, int columnIndex)
@@ -468,6 +487,7 @@ namespace FTM.Data.NextDB
             RemoveLinks(dataObject);
             // Recorded after the rows that referred to it, so undo puts the record back first.
             RecordCommand(dataObject, oldRow, null);
+            SaveOwner(dataObject);
             return true;
         }
 

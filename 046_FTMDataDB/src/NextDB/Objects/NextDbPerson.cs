@@ -106,6 +106,32 @@ namespace FTM.Data.NextDB.Objects
             Save();
         }
 
+        /// <summary>
+        /// Copies the preferred birth's and death's date and place, as the file holds them, onto the
+        /// row (the columns SetPreferredBirthFact and SetPreferredDeathFact set), so the row follows
+        /// an edit of either fact, whoever writes it. The tree file calls this on each save of the row.
+        /// </summary>
+        internal void FollowPreferredFacts()
+        {
+            var birth = _data[ColumnBirthFactID] == null ? null : Db.GetFact((int)_data[ColumnBirthFactID]);
+            if (birth != null)
+            {
+                _data[ColumnBirthDateYear] = (long)(Managers.NextDbQueries.Year(birth.Date) ?? SDNDate.MaxYear);
+                Follow(birth, ColumnBirthDate, ColumnBirthPlace, ColumnBirthPlaceID);
+            }
+            var death = _data[ColumnDeathFactID] == null ? null : Db.GetFact((int)_data[ColumnDeathFactID]);
+            if (death != null)
+                Follow(death, ColumnDeathDate, ColumnDeathPlace, ColumnDeathPlaceID);
+        }
+
+        private void Follow(IDbFact fact, int date, int place, int placeId)
+        {
+            var p = fact.Place;
+            _data[date] = fact.Date;
+            _data[place] = p?.Name;
+            _data[placeId] = p?.ID;
+        }
+
         private static string Join(params string[] parts)
         {
             return string.Join(" ", parts.Where(p => p.Length > 0));
