@@ -14,9 +14,10 @@ namespace FTM.UI.PlanModule
 {
     /// <summary>
     /// Imports a file as a new tree and shows its progress. RunImport creates the tree file, picks
-    /// the provider by the file's extension (GEDCOM, gedzip, else another program's file through
-    /// ImportHelper) and imports on a worker thread; the caller learns the outcome through
-    /// ImportCompleted, ImportFailed (with the reason) or ImportCancelled.
+    /// the provider by the file's extension (GEDCOM, gedzip, the FamilySearch download's person
+    /// model (.PM3), else another program's file through ImportHelper) and imports on a worker
+    /// thread; the caller learns the outcome through ImportCompleted, ImportFailed (with the
+    /// reason) or ImportCancelled.
     /// </summary>
     public class ImportDialog : Form
     {
@@ -78,6 +79,10 @@ namespace FTM.UI.PlanModule
             else if (ext == ".gedzip" || ext == ".zip")
             {
                 _provider = new GedzipImportProvider(_fileToImport);
+            }
+            else if (ext == ".pm3")
+            {
+                _provider = new FTM.Import.Import.PersonModelImportProvider(_fileToImport);
             }
             else
             {
