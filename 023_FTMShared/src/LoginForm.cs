@@ -37,7 +37,7 @@ namespace FTM.Shared
             AcceptButton = ok;
             CancelButton = cancel;
 
-            var description = new Label { Dock = DockStyle.Top, Height = 60, Text = model.IsRetry ? model.Description + Environment.NewLine + GlobalStrings.ResourceManager.GetString("LoginFailed") : model.Description };
+            var description = new Label { Dock = DockStyle.Top, Height = 60, Text = model.IsRetry ? model.Description + Environment.NewLine + GlobalStrings.PasswordNotRecognized : model.Description };
             Controls.Add(buttons);
             Controls.Add(_rememberPassword);
             Controls.Add(_password);

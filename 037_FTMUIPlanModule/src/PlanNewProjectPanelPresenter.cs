@@ -760,7 +760,23 @@ namespace FTM.UI.PlanModule
 			if (_fs != null && _fs.IsLoggedIn)
 			    return true;
 
-			return _fs.Login();
+			// The client asks for a name and password through the sign-in prompt, again with the retry
+			// text after a refusal; a cancel ends the sign-in.
+			EventHandler<EventArgs<LoginViewModel>> ask = (s, e) =>
+			{
+			    e.Data.Title = GlobalStrings.LogInToFamilySearch;
+			    using (var form = new LoginForm(e.Data))
+			        form.ShowDialog(((Control)View).FindForm());
+			};
+			_fs.NeedCredentials += ask;
+			try
+			{
+			    return _fs.Login();
+			}
+			finally
+			{
+			    _fs.NeedCredentials -= ask;
+			}
 		}
 
 		internal void LogoutFromFamilySearch()

@@ -423,7 +423,9 @@ namespace WebServiceProxies.FamilySearch
         {
             try
             {
-                return (HttpWebResponse) request.GetResponseAsync(cancellationToken).Result;
+                // Started off the caller's context: a sign-in on the UI thread waits here, and the
+                // wait would block the response's continuation posted to that thread.
+                return (HttpWebResponse) Task.Run(() => request.GetResponseAsync(cancellationToken)).Result;
             }
             catch (AggregateException ae)
             {
