@@ -10,9 +10,9 @@ namespace FTM.UI.Common
 {
     /// <summary>
     /// Modal progress for work done on a worker thread: the thread is started when the dialog is
-    /// shown, and the worker closes the dialog (DialogResult) when it ends. Each label spec
-    /// ("name|...|text") adds a status line; its last part is the line's first text. The update
-    /// methods may be called from the worker thread.
+    /// shown, and the worker closes the dialog (DialogResult) when it ends, or Cancel does. Each
+    /// label spec ("name|...|text") adds a status line; its last part is the line's first text.
+    /// The update methods may be called from the worker thread.
     /// </summary>
     [ToolboxItem(false)]
     public class ProgressDialog : Form, FTM.Shared.Controls.IProgressCallback
@@ -56,7 +56,9 @@ namespace FTM.UI.Common
             _progressBar.Maximum = Math.Max(maximum, 0);
             _cancelButton.SetBounds(273, y + 28, 75, 23);
             _cancelButton.Text = GlobalStrings.Cancel;
-            _cancelButton.Click += (s, e) => Canceled?.Invoke(this, EventArgs.Empty);
+            // Cancel tells the handlers, then closes a worker thread's dialog (DialogResult.Cancel);
+            // a task's dialog is closed by its task.
+            _cancelButton.Click += (s, e) => { Canceled?.Invoke(this, EventArgs.Empty); if (_task == null) DialogResult = DialogResult.Cancel; };
             Controls.Add(_progressBar);
             Controls.Add(_cancelButton);
             CanCancel = canCancel;
