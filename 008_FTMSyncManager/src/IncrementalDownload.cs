@@ -130,7 +130,7 @@ namespace FTM.Sync.Manager
       bool hasChanges = TreeHasOnlineChanges(this.syncState, this.syncManager.LastTreeAttributes);
       // Deleted persons alone are enough to start a download, even when the tree date shows no
       // change.
-      bool hasDeletedPersons = this._personsAmtIdsToCheckForDelete.Any();
+      bool hasDeletedPersons = this._personsAmtIdsToCheckForDelete?.Any() == true;
 
       if (syncState.TreeId > 0 && (hasChanges || hasDeletedPersons))
       {
