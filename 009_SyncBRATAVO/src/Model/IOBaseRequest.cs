@@ -14,7 +14,7 @@ namespace Sync.BRATAVO.Model
         /// <summary>
         /// Initializes a new instance of the <see cref="IOBaseRequest" /> class.
         /// </summary>
-        public IOBaseRequest(MemberTreeGid TreeGid = default(MemberTreeGid), IOOptions Options = default(IOOptions), string Rows = default(string), string Page = default(string)) : base()
+        public IOBaseRequest(MemberTreeGid TreeGid = default(MemberTreeGid), IOOptions Options = default(IOOptions), string Page = default(string), string Rows = default(string)) : base()
         {
             this.TreeGid = TreeGid;
             this.Options = Options;
