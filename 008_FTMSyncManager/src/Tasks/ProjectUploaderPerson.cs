@@ -353,7 +353,7 @@ namespace FTM.Sync.Manager.Tasks
 				}
 				
 				var personCheckModifiedDate = new CreatePersonsServiceProvider();
-				var personToCheckModified = new Person { Id = empty };
+				var personToCheckModified = new Person { Id = empty, Facts = { new Fact { Token = FactTokenName.Name, Preferred = true, Given = GlobalStrings.UploadingPersonFakePrefix } } };
 
 				try
 				{
