@@ -8,7 +8,7 @@ using FTM.Data.DF.Sync.DataObjects;
 namespace FTM.Data.DF.SQLiteImpl.Sync
 {
     /// <summary>
-    /// SyncMediaTagProvider for SQLite database. Its table is made on first use, so tree files
+    /// SyncMediaTagProvider for SQLite database. Its table is made on first write, so tree files
     /// made before it get it too.
     /// </summary>
     internal class SQLSyncMediaTagProvider : SQLSyncProvider, ISyncMediaTagProvider
@@ -101,8 +101,9 @@ namespace FTM.Data.DF.SQLiteImpl.Sync
             {
                 ExecuteCommandSync(conn =>
                 {
-                    if (conn == null) { return; }
-                    EnsureTable(conn);
+                    // A read makes no table: the sync tables' checks count the 15 Sync_ tables, and a
+                    // 16th reads as a tree file with none (no sync state).
+                    if (conn == null || !_tableChecked && GetSQLiteCommand("SELECT name FROM sqlite_master WHERE type='table' AND name='" + TableName + "'").ExecuteScalar() == null) { return; }
                     SQLiteCommand command = GetSQLiteCommand("SELECT PersonAmtId, MediaAmtId, X, Y, Width, Height FROM " + TableName + " WHERE " + columnName + " = ?");
                     command.Parameters.Add(new SQLiteParameter { Value = amtId });
                     using (var reader = command.ExecuteReader())
