@@ -461,11 +461,13 @@ namespace FTM.Data.NextDB
             if (target == null)
                 return false;
             object[] oldRow = RowOf(dataObject.Table, target);
+            // The rows that refer to it go first, while it is still there for their events (a
+            // child link's removal finds the child in the kinship graph).
+            RemoveLinks(dataObject);
             Raise(dataObject, oldRow, null, true);
             target.Remove();
             ProviderFor(dataObject.Table).Commit();
             Raise(dataObject, oldRow, null, false);
-            RemoveLinks(dataObject);
             // Recorded after the rows that referred to it, so undo puts the record back first.
             RecordCommand(dataObject, oldRow, null);
             return true;
