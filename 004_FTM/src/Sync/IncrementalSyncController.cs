@@ -61,12 +61,15 @@ namespace FTM.Sync
                 Project amtChanges = sync.IncrementalDownload(tree)?.Project;
                 if (amtChanges == null || sync.Error != null)
                     return;
+                // The online changes take the tree file's ids before the conflicts step, so the
+                // import, which then maps nothing, keeps the versions the user settles there.
+                sync.ReverseMappings(amtChanges);
 
                 cancelled = !SettleConflicts(sync.IdentifyConflicts(ftmChanges, amtChanges, new HashSet<string>()), ref ftmChanges, ref amtChanges);
                 if (cancelled)
                     return;
 
-                var import = new VeldaniaSyncImportProvider(amtChanges, ftmChanges, sync, true, WorkItem.Services.Get<ILocatorService>());
+                var import = new VeldaniaSyncImportProvider(amtChanges, ftmChanges, sync, true, WorkItem.Services.Get<ILocatorService>(), false);
                 if (!import.InitImport(ImportMode.Merge, dm.NextDB, dm, true) || !import.DoImport())
                     return;
 
