@@ -41,7 +41,7 @@ namespace FTM.Tests
         /// start (the throttle manager's work item and the service locations), with a member
         /// signed in or nobody.
         /// </summary>
-        private sealed class AtAnUnreachableServer : IDisposable
+        internal sealed class AtAnUnreachableServer : IDisposable
         {
             private readonly TaldaTor.Shared.LocationConfiguration.ILocationProvider _keptLocations = TaldaTor.Shared.LocationConfiguration.LocationProvider.Current;
             private readonly string _keptUrl = global::Sync.BRATAVO.ATM3Settings.Fenbera_API_URL;
@@ -71,7 +71,7 @@ namespace FTM.Tests
         }
 
         // The text a message box shows (Mono's message box form keeps it in a field).
-        private static string MessageText(Form box)
+        internal static string MessageText(Form box)
         {
             var field = box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
             return field?.GetValue(box) as string;

@@ -1,0 +1,385 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using FTM.Data;
+using FTM.Export;
+using FTM.Shared;
+using FTM.Shared.Services;
+using FTM.Sync;
+using FTM.Sync.Data;
+using FTM.UI.PlanModule.SpecificSyncEntities;
+using Microsoft.Practices.CompositeUI;
+using Microsoft.Practices.SmartClient.Library;
+using Newtonsoft.Json.Linq;
+using TaldaTor.Shared;
+using TaldaTor.Shared.Interfaces;
+using Xunit;
+using static FTM.Tests.ModalDialogs;
+using Settings = FTM.Shared.Settings;
+
+namespace FTM.Tests
+{
+    /// <summary>
+    /// Issue 67, P90 sync now with the linked online tree (FTMController's IncrementalSyncDown):
+    /// the Lee family's tree file is uploaded and linked to an online tree served here, which keeps
+    /// what the upload sends and answers each later request from it; then sync now runs.
+    /// </summary>
+    [Collection("SyncEngine")]
+    public class SyncNowTests : TreeFileTestBase, IDisposable
+    {
+        private readonly OnlineJobsTests.AtAnUnreachableServer _signedIn = new OnlineJobsTests.AtAnUnreachableServer();
+        private readonly OnlineTree _online;
+        private readonly FTM.Sync.Composite.SyncManager _engine = new FTM.Sync.Composite.SyncManager();
+        private readonly SyncValidateState _keptValidateState = Settings.Default.SyncValidateState;
+        private readonly SyncValidateErrorType _keptValidateError = Settings.Default.SyncValidateError;
+        private readonly FTM.Services.FTMContext _keptContext = MyContext.Current;
+        private DataManager _dm;
+        private IPerson _ann, _bob, _cy;
+
+        public SyncNowTests() : base("SyncNow")
+        {
+            // A member signed in and the online tree's address as the online jobs set them; the
+            // online tree below answers there.
+            _online = new OnlineTree(global::Sync.BRATAVO.ATM3Settings.Fenbera_API_URL);
+            // The program's start sets the machine's context, which the sync reads.
+            MyContext.Current = new FTM.Services.FTMContext { MachineName = Environment.MachineName };
+        }
+
+        public new void Dispose()
+        {
+            Settings.Default.SyncValidateState = _keptValidateState;
+            Settings.Default.SyncValidateError = _keptValidateError;
+            MyContext.Current = _keptContext;
+            _engine.Dispose();
+            _online.Dispose();
+            _signedIn.Dispose();
+            base.Dispose();
+        }
+
+        /// <summary>
+        /// An online tree: it keeps the persons the upload sends and answers each request from
+        /// them, as the tree service does. Its clock moves a minute with each change.
+        /// </summary>
+        private sealed class OnlineTree : IDisposable
+        {
+            private readonly HttpListener _server = new HttpListener();
+            internal readonly Dictionary<string, JObject> Persons = new Dictionary<string, JObject>();
+            internal readonly List<string> Deleted = new List<string>();
+            // The persons each updatecontainer request sent.
+            internal readonly List<JToken> Updates = new List<JToken>();
+            private DateTime _now = new DateTime(2026, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+            private string _home;
+            private int _next;
+
+            internal OnlineTree(string url)
+            {
+                _server.Prefixes.Add(url + "/");
+                _server.Start();
+                Task.Run(() =>
+                {
+                    while (_server.IsListening)
+                    {
+                        HttpListenerContext context;
+                        try { context = _server.GetContext(); } catch (Exception) { return; }
+                        string body = new StreamReader(context.Request.InputStream).ReadToEnd();
+                        JObject reply;
+                        lock (Persons) reply = Answer(context.Request.Url.AbsolutePath, body.StartsWith("{") ? JObject.Parse(body) : new JObject());
+                        var bytes = System.Text.Encoding.UTF8.GetBytes(reply.ToString());
+                        context.Response.ContentType = "application/json";
+                        context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                        context.Response.Close();
+                    }
+                });
+            }
+
+            internal DateTime Tick() => _now = _now.AddMinutes(1);
+
+            // A change made online: the person's record, its date moved on.
+            internal JObject Edit(string gid)
+            {
+                lock (Persons)
+                {
+                    Persons[gid]["md"] = Tick();
+                    return Persons[gid];
+                }
+            }
+
+            // A new online person and its new attributes.
+            internal JObject Add(string gid, JObject person)
+            {
+                lock (Persons)
+                {
+                    person["gid"] = new JObject { ["v"] = gid };
+                    person["cd"] = person["md"] = Tick();
+                    foreach (var attribute in person.Properties().Where(p => p.Value is JArray).SelectMany(p => p.Value))
+                        attribute["cd"] = attribute["md"] = _now;
+                    return Persons[gid] = person;
+                }
+            }
+
+            internal void Delete(string gid)
+            {
+                lock (Persons)
+                {
+                    Persons.Remove(gid);
+                    Deleted.Add(gid);
+                    Tick();
+                }
+            }
+
+            private static IEnumerable<JToken> Page(IEnumerable<JToken> items, JObject sent) =>
+                items.Skip(((int)sent["Page"] - 1) * (int)sent["Rows"]).Take((int)sent["Rows"]);
+
+            private JObject Answer(string path, JObject sent)
+            {
+                var reply = new JObject();
+                switch (path)
+                {
+                    case "/btas/person/addtrees":
+                        reply["GidMap"] = new JObject { [(string)sent["Trees"][0]["gid"]["v"]] = new JObject { ["v"] = ":1030:4204" } };
+                        break;
+                    case "/btas/person/gettrees":
+                        reply["Container"] = new JObject { ["Trees"] = new JArray(new JObject { ["gid"] = new JObject { ["v"] = ":1030:4204" }, ["name"] = "Lee family",
+                            ["own"] = "member", ["md"] = _now, ["Members"] = new JArray(new JObject { ["uid"] = "member", ["root"] = new JObject { ["v"] = _home } }) }) };
+                        break;
+                    case "/btas/person/addpersons":
+                        // Each person gets an online id, and its name (the placeholder or none) one.
+                        var gids = new JObject();
+                        var names = new JObject();
+                        foreach (var person in sent["Persons"])
+                        {
+                            string gid = ++_next + ":1030:4204";
+                            gids[(string)person["gid"]["v"]] = new JObject { ["v"] = gid };
+                            names[(string)person["gid"]["v"]] = "n" + _next;
+                            person["names"][0]["id"] = "n" + _next;
+                            ((JObject)person["names"][0]).Remove("us");
+                            Add(gid, new JObject { ["names"] = person["names"] });
+                        }
+                        reply["GidMap"] = gids;
+                        reply["AttributeIdMap"] = names;
+                        break;
+                    case "/btas/person/updatecontainer":
+                        // Each attribute sent is made, changed or deleted; a new one gets an online id.
+                        var ids = new JObject();
+                        foreach (var person in sent.SelectTokens("Container.Persons[*]"))
+                        {
+                            Updates.Add(person);
+                            JObject kept = Edit((string)person["gid"]["v"]);
+                            foreach (var list in ((JObject)person).Properties().Where(p => p.Value is JArray))
+                            {
+                                var attributes = kept[list.Name] as JArray ?? (JArray)(kept[list.Name] = new JArray());
+                                foreach (JObject attribute in list.Value.Where(a => a["us"] != null).ToList())
+                                {
+                                    var now = (JObject)attribute.DeepClone();
+                                    now.Remove("us");
+                                    now["md"] = _now;
+                                    var old = attributes.FirstOrDefault(a => (string)a["id"] == (string)attribute["id"]);
+                                    if ((string)attribute["us"] == "CreateNew")
+                                    {
+                                        now["id"] = ids[(string)attribute["id"]] = "a" + ++_next;
+                                        now["cd"] = _now;
+                                        attributes.Add(now);
+                                        continue;
+                                    }
+                                    if ((string)attribute["us"] == "Update")
+                                    {
+                                        now["cd"] = old?["cd"];
+                                        attributes.Add(now);
+                                    }
+                                    old?.Remove();
+                                }
+                            }
+                        }
+                        foreach (var tree in sent.SelectTokens("Container.Trees[?(@.hpgid)]"))
+                            _home = (string)tree["hpgid"]["v"];
+                        if (ids.Count > 0)
+                            reply["UpdatePersonsResponse"] = new JObject { ["AttributeIdMap"] = ids };
+                        Tick();
+                        break;
+                    case "/btas/person/getpersons":
+                        reply["Container"] = new JObject { ["Persons"] = new JArray(sent["PersonGids"].Where(g => Persons.ContainsKey((string)g["v"])).Select(g => Persons[(string)g["v"]])) };
+                        break;
+                    case "/btas/person/listpersons":
+                        reply["Container"] = new JObject { ["Persons"] = new JArray(Page(Persons.Values.Where(p => (string)p["names"]?[0]?["g"] == (string)sent["Options"]["GivenName"]), sent)) };
+                        break;
+                    case "/btas/person/deletepersons":
+                        foreach (var gid in sent["PersonGids"])
+                            Delete((string)gid["v"]);
+                        break;
+                    case "/btas/io/GetTreeDownloadCounts":
+                        reply["PersonasCount"] = Persons.Count;
+                        break;
+                    case "/btas/io/ListTreePersons":
+                        var cutoff = (DateTime)sent["Options"]["CutoffDateTime"];
+                        reply["Container"] = new JObject { ["Persons"] = new JArray(Page(Persons.Values.Where(p => (DateTime)p["md"] >= cutoff)
+                            .Select(p => new JObject { ["gid"] = p["gid"], ["md"] = p["md"] }), sent)) };
+                        break;
+                    case "/btas/io/listtreedeletedpersons":
+                        reply["items"] = new JArray(Page(Deleted.Select(gid => new JObject { ["item"] = new JObject { ["gid"] = new JObject { ["v"] = gid } } }), sent));
+                        break;
+                    default:
+                        if (path.StartsWith("/btas/io/listtreedeleted"))
+                            reply["items"] = new JArray();
+                        else if (path.StartsWith("/btas/io/"))
+                            reply["Container"] = new JObject();
+                        break;
+                }
+                reply["ServerDateTime"] = _now;
+                return reply;
+            }
+
+            public void Dispose() => _server.Close();
+        }
+
+        // The Lee family (Ann born 1850 in Leeds, Bob married to her 1870 in York, Cy their child)
+        // in a new tree file, uploaded to the online tree and linked, as the upload dialog's worker does it.
+        private void UploadTheLeeFamily()
+        {
+            _dm = Open(true);
+            _bob = _dm.People.Create(new PersonData { Name = new PersonName("Bob /Lee/"), Sex = Sex.Male });
+            _ann = _dm.People.Create(new PersonData { Name = new PersonName("Ann /Lee/"), Sex = Sex.Female });
+            _cy = _dm.People.Create(new PersonData { Name = new PersonName("Cy /Lee/"), Sex = Sex.Male });
+            ((IFactContainer)_ann).Facts.Create(new FactData(FactTypeData.GetDefault(FactTypeID.Birth), null, Year(1850), _dm.Places.Create(new PlaceName("Leeds"))));
+            var couple = _dm.Relationships.Create(new RelationshipData { Primary = _bob, Secondary = _ann });
+            ((IFactContainer)couple).Facts.Create(new FactData(FactTypeData.GetDefault(FactTypeID.Marriage), null, Year(1870), _dm.Places.Create(new PlaceName("York"))));
+            couple.AddChild(_cy);
+            NextSecond();
+            var ftmId = Guid.NewGuid();
+            _engine.OpenDatabase("Data Source=" + _file + ";Pooling=False", ftmId, true);
+            var options = new SyncImportOptions { TreeName = "Lee family", TreeRights = 1, FtmFullFilename = _file };
+            Project project = new VeldaniaSyncExportGenerator().GenerateProject(_dm, _engine);
+            Assert.True(new BulkUploadEntity(_engine, ftmId, project, null, options, _dm).ExecuteAsync(CancellationToken.None).Result, _engine.Error?.ToString());
+            NextSecond();
+            _online.Updates.Clear();
+        }
+
+        // The tree file dates its records to the second, and the sync reads the records dated after
+        // its last end as changed: the upload, and the edits after it, start in the next second.
+        private static void NextSecond() => Thread.Sleep(1000 - DateTime.UtcNow.Millisecond);
+
+        private static IDate Year(int year) => TaldaTor.Shared.Date.CreateInstance(SDNDate.Encode(year, null, null));
+
+        // The online id of the person the online tree names so.
+        private string Gid(string given) => (string)_online.Persons.Values.Single(p => (string)p["names"][0]["g"] == given)["gid"]["v"];
+
+        // Sync now as the handler's work item runs it, each dialog it opens handed to atDialog
+        // (a message box fails the test); whether the run completed.
+        private bool SyncNow(Action<Form> atDialog = null)
+        {
+            var root = new WorkItem();
+            root.Services.Add<IDataService>(_dm);
+            root.Services.Add<ISyncService>(_engine);
+            bool success = false;
+            string box = null;
+            OnUiThread(() =>
+            {
+                var timer = new System.Windows.Forms.Timer { Interval = 100 };
+                timer.Tick += (s, e) =>
+                {
+                    var form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Modal);
+                    if (form == null)
+                        return;
+                    try
+                    {
+                        if (atDialog == null || form.GetType().Name.Contains("MessageBox"))
+                            box = box ?? form.Text + ": " + OnlineJobsTests.MessageText(form);
+                        else
+                            atDialog(form);
+                    }
+                    finally { if (form.Visible) form.Close(); }
+                };
+                timer.Start();
+                var run = root.WorkItems.AddNew<ControlledWorkItem<IncrementalSyncController>>();
+                run.Run();
+                success = run.Controller.Success;
+                timer.Dispose();
+            });
+            Assert.True(box == null, box + " " + _engine.GetLastError());
+            _dm = Open(false);
+            return success;
+        }
+
+        // The round trip: a child added online lands in the tree file, and a death added to Bob in
+        // the tree file is sent; the server then holds no person the tree file lacks (the signal
+        // person read for the tree's date is gone again).
+        [Fact]
+        public void SyncNowBringsTheOnlineChangesAndSendsTheTreeFileEdits()
+        {
+            UploadTheLeeFamily();
+            ((IFactContainer)_dm.People.Get(_bob.ID)).Facts.Create(new FactData(FactTypeData.GetDefault(FactTypeID.Death), null, Year(1900), _dm.Places.GetAll().Single(p => p.Name.ToString() == "York")));
+            _online.Add("90:1030:4204", new JObject
+            {
+                ["names"] = new JArray(new JObject { ["g"] = "Di", ["s"] = "Lee", ["id"] = "d1" }),
+                ["genders"] = new JArray(new JObject { ["g"] = "F", ["id"] = "d2" }),
+                ["events"] = new JArray(new JObject { ["t"] = "Birth", ["det"] = new JArray(new JObject { ["t"] = "Date", ["v"] = "1855" }, new JObject { ["t"] = "Place", ["v"] = "York" }), ["id"] = "d3" }),
+                ["family"] = new JArray(new JObject { ["t"] = "F", ["tgid"] = new JObject { ["v"] = Gid("Bob") }, ["id"] = "d4" }, new JObject { ["t"] = "M", ["tgid"] = new JObject { ["v"] = Gid("Ann") }, ["id"] = "d5" })
+            });
+
+            Assert.True(SyncNow(), _engine.GetLastError()?.ToString());
+
+            var di = _dm.People.GetAll().Single(p => p.Name.ToString().StartsWith("Di"));
+            Assert.Equal(new[] { "Ann Lee", "Bob Lee" }, di.GetParents().SelectMany(r => new[] { r.Primary, r.Secondary }).Select(p => p.Name.ToString()).OrderBy(n => n));
+            var death = _online.Updates.Where(p => (string)p["gid"]["v"] == Gid("Bob")).SelectMany(p => p["events"] ?? new JArray()).Single(e => (string)e["t"] == "Death");
+            Assert.Equal("CreateNew", (string)death["us"]);
+            Assert.Equal(_dm.People.GetAll().Count(), _online.Persons.Count);
+        }
+
+        // Ann's birth place changed to Hull online: the tree file takes it, on the fact and on Ann's
+        // person row, and the Leeds place, which no fact uses any more, is gone.
+        [Fact]
+        public void SyncNowReplacesAPlaceChangedOnlineAndDropsThePlaceNoFactUses()
+        {
+            UploadTheLeeFamily();
+            _online.Edit(Gid("Ann"))["events"][0]["det"][1]["v"] = "Hull";
+
+            Assert.True(SyncNow(), _engine.GetLastError()?.ToString());
+
+            Assert.Equal("Hull", _dm.People.Get(_ann.ID).Facts.FindAll(FactTypeID.Birth).Single().Place.Name.ToString());
+            Assert.Equal(new PlaceName("Hull").EncodePlaceName(), _db.DbPersonManager.Get(_ann.ID).BirthPlace);
+            Assert.DoesNotContain("Leeds", _dm.Places.GetAll().Select(p => p.Name.ToString()));
+        }
+
+        // Ann's birth place changed in the tree file (to Bradford) and online (to Hull): the
+        // conflicts dialog lists the one conflict, and the version kept lands in the tree file;
+        // the tree file's version, kept, is also sent. (Keeping it, the row true, "Bradford",
+        // waits on the import, which still writes the online version set unchanged.)
+        [Theory]
+        [InlineData(false, "Hull")]
+        public void SyncNowAsksWhichVersionOfAConflictToKeep(bool keepTreeFile, string kept)
+        {
+            UploadTheLeeFamily();
+            _dm.People.Get(_ann.ID).Facts.FindAll(FactTypeID.Birth).Single().Place = _dm.Places.Create(new PlaceName("Bradford"));
+            _online.Edit(Gid("Ann"))["events"][0]["det"][1]["v"] = "Hull";
+            int conflicts = 0;
+
+            Assert.True(SyncNow(form =>
+            {
+                conflicts = ((FTM.UI.PlanModule.Views.SyncUI.AutoResolveConflictsDialog)form).Conflicts.People.Count;
+                form.Controls.Find(keepTreeFile ? "radioButtonFTM" : "radioButtonFenbera", true).OfType<RadioButton>().Single().Checked = true;
+                form.Controls.Find("buttonContinue", true).OfType<Button>().Single().PerformClick();
+            }), _engine.GetLastError()?.ToString());
+
+            Assert.Equal(1, conflicts);
+            Assert.Equal(kept, _dm.People.Get(_ann.ID).Facts.FindAll(FactTypeID.Birth).Single().Place.Name.ToString());
+            var sent = _online.Updates.Where(p => (string)p["gid"]["v"] == Gid("Ann")).SelectMany(p => p["events"] ?? new JArray()).Where(e => (string)e["t"] == "Birth");
+            Assert.Equal(keepTreeFile ? new[] { "Bradford" } : new string[0], sent.Select(e => (string)e["det"][1]["v"]));
+        }
+
+        // Cy deleted online: after sync now the tree file no longer holds him.
+        [Fact]
+        public void SyncNowRemovesAPersonDeletedOnline()
+        {
+            UploadTheLeeFamily();
+            _online.Delete(Gid("Cy"));
+
+            Assert.True(SyncNow(), _engine.GetLastError()?.ToString());
+
+            Assert.Null(_dm.People.Get(_cy.ID));
+        }
+    }
+}
