@@ -304,14 +304,15 @@ namespace FTM.Tests
             return success;
         }
 
-        // The round trip: a child added online lands in the tree file, and a death added to Bob in
-        // the tree file is sent; the server then holds no person the tree file lacks (the signal
-        // person read for the tree's date is gone again).
+        // The round trip: a child added online lands in the tree file, and a death added to Bob and
+        // Ann's birth place changed in the tree file are sent; the server then holds no person the
+        // tree file lacks (the signal person read for the tree's date is gone again).
         [Fact]
         public void SyncNowBringsTheOnlineChangesAndSendsTheTreeFileEdits()
         {
             UploadTheLeeFamily();
             ((IFactContainer)_dm.People.Get(_bob.ID)).Facts.Create(new FactData(FactTypeData.GetDefault(FactTypeID.Death), null, Year(1900), _dm.Places.GetAll().Single(p => p.Name.ToString() == "York")));
+            _dm.People.Get(_ann.ID).Facts.FindAll(FactTypeID.Birth).Single().Place = _dm.Places.Create(new PlaceName("Bradford"));
             _online.Add("90:1030:4204", new JObject
             {
                 ["names"] = new JArray(new JObject { ["g"] = "Di", ["s"] = "Lee", ["id"] = "d1" }),
@@ -324,8 +325,8 @@ namespace FTM.Tests
 
             var di = _dm.People.GetAll().Single(p => p.Name.ToString().StartsWith("Di"));
             Assert.Equal(new[] { "Ann Lee", "Bob Lee" }, di.GetParents().SelectMany(r => new[] { r.Primary, r.Secondary }).Select(p => p.Name.ToString()).OrderBy(n => n));
-            var death = _online.Updates.Where(p => (string)p["gid"]["v"] == Gid("Bob")).SelectMany(p => p["events"] ?? new JArray()).Single(e => (string)e["t"] == "Death");
-            Assert.Equal("CreateNew", (string)death["us"]);
+            var sent = _online.Updates.SelectMany(p => p["events"] ?? new JArray());
+            Assert.Equal(new[] { "Death CreateNew York", "Birth Update Bradford" }, sent.Select(e => e["t"] + " " + e["us"] + " " + e["det"][1]["v"]));
             Assert.Equal(_dm.People.GetAll().Count(), _online.Persons.Count);
         }
 
