@@ -103,7 +103,10 @@ namespace FTM.Data.DF.SQLiteImpl.Sync
                 {
                     // A read makes no table: the sync tables' checks count the 15 Sync_ tables, and a
                     // 16th reads as a tree file with none (no sync state).
-                    if (conn == null || !_tableChecked && GetSQLiteCommand("SELECT name FROM sqlite_master WHERE type='table' AND name='" + TableName + "'").ExecuteScalar() == null) { return; }
+                    if (conn == null) { return; }
+                    SQLiteCommand exists = GetSQLiteCommand("SELECT name FROM sqlite_master WHERE type='table' AND name = ?");
+                    exists.Parameters.Add(new SQLiteParameter { Value = TableName });
+                    if (!_tableChecked && exists.ExecuteScalar() == null) { return; }
                     SQLiteCommand command = GetSQLiteCommand("SELECT PersonAmtId, MediaAmtId, X, Y, Width, Height FROM " + TableName + " WHERE " + columnName + " = ?");
                     command.Parameters.Add(new SQLiteParameter { Value = amtId });
                     using (var reader = command.ExecuteReader())
