@@ -347,9 +347,9 @@ namespace FTM.Tests
 
         // Ann's birth place changed in the tree file (to Bradford) and online (to Hull): the
         // conflicts dialog lists the one conflict, and the version kept lands in the tree file;
-        // the tree file's version, kept, is also sent. (Keeping it, the row true, "Bradford",
-        // waits on the import, which still writes the online version set unchanged.)
+        // the tree file's version, kept, is also sent.
         [Theory]
+        [InlineData(true, "Bradford")]
         [InlineData(false, "Hull")]
         public void SyncNowAsksWhichVersionOfAConflictToKeep(bool keepTreeFile, string kept)
         {
