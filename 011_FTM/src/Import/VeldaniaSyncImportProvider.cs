@@ -1062,8 +1062,8 @@ namespace FTM.Import
                 _createdPersons.Add(person.ID);
             }
 
-            // A fact left unchanged (None: the conflicts step kept the tree file's version) is not written.
-            foreach (var fact in amtPerson.Facts.Where(f => !f.IsUnion && f.Operation != OperationType.Delete && f.Operation != OperationType.None))
+            // In a sync, a fact left unchanged (None: the conflicts step kept the tree file's version) is not written.
+            foreach (var fact in amtPerson.Facts.Where(f => !f.IsUnion && f.Operation != OperationType.Delete && !(_isIncrementalSync && f.Operation == OperationType.None)))
             {
                 if (WasDeletedOnFtm(FTM.Export.VeldaniaSyncExportProvider.GetDeletedFactHash(fact.AmtId)))
                     continue;
@@ -1282,12 +1282,12 @@ namespace FTM.Import
 
         /// <summary>
         /// The person's couple facts (marriage ...), on the couple with the fact's spouse, once for both spouses;
-        /// one left unchanged (None) is not written.
+        /// in a sync, one left unchanged (None) is not written.
         /// </summary>
         private void ProcessUnionFacts(FTM.Sync.Data.Person amtPerson)
         {
             var person = GetFtmPerson(amtPerson);
-            foreach (var fact in amtPerson.Facts.Where(f => f.IsUnion && f.Operation != OperationType.None))
+            foreach (var fact in amtPerson.Facts.Where(f => f.IsUnion && !(_isIncrementalSync && f.Operation == OperationType.None)))
             {
                 var spouse = FindFtmPerson(fact.Spouse);
                 if (person == null || spouse == null)
