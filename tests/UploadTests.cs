@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -89,9 +90,111 @@ namespace FTM.Tests
             var options = new SyncImportOptions { TreeName = "Lee family", TreeRights = 1, FtmFullFilename = _file };
             var keptValidateState = Settings.Default.SyncValidateState;
             var keptValidateError = Settings.Default.SyncValidateError;
-            // Each new family link sent, by its local id, with the online id the service gave it.
-            var linkIds = new Dictionary<string, string>();
             string url = FreeLocalUrl();
+            var exchanges = new List<Tuple<string, JObject, JObject>>();
+            var server = UploadServer(url, exchanges);
+            try
+            {
+                using (var engine = SignedInEngineAt(url, ftmId))
+                {
+                    Project project = new VeldaniaSyncExportGenerator().GenerateProject(dm, engine);
+                    var entity = new BulkUploadEntity(engine, ftmId, project, null, options, dm);
+
+                    Assert.True(entity.ExecuteAsync(CancellationToken.None).Result, engine.Error?.ToString());
+
+                    Assert.Equal(4204, engine.GetCurrentState().TreeId);
+                    // Each new family link sent, by its local id, with the online id the service gave it:
+                    // Bob and Ann are each linked to the other, and Cy to both.
+                    var linkIds = new Dictionary<string, string>();
+                    foreach (var exchange in exchanges)
+                    {
+                        foreach (var link in exchange.Item2.SelectTokens("Container.Persons[*].family[?(@.us == 'CreateNew')]"))
+                        {
+                            linkIds[(string)link["id"]] = (string)exchange.Item3["UpdatePersonsResponse"]["AttributeIdMap"][(string)link["id"]];
+                        }
+                    }
+                    Assert.Equal(4, linkIds.Count);
+                    foreach (var link in linkIds)
+                    {
+                        Assert.Equal(link.Value, engine.GetRelationshipAmtId(link.Key));
+                    }
+                }
+            }
+            finally
+            {
+                Settings.Default.SyncValidateState = keptValidateState;
+                Settings.Default.SyncValidateError = keptValidateError;
+                SignOut();
+                server.Close();
+            }
+        }
+
+        // Issue 69: a tree whose person has a note, a cited birth and a picture linked to her and to
+        // the citation uploads with its repository, source and picture; her media link and the
+        // citation's name the media id the picture's upload gave, and so do the media link rows.
+        [Fact]
+        public void TreeWithASourceAndAPictureUploadsAndItsMediaLinksNameTheUploadedMedia()
+        {
+            var dm = Open(true);
+            var ann = dm.People.Create(new PersonData { Name = new PersonName("Ann /Ray/"), Sex = Sex.Female });
+            var birth = ((IFactContainer)ann).Facts.Create(new FactData(FactTypeData.GetDefault(FactTypeID.Birth),
+                null, TaldaTor.Shared.Date.CreateInstance(SDNDate.Encode(1850, 0, 0)), dm.Places.Create(new PlaceName("Leeds"))));
+            var archive = dm.Repositories.Create(new RepositoryData { Name = "State Archives" });
+            var master = dm.MasterSources.Create(new MasterSourceData { Title = "Parish register", Author = "St Mary", RepositoryID = archive.ID });
+            var citation = _db.DbCitationManager.Get((int)dm.Citations.Create(new CitationData { MasterSourceID = master.ID, Location = "p. 4", CitationText = "Entry 12" }).ID);
+            Assert.True(_db.DbFactManager.Get((int)birth.ID).AddSource(citation));
+            var note = _db.DbPersonManager.Get(ann.ID).CreateNote();
+            note.Text = "Ann kept bees.";
+            Assert.True(note.Save());
+            string png = Path.Combine(_dir, "ann.png");
+            File.WriteAllBytes(png, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg=="));
+            var picture = _db.DbMediaFileManager.CreateMediaFile();
+            picture.FileName = png;
+            picture.Caption = "Ann";
+            picture.Save();
+            _db.DbPersonManager.Get(ann.ID).AddMediaFile(picture, 0);
+            citation.AddMediaFile(picture);
+            var ftmId = Guid.NewGuid();
+            var options = new SyncImportOptions { TreeName = "Ray family", TreeRights = 1, FtmFullFilename = _file };
+            var keptValidateState = Settings.Default.SyncValidateState;
+            var keptValidateError = Settings.Default.SyncValidateError;
+            string url = FreeLocalUrl();
+            var exchanges = new List<Tuple<string, JObject, JObject>>();
+            var server = UploadServer(url, exchanges);
+            try
+            {
+                using (var engine = SignedInEngineAt(url, ftmId))
+                {
+                    var generator = new VeldaniaSyncExportGenerator();
+                    Project project = generator.GenerateProject(dm, engine);
+                    var media = generator.MediaToUpload.ToDictionary(m => m.Key, m => m.Value.LocalFilePath);
+                    var entity = new BulkUploadEntity(engine, ftmId, project, media, options, dm);
+
+                    Assert.True(entity.ExecuteAsync(CancellationToken.None).Result, engine.Error?.ToString());
+
+                    string mediaId = (string)exchanges.Single(e => e.Item1.StartsWith("/mediaupload/")).Item3["ExternalMediaId"];
+                    var sent = exchanges.Select(e => e.Item2).ToList();
+                    Assert.Equal(mediaId, (string)sent.SelectMany(r => r.SelectTokens("Container.Persons[*].mp[*].id")).Single());
+                    Assert.Equal(mediaId, (string)sent.SelectMany(r => r.SelectTokens("Container.Citations[*].mp[*].id")).Single());
+                    Assert.Equal(mediaId, Assert.Single(engine.GetMediaReferences(ann.ID)).AmtId);
+                }
+            }
+            finally
+            {
+                Settings.Default.SyncValidateState = keptValidateState;
+                Settings.Default.SyncValidateError = keptValidateError;
+                SignOut();
+                server.Close();
+            }
+        }
+
+        // A listener at url that answers each upload request from what it got: the new tree, each
+        // person, repository, source and citation made online and each new attribute of a person
+        // get an online id, each media file a media id, and the tree asked for is found (an empty
+        // answer reads as "not found", and the program keeps the last answer). Each request's path,
+        // body and answer go into exchanges.
+        private static HttpListener UploadServer(string url, List<Tuple<string, JObject, JObject>> exchanges)
+        {
             var server = new HttpListener();
             server.Prefixes.Add(url + "/");
             server.Start();
@@ -111,8 +214,6 @@ namespace FTM.Tests
                             reply["GidMap"] = new JObject { [(string)sent["Trees"][0]["gid"]["v"]] = new JObject { ["v"] = ":1030:4204" } };
                             break;
                         case "/btas/person/gettrees":
-                            // The tree asked for, as the upload reads its attributes at the end (an empty
-                            // answer reads as "not found", and the program keeps the last answer).
                             reply["Container"] = new JObject { ["Trees"] = new JArray(new JObject { ["gid"] = new JObject { ["v"] = sent["TreeGids"][0]["v"] }, ["name"] = "Lee family" }) };
                             break;
                         case "/btas/person/addpersons":
@@ -128,53 +229,45 @@ namespace FTM.Tests
                             reply["AttributeIdMap"] = names;
                             break;
                         case "/btas/person/updatecontainer":
-                            // Each new attribute of a person gets an online id.
+                            // Each new attribute of a person gets an online id, each new record its
+                            // gid in the record's collection.
                             var attributes = new JObject();
                             foreach (var attribute in sent.SelectTokens("Container.Persons[*].*[?(@.us == 'CreateNew' && @.id)]"))
                             {
                                 attributes[(string)attribute["id"]] = "a" + ++next;
-                                if (attribute.Parent.Parent is JProperty kind && kind.Name == "family")
-                                {
-                                    lock (linkIds) linkIds[(string)attribute["id"]] = "a" + next;
-                                }
                             }
                             if (attributes.Count > 0)
                             {
                                 reply["UpdatePersonsResponse"] = new JObject { ["AttributeIdMap"] = attributes };
                             }
+                            foreach (var kind in new[] { "Repositories", "Sources", "Citations", "Media" })
+                            {
+                                var records = new JObject();
+                                foreach (var gid in sent.SelectTokens("Container." + kind + "[?(@.us == 'CreateNew')].gid.v"))
+                                {
+                                    records[(string)gid] = new JObject { ["v"] = ++next + ((string)gid).Substring(((string)gid).IndexOf(':')) };
+                                }
+                                if (sent.SelectToken("Container." + kind) != null)
+                                {
+                                    reply[kind == "Media" ? "AddMediaResponse" : kind == "Citations" ? "AddCitationsResponse" : "AddCitation" + kind + "Response"] = new JObject { ["ErrorCode"] = 0, ["GidMap"] = records };
+                                }
+                            }
+                            break;
+                        default:
+                            if (context.Request.Url.AbsolutePath.StartsWith("/mediaupload/"))
+                            {
+                                reply["ExternalMediaId"] = Guid.NewGuid().ToString();
+                            }
                             break;
                     }
+                    lock (exchanges) exchanges.Add(Tuple.Create(context.Request.Url.AbsolutePath, sent, reply));
                     var bytes = System.Text.Encoding.UTF8.GetBytes(reply.ToString());
                     context.Response.ContentType = "application/json";
                     context.Response.OutputStream.Write(bytes, 0, bytes.Length);
                     context.Response.Close();
                 }
             });
-            try
-            {
-                using (var engine = SignedInEngineAt(url, ftmId))
-                {
-                    Project project = new VeldaniaSyncExportGenerator().GenerateProject(dm, engine);
-                    var entity = new BulkUploadEntity(engine, ftmId, project, null, options, dm);
-
-                    Assert.True(entity.ExecuteAsync(CancellationToken.None).Result, engine.Error?.ToString());
-
-                    Assert.Equal(4204, engine.GetCurrentState().TreeId);
-                    // Bob and Ann are each linked to the other, and Cy to both.
-                    Assert.Equal(4, linkIds.Count);
-                    foreach (var link in linkIds)
-                    {
-                        Assert.Equal(link.Value, engine.GetRelationshipAmtId(link.Key));
-                    }
-                }
-            }
-            finally
-            {
-                Settings.Default.SyncValidateState = keptValidateState;
-                Settings.Default.SyncValidateError = keptValidateError;
-                SignOut();
-                server.Close();
-            }
+            return server;
         }
 
         // An address on this machine where nothing listens yet.

@@ -162,7 +162,8 @@ namespace FTM.Sync.Shared.API3
                 Oi = citation.Page,
                 Trans = citation.Text,
                 Url = citation.Link,
-                Note = NoteText(citation.RtfNote)
+                Note = NoteText(citation.RtfNote),
+                Mp = MediaPointers(person, r => r.CitationReferences.Any(c => c.Id == citation.Id && c.Operation != Data.OperationType.Delete))
             };
         }
     }

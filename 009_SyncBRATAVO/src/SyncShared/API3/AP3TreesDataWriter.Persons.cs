@@ -276,8 +276,9 @@ namespace FTM.Sync.Shared.API3
         }
 
         /// <summary>
-        /// Pointers to the online media items of the person's media links that pass the filter
-        /// (the online id from the media upload's map when the link has none); null when none.
+        /// Pointers to the online media items of the person's media links that pass the filter; a
+        /// link whose media has no online id yet (none, or the export's empty Guid) takes the id
+        /// the media upload's map gives it. Null when none.
         /// </summary>
         private List<MediaPointer> MediaPointers(Data.Person person, System.Func<Data.ArtifactReference, bool> filter)
         {
@@ -285,9 +286,10 @@ namespace FTM.Sync.Shared.API3
             foreach (Data.ArtifactReference reference in (person.Artifacts ?? new List<Data.ArtifactReference>()).Where(filter))
             {
                 string mediaAmtId = reference.AmtId;
-                if (string.IsNullOrEmpty(mediaAmtId) && MediaIDAmt != null && reference.Id != null)
+                if ((string.IsNullOrEmpty(mediaAmtId) || mediaAmtId == System.Guid.Empty.ToString()) && MediaIDAmt != null && reference.Id != null
+                    && MediaIDAmt.TryGetValue(reference.Id, out mediaAmtId))
                 {
-                    MediaIDAmt.TryGetValue(reference.Id, out mediaAmtId);
+                    reference.AmtId = mediaAmtId;
                 }
                 if (!string.IsNullOrEmpty(mediaAmtId))
                 {
