@@ -45,24 +45,88 @@ namespace FTM.Tests
         [Fact]
         public void TreeDownloadedFromTheServerAndImportedThroughTheImportProviderHoldsItsPeople()
         {
-            // The server answers the person count, list and records with the three people, and every
-            // other request (sources, repositories, trees, media) with an empty answer.
             var ann = OnlinePerson("2", "Ann", "u", "H1", "C3");
             ann.Events = new List<ModelEvent> { new ModelEvent(Det: new List<Detail> { new Detail { T = "Date", V = "12 May 1901" }, new Detail { T = "Place", V = "Springfield, Ohio" } }) { T = ModelEvent.TEnum.Birth, Id = "2b" },
                 new ModelEvent(Det: new List<Detail> { new Detail { T = "Date", V = "1870" }, new Detail { T = "Place", V = "York" } }, T: "Marriage", Tgid: new Gid("1:1000:4204")) { Id = "2m" } };
             var people = new List<Person> { OnlinePerson("1", "Bob", Gender.GEnum.Male, "W2", "C3"), OnlinePerson("3", "Cy", "u", "M2", "F1"), ann };
-            var persons = JsonConvert.SerializeObject(new ContainerResponse(new Container(people)) { ServerDateTime = DateTime.UtcNow });
-            var replies = new Dictionary<string, string>
+            DownloadAndImport(UploadTests.FreeLocalUrl(), people, new Dictionary<string, object>(), LinkedUnlinkedAction.Unlinked);
+
+            var dm = Open(false);
+            Assert.Equal(new[] { "Ann", "Bob", "Cy" }, dm.People.GetAll().Select(p => p.Name.GivenName).OrderBy(n => n));
+            var wife = dm.People.GetAll().Single(p => p.Name.GivenName == "Ann");
+            Assert.Equal(TaldaTor.Shared.Interfaces.Sex.Unknown, wife.Sex);
+            Assert.Equal(TaldaTor.Shared.Interfaces.Sex.Male, dm.People.GetAll().Single(p => p.Name.GivenName == "Bob").Sex);
+            Assert.Equal("12 May 1901", wife.Birth.Date?.ToString());
+            Assert.Equal("Springfield, Ohio", wife.Birth.Place?.Name.Text);
+            var family = Assert.Single(dm.Relationships.GetAll());
+            Assert.Equal(new[] { "Bob", "Ann" }, new[] { family.Primary.Name.GivenName, family.Secondary.Name.GivenName });
+            var marriage = Assert.Single(((TaldaTor.Shared.Interfaces.IFactContainer)family).Facts.GetAll());
+            Assert.Equal(new[] { "Marriage", "1870", "York" }, new[] { marriage.Type.Label, marriage.Date?.ToString(), marriage.Place?.Name.Text });
+            var cy = dm.People.GetAll().Single(p => p.Name.GivenName == "Cy");
+            Assert.Equal(new[] { "Bob", "Ann" }, new[] { cy.Father.Name.GivenName, cy.Mother.Name.GivenName });
+        }
+
+        // Issue 69: a person with a note, a cited birth and a picture linked to her and to the
+        // citation comes down with the citation, its source and repository as the upload writes
+        // them, the note, and the picture linked to both and queued for download from its address;
+        // the linked tree's mapping rows hold the repository's, source's and citation's online ids.
+        [Fact]
+        public void TreeWithASourceAndAPictureComesDownWithTheirContentsAndMappingRows()
+        {
+            string url = UploadTests.FreeLocalUrl();
+            var picture = new List<MediaPointer> { new MediaPointer { Id = "8c0e3d1a-5b7f-4c2e-9a61-0d2f4b6e8a17" } };
+            var ann = OnlinePerson("2", "Ann", "f");
+            ann.Events = new List<ModelEvent> { new ModelEvent(Det: new List<Detail> { new Detail { T = "Date", V = "1850" }, new Detail { T = "Place", V = "Leeds" } }) { T = ModelEvent.TEnum.Birth, Id = "2b" } };
+            ann.Note = new Note { Txt = "Ann kept bees." };
+            ann.Mp = picture;
+            ann.Ep = new List<EvidencePointer> { new EvidencePointer(Cgid: new Gid("7:9000:4204"), Rtgid: new Gid("2b")) };
+            var replies = new Dictionary<string, object>
             {
-                ["/btas/io/GetTreeDownloadCounts"] = "{\"PersonasCount\":3,\"ObjectsCount\":0}",
-                ["/btas/io/ListTreePersons"] = persons,
-                ["/btas/person/getpersons"] = persons
+                ["/btas/person/getcitations"] = new ContainerResponse(new Container(Citations: new List<Citation> { new Citation(new Gid("7:9000:4204"))
+                    { Pgid = ann.Gid, Sgid = new Gid("5:9001:4204"), Oi = "p. 4", Trans = "Entry 12", Mp = picture } })),
+                ["/btas/person/getcitationsources"] = new ContainerResponse(new Container(Sources: new List<CitationSource> { new CitationSource(new Gid("5:9001:4204"))
+                    { Title = "Parish register", Auth = "St Mary", Rgid = new Gid("6:9002:4204") } })),
+                ["/btas/person/getcitationrepositories"] = new ContainerResponse(new Container(Repositories: new List<CitationRepository> { new CitationRepository(new Gid("6:9002:4204")) { Name = "State Archives" } })),
+                ["/btas/person/getmedia"] = new ContainerResponse(new Container(Media: new List<global::Sync.BRATAVO.Model.Media> { new global::Sync.BRATAVO.Model.Media { Mid = picture[0].Id, N = "Ann", Url = url + "/media/ann.png" } }))
             };
+
+            var controller = DownloadAndImport(url, new List<Person> { ann }, replies, LinkedUnlinkedAction.Linked);
+
+            Assert.Equal(url + "/media/ann.png", Assert.Single(controller.MediaDownloadInfos).DownloadUrl);
+            var dm = Open(false);
+            var person = dm.People.GetAll().Single();
+            Assert.Contains("Ann kept bees.", ((TaldaTor.Shared.Interfaces.INoteContainer)person).Notes.Find(TaldaTor.Shared.Interfaces.NoteType.General).Text);
+            var citation = Assert.Single(((TaldaTor.Shared.Interfaces.ICitationContainer)person.Birth).Citations.GetAll());
+            Assert.Equal(new[] { "p. 4", "Entry 12", "Parish register", "St Mary", "State Archives" },
+                new[] { citation.Location, citation.CitationText, citation.Master.Title, citation.Master.Author, citation.Master.Repository?.Name });
+            Assert.Single(dm.Media.GetAll());
+            Assert.Equal("Ann", Assert.Single(_db.DbMediaFileManager.GetMediaFiles(_db.DbPersonManager.Get(person.ID))).Caption);
+            Assert.Equal("Ann", Assert.Single(_db.DbMediaFileManager.GetMediaFiles(_db.DbCitationManager.Get((int)citation.ID))).Caption);
+            using (var connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + _file + ";Pooling=False"))
+            {
+                connection.Open();
+                var command = connection.CreateCommand();
+                command.CommandText = "SELECT AmtId FROM Sync_Repository UNION ALL SELECT AmtId FROM Sync_Source UNION ALL SELECT AmtId FROM Sync_Citation";
+                var rows = new List<string>();
+                using (var reader = command.ExecuteReader())
+                {
+                    while (reader.Read()) rows.Add(reader.GetString(0));
+                }
+                Assert.Equal(new[] { "6", "5", "7" }, rows);
+            }
+        }
+
+        // Serves the people (as the person count, list and records) and each reply by its path, every
+        // other request with an empty answer; downloads the tree as the bulk download dialog's
+        // download step does and imports it as the dialog does, kept linked or not. Returns the
+        // import's controller.
+        private SyncImportController DownloadAndImport(string url, List<Person> people, Dictionary<string, object> replies, LinkedUnlinkedAction link)
+        {
+            var persons = new ContainerResponse(new Container(people)) { ServerDateTime = DateTime.UtcNow };
+            replies["/btas/io/GetTreeDownloadCounts"] = new { PersonasCount = people.Count, ObjectsCount = 0 };
+            replies["/btas/io/ListTreePersons"] = persons;
+            replies["/btas/person/getpersons"] = persons;
             var asked = new List<string>();
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            string url = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
             var server = new HttpListener();
             server.Prefixes.Add(url + "/");
             server.Start();
@@ -74,7 +138,7 @@ namespace FTM.Tests
                     try { context = server.GetContext(); } catch (Exception) { return; }
                     string path = context.Request.Url.AbsolutePath;
                     lock (asked) asked.Add(path);
-                    var reply = System.Text.Encoding.UTF8.GetBytes(replies.TryGetValue(path, out var json) ? json : "{}");
+                    var reply = System.Text.Encoding.UTF8.GetBytes(replies.TryGetValue(path, out var json) ? JsonConvert.SerializeObject(json) : "{}");
                     context.Response.ContentType = "application/json";
                     context.Response.OutputStream.Write(reply, 0, reply.Length);
                     context.Response.Close();
@@ -96,24 +160,11 @@ namespace FTM.Tests
                 provider.ReleaseResponseObjectsPool();
                 Assert.False(provider.HasErrors, string.Join(" ", asked));
 
-                var controller = new SyncImportController(4204, download, null, _file, new FTM.Sync.Manager.SyncManager(), null, LinkedUnlinkedAction.Unlinked, null, null, false);
+                var controller = new SyncImportController(4204, download, null, _file, new FTM.Sync.Manager.SyncManager(), null, link, null, null, false);
                 string failure = null;
                 controller.ImportFailed += (s, e) => failure = e.Data;
                 Assert.True(controller.RunImport(), failure);
-
-                var dm = Open(false);
-                Assert.Equal(new[] { "Ann", "Bob", "Cy" }, dm.People.GetAll().Select(p => p.Name.GivenName).OrderBy(n => n));
-                var wife = dm.People.GetAll().Single(p => p.Name.GivenName == "Ann");
-                Assert.Equal(TaldaTor.Shared.Interfaces.Sex.Unknown, wife.Sex);
-                Assert.Equal(TaldaTor.Shared.Interfaces.Sex.Male, dm.People.GetAll().Single(p => p.Name.GivenName == "Bob").Sex);
-                Assert.Equal("12 May 1901", wife.Birth.Date?.ToString());
-                Assert.Equal("Springfield, Ohio", wife.Birth.Place?.Name.Text);
-                var family = Assert.Single(dm.Relationships.GetAll());
-                Assert.Equal(new[] { "Bob", "Ann" }, new[] { family.Primary.Name.GivenName, family.Secondary.Name.GivenName });
-                var marriage = Assert.Single(((TaldaTor.Shared.Interfaces.IFactContainer)family).Facts.GetAll());
-                Assert.Equal(new[] { "Marriage", "1870", "York" }, new[] { marriage.Type.Label, marriage.Date?.ToString(), marriage.Place?.Name.Text });
-                var cy = dm.People.GetAll().Single(p => p.Name.GivenName == "Cy");
-                Assert.Equal(new[] { "Bob", "Ann" }, new[] { cy.Father.Name.GivenName, cy.Mother.Name.GivenName });
+                return controller;
             }
             finally
             {

@@ -271,7 +271,7 @@ namespace FTM.Tests
         }
 
         // An address on this machine where nothing listens yet.
-        private static string FreeLocalUrl()
+        internal static string FreeLocalUrl()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();

@@ -460,6 +460,8 @@ namespace FTM.Import
             _objAmtToFtmLookup = new Dictionary<string, int>(_project.Artifacts.Count);
             _masterSourceLookup = new Dictionary<string, int>(_project.Sources.Count);
             _sharedCitationLookup = new Dictionary<string, int>();
+            // The media links of a person's citations find them by online id here.
+            _currentPersonCiteLookup = _sharedCitationLookup;
 
             if (_isIncrementalSync && _reverseMappingNeeded)
             {
@@ -914,7 +916,7 @@ namespace FTM.Import
                 dbRepo.Email = repo.Email;
                 dbRepo.Phone = repo.Phone;
                 FtmDatabase.DbRepositoryManager.SaveObject(dbRepo);
-                repo.Id = dbRepo.ID.ToString();
+                repo.Id = repo.ClientId = dbRepo.ID.ToString();
                 if (!string.IsNullOrEmpty(repo.AmtId))
                     _repositoryLookup[repo.AmtId] = dbRepo.ID;
             }
@@ -942,7 +944,7 @@ namespace FTM.Import
                 if (!string.IsNullOrEmpty(source.RepositoryId) && (_repositoryLookup.TryGetValue(source.RepositoryId, out repoId) || int.TryParse(source.RepositoryId, out repoId)))
                     dbSource.RepositoryID = repoId;
                 FtmDatabase.DbMasterSourceManager.SaveObject(dbSource);
-                source.Id = dbSource.ID.ToString();
+                source.Id = source.ClientId = dbSource.ID.ToString();
                 if (!string.IsNullOrEmpty(source.AmtId))
                     _masterSourceLookup[source.AmtId] = dbSource.ID;
                 _numSources++;
@@ -1369,6 +1371,7 @@ namespace FTM.Import
                 dbSource.Comment = cit.Text;
                 FtmDatabase.DbCitationManager.SaveObject(dbSource);
                 cit.Id = dbSource.ID.ToString();
+                cit.ClientId = FTM.Sync.Shared.SyncTransforms.Default.GetCitationCompositeId(dbSource.ID, person.ID);
                 if (!string.IsNullOrEmpty(cit.AmtId))
                     _sharedCitationLookup[cit.AmtId] = dbSource.ID;
                 if (cit.RtfNote != null)

@@ -147,6 +147,12 @@ namespace FTM.Sync.Shared.API3
                     AmtId = GidHelper.GetIdentifier(onlineSource.Gid),
                     RepositoryId = GidHelper.GetIdentifier(onlineSource.Rgid),
                     Note = string.IsNullOrEmpty(onlineSource.Note) ? null : new Note { Value = onlineSource.Note },
+                    Title = onlineSource.Title,
+                    Author = onlineSource.Auth,
+                    Publisher = onlineSource.Pub,
+                    PublishLocation = onlineSource.Publ,
+                    PublishDate = onlineSource.Pubd,
+                    CallNumber = onlineSource.Cn,
                     Operation = GetOperation(onlineSource.Cd)
                 });
             }
@@ -160,6 +166,10 @@ namespace FTM.Sync.Shared.API3
                 project.Repositories.Add(new Repository
                 {
                     AmtId = GidHelper.GetIdentifier(onlineRepository.Gid),
+                    Name = onlineRepository.Name,
+                    Address = onlineRepository.Adr,
+                    Email = onlineRepository.Eml,
+                    Phone = onlineRepository.Ph,
                     Operation = GetOperation(onlineRepository.Cd)
                 });
             }
@@ -194,8 +204,10 @@ namespace FTM.Sync.Shared.API3
             var person = new Person
             {
                 AmtId = personAmtId,
+                Note = string.IsNullOrEmpty(onlinePerson.Note?.Txt) ? null : new Note { Value = onlinePerson.Note.Txt },
                 Operation = GetOperation(onlinePerson.Cd)
             };
+            AddMediaReferences(person, onlinePerson.Mp, r => r.AddPersonReference(new PersonReference { AmtId = personAmtId, Operation = person.Operation }));
 
             foreach (Model.Name name in onlinePerson.Names ?? new List<Model.Name>())
             {
@@ -262,8 +274,13 @@ namespace FTM.Sync.Shared.API3
                     AmtId = GidHelper.GetIdentifier(onlineCitation.Gid),
                     PersonId = personAmtId,
                     SourceId = GidHelper.GetIdentifier(onlineCitation.Sgid),
+                    Page = onlineCitation.Oi,
+                    Text = onlineCitation.Trans,
+                    Link = onlineCitation.Url,
+                    RtfNote = string.IsNullOrEmpty(onlineCitation.Note) ? null : new Note { Value = onlineCitation.Note },
                     Operation = GetOperation(onlineCitation.Cd)
                 };
+                AddMediaReferences(person, onlineCitation.Mp, r => r.AddCitationReference(new CitationReference { AmtId = citation.AmtId, Operation = citation.Operation }));
                 foreach (Model.EvidencePointer pointer in (onlinePerson.Ep ?? new List<Model.EvidencePointer>()).Where(p => Equals(p.Cgid, onlineCitation.Gid)))
                 {
                     string factAmtId = pointer.Rtgid?.V ?? string.Empty;
@@ -297,15 +314,35 @@ namespace FTM.Sync.Shared.API3
                 }
             }
             person.Facts.Add(fact);
+            AddMediaReferences(person, attribute.Mp, r => r.AddFactReference(new FactReference { AmtId = fact.AmtId, Operation = fact.Operation }));
+        }
+
+        /// <summary>
+        /// The person's links to the media items the pointers name (a person, fact or citation
+        /// link, as add gives it), each under the media item's reference of the person.
+        /// </summary>
+        private static void AddMediaReferences(Person person, List<Model.MediaPointer> pointers, Action<ArtifactReference> add)
+        {
+            foreach (Model.MediaPointer pointer in (pointers ?? new List<Model.MediaPointer>()).Where(p => !string.IsNullOrEmpty(p.Id)))
+            {
+                ArtifactReference reference = person.Artifacts.FirstOrDefault(a => a.AmtId == pointer.Id);
+                if (reference == null)
+                {
+                    reference = new ArtifactReference { AmtId = pointer.Id };
+                    person.Artifacts.Add(reference);
+                }
+                add(reference);
+            }
         }
 
         private void ReadMedia(string personKey, Model.Media media, Project project)
         {
-            if (media?.Gid == null)
+            if (media?.Gid == null && string.IsNullOrEmpty(media?.Mid))
             {
                 return;
             }
-            string mediaAmtId = GidHelper.GetIdentifier(media.Gid);
+            // The media id the upload writes (and the media pointers name), else the gid's.
+            string mediaAmtId = string.IsNullOrEmpty(media.Mid) ? GidHelper.GetIdentifier(media.Gid) : media.Mid;
             if (string.IsNullOrEmpty(mediaAmtId))
             {
                 mediaAmtId = media.Gid.V;
@@ -315,8 +352,10 @@ namespace FTM.Sync.Shared.API3
                 var artifact = new Artifact
                 {
                     AmtId = mediaAmtId,
-                    Name = media.Mid,
-                    Description = media.Meta
+                    Name = media.N,
+                    Description = media.Desc,
+                    Date = Date.Parse(media.D),
+                    Location = media.Url
                 };
                 // The online media records carry no dates: media with no local record is new.
                 Tuple<long?, long?> size = _getMediaWidthHeightByAmtId?.Invoke(mediaAmtId);
