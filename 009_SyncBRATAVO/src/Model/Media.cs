@@ -72,11 +72,5 @@ namespace Sync.BRATAVO.Model
         /// </summary>
         [DataMember(Name="ctid", EmitDefaultValue=false)]
         public long? Ctid { get; set; }
-
-        /// <summary>
-        /// Where its file is served.
-        /// </summary>
-        [DataMember(Name="url", EmitDefaultValue=false)]
-        public string Url { get; set; }
     }
 }

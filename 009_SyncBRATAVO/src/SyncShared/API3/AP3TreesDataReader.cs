@@ -355,7 +355,10 @@ namespace FTM.Sync.Shared.API3
                     Name = media.N,
                     Description = media.Desc,
                     Date = Date.Parse(media.D),
-                    Location = media.Url
+                    // Where its file is served: a record image's in its collection, else the
+                    // media item's in the tree (the tree id is the collection id).
+                    Location = media.Coid != null && media.Ctid != null ? TaldaTor.Shared.LocationConfiguration.LocationProvider.Current.GetGetMediaURL(media.Ctid.ToString(), media.Coid).AbsoluteUri
+                        : media.Mid != null ? TaldaTor.Shared.LocationConfiguration.LocationProvider.Current.GetGetMediaURL(_treeId.ToString(), media.Mid).AbsoluteUri : null
                 };
                 // The online media records carry no dates: media with no local record is new.
                 Tuple<long?, long?> size = _getMediaWidthHeightByAmtId?.Invoke(mediaAmtId);
