@@ -1,11 +1,16 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
 using System.Threading.Tasks;
+using FTM.Shared;
 using FTM.Sync.Shared;
 using FTM.UI.PlanModule;
+using Microsoft.Practices.CompositeUI;
 using Newtonsoft.Json;
 using Sync.BRATAVO;
 using Sync.BRATAVO.Model;
@@ -49,7 +54,7 @@ namespace FTM.Tests
             ann.Events = new List<ModelEvent> { new ModelEvent(Det: new List<Detail> { new Detail { T = "Date", V = "12 May 1901" }, new Detail { T = "Place", V = "Springfield, Ohio" } }) { T = ModelEvent.TEnum.Birth, Id = "2b" },
                 new ModelEvent(Det: new List<Detail> { new Detail { T = "Date", V = "1870" }, new Detail { T = "Place", V = "York" } }, T: "Marriage", Tgid: new Gid("1:1000:4204")) { Id = "2m" } };
             var people = new List<Person> { OnlinePerson("1", "Bob", Gender.GEnum.Male, "W2", "C3"), OnlinePerson("3", "Cy", "u", "M2", "F1"), ann };
-            DownloadAndImport(UploadTests.FreeLocalUrl(), people, new Dictionary<string, object>(), LinkedUnlinkedAction.Unlinked);
+            DownloadAndImport(UploadTests.FreeLocalUrl(), people, new Dictionary<string, object>());
 
             var dm = Open(false);
             Assert.Equal(new[] { "Ann", "Bob", "Cy" }, dm.People.GetAll().Select(p => p.Name.GivenName).OrderBy(n => n));
@@ -67,9 +72,12 @@ namespace FTM.Tests
         }
 
         // Issue 69: a person with a note, a cited birth and a picture linked to her and to the
-        // citation comes down with the citation, its source and repository as the upload writes
-        // them, the note, and the picture linked to both and queued for download from its address;
-        // the linked tree's mapping rows hold the repository's, source's and citation's online ids.
+        // citation comes down through the download view (its tree double-clicked: the bulk download
+        // dialog, then the shell's open of the new tree file) with the citation, its source and
+        // repository as the upload writes them, the note, and the picture linked to both; the linked
+        // tree's mapping rows hold the repository's, source's and citation's online ids, and the
+        // open tree's media queue holds the picture's file, at the address the location list gives
+        // a tree's media, for the tree's media folder.
         [Fact]
         public void TreeWithASourceAndAPictureComesDownWithTheirContentsAndMappingRows()
         {
@@ -80,19 +88,85 @@ namespace FTM.Tests
             ann.Note = new Note { Txt = "Ann kept bees." };
             ann.Mp = picture;
             ann.Ep = new List<EvidencePointer> { new EvidencePointer(Cgid: new Gid("7:9000:4204"), Rtgid: new Gid("2b")) };
+            string name = "Lee " + Guid.NewGuid().ToString("N");
+            var trees = new ContainerResponse(new Container(Trees: new List<Tree> { new Tree(new Gid("1:1030:4269")) { Name = name, Members = new List<TreeMembership> { new TreeMembership(Root: ann.Gid) } } }));
             var replies = new Dictionary<string, object>
             {
+                ["/btas/person/listtrees"] = (Func<string, object>)(asked => asked.Contains("\"Page\":\"1\"") ? trees : null),
+                ["/btas/person/gettrees"] = trees,
                 ["/btas/person/getcitations"] = new ContainerResponse(new Container(Citations: new List<Citation> { new Citation(new Gid("7:9000:4204"))
                     { Pgid = ann.Gid, Sgid = new Gid("5:9001:4204"), Oi = "p. 4", Trans = "Entry 12", Mp = picture } })),
                 ["/btas/person/getcitationsources"] = new ContainerResponse(new Container(Sources: new List<CitationSource> { new CitationSource(new Gid("5:9001:4204"))
                     { Title = "Parish register", Auth = "St Mary", Rgid = new Gid("6:9002:4204") } })),
                 ["/btas/person/getcitationrepositories"] = new ContainerResponse(new Container(Repositories: new List<CitationRepository> { new CitationRepository(new Gid("6:9002:4204")) { Name = "State Archives" } })),
-                ["/btas/person/getmedia"] = new ContainerResponse(new Container(Media: new List<global::Sync.BRATAVO.Model.Media> { new global::Sync.BRATAVO.Model.Media { Mid = picture[0].Id, N = "Ann", Url = url + "/media/ann.png" } }))
+                ["/btas/person/getmedia"] = new ContainerResponse(new Container(Media: new List<global::Sync.BRATAVO.Model.Media> { new global::Sync.BRATAVO.Model.Media { Mid = picture[0].Id, N = "Ann" } }))
             };
+            // The location list puts a tree's media on this machine; the new tree file is made in the
+            // default tree folder, and the shell's open names it the open tree file.
+            var keptLocations = TaldaTor.Shared.LocationConfiguration.LocationProvider.Current;
+            TaldaTor.Shared.LocationConfiguration.LocationProvider.Current = new FTM.Shared.LocationConfiguration.LocationProviders.JsonLocationProvider(() => new[] { new MemoryStream(System.Text.Encoding.UTF8.GetBytes(
+                "{\"version\":\"1\",\"domains\":{\"media\":\"127.0.0.1\"},\"urls\":{\"GetMediaURL\":{\"schema\":\"http\",\"domainref\":\"media\",\"path\":\"/media/${collection}/${media}/ann.png\"}}}")) },
+                new System.Globalization.CultureInfo("en-US"));
+            string file = Path.Combine(Utils.GetDefaultProjectFolder(), name + ".ftm"), keptTreeFile = FileUtils.FtmTreeDataFilePath;
+            FileUtils.FtmTreeDataFilePath = file;
+            Directory.CreateDirectory(Utils.GetDefaultProjectFolder());
+            var root = new WorkItem();
+            root.Services.Add<TaldaTor.Shared.Translators.IEntityTranslatorService>(WebServiceProxies.Translator.Service);
+            root.Services.AddNew<FTM.Connectivity.Services.LocatorAPI3Service, FTM.Services.ILocatorService>();
+            root.Services.AddNew<FTM.Connectivity.Services.TransferAPI3Service, FTM.Services.ITransferService>();
+            var engine = root.Services.AddNew<FTM.Sync.Composite.SyncManager, FTM.Shared.Services.ISyncService>();
+            OpenUploadJobsTests.ShellOpen shell = null;
+            try
+            {
+                Serving(url, new List<Person> { ann }, replies, asked =>
+                {
+                    Exception stop = null;
+                    ThreadExceptionEventHandler atLoad = (s, e) => stop = e.Exception;
+                    try
+                    {
+                        // The download view's tree double-clicked. The dialog's view is WPF: under
+                        // Mono its Load stops there (its loop reports it), while its worker
+                        // downloads and imports the tree.
+                        ModalDialogs.OnUiThread(() =>
+                        {
+                            System.Windows.Forms.Application.ThreadException += atLoad;
+                            try
+                            {
+                                shell = root.Items.AddNew<OpenUploadJobsTests.ShellOpen>();
+                                var view = root.Items.AddNew<PlanNewProjectPanel>()._fenberaView;
+                                view.ConnectionStateChanged(FTM.Connectivity.ConnectionState.Connected);
+                                var list = (System.Windows.Forms.ListView)view.Controls.Find("listTrees", false)[0];
+                                Assert.NotEqual(IntPtr.Zero, list.Handle);
+                                list.Items[0].Selected = true;
+                                typeof(System.Windows.Forms.ListView).GetMethod("OnItemActivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
+                            }
+                            finally
+                            {
+                                System.Windows.Forms.Application.ThreadException -= atLoad;
+                            }
+                        });
+                        Assert.True(stop is FileNotFoundException, stop?.ToString());
+                        Assert.Null(shell.Stop);
+                    }
+                    finally
+                    {
+                        engine.Dispose();
+                        shell?.Storage?.Close();
+                    }
+                });
+                File.Copy(file, _file);
+            }
+            finally
+            {
+                FTM.Data.ProjectSettingsProvider.DataProvider = null;
+                FileUtils.FtmTreeDataFilePath = keptTreeFile;
+                TaldaTor.Shared.LocationConfiguration.LocationProvider.Current = keptLocations;
+                using (var projects = new SyncProjects())
+                    projects.RemoveProject(4269);
+                foreach (string made in Directory.GetFileSystemEntries(Utils.GetDefaultProjectFolder(), name + "*"))
+                    if (Directory.Exists(made)) Directory.Delete(made, true); else File.Delete(made);
+            }
 
-            var controller = DownloadAndImport(url, new List<Person> { ann }, replies, LinkedUnlinkedAction.Linked);
-
-            Assert.Equal(url + "/media/ann.png", Assert.Single(controller.MediaDownloadInfos).DownloadUrl);
             var dm = Open(false);
             var person = dm.People.GetAll().Single();
             Assert.Contains("Ann kept bees.", ((TaldaTor.Shared.Interfaces.INoteContainer)person).Notes.Find(TaldaTor.Shared.Interfaces.NoteType.General).Text);
@@ -106,21 +180,41 @@ namespace FTM.Tests
             {
                 connection.Open();
                 var command = connection.CreateCommand();
-                command.CommandText = "SELECT AmtId FROM Sync_Repository UNION ALL SELECT AmtId FROM Sync_Source UNION ALL SELECT AmtId FROM Sync_Citation";
+                command.CommandText = "SELECT AmtId FROM Sync_Repository UNION ALL SELECT AmtId FROM Sync_Source UNION ALL SELECT AmtId FROM Sync_Citation"
+                    + " UNION ALL SELECT DownloadUrl || ' ' || Path FROM Sync_Media";
                 var rows = new List<string>();
                 using (var reader = command.ExecuteReader())
                 {
                     while (reader.Read()) rows.Add(reader.GetString(0));
                 }
-                Assert.Equal(new[] { "6", "5", "7" }, rows);
+                Assert.Equal(new[] { "6", "5", "7", "http://127.0.0.1/media/4269/" + picture[0].Id + "/ann.png Ann.png" }, rows);
             }
         }
 
-        // Serves the people (as the person count, list and records) and each reply by its path, every
-        // other request with an empty answer; downloads the tree as the bulk download dialog's
-        // download step does and imports it as the dialog does, kept linked or not. Returns the
-        // import's controller.
-        private SyncImportController DownloadAndImport(string url, List<Person> people, Dictionary<string, object> replies, LinkedUnlinkedAction link)
+        // Downloads the tree as the bulk download dialog's download step does and imports it as the
+        // dialog does, unlinked.
+        private void DownloadAndImport(string url, List<Person> people, Dictionary<string, object> replies)
+        {
+            Serving(url, people, replies, asked =>
+            {
+                // The dialog's download step.
+                var provider = new DownloadFullTreeServiceProvider(4204);
+                provider.InitializeResponseObjectsPool();
+                var download = provider.SendRequest(() => false);
+                provider.ReleaseResponseObjectsPool();
+                Assert.False(provider.HasErrors, string.Join(" ", asked));
+
+                var controller = new SyncImportController(4204, download, null, _file, new FTM.Sync.Manager.SyncManager(), null, LinkedUnlinkedAction.Unlinked, null, null, false);
+                string failure = null;
+                controller.ImportFailed += (s, e) => failure = e.Data;
+                Assert.True(controller.RunImport(), failure);
+            });
+        }
+
+        // Serves the people (as the person count, list and records) and each reply by its path (a
+        // function's: its answer to the request), every other request with an empty answer, with a
+        // member signed in, while body runs; body gets the paths asked so far.
+        private static void Serving(string url, List<Person> people, Dictionary<string, object> replies, Action<List<string>> body)
         {
             var persons = new ContainerResponse(new Container(people)) { ServerDateTime = DateTime.UtcNow };
             replies["/btas/io/GetTreeDownloadCounts"] = new { PersonasCount = people.Count, ObjectsCount = 0 };
@@ -138,7 +232,10 @@ namespace FTM.Tests
                     try { context = server.GetContext(); } catch (Exception) { return; }
                     string path = context.Request.Url.AbsolutePath;
                     lock (asked) asked.Add(path);
-                    var reply = System.Text.Encoding.UTF8.GetBytes(replies.TryGetValue(path, out var json) ? JsonConvert.SerializeObject(json) : "{}");
+                    replies.TryGetValue(path, out var json);
+                    if (json is Func<string, object> answer)
+                        json = answer(new StreamReader(context.Request.InputStream).ReadToEnd());
+                    var reply = System.Text.Encoding.UTF8.GetBytes(json != null ? JsonConvert.SerializeObject(json) : "{}");
                     context.Response.ContentType = "application/json";
                     context.Response.OutputStream.Write(reply, 0, reply.Length);
                     context.Response.Close();
@@ -152,19 +249,7 @@ namespace FTM.Tests
                 var token = new API3Token { access_token = "token", token_type = "Bearer", expires_in = "3600", refresh_expires_in = "90000" };
                 WebServiceProxies.FTMSecurity.SetCredentials(new WebServiceProxies.FTMSecurityContext(
                     new System.IdentityModel.Tokens.UserNameSecurityToken("member", "secret"), token));
-
-                // The dialog's download step.
-                var provider = new DownloadFullTreeServiceProvider(4204);
-                provider.InitializeResponseObjectsPool();
-                var download = provider.SendRequest(() => false);
-                provider.ReleaseResponseObjectsPool();
-                Assert.False(provider.HasErrors, string.Join(" ", asked));
-
-                var controller = new SyncImportController(4204, download, null, _file, new FTM.Sync.Manager.SyncManager(), null, link, null, null, false);
-                string failure = null;
-                controller.ImportFailed += (s, e) => failure = e.Data;
-                Assert.True(controller.RunImport(), failure);
-                return controller;
+                body(asked);
             }
             finally
             {

@@ -135,7 +135,8 @@ namespace FTM.UI.PlanModule.Views.PlanNewProjectPanel
 
         /// <summary>
         /// Downloads an online tree not linked here into a new tree file linked to it, in the
-        /// default tree folder, and opens it; a failed download tells the user why.
+        /// default tree folder, opens it and hands its media files to the sync engine to fetch; a
+        /// failed download tells the user why.
         /// </summary>
         private void DownloadTree(FTM.Services.MemberTreeAttributes tree)
         {
@@ -149,6 +150,9 @@ namespace FTM.UI.PlanModule.Views.PlanNewProjectPanel
                 if (dialog.Success)
                 {
                     _presenter.DoOpenFtmFile(fileToSave);
+                    // The media files the import queued go to the sync engine's downloads for the opened tree.
+                    if (dialog.MediaDownloadInfos?.Count > 0)
+                        (syncManager as FTM.Sync.Composite.SyncManager)?.AddMediaToDownload(dialog.MediaDownloadInfos);
                     return;
                 }
                 if (!dialog.IsCancelling)
