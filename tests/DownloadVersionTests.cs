@@ -77,11 +77,13 @@ namespace FTM.Tests
         // repository as the upload writes them, the note, and the picture linked to both; the linked
         // tree's mapping rows hold the repository's, source's and citation's online ids, and the
         // open tree's media queue holds the picture's file, at the address the location list gives
-        // a tree's media, for the tree's media folder.
+        // a tree's media (on this machine's port 80: its addresses carry no port), for the tree's
+        // media folder, where the sync engine then saves the bytes served.
         [Fact]
         public void TreeWithASourceAndAPictureComesDownWithTheirContentsAndMappingRows()
         {
-            string url = UploadTests.FreeLocalUrl();
+            string url = "http://127.0.0.1";
+            byte[] png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg==");
             var picture = new List<MediaPointer> { new MediaPointer { Id = "8c0e3d1a-5b7f-4c2e-9a61-0d2f4b6e8a17" } };
             var ann = OnlinePerson("2", "Ann", "f");
             ann.Events = new List<ModelEvent> { new ModelEvent(Det: new List<Detail> { new Detail { T = "Date", V = "1850" }, new Detail { T = "Place", V = "Leeds" } }) { T = ModelEvent.TEnum.Birth, Id = "2b" } };
@@ -99,7 +101,8 @@ namespace FTM.Tests
                 ["/btas/person/getcitationsources"] = new ContainerResponse(new Container(Sources: new List<CitationSource> { new CitationSource(new Gid("5:9001:4204"))
                     { Title = "Parish register", Auth = "St Mary", Rgid = new Gid("6:9002:4204") } })),
                 ["/btas/person/getcitationrepositories"] = new ContainerResponse(new Container(Repositories: new List<CitationRepository> { new CitationRepository(new Gid("6:9002:4204")) { Name = "State Archives" } })),
-                ["/btas/person/getmedia"] = new ContainerResponse(new Container(Media: new List<global::Sync.BRATAVO.Model.Media> { new global::Sync.BRATAVO.Model.Media { Mid = picture[0].Id, N = "Ann" } }))
+                ["/btas/person/getmedia"] = new ContainerResponse(new Container(Media: new List<global::Sync.BRATAVO.Model.Media> { new global::Sync.BRATAVO.Model.Media { Mid = picture[0].Id, N = "Ann" } })),
+                ["/media/4269/" + picture[0].Id + "/ann.png"] = png
             };
             // The location list puts a tree's media on this machine; the new tree file is made in the
             // default tree folder, and the shell's open names it the open tree file.
@@ -147,6 +150,28 @@ namespace FTM.Tests
                         });
                         Assert.True(stop is FileNotFoundException, stop?.ToString());
                         Assert.Null(shell.Stop);
+                        string saved = Path.Combine(FileUtils.GetMediaDirectory(file), "Ann.png");
+                        Action fetched = () =>
+                        {
+                            for (int i = 0; i < 100 && !(File.Exists(saved) && File.ReadAllBytes(saved).SequenceEqual(png)); i++)
+                                Thread.Sleep(100);
+                            Assert.True(File.Exists(saved), string.Join(" ", asked));
+                            Assert.Equal(png, File.ReadAllBytes(saved));
+                        };
+                        fetched();
+                        // A row left NeedsDownload (as closing the tree leaves one cut short) is
+                        // fetched by the retry pass a sign-in starts.
+                        using (var connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + file + ";Pooling=False"))
+                        {
+                            connection.Open();
+                            var command = connection.CreateCommand();
+                            command.CommandText = "UPDATE Sync_Media SET State = 'NeedsDownload' WHERE State = 'Done'";
+                            for (int i = 0; i < 100 && command.ExecuteNonQuery() == 0; i++)
+                                Thread.Sleep(100);
+                        }
+                        File.Delete(saved);
+                        engine.UserLogIn(null, EventArgs.Empty);
+                        fetched();
                     }
                     finally
                     {
@@ -212,7 +237,7 @@ namespace FTM.Tests
         }
 
         // Serves the people (as the person count, list and records) and each reply by its path (a
-        // function's: its answer to the request), every other request with an empty answer, with a
+        // function's: its answer to the request; bytes as they are), every other request with an empty answer, with a
         // member signed in, while body runs; body gets the paths asked so far.
         private static void Serving(string url, List<Person> people, Dictionary<string, object> replies, Action<List<string>> body)
         {
@@ -235,7 +260,7 @@ namespace FTM.Tests
                     replies.TryGetValue(path, out var json);
                     if (json is Func<string, object> answer)
                         json = answer(new StreamReader(context.Request.InputStream).ReadToEnd());
-                    var reply = System.Text.Encoding.UTF8.GetBytes(json != null ? JsonConvert.SerializeObject(json) : "{}");
+                    var reply = json as byte[] ?? System.Text.Encoding.UTF8.GetBytes(json != null ? JsonConvert.SerializeObject(json) : "{}");
                     context.Response.ContentType = "application/json";
                     context.Response.OutputStream.Write(reply, 0, reply.Length);
                     context.Response.Close();

@@ -365,10 +365,10 @@ namespace FTM.Sync.Composite
                         lock (_mediaLocker)
                         {
                             // The stored status is re-read under _mediaLocker. Only items still
-                            // Failed or Aborted are queued, which keeps an item picked up by
-                            // another path from being queued twice.
+                            // NeedsDownload (as inserted) or Aborted are queued, which keeps an item
+                            // picked up by another path from being queued twice.
                             var mediaEntityLocal = mediaManager.GetMediaItemsToRetry(mediaEntity.Id);
-                            if (mediaEntityLocal != null && (mediaEntityLocal.Status == MediaStatus.DownloadError || mediaEntityLocal.Status == MediaStatus.Aborted))
+                            if (mediaEntityLocal != null && (mediaEntityLocal.Status == MediaStatus.NeedsDownload || mediaEntityLocal.Status == MediaStatus.Aborted))
                             {
                                 mediaEntity.Status = MediaStatus.Downloading;
                                 mediaManager.UpdateMedia(mediaEntity);
@@ -682,15 +682,15 @@ namespace FTM.Sync.Composite
                 {
                     if (!databaseClosing && this.mediaQueue != null)
                     {
-                        // Failed and Aborted items are downloads to retry. Waiting and
+                        // NeedsDownload and Aborted items are downloads to retry. NeedsUpload and
                         // ChecksumFailed items are uploads. Each is re-read under _mediaLocker
                         // before its status is changed.
-                        if (mediaEntity.Status == MediaStatus.DownloadError || mediaEntity.Status == MediaStatus.Aborted)
+                        if (mediaEntity.Status == MediaStatus.NeedsDownload || mediaEntity.Status == MediaStatus.Aborted)
                         {
                             lock (_mediaLocker)
                             {
                                 var mediaEntityLocal = mediaManagerForDownloads.GetMediaItemsToRetry(mediaEntity.Id);
-                                if ((mediaEntityLocal != null && mediaEntityLocal.Status == MediaStatus.DownloadError) ||
+                                if ((mediaEntityLocal != null && mediaEntityLocal.Status == MediaStatus.NeedsDownload) ||
                                     (mediaEntityLocal != null && mediaEntityLocal.Status == MediaStatus.Aborted))
                                 {
                                     // The attempt time is stamped before queueing, whether or not
