@@ -349,16 +349,18 @@ namespace FTM.Sync.Shared.API3
             }
             if (!project.Artifacts.Any(a => a.AmtId == mediaAmtId))
             {
+                // Where its file is served: a record image's in its collection, else the media
+                // item's in the tree (the tree id is the collection id).
+                bool recordImage = media.Coid != null && media.Ctid != null;
+                string served = recordImage ? media.Coid : media.Mid;
                 var artifact = new Artifact
                 {
                     AmtId = mediaAmtId,
                     Name = media.N,
                     Description = media.Desc,
                     Date = Date.Parse(media.D),
-                    // Where its file is served: a record image's in its collection, else the
-                    // media item's in the tree (the tree id is the collection id).
-                    Location = media.Coid != null && media.Ctid != null ? TaldaTor.Shared.LocationConfiguration.LocationProvider.Current.GetGetMediaURL(media.Ctid.ToString(), media.Coid).AbsoluteUri
-                        : media.Mid != null ? TaldaTor.Shared.LocationConfiguration.LocationProvider.Current.GetGetMediaURL(_treeId.ToString(), media.Mid).AbsoluteUri : null
+                    Location = served == null ? null : TaldaTor.Shared.LocationConfiguration.LocationProvider.Current
+                        .GetGetMediaURL(recordImage ? media.Ctid.ToString() : _treeId.ToString(), served).AbsoluteUri
                 };
                 // The online media records carry no dates: media with no local record is new.
                 Tuple<long?, long?> size = _getMediaWidthHeightByAmtId?.Invoke(mediaAmtId);
