@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using FTM.Data;
 using FTM.Data.Commands;
 using FTM.Data.Commands.CommandCreators;
@@ -72,6 +73,34 @@ namespace FTM.Tests
             commands.Undo();
             Assert.False(commands.CanUndo);
             Assert.Equal(name, new DataManager(_db).People.Get(id).Name.ToString());
+        }
+
+        // A birth date edited through IFact.Date, with no command open (as the fact editors set it), on the
+        // reopened tree is one undo step; its Undo brings the old date back on the fact and on the person row.
+        // Edit and Undo are run twice.
+        [Fact]
+        public void BirthDateEditIsOneUndoStepThatReachesThePersonRow()
+        {
+            var dm = Open(true);
+            var tom = dm.People.Create(new PersonData { Name = new PersonName("Tom /Lee/"), Sex = Sex.Male });
+            ((IFactContainer)tom).Facts.Create(new FactData(FactTypeData.GetDefault(FactTypeID.Birth), null, Date.CreateInstance(SDNDate.Encode(1900, null, null)), null));
+            dm = Open(false);
+            var commands = CommandManager.Current = new CommandManager();
+            _db.TransactionCommandCreator = CommandTransaction.FactoryMethod;
+            FtmTransactionScope.SetTransactionInitiationAction((boundary, checkKeys, table) => _db.BeginTransaction(boundary, checkKeys, table));
+            var birth = ((IFactContainer)dm.People.Get(tom.ID)).Facts.FindAll(FactTypeID.Birth).Single();
+            Func<string> row = () => _db.DbPersonManager.Get((int)tom.ID).BirthDate;
+            string before = row();
+
+            for (int i = 0; i < 2; i++)
+            {
+                birth.Date = Date.CreateInstance(SDNDate.Encode(1888, 7, 4));
+                Assert.NotEqual(before, row());
+                commands.Undo();
+                Assert.False(commands.CanUndo);
+                Assert.Equal(1900, ((IFactContainer)new DataManager(_db).People.Get(tom.ID)).Facts.FindAll(FactTypeID.Birth).Single().Date.Year);
+                Assert.Equal(before, row());
+            }
         }
 
         // A relative-hint command that is cancelled and then disposed (as the sticky-note tab does when the save

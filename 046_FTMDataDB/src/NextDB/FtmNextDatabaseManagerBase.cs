@@ -29,6 +29,7 @@ namespace FTM.Data.NextDB
         private IExceptionNotifyee _exceptionNotifyee;
         private IDbSyncManager _syncManager;
         private int _suspendUpdates;
+        private bool _savingOwner;
 
         protected FtmNextDatabaseManagerBase(IFtmFileDatabase storage)
             : base(storage)
@@ -284,7 +285,8 @@ namespace FTM.Data.NextDB
         /// update date, so GetChanges lists them as changed, as a note's change touches its
         /// person's (DbNote's triggers); a person's save also takes its preferred birth and death.
         /// Writes of an import or a sync are no local change (as for RecordCommand): the import
-        /// saves each person after its facts.
+        /// saves each person after its facts. The owner's save is no undo step of its own: the
+        /// fact's undo and redo save the owner again, which then follows the fact.
         /// </summary>
         private void SaveOwner(IDbDataObject obj)
         {
@@ -292,7 +294,9 @@ namespace FTM.Data.NextDB
             if (owner == null)
                 return;
             owner.Modified = true;
-            owner.Save();
+            _savingOwner = true;
+            try { owner.Save(); }
+            finally { _savingOwner = false; }
         }
 
         T IFtmDatabase.GetColumnData<T>(IDbDataObject obj, int columnIndex)
@@ -674,13 +678,13 @@ namespace FTM.Data.NextDB
         /// <summary>
         /// A committed write becomes an undoable command that joins the open command boundary, or
         /// else makes an undo entry of its own, as CommandManager.Execute places a command. Writes
-        /// made while a command runs (undo, redo), during an import or a sync, or on a thread told
-        /// to ignore commands are not recorded.
+        /// made while a command runs (undo, redo), during an import or a sync, on a thread told
+        /// to ignore commands, or by the save of a fact's owner (SaveOwner) are not recorded.
         /// </summary>
         private void RecordCommand(IDbDataObject obj, object[] oldRow, object[] newRow)
         {
             if (TransactionCommandCreator == null || CommandManager.Current == null || CommandManager.Executing
-                || Importing || Syncing || CommandBoundary.IgnoreRequired)
+                || Importing || Syncing || CommandBoundary.IgnoreRequired || _savingOwner)
                 return;
             var command = TransactionCommandCreator(this, obj, oldRow, newRow);
             if (CommandBoundary.Current != null)
