@@ -433,6 +433,60 @@ namespace FTM.Tests
             IFact birth = ((IFactContainer)ann).Facts.FindAll(FactTypeID.Birth).Single();
             var progress = new ProgressWatch();
             System.Threading.Thread ui = null;
+            ChangeInTheFactDialog(dm, ann, birth, () =>
+            {
+                _root.Items.Add(progress);
+                ui = System.Threading.Thread.CurrentThread;
+            }, change =>
+            {
+                // Change private status ticked as a click ticks it; its first choice is Private.
+                typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(Find<CheckBox>(change, "chkChangePrivateStatus"), new object[] { EventArgs.Empty });
+                Assert.Equal(0, Find<ComboBox>(change, "cmbPrivateStatus").SelectedIndex);
+            });
+
+            Assert.Equal(ui.ManagedThreadId, progress.ClosedOn?.ManagedThreadId);
+            Assert.True(((IFactContainer)Open(false).People.Get(ann.ID)).Facts.FindAll(FactTypeID.Birth).Single().IsPrivate);
+        }
+
+        // P31 change fact data's three moves, each chosen in the dialog on a birth of the reopened tree:
+        // place to description, description to place, and the two swapped, each in the tree file.
+        [Fact]
+        public void ChangeFactDataMovesPlaceAndDescription()
+        {
+            var dm = Open(true);
+            Func<IPerson, IFact> birth = p => ((IFactContainer)p).Facts.FindAll(FactTypeID.Birth).Single();
+            var york = dm.Places.Create(new PlaceName("York, Yorkshire, England"));
+            IPerson ada = Add(dm, "Ada /Lee/", Sex.Female, 1850), kit = Add(dm, "Kit /Lee/", Sex.Male, 1875), ned = Add(dm, "Ned /Lee/", Sex.Male, 1877);
+            birth(ada).Place = york;
+            birth(kit).Text = "York, Yorkshire, England";
+            birth(ned).Place = york;
+            birth(ned).Text = "Leeds, Yorkshire, England";
+            dm = Open(false);
+            foreach (var move in new[] { Tuple.Create(ada, 0), Tuple.Create(kit, 1), Tuple.Create(ned, 2) })
+            {
+                var person = dm.People.Get(move.Item1.ID);
+                ChangeInTheFactDialog(dm, person, birth(person), null, change =>
+                {
+                    typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Invoke(Find<CheckBox>(change, "chkMoveData"), new object[] { EventArgs.Empty });
+                    Find<ComboBox>(change, "cmbMoveData").SelectedIndex = move.Item2;
+                });
+            }
+
+            dm = Open(false);
+            Func<IPerson, string> shown = p => birth(dm.People.Get(p.ID)).Text + "|" + birth(dm.People.Get(p.ID)).Place?.Name.ToString();
+            Assert.Equal("York, Yorkshire, England|", shown(ada));
+            Assert.Equal("|York, Yorkshire, England", shown(kit));
+            Assert.Equal("York, Yorkshire, England|Leeds, Yorkshire, England", shown(ned));
+        }
+
+        /// <summary>
+        /// The fact double-clicked on the Person page opens ChangeFactData; the choices made, OK
+        /// runs the change on a worker behind the progress dialog and changes that one fact.
+        /// </summary>
+        private void ChangeInTheFactDialog(DataManager dm, IPerson person, IFact fact, Action setUp, Action<ChangeFactData> choose)
+        {
             OnUiThread(() =>
             {
                 // The views subscribe on this thread with no WinForms context: Mono's posts to the
@@ -442,31 +496,24 @@ namespace FTM.Tests
                 System.Threading.SynchronizationContext.SetSynchronizationContext(new QueueContext());
                 try
                 {
-                    LoadModule(dm, ann, "People_View", "EditPerson");
-                    _root.Items.Add(progress);
-                    ui = System.Threading.Thread.CurrentThread;
-                    PeopleView view = ShowPerson(ann);
+                    LoadModule(dm, person, "People_View", "EditPerson");
+                    setUp?.Invoke();
+                    PeopleView view = ShowPerson(person);
                     var grid = Flatten(view).OfType<EventGrid>().Single();
-                    grid.SelectFactByID(birth.ID);
+                    grid.SelectFactByID(fact.ID);
 
                     ModalDialogs.Modal(() => typeof(Control).GetMethod("OnMouseDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic)
                             .Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Left, 2, 10, 10, 0) }),
                         dialog =>
                         {
                             var change = Flatten(dialog).OfType<ChangeFactData>().Single();
-                            // Change private status ticked as a click ticks it; its first choice is Private.
-                            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic)
-                                .Invoke(Find<CheckBox>(change, "chkChangePrivateStatus"), new object[] { EventArgs.Empty });
-                            Assert.Equal(0, Find<ComboBox>(change, "cmbPrivateStatus").SelectedIndex);
+                            choose(change);
                             Find<Button>(change, "btnOk").PerformClick();
                             Assert.Equal(1, change.RecordsChanged);
                         });
                 }
                 finally { WindowsFormsSynchronizationContext.AutoInstall = true; }
             });
-
-            Assert.Equal(ui.ManagedThreadId, progress.ClosedOn?.ManagedThreadId);
-            Assert.True(((IFactContainer)Open(false).People.Get(ann.ID)).Facts.FindAll(FactTypeID.Birth).Single().IsPrivate);
         }
 
         /// <summary>

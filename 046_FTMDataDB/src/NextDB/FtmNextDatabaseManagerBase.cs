@@ -30,6 +30,7 @@ namespace FTM.Data.NextDB
         private IDbSyncManager _syncManager;
         private int _suspendUpdates;
         private bool _savingOwner;
+        private readonly System.Runtime.CompilerServices.ConditionalWeakTable<IDbDataObject, object[]> _readRows = new System.Runtime.CompilerServices.ConditionalWeakTable<IDbDataObject, object[]>();
 
         protected FtmNextDatabaseManagerBase(IFtmFileDatabase storage)
             : base(storage)
@@ -131,7 +132,34 @@ namespace FTM.Data.NextDB
             if (dataObject == null || dataObject.State == DataObjectState.Deleted)
                 return null;
             prototype = NextPrototype(prototype);
-            return (T)((DbRecord)(object)prototype).NewInstance(this, RowOf(prototype.Table, dataObject));
+            object[] row = RowOf(prototype.Table, dataObject);
+            var record = (T)((DbRecord)(object)prototype).NewInstance(this, row);
+            _readRows.Add(record, row);
+            return record;
+        }
+
+        /// <summary>
+        /// Several records of one row may be about (a fact read by a dialog and the same fact read by
+        /// its IFact): a record's save takes the row as the file holds it in the columns the record
+        /// left as it read them, so it writes only its own changes and none of its older values.
+        /// </summary>
+        private void TakeNewerColumns(IDbDataObject record, object[] fileRow)
+        {
+            object[] read, row = record.Data;
+            if (!_readRows.TryGetValue(record, out read))
+                return;
+            for (int i = 1; i < Math.Min(Math.Min(row.Length, read.Length), fileRow.Length); i++)
+                if (Equals(row[i], read[i]) && !Equals(row[i], fileRow[i]))
+                    ((DbRecord)record).SetData(i, fileRow[i]);
+        }
+
+        /// <summary>
+        /// The row the file holds for the record, as it last read or wrote it.
+        /// </summary>
+        private void Read(IDbDataObject record, object[] row)
+        {
+            _readRows.Remove(record);
+            _readRows.Add(record, row);
         }
 
         private static object[] RowOf(DbTable table, IDataObject dataObject)
@@ -257,6 +285,7 @@ namespace FTM.Data.NextDB
             provider.CreateObjectWithData(values);
             provider.Commit();
             Raise(obj, null, row, false);
+            Read(obj, row);
             RecordCommand(obj, null, row);
             SaveOwner(obj);
             return true;
@@ -269,12 +298,14 @@ namespace FTM.Data.NextDB
             if (target == null)
                 return ((IFtmDatabase)this).Insert(obj);
             object[] oldRow = RowOf(obj.Table, target);
+            TakeNewerColumns(obj, oldRow);
             (obj as NextDbPerson)?.FollowPreferredFacts();
             Raise(obj, oldRow, obj.Data, true);
             WriteRow(target, obj);
             target.Save();
             provider.Commit();
             Raise(obj, oldRow, obj.Data, false);
+            Read(obj, obj.Data);
             RecordCommand(obj, oldRow, obj.Data);
             SaveOwner(obj);
             return true;
@@ -534,6 +565,7 @@ namespace FTM.Data.NextDB
                         {
                             object[] before = record.Data, after = record.Data;
                             after[link.ColumnIndex] = null;
+                            Read(record, after);
                             RecordCommand(record, before, after);
                         }
                     }
