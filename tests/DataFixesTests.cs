@@ -57,5 +57,21 @@ namespace FTM.Tests
             Assert.Equal(1890, lee.EarliestYearEncountered);
             Assert.Equal(1925, lee.MostRecentYearEncountered);
         }
+
+        // Right after Tom's birth (1900) is edited to 04 Jul 1888 through IFact.Date on the reopened
+        // tree, the surname report over the people the program holds starts the Lee row at 1888.
+        [Fact]
+        public void SurnameReportTakesABirthEditedInTheSession()
+        {
+            int id = AddPerson(Open(true), "Tom /Lee/", 1900).ID;
+            var dm = Open(false);
+            var tom = dm.People.Get(id);
+            new SurnameStats(dm, true, true, new List<IPerson> { tom }).GenerateData();
+            ((IFactContainer)tom).Facts.FindAll(FactTypeID.Birth).Single().Date = Date.CreateInstance(SDNDate.Encode(1888, 7, 4));
+
+            var stats = new SurnameStats(dm, true, true, new List<IPerson> { dm.People.Get(id) });
+            stats.GenerateData();
+            Assert.Equal(1888, ((SurnameStats.SurnameInformationContainer)stats.DataSource).SurnameInfos.Single().EarliestYearEncountered);
+        }
     }
 }

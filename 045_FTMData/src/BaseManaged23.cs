@@ -93,6 +93,9 @@ namespace FTM.Data
         /// wrapped around a database object for the very first time, this method
         /// sets the wrapped item to a reference to the new object, so the Record
         /// property does not have to go retrive it from the database manager again.  
+        /// A save of another copy of the row (the tree file reads a new record per
+        /// read) is taken into the wrapped object, so it, and whoever holds it, reads
+        /// the saved row.
         /// </summary>
         internal virtual void OnRecordSaved(FTM.Data.DB.DataEventArgs e)
         {
@@ -101,6 +104,11 @@ namespace FTM.Data
                 // Only a first save (no old values, new values present) replaces the wrapped
                 // object, so Record needs no further manager lookup.
                 this.Record = (DBT)e.Data;
+            }
+            else if (e.NewValues != null && !ReferenceEquals(_dbObj, e.Data) && _dbObj is DbRecord held)
+            {
+                held.Data = e.NewValues;
+                held.Modified = false;
             }
             else if (e.NewValues == null)
             {
