@@ -199,6 +199,20 @@ namespace FTM.Tests
             Assert.Equal("John /SMITH/", name());
         }
 
+        // P46: after ConvertNames on the reopened tree, the Index of Individuals' row (the person
+        // formatted "R", as FindPersonDialog lists it) and IPerson.Name show the converted name.
+        [Fact]
+        public void ConvertNamesShowsInTheIndexOfIndividuals()
+        {
+            int id = (int)NewTree().People.Create(new PersonData { Name = new PersonName("NAME0 /UPPER/"), Sex = Sex.Male }).ID;
+            var dm = Open(false);
+            Assert.Equal("UPPER, NAME0", dm.People.Get((PersonID)id).ToString("R"));
+            RunModal<ConvertNameCaseDialogController>(null, form => ((Button)form.AcceptButton).PerformClick(), dm);
+            var person = dm.People.Get((PersonID)id);
+            Assert.Equal("Upper, Name0", person.ToString("R"));
+            Assert.Equal("Name0 Upper", person.Name.ToString());
+        }
+
         // P46: SortChildrenByBirth clears the order the user gave the children (its dialog,
         // SortAllChildrenByBirthDialog, is not in the first commit): they then list by birth.
         [Fact]

@@ -609,10 +609,14 @@ namespace FTM.Data
 				Formatter = PersonNameFactFormatInfo.Default;
 			}
 
-			public string FamilyName => IsPreferred ? _person.FamilyName : null;
-			public string GivenName => IsPreferred ? _person.GivenName : null;
-			public string NameSuffix => IsPreferred ? _person.NameSuffix : null;
-			public string FullNameReversed => IsPreferred ? _person.FullNameReversed : null;
+			// The person as the program holds it now: the fact cache may keep this fact longer than
+			// the person object that made it, whose record then no longer takes the saved row.
+			private IDbPerson Person => (_managersProvider.PersonManager.Get(_person.ID) as FtmPerson)?.Record ?? _person;
+
+			public string FamilyName => IsPreferred ? Person.FamilyName : null;
+			public string GivenName => IsPreferred ? Person.GivenName : null;
+			public string NameSuffix => IsPreferred ? Person.NameSuffix : null;
+			public string FullNameReversed => IsPreferred ? Person.FullNameReversed : null;
 		}
 
 		internal class SexFact : FtmFact

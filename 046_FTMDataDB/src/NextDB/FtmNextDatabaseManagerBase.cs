@@ -314,7 +314,7 @@ namespace FTM.Data.NextDB
         /// <summary>
         /// A fact's insert, save or removal saves the person or couple it belongs to with a new
         /// update date, so GetChanges lists them as changed, as a note's change touches its
-        /// person's (DbNote's triggers); a person's save also takes its preferred birth and death.
+        /// person's (DbNote's triggers); a person's save also takes its preferred name, birth and death.
         /// Writes of an import or a sync are no local change (as for RecordCommand): the import
         /// saves each person after its facts. The owner's save is no undo step of its own: the
         /// fact's undo and redo save the owner again, which then follows the fact.

@@ -93,6 +93,13 @@ namespace FTM.Data.NextDB.Objects
         /// </summary>
         protected override void SetPreferredNameFact(IDbFact fact)
         {
+            FollowName(fact);
+            Modified = true;
+            Save();
+        }
+
+        private void FollowName(IDbFact fact)
+        {
             string text = fact == null ? null : fact.Text;
             string[] parts = text == null ? new string[0] : text.Split('/').Select(p => p.Trim()).ToArray();
             bool split = parts.Length == 3;
@@ -102,17 +109,19 @@ namespace FTM.Data.NextDB.Objects
             _data[ColumnNameSuffix] = split ? parts[2] : null;
             _data[ColumnFullName] = split ? Join(parts[0], parts[1], parts[2]) : text;
             _data[ColumnFullNameReversed] = split ? Join(parts[1].Length > 0 && (parts[0].Length > 0 || parts[2].Length > 0) ? parts[1] + "," : parts[1], parts[0], parts[2]) : text;
-            Modified = true;
-            Save();
         }
 
         /// <summary>
-        /// Copies the preferred birth's and death's date and place, as the file holds them, onto the
-        /// row (the columns SetPreferredBirthFact and SetPreferredDeathFact set), so the row follows
-        /// an edit of either fact, whoever writes it. The tree file calls this on each save of the row.
+        /// Copies the preferred name's parts and the preferred birth's and death's date and place, as
+        /// the file holds them, onto the row (the columns SetPreferredNameFact, SetPreferredBirthFact
+        /// and SetPreferredDeathFact set), so the row follows an edit of any of these facts, whoever
+        /// writes it. The tree file calls this on each save of the row.
         /// </summary>
         internal void FollowPreferredFacts()
         {
+            var name = _data[ColumnNameFactID] == null ? null : Db.GetFact((int)_data[ColumnNameFactID]);
+            if (name != null)
+                FollowName(name);
             var birth = _data[ColumnBirthFactID] == null ? null : Db.GetFact((int)_data[ColumnBirthFactID]);
             if (birth != null)
             {
