@@ -29,6 +29,8 @@ namespace FTM.Data.NextDB
         private IExceptionNotifyee _exceptionNotifyee;
         private IDbSyncManager _syncManager;
         private int _suspendUpdates;
+        private bool _savingOwner;
+        private readonly System.Runtime.CompilerServices.ConditionalWeakTable<IDbDataObject, object[]> _readRows = new System.Runtime.CompilerServices.ConditionalWeakTable<IDbDataObject, object[]>();
 
         protected FtmNextDatabaseManagerBase(IFtmFileDatabase storage)
             : base(storage)
@@ -130,7 +132,34 @@ namespace FTM.Data.NextDB
             if (dataObject == null || dataObject.State == DataObjectState.Deleted)
                 return null;
             prototype = NextPrototype(prototype);
-            return (T)((DbRecord)(object)prototype).NewInstance(this, RowOf(prototype.Table, dataObject));
+            object[] row = RowOf(prototype.Table, dataObject);
+            var record = (T)((DbRecord)(object)prototype).NewInstance(this, row);
+            _readRows.Add(record, row);
+            return record;
+        }
+
+        /// <summary>
+        /// Several records of one row may be about (a fact read by a dialog and the same fact read by
+        /// its IFact): a record's save takes the row as the file holds it in the columns the record
+        /// left as it read them, so it writes only its own changes and none of its older values.
+        /// </summary>
+        private void TakeNewerColumns(IDbDataObject record, object[] fileRow)
+        {
+            object[] read, row = record.Data;
+            if (!_readRows.TryGetValue(record, out read))
+                return;
+            for (int i = 1; i < Math.Min(Math.Min(row.Length, read.Length), fileRow.Length); i++)
+                if (Equals(row[i], read[i]) && !Equals(row[i], fileRow[i]))
+                    ((DbRecord)record).SetData(i, fileRow[i]);
+        }
+
+        /// <summary>
+        /// The row the file holds for the record, as it last read or wrote it.
+        /// </summary>
+        private void Read(IDbDataObject record, object[] row)
+        {
+            _readRows.Remove(record);
+            _readRows.Add(record, row);
         }
 
         private static object[] RowOf(DbTable table, IDataObject dataObject)
@@ -256,6 +285,7 @@ namespace FTM.Data.NextDB
             provider.CreateObjectWithData(values);
             provider.Commit();
             Raise(obj, null, row, false);
+            Read(obj, row);
             RecordCommand(obj, null, row);
             SaveOwner(obj);
             return true;
@@ -268,12 +298,14 @@ namespace FTM.Data.NextDB
             if (target == null)
                 return ((IFtmDatabase)this).Insert(obj);
             object[] oldRow = RowOf(obj.Table, target);
+            TakeNewerColumns(obj, oldRow);
             (obj as NextDbPerson)?.FollowPreferredFacts();
             Raise(obj, oldRow, obj.Data, true);
             WriteRow(target, obj);
             target.Save();
             provider.Commit();
             Raise(obj, oldRow, obj.Data, false);
+            Read(obj, obj.Data);
             RecordCommand(obj, oldRow, obj.Data);
             SaveOwner(obj);
             return true;
@@ -282,9 +314,10 @@ namespace FTM.Data.NextDB
         /// <summary>
         /// A fact's insert, save or removal saves the person or couple it belongs to with a new
         /// update date, so GetChanges lists them as changed, as a note's change touches its
-        /// person's (DbNote's triggers); a person's save also takes its preferred birth and death.
+        /// person's (DbNote's triggers); a person's save also takes its preferred name, birth and death.
         /// Writes of an import or a sync are no local change (as for RecordCommand): the import
-        /// saves each person after its facts.
+        /// saves each person after its facts. The owner's save is no undo step of its own: the
+        /// fact's undo and redo save the owner again, which then follows the fact.
         /// </summary>
         private void SaveOwner(IDbDataObject obj)
         {
@@ -292,7 +325,9 @@ namespace FTM.Data.NextDB
             if (owner == null)
                 return;
             owner.Modified = true;
-            owner.Save();
+            _savingOwner = true;
+            try { owner.Save(); }
+            finally { _savingOwner = false; }
         }
 
         T IFtmDatabase.GetColumnData<T>(IDbDataObject obj, int columnIndex)
@@ -530,6 +565,7 @@ namespace FTM.Data.NextDB
                         {
                             object[] before = record.Data, after = record.Data;
                             after[link.ColumnIndex] = null;
+                            Read(record, after);
                             RecordCommand(record, before, after);
                         }
                     }
@@ -674,13 +710,13 @@ namespace FTM.Data.NextDB
         /// <summary>
         /// A committed write becomes an undoable command that joins the open command boundary, or
         /// else makes an undo entry of its own, as CommandManager.Execute places a command. Writes
-        /// made while a command runs (undo, redo), during an import or a sync, or on a thread told
-        /// to ignore commands are not recorded.
+        /// made while a command runs (undo, redo), during an import or a sync, on a thread told
+        /// to ignore commands, or by the save of a fact's owner (SaveOwner) are not recorded.
         /// </summary>
         private void RecordCommand(IDbDataObject obj, object[] oldRow, object[] newRow)
         {
             if (TransactionCommandCreator == null || CommandManager.Current == null || CommandManager.Executing
-                || Importing || Syncing || CommandBoundary.IgnoreRequired)
+                || Importing || Syncing || CommandBoundary.IgnoreRequired || _savingOwner)
                 return;
             var command = TransactionCommandCreator(this, obj, oldRow, newRow);
             if (CommandBoundary.Current != null)
