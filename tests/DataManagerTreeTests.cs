@@ -1,9 +1,11 @@
 using System;
+using System.Data.SQLite;
 using System.Drawing;
 using System.IO;
 using System.Linq;
 using FTM.Data;
 using FTM.Data.Commands;
+using FTM.Data.Commands.CommandCreators;
 using FTM.Data.Commands.Fact;
 using FTM.Data.Commands.Person;
 using FTM.Data.DB.SQLite;
@@ -165,6 +167,52 @@ namespace FTM.Tests
             var birth = ((IFactContainer)back.People.Get(fatherId)).Facts.GetAll().Single(f => f.Type.ID == FactTypeID.Birth);
             Assert.Equal(On(1870).SortDate, ((Date)birth.Date).SortDate);
             Assert.Equal(fatherId, (int)back.People.Get(childId).GetParents().Single().Primary.ID);
+        }
+
+        // #74 item 1: on a reopened tree, Tom (wife Ada, children Kit and Ned) and then Kit are deleted as
+        // FTMController.DeletePersons deletes one person; one Undo brings each back with his links.
+        [Fact]
+        public void PersonWithSpouseOrParentsIsDeletedAndComesBackOnUndo()
+        {
+            var dm = Open(true);
+            var tom = dm.People.Create(new PersonData { Name = new PersonName("Tom /Lee/"), Sex = Sex.Male });
+            var ada = dm.People.Create(new PersonData { Name = new PersonName("Ada /Ray/"), Sex = Sex.Female });
+            var family = dm.Relationships.Create(new RelationshipData { Primary = tom, Secondary = ada });
+            int tomId = tom.ID, adaId = ada.ID, kitId = AddPerson(dm, "Kit /Lee/").ID, nedId = AddPerson(dm, "Ned /Lee/").ID;
+            family.AddChild(dm.People.Get(kitId));
+            family.AddChild(dm.People.Get(nedId));
+            dm = Open(false);
+            var commands = CommandManager.Current = new CommandManager();
+            _db.TransactionCommandCreator = CommandTransaction.FactoryMethod;
+            FtmTransactionScope.SetTransactionInitiationAction((boundary, checkKeys, table) => _db.BeginTransaction(boundary, checkKeys, table));
+            Action<int> delete = id =>
+            {
+                var person = dm.People.Get(id);
+                using (PersonCommandCreator.Create<CommandDeletePerson>(person.ToString(), id))
+                using (CommandDescription.DefaultCommandOwnerTitleScope.OpenPersonScope(person.Name))
+                    dm.DeletePerson(person);
+            };
+            Func<int, IRelationship> parents = id => new DataManager(_db).People.Get(id).GetParents().Single();
+
+            delete(tomId);
+            Assert.Null(new DataManager(_db).People.Get(tomId));
+            Assert.Equal(adaId, (int)parents(kitId).Secondary.ID);
+            Assert.Equal(adaId, (int)parents(nedId).Secondary.ID);
+            commands.Undo();
+            Assert.Equal(tomId, (int)parents(kitId).Primary.ID);
+
+            delete(kitId);
+            Assert.Null(new DataManager(_db).People.Get(kitId));
+            Assert.Equal(new[] { tomId, adaId }, new[] { (int)parents(nedId).Primary.ID, (int)parents(nedId).Secondary.ID });
+            commands.Undo();
+            Assert.Equal(new[] { kitId, nedId }, parents(kitId).GetChildren(true).Select(c => (int)c.Person.ID).OrderBy(i => i));
+            using (var conn = new SQLiteConnection("Data Source=" + _file + ";Pooling=False"))
+            using (var cmd = conn.CreateCommand())
+            {
+                conn.Open();
+                cmd.CommandText = "PRAGMA integrity_check";
+                Assert.Equal("ok", cmd.ExecuteScalar());
+            }
         }
 
         // A task edit made inside the command a creator opens, as the category manager (033) opens it, is one

@@ -458,7 +458,7 @@ namespace FTM.Data.DB
     /// It implements <see cref="FTM.Data.DB.IDbRelationship"/> and can be more easily
     /// handled by using a defined interface, <see cref="FTM.Data.DB.DbRelationship"/>.
     /// </summary>
-    public sealed class DbRelationship : DbRecord, IDbRelationship
+    public class DbRelationship : DbRecord, IDbRelationship
     {
         /// <summary>
         /// ID column index.

@@ -176,6 +176,8 @@ namespace FTM.Data.NextDB
         {
             if (prototype is DbPerson)
                 return (T)(object)NextDbPerson.Prototype;
+            if (prototype is DbRelationship)
+                return (T)(object)NextDbRelationship.Prototype;
             return prototype;
         }
 
@@ -334,7 +336,7 @@ namespace FTM.Data.NextDB
 
         IDbRelationship IFtmDatabase.CreateRelationship(int id, IDbPerson person1, IDbPerson person2)
         {
-            var relationship = CreateAndInsertDataObject<IDbRelationship>(DbUtil.Relationship, new DbRelationship(this, id).Data);
+            var relationship = CreateAndInsertDataObject<IDbRelationship>(NextDbRelationship.Prototype, new DbRelationship(this, id).Data);
             relationship.Person1ID = person1 == null ? 0 : person1.ID;
             relationship.Person2ID = person2 == null ? 0 : person2.ID;
             relationship.Save();

@@ -22,7 +22,6 @@ namespace FTM.Data.NextDB.Objects
     public class NextDbPersonExternal { public static IDbDataObjectMetaData MetaData { get { return DbUtil.PersonExternal; } } }
     public class NextDbPlace { public static IDbDataObjectMetaData MetaData { get { return DbUtil.Place; } } }
     public class NextDbPublication { public static IDbDataObjectMetaData MetaData { get { return DbUtil.Publication; } } }
-    public class NextDbRelationship { public static IDbDataObjectMetaData MetaData { get { return DbUtil.Relationship; } } }
     public class NextDbRepository { public static IDbDataObjectMetaData MetaData { get { return DbUtil.Repository; } } }
     public class NextDbSource { public static IDbDataObjectMetaData MetaData { get { return DbUtil.Source; } } }
     public class NextDbSourceLink { public static IDbDataObjectMetaData MetaData { get { return DbUtil.SourceLink; } } }
