@@ -199,6 +199,45 @@ namespace FTM.Tests
             Assert.Equal("John /SMITH/", name());
         }
 
+        // #74 item 5: Convert Names' progress window closed with its close box part way (the window
+        // system sends the system command Close, then closes the window) stops as Cancel does, and
+        // the names converted so far stay converted.
+        [Fact]
+        public void ConvertNamesClosedPartWayStopsAsCancelDoes()
+        {
+            var dm = NewTree();
+            for (int i = 0; i < 150; i++)
+                dm.People.Create(new PersonData { Name = new PersonName("NAME" + i + " /UPPER/"), Sex = Sex.Male });
+            int closedAt = 0;
+            bool canceled = false;
+            RunModal<ConvertNameCaseDialogController>(null, form =>
+            {
+                var timer = new Timer { Interval = 20 };
+                timer.Tick += (s, e) =>
+                {
+                    var progress = Application.OpenForms.OfType<ProgressDialog>().FirstOrDefault(f => f.Visible && f.Position >= 20);
+                    if (progress == null)
+                        return;
+                    timer.Stop();
+                    progress.Canceled += (c, a) => canceled = true;
+                    typeof(Control).GetMethod("WndProc", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                        .Invoke(progress, new object[] { Message.Create(progress.Handle, 0x0112, (IntPtr)0xF060, IntPtr.Zero) });
+                    closedAt = progress.Position;
+                    progress.Close();
+                };
+                timer.Start();
+                ((Button)form.AcceptButton).PerformClick();
+            }, Open(false));
+            Assert.True(canceled);
+            System.Threading.Thread.Sleep(1000);
+            Func<int> converted = () => Open(false).People.GetAll()
+                .Count(p => ((IFactContainer)p).Facts.FindAll(FactTypeID.Name).Single().Text.EndsWith("/Upper/"));
+            int done = converted();
+            Assert.InRange(done, closedAt, closedAt + 1);
+            System.Threading.Thread.Sleep(500);
+            Assert.Equal(done, converted());
+        }
+
         // P46: SortChildrenByBirth clears the order the user gave the children (its dialog,
         // SortAllChildrenByBirthDialog, is not in the first commit): they then list by birth.
         [Fact]

@@ -216,6 +216,21 @@ namespace FTM.UI.Common
                 _task.Start();
         }
 
+        /// <summary>
+        /// The close box, which the window system sends as the system command Close before it
+        /// closes the window, does what Cancel does.
+        /// </summary>
+        protected override void WndProc(ref Message m)
+        {
+            const int WM_SYSCOMMAND = 0x0112, SC_CLOSE = 0xF060;
+            if (m.Msg == WM_SYSCOMMAND && ((int)m.WParam & 0xFFF0) == SC_CLOSE)
+            {
+                _cancelButton.PerformClick();
+                return;
+            }
+            base.WndProc(ref m);
+        }
+
         private void OnUi(MethodInvoker action)
         {
             if (InvokeRequired)
