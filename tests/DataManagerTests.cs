@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SQLite;
 using System.IO;
+using System.Linq;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
+using FTM.Data;
 using FTM.Data.Commands;
 using FTM.Data.Kinship;
 using FTM.Shared;
@@ -176,6 +179,68 @@ namespace FTM.Tests
 
             Assert.Same(a, utils.CheckForMatchingFsId(a, same, treeA, treeB));
             Assert.Null(utils.CheckForMatchingFsId(a, other, treeA, treeB));
+        }
+    }
+
+    /// <summary>
+    /// FTM.Data over a tree opened again from its file, as File › Open opens it.
+    /// </summary>
+    public class DataManagerReopenedTreeTests : TreeFileTestBase
+    {
+        public DataManagerReopenedTreeTests() : base("DataManagerReopened") { }
+
+        // #75: a web link, a Death with no place, a link to a picture already in the tree and a link of a
+        // citation already in the tree to Ann's birth, each the first change after the tree is opened, get
+        // the next free id of their table; the file's integrity check is ok.
+        [Fact]
+        public void FirstRecordAfterTheOpenGetsTheNextFreeIdOfItsTable()
+        {
+            var dm = Open(true);
+            Func<string, int, IPerson> person = (name, year) =>
+            {
+                var p = dm.People.Create(new PersonData { Name = new PersonName(name), Sex = Sex.Unknown });
+                ((IFactContainer)p).Facts.Create(new FactData(FactTypeData.GetDefault(FactTypeID.Birth), null, Date.CreateInstance(SDNDate.Encode(year, null, null)), null));
+                return p;
+            };
+            Func<IPerson, ICitationContainer> birth = p => (ICitationContainer)((IFactContainer)p).Facts.FindAll(FactTypeID.Birth).Single();
+            var bob = person("Bob /Lee/", 1888);
+            int annId = person("Ann /Lee/", 1890).ID;
+            var picture = dm.Media.Create(new MediaData { Caption = "Leeds", Filename = Path.Combine(_dir, "leeds.png") });
+            var citation = dm.Citations.Create(new CitationData { MasterSourceID = dm.MasterSources.Create(new MasterSourceData { Title = "Register" }).ID, Location = "p. 4" });
+            ((IWebLinkContainer)bob).WebLinks.Create(new WebLinkData { Name = "Bob", URL = "http://example.org/bob" });
+            ((IMediaContainer)bob).Media.Attach(picture);
+            birth(bob).Citations.Attach(citation);
+            Func<string, long> scalar = sql =>
+            {
+                using (var conn = new SQLiteConnection("Data Source=" + _file + ";Pooling=False"))
+                using (var cmd = conn.CreateCommand())
+                {
+                    conn.Open();
+                    cmd.CommandText = sql;
+                    return Convert.ToInt64(cmd.ExecuteScalar());
+                }
+            };
+
+            var firsts = new Dictionary<string, Action<DataManager, IPerson>>
+            {
+                ["WebLink"] = (d, ann) => ((IWebLinkContainer)ann).WebLinks.Create(new WebLinkData { Name = "Leeds parish", URL = "http://example.org/leeds" }),
+                ["Fact"] = (d, ann) => ((IFactContainer)ann).Facts.Create(new FactData(FactTypeData.GetDefault(FactTypeID.Death), null, Date.CreateInstance(SDNDate.Encode(1920, null, null)), null)),
+                ["MediaLink"] = (d, ann) => ((IMediaContainer)ann).Media.Attach(d.Media.Get(picture.ID)),
+                ["SourceLink"] = (d, ann) => birth(ann).Citations.Attach(d.Citations.Get(citation.ID)),
+            };
+            foreach (var first in firsts)
+            {
+                dm = Open(false);
+                long max = scalar("SELECT MAX(ID) FROM " + first.Key), count = scalar("SELECT COUNT(*) FROM " + first.Key);
+                first.Value(dm, dm.People.Get(annId));
+                Assert.Equal(new[] { max + 1, count + 1 }, new[] { scalar("SELECT MAX(ID) FROM " + first.Key), scalar("SELECT COUNT(*) FROM " + first.Key) });
+            }
+            using (var conn = new SQLiteConnection("Data Source=" + _file + ";Pooling=False"))
+            using (var cmd = new SQLiteCommand("PRAGMA integrity_check", conn))
+            {
+                conn.Open();
+                Assert.Equal("ok", cmd.ExecuteScalar());
+            }
         }
     }
 }

@@ -64,6 +64,7 @@ namespace FTM.Data.NextDB
             DbAwNodeManager = new NextDbAwNodeManager(awNodeStore);
             DbAwNodeMediaManager = new NextDbAwNodeMediaManager(awNodeStore);
             DbChangeLogManager = new NextDbChangeLogManager(this);
+            LoadMaxIds();
         }
 
         internal IFtmDatabase Database
@@ -77,7 +78,9 @@ namespace FTM.Data.NextDB
         }
 
         /// <summary>
-        /// The record model hands out ids from the highest id of each table, read once the file is open.
+        /// The record model hands out ids from the highest id of each table, read once the file is open:
+        /// here for a file open before this is made (File › Open's path), so whatever record comes
+        /// first gets the next free id of its table, else at the first record a manager makes.
         /// </summary>
         internal void LoadMaxIds()
         {
