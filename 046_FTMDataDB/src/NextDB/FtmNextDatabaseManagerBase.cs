@@ -66,6 +66,7 @@ namespace FTM.Data.NextDB
             DbAwNodeManager = new NextDbAwNodeManager(awNodeStore);
             DbAwNodeMediaManager = new NextDbAwNodeMediaManager(awNodeStore);
             DbChangeLogManager = new NextDbChangeLogManager(this);
+            LoadMaxIds();
         }
 
         internal IFtmDatabase Database
@@ -79,7 +80,9 @@ namespace FTM.Data.NextDB
         }
 
         /// <summary>
-        /// The record model hands out ids from the highest id of each table, read once the file is open.
+        /// The record model hands out ids from the highest id of each table, read once the file is open:
+        /// here for a file open before this is made (File › Open's path), so whatever record comes
+        /// first gets the next free id of its table, else at the first record a manager makes.
         /// </summary>
         internal void LoadMaxIds()
         {
@@ -205,6 +208,8 @@ namespace FTM.Data.NextDB
         {
             if (prototype is DbPerson)
                 return (T)(object)NextDbPerson.Prototype;
+            if (prototype is DbRelationship)
+                return (T)(object)NextDbRelationship.Prototype;
             return prototype;
         }
 
@@ -369,7 +374,7 @@ namespace FTM.Data.NextDB
 
         IDbRelationship IFtmDatabase.CreateRelationship(int id, IDbPerson person1, IDbPerson person2)
         {
-            var relationship = CreateAndInsertDataObject<IDbRelationship>(DbUtil.Relationship, new DbRelationship(this, id).Data);
+            var relationship = CreateAndInsertDataObject<IDbRelationship>(NextDbRelationship.Prototype, new DbRelationship(this, id).Data);
             relationship.Person1ID = person1 == null ? 0 : person1.ID;
             relationship.Person2ID = person2 == null ? 0 : person2.ID;
             relationship.Save();
