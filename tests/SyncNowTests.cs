@@ -357,15 +357,19 @@ namespace FTM.Tests
             _dm.People.Get(_ann.ID).Facts.FindAll(FactTypeID.Birth).Single().Place = _dm.Places.Create(new PlaceName("Bradford"));
             _online.Edit(Gid("Ann"))["events"][0]["det"][1]["v"] = "Hull";
             int conflicts = 0;
+            string listed = null;
 
             Assert.True(SyncNow(form =>
             {
-                conflicts = ((FTM.UI.PlanModule.Views.SyncUI.AutoResolveConflictsDialog)form).Conflicts.People.Count;
+                var people = ((FTM.UI.PlanModule.Views.SyncUI.AutoResolveConflictsDialog)form).Conflicts.People;
+                conflicts = people.Count;
+                listed = string.Join(", ", people.SelectMany(p => p.Facts.Select(f => f.Amt.Token.ToString()).Concat(p.Relationships.Select(r => "Relationship " + r.Amt.Role))));
                 form.Controls.Find(keepTreeFile ? "radioButtonFTM" : "radioButtonFenbera", true).OfType<RadioButton>().Single().Checked = true;
                 form.Controls.Find("buttonContinue", true).OfType<Button>().Single().PerformClick();
             }), _engine.GetLastError()?.ToString());
 
             Assert.Equal(1, conflicts);
+            Assert.Equal("Birth", listed);
             Assert.Equal(kept, _dm.People.Get(_ann.ID).Facts.FindAll(FactTypeID.Birth).Single().Place.Name.ToString());
             var sent = _online.Updates.Where(p => (string)p["gid"]["v"] == Gid("Ann")).SelectMany(p => p["events"] ?? new JArray()).Where(e => (string)e["t"] == "Birth");
             Assert.Equal(keepTreeFile ? new[] { "Bradford" } : new string[0], sent.Select(e => (string)e["det"][1]["v"]));

@@ -1149,8 +1149,9 @@ namespace FTM.Import
 
         /// <summary>
         /// Each person's relationships joined in the tree: a relationship's role is the role its
-        /// target plays for the person (a parent, a child or a spouse); children get the couple of
-        /// their father and mother. Deleted ones are kept for DeleteRelationships.
+        /// target plays for the person (a parent or a child), or for a spouse the person's own (a
+        /// husband's link is to a wife); children get the couple of their father and mother.
+        /// Deleted ones are kept for DeleteRelationships.
         /// </summary>
         private void ProcessRelationships()
         {
@@ -1185,7 +1186,7 @@ namespace FTM.Import
                         case Role.Wife:
                         case Role.Spouse:
                         case Role.Partner:
-                            bool targetIsWife = rel.Role == Role.Wife || (rel.Role != Role.Husband && (IsFemale(target) || !IsFemale(person)));
+                            bool targetIsWife = rel.Role == Role.Husband || (rel.Role != Role.Wife && (IsFemale(target) || !IsFemale(person)));
                             FindOrCreateCouple(targetIsWife ? person : target, targetIsWife ? target : person);
                             break;
                     }

@@ -251,8 +251,10 @@ namespace FTM.Sync.Shared.API3
                     Target = targetAmtId,
                     Role = relation.T == Model.FamilyRelation.TEnum.C ? Role.Child
                         : relation.T == Model.FamilyRelation.TEnum.F ? Role.HusbandFather : relation.T == Model.FamilyRelation.TEnum.M ? Role.WifeMother
-                        : relation.T == Model.FamilyRelation.TEnum.H ? Role.Husband : relation.T == Model.FamilyRelation.TEnum.W ? Role.Wife
+                        : relation.T == Model.FamilyRelation.TEnum.H ? Role.Wife : relation.T == Model.FamilyRelation.TEnum.W ? Role.Husband
                         : Role.Parent,
+                    Nature = relation.T == Model.FamilyRelation.TEnum.H || relation.T == Model.FamilyRelation.TEnum.W ? RelationshipNature.Couple
+                        : relation.T == Model.FamilyRelation.TEnum.F || relation.T == Model.FamilyRelation.TEnum.M ? RelationshipNature.Natural : RelationshipNature.Unknown,
                     Operation = GetOperation(relation.Cd)
                 };
                 _onlineRelations.Add(relationship.AmtId);
