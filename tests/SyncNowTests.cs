@@ -268,8 +268,9 @@ namespace FTM.Tests
         private string Gid(string given) => (string)_online.Persons.Values.Single(p => (string)p["names"][0]["g"] == given)["gid"]["v"];
 
         // Sync now as the handler's work item runs it, each dialog it opens handed to atDialog
-        // (a message box fails the test); whether the run completed.
-        private bool SyncNow(Action<Form> atDialog = null)
+        // (a message box fails the test); whether the run completed. Unless keepOpen, the tree
+        // file is then opened again.
+        private bool SyncNow(Action<Form> atDialog = null, bool keepOpen = false)
         {
             var root = new WorkItem();
             root.Services.Add<IDataService>(_dm);
@@ -300,7 +301,8 @@ namespace FTM.Tests
                 timer.Dispose();
             });
             Assert.True(box == null, box + " " + _engine.GetLastError());
-            _dm = Open(false);
+            if (!keepOpen)
+                _dm = Open(false);
             return success;
         }
 
@@ -328,6 +330,43 @@ namespace FTM.Tests
             var sent = _online.Updates.SelectMany(p => p["events"] ?? new JArray());
             Assert.Equal(new[] { "Death CreateNew York", "Birth Update Bradford" }, sent.Select(e => e["t"] + " " + e["us"] + " " + e["det"][1]["v"]));
             Assert.Equal(_dm.People.GetAll().Count(), _online.Persons.Count);
+        }
+
+        // Ann's birth place changed to Hull online and a child Di added there; sync now run twice
+        // on the open tree, the second time after a birth added to Cy in the tree file: the second
+        // run sends Cy's birth and nothing that came down in the first, and the server then holds
+        // the tree file's persons, with Ann born in Hull.
+        [Fact]
+        public void SyncNowTwiceOnTheOpenTreeSendsOnlyTheTreeFileEdit()
+        {
+            UploadTheLeeFamily();
+            _online.Edit(Gid("Ann"))["events"][0]["det"][1]["v"] = "Hull";
+            _online.Add("90:1030:4204", new JObject
+            {
+                ["names"] = new JArray(new JObject { ["g"] = "Di", ["s"] = "Lee", ["id"] = "d1" }),
+                ["genders"] = new JArray(new JObject { ["g"] = "F", ["id"] = "d2" }),
+                ["events"] = new JArray(new JObject { ["t"] = "Birth", ["det"] = new JArray(new JObject { ["t"] = "Date", ["v"] = "1855" }, new JObject { ["t"] = "Place", ["v"] = "York" }), ["id"] = "d3" }),
+                ["family"] = new JArray(new JObject { ["t"] = "F", ["tgid"] = new JObject { ["v"] = Gid("Bob") }, ["id"] = "d4" }, new JObject { ["t"] = "M", ["tgid"] = new JObject { ["v"] = Gid("Ann") }, ["id"] = "d5" })
+            });
+
+            Assert.True(SyncNow(keepOpen: true), _engine.GetLastError()?.ToString());
+
+            Assert.Equal(4, _dm.People.GetAll().Count);
+            Assert.Equal(new[] { "Ann", "Bob", "Cy", "Di" }, _online.Persons.Values.Select(p => (string)p["names"][0]["g"]).OrderBy(n => n));
+
+            NextSecond();
+            ((IFactContainer)_dm.People.Get(_cy.ID)).Facts.Create(new FactData(FactTypeData.GetDefault(FactTypeID.Birth), null, Year(1875), _dm.Places.GetAll().Single(p => p.Name.ToString() == "York")));
+            _online.Updates.Clear();
+
+            Assert.True(SyncNow(keepOpen: true), _engine.GetLastError()?.ToString());
+
+            // (The export sends each person's preferred family links as updates in every sync.)
+            Assert.Equal(new[] { "Cy Birth CreateNew" }, _online.Updates.SelectMany(p => new[] { "names", "genders", "events", "family" }
+                .SelectMany(l => (p[l] as JArray ?? new JArray()).Where(a => a["us"] != null && !(l == "family" && (string)a["us"] == "Update"))
+                .Select(a => _online.Persons[(string)p["gid"]["v"]]["names"][0]["g"] + " " + (l == "events" ? (string)a["t"] : l) + " " + a["us"]))));
+            Assert.Equal(new[] { "Ann", "Bob", "Cy", "Di" }, _online.Persons.Values.Select(p => (string)p["names"][0]["g"]).OrderBy(n => n));
+            Assert.Equal("Hull", (string)_online.Persons[Gid("Ann")]["events"].Single(e => (string)e["t"] == "Birth")["det"][1]["v"]);
+            Assert.Equal("York", _dm.People.Get(_cy.ID).Facts.FindAll(FactTypeID.Birth).Single().Place.Name.ToString());
         }
 
         // Ann's birth place changed to Hull online: the tree file takes it, on the fact and on Ann's

@@ -83,10 +83,8 @@ namespace FTM.Sync.Manager
 							{
 								if (rel.Operation != OperationType.Delete && !string.IsNullOrEmpty(rel.ClientId))
 								{
-									var rrelComp = new RelationshipComposite();
-									rrelComp.ParseAmtRelationship(rel.AmtId);
-									// Relationships whose online id gives no role are skipped.
-									if (rrelComp.Role != Role.None)
+									// Relationships with no role, or no online id, are skipped.
+									if (rel.Role != Role.None && !string.IsNullOrEmpty(rel.AmtId))
 									{
 										if(rel.ClientId != null)
 										{

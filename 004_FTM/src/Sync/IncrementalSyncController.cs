@@ -72,6 +72,10 @@ namespace FTM.Sync
                 var import = new VeldaniaSyncImportProvider(amtChanges, ftmChanges, sync, true, WorkItem.Services.Get<ILocatorService>(), false);
                 if (!import.InitImport(ImportMode.Merge, dm.NextDB, dm, true) || !import.DoImport())
                     return;
+                // What came down is mapped to its tree file records, and the sync's date follows
+                // the import, so the next sync counts none of it as a tree file change.
+                sync.ImportMappings(amtChanges);
+                ftmChanges.ProjectModificationDate = DateTime.UtcNow;
 
                 sync.IncrementalUpload(ftmChanges, null);
                 Success = sync.Error == null;

@@ -645,6 +645,10 @@ namespace FTM.Import
                     _syncManager.ClearMappings();
                     _syncManager.ImportMappingsBulk(_project);
                 }
+                else if (!_isCancelling)
+                {
+                    SetTreeFileIds();
+                }
 
                 if (_mediaToDownload != null && _mediaToDownload.Count > 0 &&
                     !System.IO.Directory.Exists(FtmDatabase.MediaDirectory))
@@ -657,6 +661,35 @@ namespace FTM.Import
             }
 
             return ret;
+        }
+
+        /// <summary>
+        /// In a sync, the facts and the parent and spouse links that came down take the local ids
+        /// the export gives them, so their mappings can be written after the import.
+        /// </summary>
+        private void SetTreeFileIds()
+        {
+            foreach (var amtPerson in _project.People.Where(p => p.Operation != OperationType.Delete))
+            {
+                var person = GetFtmPerson(amtPerson);
+                if (person == null)
+                    continue;
+                int factId;
+                foreach (var fact in amtPerson.Facts.Where(f => string.IsNullOrEmpty(f.ClientId) && f.Operation != OperationType.Delete))
+                    if (int.TryParse(fact.Id, out factId))
+                        fact.ClientId = SyncTransforms.Default.GetFactCompositeId(factId, fact.IsUnion, person.ID);
+                foreach (var rel in amtPerson.Relationships.Where(r => string.IsNullOrEmpty(r.ClientId) && r.Operation != OperationType.Delete && r.Role != Role.Child))
+                {
+                    var target = FindFtmPerson(rel.Target);
+                    if (target == null)
+                        continue;
+                    bool parent = rel.Role == Role.HusbandFather || rel.Role == Role.WifeMother || rel.Role == Role.Parent;
+                    int owner = parent ? person.ChildRelationships.FirstOrDefault(c => c.Relationship != null && (c.Relationship.Person1ID == target.ID || c.Relationship.Person2ID == target.ID))?.ID ?? 0
+                        : FtmDatabase.DbRelationshipManager.GetPeopleRelationship(person.ID, target.ID)?.ID ?? 0;
+                    if (owner > 0)
+                        rel.ClientId = SyncTransforms.Default.GetCompositeIdFromSyncRelationship(new FTM.Sync.Data.Relationship { Source = person.ID.ToString(), Target = target.ID.ToString() }, owner);
+                }
+            }
         }
 
         private void ProcessHints()
