@@ -88,6 +88,8 @@ namespace FTM.Sync
             {
                 sync.EndIncrementalSync();
                 working?.SyncEnd();
+                // The open tree's people and surnames are read anew from the tree file.
+                dm.FlushCache(FlushOption.All | FlushOption.Surname);
                 if (!Success && !cancelled)
                     Tell(message ?? sync.GetLastError()?.Message ?? GlobalStrings.AnErrorOccurredWhileSynchronizingThisTree, sync);
             }
