@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Net;
 using System.Windows.Forms;
 using FTM.Data;
 using FTM.Export;
@@ -91,7 +92,8 @@ namespace FTM.Sync
                 // The open tree's people and surnames are read anew from the tree file.
                 dm.FlushCache(FlushOption.All | FlushOption.Surname);
                 if (!Success && !cancelled)
-                    Tell(message ?? sync.GetLastError()?.Message ?? GlobalStrings.AnErrorOccurredWhileSynchronizingThisTree, sync);
+                    Tell(message ?? (IsConnectionFailure(sync.GetLastError()) ? GlobalStrings.ThereWasAnErrorConnectingToYourOnlineTree : sync.GetLastError()?.Message)
+                        ?? GlobalStrings.AnErrorOccurredWhileSynchronizingThisTree, sync);
             }
         }
 
@@ -115,6 +117,17 @@ namespace FTM.Sync
                 ftmChanges = dialog.FtmProject(ftmChanges);
             }
             return true;
+        }
+
+        /// <summary>
+        /// A request of the run that reached no server (refused, not found, timed out), as the
+        /// engine keeps it: the user is told what a run that cannot reach the online tree at its
+        /// start tells.
+        /// </summary>
+        private static bool IsConnectionFailure(Exception error)
+        {
+            var web = error as WebException ?? error?.InnerException as WebException;
+            return web != null && web.Status != WebExceptionStatus.ProtocolError;
         }
 
         private static void Tell(string message, ISyncService sync)
