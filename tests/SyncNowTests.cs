@@ -352,6 +352,8 @@ namespace FTM.Tests
             Assert.True(SyncNow(keepOpen: true), _engine.GetLastError()?.ToString());
 
             Assert.Equal(4, _dm.People.GetAll().Count);
+            Assert.Equal("Hull", _dm.People.Get(_ann.ID).Facts.FindAll(FactTypeID.Birth).Single().Place?.Name.ToString());
+            Assert.Equal("Di", _dm.People.GetAll().Single(p => !new[] { _ann.ID, _bob.ID, _cy.ID }.Contains(p.ID)).Name.GivenName);
             Assert.Equal(new[] { "Ann", "Bob", "Cy", "Di" }, _online.Persons.Values.Select(p => (string)p["names"][0]["g"]).OrderBy(n => n));
 
             NextSecond();
