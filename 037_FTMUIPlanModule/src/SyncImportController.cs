@@ -130,6 +130,9 @@ namespace FTM.UI.PlanModule
                         : new VeldaniaSyncImportProvider(_syncManager.ReadProject(SchemaType.API3, _fileToImport), null, _syncManager, false, _locatorService, false);
                     if (provider.InitImport(ImportMode.New, db, new DataManager(db), true))
                         success = provider.DoImport();
+                    // The import's bulk step empties the Sync_ tables, Sync_State too: the state is set again.
+                    if (success)
+                        _syncManager.SetSyncState(state);
                     error = _syncManager.Error?.Message ?? ((ImportProvider)provider).CriticalError;
                     cancelled = provider.IsCancelling;
                     MediaDownloadInfos = provider.MediaToDownload?.Values.ToList();
