@@ -232,8 +232,8 @@ namespace FTM.Data.DF.Sync
         }
 
         /// <summary>
-        /// Drops every Sync_ table of the open connection, Sync_Person last (as ClearMappings
-        /// empties them); the caller holds the transaction.
+        /// Drops every Sync_ table of the open connection, and the media tags' table, Sync_Person
+        /// last (as ClearMappings empties them); the caller holds the transaction.
         /// </summary>
         public static void DeleteTables(SQLiteConnection conn)
         {
@@ -246,6 +246,7 @@ namespace FTM.Data.DF.Sync
                     tableNames.Add(reader.GetString(0));
                 }
             }
+            tableNames.Add(SQLSyncMediaTagProvider.MediaTagTableName);
             foreach (var tableName in tableNames.OrderBy(t => t.ToLowerInvariant() == "sync_person"))
             {
                 using (var drop = new SQLiteCommand("DROP TABLE IF EXISTS \"" + tableName + "\"", conn))

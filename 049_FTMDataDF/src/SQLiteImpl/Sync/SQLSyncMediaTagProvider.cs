@@ -9,10 +9,13 @@ namespace FTM.Data.DF.SQLiteImpl.Sync
 {
     /// <summary>
     /// SyncMediaTagProvider for SQLite database. Its table is made on first write, so tree files
-    /// made before it get it too.
+    /// made before it get it too. Its name is no "Sync_" name: the checks that a tree file is
+    /// linked count exactly 15 tables named so.
     /// </summary>
     internal class SQLSyncMediaTagProvider : SQLSyncProvider, ISyncMediaTagProvider
     {
+        internal const string MediaTagTableName = "MediaTagSync";
+
         private bool _tableChecked;
 
         public SQLSyncMediaTagProvider(IDatabaseQueue dbQueue) :
@@ -20,7 +23,7 @@ namespace FTM.Data.DF.SQLiteImpl.Sync
         { }
 
         /// <see cref="SQLSyncProvider.TableName"/>
-        public override string TableName { get { return "Sync_MediaTag"; } }
+        public override string TableName { get { return MediaTagTableName; } }
 
         private void EnsureTable(SQLiteConnection conn)
         {
@@ -101,8 +104,7 @@ namespace FTM.Data.DF.SQLiteImpl.Sync
             {
                 ExecuteCommandSync(conn =>
                 {
-                    // A read makes no table: the sync tables' checks count the 15 Sync_ tables, and a
-                    // 16th reads as a tree file with none (no sync state).
+                    // A read makes no table: it is made on first write.
                     if (conn == null) { return; }
                     SQLiteCommand exists = GetSQLiteCommand("SELECT name FROM sqlite_master WHERE type='table' AND name = ?");
                     exists.Parameters.Add(new SQLiteParameter { Value = TableName });

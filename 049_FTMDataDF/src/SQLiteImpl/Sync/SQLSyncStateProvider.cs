@@ -315,6 +315,11 @@ namespace FTM.Data.DF.SQLiteImpl.Sync
                             } while (syncTablesReader.Read());
                         }
                     }
+                    // The media tags' table (made on first write, no Sync_ table) is emptied with them.
+                    var tagTable = GetSQLiteCommand("SELECT name FROM sqlite_master WHERE type='table' and name = ?");
+                    tagTable.Parameters.Add(new SQLiteParameter { Value = SQLSyncMediaTagProvider.MediaTagTableName });
+                    if (tagTable.ExecuteScalar() != null)
+                        tableNames.Add(SQLSyncMediaTagProvider.MediaTagTableName);
 
                     var personTableName = string.Empty;
                     foreach (var tableName in tableNames)
