@@ -79,6 +79,9 @@ namespace FTM.Tests
         // open tree's media queue holds the picture's file, at the address the location list gives
         // a tree's media (on this machine's port 80: its addresses carry no port), for the tree's
         // media folder, where the sync engine then saves the bytes served.
+        // Issue 73: the shell's open reads the new tree's sync state (the served tree's id and
+        // name); once the picture is saved, the engine raises SyncMediaItemDownloaded for it and
+        // removes its Sync_Media row.
         [Fact]
         public void TreeWithASourceAndAPictureComesDownWithTheirContentsAndMappingRows()
         {
@@ -118,6 +121,27 @@ namespace FTM.Tests
             root.Services.AddNew<FTM.Connectivity.Services.LocatorAPI3Service, FTM.Services.ILocatorService>();
             root.Services.AddNew<FTM.Connectivity.Services.TransferAPI3Service, FTM.Services.ITransferService>();
             var engine = root.Services.AddNew<FTM.Sync.Composite.SyncManager, FTM.Shared.Services.ISyncService>();
+            // The picture's Sync_Media row as it stood when the engine told of the download (read
+            // with the dates and the online id as the tree's connection writes them).
+            Tuple<string, long?, string> downloaded = null;
+            object[] row = null;
+            engine.SyncMediaItemDownloaded += (s, e) =>
+            {
+                using (var connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + file + ";Pooling=False;DateTimeFormat=UnixEpoch;DateTimeKind=Utc"))
+                {
+                    connection.Open();
+                    var command = connection.CreateCommand();
+                    command.CommandText = "SELECT * FROM Sync_Media";
+                    using (var reader = command.ExecuteReader())
+                        if (reader.Read())
+                        {
+                            Guid amtId = reader.GetGuid(4);
+                            reader.GetValues(row = new object[reader.FieldCount]);
+                            row[4] = amtId;
+                        }
+                }
+                downloaded = e.Data;
+            };
             OpenUploadJobsTests.ShellOpen shell = null;
             try
             {
@@ -150,6 +174,8 @@ namespace FTM.Tests
                         });
                         Assert.True(stop is FileNotFoundException, stop?.ToString());
                         Assert.Null(shell.Stop);
+                        var state = engine.GetCurrentState();
+                        Assert.Equal(Tuple.Create(4269L, name), Tuple.Create(state?.TreeId ?? 0, state?.TreeName));
                         string saved = Path.Combine(FileUtils.GetMediaDirectory(file), "Ann.png");
                         Action fetched = () =>
                         {
@@ -157,19 +183,33 @@ namespace FTM.Tests
                                 Thread.Sleep(100);
                             Assert.True(File.Exists(saved), string.Join(" ", asked));
                             Assert.Equal(png, File.ReadAllBytes(saved));
+                            using (var connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + file + ";Pooling=False"))
+                            {
+                                connection.Open();
+                                var command = connection.CreateCommand();
+                                command.CommandText = "SELECT count(*) FROM Sync_Media";
+                                for (int i = 0; i < 100 && (long)command.ExecuteScalar() > 0; i++)
+                                    Thread.Sleep(100);
+                                Assert.Equal(0L, command.ExecuteScalar());
+                            }
+                            Assert.Equal(Tuple.Create(name, saved), Tuple.Create(downloaded?.Item1, downloaded?.Item3));
                         };
                         fetched();
-                        // A row left NeedsDownload (as closing the tree leaves one cut short) is
-                        // fetched by the retry pass a sign-in starts.
-                        using (var connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + file + ";Pooling=False"))
+                        Assert.Equal(new object[] { "Ann.png", "http://127.0.0.1/media/4269/" + picture[0].Id + "/ann.png" }, new[] { row[1], row[6] });
+                        // A row left NeedsDownload (as closing the tree leaves one cut short: the
+                        // row as it stood, put back) is fetched by the retry pass a sign-in starts.
+                        using (var connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + file + ";Pooling=False;DateTimeFormat=UnixEpoch;DateTimeKind=Utc"))
                         {
                             connection.Open();
                             var command = connection.CreateCommand();
-                            command.CommandText = "UPDATE Sync_Media SET State = 'NeedsDownload' WHERE State = 'Done'";
-                            for (int i = 0; i < 100 && command.ExecuteNonQuery() == 0; i++)
-                                Thread.Sleep(100);
+                            command.CommandText = "INSERT INTO Sync_Media VALUES (" + string.Join(", ", row.Select(v => "?")) + ")";
+                            row[2] = "NeedsDownload";
+                            foreach (object value in row)
+                                command.Parameters.Add(new System.Data.SQLite.SQLiteParameter { Value = value });
+                            command.ExecuteNonQuery();
                         }
                         File.Delete(saved);
+                        downloaded = null;
                         engine.UserLogIn(null, EventArgs.Empty);
                         fetched();
                     }
@@ -198,7 +238,6 @@ namespace FTM.Tests
             var citation = Assert.Single(((TaldaTor.Shared.Interfaces.ICitationContainer)person.Birth).Citations.GetAll());
             Assert.Equal(new[] { "p. 4", "Entry 12", "Parish register", "St Mary", "State Archives" },
                 new[] { citation.Location, citation.CitationText, citation.Master.Title, citation.Master.Author, citation.Master.Repository?.Name });
-            Assert.Single(dm.Media.GetAll());
             Assert.Equal("Ann", Assert.Single(_db.DbMediaFileManager.GetMediaFiles(_db.DbPersonManager.Get(person.ID))).Caption);
             Assert.Equal("Ann", Assert.Single(_db.DbMediaFileManager.GetMediaFiles(_db.DbCitationManager.Get((int)citation.ID))).Caption);
             using (var connection = new System.Data.SQLite.SQLiteConnection("Data Source=" + _file + ";Pooling=False"))
@@ -212,13 +251,47 @@ namespace FTM.Tests
                 {
                     while (reader.Read()) rows.Add(reader.GetString(0));
                 }
-                Assert.Equal(new[] { "6", "5", "7", "http://127.0.0.1/media/4269/" + picture[0].Id + "/ann.png Ann.png" }, rows);
+                Assert.Equal(new[] { "6", "5", "7" }, rows);
+            }
+        }
+
+        // Issue 73: a linked tree whose picture tags Ann comes down with the tag, and the reopened
+        // tree file still reads as linked to the online tree when the sync engine opens it.
+        [Fact]
+        public void LinkedTreeWhosePictureTagsAPersonStillReadsAsLinked()
+        {
+            var ann = OnlinePerson("2", "Ann", "f");
+            ann.Mp = new List<MediaPointer> { new MediaPointer { Id = "5d7c9e2a-1b3f-4a6e-8c0d-2e4f6a8b0c13" } };
+            var picture = new global::Sync.BRATAVO.Model.Media { Mid = ann.Mp[0].Id, N = "Ann", Tags = new List<MediaTag> { new MediaTag(Tgid: ann.Gid) } };
+            // The location list gives the picture's address.
+            var keptLocations = TaldaTor.Shared.LocationConfiguration.LocationProvider.Current;
+            TaldaTor.Shared.LocationConfiguration.LocationProvider.Current = new FTM.Shared.LocationConfiguration.LocationProviders.JsonLocationProvider(() => new[] { new MemoryStream(System.Text.Encoding.UTF8.GetBytes(
+                "{\"version\":\"1\",\"domains\":{\"media\":\"127.0.0.1\"},\"urls\":{\"GetMediaURL\":{\"schema\":\"http\",\"domainref\":\"media\",\"path\":\"/media/${collection}/${media}\"}}}")) },
+                new System.Globalization.CultureInfo("en-US"));
+            try
+            {
+                DownloadAndImport(UploadTests.FreeLocalUrl(), new List<Person> { ann }, new Dictionary<string, object>
+                    { ["/btas/person/getmedia"] = new ContainerResponse(new Container(Media: new List<global::Sync.BRATAVO.Model.Media> { picture })) }, LinkedUnlinkedAction.Linked);
+            }
+            finally
+            {
+                TaldaTor.Shared.LocationConfiguration.LocationProvider.Current = keptLocations;
+            }
+
+            var dm = Open(false);
+            Assert.Single(dm.Media.GetAll());
+            using (var engine = new FTM.Sync.Manager.SyncManager())
+            {
+                engine.OpenDatabase(_db.Storage.IDatabaseManager().SyncManager, Guid.Empty);
+                Assert.Equal(4204L, engine.GetCurrentState()?.TreeId);
+                Assert.Equal("2", Assert.Single(engine.GetMediaTagListByPerson("2")).PersonAmtId);
+                engine.CloseDatabase();
             }
         }
 
         // Downloads the tree as the bulk download dialog's download step does and imports it as the
-        // dialog does, unlinked.
-        private void DownloadAndImport(string url, List<Person> people, Dictionary<string, object> replies)
+        // dialog does, unlinked unless asked.
+        private void DownloadAndImport(string url, List<Person> people, Dictionary<string, object> replies, LinkedUnlinkedAction link = LinkedUnlinkedAction.Unlinked)
         {
             Serving(url, people, replies, asked =>
             {
@@ -229,7 +302,7 @@ namespace FTM.Tests
                 provider.ReleaseResponseObjectsPool();
                 Assert.False(provider.HasErrors, string.Join(" ", asked));
 
-                var controller = new SyncImportController(4204, download, null, _file, new FTM.Sync.Manager.SyncManager(), null, LinkedUnlinkedAction.Unlinked, null, null, false);
+                var controller = new SyncImportController(4204, download, null, _file, new FTM.Sync.Manager.SyncManager(), null, link, null, null, false);
                 string failure = null;
                 controller.ImportFailed += (s, e) => failure = e.Data;
                 Assert.True(controller.RunImport(), failure);
