@@ -642,6 +642,7 @@ namespace FTM.Import
                 // NOTE: we don't want to push any updates until all processing is complete, otherwise we might get contention issues with queued messages
                 if (!_isIncrementalSync && !_isCancelling)
                 {
+                    SetTreeFileIds();
                     _syncManager.ClearMappings();
                     _syncManager.ImportMappingsBulk(_project);
                 }
@@ -664,8 +665,9 @@ namespace FTM.Import
         }
 
         /// <summary>
-        /// In a sync, the facts and the parent and spouse links that came down take the local ids
-        /// the export gives them, so their mappings can be written after the import.
+        /// The facts and the parent and spouse links that came down with an online id take the local
+        /// ids the export gives them, so their mappings can be written after the import (a
+        /// download's at once).
         /// </summary>
         private void SetTreeFileIds()
         {
@@ -675,10 +677,10 @@ namespace FTM.Import
                 if (person == null)
                     continue;
                 int factId;
-                foreach (var fact in amtPerson.Facts.Where(f => string.IsNullOrEmpty(f.ClientId) && f.Operation != OperationType.Delete))
+                foreach (var fact in amtPerson.Facts.Where(f => string.IsNullOrEmpty(f.ClientId) && !string.IsNullOrEmpty(f.AmtId) && f.Operation != OperationType.Delete))
                     if (int.TryParse(fact.Id, out factId))
                         fact.ClientId = SyncTransforms.Default.GetFactCompositeId(factId, fact.IsUnion, person.ID);
-                foreach (var rel in amtPerson.Relationships.Where(r => string.IsNullOrEmpty(r.ClientId) && r.Operation != OperationType.Delete && r.Role != Role.Child))
+                foreach (var rel in amtPerson.Relationships.Where(r => string.IsNullOrEmpty(r.ClientId) && !string.IsNullOrEmpty(r.AmtId) && r.Operation != OperationType.Delete && r.Role != Role.Child))
                 {
                     var target = FindFtmPerson(rel.Target);
                     if (target == null)
@@ -1330,7 +1332,9 @@ namespace FTM.Import
                     continue;
                 var couple = FtmDatabase.DbRelationshipManager.GetPeopleRelationship(person.ID, spouse.ID);
                 int factId;
-                string key = fact.AmtId ?? fact.Id;
+                // A couple's event comes down on each spouse, each copy with an online id of its own:
+                // both copies are the one fact of the couple.
+                string key = string.Join("|", Math.Min(person.ID, spouse.ID), Math.Max(person.ID, spouse.ID), fact.Type, fact.Date?.Value, fact.Place?.Value, fact.Value);
                 if (fact.Operation == OperationType.Delete)
                 {
                     if (couple != null && int.TryParse(fact.Id, out factId) && !_deletedUnionFacts.Contains(factId))
