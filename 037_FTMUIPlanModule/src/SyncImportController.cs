@@ -107,9 +107,12 @@ namespace FTM.UI.PlanModule
                 if (state.FtmId == Guid.Empty)
                     state.FtmId = Guid.NewGuid();
                 state.TaskType = SyncType.BulkDownload;
-                // The tree stands as it was when it was downloaded.
+                // The tree stands as it was when it was downloaded: the next sync asks for the online
+                // changes made since then.
                 if (state.LastSync == default(DateTime))
                     state.LastSync = _downloadResponse != null ? (_treeAttributes?.DateModified ?? DateTime.UtcNow) : File.GetLastWriteTimeUtc(_fileToImport);
+                if (state.TreeModified == default(DateTime) && _treeAttributes != null)
+                    state.TreeModified = _treeAttributes.DateModified;
 
                 var factory = DbProviderFactory.Default;
                 var storage = factory.CreateStorageProvider(_fileToSave);
@@ -130,9 +133,14 @@ namespace FTM.UI.PlanModule
                         : new VeldaniaSyncImportProvider(_syncManager.ReadProject(SchemaType.API3, _fileToImport), null, _syncManager, false, _locatorService, false);
                     if (provider.InitImport(ImportMode.New, db, new DataManager(db), true))
                         success = provider.DoImport();
-                    // The import's bulk step empties the Sync_ tables, Sync_State too: the state is set again.
+                    // The import's bulk step empties the Sync_ tables, Sync_State too: the state is set
+                    // again, dated after the import, so the next sync counts none of what came down as
+                    // a tree file change.
                     if (success)
+                    {
+                        state.LastSync = DateTime.UtcNow;
                         _syncManager.SetSyncState(state);
+                    }
                     error = _syncManager.Error?.Message ?? ((ImportProvider)provider).CriticalError;
                     cancelled = provider.IsCancelling;
                     MediaDownloadInfos = provider.MediaToDownload?.Values.ToList();
