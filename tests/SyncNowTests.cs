@@ -416,6 +416,45 @@ namespace FTM.Tests
             Assert.Equal(keepTreeFile ? new[] { "Bradford" } : new string[0], sent.Select(e => (string)e["det"][1]["v"]));
         }
 
+        // Issue 73: the Lee family's online tree downloaded, linked, into a new tree file as the
+        // bulk download dialog does it (with the engine, and the tree's attributes read before the
+        // download), and the file opened as the shell opens it: sync now, run twice with nothing
+        // changed online, ends with Success and no box; it sends none of what came down, the
+        // online persons stay as they were and the tree file holds each of its facts once (the
+        // couple's marriage, which comes down on both spouses, too).
+        [Fact]
+        public void SyncNowOnATreeDownloadedLinkedChangesNothing()
+        {
+            UploadTheLeeFamily();
+            _engine.CloseDatabase();
+            _db.Close();
+            File.Delete(_file);
+            // The online persons, less the dates a change moves on.
+            Func<string> online = () => System.Text.RegularExpressions.Regex.Replace(string.Join("\n", _online.Persons.Values), "\"md\": .*", "");
+            string kept = online();
+            // The program's start sets the provider factory the import creates the tree file with.
+            typeof(FTM.Data.NextDB.DbProviderFactory).GetField("s_default", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                .SetValue(null, new FTM.Data.DB.SQLite.SQLiteProviderFactory());
+            var provider = new WebServiceProxies.API3.ServiceProvider.DownloadFullTreeServiceProvider(4204);
+            provider.InitializeResponseObjectsPool();
+            var download = provider.SendRequest(() => false);
+            provider.ReleaseResponseObjectsPool();
+            Assert.True(new FTM.UI.PlanModule.SyncImportController(4204, download, _engine.GetTreeAttributes(4204, true), _file, _engine, null,
+                FTM.UI.PlanModule.LinkedUnlinkedAction.Linked, null, null, false).RunImport());
+            _dm = Open(false);
+            _engine.OpenDatabase(_db.Storage.IDatabaseManager().SyncManager, Guid.Empty);
+
+            Assert.True(SyncNow(keepOpen: true), _engine.GetLastError()?.ToString());
+            Assert.True(SyncNow(keepOpen: true), _engine.GetLastError()?.ToString());
+
+            // Only the preferred family links, which the export sends in every sync, went up again.
+            Assert.Empty(_online.Updates.SelectMany(p => new[] { "names", "genders", "events", "family" }.SelectMany(l => (p[l] as JArray ?? new JArray())
+                .Where(a => a["us"] != null && !(l == "family" && (string)a["us"] == "Update")).Select(a => p["gid"]["v"] + " " + l + " " + a["us"]))));
+            Assert.Equal(kept, online());
+            Assert.Equal("Birth Marriage Name Name Name Sex Sex Sex", string.Join(" ", _dm.People.GetAll().SelectMany(p => p.Facts.GetAll())
+                .Concat(_dm.Relationships.GetAll().SelectMany(r => ((IFactContainer)r).Facts.GetAll())).Select(f => f.Type.Label).OrderBy(l => l)));
+        }
+
         // Cy deleted online: after sync now the tree file no longer holds him.
         [Fact]
         public void SyncNowRemovesAPersonDeletedOnline()
