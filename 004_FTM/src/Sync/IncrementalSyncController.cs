@@ -92,7 +92,7 @@ namespace FTM.Sync
                 // The open tree's people and surnames are read anew from the tree file.
                 dm.FlushCache(FlushOption.All | FlushOption.Surname);
                 if (!Success && !cancelled)
-                    Tell(message ?? (IsConnectionFailure(sync.GetLastError()) ? GlobalStrings.ThereWasAnErrorConnectingToYourOnlineTree : sync.GetLastError()?.Message)
+                    Tell(message ?? (sync.GetLastError().IsWebExceptionStatus(WebExceptionStatus.ConnectFailure, WebExceptionStatus.NameResolutionFailure, WebExceptionStatus.Timeout) ? GlobalStrings.ThereWasAnErrorConnectingToYourOnlineTree : sync.GetLastError()?.Message)
                         ?? GlobalStrings.AnErrorOccurredWhileSynchronizingThisTree, sync);
             }
         }
@@ -117,17 +117,6 @@ namespace FTM.Sync
                 ftmChanges = dialog.FtmProject(ftmChanges);
             }
             return true;
-        }
-
-        /// <summary>
-        /// A request of the run that reached no server (refused, not found, timed out), as the
-        /// engine keeps it: the user is told what a run that cannot reach the online tree at its
-        /// start tells.
-        /// </summary>
-        private static bool IsConnectionFailure(Exception error)
-        {
-            var web = error as WebException ?? error?.InnerException as WebException;
-            return web != null && web.Status != WebExceptionStatus.ProtocolError;
         }
 
         private static void Tell(string message, ISyncService sync)

@@ -640,15 +640,12 @@ namespace FTM.Import
                 }
 
                 // NOTE: we don't want to push any updates until all processing is complete, otherwise we might get contention issues with queued messages
+                if (!_isCancelling)
+                    SetTreeFileIds();
                 if (!_isIncrementalSync && !_isCancelling)
                 {
-                    SetTreeFileIds();
                     _syncManager.ClearMappings();
                     _syncManager.ImportMappingsBulk(_project);
-                }
-                else if (!_isCancelling)
-                {
-                    SetTreeFileIds();
                 }
 
                 if (_mediaToDownload != null && _mediaToDownload.Count > 0 &&
