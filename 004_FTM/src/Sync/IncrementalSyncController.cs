@@ -73,10 +73,15 @@ namespace FTM.Sync
                 var import = new VeldaniaSyncImportProvider(amtChanges, ftmChanges, sync, true, WorkItem.Services.Get<ILocatorService>(), false);
                 if (!import.InitImport(ImportMode.Merge, dm.NextDB, dm, true) || !import.DoImport())
                     return;
-                // What came down is mapped to its tree file records, and the sync's date follows
-                // the import, so the next sync counts none of it as a tree file change.
+                // What came down is mapped to its tree file records, and what was deleted online
+                // loses its mappings. The tree file dates to the whole second: what the sync wrote
+                // in it since the export takes the date the import sets for its writes (a second
+                // before the last sync), and the sync's date is a second before now, so the next
+                // sync reads none of what this one wrote but each edit made after it.
                 sync.ImportMappings(amtChanges);
-                ftmChanges.ProjectModificationDate = DateTime.UtcNow;
+                sync.DeleteMappings(amtChanges);
+                dm.NextDB.DateBack(ftmChanges.ProjectModificationDate, state.LastSync.AddSeconds(-1));
+                ftmChanges.ProjectModificationDate = DateTime.UtcNow.AddSeconds(-1);
 
                 sync.IncrementalUpload(ftmChanges, null);
                 Success = sync.Error == null;

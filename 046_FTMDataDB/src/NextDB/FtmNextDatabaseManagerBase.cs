@@ -809,6 +809,31 @@ namespace FTM.Data.NextDB
         }
 
         /// <summary>
+        /// Records created or changed from the time given on (what a sync wrote) take the date given
+        /// instead, so a later sync reads none of them as a change. The create dates go first: the
+        /// file's triggers date a row changed without a new update date now.
+        /// </summary>
+        public void DateBack(DateTime since, DateTime date)
+        {
+            foreach (var prototype in DbUtil.DataObjects.Where(p => p != null && p.Table.ColumnIndex("UpdateDate") > 0))
+            {
+                var provider = ProviderFor(prototype.Table);
+                foreach (string column in new[] { "CreateDate", "UpdateDate" })
+                {
+                    int i = prototype.Table.ColumnIndex(column);
+                    if (i < 0 || prototype.Table.Columns[i].Type != ColumnType.DateTime)
+                        continue;
+                    foreach (var o in provider.GetObjectsByFilter(column + " >= ?", since))
+                    {
+                        o[column] = date;
+                        o.Save();
+                    }
+                }
+                provider.Commit();
+            }
+        }
+
+        /// <summary>
         /// The sync version is kept in the file's "SyncVersion" setting.
         /// </summary>
         public ISyncVersionManager SyncVersionManager

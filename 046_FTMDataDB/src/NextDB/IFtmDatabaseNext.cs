@@ -45,6 +45,7 @@ namespace FTM.Data.NextDB
         DateTime GetLatestChange();
         long GetLatestVersion();
         ICollection<DataChangeEntry> GetChanges(DateTime begin, DateTime end);
+        void DateBack(DateTime since, DateTime date);
 
         ISyncVersionManager SyncVersionManager { get; }
         ITreeVaultJournalProvider TreeVaultJournalJournalProvider { get; }
