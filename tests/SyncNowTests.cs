@@ -72,6 +72,8 @@ namespace FTM.Tests
             internal readonly List<string> Deleted = new List<string>();
             // The persons each updatecontainer request sent.
             internal readonly List<JToken> Updates = new List<JToken>();
+            // Called with each request's path before it is answered.
+            internal Action<string> Answering;
             private DateTime _now = new DateTime(2026, 1, 1, 0, 0, 0, DateTimeKind.Utc);
             private string _home;
             private int _next;
@@ -88,6 +90,7 @@ namespace FTM.Tests
                         try { context = _server.GetContext(); } catch (Exception) { return; }
                         string body = new StreamReader(context.Request.InputStream).ReadToEnd();
                         JObject reply;
+                        Answering?.Invoke(context.Request.Url.AbsolutePath);
                         lock (Persons) reply = Answer(context.Request.Url.AbsolutePath, body.StartsWith("{") ? JObject.Parse(body) : new JObject());
                         var bytes = System.Text.Encoding.UTF8.GetBytes(reply.ToString());
                         context.Response.ContentType = "application/json";
@@ -453,6 +456,43 @@ namespace FTM.Tests
             Assert.Equal(kept, online());
             Assert.Equal("Birth Marriage Name Name Name Sex Sex Sex", string.Join(" ", _dm.People.GetAll().SelectMany(p => p.Facts.GetAll())
                 .Concat(_dm.Relationships.GetAll().SelectMany(r => ((IFactContainer)r).Facts.GetAll())).Select(f => f.Type.Label).OrderBy(l => l)));
+        }
+
+        // Issue 78: Cy deleted online and removed from the tree file by sync now; the next sync
+        // now, with nothing changed, sends no delete, and Cy's mapping row is gone.
+        [Fact]
+        public void SyncNowAfterAnOnlineDeleteSendsNoDeleteAndDropsItsMapping()
+        {
+            UploadTheLeeFamily();
+            string cy = Gid("Cy");
+            _online.Delete(cy);
+
+            Assert.True(SyncNow(keepOpen: true), _engine.GetLastError()?.ToString());
+            Assert.True(SyncNow(keepOpen: true), _engine.GetLastError()?.ToString());
+
+            // (Each sync also deletes the signal person it adds online to read the tree's date.)
+            Assert.Equal(1, _online.Deleted.Count(gid => gid == cy));
+            Assert.Equal("", _engine.GetPersonAmtId(_cy.ID));
+        }
+
+        // Issue 78: Ann's birth place changed in the tree file right after a sync now, in the
+        // whole second the sync ended in (its last download request is answered as a second
+        // begins, so its import, its upload and the edit fall in that second): the next sync sends it.
+        [Fact]
+        public void SyncNowSendsAnEditMadeInTheSecondTheLastSyncEnded()
+        {
+            UploadTheLeeFamily();
+            _online.Answering = path => { if (path == "/btas/io/listtreedeletedmedia") NextSecond(); };
+            Assert.True(SyncNow(keepOpen: true), _engine.GetLastError()?.ToString());
+            _dm.People.Get(_ann.ID).Facts.FindAll(FactTypeID.Birth).Single().Place = _dm.Places.Create(new PlaceName("Bradford"));
+            _online.Answering = null;
+            NextSecond();
+            _online.Updates.Clear();
+
+            Assert.True(SyncNow(keepOpen: true), _engine.GetLastError()?.ToString());
+
+            var sent = _online.Updates.Where(p => (string)p["gid"]["v"] == Gid("Ann")).SelectMany(p => p["events"] ?? new JArray());
+            Assert.Equal(new[] { "Birth Update Bradford" }, sent.Select(e => e["t"] + " " + e["us"] + " " + e["det"][1]["v"]));
         }
 
         // Cy deleted online: after sync now the tree file no longer holds him.
