@@ -12,6 +12,7 @@ using FTM.Sync.Shared;
 using FTM.UI.PlanModule;
 using Microsoft.Practices.CompositeUI;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Sync.BRATAVO;
 using Sync.BRATAVO.Model;
 using WebServiceProxies.API3.Authorization;
@@ -289,24 +290,96 @@ namespace FTM.Tests
             }
         }
 
+        // Issue 78: the linked download of a tree whose Ann has a note, a birth cited by citation 7
+        // of source 5 in repository 6, and a picture on her and on the citation; then sync now,
+        // run twice on the open tree with nothing changed: neither run sends a citation, an
+        // evidence pointer, a note or a media pointer, and the online Ann holds one evidence pointer.
+        [Fact]
+        public void SyncNowTwiceOnADownloadedTreeSendsNoneOfItsCitationNoteOrPicture()
+        {
+            var picture = new List<MediaPointer> { new MediaPointer { Id = "3e9b1c7d-2a4f-4d8e-b6c0-7f1a3d5e9b24" } };
+            // (In the tree's collection, as the sync writes a person's id, above those the online
+            // tree gives.)
+            var ann = OnlinePerson("2", "Ann", "f");
+            ann.Gid = new Gid("90:1030:4204");
+            ann.Events = new List<ModelEvent> { new ModelEvent(Det: new List<Detail> { new Detail { T = "Date", V = "1850" }, new Detail { T = "Place", V = "Leeds" } }) { T = ModelEvent.TEnum.Birth, Id = "2b" } };
+            ann.Note = new Note { Txt = "Ann kept bees." };
+            ann.Mp = picture;
+            ann.Ep = new List<EvidencePointer> { new EvidencePointer(Cgid: new Gid("7:9000:4204"), Rtgid: new Gid("2b")) };
+            var keptValidateState = FTM.Shared.Settings.Default.SyncValidateState;
+            var keptValidateError = FTM.Shared.Settings.Default.SyncValidateError;
+            var keptContext = FTM.Shared.MyContext.Current;
+            using (new OnlineJobsTests.AtAnUnreachableServer())
+            using (var online = new SyncNowTests.OnlineTree(ATM3Settings.Fenbera_API_URL))
+            using (var engine = new FTM.Sync.Composite.SyncManager())
+            {
+                online.Add(ann.Gid.V, JObject.FromObject(ann));
+                online.Held["/btas/person/getcitations"] = JObject.FromObject(new ContainerResponse(new Container(Citations: new List<Citation> { new Citation(new Gid("7:9000:4204"))
+                    { Pgid = ann.Gid, Sgid = new Gid("5:9001:4204"), Oi = "p. 4", Trans = "Entry 12", Mp = picture } })));
+                online.Held["/btas/person/getcitationsources"] = JObject.FromObject(new ContainerResponse(new Container(Sources: new List<CitationSource> { new CitationSource(new Gid("5:9001:4204"))
+                    { Title = "Parish register", Rgid = new Gid("6:9002:4204") } })));
+                online.Held["/btas/person/getcitationrepositories"] = JObject.FromObject(new ContainerResponse(new Container(Repositories: new List<CitationRepository> { new CitationRepository(new Gid("6:9002:4204")) { Name = "State Archives" } })));
+                online.Held["/btas/person/getmedia"] = JObject.FromObject(new ContainerResponse(new Container(Media: new List<global::Sync.BRATAVO.Model.Media> { new global::Sync.BRATAVO.Model.Media { Mid = picture[0].Id, N = "Ann" } })));
+                // The location list gives the picture's address (the signed-in stand-in puts the
+                // list it replaced back).
+                TaldaTor.Shared.LocationConfiguration.LocationProvider.Current = new FTM.Shared.LocationConfiguration.LocationProviders.JsonLocationProvider(() => new[] { new MemoryStream(System.Text.Encoding.UTF8.GetBytes(
+                    "{\"version\":\"1\",\"domains\":{\"media\":\"127.0.0.1\"},\"urls\":{\"GetMediaURL\":{\"schema\":\"http\",\"domainref\":\"media\",\"path\":\"/media/${collection}/${media}\"}}}")) },
+                    new System.Globalization.CultureInfo("en-US"));
+                // The program's start sets the machine's context, which the sync reads.
+                FTM.Shared.MyContext.Current = new FTM.Services.FTMContext { MachineName = Environment.MachineName };
+                try
+                {
+                    DownloadAndImport(LinkedUnlinkedAction.Linked, engine, engine.GetTreeAttributes(4204, true), () => string.Empty);
+                    var dm = Open(false);
+                    engine.OpenDatabase(_db.Storage.IDatabaseManager().SyncManager, Guid.Empty);
+
+                    // What each run sent of the persons' evidence pointers, notes and media pointers.
+                    Func<string[], IEnumerable<string>> sent = lists => online.Updates.SelectMany(p => lists.Where(l => p[l] is JArray list ? list.Count > 0 : p[l] != null));
+
+                    Assert.True(SyncNowTests.SyncNow(dm, engine, null), engine.GetLastError()?.ToString());
+                    // (The first run sends Ann's record, and with it her media pointers, again: the
+                    // tree file dates what the download wrote to the second of its sync date, #78
+                    // item 3.)
+                    Assert.Empty(sent(new[] { "ep", "note" }));
+                    online.Updates.Clear();
+                    Assert.True(SyncNowTests.SyncNow(dm, engine, null), engine.GetLastError()?.ToString());
+                    Assert.Empty(sent(new[] { "ep", "note", "mp" }));
+                }
+                finally
+                {
+                    FTM.Shared.Settings.Default.SyncValidateState = keptValidateState;
+                    FTM.Shared.Settings.Default.SyncValidateError = keptValidateError;
+                    FTM.Shared.MyContext.Current = keptContext;
+                }
+
+                Assert.Empty(online.Citations);
+                Assert.Single(online.Persons[ann.Gid.V]["ep"]);
+            }
+        }
+
         // Downloads the tree as the bulk download dialog's download step does and imports it as the
         // dialog does, unlinked unless asked.
         private void DownloadAndImport(string url, List<Person> people, Dictionary<string, object> replies, LinkedUnlinkedAction link = LinkedUnlinkedAction.Unlinked)
         {
-            Serving(url, people, replies, asked =>
-            {
-                // The dialog's download step.
-                var provider = new DownloadFullTreeServiceProvider(4204);
-                provider.InitializeResponseObjectsPool();
-                var download = provider.SendRequest(() => false);
-                provider.ReleaseResponseObjectsPool();
-                Assert.False(provider.HasErrors, string.Join(" ", asked));
+            Serving(url, people, replies, asked => DownloadAndImport(link, new FTM.Sync.Manager.SyncManager(), null, () => string.Join(" ", asked)));
+        }
 
-                var controller = new SyncImportController(4204, download, null, _file, new FTM.Sync.Manager.SyncManager(), null, link, null, null, false);
-                string failure = null;
-                controller.ImportFailed += (s, e) => failure = e.Data;
-                Assert.True(controller.RunImport(), failure);
-            });
+        // The same from the server at the online tree's address, with the sync engine and the
+        // tree's attributes the dialog reads before the download; asked tells what the server was
+        // asked.
+        private void DownloadAndImport(LinkedUnlinkedAction link, FTM.Sync.Manager.SyncManager engine, FTM.Services.MemberTreeAttributes tree, Func<string> asked)
+        {
+            // The dialog's download step.
+            var provider = new DownloadFullTreeServiceProvider(4204);
+            provider.InitializeResponseObjectsPool();
+            var download = provider.SendRequest(() => false);
+            provider.ReleaseResponseObjectsPool();
+            Assert.False(provider.HasErrors, asked());
+
+            var controller = new SyncImportController(4204, download, tree, _file, engine, null, link, null, null, false);
+            string failure = null;
+            controller.ImportFailed += (s, e) => failure = e.Data;
+            Assert.True(controller.RunImport(), failure);
         }
 
         // Serves the people (as the person count, list and records) and each reply by its path (a

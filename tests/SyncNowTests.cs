@@ -65,13 +65,18 @@ namespace FTM.Tests
         /// An online tree: it keeps the persons the upload sends and answers each request from
         /// them, as the tree service does. Its clock moves a minute with each change.
         /// </summary>
-        private sealed class OnlineTree : IDisposable
+        internal sealed class OnlineTree : IDisposable
         {
             private readonly HttpListener _server = new HttpListener();
             internal readonly Dictionary<string, JObject> Persons = new Dictionary<string, JObject>();
             internal readonly List<string> Deleted = new List<string>();
             // The persons each updatecontainer request sent.
             internal readonly List<JToken> Updates = new List<JToken>();
+            // The citations each updatecontainer request sent.
+            internal readonly List<JToken> Citations = new List<JToken>();
+            // The answers, by path, of what the tree holds besides its persons (its citations,
+            // sources, repositories and media).
+            internal readonly Dictionary<string, JObject> Held = new Dictionary<string, JObject>();
             private DateTime _now = new DateTime(2026, 1, 1, 0, 0, 0, DateTimeKind.Utc);
             private string _home;
             private int _next;
@@ -181,7 +186,10 @@ namespace FTM.Tests
                                     var old = attributes.FirstOrDefault(a => (string)a["id"] == (string)attribute["id"]);
                                     if ((string)attribute["us"] == "CreateNew")
                                     {
-                                        now["id"] = ids[(string)attribute["id"]] = "a" + ++_next;
+                                        now["id"] = "a" + ++_next;
+                                        // (An evidence pointer has no id.)
+                                        if (attribute["id"] != null)
+                                            ids[(string)attribute["id"]] = now["id"];
                                         now["cd"] = _now;
                                         attributes.Add(now);
                                         continue;
@@ -195,6 +203,7 @@ namespace FTM.Tests
                                 }
                             }
                         }
+                        Citations.AddRange(sent.SelectTokens("Container.Citations[*]"));
                         foreach (var tree in sent.SelectTokens("Container.Trees[?(@.hpgid)]"))
                             _home = (string)tree["hpgid"]["v"];
                         if (ids.Count > 0)
@@ -223,7 +232,9 @@ namespace FTM.Tests
                         reply["items"] = new JArray(Page(Deleted.Select(gid => new JObject { ["item"] = new JObject { ["gid"] = new JObject { ["v"] = gid } } }), sent));
                         break;
                     default:
-                        if (path.StartsWith("/btas/io/listtreedeleted"))
+                        if (Held.TryGetValue(path, out var held))
+                            reply = (JObject)held.DeepClone();
+                        else if (path.StartsWith("/btas/io/listtreedeleted"))
                             reply["items"] = new JArray();
                         else if (path.StartsWith("/btas/io/"))
                             reply["Container"] = new JObject();
@@ -272,9 +283,18 @@ namespace FTM.Tests
         // file is then opened again.
         private bool SyncNow(Action<Form> atDialog = null, bool keepOpen = false)
         {
+            bool success = SyncNow(_dm, _engine, atDialog);
+            if (!keepOpen)
+                _dm = Open(false);
+            return success;
+        }
+
+        // Sync now on the open tree with the engine, as the handler's work item runs it.
+        internal static bool SyncNow(DataManager dm, FTM.Sync.Composite.SyncManager engine, Action<Form> atDialog)
+        {
             var root = new WorkItem();
-            root.Services.Add<IDataService>(_dm);
-            root.Services.Add<ISyncService>(_engine);
+            root.Services.Add<IDataService>(dm);
+            root.Services.Add<ISyncService>(engine);
             bool success = false;
             string box = null;
             OnUiThread(() =>
@@ -300,9 +320,7 @@ namespace FTM.Tests
                 success = run.Controller.Success;
                 timer.Dispose();
             });
-            Assert.True(box == null, box + " " + _engine.GetLastError());
-            if (!keepOpen)
-                _dm = Open(false);
+            Assert.True(box == null, box + " " + engine.GetLastError());
             return success;
         }
 

@@ -662,9 +662,9 @@ namespace FTM.Import
         }
 
         /// <summary>
-        /// The facts and the parent and spouse links that came down with an online id take the local
-        /// ids the export gives them, so their mappings can be written after the import (a
-        /// download's at once).
+        /// The facts, the parent and spouse links, the citations' links to facts and the note that
+        /// came down with an online id take the local ids the export gives them, so their mappings
+        /// can be written after the import (a download's at once).
         /// </summary>
         private void SetTreeFileIds()
         {
@@ -687,6 +687,26 @@ namespace FTM.Import
                         : FtmDatabase.DbRelationshipManager.GetPeopleRelationship(person.ID, target.ID)?.ID ?? 0;
                     if (owner > 0)
                         rel.ClientId = SyncTransforms.Default.GetCompositeIdFromSyncRelationship(new FTM.Sync.Data.Relationship { Source = person.ID.ToString(), Target = target.ID.ToString() }, owner);
+                }
+                // A citation's links to the facts it cites (to the preferred name, where it cites the
+                // person), as ProcessCitations made them.
+                int citationId;
+                foreach (var citation in amtPerson.Citations.Where(c => c.Operation != OperationType.Delete))
+                    foreach (var reference in citation.References.Where(r => string.IsNullOrEmpty(r.ClientId) && !string.IsNullOrEmpty(r.AmtId) && r.Operation != OperationType.Delete))
+                    {
+                        var cited = string.IsNullOrEmpty(reference.FactId) ? null : amtPerson.Facts.FirstOrDefault(f => f.AmtId == reference.FactId && f.Operation != OperationType.Delete);
+                        if (int.TryParse(citation.Id, out citationId)
+                            && (cited != null ? int.TryParse(cited.Id, out factId) : (factId = person.PreferredFacts.FirstOrDefault(f => f.FactTypeId == (int)FactTypeID.Name)?.ID ?? 0) > 0))
+                            reference.ClientId = SyncTransforms.Default.GetCitationReferenceCompositeId(citationId, person.ID, factId);
+                    }
+                // The person's note, which came down with no online id of its own, by the id the
+                // export gives a note.
+                int noteId;
+                if (amtPerson.Note != null && string.IsNullOrEmpty(amtPerson.Note.AmtId) && amtPerson.Note.Operation != OperationType.Delete && int.TryParse(amtPerson.Note.Id, out noteId))
+                {
+                    amtPerson.Note.OwnerType = NoteOwnerType.PersonNote;
+                    amtPerson.Note.OwnerId = person.ID;
+                    amtPerson.Note.AmtId = SyncTransforms.Default.GetNoteCompositeId(NoteOwnerType.PersonNote, person.ID, noteId);
                 }
             }
         }
