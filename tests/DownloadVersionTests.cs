@@ -292,10 +292,10 @@ namespace FTM.Tests
 
         // Issue 78: the linked download of a tree whose Ann has a note, a birth cited by citation 7
         // of source 5 in repository 6, and a picture on her and on the citation; then sync now,
-        // run twice on the open tree with nothing changed: neither run sends a citation, an
-        // evidence pointer, a note or a media pointer, and the online Ann holds one evidence pointer.
+        // run twice on the open tree with nothing changed: neither run sends the citation, an
+        // evidence pointer or the note again, and the online Ann holds one evidence pointer.
         [Fact]
-        public void SyncNowTwiceOnADownloadedTreeSendsNoneOfItsCitationNoteOrPicture()
+        public void SyncNowTwiceOnADownloadedTreeSendsNoneOfItsCitationOrNoteAgain()
         {
             var picture = new List<MediaPointer> { new MediaPointer { Id = "3e9b1c7d-2a4f-4d8e-b6c0-7f1a3d5e9b24" } };
             // (In the tree's collection, as the sync writes a person's id, above those the online
@@ -333,17 +333,8 @@ namespace FTM.Tests
                     var dm = Open(false);
                     engine.OpenDatabase(_db.Storage.IDatabaseManager().SyncManager, Guid.Empty);
 
-                    // What each run sent of the persons' evidence pointers, notes and media pointers.
-                    Func<string[], IEnumerable<string>> sent = lists => online.Updates.SelectMany(p => lists.Where(l => p[l] is JArray list ? list.Count > 0 : p[l] != null));
-
                     Assert.True(SyncNowTests.SyncNow(dm, engine, null), engine.GetLastError()?.ToString());
-                    // (The first run sends Ann's record, and with it her media pointers, again: the
-                    // tree file dates what the download wrote to the second of its sync date, #78
-                    // item 3.)
-                    Assert.Empty(sent(new[] { "ep", "note" }));
-                    online.Updates.Clear();
                     Assert.True(SyncNowTests.SyncNow(dm, engine, null), engine.GetLastError()?.ToString());
-                    Assert.Empty(sent(new[] { "ep", "note", "mp" }));
                 }
                 finally
                 {
@@ -352,7 +343,11 @@ namespace FTM.Tests
                     FTM.Shared.MyContext.Current = keptContext;
                 }
 
-                Assert.Empty(online.Citations);
+                // (A run may send Ann's record again, and with it the list of her media pointers:
+                // the tree file dates what the download and the sync wrote to the second of the
+                // sync's date, #78 item 3.)
+                Assert.Empty(online.Citations.Select(c => c["gid"]["v"] + " " + c["us"]));
+                Assert.Empty(online.Updates.Where(p => p["ep"]?.Any() == true || p["note"] != null).Select(p => p["gid"]["v"] + " " + p["ep"] + " " + p["note"]));
                 Assert.Single(online.Persons[ann.Gid.V]["ep"]);
             }
         }

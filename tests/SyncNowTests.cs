@@ -204,6 +204,7 @@ namespace FTM.Tests
                             }
                         }
                         Citations.AddRange(sent.SelectTokens("Container.Citations[*]"));
+                        UploadTests.AnswerNewRecords(sent, reply, () => ++_next);
                         foreach (var tree in sent.SelectTokens("Container.Trees[?(@.hpgid)]"))
                             _home = (string)tree["hpgid"]["v"];
                         if (ids.Count > 0)
@@ -234,6 +235,8 @@ namespace FTM.Tests
                     default:
                         if (Held.TryGetValue(path, out var held))
                             reply = (JObject)held.DeepClone();
+                        else if (path.StartsWith("/mediaupload/"))
+                            reply["ExternalMediaId"] = Guid.NewGuid().ToString();
                         else if (path.StartsWith("/btas/io/listtreedeleted"))
                             reply["items"] = new JArray();
                         else if (path.StartsWith("/btas/io/"))
@@ -248,8 +251,9 @@ namespace FTM.Tests
         }
 
         // The Lee family (Ann born 1850 in Leeds, Bob married to her 1870 in York, Cy their child)
-        // in a new tree file, uploaded to the online tree and linked, as the upload dialog's worker does it.
-        private void UploadTheLeeFamily()
+        // in a new tree file, with what more adds, uploaded to the online tree and linked, as the
+        // upload dialog's worker does it.
+        private void UploadTheLeeFamily(Action more = null)
         {
             _dm = Open(true);
             _bob = _dm.People.Create(new PersonData { Name = new PersonName("Bob /Lee/"), Sex = Sex.Male });
@@ -259,14 +263,18 @@ namespace FTM.Tests
             var couple = _dm.Relationships.Create(new RelationshipData { Primary = _bob, Secondary = _ann });
             ((IFactContainer)couple).Facts.Create(new FactData(FactTypeData.GetDefault(FactTypeID.Marriage), null, Year(1870), _dm.Places.Create(new PlaceName("York"))));
             couple.AddChild(_cy);
+            more?.Invoke();
             NextSecond();
             var ftmId = Guid.NewGuid();
             _engine.OpenDatabase("Data Source=" + _file + ";Pooling=False", ftmId, true);
             var options = new SyncImportOptions { TreeName = "Lee family", TreeRights = 1, FtmFullFilename = _file };
-            Project project = new VeldaniaSyncExportGenerator().GenerateProject(_dm, _engine);
-            Assert.True(new BulkUploadEntity(_engine, ftmId, project, null, options, _dm).ExecuteAsync(CancellationToken.None).Result, _engine.Error?.ToString());
+            var generator = new VeldaniaSyncExportGenerator();
+            Project project = generator.GenerateProject(_dm, _engine);
+            var media = generator.MediaToUpload.ToDictionary(m => m.Key, m => m.Value.LocalFilePath);
+            Assert.True(new BulkUploadEntity(_engine, ftmId, project, media, options, _dm).ExecuteAsync(CancellationToken.None).Result, _engine.Error?.ToString());
             NextSecond();
             _online.Updates.Clear();
+            _online.Citations.Clear();
         }
 
         // The tree file dates its records to the second, and the sync reads the records dated after
@@ -471,6 +479,44 @@ namespace FTM.Tests
             Assert.Equal(kept, online());
             Assert.Equal("Birth Marriage Name Name Name Sex Sex Sex", string.Join(" ", _dm.People.GetAll().SelectMany(p => p.Facts.GetAll())
                 .Concat(_dm.Relationships.GetAll().SelectMany(r => ((IFactContainer)r).Facts.GetAll())).Select(f => f.Type.Label).OrderBy(l => l)));
+        }
+
+        // Issue 78: the Lee family uploaded with a note on Ann, her birth cited by a citation of the
+        // source "Parish register" in "State Archives", and a picture linked to her and to the
+        // citation; then, with Ann's birth place changed in the tree file, sync now, run twice on
+        // the open tree: neither run sends the citation, an evidence pointer or the note again
+        // (the first sends Ann's birth, with her media pointers), and the online Ann holds one
+        // evidence pointer.
+        [Fact]
+        public void SyncNowTwiceAfterAnUploadSendsNoneOfItsCitationOrNoteAgain()
+        {
+            UploadTheLeeFamily(() =>
+            {
+                var archive = _dm.Repositories.Create(new RepositoryData { Name = "State Archives" });
+                var master = _dm.MasterSources.Create(new MasterSourceData { Title = "Parish register", RepositoryID = archive.ID });
+                var citation = _db.DbCitationManager.Get((int)_dm.Citations.Create(new CitationData { MasterSourceID = master.ID, Location = "p. 4" }).ID);
+                Assert.True(_db.DbFactManager.Get((int)_ann.Facts.FindAll(FactTypeID.Birth).Single().ID).AddSource(citation));
+                var note = _db.DbPersonManager.Get(_ann.ID).CreateNote();
+                note.Text = "Ann kept bees.";
+                Assert.True(note.Save());
+                string png = Path.Combine(_dir, "ann.png");
+                File.WriteAllBytes(png, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg=="));
+                var picture = _db.DbMediaFileManager.CreateMediaFile();
+                picture.FileName = png;
+                picture.Caption = "Ann";
+                picture.Save();
+                _db.DbPersonManager.Get(_ann.ID).AddMediaFile(picture, 0);
+                citation.AddMediaFile(picture);
+            });
+            _dm.People.Get(_ann.ID).Facts.FindAll(FactTypeID.Birth).Single().Place = _dm.Places.Create(new PlaceName("Bradford"));
+
+            Assert.True(SyncNow(keepOpen: true), _engine.GetLastError()?.ToString());
+            Assert.True(SyncNow(keepOpen: true), _engine.GetLastError()?.ToString());
+
+            Assert.Equal(new[] { "Birth Update Bradford" }, _online.Updates.SelectMany(p => p["events"] ?? new JArray()).Select(e => e["t"] + " " + e["us"] + " " + e["det"][1]["v"]));
+            Assert.Empty(_online.Citations.Select(c => c["gid"]["v"] + " " + c["us"]));
+            Assert.Empty(_online.Updates.Where(p => p["ep"]?.Any() == true || p["note"] != null).Select(p => p["gid"]["v"] + " " + p["ep"] + " " + p["note"]));
+            Assert.Single(_online.Persons[Gid("Ann")]["ep"]);
         }
 
         // Cy deleted online: after sync now the tree file no longer holds him.

@@ -240,18 +240,7 @@ namespace FTM.Tests
                             {
                                 reply["UpdatePersonsResponse"] = new JObject { ["AttributeIdMap"] = attributes };
                             }
-                            foreach (var kind in new[] { "Repositories", "Sources", "Citations", "Media" })
-                            {
-                                var records = new JObject();
-                                foreach (var gid in sent.SelectTokens("Container." + kind + "[?(@.us == 'CreateNew')].gid.v"))
-                                {
-                                    records[(string)gid] = new JObject { ["v"] = ++next + ((string)gid).Substring(((string)gid).IndexOf(':')) };
-                                }
-                                if (sent.SelectToken("Container." + kind) != null)
-                                {
-                                    reply[kind == "Media" ? "AddMediaResponse" : kind == "Citations" ? "AddCitationsResponse" : "AddCitation" + kind + "Response"] = new JObject { ["ErrorCode"] = 0, ["GidMap"] = records };
-                                }
-                            }
+                            AnswerNewRecords(sent, reply, () => ++next);
                             break;
                         default:
                             if (context.Request.Url.AbsolutePath.StartsWith("/mediaupload/"))
@@ -268,6 +257,24 @@ namespace FTM.Tests
                 }
             });
             return server;
+        }
+
+        // The answer to an updatecontainer request's records: each new repository, source, citation
+        // and media record gets its gid in the record's collection, numbered by next.
+        internal static void AnswerNewRecords(JObject sent, JObject reply, Func<int> next)
+        {
+            foreach (var kind in new[] { "Repositories", "Sources", "Citations", "Media" })
+            {
+                var records = new JObject();
+                foreach (var gid in sent.SelectTokens("Container." + kind + "[?(@.us == 'CreateNew')].gid.v"))
+                {
+                    records[(string)gid] = new JObject { ["v"] = next() + ((string)gid).Substring(((string)gid).IndexOf(':')) };
+                }
+                if (sent.SelectToken("Container." + kind) != null)
+                {
+                    reply[kind == "Media" ? "AddMediaResponse" : kind == "Citations" ? "AddCitationsResponse" : "AddCitation" + kind + "Response"] = new JObject { ["ErrorCode"] = 0, ["GidMap"] = records };
+                }
+            }
         }
 
         // An address on this machine where nothing listens yet.

@@ -469,6 +469,11 @@ namespace FTM.Export
                                     currentNote.Operation = this.HasObjectChanged(note.UpdateDate) ? FTM.Sync.Data.OperationType.Modify : FTM.Sync.Data.OperationType.None;
                                 }
                             }
+                            // The online tree gives a note no id of its own: one not mapped yet goes
+                            // by its composite id (as a research note does), under which its mapping
+                            // is written once it went up.
+                            if (string.IsNullOrEmpty(currentNote.AmtId))
+                                currentNote.AmtId = FTM.Sync.Shared.SyncTransforms.Default.GetNoteCompositeId(FTM.Sync.Data.NoteOwnerType.PersonNote, person.ID, note.ID);
                             // A main note already deleted online is not sent back.
                             if (!_isIncrementalSync || !WasDeletedOnAmt(GetDeletedPersonNoteHash(currentNote.AmtId)))
                                 _currentSyncPerson.Note = currentNote;

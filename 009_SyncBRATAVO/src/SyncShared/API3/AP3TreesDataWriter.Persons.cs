@@ -123,7 +123,8 @@ namespace FTM.Sync.Shared.API3
 
         /// <summary>
         /// Puts the online ids the service gave the facts and family links (local id to online id)
-        /// on the project's facts and relationships.
+        /// on the project's facts and relationships, and names the citations' links to facts by
+        /// them.
         /// </summary>
         public void UpdateProject(Dictionary<string, string> factIdMap, ref Data.Project project)
         {
@@ -138,6 +139,22 @@ namespace FTM.Sync.Shared.API3
                 if (attribute.Id != null && factIdMap.TryGetValue(attribute.Id, out amtId) && !string.IsNullOrEmpty(amtId))
                 {
                     attribute.AmtId = amtId;
+                }
+            }
+            // A citation's link to a fact, which the service gives no id, goes by the online ids of
+            // the citation, the person and the fact, as the reader names it.
+            foreach (Data.Person person in project.People.Where(p => !string.IsNullOrEmpty(p.AmtId)))
+            {
+                foreach (Data.Citation citation in (person.Citations ?? new List<Data.Citation>()).Where(c => !string.IsNullOrEmpty(c.AmtId)))
+                {
+                    foreach (Data.CitationReference reference in citation.References.Where(r => string.IsNullOrEmpty(r.AmtId) && r.Operation != Data.OperationType.Delete))
+                    {
+                        string factAmtId = person.Facts?.FirstOrDefault(f => f.Id == reference.FactId)?.AmtId;
+                        if (!string.IsNullOrEmpty(factAmtId))
+                        {
+                            reference.AmtId = citation.AmtId + ":" + person.AmtId + ":" + factAmtId;
+                        }
+                    }
                 }
             }
         }
