@@ -289,6 +289,52 @@ namespace FTM.Tests
             }
         }
 
+        // Issue 78: a tree downloaded linked, with a source in a repository (which each sync lists
+        // and fetches anew), synced now twice with nothing changed: the tree file and the online
+        // tree each still hold one repository, and no repository is sent.
+        [Fact]
+        public void SyncNowTwiceOnADownloadedTreeMakesNoRepositoryAgain()
+        {
+            var ann = OnlinePerson("2", "Ann", "f");
+            var sources = new ContainerResponse(new Container(Sources: new List<CitationSource> { new CitationSource(new Gid("5:9001:4204")) { Title = "Parish register", Rgid = new Gid("6:9002:4204") } }));
+            var repositories = new ContainerResponse(new Container(Repositories: new List<CitationRepository> { new CitationRepository(new Gid("6:9002:4204")) { Name = "State Archives" } }));
+            DownloadAndImport(UploadTests.FreeLocalUrl(), new List<Person> { ann }, new Dictionary<string, object>
+            {
+                ["/btas/io/ListTreeSources"] = (Func<string, object>)(asked => asked.Contains("\"Page\":\"1\"") ? sources : null),
+                ["/btas/person/getcitationsources"] = sources,
+                ["/btas/person/getcitationrepositories"] = repositories
+            }, LinkedUnlinkedAction.Linked);
+            var dm = Open(false);
+            var keptContext = MyContext.Current;
+            MyContext.Current = new FTM.Services.FTMContext { MachineName = Environment.MachineName };
+            var signedIn = new OnlineJobsTests.AtAnUnreachableServer();
+            try
+            {
+                using (var online = new SyncNowTests.OnlineTree(ATM3Settings.Fenbera_API_URL))
+                using (var engine = new FTM.Sync.Composite.SyncManager())
+                {
+                    // Ann, under the online id the sync sends her by.
+                    var person = Newtonsoft.Json.Linq.JObject.Parse(JsonConvert.SerializeObject(ann));
+                    person["gid"]["v"] = "2:1030:4204";
+                    person["md"] = online.Tick();
+                    online.Persons["2:1030:4204"] = person;
+                    online.Repositories.Add(Newtonsoft.Json.Linq.JObject.Parse(JsonConvert.SerializeObject(repositories.Container.Repositories[0])));
+                    engine.OpenDatabase(_db.Storage.IDatabaseManager().SyncManager, Guid.Empty);
+
+                    Assert.True(SyncNowTests.SyncNow(dm, engine), engine.GetLastError()?.ToString());
+                    Assert.True(SyncNowTests.SyncNow(dm, engine), engine.GetLastError()?.ToString());
+
+                    Assert.Equal(new[] { "6:9002:4204" }, online.Repositories.Select(r => (string)r["gid"]["v"]));
+                }
+            }
+            finally
+            {
+                signedIn.Dispose();
+                MyContext.Current = keptContext;
+            }
+            Assert.Equal(new[] { "State Archives" }, _db.DbRepositoryManager.GetAll().Select(r => r.Name));
+        }
+
         // Downloads the tree as the bulk download dialog's download step does and imports it as the
         // dialog does, unlinked unless asked.
         private void DownloadAndImport(string url, List<Person> people, Dictionary<string, object> replies, LinkedUnlinkedAction link = LinkedUnlinkedAction.Unlinked)

@@ -65,10 +65,12 @@ namespace FTM.Tests
         /// An online tree: it keeps the persons the upload sends and answers each request from
         /// them, as the tree service does. Its clock moves a minute with each change.
         /// </summary>
-        private sealed class OnlineTree : IDisposable
+        internal sealed class OnlineTree : IDisposable
         {
             private readonly HttpListener _server = new HttpListener();
             internal readonly Dictionary<string, JObject> Persons = new Dictionary<string, JObject>();
+            // The tree's repositories, listed and served whole; each one sent is kept.
+            internal readonly JArray Repositories = new JArray();
             internal readonly List<string> Deleted = new List<string>();
             // The persons each updatecontainer request sent.
             internal readonly List<JToken> Updates = new List<JToken>();
@@ -195,11 +197,17 @@ namespace FTM.Tests
                                 }
                             }
                         }
+                        foreach (var repository in sent.SelectTokens("Container.Repositories[*]"))
+                            Repositories.Add(repository);
                         foreach (var tree in sent.SelectTokens("Container.Trees[?(@.hpgid)]"))
                             _home = (string)tree["hpgid"]["v"];
                         if (ids.Count > 0)
                             reply["UpdatePersonsResponse"] = new JObject { ["AttributeIdMap"] = ids };
                         Tick();
+                        break;
+                    case "/btas/person/listcitationrepositories":
+                    case "/btas/person/getcitationrepositories":
+                        reply["Container"] = new JObject { ["Repositories"] = Repositories };
                         break;
                     case "/btas/person/getpersons":
                         reply["Container"] = new JObject { ["Persons"] = new JArray(sent["PersonGids"].Where(g => Persons.ContainsKey((string)g["v"])).Select(g => Persons[(string)g["v"]])) };
@@ -272,9 +280,18 @@ namespace FTM.Tests
         // file is then opened again.
         private bool SyncNow(Action<Form> atDialog = null, bool keepOpen = false)
         {
+            bool success = SyncNow(_dm, _engine, atDialog);
+            if (!keepOpen)
+                _dm = Open(false);
+            return success;
+        }
+
+        // Sync now on the open tree dm with the engine (see above); whether the run completed.
+        internal static bool SyncNow(DataManager dm, FTM.Sync.Composite.SyncManager engine, Action<Form> atDialog = null)
+        {
             var root = new WorkItem();
-            root.Services.Add<IDataService>(_dm);
-            root.Services.Add<ISyncService>(_engine);
+            root.Services.Add<IDataService>(dm);
+            root.Services.Add<ISyncService>(engine);
             bool success = false;
             string box = null;
             OnUiThread(() =>
@@ -300,9 +317,7 @@ namespace FTM.Tests
                 success = run.Controller.Success;
                 timer.Dispose();
             });
-            Assert.True(box == null, box + " " + _engine.GetLastError());
-            if (!keepOpen)
-                _dm = Open(false);
+            Assert.True(box == null, box + " " + engine.GetLastError());
             return success;
         }
 
