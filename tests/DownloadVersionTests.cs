@@ -318,7 +318,7 @@ namespace FTM.Tests
                     { Pgid = ann.Gid, Sgid = new Gid("5:9001:4204"), Oi = "p. 4", Trans = "Entry 12", Mp = picture } })));
                 online.Held["/btas/person/getcitationsources"] = JObject.FromObject(new ContainerResponse(new Container(Sources: new List<CitationSource> { new CitationSource(new Gid("5:9001:4204"))
                     { Title = "Parish register", Rgid = new Gid("6:9002:4204") } })));
-                online.Held["/btas/person/getcitationrepositories"] = JObject.FromObject(new ContainerResponse(new Container(Repositories: new List<CitationRepository> { new CitationRepository(new Gid("6:9002:4204")) { Name = "State Archives" } })));
+                online.Repositories.Add(JObject.FromObject(new CitationRepository(new Gid("6:9002:4204")) { Name = "State Archives" }));
                 online.Held["/btas/person/getmedia"] = JObject.FromObject(new ContainerResponse(new Container(Media: new List<global::Sync.BRATAVO.Model.Media> { new global::Sync.BRATAVO.Model.Media { Mid = picture[0].Id, N = "Ann" } })));
                 // The location list gives the picture's address (the signed-in stand-in puts the
                 // list it replaced back).
@@ -349,6 +349,8 @@ namespace FTM.Tests
                 Assert.Empty(online.Citations.Select(c => c["gid"]["v"] + " " + c["us"]));
                 Assert.Empty(online.Updates.Where(p => p["ep"]?.Any() == true || p["note"] != null).Select(p => p["gid"]["v"] + " " + p["ep"] + " " + p["note"]));
                 Assert.Single(online.Persons[ann.Gid.V]["ep"]);
+                Assert.Equal(new[] { "6:9002:4204" }, online.Repositories.Select(r => (string)r["gid"]["v"]));
+                Assert.Equal(new[] { "State Archives" }, _db.DbRepositoryManager.GetAll().Select(r => r.Name));
             }
         }
 

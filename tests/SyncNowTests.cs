@@ -69,6 +69,8 @@ namespace FTM.Tests
         {
             private readonly HttpListener _server = new HttpListener();
             internal readonly Dictionary<string, JObject> Persons = new Dictionary<string, JObject>();
+            // The tree's repositories, listed and served whole; each one sent is kept.
+            internal readonly JArray Repositories = new JArray();
             internal readonly List<string> Deleted = new List<string>();
             // The persons each updatecontainer request sent.
             internal readonly List<JToken> Updates = new List<JToken>();
@@ -207,12 +209,17 @@ namespace FTM.Tests
                             }
                         }
                         Citations.AddRange(sent.SelectTokens("Container.Citations[*]"));
+                        Repositories.Add(sent.SelectTokens("Container.Repositories[*]"));
                         UploadTests.AnswerNewRecords(sent, reply, () => ++_next);
                         foreach (var tree in sent.SelectTokens("Container.Trees[?(@.hpgid)]"))
                             _home = (string)tree["hpgid"]["v"];
                         if (ids.Count > 0)
                             reply["UpdatePersonsResponse"] = new JObject { ["AttributeIdMap"] = ids };
                         Tick();
+                        break;
+                    case "/btas/person/listcitationrepositories":
+                    case "/btas/person/getcitationrepositories":
+                        reply["Container"] = new JObject { ["Repositories"] = Repositories };
                         break;
                     case "/btas/person/getpersons":
                         reply["Container"] = new JObject { ["Persons"] = new JArray(sent["PersonGids"].Where(g => Persons.ContainsKey((string)g["v"])).Select(g => Persons[(string)g["v"]])) };
