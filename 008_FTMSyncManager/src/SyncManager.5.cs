@@ -814,7 +814,7 @@ namespace FTM.Sync.Manager
 			//repositories
 			foreach ( Repository repository in project.Repositories )
 			{
-				repository.ClientId = GetRepositoryFtmId( repository.AmtId );
+				repository.Id = repository.ClientId = GetRepositoryFtmId( repository.AmtId );
 				// For a repository already mapped locally, an Add becomes None because it already
 				// exists. Any other non-delete, non-self-closing operation becomes Update.
 				if ( !repository.IsSelfClosing && !String.IsNullOrEmpty( repository.ClientId ) && repository.Operation != OperationType.Delete )
@@ -833,7 +833,7 @@ namespace FTM.Sync.Manager
 			//sources
 			foreach ( Source source in project.Sources )
 			{
-				source.ClientId = GetSourceFtmId( source.AmtId );
+				source.Id = source.ClientId = GetSourceFtmId( source.AmtId );
 				// Same rule as for repositories: a mapped Add becomes None, and other non-delete,
 				// non-self-closing operations become Update.
 				if ( !source.IsSelfClosing && !String.IsNullOrEmpty( source.ClientId ) && source.Operation != OperationType.Delete )
