@@ -343,11 +343,9 @@ namespace FTM.Tests
                     FTM.Shared.MyContext.Current = keptContext;
                 }
 
-                // (A run may send Ann's record again, and with it the list of her media pointers:
-                // the tree file dates what the download and the sync wrote to the second of the
-                // sync's date, #78 item 3.)
+                // No person goes up again: Ann's update would carry her media pointer.
                 Assert.Empty(online.Citations.Select(c => c["gid"]["v"] + " " + c["us"]));
-                Assert.Empty(online.Updates.Where(p => p["ep"]?.Any() == true || p["note"] != null).Select(p => p["gid"]["v"] + " " + p["ep"] + " " + p["note"]));
+                Assert.Empty(online.Updates.Select(p => p.ToString(Newtonsoft.Json.Formatting.None)));
                 Assert.Single(online.Persons[ann.Gid.V]["ep"]);
             }
         }

@@ -134,12 +134,15 @@ namespace FTM.UI.PlanModule
                     if (provider.InitImport(ImportMode.New, db, new DataManager(db), true))
                         success = provider.DoImport();
                     // The import's bulk step empties the Sync_ tables, Sync_State too: the state is set
-                    // again, dated after the import, so the next sync counts none of what came down as
-                    // a tree file change.
+                    // again. The tree file dates to the whole second: as sync now dates itself and what
+                    // it wrote, the state takes a second before now and what came down a second before
+                    // that, so the next sync counts none of it as a tree file change but each edit made
+                    // after the import.
                     if (success)
                     {
-                        state.LastSync = DateTime.UtcNow;
+                        state.LastSync = DateTime.UtcNow.AddSeconds(-1);
                         _syncManager.SetSyncState(state);
+                        db.DateBack(DateTime.MinValue, state.LastSync.AddSeconds(-1));
                     }
                     error = _syncManager.Error?.Message ?? ((ImportProvider)provider).CriticalError;
                     cancelled = provider.IsCancelling;
