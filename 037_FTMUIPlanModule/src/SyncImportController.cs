@@ -135,14 +135,14 @@ namespace FTM.UI.PlanModule
                         success = provider.DoImport();
                     // The import's bulk step empties the Sync_ tables, Sync_State too: the state is set
                     // again. The tree file dates to the whole second: as sync now dates itself and what
-                    // it wrote, the state takes a second before now and what came down a second before
-                    // that, so the next sync counts none of it as a tree file change but each edit made
-                    // after the import.
+                    // it wrote, the state takes a second before now and what came down from then on a
+                    // second before that, so the next sync counts none of it as a tree file change but
+                    // each edit made after the import.
                     if (success)
                     {
                         state.LastSync = DateTime.UtcNow.AddSeconds(-1);
                         _syncManager.SetSyncState(state);
-                        db.DateBack(DateTime.MinValue, state.LastSync.AddSeconds(-1));
+                        db.DateBack(state.LastSync, state.LastSync.AddSeconds(-1));
                     }
                     error = _syncManager.Error?.Message ?? ((ImportProvider)provider).CriticalError;
                     cancelled = provider.IsCancelling;
