@@ -537,24 +537,7 @@ namespace FTM.Tests
         [Fact]
         public void SyncNowTwiceAfterAnUploadSendsNoneOfItsCitationOrNoteAgain()
         {
-            UploadTheLeeFamily(() =>
-            {
-                var archive = _dm.Repositories.Create(new RepositoryData { Name = "State Archives" });
-                var master = _dm.MasterSources.Create(new MasterSourceData { Title = "Parish register", RepositoryID = archive.ID });
-                var citation = _db.DbCitationManager.Get((int)_dm.Citations.Create(new CitationData { MasterSourceID = master.ID, Location = "p. 4" }).ID);
-                Assert.True(_db.DbFactManager.Get((int)_ann.Facts.FindAll(FactTypeID.Birth).Single().ID).AddSource(citation));
-                var note = _db.DbPersonManager.Get(_ann.ID).CreateNote();
-                note.Text = "Ann kept bees.";
-                Assert.True(note.Save());
-                string png = Path.Combine(_dir, "ann.png");
-                File.WriteAllBytes(png, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg=="));
-                var picture = _db.DbMediaFileManager.CreateMediaFile();
-                picture.FileName = png;
-                picture.Caption = "Ann";
-                picture.Save();
-                _db.DbPersonManager.Get(_ann.ID).AddMediaFile(picture, 0);
-                citation.AddMediaFile(picture);
-            });
+            UploadTheLeeFamily(() => UploadTests.CiteWithANoteAndAPicture(_dm, _db, _dir, _ann, _ann.Facts.FindAll(FactTypeID.Birth).Single()));
             _dm.People.Get(_ann.ID).Facts.FindAll(FactTypeID.Birth).Single().Place = _dm.Places.Create(new PlaceName("Bradford"));
 
             Assert.True(SyncNow(keepOpen: true), _engine.GetLastError()?.ToString());

@@ -139,21 +139,7 @@ namespace FTM.Tests
             var ann = dm.People.Create(new PersonData { Name = new PersonName("Ann /Ray/"), Sex = Sex.Female });
             var birth = ((IFactContainer)ann).Facts.Create(new FactData(FactTypeData.GetDefault(FactTypeID.Birth),
                 null, TaldaTor.Shared.Date.CreateInstance(SDNDate.Encode(1850, 0, 0)), dm.Places.Create(new PlaceName("Leeds"))));
-            var archive = dm.Repositories.Create(new RepositoryData { Name = "State Archives" });
-            var master = dm.MasterSources.Create(new MasterSourceData { Title = "Parish register", Author = "St Mary", RepositoryID = archive.ID });
-            var citation = _db.DbCitationManager.Get((int)dm.Citations.Create(new CitationData { MasterSourceID = master.ID, Location = "p. 4", CitationText = "Entry 12" }).ID);
-            Assert.True(_db.DbFactManager.Get((int)birth.ID).AddSource(citation));
-            var note = _db.DbPersonManager.Get(ann.ID).CreateNote();
-            note.Text = "Ann kept bees.";
-            Assert.True(note.Save());
-            string png = Path.Combine(_dir, "ann.png");
-            File.WriteAllBytes(png, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg=="));
-            var picture = _db.DbMediaFileManager.CreateMediaFile();
-            picture.FileName = png;
-            picture.Caption = "Ann";
-            picture.Save();
-            _db.DbPersonManager.Get(ann.ID).AddMediaFile(picture, 0);
-            citation.AddMediaFile(picture);
+            CiteWithANoteAndAPicture(dm, _db, _dir, ann, birth);
             var ftmId = Guid.NewGuid();
             var options = new SyncImportOptions { TreeName = "Ray family", TreeRights = 1, FtmFullFilename = _file };
             var keptValidateState = Settings.Default.SyncValidateState;
@@ -186,6 +172,27 @@ namespace FTM.Tests
                 SignOut();
                 server.Close();
             }
+        }
+
+        // Ann's birth cited by a citation of the source "Parish register" in "State Archives", a
+        // note on her, and a picture (in dir) linked to her and to the citation.
+        internal static void CiteWithANoteAndAPicture(FTM.Data.DataManager dm, FTM.Data.NextDB.IFtmDatabaseNext db, string dir, IPerson ann, IFact birth)
+        {
+            var archive = dm.Repositories.Create(new RepositoryData { Name = "State Archives" });
+            var master = dm.MasterSources.Create(new MasterSourceData { Title = "Parish register", Author = "St Mary", RepositoryID = archive.ID });
+            var citation = db.DbCitationManager.Get((int)dm.Citations.Create(new CitationData { MasterSourceID = master.ID, Location = "p. 4", CitationText = "Entry 12" }).ID);
+            Assert.True(db.DbFactManager.Get((int)birth.ID).AddSource(citation));
+            var note = db.DbPersonManager.Get(ann.ID).CreateNote();
+            note.Text = "Ann kept bees.";
+            Assert.True(note.Save());
+            string png = Path.Combine(dir, "ann.png");
+            File.WriteAllBytes(png, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg=="));
+            var picture = db.DbMediaFileManager.CreateMediaFile();
+            picture.FileName = png;
+            picture.Caption = "Ann";
+            picture.Save();
+            db.DbPersonManager.Get(ann.ID).AddMediaFile(picture, 0);
+            citation.AddMediaFile(picture);
         }
 
         // A listener at url that answers each upload request from what it got: the new tree, each
