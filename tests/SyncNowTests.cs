@@ -180,6 +180,9 @@ namespace FTM.Tests
                         {
                             Updates.Add(person);
                             JObject kept = Edit((string)person["gid"]["v"]);
+                            // The media pointers sent are the person's whole list.
+                            if (person["mp"] != null)
+                                kept["mp"] = person["mp"].DeepClone();
                             foreach (var list in ((JObject)person).Properties().Where(p => p.Value is JArray))
                             {
                                 var attributes = kept[list.Name] as JArray ?? (JArray)(kept[list.Name] = new JArray());
@@ -547,6 +550,25 @@ namespace FTM.Tests
             Assert.Empty(_online.Citations.Select(c => c["gid"]["v"] + " " + c["us"]));
             Assert.Empty(_online.Updates.Where(p => p["ep"]?.Any() == true || p["note"] != null).Select(p => p["gid"]["v"] + " " + p["ep"] + " " + p["note"]));
             Assert.Single(_online.Persons[Gid("Ann")]["ep"]);
+        }
+
+        // Issue 82: the picture on Ann and her citation unlinked from Ann as the media list does
+        // it: the next sync now's update of Ann carries no pointer to it, and the online Ann then
+        // holds no picture; no citation is sent, so the citation keeps it.
+        [Fact]
+        public void SyncNowAfterAPictureIsUnlinkedFromAPersonSendsHerWithoutIt()
+        {
+            UploadTheLeeFamily(() => UploadTests.CiteWithANoteAndAPicture(_dm, _db, _dir, _ann, _ann.Facts.FindAll(FactTypeID.Birth).Single()));
+            var ann = (IMediaContainer)_dm.People.Get(_ann.ID);
+            Assert.Single(_online.Persons[Gid("Ann")]["mp"]);
+            BusinessRules.Media.Unlink(ann, ann.Media.GetAll());
+
+            Assert.True(SyncNow(keepOpen: true), _engine.GetLastError()?.ToString());
+
+            var sent = _online.Updates.Where(p => (string)p["gid"]["v"] == Gid("Ann"));
+            Assert.Empty(sent.SelectMany(p => p["mp"] ?? new JArray()));
+            Assert.Empty(_online.Persons[Gid("Ann")]["mp"] ?? new JArray());
+            Assert.Empty(_online.Citations);
         }
 
         // Cy deleted online: after sync now the tree file no longer holds him.

@@ -284,7 +284,7 @@ namespace FTM.Sync.Shared.API3
                 }
             }
             AddEvidencePointers(onlinePerson, person.Id, null);
-            onlinePerson.Mp = MediaPointers(person, r => r.PersonReferences.Any(p => p.Id == person.Id));
+            onlinePerson.Mp = MediaPointers(person, r => r.PersonReferences.Any(p => p.ClientId == person.Id && p.Operation != Data.OperationType.Delete)) ?? new List<MediaPointer>();
             if (person.Note != null && person.Note.Operation != Data.OperationType.None)
             {
                 onlinePerson.Note = new Note { Txt = NoteText(person.Note) ?? string.Empty };
