@@ -262,7 +262,8 @@ namespace FTM.Tests
 
         // The Lee family (Ann born 1850 in Leeds, Bob married to her 1870 in York, Cy their child)
         // in a new tree file, with what more adds, uploaded to the online tree and linked, as the
-        // upload dialog's worker does it.
+        // upload dialog's worker does it, with the engine on the tree file's sync tables as the
+        // program opens it with the tree.
         private void UploadTheLeeFamily(Action more = null)
         {
             _dm = Open(true);
@@ -276,7 +277,7 @@ namespace FTM.Tests
             more?.Invoke();
             NextSecond();
             var ftmId = Guid.NewGuid();
-            _engine.OpenDatabase("Data Source=" + _file + ";Pooling=False", ftmId, true);
+            _engine.OpenDatabase(_db.Storage.IDatabaseManager().SyncManager, ftmId, true);
             var options = new SyncImportOptions { TreeName = "Lee family", TreeRights = 1, FtmFullFilename = _file };
             var generator = new VeldaniaSyncExportGenerator();
             Project project = generator.GenerateProject(_dm, _engine);
@@ -526,6 +527,34 @@ namespace FTM.Tests
 
             var sent = _online.Updates.Where(p => (string)p["gid"]["v"] == Gid("Ann")).SelectMany(p => p["events"] ?? new JArray());
             Assert.Equal(new[] { "Birth Update Bradford" }, sent.Select(e => e["t"] + " " + e["us"] + " " + e["det"][1]["v"]));
+        }
+
+        // Issue 82: in a zone west of UTC (New York, set for the process as TZ sets it, from the
+        // upload on), Ann's birth place changed in the tree file after a sync now: the next sync sends it.
+        [Fact]
+        public void SyncNowWestOfUtcSendsAnEditMadeAfterTheLastSync()
+        {
+            string keptZone = Environment.GetEnvironmentVariable("TZ");
+            Environment.SetEnvironmentVariable("TZ", "America/New_York");
+            TimeZoneInfo.ClearCachedData();
+            try
+            {
+                UploadTheLeeFamily();
+                Assert.True(SyncNow(keepOpen: true), _engine.GetLastError()?.ToString());
+                _dm.People.Get(_ann.ID).Facts.FindAll(FactTypeID.Birth).Single().Place = _dm.Places.Create(new PlaceName("Bradford"));
+                NextSecond();
+                _online.Updates.Clear();
+
+                Assert.True(SyncNow(keepOpen: true), _engine.GetLastError()?.ToString());
+
+                var sent = _online.Updates.Where(p => (string)p["gid"]["v"] == Gid("Ann")).SelectMany(p => p["events"] ?? new JArray());
+                Assert.Equal(new[] { "Birth Update Bradford" }, sent.Select(e => e["t"] + " " + e["us"] + " " + e["det"][1]["v"]));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TZ", keptZone);
+                TimeZoneInfo.ClearCachedData();
+            }
         }
 
         // Issue 78: the Lee family uploaded with a note on Ann, her birth cited by a citation of the

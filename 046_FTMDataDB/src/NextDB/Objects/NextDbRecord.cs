@@ -46,7 +46,7 @@ namespace FTM.Data.NextDB.Objects
         {
             if (!Modified)
                 return false;
-            UpdateDate = DateTime.Now;
+            UpdateDate = DateTime.UtcNow;
             return SaveWithoutTimeStamp();
         }
 
