@@ -240,10 +240,13 @@ namespace FTM.Data.NextDB
 
         /// <summary>
         /// A record's image (a media thumbnail) is kept in the file as the bytes of the thumbnail
-        /// encoding, as the older provider keeps it.
+        /// encoding, as the older provider keeps it; a local date (the records stamp DateTime.Now)
+        /// is kept in UTC, as the file's readers take it.
         /// </summary>
         private static object ToField(object value)
         {
+            if (value is DateTime && ((DateTime)value).Kind == DateTimeKind.Local)
+                return ((DateTime)value).ToUniversalTime();
             return value is System.Drawing.Image ? FTM.Shared.ImageUtils.SaveThumbnail(value) : value;
         }
 
