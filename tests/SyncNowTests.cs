@@ -511,6 +511,8 @@ namespace FTM.Tests
         // Issue 78: Ann's birth place changed in the tree file right after a sync now, in the
         // whole second the sync ended in (its last download request is answered as a second
         // begins, so its import, its upload and the edit fall in that second): the next sync sends it.
+        // Issue 82: that sync runs in the second after the edit; the one after it, with nothing
+        // changed, sends no person.
         [Fact]
         public void SyncNowSendsAnEditMadeInTheSecondTheLastSyncEnded()
         {
@@ -526,6 +528,9 @@ namespace FTM.Tests
 
             var sent = _online.Updates.Where(p => (string)p["gid"]["v"] == Gid("Ann")).SelectMany(p => p["events"] ?? new JArray());
             Assert.Equal(new[] { "Birth Update Bradford" }, sent.Select(e => e["t"] + " " + e["us"] + " " + e["det"][1]["v"]));
+            _online.Updates.Clear();
+            Assert.True(SyncNow(keepOpen: true), _engine.GetLastError()?.ToString());
+            Assert.Empty(_online.Updates.Select(p => _online.Persons[(string)p["gid"]["v"]]["names"][0]["g"] + " " + string.Join(" ", ((JObject)p).Properties().Where(l => l.Value is JArray a && a.Count > 0).Select(l => l.Name))));
         }
 
         // Issue 78: the Lee family uploaded with a note on Ann, her birth cited by a citation of the

@@ -74,14 +74,15 @@ namespace FTM.Sync
                 if (!import.InitImport(ImportMode.Merge, dm.NextDB, dm, true) || !import.DoImport())
                     return;
                 // What came down is mapped to its tree file records, and what was deleted online
-                // loses its mappings. The tree file dates to the whole second: what the sync wrote
-                // in it since the export takes the date the import sets for its writes (a second
-                // before the last sync), and the sync's date is a second before now, so the next
-                // sync reads none of what this one wrote but each edit made after it.
+                // loses its mappings. The tree file dates to the whole second: the sync's date is a
+                // second before now, and what the tree file holds from that second on (what the
+                // sync wrote, and edits its export read) takes the date the import sets for its
+                // writes (a second before the last sync), so the next sync reads none of what this
+                // one wrote or sent but each edit made after it.
                 sync.ImportMappings(amtChanges);
                 sync.DeleteMappings(amtChanges);
-                dm.NextDB.DateBack(ftmChanges.ProjectModificationDate, state.LastSync.AddSeconds(-1));
                 ftmChanges.ProjectModificationDate = DateTime.UtcNow.AddSeconds(-1);
+                dm.NextDB.DateBack(ftmChanges.ProjectModificationDate, state.LastSync.AddSeconds(-1));
 
                 sync.IncrementalUpload(ftmChanges, null);
                 Success = sync.Error == null;
