@@ -78,6 +78,8 @@ namespace FTM.Tests
             internal Action<string> Answering;
             // The citations each updatecontainer request sent.
             internal readonly List<JToken> Citations = new List<JToken>();
+            // What each citation sent holds (its media pointers), by its gid.
+            internal readonly Dictionary<string, JObject> Cited = new Dictionary<string, JObject>();
             // The answers, by path, of what the tree holds besides its persons (its citations,
             // sources, repositories and media).
             internal readonly Dictionary<string, JObject> Held = new Dictionary<string, JObject>();
@@ -142,6 +144,24 @@ namespace FTM.Tests
                 }
             }
 
+            // The media pointers a record holds once those sent to it (sent's mp) reach what it held:
+            // each one sent with a state is made or taken off by it; a list sent with none (the
+            // whole-list form) is the record's whole list.
+            private static void Point(JObject record, JToken held, JToken sent)
+            {
+                var pointers = (JArray)(sent["mp"] == null || sent["mp"].Any(p => p["us"] != null) ? held?["mp"] : sent["mp"])?.DeepClone();
+                foreach (var pointer in sent["mp"]?.Where(p => p["us"] != null) ?? new JToken[0])
+                {
+                    pointers = pointers ?? new JArray();
+                    pointers.Where(p => (string)p["id"] == (string)pointer["id"]).ToList().ForEach(p => p.Remove());
+                    if ((string)pointer["us"] != "Delete")
+                        pointers.Add(new JObject(((JObject)pointer).Properties().Where(p => p.Name != "us")));
+                }
+                record.Remove("mp");
+                if (pointers != null)
+                    record["mp"] = pointers;
+            }
+
             private static IEnumerable<JToken> Page(IEnumerable<JToken> items, JObject sent) =>
                 items.Skip(((int)sent["Page"] - 1) * (int)sent["Rows"]).Take((int)sent["Rows"]);
 
@@ -180,10 +200,8 @@ namespace FTM.Tests
                         {
                             Updates.Add(person);
                             JObject kept = Edit((string)person["gid"]["v"]);
-                            // The media pointers sent are the person's whole list.
-                            if (person["mp"] != null)
-                                kept["mp"] = person["mp"].DeepClone();
-                            foreach (var list in ((JObject)person).Properties().Where(p => p.Value is JArray))
+                            Point(kept, kept, person);
+                            foreach (var list in ((JObject)person).Properties().Where(p => p.Value is JArray && p.Name != "mp"))
                             {
                                 var attributes = kept[list.Name] as JArray ?? (JArray)(kept[list.Name] = new JArray());
                                 foreach (JObject attribute in list.Value.Where(a => a["us"] != null).ToList())
@@ -192,6 +210,7 @@ namespace FTM.Tests
                                     now.Remove("us");
                                     now["md"] = _now;
                                     var old = attributes.FirstOrDefault(a => (string)a["id"] == (string)attribute["id"]);
+                                    Point(now, old, attribute);
                                     if ((string)attribute["us"] == "CreateNew")
                                     {
                                         now["id"] = "a" + ++_next;
@@ -212,6 +231,12 @@ namespace FTM.Tests
                             }
                         }
                         Citations.AddRange(sent.SelectTokens("Container.Citations[*]"));
+                        foreach (var citation in sent.SelectTokens("Container.Citations[*]"))
+                        {
+                            string gid = (string)citation["gid"]["v"];
+                            Cited[gid] = Cited.TryGetValue(gid, out var record) ? record : new JObject();
+                            Point(Cited[gid], Cited[gid], citation);
+                        }
                         Repositories.Add(sent.SelectTokens("Container.Repositories[*]"));
                         UploadTests.AnswerNewRecords(sent, reply, () => ++_next);
                         foreach (var tree in sent.SelectTokens("Container.Trees[?(@.hpgid)]"))
@@ -587,8 +612,8 @@ namespace FTM.Tests
         }
 
         // Issue 82: the picture on Ann and her citation unlinked from Ann as the media list does
-        // it: the next sync now's update of Ann carries no pointer to it, and the online Ann then
-        // holds no picture; no citation is sent, so the citation keeps it.
+        // it: the next sync now's update of Ann takes her pointer to it off, and the online Ann
+        // then holds no picture; no citation is sent, so the citation keeps it.
         [Fact]
         public void SyncNowAfterAPictureIsUnlinkedFromAPersonSendsHerWithoutIt()
         {
@@ -600,7 +625,7 @@ namespace FTM.Tests
             Assert.True(SyncNow(keepOpen: true), _engine.GetLastError()?.ToString());
 
             var sent = _online.Updates.Where(p => (string)p["gid"]["v"] == Gid("Ann"));
-            Assert.Empty(sent.SelectMany(p => p["mp"] ?? new JArray()));
+            Assert.Equal(new[] { "Delete" }, sent.SelectMany(p => p["mp"] ?? new JArray()).Select(m => (string)m["us"]));
             Assert.Empty(_online.Persons[Gid("Ann")]["mp"] ?? new JArray());
             Assert.Empty(_online.Citations);
         }
@@ -615,6 +640,41 @@ namespace FTM.Tests
             Assert.True(SyncNow(), _engine.GetLastError()?.ToString());
 
             Assert.Null(_dm.People.Get(_cy.ID));
+        }
+
+        // Issue 85: the picture on Ann and her citation, also on her birth and on Eve, who has no
+        // family, unlinked from the birth, the citation and Eve as the media list does it, while a
+        // picture is linked to Bob online and a death added to him in the tree file: sync now sends
+        // the removals, so the online birth, citation and Eve hold no pointer to it and Ann keeps
+        // hers; Bob's picture comes down to him and stays on the online Bob.
+        [Fact]
+        public void SyncNowSendsPicturesUnlinkedAndKeepsOneLinkedOnline()
+        {
+            IPerson eve = null;
+            UploadTheLeeFamily(() =>
+            {
+                UploadTests.CiteWithANoteAndAPicture(_dm, _db, _dir, _ann, _ann.Facts.FindAll(FactTypeID.Birth).Single());
+                var picture = _db.DbMediaFileManager.GetMediaFiles(_db.DbPersonManager.Get(_ann.ID)).Single();
+                _db.DbFactManager.Get((int)_ann.Facts.FindAll(FactTypeID.Birth).Single().ID).AddMediaFile(picture);
+                eve = _dm.People.Create(new PersonData { Name = new PersonName("Eve /Ray/"), Sex = Sex.Female });
+                _db.DbPersonManager.Get(eve.ID).AddMediaFile(picture, 0);
+            });
+            string id = (string)_online.Persons[Gid("Ann")]["mp"].Single()["id"], bobs = "6a1f3c9e-4b2d-4e7a-9c05-1d8b2f6e3a40";
+            Func<JToken, string> ids = p => string.Join(" ", p["mp"]?.Select(m => (string)m["id"]) ?? new string[0]);
+            Func<JToken> birth = () => _online.Persons[Gid("Ann")]["events"].Single(e => (string)e["t"] == "Birth");
+            string cited = _online.Cited.Single(c => c.Value["mp"] != null).Key;
+            Assert.Equal(new[] { id, id, id, id }, new[] { _online.Persons[Gid("Ann")], birth(), _online.Cited[cited], _online.Persons[Gid("Eve")] }.Select(ids));
+            foreach (var linked in new[] { (IMediaContainer)_dm.People.Get(_ann.ID).Facts.FindAll(FactTypeID.Birth).Single(), (IMediaContainer)_dm.Citations.GetAll().Single(), (IMediaContainer)_dm.People.Get(eve.ID) })
+                BusinessRules.Media.Unlink(linked, linked.Media.GetAll());
+            ((IFactContainer)_dm.People.Get(_bob.ID)).Facts.Create(new FactData(FactTypeData.GetDefault(FactTypeID.Death), null, Year(1900), null));
+            _online.Edit(Gid("Bob"))["mp"] = new JArray(new JObject { ["id"] = bobs });
+            _online.Held["/btas/io/ListTreeMedia"] = new JObject { ["Container"] = new JObject { ["Media"] = new JArray(new JObject { ["mid"] = bobs, ["n"] = "Bob" }) } };
+
+            Assert.True(SyncNow(keepOpen: true), _engine.GetLastError()?.ToString());
+
+            Assert.Equal(new[] { id, "", "", "" }, new[] { _online.Persons[Gid("Ann")], birth(), _online.Cited[cited], _online.Persons[Gid("Eve")] }.Select(ids));
+            Assert.Equal("Bob", ((IMediaContainer)_dm.People.Get(_bob.ID)).Media.GetAll().Single().Caption);
+            Assert.Equal(bobs, ids(_online.Persons[Gid("Bob")]));
         }
     }
 }

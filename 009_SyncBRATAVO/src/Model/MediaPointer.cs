@@ -3,10 +3,10 @@ using System.Runtime.Serialization;
 namespace Sync.BRATAVO.Model
 {
     /// <summary>
-    /// A link to a media item: its id and the tree that holds it.
+    /// A link to a media item: its id and the tree that holds it; sent, the link's update state.
     /// </summary>
     [DataContract]
-    public class MediaPointer
+    public class MediaPointer : EntityBase
     {
         [DataMember(Name="id", EmitDefaultValue=false)]
         public string Id { get; set; }

@@ -163,7 +163,7 @@ namespace FTM.Sync.Shared.API3
                 Trans = citation.Text,
                 Url = citation.Link,
                 Note = NoteText(citation.RtfNote),
-                Mp = MediaPointers(person, r => r.CitationReferences.Any(c => c.Id == citation.Id && c.Operation != Data.OperationType.Delete))
+                Mp = MediaPointers(person, r => r.CitationReferences.FirstOrDefault(c => c.Id == citation.Id))
             };
         }
     }

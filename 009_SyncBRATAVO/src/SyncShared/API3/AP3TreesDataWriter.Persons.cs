@@ -276,7 +276,7 @@ namespace FTM.Sync.Shared.API3
                 attribute.Us = us;
                 if (us != EntityBase.UsEnum.Delete)
                 {
-                    attribute.Mp = MediaPointers(person, r => r.FactReferences.Any(f => f.Id == fact.Id && f.Operation != Data.OperationType.Delete));
+                    attribute.Mp = MediaPointers(person, r => r.FactReferences.FirstOrDefault(f => f.Id == fact.Id));
                 }
                 if (us != EntityBase.UsEnum.Delete)
                 {
@@ -284,7 +284,11 @@ namespace FTM.Sync.Shared.API3
                 }
             }
             AddEvidencePointers(onlinePerson, person.Id, null);
-            onlinePerson.Mp = MediaPointers(person, r => r.PersonReferences.Any(p => p.ClientId == person.Id && p.Operation != Data.OperationType.Delete)) ?? new List<MediaPointer>();
+            // A media item she reaches only through her facts or citations is not hers online: her
+            // update takes it off her (the export marks no link of hers to it removed while it
+            // stays on them).
+            onlinePerson.Mp = MediaPointers(person, r => r.PersonReferences.FirstOrDefault(p => p.ClientId == person.Id)
+                ?? (person.Operation == Data.OperationType.Modify ? new Data.PersonReference { Operation = Data.OperationType.Delete } : null));
             if (person.Note != null && person.Note.Operation != Data.OperationType.None)
             {
                 onlinePerson.Note = new Note { Txt = NoteText(person.Note) ?? string.Empty };
@@ -293,14 +297,16 @@ namespace FTM.Sync.Shared.API3
         }
 
         /// <summary>
-        /// Pointers to the online media items of the person's media links that pass the filter; a
-        /// link whose media has no online id yet (none, or the export's empty Guid) takes the id
-        /// the media upload's map gives it. Null when none.
+        /// Pointers to the online media items of the person's media links that link gives, each
+        /// by its link's state: a new link (all of them on an upload) is made, a removed one taken
+        /// off, an unchanged one not sent (so a link made online stays). A link whose media has no
+        /// online id yet (none, or the export's empty Guid) takes the id the media upload's map
+        /// gives it. Null when none.
         /// </summary>
-        private List<MediaPointer> MediaPointers(Data.Person person, System.Func<Data.ArtifactReference, bool> filter)
+        private List<MediaPointer> MediaPointers(Data.Person person, System.Func<Data.ArtifactReference, Data.Identity> link)
         {
             var pointers = new List<MediaPointer>();
-            foreach (Data.ArtifactReference reference in (person.Artifacts ?? new List<Data.ArtifactReference>()).Where(filter))
+            foreach (Data.ArtifactReference reference in (person.Artifacts ?? new List<Data.ArtifactReference>()).Where(r => link(r) != null && link(r).Operation != Data.OperationType.None))
             {
                 string mediaAmtId = reference.AmtId;
                 if ((string.IsNullOrEmpty(mediaAmtId) || mediaAmtId == System.Guid.Empty.ToString()) && MediaIDAmt != null && reference.Id != null
@@ -310,7 +316,7 @@ namespace FTM.Sync.Shared.API3
                 }
                 if (!string.IsNullOrEmpty(mediaAmtId))
                 {
-                    pointers.Add(new MediaPointer { Id = mediaAmtId, Tgid = TreeGid });
+                    pointers.Add(new MediaPointer { Id = mediaAmtId, Tgid = TreeGid, Us = link(reference).Operation == Data.OperationType.Delete ? EntityBase.UsEnum.Delete : EntityBase.UsEnum.CreateNew });
                 }
             }
             return pointers.Count > 0 ? pointers : null;
