@@ -456,22 +456,14 @@ namespace FTM.Tests
             Assert.Equal(keepTreeFile ? new[] { "Bradford" } : new string[0], sent.Select(e => (string)e["det"][1]["v"]));
         }
 
-        // Issue 73: the Lee family's online tree downloaded, linked, into a new tree file as the
-        // bulk download dialog does it (with the engine, and the tree's attributes read before the
-        // download), and the file opened as the shell opens it: sync now, run twice with nothing
-        // changed online, ends with Success and no box; it sends none of what came down, the
-        // online persons stay as they were and the tree file holds each of its facts once (the
-        // couple's marriage, which comes down on both spouses, too).
-        [Fact]
-        public void SyncNowOnATreeDownloadedLinkedChangesNothing()
+        // The online tree downloaded, linked, into a new tree file as the bulk download dialog does
+        // it (with the engine, and the tree's attributes read before the download), and the file
+        // opened as the shell opens it.
+        private void DownloadTheTreeLinked()
         {
-            UploadTheLeeFamily();
             _engine.CloseDatabase();
             _db.Close();
             File.Delete(_file);
-            // The online persons, less the dates a change moves on.
-            Func<string> online = () => System.Text.RegularExpressions.Regex.Replace(string.Join("\n", _online.Persons.Values), "\"md\": .*", "");
-            string kept = online();
             // The program's start sets the provider factory the import creates the tree file with.
             typeof(FTM.Data.NextDB.DbProviderFactory).GetField("s_default", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
                 .SetValue(null, new FTM.Data.DB.SQLite.SQLiteProviderFactory());
@@ -483,6 +475,20 @@ namespace FTM.Tests
                 FTM.UI.PlanModule.LinkedUnlinkedAction.Linked, null, null, false).RunImport());
             _dm = Open(false);
             _engine.OpenDatabase(_db.Storage.IDatabaseManager().SyncManager, Guid.Empty);
+        }
+
+        // Issue 73: the Lee family's online tree downloaded linked: sync now, run twice with nothing
+        // changed online, ends with Success and no box; it sends none of what came down, the
+        // online persons stay as they were and the tree file holds each of its facts once (the
+        // couple's marriage, which comes down on both spouses, too).
+        [Fact]
+        public void SyncNowOnATreeDownloadedLinkedChangesNothing()
+        {
+            UploadTheLeeFamily();
+            // The online persons, less the dates a change moves on.
+            Func<string> online = () => System.Text.RegularExpressions.Regex.Replace(string.Join("\n", _online.Persons.Values), "\"md\": .*", "");
+            string kept = online();
+            DownloadTheTreeLinked();
 
             Assert.True(SyncNow(keepOpen: true), _engine.GetLastError()?.ToString());
             Assert.True(SyncNow(keepOpen: true), _engine.GetLastError()?.ToString());
@@ -493,6 +499,44 @@ namespace FTM.Tests
             Assert.Equal(kept, online());
             Assert.Equal("Birth Marriage Name Name Name Sex Sex Sex", string.Join(" ", _dm.People.GetAll().SelectMany(p => p.Facts.GetAll())
                 .Concat(_dm.Relationships.GetAll().SelectMany(r => ((IFactContainer)r).Facts.GetAll())).Select(f => f.Type.Label).OrderBy(l => l)));
+        }
+
+        // Issue 85: the Lee family (with Bob born 1845 in York, a second child Di and Bob's father
+        // John), each parent online also linked to each child, downloaded linked and synced; Bob's
+        // birth place changed online to Whitby, then sync now: Whitby lands on Bob with no conflict
+        // asked, Bob stays in his one couple with Ann, and Cy and Di each in that one family.
+        [Fact]
+        public void SyncNowOnADownloadedTreeBringsAnOnlineChangeToAParentAndKeepsOneFamily()
+        {
+            UploadTheLeeFamily(() =>
+            {
+                ((IFactContainer)_bob).Facts.Create(new FactData(FactTypeData.GetDefault(FactTypeID.Birth), null, Year(1845), _dm.Places.GetAll().Single(p => p.Name.ToString() == "York")));
+                _dm.Relationships.GetAll().Single().AddChild(_dm.People.Create(new PersonData { Name = new PersonName("Di /Lee/"), Sex = Sex.Female }));
+                _dm.Relationships.Create(new RelationshipData { Primary = _dm.People.Create(new PersonData { Name = new PersonName("John /Lee/"), Sex = Sex.Male }) }).AddChild(_bob);
+            });
+            // The tree service also holds each parent's link to the child.
+            foreach (var child in _online.Persons.Values.ToList())
+                foreach (var parent in child["family"].Where(f => (string)f["t"] == "F" || (string)f["t"] == "M").ToList())
+                {
+                    var held = _online.Edit((string)parent["tgid"]["v"]);
+                    ((JArray)(held["family"] ?? (held["family"] = new JArray()))).Add(new JObject { ["t"] = "C", ["tgid"] = child["gid"].DeepClone(), ["id"] = "c" + parent["id"] });
+                }
+            DownloadTheTreeLinked();
+            Assert.True(SyncNow(keepOpen: true), _engine.GetLastError()?.ToString());
+            _online.Edit(Gid("Bob"))["events"].Single(e => (string)e["t"] == "Birth")["det"][1]["v"] = "Whitby";
+            string asked = null;
+
+            bool done = SyncNow(form => asked = form.Text);
+
+            Assert.Null(asked);
+            Assert.True(done, _engine.GetLastError()?.ToString());
+
+            var bob = _dm.People.GetAll().Single(p => p.Name.GivenName == "Bob");
+            Assert.Equal("Whitby", bob.Facts.FindAll(FactTypeID.Birth).Single().Place.Name.ToString());
+            Assert.Equal(new[] { "Bob Lee + Ann Lee" }, _dm.Relationships.GetAll().Where(r => r.Primary?.ID == bob.ID || r.Secondary?.ID == bob.ID)
+                .Select(r => r.Primary?.Name + " + " + r.Secondary?.Name));
+            Assert.Equal(new[] { "Bob Lee + Ann Lee", "Bob Lee + Ann Lee" }, _dm.People.GetAll().Where(p => p.Name.GivenName == "Cy" || p.Name.GivenName == "Di")
+                .Select(p => string.Join(", ", p.GetParents().Select(r => r.Primary?.Name + " + " + r.Secondary?.Name))));
         }
 
         // Issue 78: Cy deleted online and removed from the tree file by sync now; the next sync

@@ -1232,7 +1232,10 @@ namespace FTM.Import
                             AddParent(parents, person, target, rel.Role);
                             break;
                         case Role.Child:
-                            AddParent(parents, target, person, Role.Parent);
+                            // A parent's link to a child the tree file already has in a family
+                            // of that parent adds nothing: the other parent's may not come down.
+                            if (!target.ChildRelationships.Any(c => c.Relationship != null && (c.Relationship.Person1ID == person.ID || c.Relationship.Person2ID == person.ID)))
+                                AddParent(parents, target, person, Role.Parent);
                             break;
                         case Role.Husband:
                         case Role.Wife:
