@@ -528,8 +528,10 @@ namespace FTM.Tests
 
         // Issue 85: the Lee family (with Bob born 1845 in York, a second child Di and Bob's father
         // John), each parent online also linked to each child, downloaded linked and synced; Bob's
-        // birth place changed online to Whitby, then sync now: Whitby lands on Bob with no conflict
-        // asked, Bob stays in his one couple with Ann, and Cy and Di each in that one family.
+        // birth place changed online to Whitby and a death added to him in the tree file, then sync
+        // now: Whitby lands on Bob and his death goes up with no conflict asked (neither side
+        // changed his couple), Bob stays in his one couple with Ann, and Cy and Di each in that
+        // one family.
         [Fact]
         public void SyncNowOnADownloadedTreeBringsAnOnlineChangeToAParentAndKeepsOneFamily()
         {
@@ -549,12 +551,14 @@ namespace FTM.Tests
             DownloadTheTreeLinked();
             Assert.True(SyncNow(keepOpen: true), _engine.GetLastError()?.ToString());
             _online.Edit(Gid("Bob"))["events"].Single(e => (string)e["t"] == "Birth")["det"][1]["v"] = "Whitby";
+            ((IFactContainer)_dm.People.GetAll().Single(p => p.Name.GivenName == "Bob")).Facts.Create(new FactData(FactTypeData.GetDefault(FactTypeID.Death), null, Year(1900), null));
             string asked = null;
 
             bool done = SyncNow(form => asked = form.Text);
 
             Assert.Null(asked);
             Assert.True(done, _engine.GetLastError()?.ToString());
+            Assert.Contains(_online.Persons[Gid("Bob")]["events"], e => (string)e["t"] == "Death");
 
             var bob = _dm.People.GetAll().Single(p => p.Name.GivenName == "Bob");
             Assert.Equal("Whitby", bob.Facts.FindAll(FactTypeID.Birth).Single().Place.Name.ToString());

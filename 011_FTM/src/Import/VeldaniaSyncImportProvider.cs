@@ -1184,6 +1184,8 @@ namespace FTM.Import
             if (couple != null)
                 return couple;
             couple = FtmDatabase.DbRelationshipManager.CreateRelationship(husband, wife);
+            // An online couple reads as Couple, which the tree file holds as spouses.
+            couple.Nature = (int)TaldaTor.Shared.Interfaces.RelationshipNature.Spouse;
             FtmDatabase.DbRelationshipManager.SaveObject(couple);
             foreach (var spouse in new[] { husband, wife }.Where(p => p != null && p.PreferredRelationshipId == 0))
             {
