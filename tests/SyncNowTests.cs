@@ -660,8 +660,9 @@ namespace FTM.Tests
         }
 
         // Issue 82: the picture on Ann and her citation unlinked from Ann as the media list does
-        // it: the next sync now's update of Ann takes her pointer to it off, and the online Ann
-        // then holds no picture; no citation is sent, so the citation keeps it.
+        // it: the next sync now's update of Ann carries no pointer to it, as her citation still
+        // holds it (issue 88), so the online Ann keeps it; no citation is sent, so the citation
+        // keeps it.
         [Fact]
         public void SyncNowAfterAPictureIsUnlinkedFromAPersonSendsHerWithoutIt()
         {
@@ -673,9 +674,32 @@ namespace FTM.Tests
             Assert.True(SyncNow(keepOpen: true), _engine.GetLastError()?.ToString());
 
             var sent = _online.Updates.Where(p => (string)p["gid"]["v"] == Gid("Ann"));
-            Assert.Equal(new[] { "Delete" }, sent.SelectMany(p => p["mp"] ?? new JArray()).Select(m => (string)m["us"]));
-            Assert.Empty(_online.Persons[Gid("Ann")]["mp"] ?? new JArray());
+            Assert.Empty(sent.SelectMany(p => p["mp"] ?? new JArray()).Select(m => (string)m["us"]));
+            Assert.Single(_online.Persons[Gid("Ann")]["mp"]);
             Assert.Empty(_online.Citations);
+        }
+
+        // Issue 88: the picture on Ann's citation only, linked to Ann online while a death is added
+        // to her in the tree file: sync now sends her update with no pointer to it, and the
+        // online Ann keeps it.
+        [Fact]
+        public void SyncNowKeepsAPictureLinkedOnlineToAPersonWhoHasItOnHerCitation()
+        {
+            UploadTheLeeFamily(() =>
+            {
+                UploadTests.CiteWithANoteAndAPicture(_dm, _db, _dir, _ann, _ann.Facts.FindAll(FactTypeID.Birth).Single());
+                BusinessRules.Media.Unlink((IMediaContainer)_ann, ((IMediaContainer)_ann).Media.GetAll());
+            });
+            string id = (string)_online.Cited.Single(c => c.Value["mp"] != null).Value["mp"].Single()["id"];
+            ((IFactContainer)_dm.People.Get(_ann.ID)).Facts.Create(new FactData(FactTypeData.GetDefault(FactTypeID.Death), null, Year(1900), null));
+            _online.Edit(Gid("Ann"))["mp"] = new JArray(new JObject { ["id"] = id });
+
+            Assert.True(SyncNow(keepOpen: true), _engine.GetLastError()?.ToString());
+
+            var sent = _online.Updates.Where(p => (string)p["gid"]["v"] == Gid("Ann"));
+            Assert.NotEmpty(sent);
+            Assert.Empty(sent.SelectMany(p => p["mp"] ?? new JArray()).Select(m => m["id"] + " " + m["us"]));
+            Assert.Equal(id, (string)_online.Persons[Gid("Ann")]["mp"].Single()["id"]);
         }
 
         // Cy deleted online: after sync now the tree file no longer holds him.

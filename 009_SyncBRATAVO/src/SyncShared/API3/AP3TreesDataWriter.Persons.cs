@@ -284,11 +284,7 @@ namespace FTM.Sync.Shared.API3
                 }
             }
             AddEvidencePointers(onlinePerson, person.Id, null);
-            // A media item she reaches only through her facts or citations is not hers online: her
-            // update takes it off her (the export marks no link of hers to it removed while it
-            // stays on them).
-            onlinePerson.Mp = MediaPointers(person, r => r.PersonReferences.FirstOrDefault(p => p.ClientId == person.Id)
-                ?? (person.Operation == Data.OperationType.Modify ? new Data.PersonReference { Operation = Data.OperationType.Delete } : null));
+            onlinePerson.Mp = MediaPointers(person, r => r.PersonReferences.FirstOrDefault(p => p.ClientId == person.Id));
             if (person.Note != null && person.Note.Operation != Data.OperationType.None)
             {
                 onlinePerson.Note = new Note { Txt = NoteText(person.Note) ?? string.Empty };
