@@ -724,5 +724,30 @@ namespace FTM.Tests
             Assert.Equal("Bob", ((IMediaContainer)_dm.People.Get(_bob.ID)).Media.GetAll().Single().Caption);
             Assert.Equal(bobs, ids(_online.Persons[Gid("Bob")]));
         }
+
+        // Issue 88: the picture on Ann and her citation unlinked from both as the media list does
+        // it: the next sync now sends the two removals; the one after it, with nothing changed,
+        // sends no more requests than a sync before the unlink did (no media record, no pointer).
+        [Fact]
+        public void SyncNowAfterAPictureIsUnlinkedFromEverythingSendsItOnce()
+        {
+            UploadTheLeeFamily(() => UploadTests.CiteWithANoteAndAPicture(_dm, _db, _dir, _ann, _ann.Facts.FindAll(FactTypeID.Birth).Single()));
+            int requests = 0;
+            _online.Answering = path => { if (path == "/btas/person/updatecontainer") requests++; };
+            Assert.True(SyncNow(keepOpen: true), _engine.GetLastError()?.ToString());
+            int unchanged = requests;
+            foreach (var linked in new[] { (IMediaContainer)_dm.People.Get(_ann.ID), (IMediaContainer)_dm.Citations.GetAll().Single() })
+                BusinessRules.Media.Unlink(linked, linked.Media.GetAll());
+
+            Assert.True(SyncNow(keepOpen: true), _engine.GetLastError()?.ToString());
+            Assert.Equal(new[] { "Delete", "Delete" }, _online.Updates.Concat(_online.Citations).SelectMany(p => p["mp"] ?? new JArray()).Select(m => (string)m["us"]));
+            requests = 0;
+            _online.Updates.Clear();
+            _online.Citations.Clear();
+            Assert.True(SyncNow(keepOpen: true), _engine.GetLastError()?.ToString());
+
+            Assert.Equal(unchanged, requests);
+            Assert.Empty(_online.Updates.Concat(_online.Citations).SelectMany(p => p["mp"] ?? new JArray()));
+        }
     }
 }
