@@ -664,7 +664,7 @@ namespace FTM.Tests
         // holds it (issue 88), so the online Ann keeps it; no citation is sent, so the citation
         // keeps it.
         [Fact]
-        public void SyncNowAfterAPictureIsUnlinkedFromAPersonSendsHerWithoutIt()
+        public void SyncNowAfterAPictureIsUnlinkedFromAPersonWhoseCitationHoldsItLeavesItOnHerOnline()
         {
             UploadTheLeeFamily(() => UploadTests.CiteWithANoteAndAPicture(_dm, _db, _dir, _ann, _ann.Facts.FindAll(FactTypeID.Birth).Single()));
             var ann = (IMediaContainer)_dm.People.Get(_ann.ID);

@@ -84,9 +84,9 @@ namespace FTM.Sync
                 ftmChanges.ProjectModificationDate = DateTime.UtcNow.AddSeconds(-1);
                 dm.NextDB.DateBack(ftmChanges.ProjectModificationDate, state.LastSync.AddSeconds(-1));
 
+                sync.IncrementalUpload(ftmChanges, null);
                 // What the tree file deleted or unlinked, once sent, loses its mappings too, so the
                 // next sync's export finds none of it to send again.
-                sync.IncrementalUpload(ftmChanges, null);
                 if (sync.Error == null)
                     sync.DeleteMappings(ftmChanges, true);
                 Success = sync.Error == null;
