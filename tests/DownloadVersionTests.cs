@@ -178,9 +178,11 @@ namespace FTM.Tests
                         var state = engine.GetCurrentState();
                         Assert.Equal(Tuple.Create(4269L, name), Tuple.Create(state?.TreeId ?? 0, state?.TreeName));
                         string saved = Path.Combine(FileUtils.GetMediaDirectory(file), "Ann.png");
+                        // The download writes the file with no sharing, so reading it fails until it is written.
+                        Func<bool> written = () => { try { return File.ReadAllBytes(saved).SequenceEqual(png); } catch (IOException) { return false; } };
                         Action fetched = () =>
                         {
-                            for (int i = 0; i < 100 && !(File.Exists(saved) && File.ReadAllBytes(saved).SequenceEqual(png)); i++)
+                            for (int i = 0; i < 100 && !written(); i++)
                                 Thread.Sleep(100);
                             Assert.True(File.Exists(saved), string.Join(" ", asked));
                             Assert.Equal(png, File.ReadAllBytes(saved));
