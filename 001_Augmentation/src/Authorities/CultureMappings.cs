@@ -92,9 +92,9 @@ namespace Augmentation.Authorities
 				case CultureNameDutch:
 					return CultureIdDutch;
 				default:
-					// The invariant culture is its own parent, so an unmatched name can keep
-					// returning to it.
-					if (culture.Parent != null)
+					// The invariant culture is its own parent, so the walk up the parents
+					// stops once a culture's parent has the same name as the culture.
+					if (culture.Parent != null && culture.Parent.Name != culture.Name)
 					{
 						return GetCultureIdByName(culture.Parent);
 					}
