@@ -520,7 +520,7 @@ namespace Augmentation.Authorities.DateAuthority
 				else
 					this.month=UnknownMonth;
 				//Set the year
-				if(IsValidYear(year))
+				if(isDuration || IsValidYear(year))
 					this.year=year;
 				else
 					this.year=UnknownYear;
@@ -590,7 +590,7 @@ namespace Augmentation.Authorities.DateAuthority
 						// always fits a short.
 						year=short.Parse(grp.Value);
 						//Check valid year,if not mark year as unknown
-						if(!IsValidYear(year))
+						if(format!=DateFormat.Iso8601Duration && !IsValidYear(year))
 							year=UnknownYear;
 					}
 					else
@@ -1018,7 +1018,7 @@ namespace Augmentation.Authorities.DateAuthority
 			public double GetHash()
 			{
 				//Means time bc
-				if(year<0)
+				if(year<0 && year!=UnknownYear)
 					return ((year==UnknownYear?0:year*secondsYear)-
 						(month*secondsMonth)-(day*secondsDay)-
 						(hours==UnknownHours?0:hours*secondsHour)-
