@@ -72,7 +72,8 @@ namespace Augmentation.Authorities.DateAuthority
 			// For a pattern like "M/d/yyyy" with separator "/", the parts are "M", "d" and "yyyy",
 			// giving month, day and year groups in that order.
 			var parts = culture.DateTimeFormat.ShortDatePattern.Split(
-				new[] { culture.DateTimeFormat.DateSeparator }, StringSplitOptions.RemoveEmptyEntries);
+				new[] { culture.DateTimeFormat.DateSeparator }, StringSplitOptions.RemoveEmptyEntries)
+				.Select(p => p.Trim()).Where(p => p.Length > 0).ToArray();
 			var builder = new StringBuilder();
 			foreach (var part in parts)
 			{
