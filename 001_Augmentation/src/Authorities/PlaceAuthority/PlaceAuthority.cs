@@ -22,7 +22,8 @@ namespace Augmentation.Authorities.PlaceAuthority
         {
             // Spherical law of cosines: the inputs go straight into Math.Sin and Math.Cos, so they
             // are taken as radians, and the result is in the same unit as 6371.
-            double dist = Math.Acos(Math.Sin(lat1) * Math.Sin(lat2) + Math.Cos(lat1) * Math.Cos(lat2) * Math.Cos(lon1 - lon2)) * 6371;
+            double cosAngle = Math.Sin(lat1) * Math.Sin(lat2) + Math.Cos(lat1) * Math.Cos(lat2) * Math.Cos(lon1 - lon2);
+            double dist = Math.Acos(Math.Max(-1.0, Math.Min(1.0, cosAngle))) * 6371;
             return (float)dist;
         }
 
