@@ -168,10 +168,15 @@ namespace Augmentation.Authorities.PlaceAuthority
 				// indexed adds avoids repeated copies.
 				Array.Resize(ref places, places.Length + 1);
 				places[places.Length - 1] = place;
+				index = places.Length - 1;
 			}
 			else
 			{
 				places[index] = place;
+			}
+			if (dictionary != null)
+			{
+				dictionary[place.PlaceId] = new DictionaryValue(index, place);
 			}
 			// Levels and level range only grow; a replaced or removed place does not clear them.
 			levels |= place.Level;
@@ -305,8 +310,8 @@ namespace Augmentation.Authorities.PlaceAuthority
 		/// <returns>Zero-based offsetOf of the Place, or -1 if not found.</returns>
 		public int IndexOf(int placeId)
 		{
-			// The lookup exists only for nodes read from binary; places added later are not in it
-			// and will not be found through it.
+			// The lookup exists only for nodes read from binary; places added later are also
+			// entered in it.
 			if (dictionary == null)
 			{
 				for (int i = 0; i < places.Length; i++)
