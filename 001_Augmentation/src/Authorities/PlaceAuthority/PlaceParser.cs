@@ -412,7 +412,7 @@ namespace Augmentation.Authorities.PlaceAuthority
 										// Don't allow any results to be added if this is the last term.
 										// (Example: if someone enters "Cawker City, Virginia, USA", include
 										// all 3 matches)
-										if (i != 0 || !matchAllLevelsOnLastTerm)
+										if (!((start < 0 && i == 0) || (start > 0 && i == results.Terms.Count - 1)) || !matchAllLevelsOnLastTerm)
 											break;
 
 										// Add another level
@@ -672,9 +672,10 @@ namespace Augmentation.Authorities.PlaceAuthority
 		{
 			if (synchronized)
 			{
-				// Unlike the other entry points this one keeps the current list, since
-				// ParseRightToLeftOrLeftToRight calls it while still holding the lock.
+				// Like the other entry points this one starts a fresh list; the lock is re-entrant,
+				// so ParseRightToLeftOrLeftToRight can call it while still holding the lock.
 				Monitor.Enter(this);
+				results = new PlaceParserList();
 			}
 			try
 			{
