@@ -132,6 +132,7 @@ namespace Augmentation.Authorities.PlaceAuthority
         }
     }
 
+    [Serializable]
     public class PlaceAlias
     {
         /// <summary>
