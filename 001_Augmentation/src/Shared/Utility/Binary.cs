@@ -59,7 +59,7 @@ namespace Augmentation.Shared.Utility
         public static byte[] RawSerialize(object data, int length)
         {
             byte[] bytes = new byte[length];
-            IntPtr buffer = Marshal.AllocHGlobal(length);
+            IntPtr buffer = Marshal.AllocHGlobal(Math.Max(length, Marshal.SizeOf(data)));
             Marshal.StructureToPtr(data, buffer, false);
             Marshal.Copy(buffer, bytes, 0, length);
             Marshal.FreeHGlobal(buffer);
@@ -207,7 +207,9 @@ namespace Augmentation.Shared.Utility
 
         public static char ReadChar(Stream stream)
         {
-            return BitConverter.ToChar(ReadBytes(stream, charLength), 0);
+            byte[] bytes = new byte[sizeof(char)];
+            Array.Copy(ReadBytes(stream, charLength), bytes, charLength);
+            return BitConverter.ToChar(bytes, 0);
         }
 
         public static short ReadShort(Stream stream)
