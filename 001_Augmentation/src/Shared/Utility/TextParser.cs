@@ -168,6 +168,8 @@ namespace Augmentation.Shared.Utility
 
                 // Add terms from limit of scan
                 j = ((i + limit) <= lastIndex) ? i + limit : lastIndex;
+                while (words[j].Offset < 0)
+                    j--;
                 for (int m = i; m <= j; m++)
                 {
                     wordBuffer.Append(words[m].Text);
