@@ -362,7 +362,10 @@ namespace FTM.Media.Controllers
                     {
                         awTvItem.MediaFilename.Delete();
                     }
-                    DeleteRecursive(awTvItem.ChildrenItems);
+                    if (awTvItem.ChildrenItems != null)
+                    {
+                        DeleteRecursive(awTvItem.ChildrenItems);
+                    }
                 }
             }
 
