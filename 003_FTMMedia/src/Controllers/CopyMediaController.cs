@@ -13,7 +13,7 @@ namespace FTM.Media.Controllers
         private const string UncPath = @"\\";
         private const string PathSeperator = @"\";
 
-        public virtual bool CopyFiles => (Shared.Settings.Default.CopyMediaFiles == CopyMediaFilesWarning.DoNotCopy) || Shared.Settings.Default.CopyMediaFilesDefault;
+        public virtual bool CopyFiles => (Shared.Settings.Default.CopyMediaFiles == CopyMediaFilesWarning.AlwaysCopy) || Shared.Settings.Default.CopyMediaFilesDefault;
 
         System.Collections.Generic.List<string> _copiedFiles;
         System.Collections.Generic.List<(string MediaType, string SubDirectory, string MediaFilename, string DisplayDate, string NotalizeDate)> _downloadedFiles;
@@ -243,6 +243,10 @@ namespace FTM.Media.Controllers
                         if (doCopy)
                         {
                             _copiedFiles.Add(destFile.FullName);
+                        }
+                        else
+                        {
+                            destFile = null;
                         }
                     }
 

@@ -9,6 +9,8 @@ namespace FTM.Media.Views
 	/// </summary>
 	public class RenameAndCopyMediaController : CopyMediaViewController
 	{
+		public override bool CopyFiles => true;
+
 		public override void Run()
 		{
 			base.Run();
