@@ -35,6 +35,10 @@ namespace FTM.Media.Controllers
         /// BusinessRules.Media.Delete.
         /// </summary>
         private CancellationTokenSource _cts;
+        /// <summary>
+        /// Set on every Run when the user declined deleting the existing files.
+        /// </summary>
+        private bool _skipActualFiles;
 
         #endregion // Private Data Members
 
@@ -131,6 +135,7 @@ namespace FTM.Media.Controllers
                 //
                 if (dlgResult == DialogResult.Yes || thumbOnlyList.Any() || (actualList.Any() && this.SupressWarnings))
                 {
+                    _skipActualFiles = actualList.Any() && !this.SupressWarnings && dlgResult != DialogResult.Yes;
                     // A background thread does not keep the process alive. Copying the UI culture
                     // makes the GlobalStrings text it shows use the same language as the UI.
                     var deleteThread = new Thread(this.DeleteItems)
@@ -213,7 +218,7 @@ namespace FTM.Media.Controllers
                 //
                 // Delete actual files
                 //
-                if (actualList.Count > 0)
+                if (actualList.Count > 0 && !_skipActualFiles)
                 {
                     // With warnings suppressed no dialog ran. Files are then never recycled or
                     // deleted, only the media entries are removed.
