@@ -146,9 +146,8 @@ namespace FTM.Media.Controllers
 
             // A single selected container takes precedence over the list.
             IList<IMediaContainer> mediaContainerList = MediaContainer == null ? MediaContainerList : new List<IMediaContainer> { MediaContainer };
-            // Keyed by GetIdFromMediaContainer. Relationships and master sources all get key 0, so
-            // they share one entry.
-            var containerMedia = new Dictionary<int, IList<IMedia>>();
+            // Keyed by the container object itself, so each container has its own entry.
+            var containerMedia = new Dictionary<IMediaContainer, IList<IMedia>>();
 
             for (int i = 0; i < MediaList.Count; i++)
             {
@@ -164,7 +163,7 @@ namespace FTM.Media.Controllers
                     IDbMediaLinkManager mediaLinkMgr = (DataService as DataManager)?.NextDB.DbMediaLinkManager;
                     foreach (var mediaContainer in mediaContainerList)
                     {
-                        var containerId = GetIdFromMediaContainer(mediaContainer);
+                        var containerId = mediaContainer;
                         if(!containerMedia.TryGetValue(containerId, out var mediaListForContainer))
                         {
                             mediaListForContainer = new List<IMedia>();
@@ -241,7 +240,7 @@ namespace FTM.Media.Controllers
                 {
                     foreach (var mediaContainer in mediaContainerList)
                     {
-                        var containerId = GetIdFromMediaContainer(mediaContainer);
+                        var containerId = mediaContainer;
                         containerMedia.TryGetValue(containerId, out var mediaList);
                         if (null != mediaList && mediaList.Count > 0)
                         {
