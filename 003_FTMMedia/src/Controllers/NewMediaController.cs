@@ -69,17 +69,22 @@ namespace FTM.Media.Controllers
                             // Entries ending in .tap are not extracted.
                             string ignore = "\\.tap$";
 
+                            // Each album is extracted into its own folder under the temp folder.
+                            string albumPath = Path.Combine(tempPath, Guid.NewGuid().ToString("N"));
+
+                            Directory.CreateDirectory(albumPath);
+
                             using (FileStream fs = System.IO.File.OpenRead(current))
                             {
-                                fz.ExtractZip(fs, tempPath, FastZip.Overwrite.Always, null, ignore, null, false, true);
+                                fz.ExtractZip(fs, albumPath, FastZip.Overwrite.Always, null, ignore, null, false, true);
                             }
 
-                            // Every file in the temp folder is taken, so files from an earlier
-                            // album in the same run are added again.
-                            string[] items = Directory.GetFiles(tempPath);
+                            // Only the files extracted from this album are taken.
+                            string[] items = Directory.GetFiles(albumPath);
 
                             // remove the album file itself and replace it with the actual media items
                             selectedNames.RemoveAt(i);
+                            i--;
 
                             foreach (string item in items) selectedNames.Add(item);
                         }
