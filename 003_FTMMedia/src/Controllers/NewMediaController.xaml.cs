@@ -107,15 +107,18 @@ namespace FTM.Media.Controllers
 
                                 var fz = new ICSharpCode.SharpZipLib.Zip.FastZip();
                                 string fileFilter = @"\.tap$";
+                                string albumDir = Path.Combine(tempDir, Guid.NewGuid().ToString("N"));
+                                Directory.CreateDirectory(albumDir);
                                 using (var fsOut = File.OpenRead(fileItem))
                                 {
-                                    // Extracts only entries whose names end in .tap into the temp
-                                    // folder, overwriting existing files.
-                                    fz.ExtractZip(fsOut, tempDir, ICSharpCode.SharpZipLib.Zip.FastZip.Overwrite.Always, null, fileFilter, null, false, true, false);
+                                    // Extracts only entries whose names end in .tap into a folder
+                                    // of this album under the temp folder, overwriting existing files.
+                                    fz.ExtractZip(fsOut, albumDir, ICSharpCode.SharpZipLib.Zip.FastZip.Overwrite.Always, null, fileFilter, null, false, true, false);
                                 }
 
-                                string[] tapFiles = Directory.GetFiles(tempDir);
+                                string[] tapFiles = Directory.GetFiles(albumDir);
                                 fileList.RemoveAt(i1);
+                                i1--;
                                 fileList.AddRange(tapFiles);
                             }
                             catch (Exception)
@@ -150,6 +153,7 @@ namespace FTM.Media.Controllers
             }
             catch (Exception)
             {
+                WorkItem.State["MediaAddCancelled"] = true;
             }
 
             try
