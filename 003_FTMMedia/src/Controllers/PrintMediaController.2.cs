@@ -50,8 +50,8 @@ namespace FTM.Media.Controllers
 
                             if (dlg.ShowDialog() == DialogResult.OK)
                             {
-                                // The dialog's printer choice is not passed on, so printing goes
-                                // to the default printer.
+                                // The dialog's printer choice is passed on to the print document.
+                                printerSettings = dlg.PrinterSettings;
                                 PrintDefault();
                             }
                         }
@@ -94,6 +94,7 @@ namespace FTM.Media.Controllers
 
                 using (document)
                 {
+                    document.PrinterSettings = printerSettings;
                     document.DocumentName = Path.GetFileName(mediaItem.Filename);
                     document.PrintPage += new PrintPageEventHandler(document_PrintPage);
 
@@ -162,6 +163,7 @@ namespace FTM.Media.Controllers
         }
 
         private Bitmap printMedia = null;
+        private PrinterSettings printerSettings;
         private IMedia mediaItem;
         private string printText;
         private bool isImage = false;
