@@ -49,8 +49,11 @@ namespace FTM.Media
 		/// <returns>Flag indicating if data is found and valid</returns>
 		public bool ReadData(string filename)
 		{
-			// Caption, Description and Date are never cleared here, so a reused instance keeps
+			// Caption, Description and Date are cleared first, so a reused instance keeps no
 			// values from an earlier read.
+			Caption = null;
+			Description = null;
+			Date = null;
 			try {
 				if (IsValidImage(filename)) {
 					using (Stream stream = File.Open(filename,FileMode.Open,FileAccess.Read)) {
