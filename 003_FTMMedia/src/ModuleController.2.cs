@@ -668,9 +668,10 @@ namespace FTM.Media
                         wi.Commands["MediaLinkMedia"].Execute();
                     }
                 }
-                // The clipboard is cleared after an object paste, but MediaDragDropItems stays set
-                // in the root state, so the next paste takes the object path again.
+                // The clipboard and MediaDragDropItems are both cleared after an object paste, so
+                // the next paste reads the clipboard again.
                 Clipboard.Clear();
+                WorkItem.RootWorkItem.State["MediaDragDropItems"] = null;
             }
             else  // Clipboard Paste
             {
