@@ -12,10 +12,10 @@ namespace System.Windows.Forms
 		/// None, Copy, Move and Link keep their DragDropEffects numbers, so those effects cast
 		/// straight across.
 		/// </summary>
-		None = DragDropEffects.None,
-		Copy = DragDropEffects.Copy,
-		Move = DragDropEffects.Move,
-		Link = DragDropEffects.Link,
+		None = (int)DragDropEffects.None,
+		Copy = (int)DragDropEffects.Copy,
+		Move = (int)DragDropEffects.Move,
+		Link = (int)DragDropEffects.Link,
 		Label = 6,
 		Warning = 7,
 	}
