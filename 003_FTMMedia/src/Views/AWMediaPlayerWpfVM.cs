@@ -1027,7 +1027,7 @@ namespace FTM.Media.Views
 					
 					zoomOutToken.ThrowIfCancellationRequested();
 
-					var rect = toSoundItem != null
+					var rect = toSoundItem != null && currentSoundItem != null
 						? CalculateSpotsRect(toSoundItem, currentSoundItem)
 						: new Rect(0, 0, ScaledImageWidth, ScaledImageHeight);
 
@@ -1044,7 +1044,10 @@ namespace FTM.Media.Views
                 throw new TaskCanceledException();
               }
 
-              currentSoundItem.SoundItemZoomState = SoundItemZoomState.UnZoomed;
+              if (currentSoundItem != null)
+              {
+                currentSoundItem.SoundItemZoomState = SoundItemZoomState.UnZoomed;
+              }
             }, zoomOutToken, TaskContinuationOptions.OnlyOnRanToCompletion, TaskScheduler.Default);
 
 					await Task.WhenAll(zoomOutTask, showOrHideTextTask);
