@@ -72,7 +72,9 @@ namespace FTM.Media.Views
 
             var htmlDocument = _webBrowser.Document;
             // The JSON is wrapped in single quotes as a script string literal.
-            htmlDocument?.InvokeScript("eval", new object[1] { "var story = '" + awalkFileJson + "'" });
+            var escapedJson = awalkFileJson.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\r", "\\r")
+                .Replace("\n", "\\n").Replace("\u2028", "\\u2028").Replace("\u2029", "\\u2029");
+            htmlDocument?.InvokeScript("eval", new object[1] { "var story = '" + escapedJson + "'" });
         }
 
         public override double VolumeMin => throw new NotSupportedException();
