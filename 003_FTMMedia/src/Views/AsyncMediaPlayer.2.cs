@@ -48,7 +48,7 @@ namespace FTM.Media.Views
         public Task<bool> Open(Uri source, CancellationToken token)
         {
             State = SoundPlayerState.Opening;
-            _mediaInfo = MPEG4MovieInfo.ReadMovieInfo(source.AbsolutePath);
+            _mediaInfo = MPEG4MovieInfo.ReadMovieInfo(source.LocalPath);
             _mediaPlayer.Open(source);
             _openedWaitTask = MediaOpenedWaitTask(token);
             return _openedWaitTask;
@@ -109,9 +109,10 @@ namespace FTM.Media.Views
                 // The open wait finishes on Opened, Failed or cancellation.
                 while (State != SoundPlayerState.Opened && !token.IsCancellationRequested)
                 {
-                    if (State == SoundPlayerState.Failed) return;
+                    if (State == SoundPlayerState.Failed) return false;
                     Thread.Sleep(50);
                 }
+                return State == SoundPlayerState.Opened;
             }
             , token
             , TaskCreationOptions.None
@@ -122,7 +123,7 @@ namespace FTM.Media.Views
                 // cancellation.
                 _mediaPlayer.MediaOpened -= onOpened;
                 _mediaPlayer.MediaFailed -= onFailed;
-                return !t.IsFaulted;
+                return t.Status == TaskStatus.RanToCompletion && t.Result;
             }, CancellationToken.None, TaskContinuationOptions.None, TaskScheduler.FromCurrentSynchronizationContext());
             return _openedWaitTask;
         }
