@@ -236,6 +236,7 @@ namespace FTM.Media.Views
             });
 
             // Открыть файл для проигрывания.
+            _mediaInfo = null;
             try
             {
                 // Read and parse errors are ignored, and the file is still handed to MediaPlayer.
@@ -275,6 +276,7 @@ namespace FTM.Media.Views
 
             // The wait ends when the opened or failed handler cancels _openWaitCts, or when the
             // caller token fires.
+            _openedWaitTask = null;
             _openedWaitTask = MediaOpenedWaitTask(_openWaitCts.Token)
                 .ContinueWith(t =>
                     {
@@ -518,7 +520,7 @@ namespace FTM.Media.Views
         /// </summary>
         private Task<bool> MediaOpenedWaitTask(CancellationToken token)
         {
-            // Overlapping opens share one pending wait.
+            // A wait that is still pending here is returned as is.
             if (_openedWaitTask != null &&
                 !_openedWaitTask.IsCompleted)
             {
@@ -536,7 +538,7 @@ namespace FTM.Media.Views
                     _mediaPlayer.MediaOpened -= OnMediaPlayerOpened;
                     _mediaPlayer.MediaFailed -= OnMediaPlayerFailed;
 
-                    return !t.IsFaulted && !t.IsCanceled;
+                    return State == SoundPlayerState.Opened;
                 },
                 CancellationToken.None,
                 TaskContinuationOptions.None,
@@ -592,9 +594,9 @@ namespace FTM.Media.Views
                         State = SoundPlayerState.Ended | SoundPlayerState.Failed;
 
                     // Остановить цикл Update'ов.
-                    _playWaitCts?.Cancel();
-                    _playWaitCts?.Dispose();
-                    _playWaitCts = null;
+                    CancellationTokenSource playCts = Interlocked.Exchange(ref _playWaitCts, null);
+                    playCts?.Cancel();
+                    playCts?.Dispose();
                 }
             }
 
@@ -746,9 +748,9 @@ namespace FTM.Media.Views
                             _fakePlayingStopwatch.Stop();
 
                             // Cancelling the shared source also stops the timeline loop.
-                            _playWaitCts?.Cancel();
-                            _playWaitCts?.Dispose();
-                            _playWaitCts = null;
+                            CancellationTokenSource playCts = Interlocked.Exchange(ref _playWaitCts, null);
+                            playCts?.Cancel();
+                            playCts?.Dispose();
 
                             break;
                         }
@@ -777,13 +779,16 @@ namespace FTM.Media.Views
             // PauseAwaiter stays reset for as long as the pause lasts.
             PauseAwaiter.Reset();
 
-            // The continuation runs however the delay is cancelled, and always sets PauseAwaiter
-            // again.
+            // The continuation runs however the delay is cancelled, and sets PauseAwaiter
+            // again unless a newer pause has begun.
+            CancellationTokenSource pauseCts = _pauseWaitCts;
             _pausedWaitTask = Task.Delay(-1, token).ContinueWith(task =>
                 {
-                    _pauseWaitCts?.Cancel();
-                    _pauseWaitCts?.Dispose();
-                    _pauseWaitCts = null;
+                    CancellationTokenSource current = Interlocked.CompareExchange(ref _pauseWaitCts, null, pauseCts);
+                    if (current == pauseCts)
+                        pauseCts?.Dispose();
+                    else if (current != null)
+                        return;
                     PauseAwaiter.Set();
                 },
                 CancellationToken.None);
