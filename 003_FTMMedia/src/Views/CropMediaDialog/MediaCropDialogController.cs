@@ -230,10 +230,14 @@ namespace FTM.Media.Views.CropMediaDialog
             }
             
             (media as IMediaServiceContainer)?.GetHashService()?.EnableCalculation();
+            // The model reads the source media while it is made (to recover a missing file), so it
+            // is set first and put back when the pick has no valid picture.
+            var previousMedia = _sourceMedia;
             _sourceMedia = media;
             var cropMediaModel = new Model.CropMediaDialogModel(this,_sourceMedia);
             if(!cropMediaModel.HasValidPicture)
             {
+                _sourceMedia = previousMedia;
                 return null;
             }   
             var viewModel = new CropMediaDialogViewModel(cropMediaModel);
