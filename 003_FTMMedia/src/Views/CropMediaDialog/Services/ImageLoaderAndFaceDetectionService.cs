@@ -190,6 +190,12 @@ namespace FTM.Media.Views.CropMediaDialog.Services
 
             }).ContinueWith(r =>
             {
+                // On failure the image stays not loaded and no event is raised.
+                if (r.IsFaulted)
+                {
+                    return;
+                }
+
                 // set flag
                 _imageLoaded = true;
 
