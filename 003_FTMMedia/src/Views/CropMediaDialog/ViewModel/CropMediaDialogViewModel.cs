@@ -217,19 +217,19 @@ namespace FTM.Media.Views.CropMediaDialog.ViewModel
             Model.ImageSourceExistChanged += OnImageSourceExistChanged;
             Model.FacesDetectionComplеte += OnFacesDetectionComplеte;
 
-            Model.LoadImageSource();
-
             InitCommands();
+
+            Model.LoadImageSource();
         }
 
         private void OnImageSourceExistChanged(object sender, EventsArgs.FileSourceArgs e)
         {
             IsFileNotFound = !e.IsFileExist;
-            // When the file reappears, the message is shown and the update button is hidden.
+            // When the file reappears, the message and the update button are shown.
             if (!IsFileNotFound)
             {
                 IsVisibilityMessage = true;
-                IsVisibilityUpdateButton = false;
+                IsVisibilityUpdateButton = true;
             }
             UpdatePictureCommand.RaiseCanExecuteChanged();
         }
