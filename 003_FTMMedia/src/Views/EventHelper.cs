@@ -40,6 +40,12 @@ namespace FTM.Media.Views
 
             view.IsEnabledChanged += FrameworkElementOnIsEnabledChanged;
             view.Unloaded += (s, e) => ((FrameworkElement)s).IsEnabledChanged -= FrameworkElementOnIsEnabledChanged;
+            view.Loaded += (s, e) =>
+            {
+                var element = (FrameworkElement)s;
+                element.IsEnabledChanged -= FrameworkElementOnIsEnabledChanged;
+                if (GetIsEnabledEventCommand(element) != null) element.IsEnabledChanged += FrameworkElementOnIsEnabledChanged;
+            };
         }
 
         private static void FrameworkElementOnIsEnabledChanged(object sender, DependencyPropertyChangedEventArgs args)
