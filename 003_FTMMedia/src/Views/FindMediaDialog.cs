@@ -70,7 +70,7 @@ namespace FTM.Media.Views
 				_mediaListView.AllowDelete = false;
 				_mediaListView.AllowEdit = false;
 				_mediaListView.AllowViewDetails = false;
-				_mediaListView.MultipleSelect = Multiselect;
+				_mediaListView.MultipleSelect = true;
 				_mediaListView.IgnoreSavedMediaSize = true;
 				_mediaListView.ImageSize = MediaSize.Medium;
 				_mediaListView.PublishEvents = false;
