@@ -40,7 +40,9 @@ namespace FTM.Media.Views
                 // return it in the default SelectedMedia state
                 WorkItem.State["SelectedMedia"] = _findDialog.SelectedMedia;
                 // also return it in LastMediaLinked state to support multi-link
-                WorkItem.RootWorkItem.State["LastMediaLinked"] = _findDialog.SelectedMedia;
+                WorkItem.RootWorkItem.State["LastMediaLinked"] = _findDialog.SelectedMedia.Count > 0
+                    ? _findDialog.SelectedMedia[_findDialog.SelectedMedia.Count - 1]
+                    : null;
             }
         }
     }
