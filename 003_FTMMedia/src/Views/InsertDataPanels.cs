@@ -233,12 +233,12 @@ namespace FTM.Media.Views
                 }
                 CustomFactSentenceFormatInfo customSentecenFormatInfo = new CustomFactSentenceFormatInfo();
                 customSentecenFormatInfo.RootPerson = this.Presenter.SelectdPerson;
-                // The sentence text built here becomes the panel's format string, together with
-                // the same provider and root person.
+                // The sentence text built here decides whether the panel is shown. The panel gets
+                // the type's sentence format, together with the same provider and root person.
                 var sentence = fact.ToString(fact.Type.SentenceFormat, customSentecenFormatInfo);
                 if (fact != pref && !String.IsNullOrEmpty(sentence))
                 {
-                    selPanel = CreatePanel("Sentence", fact, sentence, customSentecenFormatInfo);
+                    selPanel = CreatePanel("Sentence", fact, fact.Type.SentenceFormat, customSentecenFormatInfo);
                     _factControlPanel.Controls.Add(selPanel);
                 }
             }
