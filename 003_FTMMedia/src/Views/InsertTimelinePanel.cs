@@ -368,10 +368,10 @@ namespace FTM.Media.Views {
                             if (child.Person.Birth != null && child.Person.Birth.Date != null &&
                                 child.Person.Birth.Date.Year.HasValue)
                             {
-                                // The "D" key is used for males and "S" for everyone else,
+                                // The "S" key is used for males and "D" for everyone else,
                                 // including unknown sex.
                                 TimelineEventItem item = new TimelineEventItem(TimelineEventType.Family, child.Person.Birth,
-                                    child.Person, null, child.Person.Sex == Sex.Male ? "D".ToKinship().ToProper() : "S".ToKinship().ToProper());
+                                    child.Person, null, child.Person.Sex == Sex.Male ? "S".ToKinship().ToProper() : "D".ToKinship().ToProper());
                                 alist.Add(item);
                             }
 
@@ -379,7 +379,7 @@ namespace FTM.Media.Views {
                                 child.Person.Marriage.Date.Year.HasValue)
                             {
                                 TimelineEventItem item = new TimelineEventItem(TimelineEventType.Family, child.Person.Marriage,
-                                    child.Person, null, child.Person.Sex == Sex.Male ? "D".ToKinship().ToProper() : "S".ToKinship().ToProper());
+                                    child.Person, null, child.Person.Sex == Sex.Male ? "S".ToKinship().ToProper() : "D".ToKinship().ToProper());
                                 alist.Add(item);
                             }
 
@@ -387,7 +387,7 @@ namespace FTM.Media.Views {
                                 child.Person.Death.Date.Year.HasValue)
                             {
                                 TimelineEventItem item = new TimelineEventItem(TimelineEventType.Family, child.Person.Death,
-                                    child.Person, null, child.Person.Sex == Sex.Male ? "D".ToKinship().ToProper() : "S".ToKinship().ToProper());
+                                    child.Person, null, child.Person.Sex == Sex.Male ? "S".ToKinship().ToProper() : "D".ToKinship().ToProper());
                                 alist.Add(item);
                             }
                         }
