@@ -74,8 +74,9 @@ namespace FTM.Media.Views.Internal
 
         /// <summary>
         /// Keeps only selected items that are still visible: with a non-empty filter ID set they
-        /// must be in it, otherwise they must be in the sorted list. Null entries are dropped. A
-        /// null selectedMedia keeps the previous selection.
+        /// must be in it (include mode) or out of it and in the sorted list (exclude mode),
+        /// otherwise they must be in the sorted list. Null entries are dropped. A null
+        /// selectedMedia keeps the previous selection.
         /// </summary>
         internal Task InitializeCollection(IFtmMediaSortedList sortedMedia, IList<IMedia> selectedMedia)
         {
@@ -89,7 +90,9 @@ namespace FTM.Media.Views.Internal
                     {
                         if (filteredIDs?.Count > 0)
                         {
-                            if (filteredIDs.Contains(m.ID))
+                            var include = sortedMedia.FilterMode == SortedList.FilterMode.Include;
+
+                            if (filteredIDs.Contains(m.ID) == include && (include || sortedMedia.Contains(m.ID)))
                             {
                                 return true;
                             }
@@ -210,8 +213,7 @@ namespace FTM.Media.Views.Internal
                 _sortedMediaCollection.SetFilteredIds(ids, include ? SortedList.FilterMode.Include : SortedList.FilterMode.Exclude)
                     .ContinueWith(t =>
                     {
-                        // This runs on a pool thread, not the UI thread; only the raise that
-                        // follows goes back to the UI context.
+                        // This runs on the caller's UI context, as does the raise that follows.
                         _selectedList.Clear();
 
                         if (Count > 0)
@@ -230,7 +232,7 @@ namespace FTM.Media.Views.Internal
 
                             _selectedList.Add(this[firstIdx]);
                         }
-                    }).ContinueWith(t =>
+                    }, TaskScheduler.FromCurrentSynchronizationContext()).ContinueWith(t =>
                     {
                         RaiseCollectionChanged();
                     }, TaskScheduler.FromCurrentSynchronizationContext());
