@@ -351,10 +351,16 @@ namespace FTM.Media.Views.Internal
 				
 				// The grid may have lost rows or columns since the task was queued, so the cell's
 				// position is checked before it is redrawn.
-				if (cell.ColumnIndex < 0 || cell.RowIndex < 0 || cell.ColumnIndex >= Columns.Count || cell.RowIndex >= Rows.Count)
+				if (IsDisposed || !IsHandleCreated)
 					return;
-				
-				InvalidateCell(cell);
+
+				BeginInvoke((Action)(() =>
+				{
+					if (cell.ColumnIndex < 0 || cell.RowIndex < 0 || cell.ColumnIndex >= Columns.Count || cell.RowIndex >= Rows.Count)
+						return;
+
+					InvalidateCell(cell);
+				}));
 				return;
 			}, _thumbnailCancellationTokenSource.Token);
 			// Tasks are kept so Dispose can wait for them; InitializeView clears the list when it
@@ -435,7 +441,7 @@ namespace FTM.Media.Views.Internal
 			// only then does a drag in OnMouseMove change the selection.
 			_lastSelected = null;
 			_hasMouseDrag = true;
-			if (!IsInitializing && MediaItemSelected != null)
+			if (!IsInitializing && MediaItemSelected != null && _mediaCollection != null)
 			{
 				MediaCell cellClicked = null;
 
