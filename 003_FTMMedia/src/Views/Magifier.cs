@@ -78,15 +78,16 @@ namespace FTM.Media.Views
         {
             if (isMouseDown)
             {
-                // The source point is taken from screen coordinates, while the panel is placed
-                // using the event's client coordinates.
-                MouseLeft = Control.MousePosition.X;
-                MouseTop = Control.MousePosition.Y;
+                // The source point is taken in the picture box's coordinates, and the panel is
+                // moved by the cursor's offset from its centre.
+                Point sourcePoint = parentPictureBox.PointToClient(Control.MousePosition);
+                MouseLeft = sourcePoint.X;
+                MouseTop = sourcePoint.Y;
 
                 // This centres the panel on the cursor, which is 75 pixels back from it on each
                 // axis for the default size.
-                this.Left = e.X - this.Width / 2;
-                this.Top = e.Y - this.Height / 2;
+                this.Left += e.X - this.Width / 2;
+                this.Top += e.Y - this.Height / 2;
 
                 // The parent of the picture box is refreshed so that the area the panel has just
                 // moved off gets repainted.
