@@ -268,6 +268,12 @@ namespace FTM.Media.Views {
           this.contextMenuStrip = null;
         }
         this.contextMenuStrip = value;
+        if(value != null)
+        {
+          value.Opening += contextMenuStrip_Opening;
+          value.Opened += contextMenuStrip_Opened;
+        }
+        _mediaControl.ContextMenuStrip = value;
         ShowContextMenu = true;
       }
     }
