@@ -184,6 +184,11 @@ namespace FTM.Media.Views
                 }
 
                 contextMenuStrip = value;
+                if (_mediaControl != null)
+                {
+                    _mediaControl.ContextMenuStrip = value;
+                }
+
                 ShowContextMenu = true;
             }
         }
@@ -365,7 +370,7 @@ namespace FTM.Media.Views
             _mediaControl.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.DisableResizing;
             _mediaControl.ColumnHeadersVisible = false;
             // This line depends on InitializeComponent having created contextMenuStrip first. The
-            // ContextMenu setter does not repeat this assignment.
+            // ContextMenu setter repeats this assignment for a replacement strip.
             _mediaControl.ContextMenuStrip = contextMenuStrip;
             _mediaControl.Dock = DockStyle.Fill;
             _mediaControl.EditMode = DataGridViewEditMode.EditProgrammatically;
