@@ -667,13 +667,13 @@ namespace FTM.Media.Views
                         this.UpdateToolbar();
                     }, CancellationToken.None, TaskContinuationOptions.OnlyOnRanToCompletion, TaskScheduler.FromCurrentSynchronizationContext());
 
-            // Calls made while one load is running each attach to that same running task. They
-            // therefore all start when it finishes, and the field ends up holding whichever
-            // started last.
+            // Calls made while a load is running are chained after the most recently queued load,
+            // so they start one after another in the order they were made, and the field holds the
+            // last one queued.
             if (_initializeMediaListTask == null || _initializeMediaListTask.IsCompleted)
                 _initializeMediaListTask = initializeMediaListTask();
             else
-                _initializeMediaListTask.ContinueWith(task1 => _initializeMediaListTask = initializeMediaListTask(), CancellationToken.None, TaskContinuationOptions.None, TaskScheduler.FromCurrentSynchronizationContext());
+                _initializeMediaListTask = _initializeMediaListTask.ContinueWith(task1 => initializeMediaListTask(), CancellationToken.None, TaskContinuationOptions.None, TaskScheduler.FromCurrentSynchronizationContext()).Unwrap();
         }
 
         public void UpdateView()
@@ -1463,7 +1463,7 @@ namespace FTM.Media.Views
         private Font CreateFontEnlargedByTwice(Control ctrl)
         {
             var origFont = FindFont(ctrl);
-            return new Font(origFont.FontFamily, origFont.Size, origFont.Style);
+            return new Font(origFont.FontFamily, origFont.Size * 2, origFont.Style);
         }
 
         private Font FindFont(Control ctrl)
