@@ -1230,12 +1230,11 @@ namespace FTM.Media.Views
 
         public void ApplyChanges(IMedia media, BitmapSource newBitmap)
         {
+            bool mediaChanged = true;
             try
             {
-                // The darkroom closes on a delay before any checks run. Even when this method
+                // The darkroom closes on a delay in the finally block below. Even when this method
                 // returns early, the panel still fades out and DarkRoomClosed fires with true.
-                CloseDarkRoomWithDelay(true, DarkRoomFadeDelayMsec);
-
                 if (media == null)
                 {
                     return;
@@ -1285,8 +1284,14 @@ namespace FTM.Media.Views
                     ApplyMediaChanges(media);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                mediaChanged = false;
+                MessageBox.Show(ex.Message);
+            }
+            finally
+            {
+                CloseDarkRoomWithDelay(mediaChanged, DarkRoomFadeDelayMsec);
             }
         }
 
