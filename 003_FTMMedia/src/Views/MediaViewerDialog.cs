@@ -165,10 +165,10 @@ namespace FTM.Media.Views
 
             try
             {
-                // Called with raiseEvents false after UpdateFileControls has already enabled the
-                // watcher, so no change events fire during initialization. Failures while watching
-                // are ignored because the dialog works without watching.
-                UpdateFileWatcher(false, linkLabelFilename.Text, linkLocationPath.Text);
+                // Keeps the filter and path set by UpdateFileControls and leaves the watcher
+                // enabled. Failures while watching are ignored because the dialog works without
+                // watching.
+                UpdateFileWatcher(true, fileWatcher.Filter, fileWatcher.Path);
             } catch (Exception) { }
 
             _initializing = false;
