@@ -44,6 +44,7 @@ namespace FTM.Media.Views
 
         public override void Run()
         {
+            bool ownsScan = false;
             try
             {
 				// Ensure only one scan is occuring at any given time
@@ -55,6 +56,7 @@ namespace FTM.Media.Views
                     {
 						// Set flag that scanning is occuring
 						isScanning = true;
+						ownsScan = true;
 						// The scanner clears the flag when it finishes, which ends the wait loop
 						// below.
 						scanner.ScanningComplete += (sender, args) => { isScanning = false; };
@@ -117,7 +119,8 @@ namespace FTM.Media.Views
 			finally
 			{
 				// Turn off scanning state
-				isScanning = false;
+				if (ownsScan)
+					isScanning = false;
 			}
         }
         #endregion
