@@ -274,6 +274,9 @@ namespace FTM.Media.Views.Slideshow
         [DllImport("ntdll.dll", EntryPoint = "memcpy", CallingConvention = CallingConvention.Cdecl)]
         static extern int memcpy(int destination, int source, int count);
 
+        [DllImport("ntdll.dll", EntryPoint = "memcpy", CallingConvention = CallingConvention.Cdecl)]
+        private static extern IntPtr memcpy(IntPtr destination, IntPtr source, UIntPtr count);
+
         [DllImport("kernel32.dll", SetLastError = true)]
         private static extern bool GetDiskFreeSpaceEx(string directory, out ulong bytesAvailable, out ulong totalBytes, out ulong freeBytes);
 
@@ -483,14 +486,14 @@ namespace FTM.Media.Views.Slideshow
 
                 // Starts at the last source row because DIB rows run bottom to top. At height 240,
                 // row 239 becomes the first row in the buffer.
-                int srcPointer = bitmapData.Scan0.ToInt32() + (srcStride * (frameSize.Height - 1));
-                int dstPointer = copyBuffer.ToInt32();
+                IntPtr srcPointer = IntPtr.Add(bitmapData.Scan0, srcStride * (frameSize.Height - 1));
+                IntPtr dstPointer = copyBuffer;
 
                 for (int y = 0; y < frameSize.Height; y++)
                 {
-                    memcpy(dstPointer, srcPointer, copyLength);
-                    dstPointer += copyLength;
-                    srcPointer -= srcStride;
+                    memcpy(dstPointer, srcPointer, (UIntPtr)copyLength);
+                    dstPointer = IntPtr.Add(dstPointer, copyLength);
+                    srcPointer = IntPtr.Add(srcPointer, -srcStride);
                 }
             }
             finally
