@@ -350,7 +350,7 @@ namespace FTM.Media.Views.Slideshow
 			}
 			// A failure here and below throws after AVIFileInit has already run; the finalizer
 			// still releases whatever was opened.
-			if (AVIFileOpen(out aviFile, Options.Video, OpenFileMode.Create | OpenFileMode.Write | OpenFileMode.Delete, IntPtr.Zero) != 0) 
+			if (AVIFileOpen(out aviFile, Options.Video, OpenFileMode.Create | OpenFileMode.Write, IntPtr.Zero) != 0) 
 			{
 				throw new ApplicationException("Failed opening file");
 			}
