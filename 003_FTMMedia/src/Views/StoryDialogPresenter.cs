@@ -40,9 +40,9 @@ namespace FTM.Media.Views
 		[EventSubscription( "MediaAdded", ThreadOption.UserInterface )]
 		public void HandleMediaAdded( object sender, MediaEventArgs e )
 		{
-			// Only the first picture item in the event is taken as the story; when none is
+			// Only the first story file item in the event is taken as the story; when none is
 			// present, Story keeps its previous value.
-			if( e.Media.FirstOrDefault( b => b.FileType == FileTypeEnum.Picture ) is IMedia story )
+			if( e.Media.FirstOrDefault( b => string.Equals( System.IO.Path.GetExtension( b.Filename ), ".ftms", StringComparison.OrdinalIgnoreCase ) ) is IMedia story )
 			{
 				this.Story = story;
 			}
