@@ -252,7 +252,7 @@ namespace FTM.Media.Views
             // its own token was cancelled.
             _delayCts?.Cancel();
             _delayCts?.Dispose();
-            _delayCts = new CancellationTokenSource();
+            var runCts = _delayCts = new CancellationTokenSource();
 
             State = ZoomAnimatorState.Began;
             _storyboard.Begin();
@@ -273,8 +273,10 @@ namespace FTM.Media.Views
                 }
                 finally
                 {
-                    // Runs on every exit; after completion it does nothing.
-                    Stop();
+                    // Runs on every exit; after completion it does nothing, and a newer run is
+                    // left alone.
+                    if (_delayCts == null || _delayCts == runCts)
+                        Stop();
                 }
             }
         }
