@@ -162,11 +162,11 @@ namespace FTM.Copilot
           return false;
         case CoPilotWindowVM.Result.ReduceFrequency:
           Settings.Default.CopilotCheckInterval = CopilotCheckInterval.Days_180;
-          return true;
+          return false;
         case CoPilotWindowVM.Result.YesThanks:
         default:
           Settings.Default.CopilotCheckInterval = CopilotCheckInterval.Days_14;
-          break;
+          return true;
       }
       return false;
     }
