@@ -32,6 +32,7 @@ namespace FTM
         private Button btnSysInfo;
         private TabControl tabControl;
         private TabPage tabProductInfo;
+        private TabPage tabAcknowledgements;
         private Button btnAck;
         private Button btnClose;
         private Label labelProductName;
@@ -413,6 +414,7 @@ namespace FTM
             this.btnSysInfo = new System.Windows.Forms.Button();
             this.tabControl = new System.Windows.Forms.TabControl();
             this.tabProductInfo = new System.Windows.Forms.TabPage();
+            this.tabAcknowledgements = new System.Windows.Forms.TabPage();
             this.labelBuild = new System.Windows.Forms.Label();
             this.labelProductName = new System.Windows.Forms.Label();
             this.textBoxDescription = new System.Windows.Forms.TextBox();
@@ -445,6 +447,7 @@ namespace FTM
             // 
             resources.ApplyResources(this.tabControl, "tabControl");
             this.tabControl.Controls.Add(this.tabProductInfo);
+            this.tabControl.Controls.Add(this.tabAcknowledgements);
             this.tabControl.Name = "tabControl";
             this.tabControl.SelectedIndex = 0;
             // 
@@ -495,6 +498,20 @@ namespace FTM
             // 
             resources.ApplyResources(this.labelCompanyName, "labelCompanyName");
             this.labelCompanyName.Name = "labelCompanyName";
+            // 
+            // tabAcknowledgements
+            // 
+            resources.ApplyResources(this.tabAcknowledgements, "tabAcknowledgements");
+            this.tabAcknowledgements.Controls.Add(this.linkLabel1);
+            this.tabAcknowledgements.Controls.Add(this.linkWollyGenes);
+            this.tabAcknowledgements.Controls.Add(this.linkLoreSoft);
+            this.tabAcknowledgements.Controls.Add(this.lblMapping);
+            this.tabAcknowledgements.Controls.Add(this.label1);
+            this.tabAcknowledgements.Controls.Add(this.lblSpellCheck);
+            this.tabAcknowledgements.Name = "tabAcknowledgements";
+            this.tabAcknowledgements.UseVisualStyleBackColor = true;
+            this.tabAcknowledgements.DoubleClick += new System.EventHandler(this.tabAcknowledgements_DoubleClick);
+            this.tabAcknowledgements.MouseMove += new System.Windows.Forms.MouseEventHandler(this.tabAcknowledgements_MouseMove);
             // 
             // linkLabel1
             // 
