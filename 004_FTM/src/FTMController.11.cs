@@ -137,7 +137,8 @@ using static FTM.Shared.Utils;
 			InstrumentationTracer.TraceEvent(TraceEventType.Information, 7, "General.DateCalculator", null);
 
 			var person = (TaldaTor.Shared.Interfaces.IPerson)this.WorkItem.State[ApplicationState.SelectedPerson];
-			person = _dbManager.People.Get(person.ID); // get person from people manager to have Properties filled
+			if (person != null)
+				person = _dbManager.People.Get(person.ID); // get person from people manager to have Properties filled
 
 			if (_dateCalculatorDlg == null || _dateCalculatorDlg.IsDisposed)
 			{
