@@ -168,7 +168,10 @@ namespace FTM
             }
             // With addPerson false, the deleted person is only removed from the MRU and never
             // reinserted.
-            UpdatePersonMru(((e as FTM.Shared.EventArgs<PersonData>).Data.ID), false);
+            if (e is FTM.Shared.EventArgs<PersonData>)
+            {
+                UpdatePersonMru(((e as FTM.Shared.EventArgs<PersonData>).Data.ID), false);
+            }
             this.OnPersonSelected(_dbManager.CurrentPerson, false);
         }
 
