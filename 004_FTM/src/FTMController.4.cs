@@ -384,7 +384,7 @@ namespace FTM
                                 () =>
                                 {
                                     var df = DbProviderFactory.Default;
-                                    FTM.Data.DB.IFtmFileDatabase storage = factory.CreateReadonlyFastStorageProvider(ftmFilename);
+                                    FTM.Data.DB.IFtmFileDatabase storage = factory.CreateReadonlyFastStorageProvider(tag.Filename);
                                     return factory.CreateDataProvider(storage);
                                 }
                             );
@@ -693,7 +693,7 @@ namespace FTM
                             string.Format(FTM.Shared.GlobalStrings.CannotOpenTreeFileMessage, ftmFilename),
                             FTM.Shared.GlobalStrings.CannotOpenTreeFileDescription,
                             MessageBoxService.Image.Failure,
-                            FTMApplication.splashForm.Visible ? FTMApplication.splashForm.Handle : FTMForm.Instance.ActiveControl.Handle).ShowDialog();
+                            FTMApplication.splashForm.Visible ? FTMApplication.splashForm.Handle : (FTMForm.Instance.ActiveControl?.Handle ?? FTMForm.Instance.Handle)).ShowDialog();
 
                     }
                     catch (IOException)
