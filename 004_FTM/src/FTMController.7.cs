@@ -244,7 +244,9 @@ namespace FTM
 				// Links whose id column is 0 or below fire nothing.
 				if (factOrPersonId > 0)
 				{
-					ICitationContainer item = dataService.Facts.Get((FactID)factOrPersonId) as ICitationContainer;
+					ICitationContainer item = ((int)old[2] == NextDbPersonMetaData.Table.LinkTableID
+						? (object)dataService.People.Get(factOrPersonId)
+						: dataService.Facts.Get((FactID)factOrPersonId)) as ICitationContainer;
 					ICitation citation = dataService.Citations.Get((SourceID)(int)old[3]);
 					WorkItem.EventTopics["SourceLinkDeleted"].Fire(sender, 
 						new EventArgs<Tuple<ICitationContainer, ICitation>>(Tuple.Create(item, citation)), 
