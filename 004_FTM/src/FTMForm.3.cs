@@ -267,15 +267,6 @@ using static FTM.Shared.Utils;
                 }
                 catch { }
 
-                // Detach connection state handler
-                if (WorkItem.Services.Get<IConnectionManager>() is ConnectionManager cMgr)
-                {
-                    cMgr.ConnectionStateChangedEvent -= OnConnectionStateChangedEvent;
-                }
-
-                // Dispose NotifyIcon object
-                _notifyIconManager?.Dispose();
-
                 var syncService = WorkItem.Services.Get<IWorkingSyncService>(true);
 
                 if (!CheckFileSyncState.CheckSyncAndAskUserToCancel(
@@ -354,7 +345,7 @@ using static FTM.Shared.Utils;
 
                     var syncTask = fileSyncJaltalorCloudService.SyncNow(true);
 
-                    Task dummyTask = new Task(async () => await syncTask);
+                    Task dummyTask = new Task(() => syncTask.GetAwaiter().GetResult());
 
                     using (progressDialog = new ProgressDialog(
                         $"{GlobalStrings.Close} {GlobalStrings.ProductName}",
@@ -381,6 +372,15 @@ using static FTM.Shared.Utils;
                         progressDialog.ShowDialog();
                     }
                 }
+
+                // Detach connection state handler
+                if (WorkItem.Services.Get<IConnectionManager>() is ConnectionManager cMgr)
+                {
+                    cMgr.ConnectionStateChangedEvent -= OnConnectionStateChangedEvent;
+                }
+
+                // Dispose NotifyIcon object
+                _notifyIconManager?.Dispose();
 
                 WorkItem.Services.Get<ITreeVaultFinalizer>().Finalize();
 
