@@ -401,10 +401,10 @@ namespace FTM
             {
                 SetPicSync();
 
-                // Only an Undefined validation state goes on to the change check. Any other state
-                // broadcasts the fetched online state and hands off to the invalid-sync dialog
+                // Only an Undefined or Valid validation state goes on to the change check. Any other
+                // state broadcasts the fetched online state and hands off to the invalid-sync dialog
                 // instead.
-                if (Settings.Default.SyncValidateState != SyncValidateState.Undefined)
+                if (Settings.Default.SyncValidateState != SyncValidateState.Undefined && Settings.Default.SyncValidateState != SyncValidateState.Valid)
                 {
                     SyncOnlineChanged.Raise(this, new EventArgs<FtmSyncState>(_currentSyncState));
                     WorkItem.Commands["ShowSyncIsInvalidDialog"].Execute();
