@@ -108,7 +108,7 @@ namespace FTM
 
 					using (var b = new SolidBrush(Settings.Default.ControlTextColor))
 					{
-						var bounds = e.Item.Bounds;
+						var bounds = new Rectangle(Point.Empty, e.Item.Size);
 						// This keeps 20 px clear on the right for the arrow. A 100 px button gets
 						// an 80 px text box, and longer text ends in an ellipsis.
 						bounds.Width -= 20;
