@@ -44,12 +44,12 @@ namespace FTM.SQLiteCustomFunctions
             char[] chars1 = new char[unManagedBuffLen];
             char[] chars2 = new char[len2];
 
-            MultiByteToWideChar(CP_UTF8, 0, ptr1, len1, chars1, unManagedBuffLen);
-            MultiByteToWideChar(CP_UTF8, 0, ptr2, len2, chars2, len2);
+            int charCount1 = MultiByteToWideChar(CP_UTF8, 0, ptr1, len1, chars1, unManagedBuffLen);
+            int charCount2 = MultiByteToWideChar(CP_UTF8, 0, ptr2, len2, chars2, len2);
 
             // CompareStringW returns 1, 2 or 3 for less, equal or greater. Subtracting 2 gives the
             // -1, 0 or 1 that SQLite expects.
-            return CompareStringW(LOCALE_NAME_USER_DEFAULT, NORM_IGNORECASE, chars1, len1, chars2, len2)-2;
+            return CompareStringW(LOCALE_NAME_USER_DEFAULT, NORM_IGNORECASE, chars1, charCount1, chars2, charCount2)-2;
         }
     }
 }
