@@ -31,7 +31,7 @@ namespace FTM.SQLiteCustomFunctions
 
             // Проверяем количество отправленных доп. столбцов
             // columnsCount + 1 потому как первый аргумент всегда key на параметры             
-            if (args.Length < paramDescription.SentColumnsOrderedList.Count + 1)
+            if (args.Length < paramDescription.SentColumnsOrderedList.Count + 4)
             {
                 return null;
             }
@@ -45,6 +45,9 @@ namespace FTM.SQLiteCustomFunctions
                 objectID = Convert.ToInt64(args[idIndex + 1]);
             }
             catch (FormatException)
+            {
+            }
+            catch (InvalidCastException)
             {
             }
 
