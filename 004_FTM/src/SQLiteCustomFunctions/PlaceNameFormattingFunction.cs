@@ -48,7 +48,7 @@ namespace FTM.SQLiteCustomFunctions
             {
                 objectID = Convert.ToInt64(args[idIndex + 1]);
             }
-            catch (FormatException)
+            catch (Exception e) when (e is FormatException || e is InvalidCastException)
             {
             }
 
