@@ -299,7 +299,7 @@ namespace FTM.SQLiteCustomFunctions
                     try 
                     {
                         // A FormatException aborts with null.
-                        sourceType = Convert.ToInt64(args[sourceTypeIndex + 1]);
+                        sourceType = DBNull.Value.Equals(args[sourceTypeIndex + 1]) ? 0 : Convert.ToInt64(args[sourceTypeIndex + 1]);
                     }
                     catch(FormatException)
                     {
