@@ -13,7 +13,7 @@ namespace FTM.SQLiteCustomFunctions
     {
         public override object Invoke(object[] args)
         {
-            var str = Convert.ToString(args[0]);
+            var str = args[0] is DBNull ? null : Convert.ToString(args[0]);
             if (str == null) { return (null); } //null values bubble their way up
             // Lowercases with current-culture rules, so the result can vary with the machine's
             // locale.
