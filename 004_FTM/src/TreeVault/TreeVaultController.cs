@@ -353,11 +353,11 @@ namespace FTM.TreeVault
         {
             if (e.Item2 == CloudDocumentOperation.Deleted)
             {
-                if (_currentFileSyncSmkCloudService != null)
+                if (_currentFileSyncSmkCloudService != null && _currentFileSyncSmkCloudService.SyncId == e.Item1)
                 {
                     FTMForm.Instance.BeginInvoke(new Action(() =>
                     {
-                        if (_currentFileSyncSmkCloudService != null)
+                        if (_currentFileSyncSmkCloudService != null && _currentFileSyncSmkCloudService.SyncId == e.Item1)
                         {
                             UnlinkTree();
                         }
@@ -1125,9 +1125,9 @@ namespace FTM.TreeVault
         }
 
         /// <summary>
-        /// Order matters: sticky notes drop the service first, the service leaves the work item so
-        /// lookups stop finding it, auto-sync is turned off so no new sync starts, and the running
-        /// sync is cancelled before disposal. Wait blocks the caller until the cancellation
+        /// Order matters: sticky notes drop the service first, auto-sync is turned off so no new
+        /// sync starts, the running sync is cancelled, and only then does the service leave the
+        /// work item, which also disposes it. Wait blocks the caller until the cancellation
         /// completes.
         /// </summary>
         public void RemoveFileSyncSmkCloudService()
@@ -1141,9 +1141,9 @@ namespace FTM.TreeVault
             if (fileSync != null)
             {
 
-                _workItem.Services.Remove<IFileSyncSmkCloudService>();
                 fileSync.AutoSyncEnabled = false;
                 fileSync.CancelSyncing().Wait();
+                _workItem.Services.Remove<IFileSyncSmkCloudService>();
 
                 fileSync.Dispose();
             }
