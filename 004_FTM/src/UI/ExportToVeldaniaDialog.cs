@@ -119,7 +119,7 @@ namespace FTM.UI {
 
 			// Choosing every person in the filter counts as the whole tree, as does having no
 			// filter at all.
-			if (_pfd != null && _pfd.FilterList != null && _pfd.FilterList.Count > 0) {
+			if (radioSelected.Checked && _pfd != null && _pfd.FilterList != null && _pfd.FilterList.Count > 0) {
 				if (_pfd.FilterList.Count != _pfd.PersonList.Count) {
 					includeAllPeople = false;
 				}
