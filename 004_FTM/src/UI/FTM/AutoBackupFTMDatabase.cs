@@ -119,6 +119,12 @@ namespace FTM.UI.FTM
 
                 zipFile.Close();
 
+                // A cancelled archive holds filler data, so it is not kept.
+                if (IsCanceledBackup && File.Exists(_destFileName))
+                {
+                    File.Delete(_destFileName);
+                }
+
                 // Success closes the dialog with OK. After a cancel the dialog is left to close
                 // itself.
                 if (!IsCanceledBackup && _progressDlg != null)
@@ -226,8 +232,8 @@ namespace FTM.UI.FTM
             {
                 // The archive is closed before rethrowing so the output file is released for the
                 // caller's error handling.
-                zipFile.CloseEntry();
-                zipFile.Close();
+                try { zipFile.CloseEntry(); } catch (Exception) { }
+                try { zipFile.Close(); } catch (Exception) { }
                 throw;
             }
             finally
