@@ -75,7 +75,9 @@ namespace FTM.UI
             this.label3.Text = global::FTM.Properties.Resources.LinkedTreeBlurb;
 			this.helpProvider.HelpNamespace = global::FTM.Shared.Utils.GetHelpFilePath();
 			this.radUploadOnly.Visible = false;
+			_initializing = true;
 			this.checkBoxAcceptTerms.Checked = true;
+			_initializing = false;
 		}
 
         public IUploadSyncEntity SyncEntity { get; private set; }
