@@ -137,8 +137,8 @@ namespace FTM.Reports.Export.OpenXML {
 		}
 
 		OpenXmlElement CreatePNGElement(double w, double h, uint imgId, string partId) {
-			// 12700 EMUs per point, so w and h are taken as points here; w = 10 gives Cx = 127000.
-			const int FACTOR = 12700;
+			// 9525 EMUs per 96-dpi pixel, so w and h are taken as pixels here, as for EMF; w = 10 gives Cx = 95250.
+			const int FACTOR = 9525;
 			var name = "Picture " + imgId.ToString();
 			
 			return new DocumentFormat.OpenXml.Wordprocessing.Drawing(
@@ -186,6 +186,9 @@ namespace FTM.Reports.Export.OpenXML {
 			
 			_par.AppendChild(new WP.Run())
 				.AppendChild(new WP.FieldCode(text));
+			
+			_par.AppendChild(new WP.Run())
+				.AppendChild(new WP.FieldCode("\" "));
 			
 			_par.AppendChild(new WP.Run())
 				.AppendChild(new WP.FieldChar() { FieldCharType = WP.FieldCharValues.End});
