@@ -99,7 +99,7 @@ namespace FTM.Reports.Export.OpenXML
             // Widths are in twentieths of a point. A percentage uses the page width: 50 on 9360
             // gives 4680. Call this before SetColumnWidths, which reads the stored width.
             _absoluteWidth = u == SizeUnit.Points ? OpenXMLUtils.DXAUintSizeFromDouble(w) : _part.GetPageWidthDXA() * w / 100;
-            Props.TableWidth = new W.TableWidth() { Type = W.TableWidthUnitValues.Dxa, Width = _absoluteWidth.ToString() };
+            Props.TableWidth = new W.TableWidth() { Type = W.TableWidthUnitValues.Dxa, Width = ((int)_absoluteWidth).ToString(System.Globalization.CultureInfo.InvariantCulture) };
         }
 
         public void SetColumnWidths(params TableColumnWidth[] values)
