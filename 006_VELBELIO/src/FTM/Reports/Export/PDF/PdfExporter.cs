@@ -120,7 +120,7 @@ namespace FTM.Reports.Export.PDF
             var pageInds = default(int[]);
             if (!string.IsNullOrEmpty(ranges))
                 pageInds = DevExpress.Printing.Native.PageRangeParser.GetIndices(ranges, pagesCount);
-            return new PdfExporter(options, info.PageSize, pageInds, pathProvider);
+            return new PdfExporter(options, info?.PageSize ?? default(Size), pageInds, pathProvider);
         }
         #endregion
 
