@@ -3,6 +3,7 @@ using FTM.BaseWPF.Reports.Document;
 using FTM.Reports.Utils;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -405,7 +406,7 @@ namespace FTM.Reports.Utils
       if (ind >= 0)
         str = str.Substring(0, ind + 1);
 
-      if (!double.TryParse(str, out var res))
+      if (!double.TryParse(str, NumberStyles.Float, CultureInfo.InvariantCulture, out var res))
         return 0;
       return res;
     }
@@ -448,7 +449,7 @@ namespace FTM.Reports.Utils
       // flags are only ever switched on here, never off.
       var hasBold = ((getValue(runProps, "w:b", null) ?? styles.GetRunStyleValue(parNode, "w:b", null)) == "on");
       var hasItalic = ((getValue(runProps, "w:i", null) ?? styles.GetRunStyleValue(parNode, "w:i", null)) == "on");
-      var hasUnder = ((getValue(runProps, "w:u", null) ?? styles.GetRunStyleValue(parNode, "w:u", null)) == "on");
+      var hasUnder = ((getValue(runProps, "w:u", null) ?? styles.GetRunStyleValue(parNode, "w:u", null)) is string under && under != "none");
       var runColor = (getValue(runProps, "w:color", null) ?? styles.GetRunStyleValue(parNode, "w:color", null));
       var sizeInHalfPoints = getValue(runProps, "w:sz", null) ?? styles.GetRunStyleValue(parNode, "w:sz", null);
       // The ASCII font name is preferred over the high-ANSI one at each level.
