@@ -379,6 +379,8 @@ namespace FTM.Reports.Export.CSV
         RunFormatImp _runFmtFake;
         string _text;
 
+        internal string Text => _text;
+
         #region IParagraph
         public IParagraphFormat Format => _parFmtFake != null ? _parFmtFake : _parFmtFake = new ParagraphFormatImp();
         #endregion
@@ -562,11 +564,13 @@ namespace FTM.Reports.Export.CSV
         {
             if (_paragraphs != null)
             {
-                // Several paragraphs are written back to back, with nothing between them.
+                // Several paragraphs are joined into one quoted value, with nothing between them.
+                ParagraphImp joined = new ParagraphImp();
                 foreach (ParagraphImp item in _paragraphs)
                 {
-                    item.Write(builder, separator);
+                    joined.AddText(item.Text);
                 }
+                joined.Write(builder, separator);
             }
         }
 
