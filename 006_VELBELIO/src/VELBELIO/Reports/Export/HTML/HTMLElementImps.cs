@@ -327,7 +327,7 @@ namespace FTM.Reports.Export.HTML
 		/// <summary>
 		/// Sizes are converted from points, e.g. 12 gives "16.0px"; null stays null.
 		/// </summary>
-		public void SetFontSize (double? points)									{ AddStyleAttribute ("font-size", HTMLExporter.StringFromSize (points * HTMLExporter.FontSizeScale)); }
+		public void SetFontSize (double? points)									{ AddStyleAttribute ("font-size", _fontSize = HTMLExporter.StringFromSize (points * HTMLExporter.FontSizeScale)); }
 		public void SetFontColor (string hexColor)									{ AddStyleAttribute ("color", hexColor == null ? null : "#" + hexColor); }
 		public void SetBold (bool? flag)											{ AddStyleAttribute ("font-weight", flag == true ? "bold" : (flag == null ? null : "normal")); }
 		public void SetItalic (bool? flag)											{ AddStyleAttribute ("font-style", flag == true ? "italic" : (flag == null ? null : "normal")); }
@@ -354,9 +354,11 @@ namespace FTM.Reports.Export.HTML
 
 			AddStyleAttribute ("vertical-align", pos == null ? null : vAlignValue);
 			// Super- and subscript shrink the text to 70% using the same font-size key that
-			// SetFontSize writes. Any other position passes null.
-			AddStyleAttribute ("font-size", hasScripts ? "70%" : null);
+			// SetFontSize writes. Any other position restores the size set by SetFontSize.
+			AddStyleAttribute ("font-size", hasScripts ? "70%" : _fontSize);
 		}
+
+		string _fontSize;
     }
     
     
