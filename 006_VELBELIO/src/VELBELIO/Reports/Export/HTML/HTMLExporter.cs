@@ -138,14 +138,14 @@ namespace FTM.Reports.Export.HTML
       
 			// Null stays null so the caller can tell that no value was given. One decimal is kept,
 			// e.g. 12.345 gives "12.3px".
-			return sz.Value.ToString("0.0") + SizeStr;
+			return sz.Value.ToString("0.0", System.Globalization.CultureInfo.InvariantCulture) + SizeStr;
 		}
 		
 		internal static string StringFromSize (double sz, SizeUnit unit)
 		{
 			// Points are written as px without conversion; any other unit is written as a
 			// percentage.
-			return sz.ToString("0.0") + (unit == SizeUnit.Points ? SizeStr : "%");
+			return sz.ToString("0.0", System.Globalization.CultureInfo.InvariantCulture) + (unit == SizeUnit.Points ? SizeStr : "%");
 		}
 
 		internal static string StringFromBorderParams (double? thick, string color)
