@@ -119,7 +119,7 @@ namespace FTM.Reports.Export.Image
 
             // Set up the page image rendering target.
             _renderTargetWidth = (int)(this.PageSize.Width / 96.0 * this._dpi);
-            this._actualPageCount = pageInds != null ? pageInds.Length : info.PagesCount;
+            this._actualPageCount = pageInds != null ? pageInds.Length : Math.Max(info.PagesCount, 1);
             if (_actualPageCount == 1 || _differentFiles)
             {
                 _renderTargetHeight = (int)(this.PageSize.Height / 96.0 * this._dpi);
