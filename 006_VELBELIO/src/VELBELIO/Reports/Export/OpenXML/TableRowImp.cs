@@ -107,7 +107,7 @@ namespace FTM.Reports.Export.OpenXML
                         makeCell = true;
                         // A null colSpans makes every covered column its own one-column cell.
                         colspanLeft = colSpans != null ? colSpans[c] : 1;
-                        vMerge = new W.VerticalMerge() { Val = W.MergedCellValues.Restart };
+                        vMerge = new W.VerticalMerge() { Val = W.MergedCellValues.Continue };
                         // Adding up the widths of all columns spanned by this cell.
                         for (int i = 1; i < colspanLeft; ++i)
                             cellWidthInDxa += this._parent._colIntWidths[c + i];
@@ -172,7 +172,7 @@ namespace FTM.Reports.Export.OpenXML
         protected override void WriteChildren()
         {
             foreach (var ch in _cells)
-                ch.CheckContents();
+                ch?.CheckContents();
             base.WriteChildren();
         }
 
@@ -204,7 +204,7 @@ namespace FTM.Reports.Export.OpenXML
                         props.GridSpan = new W.GridSpan() { Val = colSpan };
                         // Combine column widths.
                         int cellWidthInDxa = 0;
-                        for (int i = 0; i < colSpan; ++i)
+                        for (int i = 0; i < colSpan && c + i < _cells.Length; ++i)
                             cellWidthInDxa += this._parent._colIntWidths[c + i];
 
                         props.TableCellWidth?.Remove();
@@ -217,7 +217,7 @@ namespace FTM.Reports.Export.OpenXML
                 // This is set on every column in the range, including the ones whose elements were
                 // just removed.
                 if (rowSpan > 1)
-                    props.VerticalMerge = new W.VerticalMerge() { Val = W.MergedCellValues.Continue };
+                    props.VerticalMerge = new W.VerticalMerge() { Val = c == colIdx ? W.MergedCellValues.Restart : W.MergedCellValues.Continue };
             }
         }
     }
