@@ -154,7 +154,8 @@ namespace FTM.Reports.Export
 
 		/// <summary>
 		/// WPF and GDI+ both measure dash lengths in multiples of the pen width, so values are
-		/// copied unchanged. The brush is built without a dash style, so it is never a hatch.
+		/// copied unchanged, but for zero lengths (a dot), which GDI+ rejects: they become the
+		/// smallest positive length. The brush is built without a dash style, so it is never a hatch.
 		/// </summary>
 		public SDPen SDPenFromPen (WinPen pen, bool convertToJpg, int jpgQuality)
 		{
@@ -162,7 +163,7 @@ namespace FTM.Reports.Export
 			if ((ds != null) && ((ds.Dashes?.Count ?? 0) > 0))
 			{
 				var sdpen = new SDPen (this.SDBrushFromBrush (pen.Brush, convertToJpg, jpgQuality), (float) pen.Thickness);
-				sdpen.DashPattern = ds.Dashes.Select (d => (float) d).ToArray ();
+				sdpen.DashPattern = ds.Dashes.Select (d => Math.Max ((float) d, float.Epsilon)).ToArray ();
 				sdpen.DashOffset = (float) ds.Offset;
 				return sdpen;
 			}
@@ -468,22 +469,23 @@ namespace FTM.Reports.Export
 		}
 
 		/// <summary>
-		/// Example: Arial, size 12.5, Normal, Bold gives "Arial:12500:Normal:Bold". Size is
+		/// Example: Arial, size 12.5, Normal, Bold, no decorations gives "Arial:12500:Normal:Bold:False". Size is
 		/// truncated to thousandths, so sizes closer than 0.001 share one entry.
 		/// </summary>
 		private static string FontKeyFromAttrs (TextAttributes attrs)
 		{
-			return string.Format ("{0}:{1}:{2}:{3}",
+			return string.Format ("{0}:{1}:{2}:{3}:{4}",
 				attrs.Font.FamilyNames.FirstOrDefault ().Value,
 				(int) (attrs.Size * 1000),
 				attrs.Style,
-				attrs.Weight
+				attrs.Weight,
+				(attrs.Decorations?.Count ?? 0) > 0
 				);
 		}
 
 		public SDFont SDFontFromAttributes (TextAttributes attrs, float sizeScale)
 		{
-			var key = WFBridge.FontKeyFromAttrs (attrs);
+			var key = WFBridge.FontKeyFromAttrs (attrs) + ":" + sizeScale.ToString ("R", System.Globalization.CultureInfo.InvariantCulture);
 			SDFont font;
 			if (!this._cachedFonts.TryGetValue (key, out font))
 			{
@@ -606,10 +608,10 @@ namespace FTM.Reports.Export
 				}
 				switch (fmt.Trimming)
 				{
-					case System.Drawing.StringTrimming.Character:
+					case System.Drawing.StringTrimming.EllipsisCharacter:
 						textTrimming = System.Windows.TextTrimming.CharacterEllipsis;
 						break;
-					case System.Drawing.StringTrimming.Word:
+					case System.Drawing.StringTrimming.EllipsisWord:
 						textTrimming = System.Windows.TextTrimming.WordEllipsis;
 						break;
 				}
