@@ -22,6 +22,8 @@ namespace RestorePhotoLibrary.ViewModel
             // the same instance as the input.
             if (bitmap == null || bitmap is WriteableBitmap) return (WriteableBitmap)bitmap;
 
+            if (bitmap.Format != PixelFormats.Bgra32)
+                bitmap = new FormatConvertedBitmap(bitmap, PixelFormats.Bgra32, null, 0);
             // Row size in bytes is the width times whole bytes per pixel, with the bit count
             // rounded up to full bytes.
             int stride = bitmap.PixelWidth * ((bitmap.Format.BitsPerPixel + 7) / 8);
@@ -179,7 +181,6 @@ namespace RestorePhotoLibrary.ViewModel
                             BitmapMetadata dstMetadata = null;
                             if (renderBitmap.Metadata != null)
                             {
-                                metadataHolder = BitmapFrame.Create(renderBitmap);
                                 dstMetadata = new BitmapMetadata(metadata.Format);
                             }
                             else
@@ -188,7 +189,6 @@ namespace RestorePhotoLibrary.ViewModel
                             }
                             CopyWpfMetadataRecursive("", metadata, dstMetadata);
 
-                            // The copied metadata is attached only if no frame was created above.
                             if (metadataHolder == null)
                                 metadataHolder = BitmapFrame.Create(renderBitmap, null, dstMetadata, null);
                         }
