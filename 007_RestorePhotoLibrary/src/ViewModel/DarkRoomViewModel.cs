@@ -386,15 +386,15 @@ namespace RestorePhotoLibrary.ViewModel
 				if (!IsOpened)
 					return;
 
-				// Closing runs OnClosing first, which may delete the backup created this session
-				// when nothing is on the undo stack yet.
-				IsOpened = false;
-
 				// A crop selection still pending on the crop tab is applied as a mask before
-				// rendering. Its undo push makes HasAny true, so the changes are applied rather
+				// closing and rendering. Its undo push makes HasAny true, so the changes are applied rather
 				// than cancelled.
 				if (Cropping.HasShapeTool && Cropping.CanSetMask && IsCropToolExpanded)
 					MaskExecute();
+
+				// Closing runs OnClosing, which may delete the backup created this session
+				// when nothing is on the undo stack yet.
+				IsOpened = false;
 
 
 				// With nothing to undo the edit is cancelled. After a revert the parent restores
@@ -411,7 +411,10 @@ namespace RestorePhotoLibrary.ViewModel
 			{
 				MessageBox.Show(ex.Message);
 			}
-			catch (Exception) { }
+			catch (Exception ex)
+			{
+				MessageBox.Show(ex.Message);
+			}
 
 			// This cleanup runs even when saving threw, so the view model always ends up empty and
 			// closed.
