@@ -335,8 +335,8 @@ namespace RestorePhotoLibrary.ViewModel
                 // Unlike the other setters, this records an undo entry even when the value is
                 // unchanged, because there is no equality check.
                 this.PrepareUndo();
-                // Zero turns off both blur and sharpening; a nonzero value sets only one of
-                // BlurRadius or Amount and leaves the other as it was.
+                // Zero turns off both blur and sharpening; a nonzero value sets one of
+                // BlurRadius or Amount and turns the other off.
                 if (normalized == 0.0)
                 {
                     this.BlurRadius = 0.0;
@@ -349,9 +349,11 @@ namespace RestorePhotoLibrary.ViewModel
                     // Negative sharpness becomes a blur radius: ratio is 0.7 / 20 * 100 = 3.5, so
                     // sharpness -1.7 gives radius 5.95, well inside the 0 to 20 blur range.
                     this.BlurRadius = -(normalized * ratio);
+                    this.Amount = 0.0;
                 }
                 else
                 {
+                    this.BlurRadius = 0.0;
                     this.Amount = normalized;
                 }
                 // The stored sharpness is the clamped value, so the undo snapshot replays through
