@@ -209,9 +209,12 @@ namespace FTM.Sync.Manager
             SyncProjects syncProjects = new SyncProjects(true, false);
             using (syncProjects)
             {
-                // The local record for this tree is loaded again and replaces the in-memory state,
-                // so only State and, when finished, SyncEnd and IsSyncing carry over from here.
-                syncState = syncProjects.FindProject(syncManagerState.TreeId);
+                // The local record for this tree, when listed, is loaded again and replaces the
+                // in-memory state, so only State and, when finished, SyncEnd and IsSyncing carry
+                // over from here.
+                FtmSyncState storedState = syncProjects.FindProject(syncManagerState != null ? syncManagerState.TreeId : syncState.TreeId);
+                if (storedState != null)
+                    syncState = storedState;
                 syncState.State = state;
 
                 if (syncManagerState != null && syncFinished)
