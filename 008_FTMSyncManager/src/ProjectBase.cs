@@ -71,7 +71,9 @@ namespace FTM.Sync.Manager
             {
                 // Replaces syncState with the locally stored record, preferring the tree id the
                 // server returned.
-                syncState = syncList.FindProject(serverState != null ? serverState.TreeId : syncState.TreeId);
+                FtmSyncState storedState = syncList.FindProject(serverState != null ? serverState.TreeId : syncState.TreeId);
+                if (storedState != null)
+                    syncState = storedState;
 
                 // The stored record may hold an older state, so the new state is applied again
                 // before saving.
