@@ -898,7 +898,7 @@ namespace FTM.Sync.Manager
                 {
                     if ((reader != null) && reader.HasRows && reader.Read())
                     {
-                        DateTime previousRunDateTime = reader.GetDateTime(13);
+                        DateTime previousRunDateTime = reader.GetDateTime(12);
                         // The reader is closed before ExecuteNonQuery because the same command and
                         // connection are reused for the update.
                         reader.Close();
