@@ -180,7 +180,7 @@ namespace FTM.Sync.Manager
 			// the result is null unless the name matches.
 			foreach (var sync in tree.Syncs)
 			{
-				if (sync.MachineName.Equals(MyContext.Current.MachineName, StringComparison.InvariantCultureIgnoreCase))
+				if (String.Equals(sync.MachineName, MyContext.Current.MachineName, StringComparison.InvariantCultureIgnoreCase))
 				{
 					return sync;
 				}
