@@ -459,8 +459,11 @@ namespace FTM.Sync.Manager
                 {
                     foreach (Person personData in project.People)
                     {
-                        // A person Id that is not numeric throws here. Deleted people are parsed
-                        // too, and the throw rolls back every reference added in this transaction.
+                        if (personData.Operation == OperationType.Delete)
+                            continue;
+
+                        // A person Id that is not numeric throws here, and the throw rolls back
+                        // every reference added in this transaction.
                         long ftmOwnerId = Int64.Parse(personData.Id);
                         foreach (ArtifactReference refData in personData.Artifacts)
                         {
@@ -534,7 +537,7 @@ namespace FTM.Sync.Manager
                                 c.ParseCitation(citRefData.ClientId);
                                 long ftmCitationId = Int64.Parse(c.Id);
 
-                                if (!dataProvider.SyncArtifactReferenceProvider.Exists(refData.AmtId, citRefData.CitationId, ftmCitationId, (int)SyncManager.OwnerType.Citation))
+                                if (!dataProvider.SyncArtifactReferenceProvider.Exists(refData.AmtId, citRefData.ClientId, ftmCitationId, (int)SyncManager.OwnerType.Citation))
                                 {
                                     try
                                     {
