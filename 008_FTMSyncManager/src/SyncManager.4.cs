@@ -41,7 +41,8 @@ namespace FTM.Sync.Manager
 						var personEntity = new PersonEntity();
 						// A person is added only when no mapping exists and its Operation is not
 						// NONE.
-						if (dataProvider.SyncPersonProvider.GetPersonAmtId(personId) == null)
+						var existingAmtId = dataProvider.SyncPersonProvider.GetPersonAmtId(personId);
+						if (existingAmtId == null)
 						{
 							if (person.Operation != OperationType.None)
 							{
@@ -50,9 +51,11 @@ namespace FTM.Sync.Manager
 								personEntity.ftmId = long.Parse(person.Id);
 							}
 						}
-						else if (isPreValidateImport && personEntity.amtId != person.AmtId)
+						else if (isPreValidateImport && !Equals(existingAmtId, person.AmtId))
 						{
+							personEntity.createDate = DateTime.UtcNow;
 							personEntity.amtId = person.AmtId;
+							personEntity.ftmId = personId;
 						}
 						else
 						{
