@@ -721,7 +721,7 @@ namespace FTM.Sync.Manager
 				if ( person.Note != null )
 				{
 					person.Note.Id = GetNoteFtmId( person.Note.AmtId );
-					if ( !person.Note.IsSelfClosing && String.IsNullOrEmpty( person.Note.Id ) && person.Note.Operation != OperationType.Delete )
+					if ( !person.Note.IsSelfClosing && !String.IsNullOrEmpty( person.Note.Id ) && person.Note.Operation != OperationType.Delete )
 					{
 						person.Note.Operation = OperationType.Modify;
 					}
