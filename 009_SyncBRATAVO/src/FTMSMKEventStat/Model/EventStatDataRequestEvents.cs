@@ -392,6 +392,7 @@ namespace Sync.BRATAVO.FTMSMKEventStat.Model
                 (
                     this.ExtendedData == other.ExtendedData ||
                     this.ExtendedData != null &&
+                    other.ExtendedData != null &&
                     this.ExtendedData.SequenceEqual(other.ExtendedData)
                 );
         }
