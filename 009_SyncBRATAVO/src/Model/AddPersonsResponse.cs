@@ -95,7 +95,7 @@ namespace Sync.BRATAVO.Model
                 ) && 
                 (
                     this.AttributeIdMap == other.AttributeIdMap ||
-                    this.AttributeIdMap != null &&
+                    this.AttributeIdMap != null && other.AttributeIdMap != null &&
                     this.AttributeIdMap.SequenceEqual(other.AttributeIdMap)
                 );
         }
