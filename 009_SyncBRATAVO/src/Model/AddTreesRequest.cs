@@ -78,7 +78,7 @@ namespace Sync.BRATAVO.Model
             return 
                 (
                     this.Trees == other.Trees ||
-                    this.Trees != null &&
+                    this.Trees != null && other.Trees != null &&
                     this.Trees.SequenceEqual(other.Trees)
                 );
         }
