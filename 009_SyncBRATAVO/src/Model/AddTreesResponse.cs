@@ -60,7 +60,7 @@ namespace Sync.BRATAVO.Model
         /// <returns>Boolean</returns>
         public bool Equals(AddTreesResponse other)
         {
-            return false;
+            return other != null;
         }
 
         /// <summary>
