@@ -295,7 +295,8 @@ namespace Sync.BRATAVO.Model {
                 if (this.Coord != null)
                     hash = hash * 59 + this.Coord.GetHashCode();
                 if (this.Cs != null)
-                    hash = hash * 59 + this.Cs.GetHashCode();
+                    foreach (var c in this.Cs)
+                        hash = hash * 59 + (c == null ? 0 : c.GetHashCode());
                 if (this.Gid != null)
                     hash = hash * 59 + this.Gid.GetHashCode();
                 if (this.Rtgid != null)
