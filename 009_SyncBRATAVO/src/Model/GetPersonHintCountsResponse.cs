@@ -79,7 +79,7 @@ namespace Sync.BRATAVO.Model
             return 
                 (
                     this.HintCounts == other.HintCounts ||
-                    this.HintCounts != null &&
+                    this.HintCounts != null && other.HintCounts != null &&
                     this.HintCounts.SequenceEqual(other.HintCounts)
                 );
         }
