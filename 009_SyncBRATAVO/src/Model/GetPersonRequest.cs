@@ -156,7 +156,7 @@ namespace Sync.BRATAVO.Model
             return 
                 (
                     this.PersonIds == other.PersonIds ||
-                    this.PersonIds != null &&
+                    this.PersonIds != null && other.PersonIds != null &&
                     this.PersonIds.SequenceEqual(other.PersonIds)
                 ) && 
                 (
@@ -191,12 +191,12 @@ namespace Sync.BRATAVO.Model
                 ) && 
                 (
                     this.WhiteListTerms == other.WhiteListTerms ||
-                    this.WhiteListTerms != null &&
+                    this.WhiteListTerms != null && other.WhiteListTerms != null &&
                     this.WhiteListTerms.SequenceEqual(other.WhiteListTerms)
                 ) && 
                 (
                     this.DebugInfo == other.DebugInfo ||
-                    this.DebugInfo != null &&
+                    this.DebugInfo != null && other.DebugInfo != null &&
                     this.DebugInfo.SequenceEqual(other.DebugInfo)
                 ) && 
                 (
