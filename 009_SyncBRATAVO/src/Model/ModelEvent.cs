@@ -830,15 +830,16 @@ namespace Sync.BRATAVO.Model
     /// <returns>Hash code</returns>
     public override int GetHashCode()
     {
-      // The hash starts at 41, and each non-null field then does hash = hash * 59 + fieldHash. T
-      // is always added because it cannot be null.
+      // The hash starts at 41, and each non-null field then does hash = hash * 59 + fieldHash,
+      // with Det adding one such step per item. T is always added because it cannot be null.
       unchecked // Overflow is fine, just wrap
 				{
 					int hash = 41;
 					if (this.Desc != null)
 						hash = hash * 59 + this.Desc.GetHashCode();
 					if (this.Det != null)
-						hash = hash * 59 + this.Det.GetHashCode();
+						foreach (var item in this.Det)
+							hash = hash * 59 + (item == null ? 0 : item.GetHashCode());
 					hash = hash * 59 + this.T.GetHashCode();
 					if (this.Tgid != null)
 						hash = hash * 59 + this.Tgid.GetHashCode();
