@@ -126,7 +126,7 @@ namespace Sync.BRATAVO.Model
 				{
 					int hash = 41;
 					if (this.Expansions != null)
-						hash = hash * 59 + this.Expansions.GetHashCode();
+						hash = hash * 59 + this.Expansions.Aggregate(0, (h, s) => unchecked(h * 31 + (s == null ? 0 : s.GetHashCode())));
 					if (this.GroupId != null)
 						hash = hash * 59 + this.GroupId.GetHashCode();
 					if (this.Required != null)
