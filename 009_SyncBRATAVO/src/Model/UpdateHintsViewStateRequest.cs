@@ -85,7 +85,7 @@ namespace Sync.BRATAVO.Model
             return 
                 (
                     this.Gids == other.Gids ||
-                    this.Gids != null &&
+                    this.Gids != null && other.Gids != null &&
                     this.Gids.SequenceEqual(other.Gids)
                 ) && 
                 (
