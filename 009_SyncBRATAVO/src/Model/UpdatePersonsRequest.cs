@@ -76,7 +76,7 @@ namespace Sync.BRATAVO.Model
             return 
                 (
                     this.Persons == other.Persons ||
-                    this.Persons != null &&
+                    this.Persons != null && other.Persons != null &&
                     this.Persons.SequenceEqual(other.Persons)
                 );
         }
