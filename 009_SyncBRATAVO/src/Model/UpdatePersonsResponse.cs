@@ -78,7 +78,7 @@ namespace Sync.BRATAVO.Model
             return 
                 (
                     this.AttributeIdMap == other.AttributeIdMap ||
-                    this.AttributeIdMap != null &&
+                    this.AttributeIdMap != null && other.AttributeIdMap != null &&
                     this.AttributeIdMap.SequenceEqual(other.AttributeIdMap)
                 );
         }
