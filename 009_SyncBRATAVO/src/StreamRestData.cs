@@ -26,9 +26,18 @@ namespace Sync.BRATAVO
                 // Rewinds first so the whole stream is captured, wherever its position was.
                 stream.Seek(0,SeekOrigin.Begin);
                 _bytes = new byte[stream.Length];
-                // A single Read call is used with a buffer sized from Length. If fewer bytes are
-                // read, the rest of the buffer stays zero.
-                stream.Read(_bytes, 0, _bytes.Length);
+                // Read is repeated into a buffer sized from Length. If the stream ends early,
+                // the buffer is trimmed to the bytes actually read.
+                int offset = 0;
+                while (offset < _bytes.Length)
+                {
+                    int read = stream.Read(_bytes, offset, _bytes.Length - offset);
+                    if (read == 0)
+                        break;
+                    offset += read;
+                }
+                if (offset < _bytes.Length)
+                    Array.Resize(ref _bytes, offset);
             }
             catch (Exception)
             {
