@@ -171,7 +171,7 @@ namespace OutlookNewContacts
                 contactItems.Add(newFolder);
 
             ContactFolderCollectionResponse folderContactsList = await graphClient.Me.ContactFolders.GetAsync();
-            if (folderContactsList?.Value?.Any() == true)
+            while (folderContactsList?.Value?.Any() == true)
             {
                 //Step 4 - Add values from current page
                 foreach (ContactFolder folder in folderContactsList.Value)
@@ -213,6 +213,7 @@ namespace OutlookNewContacts
                     if (bAnyContant)
                         contactItems.Add(newFolderItem);
                 }
+                folderContactsList = string.IsNullOrEmpty(folderContactsList.OdataNextLink) ? null : await graphClient.Me.ContactFolders.WithUrl(folderContactsList.OdataNextLink).GetAsync();
             }
 
             return contactItems;
