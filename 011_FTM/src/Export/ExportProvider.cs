@@ -363,13 +363,6 @@ namespace FTM.Export
 
                     if (exportedOK && !GenerateProjectOnly)
                     {
-                        // Deletes an existing target before File.Move, because File.Move throws
-                        // when the destination exists.
-                        if (File.Exists(_outputFile))
-                        {
-                            File.Delete(_outputFile);
-                        }
-
                         // Skips the disk-space check when the temp file and the target start with
                         // the same drive letter, and for UNC paths starting with two backslashes.
                         // The temp file then has to be moved across volumes, so the target volume
@@ -379,7 +372,9 @@ namespace FTM.Export
                         {
                             // Determine if there is sufficient free disk space.
                             FileInfo fi = new FileInfo(_outputTempFile);
-                            if (FTM.Shared.Utils.AvailableDiskSpace(_outputFile) < Convert.ToUInt64(fi.Length))
+                            // An existing target is deleted before the move, so its room counts as free.
+                            ulong targetLength = File.Exists(_outputFile) ? Convert.ToUInt64(new FileInfo(_outputFile).Length) : 0;
+                            if (FTM.Shared.Utils.AvailableDiskSpace(_outputFile) + targetLength < Convert.ToUInt64(fi.Length))
                             {
                                 exportedOK = false;
                                 _errorType = ExportErrorType.NotEnoughDiskSpace;
@@ -396,13 +391,19 @@ namespace FTM.Export
                                 }
                                 catch
                                 {
-                                    // Swallow any errors here, we'll look for the final zip file
+                                    // An error here fails the export
+                                    exportedOK = false;
                                 }
-                                // Errors from ToZip are ignored, so the move happens only if a zip
-                                // file was actually produced. Otherwise the export still reports
-                                // success without writing an output file.
-                                if (File.Exists(_outputZipTempFile))
+                                // The move happens only if ToZip succeeded and a zip file was
+                                // actually produced.
+                                if (exportedOK && File.Exists(_outputZipTempFile))
                                 {
+                                    // Deletes an existing target before File.Move, because File.Move throws
+                                    // when the destination exists.
+                                    if (File.Exists(_outputFile))
+                                    {
+                                        File.Delete(_outputFile);
+                                    }
                                     File.Move(_outputZipTempFile, _outputFile);
                                 }
                             }
@@ -411,6 +412,10 @@ namespace FTM.Export
                                 // Move the created file
                                 if (File.Exists(_outputTempFile))
                                 {
+                                    if (File.Exists(_outputFile))
+                                    {
+                                        File.Delete(_outputFile);
+                                    }
                                     File.Move(_outputTempFile, _outputFile);
                                 }
                             }
@@ -980,21 +985,21 @@ namespace FTM.Export
                                     ImageUtils.Save((Bitmap)newImage, ImageFormat.Jpeg, quality, _tempImagePath);
                                     break;
                                 case ".gif":
-                                    image.Save(_tempImagePath, ImageFormat.Gif);
+                                    newImage.Save(_tempImagePath, ImageFormat.Gif);
                                     break;
                                 case ".tiff":
                                 case ".tif":
-                                    image.Save(_tempImagePath, ImageFormat.Tiff);
+                                    newImage.Save(_tempImagePath, ImageFormat.Tiff);
                                     break;
                                 case ".bmp":
-                                    image.Save(_tempImagePath, ImageFormat.Bmp);
+                                    newImage.Save(_tempImagePath, ImageFormat.Bmp);
                                     break;
                                 case ".ping":
                                 case ".png":
-                                    image.Save(_tempImagePath, ImageFormat.Png);
+                                    newImage.Save(_tempImagePath, ImageFormat.Png);
                                     break;
                                 default:
-                                    image.Save(_tempImagePath);
+                                    newImage.Save(_tempImagePath);
                                     break;
                             }
                             filePath = _tempImagePath;
