@@ -51,8 +51,8 @@ namespace FTM.Export
 			{
 				var entry = new ZipEntry(ZipEntry.CleanName(fileName));
 				var fileInfo = new FileInfo(contentPath);
-				// Missing files are skipped, and any failure on one file is ignored so the archive
-				// continues.
+				// Missing files are skipped, and any failure on one file is passed on to the caller
+				// so the archive is not reported as complete.
 				if (fileInfo.Exists)
 				{
 					entry.DateTime = fileInfo.LastWriteTime;
@@ -72,6 +72,7 @@ namespace FTM.Export
 			}
 			catch (Exception)
 			{
+				throw;
 			}
 		}
 	}
