@@ -163,7 +163,9 @@ namespace FTM.Export
                                     FTM.Sync.Data.Person syncPerson = null;
                                     FTM.Sync.Data.Person _currentSyncPersonFromAmtRef = null;
                                     Dictionary<Guid, FTM.Sync.Data.ArtifactReference> currentArtifactReferencesRef = null;
-                                    this.WritePerson(_dataManager.NextDB, refPerson, false, currentPersonRef, syncPerson, _currentSyncPersonFromAmtRef, currentArtifactReferencesRef);
+                                    var refSyncPerson = this.WritePerson(_dataManager.NextDB, refPerson, false, currentPersonRef, syncPerson, _currentSyncPersonFromAmtRef, currentArtifactReferencesRef);
+                                    if (refSyncPerson != null)
+                                        listSyncP.Add(refSyncPerson);
                                 }
                             }
                         }
