@@ -144,6 +144,7 @@ namespace FTM.Export
 
                 // Each link type adds this item to the people it reaches. A person gets the item
                 // at most once and appears in that item's person references at most once.
+                if (mlinks == null) continue;
                 foreach (var mlink in mlinks)
                 {
                     if (mlink.TableId == NextDbPersonMetaData.Table.LinkTableID)
@@ -222,9 +223,11 @@ namespace FTM.Export
                             var relationship = factObj as IDbRelationship;
 
                             var person1 = dbManager.NextDB.DbPersonManager.Get(relationship.Person1ID);
+                            if (person1 == null) continue;
                             var person1IdStr = person1.ID.ToString();
 
                             var person2 = dbManager.NextDB.DbPersonManager.Get(relationship.Person2ID);
+                            if (person2 == null) continue;
                             var person2IdStr = person2.ID.ToString();
 
                             var person1Veldania = GetPersonFromDictionary(person1, syncManager, ref peoples);
