@@ -32,7 +32,7 @@ namespace FTM.Import
 					{
 						verNum = Version.Parse(line.Text);
 					}
-					catch (FormatException)
+					catch (Exception ex) when (ex is FormatException || ex is ArgumentException || ex is OverflowException)
 					{
 						// An unparsable version becomes 0.0 rather than failing; the raw text in
 						// version is still what the header check compares.
