@@ -343,7 +343,9 @@ namespace FTM.Import
           break;
 
         case "NICK":
-          IDbFact nicknameFact = provider.DbWrapper.CreateFact(_person, FactTypeID.PersonName, line.Text);
+          IDbFactType nickFactType = provider.DbWrapper.GetFactType(a => a.Name == "Nickname") ??
+            provider.DbWrapper.CreateFactType("NICK", "Nickname", true, false);
+          IDbFact nicknameFact = provider.DbWrapper.CreateFact(_person, (FactTypeID)nickFactType.ID, line.Text);
           AddLinkedFact(nicknameFact);
           break;
 
