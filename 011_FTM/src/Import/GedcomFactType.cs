@@ -37,7 +37,7 @@ namespace FTM.Import
 					factType.Name = line.Text;
 					if (line.FindSubTag("ABBR") != null)
 					{
-						factType.ShortName = line.Text;
+						factType.ShortName = line.FindSubTag("ABBR").Text;
 					}
 					break;
 
@@ -90,7 +90,7 @@ namespace FTM.Import
 					factType.Name = line.Text;
 					if (line.FindSubTag("ABBR") != null)
 					{
-						factType.ShortName = line.Text;
+						factType.ShortName = line.FindSubTag("ABBR").Text;
 					}
 					break;
 
