@@ -379,7 +379,7 @@ namespace FTM.Import
                     case "IDNO":
                         // GEDCOM 5.5 does not specify TYPE subtag, but it appears to be frequently used.
                         // If not given, we will do a custom fact
-                        if (!string.IsNullOrEmpty(line.Text) && line.NumLines > 1 && line.lines[0].Tag == "TYPE" && !string.IsNullOrEmpty(line.lines[0].Text))
+                        if (!string.IsNullOrEmpty(line.Text) && line.NumLines > 0 && line.lines[0].Tag == "TYPE" && !string.IsNullOrEmpty(line.lines[0].Text))
                         {
                             type = provider._gedcomFactTypes.GetCustomInd(line.lines[0].Text);
                             if (type != null)
