@@ -59,6 +59,7 @@ namespace FTM.Import
             {
                 ind = provider.FtmDatabase.DbPersonManager.CreatePerson();
                 provider.AddIndividualReference(line.XRef, ind.ID);
+                provider.TryGetIndividualReference(line.XRef, out indID);
             }
             // Kept so tag handlers can find stub facts registered for this person.
             _indID = indID;
@@ -412,7 +413,7 @@ namespace FTM.Import
                 case C.IDENT_NUMBER:
                     {
                         // First have to see if there is a subtype to a generic "Id Number" type tag
-                        if (string.IsNullOrEmpty(line.Text) || line.NumLines <= 1 || line.Lines[0].Tag != C.TYPE || string.IsNullOrEmpty(line.Lines[0].Text))
+                        if (string.IsNullOrEmpty(line.Text) || line.NumLines < 1 || line.Lines[0].Tag != C.TYPE || string.IsNullOrEmpty(line.Lines[0].Text))
                             break;
 
                         type = provider._gedcomFactTypes.GetCustomInd(line.Lines[0].Text);
