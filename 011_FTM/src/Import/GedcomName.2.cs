@@ -75,10 +75,10 @@ namespace FTM.Import
 			ProcessLines(line, provider);
 
 			// The suffix is applied at the end because SURN, SPFX and NSFX can come in any order;
-			// surname falls back to the parsed full name text when SURN is missing.
+			// surname falls back to the parsed name's surname when SURN is missing.
 			if (!IsNullOrEmpty(Suffix) && name != null)
 			{
-				var last = string.IsNullOrEmpty(Family) ? name.Text : Family;
+				var last = string.IsNullOrEmpty(Family) ? name.FamilyName : Family;
 				if (!String.IsNullOrEmpty(surnamePrefix))
 					last = surnamePrefix + " " + last;
 				PersonName pname = new PersonName(Given, last, Suffix);
