@@ -175,8 +175,10 @@ namespace FTM.Import
 			if (_mediaFile != null)
 			{
 				_mediaFile.Caption = _title;
-				_mediaFile.FileDate = _date;
-				_mediaFile.Description = _text;
+				if (_date != null)
+					_mediaFile.FileDate = _date;
+				if (_text != null)
+					_mediaFile.Description = _text;
 				_mediaFile.FileName = _fileReference;
 
                 if (!string.IsNullOrEmpty(_photoLocation))
