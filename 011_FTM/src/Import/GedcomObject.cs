@@ -243,7 +243,7 @@ namespace FTM.Import
 			if (_mediaFile != null)
 			{
 				_mediaFile.Caption = _title;
-				_mediaFile.FileDate = _date;
+				_mediaFile.FileDate = _date ?? _mediaFile.FileDate;
 				_mediaFile.Description = _text;
 
 				_mediaFile.FileName = _fileReference;
