@@ -120,23 +120,27 @@ namespace FTM.Import
 			switch (tag)
 			{
 				case "NAME":
-					// The cases below assume a repository was found or created; otherwise they
-					// throw on the null repository.
-					_repository.Name = line.Text;
+					// The cases below set repository fields only when a repository was found or
+					// created; otherwise the line is skipped.
+					if (_repository != null)
+						_repository.Name = line.Text;
 					break;
 				case "EMAIL":
 				case "EMAI":
-					_repository.Email = line.Text;
+					if (_repository != null)
+						_repository.Email = line.Text;
 					break;
 				case "ADDRESS":
 				case "ADDR":
 					GedcomAddress address = new GedcomAddress(line, provider, null);
-					_repository.Address = address.ToString();
+					if (_repository != null)
+						_repository.Address = address.ToString();
 					break;
 				case "PHONE":
 				case "PHON":
 					// Repeated phone lines are joined, one per line.
-					_repository.Phone += (!string.IsNullOrEmpty(_repository.Phone) ? "\r\n" : "") + line.Text;
+					if (_repository != null)
+						_repository.Phone += (!string.IsNullOrEmpty(_repository.Phone) ? "\r\n" : "") + line.Text;
 					break;
 				case "NOTE":
 					// A note by reference uses the stored note text; an unknown reference falls
