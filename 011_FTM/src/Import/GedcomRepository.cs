@@ -156,25 +156,29 @@ namespace FTM.Import
             switch (line.Tag)
             {
                 case "NAME":
-                    _repository.Name = line.Text;
+                    if (_repository != null)
+                        _repository.Name = line.Text;
                     break;
 
                 case "EMAIL":
                 case "EMAI":
-                    _repository.Email = line.Text;
+                    if (_repository != null)
+                        _repository.Email = line.Text;
                     break;
 
                 case "ADDRESS":
                 case "ADDR":
                     GedcomAddress address = new GedcomAddress(line, provider, null);
-                    _repository.Address = address.ToString();
+                    if (_repository != null)
+                        _repository.Address = address.ToString();
                     break;
 
                 case "PHONE":
                 case "PHON":
                     // Repeated phone lines are kept, joined by CRLF, e.g. "555-1" then "555-2"
                     // gives "555-1\r\n555-2".
-                    _repository.Phone += (!string.IsNullOrEmpty(_repository.Phone) ? "\r\n" : "") + line.Text;
+                    if (_repository != null)
+                        _repository.Phone += (!string.IsNullOrEmpty(_repository.Phone) ? "\r\n" : "") + line.Text;
                     break;
 
                 case "NOTE":
