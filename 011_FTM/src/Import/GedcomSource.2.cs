@@ -89,7 +89,7 @@ namespace FTM.Import
 				var gedcomSourceData = new GedcomSourceData(line.lines[0], provider);
 				// Only a DATA text containing the import-date marker takes the pointer path.
 				// Otherwise the line falls through to the plain hashed citation below.
-				if ((gedcomSourceData.Text.IndexOf(FTM.Shared.GlobalStrings.DateOfImport) > -1))
+				if (gedcomSourceData.Text is object && (gedcomSourceData.Text.IndexOf(FTM.Shared.GlobalStrings.DateOfImport) > -1))
 				{
 					// If the citation is not global, the data tag may be a regular citation.
 					ProcessSource(line, provider, DbObject);	
