@@ -169,10 +169,11 @@ namespace FTM.Import
 
                     // close the database again
                     fileDatabase.Close();
+                    result = true;
                 }
             }
 
-            // result is never set to true, so every path returns false, even after a full copy.
+            // result is only set to true after a full copy; every other path returns false.
             return result;
         }
 
