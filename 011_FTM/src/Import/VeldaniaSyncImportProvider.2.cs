@@ -71,10 +71,11 @@ namespace FTM.Import
                        
                     }
                 }
-                // Unlike facts, a citation with a null AmtId is not filtered and would make
-                // ContainsKey throw.
+                // As with facts, citations without an AmtId are not mapped.
                 foreach (Citation citation in pPerson.Citations)
                 {
+                    if (string.IsNullOrEmpty(citation.AmtId))
+                        continue;
                     if(matchedCitesDic.ContainsKey(citation.AmtId))
                     {
                         SyncLog.AddLogEntry("Dictionary already contains items with AmtId " + citation.AmtId);
@@ -96,13 +97,13 @@ namespace FTM.Import
                     // is already the preferred file.
                     if (!string.IsNullOrEmpty(artifactFTMID) && int.TryParse(artifactFTMID, out ftmIdVal) && dbPerson.PreferredMediaFileId != ftmIdVal)
                     {	
-                        // if the preferred has already been set then skip
-                        if (!(dbPerson.PreferredMediaFileId != 0 && medLink != null && (!this._isIncrementalSync || pPerson.ImageIdDateStamp.Ticks <= medLink.UpdateDate.Ticks)))
+                        IDbMediaFile dbMediaFile = this._ftmDatabase.DbMediaFileManager.Get(ftmIdVal);
+                        // if the preferred has already been set, or the local file is gone, then skip
+                        if (dbMediaFile != null && !(dbPerson.PreferredMediaFileId != 0 && medLink != null && (!this._isIncrementalSync || pPerson.ImageIdDateStamp.Ticks <= medLink.UpdateDate.Ticks)))
                         {	
                             dbPerson.PreferredMediaFileId = ftmIdVal;
                             dbPerson.Save();
                             SendUpPreferredPhoto(dbPerson, pPerson.ImageId, ftmIdVal);
-                            IDbMediaFile dbMediaFile = this._ftmDatabase.DbMediaFileManager.Get(ftmIdVal);
                             // The person gets a link to the file before it can serve as a
                             // preferred photo shown with them; a duplicate link is avoided.
                             if (this.FtmDatabase.DbMediaLinkManager.GetMediaLink(dbMediaFile.ID, dbPerson) == null)
