@@ -80,7 +80,7 @@ namespace FTM.Charting.Shared.Drawing {
 
 			// The parallel test must come first. Only when both numerators are also zero do the
 			// lines overlap.
-			if(commonDenominator == 0f && ua != ub) {
+			if(commonDenominator == 0f && (ua != 0f || ub != 0f)) {
 				throw new ParallelLineException("Lines are parallel");
 			}
 			else if(commonDenominator == 0f && ua == ub && ua == 0) {
@@ -324,7 +324,7 @@ namespace FTM.Charting.Shared.Drawing {
 				-
 				(lineB.B.X - lineB.A.X) * (lineA.B.Y - lineA.A.Y);
 
-			if (commonDenominator == 0 && ua != ub) {
+			if (commonDenominator == 0 && (ua != 0 || ub != 0)) {
 				throw new ParallelLineException("Lines are parallel");
 			}
 			else if (commonDenominator == 0 && ua == ub && ua == 0) {
