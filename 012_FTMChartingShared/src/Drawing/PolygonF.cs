@@ -54,10 +54,10 @@ namespace FTM.Charting.Shared.Drawing
 
 			if (_verices.Any())
 			{
-				int i = 0;
-				// Only consecutive vertex pairs are tested; the last-to-first edge is tested only
-				// when the first point is repeated at the end.
-				for (int j = 1; j < _verices.Count;)
+				int i = _verices.Count - 1;
+				// Consecutive vertex pairs are tested, starting with the last-to-first edge; a
+				// repeated first point gives a degenerate closing edge that never flips the result.
+				for (int j = 0; j < _verices.Count;)
 				{
 					PointF j1;
 					PointF i1;
@@ -70,7 +70,7 @@ namespace FTM.Charting.Shared.Drawing
 						 (point.X < (i1.X - j1.X)*(point.Y - j1.Y)/(i1.Y - j1.Y) + j1.X))
 						returnValue = !returnValue;
 
-					// i trails j by one, so each pass tests edge [j-1, j].
+					// i trails j, so each pass tests edge [i, j], beginning with [Count-1, 0].
 					i = j++;
 				}
 			}
