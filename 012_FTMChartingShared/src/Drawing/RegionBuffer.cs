@@ -117,6 +117,7 @@ namespace FTM.Charting.Shared.Drawing {
 
 							var processedFigures = IntersectLines(processedLines, j + 1);
 							if(processedFigures == null || !processedFigures.Any()) {
+								excluded = true;
 								break;
 							}
 
