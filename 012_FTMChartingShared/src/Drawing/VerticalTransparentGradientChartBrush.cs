@@ -49,11 +49,12 @@ namespace FTM.Charting.Shared.Drawing
 			// brush belongs to the caller.
 			var brush = this.ToBaseGradientBrush();
 
-			if (this.Blend != null)
+			if (this.Blend != null && this.Blend.Factors != null)
 			{
-				brush.Blend = new System.Drawing.Drawing2D.Blend();
-				brush.Blend.Factors = this.Blend.Factors;
-				brush.Blend.Positions = this.Blend.Positions;
+				var blend = new System.Drawing.Drawing2D.Blend();
+				blend.Factors = this.Blend.Factors;
+				blend.Positions = this.Blend.Positions;
+				brush.Blend = blend;
 			}
 			return brush;
 		}
