@@ -348,7 +348,7 @@ namespace FTM.Charting.Shared.Gadgets
 			// A new Matrix is built on every call. It is IDisposable, so the caller owns it. It
 			// applies the same offset as MapMyContentSpaceToMySpace.
 			System.Drawing.Drawing2D.Matrix matrix = new System.Drawing.Drawing2D.Matrix();
-			matrix.Translate(contentGadget.X - origin.X, contentGadget.Y - origin.Y);
+			matrix.Translate(contentGadget.X - contentGadget.OriginX, contentGadget.Y - contentGadget.OriginY);
 			return matrix;
 		}
 
