@@ -224,6 +224,7 @@ namespace FTM.Charting.Shared.Utilities
                 if (-1 != lIndex)
                 {
                     int rIndex = rtb.Text.IndexOf(rightDelimiter, lIndex);
+                    if (-1 == rIndex) { break; }
                     
                     string name = rtb.Text.Substring(lIndex + leftDelimiter.Length, rIndex - (lIndex + leftDelimiter.Length));                    
                     // A right-to-left name takes otherLettersFont throughout, with no first-letter
