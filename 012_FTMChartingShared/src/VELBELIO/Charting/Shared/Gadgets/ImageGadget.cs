@@ -138,6 +138,7 @@ namespace FTM.Charting.Shared.Gadgets
 			// The using statement captures the image held before Setup runs, so the previous image
 			// is disposed only after Setup has replaced it.
 			using (image)
+			using (masterImage)
 			{
 				Setup(masterImage, metaData, imageName);
 			}
@@ -514,7 +515,7 @@ namespace FTM.Charting.Shared.Gadgets
 			if(extraWidth != 0 || extraHeight != 0)
 			{
 				float finalMod = 1;
-				if(extraWidth < extraHeight)
+				if((extraWidth/destRect.Width) < (extraHeight/destRect.Height))
 				{
 					finalMod = (float)(1 + (extraWidth/destRect.Width));
 				}
