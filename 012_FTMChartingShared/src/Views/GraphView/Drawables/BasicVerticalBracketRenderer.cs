@@ -112,6 +112,9 @@ namespace FTM.Charting.Shared.Views.GraphView.Drawables {
 					// Falls back to black when the configured name cannot be converted.
 					try {
 						penColor = Color.FromName(chartOptions.PedigreeLineColor);
+						if (!penColor.IsKnownColor) {
+							penColor = Color.Black;
+						}
 					}
 					catch {
 					}
