@@ -1899,10 +1899,15 @@ namespace FTM.Charting.Shared.Views.Person
 				// A rotated view is hit-tested against the rotated outline, not its axis-aligned
 				// bounds.
 				Region region		= GraphicsUtils.GetBoundingRegion(bounds, angle);
+				Graphics graphics	= graphicsGenerator.CreateAndSetupGraphics();
 				
-				if ( region.IsVisible(point, graphicsGenerator.CreateAndSetupGraphics()) ) 
+				using ( region )
+				using ( graphics )
 				{
-					hit		= true;
+					if ( region.IsVisible(point, graphics) ) 
+					{
+						hit		= true;
+					}
 				}
 			}
 			
