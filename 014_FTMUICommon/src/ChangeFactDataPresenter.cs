@@ -180,6 +180,9 @@ namespace FTM.UI.Common {
 													}
 													f.Place = place;
 												}
+												else {
+													placeStr = desc;
+												}
 											}
 											else {
 												f.Place = null;
@@ -282,10 +285,10 @@ namespace FTM.UI.Common {
 												prevPref.IsPreferred = true;
 												prevPref.Save();
 											}
-											if( dp != null ) {
+											if( dp != null && df.IsPreferred ) {
 												dp.SetFactPreferred( prevPref );
 											}
-											else {
+											else if( df.IsPreferred ) {
 												if( per1 != null ) {
 													per1.SetFactPreferred( prevPref );
 												}
