@@ -126,7 +126,7 @@ namespace FTM.UI.Common
 				{
 					// A custom colour replaces the first entry, taking the place of Transparent or
 					// White.
-					colorArray[0] = currentColor;
+					colorArray[0] = _cc.ConvertToString(currentColor);
 					i = 0;
 				}
             	// Suppresses the change handler so the programmatic selection does not convert the
