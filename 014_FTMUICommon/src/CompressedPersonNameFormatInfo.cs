@@ -146,7 +146,7 @@ namespace FTM.UI.Common
                 // The width checked on each pass is that of prefix, which is built from lastName.
                 size = TextRenderer.MeasureText(prefix, _font);
             }
-            return stringOutput;
+            return prefix;
         }
     }
 }
