@@ -136,15 +136,15 @@ namespace FTM.UI.Common
                 // compress the string down as much as possible while we're still too long.
                 if( _format == "LFM" )
                 {
-                    // The fit is measured on text, which uses the shortened family name, while s
-                    // keeps the full family name; the caller always receives s.
+                    // The fit is measured on text, and s is built from the same shortened family
+                    // name; the caller always receives s.
                     text = ( tmpFamiliyName + ", " + givenName + " " + suffix ).Trim();
-                    s = ( familyName + ", " + givenName + " " + suffix ).Trim();
+                    s = ( tmpFamiliyName + ", " + givenName + " " + suffix ).Trim();
                 }
                 else
                 {
                     text = ( givenName + " " + tmpFamiliyName + " " + suffix ).Trim();
-                    s = ( givenName + " " + familyName + " " + suffix ).Trim();
+                    s = ( givenName + " " + tmpFamiliyName + " " + suffix ).Trim();
                 }
 
                 // Removes the double spaces left by empty parts so the measured text matches what
