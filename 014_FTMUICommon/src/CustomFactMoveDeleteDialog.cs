@@ -63,8 +63,11 @@ namespace FTM.UI.Common
                 }
             }
 
-            // If no compatible type was added, setting index 0 throws.
-            cbxFactType.SelectedIndex = 0;
+            // With no compatible type there is nothing to select, so no move is offered.
+            if (cbxFactType.Items.Count > 0)
+                cbxFactType.SelectedIndex = 0;
+            else
+                rbtnChange.Enabled = false;
             helpProvider.HelpNamespace = Utils.GetHelpFilePath();
         }
 
