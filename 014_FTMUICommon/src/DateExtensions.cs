@@ -60,7 +60,8 @@ namespace FTM.UI.Common
 
         /// <summary>
         /// Parses typed date text. Returns null for null or empty text and for the parse errors
-        /// listed below. Any other parse error is rethrown to the caller.
+        /// listed below, except where the double-date setting supplies a date. Any other parse
+        /// error is rethrown to the caller.
         /// </summary>
         static public IDate ValidateDate(this string s)
         {
@@ -98,11 +99,11 @@ namespace FTM.UI.Common
                                 case DateAuthority.DoubleDate.Prompt:
                                     break;
                                 case DateAuthority.DoubleDate.Single:
-                                    Date.CreateInstance(e.FirstDate, e.SecondDate);
+                                    d = Date.CreateInstance(e.FirstDate, e.SecondDate);
                                     break;
                                 case DateAuthority.DoubleDate.Double:
                                     Date d1 = Date.CreateInstance(e.FirstDate, e.SecondDate);
-                                    ToDoubleDate(d1 as SDNDate);
+                                    d = ToDoubleDate(d1 as SDNDate);
                                     break;
                             }
                             break;
@@ -123,8 +124,8 @@ namespace FTM.UI.Common
                             // trace.
                             throw;
                     }
-                    // Leaves the loop with d still null, so a handled parse error reaches the
-                    // caller as null.
+                    // Leaves the loop; unless the double-date setting supplied a date, d is still
+                    // null, so a handled parse error reaches the caller as null.
                     break;
                 }
             }
