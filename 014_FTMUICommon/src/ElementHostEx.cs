@@ -34,11 +34,12 @@ namespace FTM.UI.Common
         #region Event Handlers
 
         /// <summary>
-        /// Always sizes itself to its form's client area, ignoring proposedSize.
+        /// Sizes itself to its form's client area, ignoring proposedSize, once it is on a form.
         /// </summary>
         public override Size GetPreferredSize(Size proposedSize)
         {
-            return this.FindForm().ClientSize;
+            var form = this.FindForm();
+            return form != null ? form.ClientSize : base.GetPreferredSize(proposedSize);
         }
 
         protected override void OnResize(EventArgs e)
