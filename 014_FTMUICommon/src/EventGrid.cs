@@ -454,6 +454,7 @@ namespace FTM.UI.Common
             {
                 IPerson person = factContainer as IPerson;
                 listEventGrid.Groups.Clear();
+                listEventGrid.ShowGroups = true;
                 ListViewGroup tmplvg = listEventGrid.Groups.Add("PersInfo", GlobalStrings.PersonalInformation);
                 tmplvg.Tag = person;
                 tmplvg = listEventGrid.Groups.Add("IndFact", GlobalStrings.IndividualFacts);
@@ -492,8 +493,9 @@ namespace FTM.UI.Common
             }
             else
             {
-                // Groups are hidden for non-person containers and are not cleared here.
+                // Groups are hidden and cleared for non-person containers.
                 listEventGrid.ShowGroups = false;
+                listEventGrid.Groups.Clear();
             }
         }
 
@@ -865,6 +867,7 @@ namespace FTM.UI.Common
         }
 
         Point? oldPoint = null;
+        private ToolTip _toolTip;
         private void listEventGrid_MouseMove(object sender, MouseEventArgs e)
         {
             // Repeated MouseMove events at the same screen position are ignored, so a resting
@@ -884,9 +887,13 @@ namespace FTM.UI.Common
                 return;
             }
             
-            ToolTip toolTip = new ToolTip();
-            toolTip.Popup += ToolTip_Popup;
-            toolTip.Show(toolTipText, listEventGrid);
+            if (_toolTip == null)
+            {
+                _toolTip = new ToolTip();
+                _toolTip.Popup += ToolTip_Popup;
+                Disposed += (s, a) => _toolTip.Dispose();
+            }
+            _toolTip.Show(toolTipText, listEventGrid);
         }
         private void ToolTip_Popup(object sender, PopupEventArgs e)
         {
