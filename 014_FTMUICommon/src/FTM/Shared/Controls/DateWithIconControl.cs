@@ -260,7 +260,7 @@ namespace FTM.Shared.Controls
 
             //Now handle the first date
             int nFirstYear = 0;
-            bool bResolvedFirst = GetYearForAmbiguous(firstYear, decision, out nFirstYear);
+            bool bResolvedFirst = !string.IsNullOrEmpty(firstYear) && GetYearForAmbiguous(firstYear, decision, out nFirstYear);
             uint? firstDt = _parseError.FirstDate;
             // FirstDate is assumed to be present for ambiguous-year errors.
             Date first = TaldaTor.Shared.Date.CreateInstance(firstDt.Value);
