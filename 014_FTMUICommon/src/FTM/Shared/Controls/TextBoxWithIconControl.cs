@@ -44,8 +44,8 @@ namespace FTM.Shared.Controls
 
         protected virtual void HideIcon(bool force)
         {
-            // Proceeds when forced, when narrowed, or when AlwaysShowIcon is set.
-            if (!_alwaysShowIcon && !_wideText && !force) return;
+            // Proceeds when forced, or when narrowed and AlwaysShowIcon is not set.
+            if (!force && (_alwaysShowIcon || !_wideText)) return;
 
             textBox.Size = new Size((btnIcon.Location.X + btnIcon.Width) - textBox.Location.X, textBox.Size.Height);
             // The widened box now overlaps the button, so it is raised to draw on top.
