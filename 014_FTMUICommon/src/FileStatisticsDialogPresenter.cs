@@ -62,6 +62,8 @@ namespace FTM.UI.Common
 				var token = _fileInfoTokenSource.Token;
 				Task.Factory.StartNew(() =>
 				{
+					try
+					{
 					Task.WaitAll(
 						Task.Factory.StartNew(() =>
 						{
@@ -123,10 +125,14 @@ namespace FTM.UI.Common
 							this.View.LoadFileStatistics();
 						}, TaskCreationOptions.AttachedToParent)
 					);
+					}
+					finally
+					{
 					this.View.FinalizeStatistics();
 
 					FTM.Data.DB.DateExtensions.ClearDateHash();
                     (_dbManager.People as ICaching)?.FlushCache(FlushOption.FlushDisplay);
+					}
 				}, token);
 			}
 		}
@@ -137,6 +143,7 @@ namespace FTM.UI.Common
 
 		public void Activating(string fileName)
 		{
+			_fileInfoTokenSource = new CancellationTokenSource();
 			_currentFtmFile = fileName;
 
 			_personCount = -1;
