@@ -66,7 +66,7 @@ namespace FTM.UI.Common
                 if (_useWildCards != value)
                 {
                     _useWildCards = value;
-                    OnPropertyChanged("UseWildCards");
+                    OnPropertyChanged("UseWildcards");
                     // Mirror of FindWholeWordsOnly, so enabling wildcards clears whole-word
                     // matching.
                     if (value)
