@@ -125,10 +125,11 @@ namespace FTM.UI.Common
 
 			const string StartEndTag = "<span class='highlight'>{0}</span>";
 			Match match = _matches[_matchIndex];
-			whatFound = ReplaceText(match, _fieldText, String.Format(StartEndTag, HttpUtility.HtmlEncode(match.Value)));
+			string before = HttpUtility.HtmlEncode(_fieldText.Substring(0, match.Index));
+			whatFound = before + String.Format(StartEndTag, HttpUtility.HtmlEncode(match.Value)) + HttpUtility.HtmlEncode(_fieldText.Substring(match.Index + match.Length));
 			// The offset of the match inside the highlighted text adds the tag length minus the
 			// three characters of "{0}".
-			var centerWordIndex = _matches[_matchIndex].Index + StartEndTag.Length - 3;
+			var centerWordIndex = before.Length + StartEndTag.Length - 3;
 			whatFound = ShortenString(whatFound, centerWordIndex);
 			return String.Format("<b>{0}:</b><br>{1}", GlobalStrings.MediaLabel, whatFound);
 		}
