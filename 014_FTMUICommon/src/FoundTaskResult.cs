@@ -72,11 +72,12 @@ namespace FTM.UI.Common
 
 			const string StartEndTag = "<span class='highlight'>{0}</span>";
 			Match match = _matches[_matchIndex];
-			whatFound = ReplaceText(match, _result.Text, String.Format(StartEndTag, HttpUtility.HtmlEncode(match.Value)));
+			string before = HttpUtility.HtmlEncode(_result.Text.Substring(0, match.Index));
+			whatFound = before + String.Format(StartEndTag, HttpUtility.HtmlEncode(match.Value)) + HttpUtility.HtmlEncode(_result.Text.Substring(match.Index + match.Length));
 
 			// The offset adds the length of the opening tag, which is the template length minus
 			// "{0}".
-			var centerWordIndex = _matches[_matchIndex].Index + StartEndTag.Length - 3;
+			var centerWordIndex = before.Length + StartEndTag.Length - 3;
 			whatFound = ShortenString(whatFound, centerWordIndex);
 			return String.Format("<b>{0}:</b><br>{1}", GlobalStrings.Task, whatFound);
 		}
