@@ -113,7 +113,7 @@ namespace FTM.UI.Common
 			get { return _showFamilySearch; }
 			set
 			{
-				_showFamilySearch = false;
+				_showFamilySearch = value;
 				SizeControls();
 			}
 		}
@@ -925,7 +925,7 @@ namespace FTM.UI.Common
 		{
 			var person = e.Data as IPerson;
 			// Updates for anyone other than the selected person are ignored.
-			if (person == null || _selectedPerson.ID != person.ID)
+			if (person == null || _selectedPerson == null || _selectedPerson.ID != person.ID)
 				return;
 
 			RefreshOrdinances();
@@ -947,7 +947,7 @@ namespace FTM.UI.Common
 		public void OnFamilySearchErrorAddingPerson(object sender, EventArgs<IFamilySearchPerson> e)
 		{
 			var person = e.Data as IPerson;
-			if (person == null || _selectedPerson.ID != person.ID)
+			if (person == null || _selectedPerson == null || _selectedPerson.ID != person.ID)
 				return;
 
 			MessageBox.Show(string.Format(GlobalStrings.FamilySearchPersonNoAddedMessage, person.Name.ToString()), string.Format(GlobalStrings.FamilySearchPersonNoAddedCaption, person.Name.ToString()), MessageBoxButtons.OK, MessageBoxIcon.Warning);
