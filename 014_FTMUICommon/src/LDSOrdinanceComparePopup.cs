@@ -306,7 +306,7 @@ namespace FTM.UI.Common
                         .ContinueWith(loginTask => 
                         {
                             // if the user is successfully logged in, update any open panels and request ordinances
-                            if (loginTask.Result)
+                            if (loginTask.Status == TaskStatus.RanToCompletion && loginTask.Result)
                             {
                                 // notify any form waiting to process the person connected
                                 FamilySearchStatusUpdated.Raise(this, new EventArgs<IFamilySearchPerson>(_fsPerson));
@@ -345,7 +345,7 @@ namespace FTM.UI.Common
                 catch
                 {
                     // This catch only sees exceptions thrown while starting the login. A failure
-                    // inside the login task surfaces in the continuation at loginTask.Result
+                    // inside the login task surfaces in the continuation as a failed login
                     // instead.
                     loginTokenSource.Cancel();
                     Close();
