@@ -46,7 +46,7 @@ namespace FTM.UI.Common
         {
             using (SolidBrush brush = new SolidBrush(this.ForeColor))
             {
-                Rectangle clip = new Rectangle(Point.Empty, e.ClipRectangle.Size);
+                Rectangle clip = this.ClientRectangle;
                 Rectangle rect;
                 // Half the weight, rounded up, is used to centre the line. For weight 3 in a
                 // 10-pixel-tall area, half is 2 and the line covers rows 3 to 5.
