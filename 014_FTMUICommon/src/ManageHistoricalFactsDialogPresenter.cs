@@ -72,12 +72,13 @@ namespace FTM.UI.Common
 
         internal void UpdateEvent(int index, IFact fact)
         {
-            // Reloads first, so index is read against the stored events in the current sort order,
-            // and the old title names the event to edit.
-            RefreshEventList();
-            fsa.EditEvent(((HistoricalFact)_events[index]).Title, (HistoricalFact)fact);
+            // index is read against the displayed cached list, and the old title names the event
+            // to edit; the list is reloaded and re-sorted afterwards.
+            string oldTitle = ((HistoricalFact)Events[index]).Title;
+            fsa.EditEvent(oldTitle, (HistoricalFact)fact);
             fsa.SaveDocument();
             _events[index] = fact;
+            RefreshEventList();
         }
 
         internal void SortList(int column, bool reverse)
