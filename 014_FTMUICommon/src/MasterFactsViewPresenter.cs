@@ -147,7 +147,12 @@ namespace FTM.UI.Common
             {
                 // The stored person is read again from the data service by ID on each access, so
                 // the result reflects current data rather than the cached state object.
-                return this.WorkItem.Services.Get<IDataService>().People.Get((int)((IPerson)this.WorkItem.RootWorkItem.State["SelectedPerson"]).ID);
+                IPerson selected = this.WorkItem.RootWorkItem.State["SelectedPerson"] as IPerson;
+                if (selected == null)
+                {
+                    return null;
+                }
+                return this.WorkItem.Services.Get<IDataService>().People.Get((int)selected.ID);
             }
         }
     }
