@@ -179,7 +179,7 @@ namespace FTM.UI.Common
       }
 
       // Find and select the last person that was linked
-      if (_sortedPeopleList?.Count != 0)
+      if ((_sortedPeopleList?.Count ?? 0) != 0)
       {
         int index = 0;
         IPerson personLastLinked = _presenter.LastPersonLinked;
@@ -460,7 +460,7 @@ namespace FTM.UI.Common
           // fact selection replaces the person as the container.
           MediaContainer = _sortedPeopleList[lstPeople.SelectedIndices[0]] as IMediaContainer;
           if (!rbtnLinkOnly.Checked)
-            MediaContainer = lstFacts.SelectedItems[0].Tag as IMediaContainer;
+            MediaContainer = 0 < lstFacts.SelectedItems.Count ? lstFacts.SelectedItems[0].Tag as IMediaContainer : null;
         }
       }
     } // btnOK_Click
