@@ -342,13 +342,10 @@ namespace FTM.UI.Common
 		protected override void OnMouseUp(MouseEventArgs e)
 		{
 			base.OnMouseUp(e);
-			// This only resets a state that is not Pressed; a Pressed state stays as it is after
-			// release.
-			if(PushButtonState.Pressed != _state )
-			{
-				_state = PushButtonState.Normal;
-				this.Invalidate();
-			}
+			// On release the state returns to hover if the pointer is still over the button, else
+			// to normal.
+			_state = this.ClientRectangle.Contains(e.Location) ? PushButtonState.Hot : PushButtonState.Normal;
+			this.Invalidate();
 			
 		}
 		#endregion
