@@ -252,6 +252,26 @@ namespace FTM.Tests
             Assert.Equal(new[] { "c2" }, family.GroupContacts.Select(c => c.ProviderID));
         }
 
+        // P93, address book: contact folders on a second result page (the folder list's next
+        // link) are listed too, with their contacts.
+        [Fact]
+        public async Task AddressBookListsTheFoldersOfEveryPage()
+        {
+            var server = new GraphServer();
+            server.Answers["/v1.0/me/contacts"] = "{\"value\":[]}";
+            server.Answers["/v1.0/me/contactFolders"] = "{\"value\":[{\"id\":\"f1\",\"displayName\":\"Family\"}]," +
+                "\"@odata.nextLink\":\"https://graph.microsoft.com/v1.0/me/contactFolders/page2\"}";
+            server.Answers["/v1.0/me/contactFolders/page2"] = "{\"value\":[{\"id\":\"f2\",\"displayName\":\"Work\"}]}";
+            server.Answers["/v1.0/me/contactFolders/f1/contacts"] = "{\"value\":[{\"id\":\"c1\",\"displayName\":\"Ann Lee\"}]}";
+            server.Answers["/v1.0/me/contactFolders/f2/contacts"] = "{\"value\":[{\"id\":\"c2\",\"displayName\":\"Bob Lee\"}]}";
+            var client = new GraphServiceClient(new HttpClient(server), new AnonymousAuthenticationProvider());
+
+            var list = typeof(OutlookNewContactsService).GetMethod("ListContactsAsync", BindingFlags.NonPublic | BindingFlags.Static);
+            var items = await (Task<List<IContactItem>>)list.Invoke(null, new object[] { client, null, 30 });
+
+            Assert.Equal(new[] { "c1", "f1", "c2", "f2" }, items.Select(i => i.ProviderID));
+        }
+
         /// <summary>
         /// Answers Graph requests by path; a path it doesn't know (a contact's photo) is not found.
         /// </summary>
