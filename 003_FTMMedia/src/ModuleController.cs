@@ -630,9 +630,10 @@ namespace FTM.Media
                     }
                 }
 
-                // The clipboard is cleared here, but MediaDragDropItems is left in root state as
-                // it was after the removals above.
+                // The clipboard and MediaDragDropItems are both cleared here, so the next paste
+                // reads the clipboard again.
                 Clipboard.Clear();
+                WorkItem.RootWorkItem.State["MediaDragDropItems"] = null;
                 return;
             }
 

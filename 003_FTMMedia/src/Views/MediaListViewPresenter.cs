@@ -704,8 +704,8 @@ namespace FTM.Media.Views
         {
             WorkItem workItem = ((WorkItemActivationService)WorkItem.Services.Get<IWorkItemActivationService>()).ActiveWorkItem;
             // The drag-drop items are saved before the paste. When there is no container, they are
-            // hidden from the paste command. Afterwards they are put back so a later paste still
-            // finds them. If nothing was saved, the key is not restored.
+            // hidden from the paste command and put back afterwards, so a later paste still finds
+            // them. Pasted onto a container, they are used up (the paste command clears them).
             object State = workItem.RootWorkItem.State["MediaDragDropItems"];
             using (new VolatileState(workItem.State))
             {
@@ -716,7 +716,7 @@ namespace FTM.Media.Views
                 workItem.State["SelectedMediaContainer"] = MediaContainer;
                 workItem.Commands["MediaPasteMedia"].Execute();
             }
-            if (State != null)
+            if (State != null && MediaContainer == null)
             {
                 workItem.RootWorkItem.State["MediaDragDropItems"] = State;
             }
