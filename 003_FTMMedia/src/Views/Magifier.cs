@@ -96,10 +96,11 @@ namespace FTM.Media.Views
         }
         public void Magnifier_MouseDown(Object sender, MouseEventArgs e)
         {
-            MouseLeft = Control.MousePosition.X;
-            MouseTop = Control.MousePosition.Y;
-            this.Left = e.X - this.Width / 2;
-            this.Top = e.Y - this.Height / 2;
+            Point sourcePoint = parentPictureBox.PointToClient(Control.MousePosition);
+            MouseLeft = sourcePoint.X;
+            MouseTop = sourcePoint.Y;
+            this.Left += e.X - this.Width / 2;
+            this.Top += e.Y - this.Height / 2;
             isMouseDown = true;
             this.Visible = true;
         }
