@@ -197,6 +197,21 @@ namespace FTM.Tests
             Assert.Equal("older deed", File.ReadAllText(used));
         }
 
+        // With copying set off (and no earlier choice to copy), the file is handed back where it is
+        // and nothing is copied into the media folder.
+        [Fact]
+        public void FileIsNotCopiedWhenTheSettingSaysDoNotCopy()
+        {
+            var dm = Open(true);
+            string file = MediaFile("deed.txt");
+            ControlledWorkItem<CopyMediaController> workItem = null;
+            WithCopySetting(CopyMediaFilesWarning.DontCopy, false, () =>
+                workItem = RunCommand<CopyMediaController>(dm, new Dictionary<string, object> { ["SelectedMediaFiles"] = new List<string> { file } }));
+
+            Assert.Equal(new[] { file }, (IList<string>)workItem.State["SelectedMediaFiles"]);
+            Assert.False(File.Exists(Path.Combine(dm.MediaDirectory, "deed.txt")));
+        }
+
         // P60 link: media already in the tree, linked to a person through the link command's
         // controller; the selection afterwards holds the items linked.
         [Fact]
