@@ -53,7 +53,7 @@ namespace FTM.SQLiteCustomFunctions
             {
                 id = Convert.ToInt64(args[index + 1]);
             }
-            catch (FormatException)
+            catch (Exception ex) when (ex is FormatException || ex is InvalidCastException)
             {
                 //intentionally ignored
             }
@@ -260,7 +260,7 @@ namespace FTM.SQLiteCustomFunctions
             {
                 id = Convert.ToInt64(args[index + 1]);
             }
-            catch (FormatException)
+            catch (Exception ex) when (ex is FormatException || ex is InvalidCastException)
             {
                 //intentionally ignored
             }

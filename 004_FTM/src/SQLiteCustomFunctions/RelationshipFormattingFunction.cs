@@ -49,7 +49,7 @@ namespace FTM.SQLiteCustomFunctions
             {
                 id = Convert.ToInt64(args[index + 1]);
             }
-            catch (FormatException)
+            catch (Exception ex) when (ex is FormatException || ex is InvalidCastException)
             {
                 //intentionally ignored
             }

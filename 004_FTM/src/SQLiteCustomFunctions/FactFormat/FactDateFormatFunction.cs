@@ -42,7 +42,7 @@ namespace FTM.SQLiteCustomFunctions.FactFormat
             {
                 id = Convert.ToInt64(args[1]);
             }
-            catch (FormatException)
+            catch (Exception ex) when (ex is FormatException || ex is InvalidCastException)
             {
                 //intentionally ignored
             }

@@ -76,7 +76,7 @@ namespace FTM.SQLiteCustomFunctions.FactFormat
             // [ftm_fact].[ID]
             long? fid = null;
             try { fid = Convert.ToInt64(args[1]); }
-            catch (FormatException) { }
+            catch (Exception ex) when (ex is FormatException || ex is InvalidCastException) { }
 
             // The parameter object remembers only the last fact ID and its result. A repeat call
             // for the same row returns that result before any other argument is read. Each GUID
@@ -151,7 +151,7 @@ namespace FTM.SQLiteCustomFunctions.FactFormat
             // [ftm_fact].[ID]
             long? fid = null;
             try { fid = Convert.ToInt64(args[1]); }
-            catch (FormatException) { }
+            catch (Exception ex) when (ex is FormatException || ex is InvalidCastException) { }
 
             if (fid != null && fid == functionParameter.LastProccessedID)
             {
@@ -238,7 +238,7 @@ namespace FTM.SQLiteCustomFunctions.FactFormat
             // [ftm_fact].[ID]
             long? fid = null;
             try { fid = Convert.ToInt64(args[1]); }
-            catch (FormatException) { }
+            catch (Exception ex) when (ex is FormatException || ex is InvalidCastException) { }
 
             if (fid != null && fid == functionParameter.LastProccessedID)
             {
@@ -323,7 +323,7 @@ namespace FTM.SQLiteCustomFunctions.FactFormat
             // [ftm_fact].[ID]
             long? fid = null;
             try { fid = Convert.ToInt64(args[1]); }
-            catch (FormatException) { }
+            catch (Exception ex) when (ex is FormatException || ex is InvalidCastException) { }
 
             if (fid != null && fid == functionParameter.LastProccessedID)
             {
