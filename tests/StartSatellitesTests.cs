@@ -61,10 +61,10 @@ namespace FTM.Tests
             }
         }
 
-        // P95: the About box fills its labels from the program's strings and assembly, and opens without its hidden
-        // core page (only a double-click in its corner adds that page back).
+        // P95: the About box fills its labels from the program's strings and assembly, and opens with its product and
+        // acknowledgement pages, without its hidden core page (only a double-click in its corner adds that page back).
         [Fact]
-        public void AboutBoxShowsTheProductPageOnly()
+        public void AboutBoxShowsTheProductAndAcknowledgementPages()
         {
             // The built-in address list is read through the string protection, which decodes nothing here: an empty
             // list gives the program's fallback address for every link.
@@ -76,7 +76,7 @@ namespace FTM.Tests
                 using (var about = new FTMAboutBox())
                 {
                     var tabs = (System.Windows.Forms.TabControl)about.Controls.Find("tabControl", true)[0];
-                    Assert.Equal(new[] { "tabProductInfo" }, tabs.TabPages.Cast<System.Windows.Forms.TabPage>().Select(p => p.Name));
+                    Assert.Equal(new[] { "tabProductInfo", "tabAcknowledgements" }, tabs.TabPages.Cast<System.Windows.Forms.TabPage>().Select(p => p.Name));
                     Assert.Equal(string.Format(GlobalStrings.Version, "2024", about.AssemblyVersion), about.Controls.Find("labelVersion", true)[0].Text);
                     Assert.Equal(string.Format(GlobalStrings.AboutBuildText, about.BuildNumber), about.Controls.Find("labelBuild", true)[0].Text);
                     Assert.NotEmpty(about.Controls.Find("textBoxDescription", true)[0].Text);
