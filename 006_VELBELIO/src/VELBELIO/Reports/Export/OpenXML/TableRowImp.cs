@@ -109,7 +109,7 @@ namespace FTM.Reports.Export.OpenXML
                         colspanLeft = colSpans != null ? colSpans[c] : 1;
                         vMerge = new W.VerticalMerge() { Val = W.MergedCellValues.Continue };
                         // Adding up the widths of all columns spanned by this cell.
-                        for (int i = 1; i < colspanLeft; ++i)
+                        for (int i = 1; i < colspanLeft && c + i < numCols; ++i)
                             cellWidthInDxa += this._parent._colIntWidths[c + i];
                     }
                 }
