@@ -77,6 +77,38 @@ namespace FTM.Tests
         }
 
         [Fact]
+        public void CsvCellWithTwoParagraphsIsOneQuotedValue()
+        {
+            var cell = new CellImp();
+            cell.AddParagraph().AddText("Born 1850");
+            cell.AddParagraph().AddText(" in Leeds");
+            var line = new System.Text.StringBuilder();
+
+            cell.Write(line, ",");
+
+            Assert.Equal("\"Born 1850 in Leeds\"", line.ToString());
+        }
+
+        [Fact]
+        public void HtmlExportWritesCssLengthsWithAPointUnderACommaCulture()
+        {
+            var path = Path.Combine(_dir, "list.html");
+            var report = new SmallReport();
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                Assert.True(HTMLExporter.WriteToFile(new HTMLExporter.Options { Path = path, Title = "Smith" }, report, report));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+
+            Assert.Contains("<th style=\" width:416.0px;\">", File.ReadAllText(path));
+        }
+
+        [Fact]
         public void HtmlExportWritesTitleAndTableCells()
         {
             var path = Path.Combine(_dir, "list.html");
