@@ -96,11 +96,11 @@ namespace FTM.Import
 
 				if (!string.IsNullOrEmpty(surnamePrefix))
 				{
-					surname = surnamePrefix + " " + (string.IsNullOrEmpty(Family) ? n.Text : Family);
+					surname = surnamePrefix + " " + (string.IsNullOrEmpty(Family) ? n.FamilyName : Family);
 				}
 				else
 				{
-					surname = string.IsNullOrEmpty(Family) ? n.Text : Family;
+					surname = string.IsNullOrEmpty(Family) ? n.FamilyName : Family;
 				}
 
 				PersonName name2 = new PersonName(Given, surname, Suffix);
