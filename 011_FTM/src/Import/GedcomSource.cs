@@ -144,7 +144,7 @@ namespace FTM.Import
                     if (line.HasXRef && line.NumLines == 1 && line.Lines[0].Tag == "DATA")
                     {
                         GedcomSourceData gsd = new GedcomSourceData(line.Lines[0], provider);
-                        if (gsd.Text.IndexOf(GlobalStrings.DateOfImport) > -1)
+                        if (gsd.Text != null && gsd.Text.IndexOf(GlobalStrings.DateOfImport) > -1)
                         {
                             ProcessSource(line, provider, dbObject);
                             return;
