@@ -171,9 +171,8 @@ namespace FTM.Import
                     base._numRecords++;
 
                     // A version such as "5.5.1" gives Major 5, Minor 5 and Build 1. Text that
-                    // Version cannot parse throws, which closes the reader below.
-                    this.GedcomVersion = String.IsNullOrEmpty(_headerRecord.Gedcom?.version) ? null :
-                                                new Version(_headerRecord.Gedcom?.version);
+                    // Version cannot parse gives no version, as missing text does.
+                    this.GedcomVersion = Version.TryParse(_headerRecord.Gedcom?.version, out Version gedcomVersion) ? gedcomVersion : null;
 
                     if (!this.CheckGedcomVersion(this._headerRecord))
                     {
