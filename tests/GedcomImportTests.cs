@@ -50,6 +50,17 @@ namespace FTM.Tests
             Assert.Equal(new[] { "Jones", "Smith" }, new[] { marriage.Primary, marriage.Secondary }.Select(p => p.Name.FamilyName).OrderBy(n => n));
         }
 
+        [Fact]
+        public void APersonWithoutASexLineKeepsUnknownSexWhenTheNextPersonHasOne()
+        {
+            var dm = Import("0 @I1@ INDI\n1 NAME Ann /Lee/\n0 @I2@ INDI\n1 NAME Bob /Lee/\n1 SEX M\n");
+
+            var sexFacts = dm.People.GetAll().ToDictionary(p => p.Name.GivenName,
+                p => ((IFactContainer)p).Facts.GetAll().Where(f => f.Type.ID == FactTypeID.Sex).Select(f => f.ToString()).ToArray());
+            Assert.Equal(new[] { "Male" }, sexFacts["Bob"]);
+            Assert.DoesNotContain("Male", sexFacts["Ann"]);
+        }
+
         // Rules the reader relies on: CONC joins a value's pieces as they are and CONT starts a new
         // line; an ANSEL file is reread in ANSEL, its marks going on the letter after them; a date
         // the date parser cannot read is kept as the text of the file.
