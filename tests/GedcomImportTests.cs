@@ -85,6 +85,15 @@ namespace FTM.Tests
         }
 
         [Fact]
+        public void ANameWithAGivenNameAndSuffixButNoSurnameLineKeepsItsParts()
+        {
+            var dm = Import("0 @I1@ INDI\n1 NAME John /Smith/ Jr\n2 GIVN John\n2 NSFX Jr\n");
+
+            var name = dm.People.GetAll().Single().Name;
+            Assert.Equal(new[] { "John", "Smith", "Jr" }, new[] { name.GivenName, name.FamilyName, name.NameSuffix });
+        }
+
+        [Fact]
         public void ADateTheParserCannotReadIsKeptAsItsText()
         {
             var dm = Import("0 @I1@ INDI\n1 NAME Ann /Lee/\n1 BIRT\n2 DATE in the spring\n");
