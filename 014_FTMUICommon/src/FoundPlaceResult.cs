@@ -114,7 +114,8 @@ namespace FTM.UI.Common
 		public override string WhatFound()
 		{
 			// Expects a current match to exist; it is called only while matches are set.
-			return string.Format("<b>{0}:</b><br>{1}", GlobalStrings.Place, ReplaceText(_matches[_matchIndex], _displayName, string.Format("<span class='highlight'>{0}</span>", HttpUtility.HtmlEncode(_matches[_matchIndex].Value))));
+			Match match = _matches[_matchIndex];
+			return string.Format("<b>{0}:</b><br>{1}", GlobalStrings.Place, HttpUtility.HtmlEncode(_displayName.Substring(0, match.Index)) + string.Format("<span class='highlight'>{0}</span>", HttpUtility.HtmlEncode(match.Value)) + HttpUtility.HtmlEncode(_displayName.Substring(match.Index + match.Length)));
 		}
 		
 		public override string WhereFound()

@@ -128,7 +128,7 @@ namespace FTM.UI.Common
 				return "";
 
 			Match match = _matches[_matchIndex];
-			whatFound = ReplaceText(match, _fieldText, String.Format("<span class='highlight'>{0}</span>", HttpUtility.HtmlEncode(match.Value)));
+			whatFound = HttpUtility.HtmlEncode(_fieldText.Substring(0, match.Index)) + String.Format("<span class='highlight'>{0}</span>", HttpUtility.HtmlEncode(match.Value)) + HttpUtility.HtmlEncode(_fieldText.Substring(match.Index + match.Length));
 			return String.Format("<b>{0}:</b><br>{1}", GlobalStrings.Repository, whatFound);
 		}
 
