@@ -91,14 +91,7 @@ namespace FTM.Tests
         [Fact]
         public void ManageHistoricalEventsAddsAnEventToTheHistoricalFactsFile()
         {
-            string path = FactServiceAgent._historicalFactsPath;
-            byte[] saved = File.Exists(path) ? File.ReadAllBytes(path) : null;
-            var folder = new DirectoryInfo(Path.GetDirectoryName(path));
-            var made = folder.Exists ? null : folder.Parent.Exists ? folder : folder.Parent;
-            folder.Create();
-            File.WriteAllText(path, "<historicalFacts xmlns=\"urn:schemas-fenbera-com/FTM\"><facts /><categories>"
-                + "<category><title>Disasters</title></category></categories></historicalFacts>");
-            try
+            WithAHistoricalFactsFile(() =>
             {
                 using (var dialog = new ManageHistoricalFactsDialog())
                 {
@@ -120,6 +113,57 @@ namespace FTM.Tests
                 Assert.Equal("Disasters", fact.Category);
                 Assert.Equal(new DateAuthority().ParseDate("12 Mar 1889"), fact.Date);
                 Assert.StartsWith("Johnstown", fact.Place.Name.ToString());
+            });
+        }
+
+        // Manage historical events > Edit: after an edit moves an event in the title order, the
+        // next edit changes the event picked in the list, not the one the reload puts at its row.
+        [Fact]
+        public void ManageHistoricalEventsEditsThePickedEventAfterAnEditReordersThem()
+        {
+            WithAHistoricalFactsFile(() =>
+            {
+                var agent = new FactServiceAgent();
+                agent.GetHistoricalFacts();
+                foreach (string title in new[] { "Blizzard", "Cyclone", "Drought" })
+                    agent.AddEvent((HistoricalFact)agent.SvcHistoricalFactToClientFact(new tHistoricalFact
+                        { title = title, category = new[] { "Disasters" }, date = new tDate { text = new tDateText { Value = "1888" } } }));
+                agent.SaveDocument();
+                using (var dialog = new ManageHistoricalFactsDialog())
+                {
+                    new WorkItem().Items.Add(dialog);
+                    dialog.Show();
+                    var list = Find<ListView>(dialog, "lstEvents");
+                    foreach (var edit in new[] { Tuple.Create("Blizzard", "Zephyr"), Tuple.Create("Cyclone", "Cyclone of 1900") })
+                    {
+                        list.Items.Cast<ListViewItem>().Single(i => i.Text == edit.Item1).Selected = true;
+                        Answering(form => form is AddEditHistoricalFact, form =>
+                        {
+                            Find<TextBox>(form, "txtTitle").Text = edit.Item2;
+                            Find<Button>(form, "btnOK").PerformClick();
+                        }, () => Find<Button>(dialog, "btnEdit").PerformClick());
+                    }
+                }
+
+                Assert.Equal(new[] { "Cyclone of 1900", "Drought", "Zephyr" },
+                    new FactServiceAgent().GetHistoricalFacts().Cast<HistoricalFact>().Select(f => f.Title).OrderBy(t => t, StringComparer.Ordinal));
+            });
+        }
+
+        // Runs the body on a historical facts file that holds one category (Disasters) and no
+        // events, and puts the user's own file back afterwards.
+        static void WithAHistoricalFactsFile(Action body)
+        {
+            string path = FactServiceAgent._historicalFactsPath;
+            byte[] saved = File.Exists(path) ? File.ReadAllBytes(path) : null;
+            var folder = new DirectoryInfo(Path.GetDirectoryName(path));
+            var made = folder.Exists ? null : folder.Parent.Exists ? folder : folder.Parent;
+            folder.Create();
+            File.WriteAllText(path, "<historicalFacts xmlns=\"urn:schemas-fenbera-com/FTM\"><facts /><categories>"
+                + "<category><title>Disasters</title></category></categories></historicalFacts>");
+            try
+            {
+                body();
             }
             finally
             {
