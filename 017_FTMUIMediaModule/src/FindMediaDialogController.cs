@@ -65,7 +65,9 @@ namespace FTM.UI.MediaModule
                 // outlives this work item.
                 if (_findDialog.SelectedMedia != null)
                 {
-                    WorkItem.RootWorkItem.State["LastMediaLinked"] = _findDialog.SelectedMedia;
+                    WorkItem.RootWorkItem.State["LastMediaLinked"] = _findDialog.SelectedMedia.Count > 0
+                        ? _findDialog.SelectedMedia[_findDialog.SelectedMedia.Count - 1]
+                        : null;
                 }
             }
         }
