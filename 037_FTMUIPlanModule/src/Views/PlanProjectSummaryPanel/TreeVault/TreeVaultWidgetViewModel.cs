@@ -1960,12 +1960,12 @@ namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.TreeVault
         }
 
         /// <summary>
-        /// The document id is not compared: every delete notification clears the backup flags and
-        /// shows NotCopied.
+        /// Only the deletion of the open tree's own document clears the backup flags and shows
+        /// NotCopied.
         /// </summary>
         private void CloudSyncService_DocumentsChanged(object sender, (string, CloudDocumentOperation) e)
         {
-            if (e.Item2 == CloudDocumentOperation.Deleted)
+            if (e.Item2 == CloudDocumentOperation.Deleted && FileSyncSmkCloudService?.SyncId == e.Item1)
             {
                 ResetState();
                 TextStatus = TreeVaultTextStatus.NotCopied;
