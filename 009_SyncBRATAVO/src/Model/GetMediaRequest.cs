@@ -96,7 +96,7 @@ namespace Sync.BRATAVO.Model
                 ) && 
                 (
                     this.MediaIds == other.MediaIds ||
-                    this.MediaIds != null &&
+                    this.MediaIds != null && other.MediaIds != null &&
                     this.MediaIds.SequenceEqual(other.MediaIds)
                 );
         }

@@ -87,7 +87,7 @@ namespace Sync.BRATAVO.Model
             return 
                 (
                     this.PersonGids == other.PersonGids ||
-                    this.PersonGids != null &&
+                    this.PersonGids != null && other.PersonGids != null &&
                     this.PersonGids.SequenceEqual(other.PersonGids)
                 ) && 
                 (

@@ -467,12 +467,12 @@ namespace Sync.BRATAVO.Model
             return 
                 (
                     this.FamilyPaths == other.FamilyPaths ||
-                    this.FamilyPaths != null &&
+                    this.FamilyPaths != null && other.FamilyPaths != null &&
                     this.FamilyPaths.SequenceEqual(other.FamilyPaths)
                 ) && 
                 (
                     this.Fields == other.Fields ||
-                    this.Fields != null &&
+                    this.Fields != null && other.Fields != null &&
                     this.Fields.SequenceEqual(other.Fields)
                 ) && 
                 (

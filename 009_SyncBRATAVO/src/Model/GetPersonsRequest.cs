@@ -99,7 +99,7 @@ namespace Sync.BRATAVO.Model
                 ) && 
                 (
                     this.PersonGids == other.PersonGids ||
-                    this.PersonGids != null &&
+                    this.PersonGids != null && other.PersonGids != null &&
                     this.PersonGids.SequenceEqual(other.PersonGids)
                 );
         }

@@ -84,7 +84,7 @@ namespace Sync.BRATAVO.Model
             return 
                 (
                     this.PersonInfos == other.PersonInfos ||
-                    this.PersonInfos != null &&
+                    this.PersonInfos != null && other.PersonInfos != null &&
                     this.PersonInfos.SequenceEqual(other.PersonInfos)
                 );
         }

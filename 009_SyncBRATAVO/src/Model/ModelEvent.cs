@@ -805,7 +805,7 @@ namespace Sync.BRATAVO.Model
           ) && 
           (
               this.Det == other.Det ||
-              this.Det != null &&
+              this.Det != null && other.Det != null &&
               this.Det.SequenceEqual(other.Det)
           ) && 
           (

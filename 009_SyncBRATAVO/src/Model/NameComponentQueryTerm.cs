@@ -99,7 +99,7 @@ namespace Sync.BRATAVO.Model
       return 
           (
               this.Expansions == other.Expansions ||
-              this.Expansions != null &&
+              this.Expansions != null && other.Expansions != null &&
               this.Expansions.SequenceEqual(other.Expansions)
           ) && 
           (

@@ -76,7 +76,7 @@ namespace Sync.BRATAVO.Model
             return 
                 (
                     this.Hints == other.Hints ||
-                    this.Hints != null &&
+                    this.Hints != null && other.Hints != null &&
                     this.Hints.SequenceEqual(other.Hints)
                 );
         }
