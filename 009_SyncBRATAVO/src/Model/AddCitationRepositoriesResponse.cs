@@ -62,7 +62,7 @@ namespace Sync.BRATAVO.Model
         /// <returns>Boolean</returns>
         public bool Equals(AddCitationRepositoriesResponse other)
         {
-            return false;
+            return other != null;
         }
 
         /// <summary>

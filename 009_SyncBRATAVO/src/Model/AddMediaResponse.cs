@@ -60,7 +60,7 @@ namespace Sync.BRATAVO.Model
         /// <returns>Boolean</returns>
         public bool Equals(AddMediaResponse other)
         {
-            return false;
+            return other != null;
         }
 
         /// <summary>

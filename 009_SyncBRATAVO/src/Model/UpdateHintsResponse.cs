@@ -61,7 +61,7 @@ namespace Sync.BRATAVO.Model
         /// <returns>Boolean</returns>
         public bool Equals(UpdateHintsResponse other)
         {
-            return false;
+            return other != null;
         }
 
         /// <summary>

@@ -56,7 +56,7 @@ namespace Sync.BRATAVO.FTMSMKLogger.Model
         /// <returns>Boolean</returns>
         public bool Equals(Error other)
         {
-            return false;
+            return other != null;
         }
 
         /// <summary>
