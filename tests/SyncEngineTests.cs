@@ -56,6 +56,35 @@ namespace FTM.Tests
             }
         }
 
+        // Restoring a backup's sync files (FTMController's restore): the live sync state row becomes
+        // the restore row (Id -1) under the new tree id.
+        [Fact]
+        public void RestoredSyncFilesKeepTheSyncStateAsTheRestoreRow()
+        {
+            string connection = MakeTreeFile(out _);
+            var ftmId = Guid.NewGuid();
+            using (var engine = new SyncEngine(true))
+            {
+                engine.OpenDatabase(connection, ftmId, true);
+                engine.SetSyncState(new FtmSyncState { FtmId = ftmId, TreeId = 42, TreeName = "Lee", LastSync = DateTime.UtcNow }, false);
+            }
+            var newFtmId = Guid.NewGuid();
+
+            Assert.True(SyncEngine.UpdateForSyncFilesRestore(_file, newFtmId));
+
+            using (var conn = new System.Data.SQLite.SQLiteConnection(connection))
+            {
+                conn.Open();
+                var cmd = new System.Data.SQLite.SQLiteCommand("select Id, FtmId from [Sync_State]", conn);
+                using (var reader = cmd.ExecuteReader())
+                {
+                    Assert.True(reader.Read());
+                    Assert.Equal(-1L, reader.GetInt64(0));
+                    Assert.Equal(newFtmId, Guid.Parse(reader.GetValue(1).ToString()));
+                }
+            }
+        }
+
         // Conflicts (P90): a person changed both in the tree and online conflicts on the facts the two
         // sides changed differently; a person changed on one side only gives no conflict.
         [Fact]
