@@ -209,6 +209,31 @@ namespace FTM.Tests
             }
         }
 
+        // P90 download of an online tree through the engine with no tree open (no sync tables): the
+        // download ends at the unreachable server, and its state, for a tree not yet listed, is
+        // returned and kept in the list of synced trees.
+        [Fact]
+        public void DownloadWithNoTreeOpenKeepsTheStateOfATreeNotYetListed()
+        {
+            using (new AtAnUnreachableServer())
+            using (var engine = new FTM.Sync.Manager.SyncManager())
+            {
+                try
+                {
+                    var download = engine.DownloadProject("Lee family", 4205);
+
+                    Assert.Equal(4205, download.State.TreeId);
+                    using (var projects = new FTM.Sync.Shared.SyncProjects(true, true))
+                        Assert.Equal("Lee family", projects.FindProject(4205)?.TreeName);
+                }
+                finally
+                {
+                    using (var projects = new FTM.Sync.Shared.SyncProjects())
+                        projects.RemoveProject(4205);
+                }
+            }
+        }
+
         // P91 FamilySearch match and unmatch through the People module's handlers (the LDS strip,
         // the ordinance window's button, the main window's UnMatchPerson): the match asks for the
         // FamilySearch sign-in, which the stand-in refuses, so nothing is matched; a person matched
