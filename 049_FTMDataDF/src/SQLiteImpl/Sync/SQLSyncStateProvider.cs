@@ -248,10 +248,10 @@ namespace FTM.Data.DF.SQLiteImpl.Sync
                             {
                                 if (reader.Read())
                                 {
-                                    // The value read is thrown away. If column 13 cannot be read
-                                    // as a DateTime this throws, and the method returns false
-                                    // before any update.
-                                    reader.GetDateTime(13);
+                                    // The value read (LastSync) is thrown away. If column 12 cannot
+                                    // be read as a DateTime this throws, and the method returns
+                                    // false before any update.
+                                    reader.GetDateTime(12);
                                     // The reader is closed before the UPDATE runs on the same
                                     // connection.
                                     reader.Close();
