@@ -53,7 +53,7 @@ namespace FTM.SQLiteCustomFunctions
             {
                 id = Convert.ToInt64(args[index + 1]);
             }
-            catch (FormatException)
+            catch (Exception ex) when (ex is FormatException || ex is InvalidCastException)
             {
                 //intentionally ignored
             }
@@ -260,7 +260,7 @@ namespace FTM.SQLiteCustomFunctions
             {
                 id = Convert.ToInt64(args[index + 1]);
             }
-            catch (FormatException)
+            catch (Exception ex) when (ex is FormatException || ex is InvalidCastException)
             {
                 //intentionally ignored
             }
@@ -299,7 +299,7 @@ namespace FTM.SQLiteCustomFunctions
                     try 
                     {
                         // A FormatException aborts with null.
-                        sourceType = Convert.ToInt64(args[sourceTypeIndex + 1]);
+                        sourceType = DBNull.Value.Equals(args[sourceTypeIndex + 1]) ? 0 : Convert.ToInt64(args[sourceTypeIndex + 1]);
                     }
                     catch(FormatException)
                     {
