@@ -12,7 +12,7 @@ namespace FTM.UI.Common
 	[ToolboxItem(false)]
 	public class Panel3D : Panel
 	{
-		private bool _draw3D;
+		private bool _draw3D = true;
 		private bool _gradientFill;
 		private int _width3D = 4;
 		private Color _gradientBegin=FTM.Shared.Settings.Default.ControlLightColor;
@@ -194,9 +194,9 @@ namespace FTM.UI.Common
 					if(bitmap!=null)
 						bitmap.Dispose();
 				}
-				catch(Exception e)
+				catch(Exception)
 				{
-					MessageBox.Show(e.ToString(),"Exception in panel3D.Paint3D()");
+					throw;
 				}
 			}//if(this.Width>0&&this.Height>0)
 		}
