@@ -194,7 +194,7 @@ namespace FTM.UI.Common
                         //Remove any fact already in person facts or union facts but don't show Qualifiers or parent names
                         if (o.ID != (int)FactTypeID.ParentNames && o.ID != (int)FactTypeID.Qualifiers)
                         {
-                            if (ContainersBits.UnionFacts == (ft.Info & ContainersBits.UnionFacts))
+                            if (ContainersBits.PersonalFacts != (ft.Info & ContainersBits.PersonalFacts))
                             {
                                 // Selected facts are matched to the available lists by display
                                 // text, so two fact types with the same ToString text would take
