@@ -158,7 +158,7 @@ namespace FTM.UI.Common
 			EnableButtons(false);
 			if (personListTask == null)
 			{
-				PersonList = null;
+				_personList = null;
 			}
 
 			if (filteredpersonListTask == null)
