@@ -177,8 +177,9 @@ namespace FTM.UI.Common {
 
             if (doTitle && !string.IsNullOrEmpty(parseError.Title)) {
                 fixes.Add(FactTypeID.NodeName_Title, parseError.Title);
-                // This removes every case-sensitive occurrence of the title, not just the first.
-                txt = txt.Replace(parseError.Title, string.Empty);
+                // This removes every case-sensitive occurrence of the title that stands as a whole
+                // word, not just the first.
+                txt = Regex.Replace(txt, @"(?<!\w)" + Regex.Escape(parseError.Title) + @"(?!\w)", string.Empty);
             }
 
             return fixes;
