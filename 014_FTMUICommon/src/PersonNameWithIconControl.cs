@@ -736,7 +736,7 @@ namespace FTM.UI.Common
                     }
                     else // those weren't fixed ... reparse it
                     {
-                        textBox.Text = f.PersonName.ToString();
+                        textBox.Text = (f.PersonName == null) ? "" : f.PersonName.ToString();
                         TextChangedHandler();
                     }
                 }
