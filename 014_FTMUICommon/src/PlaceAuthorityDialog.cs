@@ -138,7 +138,10 @@ namespace FTM.UI.Common
             if (pauth.Initialized)
             {
                 // data grid stuff
-                DataGridViewPlaceAuthority.Rows.Clear();
+                if (this.InvokeRequired)
+                    this.BeginInvoke(new MethodInvoker(() => DataGridViewPlaceAuthority.Rows.Clear()));
+                else
+                    DataGridViewPlaceAuthority.Rows.Clear();
 
                 _unrecognizedPlaces.Clear();
                 int tempcount = 0;
@@ -224,13 +227,22 @@ namespace FTM.UI.Common
                         // released, because it still uses both.
                         if (invokeRequired)
                         {
+                            _updateingPlaceNameWasFinished = true;
                             updateThread.Join();
                             _placeAdded.Dispose();
                             _placeAdded = null;
-                            _updateingPlaceNameWasFinished = true;
                             updateThread = null;
                             _updatePlaceQueue = null;
                         }
+                    }
+                    // The last place gets no row when its "FN" name is empty, so the load is finished here.
+                    if (!_resolvePlaceNameCancelationSrc.Token.IsCancellationRequested && string.IsNullOrEmpty(_unrecognizedPlaces[_unrecognizedPlaces.Count - 1].ToString(_qts)))
+                    {
+                        MethodInvoker finishLoad = () => { this.ButtonOK.Enabled = true; InnerDisableProgressBar(); };
+                        if (this.InvokeRequired)
+                            this.BeginInvoke(finishLoad);
+                        else
+                            finishLoad();
                     }
                 }
                 else
@@ -311,7 +323,7 @@ namespace FTM.UI.Common
                 {
                     // The two "FN" strings are formatted here on the worker thread and passed in,
                     // so UpdatePlaceList does not have to format them on the UI thread.
-                    IAsyncResult asyncResult = BeginInvoke((Action<IPlaceName, IPlace, int, string, string>)UpdatePlaceList, nextPlaceToUpdate.Item1, nextPlaceToUpdate.Item2, nextPlaceToUpdate.Item3, nextPlaceToUpdate.Item1.ToString("FN"), nextPlaceToUpdate.Item2.Name.ToString("FN"));
+                    IAsyncResult asyncResult = BeginInvoke((Action<IPlaceName, IPlace, int, string, string>)UpdatePlaceList, nextPlaceToUpdate.Item1, nextPlaceToUpdate.Item2, nextPlaceToUpdate.Item3, nextPlaceToUpdate.Item1?.ToString("FN"), nextPlaceToUpdate.Item2.Name.ToString("FN"));
 
                     bool _break = false;
                     // The wait is done in 500 ms slices so that a cancel can end it. While the UI
@@ -575,6 +587,7 @@ namespace FTM.UI.Common
             progressBar1.Visible = true;
             // Cancel is disabled while choices are applied on a pool thread.
             ButtonCancel.Enabled = false;
+            ButtonOK.Enabled = false;
             // Cancel pending task if user previously clicked OK
             if (_okTask != null)
             {
@@ -587,6 +600,11 @@ namespace FTM.UI.Common
             }
             _cts = new CancellationTokenSource();
             _okTask = Task.Run(new Action(ResolveChoices), _cts.Token);
+            _okTask.ContinueWith(t =>
+            {
+                MessageBox.Show(t.Exception.GetBaseException().Message, GlobalStrings.ErrorCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                this.Close();
+            }, CancellationToken.None, TaskContinuationOptions.OnlyOnFaulted, TaskScheduler.FromCurrentSynchronizationContext());
         }
 
         void ResolveChoices()
