@@ -272,6 +272,11 @@ namespace FTM.UI.Common {
                             _placeName = _pauth.FindMatch(listBoxPlaceNames.SelectedItems[0].ToString()).Name;
                         else
                             _placeName = _pauth.FindMatch(textBoxPlaceName.Text.ToString()).Name;
+                        var det = textBoxPlaceNameDetail.Text.Trim(charsToTrim);
+                        if (!string.IsNullOrEmpty(det)) {
+                            int? code = _placeName.Code == null ? (int?)null : -_placeName.Code.Value;
+                            _placeName = new PlaceName(_placeName.Country, _placeName.Geo1, _placeName.Geo2, _placeName.Geo3, det, code, null, null);
+                        }
                     }
 
                     DialogResult = DialogResult.OK;
