@@ -180,7 +180,8 @@ namespace FTM.UI.Common
                     i = index;
                 }
             }
-            cbLanguage.SelectedIndex = i;
+            if (cbLanguage.Items.Count > 0)
+                cbLanguage.SelectedIndex = i;
         }
 
         /// <summary>
@@ -321,7 +322,8 @@ namespace FTM.UI.Common
                 Settings.Default.ColorScheme = comboBoxColorScheme.SelectedIndex;
                 Settings.Default.DownloadConnectionSpeed = (DownloadConnectionSpeed) comboBoxInternetConnection.SelectedIndex;
                 if (RegistryManager.IsStarterEdition)
-                    Settings.Default.LanguageLCID = _lcids[cbLanguage.SelectedIndex];
+                    if (cbLanguage.SelectedIndex >= 0)
+                        Settings.Default.LanguageLCID = _lcids[cbLanguage.SelectedIndex];
             }
 
             #endregion
