@@ -57,8 +57,9 @@ namespace FTM.UI.Common
                     }
                 }
             }
-            catch(Exception)
+            catch(Exception ex)
             {
+                MessageBox.Show(ex.Message, GlobalStrings.Export, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             finally
             {
