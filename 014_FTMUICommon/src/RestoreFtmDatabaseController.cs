@@ -352,6 +352,7 @@ namespace FTM.UI.Common
                             }
                             entriesRead = true;
                         }
+                        entriesRead = true;
                     }
                 }
                 catch (ZipException zex)
