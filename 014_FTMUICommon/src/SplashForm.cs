@@ -237,7 +237,9 @@ namespace FTM.UI.Common
 
         private void backgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // Set when the worker exits, after the last item's minimum display time has passed.
+            // Closes the form and sets the handle when the worker exits, after the last item's
+            // minimum display time has passed.
+            Close();
             splashClosedEvent.Set();
         }
 
