@@ -139,6 +139,8 @@ namespace FTM.UI.Common
             RichTextBox rtb = m_clsFocusedControl as RichTextBox;
             TextBox tb = m_clsFocusedControl as TextBox;
 
+            m_clsFocusedControl.Focus();
+
             // restore the select length/start based on type
             if (rtb != null)
             {
