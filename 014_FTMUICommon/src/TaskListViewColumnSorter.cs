@@ -87,10 +87,10 @@ namespace FTM.UI.Common
                 break;
 
             case 3:
-                // When the first item has no due date it always compares as greater, whatever the
-                // second holds. A due date compared against a null one yields a positive result,
-                // so undated tasks end up after dated ones in ascending order.
-                compareResult = ( item1.DueDate.HasValue ) ? item1.DueDate.Value.CompareTo ( item2.DueDate ) : 1;
+                // A task without a due date compares as greater than one with a due date, and two
+                // undated tasks compare as equal, so undated tasks end up after dated ones in
+                // ascending order.
+                compareResult = ( item1.DueDate.HasValue ) ? ( ( item2.DueDate.HasValue ) ? item1.DueDate.Value.CompareTo ( item2.DueDate.Value ) : -1 ) : ( ( item2.DueDate.HasValue ) ? 1 : 0 );
                 break;
 
             case 4:
