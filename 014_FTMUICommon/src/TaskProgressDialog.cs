@@ -52,11 +52,11 @@ namespace FTM.UI.Common
 
             // Exactly one of these three continuations runs, mapping completion, fault and
             // cancellation to OK, Abort and Cancel.
-            _vm.Task.ContinueWith(t => Completed(),
+            _vm.Task.ContinueWith(t => BeginInvoke((Action)Completed),
                 TaskContinuationOptions.OnlyOnRanToCompletion);
-            _vm.Task.ContinueWith(t => Faulted(), 
+            _vm.Task.ContinueWith(t => BeginInvoke((Action)Faulted), 
                 TaskContinuationOptions.OnlyOnFaulted);
-            _vm.Task.ContinueWith(t => Cancelled(), 
+            _vm.Task.ContinueWith(t => BeginInvoke((Action)Cancelled), 
                 TaskContinuationOptions.OnlyOnCanceled);
 
             // Task must be created but not started, or Start throws InvalidOperationException.
