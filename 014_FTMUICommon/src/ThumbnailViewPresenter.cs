@@ -72,7 +72,7 @@ namespace FTM.UI.Common
 		{
 			// Only an active work item redraws here. An inactive one catches up in
 			// WorkItem_Activated.
-			if (this.WorkItem.Status == WorkItemStatus.Active)
+			if (this.WorkItem.Status == WorkItemStatus.Active && this.SelectedPerson != null)
 				this.UpdatePersonPhoto(this.SelectedPerson.Photo);
 		}
 
