@@ -587,7 +587,7 @@ namespace FTM.UI.Common {
         [EventSubscription("SubSelectedPersonInfo", ThreadOption.UserInterface)]
         public void HandleSelectedPersonInfo(object sender, EventArgs<FamilyInfo> e) {
             if (WorkItem.Status != WorkItemStatus.Active) { return; }
-            if (sender == this) { return; }
+            if (sender == this && ReferenceEquals(e.Data, this._familyInfo)) { return; }
 
             var person = e.Data;
             // The incoming info is cloned so that filling in missing parts never changes the
