@@ -309,7 +309,7 @@ namespace FTM.Sync.Composite
                 {
                     // Queuing stops as soon as the database starts closing; rows already moved to
                     // Downloading stay that way until states are cleared on open.
-                    if (databaseClosing)
+                    if (databaseClosing || this.mediaQueue == null)
                         return;
 
                     // The status is reread under the lock, and only rows still waiting are moved
@@ -742,6 +742,7 @@ namespace FTM.Sync.Composite
                         // The stamp is taken after any wait, so the next 60-second window starts
                         // from this attempt.
                         _lastPrepareAttempt = DateTime.Now;
+                        _firstMediaProjectUploadPass = false;
 
                         // Call AuthorizeSync which will do the prepare steps
                         try
