@@ -310,8 +310,8 @@ namespace FTM.Sync.Composite
         private readonly Dictionary<long, HttpStatusCode> _lastStatusCodes = new();
 
         /// <summary>
-        /// Only read in this class. While it is true, the 60-second spacing before finalizing
-        /// uploads is skipped.
+        /// Cleared after the first prepare attempt in this class. While it is true, the 60-second
+        /// spacing before finalizing uploads is skipped.
         /// </summary>
         private bool _firstMediaProjectUploadPass = true;
 
@@ -836,6 +836,7 @@ namespace FTM.Sync.Composite
                     // Stamped before authorization, so failed attempts also count toward the
                     // spacing.
                     this._lastPrepareAttempt = DateTime.Now;
+                    this._firstMediaProjectUploadPass = false;
 
                     try
                     {
