@@ -16,7 +16,9 @@ namespace FTM.UI.MediaModule;
 		
 		public static readonly DependencyProperty UrlDataProperty =
 			DependencyProperty.RegisterAttached("UrlData", typeof(UrlData), typeof(ButtonLink), new PropertyMetadata(null, (d, e) => {
-				OnUrlDataChanged(d as Button, (UrlData)e.NewValue, (UrlData)e.OldValue);
+				if (d is Button button) {
+					OnUrlDataChanged(button, (UrlData)e.NewValue, (UrlData)e.OldValue);
+					}
 				}));
 		
 		/// <summary>
