@@ -628,7 +628,7 @@ namespace FTM.UI.MediaModule
                         if (_dialogPresenter.CachedPersonItems.ContainsKey(args.ItemIndex))
                         {
                             args.Item = _dialogPresenter.CachedPersonItems[args.ItemIndex];
-                            return;
+                            break;
                         }
                         else if (args.ItemIndex < (lstLists.VirtualListSize - 1) &&
                             (_dialogPresenter.PersonList != null) &&
@@ -653,7 +653,7 @@ namespace FTM.UI.MediaModule
                         if (_dialogPresenter.CachedFamilyItems.ContainsKey(args.ItemIndex))
                         {
                             args.Item = _dialogPresenter.CachedFamilyItems[args.ItemIndex];
-                            return;
+                            break;
                         }
                         else if (args.ItemIndex < (lstLists.VirtualListSize - 1) &&
                             (_dialogPresenter.FamilyList != null) &&
