@@ -48,9 +48,9 @@ namespace FTM.UI.MediaModule
             // name. If it is absent, spot clicks do nothing.
             _alphaPlayerVm = workItem.RootWorkItem.State[nameof(IAwPlayerVM)] as IAwPlayerVM;
             this.PhotoImage = this.GetBitmapImage(_tapFile);
-            // Skipped spots get no item. Each spot is sized against PhotoImage, so the image must
-            // have loaded whenever unskipped spots exist.
-            this.SpotItems = _tapFile?.TapData?.TapFile?.Spots?
+            // Skipped spots get no item. Each spot is sized against PhotoImage, so no items are
+            // made when the image did not load.
+            this.SpotItems = this.PhotoImage == null ? Array.Empty<SpotItemVM>() : _tapFile?.TapData?.TapFile?.Spots?
                 .Where(b => !b.Skipped)
                 .Select(b => new SpotItemVM(workItem: workItem, tapFile: tapFile, spot: b, imgWidth: PhotoImage.Width, imgHeight: PhotoImage.Height, clickAction: ClickAction)).ToArray();
         }
