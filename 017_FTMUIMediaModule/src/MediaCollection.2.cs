@@ -106,9 +106,9 @@ namespace FTM.UI.MediaModule
         {
             get
             {
-                // The guard tests HasItems, not HasSelected, so a null Selected with a non-empty
-                // sorted list reaches Any and throws.
-                if (HasItems)
+                // The guard tests both HasItems and HasSelected, so a null or empty Selected gives
+                // false without reaching Any.
+                if (HasItems && HasSelected)
                 {
                     return Selected.Any(c => ImageUtils.IsAwalk(c.Filename));
                 }
