@@ -184,7 +184,6 @@ namespace FTM.UI.MediaModule
         {
             if (SortedList != null)
             {
-                SortedList.Dispose();
                 SortedList = null;
             }
             Selected = null;
