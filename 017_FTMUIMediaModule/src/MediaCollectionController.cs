@@ -108,8 +108,8 @@ namespace FTM.UI.MediaModule
             try
             {
                 // The three decks stay hidden while the splitters are positioned, to avoid visible
-                // jumps. They are shown again at the end, but only if nothing throws, because the
-                // catch below swallows every error.
+                // jumps. They are shown again at the end, and also by the finally block below when
+                // positioning throws, because the catch below swallows every error.
                 this._view.deckWorkspaceLeft.Visible = false;
                 this._view.deckWorkspaceCenter.Visible = false;
                 this._view.deckWorkspaceRight.Visible = false;
@@ -192,6 +192,12 @@ namespace FTM.UI.MediaModule
                 this._view.deckWorkspaceRight.Visible = true;
             }
             catch { }
+            finally
+            {
+                this._view.deckWorkspaceLeft.Visible = true;
+                this._view.deckWorkspaceCenter.Visible = true;
+                this._view.deckWorkspaceRight.Visible = true;
+            }
         }
 
         #endregion
