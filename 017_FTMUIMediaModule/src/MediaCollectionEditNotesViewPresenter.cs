@@ -44,13 +44,13 @@ namespace FTM.UI.MediaModule
 
         /////////////////////// Subscription ///////////////////////
 
-        [EventSubscription("ProgramSettingsChanged", ThreadOption.BackgroundThread)]
+        [EventSubscription("ProgramSettingsChanged", ThreadOption.UserInterface)]
         public void OnProgramSettingsChanged(object sender, EventArgs<ProgramSettingsInfoChanged.SettingsChanged> e)
         {
             View.PreferencesChanged(e.Data);
         }
 
-        [EventSubscription("MediaSelected", ThreadOption.BackgroundThread)]
+        [EventSubscription("MediaSelected", ThreadOption.UserInterface)]
         public void OnMediaSelected(object sender, MediaEventArgs e)
         {
             // Cleared first so an empty selection leaves no media from the last selection.
@@ -67,7 +67,7 @@ namespace FTM.UI.MediaModule
             }
         }
 
-        [EventSubscription("MediaNoteChanged", ThreadOption.BackgroundThread)]
+        [EventSubscription("MediaNoteChanged", ThreadOption.UserInterface)]
         public void OnMediaNoteChanged(object sender, EventArgs<INote> e)
         {
             // Edits to other notes are ignored; only a change to the note being shown triggers a
@@ -78,7 +78,7 @@ namespace FTM.UI.MediaModule
             }
         }
 
-        [EventSubscription("MediaNoteAdded", ThreadOption.BackgroundThread)]
+        [EventSubscription("MediaNoteAdded", ThreadOption.UserInterface)]
         public void OnMediaNoteAdded(object sender, EventArgs<INote> e)
         {
             // Added and deleted notes are not filtered by owner, so any such event redisplays the
@@ -86,7 +86,7 @@ namespace FTM.UI.MediaModule
             View.DisplayNote(Media);
         }
 
-        [EventSubscription("MediaNoteDeleted", ThreadOption.BackgroundThread)]
+        [EventSubscription("MediaNoteDeleted", ThreadOption.UserInterface)]
         public void OnMediaNoteDeleted(object sender, EventArgs<INote> e)
         {
             View.DisplayNote(Media);
