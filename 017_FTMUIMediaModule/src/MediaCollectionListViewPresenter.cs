@@ -253,6 +253,7 @@ namespace FTM.UI.MediaModule
                         if (task.Status != TaskStatus.RanToCompletion)
                             return 0;
 
+                        _masterSourceList?.Dispose();
                         _masterSourceList = task.Result;
                         return _masterSourceList.Count;
                     });
@@ -978,15 +979,15 @@ namespace FTM.UI.MediaModule
                     {
                         GetMediaImmediateFamily(true);
                         IPerson selectedFamilyPerson = _selectedObject as IPerson;
-                        if (_personList is not null)
+                        if (_familyList is not null)
                         {
                             if (selectedFamilyPerson is null)
                             {
-                                index = _personList.Count;
+                                index = _familyList.Count;
                             }
-                            else if (_personList.Contains((int)selectedFamilyPerson.ID))
+                            else if (_familyList.Exists(f => (int)f.ID == (int)selectedFamilyPerson.ID))
                             {
-                                index = _personList.IndexOf((int)selectedFamilyPerson.ID);
+                                index = _familyList.FindIndex(f => (int)f.ID == (int)selectedFamilyPerson.ID);
                             }
                         }
                         break;
