@@ -67,7 +67,7 @@ namespace FTM.UI.MediaModule
 				{
 					((ToolStripButton)item).Checked = false;
 				}
-				else
+				else if (item is ToolStripButton)
 				{
 					((ToolStripButton)item).Checked = true;
 				}
@@ -202,6 +202,11 @@ namespace FTM.UI.MediaModule
 			protected override void OnRenderItemText(ToolStripItemTextRenderEventArgs e)
 			{
 				ToolStripButton button = e.Item as ToolStripButton;
+				if (button == null)
+				{
+					base.OnRenderItemText(e);
+					return;
+				}
 				if (button.Pressed || button.Checked)
 					button.ForeColor = Settings.Default.ControlTextColor;
 				else if (button.Selected)
