@@ -594,12 +594,16 @@ namespace FTM.UI.MediaModule
             _bSlamming = true; // Depress splitter movement
 
 		    // A tab press only opens the panel. An open panel is left unchanged. With no saved
-		    // size, the splitter stays where it is but is marked open.
+		    // size, the panel opens to its default size.
 		    if (!Properties.Settings.Default.MediaDetailsBottomPanelOpen)
 		    {
 				if (Properties.Settings.Default.MediaDetailsPanelSize > -1)
 				{
 					_view.splitContainer2.SplitterDistance = _view.splitContainer2.Height - Properties.Settings.Default.MediaDetailsPanelSize;
+				}
+				else
+				{
+					SetBottomPanelDefaultSize();
 				}
 
 				_view.splitContainer2.Invalidate();
