@@ -302,7 +302,7 @@ namespace FTM.UI.MediaModule
         internal void UpdateMediaDescription(string description)
         {
             // Don't do anything if old and new values match
-            if (String.Compare(this.currentItem.Description, description, StringComparison.InvariantCultureIgnoreCase) == 0)
+            if (String.Compare(this.currentItem.Description, description, StringComparison.InvariantCulture) == 0)
                 return;
 
             using (var cmd = new CommandEditMedia())
@@ -341,6 +341,7 @@ namespace FTM.UI.MediaModule
                     newItem.IsPrivate = isPrivate;
 
                     OnMediaChanged(newItem, false);
+                    this.currentItem = newItem;
                 }
             }
         }
@@ -348,7 +349,7 @@ namespace FTM.UI.MediaModule
         internal void UpdateMediaDate(string date)
         {
             // Don't do anything if old and new values match
-            if (String.Compare(this.currentItem.Date, date, StringComparison.InvariantCultureIgnoreCase) == 0)
+            if (String.Compare(this.currentItem.Date, date, StringComparison.InvariantCulture) == 0)
                 return;
 
             using (var cmd = new CommandEditMedia())
