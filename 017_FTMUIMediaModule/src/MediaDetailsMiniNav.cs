@@ -93,7 +93,7 @@ namespace FTM.UI.MediaModule
 
             buttonFind.Image = GlobalResources.lpane_index;
 
-            _imageIndex = new List<int>();
+            _imageIndex = _imageIndex ?? new List<int>();
 
             SetDisplayColors();
         }
