@@ -235,9 +235,9 @@ namespace FTM.UI.MediaModule
 			{
 				object linkedObject = GetLinkedObject(item);
 				// A FactId of zero or less means the link has no fact. The container is then the
-				// link data itself.
+				// linked owner.
 				IFact iFact = ((item.FactId <= 0) ? null : DataService.Facts.Get((FactID)item.FactId));
-				IMediaContainer mediaContainer = ((iFact == null) ? (object)item : iFact) as IMediaContainer;
+				IMediaContainer mediaContainer = ((iFact == null) ? linkedObject : iFact) as IMediaContainer;
 				IMedia mediaObject = GetMediaObject(item);
 				MediaLinkCollection mediaLinkCollection = new MediaLinkCollection();
 				mediaLinkCollection.Add(new MediaLink
@@ -382,6 +382,7 @@ namespace FTM.UI.MediaModule
 				return;
 			}
 			// With no media the list is released and the view redraws empty.
+			_lastTaskCancelToken?.Cancel();
 			SortedMediaLinksList = null;
 			base.View.RefreshLinksList();
 		}
