@@ -99,7 +99,7 @@ namespace FTM.UI.MediaModule
     {
       // Dialog mode shows the pending edit, otherwise the stored value; null becomes an empty
       // string.
-      get { return (IsDialogMode ? _changedData?.Caption : Media.Caption) ?? string.Empty; }
+      get { return (IsDialogMode ? _changedData?.Caption : Media?.Caption) ?? string.Empty; }
       set
       {
         UpdateMediaCaption(value);
@@ -110,7 +110,7 @@ namespace FTM.UI.MediaModule
 
     public string Date
     {
-      get { return (IsDialogMode ? _changedData?.Date : Media.Date) ?? string.Empty; }
+      get { return (IsDialogMode ? _changedData?.Date : Media?.Date) ?? string.Empty; }
       set
       {
         UpdateMediaDate(value);
@@ -121,7 +121,7 @@ namespace FTM.UI.MediaModule
 
     public string Description
     {
-      get { return (IsDialogMode ? _changedData?.Description : Media.Description) ?? string.Empty; }
+      get { return (IsDialogMode ? _changedData?.Description : Media?.Description) ?? string.Empty; }
       set
       {
         UpdateMediaDescription(value);
@@ -132,7 +132,7 @@ namespace FTM.UI.MediaModule
 
     public bool IsPrivate
     {
-      get { return (IsDialogMode ? _changedData?.IsPrivate : Media.IsPrivate) ?? false; }
+      get { return (IsDialogMode ? _changedData?.IsPrivate : Media?.IsPrivate) ?? false; }
       set
       {
         UpdateMediaPrivate(value);
@@ -169,7 +169,7 @@ namespace FTM.UI.MediaModule
     {
       get
       {
-        if (_originalMediaData == null)
+        if (_originalMediaData == null || string.IsNullOrEmpty(_originalMediaData.Filename))
           return false;
 
         var info = new FileInfo(_originalMediaData.Filename);
@@ -201,10 +201,10 @@ namespace FTM.UI.MediaModule
       get
       {
         // Caption and description compare case-sensitively. Tags compare as the joined text.
-        return !(string.Equals(_originalMediaData?.Caption, _media.Caption, StringComparison.InvariantCulture) &&
-                 string.Equals(_originalMediaData?.Description, _media.Description, StringComparison.InvariantCulture) &&
-                 _originalMediaData?.IsPrivate == _media.IsPrivate &&
-                 _originalMediaData?.Date == _media.Date &&
+        return !(string.Equals(_originalMediaData?.Caption, _media?.Caption, StringComparison.InvariantCulture) &&
+                 string.Equals(_originalMediaData?.Description, _media?.Description, StringComparison.InvariantCulture) &&
+                 _originalMediaData?.IsPrivate == _media?.IsPrivate &&
+                 _originalMediaData?.Date == _media?.Date &&
                  string.Equals(_originalTags, Tags, StringComparison.InvariantCulture));
       }
     }
