@@ -216,6 +216,8 @@ namespace FTM.UI.MediaModule
                 finally
                 {
                     // Services are resumed in the reverse order of their suspension.
+                    WorkItem.Items.Remove(viewerDialog);
+                    viewerDialog.Dispose();
                     viewerDialog = null;
 
                     if (dataService != null)
