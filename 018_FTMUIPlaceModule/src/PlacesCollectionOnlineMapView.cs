@@ -227,6 +227,7 @@ namespace FTM.UI.PlaceModule
                 InvokeScript("MapResize", null);
                 _presenter.SelectPlace();
                 _firstTime = false;
+                Browser.Navigating -= Browser_Navigating;
                 Browser.Navigating += Browser_Navigating;
             }
         }
@@ -479,12 +480,12 @@ namespace FTM.UI.PlaceModule
             // Click-for-point mode ends on any click result, even an empty one.
             ClickForPointMode(false);
             // The joined string is empty only when both values are empty. Values that fail to
-            // parse in the current culture send nothing.
+            // parse in the invariant culture send nothing.
             if ( string.IsNullOrEmpty(lat + lon) == false )
             {
                 try
                 {
-                    _presenter.SendLatLong(Single.Parse(lat), Single.Parse(lon));
+                    _presenter.SendLatLong(Single.Parse(lat, System.Globalization.CultureInfo.InvariantCulture), Single.Parse(lon, System.Globalization.CultureInfo.InvariantCulture));
                 }
                 catch
                 {
