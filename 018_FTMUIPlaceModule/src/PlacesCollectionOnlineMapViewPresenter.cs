@@ -283,12 +283,12 @@ namespace FTM.UI.PlaceModule
             //if there is only one person and that person has only one place on their timeline, don't show the map
             if (e.Data.Item1.PersonFacts.Count == 1)
             {
-                // Every fact here must have a non-null Place, because its ID is read without a
-                // check.
-                if (e.Data.Item1.PersonFacts.Values[0].Select(f => f.Place.ID).Distinct().Count() == 1)
+                // Only facts with a non-null Place are considered here.
+                List<IFact> placedFacts = e.Data.Item1.PersonFacts.Values[0].Where(f => f.Place != null).ToList();
+                if (placedFacts.Select(f => f.Place.ID).Distinct().Count() == 1)
                 {
                     KeyValuePair<IPerson, List<IFact>> personEntry = e.Data.Item1.PersonFacts.First();
-                    CreatePushPinAndCenterMap(new KeyValuePair<IPerson, IList<IFact>>(personEntry.Key, personEntry.Value));
+                    CreatePushPinAndCenterMap(new KeyValuePair<IPerson, IList<IFact>>(personEntry.Key, placedFacts));
                     return;
                 }
             }
@@ -566,7 +566,7 @@ namespace FTM.UI.PlaceModule
             IList<IFact> facts = e.Data.Item2;
             IPerson person = _dataManager.People.Get(_selectedPersonID);
 
-            // With no facts the whole map is cleared. When every fact shares one place, the
+            // With no facts the whole map is cleared. When every placed fact shares one place, the
             // person's layer is rebuilt empty and a single centered pin is shown instead of a
             // line.
             if (facts.Count == 0)
@@ -574,13 +574,13 @@ namespace FTM.UI.PlaceModule
                 View.RunJavascript("eval", "_map.Clear();");
                 return;
             }
-            else if (facts.Select(f => f.Place.ID).Distinct().Count() == 1)
+            else if (facts.Where(f => f.Place != null).Select(f => f.Place.ID).Distinct().Count() == 1)
             {
                 //single point.
                 View.RunJavascript("eval", string.Format("CleanupPersonLayer({0});", _selectedPersonID));
                 View.RunJavascript("eval", string.Format("AddPersonLayer({0});", _selectedPersonID));
                 View.RunJavascript("eval", string.Format("FinalizePersonLayer({0});", _selectedPersonID));
-                CreatePushPinAndCenterMap(new KeyValuePair<IPerson, IList<IFact>>(person, facts));
+                CreatePushPinAndCenterMap(new KeyValuePair<IPerson, IList<IFact>>(person, facts.Where(f => f.Place != null).ToList()));
                 return;
             }
             View.RunJavascript("eval", "_map.Clear();");
