@@ -105,7 +105,7 @@ namespace FTM.UI.PlaceModule
         {
             peopleFactArgs = new SelectedPersonFactEventArgs();
             peopleFactArgs.PersonFacts = new SortedList<IPerson, List<IFact>>(
-                new PersonNameComparer("R")); 
+                new PersonNameThenIdComparer()); 
             colors = new Color[] { this._personInfoView.StartColor, this._personInfoView.EndColor };
 
             foreach (IPlacesTreeNode node in placesTreeList1.Nodes)
@@ -125,13 +125,26 @@ namespace FTM.UI.PlaceModule
                         }
                     }
                     factList.Sort(new FactDateComparer());
-                    // SortedList rejects duplicate keys. People the "R" comparer ranks equal share
-                    // one entry, and the later one's facts replace the earlier ones.
+                    // SortedList rejects duplicate keys. People the "R" comparer ranks equal are
+                    // ordered by ID, so each person keeps an entry with their own facts.
                     if (peopleFactArgs.PersonFacts.ContainsKey(pfPerson.Item1))
                         peopleFactArgs.PersonFacts[pfPerson.Item1] = factList;
                     else
                     peopleFactArgs.PersonFacts.Add(pfPerson.Item1, factList);
                 }
+            }
+        }
+
+        private class PersonNameThenIdComparer : IComparer<IPerson>
+        {
+            private readonly IComparer<IPerson> _byName = new PersonNameComparer("R");
+
+            public int Compare(IPerson x, IPerson y)
+            {
+                int result = _byName.Compare(x, y);
+                if (result == 0 && x != null && y != null)
+                    result = string.CompareOrdinal(x.ID.ToString(), y.ID.ToString());
+                return result;
             }
         }
 
