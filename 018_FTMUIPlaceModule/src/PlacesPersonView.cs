@@ -268,9 +268,9 @@ namespace FTM.UI.PlaceModule
             }
             else
             {
-                // Assumes both SelectedPerson and HomePerson are set. The item is disabled when
+                // The item is disabled when there is no selected person or when
                 // the selected person already is the home person.
-                setHomePerson.Enabled = _presenter.SelectedPerson.ID == _presenter.HomePerson.ID ? false : true;
+                setHomePerson.Enabled = _presenter.SelectedPerson != null && (_presenter.HomePerson == null || _presenter.SelectedPerson.ID != _presenter.HomePerson.ID);
                 setNewHomePerson.Enabled = true;
                 editPersonToolStripMenuItem.Enabled = true;
             }
