@@ -139,7 +139,7 @@ namespace FTM.UI.PlaceModule {
 					// The selected person is taken from the root work item's shared state, not
 					// from SelectedPerson.
 					IPerson selPerson = (IPerson)WorkItem.RootWorkItem.State["SelectedPerson"];
-					IPerson dbPerson = this._dbManager.People.Get(selPerson.ID);
+					IPerson dbPerson = selPerson != null ? this._dbManager.People.Get(selPerson.ID) : null;
 					// Refresh only when the changed fact belongs to a person who is the selected
 					// person.
 					if (selPerson != null && e.Data is IOwned && (e.Data as IOwned).Owner is IPerson) {
@@ -163,7 +163,7 @@ namespace FTM.UI.PlaceModule {
 				// partner.
 				if (Utils.IsBioFact(e.Data.Item1.Type.ID)) {
 					var selPerson = (IPerson)WorkItem.RootWorkItem.State["SelectedPerson"];
-					var dbPerson = this._dbManager.People.Get(selPerson.ID);
+					var dbPerson = null != selPerson ? this._dbManager.People.Get(selPerson.ID) : null;
 
 					if (null != selPerson && null != e.Data.Item2) {
 						var factContainer = e.Data.Item2;
