@@ -361,7 +361,7 @@ namespace FTM.UI.PublishModule
                         // counter as the item. It is added before the TOC entry is recorded, so
                         // the entry gets the item's real first page.
                         if (item.ItemProperties.ItemStartsOnOddPage
-                                && (GetPageIndex(item) % 2 == 0))
+                                && (GetPageIndex(item) % 2 == 1))
                         {
                             IncrementPageNumber(item);
                             _callbacks.AddEmptyPage(_lastPageSize, null, token);
