@@ -188,7 +188,7 @@ namespace FTM.UI.PublishModule
             {
                 using (var gr = new DevExCustomGraphics(renderer, _bridge, _report.PrintingSystem))
                 {
-                    var pageSize = new Size(_report.PageSize.Width, _report.PageSize.Height);
+                    var pageSize = PageSize;
                     renderer.StartPage(pageSize);
 
                     // Anything thrown while drawing is swallowed so that ClosePage still pairs
@@ -261,6 +261,10 @@ namespace FTM.UI.PublishModule
                         break;
                 }
 
+                // On the dispatcher thread, let queued work (continuations, builder callbacks) run.
+                if (_dispatcher.CheckAccess())
+                    _dispatcher.Invoke(() => { }, DispatcherPriority.Background);
+
                 Thread.Sleep(20);
             }
             _bridge?.Dispose();
@@ -275,7 +279,7 @@ namespace FTM.UI.PublishModule
         {
             // Releases WaitPaginationCompleted. Both callers hold the lock, so the handlers below
             // run under it.
-            _tcs.SetResult(succeed);
+            _tcs.TrySetResult(succeed);
             
             // trying to keep it thread-safe working on the wrongly-propagated data
             var paginationCompleted = PaginationCompleted;
@@ -306,6 +310,7 @@ namespace FTM.UI.PublishModule
                     if (IsPaginating || IsPaginationCompleted)
                         return;
                     PagesCount = 0;
+                    _currentPage = null;
                     IsPaginating = true;
                 }
 
