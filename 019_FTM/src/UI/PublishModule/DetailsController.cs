@@ -149,6 +149,9 @@ namespace FTM.UI.PublishModule {
             }
             catch (Exception)
             {
+                _view.deckWorkspaceCenter.Visible = true;
+                _view.deckWorkspaceRight.Visible = true;
+                _view.deckWorkspaceDetailsLeft.Visible = true;
             }
         }
         private void AddViews()
