@@ -75,13 +75,16 @@ namespace FTM.UI.PublishModule.Models.Books
         }
 
         /// <summary>
-        /// The root element name decides the item kind. SavedReport, in any letter case, becomes a
+        /// The root element name, or inside a BookItem wrapper the first child's name, decides the
+        /// item kind. SavedReport, in any letter case, becomes a
         /// report; any other name is taken to be a chart. The item properties are then read from
         /// the same XML.
         /// </summary>
         public void Set(String xml)
         {
             XmlNode node = new XmlDocUtil(xml).XDoc.FirstChild;
+            if (string.Compare(node.Name, "BookItem", true) == 0 && node.FirstChild != null)
+                node = node.FirstChild;
             if (string.Compare(node.Name, "SavedReport", true) == 0)  // it must be a persistableReport
             {
                 PersistableReport rpt = PersistableReports.PersistableReport.Factory(node.OuterXml);
