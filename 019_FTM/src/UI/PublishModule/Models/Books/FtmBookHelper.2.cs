@@ -124,8 +124,8 @@ namespace FTM.UI.PublishModule.Models.Books
         }
 
         /// <summary>
-        /// Returns a copy, so the manifest's own list is not changed. An empty manifest throws at
-        /// index 0.
+        /// Returns a copy, so the manifest's own list is not changed. An empty manifest gives an
+        /// empty list.
         /// </summary>
         private static List<BookItem> FilterImportMessageItems(List<BookItem> bookItems, string bookName)
         {
@@ -133,7 +133,7 @@ namespace FTM.UI.PublishModule.Models.Books
 
             // filter the foreword list if required.  It should only be filtered when 
             // the foreword is the first report in the book
-            if (tempBookItems[0].PersistableItem is PersistableReports.PersistableReport)
+            if (tempBookItems.Count > 0 && tempBookItems[0].PersistableItem is PersistableReports.PersistableReport)
             {
                 PersistableReports.PersistableReport txtRpt =
                     (PersistableReports.PersistableReport) (tempBookItems[0].PersistableItem);
