@@ -311,8 +311,12 @@ namespace FTM.UI.PublishModule.Models
         {
             if (e != null && e.Data != null)
             {
-                // Assumes the publication is already listed; if Find returns null this throws.
-                this.Find(e.Data).Publication = e.Data;
+                // Only a publication already in the list is updated; others are ignored.
+                ChartReportTypeInfo info = this.Find(e.Data);
+                if (info != null)
+                {
+                    info.Publication = e.Data;
+                }
             }
         }
 
