@@ -133,6 +133,8 @@ namespace FTM.UI.PublishModule.Models
 		public void Init()
 		{
 			Clear();
+			_citationDictionary.Clear();
+			_sources.Items.Clear();
 
 			foreach (var person in _personList)
 			{
