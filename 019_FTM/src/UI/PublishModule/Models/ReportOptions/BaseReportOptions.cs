@@ -751,6 +751,7 @@ namespace FTM.UI.PublishModule.Models.ReportOptions {
         public virtual void Reset() {
             IPerson currRootPerson = rootPerson;
             string currentReportTitle = reportTitle;
+            PublicationID currentPublicationId = publicationId;
 
             // GenerateReportOptions returns null for types it does not list. Set(null) then
             // returns without changing anything, and the root person and title are put back
@@ -762,6 +763,7 @@ namespace FTM.UI.PublishModule.Models.ReportOptions {
             // afterwards. Swapping these two lines would lose the user's title.
             RootPerson = currRootPerson;
             reportTitle = currentReportTitle;
+            publicationId = currentPublicationId;
 
             // This runs again because Set copied the full text options dictionary from the default
             // instance.
