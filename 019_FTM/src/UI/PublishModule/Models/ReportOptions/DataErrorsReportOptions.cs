@@ -131,8 +131,10 @@ namespace FTM.UI.PublishModule.Models.ReportOptions
 				DataErrorsReportOptions sourceDataErrors = source as DataErrorsReportOptions;
 				if (null != sourceDataErrors)
 				{
-					// The errors container is shared by reference with the source, not copied.
-					_errorsToInclude = sourceDataErrors.ErrorsToInclude;
+					// The errors container is copied so later changes do not reach the source.
+					_errorsToInclude = ErrorsToIncludeContainer.GetAllErrorsToInclude();
+					_errorsToInclude.NameErrors = new Dictionary<ImprobableName, bool>(sourceDataErrors.ErrorsToInclude.NameErrors);
+					_errorsToInclude.DateErrors = new Dictionary<ImprobableDate, bool>(sourceDataErrors.ErrorsToInclude.DateErrors);
 					_preferredFactsOnly = sourceDataErrors.PreferredFactsOnly;
 					_includeIndividualsWithoutErrors = sourceDataErrors.IncludeIndividualsWithoutErrors;
 				}
