@@ -160,6 +160,7 @@ namespace FTM.UI.PublishModule.Models.ReportOptions
                     _showAka = specialty.ShowAKA;
                     _showMultiple = specialty.ShowMultiple;
                     _sortByKinship = specialty.SortByKinship;
+                    _showDeathDate = specialty.ShowDeathDate;
                 }
             }
         }
