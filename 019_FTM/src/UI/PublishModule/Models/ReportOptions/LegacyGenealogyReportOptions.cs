@@ -205,9 +205,10 @@ namespace FTM.UI.PublishModule.Models.ReportOptions
                 base.Set(source);
 
                 // A source that is not LegacyGenealogyReportOptions makes o null, and the next
-                // line throws NullReferenceException. ShowPreparerInfo is not copied.
+                // line throws NullReferenceException.
                 LegacyGenealogyReportOptions o = source as LegacyGenealogyReportOptions;
                 this.generations = o.Generations;
+                this.showPreparerInfo = o.ShowPreparerInfo;
 
                 // Fonts are rebuilt after base.Set, because the base copy may have replaced the
                 // font options.
