@@ -77,8 +77,8 @@ namespace FTM.UI.PublishModule.Models.ReportOptions
         }
 
         /// <summary>
-        /// Assigns the source's container reference rather than copying it, so both objects then
-        /// share one container.
+        /// Copies the source's error selection into a container of this instance's own, so the
+        /// two objects do not share one container.
         /// </summary>
         public override void Set(BaseReportOptions source)
         {
@@ -93,7 +93,8 @@ namespace FTM.UI.PublishModule.Models.ReportOptions
                 {
                     MediaErrorsReportOptions mediaErrors = source as MediaErrorsReportOptions;
 
-                    _errorsToInclude = mediaErrors.ErrorsToInclude;
+                    _errorsToInclude = MediaErrorsToIncludeContainer.GetAllErrorsToInclude();
+                    _errorsToInclude.MediaErrors = new Dictionary<ImprobableMedia, bool>(mediaErrors.ErrorsToInclude.MediaErrors);
                     _includeMediaWithoutErrors = mediaErrors.IncludeMediaWithoutErrors;
                 }
             }
@@ -136,8 +137,8 @@ namespace FTM.UI.PublishModule.Models.ReportOptions
         }
 
         /// <summary>
-        /// Builds the clone through Set(BaseReportOptions), so the clone shares the error container
-        /// with this instance.
+        /// Builds the clone through Set(BaseReportOptions), so the clone gets its own copy of the
+        /// error container.
         /// </summary>
         public override object Clone()
         {
