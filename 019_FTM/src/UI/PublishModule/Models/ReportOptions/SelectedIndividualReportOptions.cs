@@ -281,6 +281,8 @@ namespace FTM.UI.PublishModule.Models.ReportOptions
 				SelectedIndividualReportOptions sourceOptions = source as SelectedIndividualReportOptions;
 
 				indToInclude = sourceOptions.IndividualsToInclude;
+				FilterGroup = sourceOptions.FilterGroup;
+				FilterGroupId = sourceOptions.FilterGroupId;
 				// The ids are copied first, and then any entries that are still null are filled
 				// with the source's person objects.
 				PersonIds = sourceOptions.PersonIds;
@@ -322,7 +324,7 @@ namespace FTM.UI.PublishModule.Models.ReportOptions
 					// JSON.
 					if (dynamicFilterItem.IncludeId > 0)
                     {
-						var personListEntryNodes = filterNode.SelectNodes("//personListEntry");
+						var personListEntryNodes = filterNode.SelectNodes(".//personListEntry");
 						List<int> personIds = new List<int>();
 
 						for (int j = 0; j < personListEntryNodes.Count; j++)
