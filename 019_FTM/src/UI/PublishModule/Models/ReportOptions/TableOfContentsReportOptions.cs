@@ -81,8 +81,8 @@ namespace FTM.UI.PublishModule.Models.ReportOptions
       }
 
       lock (lockObject) {
-        // Only the root person is copied. A clone therefore keeps the fonts a new instance starts
-        // with, not those of the source.
+        // The base settings, including the fonts, are copied first, then the root person.
+        base.Set(source);
         rootPerson = source.RootPerson;
       }
     }
