@@ -345,7 +345,15 @@ namespace FTM.UI.PublishModule.Models.Reports
 
                                             if (fact.Date.Year.HasValue)
                                             {
-                                                var factDay = new DateTime(fact.Date.Year.Value, fact.Date.Month.Value, fact.Date.Day.Value);
+                                                DateTime factDay;
+                                                try
+                                                {
+                                                    factDay = new DateTime(fact.Date.Year.Value, fact.Date.Month.Value, fact.Date.Day.Value);
+                                                }
+                                                catch
+                                                {
+                                                    continue;
+                                                }
                                                 if (factDay.Ticks > dtEnd.Ticks)
                                                 {
                                                     continue;
