@@ -224,6 +224,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                         if (!includeDate && !includePlace && !includeDesc)
                         {
                             csvColumn++;
+                            csvText.Append("," + NormalizeCSVData(factType.ToString()));
                         }
 
                         if (includeDate)
@@ -322,7 +323,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                 factCount[FactTypeID.Name] = 1;
 
                 // A null here means no fact or custom value touched a row yet. The notes loop then
-                // adds a row of its own.
+                // uses the first row.
                 csvLine = null;
                 IncludedItemOptions factOptions;
                 int temp = 0;
@@ -448,12 +449,18 @@ namespace FTM.UI.PublishModule.Models.Reports
                     // added to the same cell, each with a leading space.
                     if (csvLine == null)
                     {
-                        csvLine = PrePopulateCSVLine(max);
-                        csvLines.Add(csvLine);
+                        csvLine = csvLines[0];
                     }
                     string rtfText = RTFUtils.GetTextFromRtf(i.NoteText);
                     csvLine[noteColumn[i.NoteType] - 1] += " " + TrimNewLines(rtfText);
 
+                }
+                if (csvLine != null)
+                {
+                    foreach (int noteCol in noteColumn.Values)
+                    {
+                        csvLine[noteCol - 1] = NormalizeCSVData(csvLine[noteCol - 1]);
+                    }
                 }
 
                 // Write out csvData
