@@ -179,17 +179,18 @@ namespace FTM.UI.PublishModule.Models.Reports
 							INoteContainer notes = source as INoteContainer;
 							if (notes != null)
 							{
-								// Each note overwrites the last one, so only the final note is
-								// written.
+								// Every note is added in turn; the last paragraph tag is removed
+								// once, after the final note.
 								foreach (INote note in notes.Notes.GetAll())
 								{
 									if (CancelReportGeneration)
 									{
 										break;
 									}
-									sourceNotes = ReportUtils.ApplyReportBodyFormattingToNote(textOptions, note.Text, richTextCtrl);
-									sourceNotes = ReportUtils.RemoveLastParagraphTag(sourceNotes);
+									sourceNotes = Utils.RtfAppend(sourceNotes, ReportUtils.ApplyReportBodyFormattingToNote(textOptions, note.Text, richTextCtrl), true);
 								}
+								if (!string.IsNullOrEmpty(sourceNotes))
+									sourceNotes = ReportUtils.RemoveLastParagraphTag(sourceNotes);
 							}
 							ReportUtils.WriteElement(xmlWriter, "colSourceNotes", sourceNotes);
 						}
