@@ -1060,8 +1060,8 @@ namespace FTM.UI.PublishModule.Models.Reports
 
                 using (RichTextBox tempCitationRTFControl = new RichTextBox())
                 {
-                    // The second string is turned into UTF-8 bytes, so both the RTF and the
-                    // plain-text load read it as UTF-8.
+                    // The second string is turned into UTF-8 bytes for the RTF load; plain text
+                    // is assigned as text directly.
                     using (MemoryStream ms = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(rtf2)))
                     {
                         if (FTM.Charting.Shared.Utilities.RTFUtils.StringIsRtf(rtf2))
@@ -1070,7 +1070,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                         }
                         else
                         {
-                            tempCitationRTFControl.LoadFile(ms, RichTextBoxStreamType.PlainText);
+                            tempCitationRTFControl.Text = rtf2;
                         }
                     }
 
