@@ -171,7 +171,7 @@ namespace FTM.UI.PublishModule.Models.Reports
             if (!_reportOptions.ItemsToIncludeOptions.FactsUseSpecifiedOrder) 
                 ((List<IFact>)filteredFacts).Sort(new PreferredPrecedentFactDateComparer());
             else
-                ((List<IFact>)filteredFacts).Sort(new LifeStoryFactComparer(filteredFacts as List<IFact>));
+                ((List<IFact>)filteredFacts).Sort(new LifeStoryFactComparer(new List<IFact>(filteredFacts)));
 
             if (_reportOptions.ListNonVitalFacts)
             {
@@ -539,7 +539,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                 if (!_reportOptions.ItemsToIncludeOptions.FactsUseSpecifiedOrder)
                     ((List<IFact>)facts).Sort(new PreferredPrecedentFactDateComparer());
                 else
-                    ((List<IFact>)facts).Sort(new LifeStoryFactComparer(facts as List<IFact>));
+                    ((List<IFact>)facts).Sort(new LifeStoryFactComparer(new List<IFact>(facts)));
 
                 if (_reportOptions.ListNonVitalFacts)
                 {
