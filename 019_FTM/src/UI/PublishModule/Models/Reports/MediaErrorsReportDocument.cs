@@ -36,10 +36,12 @@ namespace FTM.UI.PublishModule.Models.Reports
 				(
 					this.dbManager, media, TaldaTor.Shared.MediaChecker.ImprobableMedia.All
 				);
-				// With IncludeMediaWithoutErrors set but no warnings, the inner loop runs zero
-				// times, so no row is written for that media.
+				// With IncludeMediaWithoutErrors set but no warnings, a single row with an empty
+				// errors column is written for that media.
 				if ((improbableMediaWarnings.Count != 0) || reportOptions.IncludeMediaWithoutErrors)
 				{
+					if (improbableMediaWarnings.Count == 0)
+						WriteMediaError(media.ID.ToString(), media.ToString(), media.Filename, media.IsPrivate, string.Empty);
 					foreach (TaldaTor.Shared.MediaChecker.ImprobableMedia improbableMediaWarning in improbableMediaWarnings)
 					{
 						WriteMediaError(media.ID.ToString(), media.ToString(), media.Filename, media.IsPrivate, improbableMediaWarning.ToString());
