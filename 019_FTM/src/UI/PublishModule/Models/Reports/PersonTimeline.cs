@@ -205,8 +205,8 @@ namespace FTM.UI.PublishModule.Models.Reports
 
 						if (!_tro.DateFactsOnly || fact.Date != null)
 						{
-							var preferredFact = relationship.Facts.GetPreferred(fact.Type.ID);
-							if (!_tro.PreferredFactsOnly || fact.ID == preferredFact.ID)
+							var preferredFact = relationship.Facts.GetPreferred(fact.Type.ID) ?? sharedFacts.FirstOrDefault(f => f.Type.ID == fact.Type.ID);
+							if (!_tro.PreferredFactsOnly || (preferredFact != null && fact.ID == preferredFact.ID))
 							{
 								if ((fact.IsPrivate && _tro.IncludePrivateFacts) || !fact.IsPrivate)
 								{
@@ -619,8 +619,8 @@ namespace FTM.UI.PublishModule.Models.Reports
 
 					if (!_tro.DateFactsOnly || relFact.Date != null)
 					{
-						var preferred = relationship.Facts.GetPreferred(relFact.Type.ID);
-						if (_tro.PreferredFactsOnly && relFact.ID != preferred.ID)
+						var preferred = relationship.Facts.GetPreferred(relFact.Type.ID) ?? relationshipFacts.FirstOrDefault(f => f.Type.ID == relFact.Type.ID);
+						if (_tro.PreferredFactsOnly && (preferred == null || relFact.ID != preferred.ID))
 						{
 							continue;
 						}
