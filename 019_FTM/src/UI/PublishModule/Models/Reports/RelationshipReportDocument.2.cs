@@ -102,6 +102,14 @@ namespace FTM.UI.PublishModule.Models.Reports
             {
                 this.WriteRelationshipText(fromPerson, toPerson, nameOptions, _kinship);
 
+                // Unrelated people have no kinship, so only the relationship text is written.
+                if (_kinship == null)
+                {
+                    this.HideUplist = true;
+                    this.HideDownlist = true;
+                    return;
+                }
+
                 List<IKinship> uplist = new List<IKinship>();
                 List<IKinship> downlist = new List<IKinship>();
                 string uplistHeading = string.Empty;
