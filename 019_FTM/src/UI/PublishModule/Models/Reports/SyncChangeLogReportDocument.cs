@@ -538,7 +538,7 @@ namespace FTM.UI.PublishModule.Models.Reports
         {
             if (changes.CropRects?.Count > 0)
             {
-                var cropRect = changes.CropRects.FirstOrDefault(crop => (crop.AmtId == person.AmtId) ||
+                var cropRect = changes.CropRects.FirstOrDefault(crop => (crop.AmtId != null && crop.AmtId == person.AmtId) ||
                                                                        (crop.Id == person.Id));
                 if (cropRect == null)
                 {
@@ -1062,7 +1062,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                                             if (cr.CitationId == citation.Id || cr.CitationId == citation.AmtId)
                                             {
                                                 var operation = GetOperationType(citation.Operation);
-                                                if (!string.IsNullOrEmpty(operationType))
+                                                if (!string.IsNullOrEmpty(operation) && !citation.IsPrivate)
                                                 {
                                                     UpdateCitationLookup(person, operation, citation, dictCitation,
                                                                          dictPerson);
