@@ -111,18 +111,24 @@ namespace FTM.UI.PublishModule
 
         private void WorkItem_Deactivated(object sender, System.EventArgs e)
         {
-            _toolStripButton.Checked = false;
-            _viewMenuItem.Checked = false;
-            _toolStripButton.CheckState = CheckState.Unchecked;
+            if (_toolStripButton != null)
+                _toolStripButton.Checked = false;
+            if (_viewMenuItem != null)
+                _viewMenuItem.Checked = false;
+            if (_toolStripButton != null)
+                _toolStripButton.CheckState = CheckState.Unchecked;
         }
 
         private void WorkItem_Activated(object sender, System.EventArgs e)
         {
             // The button and menu item are checked while one of the Publish work items is active.
             // Deactivation clears them again.
-            _toolStripButton.Checked = true;
-            _viewMenuItem.Checked = true;
-            _toolStripButton.CheckState = CheckState.Checked;
+            if (_toolStripButton != null)
+                _toolStripButton.Checked = true;
+            if (_viewMenuItem != null)
+                _viewMenuItem.Checked = true;
+            if (_toolStripButton != null)
+                _toolStripButton.CheckState = CheckState.Checked;
         }
 
         [EventSubscription("ProgramSettingsChanged", ThreadOption.UserInterface)]
