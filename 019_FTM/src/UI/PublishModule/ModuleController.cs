@@ -141,9 +141,12 @@ namespace FTM.UI.PublishModule
     void WorkItem_Deactivated(object sender, EventArgs e)
     {
       // Both Checked and CheckState are reset so the button and the menu show the same state.
-      _toolStripButton.Checked = false;
-      _viewMenuItem.Checked = false;
-      _toolStripButton.CheckState = CheckState.Unchecked;
+      if (_toolStripButton != null)
+      {
+        _toolStripButton.Checked = false;
+        _toolStripButton.CheckState = CheckState.Unchecked;
+      }
+      if (_viewMenuItem != null) _viewMenuItem.Checked = false;
     }
 
     /// <summary>
@@ -160,9 +163,12 @@ namespace FTM.UI.PublishModule
         if (!ds.IsReadOnly) ds.LastVisitedWS = 5;
       }
 
-      _toolStripButton.Checked = true;
-      _viewMenuItem.Checked = true;
-      _toolStripButton.CheckState = CheckState.Checked;
+      if (_toolStripButton != null)
+      {
+        _toolStripButton.Checked = true;
+        _toolStripButton.CheckState = CheckState.Checked;
+      }
+      if (_viewMenuItem != null) _viewMenuItem.Checked = true;
     }
 
     [EventSubscription(EventTopicNames.ProgramSettingsChanged, ThreadOption.UserInterface)]
