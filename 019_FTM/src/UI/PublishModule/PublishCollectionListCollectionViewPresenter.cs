@@ -282,8 +282,14 @@ namespace FTM.UI.PublishModule
         // Override to accommodate groups that do not have a consistent type for its child members.
         public void SelectItem(ChartReportGroup group, ChartReportTypeInfo value)
         {
+            _savedBook = null;
+            _createNewBook = false;
+
             _chartReportTypesList.Select(group, value);
             this.OnPublish_Chart_Report_Selected(null);
+
+            if (group.Equals(ChartReportGroup.SavedBooks))
+                _savedBook = _chartReportTypesList.SelectedItem.Publication;
 
             if (group.Equals(ChartReportGroup.SavedChart) || group.Equals(ChartReportGroup.SavedReports) || group.Equals(ChartReportGroup.SavedBooks))
                 SelectSavedPublication(_chartReportTypesList.SelectedItem.Publication);
