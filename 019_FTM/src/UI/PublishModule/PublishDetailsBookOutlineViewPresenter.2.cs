@@ -107,7 +107,7 @@ namespace FTM.UI.PublishModule
                         IPublication savedPub = publicationManagerAssistant.Get(crti.Publication.ID);
                         View.LoadSavedBook(savedPub);
                     }
-                    else
+                    else if (!bookLoaded)
                     {
                         _savedBookPublication = null;
                         View.UnloadBook();
@@ -466,6 +466,7 @@ namespace FTM.UI.PublishModule
                             	crti = CreateChartForBook(baid.SelectedPublication.Type);
 							} catch
 							{
+								View.EnableControls();
 								MessageBox.Show(GlobalStrings.ErrorGeneratingChart, GlobalStrings.ErrorCaption); 
 							}
 
