@@ -85,9 +85,9 @@ namespace FTM.UI.PublishModule
 
         public override void OnPersonSelected(object sender, EventArgs<Tuple<IPerson, bool>> e)
         {
-            // The root person changes only when both people exist and their IDs differ.
-            if (e.Data.Item1 != null && ReportOptions.RootPerson != null &&
-                e.Data.Item1.ID != ReportOptions.RootPerson.ID)
+            // The root person changes when a person is selected and there is no root person yet or their IDs differ.
+            if (e.Data.Item1 != null && (ReportOptions.RootPerson == null ||
+                e.Data.Item1.ID != ReportOptions.RootPerson.ID))
             {
                 ReportOptions.RootPerson = e.Data.Item1;
             }
