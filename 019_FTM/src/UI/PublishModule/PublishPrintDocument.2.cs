@@ -300,9 +300,9 @@ namespace FTM.UI.PublishModule
 				graphics.Restore(state);
 				args.Remove(FTM.Charting.Shared.Containers.EventArgs.EventArgConstants.PAGE_CLIP_RECT);
 				currentPage++;
-				// ToPage is one-based. Printing stops after it or after the last page, whichever
-				// comes first.
-				if (currentPage > printDocument.PrinterSettings.ToPage - 1 || currentPage >= pages.Count)
+				// ToPage is one-based and is 0 when no range was chosen. Printing stops after it
+				// or after the last page, whichever comes first.
+				if ((printDocument.PrinterSettings.ToPage > 0 && currentPage > printDocument.PrinterSettings.ToPage - 1) || currentPage >= pages.Count)
 					morePages = false;
 			}
 			catch (Exception)
