@@ -513,7 +513,7 @@ namespace FTM.UI.PublishModule
                     pages[page].Draw(this, drawableEventArgs);
                     drawableEventArgs.Remove(EventArgConstants.PAGE_CLIP_RECT);
 
-                    gridGraphics.Dispose();
+                    drawableEventArgs.Graphics.Dispose();
 
                     wmfPages.Add(gridMeta);
                 }
