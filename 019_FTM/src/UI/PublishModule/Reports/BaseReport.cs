@@ -304,7 +304,7 @@ namespace FTM.UI.PublishModule.Reports
             {
 
                 // Bail if we've been disposed
-                if (disposed) return taskCompletionSource.Task;
+                if (disposed) { taskCompletionSource.SetResult(false); return taskCompletionSource.Task; }
 
                 // Do generic report setup
                 SetupReport();
