@@ -35,10 +35,11 @@ namespace FTM.UI.PublishModule.Reports
 
             // Text matching the last print means the heading is repeating on a new page; the
             // Contains check stops the mark from being added twice.
-            if (label.Text == _currentGenerationText && !label.Text.Contains(GlobalStrings.ConT))
+            var printedText = label.Text;
+            if (printedText == _currentGenerationText && !printedText.Contains(GlobalStrings.ConT))
                 label.Text += GlobalStrings.ConT;
             
-            _currentGenerationText = label.Text;
+            _currentGenerationText = printedText;
         }
         #endregion
 
