@@ -660,8 +660,8 @@ namespace FTM.UI.PublishModule.Reports
             // 
             this.xrDataPersonMother.CanShrink = true;
             this.xrDataPersonMother.DataBindings.AddRange(new DevExpress.XtraReports.UI.XRBinding[] {
-            new DevExpress.XtraReports.UI.XRBinding("Text", null, "tabPrimary.colMother"),
-            new DevExpress.XtraReports.UI.XRBinding("Bookmark", null, "tabPrimary.colMotherID")});
+            new DevExpress.XtraReports.UI.XRBinding("Text", null, "tabPerson.colMother"),
+            new DevExpress.XtraReports.UI.XRBinding("Bookmark", null, "tabPerson.colMotherID")});
             resources.ApplyResources(this.xrDataPersonMother, "xrDataPersonMother");
             this.xrDataPersonMother.KeepTogether = true;
             this.xrDataPersonMother.Multiline = true;
