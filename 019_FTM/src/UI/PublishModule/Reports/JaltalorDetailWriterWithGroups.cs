@@ -56,7 +56,7 @@ namespace FTM.UI.PublishModule.Reports
             // give levels 1, 0, 0.
             for (var i = groups.Count - 1; i >= 0; i--)
             {
-                if (groups[i].Header?.GroupFields != null)
+                if (groups[i].Header?.GroupFields?.Count > 0)
                 {
                     level++;
                 }
