@@ -133,9 +133,9 @@ namespace FTM.UI.PublishModule.Reports
             this.xrPanelPerson.Width = columnWidth + thumbWidth;
             // The name takes 60% of the column after the two pedigree labels, and the parents take
             // the rest less 10. For example, 315 - 20 - 20 = 275, and 275 * 6 / 10 = 165 for the
-            // name. That leaves 315 - 165 - 10 = 140 for each parent.
+            // name. That leaves 275 - 165 - 10 = 100 for each parent.
             int locationWidth = (columnWidth - xrLabelPedigree1.Width - xrLabelPedigree2.Width) * 6 / 10;
-            int instructorWidth = columnWidth - locationWidth - 10;
+            int instructorWidth = columnWidth - xrLabelPedigree1.Width - xrLabelPedigree2.Width - locationWidth - 10;
             // With thumbnails off, thumbWidth is 0 and the name starts at the panel's left edge.
             // Every left-column row takes its Left from here, so this must be set first.
             this.xrPersonName.Left = thumbWidth;
