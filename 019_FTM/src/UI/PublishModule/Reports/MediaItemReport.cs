@@ -210,7 +210,7 @@ namespace FTM.UI.PublishModule.Reports
             ((XRControl)Bands["GroupHeaderImage"]).Height = xrPictMedia.Height;
             // The image header band takes the picture's final height, so the sizing steps above
             // must run first.
-            xrPictMedia.Sizing = DevExpress.XtraPrinting.ImageSizeMode.StretchImage;
+            xrPictMedia.Sizing = DevExpress.XtraPrinting.ImageSizeMode.ZoomImage;
 
             // The caption and date values split the width left over after their labels; the lock
             // icon takes its room out of the date half. A width of 700 with 100-wide labels gives
