@@ -240,13 +240,21 @@ namespace FTM.UI.PublishModule.Reports
             {
                 //same as last one, so hide this display field and shrink it
                 e.Cancel = true;
+                bool wasShown = xrLabelPrimaryField.Height != 0;
                 xrLabelPrimaryField.Height = 0;
                 // The band was sized with the label's full height, so the same height is taken off
                 // the band to avoid a blank gap.
-                Detail.Height -= primaryDisplayFieldInitialHeight;
+                if (wasShown)
+                {
+                    Detail.Height -= primaryDisplayFieldInitialHeight;
+                }
             }
             else
             {
+                if (xrLabelPrimaryField.Height == 0)
+                {
+                    Detail.Height += primaryDisplayFieldInitialHeight;
+                }
                 xrLabelPrimaryField.Height = primaryDisplayFieldInitialHeight;
             }
             // Recorded even when hidden, so the next row is compared with this one.
