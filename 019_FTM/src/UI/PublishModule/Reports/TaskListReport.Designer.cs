@@ -272,10 +272,10 @@ namespace FTM.UI.PublishModule.Reports
             xrDataCreated.CanShrink = true;
             xrDataCreated.DataBindings.AddRange(new DevExpress.XtraReports.UI.XRBinding[] {
             new DevExpress.XtraReports.UI.XRBinding("Tag", null, "tabTask.colCreateDate")});
-            xrDataCreated.Location = new System.Drawing.Point(540, 24);
+            xrDataCreated.Location = new System.Drawing.Point(582, 24);
             xrDataCreated.Name = "xrDataCreated";
             xrDataCreated.Padding = new DevExpress.XtraPrinting.PaddingInfo(2, 2, 0, 0, 100F);
-            xrDataCreated.SizeF = new System.Drawing.SizeF(246F, 22.99999F);
+            xrDataCreated.SizeF = new System.Drawing.SizeF(204F, 22.99999F);
             xrDataCreated.StylePriority.UseBackColor = false;
             xrDataCreated.Text = "xrDataCreated";
             xrDataCreated.BeforePrint += xrDataCreated_BeforePrint;
