@@ -82,7 +82,7 @@ namespace FTM.UI.PublishModule.ReportsWPF.Common
 			int comp = this.PersonName.CompareTo(that.PersonName);
 			if (comp == 0)
 			{
-				comp = (int)this.Person.ID - (int)that.Person.ID;
+				comp = this.Person == null ? 0 : (int)this.Person.ID - (int)that.Person.ID;
 				if (comp == 0)
 				{
 					comp = base.CompareTo(that);
