@@ -151,7 +151,7 @@ namespace FTM.UI.PublishModule.ReportsWPF
         public bool CanPublish(Brick brick) { return true; }
 
         public void SaveTransformState() {
-            _transformStack.Push(_transform);
+            _transformStack.Push(_transform.Clone());
         }
 
         public void ResetTransform() {
