@@ -705,7 +705,8 @@ namespace FTM.UI.PublishModule.ReportsWPF
         /// </summary>
         public static String GetTempReportPath(String title, String ext)
         {
-            String path = Path.Combine(Path.GetTempPath(), Path.ChangeExtension(title, ext));
+            String safeTitle = String.Join("_", title.Split(Path.GetInvalidFileNameChars()));
+            String path = Path.Combine(Path.GetTempPath(), Path.ChangeExtension(safeTitle, ext));
             return path;
         }
 
