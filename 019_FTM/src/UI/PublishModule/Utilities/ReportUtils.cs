@@ -1642,13 +1642,18 @@ namespace FTM.UI.PublishModule.Utilities
                     }
                     else
                     {
-                        var rightDelimiterIndex = wrapRtb.Text.IndexOf(rightDelimiter, leftDelimiterIndex);
+                        var rightDelimiterIndex = wrapRtb.Text.IndexOf(rightDelimiter, leftDelimiterIndex + leftDelimiter.Length);
+                        if (rightDelimiterIndex == -1)
+                        {
+                            done = true;
+                            continue;
+                        }
                         // Example: in "ab[1]c" with "[" and "]", left is 2 and right is 4. The
                         // length is 4 - 2 + 1 = 3, which selects "[1]".
                         wrapRtb.Select(leftDelimiterIndex, rightDelimiterIndex - leftDelimiterIndex + rightDelimiter.Length);
                         wrapRtb.SelectionFont = italicizeSuperscript ? FontFactory.CreateFont(font, FontStyle.Italic) : font;
                         RTFUtils.SetSuperscriptForDelimitedRegion(wrapRtb, leftDelimiter, rightDelimiter);
-                        searchStart = rightDelimiterIndex;
+                        searchStart = rightDelimiterIndex + rightDelimiter.Length;
                     }
 
                 }
