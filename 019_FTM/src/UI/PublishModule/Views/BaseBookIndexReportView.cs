@@ -12,7 +12,7 @@ namespace FTM.UI.PublishModule.Views
     /// <summary>
     /// Base view for book index reports that adds an options tool strip holding a fonts button.
     /// </summary>
-    public class BaseBookIndexReportView : BasePublishDetailsEditReportView
+    public partial class BaseBookIndexReportView : BasePublishDetailsEditReportView
     {
         private IContainer components;
         private FTM.Shared.Controls.ToolStripEx toolStripExChartOptionsStrip;
