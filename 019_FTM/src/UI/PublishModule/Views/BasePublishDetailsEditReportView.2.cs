@@ -335,7 +335,9 @@ namespace FTM.UI.PublishModule.Views {
 
             // Sets the cancel flag that a running build checks between steps. The new build clears
             // the flag when it starts.
+            bool firstRun = bFirstRun;
             CancelReportGeneration();
+            bFirstRun = firstRun;
 
             Trace.WriteLine("------------------------------------");
             Trace.WriteLine("Report Generation Times - BEGIN");
@@ -421,8 +423,9 @@ namespace FTM.UI.PublishModule.Views {
                             Trace.WriteLine(string.Format("3) RenderReport .... {0}", stopwatch.Elapsed));
                         }
                     }
-                } catch (Exception) {
+                } catch (Exception ex) {
                     Trace.WriteLine("*** Exception Thrown ***");
+                    DisplayReportError(ex, status);
                 } finally {
                     // Must pair with DisableCleanup(true) above, otherwise weak event cleanup
                     // stays off for the rest of the program after a failed or cancelled run.
