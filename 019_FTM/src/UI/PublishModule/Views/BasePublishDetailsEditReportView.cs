@@ -242,6 +242,7 @@ namespace FTM.UI.PublishModule.Views
                 _presenter.OnViewReady();
                 UpdateUI(_presenter.ReportOptions);
             }
+            base.OnLoad(e);
         }
 
         protected override void OnParentChanged(EventArgs e)
@@ -478,13 +479,14 @@ namespace FTM.UI.PublishModule.Views
                 }
                 catch (OperationCanceledException)
                 {
-                    // Exceptions are only traced. The user sees no error, and the preview keeps
+                    // Cancellation is only traced. The user sees no error, and the preview keeps
                     // whatever state it reached.
                     Trace.WriteLine("*** Exception Thrown - Operation canceled ***");
                 }
                 catch (Exception)
                 {
                     Trace.WriteLine("*** Exception Thrown ***");
+                    PublicationGenerationFailed();
                 }
                 // signal that bg thread is done... we use this rather than killing
                 // the thread every time
@@ -765,7 +767,8 @@ namespace FTM.UI.PublishModule.Views
                         {
                             // Example: a custom size of 210 x 0 is rejected and the previous paper
                             // size is restored before the options reach the presenter.
-                            if (pageSetupDialog.PageSettings.PaperSize.Width == 0 || pageSetupDialog.PageSettings.PaperSize.Height == 0)
+                            if (pageSetupDialog.PageSettings.PaperSize.Width == 0 || pageSetupDialog.PageSettings.PaperSize.Height == 0
+                                || pageSetupDialog.PageSettings.PaperSize.Width == pageSetupDialog.PageSettings.PaperSize.Height)
                             {
                                 pageSetupDialog.PageSettings.PaperSize = oldPaperSize;
                                 MessageBox.Show(GlobalStrings.CustomPaperSizeRequiresDimensions, GlobalStrings.Warning, MessageBoxButtons.OK, MessageBoxIcon.Information);
