@@ -509,7 +509,7 @@ namespace FTM.UI.PublishModule.Views.Controls
 
         private void originControl_MouseUp(object sender, MouseEventArgs e)
         {
-            if (null != hitGadget)
+            if (null != hitGadget || mouseCaptured)
             {
                 interactionProxy.MouseUp(this, e);
             }
@@ -3004,10 +3004,11 @@ namespace FTM.UI.PublishModule.Views.Controls
                         {
                             // Snapping also needs page dividers (only when there is more than one
                             // page), the page margins in device units, and each page's margined
-                            // bounds. This branch reads Tome.MasterPage without a null check.
+                            // bounds. The first page stands in when there is no master page.
                             if (master.ChartOptions.AllowSmartSnapping)
                             {
-                                MarginsF masterMargins = master.MetaChart.Tome.MasterPage.Margins;
+                                Page marginPage = master.MetaChart.Tome.MasterPage ?? master.MetaChart.Tome[0];
+                                MarginsF masterMargins = marginPage.Margins;
                                 PublishMetaChart metaChart = master.MetaChart;
 
                                 if (metaChart.Tome.Count > 1)
@@ -3018,8 +3019,8 @@ namespace FTM.UI.PublishModule.Views.Controls
                                 // Converting to device unit values
                                 master.dragster.HandlePageBreaks = metaChart.ChartOptions.PosterPageBreaks;
 
-                                Rectangle part1 = convertRectangle(new RectangleF(0, 0, masterMargins.Left, masterMargins.Top), master.MetaChart.Tome.MasterPage);
-                                Rectangle part2 = convertRectangle(new RectangleF(0, 0, masterMargins.Right, masterMargins.Bottom), master.MetaChart.Tome.MasterPage);
+                                Rectangle part1 = convertRectangle(new RectangleF(0, 0, masterMargins.Left, masterMargins.Top), marginPage);
+                                Rectangle part2 = convertRectangle(new RectangleF(0, 0, masterMargins.Right, masterMargins.Bottom), marginPage);
                                 // The argument order is left, right, top, bottom. It is built from
                                 // the widths and heights of two device rectangles sized to the
                                 // left/top and right/bottom margins.
@@ -3367,7 +3368,7 @@ namespace FTM.UI.PublishModule.Views.Controls
                     // A press on an already selected gadget that did not move anything counts as a
                     // click. With Shift or Ctrl it deselects the gadget here, on release, so a
                     // modified drag can still move the whole selection.
-                    if (master.hitGadgetAlreadySelected && !positionsChanged)
+                    if (master.hitGadgetAlreadySelected && !positionsChanged && null != master.hitGadget)
                     {
                         if (master.selectedGadgets.Count != 0)
                         {
@@ -3385,7 +3386,7 @@ namespace FTM.UI.PublishModule.Views.Controls
                 master.whileMouseDownTimer.Stop();
 
                 // The hit gadget lives for one press only. originControl_MouseUp skips this method
-                // while it is null.
+                // while it is null and no drag is captured.
                 master.hitGadget = null;
             }
 
