@@ -675,6 +675,7 @@ namespace FTM.UI.PublishModule.Views.Dialogs
 		void IDisposable.Dispose()
 		{
 			ResetPages();
+			this.Dispose();
 		}
 
 		private void GraphChartLayout_SizeChanged(object sender, System.EventArgs e)
