@@ -850,7 +850,7 @@ namespace FTM.UI.PublishModule.Views.Dialogs
                 else
                 {
                     this.comboBoxPrimarySortFactType.SelectedIndex = index;
-                    this.comboBoxPrimaryFactProperty.SelectedIndex = this.comboBoxPrimaryFactProperty.Items.IndexOf(primaryOption.SortFactProperty.ToString());
+                    this.comboBoxPrimaryFactProperty.SelectedIndex = this.comboBoxPrimaryFactProperty.Items.IndexOf(ReportUtils.GetSortFactPropertyAsLocalizedString(primaryOption.SortFactProperty));
                 }
             }
 
@@ -864,7 +864,7 @@ namespace FTM.UI.PublishModule.Views.Dialogs
                 else
                 {
                     this.comboBoxSecondarySortFactType.SelectedIndex = index;
-                    this.comboBoxSecondaryFactProperty.SelectedIndex = this.comboBoxSecondaryFactProperty.Items.IndexOf(secondaryOption.SortFactProperty.ToString());
+                    this.comboBoxSecondaryFactProperty.SelectedIndex = this.comboBoxSecondaryFactProperty.Items.IndexOf(ReportUtils.GetSortFactPropertyAsLocalizedString(secondaryOption.SortFactProperty));
                 }
             }
 
