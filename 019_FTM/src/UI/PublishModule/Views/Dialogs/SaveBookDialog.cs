@@ -81,10 +81,10 @@ namespace FTM.UI.PublishModule.Views.Dialogs
             // Binding the list can select its first item and copy that name into the text box, so
             // the suggested name is set again here.
             textBoxChartName.Text = suggestedChartName;
-            // FindString matches the first item that starts with the text, ignoring case, and
-            // selecting it copies that item's full name into the text box. With no match the index
+            // FindStringExact matches the first item whose whole text equals the suggestion, ignoring
+            // case, and selecting it copies that item's name into the text box. With no match the index
             // is -1 and nothing is selected.
-            int index = listBox1.FindString(suggestedChartName);
+            int index = listBox1.FindStringExact(suggestedChartName);
             listBox1.SelectedIndex = index;
         }
         #endregion
