@@ -12,7 +12,7 @@ namespace FTM.UI.PublishModule.Views
     /// Page-count editor for the blank placeholder report. A change goes to the presenter first,
     /// then the preview is regenerated.
     /// </summary>
-    public class PlaceholderReportView : BasePublishDetailsEditReportView
+    public partial class PlaceholderReportView : BasePublishDetailsEditReportView
     {
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.Label labelNumPages;
