@@ -272,11 +272,11 @@ namespace FTM.UI.PublishModule.Views
             {
                 if (value)
                 {
-                    // Hourglass charts use the single Generations count here. Other report types
+                    // Non-hourglass charts use the single Generations count here. Hourglass charts
                     // use the larger of the ancestor and descendant counts, e.g. 10 and 15 give
                     // 15, which is over the limit of 13.
                     int gens = 0;
-                    if (_chartOptions.ChartReportType == ChartReportType.Hourglass)
+                    if (_chartOptions.ChartReportType != ChartReportType.Hourglass)
                     {
                         gens = _chartOptions.Generations;
                     }
