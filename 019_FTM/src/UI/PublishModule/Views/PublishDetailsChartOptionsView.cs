@@ -194,9 +194,9 @@ namespace FTM.UI.PublishModule.Views
         [EventSubscription("ProgramSettingsChanged", ThreadOption.UserInterface)]
         public void OnProgramSettingsChanged(object sender, EventArgs<UI.Common.ProgramSettingsInfoChanged.SettingsChanged> e)
         {
-            // Changed program settings only regenerate the chart while this work item is inactive.
+            // Changed program settings only regenerate the chart while this work item is active.
             // The regeneration goes through the Generate button's click path.
-            if (WorkItemStatus.Inactive == WorkItem.Status)
+            if (WorkItemStatus.Active == WorkItem.Status)
             {
                 this.buttonGenerateChart.PerformClick();
             }
