@@ -93,7 +93,11 @@ namespace FTM.Workspace.Publish.Charts
                             page.Draw(this, evtArgs);
 
                     }
-                    catch { }
+                    catch
+                    {
+                        stream.Dispose();
+                        throw;
+                    }
                 }
             }
 
