@@ -30,7 +30,7 @@ namespace FTM.Workspace.Publish.Charts
         const float kDpi = 100;
         /// <summary>
         /// Renderer units per page unit, at 100 per inch. Inch gives 100, Millimeter gives 100/25.4
-        /// (about 3.937), Point gives 72/100 = 0.72, and Pixel gives 1. Any other unit throws.
+        /// (about 3.937), Point gives 100/72 (about 1.389), and Pixel gives 1. Any other unit throws.
         /// </summary>
         static public float ScalePageToRenderer(GraphicsUnit pageUnit)
         {
@@ -39,7 +39,7 @@ namespace FTM.Workspace.Publish.Charts
                 case GraphicsUnit.Pixel:
                     return 1f;
                 case GraphicsUnit.Point:
-                    return (72/*72=GDI unit ratio to Inch*/) / kDpi;
+                    return kDpi / (72/*72=GDI unit ratio to Inch*/);
                 case GraphicsUnit.Inch:
                     return kDpi;
                 case GraphicsUnit.Millimeter:
