@@ -115,7 +115,7 @@ namespace FTM.Workspace.Publish.Reports
 		
 		public override int PostgeneratedItemsCount
 		{
-			get { return Citations.Citations.Count + ( _preparerInfo != null ? 1 : 0 ); }
+			get { return ( ( Context.ItemsOptions?.CitationsInclude ?? false ) ? Citations.Citations.Count : 0 ) + ( _preparerInfo != null ? 1 : 0 ); }
 		}
 		
 		public override IEnumerable<ReportDataItem> GetPostgeneratedItems(int startIdx)
@@ -513,6 +513,8 @@ namespace FTM.Workspace.Publish.Reports
 			
 			// Container for results of tasks (the data items)
 			Dictionary<int, ReportDataItem> createdItems = new Dictionary<int, ReportDataItem>();
+			// First exception thrown while building an item; it is rethrown after the workers end.
+			Exception workerError = null;
 			
 			
 			// Worker task code
@@ -549,7 +551,18 @@ namespace FTM.Workspace.Publish.Reports
 					if ( myIndex >= 0 )
 					{
 						// Set the results
-						ReportDataItem result = ItemAtIndex(myIndex);
+						ReportDataItem result;
+						try {
+							result = ItemAtIndex(myIndex);
+						}
+						catch ( Exception ex ) {
+							lock ( createdItems )
+							{
+								if ( workerError == null ) workerError = ex;
+								rangeLength = 0;
+							}
+							break;
+						}
 						// ItemAtIndex runs outside the lock so the workers can build items in
 						// parallel. Only storing the result needs the lock.
 						lock ( createdItems )
@@ -588,7 +601,13 @@ namespace FTM.Workspace.Publish.Reports
 					{
 						// renderCB runs while the lock is held, so the workers cannot claim or
 						// store items until the row is written.
-						renderCB(item, rangeStart);
+						try {
+							renderCB(item, rangeStart);
+						}
+						catch {
+							rangeLength = 0;
+							throw;
+						}
 						createdItems.Remove(rangeStart);
 						if ( rangeStart < maxIdx )
 						{
@@ -613,6 +632,10 @@ namespace FTM.Workspace.Publish.Reports
 			}
 			
 			Task.WaitAll(tasks);
+			if ( workerError != null )
+			{
+				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(workerError).Throw();
+			}
         }
         
 		protected virtual void RenderDocumentTail(Document.IDocumentContentRenderer renderer, Document.IDocumentRenderContext renderContext)
