@@ -389,7 +389,7 @@ public class BookIndexer : IBookIndexer
     /// </summary>
     public IEnumerable<PersonIndexEntry>? IndexToList(string personNameFormatInfo = "LFM")
     {
-        var helper = _isTemporal ? _helper : new FtmBookHelper(_provider.PersistableBook, _ds);
+        var helper = _isTemporal ? _helper : (_provider?.PersistableBook == null ? null : new FtmBookHelper(_provider.PersistableBook, _ds));
         if (helper == null) return null;
         var names = new PersonIndexStrings(_ds);
         var allPersons = new Dictionary<PersonID, PersonIndexEntry>();
