@@ -173,9 +173,9 @@ namespace FTM.Workspace.Publish.Reports
         RunStyleID headStyle = null;
         string headText = "";
         var isFirst = true;
-				// Consecutive inlines with the same run style and the same Format reference are
-				// joined and rendered as one run. Equal but separate format objects start a new
-				// run.
+				// Consecutive inlines with the same run style, the same Format reference and the
+				// same Extras reference are joined and rendered as one run. Equal but separate
+				// format objects start a new run.
 				foreach(var inl in Inlines)
 					{
           RunStyleID runStyle = styleProvider?.StyleIDForChunkType(inl.Type);
@@ -187,10 +187,10 @@ namespace FTM.Workspace.Publish.Reports
             }
           isFirst = false;
           //
-          if(runStyle != headStyle || inl.Format != headInl.Format)
+          if(runStyle != headStyle || inl.Format != headInl.Format || inl.Extras != headInl.Extras)
             {
             RenderInline(headText, headStyle, headInl, par, renderContext);
-            headText = inl.Text;
+            headText = inl.Text ?? "";
             headInl = inl;
             headStyle = runStyle;
             }
