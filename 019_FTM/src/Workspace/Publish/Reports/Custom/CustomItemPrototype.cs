@@ -116,15 +116,16 @@ namespace FTM.Workspace.Publish.Reports.Custom
         #region Public methods
 
         /// <summary>
-        /// This resets the cached name, relationships, shared facts and title text. It leaves
-        /// _titleIsValid, _titleFactId, _titleIsVisible and _factsMap as they are, so
-        /// EvalTitleIfNeeded does not rebuild the title afterwards and loaded facts stay cached.
+        /// This resets the cached name, relationships, shared facts and title text, and clears
+        /// _titleIsValid so EvalTitleIfNeeded rebuilds the title afterwards. It leaves _factsMap
+        /// as it is, so loaded facts stay cached.
         /// </summary>
         public void ClearCaches()
         {
             _cachedPersonName = null;
             _cachedRelationships = null;
             _sharedFacts = null;
+            _titleIsValid = false;
             _title = null;
             _titleCitation = null;
             _nameUsedAsTitle = false;
@@ -139,12 +140,12 @@ namespace FTM.Workspace.Publish.Reports.Custom
         /// <param name="src">The custom report source that holds this person and their data</param>
         public ReportDataItem CreateReportItem(int idx, CustomReportSource src)
         {
-            // Clear this lookup, so that it can be populated for this person
-            _factNotesLookup = null;
-
             // This must run before LoadFactDetails, which reads _nameUsedAsTitle to decide whether
             // the first Name fact is left out.
             EvalTitleIfNeeded();
+
+            // Clear this lookup, so that it can be populated for this person
+            _factNotesLookup = null;
 
             var items = new List<CustomReportSubitem>();
 
@@ -316,12 +317,14 @@ namespace FTM.Workspace.Publish.Reports.Custom
                 // Handle facts here (as opposed to below, where we handle properties)
                 if (options.FactTypeID.IsValid)
                 {
-                    // Assume we already have the facts cached, but if not go load the information
-                    if (_factsMap?.TryGetValue(options.FactTypeID, out facts) != true)
+                    // Assume we already have the facts cached, but if not go load the information.
+                    // When fact notes are included, the facts are always loaded so their notes are
+                    // collected for this report item.
+                    if (Context.ItemsOptions.NotesFactInclude || _factsMap?.TryGetValue(options.FactTypeID, out facts) != true)
                     {
                         // Facts loaded here are not stored in _factsMap, so each CreateReportItem
                         // call loads them again. Fact types already in the map are reused without
-                        // loading.
+                        // loading unless fact notes are included.
                         facts = LoadFactsWithOptions(options);
                     }
 
@@ -485,7 +488,7 @@ namespace FTM.Workspace.Publish.Reports.Custom
         {
             // This returns the first fact in the order LoadFactsWithOptions left the list, which
             // is the sorted order unless only preferred facts were taken.
-            return GetFactsOfType(factTypeId).FirstOrDefault();
+            return GetFactsOfType(factTypeId)?.FirstOrDefault();
         }
 
         private List<IFact> GetFactsOfType(FactTypeID factTypeId)
@@ -777,7 +780,7 @@ namespace FTM.Workspace.Publish.Reports.Custom
                 {
                     if (_sharedFacts == null)
                     {
-                        _sharedFacts = new Dictionary<FactTypeID, List<IFact>>();
+                        var sharedFacts = new Dictionary<FactTypeID, List<IFact>>();
 
                         // Get shared fact type IDs from the report options by removing
                         // all fact types with the "repeat for each" flag.
@@ -816,12 +819,14 @@ namespace FTM.Workspace.Publish.Reports.Custom
                                     // Facts of one type from all relationships are concatenated in
                                     // relationship order. For example, two marriages with one
                                     // Union fact each give a two-item list.
-                                    rootFacts = !_sharedFacts.ContainsKey( factTypeId ) ? new List<IFact>() : _sharedFacts[factTypeId];
+                                    rootFacts = !sharedFacts.ContainsKey( factTypeId ) ? new List<IFact>() : sharedFacts[factTypeId];
                                     rootFacts.AddRange(foundFacts);
-                                    _sharedFacts[factTypeId] = rootFacts;
+                                    sharedFacts[factTypeId] = rootFacts;
                                 }
                             }
                         }
+
+                        _sharedFacts = sharedFacts;
                     }
                 }
             }
