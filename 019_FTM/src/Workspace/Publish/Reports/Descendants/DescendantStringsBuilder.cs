@@ -159,9 +159,9 @@ namespace FTM.Workspace.Publish.Reports.Descendants
                             Citations.AddCitationsForFact(birthFact);
                         }
 
-                        // Spouse facts are phrased from the subject person with the marriage
+                        // Spouse facts are phrased from the spouse with the marriage
                         // options, so they also omit parents and spouses.
-                        SentenceFromFact(proc, birthFact, person, formatOptions);
+                        SentenceFromFact(proc, birthFact, spouse, formatOptions);
                     }
 
                     var deathFact = spouse.Facts.GetPreferred(FactTypeID.DEAT);
@@ -173,7 +173,7 @@ namespace FTM.Workspace.Publish.Reports.Descendants
                             Citations.AddCitationsForFact(deathFact);
                         }
 
-                        SentenceFromFact(proc, deathFact, person, formatOptions);
+                        SentenceFromFact(proc, deathFact, spouse, formatOptions);
                     }
                 }
             }
