@@ -609,7 +609,7 @@ namespace FTM.Workspace.Publish.Reports
 			}
 			else
 			{
-				facts.Sort(new LifeStoryFactComparer(facts));
+				facts.Sort(new LifeStoryFactComparer(new List<IFact>(facts)));
 			}
 
 			bool openingTxtAdded = false;
