@@ -211,7 +211,7 @@ namespace FTM.Workspace.Publish.Reports
                             if (cItem.DisplaySeparator)
                                 break;
                         }
-                        if (childList != null)
+                        if (child != null || childList != null)
                             addedChildren.Add(Tuple.Create(child, childList));
                     }
                 }
