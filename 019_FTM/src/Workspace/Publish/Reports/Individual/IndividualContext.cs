@@ -98,7 +98,7 @@ namespace FTM.Workspace.Publish.Reports.Individual
 
             // If person nothing is changed
             if (!dcw.HasChangedPerson)
-                return true;
+                return false;
 
             // Then consider person's relationships
             if (null != RootPerson)
