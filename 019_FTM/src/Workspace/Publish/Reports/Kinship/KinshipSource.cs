@@ -150,9 +150,11 @@ namespace FTM.Workspace.Publish.Reports.Kinship
 
             // Calculate kinships
             var kinshipMap = new SortedDictionary<int, List<PersonKinshipInfo>> ();
-            var differentSortMap = new Dictionary<int, BaseItemPrototype> (); // person id -> prototype
+            var differentSortMap = new Dictionary<int, List<BaseItemPrototype>> (); // personList index -> prototypes
+            int personIndex = -1;
             foreach (var p in personList)
             {
+                personIndex++;
                 token.ThrowIfCancellationRequested ();
 
                 IKinship[] kinships;
@@ -213,7 +215,13 @@ namespace FTM.Workspace.Publish.Reports.Kinship
                             lock (differentSortMap)
                             {
                                 // Record the selected person in prototype map
-                                differentSortMap [(int)p.ID] = prototype;
+                                List<BaseItemPrototype> prototypes;
+                                if (!differentSortMap.TryGetValue (personIndex, out prototypes))
+                                {
+                                    prototypes = new List<BaseItemPrototype> ();
+                                    differentSortMap [personIndex] = prototypes;
+                                }
+                                prototypes.Add (prototype);
                             }
                         }
                     }
@@ -280,14 +288,14 @@ namespace FTM.Workspace.Publish.Reports.Kinship
             else
             {
                 // Add prototypes in the canonical order
-                foreach (var p in personList)
+                for (int i = 0; i < personList.Count; i++)
                 {
-                    BaseItemPrototype prototype;
+                    List<BaseItemPrototype> prototypes;
                     // People with no recorded prototype (no kinship, or unrelated while hidden)
                     // are skipped. The emitted order stays the name order.
-                    if (differentSortMap.TryGetValue ((int)p.ID, out prototype))
+                    if (differentSortMap.TryGetValue (i, out prototypes))
                     {
-                        _prototypes.Add (prototype);
+                        _prototypes.AddRange (prototypes);
                     }
                 }
             }
