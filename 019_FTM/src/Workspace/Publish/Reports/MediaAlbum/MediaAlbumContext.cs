@@ -9,7 +9,7 @@ namespace FTM.Workspace.Publish.Reports.MediaAlbum
 {
     /// <summary>
     /// Album options. Settings that change which media appear call InvalidateItems. Date and
-    /// description only call InvalidateLayout.
+    /// description also call InvalidateItems, since items read them when created.
     /// </summary>
     public class MediaAlbumContext : BaseReportContext
     {
@@ -87,7 +87,7 @@ namespace FTM.Workspace.Publish.Reports.MediaAlbum
                 _includeMediaDate = value;
                 // IncludeMediaDate and IncludeMediaDescription are read in MediaAlbumItem.AddMedia
                 // when items are created.
-                InvalidateLayout();
+                InvalidateItems();
             }
         }
 
@@ -98,7 +98,7 @@ namespace FTM.Workspace.Publish.Reports.MediaAlbum
             {
                 if (_includeMediaDescription == value) return;
                 _includeMediaDescription = value;
-                InvalidateLayout();
+                InvalidateItems();
             }
         }
 
