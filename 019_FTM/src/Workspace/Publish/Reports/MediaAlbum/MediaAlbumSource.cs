@@ -178,6 +178,7 @@ public class MediaAlbumSource : BaseReportSource<MediaAlbumContext> {
             if (Context.SelectedRelationshipId != RelationshipID.None) {
                 mc = rootPerson.GetRelationship(Context.SelectedRelationshipId) as IMediaContainer;
                 if (mc?.Media!=null) {
+                    if (list == null) list = new List<IMedia>();
                     foreach (var m in Utils.DeDuplicateMediaList(mc.Media.GetAll(true))) {
                         list.Add(m);
                     }
