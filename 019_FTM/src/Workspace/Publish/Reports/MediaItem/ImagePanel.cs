@@ -58,7 +58,7 @@ namespace FTM.Workspace.Publish.Reports.MediaItem
             _measuredWidth = w * scale;
             // It reports the full available width so the panel fills the line. The scaled image
             // width is kept to centre the picture when drawing.
-            return new Size(availableSize.Width, h * scale);
+            return new Size(double.IsInfinity(availableSize.Width) ? _measuredWidth : availableSize.Width, h * scale);
         }
         protected override Size ArrangeOverride(Size finalSize)
         {
@@ -81,9 +81,9 @@ namespace FTM.Workspace.Publish.Reports.MediaItem
         {
             if (this.Source != null)
             {
-                renderer.RenderImage(this.Source, new Rect(
+                renderer.RenderImage(this.Source, transform.TransformBounds(new Rect(
                     0.5 * (this.ActualWidth - _measuredWidth), 0, _measuredWidth, this.DesiredSize.Height
-                    ));
+                    )));
             }
         }
 
