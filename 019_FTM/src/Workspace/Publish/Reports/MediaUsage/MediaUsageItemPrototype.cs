@@ -23,7 +23,7 @@ namespace FTM.Workspace.Publish.Reports.MediaUsage
 		private string _sortStr;
 		private List<object> _owners;
 
-		public bool IsEmpty => (_owners?.Count ?? 0) > 0;
+		public bool IsEmpty => (_owners?.Count ?? 0) == 0;
 
 		internal MediaUsageItemPrototype(IMedia media)
 		{
