@@ -52,7 +52,7 @@ namespace FTM.Workspace.Publish.Reports
         protected override void LoadItemsSource(object src, CancellationToken token)
         {
             _personsMap = (IReadOnlyDictionary<int, IPerson>)src; 
-            List<int> idList = new List<int>(_personsMap?.Keys);
+            List<int> idList = new List<int>(_personsMap?.Keys ?? new List<int>());
             _personIds = idList;
             // _personIds holds this same list, so the in-place sort done by an override is what
             // items follow. Without an override, dictionary enumeration order is kept.
