@@ -220,14 +220,14 @@ namespace FTM.Workspace.Publish.Reports.RelationshipView
                 */
                   RectSide allowedTopBorders = RectSide.Left | RectSide.Top | RectSide.Bottom, allowedBottomBorders = RectSide.Top | RectSide.Right | RectSide.Bottom;
                   // For the root pair, the left box drops its right side and the right box its
-                  // left side. The two are joined by the lines drawn on cell 3 in the first and
-                  // last rows. Other pairs get closed boxes.
+                  // left side. The two are joined by the lines drawn on the gap column in the first
+                  // and last rows. Other pairs get closed boxes.
                   if (!item.IsTop)
                      allowedBottomBorders = allowedTopBorders = RectSide.Left | RectSide.Top | RectSide.Right | RectSide.Bottom;
                   using (ITableRow row = table.AppendRow())
                   {
                      if (item.IsTop)
-                        row.CellAtIndex(3).SetBorder(RectSide.Top, 1.0, kHeaderBorderColor);
+                        row.CellAtIndex(timeDelta - 1).SetBorder(RectSide.Top, 1.0, kHeaderBorderColor);
                      // Each block takes three rows: 0 name (with a thumbnail spanning all three),
                      // 1 birth, 2 death.
                      AddPersonInfo(row, 0, 0, allowedTopBorders, item.Info1, renderContext);
@@ -241,7 +241,7 @@ namespace FTM.Workspace.Publish.Reports.RelationshipView
                   using (ITableRow row = table.AppendRow())
                   {
                      if (item.IsTop)
-                        row.CellAtIndex(3).SetBorder(RectSide.Bottom, 1.0, kHeaderBorderColor);
+                        row.CellAtIndex(timeDelta - 1).SetBorder(RectSide.Bottom, 1.0, kHeaderBorderColor);
                      AddPersonInfo(row, 2, 0, allowedTopBorders, item.Info1, renderContext);
                      AddPersonInfo(row, 2, timeDelta, allowedBottomBorders, item.Info2, renderContext);
                   }
@@ -325,13 +325,12 @@ namespace FTM.Workspace.Publish.Reports.RelationshipView
                for (int i = 0; i < nrCols; i++)
                {
                   ITableCell cell = row.CellAtIndex(colStart + i);
-                  RectSide side = hasThumb ? RectSide.Bottom : RectSide.None;
+                  RectSide side = RectSide.Bottom;
                   if (i == 0)
                      side |= RectSide.Left;
                   else if (i == nrCols - 1)
                      side |= RectSide.Right;
-                  // With a thumbnail every cell in this last row gets the bottom side, closing the
-                  // box.
+                  // Every cell in this last row gets the bottom side, closing the box.
                   cell.SetBorder(side & allowedBorders, borderWidth, kHeaderBorderColor);
                }
                if (hasDeathFact)
