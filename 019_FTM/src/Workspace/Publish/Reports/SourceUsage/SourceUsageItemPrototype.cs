@@ -212,7 +212,7 @@ namespace FTM.Workspace.Publish.Reports.SourceUsage
 				HideCitation = _citationStrIsHidden
 			};
 
-			item.HideCitation = !ctx.ShowCitation;
+			item.HideCitation = _citationStrIsHidden || !ctx.ShowCitation;
 
 			if (ctx.ShowNotes)
 			{
