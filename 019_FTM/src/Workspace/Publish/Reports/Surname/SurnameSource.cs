@@ -61,6 +61,7 @@ namespace FTM.Workspace.Publish.Reports.Surname
 			else  // take all persons from the database, restricted to the surnames of the included persons
 			{
 				// put surnames in persons map into a dictionary
+				lowerCaseSurnamesFromIncludedPeople = new HashSet<string>();
 				foreach (KeyValuePair<int, IPerson> pair in personsMap)
 				{
 					var value = pair.Value as BaseManaged23<IDbPerson>;
@@ -82,7 +83,7 @@ namespace FTM.Workspace.Publish.Reports.Surname
 			foreach (var person in peopleToCount)
 			{
 				string surname = person.FamilyName;
-				string surnameLower = surname.ToLower();
+				string surnameLower = surname?.ToLower() ?? "";
 
 				// only count persons whose surname belongs to the included persons, if that filter is set
 				if (lowerCaseSurnamesFromIncludedPeople == null || lowerCaseSurnamesFromIncludedPeople.Contains(surnameLower))
