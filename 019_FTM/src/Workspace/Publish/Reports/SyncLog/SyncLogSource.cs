@@ -118,6 +118,7 @@ namespace FTM.Workspace.Publish.Reports.SyncLog {
         protected override void RenderDocumentNoTable(IDocumentContentRenderer renderer, IDocumentRenderContext renderContext) {
             int index = 0;
             int count = ItemsCount;
+            if (count == 0) return;
 
             do {
                 using (var tbl = renderer.AddTable(4)) {
