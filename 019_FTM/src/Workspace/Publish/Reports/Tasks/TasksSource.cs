@@ -51,8 +51,8 @@ namespace FTM.Workspace.Publish.Reports.Tasks
 		{
 			base.LoadItemsSource(src, token);
 			// Anything that is not a List<ITask>, null included, becomes an empty list. Otherwise
-			// the removal and sort below act on src itself.
-			_tasks = src as List<ITask> ?? new List<ITask>();
+			// the removal and sort below act on a copy of src.
+			_tasks = src is List<ITask> ? new List<ITask>((List<ITask>)src) : new List<ITask>();
 			if (!Context.IncludeCompletedTasks)
 				for (int i = _tasks.Count-1 ; i >= 0; i--)
 				{
