@@ -295,13 +295,13 @@ namespace FTM.Workspace.Publish.View
             {
                 _group = group;
                 Renderer.PushTransform( tr );
-                _group.Children.Add( tr );
+                _group.Children.Insert( 0, tr );
             }
             public override void Dispose()
             {
-                // This assumes the last child is the one this state added, which holds only while
+                // This assumes the first child is the one this state added, which holds only while
                 // states are popped in LIFO order.
-                _group.Children.RemoveAt( _group.Children.Count - 1 );
+                _group.Children.RemoveAt( 0 );
                 Renderer.Pop();
             }
         }
