@@ -227,6 +227,7 @@ namespace FTM.Workspace.Publish.View
 			// Hooked before InitializeComponent so the first Loaded is never missed. The handler
 			// unhooks itself.
 			this.Loaded += OnFirstLoaded;
+			SetCurrentValue(PeopleIndexProperty, new ObservableCollection<TreeViewItem>());
 			InitializeComponent();
 
 			if (!documentMapToggleButton.IsChecked.HasValue || !documentMapToggleButton.IsChecked.Value)
@@ -289,6 +290,10 @@ namespace FTM.Workspace.Publish.View
 			}
 			PeopleIndex.Clear();
 			IsIndexNotReady = true;
+			if (BookIndexerValue != null && (this.PagesSource?.IsPaginationCompleted ?? false))
+			{
+				CreatePeopleIndex();
+			}
 			// GetWindow returns null when the control is not hosted in a window. The closed flag
 			// is then never set.
 			var wnd = Window.GetWindow(this);
