@@ -529,7 +529,7 @@ namespace FTM.UI.TreeSharingModule
                 int i;
                 for (i = index - 1; i >= 0; i--)
                 {
-                    if (_familyCirclePeople[i].Item2.StartsWith(name))
+                    if (_familyCirclePeople[i].Item2.StartsWith(name, StringComparison.InvariantCultureIgnoreCase))
                     {
                         break;
                     }
