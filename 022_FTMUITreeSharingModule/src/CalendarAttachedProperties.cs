@@ -43,9 +43,9 @@ namespace FTM.UI.TreeSharingModule
         {
             if (sender is CalendarBlackoutDatesCollection blackoutDates && e.Action == NotifyCollectionChangedAction.Add)
             {
-                // The match is by reference between Tag and the changed collection. First throws
-                // if no registered calendar carries it.
-                var calendar = _calendars.First(c => c.Tag == blackoutDates);
+                // The match is by reference between Tag and the changed collection. Every
+                // registered calendar carrying it is updated.
+                foreach (var calendar in _calendars.Where(c => c.Tag == blackoutDates).ToList())
                 if (calendar.BlackoutDates != null)
                 {
                     if ((e.NewItems?.Count ?? 0) > 0)
@@ -63,7 +63,7 @@ namespace FTM.UI.TreeSharingModule
         {
             if (sender is CalendarBlackoutDatesCollection blackoutDates && e.Action == NotifyCollectionChangedAction.Add)
             {
-                var calendar = _datePickers.First(c => c.Tag == blackoutDates);
+                foreach (var calendar in _datePickers.Where(c => c.Tag == blackoutDates).ToList())
                 if (calendar.BlackoutDates != null)
                 {
                     if ((e.NewItems?.Count ?? 0) > 0)
@@ -77,8 +77,50 @@ namespace FTM.UI.TreeSharingModule
             }
         }
 
+        private static void Calendar_Loaded(object sender, RoutedEventArgs e)
+        {
+            if (sender is Calendar calendar && calendar.Tag is CalendarBlackoutDatesCollection source && !_calendars.Contains(calendar))
+            {
+                _calendars.Add(calendar);
+                calendar.BlackoutDates.Clear();
+                foreach (var blackout in source)
+                {
+                    calendar.BlackoutDates.Add(blackout);
+                }
+            }
+        }
+
+        private static void Calendar_Unloaded(object sender, RoutedEventArgs e)
+        {
+            if (sender is Calendar calendar)
+            {
+                _calendars.Remove(calendar);
+            }
+        }
+
+        private static void DatePicker_Loaded(object sender, RoutedEventArgs e)
+        {
+            if (sender is DatePicker datePicker && datePicker.Tag is CalendarBlackoutDatesCollection source && !_datePickers.Contains(datePicker))
+            {
+                _datePickers.Add(datePicker);
+                datePicker.BlackoutDates.Clear();
+                foreach (var blackout in source)
+                {
+                    datePicker.BlackoutDates.Add(blackout);
+                }
+            }
+        }
+
+        private static void DatePicker_Unloaded(object sender, RoutedEventArgs e)
+        {
+            if (sender is DatePicker datePicker)
+            {
+                _datePickers.Remove(datePicker);
+            }
+        }
+
         /// <summary>
-        /// A control's Tag is set only on its first registration. Each new value replaces the
+        /// A control's Tag is set to each new value. Each new value replaces the
         /// control's ranges with a copy of the source and subscribes to its later additions.
         /// </summary>
         private static void OnRegisterCommandBindingChanged(DependencyObject sender, DependencyPropertyChangedEventArgs e)
@@ -87,10 +129,14 @@ namespace FTM.UI.TreeSharingModule
             {
                 if (sender is Calendar calendar && _calendars != null && calendar.BlackoutDates != null)
                 {
+                    calendar.Tag = newBlackoutDates;
                     if (!_calendars.Contains(calendar))
                     {
-                        calendar.Tag = newBlackoutDates;
                         _calendars.Add(calendar);
+                        calendar.Loaded -= Calendar_Loaded;
+                        calendar.Loaded += Calendar_Loaded;
+                        calendar.Unloaded -= Calendar_Unloaded;
+                        calendar.Unloaded += Calendar_Unloaded;
                     }
                     // Clearing first means re-assigning the property replaces the ranges instead
                     // of adding to them.
@@ -99,22 +145,28 @@ namespace FTM.UI.TreeSharingModule
                     {
                         calendar.BlackoutDates.Add(blackout);
                     }
+                    newBlackoutDates.CollectionChanged -= CalendarBindings_CollectionChanged;
                     newBlackoutDates.CollectionChanged += CalendarBindings_CollectionChanged;
 
                     return;
                 }
                 if (sender is DatePicker datePicker && _datePickers != null && datePicker.BlackoutDates != null)
                 {
+                    datePicker.Tag = newBlackoutDates;
                     if (!_datePickers.Contains(datePicker))
                     {
-                        datePicker.Tag = newBlackoutDates;
                         _datePickers.Add(datePicker);
+                        datePicker.Loaded -= DatePicker_Loaded;
+                        datePicker.Loaded += DatePicker_Loaded;
+                        datePicker.Unloaded -= DatePicker_Unloaded;
+                        datePicker.Unloaded += DatePicker_Unloaded;
                     }
                     datePicker.BlackoutDates.Clear();
                     foreach (var blackout in newBlackoutDates)
                     {
                         datePicker.BlackoutDates.Add(blackout);
                     }
+                    newBlackoutDates.CollectionChanged -= DatePickerBindings_CollectionChanged;
                     newBlackoutDates.CollectionChanged += DatePickerBindings_CollectionChanged;
                 }
             }
