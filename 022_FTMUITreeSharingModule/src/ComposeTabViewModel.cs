@@ -491,7 +491,7 @@ namespace FTM.UI.TreeSharingModule
                     bool anyInvitationSend = false;
 
                     // person.PersonEmail : string.Empty(""), a@b.c, "a@b.c, b@c.d"
-                    foreach (var email in SelectedGuest.PersonEmail.Split(',').Select(a => a.Trim()))
+                    foreach (var email in personToInvite.PersonEmail.Split(',').Select(a => a.Trim()))
                     {
                         var personalizedInvitation =
                             new PersonalizedInvitation(
