@@ -364,6 +364,9 @@ namespace FTM.UI.TreeSharingModule
             {
                 PhoneText = string.Join(", ", Contact.Contact.Phones);
             }
+
+            WeakEventManagerHelper.AddHandler<IContactCreator, EventArgs>(contactCreator, "OnMultiSelectedChanged", OnMultiSelectedChangedHandler);
+
             var dbContactDetailManager = (_workItem?.Services?.Get<IDataService>() as DataManager)?.NextDB?.DbContactDetailManager;
             if (dbContactDetailManager != null)
             {
@@ -381,8 +384,6 @@ namespace FTM.UI.TreeSharingModule
             }
 
             MergeText = GlobalStrings.NotMatchedWithTheTree;
-
-            WeakEventManagerHelper.AddHandler<IContactCreator, EventArgs>(contactCreator, "OnMultiSelectedChanged", OnMultiSelectedChangedHandler);
         }
 
         /// <summary>
@@ -608,9 +609,9 @@ namespace FTM.UI.TreeSharingModule
                 bool res = await _contactCreator.RemoveContacts(_contactCreator.SelectedItems);
                 if (res)
                 {
-                    foreach (var _ in _contactCreator.SelectedItems)
+                    foreach (var it in _contactCreator.SelectedItems)
                     {
-                        Contact.IsChecked = false;
+                        it.IsChecked = false;
                     }
                 }
             }
