@@ -309,7 +309,8 @@ namespace FTM.UI.TreeSharingModule
                                             : GlobalStrings.AddMother, string.Empty),
                                         Sex = isFather ? Sex.Male : Sex.Female
                                     });
-                                    personSex = (PersonID)nodeValues[6];
+                                    if (nodeValues.Length > 6)
+                                        personSex = (PersonID)nodeValues[6];
                                 }
                             }
 
@@ -630,7 +631,7 @@ namespace FTM.UI.TreeSharingModule
                 }
                 double newRatio = CalculateDistance(t1.Position, t2.Position) / _originalLength;
                 if (newRatio > 1)
-                    newRatio = Math.Min((SliderZoom.Value * newRatio) + newRatio, originalMax);
+                    newRatio = Math.Min(SliderZoom.Value * newRatio, originalMax);
                 else
                     newRatio = Math.Max(SliderZoom.Value * newRatio, originalMin);
                 SliderZoom.Value = newRatio;
