@@ -64,11 +64,11 @@ namespace FTM.UI.TreeSharingModule
 
 		public void Update(IEnumerable<PersonViewModel> guestContacts, Func<PersonViewModel, T> getKeyComparer, bool resetFirstPersonViewModel)
 		{
-			// Keeps the contact chosen by an earlier update unless a reset is asked for; otherwise
-			// starts from the first contact.
-			var candidate = (resetFirstPersonViewModel ? null : FirstPersonViewModel) ?? guestContacts.FirstOrDefault();
+			// Keeps the contact chosen by an earlier update unless a reset is asked for or there are
+			// no contacts; otherwise starts from the first contact.
+			var candidate = (resetFirstPersonViewModel || !guestContacts.Any() ? null : FirstPersonViewModel) ?? guestContacts.FirstOrDefault();
 
-			// With no contacts and no earlier choice, only FirstPersonViewModel is cleared; the
+			// With no contacts, only FirstPersonViewModel is cleared; the
 			// other displayed values are left as they were.
 			if (candidate == null)
 			{
