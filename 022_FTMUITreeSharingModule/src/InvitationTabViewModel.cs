@@ -216,8 +216,7 @@ namespace FTM.UI.TreeSharingModule
                 _isActive = value;
                 if (!_isActive)
                 {
-                    SaveGuestInvitationDataAsync();
-                    ResetSavedInvitationCache();
+                    SaveAndResetInvitationCacheAsync();
                 }
                 else
                 {
@@ -323,6 +322,21 @@ namespace FTM.UI.TreeSharingModule
         {
             var panel = this._treeSharingButtonPanel as TreeSharingButtonPanel;
             panel?.ShowTips?.Invoke();
+        }
+
+        private async void SaveAndResetInvitationCacheAsync()
+        {
+            try
+            {
+                await SaveGuestInvitationDataAsync(SelectedGuest);
+            }
+            catch
+            {
+                // ignored
+            }
+
+            if (!_isActive)
+                ResetSavedInvitationCache();
         }
 
         void ResetSavedInvitationCache()
@@ -963,7 +977,7 @@ namespace FTM.UI.TreeSharingModule
                 {
                     if (_savedComposeDictionary.TryGetValue(newKey, out var data))
                     {
-                        if (!string.Equals(data.Email, newValue.FirstPersonViewModel?.PersonEmail))
+                        if (data != null && !string.Equals(data.Email, newValue.FirstPersonViewModel?.PersonEmail))
                             await LoadComposeForGuest(newValue);
                     }
                 }
