@@ -245,7 +245,10 @@ namespace FTM.UI.TreeSharingModule
                 {
                     // A running search is cancelled before the chosen person is shown.
                     if (IsBusy)
+                    {
                         CancelMatching();
+                        IsBusy = false;
+                    }
                     OnMatchingFinished(wiFindPersonDialog.Controller.Person);
                 }
             }
@@ -320,10 +323,13 @@ namespace FTM.UI.TreeSharingModule
             catch (NameParseException) { return; }
             finally
             {
-                // Runs on every exit from the try, including cancellation and name-parse failures,
-                // so the proposal is set and IsBusy is cleared.
-                OnMatchingFinished(matchedPerson);
-                IsBusy = false;
+                // Runs on every exit from the try. Unless this search was cancelled by a newer one,
+                // the proposal is set and IsBusy is cleared.
+                if (!ct.IsCancellationRequested)
+                {
+                    OnMatchingFinished(matchedPerson);
+                    IsBusy = false;
+                }
             }
         }
 
