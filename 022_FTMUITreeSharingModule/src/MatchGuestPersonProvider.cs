@@ -181,7 +181,7 @@ namespace FTM.UI.TreeSharingModule
 
 		public int FindFirst(string name)
 		{
-			if (string.IsNullOrWhiteSpace(name) || _sortedPersonList!.IsDisposed)
+			if (string.IsNullOrWhiteSpace(name) || _sortedPersonList?.IsDisposed is null or true)
 			{
 				return -1;
 			}
@@ -191,7 +191,7 @@ namespace FTM.UI.TreeSharingModule
 
 		public int FindNext(string name, int index)
 		{
-			if (_sortedPersonList!.IsDisposed)
+			if (_sortedPersonList?.IsDisposed is null or true)
 			{
 				return -1;
 			}
@@ -201,7 +201,7 @@ namespace FTM.UI.TreeSharingModule
 
 		public int FindPrev(string name, int index)
 		{
-			if (_sortedPersonList!.IsDisposed)
+			if (_sortedPersonList?.IsDisposed is null or true)
 			{
 				return -1;
 			}
@@ -211,7 +211,7 @@ namespace FTM.UI.TreeSharingModule
 
 		public Task<List<long>> FindAllNamesContains(string namePart)
 		{
-			if (_sortedPersonList!.IsDisposed)
+			if (_sortedPersonList?.IsDisposed is null or true)
 			{
 				return Task.FromResult(new List<long>());
 			}
@@ -221,7 +221,7 @@ namespace FTM.UI.TreeSharingModule
 
 		public Task<List<long>> FindAllNamesContains(string guestGiven, string guestFamily)
 		{
-			if (_sortedPersonList!.IsDisposed)
+			if (_sortedPersonList?.IsDisposed is null or true)
 			{
 				return Task.FromResult(new List<long>());
 			}
