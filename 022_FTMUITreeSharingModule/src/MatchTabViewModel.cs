@@ -276,6 +276,7 @@ namespace FTM.UI.TreeSharingModule
                     if (IsBusy)
                     {
                         CancelMatching();
+                        IsBusy = false;
                     }
 
                     OnMatchingFinished(controlledWorkItem.Controller.Person);
@@ -381,12 +382,14 @@ namespace FTM.UI.TreeSharingModule
             }
             finally
             {
-                // Runs on every exit from the try block, including the early return, a
-                // cancellation and a name that cannot be parsed. In those cases it shows no
-                // person.
-                OnMatchingFinished(matchedPerson);
-
-                IsBusy = false;
+                // Runs on every exit from the try block, including the early return and a
+                // name that cannot be parsed. In those cases it shows no person. A cancelled
+                // run leaves the shown person and IsBusy to whoever cancelled it.
+                if (!ct.IsCancellationRequested)
+                {
+                    OnMatchingFinished(matchedPerson);
+                    IsBusy = false;
+                }
             }
         }
 
