@@ -95,10 +95,11 @@ namespace FTM.UI.TreeSharingModule
             try
             {
                 _cts?.Cancel();
-                // With fast fields off, the handler stops before UpdatePlaceName, so typing
-                // updates neither PlaceName nor the icon.
+                // With fast fields off, the handler updates PlaceName and the icon, then stops
+                // before loading hints.
                 if (!FTM.Shared.Settings.Default.DisplayFastFieldsForPlaces)
                 {
+                    UpdatePlaceName(placeTextBox.Text);
                     return;
                 }
 
@@ -233,20 +234,17 @@ namespace FTM.UI.TreeSharingModule
                 return;
             }
 
-            await Task.Run(() =>
+            var sorted = await Task.Run(() => placeNameManager.GetAllFullPlaceNames().ToList(), ct);
+            foreach (var grouping in sorted)
             {
-                var sorted = placeNameManager.GetAllFullPlaceNames();
-                foreach (var grouping in sorted)
+                if (!_placeNameDictionary.ContainsKey(grouping.Key))
                 {
-                    if (!_placeNameDictionary.ContainsKey(grouping.Key))
-                    {
-                        ct.ThrowIfCancellationRequested();
-                        // Only the first place of each group is kept, and keys already present are
-                        // left alone.
-                        _placeNameDictionary.Add(grouping.Key, grouping.First());
-                    }
+                    ct.ThrowIfCancellationRequested();
+                    // Only the first place of each group is kept, and keys already present are
+                    // left alone.
+                    _placeNameDictionary.Add(grouping.Key, grouping.First());
                 }
-            }, ct);
+            }
         }
 
         private async Task GetPlaceAuthorityPlaces(string p, CancellationToken ct)
