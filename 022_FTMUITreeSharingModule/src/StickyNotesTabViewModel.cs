@@ -818,7 +818,7 @@ namespace FTM.UI.TreeSharingModule
                     if (mergeFact != null)
                     {
                         //fact already exists, update it
-                        EditFact(fact, new FactData(mergeFact));
+                        EditFact(mergeFact, new FactData(fact));
                     }
                     else
                     {
@@ -856,7 +856,7 @@ namespace FTM.UI.TreeSharingModule
                         cc.Citations.Attach(source);
                     }
 
-                    EditFact(fact, new FactData(f));
+                    EditFact(f, new FactData(fact));
                 }
                 else
                 {
