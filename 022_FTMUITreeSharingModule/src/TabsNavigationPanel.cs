@@ -78,6 +78,9 @@ namespace FTM.UI.TreeSharingModule
                 {
                     foreach (TabNavigationItem item in e.OldItems)
                     {
+                        // An item still present elsewhere in Tabs keeps its one button and handler.
+                        if (Tabs.Contains(item))
+                            continue;
                         item.PropertyChanged -= TabItemPropertyChanged;
                         // Each removed item must have a button, or the indexer throws.
                         var tab = _buttons[item];
