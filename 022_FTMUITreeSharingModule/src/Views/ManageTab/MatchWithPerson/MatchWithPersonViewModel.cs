@@ -329,6 +329,7 @@ namespace FTM.UI.TreeSharingModule.Views.ManageTab.MatchWithPerson
             // method then returns early.
             _matchCts?.Cancel();
             _matchCts = new CancellationTokenSource();
+            IsBusy = false;
 
             if (SelectedGuest == null)
                 return;
@@ -369,8 +370,8 @@ namespace FTM.UI.TreeSharingModule.Views.ManageTab.MatchWithPerson
             var tvSharingSrv = _workItem.Services.Get<ITreeVaultSharingService>();
             IPerson matchedPerson = null;
             // The finally block runs on every exit from here, including early returns,
-            // cancellation and name-parse failures. So IsBusy is always cleared and Person always
-            // reflects the result, or null.
+            // cancellation and name-parse failures. Unless the run was cancelled, IsBusy is cleared
+            // and Person reflects the result, or null.
             try
             {
                 if (SelectedGuest == null || SelectedGuest.FirstPersonViewModel == null ||
@@ -409,7 +410,7 @@ namespace FTM.UI.TreeSharingModule.Views.ManageTab.MatchWithPerson
                 }, ct);
 
                 // A superseded run stops here instead of applying its result. The finally block
-                // still clears Person and IsBusy.
+                // then leaves Person and IsBusy to the newer run.
                 ct.ThrowIfCancellationRequested();
 
                 // If a match was found, turn its ID into an IPerson.
@@ -429,8 +430,11 @@ namespace FTM.UI.TreeSharingModule.Views.ManageTab.MatchWithPerson
             {
                 // If we somehow aborted before finding a match we'll just assign Matched to null -
                 // this will refresh the UI either way.
-                OnMatchingFinished(matchedPerson);
-                IsBusy = false;
+                if (!ct.IsCancellationRequested)
+                {
+                    OnMatchingFinished(matchedPerson);
+                    IsBusy = false;
+                }
             }
         }
 
@@ -438,6 +442,7 @@ namespace FTM.UI.TreeSharingModule.Views.ManageTab.MatchWithPerson
         {
             _matchCts?.Cancel();
             _matchCts = null;
+            IsBusy = false;
         }
 
         /// <summary>
