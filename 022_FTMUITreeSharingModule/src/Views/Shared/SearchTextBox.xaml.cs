@@ -26,9 +26,9 @@ namespace FTM.UI.TreeSharingModule.Views.Shared
 		public static readonly DependencyProperty RestoreKeyboardFocusOnEnablingProperty = DependencyProperty.Register(
 			"RestoreKeyboardFocusOnEnabling", typeof(bool), typeof(SearchTextBox), new PropertyMetadata(default(bool), OnRestoreKeyboardFocusChanged));
 
-		public string RestoreKeyboardFocusOnEnabling
+		public bool RestoreKeyboardFocusOnEnabling
 		{
-			get => (string)GetValue(RestoreKeyboardFocusOnEnablingProperty);
+			get => (bool)GetValue(RestoreKeyboardFocusOnEnablingProperty);
 			set => SetValue(RestoreKeyboardFocusOnEnablingProperty, value);
 		}
 
