@@ -722,7 +722,7 @@ namespace FTM.UI.TreeSharingModule.Views.StickyNotesTab.AddFactDialog
             }
 
             nYear = 0;
-            bool parseNewString = GetYearForAmbiguous(offendingDateString, decision, out nYear);
+            bool parseNewString = !string.IsNullOrEmpty(offendingDateString) && GetYearForAmbiguous(offendingDateString, decision, out nYear);
 
             Date origD = TaldaTor.Shared.Date.CreateInstance(_parseError.FirstDate.Value);
             int? month = origD.Month,
