@@ -472,7 +472,7 @@ namespace FTM.UI.TreeSharingModule.Views.ViewGuestDetails
             }
 
             // This is where we decide whether the date is good to save and which version of the fixed date to commit to the database
-            if (_parseError == null ||
+            if (needsChanging || _parseError == null ||
                 _parseError.Severity == DateParseError.SeverityLevel.NoError)
             {
                 // Empty text reaches this line with _date null, so clearing the field clears
@@ -593,7 +593,8 @@ namespace FTM.UI.TreeSharingModule.Views.ViewGuestDetails
             }
 
             int ihold = 0;
-            Boolean gotfirstyear = GetYearForAmbiguous(firstYr, decision, out ihold);
+            Boolean gotfirstyear = !String.IsNullOrEmpty(firstYr) &&
+                                   GetYearForAmbiguous(firstYr, decision, out ihold);
 
             // Fixed so the second date doesn't get blanked out
             TaldaTor.Shared.Date fd = TaldaTor.Shared.Date.CreateInstance(_parseError.FirstDate.Value);
