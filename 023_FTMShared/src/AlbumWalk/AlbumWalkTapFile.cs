@@ -535,8 +535,6 @@ namespace FTM.Shared.AlbumWalk
                     imageFilePath.Copy(ImageFilePath, true);
                     oldPath.Delete();
                 }
-
-                this.ImageFilePath = imageFilePath;
             }
             catch (Exception)
             {
