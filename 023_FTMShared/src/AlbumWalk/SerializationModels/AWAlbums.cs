@@ -22,6 +22,7 @@ namespace FTM.Shared.AlbumWalk.SerializationModels
         /// IEnumerable covariance lets the concrete sequences be stored under the interface element
         /// types.
         /// </summary>
+        [JsonConstructor]
         public AWAlbums(IEnumerable<AWAlbum> albums, IEnumerable<AWPerson> persons, AWCreator creator)
         {
             Albums = albums;
