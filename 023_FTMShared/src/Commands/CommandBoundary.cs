@@ -110,6 +110,7 @@ namespace FTM.Shared.Commands
         private readonly CommandManager _manager;
         private readonly bool _isUndoableCommand;
         private readonly MacroCommand _inner;
+        private bool _cancelled;
 
         public event EventHandler<EventArgs<FTMCommand>> Executed
         {
@@ -246,6 +247,7 @@ namespace FTM.Shared.Commands
         {
             lock (typeof(CommandBoundary))
             {
+                _cancelled = true;
                 _inner.Parent = null;
                 Stack.Remove(this);
             }
@@ -308,6 +310,8 @@ namespace FTM.Shared.Commands
 
                 lock (typeof(CommandBoundary))
                 {
+                    if (_cancelled)
+                        return;
                     newCmd = Stack.Pop(out rootCommand)._inner;
 
                     if (newCmd != null)
