@@ -80,7 +80,7 @@ namespace FTM.UI.Common
 		public void OnMediaChanged(Object sender, FTM.Shared.EventArgs<Tuple<FTM.Shared.MediaEventArgs, bool>> args)
 		{
 			// Events this presenter published itself are ignored.
-			if (sender != this && this.WorkItem.Status == WorkItemStatus.Active)
+			if (sender != this && this.WorkItem.Status == WorkItemStatus.Active && this.SelectedPerson != null)
 				this.UpdatePersonPhoto(this.SelectedPerson.Photo);
 		}
 
