@@ -109,5 +109,23 @@ namespace FTM.Tests
                 Assert.Equal("Smith", f.PersonName.FamilyName);
             }
         }
+
+        // Auto Fix takes the title out where it stands as a word, and leaves its letters inside
+        // another name part alone.
+        [Fact]
+        public void NameDialogsAutoFixKeepsASurnameThatStartsWithTheTitle()
+        {
+            using (var f = new PersonNameInputDialog(null))
+            {
+                f.ParseName("Dr John Drake");
+                f.Show();
+                Func<string, Button> button = name => (Button)f.Controls.Find(name, true).Single();
+                button("buttonAutoFix").PerformClick();
+                button("btnOk").PerformClick();
+                Assert.Equal("Dr", f.Fixes[FactTypeID.Title]);
+                Assert.Equal("John", f.PersonName.GivenName);
+                Assert.Equal("Drake", f.PersonName.FamilyName);
+            }
+        }
     }
 }
