@@ -54,6 +54,32 @@ namespace FTM.Tests
                 dialog.Close();
             }
         }
+
+        // The loader gives no row to a place whose name is empty. When that place comes last, the
+        // load still ends: OK is enabled and the other places are offered.
+        [Fact]
+        public void PlaceAuthorityEnablesOkWhenThePlaceLoadedLastHasNoName()
+        {
+            TaldaTor.Shared.PlaceAuthority.Initialize(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "placeauthority.db3"));
+            var dm = NewTree();
+            dm.Places.Create(new PlaceName("Atlantis"));
+            dm.Places.Create(new PlaceName(""));
+
+            using (var dialog = new PlaceAuthorityDialog(dm, new WorkItem()))
+            {
+                dialog.Show();
+                dialog.LoadPlaces();
+                var ok = (Button)dialog.Controls.Find("ButtonOK", true).Single();
+                var watch = Stopwatch.StartNew();
+                while (!ok.Enabled && watch.Elapsed < TimeSpan.FromSeconds(30))
+                    Application.DoEvents();
+                Assert.True(ok.Enabled);
+
+                var grid = (DataGridView)dialog.Controls.Find("DataGridViewPlaceAuthority", true).Single();
+                Assert.Equal(new[] { "Atlantis" }, grid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => (string)r.Cells[1].Value));
+                dialog.Close();
+            }
+        }
             // P44: LaunchAgeCalculator's dialog with the person's birth date, then an event date: it
         // switches to age mode and shows the age between the two and the event's week day.
         [Fact]
