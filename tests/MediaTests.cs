@@ -261,9 +261,40 @@ namespace FTM.Tests
         [Fact]
         public void DetailsPanelMarksTheSelectedMediaPrivate()
         {
+            int id = EditInTheDetailsPanel(view =>
+            {
+                var check = (CheckBox)view.Controls.Find("chkMarkPrivate", true).Single();
+                Assert.False(check.Checked);
+
+                check.Checked = true;
+            });
+
+            Assert.True(Open(false).Media.Get(id).IsPrivate);
+        }
+
+        // P60: in the same edit view a description whose case alone is changed ("lee household" to
+        // "Lee household") is kept in the tree file, as any other edit is.
+        [Fact]
+        public void DetailsPanelKeepsADescriptionWhoseCaseAloneChanged()
+        {
+            int id = EditInTheDetailsPanel(view =>
+            {
+                var box = (TextBox)view.Controls.Find("textBoxDescription", true).Single();
+                foreach (var text in new[] { "lee household", "Lee household" })
+                {
+                    box.Text = text;
+                    typeof(Control).GetMethod("OnLeave", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(box, new object[] { EventArgs.Empty });
+                }
+            });
+
+            Assert.Equal("Lee household", Open(false).Media.Get(id).Description);
+        }
+
+        // A new media item selected in the details panel's edit view, edited there; gives its id.
+        private int EditInTheDetailsPanel(Action<Control> edit)
+        {
             var dm = Open(true);
             var media = BusinessRules.Media.Add(dm, new List<string> { MediaFile("census.txt") });
-            int id = media.Single().ID;
             var root = new WorkItem();
             root.Services.Add<IDataService>(dm);
             root.Activate();
@@ -271,14 +302,9 @@ namespace FTM.Tests
             {
                 view.CreateControl();
                 root.EventTopics["MediaSelected"].Fire(this, new MediaEventArgs(media), root, Microsoft.Practices.CompositeUI.EventBroker.PublicationScope.Global);
-                var check = (CheckBox)view.Controls.Find("chkMarkPrivate", true).Single();
-                Assert.False(check.Checked);
-
-                check.Checked = true;
+                edit(view);
             }
-
-            dm = Open(false);
-            Assert.True(dm.Media.Get(id).IsPrivate);
+            return media.Single().ID;
         }
     }
 }
