@@ -245,8 +245,7 @@ namespace FTM.UI.MediaModule
 
         internal void UpdateMediaDescription(String description)
         {
-            // The description is compared ignoring case, so a change in case alone is not saved.
-            if (String.Compare(mediaItem.Description, description, StringComparison.InvariantCultureIgnoreCase) != 0)
+            if (String.Compare(mediaItem.Description, description, StringComparison.InvariantCulture) != 0)
             {
                 using (new CommandEditMedia())
                 {
@@ -267,8 +266,7 @@ namespace FTM.UI.MediaModule
 
         internal void UpdateMediaDate(String date)
         {
-            // The date is compared ignoring case, so a change in case alone is not saved.
-            if (String.Compare(mediaItem.Date, date, StringComparison.InvariantCultureIgnoreCase) != 0)
+            if (String.Compare(mediaItem.Date, date, StringComparison.InvariantCulture) != 0)
             {
                 using (new CommandEditMedia())
                 {

@@ -291,8 +291,7 @@ namespace FTM.UI.MediaModule
       if (Media == null)
         return;
 
-      // Null and empty count as equal. Description and date below compare ignoring case, so a
-      // change in case alone is not stored there.
+      // Null and empty count as equal.
       if (string.Compare(Media.Caption ?? string.Empty, caption ?? string.Empty, StringComparison.InvariantCulture) ==
           0)
         return;
@@ -331,7 +330,7 @@ namespace FTM.UI.MediaModule
       if (Media == null)
         return;
 
-      if (string.Compare(Media.Description, description, StringComparison.InvariantCultureIgnoreCase) == 0)
+      if (string.Compare(Media.Description, description, StringComparison.InvariantCulture) == 0)
         return;
 
       IMediaContainer container = DataService;
@@ -400,7 +399,7 @@ namespace FTM.UI.MediaModule
       if (Media == null)
         return;
 
-      if (string.Compare(Media.Date, date, StringComparison.InvariantCultureIgnoreCase) == 0)
+      if (string.Compare(Media.Date, date, StringComparison.InvariantCulture) == 0)
         return;
 
       IMediaContainer container = DataService;
