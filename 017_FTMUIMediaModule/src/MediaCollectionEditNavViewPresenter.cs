@@ -49,7 +49,7 @@ namespace FTM.UI.MediaModule
             WorkItem.Activated -= WorkItem_Activated;
         }
 
-        [EventSubscription("MediaSelected", ThreadOption.BackgroundThread)]
+        [EventSubscription("MediaSelected", ThreadOption.UserInterface)]
         public void MediaSelected(object sender, MediaEventArgs e)
         {
             // A repeat selection of the same item is ignored, so the panel is not rebuilt and
@@ -74,7 +74,7 @@ namespace FTM.UI.MediaModule
             }
         }
 
-        [EventSubscription("MediaDeleted", ThreadOption.BackgroundThread)]
+        [EventSubscription("MediaDeleted", ThreadOption.UserInterface)]
         public void MediaDeleted(object sender, MediaEventArgs e)
         {
             // Any deletion clears the panel, even if a different item was deleted, because the
@@ -83,7 +83,7 @@ namespace FTM.UI.MediaModule
             View.UpdateMedia(SelectedMedia, true);
         }
 
-        [EventSubscription("MediaChanged", ThreadOption.BackgroundThread)]
+        [EventSubscription("MediaChanged", ThreadOption.UserInterface)]
         public void MediaChanged(object sender, EventArgs<Tuple<MediaEventArgs, bool>> e)
         {
             // Only refreshes when the changed set contains the shown item; the second tuple value
@@ -93,7 +93,7 @@ namespace FTM.UI.MediaModule
                     View.UpdateMedia(e.Data.Item1.Media.SingleOrDefault(x => x.ID == SelectedMedia.ID), e.Data.Item2);
         }
 
-        [EventSubscription("ProgramSettingsChanged", ThreadOption.BackgroundThread)]
+        [EventSubscription("ProgramSettingsChanged", ThreadOption.UserInterface)]
         public void OnProgramSettingsChanged(object sender, EventArgs<ProgramSettingsInfoChanged.SettingsChanged> e)
         {
             View.PreferencesChanged(e.Data);
