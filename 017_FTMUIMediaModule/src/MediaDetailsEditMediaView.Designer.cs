@@ -153,6 +153,7 @@ namespace FTM.UI.MediaModule
             textBoxDate.Text = string.Empty;
             textBoxDescription.Text = string.Empty;
             _watermarkMediaPanelVm.IsMediaPrivate = false;
+            _watermarkMediaPanelVm.MediaImagePath = string.Empty;
             labelCategoriesList.Text = string.Empty;
             RemoveAlbumWalkTranscriptView();
         }
