@@ -263,6 +263,42 @@ namespace FTM.Tests
             Assert.Equal(1, links.FindFirstPersonIndex((int)bob.ID));
         }
 
+        // P60 details / usage: unlinking the link chosen in the picture's list (Bob's) hands the
+        // unlink command that link's owner, so Bob no longer has the picture and Ann keeps it, in
+        // the reopened tree file too. (The list's unlink button calls DetachMediaLink.)
+        [Fact]
+        public void UnlinkInTheLinksListTakesThePictureFromTheOwnerChosen()
+        {
+            var dm = Open(true);
+            var bob = dm.People.Create(new PersonData { Name = new PersonName("Bob /Lee/"), Sex = Sex.Male });
+            var ann = dm.People.Create(new PersonData { Name = new PersonName("Ann /Lee/"), Sex = Sex.Female });
+            var media = BusinessRules.Media.Add(dm, new List<string> { Image("ann.png", Color.Red) });
+            BusinessRules.Media.Link((IMediaContainer)bob, media);
+            BusinessRules.Media.Link((IMediaContainer)ann, media);
+
+            var root = new WorkItem();
+            root.Services.Add<IDataService>(dm);
+            var details = root.WorkItems.AddNew<WorkItem>();
+            details.Activate();
+            // As the media module's unlink command does with its warnings turned off.
+            details.Commands["MediaUnlinkMedia"].ExecuteAction += (s, e) =>
+                BusinessRules.Media.Unlink((IMediaContainer)details.State["SelectedMediaContainer"], (IList<IMedia>)details.State["SelectedMedia"]);
+            var presenter = details.Items.AddNew<FTM.UI.MediaModule.MediaDetailsPeoplePlaceViewPresenter>();
+            var view = new LinksView();
+            presenter.View = view;
+            presenter.OnMediaSelected(this, new MediaEventArgs(media));
+            Assert.True(view.Refreshed.Wait(TimeSpan.FromSeconds(20)));
+            var links = presenter.SortedMediaLinksList;
+            var bobs = links[links.FindFirstPersonIndex((int)bob.ID)];
+            typeof(FTM.UI.MediaModule.MediaDetailsPeoplePlaceViewPresenter)
+                .GetMethod("DetachMediaLink", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, new[] { bobs.GetType() }, null)
+                .Invoke(presenter, new object[] { bobs });
+
+            dm = Open(false);
+            Assert.Empty(((IMediaContainer)dm.People.Get(bob.ID)).Media.GetAll());
+            Assert.Single(((IMediaContainer)dm.People.Get(ann.ID)).Media.GetAll());
+        }
+
         private static IEnumerable<System.Windows.Forms.Control> Controls(System.Windows.Forms.Control parent) =>
             parent.Controls.Cast<System.Windows.Forms.Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
 
