@@ -299,6 +299,26 @@ namespace FTM.Tests
             Assert.Single(((IMediaContainer)dm.People.Get(ann.ID)).Media.GetAll());
         }
 
+        // P60 details: the strip of thumbnails under the picture, made at its first size, draws
+        // its slots (no error while painting).
+        [Fact]
+        public void MiniNavigatorDrawsItsSlotsAtItsFirstSize()
+        {
+            var dm = Open(true);
+            var root = new WorkItem();
+            root.Services.Add<IDataService>(dm);
+            OnUiThread(() =>
+            {
+                using (var nav = root.WorkItems.AddNew<WorkItem>().Items.AddNew<FTM.UI.MediaModule.MediaDetailsMiniNav>())
+                {
+                    var panel = nav.Controls.Find("panelImages", true).Single();
+                    Assert.True(panel.Width >= 40);
+                    using (var bitmap = new Bitmap(panel.Width, panel.Height))
+                        panel.DrawToBitmap(bitmap, new Rectangle(Point.Empty, panel.Size));
+                }
+            });
+        }
+
         private static IEnumerable<System.Windows.Forms.Control> Controls(System.Windows.Forms.Control parent) =>
             parent.Controls.Cast<System.Windows.Forms.Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
 
