@@ -381,7 +381,7 @@ namespace FTM.Sync.Composite
 
             foreach (var media in medias)
             {
-                if (databaseClosing)
+                if (databaseClosing || this.mediaQueue == null)
                     return;
 
                 lock (_mediaLocker)
@@ -902,7 +902,7 @@ namespace FTM.Sync.Composite
             this.publishProgress = false;
             foreach (var media in retryItems)
             {
-                if (databaseClosing)
+                if (databaseClosing || this.mediaQueue == null)
                     return;
 
                 switch (media.Status)
