@@ -96,7 +96,7 @@ namespace FTM.Shared.AlbumWalk.SerializationModels
     public string SyncableMediaPrefixOriginalMedia { get; set; }
 
     [JsonIgnore]
-    [JsonProperty(PropertyName = "SyncableMediaPrefix|originalMedia")]
+    [JsonProperty(PropertyName = "SyncableMediaPrefix|additionalMedia")]
     public string SyncableMediaPrefixAdditionalMedia { get; set; }
 
     [JsonIgnore]
