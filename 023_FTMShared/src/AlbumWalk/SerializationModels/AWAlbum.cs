@@ -38,6 +38,7 @@ namespace FTM.Shared.AlbumWalk.SerializationModels
         [JsonProperty(PropertyName = "loopOption")]
         public bool LoopOption { get; set; }
 
+        [JsonConstructor]
         internal AWAlbum(AWBackgroundSoundMetadata backgroundSound)
         {
             BackgroundSound = backgroundSound;
