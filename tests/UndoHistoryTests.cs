@@ -117,5 +117,21 @@ namespace FTM.Tests
                 Assert.Same(outer, CommandBoundary.Current);
             }
         }
+
+        // A boundary that is cancelled inside its using block leaves the boundary it was opened in
+        // open when the block disposes it.
+        [Fact]
+        public void CancelledBoundaryLeavesTheOuterBoundaryOpen()
+        {
+            CommandManager.Current = new CommandManager();
+            using (var outer = new CommandBoundary("outer"))
+            {
+                using (var inner = new CommandBoundary("inner"))
+                {
+                    inner.Cancel();
+                }
+                Assert.Same(outer, CommandBoundary.Current);
+            }
+        }
     }
 }
