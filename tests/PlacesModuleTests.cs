@@ -213,5 +213,25 @@ namespace FTM.Tests
             _root.EventTopics["PersonFactAdded"].Fire(this, new FTM.Shared.EventArgs<IFact>(birth), _places, PublicationScope.Global);
             Assert.Equal(1, card.BioRefreshed);
         }
+
+        // With no person chosen in the program, a change to a biography fact (a birth) is taken
+        // without an error and leaves the person card as it is.
+        [Fact]
+        public void PersonCardTakesABiographyFactChangeWithNoPersonChosen()
+        {
+            var dm = Open(true);
+            var ann = dm.People.Create(new PersonData { Name = new PersonName("Ann /Lee/"), Sex = Sex.Female });
+            var birth = Born(dm, ann, null);
+            _root = new WorkItem();
+            _root.Services.Add<IDataService>(dm);
+            _places = _root.WorkItems.AddNew<WorkItem>();
+            _places.Activate();
+            var presenter = _places.Items.AddNew<PlacesPersonViewPresenter>();
+            var card = new PersonCard();
+            presenter.View = card;
+
+            Assert.Null(Record.Exception(() => _root.EventTopics["FactChanged"].Fire(this, new FTM.Shared.EventArgs<IFact>(birth), _places, PublicationScope.Global)));
+            Assert.Equal(0, card.BioRefreshed);
+        }
     }
 }
