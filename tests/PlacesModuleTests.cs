@@ -233,5 +233,42 @@ namespace FTM.Tests
             Assert.Null(Record.Exception(() => _root.EventTopics["FactChanged"].Fire(this, new FTM.Shared.EventArgs<IFact>(birth), _places, PublicationScope.Global)));
             Assert.Equal(0, card.BioRefreshed);
         }
+
+        private class MapView : IPlacesCollectionOnlineMapView
+        {
+            public readonly List<string> Scripts = new List<string>();
+            public MyWebBrowser Browser => null;
+            public string PlaceName { set { } }
+            public void ClickForPointMode(bool enable) { }
+            public void ConnectivityChanged(FTM.Connectivity.ConnectionState state) { }
+            public void PreferencesChanged(FTM.UI.Common.ProgramSettingsInfoChanged.SettingsChanged info) { }
+            public void PrintMap() { }
+            public void ReceiveFocus() { }
+            public void RunJavascript(string script, params object[] args) { Scripts.Add(args != null && args.Length > 0 ? args[0] as string : script); }
+            public void Wait(bool enabled) { }
+        }
+
+        // A person's line redrawn from a placed birth and a residence without a place is drawn as
+        // the birth place's single pin.
+        [Fact]
+        public void MapRedrawsAPersonWithOnePlacedFactAsOnePin()
+        {
+            var dm = Open(true);
+            var boston = dm.Places.Create(new PlaceName("Boston, Massachusetts, USA"));
+            var ann = dm.People.Create(new PersonData { Name = new PersonName("Ann /Lee/"), Sex = Sex.Female });
+            var birth = Born(dm, ann, boston);
+            var residence = ((IFactContainer)ann).Facts.Create(new FactData(FactTypeData.GetDefault(FactTypeID.Residence), null, null, null));
+            _root = new WorkItem();
+            _root.Services.Add<IDataService>(dm);
+            _places = _root.WorkItems.AddNew<WorkItem>();
+            var presenter = _places.Items.AddNew<PlacesCollectionOnlineMapViewPresenter>();
+            var map = new MapView();
+            presenter.View = map;
+
+            _root.EventTopics["MapRedrawLine"].Fire(this, new FTM.Shared.EventArgs<Tuple<PersonID, IList<IFact>>>(Tuple.Create(ann.ID, (IList<IFact>)new List<IFact> { birth, residence })), _places, PublicationScope.Global);
+
+            Assert.Contains(string.Format("FinalizePersonLayer({0});", ann.ID), map.Scripts);
+            Assert.DoesNotContain(map.Scripts, s => s.Contains("BuildLifespanLineForPersonLayer"));
+        }
     }
 }
