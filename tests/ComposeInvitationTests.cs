@@ -2,7 +2,10 @@ using System;
 using System.Threading.Tasks;
 using FTM.Data.Kinship;
 using FTM.UI.Common.TreeVaultInviteGuest.ViewModels;
+using FTM.UI.Common.Services;
 using FTM.UI.TreeSharingModule;
+using Microsoft.Practices.CompositeUI;
+using Newtonsoft.Json.Linq;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Data;
 using TaldaTor.Shared.Interfaces;
@@ -100,6 +103,33 @@ namespace FTM.Tests
             Assert.Equal(string.Format(Resources.InvitationEmail_SalutationFormat, "Ann"), brother.Salutation);
             var noName = Compose("I", "I", "I", "I", "");
             Assert.Equal(Resources.InvitationEmail_SalutationString, noName.Salutation);
+        }
+
+        // P93, compose: the compose dialog opened with no guest chosen gives the compose page the
+        // sender's data alone, with no guest name.
+        [Fact]
+        public void ComposeDialogWithoutAGuestGivesTheSendersDataAlone()
+        {
+            // The service locations as the program sets them at start (none known).
+            var keptLocations = TaldaTor.Shared.LocationConfiguration.LocationProvider.Current;
+            TaldaTor.Shared.LocationConfiguration.LocationProvider.Current = new FTM.Shared.LocationConfiguration.LocationProviders.JsonLocationProvider(
+                () => new[] { new System.IO.MemoryStream(System.Text.Encoding.UTF8.GetBytes("{\"version\":\"1\"}")) });
+            try
+            {
+                var root = new WorkItem();
+                root.Services.Add<ITreeVaultSharingBaseService>(new TreeVaultSharingService(root));
+                var dialog = new ComposeDialogViewModel(root);
+
+                var data = JObject.Parse(dialog.getComposeData());
+
+                Assert.Equal(JTokenType.Null, data["guestGivenName"].Type);
+                Assert.Equal(JTokenType.Null, data["guestFamilyName"].Type);
+                dialog.Dispose();
+            }
+            finally
+            {
+                TaldaTor.Shared.LocationConfiguration.LocationProvider.Current = keptLocations;
+            }
         }
     }
 }
