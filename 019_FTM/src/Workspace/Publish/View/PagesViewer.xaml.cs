@@ -1065,7 +1065,7 @@ namespace FTM.Workspace.Publish.View
 			// Groups people by page. Header collects names as a List<string> first and is replaced
 			// by the joined string below. A name indexed twice on one page appears twice.
 			var persons = new Dictionary<int, TreeViewItem>();
-			foreach (var person in BookIndexerValue.IndexToList("FML"))
+			foreach (var person in BookIndexerValue.IndexToList("FML") ?? Enumerable.Empty<PersonIndexEntry>())
 			{
 				foreach (var page in person.Pages)
 				{
