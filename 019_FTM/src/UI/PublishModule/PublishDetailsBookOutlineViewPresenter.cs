@@ -538,6 +538,7 @@ namespace FTM.UI.PublishModule
                             }
                             catch
                             {
+                                this.View.EnableControls();
                                 MessageBox.Show(GlobalStrings.ErrorGeneratingChart, GlobalStrings.ErrorCaption);
                             }
                         }
