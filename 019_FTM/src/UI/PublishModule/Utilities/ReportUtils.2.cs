@@ -1949,7 +1949,7 @@ namespace FTM.UI.PublishModule.Utilities
         /// <summary>
         /// Walks the plain text for each leftDelimiter...rightDelimiter pair. It applies the font,
         /// italic when asked, and then hands the delimited region to RTFUtils for superscript. The
-        /// search resumes at the right delimiter's index. For example, with delimiters "[" and "]"
+        /// search resumes after the right delimiter. For example, with delimiters "[" and "]"
         /// in "a[1]b[2]", the regions are indices 0-based 1..3 and 5..7. An unmatched left
         /// delimiter ends the loop, and the rest of the text is left as is.
         /// </summary>
@@ -1966,7 +1966,7 @@ namespace FTM.UI.PublishModule.Utilities
                 int leftBracketIndex = rtb.Text.IndexOf(leftDelimiter, position);
                 if (leftBracketIndex != -1)
                 {
-                    int rightBracketIndex = rtb.Text.IndexOf(rightDelimiter, leftBracketIndex);
+                    int rightBracketIndex = rtb.Text.IndexOf(rightDelimiter, leftBracketIndex + leftDelimiter.Length);
                     if (rightBracketIndex == -1)
                     {
                         break;
@@ -1977,9 +1977,7 @@ namespace FTM.UI.PublishModule.Utilities
                                             ? FontFactory.CreateFont(font, FontStyle.Italic)
                                             : font;
                     RTFUtils.SetSuperscriptForDelimitedRegion(rtb, leftDelimiter, rightDelimiter);
-                    // Restarting at rightBracketIndex, not past it, relies on the left delimiter
-                    // differing from the right one. Otherwise the same spot could be found again.
-                    position = rightBracketIndex;
+                    position = rightBracketIndex + rightDelimiter.Length;
                 }
                 else
                 {
