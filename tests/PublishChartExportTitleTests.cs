@@ -113,6 +113,44 @@ namespace FTM.Tests
             });
         }
 
+        // #93: the items of a book set to start on an odd page start on one: page 1 for the first,
+        // and after the one page of the first chart a blank page 2, so the second starts on page 3.
+        [Fact]
+        public void BookItemsSetToStartOnAnOddPageStartOnOne()
+        {
+            ModalDialogs.OnUiThread(() =>
+            {
+                var dm = Open(true);
+                WorkItem root = PublishModule(dm, TwoGenerations(dm));
+                IPublication book = BookOfCharts(dm, root, ChartReportType.AncestorChart_A_Pedigree, ChartReportType.AncestorChart_B_Descendant);
+                var saved = new PersistableBook(new BookProperties());
+                saved.Set(dm.Publications.Get(book.ID).Xml);
+                foreach (BookItemProperties item in saved.SavedItems.Values)
+                    item.ItemStartsOnOddPage = true;
+                var pages = new PageKinds();
+                new BookBuilder(saved, saved.BookProperties, dm).PaginateBook(pages, null, CancellationToken.None);
+
+                var pedigree = pages.Kinds.IndexOf(GlobalStrings.PedigreeChartFor + " Tom Lee") + 1;
+                var descendant = pages.Kinds.IndexOf(GlobalStrings.DescendantChartFor + " Tom Lee") + 1;
+                Assert.Equal(new[] { 1, 3 }, new[] { pedigree, descendant });
+                Assert.Equal("blank", pages.Kinds[1]);
+            });
+        }
+
+        // Each page the book builder hands on: "blank" for a blank page, else its chart's title.
+        private class PageKinds : IBookBuilderCallbacks
+        {
+            internal readonly List<string> Kinds = new List<string>();
+            public void DocumentRenderWillStart() { }
+            public void DocumentRenderDidFinish(bool res) { }
+            public void ReportPaginationWillStart(bool isChart) { }
+            public void DocumentRenderProgressUpdated(double p) { }
+            public void AddEmptyPage(System.Windows.Size pageSize, BookHeaderFooterReportInfo extras, CancellationToken token) { Kinds.Add("blank"); }
+            public void AddPageFromPaginator(FTM.Reports.ReportPaginator paginator, int pageIdx, CancellationToken token) { Kinds.Add("report"); }
+            public void AddPageFromChart(Page page, BookHeaderFooterChartInfo extras, GraphicsUnit graphicsUnit, CancellationToken token) { Kinds.Add(page.ChartOptions.ChartTitle); }
+            public void AddPageFromDevExReport(DevExpress.XtraPrinting.Page page, DevExpress.XtraReports.UI.XtraReport report, CancellationToken token) { Kinds.Add("report"); }
+        }
+
         // A saved book opened in the details' book outline, with the Publish list's charts of the
         // types added through the outline's add-item dialog.
         internal static IPublication BookOfCharts(DataManager dm, WorkItem root, params ChartReportType[] types)
