@@ -109,15 +109,15 @@ namespace FTM.UI.PublishModule.Models.Reports
 						var notes = source as INoteContainer;
 						if (notes != null)
 						{
-							// Each note overwrites noteString, so only the last note's text
-							// reaches colSourceNotes.
+							// Every note is added in turn, each on a new line; the last
+							// paragraph tag is removed once, after the final note.
 							foreach (var note in notes.Notes.GetAll())
 							{
 								if (CancelReportGeneration)
 									break;
-								noteString = ReportUtils.ApplyReportBodyFormattingToNote(textOptions, note.Text);
-								noteString = ReportUtils.RemoveLastParagraphTag(noteString);
+								noteString = Utils.RtfAppend(noteString, ReportUtils.ApplyReportBodyFormattingToNote(textOptions, note.Text), true);
 							}
+							noteString = ReportUtils.RemoveLastParagraphTag(noteString);
 						}
 						ReportUtils.WriteElement(xmlWriter, "colSourceNotes", noteString);
 					}
