@@ -143,9 +143,9 @@ namespace FTM.UI.PublishModule.Models.Reports
                 {
                     if (CancelReportGeneration) break;
                     if (_tro.DateFactsOnly && fact.Date == null) continue;
-                    // A fact is kept only if it is the preferred fact of its type. This assumes
-                    // GetPreferred returns non-null for any type that has a fact.
-                    if (_tro.PreferredFactsOnly && fact.ID != person.Facts.GetPreferred(fact.Type.ID).ID)
+                    // A fact is kept only if it is the preferred fact of its type, or the first
+                    // of its type when none is marked preferred.
+                    if (_tro.PreferredFactsOnly && fact.ID != (person.Facts.GetPreferred(fact.Type.ID) ?? person.Facts.Find(f => f.Type.ID == fact.Type.ID)).ID)
                         continue;
 
                     if (fact.IsPrivate && !_tro.IncludePrivateFacts)
@@ -174,7 +174,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                     {
                         if (CancelReportGeneration) break;
                         if (_tro.DateFactsOnly && fact.Date == null) continue;
-                        if (_tro.PreferredFactsOnly && fact.ID != spouseRel.Facts.GetPreferred(fact.Type.ID).ID) continue;
+                        if (_tro.PreferredFactsOnly && fact.ID != (spouseRel.Facts.GetPreferred(fact.Type.ID) ?? spouseRel.Facts.Find(f => f.Type.ID == fact.Type.ID)).ID) continue;
                         if (fact.IsPrivate && !_tro.IncludePrivateFacts) continue;
 
                         // ok, we have to use this sharedfact
