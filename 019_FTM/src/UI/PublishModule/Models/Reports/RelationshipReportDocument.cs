@@ -99,6 +99,15 @@ namespace FTM.UI.PublishModule.Models.Reports
                 var K = _kinship;
                 proc.WriteRelationshipText(fromPerson, toPerson, nameOptions, K);
 
+                // With no kinship (a person the kinship graph does not know) only the
+                // relationship text, which then reads as unrelated, is written.
+                if (K == null)
+                {
+                    HideUplist = true;
+                    HideDownlist = true;
+                    return;
+                }
+
                 List<IKinship> ancestorList = new List<IKinship>();
                 List<IKinship> descendList = new List<IKinship>();
 
