@@ -902,7 +902,7 @@ namespace FTM.UI.PublishModule.Models.Reports
                                         if (reference.CitationId == citation.Id || reference.CitationId == citation.AmtId)
                                         {
                                             string operationTypeInternal = GetOperationType(citation.Operation);
-                                            if (!string.IsNullOrEmpty(operationTypeInternal))
+                                            if (!string.IsNullOrEmpty(operationTypeInternal) && !citation.IsPrivate)
                                             {
                                                 UpdateCitationLookup(person, operationTypeInternal, citation, dicCitations, dicPeople);
                                                 break;
