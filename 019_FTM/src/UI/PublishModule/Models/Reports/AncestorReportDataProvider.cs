@@ -828,9 +828,9 @@ namespace FTM.UI.PublishModule.Models.Reports
         }
 
         /// <summary>
-        /// Facts whose date type is supported go through the marriage sentence formatter. Missing
-        /// facts and unsupported date types go through FormatNonstandardMarriageFact, with an empty
-        /// name when there is no spouse.
+        /// Facts with an ordinary date go through the marriage sentence formatter. Missing facts
+        /// and keyword dates (the supported date type enumeration, e.g. never married) go through
+        /// FormatNonstandardMarriageFact, with an empty name when there is no spouse.
         /// </summary>
         private string FormatMarriageFactForCouple(IPerson person, IPerson spouse, bool putSpouseInBoldText, IRelationship relationshipIn = null)
         {
