@@ -117,5 +117,38 @@ namespace FTM.Tests
             Assert.IsType<FTM.UI.PublishModule.Models.ReportOptions.PlaceUsageReportOptions>(saved.ReportOptions);
             Assert.Equal((int)tom.ID, saved.RootPersonId);
         }
+
+        // The change log of a sync leaves a private citation out of its citations section, also
+        // when the changed person's media item is what refers to it.
+        [Fact]
+        public void SyncChangeLogLeavesOutAPrivateCitationThatAMediaItemRefersTo()
+        {
+            var dm = Open(true);
+            var tom = ThreeGenerations(dm).GetParents().First().Primary;
+            var person = new FTM.Sync.Data.Person { Id = tom.ID.ToString(), ClientId = tom.ID.ToString(), Operation = FTM.Sync.Data.OperationType.Modify };
+            person.Citations.Add(new FTM.Sync.Data.Citation { Id = "7", Page = "Parish book p. 12", Operation = FTM.Sync.Data.OperationType.Add, IsPrivate = true });
+            var photo = new FTM.Sync.Data.ArtifactReference { Id = "3", Operation = FTM.Sync.Data.OperationType.Modify };
+            photo.AddCitationReference(new FTM.Sync.Data.CitationReference { Id = "7", CitationId = "7", Operation = FTM.Sync.Data.OperationType.Add });
+            person.Artifacts.Add(photo);
+            var changes = new FTM.Sync.Data.Project();
+            changes.People.Add(person);
+
+            var log = new ChangeLogLines();
+            new FTM.UI.PublishModule.Models.Reports.SyncChangeLogReportDocument(new FTM.UI.PublishModule.Models.ReportOptions.BaseReportOptions(), dm, null,
+                "Online", null, "Lee tree", changes, new System.Collections.Generic.Dictionary<System.Guid, FTM.Services.TreeInvitee>())
+                .GenerateReportSpecificData(log, System.Threading.CancellationToken.None);
+            Assert.DoesNotContain(FTM.Shared.GlobalStrings.SyncChangeLogCitations, log.Areas);
+            Assert.DoesNotContain(log.Lines, l => l.Contains("Parish book"));
+        }
+
+        private sealed class ChangeLogLines : FTM.UI.PublishModule.Models.Reports.ISyncLogProcessor
+        {
+            public readonly System.Collections.Generic.List<string> Areas = new System.Collections.Generic.List<string>();
+            public readonly System.Collections.Generic.List<string> Lines = new System.Collections.Generic.List<string>();
+            public void SetCurrentProjectName(string name) { }
+            public void AddSyncChangeItem(string area, int itemIndex, string itemName, string operation, string modified) { Areas.Add(area); Lines.Add(itemName ?? string.Empty); }
+            public void AppendItemInfo(string title, string operationType, string modified, int indentLevel) { Lines.Add(title ?? string.Empty); }
+            public void AddAdditionalInfoIfOperationDelete() { }
+        }
     }
 }
