@@ -538,11 +538,19 @@ namespace FTM.UI.PublishModule.Models.Reports
                                         // of the report.
                                         if (fact.Date.Year != null)
                                         {
-                                            DateTime factDate = new DateTime(
-                                                fact.Date.Year.Value,
-                                                fact.Date.Month.Value,
-                                                fact.Date.Day.Value
-                                                );
+                                            DateTime factDate;
+                                            try
+                                            {
+                                                factDate = new DateTime(
+                                                    fact.Date.Year.Value,
+                                                    fact.Date.Month.Value,
+                                                    fact.Date.Day.Value
+                                                    );
+                                            }
+                                            catch
+                                            {
+                                                continue;
+                                            }
                                             // A fact dated after the span has not happened yet, so
                                             // no anniversaries are produced for it.
                                             if (factDate.Ticks > end.Ticks)
