@@ -143,7 +143,7 @@ namespace FTM.UI.PublishModule.ReportsWPF.Common
 					}
 					else
 					{
-						((List<IFact>)facts).Sort(new LifeStoryFactComparer((List<IFact>)facts));
+						((List<IFact>)facts).Sort(new LifeStoryFactComparer(new List<IFact>(facts)));
 					}
 
 					foreach (var fact in facts)
