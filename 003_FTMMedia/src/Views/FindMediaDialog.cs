@@ -624,7 +624,7 @@ namespace FTM.Media.Views
 						if (_dialogPresenter.CachedPersonItems.ContainsKey(args.ItemIndex))
 						{
 							args.Item = _dialogPresenter.CachedPersonItems[args.ItemIndex];
-							return;
+							break;
 						}
 
 						if (args.ItemIndex < lstLists.VirtualListSize - 1
@@ -663,7 +663,7 @@ namespace FTM.Media.Views
 						if (_dialogPresenter.CachedFamilyItems.ContainsKey(args.ItemIndex))
 						{
 							args.Item = _dialogPresenter.CachedFamilyItems[args.ItemIndex];
-							return;
+							break;
 						}
 
 						if (args.ItemIndex < lstLists.VirtualListSize - 1
@@ -711,6 +711,13 @@ namespace FTM.Media.Views
 				{
 					assertShown = true;
 				}
+			}
+
+			// A virtual ListView needs an item for every requested index. An empty row stands in
+			// when the lookup found nothing or threw.
+			if (args.Item == null)
+			{
+				args.Item = new ListViewItem(string.Empty);
 			}
 		}
 		#endregion
