@@ -63,6 +63,9 @@ namespace FTM.Workspace.Publish.Reports.MediaErrors
                 var errors = MediaChecker.Default.CheckMediaForErrors(Context.DataService, media);
                 if (errors.Count > 0 || Context.IncludeMediaWithoutErrors)
                 {
+                    // Media without errors, when included, form one group of their own.
+                    if (errors.Count == 0)
+                        _prototypes.Add(new MediaErrorItemPrototype(media, ImprobableMedia.None));
                     foreach (var errorInfo in errors)
                     {
                         _prototypes.Add(new MediaErrorItemPrototype(media, errorInfo));
