@@ -433,9 +433,9 @@ namespace FTM.UI.PersonNameEditing
             if (doTitle && !string.IsNullOrEmpty(parseError.Title))
             {
                 fixes.Add(FactTypeID.Title, parseError.Title);
-                // A plain replace removes every occurrence anywhere in the text and leaves the
-                // surrounding spaces.
-                txt = txt.Replace(parseError.Title, string.Empty);
+                // Every occurrence that stands as a whole word is removed; the surrounding spaces
+                // are left.
+                txt = Regex.Replace(txt, @"(?<!\w)" + Regex.Escape(parseError.Title) + @"(?!\w)", string.Empty);
             }
 
             return fixes;
