@@ -56,7 +56,7 @@ namespace FTM.Data.Commands.CommandCreators
             }
 
             /// <summary>
-            /// Dispose pops the top boundary, which after Cancel is no longer this one.
+            /// After Cancel this boundary is off the stack, so there is nothing left to dispose.
             /// </summary>
             void System.IDisposable.Dispose()
             {
