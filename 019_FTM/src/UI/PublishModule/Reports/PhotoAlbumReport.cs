@@ -499,7 +499,7 @@ namespace FTM.UI.PublishModule.Reports
             // 
             this.xrDataPersonMother.CanShrink = true;
             this.xrDataPersonMother.DataBindings.AddRange(new DevExpress.XtraReports.UI.XRBinding[] {
-            new DevExpress.XtraReports.UI.XRBinding("Text", null, "tabPrimary.colMother")});
+            new DevExpress.XtraReports.UI.XRBinding("Text", null, "tabPerson.colMother")});
             resources.ApplyResources(this.xrDataPersonMother, "xrDataPersonMother");
             this.xrDataPersonMother.KeepTogether = true;
             this.xrDataPersonMother.Name = "xrDataPersonMother";
@@ -532,7 +532,7 @@ namespace FTM.UI.PublishModule.Reports
             // 
             this.xrDataPersonSpouse.CanShrink = true;
             this.xrDataPersonSpouse.DataBindings.AddRange(new DevExpress.XtraReports.UI.XRBinding[] {
-            new DevExpress.XtraReports.UI.XRBinding("Text", null, "tabPrimary.colSpouse")});
+            new DevExpress.XtraReports.UI.XRBinding("Text", null, "tabPerson.colSpouse")});
             resources.ApplyResources(this.xrDataPersonSpouse, "xrDataPersonSpouse");
             this.xrDataPersonSpouse.KeepTogether = true;
             this.xrDataPersonSpouse.Name = "xrDataPersonSpouse";
