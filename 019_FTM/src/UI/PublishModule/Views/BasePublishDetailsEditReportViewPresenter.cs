@@ -648,7 +648,7 @@ public abstract class BasePublishDetailsEditReportViewPresenter(
     [EventSubscription("ProgramSettingsChanged", ThreadOption.UserInterface)]
     public void OnProgramSettingsChanged(object sender, EventArgs<ProgramSettingsInfoChanged.SettingsChanged> e)
     {
-        if (WorkItemStatus.Inactive == WorkItem.Status)
+        if (WorkItemStatus.Active == WorkItem.Status)
         {
             View.GenerateReport(ReportGenerationType.Complete);
         }
