@@ -226,6 +226,7 @@ namespace FTM.UI.PublishModule.Views {
                     GenerateReport();
                 }
             }
+            base.OnLoad(e);
         }
 
         #region --- Public Properties ---
@@ -426,6 +427,7 @@ namespace FTM.UI.PublishModule.Views {
                 } catch (Exception ex) {
                     Trace.WriteLine("*** Exception Thrown ***");
                     DisplayReportError(ex, status);
+                    PublicationGenerationFailed();
                 } finally {
                     // Must pair with DisableCleanup(true) above, otherwise weak event cleanup
                     // stays off for the rest of the program after a failed or cancelled run.
@@ -618,9 +620,10 @@ namespace FTM.UI.PublishModule.Views {
                         // If Kind==custom, force warning to user to populate dimensions (width and height are populated)
                         else if (pageSetupDialog.PageSettings.PaperSize.Kind == PaperKind.Custom)
                         {
-                            // A custom size with zero width or height is reverted to the previous
+                            // A custom size with zero width or height, or a square one, is reverted to the previous
                             // size. PaperSize dimensions are in hundredths of an inch.
-                            if (pageSetupDialog.PageSettings.PaperSize.Width == 0 || pageSetupDialog.PageSettings.PaperSize.Height == 0)
+                            if (pageSetupDialog.PageSettings.PaperSize.Width == 0 || pageSetupDialog.PageSettings.PaperSize.Height == 0
+                                || pageSetupDialog.PageSettings.PaperSize.Width == pageSetupDialog.PageSettings.PaperSize.Height)
                             {
                                 pageSetupDialog.PageSettings.PaperSize = defaultPaperSize;
                                 MessageBox.Show(GlobalStrings.CustomPaperSizeRequiresDimensions, GlobalStrings.Warning, MessageBoxButtons.OK, MessageBoxIcon.Information);
