@@ -321,6 +321,26 @@ namespace FTM.Tests
             });
         }
 
+        // Program settings changed while the details are active and the chart options pane shows:
+        // the chart is made again in the preview with the new settings (#93).
+        [Fact]
+        public void ChangedProgramSettingsRemakeTheChartOnScreen()
+        {
+            ModalDialogs.OnUiThread(() =>
+            {
+                var dm = Open(true);
+                WorkItem details = Details(dm, Family(dm), ChartReportType.AncestorChart_A_Pedigree, out _);
+                var optionsView = details.Items.AddNew<PublishDetailsChartOptionsView>();
+                var preview = (PublishDetailsPreviewView)details.Items["PublishDetailsPreviewView"];
+                Assert.Equal(WorkItemStatus.Active, details.Status);
+                Assert.False(preview.GadgetsAreLoaded);
+
+                optionsView.OnProgramSettingsChanged(null, new FTM.Shared.EventArgs<FTM.UI.Common.ProgramSettingsInfoChanged.SettingsChanged>(FTM.UI.Common.ProgramSettingsInfoChanged.SettingsChanged.Dates));
+                Assert.True(preview.GadgetsAreLoaded);
+                Assert.Equal(5, preview.MetaChart.FindAllPersonViews().Count);
+            });
+        }
+
         // A report chosen in the list has no chart preview: the pane is emptied.
         [Fact]
         public void AReportChosenLeavesThePreviewPaneWithoutAChart()
