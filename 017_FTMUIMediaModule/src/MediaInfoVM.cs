@@ -99,7 +99,7 @@ namespace FTM.UI.MediaModule
     {
       // Dialog mode shows the pending edit, otherwise the stored value; null becomes an empty
       // string.
-      get { return (IsDialogMode ? _changedData?.Caption : Media.Caption) ?? string.Empty; }
+      get { return (IsDialogMode ? _changedData?.Caption : Media?.Caption) ?? string.Empty; }
       set
       {
         UpdateMediaCaption(value);
@@ -110,7 +110,7 @@ namespace FTM.UI.MediaModule
 
     public string Date
     {
-      get { return (IsDialogMode ? _changedData?.Date : Media.Date) ?? string.Empty; }
+      get { return (IsDialogMode ? _changedData?.Date : Media?.Date) ?? string.Empty; }
       set
       {
         UpdateMediaDate(value);
@@ -121,7 +121,7 @@ namespace FTM.UI.MediaModule
 
     public string Description
     {
-      get { return (IsDialogMode ? _changedData?.Description : Media.Description) ?? string.Empty; }
+      get { return (IsDialogMode ? _changedData?.Description : Media?.Description) ?? string.Empty; }
       set
       {
         UpdateMediaDescription(value);
@@ -132,7 +132,7 @@ namespace FTM.UI.MediaModule
 
     public bool IsPrivate
     {
-      get { return (IsDialogMode ? _changedData?.IsPrivate : Media.IsPrivate) ?? false; }
+      get { return (IsDialogMode ? _changedData?.IsPrivate : Media?.IsPrivate) ?? false; }
       set
       {
         UpdateMediaPrivate(value);
@@ -169,7 +169,7 @@ namespace FTM.UI.MediaModule
     {
       get
       {
-        if (_originalMediaData == null)
+        if (_originalMediaData == null || string.IsNullOrEmpty(_originalMediaData.Filename))
           return false;
 
         var info = new FileInfo(_originalMediaData.Filename);
@@ -201,10 +201,10 @@ namespace FTM.UI.MediaModule
       get
       {
         // Caption and description compare case-sensitively. Tags compare as the joined text.
-        return !(string.Equals(_originalMediaData?.Caption, _media.Caption, StringComparison.InvariantCulture) &&
-                 string.Equals(_originalMediaData?.Description, _media.Description, StringComparison.InvariantCulture) &&
-                 _originalMediaData?.IsPrivate == _media.IsPrivate &&
-                 _originalMediaData?.Date == _media.Date &&
+        return !(string.Equals(_originalMediaData?.Caption, _media?.Caption, StringComparison.InvariantCulture) &&
+                 string.Equals(_originalMediaData?.Description, _media?.Description, StringComparison.InvariantCulture) &&
+                 _originalMediaData?.IsPrivate == _media?.IsPrivate &&
+                 _originalMediaData?.Date == _media?.Date &&
                  string.Equals(_originalTags, Tags, StringComparison.InvariantCulture));
       }
     }
@@ -291,8 +291,7 @@ namespace FTM.UI.MediaModule
       if (Media == null)
         return;
 
-      // Null and empty count as equal. Description and date below compare ignoring case, so a
-      // change in case alone is not stored there.
+      // Null and empty count as equal.
       if (string.Compare(Media.Caption ?? string.Empty, caption ?? string.Empty, StringComparison.InvariantCulture) ==
           0)
         return;
@@ -331,7 +330,7 @@ namespace FTM.UI.MediaModule
       if (Media == null)
         return;
 
-      if (string.Compare(Media.Description, description, StringComparison.InvariantCultureIgnoreCase) == 0)
+      if (string.Compare(Media.Description, description, StringComparison.InvariantCulture) == 0)
         return;
 
       IMediaContainer container = DataService;
@@ -400,7 +399,7 @@ namespace FTM.UI.MediaModule
       if (Media == null)
         return;
 
-      if (string.Compare(Media.Date, date, StringComparison.InvariantCultureIgnoreCase) == 0)
+      if (string.Compare(Media.Date, date, StringComparison.InvariantCulture) == 0)
         return;
 
       IMediaContainer container = DataService;

@@ -227,6 +227,7 @@ namespace FTM.Workspace.Publish.View
 			// Hooked before InitializeComponent so the first Loaded is never missed. The handler
 			// unhooks itself.
 			this.Loaded += OnFirstLoaded;
+			SetCurrentValue(PeopleIndexProperty, new ObservableCollection<TreeViewItem>());
 			InitializeComponent();
 
 			if (!documentMapToggleButton.IsChecked.HasValue || !documentMapToggleButton.IsChecked.Value)
@@ -289,6 +290,10 @@ namespace FTM.Workspace.Publish.View
 			}
 			PeopleIndex.Clear();
 			IsIndexNotReady = true;
+			if (BookIndexerValue != null && (this.PagesSource?.IsPaginationCompleted ?? false))
+			{
+				CreatePeopleIndex();
+			}
 			// GetWindow returns null when the control is not hosted in a window. The closed flag
 			// is then never set.
 			var wnd = Window.GetWindow(this);
@@ -1060,7 +1065,7 @@ namespace FTM.Workspace.Publish.View
 			// Groups people by page. Header collects names as a List<string> first and is replaced
 			// by the joined string below. A name indexed twice on one page appears twice.
 			var persons = new Dictionary<int, TreeViewItem>();
-			foreach (var person in BookIndexerValue.IndexToList("FML"))
+			foreach (var person in BookIndexerValue.IndexToList("FML") ?? Enumerable.Empty<PersonIndexEntry>())
 			{
 				foreach (var page in person.Pages)
 				{
