@@ -108,8 +108,8 @@ namespace FTM.UI.MediaModule
             try
             {
                 // The three decks stay hidden while the splitters are positioned, to avoid visible
-                // jumps. They are shown again at the end, and also by the finally block below when
-                // positioning throws, because the catch below swallows every error.
+                // jumps. The finally block below shows them again, also when positioning throws,
+                // because the catch below swallows every error.
                 this._view.deckWorkspaceLeft.Visible = false;
                 this._view.deckWorkspaceCenter.Visible = false;
                 this._view.deckWorkspaceRight.Visible = false;
@@ -187,9 +187,6 @@ namespace FTM.UI.MediaModule
                 // only after placement, so the stored width is not clamped on the way.
                 _splitter2Initialized = true;
                 _view.splitContainer2.Panel2MinSize = 5;
-                this._view.deckWorkspaceLeft.Visible = true;
-                this._view.deckWorkspaceCenter.Visible = true;
-                this._view.deckWorkspaceRight.Visible = true;
             }
             catch { }
             finally

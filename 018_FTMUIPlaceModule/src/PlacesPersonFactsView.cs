@@ -143,7 +143,7 @@ namespace FTM.UI.PlaceModule
             {
                 int result = _byName.Compare(x, y);
                 if (result == 0 && x != null && y != null)
-                    result = string.CompareOrdinal(x.ID.ToString(), y.ID.ToString());
+                    result = ((int)x.ID).CompareTo((int)y.ID);
                 return result;
             }
         }

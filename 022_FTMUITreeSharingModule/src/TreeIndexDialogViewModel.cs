@@ -712,28 +712,28 @@ namespace FTM.UI.TreeSharingModule
 
             public int IndexOf(TreePersonViewModel item)
             {
-                if (item == null || _sortedPersonList?.IsDisposed != false)
+                if (item == null || _sortedPersonList?.IsDisposed is null or true)
                     return -1;
                 return _sortedPersonList?.IndexOf(item.Person.ID) ?? -1;
             }
 
             public int FindFirst(string name)
             {
-                if (string.IsNullOrWhiteSpace(name) || _sortedPersonList?.IsDisposed != false)
+                if (string.IsNullOrWhiteSpace(name) || _sortedPersonList?.IsDisposed is null or true)
                     return -1;
                 return _sortedPersonList?.FindFirstIndexAmongName(name) ?? -1;
             }
 
             public int FindNext(string name, int index)
             {
-                if (_sortedPersonList?.IsDisposed != false)
+                if (_sortedPersonList?.IsDisposed is null or true)
                     return -1;
                 return _sortedPersonList?.FindNextIndexAmongName(name, index) ?? -1;
             }
 
             public int FindPrev(string name, int index)
             {
-                if (_sortedPersonList?.IsDisposed != false)
+                if (_sortedPersonList?.IsDisposed is null or true)
                     return -1;
                 return _sortedPersonList?.FindPrevIndexAmongName(name, index) ?? -1;
             }

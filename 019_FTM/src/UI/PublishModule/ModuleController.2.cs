@@ -112,11 +112,12 @@ namespace FTM.UI.PublishModule
         private void WorkItem_Deactivated(object sender, System.EventArgs e)
         {
             if (_toolStripButton != null)
+            {
                 _toolStripButton.Checked = false;
+                _toolStripButton.CheckState = CheckState.Unchecked;
+            }
             if (_viewMenuItem != null)
                 _viewMenuItem.Checked = false;
-            if (_toolStripButton != null)
-                _toolStripButton.CheckState = CheckState.Unchecked;
         }
 
         private void WorkItem_Activated(object sender, System.EventArgs e)
@@ -124,11 +125,12 @@ namespace FTM.UI.PublishModule
             // The button and menu item are checked while one of the Publish work items is active.
             // Deactivation clears them again.
             if (_toolStripButton != null)
+            {
                 _toolStripButton.Checked = true;
+                _toolStripButton.CheckState = CheckState.Checked;
+            }
             if (_viewMenuItem != null)
                 _viewMenuItem.Checked = true;
-            if (_toolStripButton != null)
-                _toolStripButton.CheckState = CheckState.Checked;
         }
 
         [EventSubscription("ProgramSettingsChanged", ThreadOption.UserInterface)]

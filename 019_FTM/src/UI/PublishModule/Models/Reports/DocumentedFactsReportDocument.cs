@@ -189,8 +189,7 @@ namespace FTM.UI.PublishModule.Models.Reports
 									}
 									sourceNotes = Utils.RtfAppend(sourceNotes, ReportUtils.ApplyReportBodyFormattingToNote(textOptions, note.Text, richTextCtrl), true);
 								}
-								if (!string.IsNullOrEmpty(sourceNotes))
-									sourceNotes = ReportUtils.RemoveLastParagraphTag(sourceNotes);
+								sourceNotes = ReportUtils.RemoveLastParagraphTag(sourceNotes);
 							}
 							ReportUtils.WriteElement(xmlWriter, "colSourceNotes", sourceNotes);
 						}
