@@ -854,7 +854,7 @@ namespace FTM.UI.PublishModule
                         // The temporary file is named after the book title, for example "Smith
                         // Family" becomes "<temp>\Smith Family.pdf". The finally block deletes it
                         // whether the mail was sent or failed.
-                        string path = Path.GetTempPath() + String.Join("_", printTool.PrintingSystem.Document.Name.Split(Path.GetInvalidFileNameChars())) + ".pdf";
+                        string path = Path.GetTempPath() + FTM.Shared.Utils.CleanFileName(printTool.PrintingSystem.Document.Name) + ".pdf";
                         try
                         {
                             printTool.PrintingSystem.ExportToPdf(path);
@@ -914,7 +914,7 @@ namespace FTM.UI.PublishModule
                         options.PrintPreview.DefaultDirectory = Path.GetTempPath();
                         options.PrintPreview.ShowOptionsBeforeExport = false;
 
-                        string path = Path.GetTempPath() + String.Join("_", printTool.PrintingSystem.Document.Name.Split(Path.GetInvalidFileNameChars())) + ".rtf";
+                        string path = Path.GetTempPath() + FTM.Shared.Utils.CleanFileName(printTool.PrintingSystem.Document.Name) + ".rtf";
                         try
                         {
                             printTool.PrintingSystem.ExportToRtf(path);

@@ -705,7 +705,7 @@ namespace FTM.UI.PublishModule.ReportsWPF
         /// </summary>
         public static String GetTempReportPath(String title, String ext)
         {
-            String safeTitle = String.Join("_", title.Split(Path.GetInvalidFileNameChars()));
+            String safeTitle = FTM.Shared.Utils.CleanFileName(title);
             String path = Path.Combine(Path.GetTempPath(), Path.ChangeExtension(safeTitle, ext));
             return path;
         }
