@@ -360,7 +360,10 @@ namespace FTM.Shared.Commands
                 {
                     while (_undo.Count > 0 && _undo.Peek() != bookmark.Command)
                     {
+                        var count = _undo.Count;
                         Undo();
+                        if (_undo.Count == count)
+                            break;
                     }
                     _redo.Clear();
                     OnStateChanged();
