@@ -152,6 +152,7 @@ namespace FTM.Shared.Encryption
                 this._streamWriter.Flush();
                 this._streamWriter.Close(); //This disposes the underlying CryptoStream as well.
                 this._streamWriter.Dispose();
+                this._streamWriter = null;
             }
             catch (Exception)
             {
