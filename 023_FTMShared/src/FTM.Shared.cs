@@ -450,7 +450,9 @@ namespace FTM.Shared {
                         // The indexer is used rather than Add, so a same-hash entry stored by
                         // another thread between the two locks is overwritten instead of throwing.
                         // Each caller still returns its own object.
-                        _pool[hash] = o;
+                        if (_pool != null) {
+                            _pool[hash] = o;
+                        }
                     }
                     finally {
                         _lock.ExitWriteLock();
@@ -636,7 +638,7 @@ namespace FTM.Shared {
         public static SyncEditLockState Deserialize(string filePath) {
             SyncEditLockState state = null;
             if (System.IO.File.Exists(filePath)) {
-                using (System.IO.FileStream reader = new System.IO.FileStream(filePath, System.IO.FileMode.Open)) {
+                using (System.IO.FileStream reader = new System.IO.FileStream(filePath, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite)) {
                     state = _serializer.Deserialize(reader) as SyncEditLockState;
                     if (state != null) {
                         // IsSameMachine is never saved. It is recomputed on every load by an
