@@ -435,11 +435,13 @@ namespace FTM.Shared.FileDownloader
                     if (_cancellationPending) break;
                 }
             }
-            // Ending is skipped only for Pausing. The final state depends only on whether the file
-            // exists.
+            // Ending is skipped only for Pausing. The final state is an error when the file is
+            // missing, the download was cancelled or a segment was not fully received.
+            var incomplete = _cancellationPending ||
+                segments.Any(s => s.EndPosition > 0 && s.StartPosition < s.EndPosition);
             if (this.State != DownloaderState.Pausing)
                 this.OnEnding();
-            if (!File.Exists(this.LocalFile))
+            if (incomplete || !File.Exists(this.LocalFile))
                 SetState(DownloaderState.EndedWithError);
             else
                 SetState(DownloaderState.Ended);
