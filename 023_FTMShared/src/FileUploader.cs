@@ -122,7 +122,8 @@ namespace FTM.Shared
                     bytesRead = fs.Read(chunk, 0, ChunkSize);
                     if (bytesRead != chunk.Length)
                     {
-                        ChunkSize = bytesRead;
+                        if (bytesRead > 0)
+                            ChunkSize = bytesRead;
                         Byte[] tmpChunk = new Byte[bytesRead];
                         Array.Copy(chunk, tmpChunk, bytesRead);
                         chunk = tmpChunk;
@@ -138,12 +139,19 @@ namespace FTM.Shared
                         WebRequest request = WebRequest.Create(url + "&offset=" + _offset.ToString());
                         request.Method = "POST";
 
-                        Stream requestStream = request.GetRequestStream();
-                        requestStream.Write(chunk, 0, chunk.Length);
-                        requestStream.Close();
+                        using (Stream requestStream = request.GetRequestStream())
+                        {
+                            requestStream.Write(chunk, 0, chunk.Length);
+                            requestStream.Close();
+                        }
 
                         //Upload binary chunk to the server
-                        string strResponse = new StreamReader(request.GetResponse().GetResponseStream()).ReadToEnd();
+                        string strResponse;
+                        using (WebResponse webResponse = request.GetResponse())
+                        using (StreamReader reader = new StreamReader(webResponse.GetResponseStream()))
+                        {
+                            strResponse = reader.ReadToEnd();
+                        }
 
                         UploadResponse response = new UploadResponse(strResponse);
                         int recvChecksum = response.checksum;
