@@ -87,6 +87,8 @@ namespace FTM.Shared.Helpers
                 if (zeroComparison == 0)
                     zeroComparison = lenZero1.CompareTo(lenZero2);
             }
+            if (p1 < s1.Length) return 1;
+            if (p2 < s2.Length) return -1;
             return zeroComparison;
         }
 
