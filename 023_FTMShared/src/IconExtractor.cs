@@ -32,8 +32,6 @@ namespace FTM.Shared
         private IntPtr executableHandle;
 
         [DllImport("kernel32.dll", CharSet = CharSet.Auto, SetLastError = true)]
-        private static extern IntPtr LoadLibrary(string fileName);
-        [DllImport("kernel32.dll", CharSet = CharSet.Auto, SetLastError = true)]
         private static extern IntPtr LoadLibraryEx(string fileName, IntPtr fileHandle, int loadFlags);
         [DllImport("kernel32.dll", SetLastError = true, ExactSpelling = true)]
         private static extern bool FreeLibrary(IntPtr libraryHandle);
@@ -153,13 +151,8 @@ namespace FTM.Shared
         {
             bool hasItems = false;
 
-            // A full load is tried first; if it fails, the file is mapped as data, which gives
-            // resource access only.
-            executableHandle = LoadLibrary(fileName);
-            if (executableHandle == IntPtr.Zero)
-            {
-                executableHandle = LoadLibraryEx(fileName, IntPtr.Zero, LoadAsDatafile);
-            }
+            // The file is mapped as data, which gives resource access only.
+            executableHandle = LoadLibraryEx(fileName, IntPtr.Zero, LoadAsDatafile);
 
             if (executableHandle != IntPtr.Zero)
             {
