@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using InstallerLib;
@@ -27,6 +28,7 @@ namespace FTM.Shared.Instrumentation
         /// </summary>
         private readonly string _delimeterEncoding = new string(' ', 4);
         private readonly object _lockObj = new object();
+        private readonly SemaphoreSlim _writeLock = new SemaphoreSlim(1, 1);
 
         private int _recordsCount;
         private const string CompletedLogFolder = "CompletedLog";
@@ -202,9 +204,18 @@ namespace FTM.Shared.Instrumentation
                 var stream = _stream;
                 if (stream != null)
                 {
-                    await stream.WriteLineAsync(PrepareMessage(eventType, eventId, place, extendedData));
-                    // Counts only lines actually written, not events filtered or dropped.
-                    _recordsCount++;
+                    var message = PrepareMessage(eventType, eventId, place, extendedData);
+                    await _writeLock.WaitAsync();
+                    try
+                    {
+                        await stream.WriteLineAsync(message);
+                        // Counts only lines actually written, not events filtered or dropped.
+                        _recordsCount++;
+                    }
+                    finally
+                    {
+                        _writeLock.Release();
+                    }
                 }
             }
             catch (Exception)
