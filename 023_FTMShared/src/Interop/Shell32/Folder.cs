@@ -22,10 +22,14 @@ namespace Interop.Shell32
         [DispId(0)]
         string Title { [MethodImpl(MethodImplOptions.InternalCall), DispId(0)] [return: MarshalAs(UnmanagedType.BStr)] get; }
 
+        void _VtblGap1_3();
+
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(0x60020004)]
         [return: MarshalAs(UnmanagedType.Interface)]
         FolderItems Items();
+
+        void _VtblGap2_4();
 
         /// <summary>
         /// vItem is marshaled as a VARIANT, and iColumn picks the detail column.
