@@ -18,8 +18,8 @@ namespace FTM.Shared.LocationConfiguration.LocationProviders
     public class JsonLocationProvider : ILocationProvider, ILocationSet, IDisposable
     {
         /// <summary>
-        /// Cache of placeholder-free addresses, keyed by configuration key. Getters that pass a
-        /// callback never use it and build their address on every read.
+        /// Cache of placeholder-free addresses, keyed by culture name and configuration key.
+        /// Getters that pass a callback never use it and build their address on every read.
         /// </summary>
         private readonly ConcurrentDictionary<string, Uri> _keyToUriMap = new ConcurrentDictionary<string, Uri>();
 
@@ -64,6 +64,12 @@ namespace FTM.Shared.LocationConfiguration.LocationProviders
             _culture = culture;
         }
 
+        private JsonLocationProvider(LocationFactory locationFactory, CultureInfo culture, Func<IEnumerable<Stream>> sourceStreamFactory) :
+            this(locationFactory, culture)
+        {
+            _sourceStreamFactory = sourceStreamFactory;
+        }
+
         /// <summary>
         /// Each call invokes the stream source again and loads the streams into a new factory.
         /// Exceptions from the source or from Load propagate to the caller.
@@ -84,6 +90,7 @@ namespace FTM.Shared.LocationConfiguration.LocationProviders
         public void Reload()
         {
             Interlocked.Exchange(ref _locationFactory, CreateLocationFactory(_sourceStreamFactory));
+            _keyToUriMap.Clear();
         }
 
         /// <summary>
@@ -95,11 +102,11 @@ namespace FTM.Shared.LocationConfiguration.LocationProviders
         private Uri GetUriByKey([CallerMemberName] string key = null)
         {
             // A null first argument with a string key binds to the (Func, key) overload, so the
-            // address is built with no placeholder callback. The result is stored under the key
-            // and later reads return the stored Uri. GetOrAdd may run the value factory more than
-            // once when threads race on one key, but only one result is kept and every caller
-            // receives that one.
-            return _keyToUriMap.GetOrAdd(key, k => GetUriByKey(null, k));
+            // address is built with no placeholder callback. The result is stored under the culture
+            // name and key, and later reads in that culture return the stored Uri. GetOrAdd may run
+            // the value factory more than once when threads race on one key, but only one result is
+            // kept and every caller receives that one.
+            return _keyToUriMap.GetOrAdd(CurrentCulture.Name + "|" + key, k => GetUriByKey(null, key));
         }
 
         /// <summary>
@@ -164,7 +171,7 @@ namespace FTM.Shared.LocationConfiguration.LocationProviders
         /// </summary>
         public ILocationSet CreateLocationSet(CultureInfo cultureInfo)
         {
-            return new JsonLocationProvider(_locationFactory, cultureInfo);
+            return new JsonLocationProvider(_locationFactory, cultureInfo, _sourceStreamFactory);
         }
 
         #endregion
