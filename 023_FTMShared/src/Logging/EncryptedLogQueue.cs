@@ -104,7 +104,14 @@ namespace FTM.Shared.Logging
                         break;
                     }
                 }
-                _streamEncryptor.Flush();
+                try
+                {
+                    _streamEncryptor.Flush();
+                }
+                catch (Exception)
+                {
+                    // ignored
+                }
             } while (handleId != 1);
         }
 
