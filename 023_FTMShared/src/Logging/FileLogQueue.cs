@@ -145,7 +145,11 @@ namespace FTM.Shared.Logging
                         break;
                     }
                 }
-                _streamWriter.Flush();
+                try
+                {
+                    _streamWriter.Flush();
+                }
+                catch { }
             } while (handleId != 1);
         }
 
