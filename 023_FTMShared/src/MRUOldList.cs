@@ -143,14 +143,16 @@ namespace FTM.Shared
             if (reader == null) throw new ArgumentNullException("reader");
 
             var serializer = new XmlSerializer(typeof(MRUItem));
+            bool isEmpty = reader.IsEmptyElement;
             reader.Read();
-            if (!reader.EOF)
+            if (!isEmpty && !reader.EOF)
             {
-                do
+                while (reader.MoveToContent() == XmlNodeType.Element)
                 {
                     MRUItem item = (MRUItem)serializer.Deserialize(reader);
                     _items.Add(item.LastAccessed, item);
-                } while (reader.NodeType == XmlNodeType.Element);
+                }
+                reader.ReadEndElement();
             }
         }
 
