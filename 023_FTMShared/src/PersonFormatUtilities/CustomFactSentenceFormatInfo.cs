@@ -133,7 +133,7 @@ public class CustomFactSentenceFormatInfo : FormatInfo
 					{
 						format = format.Remove(match.Index - 1, 1);
 					}
-					IEnumerable<FormattedElementTypeInfo> enumerable = ExtractFactElements(_rootPerson, fact, text);
+					IEnumerable<FormattedElementTypeInfo> enumerable = text2.Length == 0 ? null : ExtractFactElements(_rootPerson, fact, text2);
 					if (enumerable != null)
 					{
 						foreach (FormattedElementTypeInfo item in enumerable)
