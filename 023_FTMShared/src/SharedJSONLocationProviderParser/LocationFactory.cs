@@ -27,7 +27,7 @@ namespace SharedJSONLocationProviderParser
         private static Lazy<IEnumerable<String>> _regions = new Lazy<IEnumerable<String>>(
             () => CultureInfo
             .GetCultures(CultureTypes.SpecificCultures)
-            .Select(ci => new RegionInfo(ci.LCID).TwoLetterISORegionName)
+            .Select(ci => new RegionInfo(ci.Name).TwoLetterISORegionName)
             .Distinct());
 
         private static Dictionary<String, String> CreateNeutralRegionKeyToDomainDict()
