@@ -16,11 +16,13 @@ namespace FTM.Shared
 		public SortedObservableCollection(Comparison<T> func, IEnumerable<T> collection) : base(collection)
 		{
 			this.func = func;
+			((List<T>)Items).Sort(func);
 		}
 
 		public SortedObservableCollection(Comparison<T> func, List<T> list) : base(list)
 		{
 			this.func = func;
+			((List<T>)Items).Sort(func);
 		}
 
 		protected override void InsertItem(int index, T item)
