@@ -321,7 +321,7 @@ namespace TaldaTor.Shared
                     TaldaTor.Shared.Interfaces.IPersonName spouseName = person.Spouse.Name;
                     if (spouseName.FamilyName.Equals(personName.FamilyName, StringComparison.InvariantCultureIgnoreCase)
                         && !personName.FamilyName.Equals("?") && !personName.GivenName.Equals("?") &&
-                        !spouseName.GivenName.Equals("?"))
+                        spouseName.GivenName != "?")
                     {
                         result.Add(ImprobableName.SpouseSurnameSameAsSpouse);
                     }
