@@ -111,6 +111,7 @@ namespace FTM.Shared.TreeVault
                 (
                     Viewers == input.Viewers ||
                     (Viewers != null &&
+                    input.Viewers != null &&
                     Viewers.SequenceEqual(input.Viewers))
                 ) &&
                 (
