@@ -29,6 +29,7 @@ namespace FTM.Shared.Utilities
 
                 lock (LockObject)
                 {
+                    ThisProcess.Refresh();
                     ret = Convert.ToDouble(ThisProcess.WorkingSet64) / AvailableMem * 100.0;
                 }
 
