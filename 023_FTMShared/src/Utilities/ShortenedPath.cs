@@ -37,6 +37,8 @@ namespace FTM.Shared.Utilities
             // The path must have at least one non-empty segment, or First() throws on the empty
             // list.
             var fullPath = CreateFoldersInfo(path);
+            if (fullPath.Count == 1)
+                return TrimCenter(fullPath.First().Name, maxCount);
             int lenghtForDisk = fullPath.First().Lenght + fullPath.Last().Lenght;
 
             // The first and last segments may not fit around a separator, or around "\...\" when
