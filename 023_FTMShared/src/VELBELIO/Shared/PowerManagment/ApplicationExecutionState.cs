@@ -130,7 +130,7 @@ namespace VELBELIO.Shared.PowerManagment
         {
             // ES_CONTINUOUS keeps this request in force until the next ES_CONTINUOUS call replaces
             // it.
-            SetThreadExecutionState(EXECUTION_STATE.ES_CONTINUOUS | EXECUTION_STATE.ES_AWAYMODE_REQUIRED);
+            SetThreadExecutionState(EXECUTION_STATE.ES_CONTINUOUS | EXECUTION_STATE.ES_SYSTEM_REQUIRED | EXECUTION_STATE.ES_AWAYMODE_REQUIRED);
         }
 
         private void EnableEnteringInSleepMode()
