@@ -65,7 +65,7 @@ namespace FTM.Shared.XmlUtil
             // Null or empty source gives "", never null.
             if (!String.IsNullOrEmpty(source))
             {
-                normalized = source.Replace(">", "&gt").Replace("<", "&lt");
+                normalized = source.Replace(">", "&gt;").Replace("<", "&lt;");
             }
             if (removeInvalidChars)
             {
