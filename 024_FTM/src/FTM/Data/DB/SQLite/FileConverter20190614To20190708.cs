@@ -292,7 +292,7 @@ namespace FTM.Data.DB.SQLite
 			{
 				command.Transaction = transaction;
 				command.CommandText =
-					"SELECT NewValues FROM ChangeCommand WHERE TableID = 25 AND" + //sources
+					"SELECT NewValues FROM ChangeCommand WHERE TableID = 16 AND" + //sources
 					"(NewValues IS NOT NULL AND LENGTH(NewValues) > 5)"; //not simple insert
 
 				HashSet<long> addedSourceIDs;
