@@ -160,7 +160,7 @@ namespace FTM.Data.DB.SQLite
                 string columnsToAdd = "";
                 // Case-insensitive search of the whole CREATE statement, so a match anywhere in it
                 // counts.
-                if (stickyNoteCreateStatement.IndexOf("AuthorID", StringComparison.OrdinalIgnoreCase) == -1)
+                if (stickyNoteCreateStatement.IndexOf("AuthorID", StringComparison.OrdinalIgnoreCase) != -1)
                 {
                     columnsToAdd += "AuthorID, ";
                 }
@@ -168,7 +168,7 @@ namespace FTM.Data.DB.SQLite
                 {
                     columnsToAdd += "NULL, ";
                 }
-                if (stickyNoteCreateStatement.IndexOf("AuthorPersonID", StringComparison.OrdinalIgnoreCase) == -1)
+                if (stickyNoteCreateStatement.IndexOf("AuthorPersonID", StringComparison.OrdinalIgnoreCase) != -1)
                 {
                     columnsToAdd += "AuthorPersonID, ";
                 }
