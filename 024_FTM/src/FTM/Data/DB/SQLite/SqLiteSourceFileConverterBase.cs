@@ -86,7 +86,7 @@ public abstract class SqLiteSourceFileConverterBase : SQLiteSourceFileConverter
         return new SQLiteConnection(new SQLiteConnectionStringBuilder
         {
             DataSource = NextDbUtil.PrepareDataSourceFilePath(filename),
-            JournalMode = SQLiteJournalModeEnum.Off,
+            JournalMode = SQLiteJournalModeEnum.Delete,
             SyncMode = SynchronizationModes.Off,
             Pooling = false,
             Password = password,
