@@ -51,9 +51,6 @@ namespace FTM.UI.Behaviors
         private static void OnSelectedItemsPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var behavior = (MultipleSelectionBindingBehavior)d;
-            // A list assigned while the ListBox side is writing is neither copied into the ListBox
-            // nor subscribed to.
-            if (behavior._ignoreSelectedItemsPropertyChanged > 0) return;
 
             var oldList = (IList)e.OldValue;
             // Unhooking the old list stops it from driving the selection.
@@ -68,6 +65,16 @@ namespace FTM.UI.Behaviors
 
             // A null list leaves the ListBox selection as it is.
             if (newList == null) { return; }
+
+            // A list assigned while the ListBox side is writing is subscribed to but not copied
+            // into the ListBox.
+            if (behavior._ignoreSelectedItemsPropertyChanged > 0)
+            {
+                var gc = newList as INotifyCollectionChanged;
+                if (gc != null)
+                    gc.CollectionChanged += behavior.NotifySelectedItemsChanged_CollectionChanged;
+                return;
+            }
 
             behavior._ignoreLbSelectionChanged++;
             try
