@@ -143,6 +143,9 @@ namespace FTM.UI.Behaviors
 				value = propertyDescriptor.GetValue(obj) as Brush;
 			}
 
+			// A frozen or shared brush must not be changed in place, so a modifiable copy is used.
+			value = value.Clone();
+
 			// The opacity comes from the slider's own Value; MutableValue only triggers the
 			// recompute.
 			ChangeBrushOpacity(value, obj.Value, MinimumValue, MaximumValue);
