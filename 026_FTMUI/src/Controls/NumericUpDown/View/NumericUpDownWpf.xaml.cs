@@ -92,11 +92,20 @@ namespace FTM.UI.Controls.NumericUpDown.View
             this.ViewModel.PropertyChanged += ViewModelOnPropertyChanged;
 
             this.Unloaded += OnUnloaded;
+            this.Loaded += OnLoaded;
+        }
+
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            this.ViewModel.PropertyChanged -= ViewModelOnPropertyChanged;
+            this.ViewModel.PropertyChanged += ViewModelOnPropertyChanged;
+            this.Unloaded -= OnUnloaded;
+            this.Unloaded += OnUnloaded;
         }
 
         /// <summary>
-        /// The handler removes itself as well, so once the control has been unloaded, view-model
-        /// changes no longer reach these properties, even if it is loaded again.
+        /// The handler removes itself as well, so while the control is unloaded, view-model
+        /// changes no longer reach these properties; OnLoaded attaches both again.
         /// </summary>
         private void OnUnloaded(object sender, RoutedEventArgs e)
         {
