@@ -58,7 +58,7 @@ namespace FTM.UI.Controls.NumericUpDown.ViewModel
                 // If parsing fails, newValue stays 0, so the range test below checks 0 rather than
                 // the typed text.
                 double newValue;
-                double.TryParse(value, out newValue);
+                double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out newValue);
                 // Text that fails the character check or lies outside MinValue..MaxValue is
                 // dropped. The field, IsValid and Value keep their previous values and no change
                 // is raised.
@@ -115,9 +115,10 @@ namespace FTM.UI.Controls.NumericUpDown.ViewModel
                 // user typed it.
                 if (IsValid)
                 {
-                    if (Math.Abs(Convert.ToDouble(StringValue) - value) >= double.Epsilon)
+                    if (Math.Abs(Convert.ToDouble(StringValue, CultureInfo.InvariantCulture) - value) >= double.Epsilon)
                     {
-                        StringValue = value.ToString();
+                        _stringValue = value.ToString(CultureInfo.InvariantCulture);
+                        RaisePropertyChanged("StringValue");
                     }
 
                 }
@@ -208,12 +209,12 @@ namespace FTM.UI.Controls.NumericUpDown.ViewModel
         #region Constructors
         public NumericUpDownVM(double value = 1, double step = 1d, double maxValue = 100d, double minValue = 0, bool allowDecimal = false)
         {
-            Value = value;
-            StringValue = value.ToString();
             Step = step;
             MaxValue = maxValue;
             MinValue = minValue;
             AllowDecimal = allowDecimal;
+            Value = value;
+            StringValue = value.ToString(CultureInfo.InvariantCulture);
             // IsValid is recomputed from the arguments rather than left to the StringValue setter
             // above.
             IsValid = value <= maxValue && value >= minValue;
