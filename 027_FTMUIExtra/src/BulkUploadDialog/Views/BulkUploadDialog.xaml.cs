@@ -72,12 +72,12 @@ namespace FTM.UI.Extra.BulkUploadDialog.Views
 
             var selectionStart = treeNameTextBox.SelectionStart;
             var selectionLength = treeNameTextBox.SelectionLength;
-            var selectionEnd = treeNameTextBox.CaretIndex;
+            var selectionEnd = selectionStart;
 
             var currentString = treeNameTextBox.Text?.Substring(0, selectionStart);
             currentString += treeNameTextBox.Text?.Substring(selectionStart + selectionLength);
 
-            var currentStringHalf1 = currentString.Substring(0, treeNameTextBox.CaretIndex) + pasteText;
+            var currentStringHalf1 = currentString.Substring(0, selectionEnd) + pasteText;
             currentStringHalf1 += currentString.Substring(selectionEnd);
             treeNameTextBox.Text = currentStringHalf1;
             treeNameTextBox.CaretIndex = selectionEnd + pasteText.Length;
