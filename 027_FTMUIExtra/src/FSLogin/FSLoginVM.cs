@@ -226,6 +226,8 @@ namespace FTM.UI.Extra.FSLogin
                 if (_manager.ConnectionState == ConnectionState.SeppDisconnected)
                 {
                     _notifyDataErrorInfoImpl.AddError(null, GlobalStrings.NoInternetConnection);
+                    ConnectIsActive = true;
+                    CancelIsActive = true;
                     return;
                 }
 
