@@ -238,6 +238,8 @@ namespace FTM.UI.Extra.FSLogin
                 if (this._manager.ConnectionState == ConnectionState.Disconnected)
                 {
                     this._notifyDataErrorInfoImpl.AddError(null, GlobalStrings.NoInternetConnection);
+                    this.ConnectIsActive = true;
+                    this.CancelIsActive = true;
                 }
                 else
                 {
