@@ -27,7 +27,7 @@ namespace FTM.UI.Extra.Helpers
             _messageBoxToClose = messageBoxToClose;
             _unSubscribe = (Action<int?> act) =>
             {
-                unSubscribe(() => { act(null); });
+                unSubscribe(CloseByInvoke);
             };
             subscribe(CloseByInvoke);
         }
