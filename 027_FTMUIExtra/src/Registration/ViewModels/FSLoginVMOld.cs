@@ -276,7 +276,7 @@ namespace FTM.UI.Extra.Registration.ViewModels
 
                 this.LoginState = LoginState.Connect;
                 Settings.Default.FsUN = uLogin;
-                Settings.Default.FsPD = uPwd;
+                Settings.Default.FsPD = this.AllowToSaveFamilySearchCredentials ? uPwd : "";
                 Settings.Default.FsStoreCredentials = this.AllowToSaveFamilySearchCredentials;
                 Settings.Default.Save();
 
