@@ -202,6 +202,7 @@ namespace FTM.UI.Extra.Registration.ViewModels
                 if (_manager.ConnectionState == ConnectionState.Offline)
                 {
                     ShowNoInternetConnectionMessage();
+                    CancelIsActive = true;
                     return;
                 }
 
