@@ -267,6 +267,8 @@ namespace FTM.UI.Extra.Registration.ViewModels
                 if (_manager.ConnectionState == ConnectionState.NoInternet)
                 {
                     _notifyDataErrorInfoImpl.AddError(null, GlobalStrings.NoInternetConnection);
+                    ConnectIsActive = GetStateOfConnectButton();
+                    CancelIsActive = true;
                     return;
                 }
                 var ans = await Task<bool>.Factory.StartNew(() =>
