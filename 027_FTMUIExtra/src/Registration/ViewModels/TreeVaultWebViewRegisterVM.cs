@@ -144,6 +144,8 @@ namespace FTM.UI.Extra.Registration.ViewModels
             // Retry does nothing while still disconnected, leaving the retrying state shown.
             if(ConnectionState == FTM.Connectivity.ConnectionState.Connected)
             {
+                IsWebBrowserEnabled = true;
+                NoConnectionTreeVaultState = default(NoConnectionTreeVaultState);
                 RefreshWebBrowser?.Invoke(this, null);
             }
         }       
