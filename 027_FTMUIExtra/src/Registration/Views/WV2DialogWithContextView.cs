@@ -127,7 +127,7 @@ namespace FTM.UI.Extra.Registration.Views
                 // closes when the Windows Forms application exits.
                 System.Windows.Forms.Application.ApplicationExit += (object sender, EventArgs args) => Close(); 
                 var interopHelper = new WindowInteropHelper(this);
-                Form ownerForm = System.Windows.Forms.Application.OpenForms[0];
+                Form ownerForm = System.Windows.Forms.Application.OpenForms.Count > 0 ? System.Windows.Forms.Application.OpenForms[0] : null;
                 interopHelper.Owner = ownerForm == null ? IntPtr.Zero : ownerForm.Handle;
             }
         }
