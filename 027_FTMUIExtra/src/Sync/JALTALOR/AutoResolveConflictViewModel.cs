@@ -219,7 +219,10 @@ namespace FTM.UI.Extra.Sync.JALTALOR
 
 		private IEnumerable<ConflictDescription> GetConflictDescriptionByFact(int factId, Conflict conflict)
 		{
-			return GetConflictDescriptionByFact(_dataManager.Facts.Get(factId));
+			var fact = _dataManager.Facts.Get(factId);
+			return fact != null
+				?GetConflictDescriptionByFact(fact)
+				:Enumerable.Empty<ConflictDescription>();
 		}
 
 		/// <summary>
