@@ -119,22 +119,28 @@ namespace FTM.UI.Extra
         var docId = SelectedTree.Id;
         // The region applies only to this job and is reset in finally, even when commit fails.
         CloudService?.SetUserRegion(SelectedTree.DocRegion);
-        // Passed to DisposeAsync so the job knows whether commit failed; null means it succeeded.
-        Exception exception = null;
-        var job = await FtmJobService.CreateReadonlySharedTreeJob(docId, ct);
         try
         {
-          await job.Commit(ct);
-        }
-        catch (Exception ex)
-        {
-          exception = ex;
-          // Rethrown so the outer catch reports it and the success message and reload are skipped.
-          throw;
+          // Passed to DisposeAsync so the job knows whether commit failed; null means it succeeded.
+          Exception exception = null;
+          var job = await FtmJobService.CreateReadonlySharedTreeJob(docId, ct);
+          try
+          {
+            await job.Commit(ct);
+          }
+          catch (Exception ex)
+          {
+            exception = ex;
+            // Rethrown so the outer catch reports it and the success message and reload are skipped.
+            throw;
+          }
+          finally
+          {
+            await job.DisposeAsync(exception);
+          }
         }
         finally
         {
-          await job.DisposeAsync(exception);
           CloudService?.ResetRegion();
         }
         
