@@ -230,7 +230,7 @@ namespace FTM.UI.SourceModule
         {
             if (InvokeRequired)
             {
-                this.BeginInvoke(new InvalidateLinksListCallback(UpdateLinksList));
+                this.BeginInvoke(new InvalidateLinksListCallback(InvalidateLinksListUI));
             }
             else
             {
