@@ -288,10 +288,11 @@ namespace FTM.UI.SourceModule
 
 						if(citation != null)
 						{
-							// The cast throws if the citation's owner is not a fact. The catch
-							// below treats that like a cancel.
-							IFact fact = (IFact)((citation as IOwned).Owner);
-							object obj = (fact as IOwned).Owner;
+							// A citation attached directly to a person or relationship is listed
+							// against its preferred Name or Marriage fact, as when a link is added.
+							object container = (citation as IOwned).Owner;
+							IFact fact = container as IFact ?? (container as IPerson)?.Facts.GetPreferred((FactTypeID)FactType.Name) ?? (container as IRelationship)?.Facts.GetPreferred((FactTypeID)FactType.Marriage);
+							object obj = container is IFact ? (fact as IOwned).Owner : container;
 							IPerson person = obj as IPerson;
 							if(person != null)
 							{
@@ -377,7 +378,7 @@ namespace FTM.UI.SourceModule
 
 						if(null != relationship.Secondary)
 						{
-							AddToEvidenceList(relationship.Secondary, Tuple.Create(relationship.Secondary, containerCitationPair.Item1 as IFact, containerCitationPair.Item2));
+							AddToEvidenceList(relationship.Secondary, Tuple.Create(relationship.Secondary, relationship.Facts.GetPreferred((FactTypeID)FactType.Marriage), containerCitationPair.Item2));
 						}
 					}
 					else if((containerCitationPair.Item1 as IOwned).Owner is IPerson)
@@ -425,8 +426,8 @@ namespace FTM.UI.SourceModule
 			bool anyChange = false;
 			if (null != _source && null != e.Data.Item2 && _source.ID == e.Data.Item2.ID)
 			{
-				IFact fact = e.Data.Item1 as IFact;
-				anyChange = RemoveEvidenceIf(x => fact.ID == x.Item2.ID && e.Data.Item2.ID == x.Item3.ID);
+				IFact fact = e.Data.Item1 as IFact ?? (e.Data.Item1 as IPerson)?.Facts.GetPreferred((FactTypeID)FactType.Name) ?? (e.Data.Item1 as IRelationship)?.Facts.GetPreferred((FactTypeID)FactType.Marriage);
+				anyChange = RemoveEvidenceIf(x => null != fact && fact.ID == x.Item2.ID && e.Data.Item2.ID == x.Item3.ID);
 			}
 
 			if (WorkItemStatus.Active == WorkItem.Status && anyChange)
@@ -474,7 +475,7 @@ namespace FTM.UI.SourceModule
 			// With no preferred name fact, any row for this person counts as affected.
 			if(_evidenceList.Any(evidence => e.Data.ID == evidence.Item1.ID && (null == nameFact || nameFact.ID == evidence.Item2.ID)))
 			{
-				RefreshLinksList(null);
+				RefreshLinksList(CancellationToken.None);
 				anyChange = true;
 			}
 			if(WorkItemStatus.Active == WorkItem.Status && anyChange)
