@@ -173,24 +173,30 @@ namespace Fenbera.PersonModel
 
         public static void MergeDuplicates<T>(this List<T> set) where T : AttributeBase
         {
-            // The duplicate map is built in full before any removal, so the list is not changed
-            // while it is being scanned.
-            foreach (var pair in set.CheckForDuplicates())
+            // Each item takes in every later item Equal to it, so however many are equal only the
+            // first survives. CheckForDuplicates is not used, as its map throws on a third Equal
+            // item.
+            for (var i = 0; i < set.Count; i++)
             {
-                // can pass null MergeOptions since we are merging with same tree and same source
-                pair.Key.Merge(pair.Value, null);
-                // Drops the instance that was merged from, comparing by reference so an Equal
-                // survivor stays in the list.
-                set.RemoveAll(i => (object)i == (object)pair.Value);
+                var item = set[i];
+                foreach (var dupItem in set.Skip(i + 1).Where(d => item.Equals(d)).ToList())
+                {
+                    // can pass null MergeOptions since we are merging with same tree and same source
+                    item.Merge(dupItem, null);
+                    // Drops the instance that was merged from, comparing by reference so the Equal
+                    // survivor stays in the list.
+                    set.RemoveAll(d => (object)d == (object)dupItem);
+                }
             }
         }
 
         public static void Prioritize<T>(this List<T> set) where T : AttributeBase
         {
-            // Items with no priority sort last. Ties keep their current order by comparing list
-            // positions, since List.Sort is not stable. IndexOf is called on each compare, so the
-            // sort costs more on long lists.
-            set.Sort((x, y) => x.Priority == y.Priority ? set.IndexOf(x) - set.IndexOf(y) : (x.Priority ?? int.MaxValue) - (y.Priority ?? int.MaxValue));
+            // Items with no priority sort last. Ties keep their current order, since OrderBy is
+            // stable while List.Sort is not.
+            var ordered = set.OrderBy(x => x.Priority ?? int.MaxValue).ToList();
+            set.Clear();
+            set.AddRange(ordered);
         }
 
         public static void Set(this List<PlaceComponent> normalizedPlace, string city = null, string cityGpid = null, string county = null, string countyGpid = null, string state = null, string stateGpid = null, string country = null, string countryGpid = null)
