@@ -88,7 +88,7 @@ namespace Fenbera.PersonModel
             get
             {
                 // filter for nulls
-                if (Day == null || Month == null)
+                if (Day == null || Month == null || Day <= 0 || Month < DateTime.MinValue.Month || Month > DateTime.MaxValue.Month)
                     return false;
 
                 // short circuit to allow us to always assume 28 or less is valid.
@@ -226,13 +226,13 @@ namespace Fenbera.PersonModel
         public bool IsMoreCompleteThan(NormalizedDate comparison)
         {
             // A date with a year beats one with no year; otherwise a part is counted as missing
-            // only when it is 0, not when it is null.
+            // when it is 0 or null.
             if (!comparison.HasValue && HasValue)
                 return true;
 
-            return comparison.Year == 0 && Year != 0
-                   || comparison.Month == 0 && !(Month <= 0)
-                   || (comparison.Day == 0 && Day > 0);
+            return (comparison.Year ?? 0) == 0 && (Year ?? 0) != 0
+                   || (comparison.Month ?? 0) == 0 && Month > 0
+                   || ((comparison.Day ?? 0) == 0 && Day > 0);
         }
 
         /// <summary>
@@ -346,9 +346,11 @@ namespace Fenbera.PersonModel
             var date = value as NormalizedDate;
 
             // The overloaded != treats a date with all parts null as equal to null, so such a date
-            // writes no value at all.
+            // writes a JSON null.
             if (date != (NormalizedDate)null)
                 writer.WriteValue(date.ToString());
+            else
+                writer.WriteNull();
         }
     }
 }
