@@ -119,8 +119,8 @@ namespace Fenbera.PersonModel
             {
                 foreach (var evidencePointer in person.Evidence.Where(ep => types.Contains(ep.Type)))
                 {
-                    // Unlike GetCitation, this uses only CitationGid with no fallback to Gid.
-                    var citation = container.Citations.FindById(evidencePointer.CitationGid);
+                    // Like GetCitation, this prefers CitationGid and falls back to Gid.
+                    var citation = container.GetCitation(evidencePointer);
                     if (citation != null)
                     {
                         // Only Citations, Sources and Repositories change during the loop; Persons
