@@ -30,9 +30,8 @@ namespace Fenbera.PersonModel
                 return false;
             }
 
-            // The cast is to Person, so a MergePerson compared with another MergePerson is never
-            // equal.
-            Person other = obj as Person;
+            // The cast is to MergePerson, so two MergePerson objects with the same Gid are equal.
+            MergePerson other = obj as MergePerson;
             if (other == null)
             {
                 return false;
