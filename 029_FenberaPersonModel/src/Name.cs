@@ -115,7 +115,7 @@ namespace Fenbera.PersonModel
 				}
 				else
 				{
-					result = (string.Equals(this.Prefix, name.Prefix) && string.Equals(this.Given, name.Given) && string.Equals(this.Surname, name.Surname) && string.Equals(this.Suffix, name.Suffix) && string.Equals(this.NormalizedGiven, name.NormalizedGiven) && string.Equals(this.NormalizedSurname, name.NormalizedSurname));
+					result = (string.Equals(this.TypeString, name.TypeString) && string.Equals(this.Prefix, name.Prefix) && string.Equals(this.Given, name.Given) && string.Equals(this.Surname, name.Surname) && string.Equals(this.Suffix, name.Suffix) && string.Equals(this.NormalizedGiven, name.NormalizedGiven) && string.Equals(this.NormalizedSurname, name.NormalizedSurname));
 				}
 			}
 			return result;
