@@ -21,9 +21,9 @@ namespace Fenbera.PersonModel
                 return false;
             }
 
-            // Equality ignores ModifiedDate while the hash includes it, so two equal notes with
-            // different dates hash differently.
-            return Text == other.Text && Author == other.Author;
+            // Equality and the hash both take ModifiedDate into account, so equal notes
+            // always hash alike.
+            return Text == other.Text && Author == other.Author && ModifiedDate == other.ModifiedDate;
         }
 
         public override int GetHashCode()
