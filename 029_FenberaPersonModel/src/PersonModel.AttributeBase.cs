@@ -130,9 +130,12 @@ namespace Fenbera.PersonModel
                 EnhancedDate = fromAttributeBase.EnhancedDate ?? EnhancedDate;
                 NormalizedDate = fromAttributeBase.NormalizedDate ?? NormalizedDate;
                 NormalizedEndDate = fromAttributeBase.NormalizedEndDate ?? NormalizedEndDate;
-                // NormalizedPlaces is never null because its getter creates a list, so this always
-                // takes the source's list object itself, even an empty one.
-                NormalizedPlaces = fromAttributeBase.NormalizedPlaces ?? NormalizedPlaces;
+                // The source's backing field is read so its getter does not create a list; only a
+                // non-empty source replaces the places here, and it is copied into a new list.
+                if (fromAttributeBase._normalizedPlaces != null && fromAttributeBase._normalizedPlaces.Count > 0)
+                {
+                    NormalizedPlaces = new List<NormalizedPlace>(fromAttributeBase._normalizedPlaces);
+                }
                 Place = fromAttributeBase.Place ?? Place;
                 Priority = fromAttributeBase.Priority ?? Priority;
                 Quality = fromAttributeBase.Quality ?? Quality;
