@@ -57,6 +57,7 @@ namespace Fenbera.PersonModel
         public virtual void Overlay(EntityBase from)
         {
             this.UpdateStateString = from.UpdateStateString ?? this.UpdateStateString;
+            this._updateState = null;
         }
 
         public override string ToString()
