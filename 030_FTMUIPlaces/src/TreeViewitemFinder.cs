@@ -80,6 +80,13 @@ namespace FTM.UI.Places
                     bool visualFound = false;
                     if (int.TryParse(indices[i], out var index))
                     {
+                        if (itemsControl is System.Windows.Controls.TreeViewItem parentTvi && !parentTvi.IsExpanded)
+                        {
+                            // A collapsed parent never generates child containers, so it is expanded first.
+                            parentTvi.IsExpanded = true;
+                            parentTvi.ApplyTemplate();
+                            parentTvi.UpdateLayout();
+                        }
                         var vsp = FindVisualChild<MyVirtualizingStackPanel>(itemsControl);
                         if (vsp != null && index >= 0 && index < itemsControl.Items.Count)
                         {
