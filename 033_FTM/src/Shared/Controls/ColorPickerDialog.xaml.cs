@@ -31,7 +31,7 @@ namespace FTM.Shared.Controls
             else
             {
                 System.Windows.Forms.Application.ApplicationExit += delegate { Close(); };
-                new WindowInteropHelper(this).Owner = System.Windows.Forms.Application.OpenForms[0]?.Handle ?? System.IntPtr.Zero;
+                new WindowInteropHelper(this).Owner = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().FirstOrDefault()?.Handle ?? System.IntPtr.Zero;
             }
         }
 
