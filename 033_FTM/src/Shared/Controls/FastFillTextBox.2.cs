@@ -70,10 +70,10 @@ namespace FTM.Shared.Controls
         
             // PreviewKeyDown comes before KeyDown, so this flag tells OnKeyDown whether Return
             // should accept a suggestion. That is the case when the caret is inside the text and
-            // fill info is pending.
+            // a suggested tail is selected.
             if (e.KeyCode == Keys.Return)
             {
-                if (SelectionStart > 0 && SelectionStart < Text.Length && _info != null)
+                if (SelectionStart > 0 && SelectionStart < Text.Length && SelectionLength > 0)
                     _suggestionDisplayed = true;
                 else
                     _suggestionDisplayed = false;
@@ -137,6 +137,8 @@ namespace FTM.Shared.Controls
                 {
                     _readyForFill = true;
                     _hasSpace = true;
+                    _fillBeginPos = txt.LastIndexOf(' ') + 1;
+                    _fillBegin = txt.Substring(_fillBeginPos);
                 }
                 
                 // A space at index 0 does not count; the first word must already have begun.
@@ -144,8 +146,8 @@ namespace FTM.Shared.Controls
                 {
                     _readyForFill = true;
                     _hasSpace = true;
-                    _fillBeginPos = Text.LastIndexOf(' ') + 1;
-                    _fillBegin = Text.Substring(_fillBeginPos);
+                    _fillBeginPos = txt.LastIndexOf(' ') + 1;
+                    _fillBegin = txt.Substring(_fillBeginPos);
                 }
             }
             // When the box is not ready, completions offered for an earlier word are dropped.
@@ -226,9 +228,10 @@ namespace FTM.Shared.Controls
                     if (_readyForFill)
                     {
                         //create new string exchanging selection with current char
-                        string txt = Text + e.KeyChar;
+                        string txt = Text;
                         if ((SelectedText != null) && (SelectedText.Length > 0) && (txt.LastIndexOf(SelectedText) == (txt.Length - SelectedText.Length)))
                             txt = txt.Substring(0, txt.LastIndexOf(SelectedText));
+                        txt += e.KeyChar;
                         
                             // Start of the last word, e.g. 5 for "John S".
                             _fillBeginPos = txt.LastIndexOf(' ') + 1;
@@ -267,8 +270,9 @@ namespace FTM.Shared.Controls
             {
                 base.OnKeyUp(e);
                 // Keys that produced no fill character (Backspace, Delete, arrows) may have
-                // changed the words, so the state is recalculated.
-                if ((_readyForFill) && (_charValid == false) && (e.KeyCode != Keys.Return))
+                // changed the words, so the state is recalculated. In NumberOfLetters mode the
+                // state is also recalculated while the box is not yet ready.
+                if (((_readyForFill) && (_charValid == false) && (e.KeyCode != Keys.Return)) || ((_readyForFill == false) && (_fillMode == FastFillMode.NumberOfLetters)))
                     RecalcReadyForFill();
             }
         }
