@@ -22,6 +22,7 @@ namespace FTM.Shared.Controls
         private bool _suggestionDisplayed;
         
         FastFillInfo  _info;
+        bool _fillOffered;
 
         public event EventHandler<EventArgs<FastFillInfo>> ReadyForFastFill;
 
@@ -58,7 +59,7 @@ namespace FTM.Shared.Controls
             if (e.KeyCode == Keys.Return) {
                 // Return with the caret inside the text and a pending fill counts as accepting a
                 // suggestion. OnKeyDown then moves the caret to the end.
-                if (SelectionStart > 0 && SelectionStart < Text.Length && _info != null) {
+                if (SelectionStart > 0 && SelectionStart < Text.Length && _fillOffered) {
                     _suggestionDisplayed = true;
                 }
                 else {
@@ -171,6 +172,7 @@ namespace FTM.Shared.Controls
                 _keyData = e.KeyData;
                 // Only a key press in this same keystroke can create new fill info.
                 _info = null;
+                _fillOffered = false;
                 base.OnKeyDown(e);
             }
         }
@@ -230,6 +232,7 @@ namespace FTM.Shared.Controls
             {
                 ReadyForFastFill(this, new EventArgs<FastFillInfo>(_info));
                 _info = null;
+                _fillOffered = true;
             }
             else
             {
