@@ -436,9 +436,9 @@ namespace FTM.Shared.Controls.FullTextEditor
         case SmartStoryObjectType.Fact:
           var fact = dataManager.Facts.Get((FactID)insertObject.ObjectId);
           var formatString = insertObject.FormatString;
-          // A custom sentence format replaces the given format with the fact type's own; fact is
-          // dereferenced before the null check below.
-          if (insertObject.FormatProvider is CustomFactSentenceFormatInfo)
+          // A custom sentence format replaces the given format with the fact type's own when the
+          // fact exists.
+          if (fact != null && insertObject.FormatProvider is CustomFactSentenceFormatInfo)
           {
             formatString = fact.Type.SentenceFormat;
           }
@@ -530,8 +530,8 @@ namespace FTM.Shared.Controls.FullTextEditor
 
         case SmartStoryObjectType.SiblingCount:
           // Counts the preferred parents' children minus the person, as words; having no preferred
-          // parents makes Count throw.
-          return  (GetSiblings(GetFamilyGroup(dataManager, (PersonID)insertObject.ObjectId)).Count()-1).ToCardinal("W");
+          // parents gives zero.
+          return  ((GetSiblings(GetFamilyGroup(dataManager, (PersonID)insertObject.ObjectId))?.Count() ?? 1)-1).ToCardinal("W");
 
         case SmartStoryObjectType.ChildNumber:
           var childNumber = GetChildNumber((FTM.Data.DataManager)dataManager, (PersonID)insertObject.ObjectId);
@@ -686,7 +686,7 @@ namespace FTM.Shared.Controls.FullTextEditor
 
       // With no citations, the source list is removed; if it was never in the document, the new
       // field is passed to Remove.
-      if (_citations.Count <= 0)
+      if (_citations.All(c => c == null))
       {
         textControl.TextFields.Remove(citationTf1, false);
       }
@@ -696,7 +696,15 @@ namespace FTM.Shared.Controls.FullTextEditor
         for (var i = 0; i < _citations.Count; i++)
         {
           // Numbering follows _citations order, matching the superscripts from AddCitations.
+          if (_citations[i] == null)
+          {
+            continue;
+          }
           var citation = dataManager.Citations.Get((SourceID)_citations[i]);
+          if (citation == null)
+          {
+            continue;
+          }
           citationTf1.Text = citationTf1.Text + string.Format("{0} {1}\n", i + 1, Utils.RtfToText(citation.ToString(), false));
         }
 
@@ -753,7 +761,11 @@ namespace FTM.Shared.Controls.FullTextEditor
       {
         if (currentCitationIDs.Count(id => citId == id) == 0)
         {
-          _citations.Remove(citId);
+          var index = _citations.IndexOf(citId);
+          if (index >= 0)
+          {
+            _citations[index] = null;
+          }
         }
       }
     }
@@ -769,9 +781,8 @@ namespace FTM.Shared.Controls.FullTextEditor
       {
         var serializer = new InsertableDataItem();
         serializer.InitFromString(field.Name);
-        // Only fields whose id matches the fact are refreshed; the typeof comparison never matches
-        // an enum value, so the second test always holds.
-        if (serializer.ObjectId != factID.ToString() && !serializer.ObjectType.Equals(typeof(IPerson)))
+        // Only fields whose id matches the fact, and person fields, are refreshed.
+        if (serializer.ObjectId != factID.ToString() && serializer.ObjectType != SmartStoryObjectType.PersonID)
         {
           continue;
         }
@@ -784,7 +795,19 @@ namespace FTM.Shared.Controls.FullTextEditor
             break;
 
           default:
-            field.Text = SetTextFieldText(dataManager, serializer);
+            var citationSuffix = AddCitations(serializer.citationIDs);
+            field.Text = SetTextFieldText(dataManager, serializer) + citationSuffix;
+            if (citationSuffix.Length > 0)
+            {
+              textControl.Selection = new Selection(field.Start + field.Length - citationSuffix.Length - 1, citationSuffix.Length)
+              {
+                FontSize = 120
+              };
+              if (textControl.InputFormat != null)
+              {
+                textControl.InputFormat.Superscript = true;
+              }
+            }
             break;
         }
       }
@@ -817,7 +840,7 @@ namespace FTM.Shared.Controls.FullTextEditor
           textControl.TextFields.CopyTo(fields, 0);
           foreach (TextField tf in fields)
           {
-            if (tf.Start + tf.Length >= textControl.Selection.Start && tf.Start <= textControl.Selection.Start + textControl.Selection.Length)
+            if (tf.Start + tf.Length - 1 >= textControl.Selection.Start && tf.Start <= textControl.Selection.Start + textControl.Selection.Length)
             {
               textControl.TextFields.Remove(tf);
               var serializer = new InsertableDataItem();
