@@ -20,7 +20,7 @@ namespace FTM.Shared.Controls
       private static HintTextBox HintBoxWithFocus;
       private Color _textColor;
       private Color _hintColor = SystemColors.GrayText;
-      private string _hintText;
+      private string _hintText = string.Empty;
       private string _origText;
       private bool _hasFocus = false;
       private bool _showHint;
@@ -89,8 +89,8 @@ namespace FTM.Shared.Controls
          get { return _hintText; }
          set
          {
-            if (_hintText == null)
-               _hintText = string.Empty;
+            if (value == null)
+               value = string.Empty;
 
             _hintText = value;
             // A null or empty hint turns the hint off.
@@ -304,6 +304,7 @@ namespace FTM.Shared.Controls
 
         protected override void OnLostFocus(EventArgs e)
       {
+         _hasFocus = false;
          DisplayHint();
 
             if (_popupEnabled)
