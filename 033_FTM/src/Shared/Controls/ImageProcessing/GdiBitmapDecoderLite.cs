@@ -68,8 +68,16 @@ namespace FTM.Shared.Controls.ImageProcessing
                 typeof(GdiJp2BitmapDecoderLite)
             };
 
+            var canSeek = stream?.CanSeek == true;
+            long startPosition = canSeek ? stream.Position : 0;
+
             foreach (var type in decoderChoices)
             {
+                if (canSeek)
+                {
+                    stream.Position = startPosition;
+                }
+
                 // A fresh instance for each attempt, so a failed one leaves no frames behind.
                 GdiBitmapDecoderLite decoder = (GdiBitmapDecoderLite) Activator.CreateInstance(type);
                 if (decoder.TryReadFrom(stream, fileExt))
