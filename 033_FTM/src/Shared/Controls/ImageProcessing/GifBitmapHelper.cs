@@ -73,15 +73,17 @@ namespace FTM.Shared.Controls.ImageProcessing
                         break;
 
                     case GifFrameDisposalMethod.RestoreBackground:
-                        // Fills the whole screen with the background colour, not only this frame's
-                        // rectangle.
-                        baseFrame = FillFrame(fullFrame, metadata.BackgroundColor);
+                        // Fills only this frame's rectangle with the background colour; the rest of
+                        // the screen is kept.
+                        baseFrame = MakeFrame(
+                            fullSize,
+                            FillFrame(fullFrame, metadata.BackgroundColor),
+                            ClearFrameArea(fullFrame, metadata),
+                            new GifFrameMetadata(0, 0, fullSize.Width, fullSize.Height, metadata.DisposalMethod, metadata.BackgroundColor));
                         break;
 
                     case GifFrameDisposalMethod.RestorePrevious:
-                        // A full-screen frame leaves no base. Otherwise this frame's rectangle is
-                        // cleared to transparent.
-                        baseFrame = IsFullFrame(metadata, fullSize) ? null : ClearFrameArea(fullFrame, metadata);
+                        // The base from before this frame is kept for the next frame.
                         break;
                 }
             }
