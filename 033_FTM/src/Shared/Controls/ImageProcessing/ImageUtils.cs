@@ -82,10 +82,9 @@ namespace FTM.Shared.Controls.ImageProcessing
             if (bytes == null || bytes.Length == 0) return null;
             try
             {
-                using (MemoryStream ms = new MemoryStream(bytes, false))
-                {
-                    return Image.FromStream(ms);
-                }
+                // The stream stays open because GDI+ needs it for the image's whole lifetime.
+                MemoryStream ms = new MemoryStream(bytes, false);
+                return Image.FromStream(ms);
             }
             catch (Exception e)
             {
@@ -385,7 +384,7 @@ namespace FTM.Shared.Controls.ImageProcessing
             Bitmap target = null;
             if (CalcCrop)
             {
-                crop = new Rectangle(crop.X, crop.Y, Math.Min(source.Width, crop.X + crop.Width), Math.Min(source.Height, crop.Y + crop.Height));
+                crop = new Rectangle(crop.X, crop.Y, Math.Min(source.Width, crop.X + crop.Width) - crop.X, Math.Min(source.Height, crop.Y + crop.Height) - crop.Y);
             }
 
             if (crop.X < source.Width && crop.Y < source.Height)
@@ -1168,7 +1167,7 @@ namespace FTM.Shared.Controls.ImageProcessing
                 if (image.Height >= image.Width)
                 {
                     // Picture is portrait
-                    rectOriginal.Width = size.Height * image.Width / image.Height;
+                    rectOriginal.Width = rectOriginal.Height * image.Width / image.Height;
                 }
 
                 rectOriginal.X = (size.Width / 2) - (rectOriginal.Width / 2);
@@ -1558,7 +1557,7 @@ namespace FTM.Shared.Controls.ImageProcessing
             // In each row the texts sit two widths apart, and rows are height * spaceMultiplier
             // apart. With 100x20 text, a 500 DIP square and multiplier 2, wCount is 2.5 and hCount
             // 12.5, so the loops draw 3 texts per row over 13 rows.
-            var wCount = visualHeight / (formattedText.Width * 2.0);
+            var wCount = formattedText.Width > 0 ? visualHeight / (formattedText.Width * 2.0) : 0;
             var hCount = visualHeight / (formattedText.Height * spaceMultiplier);
 
             System.Windows.Point curPos = new System.Windows.Point(0, 0);
