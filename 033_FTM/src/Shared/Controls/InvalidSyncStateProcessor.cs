@@ -29,7 +29,7 @@ namespace FTM.Shared.Controls
                     break;
                 case SyncValidateState.Invalid:
                 case SyncValidateState.Error:
-                    currentSyncState = syncService.GetCurrentState();
+                    currentSyncState = syncService?.GetCurrentState();
                     showDialog = true;
 
                     string errorMessage = null;
