@@ -18,6 +18,7 @@ namespace FTM.Shared.Controls
         private Label lblProgress;
         private Button btnCancel;
         private bool _hidden = true;
+        private bool _cancelButtonShown = true;
 
         public PublishDetailsProgressControl()
         {
@@ -39,11 +40,20 @@ namespace FTM.Shared.Controls
         private void ShowCancelButton(bool show)
         {
             btnCancel.Visible = show;
+            if (show == _cancelButtonShown)
+            {
+                return;
+            }
+            _cancelButtonShown = show;
             if (!show)
             {
-                // The bar grows into the space the hidden button leaves. Nothing here narrows it
-                // again.
+                // The bar grows into the space the hidden button leaves, and narrows again when
+                // the button shows.
                 progressBar1.Width += btnCancel.Width;
+            }
+            else
+            {
+                progressBar1.Width -= btnCancel.Width;
             }
         }
 
