@@ -258,7 +258,7 @@ namespace FTM.Shared.Controls {
             if (SymbolSelected != null) {
                 SymbolSelected(this, new EventArgs<string>(Symbol));
             } else {
-                btnInsert.DialogResult = DialogResult.OK;
+                DialogResult = DialogResult.OK;
                 Close();
             }
         }
