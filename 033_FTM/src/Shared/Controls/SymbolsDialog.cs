@@ -304,7 +304,7 @@ namespace FTM.Shared.Controls
             }
             else
             {
-                btnInsert.DialogResult = DialogResult.OK;
+                DialogResult = DialogResult.OK;
                 Close();
             }
         }
