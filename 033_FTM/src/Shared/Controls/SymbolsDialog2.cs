@@ -338,10 +338,10 @@ namespace FTM.Shared.Controls
             InsertSymbolIntoTable(tableUpper, 6, 7, 'ģ', Properties.Resources.SymbolDesc_x123, "x123");
             InsertSymbolIntoTable(tableUpper, 7, 7, 'ĥ', Properties.Resources.SymbolDesc_x125, "x125");
             InsertSymbolIntoTable(tableUpper, 8, 7, 'ħ', Properties.Resources.SymbolDesc_x125, "x125");
-            InsertSymbolIntoTable(tableUpper, 9, 7, 'í', Properties.Resources.SymbolDesc_238, " 238");
-            InsertSymbolIntoTable(tableUpper, 10, 7, 'ì', Properties.Resources.SymbolDesc_237, " 237");
-            InsertSymbolIntoTable(tableUpper, 11, 7, 'î', Properties.Resources.SymbolDesc_239, " 239");
-            InsertSymbolIntoTable(tableUpper, 12, 7, 'ï', Properties.Resources.SymbolDesc_240, " 240");
+            InsertSymbolIntoTable(tableUpper, 9, 7, 'í', Properties.Resources.SymbolDesc_238, " 237");
+            InsertSymbolIntoTable(tableUpper, 10, 7, 'ì', Properties.Resources.SymbolDesc_237, " 236");
+            InsertSymbolIntoTable(tableUpper, 11, 7, 'î', Properties.Resources.SymbolDesc_239, " 238");
+            InsertSymbolIntoTable(tableUpper, 12, 7, 'ï', Properties.Resources.SymbolDesc_240, " 239");
             InsertSymbolIntoTable(tableUpper, 13, 7, 'ĭ', Properties.Resources.SymbolDesc_x12d, "x12d");
             InsertSymbolIntoTable(tableUpper, 14, 7, 'ī', Properties.Resources.SymbolDesc_x12b, "x12b");
             InsertSymbolIntoTable(tableUpper, 15, 7, 'ĩ', Properties.Resources.SymbolDesc_x129, "x129");
