@@ -276,8 +276,8 @@ namespace FTM.Shared.Controls
         {
             DrawThemedListViewSubItemEventArgs e = new DrawThemedListViewSubItemEventArgs(args);
             // Sub-item handlers run only for selected rows, and unselected rows fall back to
-            // default drawing. This path does not check UseThemedColor.
-            if ((args.ItemState & System.Windows.Forms.ListViewItemStates.Selected) == System.Windows.Forms.ListViewItemStates.Selected)
+            // default drawing. Rows also fall back to default drawing when UseThemedColor is false.
+            if (UseThemedColor && (args.ItemState & System.Windows.Forms.ListViewItemStates.Selected) == System.Windows.Forms.ListViewItemStates.Selected)
             {
                 // Selected and focused rows get the themed pair. Selected but unfocused rows use
                 // the list's own colours, with FocusedColor only if Item.Focused.
