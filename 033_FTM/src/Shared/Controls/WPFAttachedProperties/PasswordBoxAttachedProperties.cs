@@ -86,7 +86,7 @@ public static class PasswordBoxAttachedProperties
         if (passwordBox.SecurePassword != newPassword)
         {
             // Detached while writing so the write does not raise PasswordChanged back into
-            // SetPassword. The finally block reattaches even if the conversion or write throws.
+            // SetPassword. The finally block reattaches while IsEnabled is true, even if the conversion or write throws.
             DetachPasswordChanged(passwordBox);
 
             try
@@ -100,7 +100,10 @@ public static class PasswordBoxAttachedProperties
             }
             finally
             {
-                AttachPasswordChanged(passwordBox);
+                if (GetIsEnabled(passwordBox))
+                {
+                    AttachPasswordChanged(passwordBox);
+                }
             }
         }
     }
@@ -111,6 +114,8 @@ public static class PasswordBoxAttachedProperties
 
     private static void AttachPasswordChanged(PasswordBox passwordBox)
     {
+        // Detached first, so enabling (which also writes Password) never attaches it twice.
+        passwordBox.PasswordChanged -= PasswordBox_PasswordChanged;
         passwordBox.PasswordChanged += PasswordBox_PasswordChanged;
     }
 
