@@ -323,7 +323,7 @@ namespace FTM.Shared.Controls.WPFControls.ContentWithPointerDropDownButton
         {
             // Runs on KeyDown, before Tab moves focus. Tab is ignored while focus sits inside any
             // popup.
-            if (e.Key.Equals(Key.Tab) && !IsVisualChild(Keyboard.FocusedElement as FrameworkElement))
+            if (e.Key.Equals(Key.Tab) && !(Keyboard.FocusedElement is FrameworkElement focusedElement && IsVisualChild(focusedElement)))
             {
                 ClosePopup();
             }
