@@ -97,6 +97,8 @@ namespace FTM.Shared.Controls.WPFControls
             try
             {
                 var viewer = d as ImageViewer;
+                if (e.NewValue == null)
+                    return;
                 var fileInfo = new FileInfo((e.NewValue as Uri)?.LocalPath);
                 // A path that does not exist leaves the current decoder and frames untouched.
                 if (!fileInfo.Exists)
@@ -225,7 +227,9 @@ namespace FTM.Shared.Controls.WPFControls
             var intValue = (int)baseValue;
             return intValue == InvalidFrameIndex
                 ? InvalidFrameIndex
-                : Math.Max(0, Math.Min(intValue, viewer.Frames.Count - 1));
+                : viewer.Frames == null
+                    ? InvalidFrameIndex
+                    : Math.Max(0, Math.Min(intValue, viewer.Frames.Count - 1));
         }
 
         /// <summary>
@@ -308,12 +312,27 @@ namespace FTM.Shared.Controls.WPFControls
         /// </summary>
         private void TransformableBitmapFrame_RotationChanged(object sender, EventArgs e)
         {
-            _imageControl.Source = CurrentFrame?.Source;
+            _imageControl.Source = NormalizeDpi(CurrentFrame?.Source);
             if (IsLoaded)
             {
                 UpdateLayout();
                 ApplyImageZoom();
             }
+        }
+
+        private static BitmapSource NormalizeDpi(BitmapSource imageSource)
+        {
+            if (imageSource == null || (imageSource.DpiX == 96 && imageSource.DpiY == 96))
+                return imageSource;
+            var width = imageSource.PixelWidth;
+            var height = imageSource.PixelHeight;
+            var bytesPerPixel = (imageSource.Format.BitsPerPixel + 7) / 8;
+            var pixelsStride = 4 * ((width * bytesPerPixel + 3) / 4);
+            var pixels = new byte[pixelsStride * height];
+            imageSource.CopyPixels(pixels, pixelsStride, 0);
+            return BitmapSource.Create(width, height,
+                96, 96, imageSource.Format, imageSource.Palette,
+                pixels, pixelsStride);
         }
 
         private void RefreshCurrentFrame()
