@@ -223,6 +223,8 @@ namespace FTM.Shared.Controls.WPFTools.DragDrop
             CurrentDropVisualizer?.Release(new DropFeedbackContext(AssociatedObject, e));
 
             TurnIsDraggingOff();
+
+            e.Handled = true;
         }
 
         //Выполняется перетаскивание
