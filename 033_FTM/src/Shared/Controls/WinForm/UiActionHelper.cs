@@ -17,6 +17,8 @@ namespace FTM.Shared.Controls.WinForm
         /// </summary>
         private static readonly IDictionary<Control, Queue<Action>> DeferredActionStorage = new ConcurrentDictionary<Control, Queue<Action>>();
 
+        private static readonly object DeferredActionLock = new object();
+
         /// <summary>
         /// Returns true only when the action ran or was posted now. It returns false for a null or
         /// disposed control and when the action was deferred.
@@ -29,21 +31,24 @@ namespace FTM.Shared.Controls.WinForm
             }
 
             // For controls that don't have a handle, we can't invoke, need to defer this process
-            if (!contextControl.IsHandleCreated)
+            lock (DeferredActionLock)
             {
-                if (DeferredActionStorage.TryGetValue(contextControl, out var actions))
+                if (!contextControl.IsHandleCreated)
                 {
-                    actions.Enqueue(uiAction);
-                }
-                else
-                {
-                    DeferredActionStorage.Add(contextControl, new Queue<Action>(new[]{uiAction}));
-                    // Subscribed only when the entry is created, because later deferrals just
-                    // enqueue.
-                    contextControl.HandleCreated += ControlOnHandleCreated;
-                }
+                    if (DeferredActionStorage.TryGetValue(contextControl, out var actions))
+                    {
+                        actions.Enqueue(uiAction);
+                    }
+                    else
+                    {
+                        DeferredActionStorage.Add(contextControl, new Queue<Action>(new[]{uiAction}));
+                        // Subscribed only when the entry is created, because later deferrals just
+                        // enqueue.
+                        contextControl.HandleCreated += ControlOnHandleCreated;
+                    }
 
-                return false;
+                    return false;
+                }
             }
 
             if (contextControl.InvokeRequired && uiAction != null)
@@ -69,9 +74,13 @@ namespace FTM.Shared.Controls.WinForm
             // Unsubscribed first, so a recreated handle does not drain again.
             control.HandleCreated -= ControlOnHandleCreated;
 
-            if (!DeferredActionStorage.TryGetValue(control, out var actions))
+            Queue<Action> actions;
+            lock (DeferredActionLock)
             {
-                return;
+                if (!DeferredActionStorage.TryGetValue(control, out actions))
+                {
+                    return;
+                }
             }
 
             // Make sure the deferred action was removed even it's failed
