@@ -116,7 +116,12 @@ namespace FTM.Shared
 					// Inserts a counter before the last dot: "photo.jpg" becomes "photo(1).jpg",
 					// then "photo(2).jpg", and so on, until no file of that name exists in the
 					// directory.
-					name = _nameOnly.Substring(0, _nameOnly.LastIndexOf(".")) + "(" + count.ToString() + ")" + _nameOnly.Substring(_nameOnly.LastIndexOf("."));
+					int dot = _nameOnly.LastIndexOf(".");
+					if (dot < 0)
+					{
+						dot = _nameOnly.Length;
+					}
+					name = _nameOnly.Substring(0, dot) + "(" + count.ToString() + ")" + _nameOnly.Substring(dot);
 				}
 
 				textBoxFileName.Text = name;
