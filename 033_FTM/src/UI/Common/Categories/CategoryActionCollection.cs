@@ -63,13 +63,14 @@ namespace FTM.UI.Common.Categories
         }
 
         /// <summary>
-        /// Replays actions oldest first against categoryList. Adds are removed, removes are added
+        /// Replays actions newest first against categoryList. Adds are removed, removes are added
         /// back once, and edits turn Value back into Previous. Names no longer present are skipped.
         /// </summary>
         internal void UndoActions(IList<string> categoryList)
         {
-            foreach (CategoryAction action in this)
+            for (int i = this.Count - 1; i >= 0; i--)
             {
+                CategoryAction action = this[i];
                 if (action.Type == ActionType.Add)
                 {
                     categoryList.Remove(action.Value);
