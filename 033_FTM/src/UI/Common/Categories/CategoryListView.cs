@@ -55,22 +55,28 @@ namespace FTM.UI.Common.Categories
         #region Private Methods
 
         /// <summary>
-        /// Each default the first item lacks is toggled on through the manager. CurrentItem is then
-        /// set to the first item holding it, and that choice stays in effect for later changes.
+        /// Each default the first item lacks is toggled on through the manager for every item that
+        /// lacks it. CurrentItem is restored afterwards.
         /// </summary>
         private void SetDefaultCategories()
         {
+            var previousItem = categoryManager.CurrentItem;
             foreach (string category in DefaultCategories)
             {
                 if (categoryManager.Categories.Contains(category) == false)
                 {
-                    categoryManager.ChangeCategory(category, false, false, true);
-                    categoryManager.CurrentItem = categoryManager.ItemCollection.Find(a =>
+                    for (int index = 0; index < categoryManager.ItemCollection.Count; index++)
+                    {
+                        var item = categoryManager.ItemCollection[index];
+                        if (item.Categories.Contains(category) == false)
                         {
-                            return a.Categories.Contains(category);
-                        });
+                            categoryManager.CurrentItem = item;
+                            categoryManager.ChangeCategory(category, false, false, true);
+                        }
+                    }
                 }
             }
+            categoryManager.CurrentItem = previousItem;
         }
         #endregion
 
