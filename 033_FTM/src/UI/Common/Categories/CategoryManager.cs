@@ -137,7 +137,7 @@ namespace FTM.UI.Common.Categories
                         categoryNames.Add(name);
                         // The id is looked up only after the name is in the list, then handed to
                         // the add command.
-                        int? categoryId = dataService.GetCategoryId(CategoryType.Media, name);
+                        int? categoryId = dataService.GetCategoryId(this.collectionType, name);
                         addCategoryCommand.UpdateCommand(categoryId);
                         OnDataChanged();
                     }
@@ -149,7 +149,7 @@ namespace FTM.UI.Common.Categories
         public void EditCategory(string categoryName)
         {
             string newName = ShowAddEditCategory(categoryName);
-            int? categoryId = dataService.GetCategoryId(CategoryType.Media, categoryName);
+            int? categoryId = dataService.GetCategoryId(this.collectionType, categoryName);
             if (!string.IsNullOrEmpty(newName))
             {
                 using (CategoryCommandCreator.Create<CommandEditCategory>(newName, categoryName, categoryId))
@@ -172,7 +172,7 @@ namespace FTM.UI.Common.Categories
 
         public void RemoveCategory(string categoryName)
         {
-            int? categoryId = dataService.GetCategoryId(CategoryType.Media, categoryName);
+            int? categoryId = dataService.GetCategoryId(this.collectionType, categoryName);
             using (CategoryCommandCreator.Create<CommandRemoveCategory>(categoryName, categoryId))
             {
                 IList<string> categoryNames = AllCategories;
