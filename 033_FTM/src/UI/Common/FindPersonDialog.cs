@@ -444,6 +444,7 @@ namespace FTM.UI.Common
 
             // No scheduler is given here, so when called from UI code this runs on the default
             // scheduler. The Wait below then blocks a pool thread, not the UI thread.
+            IFtmPersonSortedList sortedList = null;
             sortPersonsTask.ContinueWith(t =>
             {
                 if (t.Status == TaskStatus.Faulted)
@@ -457,12 +458,12 @@ namespace FTM.UI.Common
 
                 // The dialog owns each sorted list. The previous one is disposed before being
                 // replaced, and the last one is disposed when the form is disposed.
-                _personSortedList?.Dispose();
-                _personSortedList = t.Result;
+                // The new list is filtered here and swapped in on the UI thread below.
+                sortedList = t.Result;
 
                 if (_vm.ExcludedIds.Count > 0)
                 {
-                    _personSortedList
+                    sortedList
                         .SetFilteredIds(_vm.ExcludedIds, FilterMode.Exclude)
                         .Wait();
                 }
@@ -472,10 +473,21 @@ namespace FTM.UI.Common
                 {
                     if (t.Status == TaskStatus.Faulted)
                     {
+                        sortedList?.Dispose();
                         return;
                     }
 
+                    if (_cancelationSource.Token.IsCancellationRequested)
+                    {
+                        sortedList?.Dispose();
+                    }
                     _cancelationSource.Token.ThrowIfCancellationRequested();
+
+                    if (sortedList != null)
+                    {
+                        _personSortedList?.Dispose();
+                        _personSortedList = sortedList;
+                    }
 
                     // A callback that returns false ends the UI step after restoring the cursor;
                     // only a null or true-returning callback lets the sort icon and reselection
@@ -502,7 +514,7 @@ namespace FTM.UI.Common
                         }
                     }
                 },
-                    _cancelationSource.Token,
+                    CancellationToken.None,
                     TaskContinuationOptions.None,
                     TaskScheduler.FromCurrentSynchronizationContext()
                 )
