@@ -61,10 +61,12 @@ namespace FTM.UI.Common
         /// </summary>
         public void InnitializeDialog()
         {
+            _initializing = true;
             checkBoxUseAKA.Checked = _useAKA;
             checkBoxUseAKAAdditionalEntry.Checked = _useAKAAdditionalEntry;
             checkBoxUseTitles.Checked = _useTitles;
             checkBoxUseMarriedName.Checked = _useMarriedName;
+            _initializing = false;
             helpProvider.HelpNamespace = Utils.GetHelpFilePath();
         }
 
