@@ -307,13 +307,14 @@ namespace FTM.UI.Common
             else
             {
                 string rtf = ScrubClipboardBeforePaste(true);
-                DoPasteRtf(rtf);
+                if (!string.IsNullOrEmpty(rtf))
+                    DoPasteRtf(rtf);
             }
         }
         public void DoPasteRtf(string rtf)
         {
-            // Setting SelectedRtf to an empty string removes the selection, so a cancelled or
-            // empty paste still deletes the selected text.
+            // Setting SelectedRtf to an empty string removes the selection, so the paste menu
+            // skips a cancelled or empty paste.
             SelectedRtf = rtf;
         }
         public void DoPastePlainText(string plainText)
@@ -442,7 +443,7 @@ namespace FTM.UI.Common
             _hiddenRTB.Text = plainText;
             _hiddenRTB.SelectAll();
             // When the selection spans mixed fonts, SelectionFont can be null.
-            _hiddenRTB.SelectionFont = this.SelectionFont;
+            _hiddenRTB.SelectionFont = this.SelectionFont ?? this.Font;
             _hiddenRTB.SelectionColor = this.SelectionColor;
             rtfSpecificText = _hiddenRTB.SelectedRtf;
 
