@@ -35,7 +35,8 @@ namespace FTM.UI.Common
         private readonly RtfTextConvertSettings settings;
 
         /// <summary>
-        /// Maps each non-black colour of the source colour table to its index there. It is built
+        /// Maps each distinct non-black colour of the source colour table to its index in the
+        /// output colour table. It is built
         /// once, on the first visible text run.
         /// </summary>
         private Dictionary<IRtfColor, int> _colorTableMap; 
@@ -94,8 +95,7 @@ namespace FTM.UI.Common
                 string text2 = this.simpleText.ToString();
                 
                 // Drops the trailing break so the document does not end with an empty paragraph.
-                // The buffer must hold at least _breakText.Length characters.
-                return text1 + text2.Substring(0, text2.Length - _breakText.Length) + @"}" + "\r\n";
+                return text1 + text2.Substring(0, Math.Max(0, text2.Length - _breakText.Length)) + @"}" + "\r\n";
             }
         } // SimpleText
 
@@ -147,9 +147,9 @@ namespace FTM.UI.Common
                         
                         // Pure black entries are left out, so black text gets no \cf and falls
                         // back to the default colour.
-                        if (rtfColor.Red != 0 || rtfColor.Green != 0 || rtfColor.Blue != 0)
+                        if ((rtfColor.Red != 0 || rtfColor.Green != 0 || rtfColor.Blue != 0) && !_colorTableMap.ContainsKey(rtfColor))
                         {
-                            _colorTableMap.Add(context.ColorTable[i], i);
+                            _colorTableMap.Add(context.ColorTable[i], _colorTableMap.Count + 1);
                         }
                     }
                 }
