@@ -245,12 +245,14 @@ namespace FTM.UI.Common
 
             // Stored for the mouse and menu handlers, which hit-test against the rectangle from
             // the most recent paint.
-            dropDownRectangle = new Rectangle(bounds.Right - PushButtonWidth - 1, BorderSize, PushButtonWidth, bounds.Height - BorderSize*2);
+            dropDownRectangle = new Rectangle((RightToLeft.Yes == RightToLeft) ? bounds.Left + 1 : bounds.Right - PushButtonWidth - 1, BorderSize, PushButtonWidth, bounds.Height - BorderSize*2);
 
             // Ajust bound
             Int32 v = BorderSize;
             // The focus rectangle leaves out the arrow area.
             var r = new Rectangle(v, v,bounds.Width - dropDownRectangle.Width - v, bounds.Height - (v)*2);
+            if (RightToLeft.Yes == RightToLeft)
+                r.X = bounds.Right - v - r.Width;
 
             PaintImage(g,bounds);
             PaintSplitLine(g,bounds);
