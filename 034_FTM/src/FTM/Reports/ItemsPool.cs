@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Threading;
@@ -58,10 +59,10 @@ namespace FTM.Reports {
             _fedItemsCount = 0;
             // Set in a continuation so it becomes true even if feeding faults or is cancelled; the
             // consumer loop only ends once it is set.
-            var fTask = StartFeeding(progressCB, token).ContinueWith(t => { _feedingCompleted = true; });
+            var fTask = StartFeeding(progressCB, token).ContinueWith(t => { _feedingCompleted = true; if(t.IsFaulted) t.GetAwaiter().GetResult(); });
             var cTask = StartConsuming(token);
             // Cleanup runs once both sides end, whatever their outcome.
-            return Task.WhenAll(fTask, cTask).ContinueWith(t => FinalizeProcessing());
+            return Task.WhenAll(fTask, cTask).ContinueWith(t => { FinalizeProcessing(); fTask.GetAwaiter().GetResult(); });
         }
 
         private Task StartFeeding(Action<int> progressCB, CancellationToken token) {
@@ -86,6 +87,7 @@ namespace FTM.Reports {
                 Thread.CurrentThread.Name = "Layout Feeding";
                 int currentNumThreads = 0;
                 int idx = 0;
+                ExceptionDispatchInfo feedError = null;
 
                 try {
                     while(enumerator.MoveNext()) {
@@ -107,13 +109,16 @@ namespace FTM.Reports {
                         idx++;
                     }
                 }
-                catch {
+                catch(OperationCanceledException) {
                     _cancelled = true;
+                }
+                catch(Exception e) {
+                    feedError = ExceptionDispatchInfo.Capture(e);
                 }
 
                 try {
                     // Post-generated items continue the numbering after the regular items.
-                    var extraItems = _source.ItemsSource.GetPostgeneratedItems(idx);
+                    var extraItems = feedError == null ? _source.ItemsSource.GetPostgeneratedItems(idx) : null;
                     if(extraItems != null) {
                         foreach(var item in extraItems) {
                             EnqueueItem(item, token);
@@ -151,6 +156,7 @@ namespace FTM.Reports {
 
                 // final action
                 _progressCB?.Invoke(_outCnt);
+                feedError?.Throw();
             }, token);
         }
 
@@ -185,7 +191,7 @@ namespace FTM.Reports {
         private void LayoutEntryPoint(object tokenObj) {
             // The dispatcher pumps until LayoutWithinDispatcher requests shutdown at its end.
             Dispatcher.CurrentDispatcher.InvokeAsync(()=>LayoutWithinDispatcher((CancellationToken)tokenObj),
-                                                     DispatcherPriority.Normal, (CancellationToken)tokenObj);
+                                                     DispatcherPriority.Normal);
             Dispatcher.Run();
         }
 
