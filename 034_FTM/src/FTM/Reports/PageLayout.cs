@@ -140,6 +140,7 @@ namespace FTM.Reports {
                 if (_layoutElements.Count == 1 &&
                     _layoutElements[0].Type == SerializableRenderer.LayoutType.Header) {
                     // no reason to use a page that has row header in it
+                    _availableHeight += _layoutElements[0].Height;
                     _layoutElements.Clear();
                 }
             }
@@ -154,7 +155,7 @@ namespace FTM.Reports {
             }
 
             foreach(var item in _layoutElements) {
-                var links = item.FindLayout(layouts).Links;
+                var links = item.FindLayout(layouts)?.Links;
                 if(links != null)
                 foreach(var link in links) {
                     yield return link;
