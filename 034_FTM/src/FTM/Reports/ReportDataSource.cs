@@ -195,13 +195,14 @@ namespace FTM.Reports {
         public async Task<bool> GenerateItems(CancellationToken token) {
             var tsk = Task.Run(() => LoadItemsSource(Context.ItemsSource, token));
             CurrentState = State.Generating;
+            bool failed = false;
             try {
                 await tsk;
             }
             catch(OperationCanceledException) { /* all right */ }
-            catch { }
-            // The outcome follows the token, not which exception ended the load.
-            CurrentState = token.IsCancellationRequested ? State.Cancelled : State.Ready;
+            catch { failed = true; }
+            // A requested cancellation or a failed load ends as Cancelled; only a completed load is Ready.
+            CurrentState = token.IsCancellationRequested || failed ? State.Cancelled : State.Ready;
 
             return CurrentState == State.Ready;
         }
