@@ -175,6 +175,7 @@ namespace AutoBackupProcess
 				// A cancelled run removes the partial archive; a failed delete is ignored.
 				if (_cancelBackup)
 				{
+					_backupSucceeded = false;
 					try
 					{
 						File.Delete(_destFileName);
