@@ -53,7 +53,7 @@ namespace FTM.UI.PlanModule
         {
             // Cancel can arrive before DoAnalyze has assigned _analyzer, in which case this call
             // has no analyzer to reach.
-            _analyzer.Cancel();
+            _analyzer?.Cancel();
             WorkItem.State["Cancelled"] = true;
         }
 
