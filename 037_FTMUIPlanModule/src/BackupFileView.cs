@@ -345,6 +345,7 @@ namespace FTM.UI.PlanModule
 				}
 				if (removableDriveList.Items.Count > 0)
 				{
+					rbtnRemovableMedia.Enabled = true;
 					int selectedIndex = 0;
 					if (text != null)
 					{
@@ -626,12 +627,12 @@ namespace FTM.UI.PlanModule
 			{
 				_backupDirectory = _backupDirectory.Substring(0, _backupDirectory.IndexOf("[") - 1).Trim();
 			}
-			string text = _backupDirectory.Substring(0, 2);
+			string text = (_backupDirectory.Length < 2) ? _backupDirectory : _backupDirectory.Substring(0, 2);
 			// A leading "\\" marks a UNC path, which DriveInfo cannot take. Such paths are never
 			// treated as CD drives.
 			bool flag = text == "\\\\";
 			bool flag2 = false;
-			if (!flag)
+			if (!flag && text.Length > 0)
 			{
 				flag2 = new DriveInfo(text).DriveType == DriveType.CDRom;
 			}
@@ -645,6 +646,7 @@ namespace FTM.UI.PlanModule
 			{
 				MessageBox.Show(GlobalStrings.BackupSelectValidDirectory, GlobalStrings.BackupDialogTitle, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				((Form)Parent).DialogResult = DialogResult.None;
+				return;
 			}
 			else if (!flag2 && !Directory.Exists(_backupDirectory))
 			{
