@@ -164,6 +164,7 @@ namespace FTM.UI.PlanModule
 					n = (++ii).ToString();
 				}
 				savedFileName += n;
+				IMediaConsolidator consolidator = null;
 				try
 				{
 					System.IO.File.SetAttributes(dbFileName, FileAttributes.Normal);
@@ -171,7 +172,7 @@ namespace FTM.UI.PlanModule
 					// changes the project file; it is copied back after the zip is made.
 					System.IO.File.Copy(dbFileName, savedFileName);
 
-					IMediaConsolidator consolidator = dbNext.CreateMediaConsolidator();
+					consolidator = dbNext.CreateMediaConsolidator();
 					consolidator.ConsolidateMedia(dbFileName);
 
 					movedFileNames = consolidator.MovedFileNames;
@@ -182,6 +183,8 @@ namespace FTM.UI.PlanModule
 						GlobalStrings.Backup,
 						MessageBoxButtons.OK,
 						MessageBoxIcon.Stop);
+
+					RestoreSavedProject(savedFileName, dbFileName, savedAttributes, consolidator);
 
 					if (_dbWasOpened)
 					{
@@ -198,6 +201,8 @@ namespace FTM.UI.PlanModule
 						GlobalStrings.Backup,
 						MessageBoxButtons.OK,
 						MessageBoxIcon.Stop);
+
+					RestoreSavedProject(savedFileName, dbFileName, savedAttributes, consolidator);
 
 					if (_dbWasOpened)
 					{
@@ -577,6 +582,33 @@ namespace FTM.UI.PlanModule
 			}
 
 			return _backupSucceeded;
+		}
+
+		private void RestoreSavedProject(string savedFileName, string dbFileName, FileAttributes savedAttributes, IMediaConsolidator consolidator)
+		{
+			try
+			{
+				if (consolidator != null)
+				{
+					System.IO.File.Copy(savedFileName, dbFileName, true);
+					var moved = consolidator.MovedFileNames;
+					if (moved != null)
+					{
+						foreach (string name in moved)
+						{
+							System.IO.File.Delete(name);
+						}
+					}
+				}
+				System.IO.File.SetAttributes(dbFileName, savedAttributes);
+				if (System.IO.File.Exists(savedFileName))
+				{
+					System.IO.File.Delete(savedFileName);
+				}
+			}
+			catch (Exception)
+			{
+			}
 		}
 
 		private void DeleteTempFile(string file)
