@@ -322,9 +322,9 @@ namespace FTM.UI.PlanModule
             }
             catch (API3Exception.API3ResponseException ex)
             {
-                // This catch only logs and returns. It does not clear _success, unlike the other
-                // catches.
+                // This catch logs, clears _success and returns.
                 SyncLog.AddLogEntry(ex, $"{nameof(BulkDownloadProgressDialog)}.{nameof(API3DownloadTree)} ServiceProviderAPI3.SendRequest failed");
+                _success = false;
                 return;
             }
             catch(API3Exception.RestServiceProviderException ex)
@@ -583,8 +583,8 @@ namespace FTM.UI.PlanModule
                 _downloadResetEvent = new AutoResetEvent(false);
                 worker.RunWorkerAsync();
 
-                // Blocks until _syncManager_DownloadComplete sets the event. That handler is the
-                // only place that sets it.
+                // Blocks until _syncManager_DownloadComplete sets the event, or until DownloadThread
+                // sets it after starting the download throws.
                 _downloadResetEvent.WaitOne();
                 worker.DoWork -= DownloadThread;
                 _success = _downloadSuccess;
@@ -645,9 +645,18 @@ namespace FTM.UI.PlanModule
             _syncManager.ProcessingChanged += _syncManager_ProcessingChanged;
             _syncManager.DownloadComplete += _syncManager_DownloadComplete;
                         
-            SyncLog.AddLogEntry(string.Format(GlobalStrings.CallingInitiateBulkDownloadForTreeName,
-                _treeToDownload.Name, _treeToDownload.TreeId));
-            _syncManager.InitiateBulkDownload(_treeToDownload.Name, _treeToDownload.TreeId);
+            try
+            {
+                SyncLog.AddLogEntry(string.Format(GlobalStrings.CallingInitiateBulkDownloadForTreeName,
+                    _treeToDownload.Name, _treeToDownload.TreeId));
+                _syncManager.InitiateBulkDownload(_treeToDownload.Name, _treeToDownload.TreeId);
+            }
+            catch (Exception ex)
+            {
+                SyncLog.AddLogEntry(ex, $"{nameof(BulkDownloadProgressDialog)}.{nameof(DownloadThread)} InitiateBulkDownload failed");
+                _syncManager.Error = ex;
+                _downloadResetEvent.Set();
+            }
         }
 
         /// <summary>
