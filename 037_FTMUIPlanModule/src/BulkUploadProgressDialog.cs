@@ -128,7 +128,7 @@ namespace FTM.UI.PlanModule
             }
             else
             {
-                SyncLog.AddLogEntry(_syncManager.Error, "Failure. Last error: " + _lastErrorMessage, null);
+                SyncLog.AddLogEntry(_syncManager == null ? null : _syncManager.Error, "Failure. Last error: " + _lastErrorMessage, null);
                 SyncLog.Close();
             }
 
