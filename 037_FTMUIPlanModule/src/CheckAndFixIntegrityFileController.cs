@@ -87,6 +87,11 @@ namespace FTM.UI.PlanModule
                     }
                 }
             }
+            catch
+            {
+                // Any other failure of the check leaves the file unusable.
+                _cancel = true;
+            }
             finally
             {
                 // Set before State is written and the dialog closes, so a waiter woken here may
