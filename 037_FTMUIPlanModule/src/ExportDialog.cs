@@ -396,8 +396,8 @@ namespace FTM.UI.PlanModule
                         try
                         {
                             // Group member ids are long and are narrowed to int for the lookup.
-                            // Any failure leaves SelectedPeople null, the same value used for the
-                            // entire file.
+                            // Any failure stops the export with a message rather than exporting
+                            // the entire file.
                             var groupId = _savedListsVm.SelectedFilter.FilterGroupId;
                             var idList = _db.GetPersonsForGroup(groupId);
                             var persList = new List<IPerson>();
@@ -411,6 +411,8 @@ namespace FTM.UI.PlanModule
                         catch (Exception)
                         {
                             _exporter.SelectedPeople = null;
+                            MessageBox.Show(GlobalStrings.UnknownExportError, GlobalStrings.ExportStatusTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                            return false;
                         }
                         break;
 
