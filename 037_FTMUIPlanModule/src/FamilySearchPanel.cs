@@ -233,7 +233,7 @@ namespace FTM.UI.PlanModule
                     txtProjectName_Leave(this, null);
                 }
 
-                if (!finishedTypingVal || finishedTypingVal == _userTypedProjectName)
+                if (btnSaveProject.Enabled && (!finishedTypingVal || finishedTypingVal == _userTypedProjectName))
                 {
                     // Create the project
                     btnSaveProject_Click(txtProjectName, null);
