@@ -112,12 +112,12 @@ namespace FTM.UI.PlanModule
                     compareResult = xCategory.CompareTo(yCategory);
                     break;
                 case 4: //Due date
-                    // A task with no due date always sorts after the other item, even when both
-                    // have none, which can make two undated tasks each greater than the other.
-                    if (xTaskTag.Item1.DueDate != null)
-                        compareResult = xTaskTag.Item1.DueDate.Value.CompareTo(yTaskTag.Item1.DueDate);
+                    // A task with no due date sorts after a dated task; two undated tasks compare
+                    // as equal.
+                    if (xTaskTag.Item1.DueDate != null && yTaskTag.Item1.DueDate != null)
+                        compareResult = xTaskTag.Item1.DueDate.Value.CompareTo(yTaskTag.Item1.DueDate.Value);
                     else
-                        compareResult = 1;
+                        compareResult = (xTaskTag.Item1.DueDate == null ? 1 : 0) - (yTaskTag.Item1.DueDate == null ? 1 : 0);
                     break;
                 case 5:  //Created
                     compareResult = xTaskTag.Item1.CreateDate.CompareTo(yTaskTag.Item1.CreateDate);
