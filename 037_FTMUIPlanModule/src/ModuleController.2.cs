@@ -204,11 +204,11 @@ namespace FTM.UI.PlanModule
 
             IDataService dataSvc = WorkItem.Services.Get<IDataService>();
             IFtmFileDatabase storage = null;
+            bool closed = false;
+            string filename = null;
             
             try
             {
-                string filename = null;
-
                 // With no data service, no tree is open, so the user picks a file; otherwise the
                 // tree that is currently open is compacted.
                 if (dataSvc == null)
@@ -271,7 +271,7 @@ namespace FTM.UI.PlanModule
                                 backupWorkItem.Terminate();
                             }
 
-                            bool closed = false;
+                            closed = false;
                             if (!cancelled && dataSvc != null)
                             {
                                 // The open tree is closed before the integrity check and
@@ -315,16 +315,18 @@ namespace FTM.UI.PlanModule
                                 compactWi.Terminate();
                             }
                             // Storage is closed here on every path after OK; the finally block
-                            // repeats the close only when no tree was open.
+                            // closes it only when an exception skipped this step.
                             if (storage != null)
                             {
                                 storage.Close();
+                                storage = null;
                             }
 
                             // Reopens the tree only if this handler closed it, using the same
                             // filename.
                             if (closed)
                             {
+                                closed = false;
                                 ((MyCommand)WorkItem.RootWorkItem.Commands[@"OpenFtmDatabase"]).Execute(new EventArgs<string>(filename));
                             }
                         }
@@ -346,11 +348,15 @@ namespace FTM.UI.PlanModule
             }
             finally
             {
-                // Covers storage opened for a file picked through the chooser when an exception
-                // skipped the close above.
-                if (dataSvc == null && storage != null)
+                // Covers storage left open and a closed tree left unopened when an exception
+                // skipped the steps above.
+                if (storage != null)
                 {
                     storage.Close();
+                }
+                if (closed)
+                {
+                    ((MyCommand)WorkItem.RootWorkItem.Commands[@"OpenFtmDatabase"]).Execute(new EventArgs<string>(filename));
                 }
             }
         }
