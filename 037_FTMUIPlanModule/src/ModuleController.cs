@@ -220,6 +220,8 @@ namespace FTM.UI.PlanModule
         {
             IDataService ds = WorkItem.Services.Get<IDataService>();
             IFtmFileDatabase compactBase = null;
+            bool reopenAfterCompact = false;
+            string ftmFilePath = null;
 
             IFileSyncJaltalorCloudService fileSyncJaltalorCloudService = WorkItem.Services.Get<IFileSyncJaltalorCloudService>();
 
@@ -259,7 +261,7 @@ namespace FTM.UI.PlanModule
 
             try
             {
-                string ftmFilePath = null;
+                ftmFilePath = null;
 
                 // Show 'Choose file' dialog only if there isn't 'current' FTM file
                 if (ds == null)
@@ -335,7 +337,7 @@ namespace FTM.UI.PlanModule
                                         backupSuccessfully.Terminate();
                                 }
 
-                                bool reopenAfterCompact = false;
+                                reopenAfterCompact = false;
                                 // The open tree is closed before the file is repaired, analysed
                                 // and compacted. reopenAfterCompact records that it was open, so
                                 // it is reopened afterwards even if analysis or compaction was
@@ -409,11 +411,15 @@ namespace FTM.UI.PlanModule
                                     // The analysis storage is closed before the reopen below,
                                     // which opens the same file path.
                                     compactBase.Close();
+                                    compactBase = null;
                                 }
 
                                 // Reopen project if [Current] is opened
                                 if (reopenAfterCompact)
+                                {
+                                    reopenAfterCompact = false;
                                     ((MyCommand)WorkItem.RootWorkItem.Commands["OpenFtmDatabase"]).Execute(new EventArgs<string>(ftmFilePath));
+                                }
                             }
 
                             WorkItem.Items.Remove(compactFileView);
@@ -439,9 +445,11 @@ namespace FTM.UI.PlanModule
             }
             finally
             {
-                // Close file, if [Current] is not opened 
-                if (ds == null && compactBase != null)
+                // Close file if it is still open, and reopen [Current] if it was closed
+                if (compactBase != null)
                     compactBase.Close();
+                if (reopenAfterCompact)
+                    ((MyCommand)WorkItem.RootWorkItem.Commands["OpenFtmDatabase"]).Execute(new EventArgs<string>(ftmFilePath));
             }
 
         }
