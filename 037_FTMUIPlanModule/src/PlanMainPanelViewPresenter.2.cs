@@ -804,7 +804,7 @@ namespace FTM.UI.PlanModule
                 // if the user chooses to rename the file, do so, 
                 //   and update the MRU list and the running presenter list
                 if (DialogResult.OK == renameDlg.ShowDialog()
-                    && renameDlg.FullProjectName != oldCurrentProject)
+                    && renameDlg.FullProjectName != fileInfo.FullName)
                 {
 
                     DoRenameFtmDatabase(renameDlg.FullProjectName, fileInfo);
