@@ -1159,6 +1159,7 @@ namespace FTM.UI.PlanModule
             catch
             {
                 InstrumentationTracer.TraceEvent(TraceEventType.Information, EventId.TVSync_AlbumWALKPhotoImportError, "TVSync.AlbumWALKPhotoImportError");
+                showCantDownloadAlert = true;
             }
 
             return (downloadedItems: downloadedItems, showCannotDownload: showCantDownloadAlert);
