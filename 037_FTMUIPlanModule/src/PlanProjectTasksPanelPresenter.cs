@@ -110,10 +110,10 @@ namespace FTM.UI.PlanModule
         }
 
         /// <summary>
-        /// Runs on the publisher's thread, not the UI thread, while the view is redrawn from the
+        /// Runs on the UI thread, where the view is redrawn from the
         /// now empty list.
         /// </summary>
-        [EventSubscription("FtmDatabaseClosed", ThreadOption.Caller)]
+        [EventSubscription("FtmDatabaseClosed", ThreadOption.UserInterface)]
         public void OnFtmDatabaseClosed(object sender, EventArgs eventArgs)
         {
             if (_taskList != null)
@@ -325,6 +325,8 @@ namespace FTM.UI.PlanModule
             // The filter list is split across numbered settings TasksFilteredCategoriesList0, 1, 2
             // and so on, read until the first empty one.
             DataManager dataManager = this.WorkItem.Services.Get<IDataService>() as DataManager;
+            if (dataManager == null)
+                return;
             FTM.Shared.ListConverter<string> converter = new FTM.Shared.ListConverter<string>();
             string theList = converter.ConvertToString(list);
             int x = 0;
