@@ -413,6 +413,11 @@ namespace FTM.UI.PlanModule.SpecificSyncEntities
                                 break;
                             }
                             var uploadRepositoriesResponse = uploadRepositoriesServiceProvider.SendRequest();
+                            if (uploadRepositoriesResponse == null)
+                            {
+                                SyncLog.AddLogEntry($"{Guid.NewGuid().ToString()} Error uploading repositories request: {repoRequest.ToJson()} : no response");
+                                throw new API3ResponseException(uploadRepositoriesResponse);
+                            }
                             if (uploadRepositoriesResponse != null)
                             {
                                 var repositoriesResponse = uploadRepositoriesResponse.AddCitationRepositoriesResponse;
@@ -467,6 +472,11 @@ namespace FTM.UI.PlanModule.SpecificSyncEntities
                                 break;
                             }
                             var uploadSourcesResponse = uploadSourcesServiceProvider.SendRequest();
+                            if (uploadSourcesResponse == null)
+                            {
+                                SyncLog.AddLogEntry($"{Guid.NewGuid().ToString()} Error uploading sources request: {sourceRequest.ToJson()} : no response");
+                                throw new API3ResponseException(uploadSourcesResponse);
+                            }
 
                             if (uploadSourcesResponse != null)
                             {
