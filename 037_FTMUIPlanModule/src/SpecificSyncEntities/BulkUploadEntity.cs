@@ -733,13 +733,16 @@ namespace FTM.UI.PlanModule.SpecificSyncEntities
                                 }
                                 catch (Exception ex)
                                 {
-                                    // Only a 429 is acted on. Any other exception is dropped, the
-                                    // loop moves to the next batch, and that batch's sources get
-                                    // no entry in mapSourceAMTGid.
+                                    // A 429 sends the batch again. Any other error aborts the
+                                    // upload and deletes the tree.
                                     if (API3ExceptionUtils.Is429TooManyRequestsError(ex))
                                     {
                                         need429Retry = true;
                                         DecreaseTaskCounts();
+                                    }
+                                    else
+                                    {
+                                        throw;
                                     }
                                 }
                             } while (need429Retry);
@@ -1874,6 +1877,7 @@ namespace FTM.UI.PlanModule.SpecificSyncEntities
                     }
                     
                     Exception exOut = null;
+                    var pendingItem = queueItem;
 
                     if (response != null && (response.Errors == null || !response.Errors.Any()))
                     {
@@ -1885,11 +1889,19 @@ namespace FTM.UI.PlanModule.SpecificSyncEntities
                         SyncLog.AddLogEntry(guiderror.ToString() + " Error making empty person items request: " + createPersonsRequest.ToJson());
                         SyncLog.AddLogEntry(guiderror.ToString() + " Error making empty person items response: " + response?.ToJson() ?? string.Empty);
                         // A batch that fails without an exception is sent again one person per
-                        // request for the same range. If that also creates nothing, the exception
-                        // ends the whole upload.
+                        // request for the same range. If that also creates nothing without
+                        // stopping early on a throttle or a 429, the exception ends the whole
+                        // upload.
                         response = this.AddEmptyPersonOneByOne(writer, people, 0, ref queueItem, out exOut);
                         if (response != null && (response.Errors == null || !response.Errors.Any()))
                         {
+                        }
+                        else if (!ReferenceEquals(pendingItem, queueItem))
+                        {
+                            intervals.Enqueue(queueItem);
+                            if (exOut != null)
+                                throw exOut;
+                            return;
                         }
                         else
                         {
@@ -1921,6 +1933,11 @@ namespace FTM.UI.PlanModule.SpecificSyncEntities
                         //if exception while requesting make queue action again
                         intervals.Enqueue(queueItem);
                         throw exOut;
+                    }
+                    else if (!ReferenceEquals(pendingItem, queueItem))
+                    {
+                        intervals.Enqueue(queueItem);
+                        return;
                     }
                 }
                 while (from > -1);
@@ -1963,7 +1980,7 @@ namespace FTM.UI.PlanModule.SpecificSyncEntities
                         throw;
                     }
                 }
-            } while (need429Retry);
+            } while (need429Retry || (!intervals.IsEmpty && !_cancellationToken.IsCancellationRequested));
 
 
 
@@ -2017,10 +2034,9 @@ namespace FTM.UI.PlanModule.SpecificSyncEntities
             object mapResultListLocker = new object();
             object failedPersonsBlocker = new object();
             int totalRequests = updateCitations.Count;
-            // Every queued pair needs a media request with a container, because the total is
-            // summed over Item2's citations. For example, 3 pairs holding 10, 4 and 6 citations
-            // give 20.
-            int totalCitations = updateCitations.Sum(rec => rec.Item2.Container.Citations.Count);
+            // The total is summed over Item2's citations, and a pair without a media request
+            // counts 0. For example, 3 pairs holding 10, 4 and 6 citations give 20.
+            int totalCitations = updateCitations.Sum(rec => rec.Item2?.Container?.Citations?.Count ?? 0);
             object uploadedLocker = new object();
             int uploadedCount = 0;
 
@@ -2086,7 +2102,7 @@ namespace FTM.UI.PlanModule.SpecificSyncEntities
                                 {
                                     lock (uploadedLocker)
                                     {
-                                        uploadedCount += currentRequests.Item2.Container.Citations.Count;
+                                        uploadedCount += currentRequests.Item2?.Container?.Citations?.Count ?? 0;
                                         UpdateStepText(string.Format(messageUploadCitations, uploadedCount, totalCitations));
                                         ChangeStepProgressValue(uploadedCount);
                                     }
@@ -2099,6 +2115,7 @@ namespace FTM.UI.PlanModule.SpecificSyncEntities
                                     // Citations in the media request get the server Gids returned
                                     // for the citation request, so the media request points at the
                                     // created citations.
+                                    if (currentRequests.Item2?.Container?.Citations != null)
                                     foreach (Citation citation in currentRequests.Item2.Container.Citations)
                                     {
                                         if (responseCitationResponse.AddCitationsResponse.GidMap.ContainsKey(citation.Gid.V))
@@ -2252,7 +2269,7 @@ namespace FTM.UI.PlanModule.SpecificSyncEntities
                         throw;
                     }
                 }
-            } while (need429Retry);
+            } while (need429Retry || (!updateCitations.IsEmpty && !this._cancellationToken.IsCancellationRequested));
 
             if (!this._cancellationToken.IsCancellationRequested)
             {
