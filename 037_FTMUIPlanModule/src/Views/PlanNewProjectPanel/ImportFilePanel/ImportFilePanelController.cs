@@ -177,10 +177,12 @@ namespace FTM.UI.PlanModule.Views.PlanNewProjectPanel.ImportFilePanel
                         GlobalStrings.CannotAccessDefaultProjectDestination,
                         GlobalStrings.CannotCreateTree,
                         System.Windows.MessageBoxButton.OK, MessageBoxImage.Warning);
+                    destinationPath2NewImportedTree = null;
 
                 }
                 catch (Exception ex)
                 {
+                    destinationPath2NewImportedTree = null;
                     // IO and access errors share one file-already-exists warning. Anything else
                     // shows the raw exception message as an error.
                     if (ex is IOException || ex is UnauthorizedAccessException)
