@@ -346,7 +346,7 @@ namespace FTM.UI.PlanModule.Views.PlanNewProjectPanel.ImportFilePanel
             }
         }
 
-        public ICommand NewTreeNameTextKeyDownCommand => _newTreeNameTextKeyUpCommand;
+        public ICommand NewTreeNameTextKeyDownCommand => _newTreeNameTextKeDownCommand;
 
 
         private void NewTreeNameTextKeyDown(System.Windows.Input.KeyEventArgs arg)
@@ -355,8 +355,8 @@ namespace FTM.UI.PlanModule.Views.PlanNewProjectPanel.ImportFilePanel
             // most once per import.
             if (_useMemoryDatabase)
             {
-                _useMemoryDatabase = (!IsCtrlPressed(arg)
-                        || !IsShiftPressed(arg)
+                _useMemoryDatabase = ((arg.KeyboardDevice.Modifiers & ModifierKeys.Control) == 0
+                        || (arg.KeyboardDevice.Modifiers & ModifierKeys.Shift) == 0
                         || !(arg.Key == System.Windows.Input.Key.I));
                 if (!_useMemoryDatabase)
                 {
