@@ -20,7 +20,7 @@ namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel
     public override string Text
     {
       get { return _text; }
-      set { _text = value; }
+      set { _text = value; OnTextChanged(System.EventArgs.Empty); }
     }
     private string _text = string.Empty;
 
@@ -29,9 +29,9 @@ namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel
       var text = Text;
       // Text is blanked around base.OnPaint so the base class paints only the background. All text
       // is drawn below.
-      Text = string.Empty;
+      _text = string.Empty;
       base.OnPaint(e);
-      Text = text;
+      _text = text;
 
       if (string.IsNullOrEmpty(text))
         return;
@@ -68,6 +68,12 @@ namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel
 
           TextRenderer.DrawText(e.Graphics, TMSign.ToString(), TradeMarkFont ?? Font, partRect, ForeColor, TextFormatFlags.Right | flags);
         }
+      }
+
+      if (ind < text.Length)
+      {
+        var restRect = new Rectangle(ClientRectangle.Left + left, ClientRectangle.Top, ClientRectangle.Width, ClientRectangle.Height);
+        TextRenderer.DrawText(e.Graphics, text.Substring(ind), Font, restRect, ForeColor, TextFormatFlags.Default | flags);
       }
     }
   }
