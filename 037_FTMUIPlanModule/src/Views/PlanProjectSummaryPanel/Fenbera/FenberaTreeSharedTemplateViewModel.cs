@@ -69,6 +69,7 @@ namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.Fenbera
         /// restart needed.
         /// </summary>
         private bool _restartNeeded;
+        private readonly Dispatcher _uiDispatcher = Dispatcher.CurrentDispatcher;
 
         #region Event Channels Handling
 
@@ -360,9 +361,7 @@ namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.Fenbera
 
         public void UpdateMediaStatus(int remainingItems, int totalMediaItems)
         {
-            if (!Dispatcher.CurrentDispatcher.CheckAccess())
-            {
-                Dispatcher.CurrentDispatcher.Invoke((Action)(() =>
+            Action update = () =>
                 {
                     ShowMediaDownloadingProgress = true;
 
@@ -388,7 +387,15 @@ namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.Fenbera
                     // floor(7 / 10 * 100) = 70.
                     var processed = Math.Floor((Convert.ToDouble(totalMediaItems - remainingItems) / totalMediaItems) * 100);
                     MediaDownloadingProgress = Convert.ToInt32(processed);
-                }));
+                };
+
+            if (!_uiDispatcher.CheckAccess())
+            {
+                _uiDispatcher.Invoke(update);
+            }
+            else
+            {
+                update();
             }
         }
 
@@ -407,10 +414,13 @@ namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.Fenbera
 
         public void UpdateMediaDetailsLink(string linkText, bool errorEncountered)
         {
-            if (!Dispatcher.CurrentDispatcher.CheckAccess())
+            if (!_uiDispatcher.CheckAccess())
             {
-                MediaDownloadingStatus = string.Format("{0}: {1}", GlobalStrings.MediaLabel, linkText);
+                _uiDispatcher.Invoke((Action)(() => UpdateMediaDetailsLink(linkText, errorEncountered)));
+                return;
             }
+
+            MediaDownloadingStatus = string.Format("{0}: {1}", GlobalStrings.MediaLabel, linkText);
         }
 
         /// <summary>
