@@ -242,18 +242,22 @@ namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.Fenbera
         {
             if (CurrentSyncState == null) return;
 
-            // The state is computed off the calling thread. OnlyOnRanToCompletion means a faulting
+            // The state is computed later on the UI thread. OnlyOnRanToCompletion means a faulting
             // DetermineSyncState leaves the panel unchanged.
+            var uiScheduler = TaskScheduler.FromCurrentSynchronizationContext();
             Task.Factory.StartNew(
                 () =>
                 {
                     return DetermineSyncState();
-                }
+                },
+                System.Threading.CancellationToken.None, TaskCreationOptions.None, uiScheduler
             ).ContinueWith(t =>
                     {
                         SelectedSharingViewModel.OnlineStateChanged(t.Result);
                     },
-                    TaskContinuationOptions.OnlyOnRanToCompletion
+                    System.Threading.CancellationToken.None,
+                    TaskContinuationOptions.OnlyOnRanToCompletion,
+                    uiScheduler
                 );
         }
 
@@ -529,9 +533,9 @@ namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.Fenbera
                     break;
             }
 
-            // The status is offered as a link for NoErrors and FilesNotFound. Connection failures
-            // are shown as plain text.
-            var isLink = errorStatus == SyncMediaErrorStatus.NoErrors || errorStatus == SyncMediaErrorStatus.FilesNotFound;
+            // The status is offered as a link for NoConnection and FilesNotFound. A clean completion
+            // is shown as plain text.
+            var isLink = errorStatus == SyncMediaErrorStatus.NoConnection || errorStatus == SyncMediaErrorStatus.FilesNotFound;
             SelectedSharingViewModel.UpdateMediaDetailsLink(statusString, isLink);
 			SyncMediaRefreshNeeded.Raise(this);
 		}
