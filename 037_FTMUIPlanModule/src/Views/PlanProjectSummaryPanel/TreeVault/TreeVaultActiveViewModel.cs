@@ -674,6 +674,13 @@ namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.TreeVault
             _cloudTreeUploadService.UploadStartWaitingChanged -= CloudTreeUploadServiceOnUploadStartWaitingChanged;
             _cloudTreeUploadService.UploadFinished -= CloudTreeUploadServiceOnUploadFinished;
             _cloudTreeUploadService.UploadFailed -= _cloudTreeUploadService_UploadFailed;
+            if (_cloudTreeUploadService?.ProgressUpload != null)
+            {
+                _cloudTreeUploadService.ProgressUpload.ReportProgress -= ProgressUpload_ReportProgress;
+            }
+            _parent.PropertyChanged -= Parent_PropertyChanged;
+            _treeSharingManager.GuestCollectionChanged -= _treeSharingManager_GuestCollectionChanged;
+            _treeSharingManager.TreeInfoViewModelUpdated -= _treeSharingManager_TreeInfoViewModelUpdated;
             DetachSyncHandlers();
         }
 
