@@ -403,7 +403,8 @@ namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.TreeVault
                     if (value == null)
                     {
                         _activeModel.HideUploadingStatus();
-                        Task.Run(() => CancelUpdate(_activeModel.FileSyncSmkCloudService));
+                        var oldService = _activeModel.FileSyncSmkCloudService;
+                        Task.Run(() => CancelUpdate(oldService));
                     }
 
                     if (_activeModel.FileSyncSmkCloudService != null)
@@ -1617,6 +1618,16 @@ namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.TreeVault
                 _cloudSyncService.CloudServiceRequestCompleted -= CloudSyncService_CloudServiceRequestCompleted;
                 _cloudSyncService.ServiceRequestCompleted -= CloudSyncService_ServiceRequestCompleted;
                 _cloudSyncService.DocumentsChanged -= CloudSyncService_DocumentsChanged;
+                _cloudSyncService.LogoutedByCloud -= CloudSyncService_LogoutedByCloud;
+                _cloudSyncService.InMaintenanceChanged -= CloudSyncService_InMaintenanceChanged;
+            }
+
+            _workItem.RootWorkItem.Services.Added -= Services_Added;
+            _workItem.RootWorkItem.Services.Removed -= Services_Removed;
+            _treeSharingManager.GuestCollectionChanged -= _treeSharingManager_GuestCollectionChanged;
+            if (_userProfileService != null)
+            {
+                _userProfileService.IsExpiredChanged -= UserProfileServiceOnIsExpiredChanged;
             }
 
             FileSyncSmkCloudService = null;
