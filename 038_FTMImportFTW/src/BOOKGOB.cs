@@ -68,9 +68,9 @@ namespace FTM.Import.FTW
             if (library.glBooks != 0)
             {
                 GOBLISTHEADER goblist = new GOBLISTHEADER(m_db, library.glBooks);
-                // The used count includes entry 0, which the book loop never reads; with
-                // gposNumUsed of 0 this wraps to 65535 through the ushort cast.
-                m_BookCount = (ushort)(goblist.gposNumUsed - 1);
+                // The used count includes entry 0, which the book loop never reads; a
+                // gposNumUsed of 0 leaves the count at zero.
+                m_BookCount = (ushort)(goblist.gposNumUsed > 0 ? goblist.gposNumUsed - 1 : 0);
                 if (m_BookCount > 0)
                 {
                     // Books are walked from entry 1 along the as-added links, not by array index.
