@@ -217,7 +217,27 @@ namespace FTM.Import.FTW.CompoundFile.Storage
                 {
                     try
                     {
-                        Interop.IStorage subStorage = enumStorage.OpenStorage(array[0].pwcsName, System.IntPtr.Zero, ReadExclusiveMode, System.IntPtr.Zero, 0);
+                        Interop.IStorage subStorage = null;
+                        string storagePath = FileObject.GetFullPath(null, array[0].pwcsName);
+                        if (foCollection != null && foCollection.TryGetValue(storagePath, out fo))
+                        {
+                            subStorage = fo.FileStorage;
+                        }
+                        else
+                        {
+                            subStorage = enumStorage.OpenStorage(array[0].pwcsName, System.IntPtr.Zero, ReadExclusiveMode, System.IntPtr.Zero, 0);
+                            if (subStorage != null)
+                            {
+                                FileObject fot = new FileObject();
+                                fot.FileType = 1;
+                                fot.STATSTG = array[0];
+                                fot.FileStorage = subStorage;
+                                fot.FilePath = storagePath;
+                                fot.FileUrl = null;
+                                fot.FileName = array[0].pwcsName.ToString();
+                                foCollection.Add(storagePath, fot);
+                            }
+                        }
                         if (subStorage != null)
                         {
                             string filePath = BasePath + array[0].pwcsName.ToString();
