@@ -485,8 +485,8 @@ namespace FTM.Import.FTW
             uint baseSparam = BASE_SPARAM(sparam);
             // (ind, inst, sparam)
             ushort[] arHashValue = new ushort[6];
-            // The six bucket values are computed once here with this style's table size. They are
-            // then passed unchanged to the parent and grandparent lookups.
+            // The six bucket values are computed once here with this style's table size. Parent
+            // and grandparent lookups recompute them with their own table sizes.
             arHashValue[0] = StyleHash(ind, inst, sparam, m_header.ulSize);
             arHashValue[1] = StyleHash(ind, inst, baseSparam, m_header.ulSize);
             arHashValue[2] = StyleHash(ind, 0, sparam, m_header.ulSize);
@@ -518,10 +518,7 @@ namespace FTM.Import.FTW
                     // If this style has no match, the parent style is loaded from stParent and
                     // searched with the same keys.
                     Style parentStyle = new Style(m_db, m_header.stParent);
-                    parentStyle.CompleteStyleHashLookup(ulFieldNumber, uBFHashValue
-                    , arHashValue[0], arHashValue[1], arHashValue[2]
-                    , arHashValue[3], arHashValue[4], arHashValue[5]
-                    , ind, inst, sparam, out ulData);
+                    LookupWithOwnSize(parentStyle, ulFieldNumber, uBFHashValue, ind, inst, sparam, out ulData);
                     result = ulData;
                 }
             }
@@ -537,25 +534,28 @@ namespace FTM.Import.FTW
                 else
                 {
                     Style parentStyle = new Style(m_db, m_header.stParent);
-                    if (parentStyle.CompleteStyleHashLookup(ulFieldNumber, uBFHashValue
-                        , arHashValue[0], arHashValue[1], arHashValue[2]
-                        , arHashValue[3], arHashValue[4], arHashValue[5]
-                        , ind, inst, sparam, out ulData))
+                    if (LookupWithOwnSize(parentStyle, ulFieldNumber, uBFHashValue, ind, inst, sparam, out ulData))
                     {
                         result = ulData;
                     }
                     else
                     {
                         Style grandParStyle = new Style(m_db, parentStyle.m_header.stParent);
-                        grandParStyle.CompleteStyleHashLookup(ulFieldNumber, uBFHashValue
-                        , arHashValue[0], arHashValue[1], arHashValue[2]
-                        , arHashValue[3], arHashValue[4], arHashValue[5]
-                        , ind, inst, sparam, out ulData);
+                        LookupWithOwnSize(grandParStyle, ulFieldNumber, uBFHashValue, ind, inst, sparam, out ulData);
                         result = ulData;
                     }
                 }
             }
             return result;
+        }
+        private bool LookupWithOwnSize(Style style, uint ulFieldNumber, ushort uBFHashValue, uint ind, uint inst, uint sparam, out uint ulData)
+        {
+            uint baseSparam = BASE_SPARAM(sparam);
+            uint size = style.m_header.ulSize;
+            return style.CompleteStyleHashLookup(ulFieldNumber, uBFHashValue
+                , style.StyleHash(ind, inst, sparam, size), style.StyleHash(ind, inst, baseSparam, size), style.StyleHash(ind, 0, sparam, size)
+                , style.StyleHash(ind, 0, baseSparam, size), style.StyleHash(0, 0, sparam, size), style.StyleHash(0, 0, baseSparam, size)
+                , ind, inst, sparam, out ulData);
         }
         public uint StyleGetAttchRTF()
         {
