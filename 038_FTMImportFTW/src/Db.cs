@@ -294,8 +294,8 @@ public class Db
 		}
 		public string DBGetAutoRefIndPrefix() {
 			if (chnAutoRefIndPrefix != 0) {
-				byte[] barray = new byte[10];
 				UInt32 uLength = DBChainLength(chnAutoRefIndPrefix);
+				byte[] barray = new byte[Math.Max(10, uLength)];
 				DBChainRead(chnAutoRefIndPrefix, barray, 0, (UInt16)uLength);
 				string lpwzBuffer = Encoding.Unicode.GetString(barray, 0, (int)uLength);
 				return lpwzBuffer;
@@ -304,8 +304,8 @@ public class Db
 		}
 		public string DBGetAutoRefIndSuffix() {
 			if (chnAutoRefIndSuffix != 0) {
-				byte[] barray = new byte[10];
 				UInt32 uLength = DBChainLength(chnAutoRefIndSuffix);
+				byte[] barray = new byte[Math.Max(10, uLength)];
 				DBChainRead(chnAutoRefIndSuffix, barray, 0, (UInt16)uLength);
 				string lpwzBuffer = Encoding.Unicode.GetString(barray, 0, (int)uLength);
 
@@ -315,8 +315,8 @@ public class Db
 		}
 		public string DBGetAutoRefMrgPrefix() {
 			if (chnAutoRefMrgPrefix != 0) {
-				byte[] barray = new byte[10];
 				UInt32 uLength = DBChainLength(chnAutoRefMrgPrefix);
+				byte[] barray = new byte[Math.Max(10, uLength)];
 				DBChainRead(chnAutoRefMrgPrefix, barray, 0, (UInt16)uLength);
 				string lpwzBuffer = Encoding.Unicode.GetString(barray, 0, (int)uLength);
 				return lpwzBuffer;
@@ -325,8 +325,8 @@ public class Db
 		}
 		public string DBGetAutoRefMrgSuffix() {
 			if (chnAutoRefMrgSuffix != 0) {
-				byte[] barray = new byte[10];
 				UInt32 uLength = DBChainLength(chnAutoRefMrgSuffix);
+				byte[] barray = new byte[Math.Max(10, uLength)];
 				DBChainRead(chnAutoRefMrgSuffix, barray, 0, (UInt16)uLength);
 				string lpwzBuffer = Encoding.Unicode.GetString(barray, 0, (int)uLength);
 
