@@ -89,11 +89,13 @@ namespace FTM.Import.FTW
 
         /// <summary>
         /// Mutates this id, shifting it down to 1 while feeding each dropped low bit into the top
-        /// of the result, so the significant bits come out reversed. For a zero id the loop never
-        /// ends.
+        /// of the result, so the significant bits come out reversed. A zero id gives zero, which
+        /// names no file.
         /// </summary>
         public FILEID FileIdSimpleToAhnentafel()
         {
+            if (Equals(new FILEID(0, 0)))
+                return new FILEID(0, 0);
             FILEID ahnentafel = new FILEID(0x8000, 0);
             while (!Equals(new FILEID(0, 1)))
             {
@@ -115,11 +117,11 @@ namespace FTM.Import.FTW
 
         public string FileIdName()
         {
-            // Caching the name matters because conversion destroys this id's value; a second
-            // conversion would start from 1.
+            // Conversion runs on a copy, so this id keeps its value; the name is cached to avoid
+            // repeating it.
             if (string.IsNullOrEmpty(fileIDname))
             {
-                FILEID ahn = FileIdSimpleToAhnentafel();
+                FILEID ahn = new FILEID(uHigh, ulLow).FileIdSimpleToAhnentafel();
                 // Example: high 0x8000, low 0 gives F800000000000.FIN.
                 fileIDname = string.Format("F{0:X04}{1:X08}.FIN", ahn.uHigh, ahn.ulLow);
             }
