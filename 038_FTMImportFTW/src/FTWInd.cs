@@ -427,9 +427,9 @@ namespace FTM.Import.FTW
                 FACTREF factref = new FACTREF();
                 this.DBIndGetBuiltInFactRef(fc, factref);
 
-                // One is added only when the built-in slot has no name, line, date or citation.
-                if (factref.name.NameIsEmpty() && 0 == factref.factrefstorage.line
-                     && factref.factrefstorage.date.DateIsEmpty() && 0 == factref.factrefstorage.srcref)
+                // One is added only when the built-in slot has a name, line, date or citation.
+                if (!factref.name.NameIsEmpty() || 0 != factref.factrefstorage.line
+                     || !factref.factrefstorage.date.DateIsEmpty() || 0 != factref.factrefstorage.srcref)
                 {
                     bKludge = 1;
                 }
