@@ -55,7 +55,7 @@ namespace FTM.Import.FTW
             // offset is advanced by each read so the caller's next format starts right after this
             // one.
             offset += (ushort)db.DBChainRead(chn, meme, offset, SIZEOFBEGINENDCODE);
-            NESBeginEndCode nesbec = new NESBeginEndCode(meme);
+            nesbec = new NESBeginEndCode(meme);
             // Custom begin text is stored only when the begin code is custom; otherwise no bytes
             // follow for it, and the read position must not move.
             if (nesbec.nameextbeginCode == NAMEEXT_BEGIN_CODE.NAMEEXT_BEGIN_CUSTOM)
