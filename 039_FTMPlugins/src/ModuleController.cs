@@ -617,7 +617,7 @@ namespace FTM.Plugins
 			//Retrieve the changes not the entire list because this will be faster!
 			try
 			{
-				foreach(PluginWrapper p in this.plugins.Values)
+				foreach(PluginWrapper p in new List<PluginWrapper>(this.plugins.Values))
 				{
 					if(p.Modified)
 					{
@@ -786,9 +786,15 @@ namespace FTM.Plugins
             processDlg.Show();
 
           
-            FileOperationResults fileOperationResults = plugin.Item1.PerformExport(dm, filePath);
-
-            processDlg.Close();
+            FileOperationResults fileOperationResults;
+            try
+            {
+                fileOperationResults = plugin.Item1.PerformExport(dm, filePath);
+            }
+            finally
+            {
+                processDlg.Close();
+            }
 
             return fileOperationResults;
         }
