@@ -630,6 +630,7 @@ namespace FTMUpdater
                 _progressInfo.Serialize(null);
 
                 if (UpdaterUtils.CalculateMD5Hash(saveFilepath) == hash) isSuccess = true;
+                else this._totalBytesDownloaded -= bytesReceived;
             }
 
             return isSuccess;
@@ -897,7 +898,7 @@ namespace FTMUpdater
 
         private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (this.btnCloseHide.Enabled == true)
+            if (this.btnCloseHide.Enabled == true && !this.StartInstallNow)
             {
                 this.RemindMeLater();
             }
