@@ -75,9 +75,17 @@ namespace FTMUpdater
                                 startInfo.Verb = "runas";
                             }
 
-                            Process.Start(startInfo); // restart elevated
+                            try
+                            {
+                                Process.Start(startInfo); // restart elevated
+                            }
+                            catch (System.ComponentModel.Win32Exception ex) when (ex.NativeErrorCode == 1223)
+                            {
+                                return; // elevation was declined
+                            }
                             isRunAllowed = false; // this instance exits
                             Application.Exit();
+                            return;
                         }
 
                         // drop out at the end of the main function and the app
