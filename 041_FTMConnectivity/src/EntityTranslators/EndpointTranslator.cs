@@ -17,6 +17,7 @@ namespace FTM.Connectivity.EntityTranslators {
 				// Enum.Parse is case-sensitive here. It throws if Method is not an
 				// EndpointTypeMethod name.
 				et.Method = (EndpointTypeMethod )Enum.Parse( typeof( EndpointTypeMethod ), value.Method );
+				et.ContentType = value.ContentType;
 				et.Data = value.Data;
 				et.Expiration = value.Expiration;
 			}
