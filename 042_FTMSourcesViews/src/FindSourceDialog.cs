@@ -129,7 +129,7 @@ namespace FTM.Sources.Views
          get
          {
             if (_allList == null)
-               GetSourceAll();
+               GetSourceAll().Wait();
             return _allList;
          }
       }
