@@ -69,6 +69,7 @@ namespace FTM.Sources.Views
             {
                 controller.State["RepositoryName"]= name;                
                 controller.Commands["AddRepository"].Execute();     // EXECUTE COMMAND AND MAKE CHANGES             
+                newRepositoryID = (Nullable<RepositoryID>)WorkItem.RootWorkItem.State["SelectedRepository"];
             }
             else
             {
@@ -85,8 +86,7 @@ namespace FTM.Sources.Views
 
                 } 
             }
-            // On the add path newRepositoryID stays null, so the lookup is made with a null id
-            // rather than with the repository the add command created.
+            // On the add path newRepositoryID holds the id the add command left in the root state.
             return _dbManager.Repositories.Get(ID.Get(newRepositoryID));        
         }
         
@@ -122,10 +122,9 @@ namespace FTM.Sources.Views
                 foreach (var citation in Citations )
                 {
                     citation.Master.Repository = selectedRepository;  // change the citation to another repository
-                    // Delete runs once per citation, inside the loop, after each citation has been
-                    // moved to the selected repository.
-                    _dbManager.Repositories.Delete(currentRepository);
                 } 
+                // Delete runs once, after every citation has been moved to the selected repository.
+                _dbManager.Repositories.Delete(currentRepository);
             }
             else
             {
