@@ -255,8 +255,7 @@ namespace FTM.Sources.Views
 					return;
 				}
 
-				// Rows whose ID has no match in the unsorted list, and the add row, are left with
-				// no item set.
+				// Rows whose ID has no match in the unsorted list get an empty item with no image.
 				var citation = _unsortedSourceList.FirstOrDefault(b => b.ID == (SourceID)id);
 
 				if (citation != null)
@@ -283,6 +282,17 @@ namespace FTM.Sources.Views
 
 					_cachedListItems.Add(id, args.Item);
 				}
+				else
+				{
+					args.Item = new ListViewItem(string.Empty);
+					args.Item.ImageIndex = -1;
+				}
+			}
+			else
+			{
+				// Image index 1 is the add icon shown on the add row.
+				args.Item = new ListViewItem(string.Empty);
+				args.Item.ImageIndex = 1;
 			}
 		}
 
