@@ -344,13 +344,14 @@ namespace FTM.Sources.Views
                             ICitationContainer container = Fact as ICitationContainer;
                             
                             // The already-linked warning is shown only when a single source was
-                            // copied. With several, every resolved source goes through the attach
-                            // path.
-                            if (container.Citations.Get(sourceCitation.ID) != null && !multiple)
+                            // copied. With several, an already-linked source is skipped without a
+                            // warning.
+                            if (container.Citations.Get(sourceCitation.ID) != null)
                             {
                                 string source = sourceCitation.ToString(format);
                                 
-                                MessageBox.Show(String.Format(GlobalStrings.LinkToObjectExistsFormat, Fact.Type.Label.ToLower(), source), GlobalStrings.LinkToSourceExistsCaption);
+                                if (!multiple)
+                                    MessageBox.Show(String.Format(GlobalStrings.LinkToObjectExistsFormat, Fact.Type.Label.ToLower(), source), GlobalStrings.LinkToSourceExistsCaption);
                             }
                             else
                             {
