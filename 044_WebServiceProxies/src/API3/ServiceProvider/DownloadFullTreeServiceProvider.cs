@@ -37,7 +37,7 @@ namespace WebServiceProxies.API3.ServiceProvider
             // for the counts request.
             _treeID = GidHelper.GenerateTreeGID(treeID);
             HasErrors = false;
-            HasPartialErrors = true;
+            HasPartialErrors = false;
         }
 
         /// <summary>
@@ -677,7 +677,8 @@ namespace WebServiceProxies.API3.ServiceProvider
                         // The one-by-one fallback skips persons whose request returns a service
                         // error, so those persons get no note. HasErrors is set only when the
                         // fallback itself returns null.
-                        HasErrors = (apiPersonWithNoteResponse?.Container?.Persons == null);
+                        if (apiPersonWithNoteResponse?.Container?.Persons == null)
+                            HasErrors = true;
                     }
                     catch (System.Exception ex)
                     {
@@ -867,10 +868,13 @@ namespace WebServiceProxies.API3.ServiceProvider
                             break;
 
                         TimeSpan secondsWait = TimeSpan.Zero;
-                        // While the service is throttling, a worker stops instead of sending, and
-                        // any batches still queued stay there.
+                        // While the service is throttling, a worker waits out the reported time
+                        // instead of sending, and any batches still queued stay there.
                         if (API3ThrottleManager.Instance.IsInThrottle(ref secondsWait))
-                            break;
+                        {
+                            System.Threading.Thread.Sleep(secondsWait);
+                            continue;
+                        }
 
                         IList<MemberTreePersonGid> downList = null;
                         if (!processingQueue.TryDequeue(out downList))
@@ -911,6 +915,7 @@ namespace WebServiceProxies.API3.ServiceProvider
                 do
                 {
                     retry429 = false;
+                    haveQItems = true;
                     // This gives about one task per two queued batches, capped by the current
                     // limit. 7 batches give 7 / 2 + 1 = 4 tasks. 40 batches give 21, which is
                     // capped at 10, or lower after rate limiting.
@@ -1080,12 +1085,15 @@ namespace WebServiceProxies.API3.ServiceProvider
                     // A worker ends when the run is cancelled, or when the end of the list is
                     // known and no failed page is waiting for a retry.
                     if (_cancelHandled ||
-                        !haveItems && errorPageQueue.IsEmpty)
+                        !haveItems && errorPageQueue.IsEmpty && retryCount == 1)
                         break;
 
                     TimeSpan secondsWait = TimeSpan.Zero;
                     if (API3ThrottleManager.Instance.IsInThrottle(ref secondsWait))
-                        break;
+                    {
+                        System.Threading.Thread.Sleep(secondsWait);
+                        continue;
+                    }
 
                     // Pages that failed and were queued for retry are taken before new page
                     // numbers. While a retry is pending (retryCount 0), the worker keeps its
@@ -1143,14 +1151,13 @@ namespace WebServiceProxies.API3.ServiceProvider
                         if (exc.Response != null) { SyncLog.AddLogEntry(errId.ToString() + " " + exc.Response.ToJson()); }
 
                         apiResponse = exc.Response;
-                        // Each page gets one retry. retryCount goes from 1 to 0 and the page is
-                        // queued again. A second failure takes it to -1 and sets HasErrors. A
-                        // successful page restores the allowance to 1.
+                        // Each page gets one retry. retryCount goes from 1 to 0 and the same
+                        // worker asks for the page again. A second failure takes it to -1 and sets
+                        // HasErrors. A successful page restores the allowance to 1.
                         if (--retryCount >= 0)
                         {
                             SyncLog.AddLogEntry(errId.ToString() + " Retry ");
                             apiResponse = null;
-                            errorPageQueue.Enqueue(page);
                             continue;
                         }
 
@@ -1229,7 +1236,7 @@ namespace WebServiceProxies.API3.ServiceProvider
                         // request never carries more than _rowCount ids.
                         processingQueueConc.Enqueue(idsOnPage);
                     }
-                } while (haveItems || !errorPageQueue.IsEmpty);
+                } while (haveItems || !errorPageQueue.IsEmpty || retryCount == 0);
             };
             bool retry429 = false;
             do
@@ -1322,9 +1329,8 @@ namespace WebServiceProxies.API3.ServiceProvider
                     TimeSpan secondsWait = TimeSpan.Zero;
                     if (API3ThrottleManager.Instance.IsInThrottle(ref secondsWait))
                     {
-                        // Here the reported wait is slept through before the request is sent. In
-                        // the other stages a throttle only ends workers or triggers the
-                        // cancellation check.
+                        // Here the reported wait is slept through before the request is sent, as
+                        // the stage workers do. The stage loops also run the cancellation check.
                         System.Threading.Thread.Sleep(secondsWait);
                     }
 
@@ -1414,10 +1420,14 @@ namespace WebServiceProxies.API3.ServiceProvider
                     apiRequest.Rows = rowCount.ToString();
 
                     TimeSpan secondsWait = TimeSpan.Zero;
-                    // A worker stops while throttled, or once the end is known and no failed page
-                    // is waiting.
-                    if (API3ThrottleManager.Instance.IsInThrottle(ref secondsWait) ||
-                        !haveItems && errorPageQueue.IsEmpty)
+                    // A worker waits while throttled, and stops once the end is known and no
+                    // failed page is waiting.
+                    if (API3ThrottleManager.Instance.IsInThrottle(ref secondsWait))
+                    {
+                        System.Threading.Thread.Sleep(secondsWait);
+                        continue;
+                    }
+                    if (!haveItems && errorPageQueue.IsEmpty)
                         break;
 
                     if (retryCount == 1 && !errorPageQueue.TryDequeue(out page))
@@ -1822,7 +1832,6 @@ namespace WebServiceProxies.API3.ServiceProvider
                     mediaDict = new Dictionary<string, Media>();
                     downloadTree.MediaCollection[kv.Key] = mediaDict;
                 }
-                GetMediaResponse apiResponse = null;
                 if (kv.Value.ToList().Count > 0)
                 {
                     ConcurrentQueue<List<string>> kvItems = new ConcurrentQueue<List<string>>();
@@ -1847,7 +1856,10 @@ namespace WebServiceProxies.API3.ServiceProvider
                         {
                             TimeSpan secondsWait = TimeSpan.Zero;
                             if (API3ThrottleManager.Instance.IsInThrottle(ref secondsWait))
-                                break;
+                            {
+                                System.Threading.Thread.Sleep(secondsWait);
+                                continue;
+                            }
 
                             List<string> kvItem = null;
                             // A worker ends when no block is left.
@@ -1859,6 +1871,7 @@ namespace WebServiceProxies.API3.ServiceProvider
                             BaseServiceProvider<GetMediaRequest, GetMediaResponse> getMediaProvider = new BaseServiceProvider<GetMediaRequest, GetMediaResponse>(
                                 request,
                                 getMediaRequest, _responseObjectsPool);
+                            GetMediaResponse apiResponse = null;
 
                             try
                             {
@@ -2113,7 +2126,10 @@ namespace WebServiceProxies.API3.ServiceProvider
 
                     TimeSpan secondsWait = TimeSpan.Zero;
                     if (API3ThrottleManager.Instance.IsInThrottle(ref secondsWait))
-                        break;
+                    {
+                        System.Threading.Thread.Sleep(secondsWait);
+                        continue;
+                    }
 
                     List<Gid> gids = null;
                     if (!queueOfCitations.TryDequeue(out gids) || gids == null)
@@ -2190,7 +2206,8 @@ namespace WebServiceProxies.API3.ServiceProvider
                             HasPartialErrors = true;
                         }
 
-                        HasErrors = retry429_2;
+                        if (retry429_2)
+                            HasErrors = true;
                     }
                     catch (System.Exception ex)
                     {
@@ -2639,8 +2656,8 @@ namespace WebServiceProxies.API3.ServiceProvider
                                             c => c.Gid != null && _sourceNotesDictionary.ContainsKey(c.Gid)))
                         {
                             source.Note = _sourceNotesDictionary[source.Gid];
+                            _sourceNotesDictionary.Remove(source.Gid);
                         }
-                        _sourceNotesDictionary.Clear();
 
                         downloadTree.SourcesCollection.AddRange(apiResponse.Container.Sources);
                         OnSourcesDownload.Invoke(downloadTree.SourcesCollection.Count);
