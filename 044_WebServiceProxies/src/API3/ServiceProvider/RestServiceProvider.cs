@@ -133,7 +133,7 @@ namespace WebServiceProxies.API3.ServiceProvider
                         // A 401 or 429 from a different address than the one requested is treated
                         // as a redirect. The request is resent there, and the count is kept so
                         // earlier attempts still count.
-                        if (!string.IsNullOrEmpty(webResponse.ResponseUri?.AbsoluteUri) && !restRequest.EndPoint.Equals(webResponse.ResponseUri.AbsoluteUri))
+                        if (!string.IsNullOrEmpty(webResponse.ResponseUri?.AbsoluteUri) && !restRequest.EndPoint.Equals(webResponse.ResponseUri.AbsoluteUri) && attempts.Item1 < kMaxAttempts)
                         {
                             MakePauseBeforeNextSend();
 
