@@ -106,14 +106,17 @@ namespace WebServiceProxies.API3.ServiceProvider
                     // same tree fetch only once.
                     if ((treeId != CurrentTreeID || _apiResponse == null || !_apiResponse.IsResponseValid()) || forceGet)
                     {
+                        bool treeChanged = treeId != CurrentTreeID;
                         CurrentTreeID = treeId;
 
                         MemberTreeGid memberTreeGid = new MemberTreeGid(GidHelper.GenerateTreeGID(treeId).V);
                         var value = GetTreeInfoResponseDetail(treeId);
-                        // A failed fetch leaves the earlier reply in place, and its timestamp is
-                        // still renewed.
+                        // A failed fetch for the same tree leaves the earlier reply in place, and
+                        // its timestamp is still renewed.
                         if (value != null)
                             _apiResponse = value;
+                        else if (treeChanged)
+                            _apiResponse = null;
 
                         if (_apiResponse != null)
                             _apiResponse.ResponseDateTime = DateTime.UtcNow;
