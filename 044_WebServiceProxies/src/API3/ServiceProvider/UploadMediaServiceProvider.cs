@@ -160,7 +160,7 @@ namespace WebServiceProxies.API3.ServiceProvider
                             if (maxNumberOfTries > 0)
                             {
                                 // repeat upload of the same part after failure
-                                offset -= currentPartSize;
+                                offset -= PartSize;
                                 maxNumberOfTries--;
                             }
                             else
