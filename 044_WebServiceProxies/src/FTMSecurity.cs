@@ -183,7 +183,16 @@ namespace WebServiceProxies
                 {
                     if (_taskSecInitialize != null)  // wait for background initialize task to complete
                     {
-                        _taskSecInitialize.Wait();
+                        var task = _taskSecInitialize;
+                        System.Threading.Monitor.Exit(syncObj);
+                        try
+                        {
+                            task.Wait();
+                        }
+                        finally
+                        {
+                            System.Threading.Monitor.Enter(syncObj);
+                        }
                     }
                     Initialize(getLoginDialogFunc);
                 }
