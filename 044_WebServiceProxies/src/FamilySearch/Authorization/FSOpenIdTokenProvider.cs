@@ -168,7 +168,7 @@ namespace WebServiceProxies.FamilySearch.Authorization
 		}
 
 		/// <summary>
-		/// Copies name, email and the "aud" claim (as user_id) from the id token. If the JWT cannot
+		/// Copies name, email and the "sub" claim (as user_id) from the id token. If the JWT cannot
 		/// be read, the error is ignored and the fields keep their deserialized values.
 		/// </summary>
 		private void UpdateTokenFromJWT(FsToken token)
@@ -192,7 +192,7 @@ namespace WebServiceProxies.FamilySearch.Authorization
 					{
 						token.user_email = email.ToString();
 					}
-					if (jsonToken.Payload.TryGetValue("aud", out object audit))
+					if (jsonToken.Payload.TryGetValue("sub", out object audit))
 					{
 						token.user_id = audit.ToString();
 					}
