@@ -153,7 +153,10 @@ namespace WebServiceProxies.FamilySearch.Authorization
 			if (string.IsNullOrEmpty(refreshToken)) return string.Empty;
 			StringBuilder requestData = new StringBuilder();
 			requestData.Append(@"grant_type=refresh_token");
+			requestData.AppendFormat(@"&client_id={0}", HttpUtility.UrlEncode(ClientId));
 			requestData.AppendFormat(@"&refresh_token={0}", refreshToken);
+			if (!string.IsNullOrEmpty(scope))
+				requestData.AppendFormat(@"&scope={0}", HttpUtility.UrlEncode(scope));
 			return requestData.ToString();
 		}
 
