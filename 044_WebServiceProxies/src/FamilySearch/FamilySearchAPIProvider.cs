@@ -151,12 +151,14 @@ namespace WebServiceProxies.FamilySearch
             }
           }), cancellationToken, priority, str);
           // With resource caching on, the value comes from the store keyed by the original URI
-          // string, so it is the value kept for that URI rather than only this call's result.
-          return this.UseResourceCaching ? (T) this._deserializedObjects[str] : result;
+          // string when present, so it is the value kept for that URI rather than only this call's result.
+          object cached;
+          return this.UseResourceCaching && this._deserializedObjects.TryGetValue(str, out cached) ? (T) cached : result;
         }
         catch (AuthenticationException ex)
         {
           FamilySearchSecurity.RefreshAuthToken(FamilySearchSecurity.GetCredentials()?.UserName);
+          this._fsTaskFactory.ClearTaskCache(str);
         }
         catch (WebException ex)
         {
@@ -177,6 +179,7 @@ namespace WebServiceProxies.FamilySearch
         }
         catch (ResponseException ex)
         {
+          this._fsTaskFactory.ClearTaskCache(str);
           if (tries <= 0)
             throw;
         }
@@ -253,7 +256,7 @@ namespace WebServiceProxies.FamilySearch
           {
             // Any other status falls through to another attempt. After four attempts the method
             // returns false.
-            if (httpWebResponse != null && (httpWebResponse.StatusCode == HttpStatusCode.OK || httpWebResponse.StatusCode == HttpStatusCode.Accepted))
+            if (httpWebResponse != null && (httpWebResponse.StatusCode == HttpStatusCode.OK || httpWebResponse.StatusCode == HttpStatusCode.Accepted || httpWebResponse.StatusCode == HttpStatusCode.NoContent))
               return true;
           }
         }
@@ -289,7 +292,11 @@ namespace WebServiceProxies.FamilySearch
         // loops. CreateRequest reads the token again, so the next attempt carries the new one.
         HttpWebResponse response1 = (HttpWebResponse) ex.Response;
         if (response1 != null && response1.StatusCode == HttpStatusCode.Unauthorized)
-          throw new AuthenticationException(response1.StatusDescription, (Exception) ex);
+        {
+          AuthenticationException authException = new AuthenticationException(response1.StatusDescription, (Exception) ex);
+          response1.Close();
+          throw authException;
+        }
         if (response1 != null && response1.StatusCode == (HttpStatusCode) 429)
         {
           string s = ex.Response.Headers["Retry-After"];
@@ -298,6 +305,7 @@ namespace WebServiceProxies.FamilySearch
           {
             if (result > 60)
               result = 60;
+            response1.Close();
             Task.Delay(result * 1000).Wait();
           }
           else
@@ -305,6 +313,7 @@ namespace WebServiceProxies.FamilySearch
           // The resend uses a new request object from ReCreate rather than the one already sent.
           return this.SendRequest(request.ReCreate());
         }
+        response1?.Close();
       }
       // Any other WebException ends here, and callers treat null as failure: Head and Get throw a
       // ResponseException, Delete returns false and Post returns default.
@@ -323,7 +332,11 @@ namespace WebServiceProxies.FamilySearch
       {
         HttpWebResponse response = (HttpWebResponse) ex.Response;
         if (response != null && response.StatusCode == HttpStatusCode.Unauthorized)
-          throw new AuthenticationException(response.StatusDescription, (Exception) ex);
+        {
+          AuthenticationException authException = new AuthenticationException(response.StatusDescription, (Exception) ex);
+          response.Close();
+          throw authException;
+        }
         if (response != null && response.StatusCode == (HttpStatusCode) 429)
         {
           string s = ex.Response.Headers["Retry-After"];
@@ -332,12 +345,14 @@ namespace WebServiceProxies.FamilySearch
           {
             if (result > 60)
               result = 60;
+            response.Close();
             await Task.Delay(result * 1000, cancellationToken);
           }
           else
             throw;
           return await this.SendRequestAsync(request.ReCreate(), cancellationToken);
         }
+        response?.Close();
       }
       return (HttpWebResponse) null;
     }
