@@ -446,7 +446,8 @@ namespace WebServiceProxies.FamilySearch
         /// <returns></returns>
         public static bool CanLogin()
         {
-            // Does not call EnsureInit, so initialisation must have run or _credentials is null.
+            // Calls EnsureInit first, so _credentials is set before it is read.
+            EnsureInit();
             if (!_credentials.IsValid)
             {
                 return false;
