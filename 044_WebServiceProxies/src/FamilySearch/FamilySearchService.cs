@@ -116,10 +116,10 @@ namespace WebServiceProxies.FamilySearch
                     // Not found, gone and moved-permanently responses become a null result. Handle
                     // rethrows any other exception, so the returned task faults for those.
                     t.Exception?.Flatten().Handle(ex =>
-                        ex is WebException exception &&
-                        (((HttpWebResponse)exception.Response).StatusCode == HttpStatusCode.NotFound ||
-                         ((HttpWebResponse)exception.Response).StatusCode == HttpStatusCode.Gone ||
-                         ((HttpWebResponse)exception.Response).StatusCode == HttpStatusCode.MovedPermanently));
+                        ex is WebException exception && exception.Response is HttpWebResponse webResponse &&
+                        (webResponse.StatusCode == HttpStatusCode.NotFound ||
+                         webResponse.StatusCode == HttpStatusCode.Gone ||
+                         webResponse.StatusCode == HttpStatusCode.MovedPermanently));
                     return null;
                 }
 
@@ -160,7 +160,7 @@ namespace WebServiceProxies.FamilySearch
                                 progress.Report(new Tuple<int, string>(response.EntityState.ProgressPercentage, response.EntityState.Description));
                             try
                             {
-                                response = GetResource<ExportPersonResponse>(new Uri(response.Links.First(l => l.Rel == "self").Href), cancellationToken);
+                                response = GetResource<ExportPersonResponse>(new Uri(response.Links.First(l => l.Rel == "self").Href), cancellationToken) ?? response;
                             }
                             catch 
                             {
@@ -208,7 +208,7 @@ namespace WebServiceProxies.FamilySearch
                     // server-side cancellation, faults the task.
                     t.Exception.Flatten().Handle(ex =>
                         ex is WebException exception &&
-                        ((HttpWebResponse)exception.Response).StatusCode == HttpStatusCode.NotFound);
+                        (exception.Response as HttpWebResponse)?.StatusCode == HttpStatusCode.NotFound);
                     return null;
                 }
 
