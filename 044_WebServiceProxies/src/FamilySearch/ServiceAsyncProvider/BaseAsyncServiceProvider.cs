@@ -128,15 +128,21 @@ namespace WebServiceProxies.FamilySearch.ServiceAsyncProvider
                 }
                 else if ((HttpStatusCode)429 == webResponse.StatusCode)
                 {
-                    // Throttled responses are resent without counting against MaxAttempts. When
-                    // Retry-After parsed, the inner handler has already blocked the manager or,
-                    // for urgent calls, waited it out.
-                    webResponse.Close();
-                    return await SendRequestAsync(cancellationToken, isUrgent);
+                    // When Retry-After parsed, the inner handler has already blocked the manager
+                    // or, for urgent calls, waited it out, and the resend does not count against
+                    // MaxAttempts. A resend without such a wait is made only while attempts remain.
+                    var waited = (_throttlingManager != null || isUrgent) && int.TryParse(webResponse.Headers["Retry-After"], out var retryAfter) && retryAfter > 0;
+                    if (waited || _numberOfAttempts < MaxAttempts)
+                    {
+                        if (!waited)
+                            _numberOfAttempts++;
+                        webResponse.Close();
+                        return await SendRequestAsync(cancellationToken, isUrgent);
+                    }
                 }
 
-                // Reached for any other status, and for a 401 whose refresh or login failed or
-                // whose retry is used up.
+                // Reached for any other status, for a 429 whose retry is used up, and for a 401
+                // whose refresh or login failed or whose retry is used up.
                 var responseString = await RestResponse.GetResponseString(webResponse);
                 var result = new RestResponse(webResponse, responseString);
                 webResponse.Close();
