@@ -59,7 +59,13 @@ namespace WebServiceProxies.FamilySearch.ServiceAsyncProvider
                         Guid nextItemGuid = await GetNextStepItem(_disposingCancellationSource.Token);
                         // A waiter cancelled earlier is already removed, so its turn passes
                         // without a release.
-                        if(_waiters.TryGetValue(nextItemGuid, out TaskCompletionSource<bool> tcs))
+                        TaskCompletionSource<bool> tcs;
+                        bool found;
+                        lock(ThrottleLock)
+                        {
+                            found = _waiters.TryGetValue(nextItemGuid, out tcs);
+                        }
+                        if(found)
                         {
                             tcs.TrySetResult(true);
                         }
@@ -169,9 +175,10 @@ namespace WebServiceProxies.FamilySearch.ServiceAsyncProvider
         private async Task<Guid> GetNextStepItem(CancellationToken cancellationToken)
         {
             var millisecondsToWait = _nextStepAfter - DateTime.UtcNow;
-            if(millisecondsToWait.TotalMilliseconds > 0)
+            while(millisecondsToWait.TotalMilliseconds > 0)
             {
                 await Task.Delay(millisecondsToWait, cancellationToken);
+                millisecondsToWait = _nextStepAfter - DateTime.UtcNow;
             }
             CalculateNextStepTime();
             return Dequeue();
@@ -233,7 +240,12 @@ namespace WebServiceProxies.FamilySearch.ServiceAsyncProvider
         /// </summary>
         public void Dispose()
         {
-            foreach (var waiter in _waiters.Values)
+            List<TaskCompletionSource<bool>> waiters;
+            lock(ThrottleLock)
+            {
+                waiters = new List<TaskCompletionSource<bool>>(_waiters.Values);
+            }
+            foreach (var waiter in waiters)
             {
                 waiter.TrySetCanceled();
             }
