@@ -39,7 +39,7 @@ namespace WebServiceProxies.SolreRio.Request
 		private const int HattrayRestRequestTimeout = 180000;
 		private const string Application_Json_Type = "application/json";
 		private const string Application_Json_Type_Extended = "application/json; charset=utf-8";
-		private const string FmpHttpSearchUri = "http://";
+		private const string FmpHttpSearchUri = "https://";
 
 		#endregion
 	}
