@@ -569,7 +569,7 @@ namespace WebServiceProxies.SyncService
       {
         foreach (var tree in treesResponse.Container.Trees)
         {
-          if (tree.Name.IndexOf(GlobalStrings.UploadingTreePrefix) == 0)
+          if (tree.Name?.IndexOf(GlobalStrings.UploadingTreePrefix) == 0)
           {
             continue;
           }
@@ -599,7 +599,7 @@ namespace WebServiceProxies.SyncService
       {
         foreach (var tree in treesResponse.Container.Trees)
         {
-          if (tree.Name.IndexOf(GlobalStrings.UploadingTreePrefix) == 0)
+          if (tree.Name?.IndexOf(GlobalStrings.UploadingTreePrefix) == 0)
           {
             continue;
           }
@@ -655,7 +655,7 @@ namespace WebServiceProxies.SyncService
       ConcurrentQueue<Tree> treeQueue = new ConcurrentQueue<Tree>();
       foreach (var tree in treeList)
       {
-        if (tree.Name.IndexOf(GlobalStrings.UploadingTreePrefix) == 0)
+        if (tree.Name?.IndexOf(GlobalStrings.UploadingTreePrefix) == 0)
         {
           continue;
         }
