@@ -36,7 +36,7 @@ namespace WebServiceProxies.TransferService
 			Types.AuthorizationAPI3Type auth = new Types.AuthorizationAPI3Type();
 			auth.Endpoint = new FTM.Services.EndpointType();
 			auth.Endpoint.Location = Utils.Fenbera_API_URL + "/mediaupload/stream/namespaces/1093";
-			auth.Endpoint.Method = FTM.Services.EndpointTypeMethod.GET;
+			auth.Endpoint.Method = FTM.Services.EndpointTypeMethod.POST;
 			auth.API3 = "";
 			return auth;
 		}
