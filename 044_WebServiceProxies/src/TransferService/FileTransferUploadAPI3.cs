@@ -26,6 +26,8 @@ namespace WebServiceProxies.TransferService
 
 			// clear out last response for the batch of files
 			ImageAMTGuid = string.Empty;
+			_uploadComplete  = false;
+			_uploadSucceeded = false;
 	
 			// authorize upload
 			long lengthOfLocalFileBeingUploaded = new FileInfo(LocalFilePath).Length;
@@ -63,10 +65,7 @@ namespace WebServiceProxies.TransferService
 				{
 					svc.FinalizeUpload(_authz.FileID, MimeType, Path.GetFileName(LocalFilePath), dest, (bool succeed, Endpoint ep) =>
 					{
-						if (succeed)
-						{
-							_uploadSucceeded = true;
-						}
+						_uploadSucceeded = succeed;
 						_uploadComplete = true;
 					});
 				}
