@@ -279,7 +279,8 @@ namespace FTM.Data
 					var originalPlace = fact.Place;
 					var selectedPlace = places.Find(placeName);
 					fact.Place = selectedPlace;
-					places.Delete(originalPlace);
+					if (originalPlace.ID != selectedPlace.ID)
+						places.Delete(originalPlace);
 					return fact;
 				},
 				// ROW 12: Attach the matching place to this fact
