@@ -41,10 +41,10 @@ namespace FTM.Data.Commands.ColorCoding
         {
             get
             {
-                // DataObjectListChanged is first cleared from the base set and then kept only when
-                // global refresh is on. When it is off, only ActiveDataObjectChanged is masked
+                // DataObjectListChanged is added to the base set when global refresh is on and
+                // cleared from it otherwise. When it is off, only ActiveDataObjectChanged is masked
                 // out. Both properties read the base undo set.
-                return (base.EventsToFireAfterUnexecute & ~EventsToFire.DataObjectListChanged)
+                return (_raiseGlobalRefreshEvent ? base.EventsToFireAfterUnexecute | EventsToFire.DataObjectListChanged : base.EventsToFireAfterUnexecute & ~EventsToFire.DataObjectListChanged)
                     & (_raiseGlobalRefreshEvent ? EventsToFire.DataObjectListChanged | EventsToFire.ActiveDataObjectChanged : ~EventsToFire.ActiveDataObjectChanged);
             }
         }
@@ -54,7 +54,7 @@ namespace FTM.Data.Commands.ColorCoding
             get
             {
                 // Same mask as after execute, so execute and undo raise the same events.
-                return (base.EventsToFireAfterUnexecute & ~EventsToFire.DataObjectListChanged)
+                return (_raiseGlobalRefreshEvent ? base.EventsToFireAfterUnexecute | EventsToFire.DataObjectListChanged : base.EventsToFireAfterUnexecute & ~EventsToFire.DataObjectListChanged)
                     & (_raiseGlobalRefreshEvent ? EventsToFire.DataObjectListChanged | EventsToFire.ActiveDataObjectChanged : ~EventsToFire.ActiveDataObjectChanged);
             }
         }
