@@ -427,7 +427,7 @@ namespace FTM.Data
                             // again.
                             _loadingKinshipTask = null;
                         }
-                        else
+                        if (_kinship == null)
                         {
                             InitializeKinship();
                         }
