@@ -72,10 +72,15 @@ namespace FTM.Data
 					{
 					//We need to find a new current person.
 					PersonID newCurrent = FindNextOfKin(person, ds);
-					// If no next of kin is found, the current person is left unchanged.
+					// If no next of kin is found, the first other person sorted by name is picked, or none.
 					if (newCurrent.IsValid)
 						{
 						ds.CurrentPerson = newCurrent;
+						}
+					else
+						{
+						var first = dm.NextDB.DbPersonManager.GetFirstPerson((int) ds.CurrentPerson);
+						ds.CurrentPerson = (first != null ? (PersonID) first.ID : PersonID.None);
 						}
 					}
 				//Before removing the person, detach them from everyone
