@@ -181,12 +181,9 @@ namespace FTM.Data
                 var peoplePreparedFactsBox = new PeoplePreparedFactsBox(peopleFacts);
                 try
                 {
-                    // Any exception thrown by boxScope is swallowed, so the caller gets no error.
+                    // Any exception thrown by boxScope is passed on to the caller.
                     // The box is still cleared in the finally.
                     boxScope(peoplePreparedFactsBox);
-                }
-                catch (Exception)
-                {
                 }
                 finally
                 {
@@ -218,9 +215,6 @@ namespace FTM.Data
             try
             {
                 boxScope(boxController);
-            }
-            catch (Exception)
-            {
             }
             finally
             {
