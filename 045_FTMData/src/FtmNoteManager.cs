@@ -66,10 +66,10 @@ namespace FTM.Data
 		{
 			if (_managersProvider.CheckReadOnly()) return null;
 
-			// A missing NoteData gives category "0", but the call below still reads data fields
-			// and would throw on null.
+			// A missing NoteData gives category "0", and the note is initialized from default
+			// note data.
 			IDbNote dbNote = _noteManager.CreateNote(_container.Record, ((int)(data?.Type ?? 0)).ToString());
-			InitializeDbNoteWithNoteData(dbNote, data);
+			InitializeDbNoteWithNoteData(dbNote, data ?? new NoteData());
 			return Inflate((NoteID)dbNote.ID, dbNote);
 		}
 
