@@ -138,7 +138,7 @@ namespace FTM.Data
 
 		public override int GetHashCode()
 		{
-			var code = Record.ID ^ _encodedName.GetHashCode();
+			var code = Record.ID.GetHashCode();
 			return code;
 		}
 	}
