@@ -121,13 +121,13 @@ namespace FTM.Data
         /// </summary>
         internal void DB_FactSaved(object sender, DataEventArgs e)
         {
-            if (e.NewValues != null)
+            if (e.NewValues != null || e.OldValues != null)
             {
                 if (e.NewValues == null || (int)e.NewValues[1] != Record.ID)
                 {
                     _factCache.Remove(GetFactCacheKey(e.Data.ID));
                 }
-                else if ((int)e.OldValues[3] != (int)e.NewValues[3])
+                else if (e.OldValues != null && (int)e.OldValues[3] != (int)e.NewValues[3])
                 {
                     _factCache.Remove(GetFactCacheKey(e.Data.ID));
                 }
