@@ -206,7 +206,7 @@ namespace FTM.Data
 
                 citation = _repository.managersProvider.CitationManager.Get(id);
 
-                if (citation.Master != null && citation.Master.Repository != null)
+                if (citation != null && citation.Master != null && citation.Master.Repository != null)
                     return citation.Master.Repository.ID == _repository.ID ? citation : null;
 
                 return null;
