@@ -66,6 +66,11 @@ namespace FTM.Data
                 {
                     if (_media != null) _media.Dispose();
                 }
+
+                if (_webLinks != null)
+                {
+                    (_webLinks as IDisposable)?.Dispose();
+                }
             }
 
             base.Dispose(disposing);
