@@ -208,11 +208,13 @@ namespace TaldaTor.FTM.Import.FTW
 
         /// <summary>
         /// Builds the ancestor-numbered id by reversing the bit order of the simple id below its
-        /// leading 1 bit, with a new leading 1 kept at the top. The simple id must be nonzero: zero
-        /// never equals one, so the loop would not end.
+        /// leading 1 bit, with a new leading 1 kept at the top. A zero id gives zero, which names no
+        /// file.
         /// </summary>
         public FILEID FileIdSimpleToAhnentafel()
         {
+            if (Equals(new FILEID(0, 0)))
+                return new FILEID(0, 0);
             // The 0x8000 top bit is the marker that ends up just above the reversed bits once the
             // loop has shifted it down.
             FILEID fidAnc = new FILEID(0x8000, 0);

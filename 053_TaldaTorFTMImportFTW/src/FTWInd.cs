@@ -406,8 +406,8 @@ namespace TaldaTor.FTM.Import.FTW
             {
                 FACTREF partition = new FACTREF();
                 DBIndGetBuiltInFactRef(fc, partition);
-                if (partition.name.NameIsEmpty() && partition.factrefstorage.line == 0 &&
-                    partition.factrefstorage.date.DateIsEmpty() && partition.factrefstorage.srcref == 0)
+                if (!partition.name.NameIsEmpty() || partition.factrefstorage.line != 0 ||
+                    !partition.factrefstorage.date.DateIsEmpty() || partition.factrefstorage.srcref != 0)
                 {
                     num = 1;
                 }

@@ -28,9 +28,7 @@ namespace TaldaTor.FTM.Import.FTW
             // strings that follow are present at all.
             offset += db.DBChainRead(chn, bytebuf, offset, 6);
             
-             // This local shadows the nesbec field, so the field stays null after construction;
-             // only the local codes steer the reads below.
-             NESBeginEndCode nesbec = new NESBeginEndCode(bytebuf);
+             nesbec = new NESBeginEndCode(bytebuf);
 
                 if (nesbec.nameextbeginCode == NAMEEXT_BEGIN_CODE.NAMEEXT_BEGIN_CUSTOM)
                 {
