@@ -122,6 +122,8 @@ namespace FTM.Shared.Controls
                     // Also marks a space so that every later accepted character keeps the box
                     // ready.
                     _hasSpace = true;
+                    _fillBeginPos = text.LastIndexOf(' ') + 1;
+                    _fillBegin = text.Substring(_fillBeginPos);
                 }
 
                 // A space at index 0 does not count, because a word must come before it.
@@ -129,8 +131,8 @@ namespace FTM.Shared.Controls
                 {
                     _readyForFill = true;
                     _hasSpace = true;
-                    _fillBeginPos = Text.LastIndexOf(' ') + 1;
-                    _fillBegin = Text.Substring(_fillBeginPos);
+                    _fillBeginPos = text.LastIndexOf(' ') + 1;
+                    _fillBegin = text.Substring(_fillBeginPos);
                 }
             }
 
@@ -203,9 +205,10 @@ namespace FTM.Shared.Controls
                     {
                         // Text does not yet hold the pressed character, so it is appended. For
                         // example, "John S" plus 'm' gives "John Sm" and a fill start of 5.
-                        string text = Text + e.KeyChar.ToString();
+                        string text = Text;
                         if (SelectedText != null && SelectedText.Length > 0 && text.LastIndexOf(SelectedText) == text.Length - SelectedText.Length)
                             text = text.Substring(0, text.LastIndexOf(SelectedText));
+                        text += e.KeyChar.ToString();
 
                         _fillBeginPos = text.LastIndexOf(' ') + 1;
 
@@ -238,8 +241,9 @@ namespace FTM.Shared.Controls
             {
                 base.OnKeyUp(e);
                 // Keys that change text without an accepted character, such as Backspace,
-                // recompute readiness from the current text.
-                if (_readyForFill && !_charValid && e.KeyCode != Keys.Return)
+                // recompute readiness from the current text, as does every key in NumberOfLetters
+                // mode while the box is not yet ready.
+                if ((_readyForFill && !_charValid && e.KeyCode != Keys.Return) || (!_readyForFill && _fillMode == FastFillMode.NumberOfLetters))
                 {
                     RecalcReadyForFill();
                 }
