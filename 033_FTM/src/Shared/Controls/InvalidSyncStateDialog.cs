@@ -34,9 +34,7 @@ namespace FTM.Shared.Controls
             }
             else if (Settings.Default.SyncValidateState == SyncValidateState.Invalid || Settings.Default.SyncValidateState == SyncValidateState.Error )
             {
-                // syncService must not be null in the Invalid and Error states; it is dereferenced here
-                // without a check.
-                syncState = syncService.GetCurrentState();
+                syncState = syncService?.GetCurrentState();
                 showInvalidDialog = true;
 
                 string errorMessage = null;
