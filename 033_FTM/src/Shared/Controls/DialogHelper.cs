@@ -12,7 +12,7 @@ namespace FTM.Shared.Controls
             //If no owner has been specified, use the first open form in the application
             if (owner == IntPtr.Zero)
             {
-                var activeForm = Application.OpenForms[0];
+                var activeForm = Application.OpenForms.Count > 0 ? Application.OpenForms[0] : null;
                 owner = activeForm?.Handle ?? IntPtr.Zero;
             }
 
