@@ -93,7 +93,7 @@ namespace FTM.Shared
 				// are split out by hand at the last backslash and last dot.
 				textBoxFileName.Text = fileName.Substring(fileName.LastIndexOf('\\') + 1);
 				_directoryOnly = fileName.Substring(0, fileName.LastIndexOf('\\'));
-				_fileExtension = fileName.Substring(fileName.LastIndexOf('.'));
+				_fileExtension = fileName.LastIndexOf('.') < 0 ? string.Empty : fileName.Substring(fileName.LastIndexOf('.'));
 			}
 
 			_nameOnly = textBoxFileName.Text;
