@@ -290,6 +290,16 @@ namespace FTM.Tests
             Assert.Equal("Lee household", Open(false).Media.Get(id).Description);
         }
 
+        // The rename dialog that the copy steps open for a file already there: a file whose name
+        // has no extension gets a numbered name to offer, as one with an extension does.
+        [Fact]
+        public void RenameDialogOffersANumberedNameForAFileWithNoExtension()
+        {
+            string file = MediaFile("deed");
+            using (var dialog = new RenameFileDialog(file))
+                Assert.Equal("deed(1)", dialog.Controls.Find("textBoxFileName", true).Single().Text);
+        }
+
         // A new media item selected in the details panel's edit view, edited there; gives its id.
         private int EditInTheDetailsPanel(Action<Control> edit)
         {
