@@ -265,6 +265,9 @@ namespace FTM.UI.Common
             if (spelling != null)
             {
                 spelling.Dictionary = wordDictionary;
+                spelling.DeletedWord -= new Spelling.DeletedWordEventHandler(spelling_DeletedWord);
+                spelling.EndOfText -= new Spelling.EndOfTextEventHandler(spelling_EndOfText);
+                spelling.ReplacedWord -= new Spelling.ReplacedWordEventHandler(spelling_ReplacedWord);
                 spelling.DeletedWord += new Spelling.DeletedWordEventHandler(spelling_DeletedWord);
                 spelling.EndOfText += new Spelling.EndOfTextEventHandler(spelling_EndOfText);
                 spelling.ReplacedWord += new Spelling.ReplacedWordEventHandler(spelling_ReplacedWord);
