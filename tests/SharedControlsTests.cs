@@ -51,5 +51,34 @@ namespace FTM.Tests
                 Assert.Contains("just words", provider.Note);
             }
         }
+
+        // Pasted rich text whose colour table lists black before red, as word processors write
+        // it, stays red: the \cf written points at red in the colour table written.
+        [Fact]
+        public void PastedRichTextKeepsItsColourWhenBlackComesFirstInTheTable()
+        {
+            var converter = new FTM.UI.Common.RtfFtmRtfConverter();
+            Itenso.Rtf.Support.RtfInterpreterTool.Interpret(Itenso.Rtf.Support.RtfParserTool.Parse(
+                @"{\rtf1\ansi{\fonttbl{\f0 Arial;}}{\colortbl ;\red0\green0\blue0;\red255\green0\blue0;}\f0\cf2 Red\par}"), converter);
+
+            string rtf = converter.SimpleText;
+            Assert.Contains(@"{\colortbl ;\red255\green0\blue0;}", rtf);
+            Assert.Contains(@"\cf1 ", rtf);
+        }
+
+        // Paste from the note box's menu with nothing to paste on the clipboard leaves the
+        // selected words in the note.
+        [Fact]
+        public void PasteWithNothingOnTheClipboardKeepsTheSelectedText()
+        {
+            using (var box = new FTM.UI.Common.RichTextBoxEx { Text = "keep these words" })
+            {
+                System.Windows.Forms.Clipboard.Clear();
+                box.Select(5, 5);
+                box.ContextMenuStrip.Items.Find("pasteToolStripMenuItem", false)[0].PerformClick();
+
+                Assert.Equal("keep these words", box.Text);
+            }
+        }
     }
 }
