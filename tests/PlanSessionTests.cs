@@ -195,6 +195,62 @@ namespace FTM.Tests
                 Assert.Contains(zip.Cast<ICSharpCode.SharpZipLib.Zip.ZipEntry>(), e => e.Name.EndsWith("tree.ftm"));
         }
 
+        // P17 with the removable-media option chosen and its drive then gone (the list empty): OK
+        // asks for a valid folder and keeps the dialog open, and nothing is backed up.
+        [Fact]
+        public void BackupToARemovedDriveAsksForAFolderAndWritesNothing()
+        {
+            var dm = Open(true);
+            var settings = FTM.Shared.Settings.Default;
+            var oldFolder = settings.ProjectFolder;
+            settings.ProjectFolder = _dir;
+            FTM.Data.ProjectSettingsProvider.DataProvider = dm.NextDB;
+            Exception error = null;
+            System.Collections.Generic.List<string> dialogs = null;
+            try
+            {
+                ModalDialogs.OnUiThread(() =>
+                {
+                    var root = ShellRoot("BackupFtmDatabase");
+                    root.Services.Add<IDataService>(dm);
+                    root.Workspaces.Add(new Microsoft.Practices.SmartClient.Library.Workspaces.WindowWorkspace(), "ModalWindows");
+                    root.Services.AddNew<WorkItemActivationService, IWorkItemActivationService>();
+                    root.Activate();
+                    PlanModule(root);
+                    dialogs = Answering(() => root.Commands["BackupFtmDatabase"].Execute(), form =>
+                    {
+                        if (form.GetType().Name == "MessageBoxForm")
+                        {
+                            form.Close();
+                            return true;
+                        }
+                        var ok = form.Controls.Find("btnOK", true).OfType<Button>().SingleOrDefault();
+                        if (ok == null)
+                            return false;
+                        form.BeginInvoke(new Action(() =>
+                        {
+                            form.Controls.Find("rbtnRemovableMedia", true).OfType<RadioButton>().Single().Checked = true;
+                            var drives = form.Controls.Find("removableDriveList", true).OfType<ComboBox>().Single();
+                            drives.Items.Clear();
+                            drives.ResetText();
+                            try { ok.PerformClick(); }
+                            catch (Exception ex) { error = ex; }
+                            form.Close();
+                        }));
+                        return true;
+                    });
+                });
+            }
+            finally
+            {
+                settings.ProjectFolder = oldFolder;
+                FTM.Data.ProjectSettingsProvider.DataProvider = null;
+            }
+            Assert.Null(error);
+            Assert.Contains("MessageBoxForm", dialogs);
+            Assert.Empty(Directory.GetFiles(_dir, "*.ftmb"));
+        }
+
         // 011: a person-model export (JSON) imported as a new tree: the people with their names,
         // sex and birth, the couple and their child, and the source are in the tree.
         [Fact]
