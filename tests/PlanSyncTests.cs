@@ -187,5 +187,46 @@ namespace FTM.Tests
             Assert.Equal(Sex.Female, people["Ann"].Sex);
             Assert.Equal("John", people["Ann"].Father.Name.GivenName);
         }
+
+        // The upload progress dialog opened with no sync service, which it takes as a refused
+        // authorization: nothing is uploaded and the dialog closes itself as failed (Abort).
+        [Fact]
+        public void UploadProgressWithNoSyncServiceClosesItselfAsFailed()
+        {
+            var dm = Open(true);
+            var options = new SyncImportOptions { TreeName = "Lee family", FtmFullFilename = _file };
+            var result = DialogResult.None;
+            ProjectSettingsProvider.DataProvider = dm.NextDB;
+            try
+            {
+                ModalDialogs.OnUiThread(() =>
+                {
+                    // The dialog's view is WPF: under Mono its Load stops there, and its loop reports it.
+                    System.Threading.ThreadExceptionEventHandler atLoad = (s, e) => { };
+                    Application.ThreadException += atLoad;
+                    try
+                    {
+                        using (var dialog = new FTM.UI.PlanModule.BulkUploadProgressDialog(false, null))
+                        using (var stop = new Timer { Interval = 10000 })
+                        {
+                            dialog.InitBulkUpload(dm, null, options, null);
+                            // Ends a dialog that does not close by itself.
+                            stop.Tick += (s, e) => dialog.Close();
+                            stop.Start();
+                            result = dialog.ShowDialog();
+                        }
+                    }
+                    finally
+                    {
+                        Application.ThreadException -= atLoad;
+                    }
+                });
+            }
+            finally
+            {
+                ProjectSettingsProvider.DataProvider = null;
+            }
+            Assert.Equal(DialogResult.Abort, result);
+        }
     }
 }
