@@ -1885,7 +1885,8 @@ namespace WebServiceProxies.API3.ServiceProvider
                                 // The failure is tolerated only when the top-level code is SUCCESS
                                 // or NOT_FOUND and every listed error is NOT_FOUND. Anything else
                                 // sets HasErrors.
-                                HasErrors = apiResponse.ErrorCode != (int)ErrorCodes.Success && apiResponse.ErrorCode != (int)ErrorCodes.ObjectNotFound || apiResponse.Errors.Values.Any(er => er?.Code != (int)ErrorCodes.ObjectNotFound);
+                                if (apiResponse.ErrorCode != (int)ErrorCodes.Success && apiResponse.ErrorCode != (int)ErrorCodes.ObjectNotFound || apiResponse.Errors.Values.Any(er => er?.Code != (int)ErrorCodes.ObjectNotFound))
+                                    HasErrors = true;
                                 if (HasErrors)
                                 {
                                     Guid errId = Guid.NewGuid();
