@@ -96,15 +96,17 @@ namespace WebServiceProxies.FamilySearch.ServiceAsyncProvider
             }
         }
 
-        private void Enqueue(Guid guid)
+        private TaskCompletionSource<bool> Enqueue(Guid guid)
         {
             lock(ThrottleLock)
             {
                 // The waiter is added before the guid is queued, under the lock, so the loop finds
                 // it unless cancellation removed it.
-                _waiters.Add(guid, new TaskCompletionSource<bool>());
+                var waiter = new TaskCompletionSource<bool>();
+                _waiters.Add(guid, waiter);
                 _queue.Enqueue(guid);
                 _hasWorkWaiter?.TrySetResult(true);
+                return waiter;
             }
         }
 
@@ -135,15 +137,15 @@ namespace WebServiceProxies.FamilySearch.ServiceAsyncProvider
         public async Task Delay(CancellationToken cancellationToken)
         {
             var guid = Guid.NewGuid();
-            Enqueue(guid);
+            var waiter = Enqueue(guid);
             TraceDelayStart();
             try
             {
                 // Cancellation fails the awaited task, so Delay throws OperationCanceledException.
                 // The guid stays queued until the loop reaches it.
-                using(cancellationToken.Register(() => _waiters[guid].TrySetCanceled()))
+                using(cancellationToken.Register(() => waiter.TrySetCanceled()))
                 {
-                    await _waiters[guid].Task;
+                    await waiter.Task;
                 }
             }
             finally
