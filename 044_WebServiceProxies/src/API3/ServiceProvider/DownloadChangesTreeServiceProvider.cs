@@ -127,7 +127,7 @@ namespace WebServiceProxies.API3.ServiceProvider
             _treeIDLong = treeID;
             _treeID = GidHelper.GenerateTreeGID(treeID);
             HasErrors = false;
-            HasPartialErrors = true;
+            HasPartialErrors = false;
             _cutOffDate = cutOffDate ?? new DateTime(1970, 1, 1);
         }
 
@@ -677,7 +677,8 @@ namespace WebServiceProxies.API3.ServiceProvider
 
                     SyncLog.AddLogEntry($"{guid} Try oneByone...");
                     responseResultWithNoteInfo = downloadPersonsNoteInfoOneByOne(downList);
-                    HasErrors = responseResultWithNoteInfo?.Container?.Persons == null;
+                    if (responseResultWithNoteInfo?.Container?.Persons == null)
+                        HasErrors = true;
                 }
                 catch (Exception ex)
                 {
@@ -885,9 +886,10 @@ namespace WebServiceProxies.API3.ServiceProvider
                                 var tsDL = new TimeSpan();
                                 if (API3ThrottleManager.Instance.IsInThrottle(ref tsDL))
                                 {
-                                    // A worker that sees the throttle stops without an exception.
-                                    // Batches it did not take stay in the queue.
-                                    break;
+                                    // A worker that sees the throttle waits it out without an
+                                    // exception. Batches it did not take stay in the queue.
+                                    Thread.Sleep(tsDL);
+                                    continue;
                                 }
 
                                 IList<MemberTreePersonGid> downList = null;
@@ -956,6 +958,7 @@ namespace WebServiceProxies.API3.ServiceProvider
                         {
 
                             retry429 = false;
+                            haveQItems = true;
                             TimeSpan ts = new TimeSpan();
                             if (API3ThrottleManager.Instance.IsInThrottle(ref ts))
                             {
@@ -1102,14 +1105,15 @@ namespace WebServiceProxies.API3.ServiceProvider
                         break;
                     }
 
-                    if (!haveItems && errorPageQueue.IsEmpty)
+                    if (!haveItems && errorPageQueue.IsEmpty && maxCount == 1)
                     {
                         break;
                     }
                     var ts = new TimeSpan();
                     if (API3ThrottleManager.Instance.IsInThrottle(ref ts))
                     {
-                        break;
+                        Thread.Sleep(ts);
+                        continue;
                     }
 
 
@@ -1169,8 +1173,8 @@ namespace WebServiceProxies.API3.ServiceProvider
 
                         responceResult = error.Response;
 
-                        // Each page gets one retry. The first failure drops maxCount to 0, queues
-                        // the page and loops back. A second failure on the same page drops
+                        // Each page gets one retry. The first failure drops maxCount to 0 and
+                        // loops back to the same page. A second failure on the same page drops
                         // maxCount to -1 and ends the scan with HasErrors.
                         maxCount--;
                         if (maxCount >= 0)
@@ -1178,7 +1182,6 @@ namespace WebServiceProxies.API3.ServiceProvider
                             SyncLog.AddLogEntry($"{guid} Retry ");
 
                             responceResult = null;
-                            errorPageQueue.Enqueue(page);
                             continue;
                         }
                         HasErrors = true;
@@ -1272,7 +1275,7 @@ namespace WebServiceProxies.API3.ServiceProvider
                         PeopleChangesMaxCount = PeopleChangesMaxCount + downList.Count;
                         processingQueueConc.Enqueue(downList);
                     }
-                } while (!_cancelHandled && (haveItems || !errorPageQueue.IsEmpty));
+                } while (!_cancelHandled && (haveItems || !errorPageQueue.IsEmpty || maxCount == 0));
             };
 
             // currentPage, haveItems and errorPageQueue are declared outside this loop. After a
@@ -2451,7 +2454,8 @@ namespace WebServiceProxies.API3.ServiceProvider
                     var ts = new TimeSpan();
                     if (API3ThrottleManager.Instance.IsInThrottle(ref ts))
                     {
-                        break;
+                        Thread.Sleep(ts);
+                        continue;
                     }
 
                     List<Gid> processList = null;
@@ -2550,7 +2554,8 @@ namespace WebServiceProxies.API3.ServiceProvider
                         {
                             HasPartialErrors = true;
                         }
-                        HasErrors = critErr;
+                        if (critErr)
+                            HasErrors = true;
                     }
                     catch (Exception ex)
                     {
@@ -3148,8 +3153,8 @@ namespace WebServiceProxies.API3.ServiceProvider
                             foreach (var source in responceResult.Container.Sources.Where(c => c.Gid != null && _sourceNotesDictionary.ContainsKey(c.Gid)))
                             {
                                 source.Note = _sourceNotesDictionary[source.Gid];
+                                _sourceNotesDictionary.Remove(source.Gid);
                             }
-                            _sourceNotesDictionary.Clear();
                             downloadTree.SourcesCollection.AddRange(responceResult.Container.Sources);
                             OnSourcesDownload(downloadTree.SourcesCollection.Count);
                             foreach (var s in responceResult.Container.Sources)
