@@ -354,6 +354,31 @@ namespace FTM.Tests
             }
         }
 
+        // Issue 95: a tree with more than 50 sources, whose full records are fetched in chunks of
+        // 50, comes down with the listed note of every source, not only of those in the first chunk.
+        [Fact]
+        public void SourcesPastTheFirstChunkKeepTheirNotes()
+        {
+            var sources = Enumerable.Range(1, 51).Select(i => new CitationSource(new Gid(i + ":9001:4204")) { Title = "Source " + i, Note = "Note " + i }).ToList();
+            var replies = new Dictionary<string, object>
+            {
+                ["/btas/io/ListTreeSources"] = (Func<string, object>)(asked => asked.Contains("\"Page\":\"1\"") ? new ContainerResponse(new Container(Sources: sources)) : null),
+                ["/btas/person/getcitationsources"] = (Func<string, object>)(asked => new ContainerResponse(new Container(Sources:
+                    sources.Where(s => asked.Contains("\"" + s.Gid.V + "\"")).Select(s => new CitationSource(s.Gid) { Title = s.Title }).ToList())))
+            };
+            Serving(UploadTests.FreeLocalUrl(), new List<Person> { OnlinePerson("1", "Bob", Gender.GEnum.Male) }, replies, asked =>
+            {
+                var provider = new DownloadFullTreeServiceProvider(4204);
+                provider.InitializeResponseObjectsPool();
+                var download = provider.SendRequest(() => false);
+                provider.ReleaseResponseObjectsPool();
+                Assert.False(provider.HasErrors, string.Join(" ", asked));
+
+                Assert.Equal(51, download.SourcesCollection.Count);
+                Assert.All(download.SourcesCollection, s => Assert.Equal(s.Title.Replace("Source", "Note"), s.Note));
+            });
+        }
+
         // Downloads the tree as the bulk download dialog's download step does and imports it as the
         // dialog does, unlinked unless asked.
         private void DownloadAndImport(string url, List<Person> people, Dictionary<string, object> replies, LinkedUnlinkedAction link = LinkedUnlinkedAction.Unlinked)

@@ -226,6 +226,46 @@ namespace FTM.Tests
             }
         }
     
+        // Issue 95: the FamilySearch tree API confirms a deletion with 204 No Content; the reader
+        // takes that as done and sends the delete once.
+        [Fact]
+        public void FamilySearchDeleteConfirmedWithNoContentIsDone()
+        {
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var asked = new List<string>();
+            var server = new System.Net.HttpListener();
+            server.Prefixes.Add($"http://127.0.0.1:{port}/");
+            server.Start();
+            System.Threading.Tasks.Task.Run(() =>
+            {
+                while (server.IsListening)
+                {
+                    System.Net.HttpListenerContext context;
+                    try { context = server.GetContext(); } catch (System.Exception) { return; }
+                    lock (asked) asked.Add(context.Request.HttpMethod + " " + context.Request.Url.AbsolutePath);
+                    context.Response.StatusCode = 204;
+                    context.Response.Close();
+                }
+            });
+            FamilySearchSecurity.SetCredentials(new SecurityContext(null,
+                new WebServiceProxies.FamilySearch.Authorization.FsToken { access_token = "token-1", token_type = "Bearer" }));
+            try
+            {
+                var reader = new FamilySearchAPIProvider(ct => System.Threading.Tasks.Task.FromResult("token-1"));
+
+                Assert.True(reader.DeleteResource(new System.Uri($"http://127.0.0.1:{port}/platform/tree/persons/KWQ7-ABC")));
+                lock (asked) Assert.Equal(new[] { "DELETE /platform/tree/persons/KWQ7-ABC" }, asked);
+            }
+            finally
+            {
+                FamilySearchSecurity.SetCredentials((SecurityContext)null);
+                server.Close();
+            }
+        }
+
         // Hints (P94 web search's hint side): the hint client first asks for the persons' hint
         // counts and fetches the hints only once a person's hints are no longer in process.
         [Fact]

@@ -101,5 +101,55 @@ namespace FTM.Tests
                 server.Close();
             }
         }
+
+        // Issue 95: the paged tree list goes on past a tree that the service lists without a name,
+        // and the trees after it are listed too.
+        [Fact]
+        public void PagedTreeListGoesOnPastATreeWithoutAName()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            var server = new HttpListener();
+            server.Prefixes.Add($"http://127.0.0.1:{port}/");
+            server.Start();
+            Task.Run(() =>
+            {
+                while (server.IsListening)
+                {
+                    HttpListenerContext context;
+                    try { context = server.GetContext(); } catch (Exception) { return; }
+                    var reply = System.Text.Encoding.UTF8.GetBytes(context.Request.Url.AbsolutePath == "/btas/person/listtrees"
+                        ? "{\"Container\":{\"Trees\":[{\"Gid\":{\"V\":\"1:1030:4269\"}},{\"Gid\":{\"V\":\"1:1030:4270\"},\"Name\":\"Lee\"}]}}" : "{}");
+                    context.Response.ContentType = "application/json";
+                    context.Response.OutputStream.Write(reply, 0, reply.Length);
+                    context.Response.Close();
+                }
+            });
+            string oldUrl = global::Sync.BRATAVO.ATM3Settings.Fenbera_API_URL;
+            WebServiceProxies.SyncService.API3ThrottleManager.SetWorkItem(new Microsoft.Practices.CompositeUI.WorkItem());
+            try
+            {
+                global::Sync.BRATAVO.ATM3Settings.Fenbera_API_URL = $"http://127.0.0.1:{port}";
+                var token = new API3Token { access_token = "token", token_type = "Bearer", expires_in = "3600", refresh_expires_in = "90000" };
+                WebServiceProxies.FTMSecurity.SetCredentials(new WebServiceProxies.FTMSecurityContext(
+                    new System.IdentityModel.Tokens.UserNameSecurityToken("member", "secret"), token));
+                var proxy = new WebServiceProxies.SyncService.SyncServiceAPI3Proxy();
+                proxy.StartGetCommonTreeInfoForTreeList(10);
+
+                var trees = proxy.GetCommonTreeInfoForTreeList();
+
+                Assert.Equal(new long[] { 4269, 4270 }, trees.ConvertAll(t => t.TreeId));
+                Assert.Equal(new[] { null, "Lee" }, trees.ConvertAll(t => t.Name));
+            }
+            finally
+            {
+                global::Sync.BRATAVO.ATM3Settings.Fenbera_API_URL = oldUrl;
+                WebServiceProxies.FTMSecurity.SetCredentials(WebServiceProxies.FTMSecurity.DefaultCredentials);
+                WebServiceProxies.SyncService.API3ThrottleManager.SetWorkItem(null);
+                server.Close();
+            }
+        }
     }
 }
