@@ -39,7 +39,7 @@ namespace FTM.UI.Extra.Sync.JALTALOR
                 // assigned.
                 var helper = new WindowInteropHelper(view);
                 helper.EnsureHandle();
-                helper.Owner = System.Windows.Forms.Application.OpenForms[0]?.Handle ?? System.IntPtr.Zero;
+                helper.Owner = System.Windows.Forms.Application.OpenForms.Count > 0 ? System.Windows.Forms.Application.OpenForms[0].Handle : System.IntPtr.Zero;
 
                 view.ShowDialog();
             }
