@@ -224,6 +224,32 @@ namespace FTM.Tests
             });
         }
 
+        // Deleting a source's link to a person himself, while the sources view lists that
+        // source's links, keeps the rows of its links to his facts.
+        [Fact]
+        public void DeletingAPersonsOwnLinkKeepsTheSourcesFactRowsListed()
+        {
+            OnUiThread(() =>
+            {
+                Load();
+                var tom = (IPerson)_root.State["SelectedPerson"];
+                var master = _dm.MasterSources.Create(new MasterSourceData { Title = "Parish register" });
+                var citation = _dm.Citations.Create(new CitationData { MasterSourceID = master.ID, Location = "p. 4" });
+                ((ICitationContainer)_birth).Citations.Attach(citation);
+                var sources = _root.WorkItems.AddNew<WorkItem>();
+                var view = sources.Items.AddNew<FTM.UI.SourceModule.SourcesPeoplePlaceView>();
+                Assert.NotEqual(IntPtr.Zero, view.Handle);
+                var presenter = sources.Items.FindByType<FTM.UI.SourceModule.SourcesPeoplePlaceViewPresenter>().Single();
+                presenter.OnSourceSelected(this, new FTM.Shared.EventArgs<ICitation>(citation));
+                for (int i = 0; i < 200 && !presenter.Evidences.Any(); i++)
+                    System.Threading.Thread.Sleep(50);
+
+                presenter.HandleSourceLinkDeleted(this, new FTM.Shared.EventArgs<Tuple<ICitationContainer, ICitation>>(Tuple.Create((ICitationContainer)tom, citation)));
+
+                Assert.Equal(_birth.ID, presenter.Evidences.Single().Item2.ID);
+            });
+        }
+
         // A new source needs a title: with no template field filled in, OK says so and the dialog
         // stays open; nothing is added.
         [Fact]
