@@ -241,5 +241,19 @@ namespace FTM.Tests
             commands.Redo();
             Assert.Equal("Find census 1901", text());
         }
+
+        // #95: deleting the only person, who is also the home person, leaves no current person pointing at him.
+        [Fact]
+        public void DeletingTheOnlyPersonLeavesNoCurrentPerson()
+        {
+            var dm = Open(true);
+            var ann = AddPerson(dm, "Ann /Lee/");
+            dm.HomePerson = ann.ID;
+            dm.CurrentPerson = ann.ID;
+
+            dm.DeletePerson(ann);
+
+            Assert.Equal(PersonID.None, dm.CurrentPerson);
+        }
     }
 }

@@ -139,5 +139,19 @@ namespace FTM.Tests
             Assert.Equal((int)bradford.ID, row.BirthPlaceID);
             Assert.Equal(new PlaceName("Bradford").EncodePlaceName(), row.BirthPlace);
         }
+
+        // #95: a fact's place edited to the name it already has, the fact being its only one, stays in the tree.
+        [Fact]
+        public void FactPlaceEditedToItsOwnNameKeepsThePlace()
+        {
+            var dm = Open(true);
+            var leeds = dm.Places.Create(new PlaceName("Leeds"));
+            var birth = Born(dm.People.Create(new PersonData { Name = new PersonName("Ann /Lee/"), Sex = Sex.Female }), leeds);
+
+            BusinessRules.Facts.EditFactPlace(birth, new PlaceName("Leeds"), dm.Places, false);
+
+            Assert.Equal(leeds.ID, dm.Facts.Get(birth.ID).Place.ID);
+            Assert.NotNull(dm.Places.Get(leeds.ID));
+        }
     }
 }
