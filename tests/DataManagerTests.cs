@@ -180,6 +180,19 @@ namespace FTM.Tests
             Assert.Same(a, utils.CheckForMatchingFsId(a, same, treeA, treeB));
             Assert.Null(utils.CheckForMatchingFsId(a, other, treeA, treeB));
         }
+
+        [Fact]
+        public void EventMergedIntoOneWithoutAPlaceKeepsItsNormalizedPlace()
+        {
+            var dst = new Fenbera.PersonModel.Event { Type = Fenbera.PersonModel.EventType.Birth, Date = "3 Mar 1901" };
+            var src = new Fenbera.PersonModel.Event { Type = Fenbera.PersonModel.EventType.Birth, Place = "Boston" };
+            Fenbera.PersonModel.AttributeExtensions.Set(src.NormalizedPlace, city: "Boston");
+
+            var merged = FTM.Data.PersonModel.MergeExtensions.Merge(dst, src, new FTM.Data.PersonModel.MergeOptions { Master = FTM.Data.PersonModel.MergeEntity.Destination, PropertyMask = FTM.Data.PersonModel.EntityProperties.EventMask });
+
+            Assert.Equal("3 Mar 1901", merged.Date);
+            Assert.Equal("Boston", Fenbera.PersonModel.AttributeExtensions.City(merged.NormalizedPlace));
+        }
     }
 
     /// <summary>

@@ -78,6 +78,17 @@ namespace FTM.Tests
             Assert.Equal(Ftw038.OLEOBJECTTYPE.OLE_NONE, db.DBGetOleObjectType(""));
         }
 
+        [Fact]
+        public void FtwReader038_NamesAFileIdWithoutChangingIt()
+        {
+            // simple id 6 (binary 110) is ancestor id 0xA000_00000000; an empty slot's id 0 names no file
+            var fid = new Ftw038.FILEID(0, 6);
+
+            Assert.Equal("FA00000000000.FIN", fid.FileIdName());
+            Assert.True(fid.Equals(new Ftw038.FILEID(0, 6)));
+            Assert.Equal("F000000000000.FIN", new Ftw038.FILEID(0, 0).FileIdName());
+        }
+
         static string TempDir()
         {
             string dir = Path.Combine(Path.GetTempPath(), "ImportHelperTest_" + Guid.NewGuid().ToString("N"));
