@@ -139,7 +139,8 @@ namespace FTM.Shared
                     // 524288.
                     if (bytesRead != chunk.Length)
                     {
-                        ChunkSize = bytesRead;
+                        if (bytesRead > 0)
+                            ChunkSize = bytesRead;
                         Byte[] tmpChunk = new Byte[bytesRead];
                         Array.Copy(chunk, tmpChunk, bytesRead);
                         chunk = tmpChunk;
@@ -155,10 +156,16 @@ namespace FTM.Shared
                         // query string.
                         WebRequest request = WebRequest.Create(_authz.Location.Location + "&offset=" + _offset.ToString());
                         request.Method = "POST";
-                        Stream requestStream = request.GetRequestStream();
-                        requestStream.Write(chunk, 0, chunk.Length);
-                        requestStream.Close();
-                        string strResponse = new StreamReader(request.GetResponse().GetResponseStream()).ReadToEnd();
+                        using (Stream requestStream = request.GetRequestStream())
+                        {
+                            requestStream.Write(chunk, 0, chunk.Length);
+                        }
+                        string strResponse;
+                        using (WebResponse webResponse = request.GetResponse())
+                        using (StreamReader reader = new StreamReader(webResponse.GetResponseStream()))
+                        {
+                            strResponse = reader.ReadToEnd();
+                        }
 
                         UploadResponse response = new UploadResponse(strResponse);
                         int recvChecksum = response.checksum;
