@@ -72,6 +72,12 @@ namespace FTM.Tests
                 FileUtils.FtmTreeDataFilePath = old;
             }
         }
+
+        [Fact]
+        public void ShortenedPathOfABareFileNameIsTheNameOnce()
+        {
+            Assert.Equal("report.txt", FileUtils.GetShortenedPath("report.txt", 20));
+        }
     }
 
     /// <summary>
@@ -115,6 +121,30 @@ namespace FTM.Tests
             manager.Execute(new AddCommand(total, 10));
             Assert.Equal(12, total[0]);
             Assert.False(manager.CanRedo);
+        }
+
+        private class CancelledUndoCommand : FTM.Shared.Commands.FTMCommand
+        {
+            protected override void DoExecute() { }
+
+            protected override void DoUnexecute() => throw new OperationCanceledException();
+        }
+
+        [Fact]
+        public void UndoToABookmarkStopsAtACommandWhoseUndoIsCancelled()
+        {
+            FtmTransactionScope.SetTransactionInitiationAction((boundary, checkKeys, tableId) => null);
+            var manager = new FTM.Shared.Commands.CommandManager();
+            var total = new int[1];
+            var bookmark = manager.GetBookmark();
+            manager.Execute(new AddCommand(total, 2));
+            manager.Execute(new CancelledUndoCommand());
+
+            var undo = System.Threading.Tasks.Task.Run(() => manager.Undo(bookmark));
+            Assert.True(undo.Wait(TimeSpan.FromSeconds(10)));
+            // The cancelled command stays, so nothing under it is undone.
+            Assert.Equal(2, total[0]);
+            Assert.True(manager.CanUndo);
         }
     }
 
