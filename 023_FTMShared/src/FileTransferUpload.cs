@@ -30,6 +30,9 @@ namespace FTM.Shared
             if (svc == null)
                 return false;
 
+            _uploadComplete = false;
+            _uploadSucceeded = false;
+
             // send a request to get authorization
             long numBytes = new FileInfo(LocalFilePath).Length;
             // On success the callback runs the whole chunked upload. On failure it marks the
@@ -72,8 +75,7 @@ namespace FTM.Shared
                     case Destination.INSTRUMENTATION:
                         svc.FinalizeUpload(_authz.FileID, MimeType, Path.GetFileName(LocalFilePath), dest, (bool succeed, FTM.Services.Endpoint ep) =>
                         {
-                            if (succeed)
-                                _uploadSucceeded = true;
+                            _uploadSucceeded = succeed;
                             _uploadComplete = true;
                         });
                         break;
