@@ -147,17 +147,15 @@ namespace FTM.Tests
             }
         }
 
-        // P17 from the shell's Back Up command: the Plan module's handler runs the backup dialog
-        // under the active work item; the backup file holds the tree file.
-        [Fact]
-        public void BackupCommandWritesTheBackupOfTheOpenTree()
+        // Runs the shell's Back Up command (the Plan module's handler, under the active work item)
+        // with this test's folder as the project folder, answering its dialogs; returns their names.
+        private System.Collections.Generic.List<string> BackUp(DataManager dm, Func<Form, bool> answer)
         {
-            var dm = Open(true);
-            dm.People.Create(new PersonData { Name = new PersonName("Ann /Lee/"), Sex = Sex.Female });
             var settings = FTM.Shared.Settings.Default;
             var oldFolder = settings.ProjectFolder;
             settings.ProjectFolder = _dir;
             FTM.Data.ProjectSettingsProvider.DataProvider = dm.NextDB;
+            System.Collections.Generic.List<string> dialogs = null;
             try
             {
                 ModalDialogs.OnUiThread(() =>
@@ -169,20 +167,7 @@ namespace FTM.Tests
                     root.Services.AddNew<WorkItemActivationService, IWorkItemActivationService>();
                     root.Activate();
                     PlanModule(root);
-                    Answering(() => root.Commands["BackupFtmDatabase"].Execute(), form =>
-                    {
-                        if (form.GetType().Name == "MessageBoxForm")
-                        {
-                            form.Close();
-                            return true;
-                        }
-                        // The backup runs in the OK button's click, outside the timer's tick, so that
-                        // the message it ends with is answered too.
-                        var ok = form.Controls.Find("btnOK", true).OfType<Button>().SingleOrDefault();
-                        if (ok != null)
-                            form.BeginInvoke(new Action(ok.PerformClick));
-                        return ok != null;
-                    });
+                    dialogs = Answering(() => root.Commands["BackupFtmDatabase"].Execute(), answer);
                 });
             }
             finally
@@ -190,6 +175,29 @@ namespace FTM.Tests
                 settings.ProjectFolder = oldFolder;
                 FTM.Data.ProjectSettingsProvider.DataProvider = null;
             }
+            return dialogs;
+        }
+
+        // P17 from the shell's Back Up command: the backup file holds the tree file.
+        [Fact]
+        public void BackupCommandWritesTheBackupOfTheOpenTree()
+        {
+            var dm = Open(true);
+            dm.People.Create(new PersonData { Name = new PersonName("Ann /Lee/"), Sex = Sex.Female });
+            BackUp(dm, form =>
+            {
+                if (form.GetType().Name == "MessageBoxForm")
+                {
+                    form.Close();
+                    return true;
+                }
+                // The backup runs in the OK button's click, outside the timer's tick, so that
+                // the message it ends with is answered too.
+                var ok = form.Controls.Find("btnOK", true).OfType<Button>().SingleOrDefault();
+                if (ok != null)
+                    form.BeginInvoke(new Action(ok.PerformClick));
+                return ok != null;
+            });
             var file = Directory.GetFiles(_dir, "*.ftmb").Single();
             using (var zip = new ICSharpCode.SharpZipLib.Zip.ZipFile(file))
                 Assert.Contains(zip.Cast<ICSharpCode.SharpZipLib.Zip.ZipEntry>(), e => e.Name.EndsWith("tree.ftm"));
@@ -200,52 +208,29 @@ namespace FTM.Tests
         [Fact]
         public void BackupToARemovedDriveAsksForAFolderAndWritesNothing()
         {
-            var dm = Open(true);
-            var settings = FTM.Shared.Settings.Default;
-            var oldFolder = settings.ProjectFolder;
-            settings.ProjectFolder = _dir;
-            FTM.Data.ProjectSettingsProvider.DataProvider = dm.NextDB;
             Exception error = null;
-            System.Collections.Generic.List<string> dialogs = null;
-            try
+            var dialogs = BackUp(Open(true), form =>
             {
-                ModalDialogs.OnUiThread(() =>
+                if (form.GetType().Name == "MessageBoxForm")
                 {
-                    var root = ShellRoot("BackupFtmDatabase");
-                    root.Services.Add<IDataService>(dm);
-                    root.Workspaces.Add(new Microsoft.Practices.SmartClient.Library.Workspaces.WindowWorkspace(), "ModalWindows");
-                    root.Services.AddNew<WorkItemActivationService, IWorkItemActivationService>();
-                    root.Activate();
-                    PlanModule(root);
-                    dialogs = Answering(() => root.Commands["BackupFtmDatabase"].Execute(), form =>
-                    {
-                        if (form.GetType().Name == "MessageBoxForm")
-                        {
-                            form.Close();
-                            return true;
-                        }
-                        var ok = form.Controls.Find("btnOK", true).OfType<Button>().SingleOrDefault();
-                        if (ok == null)
-                            return false;
-                        form.BeginInvoke(new Action(() =>
-                        {
-                            form.Controls.Find("rbtnRemovableMedia", true).OfType<RadioButton>().Single().Checked = true;
-                            var drives = form.Controls.Find("removableDriveList", true).OfType<ComboBox>().Single();
-                            drives.Items.Clear();
-                            drives.ResetText();
-                            try { ok.PerformClick(); }
-                            catch (Exception ex) { error = ex; }
-                            form.Close();
-                        }));
-                        return true;
-                    });
-                });
-            }
-            finally
-            {
-                settings.ProjectFolder = oldFolder;
-                FTM.Data.ProjectSettingsProvider.DataProvider = null;
-            }
+                    form.Close();
+                    return true;
+                }
+                var ok = form.Controls.Find("btnOK", true).OfType<Button>().SingleOrDefault();
+                if (ok == null)
+                    return false;
+                form.BeginInvoke(new Action(() =>
+                {
+                    form.Controls.Find("rbtnRemovableMedia", true).OfType<RadioButton>().Single().Checked = true;
+                    var drives = form.Controls.Find("removableDriveList", true).OfType<ComboBox>().Single();
+                    drives.Items.Clear();
+                    drives.ResetText();
+                    try { ok.PerformClick(); }
+                    catch (Exception ex) { error = ex; }
+                    form.Close();
+                }));
+                return true;
+            });
             Assert.Null(error);
             Assert.Contains("MessageBoxForm", dialogs);
             Assert.Empty(Directory.GetFiles(_dir, "*.ftmb"));
