@@ -30,6 +30,9 @@ namespace FTM.Shared
             if (svc == null)
                 return false;
 
+            _uploadComplete = false;
+            _uploadSucceeded = false;
+
             // send a request to get authorization
             long numBytes = new FileInfo(LocalFilePath).Length;
             // On success the callback runs the whole chunked upload. On failure it marks the
@@ -72,8 +75,7 @@ namespace FTM.Shared
                     case Destination.INSTRUMENTATION:
                         svc.FinalizeUpload(_authz.FileID, MimeType, Path.GetFileName(LocalFilePath), dest, (bool succeed, FTM.Services.Endpoint ep) =>
                         {
-                            if (succeed)
-                                _uploadSucceeded = true;
+                            _uploadSucceeded = succeed;
                             _uploadComplete = true;
                         });
                         break;
@@ -139,7 +141,8 @@ namespace FTM.Shared
                     // 524288.
                     if (bytesRead != chunk.Length)
                     {
-                        ChunkSize = bytesRead;
+                        if (bytesRead > 0)
+                            ChunkSize = bytesRead;
                         Byte[] tmpChunk = new Byte[bytesRead];
                         Array.Copy(chunk, tmpChunk, bytesRead);
                         chunk = tmpChunk;
@@ -155,10 +158,16 @@ namespace FTM.Shared
                         // query string.
                         WebRequest request = WebRequest.Create(_authz.Location.Location + "&offset=" + _offset.ToString());
                         request.Method = "POST";
-                        Stream requestStream = request.GetRequestStream();
-                        requestStream.Write(chunk, 0, chunk.Length);
-                        requestStream.Close();
-                        string strResponse = new StreamReader(request.GetResponse().GetResponseStream()).ReadToEnd();
+                        using (Stream requestStream = request.GetRequestStream())
+                        {
+                            requestStream.Write(chunk, 0, chunk.Length);
+                        }
+                        string strResponse;
+                        using (WebResponse webResponse = request.GetResponse())
+                        using (StreamReader reader = new StreamReader(webResponse.GetResponseStream()))
+                        {
+                            strResponse = reader.ReadToEnd();
+                        }
 
                         UploadResponse response = new UploadResponse(strResponse);
                         int recvChecksum = response.checksum;

@@ -22,6 +22,7 @@ namespace FTM.Shared.Controls
         private bool _suggestionDisplayed;
         
         FastFillInfo  _info;
+        bool _fillOffered;
 
         public event EventHandler<EventArgs<FastFillInfo>> ReadyForFastFill;
 
@@ -58,7 +59,7 @@ namespace FTM.Shared.Controls
             if (e.KeyCode == Keys.Return) {
                 // Return with the caret inside the text and a pending fill counts as accepting a
                 // suggestion. OnKeyDown then moves the caret to the end.
-                if (SelectionStart > 0 && SelectionStart < Text.Length && _info != null) {
+                if (SelectionStart > 0 && SelectionStart < Text.Length && _fillOffered) {
                     _suggestionDisplayed = true;
                 }
                 else {
@@ -121,6 +122,8 @@ namespace FTM.Shared.Controls
                     // Also marks a space so that every later accepted character keeps the box
                     // ready.
                     _hasSpace = true;
+                    _fillBeginPos = text.LastIndexOf(' ') + 1;
+                    _fillBegin = text.Substring(_fillBeginPos);
                 }
 
                 // A space at index 0 does not count, because a word must come before it.
@@ -128,8 +131,8 @@ namespace FTM.Shared.Controls
                 {
                     _readyForFill = true;
                     _hasSpace = true;
-                    _fillBeginPos = Text.LastIndexOf(' ') + 1;
-                    _fillBegin = Text.Substring(_fillBeginPos);
+                    _fillBeginPos = text.LastIndexOf(' ') + 1;
+                    _fillBegin = text.Substring(_fillBeginPos);
                 }
             }
 
@@ -171,6 +174,7 @@ namespace FTM.Shared.Controls
                 _keyData = e.KeyData;
                 // Only a key press in this same keystroke can create new fill info.
                 _info = null;
+                _fillOffered = false;
                 base.OnKeyDown(e);
             }
         }
@@ -201,9 +205,10 @@ namespace FTM.Shared.Controls
                     {
                         // Text does not yet hold the pressed character, so it is appended. For
                         // example, "John S" plus 'm' gives "John Sm" and a fill start of 5.
-                        string text = Text + e.KeyChar.ToString();
+                        string text = Text;
                         if (SelectedText != null && SelectedText.Length > 0 && text.LastIndexOf(SelectedText) == text.Length - SelectedText.Length)
                             text = text.Substring(0, text.LastIndexOf(SelectedText));
+                        text += e.KeyChar.ToString();
 
                         _fillBeginPos = text.LastIndexOf(' ') + 1;
 
@@ -230,13 +235,15 @@ namespace FTM.Shared.Controls
             {
                 ReadyForFastFill(this, new EventArgs<FastFillInfo>(_info));
                 _info = null;
+                _fillOffered = true;
             }
             else
             {
                 base.OnKeyUp(e);
                 // Keys that change text without an accepted character, such as Backspace,
-                // recompute readiness from the current text.
-                if (_readyForFill && !_charValid && e.KeyCode != Keys.Return)
+                // recompute readiness from the current text, as does every key in NumberOfLetters
+                // mode while the box is not yet ready.
+                if ((_readyForFill && !_charValid && e.KeyCode != Keys.Return) || (!_readyForFill && _fillMode == FastFillMode.NumberOfLetters))
                 {
                     RecalcReadyForFill();
                 }

@@ -59,7 +59,13 @@ namespace WebServiceProxies.FamilySearch.ServiceAsyncProvider
                         Guid nextItemGuid = await GetNextStepItem(_disposingCancellationSource.Token);
                         // A waiter cancelled earlier is already removed, so its turn passes
                         // without a release.
-                        if(_waiters.TryGetValue(nextItemGuid, out TaskCompletionSource<bool> tcs))
+                        TaskCompletionSource<bool> tcs;
+                        bool found;
+                        lock(ThrottleLock)
+                        {
+                            found = _waiters.TryGetValue(nextItemGuid, out tcs);
+                        }
+                        if(found)
                         {
                             tcs.TrySetResult(true);
                         }
@@ -90,15 +96,17 @@ namespace WebServiceProxies.FamilySearch.ServiceAsyncProvider
             }
         }
 
-        private void Enqueue(Guid guid)
+        private TaskCompletionSource<bool> Enqueue(Guid guid)
         {
             lock(ThrottleLock)
             {
                 // The waiter is added before the guid is queued, under the lock, so the loop finds
                 // it unless cancellation removed it.
-                _waiters.Add(guid, new TaskCompletionSource<bool>());
+                var waiter = new TaskCompletionSource<bool>();
+                _waiters.Add(guid, waiter);
                 _queue.Enqueue(guid);
                 _hasWorkWaiter?.TrySetResult(true);
+                return waiter;
             }
         }
 
@@ -129,15 +137,15 @@ namespace WebServiceProxies.FamilySearch.ServiceAsyncProvider
         public async Task Delay(CancellationToken cancellationToken)
         {
             var guid = Guid.NewGuid();
-            Enqueue(guid);
+            var waiter = Enqueue(guid);
             TraceDelayStart();
             try
             {
                 // Cancellation fails the awaited task, so Delay throws OperationCanceledException.
                 // The guid stays queued until the loop reaches it.
-                using(cancellationToken.Register(() => _waiters[guid].TrySetCanceled()))
+                using(cancellationToken.Register(() => waiter.TrySetCanceled()))
                 {
-                    await _waiters[guid].Task;
+                    await waiter.Task;
                 }
             }
             finally
@@ -169,9 +177,10 @@ namespace WebServiceProxies.FamilySearch.ServiceAsyncProvider
         private async Task<Guid> GetNextStepItem(CancellationToken cancellationToken)
         {
             var millisecondsToWait = _nextStepAfter - DateTime.UtcNow;
-            if(millisecondsToWait.TotalMilliseconds > 0)
+            while(millisecondsToWait.TotalMilliseconds > 0)
             {
                 await Task.Delay(millisecondsToWait, cancellationToken);
+                millisecondsToWait = _nextStepAfter - DateTime.UtcNow;
             }
             CalculateNextStepTime();
             return Dequeue();
@@ -233,7 +242,12 @@ namespace WebServiceProxies.FamilySearch.ServiceAsyncProvider
         /// </summary>
         public void Dispose()
         {
-            foreach (var waiter in _waiters.Values)
+            List<TaskCompletionSource<bool>> waiters;
+            lock(ThrottleLock)
+            {
+                waiters = new List<TaskCompletionSource<bool>>(_waiters.Values);
+            }
+            foreach (var waiter in waiters)
             {
                 waiter.TrySetCanceled();
             }
