@@ -56,6 +56,11 @@ namespace FTM.Data.Kinship
         /// cache currently works when choosing closest.
         /// </summary>
         private readonly SimpleCache<Tuple<PersonID, PersonID>, Task<IKinship>> _calculationCache = new SimpleCache<Tuple<PersonID, PersonID>, Task<IKinship>>();
+        /// <summary>
+        /// Guards the graph, the vertex dictionaries and the path cache between mutators and
+        /// calculations running on the thread pool.
+        /// </summary>
+        private readonly object _sync = new object();
         private TaldaTor.Shared.Interfaces.IDataService _data;
 
         #endregion
@@ -119,29 +124,35 @@ namespace FTM.Data.Kinship
         /// </summary>
         internal void AddPerson(PersonID id)
         {
-            if (!_pvertices.ContainsKey(id))
+            lock (_sync)
             {
-                PersonVertex v = new PersonVertex(id);
-                _pvertices.Add(id, v);
-                _graph.AddVertex(v);
-                if (!Initializing)
+                if (!_pvertices.ContainsKey(id))
                 {
-                    FlushCache();
+                    PersonVertex v = new PersonVertex(id);
+                    _pvertices.Add(id, v);
+                    _graph.AddVertex(v);
+                    if (!Initializing)
+                    {
+                        FlushCache();
+                    }
                 }
             }
         }
 
         internal void RemovePerson(PersonID id)
         {
-            PersonVertex v;
-            // An unknown id still flushes the cache. Removing the vertex also removes its edges,
-            // which raises the graph events and clears the pair cache.
-            if(_pvertices.TryGetValue(id, out v))
+            lock (_sync)
             {
-                _pvertices.Remove(id);
-                _graph.RemoveVertex(v);
+                PersonVertex v;
+                // An unknown id still flushes the cache. Removing the vertex also removes its edges,
+                // which raises the graph events and clears the pair cache.
+                if(_pvertices.TryGetValue(id, out v))
+                {
+                    _pvertices.Remove(id);
+                    _graph.RemoveVertex(v);
+                }
+                FlushCache();
             }
-            FlushCache();
         }
 
         /// <summary>
@@ -150,44 +161,47 @@ namespace FTM.Data.Kinship
         /// </summary>
         internal void AddRelationship(RelationshipID id, PersonID person1, PersonID person2)
         {
-            KinshipVertex v1 = null;
-            KinshipVertex v2 = null;
-            KinshipEdge e;
-            if (person1.IsValid && _pvertices.ContainsKey(person1))
+            lock (_sync)
             {
-                v1 = _pvertices[person1];
-            }
-            if (person2.IsValid && _pvertices.ContainsKey(person2))
-            {
-                v2 = _pvertices[person2];
-            }
-            RelationshipVertex vr = new RelationshipVertex(id);
-            // A new vertex is added even when the id already exists. The dictionary keeps the
-            // first vertex, so a later AddChild or AddSpouse attaches to that first one.
-            _graph.AddVertex(vr);
-            if (!_rvertices.ContainsKey(id))
-            {
-                _rvertices.Add(id, vr);
-            }
-            if (v1 != null)
-            {
-                // Spouse links run both ways so a search can move from a person into the couple
-                // and back out to the partner.
-                e = new KinshipEdge(v1, vr, 'E');
-                _graph.AddEdge(e);
-                e = new KinshipEdge(vr, v1, 'E');
-                _graph.AddEdge(e);
-            }
-            if (v2 != null)
-            {
-                e = new KinshipEdge(v2, vr, 'E');
-                _graph.AddEdge(e);
-                e = new KinshipEdge(vr, v2, 'E');
-                _graph.AddEdge(e);
-            }
-            if (!Initializing)
-            {
-                FlushCache();
+                KinshipVertex v1 = null;
+                KinshipVertex v2 = null;
+                KinshipEdge e;
+                if (person1.IsValid && _pvertices.ContainsKey(person1))
+                {
+                    v1 = _pvertices[person1];
+                }
+                if (person2.IsValid && _pvertices.ContainsKey(person2))
+                {
+                    v2 = _pvertices[person2];
+                }
+                RelationshipVertex vr = new RelationshipVertex(id);
+                // A new vertex is added even when the id already exists. The dictionary keeps the
+                // first vertex, so a later AddChild or AddSpouse attaches to that first one.
+                _graph.AddVertex(vr);
+                if (!_rvertices.ContainsKey(id))
+                {
+                    _rvertices.Add(id, vr);
+                }
+                if (v1 != null)
+                {
+                    // Spouse links run both ways so a search can move from a person into the couple
+                    // and back out to the partner.
+                    e = new KinshipEdge(v1, vr, 'E');
+                    _graph.AddEdge(e);
+                    e = new KinshipEdge(vr, v1, 'E');
+                    _graph.AddEdge(e);
+                }
+                if (v2 != null)
+                {
+                    e = new KinshipEdge(v2, vr, 'E');
+                    _graph.AddEdge(e);
+                    e = new KinshipEdge(vr, v2, 'E');
+                    _graph.AddEdge(e);
+                }
+                if (!Initializing)
+                {
+                    FlushCache();
+                }
             }
         }
 
@@ -197,62 +211,68 @@ namespace FTM.Data.Kinship
         /// </summary>
         internal void UpdateRelationship(RelationshipID id, PersonID person1, PersonID person2)
         {
-            RelationshipVertex vr = _rvertices[id];
-            var edges = _graph.OutEdges(vr);
-            var delete = new List<KinshipEdge>(2);
-            // Removals are collected first because editing the out-edge list while enumerating it
-            // would break the foreach. The reverse person-to-relationship edge is removed straight
-            // away, since it lives in a different vertex's list.
-            foreach(var edge in edges)
+            lock (_sync)
             {
-                if (edge.Tag.ToString() == "E")
+                RelationshipVertex vr = _rvertices[id];
+                var edges = _graph.OutEdges(vr);
+                var delete = new List<KinshipEdge>(2);
+                // Removals are collected first because editing the out-edge list while enumerating it
+                // would break the foreach. The reverse person-to-relationship edge is removed straight
+                // away, since it lives in a different vertex's list.
+                foreach(var edge in edges)
                 {
-                    var target = edge.Target;
-                    _graph.RemoveOutEdgeIf(target, back => back.Tag.ToString() == "E" && back.Target == vr);
-                    delete.Add(edge);
+                    if (edge.Tag.ToString() == "E")
+                    {
+                        var target = edge.Target;
+                        _graph.RemoveOutEdgeIf(target, back => back.Tag.ToString() == "E" && back.Target == vr);
+                        delete.Add(edge);
+                    }
                 }
+                foreach(var d in delete)
+                {
+                    _graph.RemoveEdge(d);
+                }
+                KinshipVertex v1 = null;
+                KinshipVertex v2 = null;
+                KinshipEdge e;
+                if (person1.IsValid)
+                {
+                    v1 = _pvertices[person1];
+                }
+                if (person2.IsValid)
+                {
+                    v2 = _pvertices[person2];
+                }
+                if (v1 != null)
+                {
+                    e = new KinshipEdge(v1, vr, 'E');
+                    _graph.AddEdge(e);
+                    e = new KinshipEdge(vr, v1, 'E');
+                    _graph.AddEdge(e);
+                }
+                if (v2 != null)
+                {
+                    e = new KinshipEdge(v2, vr, 'E');
+                    _graph.AddEdge(e);
+                    e = new KinshipEdge(vr, v2, 'E');
+                    _graph.AddEdge(e);
+                }
+                FlushCache();
             }
-            foreach(var d in delete)
-            {
-                _graph.RemoveEdge(d);
-            }
-            KinshipVertex v1 = null;
-            KinshipVertex v2 = null;
-            KinshipEdge e;
-            if (person1.IsValid)
-            {
-                v1 = _pvertices[person1];
-            }
-            if (person2.IsValid)
-            {
-                v2 = _pvertices[person2];
-            }
-            if (v1 != null)
-            {
-                e = new KinshipEdge(v1, vr, 'E');
-                _graph.AddEdge(e);
-                e = new KinshipEdge(vr, v1, 'E');
-                _graph.AddEdge(e);
-            }
-            if (v2 != null)
-            {
-                e = new KinshipEdge(v2, vr, 'E');
-                _graph.AddEdge(e);
-                e = new KinshipEdge(vr, v2, 'E');
-                _graph.AddEdge(e);
-            }
-            FlushCache();
         }
 
         internal void RemoveRelationship(RelationshipID id)
         {
-            RelationshipVertex rv;
-            if (_rvertices.TryGetValue(id, out rv))
+            lock (_sync)
             {
-                _rvertices.Remove(id);
-                _graph.RemoveVertex(rv);
+                RelationshipVertex rv;
+                if (_rvertices.TryGetValue(id, out rv))
+                {
+                    _rvertices.Remove(id);
+                    _graph.RemoveVertex(rv);
+                }
+                FlushCache();
             }
-            FlushCache();
         }
 
         void IKinshipBuilder.AddChild(RelationshipID relId, PersonID childId)
@@ -266,24 +286,27 @@ namespace FTM.Data.Kinship
         /// </summary>
         internal void AddChild(RelationshipID relId, PersonID childId)
         {
-            KinshipEdge e;
-            if (relId.IsValid && childId.IsValid)
+            lock (_sync)
             {
-                var person = _pvertices.ContainsKey(childId) ? _pvertices[childId] : null;
-                var relationship = _rvertices.ContainsKey(relId) ? _rvertices[relId] : null;
-                if (person != null && relationship != null)
+                KinshipEdge e;
+                if (relId.IsValid && childId.IsValid)
                 {
-                    // 'P' leads from the child up to the parents' couple and 'C' leads back down.
-                    // Searches rely on these tags for direction.
-                    e = new KinshipEdge(person, relationship, 'P');
-                    _graph.AddEdge(e);
-                    e = new KinshipEdge(relationship, person, 'C');
-                    _graph.AddEdge(e);
+                    var person = _pvertices.ContainsKey(childId) ? _pvertices[childId] : null;
+                    var relationship = _rvertices.ContainsKey(relId) ? _rvertices[relId] : null;
+                    if (person != null && relationship != null)
+                    {
+                        // 'P' leads from the child up to the parents' couple and 'C' leads back down.
+                        // Searches rely on these tags for direction.
+                        e = new KinshipEdge(person, relationship, 'P');
+                        _graph.AddEdge(e);
+                        e = new KinshipEdge(relationship, person, 'C');
+                        _graph.AddEdge(e);
+                    }
                 }
-            }
-            if (!Initializing)
-            {
-                FlushCache();
+                if (!Initializing)
+                {
+                    FlushCache();
+                }
             }
         }
 
@@ -298,14 +321,17 @@ namespace FTM.Data.Kinship
         /// </summary>
         internal void RemoveChild(RelationshipID relId, PersonID childId)
         {
-            if (relId.IsValid && childId.IsValid)
+            lock (_sync)
             {
-                KinshipVertex pVertex = _pvertices[childId];
-                KinshipVertex rVertex = _rvertices[relId];
-                _graph.RemoveOutEdgeIf(rVertex, e => e.Target == pVertex && e.Tag.ToString() == "C");
-                _graph.RemoveOutEdgeIf(pVertex, e => e.Target == rVertex && e.Tag.ToString() == "P");
+                if (relId.IsValid && childId.IsValid)
+                {
+                    KinshipVertex pVertex = _pvertices[childId];
+                    KinshipVertex rVertex = _rvertices[relId];
+                    _graph.RemoveOutEdgeIf(rVertex, e => e.Target == pVertex && e.Tag.ToString() == "C");
+                    _graph.RemoveOutEdgeIf(pVertex, e => e.Target == rVertex && e.Tag.ToString() == "P");
+                }
+                FlushCache();
             }
-            FlushCache();
         }
 
         void IKinshipBuilder.AddSpouse(RelationshipID relId, PersonID spouseId)
@@ -319,17 +345,20 @@ namespace FTM.Data.Kinship
         /// </summary>
         internal void AddSpouse(RelationshipID relId, PersonID spouseId)
         {
-            KinshipEdge e;
-            if (relId.IsValid && spouseId.IsValid)
+            lock (_sync)
             {
-                KinshipVertex personVertex = _pvertices[spouseId];
-                KinshipVertex relVertex = _rvertices[relId];
-                e = new KinshipEdge(personVertex, relVertex, 'E');
-                _graph.AddEdge(e);
-                e = new KinshipEdge(relVertex, personVertex, 'E');
-                _graph.AddEdge(e);
+                KinshipEdge e;
+                if (relId.IsValid && spouseId.IsValid)
+                {
+                    KinshipVertex personVertex = _pvertices[spouseId];
+                    KinshipVertex relVertex = _rvertices[relId];
+                    e = new KinshipEdge(personVertex, relVertex, 'E');
+                    _graph.AddEdge(e);
+                    e = new KinshipEdge(relVertex, personVertex, 'E');
+                    _graph.AddEdge(e);
+                }
+                FlushCache();
             }
-            FlushCache();
         }
 
         #endregion
@@ -341,16 +370,18 @@ namespace FTM.Data.Kinship
         /// </summary>
         internal async Task<IKinship> CalculateKinshipAsync(PersonID ego, PersonID other)
         {
-            var existing = _calculationCache.Get(new Tuple<PersonID, PersonID>(ego, other));
-            if (existing != null)
+            Task<IKinship> p;
+            lock (_sync)
             {
-                return await existing;
+                p = _calculationCache.Get(new Tuple<PersonID, PersonID>(ego, other));
+                if (p == null)
+                {
+                    // Runs on the thread pool. A fault is stored in the cache and rethrown to every later
+                    // caller until a graph change clears it.
+                    p = Task.Factory.StartNew(() => CalculateKinship(ego, other));
+                    _calculationCache.Add(new Tuple<PersonID, PersonID>(ego, other), p);
+                }
             }
-
-            // Runs on the thread pool. A fault is stored in the cache and rethrown to every later
-            // caller until a graph change clears it.
-            var p = Task.Factory.StartNew(() => CalculateKinship(ego, other));
-            _calculationCache.Add(new Tuple<PersonID, PersonID>(ego, other), p);
             return await p;
         }
 
@@ -361,12 +392,15 @@ namespace FTM.Data.Kinship
         /// </summary>
         internal IKinship CalculateKinship(PersonID ego, PersonID other)
         {
-            var result = CalculateKinshipAsync(ego, other, false);
-            if (result == null || result.Role == string.Empty)
+            lock (_sync)
             {
-                result = CalculateKinshipAsync(ego, other, true);
+                var result = CalculateKinshipAsync(ego, other, false);
+                if (result == null || result.Role == string.Empty)
+                {
+                    result = CalculateKinshipAsync(ego, other, true);
+                }
+                return result;
             }
-            return result;
         }
 
         /// <summary>
