@@ -42,7 +42,7 @@ namespace FTM.Data.PersonModel
 		PublishLocation = 1099511627776,
 		ReferenceNumber = 2199023255552,
 		Address = 17592186044416,
-		Email = 2199023255552,
+		Email = 35184372088832,
 		Name = 70368744177664,
 		Phone = 140737488355328,
 		Citations = 281474976710656,
