@@ -63,7 +63,9 @@ namespace FTM.Data
 				return;
 			foreach (object fr in places.GetReferences(src, false))
 				{
-				((IFact) fr).Place = dest;
+				//Only change a fact. A relationship really has nothing that needs updating
+				if (fr is IFact)
+					((IFact) fr).Place = dest;
 				}
 			places.Delete(src);
 			}
