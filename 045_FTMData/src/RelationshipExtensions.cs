@@ -75,6 +75,10 @@ namespace FTM.Data
 			using (var trans = new FtmTransactionScope())
 				{
 				//First, break the relationship between the child and the union
+				if (ID.Get<RelationshipID>(child.GetPreferredParents()) == union.ID)
+					{
+					child.SetPreferredParents(FindNewPreferrredParents(child, union.ID));
+					}
 				union.RemoveChild(child);
 				//Next, if there are no attached children, get rid of the union and set the parents
 				if (!HasAttachments(union) && !HasSiblings(union) && (union.Primary == null || union.Secondary == null))
@@ -129,8 +133,8 @@ namespace FTM.Data
 
 		private static IPerson GetRemainingSpouse(IRelationship r, IPerson exclude)
 			{
-			// Compares references. If both sides are exclude or null, the result is Secondary.
-			return (r.Primary != exclude ? r.Primary : r.Secondary);
+			// Compares with Equals. If both sides are exclude or null, the result is Secondary.
+			return (!exclude.Equals(r.Primary) ? r.Primary : r.Secondary);
 			}
 
 		private static bool HasAttachments(IRelationship r)
