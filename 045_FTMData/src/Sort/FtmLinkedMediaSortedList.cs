@@ -132,7 +132,8 @@ namespace FTM.Data.Sort
             // both the number of IDs and the list length.
             var filteredIndexes = filteredIds
                 .Select(IndexOf)
-                .Select(GetObjectIdByIndex)
+                .Where(i => i >= 0)
+                .Select(i => _dbMediaLinkSortedList.GetObjectIdByIndex(i))
                 .ToList();
             return _dbMediaLinkSortedList.SetFilteredIds(filteredIndexes, filterMode);
         }
