@@ -47,6 +47,8 @@ namespace FTM.Data.Sort
 
         private ConcurrentDictionary<int, Task> _updateTasks;
 
+        private readonly object _updateLock = new object();
+
         public bool IsDisposed
         {
             get;
@@ -132,19 +134,24 @@ namespace FTM.Data.Sort
         {
             var task = Task.Factory.StartNew(() =>
             {
-                // Sort the origin list first, so the filtered list built from it keeps the sorted
-                // order.
-                _originMediaList.Sort();
+                lock (_updateLock)
+                {
+                    var ids = _filterredIds;
+                    var mode = FilterMode;
+                    // Sort the origin list first, so the filtered list built from it keeps the sorted
+                    // order.
+                    _originMediaList.Sort();
                 
-                if (_filterredIds != null)
-                {
-                    // Contains keeps only the listed ids, while the other mode drops them.
-                    // Example: ids {2,5} on sorted [1,2,5,7] give [2,5] or [1,7].
-                    _filterredMediaList = FilterMode == FilterMode.Contains ? _originMediaList.Where(m => _filterredIds.Contains((int) m.ID)).ToList() : _originMediaList.Where(m => !_filterredIds.Contains((int) m.ID)).ToList();
-                }
-                else
-                {
-                    _filterredMediaList = _originMediaList;
+                    if (ids != null)
+                    {
+                        // Contains keeps only the listed ids, while the other mode drops them.
+                        // Example: ids {2,5} on sorted [1,2,5,7] give [2,5] or [1,7].
+                        _filterredMediaList = mode == FilterMode.Contains ? _originMediaList.Where(m => m != null && ids.Contains((int) m.ID)).ToList() : _originMediaList.Where(m => m == null || !ids.Contains((int) m.ID)).ToList();
+                    }
+                    else
+                    {
+                        _filterredMediaList = _originMediaList;
+                    }
                 }
             });
 
@@ -187,7 +194,10 @@ namespace FTM.Data.Sort
             }
             
             // A null list clears the filter at once, without a new sort.
-            _filterredMediaList = _originMediaList;
+            lock (_updateLock)
+            {
+                _filterredMediaList = _originMediaList;
+            }
             return Task.CompletedTask;
         }
 
@@ -203,7 +213,7 @@ namespace FTM.Data.Sort
             get
             {
                 Task.WaitAll(_updateTasks.Values.ToArray());
-                return _filterredMediaList.Any(x => ImageUtils.IsImage(x.Filename));
+                return _filterredMediaList.Any(x => x != null && ImageUtils.IsImage(x.Filename));
             }
         }
     }
