@@ -334,9 +334,9 @@ namespace FTM.Data.DB
         IDbFactType IDbFact.FactType
         {
             get { return Db.GetFactType(GetData<int>(ColumnFactTypeID)); }
-            // This stores the fact type object itself in the FactTypeID column rather than its ID,
-            // so the getter above then reads the column as an int.
-            set { SetData(ColumnFactTypeID, value); }
+            // This stores the fact type's ID in the FactTypeID column, so the getter above can read
+            // the column as an int.
+            set { SetData(ColumnFactTypeID, value == null ? default(int?) : value.ID); }
         }
 
         #endregion
