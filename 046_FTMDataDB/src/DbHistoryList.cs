@@ -142,22 +142,22 @@ namespace FTM.Data.DB
 	    {
 		    // Null is stored and returned as an empty string.
 		    get { return (string)_data[2] ?? string.Empty; }
-		    // These setters write _data directly instead of SetData, so Modified is left as it
-		    // was. A later Save skips the change unless something else marked the record.
-		    set { _data[2] = value ?? string.Empty; }
+		    // These setters write _data directly instead of SetData and mark the record
+		    // Modified themselves, so a later Save picks up the change.
+		    set { _data[2] = value ?? string.Empty; Modified = true; }
 	    }
 
 	    int IDbHistoryList.ChangedObjectID
 	    {
 		    // The unboxing casts require the stored values to be ints; null throws.
 		    get { return (int)_data[1]; }
-		    set { _data[1] = value; }
+		    set { _data[1] = value; Modified = true; }
 	    }
 
         int IDbHistoryList.ChangedObjectType
         {
             get { return (int)_data[4]; }
-            set { _data[4] = value; }
+            set { _data[4] = value; Modified = true; }
         }
         //---------------
 		int IComparable.CompareTo(object obj)
