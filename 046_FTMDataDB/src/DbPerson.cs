@@ -201,14 +201,14 @@ namespace FTM.Data.DB
         /// <summary>
         /// Constructor for new record
         /// </summary>
-        public DbPerson(IFtmDatabase db, int id) : base(db, new object[] { id, Guid.NewGuid(), false, null, null, Convert.ToString(2), null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, 0, 0, 0, DateTime.Now, DateTime.Now })
+        public DbPerson(IFtmDatabase db, int id) : base(db, new object[] { id, Guid.NewGuid(), false, null, Convert.ToString(2), null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, 0, 0, 0, DateTime.Now, DateTime.Now })
         {
         }
         /// <summary>
-        /// The 26 values fill columns 0 to 25, from ID to UpdateDate. Sex is set to "2", and the
+        /// The 25 values fill columns 0 to 24, from ID to UpdateDate. Sex is set to "2", and the
         /// media counts, link counts and sequence start at 0.
         /// </summary>
-        public DbPerson(IFtmDatabase db, int id, Guid guid) : base(db, new object[] { id, guid, false, null, null, Convert.ToString(2), null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, 0, 0, 0, DateTime.Now, DateTime.Now })
+        public DbPerson(IFtmDatabase db, int id, Guid guid) : base(db, new object[] { id, guid, false, null, Convert.ToString(2), null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, 0, 0, 0, DateTime.Now, DateTime.Now })
         {
         }
         /// <summary>
