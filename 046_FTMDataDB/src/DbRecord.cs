@@ -235,9 +235,9 @@ namespace FTM.Data.DB
             if ((this.Modified) && (this.IsValid))
                 saved = _db.Save(this);
 
-            // Cleared even when nothing was written or the database returned false, so the record
-            // is no longer pending.
-            this.Modified = false;
+            // Cleared only when the database accepted the write, so a failed write stays pending.
+            if (saved)
+                this.Modified = false;
 
             return saved;
         }
@@ -254,12 +254,13 @@ namespace FTM.Data.DB
             if ((this.Modified) && (this.IsValid))
             {
                 // Stamped before the write so the stored row carries the new time. This sets
-                // Modified again, which is cleared below.
+                // Modified again, which is cleared below once the write succeeds.
                 this.UpdateDate = DateTime.Now;
                 saved = _db.Save(this);
             }
 
-            this.Modified = false;
+            if (saved)
+                this.Modified = false;
 
             return saved;
         }
