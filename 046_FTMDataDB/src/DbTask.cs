@@ -156,9 +156,8 @@ namespace FTM.Data.DB
     DateTime IDbTask.CreateDate
     {
       get { return CreateDate; }
-      // Unlike the CreateDate override, this encodes the value as given, without converting to
-      // local time.
-      set { _data[ColumnCreateDate] = DbUtil.EncodeDateTime(value); Modified = true; }
+      // Like the CreateDate override, this converts the value to local time before encoding.
+      set { _data[ColumnCreateDate] = DbUtil.EncodeDateTime(value.ToLocalTime()); Modified = true; }
     }
 
     DateTime IDbTask.DueDate
