@@ -331,7 +331,7 @@ namespace FTM.Data.DB
     {
       try
       {
-        return char.ConvertFromUtf32(int.Parse(m.Groups[1].Value, System.Globalization.NumberStyles.HexNumber));
+        return ((char)int.Parse(m.Groups[1].Value, System.Globalization.NumberStyles.HexNumber)).ToString();
       }
       catch
       {
