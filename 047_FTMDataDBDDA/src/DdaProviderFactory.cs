@@ -111,6 +111,7 @@ namespace FTM.Data.DB.DDA
 				}
 			}
 			table.ClearFilter();
+			vista.Close();
 			return pid;
 		}
 
