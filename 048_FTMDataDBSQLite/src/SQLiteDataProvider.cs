@@ -378,6 +378,7 @@ namespace FTM.Data.DB.SQLite
             if (val == null) {
                 var table = prototype.Table;
                 object[] data = LoadData(table, reader);
+                val = GetCachedItem<T>((T)prototype.NewInstance(this, data));
             }
             return val;
         }
@@ -811,9 +812,9 @@ namespace FTM.Data.DB.SQLite
                 using (var reader = command.ExecuteReader()) {
                     while (reader.Read()) {
                         var id = (int)reader.GetInt64(1);
-                        // Only LinkID is compared, not LinkTableID. A non-fact link whose id
-                        // equals a collected fact id is also returned.
-                        if (factIds.ContainsKey(id)) {
+                        // Both LinkID and LinkTableID are compared, so only links to the
+                        // collected facts are returned.
+                        if (factIds.ContainsKey(id) && reader.GetInt32(2) == DbFact.Table.LinkTableID) {
                             var obj = LoadObject<DbSourceLink>(DbUtil.SourceLink, reader);
                             list.Add(obj);
                         }
@@ -1732,6 +1733,7 @@ namespace FTM.Data.DB.SQLite
             // dictionaries.
             if (_lastFilterParameters == null || !parameters.Equals(_lastFilterParameters)) {
                 _lastFilterParameters = new PersonFilterParameters(parameters);
+                _lastFilterFactRelationship = null;
                 switch (parameters.FilterPart) {
                     case FilterPart.Notes:
                     case FilterPart.MediaFiles:
