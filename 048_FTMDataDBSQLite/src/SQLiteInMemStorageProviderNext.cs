@@ -64,7 +64,7 @@ namespace FTM.Data.DB.SQLite
         {
             try
             {
-                if (_sqlDBManager == null)
+                if (_sqlDBManager == null && _inMemorySqlDBManager == null)
                 {
                     if (!_useInSingleThread)
                     {
@@ -305,7 +305,7 @@ namespace FTM.Data.DB.SQLite
          Guid guid = Guid.Empty;
          bool opened = false;
 
-         if (!this.IsOpen)
+         if (!this.IsOpen && _inMemorySqlDBManager == null)
          {
                 opened = this.Open();
          }
