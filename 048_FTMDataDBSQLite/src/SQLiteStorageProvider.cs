@@ -365,6 +365,7 @@ namespace FTM.Data.DB.SQLite
             // OpenConnection uses it to decide whether to take the exclusive lock.
             this.IsReadOnly = (File.GetAttributes(this.FileName) & FileAttributes.ReadOnly) == FileAttributes.ReadOnly;
 
+            Close();
             _connection = CreateConnection(this.FileName);
             Open();
             return Connection.State == ConnectionState.Open;
