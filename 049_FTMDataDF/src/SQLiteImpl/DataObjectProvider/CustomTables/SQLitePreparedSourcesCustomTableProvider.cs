@@ -133,7 +133,7 @@ namespace FTM.Data.DF.SQLiteImpl.DataObjectProvider.CustomTables
           string sqlCommandText;
 
           // The sort is applied again when the rows are copied back from the backup.
-          sqlCommandText = string.Format("CREATE TEMPORARY TABLE {0} AS SELECT * FROM {1} ORDER BY formattedText ASC", 
+          sqlCommandText = string.Format("CREATE TEMPORARY TABLE {0} AS SELECT * FROM {1} ORDER BY formattedText COLLATE localized_caseinsensitive ASC", 
                                          sortedTempTableName, _backupTableName);
           command.CommandText = sqlCommandText;
           command.ExecuteNonQuery();
