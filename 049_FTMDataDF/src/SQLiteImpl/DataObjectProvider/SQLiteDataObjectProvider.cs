@@ -167,7 +167,7 @@ namespace FTM.Data.DF.SQLiteImpl.DataObjectProvider
 						}
 						else
 						{
-							columns = string.Join(",", columnNames);
+							columns = "ID," + string.Join(",", columnNames);
 						}
 						string selectStr = $"SELECT {columns} FROM {TableName} WHERE ID=?";
 
@@ -252,7 +252,6 @@ namespace FTM.Data.DF.SQLiteImpl.DataObjectProvider
 						this.UpdateDateColumnTitle, this.TableName);
 						SQLiteCommand command = GetSQLiteCommand(sql);
 						object lastDate = command.ExecuteScalar();
-						command.Dispose();
 						// An empty table yields DBNull, and the cast then throws. The exception is
 						// wrapped as DataIsNotAvailableException.
 						resData = ((DateTime)lastDate).ToUniversalTime();
@@ -1508,11 +1507,11 @@ namespace FTM.Data.DF.SQLiteImpl.DataObjectProvider
 		{
 			Dictionary<string, object> sqlResult = new Dictionary<string, object>(columnNames.Count);
 
-			// For partial reads, only ID is copied here. The ID's position comes from the full
-			// column list, not from the requested subset.
+			// For partial reads, only ID is copied here. The ID's position is looked up by name
+			// in the reader.
 			if (wasPartOfDataOfTheDataObjectRequested)
 			{
-				var i = columnNames.FindIndex(a => a.Equals("ID", StringComparison.OrdinalIgnoreCase));
+				var i = sqlReader.GetOrdinal("ID");
 				sqlResult["ID"] = sqlReader.GetValue(i);
 			}
 			else
