@@ -467,10 +467,10 @@ namespace FTM.Data.DF.SQLiteImpl.DataObjectProvider
                                         if (!reader.IsDBNull(2))
                                         {
                                             var relPersonId = reader.GetInt64(2);
-                                            // Only the partners who are in the filter are
-                                            // reported. The other side of the relationship is
+                                            // When a filter is given, only the partners who are
+                                            // in it are reported. The other side of the relationship is
                                             // skipped even though the join matched the row.
-                                            if (peopleFilter.Contains(relPersonId))
+                                            if (tempPeopleTableName == null || peopleFilter.Contains(relPersonId))
                                             {
                                                 result.Add(new Tuple<long, long, long>(factId, sourceId, relPersonId));
                                             }
@@ -478,7 +478,7 @@ namespace FTM.Data.DF.SQLiteImpl.DataObjectProvider
                                         if (!reader.IsDBNull(3))
                                         {
                                             var relPersonId = reader.GetInt64(3);
-                                            if (peopleFilter.Contains(relPersonId))
+                                            if (tempPeopleTableName == null || peopleFilter.Contains(relPersonId))
                                             {
                                                 result.Add(new Tuple<long, long, long>(factId, sourceId, relPersonId));
                                             }
