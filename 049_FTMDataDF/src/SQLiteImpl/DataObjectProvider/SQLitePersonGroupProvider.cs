@@ -1053,14 +1053,13 @@ namespace FTM.Data.DF.SQLiteImpl.DataObjectProvider
                     using (var command = conn.CreateCommand())
                     {
                         command.CommandText =
-                            $"INSERT INTO PersonGroup{recordID} (ID) VALUES (@id)";
+                            $"INSERT OR IGNORE INTO PersonGroup{recordID} (ID) VALUES (@id)";
                         // The person ID is bound as Int32. IDs outside the 32-bit range would not
                         // be stored as given.
                         command.Parameters.Add("@id", DbType.Int32);
 
-                        // Duplicate person IDs break the primary key on the second insert. The
-                        // exception stops the remaining inserts and is swallowed, so the group
-                        // keeps only the people inserted before the duplicate.
+                        // A person ID listed more than once is stored once, and the remaining
+                        // inserts carry on.
                         foreach (var personID in persons)
                         {
                             command.Parameters[0].Value = personID;
@@ -1118,9 +1117,15 @@ namespace FTM.Data.DF.SQLiteImpl.DataObjectProvider
                     }
 
                     // The first row creates the backup table from the rows it selects, and every
-                    // later row is appended to it. If Restore_{deletionID} already exists, the
-                    // CREATE fails, the catch swallows it, and nothing is deleted.
+                    // later row is appended to it. If Restore_{deletionID} already exists, every
+                    // row is appended to it.
                     var needOrder = true;
+                    using (var command = conn.CreateCommand())
+                    {
+                        command.CommandText =
+                            $"SELECT count() FROM sqlite_temp_master WHERE type='table' AND name = 'Restore_{deletionID}';";
+                        needOrder = command.ExecuteScalar().ToInt64() == 0;
+                    }
 
                     foreach (var tuple in recordIDs)
                     {
@@ -2319,9 +2324,8 @@ namespace FTM.Data.DF.SQLiteImpl.DataObjectProvider
                                         personsCount = count.ToInt64();
                                     }
                                     // Each group's member table is backed up by ClearDeleted or
-                                    // DeleteGroup. DeleteGroup also creates Restore_{deletionID},
-                                    // which only succeeds the first time, so only the first group
-                                    // emptied this way is deleted.
+                                    // DeleteGroup. DeleteGroup also adds the master row to
+                                    // Restore_{deletionID}, creating it the first time.
                                     if (personsCount > 0)
                                     {
                                         // clear deleted persons
