@@ -473,8 +473,8 @@ namespace FTM.Data.DF.SQLiteImpl.DataObjectProvider
                                    "AND Fact.Preferred == 1)";
                 }
 
-                string commandText = string.Format("SELECT {0} FROM {1} {2} {3} ORDER BY {0}", columnName, TableName,
-                    innerJoin, innerAkaJoin);
+                string commandText = string.Format("SELECT {0} FROM {1} {2} {3} ORDER BY {0} {4}", columnName, TableName,
+                    innerJoin, innerAkaJoin, ascending ? "ASC" : "DESC");
 
                 ExecuteCommandSync((conn) =>
                 {
