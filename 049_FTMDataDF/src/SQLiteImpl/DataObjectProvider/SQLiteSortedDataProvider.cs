@@ -1049,6 +1049,7 @@ namespace FTM.Data.DF.SQLiteImpl.DataObjectProvider
         /// </summary>
         public Task SetFilteredIds(IList<Int64> filteredIds, FilterMode filterMode = FilterMode.Include)
         {
+            Boolean filterModeChanged = _filterMode != filterMode;
             _filterMode = filterMode;
 
             return DatabaseQueue.ExecuteAsync((conn) =>
@@ -1098,7 +1099,7 @@ namespace FTM.Data.DF.SQLiteImpl.DataObjectProvider
 
                         // Except is set-based, so two lists that differ only in how often an ID
                         // repeats count as equal when their lengths match.
-                        changesExists = filteredIds.Except(existingIds).Any() || existingIds.Except(filteredIds).Any();
+                        changesExists = filterModeChanged || filteredIds.Except(existingIds).Any() || existingIds.Except(filteredIds).Any();
                         if (!changesExists)
                         {
                             // Nulling the list skips rewriting the unchanged filter table further
@@ -1273,7 +1274,7 @@ namespace FTM.Data.DF.SQLiteImpl.DataObjectProvider
                     {
                         // Exclude mode keeps only source rows with no matching ID in the filter
                         // table.
-                        cmd.CommandText = String.Format("CREATE TEMPORARY TABLE IF NOT EXISTS {0} AS SELECT {1}.ID{4} AS ID FROM ({1}) LEFT JOIN {3} ON {1}.ID = {3}.ID WHERE {3}.ID IS NULL {2}",
+                        cmd.CommandText = String.Format("CREATE TEMPORARY TABLE IF NOT EXISTS {0} AS SELECT {1}.ID AS ID{4} FROM ({1}) LEFT JOIN {3} ON {1}.ID = {3}.ID WHERE {3}.ID IS NULL {2}",
                                                         _tempTableName,
                                                         GetSourceTableName(),
                                                         (formattedSortedColumns?.OrderByClause ?? prerenderedOrderString),
