@@ -410,6 +410,7 @@ namespace FTM.Data.DF.SQLiteImpl.DataObjectProvider
                                 // the AKA people copy, not from the live person table.
                                 if (updateAKA)
                                 {
+                                    so_column = personTableName + "." + so.ColumnName;
                                     var fromOrigAkaPeopleCmd = GetSQLiteCommand("SELECT " + so.ColumnName + " FROM " + _akaPeopleTempTableName + " WHERE ID = ?");
                                     fromOrigAkaPeopleCmd.Parameters.Add(new SQLiteParameter() { Value = recordID });
                                     so_myvalue = fromOrigAkaPeopleCmd.ExecuteScalar();
