@@ -134,9 +134,23 @@ namespace FTM.Data.DF.SQLiteImpl
             #endregion
 
             // Waits for queued work to complete before closing, since actions may still be using
-            // the connection.
+            // the connection. Called from inside a queued action, the close is finished once the
+            // queue drains instead.
             if (_actions.Count > 0)
+            {
+                if (_bIsActionExecuted && _executeConcurrentQueueInitiator == Thread.CurrentThread.ManagedThreadId)
+                {
+                    Task.Run(() =>
+                    {
+                        _disposeSync.WaitOne();
+                        CloseConnection();
+                        _eventsCache.Dispose();
+                        _eventsCache = null;
+                    });
+                    return;
+                }
                 _disposeSync.WaitOne();
+            }
 
             CloseConnection();
             _eventsCache.Dispose();
@@ -168,6 +182,7 @@ namespace FTM.Data.DF.SQLiteImpl
             {
                 if (isWaiterDied)
                 {
+                    _actions.TryDequeue(out Action d);
                     ExecuteNextIfCan();
                     return;
                 }
@@ -223,6 +238,7 @@ namespace FTM.Data.DF.SQLiteImpl
             {
                 if (isWaiterDied)
                 {
+                    _actions.TryDequeue(out Action d);
                     ExecuteNextIfCan();
                     return;
                 }
@@ -299,9 +315,6 @@ namespace FTM.Data.DF.SQLiteImpl
                 throw new ApplicationException();
             }
 
-            // Lets a Dispose call waiting for pending work continue once an item completes.
-            if (_isDisposed == 1)
-                _disposeSync.Set();
             ExecuteNextIfCan();
 
             if (exception != null) throw exception;
@@ -315,8 +328,11 @@ namespace FTM.Data.DF.SQLiteImpl
         {
             _executeConcurrentQueueInitiator = 0;
 
-            if (_isDisposed != 1 &&
-                _actions.Count > 0 &&
+            // Lets a Dispose call waiting for pending work continue once the queue has drained.
+            if (_isDisposed == 1 && _actions.Count == 0)
+                _disposeSync.Set();
+
+            if (_actions.Count > 0 &&
                 Interlocked.CompareExchange(ref _executeConcurrentQueueInitiator, Thread.CurrentThread.ManagedThreadId, 0) == 0)
             {
                 if(_actions.TryPeek(out Action nextAction))
