@@ -660,7 +660,7 @@ namespace FTM.Data.DF.SQLiteImpl.Sync
             return;
           // Both values are passed as text, and .Value throws when either argument is null; that
           // error also reaches the caller wrapped as DataIsNotAvailableException.
-          var sql = "UPDATE " + TableName + " SET AmtId = @amtID WHERE FtmId = @ftmId";
+          var sql = "UPDATE " + TableName + " SET AmtId = @amtID WHERE FtmMediaId = @ftmId";
           var command = GetSQLiteCommand(sql);
           command.Parameters.Add(new SQLiteParameter("@amtID", amtID.Value.ToString()));
           command.Parameters.Add(new SQLiteParameter("@ftmId", ftmID.Value.ToString()));
