@@ -314,9 +314,17 @@ namespace FTM.Data.DF.SQLiteImpl
             get
             {
                 if (_isDisposed != 0) throw new ObjectDisposedException("ThreadDatabaseQueue");
-                // Reads the connection from the calling thread, not the worker. After
-                // TemporaryCloseConnection, _sqlConnection is null here.
-                return _sqlConnection.ExtendedResultCode();
+                // Reads the connection on the worker. While temporarily closed there is no
+                // connection, so no code is returned.
+                SQLiteErrorCode? result = null;
+                this.ExecuteSync((conn) =>
+                {
+                    if (conn != null)
+                    {
+                        result = conn.ExtendedResultCode();
+                    }
+                });
+                return result;
             }
         }
 
@@ -689,8 +697,18 @@ namespace FTM.Data.DF.SQLiteImpl
                 this._queue        = queue;
 
                 // Registers the cache so that closing the connection disposes its commands too.
-                // This throws if the connection is currently closed, because the list is null.
-                this._queue._customCaches.Add(this._commandCache);
+                // While the connection is closed the list is null and the cache is not registered.
+                var caches = this._queue._customCaches;
+                if (caches != null)
+                {
+                    lock (caches)
+                    {
+                        if (caches == this._queue._customCaches)
+                        {
+                            caches.Add(this._commandCache);
+                        }
+                    }
+                }
             }
 
             public SQLiteCommand GetCommand(String cmdText)
