@@ -265,6 +265,7 @@ namespace FTM.Data.DF.Utils
 					// close.
 					SQLiteHelpers.WriteListIntoTemporaryTable(conn, newValue, newName, createIndex: true, createPrimaryKey: true, commandsProvider: GetSQLiteCommand);
 					_tempTableName = newName;
+					_isTableTemporary = true;
 				}
 			});
 
