@@ -60,6 +60,9 @@ namespace FTM.Data.DF.Utils
 							// connection's savepoint stack.
 							tranRollback.CommandText = "ROLLBACK TO SAVEPOINT SP_" + _name;
 							tranRollback.ExecuteNonQuery();
+							// RELEASE then removes it from the stack.
+							tranRollback.CommandText = "RELEASE SP_" + _name;
+							tranRollback.ExecuteNonQuery();
 						}
 					}
 
