@@ -207,8 +207,10 @@ namespace ImportHelper
                 else
                     this._headWriter.Write("onc::--::0");
 
-                // Closes the person and relationship writers but not the header writer.
+                // Closes the person and relationship writers; the header writer is closed last.
                 this.Cleanup();
+
+                this._headWriter.Close();
             }
         }
 
