@@ -16,13 +16,18 @@ namespace TaldaTor.FTM.Import.FTW.CompoundFile.Storage
                0,
                out storage);
 
+            if (storage == null)
+            {
+                throw new System.IO.IOException("Could not open compound file: " + workPath);
+            }
+
             // BaseUrl is set on the type, so all wrappers share it and it holds the last path
             // opened.
             IBaseStorageWrapper.BaseUrl = workPath;
 
             if (enumStorage)
             {
-                // A failed open can leave storage null, and enumeration is then skipped.
+                // Enumeration runs only when storage is open.
                 if (storage != null)
                 {
                     base.EnumIStorageObject();
