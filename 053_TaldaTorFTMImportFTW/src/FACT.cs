@@ -498,9 +498,8 @@ namespace TaldaTor.FTM.Import.FTW
             for (UInt16 uLabelIdx = 0; uLabelIdx < m_GetNumFactCode(db, factClass); uLabelIdx++)
             {
                 fltLabelIn = m_GetFactLabelNth(db, uLabelIdx, factClass);
-                // The label's own field code is passed here, whereas m_GetFactLabel uses
-                // FACT_LABEL.
-                string label = db.DBLineToStr(fltLabelIn.lineFieldLabel, (FIELDCODE)fltLabelIn.fcFieldCode);
+                // FACT_LABEL is passed here, as in m_GetFactLabel.
+                string label = db.DBLineToStr(fltLabelIn.lineFieldLabel, FIELDCODE.FACT_LABEL);
                 alFactLabels.Add((FIELDCODE)fltLabelIn.fcFieldCode, label);
             }
         }
