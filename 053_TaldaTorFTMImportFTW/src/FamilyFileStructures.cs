@@ -296,6 +296,7 @@ namespace TaldaTor.FTM.Import.FTW
         // stack entries.
         public void SetAuxStack(Db db, uint dwAddr)
         {
+            m_wTos = -1;
             // An address is split by the span of one whole tree. For example, with depth 1 a tree
             // spans 826 bytes, so address 2000 falls in tree 2, and 2000 - 1652 = 348 bytes remain
             // within it.
