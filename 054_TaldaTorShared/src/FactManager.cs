@@ -130,11 +130,15 @@ namespace TaldaTor.Shared
             // Checked before deletion, since afterwards the fact can no longer be compared against
             // the stored preference.
             var bWasPreferred = item.Equals(GetPreferred(factTypeID));
+            if (bWasPreferred)
+            {
+                // With the old entry still present, passing null clears it.
+                SetPreferred(factTypeID, null);
+            }
             var res = base.Delete(item);
             if (bWasPreferred)
             {
-                // With the old entry still present, passing null clears it; a later lookup then
-                // falls back to the first remaining fact.
+                // With no entry left, passing null picks the first remaining fact, if any.
                 SetPreferred(factTypeID, null);
             }
             return res;
