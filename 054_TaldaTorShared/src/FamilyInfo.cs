@@ -185,6 +185,7 @@ namespace TaldaTor.Shared
         {
             FamilyInfo f = new FamilyInfo();
             f.Child = Child;
+            f.Union = Union;
             // Throws if Union is null. A union with no other partner ends in
             // InvalidOperationException.
             f.FocusPerson = FocusPerson.Equals(Union.Primary) ? Union.Secondary : Union.Primary;
