@@ -171,9 +171,9 @@ namespace TaldaTor.Shared.Interfaces
             {
                 // The as-casts pass whichever interfaces src implements. IMasterSource runs last,
                 // so its values win for the fields it shares with ISource.
-                Initialize(src as ISource);
-                Initialize(src as ITemplatized);
-                Initialize(src as IMasterSource);
+                if (src is ISource) Initialize(src as ISource);
+                if (src is ITemplatized) Initialize(src as ITemplatized);
+                if (src is IMasterSource) Initialize(src as IMasterSource);
             }
         }
 
