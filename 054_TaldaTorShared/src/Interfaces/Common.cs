@@ -224,11 +224,11 @@ namespace TaldaTor.Shared.Interfaces
         public int CompareTo(MediaID other)
         {
             var idComp = _id.CompareTo(other._id);
-            if (idComp != 0 || _sid == null)
+            if (idComp != 0)
                 return idComp;
-            // Among text keys the order comes from string.CompareTo, which is culture-sensitive
+            // Among text keys the order comes from string.Compare, which is culture-sensitive
             // rather than ordinal.
-            return _sid.CompareTo(other._sid);
+            return string.Compare(_sid, other._sid);
         }
 
         public bool Equals(int other)
@@ -347,9 +347,9 @@ namespace TaldaTor.Shared.Interfaces
         public int CompareTo(PersonID other)
         {
             var idComp = _id.CompareTo(other._id);
-            if (idComp != 0 || _sid == null)
+            if (idComp != 0)
                 return idComp;
-            return _sid.CompareTo(other._sid);
+            return string.Compare(_sid, other._sid);
         }
 
         public bool Equals(int other)
