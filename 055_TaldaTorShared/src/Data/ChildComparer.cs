@@ -38,7 +38,7 @@ namespace TaldaTor.Shared.Data
         public override int GetHashCode(IChild obj)
         {
             // Hashes the same ID that Equals compares, which keeps the two consistent.
-            int hashX = obj.Person.ID.GetHashCode();
+            int hashX = (obj == null || obj.Person == null) ? 0 : obj.Person.ID.GetHashCode();
             return hashX;
         }
 
