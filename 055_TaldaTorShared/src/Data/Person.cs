@@ -191,9 +191,10 @@ namespace TaldaTor.Shared.Data
 					// The role follows this person's sex, so a new relationship uses the same
 					// placement as AddRelationship.
 					char role = Sex == Sex.Female ? 'W' : Sex == Sex.Male ? 'H' : 'E';
-					// The new relationship is not made the preferred one, so a later read of
-					// Spouse can still return null.
+					// The new relationship is made the preferred one, so a later read of
+					// Spouse returns it.
 					prefer = this.AddRelationship("" + role, value);
+					SetPreferredRelationship(prefer);
 				}
 				else
 				{
