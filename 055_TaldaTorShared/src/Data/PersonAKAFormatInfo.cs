@@ -38,7 +38,7 @@ namespace TaldaTor.Shared.Data
             if (arg is IPerson)
             {
                 // The alias is used only when the person has a preferred also-known-as fact.
-                // Otherwise the base formatter is used.
+                // Otherwise the inner formatter is used.
                 IFact fact = (arg as IPerson).Facts.GetPreferred(FactTypeID.AlsoKnownAs);
                 if (fact != null)
                 {
@@ -59,7 +59,7 @@ namespace TaldaTor.Shared.Data
                     return aka;
                 }
             }
-            return base.InnerFormat(format, arg, formatProvider);
+            return ((ICustomFormatter)_innerFormatter).Format(format, arg, formatProvider);
         }
     }
 }
