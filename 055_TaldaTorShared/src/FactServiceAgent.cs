@@ -32,7 +32,9 @@ namespace TaldaTor.Shared
 			{
 				if (!File.Exists(_historicalFactsPath))
 				{
-					var files = from f in Directory.EnumerateFiles(_historicalFactsFolder, "HistoricalFacts.xml", SearchOption.AllDirectories) select new FileInfo(f);
+					var files = Directory.Exists(_historicalFactsFolder)
+						? from f in Directory.EnumerateFiles(_historicalFactsFolder, "HistoricalFacts.xml", SearchOption.AllDirectories) select new FileInfo(f)
+						: Enumerable.Empty<FileInfo>();
 					FileInfo mostRecent = null;
 					foreach (var file in files)
 					{
@@ -236,8 +238,8 @@ namespace TaldaTor.Shared
 				newDate.enc1 = encoded.GetValueOrDefault();
 				newDate.enc1Specified = encoded.HasValue;
 				var dt = new tDateText();
-				dt.Value = fDate.ToString();
-				newDate.text = encoded.HasValue ? null : dt;
+				dt.Value = fDate?.ToString();
+				newDate.text = encoded.HasValue || fDate == null ? null : dt;
 			}
 			newFact.date = newDate;
 			if (hf.Place != null)
