@@ -15,6 +15,7 @@ namespace TaldaTor.Shared
         protected Func<PersonID, IPerson> _resolve;
 
         private ICaching _cache;
+        private bool _reverse;
         #endregion
 
         #region constructors
@@ -31,6 +32,7 @@ namespace TaldaTor.Shared
             this._comparer = innerComparer;
             _cache = this._comparer as ICaching;
             this._resolve = resolver;
+            this._reverse = reverse;
         }
         #endregion
 
@@ -42,6 +44,12 @@ namespace TaldaTor.Shared
         /// </summary>
         public virtual int Compare(PersonID x, PersonID y)
         {
+            if (_reverse)
+            {
+                var t = x;
+                x = y;
+                y = t;
+            }
             var xp = _resolve(x);
             var yp = _resolve(y);
             var r = _comparer.Compare(xp, yp);
