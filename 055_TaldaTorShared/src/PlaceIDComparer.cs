@@ -10,13 +10,14 @@ namespace TaldaTor.Shared
 {
     /// <summary>
     /// Orders place IDs by resolving each through the PlaceManager and comparing the resulting
-    /// places with the inner comparer. Sort order therefore depends entirely on that inner
-    /// comparer.
+    /// places with the inner comparer. Sort order therefore depends on that inner
+    /// comparer and on the reverse flag.
     /// </summary>
     public class PlaceIDComparer : IComparer<PlaceID>, ICaching
     {
         private IComparer<IPlace> _comparer;
         private PlaceManager _manager;
+        private bool _reverse;
 
         public PlaceIDComparer(PlaceManager manager, IComparer<IPlace> innerComparer)
             : this(manager, innerComparer, false)
@@ -26,6 +27,7 @@ namespace TaldaTor.Shared
         {
             _comparer = innerComparer;
             _manager = manager;
+            _reverse = reverse;
         }
 
         #region IComparer<PlaceID> Members
@@ -35,7 +37,7 @@ namespace TaldaTor.Shared
             IPlace px = _manager.Get(x);
             IPlace py = _manager.Get(y);
 
-            return _comparer.Compare(px, py);
+            return _reverse ? _comparer.Compare(py, px) : _comparer.Compare(px, py);
         }
 
         #endregion
