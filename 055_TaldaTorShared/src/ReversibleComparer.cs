@@ -29,7 +29,7 @@ namespace TaldaTor.Shared
             }
             else
             {
-                return _reverse*(x==null ? 1 : x.CompareTo(y));                
+                return _reverse*(x==null ? 1 : (y==null ? -1 : x.CompareTo(y)));                
             }
         }
     }
