@@ -22,7 +22,7 @@ namespace TaldaTor.Shared.Translators
         {
             return (
                     (typeof(TBusiness).IsAssignableFrom(targetType) && typeof(TOther).IsAssignableFrom(sourceType)) ||
-                    (targetType.IsAssignableFrom(typeof(TOther)) && typeof(TBusiness).IsAssignableFrom(sourceType))
+                    (typeof(TOther).IsAssignableFrom(targetType) && typeof(TBusiness).IsAssignableFrom(sourceType))
             );
         }
 
