@@ -163,6 +163,7 @@ namespace FTM.Sync.Mapping
 			if (createIfNotExists)
 			{
 				tablesInitialized = CreateEntityConnection();
+				ResetIsSyncingState();
 			}
 			return tablesInitialized;
 		}
