@@ -192,6 +192,8 @@ namespace FTM.Sync.Mapping
 
 		private static void UpgradeDatabaseToVersion6(System.Data.SQLite.SQLiteCommand dbCommand)
 		{
+			if (GetCurrentUserVersion(dbCommand.Connection) < SyncDbVersion2014Alpha)
+				return;
 			try
 			{
 				// The SQL script is stored as a project resource. The version moves to 6 only if
@@ -208,6 +210,8 @@ namespace FTM.Sync.Mapping
 
 		private static void UpgradeDatabaseToVersion7(System.Data.SQLite.SQLiteCommand dbCommand)
 		{
+			if (GetCurrentUserVersion(dbCommand.Connection) < SyncDbVersion2014Beta)
+				return;
 			try
 			{
 				// As in step 6, the version moves to 7 only when this resource script succeeds.
@@ -233,7 +237,8 @@ namespace FTM.Sync.Mapping
 			{
 				Console.WriteLine(ex.Message);
 			}
-			UpdateDatabaseVersionNumber(dbCommand, 8.0);
+			if (GetCurrentUserVersion(dbCommand.Connection) >= SyncDbVersion2014RC1)
+				UpdateDatabaseVersionNumber(dbCommand, 8.0);
 		}
 	}
 }
