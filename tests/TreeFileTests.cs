@@ -233,5 +233,37 @@ namespace FTM.Tests
             Assert.Equal(0L, Scalar("SELECT count(*) FROM Fact WHERE LinkID = 4242"));
             Assert.Equal(1L, Scalar("SELECT count(*) FROM Person WHERE ID = " + id));
         }
+
+        // A fact given another fact type through its FactType is read back with that type's id.
+        [Fact]
+        public void FactTypeGivenToAFactIsReadBackFromTheReopenedFile()
+        {
+            var db = OpenThroughFactory(true);
+            var fact = db.DbPersonManager.CreatePerson().CreateFact(0, FactTypeID.Birth);
+            var death = db.DbFactTypeManager.Get((int)FactTypeID.Death);
+            fact.FactType = death;
+            Assert.True(fact.Save());
+            db.Close();
+
+            db = OpenThroughFactory(false);
+            Assert.Equal(death.ID, db.DbFactManager.Get(fact.ID).FactTypeId);
+            db.Close();
+        }
+
+        // A history entry's new description is saved and read back from the reopened file.
+        [Fact]
+        public void ChangedHistoryEntryIsSavedAndReadBack()
+        {
+            var db = OpenThroughFactory(true);
+            db.DbHistoryListManager.CreateHistory(5, "Ann Lee", DateTime.Now, 1);
+            var entry = Assert.Single(db.DbHistoryListManager.GetAll());
+            entry.ActionDescription = "Ann Lee (1901)";
+            Assert.True(entry.Save());
+            db.Close();
+
+            db = OpenThroughFactory(false);
+            Assert.Equal("Ann Lee (1901)", Assert.Single(db.DbHistoryListManager.GetAll()).ActionDescription);
+            db.Close();
+        }
     }
 }
