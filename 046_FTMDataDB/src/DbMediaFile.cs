@@ -513,7 +513,8 @@ namespace FTM.Data.DB
       var returnValue = base.SaveWithoutTimeStamp();
       // This is the same reset as in Save. A save without a timestamp still ends thumbnail
       // tracking.
-      _thumbnailModified = false;
+      if (returnValue)
+        _thumbnailModified = false;
       return returnValue;
     }
 
@@ -544,10 +545,11 @@ namespace FTM.Data.DB
         }
       }
 
-      // The flag is cleared only after the base save, so the thumbnail stays part of the delta for
-      // that save. Later metadata-only saves skip it again.
+      // The flag is cleared only after a base save that wrote, so the thumbnail stays part of the
+      // delta until then. Later metadata-only saves skip it again.
       var returnValue = base.Save();
-      _thumbnailModified = false;
+      if (returnValue)
+        _thumbnailModified = false;
       return returnValue;
     }
 
