@@ -19,8 +19,7 @@ namespace ImportHelper
 
             Import(args);
 
-            // The worker leaves its header writer open and its finalizer closes it, so the last
-            // lines of the header only reach the file once the worker has been collected.
+            // The worker closes its writers itself; collecting it only runs any finalizer left.
             GC.Collect();
             GC.WaitForPendingFinalizers();
         }
