@@ -67,7 +67,7 @@ namespace FTM.Data.DF.SQLiteImpl.DataObjectProvider
                             // nothing.
                             long factid = sqlit_reader.GetInt64(1);
                             // check set
-                            if (factIDs.Contains(factid))
+                            if (factIDs.Contains(factid) && sqlit_reader.GetInt64(2) == (int)TableIndexes.Fact)
                             {
                                 var oData = CreateDataObjectFromSQLReader(sqlit_reader, false);
                                 result.Add(oData);
