@@ -265,5 +265,31 @@ namespace FTM.Tests
             Assert.Equal("Ann Lee (1901)", Assert.Single(db.DbHistoryListManager.GetAll()).ActionDescription);
             db.Close();
         }
+
+        // The read-only fast provider keeps its in-memory copy when the project id is read while it is open.
+        [Fact]
+        public void FastProviderKeepsItsInMemoryCopyWhenTheProjectIdIsRead()
+        {
+            NewTree().Close();
+            var fast = new SQLiteProviderFactory().CreateReadonlyFastStorageProvider(_file);
+            Assert.True(fast.Open());
+            long id = AddPerson(fast, "Ann Lee");
+
+            fast.GetProjectId();
+            Assert.Equal("Ann Lee", fast.IDatabaseManager().GetPersonProvider().GetObject(id)["FullName"]);
+            fast.Close();
+        }
+
+        // The older storage provider opened again through the interface while it holds the file.
+        [Fact]
+        public void OlderStorageProviderOpensAgainWhileOpen()
+        {
+            IFtmFileDatabase storage = new SQLiteStorageProvider(_file);
+            Assert.True(storage.Create());
+            storage.Close();
+            Assert.True(storage.Open());
+            Assert.True(storage.Open());
+            storage.Close();
+        }
     }
 }
