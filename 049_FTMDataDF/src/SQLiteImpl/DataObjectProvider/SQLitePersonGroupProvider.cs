@@ -1825,7 +1825,7 @@ namespace FTM.Data.DF.SQLiteImpl.DataObjectProvider
                         using (var command = conn.CreateCommand())
                         {
                             command.CommandText =
-                                $"INSERT INTO PersonGroup{groupID} (ID) VALUES (@id)";
+                                $"INSERT OR IGNORE INTO PersonGroup{groupID} (ID) VALUES (@id)";
                             command.Parameters.Add("@id", DbType.Int32);
 
                             foreach (var personID in persons)
