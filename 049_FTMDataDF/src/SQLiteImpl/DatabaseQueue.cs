@@ -540,7 +540,16 @@ namespace FTM.Data.DF.SQLiteImpl
             {
                 _commandCache = new CountCache<SQLiteCommand>();
                 _queue = queue;
-                _queue._customCaches.Add(_commandCache);
+                // While the connection is closed the list is null and the cache is not registered.
+                var caches = _queue._customCaches;
+                if (caches != null)
+                {
+                    lock (caches)
+                    {
+                        if (caches == _queue._customCaches)
+                            caches.Add(_commandCache);
+                    }
+                }
             }
 
             public SQLiteCommand GetCommand(string cmdText)

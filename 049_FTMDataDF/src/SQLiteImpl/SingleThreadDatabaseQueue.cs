@@ -270,8 +270,8 @@ namespace FTM.Data.DF.SQLiteImpl
                 this._commandCache = new CountCache<SQLiteCommand>();
                 this._queue = queue;
 
-                // Throws if created while the connection is closed, because the list is null.
-                this._queue._customCaches.Add(this._commandCache);
+                // While the connection is closed the list is null and the cache is not registered.
+                this._queue._customCaches?.Add(this._commandCache);
             }
 
             public SQLiteCommand GetCommand(String cmdText)
