@@ -401,6 +401,12 @@ namespace FTM.Data.DF.SQLiteImpl
 
             // разрешить продолжение выполнения к main-потоку и окончить его работу
             this._exitEvent.Set();
+            // Called from a queued action, the worker cannot be joined: it ends by itself once the
+            // action returns, and its wait still uses the events, so they are not disposed here.
+            if (this._mainThread.ManagedThreadId == System.Threading.Thread.CurrentThread.ManagedThreadId)
+            {
+                return;
+            }
             // дождаться завершения фонового потока
             this._mainThread.Join();
 
