@@ -39,6 +39,11 @@ namespace FTM.Tests
 
                 Assert.Empty(media.GetMediaItemsToRetry(true));
                 Assert.Equal(new long?[] { 8 }, media.GetMediaItemsToRetry().Select(m => m.FtmMediaId).ToArray());
+
+                // The uploaded file is given its online id.
+                var amtId = System.Guid.NewGuid();
+                provider.SyncMediaProvider.UpdateArtifact(7, amtId);
+                Assert.Equal(amtId, provider.SyncMediaProvider.GetMediaByFtmId(7).AMTId);
             }
             finally
             {
