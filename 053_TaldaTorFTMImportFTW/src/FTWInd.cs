@@ -293,6 +293,7 @@ namespace TaldaTor.FTM.Import.FTW
                     if (strName.Length * 2 <= 46)
                     {
                         byte[] bout = Encoding.Unicode.GetBytes(strName);
+                        Array.Clear(shortnameName, 0, shortnameName.Length);
                         Array.Copy(bout, 0, shortnameName, 0, (strName.Length * 2));
                     }
                     break;
