@@ -301,10 +301,10 @@ namespace FTM.Import.FTW
             switch (fc)
             {
                 case FIELDCODE.IND_NAME:
-                    // Only the first Length * 2 bytes are overwritten. Bytes from an older, longer
-                    // name stay in the rest of shortnameName.
+                    // The field is cleared first, so no bytes of an older, longer name stay.
                     if (strName.Length * 2 <= this.shortnameName.Length)
                     {
+                        System.Array.Clear(this.shortnameName, 0, this.shortnameName.Length);
                         System.Array.Copy(System.Text.Encoding.Unicode.GetBytes(strName), 0, this.shortnameName, 0, strName.Length * 2);
                     }
                     break;
