@@ -18,9 +18,12 @@ namespace FTM.Import.FTW.CompoundFile.Storage
             // Opened with exclusive sharing, so other opens of the same file fail until this one
             // is released.
             Interop.StgOpenStorage(workPath, null, STGM.SHARE_EXCLUSIVE, System.IntPtr.Zero, 0, out this.storage);
+            if (this.storage == null)
+            {
+                throw new IOException("Could not open compound file: " + workPath);
+            }
             IBaseStorageWrapper.BaseUrl = workPath;
-            // Without enumeration, or when the open left storage null, the cache stays empty and
-            // lookups go to the storage itself.
+            // Without enumeration the cache stays empty and lookups go to the storage itself.
             if (enumStorage && this.storage != null)
             {
                 base.EnumIStorageObject();
