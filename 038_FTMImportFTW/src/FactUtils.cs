@@ -535,7 +535,7 @@ namespace FTM.Import.FTW
 			{
 				FACTLABEL labelTmp = CFACT.m_GetFactLabelNth(db, i, factClass);
 
-				String labelString = db.DBLineToStr(labelTmp.lineFieldLabel, (FIELDCODE)(labelTmp.fcFieldCode));
+				String labelString = db.DBLineToStr(labelTmp.lineFieldLabel, FIELDCODE.FACT_LABEL);
 
 				alFactLabels.Add((FIELDCODE)labelTmp.fcFieldCode, labelString);
 			}
