@@ -110,7 +110,7 @@ namespace TaldaTor.Shared.Interfaces
 		public int CompareTo(TagID other)
 		{
 			var c = _id.CompareTo(other._id);
-			return c == 0 && _sid != null ? _sid.CompareTo(other._sid) : c;
+			return c == 0 ? string.Compare(_sid, other._sid) : c;
 		}
 
 		/// <summary>
