@@ -138,6 +138,19 @@ namespace FTM.Tests
             Assert.Equal("fol. 3. http://example.org/reg.", new SourceCitation(data).ToString(CitationFormatInfo.FRN));
         }
 
+        // Deleting a clan's preferred fact leaves the other fact of that type preferred.
+        [Fact]
+        public void DeletingThePreferredFactPrefersTheOtherOfItsType()
+        {
+            Clan clan = new Clan();
+            IFact first = clan.Facts.Create(FactTypeID.Birth, null, null, null);
+            IFact second = clan.Facts.Create(FactTypeID.Birth, null, null, null);
+
+            clan.Facts.Delete(first);
+
+            Assert.Same(second, clan.Facts.GetPreferred(FactTypeID.Birth));
+        }
+
         // Job: a person's facts are listed birth and christening first and marriage last.
         [Fact]
         public void FactTypesSortInLifeOrder()

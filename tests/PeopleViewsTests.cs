@@ -89,6 +89,22 @@ namespace FTM.Tests
             }
         }
 
+        // The mini navigator's spouse swap, done twice, goes to the wife and back to the husband
+        // within their union.
+        [Fact]
+        public void SwappingSpouseTwiceComesBackWithinTheUnion()
+        {
+            var dm = Open(true);
+            IPerson tom = Add(dm, "Tom /Lee/", Sex.Male), eve = Add(dm, "Eve /Ray/", Sex.Female);
+            IRelationship union = dm.Relationships.Create(new RelationshipData { Primary = tom, Secondary = eve });
+
+            FamilyInfo wife = new FamilyInfo { FocusPerson = tom, Union = union }.SwapSpouse();
+
+            Assert.Equal(eve.ID, wife.FocusPerson.ID);
+            Assert.Same(union, wife.Union);
+            Assert.Equal(tom.ID, wife.SwapSpouse().FocusPerson.ID);
+        }
+
         // P35: the people button panel's colour coding of the selected person is kept in the tree and
         // read back as that person's colour.
         [Fact]
