@@ -108,6 +108,15 @@ namespace FTM.Tests
 
                 Assert.Equal("Storm", ((HistoricalFact)fact).Title);
                 Assert.Equal("sometime last spring", Assert.IsType<TextDate>(fact.Date).Text);
+
+                // A fact without a date is saved again and still has no date.
+                File.WriteAllText(path,
+                    "<historicalFacts xmlns=\"urn:schemas-fenbera-com/FTM\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\">" +
+                    "<facts><fact xsi:type=\"tHistoricalFact\"><text>Great storm</text>" +
+                    "<category>Weather</category><title>Storm</title><userEdited>false</userEdited></fact></facts>" +
+                    "<categories /></historicalFacts>");
+                new FactServiceAgent().SaveDocument();
+                Assert.Null(new FactServiceAgent().GetHistoricalFacts().Single().Date);
             }
             finally
             {
