@@ -173,7 +173,7 @@ namespace FTM.Tests
                                 System.Windows.Forms.Application.ThreadException -= atLoad;
                             }
                         });
-                        Assert.True(stop is FileNotFoundException, stop?.ToString());
+                        Assert.Contains("PresentationFramework", stop?.Message ?? "");
                         Assert.Null(shell.Stop);
                         var state = engine.GetCurrentState();
                         Assert.Equal(Tuple.Create(4269L, name), Tuple.Create(state?.TreeId ?? 0, state?.TreeName));

@@ -229,7 +229,7 @@ namespace FTM.Tests
                             System.Windows.Forms.Application.ThreadException -= atLoad;
                         }
                     });
-                    Assert.True(stop is FileNotFoundException, stop?.ToString());
+                    Assert.Contains("PresentationFramework", stop?.Message ?? "");
                     Assert.NotNull(upload);
 
                     // The handler's run of it (FTMController.RunUpload).
