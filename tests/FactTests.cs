@@ -108,6 +108,15 @@ namespace FTM.Tests
 
                 Assert.Equal("Storm", ((HistoricalFact)fact).Title);
                 Assert.Equal("sometime last spring", Assert.IsType<TextDate>(fact.Date).Text);
+
+                // A fact without a date is saved again and still has no date.
+                File.WriteAllText(path,
+                    "<historicalFacts xmlns=\"urn:schemas-fenbera-com/FTM\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\">" +
+                    "<facts><fact xsi:type=\"tHistoricalFact\"><text>Great storm</text>" +
+                    "<category>Weather</category><title>Storm</title><userEdited>false</userEdited></fact></facts>" +
+                    "<categories /></historicalFacts>");
+                new FactServiceAgent().SaveDocument();
+                Assert.Null(new FactServiceAgent().GetHistoricalFacts().Single().Date);
             }
             finally
             {
@@ -136,6 +145,19 @@ namespace FTM.Tests
 
             data.Info = CitationInfo.IncludeWebLinkInFootnote;
             Assert.Equal("fol. 3. http://example.org/reg.", new SourceCitation(data).ToString(CitationFormatInfo.FRN));
+        }
+
+        // Deleting a clan's preferred fact leaves the other fact of that type preferred.
+        [Fact]
+        public void DeletingThePreferredFactPrefersTheOtherOfItsType()
+        {
+            Clan clan = new Clan();
+            IFact first = clan.Facts.Create(FactTypeID.Birth, null, null, null);
+            IFact second = clan.Facts.Create(FactTypeID.Birth, null, null, null);
+
+            clan.Facts.Delete(first);
+
+            Assert.Same(second, clan.Facts.GetPreferred(FactTypeID.Birth));
         }
 
         // Job: a person's facts are listed birth and christening first and marriage last.
