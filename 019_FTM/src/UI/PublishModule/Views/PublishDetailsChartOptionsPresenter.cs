@@ -912,7 +912,7 @@ namespace FTM.UI.PublishModule.Views
 
         }
 
-        public void OnChartOptionsDirectDescendantPersonChanged(Object seneer,
+        public void OnChartOptionsDirectDescendantPersonChanged(Object sender,
             ChartOptionsEventArgs eventArgs)
         {
 
