@@ -62,8 +62,8 @@ namespace FTM.UI.PublishModule.Utilities
             LoadChart();
 
             // Create Bitmap graphics generator for scrollster & make square
-            System.Drawing.RectangleF sprozeRecangle = new System.Drawing.RectangleF(0, 0, 1, 1);
-            bitMapGraphicsGenerator = new FTM.Charting.Shared.Utilities.BitMapGraphicsGenerator(sprozeRecangle, 72, PixelDepth.BPP_32);
+            System.Drawing.RectangleF squareRectangle = new System.Drawing.RectangleF(0, 0, 1, 1);
+            bitMapGraphicsGenerator = new FTM.Charting.Shared.Utilities.BitMapGraphicsGenerator(squareRectangle, 72, PixelDepth.BPP_32);
             metaChart.GraphicsGenerator = bitMapGraphicsGenerator;
         }
 			
