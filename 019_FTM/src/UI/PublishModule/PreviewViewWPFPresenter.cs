@@ -85,9 +85,9 @@ namespace FTM.UI.PublishModule
         public void OnShareAsPdf(PostExportAction postAction)
         {
             // Null when the state has no BookIndexer. Only the PDF and image exports take it.
-            var queryBrookIndexer = base.WorkItem.RootWorkItem.State["SavedBookIndexer"] as BookIndexer;
+            var bookIndexer = base.WorkItem.RootWorkItem.State["SavedBookIndexer"] as BookIndexer;
             if (_reportWrapper != null)
-                _reportWrapper.OnExportPDF(postAction, queryBrookIndexer);
+                _reportWrapper.OnExportPDF(postAction, bookIndexer);
         }
 
         public void OnShareAsHtml(PostExportAction postAction)
@@ -110,9 +110,9 @@ namespace FTM.UI.PublishModule
 
         public void OnShareAsImage(PostExportAction postAction)
         {
-            var queryBrookIndexer = base.WorkItem.RootWorkItem.State["SavedBookIndexer"] as BookIndexer;
+            var bookIndexer = base.WorkItem.RootWorkItem.State["SavedBookIndexer"] as BookIndexer;
             if (_reportWrapper != null)
-                _reportWrapper.OnExportImage(postAction, queryBrookIndexer);
+                _reportWrapper.OnExportImage(postAction, bookIndexer);
         }
 
         public void OnPrint()
