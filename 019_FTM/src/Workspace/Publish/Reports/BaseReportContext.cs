@@ -58,7 +58,7 @@ namespace FTM.Workspace.Publish.Reports
 
 		private ImageSource _malePlch = null;
 		private ImageSource _femalePlch = null;
-		private ImageSource _shemalePlch = null;
+		private ImageSource _unknownPlch = null;
 
 		public ReportFontInfo TitleInfo { get; private set; }
 		public ReportFontInfo HeaderInfo { get; private set; }
@@ -550,12 +550,12 @@ namespace FTM.Workspace.Publish.Reports
 								id = "female";
 								break;
 							default:
-								if (_shemalePlch == null)
+								if (_unknownPlch == null)
 								{
-									_shemalePlch = FTM.UI.Common.BitmapExtension.ToBitmapSource(img = GlobalResources.silhouette_unknown);
-									_shemalePlch?.Freeze();
+									_unknownPlch = FTM.UI.Common.BitmapExtension.ToBitmapSource(img = GlobalResources.silhouette_unknown);
+									_unknownPlch?.Freeze();
 								}
-								src = _shemalePlch;
+								src = _unknownPlch;
 								id = "unknown";
 								break;
 						}
