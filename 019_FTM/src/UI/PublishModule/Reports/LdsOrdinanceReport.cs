@@ -134,18 +134,18 @@ namespace FTM.UI.PublishModule.Reports
             // The name takes 60% of the column after the two pedigree labels, and the parents take
             // the rest less 10. For example, 315 - 20 - 20 = 275, and 275 * 6 / 10 = 165 for the
             // name. That leaves 275 - 165 - 10 = 100 for each parent.
-            int locationWidth = (columnWidth - xrLabelPedigree1.Width - xrLabelPedigree2.Width) * 6 / 10;
-            int instructorWidth = columnWidth - xrLabelPedigree1.Width - xrLabelPedigree2.Width - locationWidth - 10;
+            int nameWidth = (columnWidth - xrLabelPedigree1.Width - xrLabelPedigree2.Width) * 6 / 10;
+            int parentWidth = columnWidth - xrLabelPedigree1.Width - xrLabelPedigree2.Width - nameWidth - 10;
             // With thumbnails off, thumbWidth is 0 and the name starts at the panel's left edge.
             // Every left-column row takes its Left from here, so this must be set first.
             this.xrPersonName.Left = thumbWidth;
-            this.xrPersonName.Width = locationWidth;
+            this.xrPersonName.Width = nameWidth;
             this.xrLabelPedigree1.Left = this.xrPersonName.Right;
             this.xrLabelPedigree2.Left = this.xrLabelPedigree1.Right;
             this.xrPersonFather.Left = this.xrLabelPedigree2.Right;
-            this.xrPersonFather.Width = instructorWidth;
+            this.xrPersonFather.Width = parentWidth;
             this.xrPersonMother.Left = this.xrLabelPedigree2.Right;
-            this.xrPersonMother.Width = instructorWidth;
+            this.xrPersonMother.Width = parentWidth;
 
             this.xrLabelFSID.Left = this.xrPersonName.Left;
             this.xrLabelFSID.Width = labelTagColWidth * 2;
