@@ -190,10 +190,10 @@ namespace FTM.Workspace.Publish.Reports.SourceDocFacts
                 {
                     if (item.HasFactInfo)
                     {
-                        using (var framily = ftable.AppendRow())
+                        using (var factRow = ftable.AppendRow())
                         {
-                            framily.CellAtIndex(0).AddParagraphText(text: item.FactLabel, STYLE_ID_DEFAULT_LABEL);
-                            framily.CellAtIndex(1).AddParagraphText(text: item.FactText, STYLE_ID_DEFAULT_PAR);
+                            factRow.CellAtIndex(0).AddParagraphText(text: item.FactLabel, STYLE_ID_DEFAULT_LABEL);
+                            factRow.CellAtIndex(1).AddParagraphText(text: item.FactText, STYLE_ID_DEFAULT_PAR);
                         }
                     }
 

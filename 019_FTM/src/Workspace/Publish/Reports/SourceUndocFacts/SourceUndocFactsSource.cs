@@ -196,10 +196,10 @@ namespace FTM.Workspace.Publish.Reports.SourceUndocFacts
 
                 foreach (SourceUndocFactsItem factItem in factItems)
                 {
-                    using (var framily = ftable.AppendRow())
+                    using (var factRow = ftable.AppendRow())
                     {
-                        framily.CellAtIndex(0).AddParagraphText(text: factItem.FactLabel, STYLE_ID_DEFAULT_LABEL);
-                        framily.CellAtIndex(1).AddParagraphText(text: factItem.FactText, STYLE_ID_DEFAULT_PAR);
+                        factRow.CellAtIndex(0).AddParagraphText(text: factItem.FactLabel, STYLE_ID_DEFAULT_LABEL);
+                        factRow.CellAtIndex(1).AddParagraphText(text: factItem.FactText, STYLE_ID_DEFAULT_PAR);
                     }
                 }
             }
