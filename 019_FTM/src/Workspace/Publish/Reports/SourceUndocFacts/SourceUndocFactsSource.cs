@@ -63,7 +63,7 @@ namespace FTM.Workspace.Publish.Reports.SourceUndocFacts
             var persons = (IReadOnlyDictionary<int, TaldaTor.Shared.Interfaces.IPerson>)src;
 
             var personIds = persons.Keys;
-            var thash = ReportUtils.PersonFormatInfoFactory(new FTM.Charting.Shared.Models.IncludedItemOptions());
+            var nameFormat = ReportUtils.PersonFormatInfoFactory(new FTM.Charting.Shared.Models.IncludedItemOptions());
 
             if (!(Context.DataService.Facts is FTM.Data.IFtmFactManagerForReports factMgr))
                 return;
@@ -80,7 +80,7 @@ namespace FTM.Workspace.Publish.Reports.SourceUndocFacts
                     _prototypes = new List<SourceUndocFactsItemPrototype>();
                 }
 
-                var proto = new SourceUndocFactsItemPrototype(person, fact, thash);
+                var proto = new SourceUndocFactsItemPrototype(person, fact, nameFormat);
                 _prototypes.Add(proto);
 
                 string key = proto.HeaderID;
