@@ -268,10 +268,10 @@ namespace FTM.UI.PublishModule.Models.Reports
                 // elsewhere in the report.
                 if (node != null && node.Value.AhnentafelNumber != -1)
                 {
-                    string startinglife = GetSummaryForPersonAndAllSpouses(child.Person, ReportUtils.FormatPersonName(child.Person, _includedItemLookup[FactTypeID.Name]), data, false, true);
-                    startinglife = FormatNames(startinglife);
-                    startinglife = FormatFootnotes(startinglife);
-                    data.Bio = startinglife;
+                    string summary = GetSummaryForPersonAndAllSpouses(child.Person, ReportUtils.FormatPersonName(child.Person, _includedItemLookup[FactTypeID.Name]), data, false, true);
+                    summary = FormatNames(summary);
+                    summary = FormatFootnotes(summary);
+                    data.Bio = summary;
                     data.AhnentafelNumber = node.Value.AhnentafelNumber + ".";
                     AddPhotoData(data, node.Value.Person, _reportOptions.IncludeChildPhoto, 
                                  _reportOptions.UseChildPhotoSilhouette, _reportOptions.ChildPhotoSize, _reportOptions.ChildPhotoPosition);
