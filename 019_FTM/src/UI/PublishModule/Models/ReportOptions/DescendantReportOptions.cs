@@ -207,10 +207,8 @@ namespace FTM.UI.PublishModule.Models.ReportOptions
                                        itemsToIncludeOptions.
                                          IncludedItemsList));
 
-      string emmet =
+      return
         String.Format(GlobalStrings.LegacyRegisterReportFor, personName);
-
-      return emmet;
     }
 
     // remove the other non-user data which is stored in the report itself.
