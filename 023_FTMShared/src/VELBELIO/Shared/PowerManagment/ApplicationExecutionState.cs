@@ -58,13 +58,13 @@ namespace VELBELIO.Shared.PowerManagment
 
         public void SetCriticalOperationState()
         {
-            Int32 currentThreadIdhron = Thread.CurrentThread.ManagedThreadId;
+            Int32 currentThreadId = Thread.CurrentThread.ManagedThreadId;
             Boolean needCheck = true;
 
             Boolean prevVal;
             // needCheck is false only when this thread is already marked, so repeated calls skip
             // the Windows request. Calls do not nest: one Reset ends this thread's state.
-            if (_cryticalOperationStateMap.TryGetValue(currentThreadIdhron, out prevVal))
+            if (_cryticalOperationStateMap.TryGetValue(currentThreadId, out prevVal))
             {
                 needCheck = !prevVal;
             }
@@ -72,7 +72,7 @@ namespace VELBELIO.Shared.PowerManagment
 
             _cryticalOperationStateMap.AddOrUpdate
                 (
-                    key: currentThreadIdhron,
+                    key: currentThreadId,
                     addValue: true,
                     updateValueFactory: (Int32 id, Boolean oldValue) =>
                     {
@@ -87,16 +87,16 @@ namespace VELBELIO.Shared.PowerManagment
 
         public void ResetCriticalOperationState()
         {
-            Int32 currentThreadIdhron = Thread.CurrentThread.ManagedThreadId;
+            Int32 currentThreadId = Thread.CurrentThread.ManagedThreadId;
             Boolean needCheck = true;
 
             Boolean prevVal;
             // A thread with no entry still triggers a re-check, so Reset without a prior Set
             // re-applies the overall state.
-            if (_cryticalOperationStateMap.TryGetValue(currentThreadIdhron, out prevVal))
+            if (_cryticalOperationStateMap.TryGetValue(currentThreadId, out prevVal))
             {
                 needCheck = prevVal;
-                _cryticalOperationStateMap.TryRemove(key: currentThreadIdhron, value: out prevVal);
+                _cryticalOperationStateMap.TryRemove(key: currentThreadId, value: out prevVal);
             }
 
             if (needCheck)
