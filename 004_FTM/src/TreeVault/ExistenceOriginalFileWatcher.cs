@@ -29,7 +29,7 @@ namespace FTM.TreeVault
 		/// Set along with the published status in most paths, but changing it never raises an
 		/// event. SetOriginalFileExists does not touch it.
 		/// </summary>
-		OriginalFileStatus _realOriginalFileStatusIAY = OriginalFileStatus.Unknown;
+		OriginalFileStatus _realOriginalFileStatus = OriginalFileStatus.Unknown;
 
 		CancellationTokenSource _cts;
 		CancellationTokenSource _ctsPrev;
@@ -583,7 +583,7 @@ namespace FTM.TreeVault
 		}
 
 		private void SetOriginalFileExistsAndIsFirstConnectingFlag(OriginalFileStatus localFileCheckRes,
-			string lastFileLocationURI, bool isFirstConnectingInProcess, OriginalFileStatus realLocalFileStatusIAU)
+			string lastFileLocationURI, bool isFirstConnectingInProcess, OriginalFileStatus realLocalFileStatus)
 		{
 			if (localFileCheckRes == OriginalFileStatus.Exists)
 			{
@@ -600,7 +600,7 @@ namespace FTM.TreeVault
 
 			var isOriginalFileStatusChanged = SetOriginalFileStatus(localFileCheckRes);
 
-			SetRealOriginalFileStatus(realLocalFileStatusIAU);
+			SetRealOriginalFileStatus(realLocalFileStatus);
 
 			if (isFirstConnectingInProcessChanged)
 			{
@@ -916,7 +916,7 @@ namespace FTM.TreeVault
 
 		public OriginalFileStatus RealOriginalFileStatus
 		{
-			get => _realOriginalFileStatusIAY;
+			get => _realOriginalFileStatus;
 			private set
 			{
 				SetRealOriginalFileStatus(value);
@@ -925,11 +925,11 @@ namespace FTM.TreeVault
 
 		private bool SetRealOriginalFileStatus(OriginalFileStatus value)
 		{
-			var isChanged = _realOriginalFileStatusIAY != value;
+			var isChanged = _realOriginalFileStatus != value;
 
 			if (isChanged)
 			{
-				_realOriginalFileStatusIAY = value;
+				_realOriginalFileStatus = value;
 			}
 
 			WriteToLog($"Existance.SetRealOriginalFileStatus: FINISHED ");
