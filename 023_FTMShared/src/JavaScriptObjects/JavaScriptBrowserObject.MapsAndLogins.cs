@@ -33,8 +33,7 @@ namespace FTM.Shared.JavaScriptObjects
         {
             // The single password goes back in a one-element array, the same string[] shape that
             // getLogins returns.
-            var credential = new string[] { ScriptProvider.GetPassword(login) };
-            return credential;
+            return new string[] { ScriptProvider.GetPassword(login) };
         }
 
         public void savePassword(string login, string password)

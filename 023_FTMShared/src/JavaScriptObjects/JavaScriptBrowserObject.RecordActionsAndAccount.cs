@@ -96,8 +96,7 @@ namespace FTM.Shared.JavaScriptObjects
         /// </summary>
         public string getLocationByID(int locationID)
         {
-            string _retVal = ScriptProvider.GetLocationByID(locationID);
-            return _retVal;
+            return ScriptProvider.GetLocationByID(locationID);
         }
 
         #endregion
@@ -106,8 +105,7 @@ namespace FTM.Shared.JavaScriptObjects
 
         public string getSubscriptionInfo()
         {
-            string _retVal = ScriptProvider.GetSubscriptionInfo();
-            return _retVal;
+            return ScriptProvider.GetSubscriptionInfo();
         }
 
         /// <summary>
@@ -116,8 +114,7 @@ namespace FTM.Shared.JavaScriptObjects
         /// </summary>
         public string getTreeList(string maxCount)
         {
-            string _retVal = ScriptProvider.GetTreeList(maxCount);
-            return _retVal;
+            return ScriptProvider.GetTreeList(maxCount);
         }
 
         #endregion
