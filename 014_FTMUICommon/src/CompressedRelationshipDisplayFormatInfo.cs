@@ -73,44 +73,44 @@ namespace FTM.UI.Common
             string s;
             IPersonName name;
 
-            var shortPowell = string.Empty;
+            var shortPrimary = string.Empty;
 
             if( rel.Primary != null )
             {
                 name = rel.Primary.Name;
                 if( string.IsNullOrEmpty( name.GivenName ) && string.IsNullOrEmpty( name.FamilyName ) )
-                    shortPowell = ((IFormattableEx) rel.Primary.Name).ToString();
+                    shortPrimary = ((IFormattableEx) rel.Primary.Name).ToString();
                 else
-                    shortPowell = string.IsNullOrEmpty( name.GivenName ) ? name.FamilyName : name.GivenName;
+                    shortPrimary = string.IsNullOrEmpty( name.GivenName ) ? name.FamilyName : name.GivenName;
             }
             else
             {
                 // This label is never shortened in the loop below, so the missing side always
                 // stays whole.
-                shortPowell = GlobalStrings.UnknownSpouseLabel;
+                shortPrimary = GlobalStrings.UnknownSpouseLabel;
             }
 
-            var shortRomney = string.Empty;
+            var shortSecondary = string.Empty;
 
             if( rel.Secondary != null )
             {
                 name = rel.Secondary.Name;
                 if( string.IsNullOrEmpty( name.GivenName ) && string.IsNullOrEmpty( name.FamilyName ) )
-                    shortRomney = ((IFormattableEx)rel.Secondary.Name).ToString();
+                    shortSecondary = ((IFormattableEx)rel.Secondary.Name).ToString();
                 else
-                    shortRomney = string.IsNullOrEmpty( name.GivenName ) ? name.FamilyName : name.GivenName;
+                    shortSecondary = string.IsNullOrEmpty( name.GivenName ) ? name.FamilyName : name.GivenName;
 
             }
             else
             {
-                shortRomney = GlobalStrings.UnknownSpouseLabel;
+                shortSecondary = GlobalStrings.UnknownSpouseLabel;
             }
 
             var ndxP = 0;
             var ndxR = 0;
-            var text = string.Format("{0} & {1}", shortPowell, shortRomney );
+            var text = string.Format("{0} & {1}", shortPrimary, shortSecondary );
 
-            s = string.Format("{0} & {1}", shortPowell, shortRomney);
+            s = string.Format("{0} & {1}", shortPrimary, shortSecondary);
 
             var tSize = TextRenderer.MeasureText( s, _font );
 
@@ -126,13 +126,13 @@ namespace FTM.UI.Common
                 // as part of our "SaveSelection" protection, we need to preserve the label as much
                 // as possible, so we're going to skip things we don't have.  if we run out, what remains
                 // is our best guess.
-                if( !shortPowell.Equals( GlobalStrings.UnknownSpouseLabel ) )
+                if( !shortPrimary.Equals( GlobalStrings.UnknownSpouseLabel ) )
                 {
                     // trim the names
-                    shortPowell = shortPowell.Trim();
+                    shortPrimary = shortPrimary.Trim();
 
                     // shorten the name.
-                    ndxP = shortPowell.LastIndexOf( " " );
+                    ndxP = shortPrimary.LastIndexOf( " " );
                     //we didn't find a '\0' which means there's no other spaces in the string or its 0
                     ndxP++;
                     // Cuts each name just after its last space, so "Anna Marie" becomes "Anna ". A
@@ -140,44 +140,44 @@ namespace FTM.UI.Common
                     // passes without making the label any shorter.
                     if( ndxP > 1 )
                     {
-                        if( shortPowell.Length - 1 >= ndxP )
+                        if( shortPrimary.Length - 1 >= ndxP )
                         {
-                            shortPowell = shortPowell.Remove( ndxP );
+                            shortPrimary = shortPrimary.Remove( ndxP );
                         }
                         else
                         {
-                            shortPowell = shortPowell.Remove( ndxP );
+                            shortPrimary = shortPrimary.Remove( ndxP );
                         }
                     }
                 }
 
                 // do the same thing to the other spouse
-                if( !shortRomney.Equals( GlobalStrings.UnknownSpouseLabel ) )
+                if( !shortSecondary.Equals( GlobalStrings.UnknownSpouseLabel ) )
                 {
                     // trim the names
-                    shortRomney = shortRomney.Trim();
+                    shortSecondary = shortSecondary.Trim();
 
                     // shorten the name.
-                    ndxR = shortRomney.LastIndexOf( " " );
+                    ndxR = shortSecondary.LastIndexOf( " " );
                     //we didn't find a '\0' which means there's no other spaces in the string or its 0
                     ndxR++;
                     if( ndxR > 1 )
                     {
-                        if( shortRomney.Length - 1 >= ndxR )
+                        if( shortSecondary.Length - 1 >= ndxR )
                         {
-                            shortRomney = shortRomney.Remove( ndxR );
+                            shortSecondary = shortSecondary.Remove( ndxR );
                         }
                         else
                         {
-                            shortRomney = shortRomney.Remove( ndxR );
+                            shortSecondary = shortSecondary.Remove( ndxR );
                         }
                     }
                 }
 
-                text = string.Format( "{0} & {1}", shortPowell, shortRomney );
+                text = string.Format( "{0} & {1}", shortPrimary, shortSecondary );
                 text = CollapseWhitespace( text );
 
-                s = string.Format( "{0} & {1}", shortPowell, shortRomney );
+                s = string.Format( "{0} & {1}", shortPrimary, shortSecondary );
                 s = CollapseWhitespace( s );
 
                 // Only text is measured again; s is built from the same parts, so both stay equal
