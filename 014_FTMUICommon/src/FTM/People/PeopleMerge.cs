@@ -11,7 +11,7 @@ using TaldaTor.Shared.Interfaces;
 namespace FTM.People
 {
     /// <summary>
-    /// Merges one person into another (P34): the facts, notes, media, citations, web links and
+    /// Merges one person into another: the facts, notes, media, citations, web links and
     /// tasks of the person merged away, their partnerships and their places as a child pass to
     /// the person kept, and the person merged away is deleted; one undo step.
     /// </summary>
