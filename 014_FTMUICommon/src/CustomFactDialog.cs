@@ -570,8 +570,8 @@ namespace FTM.UI.Common
             {
                 var per = new Person(new PersonData(){Name = new PersonName("John", "Doe", string.Empty)});
                 formatProvider.RootPerson = per;
-                var sheraed = new Person(new PersonData(){Name = new PersonName("Mary", "Smith", string.Empty)});
-                member = new Relationship(new RelationshipData(){Primary = per, Secondary = sheraed});
+                var spouse = new Person(new PersonData(){Name = new PersonName("Mary", "Smith", string.Empty)});
+                member = new Relationship(new RelationshipData(){Primary = per, Secondary = spouse});
             }
             else
             {

@@ -73,10 +73,10 @@ namespace FTM.Media.Views.ViewModels
         {
             if (string.IsNullOrEmpty(relationText)) return true;
 
-            string lony = relationText.ToLower();
+            string lowerText = relationText.ToLower();
             // Matching ignores case because both sides are lowercased; null or empty also counts
             // as not specified.
-            return lony.Equals(GlobalStrings.None.ToLower()) || lony.Equals(GlobalStrings.Unknown.ToLower()) || lony.Equals(GlobalStrings.Unreleated.ToLower());
+            return lowerText.Equals(GlobalStrings.None.ToLower()) || lowerText.Equals(GlobalStrings.Unknown.ToLower()) || lowerText.Equals(GlobalStrings.Unreleated.ToLower());
         }
 
         public void SetSpot(SoundItemVM soundItem)
