@@ -408,12 +408,12 @@ namespace FTM.Charting.Shared.Gadgets
 			SizeF imageSize = new SizeF(image.Width, image.Height);
 			if(imageSize.Width < imageSize.Height)
 			{
-				widthMod = (float)imageSize.Width/(float)imageSize.Height;
+				widthMod = imageSize.Width/imageSize.Height;
 				destRect.Width *= widthMod;
 			} 
 			else 
 			{
-				heightMod = (float)imageSize.Height/(float)imageSize.Width;
+				heightMod = imageSize.Height/imageSize.Width;
 				destRect.Height *= heightMod;
 			}
 
@@ -501,12 +501,12 @@ namespace FTM.Charting.Shared.Gadgets
 			float widthMod = 1;
 			if(imageSize.Width < imageSize.Height)
 			{
-				widthMod = (float)imageSize.Width/(float)imageSize.Height;
+				widthMod = imageSize.Width/imageSize.Height;
 				destRect.Width *= widthMod;
 			} 
 			else 
 			{
-				heightMod = (float)imageSize.Height/(float)imageSize.Width;
+				heightMod = imageSize.Height/imageSize.Width;
 				destRect.Height *= heightMod;
 			}
 
@@ -548,12 +548,12 @@ namespace FTM.Charting.Shared.Gadgets
 			float widthMod = 1;
 			if(imageSize.Width < imageSize.Height)
 			{
-				widthMod = (float)imageSize.Width/(float)imageSize.Height;
+				widthMod = imageSize.Width/imageSize.Height;
 				destRect.Width *= widthMod;
 			} 
 			else 
 			{
-				heightMod = (float)imageSize.Height/(float)imageSize.Width;
+				heightMod = imageSize.Height/imageSize.Width;
 				destRect.Height *= heightMod;
 			}
 

@@ -165,7 +165,7 @@ namespace FTM.Charting.Shared.Gadgets
 			try
 			{
 				// The label starts halfway down the arrow, centred horizontally.
-				rect.Y += ((float)rect.Height / 2);
+				rect.Y += (rect.Height / 2);
 				format.Alignment = StringAlignment.Center;
 
 				graphics.DrawString(text, font, Brushes.Black, rect, format);

@@ -235,7 +235,7 @@ namespace FTM.Charting.Shared.Views.GraphView.Drawables
 
 
             returnValue.Point = (parent1SqrLength < parent2SqrLength) ? parentPoint1 : parentPoint2;
-            returnValue.Length = (float)Math.Min(parent1SqrLength, parent2SqrLength);
+            returnValue.Length = Math.Min(parent1SqrLength, parent2SqrLength);
             return returnValue;
         }
 
@@ -261,7 +261,7 @@ namespace FTM.Charting.Shared.Views.GraphView.Drawables
 
 
             returnValue.Point = (child1SqrLength > child2SqrLength) ? childPoint1 : childPoint2;
-            returnValue.Length = (float)Math.Max(child1SqrLength, child2SqrLength);
+            returnValue.Length = Math.Max(child1SqrLength, child2SqrLength);
 
             return returnValue;
         }

@@ -111,8 +111,8 @@ namespace FTM.Charting.Shared.Views.GraphView.Drawables
             PointF childTick = LineUtils.FindPoint(lineToChild, parentTickLength - childLength);
 
             RectangleF drawFanningRectangle = GraphicsUtils.GenerateRectangle(graphOrigin, parentTickLength * 2, parentTickLength * 2);
-            float sweepAngle1 = (float)Math.Min(childAngle, parentAngle);
-            float sweepAngle2 = (float)Math.Max(childAngle, parentAngle);
+            float sweepAngle1 = Math.Min(childAngle, parentAngle);
+            float sweepAngle2 = Math.Max(childAngle, parentAngle);
 
             float startAngle = sweepAngle1;
             float sweepAngle;
