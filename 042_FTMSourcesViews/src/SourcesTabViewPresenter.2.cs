@@ -167,24 +167,24 @@ namespace FTM.Sources.Views
 
             // Dialog commands and their state live on the currently active work item rather than
             // on this presenter's own work item.
-            var thorinWorkItem = (WorkItem.Services.Get<IWorkItemActivationService>() as WorkItemActivationService).ActiveWorkItem;
+            var activeWorkItem = (WorkItem.Services.Get<IWorkItemActivationService>() as WorkItemActivationService).ActiveWorkItem;
             ICitation citation = null;
 
             // Get dialog box references
-            using (new VolatileState(thorinWorkItem.State))
+            using (new VolatileState(activeWorkItem.State))
             {
-                thorinWorkItem.State["addEditSourceObjectName"] = FactContainer.ToString();
-                thorinWorkItem.State["addEditSourceFactName"] = Fact.Type.ToString();
+                activeWorkItem.State["addEditSourceObjectName"] = FactContainer.ToString();
+                activeWorkItem.State["addEditSourceFactName"] = Fact.Type.ToString();
                 // The selection slots are cleared first so that a cancelled dialog leaves null
                 // behind instead of a citation from an earlier use.
-                thorinWorkItem.State["SelectedCitation"] = null;
-                thorinWorkItem.RootWorkItem.State["SelectedMasterSource"] = null;
+                activeWorkItem.State["SelectedCitation"] = null;
+                activeWorkItem.RootWorkItem.State["SelectedMasterSource"] = null;
 
                 // Show the dialog box
-                thorinWorkItem.Commands["AddSourceCitation"].Execute();
+                activeWorkItem.Commands["AddSourceCitation"].Execute();
 
                 // retrieve vars 
-                citation = thorinWorkItem.State["SelectedCitation"] as ICitation;
+                citation = activeWorkItem.State["SelectedCitation"] as ICitation;
             }
 
             // Add to our collection
@@ -339,21 +339,21 @@ namespace FTM.Sources.Views
             // returned without prompting.
             if (WorkItem.Status == WorkItemStatus.Active)  // Opening another dialog as a child link causes problems 
             {
-                var thorinWorkItem = (WorkItem.Services.Get<IWorkItemActivationService>() as WorkItemActivationService).ActiveWorkItem;
+                var activeWorkItem = (WorkItem.Services.Get<IWorkItemActivationService>() as WorkItemActivationService).ActiveWorkItem;
                 // Get dialog box references
                 ICitation citation = null;
-                using (new VolatileState(thorinWorkItem.State))
+                using (new VolatileState(activeWorkItem.State))
                 {
                     // Both selection slots are cleared so a cancelled dialog yields null rather
                     // than an earlier pick.
-                    thorinWorkItem.State["SelectedCitation"] = null;
-                    thorinWorkItem.State["SelectedMedia"] = null;
+                    activeWorkItem.State["SelectedCitation"] = null;
+                    activeWorkItem.State["SelectedMedia"] = null;
 
                     // Show the dialog box
-                    thorinWorkItem.Commands["LinkSourceCitation"].Execute();
+                    activeWorkItem.Commands["LinkSourceCitation"].Execute();
 
                     // retrieve vars 
-                    citation = thorinWorkItem.State["SelectedCitation"] as ICitation;
+                    citation = activeWorkItem.State["SelectedCitation"] as ICitation;
                 }
                 // Add to our collection
                 if (citation != null)
@@ -368,7 +368,7 @@ namespace FTM.Sources.Views
             // are read through that cast.
             if (IsReadOnly()) return;
 
-            var thorinWorkItem = (WorkItem.Services.Get<IWorkItemActivationService>() as WorkItemActivationService).ActiveWorkItem;
+            var activeWorkItem = (WorkItem.Services.Get<IWorkItemActivationService>() as WorkItemActivationService).ActiveWorkItem;
 
             // Show RateSourceView
             var rateSourceSmartPart = WorkItem.WorkItems.AddNew<ControlledWorkItem<RateSourceController>>();
@@ -395,7 +395,7 @@ namespace FTM.Sources.Views
             rateSourceSmartPart.Run();
 
             // Activate the main form
-            thorinWorkItem.Activate();
+            activeWorkItem.Activate();
 
             // Writes to the evidence fields happen under PublishBehavior on this work item, and
             // the single SourceChanged event is raised afterwards once all fields are set.
@@ -423,20 +423,20 @@ namespace FTM.Sources.Views
 
             // Unlike the other dialog paths, this lookup tolerates a missing service or a
             // non-WorkItemActivationService and then does nothing.
-            var thorinWorkItem = (WorkItem.Services.Get<IWorkItemActivationService>(true) as WorkItemActivationService)?.ActiveWorkItem;
-            if (thorinWorkItem != null)
+            var activeWorkItem = (WorkItem.Services.Get<IWorkItemActivationService>(true) as WorkItemActivationService)?.ActiveWorkItem;
+            if (activeWorkItem != null)
                 // Get dialog box references
-                using (new VolatileState(thorinWorkItem.State))
+                using (new VolatileState(activeWorkItem.State))
                 {
-                    thorinWorkItem.State["addEditSourceObjectName"] = FactContainer.ToString();
+                    activeWorkItem.State["addEditSourceObjectName"] = FactContainer.ToString();
                     // The trailing space after the fact type is part of the value placed in dialog
                     // state; the add path stores the type without it.
-                    thorinWorkItem.State["addEditSourceFactName"] = Fact.Type + " ";
-                    thorinWorkItem.State["SelectedCitation"] = source;
+                    activeWorkItem.State["addEditSourceFactName"] = Fact.Type + " ";
+                    activeWorkItem.State["SelectedCitation"] = source;
 
                     // Show the dialog box
-                    thorinWorkItem.Commands["EditSourceCitation"].Status = CommandStatus.Enabled;
-                    thorinWorkItem.Commands["EditSourceCitation"].Execute();
+                    activeWorkItem.Commands["EditSourceCitation"].Status = CommandStatus.Enabled;
+                    activeWorkItem.Commands["EditSourceCitation"].Execute();
                 }
         }
 
