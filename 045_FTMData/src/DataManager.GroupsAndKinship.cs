@@ -333,8 +333,7 @@ namespace FTM.Data
 
         private List<Data.DF.DataObjectProvider.PersonGroup> GetAllGroups()
         {
-            var groups = NextDB.DbPersonGroupManager.GetAllGroups(false);
-            return groups;
+            return NextDB.DbPersonGroupManager.GetAllGroups(false);
         }
 
         public IEnumerable<long> GetPersonsForGroup(long groupId)
