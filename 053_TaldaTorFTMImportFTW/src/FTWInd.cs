@@ -369,30 +369,30 @@ namespace TaldaTor.FTM.Import.FTW
 
         public DATE CFACT_IndGetDateNth(FIELDCODE fc, ushort fn)
         {
-            FACTREF partition = new FACTREF();
-            DBIndGetFactNth(fc, fn, partition);
-            return partition.factrefstorage.date;
+            FACTREF factref = new FACTREF();
+            DBIndGetFactNth(fc, fn, factref);
+            return factref.factrefstorage.date;
         }
 
         public uint CFACT_IndGetLineNth(FIELDCODE fc, ushort fn)
         {
-            FACTREF partition = new FACTREF();
-            DBIndGetFactNth(fc, fn, partition);
-            return partition.factrefstorage.line;
+            FACTREF factref = new FACTREF();
+            DBIndGetFactNth(fc, fn, factref);
+            return factref.factrefstorage.line;
         }
 
         public Name CFACT_IndGetNameNth(ushort fn)
         {
-            FACTREF partition = new FACTREF();
-            DBIndGetFactNth(FIELDCODE.IND_NAME, fn, partition);
-            return partition.name;
+            FACTREF factref = new FACTREF();
+            DBIndGetFactNth(FIELDCODE.IND_NAME, fn, factref);
+            return factref.name;
         }
 
         public uint CFACT_IndGetCitNth(FIELDCODE fc, ushort fn)
         {
-            FACTREF partition = new FACTREF();
-            DBIndGetFactNth(fc, fn, partition);
-            return partition.factrefstorage.srcref;
+            FACTREF factref = new FACTREF();
+            DBIndGetFactNth(fc, fn, factref);
+            return factref.factrefstorage.srcref;
         }
 
         public ushort CFACT_IndNumFact(FIELDCODE fc)
@@ -405,10 +405,10 @@ namespace TaldaTor.FTM.Import.FTW
             // for example, a chain of 34 bytes adds 2.
             if ((ushort)fc <= 2047)
             {
-                FACTREF partition = new FACTREF();
-                DBIndGetBuiltInFactRef(fc, partition);
-                if (!partition.name.NameIsEmpty() || partition.factrefstorage.line != 0 ||
-                    !partition.factrefstorage.date.DateIsEmpty() || partition.factrefstorage.srcref != 0)
+                FACTREF factref = new FACTREF();
+                DBIndGetBuiltInFactRef(fc, factref);
+                if (!factref.name.NameIsEmpty() || factref.factrefstorage.line != 0 ||
+                    !factref.factrefstorage.date.DateIsEmpty() || factref.factrefstorage.srcref != 0)
                 {
                     num = 1;
                 }
