@@ -18,7 +18,7 @@ using Xunit;
 namespace FTM.Tests
 {
     /// <summary>
-    /// Media categories (P60 categorize): the categorize controller's manager and dialog (033) over a tree file.
+    /// Media categories: the categorize controller's manager and dialog (033) over a tree file.
     /// </summary>
     public class CategoriesTests : TreeFileTestBase
     {
@@ -67,7 +67,7 @@ namespace FTM.Tests
 
         private static Control Find(Form form, string name) => form.Controls.Find(name, true).Single();
 
-        // P60: in the categorize dialog the user adds a category (the name dialog), which is ticked for the
+        // In the categorize dialog the user adds a category (the name dialog), which is ticked for the
         // one media item; the reopened tree file has the category and the item carries it.
         [Fact]
         public void CategoryAddedInTheDialogIsGivenToTheMediaAndKeptInTheFile()

@@ -105,7 +105,7 @@ namespace FTM.Tests
             Assert.Equal(Resources.InvitationEmail_SalutationString, noName.Salutation);
         }
 
-        // P93, compose: the compose dialog opened with no guest chosen gives the compose page the
+        // Compose: the compose dialog opened with no guest chosen gives the compose page the
         // sender's data alone, with no guest name.
         [Fact]
         public void ComposeDialogWithoutAGuestGivesTheSendersDataAlone()

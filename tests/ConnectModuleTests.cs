@@ -48,7 +48,7 @@ namespace FTM.Tests
         private static ITreeVaultSharingService Sharing(WorkItem root) =>
             (ITreeVaultSharingService)root.Services.Get<ITreeVaultSharingBaseService>();
 
-        // P93, address book: the address book's Contacter reads the new Outlook's contacts through
+        // Address book: the address book's Contacter reads the new Outlook's contacts through
         // the work item's Graph service (a local handler answers for the server); the list shows
         // the folders (the default one, then one of its own), then one row per e-mail (a contact without one gets a row too). The rows
         // added as guests become the tree's guests (one guest for a contact's two e-mails) and
@@ -101,7 +101,7 @@ namespace FTM.Tests
             Assert.Empty(book.Items);
         }
 
-        // P93, add guests from the address book (the button panel's "Use address list"): the
+        // Add guests from the address book (the button panel's "Use address list"): the
         // dialog reads the default book (the new Outlook's, through the Graph client over a local
         // handler), the search narrows the list, and the contacts moved to the chosen list
         // become the tree's guests when the dialog adds them.
@@ -157,7 +157,7 @@ namespace FTM.Tests
             Assert.Empty(contacter.OutlookNewContacts);
         }
 
-        // P93, sticky notes: the Sticky Notes tab's stats popup counts the tree file's notes by
+        // Sticky notes: the Sticky Notes tab's stats popup counts the tree file's notes by
         // state, and the Prospects tab's counts the guest who wrote one apart from the one who
         // only viewed the tree and the one who did neither.
         [Fact]
@@ -183,7 +183,7 @@ namespace FTM.Tests
             Assert.Equal((3, 1, 1), (guests.Guests, guests.TreeViewed, guests.StickyNoteAdded));
         }
 
-        // P93, matching a guest to a person of the tree (the Guests tab's suggestion): an e-mail
+        // Matching a guest to a person of the tree (the Guests tab's suggestion): an e-mail
         // fact that is one of the guest's e-mails ranks first; otherwise the names must be the
         // guest's, and a known sex or birth date must not disagree; only the candidates given are
         // looked at, each one reported to the progress.
@@ -217,7 +217,7 @@ namespace FTM.Tests
             Assert.Empty(matcher.Matches);
         }
 
-        // P93, "Choose yourself" (the Connect menu) and matching a guest: the person chosen as
+        // "Choose yourself" (the Connect menu) and matching a guest: the person chosen as
         // yourself is kept in the tree file and read back from the reopened file, its listeners
         // hear of a change once; a guest matched with a person counts as matched in the Guests
         // tab's stats, and unmatched again when the match is taken back.
@@ -249,7 +249,7 @@ namespace FTM.Tests
             Assert.Equal((0, 1), (new MatchStatsViewModel(root).Matched, new MatchStatsViewModel(root).NotMatched));
         }
 
-        // P93, prospects: the people who may be invited are the living adults and the living
+        // Prospects: the people who may be invited are the living adults and the living
         // people with an e-mail (a child without one, the dead and a person of unknown age are
         // not); the Prospects tab's stats leave out those a guest is matched with.
         [Fact]
@@ -283,7 +283,7 @@ namespace FTM.Tests
             Assert.Equal(1, new GuestStatsViewModel(root).Prospects);
         }
 
-        // P93, add guest (type it in): the edit-guest dialog's view model saves a guest typed in
+        // Add guest (type it in): the edit-guest dialog's view model saves a guest typed in
         // by hand (a name and an address with '@'; the phones split at commas), and an edit of
         // the address adds a record of the same guest; a guest already invited keeps the address.
         [Fact]
@@ -318,7 +318,7 @@ namespace FTM.Tests
             Assert.Equal(2, sharing.Guests.Count);
         }
 
-        // P93, guests: the tree's guests are kept in the tree file (its contact store): reopened,
+        // Guests: the tree's guests are kept in the tree file (its contact store): reopened,
         // the file gives back each guest with its addresses, phone numbers and matched person;
         // a deleted guest stays deleted.
         [Fact]
@@ -350,7 +350,7 @@ namespace FTM.Tests
             Assert.Equal(2, sharing.GuestCount);
         }
 
-        // P93, add guest on the Prospects tab (input by hand): the e-mail record and the phone
+        // Add guest on the Prospects tab (input by hand): the e-mail record and the phone
         // record the tab makes (one provider id) are one guest with its phone.
         [Fact]
         public void GuestEnteredByHandWithAPhoneIsOneGuest()
@@ -368,7 +368,7 @@ namespace FTM.Tests
             Assert.Equal(1, sharing.GuestCount);
         }
 
-        // P93, stop access and delete guest: stopping an invited guest's access ends at the
+        // Stop access and delete guest: stopping an invited guest's access ends at the
         // sharing service, which can't be reached: the guest stays invited; deleting the guest's
         // record takes it out of the list.
         [Fact]

@@ -64,7 +64,7 @@ namespace FTM.Tests
             Assert.True(done());
         }
 
-        // P93, Prospects tab (from the tree): the tab's tree index lists the living adults (and
+        // Prospects tab (from the tree): the tab's tree index lists the living adults (and
         // people with an e-mail) of the family circle of "yourself" (at first the widest: two
         // relationship steps here; an unrelated person is not in it, nor a child or the dead);
         // the person chosen becomes a guest with the e-mail of the tree.
@@ -96,7 +96,7 @@ namespace FTM.Tests
             Assert.Equal(("Sue Lee", "sue@example.org", (long?)(int)sue.ID), (guest.PersonName, guest.PersonEmail, guest.PersonId));
         }
 
-        // P93, Invitations tab: the draft the compose page gives for a guest (its JSON, as the
+        // Invitations tab: the draft the compose page gives for a guest (its JSON, as the
         // tab's view model saves it) is kept in the tree file and comes back equal after
         // reopening; a guest without a draft has none.
         [Fact]
@@ -114,7 +114,7 @@ namespace FTM.Tests
             Assert.Null(reopened.LoadInvitationData(8));
         }
 
-        // P93, sticky notes (the module's "restore deleted sticky notes" command): the restore
+        // Sticky notes (the module's "restore deleted sticky notes" command): the restore
         // dialog lists the tree file's deleted notes; the one chosen is restored in the tree file
         // (with its author's name), the other stays deleted.
         [Fact]

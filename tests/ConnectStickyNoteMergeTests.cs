@@ -20,7 +20,7 @@ namespace FTM.Tests
     {
         public ConnectStickyNoteMergeTests() : base("ConnectStickyNoteMerge") { }
 
-        // P93, sticky notes, merge: the merge dialog's Merge puts the record's birth (with its
+        // Sticky notes, merge: the merge dialog's Merge puts the record's birth (with its
         // date and place) on the person selected in the tree and adds the record's note to the
         // person's note; the empty death fact the tab adds for the chosen fact types is left out.
         // Cancelled, nothing is merged.

@@ -15,7 +15,7 @@ namespace FTM.Tests
     /// </summary>
     public class ConnectTests
     {
-        // P92: the daily subscription check reports an expired trial, and only that (a trial that
+        // The daily subscription check reports an expired trial, and only that (a trial that
         // has ended is not "about to expire").
         [Fact]
         public void SubscriptionCheckReportsAnExpiredTrial()

@@ -43,7 +43,7 @@ namespace FTM.Tests
         private static StickyNote Note(string noteId, int personId, string text, string author, int day) =>
             new StickyNote { NoteID = noteId, PersonID = personId, Text = text, AuthorEmail = author, Date = new DateTime(2024, 3, day) };
 
-        // P93, sticky notes: notes guests wrote online reach the tree through the cloud copy's
+        // Sticky notes: notes guests wrote online reach the tree through the cloud copy's
         // sticky-note service, are kept in the tree file and listed by person and by author from
         // the reopened file; the person's listeners hear of them.
         [Fact]
@@ -120,7 +120,7 @@ namespace FTM.Tests
             public void Remove(string noteId) => StickyNotesChaged?.Invoke(this, new StickyNotesChagedArgs { DeletedNoteIds = { noteId } });
         }
 
-        // P93, invite a guest: the sharing service the workspace finds on the work item sends the
+        // Invite a guest: the sharing service the workspace finds on the work item sends the
         // invitation to the cloud's sharing service, which can't be reached (the stand-in); the
         // invitation counts as not sent and the main window is told it failed for no known cause,
         // which it reports as TreeVault_InvitationEmailDoesnotExist (FTMForm, followed in the notes).
@@ -223,7 +223,7 @@ namespace FTM.Tests
             public event Action<bool?> SyncMediaSizeLimitChanged { add { } remove { } }
         }
 
-        // P93, address book: the Outlook contacts come from the Graph client's answer (a local
+        // Address book: the Outlook contacts come from the Graph client's answer (a local
         // handler stands in for the server): the default folder's contacts with their e-mails and
         // phones, then a folder of its own with its contacts; an empty folder is left out.
         [Fact]
@@ -252,7 +252,7 @@ namespace FTM.Tests
             Assert.Equal(new[] { "c2" }, family.GroupContacts.Select(c => c.ProviderID));
         }
 
-        // P93, address book: contact folders on a second result page (the folder list's next
+        // Address book: contact folders on a second result page (the folder list's next
         // link) are listed too, with their contacts.
         [Fact]
         public async Task AddressBookListsTheFoldersOfEveryPage()
@@ -288,7 +288,7 @@ namespace FTM.Tests
             }
         }
 
-        // P93: the catalog lists the Connect module; loaded, it puts its button on the toolbar and
+        // The catalog lists the Connect module; loaded, it puts its button on the toolbar and
         // its item in the View menu, enabled while a tree is open. The button runs the workspace's
         // view command: its handler activates the module's work item (the button shows it checked),
         // which builds the workspace's own work item, whose controller (its workspace view holds an

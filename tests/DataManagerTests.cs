@@ -202,7 +202,7 @@ namespace FTM.Tests
     {
         public DataManagerReopenedTreeTests() : base("DataManagerReopened") { }
 
-        // #75: a web link, a Death with no place, a link to a picture already in the tree and a link of a
+        // A web link, a Death with no place, a link to a picture already in the tree and a link of a
         // citation already in the tree to Ann's birth, each the first change after the tree is opened, get
         // the next free id of their table; the file's integrity check is ok.
         [Fact]

@@ -169,7 +169,7 @@ namespace FTM.Tests
             Assert.Equal(fatherId, (int)back.People.Get(childId).GetParents().Single().Primary.ID);
         }
 
-        // #74 item 1: on a reopened tree, Tom (wife Ada, children Kit and Ned) and then Kit are deleted as
+        // On a reopened tree, Tom (wife Ada, children Kit and Ned) and then Kit are deleted as
         // FTMController.DeletePersons deletes one person; one Undo brings each back with his links.
         [Fact]
         public void PersonWithSpouseOrParentsIsDeletedAndComesBackOnUndo()
@@ -242,7 +242,7 @@ namespace FTM.Tests
             Assert.Equal("Find census 1901", text());
         }
 
-        // #95: deleting the only person, who is also the home person, leaves no current person pointing at him.
+        // Deleting the only person, who is also the home person, leaves no current person pointing at him.
         [Fact]
         public void DeletingTheOnlyPersonLeavesNoCurrentPerson()
         {

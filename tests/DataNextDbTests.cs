@@ -55,7 +55,7 @@ namespace FTM.Tests
             return presenter;
         }
 
-        // P50: a new name for a place is the name every fact there shows.
+        // A new name for a place is the name every fact there shows.
         [Fact]
         public void RenamedPlaceIsThePlaceOfItsFacts()
         {
@@ -70,7 +70,7 @@ namespace FTM.Tests
             Assert.Equal("Boston, Massachusetts, USA", dm.Places.Get(place.ID).Name.ToString());
         }
 
-        // P50: renaming a place to another place's name moves its facts there and drops it.
+        // Renaming a place to another place's name moves its facts there and drops it.
         [Fact]
         public void PlaceRenamedToAnotherPlacesNameMergesIntoIt()
         {
@@ -140,7 +140,7 @@ namespace FTM.Tests
             Assert.Equal(new PlaceName("Bradford").EncodePlaceName(), row.BirthPlace);
         }
 
-        // #95: a fact's place edited to the name it already has, the fact being its only one, stays in the tree.
+        // A fact's place edited to the name it already has, the fact being its only one, stays in the tree.
         [Fact]
         public void FactPlaceEditedToItsOwnNameKeepsThePlace()
         {

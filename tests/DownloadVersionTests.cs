@@ -22,7 +22,7 @@ using Xunit;
 namespace FTM.Tests
 {
     /// <summary>
-    /// P90 download an online tree: 044's DownloadFullTreeServiceProvider downloads the tree from
+    /// Download an online tree: 044's DownloadFullTreeServiceProvider downloads the tree from
     /// a server stand-in as the bulk download dialog calls it, and the answer is imported as the
     /// dialog imports it (SyncImportController's second constructor, 011's
     /// VeldaniaSyncImportProvider with 009's AP3TreesDataReader).
@@ -72,7 +72,7 @@ namespace FTM.Tests
             Assert.Equal(new[] { "Bob", "Ann" }, new[] { cy.Father.Name.GivenName, cy.Mother.Name.GivenName });
         }
 
-        // Issue 69: a person with a note, a cited birth and a picture linked to her and to the
+        // A person with a note, a cited birth and a picture linked to her and to the
         // citation comes down through the download view (its tree double-clicked: the bulk download
         // dialog, then the shell's open of the new tree file) with the citation, its source and
         // repository as the upload writes them, the note, and the picture linked to both; the linked
@@ -80,7 +80,7 @@ namespace FTM.Tests
         // open tree's media queue holds the picture's file, at the address the location list gives
         // a tree's media (on this machine's port 80: its addresses carry no port), for the tree's
         // media folder, where the sync engine then saves the bytes served.
-        // Issue 73: the shell's open reads the new tree's sync state (the served tree's id and
+        // The shell's open reads the new tree's sync state (the served tree's id and
         // name); once the picture is saved, the engine raises SyncMediaItemDownloaded for it and
         // removes its Sync_Media row.
         [Fact]
@@ -258,7 +258,7 @@ namespace FTM.Tests
             }
         }
 
-        // Issue 73: a linked tree whose picture tags Ann comes down with the tag, and the reopened
+        // A linked tree whose picture tags Ann comes down with the tag, and the reopened
         // tree file still reads as linked to the online tree when the sync engine opens it.
         [Fact]
         public void LinkedTreeWhosePictureTagsAPersonStillReadsAsLinked()
@@ -292,7 +292,7 @@ namespace FTM.Tests
             }
         }
 
-        // Issue 78: the linked download of a tree whose Ann has a note, a birth cited by citation 7
+        // The linked download of a tree whose Ann has a note, a birth cited by citation 7
         // of source 5 in repository 6, and a picture on her and on the citation; then sync now,
         // run twice on the open tree with nothing changed: neither run sends the citation, an
         // evidence pointer or the note again, and the online Ann holds one evidence pointer.
@@ -354,7 +354,7 @@ namespace FTM.Tests
             }
         }
 
-        // Issue 95: a tree with more than 50 sources, whose full records are fetched in chunks of
+        // A tree with more than 50 sources, whose full records are fetched in chunks of
         // 50, comes down with the listed note of every source, not only of those in the first chunk.
         [Fact]
         public void SourcesPastTheFirstChunkKeepTheirNotes()

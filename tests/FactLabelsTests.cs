@@ -16,7 +16,7 @@ using Xunit;
 namespace FTM.Tests
 {
     /// <summary>
-    /// Issue 41, item 2: a fact type's name (054's FactLabel_ resources, read by FactTypeData) as a fact
+    /// A fact type's name (054's FactLabel_ resources, read by FactTypeData) as a fact
     /// list shows it.
     /// </summary>
     public class FactLabelsTests : TreeFileTestBase
