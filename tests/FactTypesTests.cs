@@ -11,7 +11,7 @@ using Xunit;
 namespace FTM.Tests
 {
     /// <summary>
-    /// P42, Edit menu: fact types and historical events through FTM.UI.Common's dialogs, over a tree file
+    /// Edit menu: fact types and historical events through FTM.UI.Common's dialogs, over a tree file
     /// made in the test and the historical facts file (restored afterwards).
     /// </summary>
     public class FactTypesTests : TreeFileTestBase

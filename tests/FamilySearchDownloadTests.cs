@@ -22,9 +22,9 @@ using Xunit;
 namespace FTM.Tests
 {
     /// <summary>
-    /// P91 download a tree from FamilySearch, through the new-tree panel's FamilySearch view
+    /// Download a tree from FamilySearch, through the new-tree panel's FamilySearch view
     /// (FamilySearchPanel) as the DownloadFamilySearch command opens it, against a FamilySearch
-    /// service on this machine that the client reaches through the web proxy (issue 68).
+    /// service on this machine that the client reaches through the web proxy.
     /// </summary>
     [Collection("MatchImport")]
     public class FamilySearchPanelDownloadTests : TreeFileTestBase

@@ -23,7 +23,7 @@ using Xunit;
 namespace FTM.Tests
 {
     /// <summary>
-    /// FTMController's jobs (issue 17): the orphan data a person delete offers to clean up.
+    /// FTMController's jobs: the orphan data a person delete offers to clean up.
     /// </summary>
     public class FtmControllerTests : TreeFileTestBase
     {
@@ -40,7 +40,7 @@ namespace FTM.Tests
             Assert.True(_db.DbFactManager.Get((int)birth.ID).AddSource(_db.DbCitationManager.Get((int)citation.ID)));
         }
 
-        // The delete dialog's counts (P31): Ann alone cites one citation of the register, Tom another; the
+        // The delete dialog's counts: Ann alone cites one citation of the register, Tom another; the
         // register goes only when both are deleted. Ann's research task is hers to remove with her.
         [Fact]
         public void OrphanedReferencesAreWhatOnlyTheDeletedPeopleUse()
@@ -58,7 +58,7 @@ namespace FTM.Tests
             Assert.Equal(new[] { (int)task.ID }, _db.DbPersonManager.GetPersonRelatedIds(new long[] { (int)ann.ID }).tasks.ToArray());
         }
 
-        // P34: the merge-duplicate-facts view over its presenter: of Ann's three occupations the two ticked
+        // The merge-duplicate-facts view over its presenter: of Ann's three occupations the two ticked
         // merge into one with the proposed values (the dated "farmer" and the longer text); the unticked stays.
         [Fact]
         public void TickedDuplicateFactsMergeIntoOneThroughTheView()
@@ -86,7 +86,7 @@ namespace FTM.Tests
             Assert.Equal(1850, left[0].Date.Year);
         }
 
-        // P42: Edit › Manage fact types, as FTMController's EditManageFacts runs it (MasterFactsViewController in
+        // Edit › Manage fact types, as FTMController's EditManageFacts runs it (MasterFactsViewController in
         // a work item of its own): the modal window lists the tree's fact types, a custom shared one among them.
         [Fact]
         public void ManageFactTypesListsTheTreesCustomFactType()
@@ -110,7 +110,7 @@ namespace FTM.Tests
             Assert.True(listed.Length > 1);
         }
 
-        // P31: Edit › Edit person as a report's double-click runs it (MessagePumper: EditPerson, a MyCommand
+        // Edit › Edit person as a report's double-click runs it (MessagePumper: EditPerson, a MyCommand
         // carrying the person), with the People module loaded from the catalog's line: the People workspace's
         // Person page lists that person's facts. (The first People command stops at the button panel's WPF
         // popup under Mono, so People_View runs first.)
@@ -167,7 +167,7 @@ namespace FTM.Tests
             return root;
         }
 
-        // P30/P34: a person added who is the same as one in the tree, and the user chose to merge
+        // A person added who is the same as one in the tree, and the user chose to merge
         // (CheckDuplicatePerson raises MergeTwoPeople): the new Tom's occupation and his son pass to the Tom
         // already there, who keeps his wife; the new Tom is gone. Undo brings back both Toms in one step.
         [Fact]
@@ -198,7 +198,7 @@ namespace FTM.Tests
             Assert.Equal(newTomId, (int)reread.People.Get(benId).Father.ID);
         }
 
-        // P34: Edit › Find exact duplicate people offers the two Ann Rays born in 1900 (not the one born in
+        // Edit › Find exact duplicate people offers the two Ann Rays born in 1900 (not the one born in
         // 1901); Yes merges the later added into the earlier.
         [Fact]
         public void FindExactDuplicatePeopleMergesThePairTheUserAccepts()
@@ -222,7 +222,7 @@ namespace FTM.Tests
             Assert.Null(reread.People.Get(twin.ID));
             Assert.NotNull(reread.People.Get(other.ID));
         }
-        // P31: Edit › Relationship nature (FTMController opens its window over this view model): the two couples
+        // Edit › Relationship nature (FTMController opens its window over this view model): the two couples
         // of unknown nature become partners, one undo step; undo gives them back their nature.
         [Fact]
         public void CouplesOfOneNatureAllTakeTheNatureChosen()
@@ -252,7 +252,7 @@ namespace FTM.Tests
                 Assert.Equal(new[] { "[Spouse, 1]", "[Unknown, 2]" }, new RelationshipEditNatureViewModel(new DataManager(_db)).Counts.Select(c => c.ToString()).ToArray());
             }
         }
-        // P11: opening a tree file of an older format hands it to the conversion program's converters
+        // Opening a tree file of an older format hands it to the conversion program's converters
         // (ConvertManager → DbProviderFactory.GetConverter → convert.exe): a route it knows gives a converter;
         // an older format it has no converters for gives none, so the file is not opened. The current format is
         // the one the tree file's data manager writes.
@@ -267,7 +267,7 @@ namespace FTM.Tests
             Assert.Equal(20190614, converter.Target.FileVersion);
             Assert.Null(FTM.Data.NextDB.DbProviderFactory.GetConverter(new FTM.Data.NextDB.FileDescriptor(20160317, 0), current));
         }
-        // P15: File › Merge (FTMController runs the Plan module's FileMergeController; a tree just downloaded
+        // File › Merge (FTMController runs the Plan module's FileMergeController; a tree just downloaded
         // comes in State["FileToMerge"]): the GEDCOM's couple joins the people already in the open tree.
         [Fact]
         public void MergedFilesPeopleJoinThoseOfTheOpenTree()

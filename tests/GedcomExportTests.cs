@@ -13,7 +13,7 @@ using Xunit;
 namespace FTM.Tests
 {
     /// <summary>
-    /// Job P16: the tree exported as GEDCOM 5.5 through 011's GedcomExportProvider, set up and run as 037's
+    /// The tree exported as GEDCOM 5.5 through 011's GedcomExportProvider, set up and run as 037's
     /// ExportDialog does (InitExport, the include options, RunExport).
     /// </summary>
     public class GedcomExportTests : TreeFileTestBase

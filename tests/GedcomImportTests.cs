@@ -10,7 +10,7 @@ using Xunit;
 namespace FTM.Tests
 {
     /// <summary>
-    /// Job P13: a GEDCOM file imported as a new tree through the project's GEDCOM import provider.
+    /// A GEDCOM file imported as a new tree through the project's GEDCOM import provider.
     /// </summary>
     public class GedcomImportTests : TreeFileTestBase
     {

@@ -30,15 +30,15 @@ namespace FTM.Tests
     public class MatchImportCollection { }
 
     /// <summary>
-    /// The FamilySearch match of a tree's person (P91) and the import of another program's file
-    /// (P13), from the handler and the dialog the program runs them with (issue 40, items 3 and 4).
+    /// The FamilySearch match of a tree's person and the import of another program's file
+    /// from the handler and the dialog the program runs them with.
     /// </summary>
     [Collection("MatchImport")]
     public class MatchImportJobsTests : TreeFileTestBase
     {
         public MatchImportJobsTests() : base("MatchImport") { }
 
-        // P91: the People module's FamilySearch match, signed in through the FamilySearch front end.
+        // The People module's FamilySearch match, signed in through the FamilySearch front end.
         // A person with too little known to search for is not searched; a person with a dated birth
         // and a named father is: the FamilySearch client's own sign-in is answered with the front
         // end's user and, once the sign-in server (nothing answers here) refuses it, cancelled, so
@@ -91,7 +91,7 @@ namespace FTM.Tests
             Assert.Null(((IFamilySearchPerson)Open(false).People.Get(ann.ID)).Id);
         }
 
-        // P13: another program's file imported through the import dialog: ImportHelper starts from
+        // Another program's file imported through the import dialog: ImportHelper starts from
         // the program's folder and hands the file to the import library, whose stand-in answers
         // Fatal (the library logs the failure to the event log, here a folder); the import fails
         // and the user is told as the provider tells it.

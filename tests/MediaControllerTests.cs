@@ -46,7 +46,7 @@ namespace FTM.Tests
             return active;
         }
 
-        // P60 new media: pictures chosen for the collection while a media folder is open (the
+        // New media: pictures chosen for the collection while a media folder is open (the
         // module's new-media command, run as the paste of files runs it, files kept where they are)
         // are added into that folder, in the reopened file too.
         [Fact]
@@ -126,7 +126,7 @@ namespace FTM.Tests
             }
         }
 
-        // P60 delete: a folder whose media are all deleted goes with them; a folder keeping one of
+        // Delete: a folder whose media are all deleted goes with them; a folder keeping one of
         // its media stays, with it.
         [Fact]
         public void FolderGoesWithTheLastOfItsMediaDeleted()

@@ -32,7 +32,7 @@ namespace FTM.Tests
     {
         public MediaModuleTests() : base("MediaModuleTests") { }
 
-        // P64 crop saved back (the crop dialog's save: UpdateCroppedMedia, then RefreshPersonPhoto):
+        // Crop saved back (the crop dialog's save: UpdateCroppedMedia, then RefreshPersonPhoto):
         // the picture becomes the person's photo with its crop, the profile picture is written cut
         // to the crop, and the reopened file gives the crop back; a picture changed on disk
         // afterwards is seen as changed.
@@ -96,7 +96,7 @@ namespace FTM.Tests
             workItem.Commands[command].Execute();
         }
 
-        // P60 copy/paste: a picture copied in the media list and pasted on a person is linked to
+        // Copy/paste: a picture copied in the media list and pasted on a person is linked to
         // the person.
         [Fact]
         public void CopiedPictureIsPastedOntoThePerson()
@@ -120,7 +120,7 @@ namespace FTM.Tests
             Assert.Equal(media[0].ID, ((IMediaContainer)dm.People.Get(person.ID)).Media.GetAll().Single().ID);
         }
 
-        // P62: a slide show of a selection holding no picture file on disk ends at the slide-show
+        // A slide show of a selection holding no picture file on disk ends at the slide-show
         // error message, before any movie file is asked for.
         [Fact]
         public void SlideShowWithoutPicturesEndsAtTheSlideShowError()
@@ -143,7 +143,7 @@ namespace FTM.Tests
         }
     
 
-        // P60 the media list sorted by caption: the sorted photo query the media lists show orders
+        // The media list sorted by caption: the sorted photo query the media lists show orders
         // by the localized case-insensitive collation the tree's connection binds.
         [Fact]
         public void PhotosAreListedByCaptionWithoutRegardToCase()
@@ -164,7 +164,7 @@ namespace FTM.Tests
         }
     
 
-        // P60 new folder through the module: the command of the loaded module makes one folder
+        // New folder through the module: the command of the loaded module makes one folder
         // (its handler runs once).
         [Fact]
         public void NewFolderCommandOfTheModuleMakesOneFolder()
@@ -176,7 +176,7 @@ namespace FTM.Tests
         }
     
 
-        // P63: printing a selected picture whose file is gone ends at the print error message,
+        // Printing a selected picture whose file is gone ends at the print error message,
         // before any printer is asked for.
         [Fact]
         public void PrintOfAPictureNotOnDiskEndsAtThePrintError()
@@ -198,7 +198,7 @@ namespace FTM.Tests
         }
     
 
-        // P60 find: the find-media dialog lists the tree's photos (view by type, the Photos row);
+        // Find: the find-media dialog lists the tree's photos (view by type, the Photos row);
         // the picture chosen there and confirmed comes back as the selected media.
         [Fact]
         public void PictureChosenInTheFindDialogBecomesTheSelection()
@@ -245,7 +245,7 @@ namespace FTM.Tests
             Assert.Equal(media[1].ID, chosen.Single().ID);
         }
 
-        // P60 delete: the picture selected and confirmed in the delete dialog (shown over the main
+        // Delete: the picture selected and confirmed in the delete dialog (shown over the main
         // window) leaves the tree (its file stays: the dialog's delete-files box left unchecked);
         // the other picture stays.
         [Fact]
@@ -272,7 +272,7 @@ namespace FTM.Tests
             Assert.True(File.Exists(media[0].Filename));
         }
 
-        // P60 privatize: the selected picture is made private through the module; the other stays
+        // Privatize: the selected picture is made private through the module; the other stays
         // public.
         [Fact]
         public void PrivatizedPictureIsPrivateInTheTreeFile()

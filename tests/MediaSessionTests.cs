@@ -52,7 +52,7 @@ namespace FTM.Tests
             public void MediaSelected(IMedia media) { }
         }
 
-        // P60 details / P64 darkroom and rotate: the viewer's presenter holds the picture shown
+        // Details / darkroom and rotate: the viewer's presenter holds the picture shown
         // (at the fit-image zoom first) and tells the other media views of it: a changed file
         // content (rotated, darkroom applied) with the thumbnail to be made anew, a changed item
         // without, a file gone missing.
@@ -79,7 +79,7 @@ namespace FTM.Tests
             Assert.Equal(new[] { Tuple.Create(media[1], true), Tuple.Create(media[1], false) }, listener.Changed.ToArray());
             Assert.Equal(media[1], listener.Missing.Single());
         }
-        // P60 find, from the media workspace (017's module controller, as its Find Media command
+        // Find, from the media workspace (017's module controller, as its Find Media command
         // runs it): the picture chosen in the find dialog (view by type, the Photos row) becomes
         // the selection of the workspace that was active.
         [Fact]
@@ -137,7 +137,7 @@ namespace FTM.Tests
             }
         }
 
-        // P60 manage, the workspace's left list (017): viewed by people it lists the tree's
+        // Manage, the workspace's left list (017): viewed by people it lists the tree's
         // people by name, then the row for media linked to nobody; choosing a person filters the
         // media to that person's.
         [Fact]
@@ -180,7 +180,7 @@ namespace FTM.Tests
             Assert.Equal(ann.ID, listener.Person.ID);
         }
 
-        // P62 slide show: the movie of the two pictures chosen in the save dialog is an AVI of
+        // Slide show: the movie of the two pictures chosen in the save dialog is an AVI of
         // one video stream, the pictures' frames in turn (the first frame red at its centre, the
         // last blue).
         [Fact]
@@ -236,7 +236,7 @@ namespace FTM.Tests
             public void Wait(bool waiting) { }
         }
 
-        // P60 details / usage (017's people-and-places list): the picture selected lists what it
+        // Details / usage (017's people-and-places list): the picture selected lists what it
         // is linked to, by the owner's name (Ann before Bob, whatever the order of linking).
         [Fact]
         public void LinksOfTheSelectedPictureAreListedByTheOwnersName()
@@ -263,7 +263,7 @@ namespace FTM.Tests
             Assert.Equal(1, links.FindFirstPersonIndex((int)bob.ID));
         }
 
-        // P60 details / usage: unlinking the link chosen in the picture's list (Bob's) hands the
+        // Details / usage: unlinking the link chosen in the picture's list (Bob's) hands the
         // unlink command that link's owner, so Bob no longer has the picture and Ann keeps it, in
         // the reopened tree file too. (The list's unlink button calls DetachMediaLink.)
         [Fact]
@@ -299,7 +299,7 @@ namespace FTM.Tests
             Assert.Single(((IMediaContainer)dm.People.Get(ann.ID)).Media.GetAll());
         }
 
-        // P60 details: the strip of thumbnails under the picture, made at its first size, draws
+        // Details: the strip of thumbnails under the picture, made at its first size, draws
         // its slots (no error while painting).
         [Fact]
         public void MiniNavigatorDrawsItsSlotsAtItsFirstSize()

@@ -110,7 +110,7 @@ namespace FTM.Tests
             });
         }
 
-        // P65 story, the fact insert panel: choosing the person's birth builds its date, data and
+        // Story, the fact insert panel: choosing the person's birth builds its date, data and
         // sentence pieces; the sentence is the item to insert, linked to the birth fact.
         [Fact]
         public void FactPanelOffersTheChosenFactsSentenceLinkedToTheFact()

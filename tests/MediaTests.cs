@@ -56,7 +56,7 @@ namespace FTM.Tests
             workItem.Terminate();
         }
 
-        // P60: a media file added to the tree and linked to a person (as the media module adds and
+        // A media file added to the tree and linked to a person (as the media module adds and
         // links), then unlinked through the unlink command's controller: the person keeps no media,
         // the tree keeps the file, and so does the reopened tree file.
         [Fact]
@@ -76,7 +76,7 @@ namespace FTM.Tests
             Assert.Equal("census.txt", Path.GetFileName(dm.Media.GetAll().Single().Filename));
         }
 
-        // P60: the usage view's "unlink from all" hands the links it lists to the unlink-all
+        // The usage view's "unlink from all" hands the links it lists to the unlink-all
         // controller, which unlinks the media from every person listed and keeps it in the tree.
         [Fact]
         public void MediaIsUnlinkedFromEveryPersonOfItsUsageList()
@@ -105,7 +105,7 @@ namespace FTM.Tests
             Assert.Single(dm.Media.GetAll());
         }
 
-        // P60: privatizing a mixed selection makes every item private, in the reopened file too.
+        // Privatizing a mixed selection makes every item private, in the reopened file too.
         [Fact]
         public void PrivatizingAMixedSelectionMakesAllItemsPrivate()
         {
@@ -119,7 +119,7 @@ namespace FTM.Tests
             Assert.All(dm.Media.GetAll(), m => Assert.True(m.IsPrivate));
         }
 
-        // P60: deleting media through the delete command's controller takes it out of the tree file.
+        // Deleting media through the delete command's controller takes it out of the tree file.
         [Fact]
         public void DeletedMediaIsGoneFromTheReopenedTree()
         {
@@ -212,7 +212,7 @@ namespace FTM.Tests
             Assert.False(File.Exists(Path.Combine(dm.MediaDirectory, "deed.txt")));
         }
 
-        // P60 link: media already in the tree, linked to a person through the link command's
+        // Link: media already in the tree, linked to a person through the link command's
         // controller; the selection afterwards holds the items linked.
         [Fact]
         public void MediaInTheTreeIsLinkedToThePerson()
@@ -232,7 +232,7 @@ namespace FTM.Tests
             Assert.Equal(media[0].ID, ((IMediaContainer)dm.People.Get(person.ID)).Media.GetAll().Single().ID);
         }
 
-        // P60 usage: the usage view lists every person the media is linked to.
+        // Usage: the usage view lists every person the media is linked to.
         [Fact]
         public void UsageViewListsEveryPersonTheMediaIsLinkedTo()
         {
@@ -256,7 +256,7 @@ namespace FTM.Tests
             Assert.Contains(listed, t => t.Contains("Tom"));
         }
 
-        // P60: the details panel's edit view (017), with the presenter its work item gives it, shows the
+        // The details panel's edit view (017), with the presenter its work item gives it, shows the
         // selected media item; ticking "mark private" there keeps the item private in the tree file.
         [Fact]
         public void DetailsPanelMarksTheSelectedMediaPrivate()
@@ -272,7 +272,7 @@ namespace FTM.Tests
             Assert.True(Open(false).Media.Get(id).IsPrivate);
         }
 
-        // P60: in the same edit view a description whose case alone is changed ("lee household" to
+        // In the same edit view a description whose case alone is changed ("lee household" to
         // "Lee household") is kept in the tree file, as any other edit is.
         [Fact]
         public void DetailsPanelKeepsADescriptionWhoseCaseAloneChanged()

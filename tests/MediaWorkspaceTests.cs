@@ -56,7 +56,7 @@ namespace FTM.Tests
     {
         public MediaWorkspaceTests() : base("MediaWorkspaceTests") { }
 
-        // P64: a person's photo crop is kept in the tree file with the image size and file hash it
+        // A person's photo crop is kept in the tree file with the image size and file hash it
         // was made on.
         [Fact]
         public void PhotoCropIsKeptInTheTreeFile()
@@ -95,7 +95,7 @@ namespace FTM.Tests
             return field?.GetValue(box) as string;
         }
 
-        // P60 new folder: the folder gets the default name, numbered past the folders of that
+        // New folder: the folder gets the default name, numbered past the folders of that
         // name the tree already has, inside the current folder; it is a folder in the reopened file.
         [Fact]
         public void NewFolderGetsTheNextFreeDefaultName()
@@ -109,7 +109,7 @@ namespace FTM.Tests
             Assert.Equal(new[] { GlobalStrings.DefaultNewFolderName, GlobalStrings.DefaultNewFolderName + " 1" }, folders.ToArray());
         }
 
-        // P61: with no scanner (no WIA device, no TWAIN source) the scan ends with the message
+        // With no scanner (no WIA device, no TWAIN source) the scan ends with the message
         // that no scanning device is installed, and nothing is added.
         [Fact]
         public void ScanWithoutAScannerEndsAtTheNoScannerMessage()
@@ -132,7 +132,7 @@ namespace FTM.Tests
             Assert.Empty(dm.Media.GetAll());
         }
     
-        // P65: a story of the tree opens in the story dialog with its text; what is written there
+        // A story of the tree opens in the story dialog with its text; what is written there
         // is saved back into the story file. (A new story is added through the add-media
         // controller, whose file-metadata step needs WPF.)
         [Fact]
@@ -164,7 +164,7 @@ namespace FTM.Tests
             Assert.Single(Open(false).Media.GetAll());
         }
     
-        // P60 find missing: an image moved away from where the tree has it is listed as missing,
+        // Find missing: an image moved away from where the tree has it is listed as missing,
         // found by its name (on the desktop, where the search starts) and taken from there; the
         // image still in place is not listed.
         [Fact]
@@ -201,7 +201,7 @@ namespace FTM.Tests
             }
         }
     
-        // P60 rename: the selected image's file is renamed on disk through the rename dialog and
+        // Rename: the selected image's file is renamed on disk through the rename dialog and
         // the tree keeps the new name.
         [Fact]
         public void RenamedImageKeepsItsNewFileName()
