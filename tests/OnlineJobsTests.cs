@@ -26,7 +26,7 @@ using static FTM.Tests.ModalDialogs;
 namespace FTM.Tests
 {
     /// <summary>
-    /// The online jobs (issue 37) from the handlers the program runs them with, as far as the
+    /// The online jobs from the handlers the program runs them with, as far as the
     /// stand-ins' answers: the sync now run, its conflicts step, the upload and the download of
     /// an online tree and the FamilySearch match of the tree's people. The sync engine keeps its
     /// running instance in a static, so these run in the sync engine's collection.
@@ -80,7 +80,7 @@ namespace FTM.Tests
         private static IPerson AddPerson(DataManager dm, string name) =>
             dm.People.Create(new PersonData { Name = new PersonName(name), Sex = Sex.Female });
 
-        // P90 sync now (IncrementalSyncDown, IncrementalSyncDownOnShutdown): the linked tree's run
+        // Sync now (IncrementalSyncDown, IncrementalSyncDownOnShutdown): the linked tree's run
         // asks the online tree service for the tree, which can't be reached; the user is told.
         [Fact]
         public void SyncNowEndsAtTheUnreachableServerAndTellsTheUser()
@@ -112,7 +112,7 @@ namespace FTM.Tests
             }
         }
 
-        // P90 conflicts: the run's conflicts step shows the conflicts the engine finds (a birth
+        // Conflicts: the run's conflicts step shows the conflicts the engine finds (a birth
         // changed in the tree file and online); keeping the tree file's version leaves it to be
         // uploaded and drops the online change.
         [Fact]
@@ -152,7 +152,7 @@ namespace FTM.Tests
             Assert.Equal(OperationType.None, Assert.Single(Assert.Single(amtChanges.People).Facts).Operation);
         }
 
-        // P90 upload and link (UploadToFenbera, InitialSyncToFenbera → the upload dialog → its
+        // Upload and link (UploadToFenbera, InitialSyncToFenbera → the upload dialog → its
         // progress dialog): with nobody signed in the progress dialog asks for the sign-in, which
         // the sign-in stand-in refuses, so nothing is exported or uploaded.
         [Fact]
@@ -187,7 +187,7 @@ namespace FTM.Tests
             }
         }
 
-        // P90 download an online tree (the download view's tree not linked here → the bulk
+        // Download an online tree (the download view's tree not linked here → the bulk
         // download dialog): the tree service can't be reached, no tree file is made, and the
         // engine's error is what the view tells the user.
         [Fact]
@@ -209,7 +209,7 @@ namespace FTM.Tests
             }
         }
 
-        // P90 download of an online tree through the engine with no tree open (no sync tables): the
+        // Download of an online tree through the engine with no tree open (no sync tables): the
         // download ends at the unreachable server, and its state, for a tree not yet listed, is
         // returned and kept in the list of synced trees.
         [Fact]
@@ -234,7 +234,7 @@ namespace FTM.Tests
             }
         }
 
-        // P91 FamilySearch match and unmatch through the People module's handlers (the LDS strip,
+        // FamilySearch match and unmatch through the People module's handlers (the LDS strip,
         // the ordinance window's button, the main window's UnMatchPerson): the match asks for the
         // FamilySearch sign-in, which the stand-in refuses, so nothing is matched; a person matched
         // by a FamilySearch download keeps the id in the tree file, and unmatching removes it.

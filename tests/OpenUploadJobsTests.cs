@@ -30,8 +30,8 @@ using SyncManager = FTM.Sync.Composite.SyncManager;
 namespace FTM.Tests
 {
     /// <summary>
-    /// Issue 40: a tree opens with what the shell registers (P11), and the upload and link runs
-    /// the upload the upload dialog makes (P90). FTMApplication and FTMController can't load
+    /// A tree opens with what the shell registers, and the upload and link runs
+    /// the upload the upload dialog makes. FTMApplication and FTMController can't load
     /// under Mono (their fields hold WPF types): the shell's services are the ones its
     /// AddServices code registers, read from that code, and the controller's steps run with the
     /// classes they call. The sync engine keeps its running instance in a static.
@@ -134,7 +134,7 @@ namespace FTM.Tests
             }
         }
 
-        // P10, P11: a tree made in the new-tree panel opens as the shell opens it: the services the
+        // A tree made in the new-tree panel opens as the shell opens it: the services the
         // open asks for are the ones the shell registers (the transfer service among them), the
         // sync service opens the new tree, which is linked to no online tree, and its home person
         // is the one the panel made.
@@ -177,7 +177,7 @@ namespace FTM.Tests
             }
         }
 
-        // P90 upload and link (UploadToFenbera, InitialSyncToFenbera): the upload dialog's progress
+        // Upload and link (UploadToFenbera, InitialSyncToFenbera): the upload dialog's progress
         // dialog exports the tree into the upload it hands back; the handler runs that upload with
         // its progress (under the toolbar), which follows the upload's steps as far as the online
         // tree service, which can't be reached: nothing is linked.

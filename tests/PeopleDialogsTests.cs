@@ -20,7 +20,7 @@ namespace FTM.Tests
     {
         public PeopleDialogsTests() : base("PeopleDialogs") { }
 
-        // P30: adding a father as the people panel's PromptCreatePerson does: the dialog is
+        // Adding a father as the people panel's PromptCreatePerson does: the dialog is
         // initialized with the role and the tree's surnames, the typed name is taken on OK, and the
         // person data it hands back is created in the tree.
         [Fact]
@@ -53,7 +53,7 @@ namespace FTM.Tests
             Assert.Equal(Sex.Male, back.Sex);
         }
 
-        // P33: Edit > Find Individual as LaunchFindIndividualDialog opens it (added to the work item,
+        // Edit > Find Individual as LaunchFindIndividualDialog opens it (added to the work item,
         // which gives it its presenter): a name search lists the matching people only.
         [Fact]
         public void FindIndividualListsThePeopleWhoseNameMatches()
@@ -89,7 +89,7 @@ namespace FTM.Tests
             }
         }
 
-        // P31: a typed name holding a title and a nickname, as the person name box hands it to its
+        // A typed name holding a title and a nickname, as the person name box hands it to its
         // name dialog: Auto Fix moves both out to the facts to make, and OK gives the plain name.
         [Fact]
         public void NameDialogsAutoFixMovesTitleAndNicknameOut()

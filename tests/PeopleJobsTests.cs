@@ -28,7 +28,7 @@ using Settings = FTM.Shared.Settings;
 namespace FTM.Tests
 {
     /// <summary>
-    /// The People jobs of issue 33, through the People module as the module catalog loads it
+    /// The People jobs, through the People module as the module catalog loads it
     /// (FTM.UI.Common.dll), on a tree file made in the test and read again from the file.
     /// </summary>
     public class PeopleJobsTests : TreeFileTestBase
@@ -133,7 +133,7 @@ namespace FTM.Tests
             Assert.Equal(steps.Length, next);
         }
 
-        // P31 notes: the Person page's notes editor shows the selected person's notes; a note
+        // Notes: the Person page's notes editor shows the selected person's notes; a note
         // written there is kept as hers in the tree file.
         [Fact]
         public void NoteWrittenOnThePersonPageIsKeptAsThePersonsNote()
@@ -155,7 +155,7 @@ namespace FTM.Tests
             Assert.Empty(((INoteContainer)dm.People.Get(tom.ID)).Notes.GetAll());
         }
 
-        // P31 web links: the Person page's Web Links tab (WebLinksTabView) adds a link to the
+        // Web links: the Person page's Web Links tab (WebLinksTabView) adds a link to the
         // person shown; the tab lists it and the tree file keeps it.
         [Fact]
         public void WebLinkAddedOnThePersonPageIsListedAndKept()
@@ -181,7 +181,7 @@ namespace FTM.Tests
             Assert.Equal("http://example.org/register", link.URL);
         }
 
-        // P34 Edit › Merge individuals: the Find Individual dialog (FindPersonDialog) picks the
+        // Edit › Merge individuals: the Find Individual dialog (FindPersonDialog) picks the
         // other Tom (the home person, through its Home button); once the user agrees he is merged
         // into the Tom selected, and the tree file holds one Tom with both occupations.
         [Fact]
@@ -230,7 +230,7 @@ namespace FTM.Tests
             }
         }
 
-        // P30 duplicate check on add: a father added through the button panel is handed to the
+        // Duplicate check on add: a father added through the button panel is handed to the
         // duplicate check (CheckForDuplicatePerson, which FTMController answers) once his undo
         // step is closed (the check does nothing while a command records); he is in the tree file
         // as Sam's father.
@@ -261,7 +261,7 @@ namespace FTM.Tests
             Assert.Equal((int)Open(false).People.Get(sam.ID).Father.ID, (int)check.Person.ID);
         }
 
-        // P30 add an unrelated person: AddUnrelatedPerson (the button panel's last add) opens the
+        // Add an unrelated person: AddUnrelatedPerson (the button panel's last add) opens the
         // add-person dialog without the select-person button; the person entered is in the tree
         // file, related to nobody, and the People views show her.
         [Fact]
@@ -297,7 +297,7 @@ namespace FTM.Tests
             Assert.Equal((int)eve.ID, (int)view.Person.ID);
         }
 
-        // P34 merge duplicate facts: MergeDuplicateFacts run with Ann's occupation opens
+        // Merge duplicate facts: MergeDuplicateFacts run with Ann's occupation opens
         // MergeDuplicateFactsDialog on her occupations; Merge leaves one in the tree file.
         [Fact]
         public void MergeDuplicateFactsMergesThePersonsFactsOfOneType()
@@ -323,7 +323,7 @@ namespace FTM.Tests
             Assert.Equal(1850, left.Date.Year);
         }
 
-        // P31 sort relationships, as FTMController's SortRelationships handler runs the dialog:
+        // Sort relationships, as FTMController's SortRelationships handler runs the dialog:
         // Tom's second wife moved up is his first in the tree file.
         [Fact]
         public void SortRelationshipsPutsTheSpouseMovedUpFirst()
@@ -352,7 +352,7 @@ namespace FTM.Tests
             Assert.Equal(new[] { "Eve", "Ann" }, spouses);
         }
 
-        // P33 Back/Forward: the People module hands the navigation history each person shown;
+        // Back/Forward: the People module hands the navigation history each person shown;
         // Back shows the person shown before, Forward the one after.
         [Fact]
         public void BackShowsThePersonShownBefore()
@@ -377,7 +377,7 @@ namespace FTM.Tests
             });
         }
 
-        // P33 Index of Individuals, as FTMController's IndexOfIndividuals runs the find-person
+        // Index of Individuals, as FTMController's IndexOfIndividuals runs the find-person
         // dialog (FindPersonDialogController under the active work item): Ann's row clicked and OK
         // hands back Ann.
         [Fact]
@@ -422,7 +422,7 @@ namespace FTM.Tests
             Assert.Equal(ann.ID, picked.ID);
         }
 
-        // P31 change fact data: the fact double-clicked on the Person page opens ChangeFactData;
+        // Change fact data: the fact double-clicked on the Person page opens ChangeFactData;
         // Change private status and OK run the change on a worker behind the progress dialog,
         // which is closed on its own (UI) thread; the fact is private in the tree file.
         [Fact]
@@ -449,7 +449,7 @@ namespace FTM.Tests
             Assert.True(((IFactContainer)Open(false).People.Get(ann.ID)).Facts.FindAll(FactTypeID.Birth).Single().IsPrivate);
         }
 
-        // P31 change fact data's three moves, each chosen in the dialog on a birth of the reopened tree:
+        // Change fact data's three moves, each chosen in the dialog on a birth of the reopened tree:
         // place to description, description to place, and the two swapped, each in the tree file.
         [Fact]
         public void ChangeFactDataMovesPlaceAndDescription()
@@ -532,7 +532,7 @@ namespace FTM.Tests
             }
         }
 
-        // P31 the Person page: with automatic record numbers on, the person's generated record
+        // The Person page: with automatic record numbers on, the person's generated record
         // number row is headed by the tree's person record-number fact type.
         [Fact]
         public void PersonPageHeadsTheRecordNumberRowWithItsFactType()

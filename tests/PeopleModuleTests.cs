@@ -115,7 +115,7 @@ namespace FTM.Tests
             _root.Dispose();
         }
 
-        // P30: the button panel's Add Father (its presenter, built in the People work item as the
+        // The button panel's Add Father (its presenter, built in the People work item as the
         // panel builds it) runs AddFather, which the module hands to the family navigator: the
         // Add Person dialog's new person is made the selected person's father.
         [Fact]

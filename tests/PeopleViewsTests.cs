@@ -25,7 +25,7 @@ namespace FTM.Tests
         private static IPerson Add(DataManager dm, string name, Sex sex) =>
             dm.People.Create(new PersonData { Name = new PersonName(name), Sex = sex });
 
-        // P35: the people filter's "Filter in" as PeopleFilterDialog calls it: the filter dialog
+        // The people filter's "Filter in" as PeopleFilterDialog calls it: the filter dialog
         // opens on the vital facts, Sex equal to Female is chosen, and OK gives the women only.
         [Fact]
         public void PeopleFilterKeepsTheWomenOnly()
@@ -105,7 +105,7 @@ namespace FTM.Tests
             Assert.Equal(tom.ID, wife.SwapSpouse().FocusPerson.ID);
         }
 
-        // P35: the people button panel's colour coding of the selected person is kept in the tree and
+        // The people button panel's colour coding of the selected person is kept in the tree and
         // read back as that person's colour.
         [Fact]
         public void ButtonPanelColoursTheSelectedPerson()

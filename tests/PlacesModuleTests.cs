@@ -63,7 +63,7 @@ namespace FTM.Tests
             return presenter;
         }
 
-        // P50: a chosen place lists the people whose facts are there, with those facts.
+        // A chosen place lists the people whose facts are there, with those facts.
         [Fact]
         public void ChosenPlaceListsItsPeopleAndFacts()
         {
@@ -80,7 +80,7 @@ namespace FTM.Tests
             Assert.Equal(birth.ID, link.Item2.ID);
         }
 
-        // P50: when the place shown in the links panel is deleted, the panel empties.
+        // When the place shown in the links panel is deleted, the panel empties.
         [Fact]
         public void DeletedPlaceEmptiesTheLinks()
         {
@@ -109,7 +109,7 @@ namespace FTM.Tests
             public void SelectPersonFromList(PersonID personID) { }
         }
 
-        // P50: a person chosen in the places panel lists that person's own facts (not the name) and
+        // A person chosen in the places panel lists that person's own facts (not the name) and
         // the facts of the person's marriages, not other people's.
         [Fact]
         public void ChosenPersonListsTheirFactsAndMarriages()
@@ -159,7 +159,7 @@ namespace FTM.Tests
             public void ShowPersonView() { Shown.Add("person"); }
         }
 
-        // P50: the places tab's edit area shows the chosen place's links, switches to a person's
+        // The places tab's edit area shows the chosen place's links, switches to a person's
         // places when a person is chosen in the places panel, and back when a place is chosen.
         [Fact]
         public void EditAreaFollowsTheChosenPlaceOrPerson()

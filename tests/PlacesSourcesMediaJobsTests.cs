@@ -28,7 +28,7 @@ using static FTM.Tests.ModalDialogs;
 namespace FTM.Tests
 {
     /// <summary>
-    /// Jobs of the places, sources and media modules (issue 36), over a tree file the test makes:
+    /// Jobs of the places, sources and media modules, over a tree file the test makes:
     /// merging places, a templated source, the story's biography, deleting media.
     /// </summary>
     public class PlacesSourcesMediaJobsTests : MediaTreeTestBase
@@ -52,7 +52,7 @@ namespace FTM.Tests
             Assert.True(done());
         }
 
-        // P50 merge places: the place picker, run as Edit > Merge places runs it
+        // Merge places: the place picker, run as Edit > Merge places runs it
         // (FTMController.CommandMergePlaces, over the place selected), hands back the row chosen in
         // its list; merged as that command merges, the selected place's facts move to the chosen
         // place and the tree keeps that one.
@@ -153,7 +153,7 @@ namespace FTM.Tests
             }
         }
 
-        // P70: a new source made through a source template keeps, in the tree file, the template
+        // A new source made through a source template keeps, in the tree file, the template
         // and the values of its fields, in the template's order.
         [Fact]
         public void TemplatedSourceKeepsItsTemplateAndFieldsInTheTreeFile()
@@ -165,7 +165,7 @@ namespace FTM.Tests
             Assert.Equal(new object[] { "Ohio", "Franklin", "", "" }, DbMasterSource.DeserializeTemplateData((string)row[3]));
         }
 
-        // P70: a new free-form source (the legacy template) keeps its fields as the source's own
+        // A new free-form source (the legacy template) keeps its fields as the source's own
         // (title, author) and no template data.
         [Fact]
         public void FreeFormSourceKeepsItsFieldsAsTheSourcesOwn()
@@ -175,7 +175,7 @@ namespace FTM.Tests
             Assert.Equal(new object[] { "Parish register", "St Mary", 0L, DBNull.Value }, row);
         }
 
-        // P65 smart story: the story dialog (as the Launch story command's controller opens it on a
+        // Smart story: the story dialog (as the Launch story command's controller opens it on a
         // story of the tree) has the options panel with the story person's biography; inserted,
         // the biography of a man with birth, marriage and death facts is in the story saved back:
         // his name and the years of the three facts.
@@ -221,7 +221,7 @@ namespace FTM.Tests
             Assert.Contains("1920", text);
         }
 
-        // P60 delete, from the media workspace's delete button (017's button panel, with the media
+        // Delete, from the media workspace's delete button (017's button panel, with the media
         // module loaded from the catalog and the services the program adds): the picture selected
         // in the collection and confirmed in the delete dialog, shown over the main window, leaves
         // the tree file; the other stays.

@@ -61,7 +61,7 @@ namespace FTM.Tests
             return Assert.Single(_root.WorkItems.Select(w => w.Value).Where(w => w.Items.FindByType<CollectionView>().Count > 0));
         }
 
-        // P50: the catalog lists the places module; its button runs Places_View, which builds the
+        // The catalog lists the places module; its button runs Places_View, which builds the
         // workspace: the collection view with the online map in its centre deck and the edit area in
         // its right one. Under Mono the build stops at the edit area's links panel (a WPF tree).
         [Fact]
@@ -88,7 +88,7 @@ namespace FTM.Tests
             return _root.WorkItems.AddNew<WorkItem>();
         }
 
-        // P50: a place chosen in the workspace is put in the online map's search box.
+        // A place chosen in the workspace is put in the online map's search box.
         [Fact]
         public void ChosenPlaceGoesToTheMapsSearchBox()
         {
@@ -116,7 +116,7 @@ namespace FTM.Tests
             }
         }
 
-        // P51: the workspace's button panel (added to the places work item as the controller adds
+        // The workspace's button panel (added to the places work item as the controller adds
         // it) prints the usage report of the chosen place, and of all places (null), only while the
         // workspace is active.
         [Fact]
@@ -159,7 +159,7 @@ namespace FTM.Tests
             public void OnPlaceSelected(object sender, FTM.Shared.EventArgs<IPlace> e) { Place = e.Data; }
         }
 
-        // P50 (change and resolve in the links panel): a place name resolved against the place
+        // Change and resolve in the links panel: a place name resolved against the place
         // authority renames the place; resolved to a name another place holds, the place is merged
         // into that one (its facts move there, it is deleted and the other one is chosen).
         [Fact]

@@ -20,7 +20,7 @@ using DbProviderFactory = FTM.Data.NextDB.DbProviderFactory;
 namespace FTM.Tests
 {
     /// <summary>
-    /// The Plan module's jobs on the tree's data (issue 35): privatize, research task categories, the
+    /// The Plan module's jobs on the tree's data: privatize, research task categories, the
     /// GEDCOM 7 photo crop, the sync options, on tree files the tests make.
     /// </summary>
     public class PlanDataJobsTests : TreeFileTestBase
@@ -37,7 +37,7 @@ namespace FTM.Tests
             ((IFactContainer)person).Facts.Create(new FactData(FactTypeData.GetDefault(type), null, Date.CreateInstance(SDNDate.Encode(year, 5, 2)), null));
         }
 
-        // P20: with the file privatized (as FTMController.PrivatizeFile leaves it), a living person
+        // With the file privatized (as FTMController.PrivatizeFile leaves it), a living person
         // shows only the name and sex facts; a person with a burial fact is not living and shows all.
         [Fact]
         public void PrivatizedTreeHidesTheFactsOfTheLivingOnly()
@@ -67,7 +67,7 @@ namespace FTM.Tests
             }
         }
 
-        // P22: a task's category changed in the tasks panel (Census to Records) is linked alone in the
+        // A task's category changed in the tasks panel (Census to Records) is linked alone in the
         // tree file.
         [Fact]
         public void TaskCategoryChangedInTheTasksPanelIsTheOnlyOneLinked()
@@ -122,7 +122,7 @@ namespace FTM.Tests
             public void Save(Bitmap source, System.Drawing.Imaging.ImageFormat format, long quality, string path) => throw new NotSupportedException();
         }
 
-        // P13: the crop of a person's photo in a GEDCOM 7 file is rebuilt after the import with the
+        // The crop of a person's photo in a GEDCOM 7 file is rebuilt after the import with the
         // image's size and the file's hash, and the photo's thumbnail is the cropped part.
         [Fact]
         public void Gedcom7PhotoCropGetsTheImageSizeHashAndCroppedThumbnail()
@@ -165,7 +165,7 @@ namespace FTM.Tests
             }
         }
 
-        // P90: the sync options saved twice through their controller leave one row per setting in the
+        // The sync options saved twice through their controller leave one row per setting in the
         // tree file, with the last choice.
         [Fact]
         public void SyncOptionsSavedTwiceKeepOneRowPerSetting()
@@ -221,7 +221,7 @@ namespace FTM.Tests
             }
         }
 
-        // P15, a missing file: the other-programs import checks that it can read the file and
+        // A missing file: the other-programs import checks that it can read the file and
         // fails with the reason; File › Merge shows it and the tree is left as it was.
         [Fact]
         public void MergingAMissingFileShowsTheReasonAndLeavesTheTree()

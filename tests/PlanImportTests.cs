@@ -55,7 +55,7 @@ namespace FTM.Tests
             return error;
         }
 
-        // P13: a GEDCOM file imported through the import dialog is a new tree with its people and family.
+        // A GEDCOM file imported through the import dialog is a new tree with its people and family.
         [Fact]
         public void GedcomImportedThroughTheImportDialogIsANewTree()
         {
@@ -70,7 +70,7 @@ namespace FTM.Tests
             Assert.Single(dm.Relationships.GetAll());
         }
 
-        // P13: a gedzip (the GEDCOM in a zip) goes to the gedzip provider; imported in memory, the
+        // A gedzip (the GEDCOM in a zip) goes to the gedzip provider; imported in memory, the
         // tree reaches its file when the import closes it.
         [Fact]
         public void GedzipImportedThroughTheImportDialogIsANewTree()
@@ -90,7 +90,7 @@ namespace FTM.Tests
             Assert.Equal(2, Open(false).People.GetAll().Count);
         }
 
-        // P13: another program's file goes through ImportHelper; the stand-in import library reads no
+        // Another program's file goes through ImportHelper; the stand-in import library reads no
         // foreign format, so the dialog reports the import's failure.
         [Fact]
         public void AnotherProgramsFileThatTheHelperCannotReadFailsTheImport()
@@ -104,7 +104,7 @@ namespace FTM.Tests
             Assert.Equal(ImportStrings.ImportUnknownErrorRestart, error);
         }
 
-        // P13: the records ImportHelper writes for another program's file become people, a union
+        // The records ImportHelper writes for another program's file become people, a union
         // with its marriage, and a child of both.
         [Fact]
         public void TheHelpersRecordsBecomePeopleAUnionAndAChild()
@@ -137,7 +137,7 @@ namespace FTM.Tests
             Assert.Equal("Mary", ann.Mother.Name.GivenName);
         }
     
-        // P16: GEDCOM 7 is written without indentation under a 7.0 header.
+        // GEDCOM 7 is written without indentation under a 7.0 header.
         [Fact]
         public void Gedcom7ExportWritesAVersion7FileWithoutIndentation()
         {
@@ -160,7 +160,7 @@ namespace FTM.Tests
             Assert.Equal("0 TRLR", lines.Last());
         }
 
-        // P13: the crop of a person's preferred photo in a GEDCOM 7 file is kept on the person of the
+        // The crop of a person's preferred photo in a GEDCOM 7 file is kept on the person of the
         // new tree (the reader's photo-crop step).
         [Fact]
         public void Gedcom7PhotoCropIsKeptOnThePerson()
@@ -179,7 +179,7 @@ namespace FTM.Tests
             Assert.Equal(new double[] { 4, 5, 20, 10 }, new[] { crop.X, crop.Y, crop.Width, crop.Height });
         }
     
-        // P16: the tree exported as a tree file (FTMExportProvider) is a tree of its own with the
+        // The tree exported as a tree file (FTMExportProvider) is a tree of its own with the
         // people and their family.
         [Fact]
         public void TreeFileExportIsATreeWithThePeopleAndTheirFamily()
@@ -217,7 +217,7 @@ namespace FTM.Tests
             }
         }
     
-        // P14: the books of another tree file are added to the open tree.
+        // The books of another tree file are added to the open tree.
         [Fact]
         public void BooksOfAnotherTreeFileAreImported()
         {
@@ -244,7 +244,7 @@ namespace FTM.Tests
             Assert.Equal("Lee family history", _db.DbPublicationManager.GetAll().Single().Name);
         }
     
-        // P21: the dashboard options dialog keeps the sections the user leaves checked.
+        // The dashboard options dialog keeps the sections the user leaves checked.
         [Fact]
         public void DashboardOptionsKeepTheSectionsLeftChecked()
         {
@@ -263,7 +263,7 @@ namespace FTM.Tests
         }
 
         /// <summary>
-        /// P21 tree dashboard: the recent view lists the recently used trees, newest first, and
+        /// Tree dashboard: the recent view lists the recently used trees, newest first, and
         /// opening one runs the shell's OpenFtmDatabase command with its file and hides the window.
         /// </summary>
         [Fact]

@@ -67,7 +67,7 @@ namespace FTM.Tests
                 return zip.Cast<ZipEntry>().Select(e => e.Name.Replace('\\', '/')).ToArray();
         }
 
-        // P17: a backup without media holds the tree file, not the files of its media folder.
+        // A backup without media holds the tree file, not the files of its media folder.
         [Fact]
         public void BackupWithoutMediaHoldsTheTreeFileOnly()
         {
@@ -82,7 +82,7 @@ namespace FTM.Tests
             Assert.DoesNotContain(entries, e => e.EndsWith("letter.txt"));
         }
 
-        // P17: with media, the backup also holds the files of the tree's media folder.
+        // With media, the backup also holds the files of the tree's media folder.
         [Fact]
         public void BackupWithMediaHoldsTheMediaFolder()
         {
@@ -96,7 +96,7 @@ namespace FTM.Tests
             Assert.Contains(entries, e => e.EndsWith("/letter.txt"));
         }
 
-        // P18: a backup made by the backup dialog, restored through the restore controller (as the
+        // A backup made by the backup dialog, restored through the restore controller (as the
         // shell's RestoreFtmDatabase command runs it, with the backup handed over) into a new file
         // chosen in the save dialog: the restored tree holds the people, its media folder the files.
         [Fact]
