@@ -62,7 +62,7 @@ namespace FTM.Tests
             }
         }
 
-        // P19: with no tree open, the Plan module's compact command asks for the file, then
+        // With no tree open, the Plan module's compact command asks for the file, then
         // checks, analyses and compacts it: the space of deleted people is given back.
         [Fact]
         public void CompactCommandWithNoTreeOpenCompactsTheChosenFile()
@@ -178,7 +178,7 @@ namespace FTM.Tests
             return dialogs;
         }
 
-        // P17 from the shell's Back Up command: the backup file holds the tree file.
+        // From the shell's Back Up command: the backup file holds the tree file.
         [Fact]
         public void BackupCommandWritesTheBackupOfTheOpenTree()
         {
@@ -203,7 +203,7 @@ namespace FTM.Tests
                 Assert.Contains(zip.Cast<ICSharpCode.SharpZipLib.Zip.ZipEntry>(), e => e.Name.EndsWith("tree.ftm"));
         }
 
-        // P17 with the removable-media option chosen and its drive then gone (the list empty): OK
+        // With the removable-media option chosen and its drive then gone (the list empty): OK
         // asks for a valid folder and keeps the dialog open, and nothing is backed up.
         [Fact]
         public void BackupToARemovedDriveAsksForAFolderAndWritesNothing()
@@ -280,7 +280,7 @@ namespace FTM.Tests
             Assert.Equal("Parish register", dm.MasterSources.GetAll().Single().Title);
         }
 
-        // P16: a family exported to GEDCOM 5.5 names its spouses and child, and the child points back at it;
+        // A family exported to GEDCOM 5.5 names its spouses and child, and the child points back at it;
         // imported again as a new tree, the child has both parents.
         [Fact]
         public void GedcomExportKeepsTheFamilyThroughAnImport()

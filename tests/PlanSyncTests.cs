@@ -155,7 +155,7 @@ namespace FTM.Tests
             Assert.False(comparer.IsEqual("1", "A1", Family("", "Leeds"), Family("A", "Hull")));
         }
 
-        // P91 FamilySearch download: the export is read into a sync project by the download's reader
+        // FamilySearch download: the export is read into a sync project by the download's reader
         // and imported as a new tree file, as TreeDownloader joins them (its WPF progress dialog
         // can't run under Mono); the new tree holds the two people, the child's father linked.
         [Fact]

@@ -36,7 +36,7 @@ namespace FTM.Tests
             return presenter;
         }
 
-        // P22: a research task added through the tasks panel is in the tree file when it is opened again.
+        // A research task added through the tasks panel is in the tree file when it is opened again.
         [Fact]
         public void ResearchTaskAddedInTheTasksPanelIsReadBackFromTheReopenedTree()
         {
@@ -63,7 +63,7 @@ namespace FTM.Tests
             Assert.Empty(presenter.Tasks);
         }
 
-        // P19: a damaged tree file is checked and, when the user agrees, repaired in place.
+        // A damaged tree file is checked and, when the user agrees, repaired in place.
         [Fact]
         public void IntegrityCheckRepairsADamagedTreeWhenTheUserAgrees()
         {
@@ -123,7 +123,7 @@ namespace FTM.Tests
             Assert.Equal("Ann", Open(false).People.GetAll().Single().Name.GivenName);
         }
 
-        // P21: the tree's summary panel shows its home person and counts its people once the tree is open.
+        // The tree's summary panel shows its home person and counts its people once the tree is open.
         [Fact]
         public void SummaryPanelShowsTheHomePersonAndCountsThePeople()
         {
@@ -154,7 +154,7 @@ namespace FTM.Tests
             Assert.Equal("2", view.Controls.Find("labelPeople", true).Single().Text);
         }
 
-        // P10: the new-tree panel as the Plan workspace makes it; its create view writes the tree
+        // The new-tree panel as the Plan workspace makes it; its create view writes the tree
         // file with the first person, her birth and her parents, and asks the shell to open it.
         [Fact]
         public void NewTreeCreatedInTheNewTreePanelHoldsThePersonAndHerParents()
@@ -199,7 +199,7 @@ namespace FTM.Tests
             Assert.Equal("Ann", mary.Mother.Name.GivenName);
         }
 
-        // P10: a tree file of that name already there is replaced only when the user agrees; declined,
+        // A tree file of that name already there is replaced only when the user agrees; declined,
         // the file is left as it was and nothing is opened.
         [Fact]
         public void NewTreeOverAnExistingFileIsNotMadeWhenTheUserDeclines()
@@ -245,7 +245,7 @@ namespace FTM.Tests
             }
         }
 
-        // P13: File > Import as the new-tree panel runs it: the command opens the import view on the
+        // File > Import as the new-tree panel runs it: the command opens the import view on the
         // file, Save imports it through the import dialog into a new tree in the trees folder, and
         // the shell is asked to open that tree.
         [Fact]

@@ -22,7 +22,7 @@ namespace FTM.Tests
     {
         public PluginsTests() : base("Plugins") { }
 
-        // P48: the Tools menu's Plug-ins items. A plug-in the master list disables is kept and shown
+        // The Tools menu's Plug-ins items. A plug-in the master list disables is kept and shown
         // by Manage plug-ins with its state and location; an active one that fails to load is
         // dropped; Export with plug-in opens up once a tree is open.
         [Fact]

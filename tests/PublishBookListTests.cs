@@ -16,7 +16,7 @@ using static FTM.Tests.PublishChoiceTests;
 namespace FTM.Tests
 {
     /// <summary>
-    /// Books (P82) made and reopened through the Publish list's view and presenter as the Publish
+    /// Books made and reopened through the Publish list's view and presenter as the Publish
     /// module, loaded from its catalog name, joins them.
     /// </summary>
     public class PublishBookListTests : TreeFileTestBase
@@ -101,7 +101,7 @@ namespace FTM.Tests
             });
         }
 
-        // P82: a saved book opened from Saved Books, then, back in the list, "A Genealogy Book"
+        // A saved book opened from Saved Books, then, back in the list, "A Genealogy Book"
         // created as "Lee book": the outline shows the new book, the pedigree then added goes
         // into it, and the book opened before keeps what it had.
         [Fact]

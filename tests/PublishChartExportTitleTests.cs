@@ -35,7 +35,7 @@ namespace FTM.Tests
     {
         public PublishChartExportTitleTests() : base("PublishChartExportTitle") { }
 
-        // P83: the pedigree chart chosen in the Publish list and made: the share button's menu
+        // The pedigree chart chosen in the Publish list and made: the share button's menu
         // offers the chart's exports (PDF, one-page PDF, image) and not the report ones (CSV, RTF,
         // HTML), and its image item writes the chart to the PNG the save dialog names.
         [Fact]
@@ -78,7 +78,7 @@ namespace FTM.Tests
             });
         }
 
-        // P80/P82/P83: a pedigree and a descendant chart of the Publish list added to a book through
+        // A pedigree and a descendant chart of the Publish list added to a book through
         // the book outline's add-item dialog are saved with the title of their own type for the
         // person the book is made for, and reach the book's pages with it.
         [Fact]
@@ -113,7 +113,7 @@ namespace FTM.Tests
             });
         }
 
-        // #93: the items of a book set to start on an odd page start on one: page 1 for the first,
+        // The items of a book set to start on an odd page start on one: page 1 for the first,
         // and after the one page of the first chart a blank page 2, so the second starts on page 3.
         [Fact]
         public void BookItemsSetToStartOnAnOddPageStartOnOne()

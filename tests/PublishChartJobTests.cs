@@ -21,7 +21,7 @@ using Xunit;
 namespace FTM.Tests
 {
     /// <summary>
-    /// Publish charts (P80, P83) in the details pane as the details controller makes it: the chart
+    /// Publish charts in the details pane as the details controller makes it: the chart
     /// chosen in the Publish list is previewed by the preview container and written to a picture
     /// or a PDF file.
     /// </summary>
@@ -322,7 +322,7 @@ namespace FTM.Tests
         }
 
         // Program settings changed while the details are active and the chart options pane shows:
-        // the chart is made again in the preview with the new settings (#93).
+        // the chart is made again in the preview with the new settings.
         [Fact]
         public void ChangedProgramSettingsRemakeTheChartOnScreen()
         {

@@ -20,7 +20,7 @@ using Xunit;
 namespace FTM.Tests
 {
     /// <summary>
-    /// The chart layout dialog (P80, the chart options' Layout button) on a pedigree chart the
+    /// The chart layout dialog (the chart options' Layout button) on a pedigree chart the
     /// details pane made: its buttons move the chart's boxes and Reset puts them back.
     /// </summary>
     public class PublishChartLayoutTests : TreeFileTestBase

@@ -13,7 +13,7 @@ using Xunit;
 namespace FTM.Tests
 {
     /// <summary>
-    /// Publish charts (P80): a chart made from a tree file by the chart views and written to an image.
+    /// Publish charts: a chart made from a tree file by the chart views and written to an image.
     /// </summary>
     public class PublishChartTests : TreeFileTestBase
     {

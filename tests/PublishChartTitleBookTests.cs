@@ -41,7 +41,7 @@ namespace FTM.Tests
             internal void Paint(Control control, PaintEventArgs e) => InvokePaint(control, e);
         }
 
-        // P80 (#47 1): a chart chosen in the Publish list, the first and the next one the same
+        // A chart chosen in the Publish list, the first and the next one the same
         // preview shows, gets its title when the preview is shown, and the chart made carries it
         // above the boxes.
         [Fact]
@@ -59,7 +59,7 @@ namespace FTM.Tests
             });
         }
 
-        // P80 (#47 2): the options' title reset names the chart's person as the chart's boxes
+        // The options' title reset names the chart's person as the chart's boxes
         // name him, without the slashes his surname is stored in.
         [Fact]
         public void TitleResetNamesThePersonWithoutTheSurnameSlashes()
@@ -81,7 +81,7 @@ namespace FTM.Tests
             });
         }
 
-        // P82 (#47 3): the fan chart of the Publish list added to a book (the book outline's
+        // The fan chart of the Publish list added to a book (the book outline's
         // add-item dialog) has the pages the same chart has in the list: one page for its three
         // people, showing the chart from where the list's page shows it.
         [Fact]

@@ -75,7 +75,7 @@ namespace FTM.Tests
 
         internal static ChartReportTypesList PublishList(WorkItem root) => (ChartReportTypesList)root.State["ChartReportTypeList"];
 
-        // P80: every chart of the Publish list reaches its options panel (the relationship chart
+        // Every chart of the Publish list reaches its options panel (the relationship chart
         // its report view), and the options' Generate makes the chosen chart of the selected
         // person in the preview.
         [Fact]
@@ -107,7 +107,7 @@ namespace FTM.Tests
             });
         }
 
-        // P81: every report of the Publish list reaches the options its report views start from
+        // Every report of the Publish list reaches the options its report views start from
         // (the preferred-settings lookup by the name the list's entry stands for, fresh options
         // for the book pages that keep none), each holding that same name, which the saved
         // report, its preferred settings and its wrapper are chosen by. (The report views and the
@@ -144,7 +144,7 @@ namespace FTM.Tests
             });
         }
 
-        // P83: a chart chosen and made in the Publish details is exported through the details'
+        // A chart chosen and made in the Publish details is exported through the details'
         // export buttons to a PDF file and to a picture, each saved where the save dialog says.
         [Fact]
         public void ChartChosenIsExportedToPdfAndImage()
@@ -182,7 +182,7 @@ namespace FTM.Tests
             });
         }
 
-        // P82: a book is built in the details' book outline from the Publish list's register,
+        // A book is built in the details' book outline from the Publish list's register,
         // family group sheet and kinship report (the outline's add-item dialog), saved with them,
         // and on the reopened tree the outline lists the three reports, each read back as its
         // report rooted at the person the book was made for.

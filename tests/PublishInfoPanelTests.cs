@@ -17,7 +17,7 @@ namespace FTM.Tests
     {
         public PublishInfoPanelTests() : base("PublishInfoPanel") { }
 
-        // P80/P81: the pedigree chart and then the kinship report chosen in the list (the list's
+        // The pedigree chart and then the kinship report chosen in the list (the list's
         // selection and its event, as the list presenter sends them; the report's options views
         // are WPF and can't load under Mono): the info panel shows each one's caption and
         // description, not the previous row's.
