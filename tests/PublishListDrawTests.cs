@@ -26,7 +26,7 @@ namespace FTM.Tests
     {
         public PublishListDrawTests() : base("PublishListDraw") { }
 
-        // P80-P82: with a book of a kinship report, a pedigree and a title page saved, each
+        // With a book of a kinship report, a pedigree and a title page saved, each
         // category of the list is chosen and each of its rows drawn as the list's owner draw
         // draws it (the list's draw handler takes the row's picture); the title page is no row of
         // the other reports, nor are the LDS reports without LDS support; the book's items and the
@@ -68,7 +68,7 @@ namespace FTM.Tests
             return collection.Rows.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
         }
 
-        // P80: a pedigree saved with the options' Save is listed under Saved Charts; opened from
+        // A pedigree saved with the options' Save is listed under Saved Charts; opened from
         // its row and saved again under another name, it is listed twice when the collection is
         // shown again (the list cleared while hidden is reloaded); the new row chosen, the info
         // panel shows its type's description and picture, its saved name and date, a button that

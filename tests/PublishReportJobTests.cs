@@ -60,7 +60,7 @@ namespace FTM.Tests
             Assert.Equal(WorkItemStatus.Active, collection.Status);
             Assert.IsType<FTM.UI.PublishModule.Views.PublishCollectionView>(root.Workspaces["MainWorkspace"].ActiveSmartPart);
         }
-            // P82: a book built from an Ahnentafel report made for it is saved on the tree; on the
+            // A book built from an Ahnentafel report made for it is saved on the tree; on the
         // reopened tree the Publish details' book outline lists the book's item, whose saved
         // report is still rooted at the person it was made for.
         [Fact]
@@ -101,7 +101,7 @@ namespace FTM.Tests
             Assert.Equal((int)tom.ID, saved.RootPersonId);
             Assert.Equal("Lee family", outline.Controls.OfType<Label>().Single().Text);
         }
-            // P81: a place usage report saved on the tree is read back as a place usage report with its
+            // A place usage report saved on the tree is read back as a place usage report with its
         // root person (the options write their own type name; the saved report's factory reads it).
         [Fact]
         public void SavedPlaceUsageReportIsReadBackWithItsRootPerson()

@@ -18,7 +18,7 @@ namespace FTM.Tests
     {
         public PublishReportSessionTests() : base("PublishReportSession") { }
 
-        // P81 items to include: the add-fact dialog lists the tree's person fact types under the
+        // Items to include: the add-fact dialog lists the tree's person fact types under the
         // individual group and shared ones under the shared group, offers the report-only custom
         // items for a report, and hands back the picked item's options on OK.
         [Fact]
@@ -47,7 +47,7 @@ namespace FTM.Tests
         }
     
 
-        // P81/P82 saved publications: renaming a saved report from the collection gives it the new
+        // Saved publications: renaming a saved report from the collection gives it the new
         // name on the tree file, numbered when another saved publication has it already.
         [Fact]
         public void RenameDialogRenamesTheSavedReportOnTheTree()
@@ -67,7 +67,7 @@ namespace FTM.Tests
         }
     
 
-        // P81 name options of a report: ticking family names in capitals rebuilds the sample in
+        // Name options of a report: ticking family names in capitals rebuilds the sample in
         // capitals and makes the dialog's copy dirty; the caller's options stay as they were.
         [Fact]
         public void NameOptionsDialogShowsFamilyNamesInCapitalsOnTheCopy()
@@ -89,7 +89,7 @@ namespace FTM.Tests
         }
     
 
-        // P81 fact options of a report: leaving out the date of a birth drops it from the sample
+        // Fact options of a report: leaving out the date of a birth drops it from the sample
         // (the person's birth on the tree) and from the format string handed back on OK.
         [Fact]
         public void FactOptionsDialogLeavesTheDateOutOfTheBirthFormat()
@@ -114,7 +114,7 @@ namespace FTM.Tests
         }
     
 
-        // P81 text item (smart story) save: the dialog lists the tree's saved reports for a text
+        // Text item (smart story) save: the dialog lists the tree's saved reports for a text
         // item and the story files for a media item, swapping the suggested name with the kind, and
         // saves under a name no saved report has.
         [Fact]
@@ -149,7 +149,7 @@ namespace FTM.Tests
             }
         }
 
-        // P80/P81 chart styles: the box, border and line styles are edited on a copy; on OK a new
+        // Chart styles: the box, border and line styles are edited on a copy; on OK a new
         // background asks for the background to be repainted, a double-lined box for the boxes to
         // be resized, and the chart's own options are left as they were until the caller sets them.
         [Fact]

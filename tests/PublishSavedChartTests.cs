@@ -18,7 +18,7 @@ using static FTM.Tests.PublishChoiceTests;
 namespace FTM.Tests
 {
     /// <summary>
-    /// Saved charts (P80, P82) chosen again in the Publish list, with the Publish module loaded from
+    /// Saved charts chosen again in the Publish list, with the Publish module loaded from
     /// its catalog name.
     /// </summary>
     public class PublishSavedChartTests : TreeFileTestBase

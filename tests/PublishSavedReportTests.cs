@@ -15,7 +15,7 @@ using static FTM.Tests.PublishChoiceTests;
 namespace FTM.Tests
 {
     /// <summary>
-    /// A report saved from its view (P81), with the Publish module loaded from its catalog name.
+    /// A report saved from its view, with the Publish module loaded from its catalog name.
     /// </summary>
     public class PublishSavedReportTests : TreeFileTestBase
     {

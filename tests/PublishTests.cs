@@ -12,7 +12,7 @@ namespace FTM.Tests
     /// </summary>
     public class PublishTests
     {
-        // P80: chart options reset. The dialog offers saved and factory settings from its resources
+        // Chart options reset. The dialog offers saved and factory settings from its resources
         // and starts on saved; only the second entry asks for the factory settings.
         [Fact]
         public void ResetChartOptionsOffersSavedThenFactorySettings()
@@ -27,7 +27,7 @@ namespace FTM.Tests
             }
         }
 
-        // P82: book properties. The dialog edits a copy; a new title and header choice are
+        // Book properties. The dialog edits a copy; a new title and header choice are
         // handed back on OK, with the header choice mapped from the list's order.
         [Fact]
         public void BookPropertiesDialogReturnsEditedTitleAndHeader()
@@ -46,7 +46,7 @@ namespace FTM.Tests
             }
         }
 
-        // P82: a book saved to disk by the publish item persister reopens with its properties and
+        // A book saved to disk by the publish item persister reopens with its properties and
         // its items in order.
         [Fact]
         public void SavedBookReopensFromDisk()
@@ -72,7 +72,7 @@ namespace FTM.Tests
             }
         }
 
-        // P81: the publish collection lists each built-in report under its group with its
+        // The publish collection lists each built-in report under its group with its
         // caption, and a caption leads back to the report type.
         [Fact]
         public void ReportTypeListedWithCaptionAndGroup()
@@ -84,7 +84,7 @@ namespace FTM.Tests
             Assert.Equal(type, FTM.UI.PublishModule.Models.ChartReportTypeInfo.MapDisplayableType(info.DisplayableText));
         }
 
-        // P81: a report's page setup is saved with its settings and read back: margins,
+        // A report's page setup is saved with its settings and read back: margins,
         // orientation and paper.
         [Fact]
         public void ReportPageSetupSurvivesSaveAndLoad()
@@ -101,7 +101,7 @@ namespace FTM.Tests
             Assert.Equal("Legal", loaded.PaperSize.PaperName);
         }
 
-        // P82: a book item's properties. The new name is stored trimmed and the chapter choice
+        // A book item's properties. The new name is stored trimmed and the chapter choice
         // kept; the item given to the dialog is left as it was.
         [Fact]
         public void BookItemPropertiesDialogReturnsEditedItem()

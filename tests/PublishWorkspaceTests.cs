@@ -21,7 +21,7 @@ namespace FTM.Tests
             return dm.People.Create(new PersonData { Name = new PersonName(name), Sex = sex });
         }
 
-        // P81 surname report: the people of three generations on a tree file are counted per
+        // Surname report: the people of three generations on a tree file are counted per
         // surname with their men and women, the largest surname first when the report sorts by
         // count; the totals count people. (No one has a birth, so no years.)
         [Fact]
@@ -51,7 +51,7 @@ namespace FTM.Tests
             Assert.Equal(2, data.SurnameTotals.TotalSurnameFemale);
         }
 
-        // P81 kinship report: a relative's long kinship code is reduced to the word the report
+        // Kinship report: a relative's long kinship code is reduced to the word the report
         // prints; a code the table lacks is cut to its last two letters ("FFB", father's father's
         // brother, prints as uncle) and an unknown one stays undefined.
         [Fact]

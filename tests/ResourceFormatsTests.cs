@@ -41,7 +41,7 @@ namespace FTM.Tests
             Assert.Equal("Ann Lee's " + GlobalStrings.Birth + " date has an invalid day of the month.", shown.Message);
         }
 
-        // P65 story, the biography insert panel: the parents and a sibling are written into the
+        // Story, the biography insert panel: the parents and a sibling are written into the
         // summary around the facts to insert.
         [Fact]
         public void BioPanelWritesParentageAndSiblingSentences()

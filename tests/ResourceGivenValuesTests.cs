@@ -20,7 +20,7 @@ namespace FTM.Tests
     {
         public ResourceGivenValuesTests() : base("ResourceGivenValues") { }
 
-        // P80: the Publish workspace opens on its first category, the charts, and the collection
+        // The Publish workspace opens on its first category, the charts, and the collection
         // list names each chart by its caption: the category and the pedigree chart by the texts
         // their resources give, not by their keys made readable, each with its picture.
         [Fact]

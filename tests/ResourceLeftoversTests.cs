@@ -18,7 +18,7 @@ namespace FTM.Tests
     {
         public ResourceLeftoversTests() : base("ResourceLeftovers") { }
 
-        // P17: the backup dialog, as the Plan module's BackupFtmDatabase handler opens it, names the
+        // The backup dialog, as the Plan module's BackupFtmDatabase handler opens it, names the
         // working folder the backup goes to beside its radio button.
         [Fact]
         public void BackupDialogNamesTheWorkingFolder()

@@ -51,7 +51,7 @@ namespace FTM.Tests
             Assert.Equal("Lee, Ann, Wedding quilt, Quilt, 1890, Lee family papers, p. 3.", dm.Citations.Get(citation.ID).ToString());
         }
 
-        // P44: the relationship calculator between the home person and her father's brother's son.
+        // The relationship calculator between the home person and her father's brother's son.
         [Fact]
         public void RelationshipCalculatorNamesTheFirstCousin()
         {

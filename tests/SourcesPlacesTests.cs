@@ -20,7 +20,7 @@ namespace FTM.Tests
 
         private DataManager NewTree() => Open(true);
 
-        // P43: merging one repository into another moves its sources' citations to the kept one,
+        // Merging one repository into another moves its sources' citations to the kept one,
         // deletes the merged one and moves the list's selection off it.
         [Fact]
         public void MergingRepositoriesMovesCitationsAndDropsTheMergedRepository()
