@@ -17,7 +17,7 @@ using static FTM.Tests.ModalDialogs;
 namespace FTM.Tests
 {
     /// <summary>
-    /// Replacing a citation and adding and editing repositories (issue 42), through the sources
+    /// Replacing a citation and adding and editing repositories, through the sources
     /// modules as the catalog loads them, over a tree file made in the test; the results are read
     /// from the file's rows.
     /// </summary>
@@ -99,7 +99,7 @@ namespace FTM.Tests
             return rows;
         }
 
-        // P70: replacing the birth's citation on its sources tab links the one found to the birth
+        // Replacing the birth's citation on its sources tab links the one found to the birth
         // only: the person's name, which never cited the old one, cites nothing.
         [Fact]
         public void ReplacingACitationLinksTheNewOneOnlyWhereTheOldOneWas()
@@ -126,7 +126,7 @@ namespace FTM.Tests
             Assert.Equal(new[] { new object[] { (long)(int)_birth.ID, (long)(int)page4.ID } }, links);
         }
 
-        // P70: Add in the master repositories view adds the repository named in the name dialog
+        // Add in the master repositories view adds the repository named in the name dialog
         // and selects it, Edit renames the selected one, and Add with no name adds nothing.
         [Fact]
         public void RepositoriesAreAddedAndRenamedInTheMasterRepositoriesView()

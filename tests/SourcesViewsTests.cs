@@ -93,7 +93,7 @@ namespace FTM.Tests
             Find<Button>(dialog, "okButton").PerformClick();
         }
 
-        // P70: a citation added on the birth's sources tab through a source template gets a new
+        // A citation added on the birth's sources tab through a source template gets a new
         // source titled from the template's fields and is linked to the birth.
         [Fact]
         public void AddingACitationThroughATemplateTitlesItsSourceAndLinksItToTheFact()
@@ -112,7 +112,7 @@ namespace FTM.Tests
             });
         }
 
-        // P70: editing a citation on the fact's tab changes its detail, its source kept.
+        // Editing a citation on the fact's tab changes its detail, its source kept.
         [Fact]
         public void EditingACitationChangesItsDetail()
         {
@@ -136,7 +136,7 @@ namespace FTM.Tests
             });
         }
 
-        // P70: a copied citation pasted on another fact is a new citation of the same source; a
+        // A copied citation pasted on another fact is a new citation of the same source; a
         // rated one keeps the rating; deleting the link and then the unlinked citation leaves the
         // other.
         [Fact]
@@ -176,7 +176,7 @@ namespace FTM.Tests
             });
         }
 
-        // P70: Link finds a citation of the tree in the find-a-source dialog (narrowed by the typed
+        // Link finds a citation of the tree in the find-a-source dialog (narrowed by the typed
         // text) and links it to the fact; Replace then swaps it on the fact for the one found.
         [Fact]
         public void FindingACitationLinksItAndReplacingSwapsIt()
@@ -206,7 +206,7 @@ namespace FTM.Tests
             });
         }
 
-        // P70: a citation's usage lists what it is linked to.
+        // A citation's usage lists what it is linked to.
         [Fact]
         public void CitationUsageListsItsLinks()
         {
@@ -276,7 +276,7 @@ namespace FTM.Tests
             });
         }
 
-        // P43: Edit > Master repositories opens the repository view with the tree's repositories;
+        // Edit > Master repositories opens the repository view with the tree's repositories;
         // deleting one there removes it and moves the selection to the other. Edit > Master
         // sources renames a source.
         [Fact]

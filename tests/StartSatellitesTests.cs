@@ -61,7 +61,7 @@ namespace FTM.Tests
             }
         }
 
-        // P95: the About box fills its labels from the program's strings and assembly, and opens with its product and
+        // The About box fills its labels from the program's strings and assembly, and opens with its product and
         // acknowledgement pages, without its hidden core page (only a double-click in its corner adds that page back).
         [Fact]
         public void AboutBoxShowsTheProductAndAcknowledgementPages()

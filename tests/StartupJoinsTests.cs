@@ -34,7 +34,7 @@ namespace FTM.Tests
     {
         public StartupJoinsTests() : base("StartupJoins") { }
 
-        // P1, P95: the start's location provider reads the built-in address data through the string
+        // The start's location provider reads the built-in address data through the string
         // protection, which decodes nothing here: the set holds no locations, so the About box, the
         // web links and the update check get the provider's empty address instead of ending the start.
         [Fact]
@@ -66,7 +66,7 @@ namespace FTM.Tests
             }
         }
 
-        // P11, P16, P13: the build puts convert.exe and ImportHelper.exe, with what they load, beside
+        // The build puts convert.exe and ImportHelper.exe, with what they load, beside
         // FTM.exe. The converter is found in the program's base folder (GetConverter asks convert.exe
         // for its route); the XML import starts ImportHelper.exe from the program's folder, where it
         // writes the header the import reads.
@@ -125,7 +125,7 @@ namespace FTM.Tests
             return root;
         }
 
-        // P60: the catalog loads the media workspace (017) at start, before any tree is open; its
+        // The catalog loads the media workspace (017) at start, before any tree is open; its
         // views are made when the workspace is first shown with a tree open (under Mono that build
         // stops at the details view's WPF viewer).
         [Fact]
@@ -146,7 +146,7 @@ namespace FTM.Tests
             Assert.True(stop?.GetBaseException() is TypeLoadException, stop?.ToString());
         }
 
-        // P50: the Places button panel's Add (the AddPlace command of the places work item) asks for
+        // The Places button panel's Add (the AddPlace command of the places work item) asks for
         // the place's name in the place-name dialog; the place chosen there is in the tree file.
         [Fact]
         public void AddPlaceOfThePlacesWorkspaceAddsTheNamedPlaceToTheTree()

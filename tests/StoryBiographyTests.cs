@@ -20,7 +20,7 @@ namespace FTM.Tests
     {
         public StoryBiographyTests() : base("StoryBiographyTests") { }
 
-        // P65 story, the biography insert panel: the person's birth reads as a sentence whose
+        // Story, the biography insert panel: the person's birth reads as a sentence whose
         // name and date are the name and birth facts to insert.
         [Fact]
         public void BioPanelWritesThePersonsBirthSentenceFromHerFacts()

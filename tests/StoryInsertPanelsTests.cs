@@ -25,7 +25,7 @@ namespace FTM.Tests
     {
         public StoryInsertPanelsTests() : base("StoryInsertPanelsTests") { }
 
-        // P65 story options: with the notes panel chosen in place of the biography, the person's
+        // Story options: with the notes panel chosen in place of the biography, the person's
         // note inserted from the options reads in the story.
         [Fact]
         public void NoteChosenInTheStoryOptionsIsWrittenIntoTheStory()
@@ -46,7 +46,7 @@ namespace FTM.Tests
             Assert.Contains("Ann kept bees in the orchard.", text);
         }
 
-        // P65 story options, the media panel: Ann's picture chosen in the panel and inserted with
+        // Story options, the media panel: Ann's picture chosen in the panel and inserted with
         // its button is in the story saved (the picture file's data as a picture of the document)
         // and in the story read back when it is reopened.
         [Fact]

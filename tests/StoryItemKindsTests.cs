@@ -22,7 +22,7 @@ namespace FTM.Tests
     {
         public StoryItemKindsTests() : base("StoryItemKindsTests") { }
 
-        // P65 story, item kinds: the date of Ann's birth from the facts panel and the birth's
+        // Story, item kinds: the date of Ann's birth from the facts panel and the birth's
         // citation from the fact-source panel, both chosen in the story dialog's options tab,
         // are written into the story, the citation as its text; each field reads back as the
         // kind it was written as.

@@ -62,7 +62,7 @@ namespace FTM.Tests
             });
         }
 
-        // P65 smart story: the biography of Ann (the second child of Tom and Eve, Bob's sister,
+        // Smart story: the biography of Ann (the second child of Tom and Eve, Bob's sister,
         // married to Jim at 25), inserted from the story dialog's options, reads in the editor
         // with each of its items written: her child number, her count of siblings, her age at
         // the marriage, and her sex as its word ("Female").

@@ -85,7 +85,7 @@ namespace FTM.Tests
             }
         }
 
-        // Conflicts (P90): a person changed both in the tree and online conflicts on the facts the two
+        // Conflicts: a person changed both in the tree and online conflicts on the facts the two
         // sides changed differently; a person changed on one side only gives no conflict.
         [Fact]
         public void FactChangedDifferentlyOnBothSidesIsAConflict()

@@ -10,7 +10,7 @@ using Xunit;
 namespace FTM.Tests
 {
     /// <summary>
-    /// Issue 16, the upload's first step: 011's Veldania sync export writes a tree file's people and
+    /// The upload's first step: 011's Veldania sync export writes a tree file's people and
     /// facts into the sync project the request writer uploads.
     /// </summary>
     public class SyncExportTests : TreeFileTestBase

@@ -25,7 +25,7 @@ using Settings = FTM.Shared.Settings;
 namespace FTM.Tests
 {
     /// <summary>
-    /// Issue 67, P90 sync now with the linked online tree (FTMController's IncrementalSyncDown):
+    /// Sync now with the linked online tree (FTMController's IncrementalSyncDown):
     /// the Lee family's tree file is uploaded and linked to an online tree served here, which keeps
     /// what the upload sends and answers each later request from it; then sync now runs.
     /// </summary>
@@ -502,7 +502,7 @@ namespace FTM.Tests
             _engine.OpenDatabase(_db.Storage.IDatabaseManager().SyncManager, Guid.Empty);
         }
 
-        // Issue 73: the Lee family's online tree downloaded linked: sync now, run twice with nothing
+        // The Lee family's online tree downloaded linked: sync now, run twice with nothing
         // changed online, ends with Success and no box; it sends none of what came down, the
         // online persons stay as they were and the tree file holds each of its facts once (the
         // couple's marriage, which comes down on both spouses, too).
@@ -526,7 +526,7 @@ namespace FTM.Tests
                 .Concat(_dm.Relationships.GetAll().SelectMany(r => ((IFactContainer)r).Facts.GetAll())).Select(f => f.Type.Label).OrderBy(l => l)));
         }
 
-        // Issue 85: the Lee family (with Bob born 1845 in York, a second child Di and Bob's father
+        // The Lee family (with Bob born 1845 in York, a second child Di and Bob's father
         // John), each parent online also linked to each child, downloaded linked and synced; Bob's
         // birth place changed online to Whitby and a death added to him in the tree file, then sync
         // now: Whitby lands on Bob and his death goes up with no conflict asked (neither side
@@ -568,7 +568,7 @@ namespace FTM.Tests
                 .Select(p => string.Join(", ", p.GetParents().Select(r => r.Primary?.Name + " + " + r.Secondary?.Name))));
         }
 
-        // Issue 78: Cy deleted online and removed from the tree file by sync now; the next sync
+        // Cy deleted online and removed from the tree file by sync now; the next sync
         // now, with nothing changed, sends no delete, and Cy's mapping row is gone.
         [Fact]
         public void SyncNowAfterAnOnlineDeleteSendsNoDeleteAndDropsItsMapping()
@@ -585,10 +585,10 @@ namespace FTM.Tests
             Assert.Equal("", _engine.GetPersonAmtId(_cy.ID));
         }
 
-        // Issue 78: Ann's birth place changed in the tree file right after a sync now, in the
+        // Ann's birth place changed in the tree file right after a sync now, in the
         // whole second the sync ended in (its last download request is answered as a second
         // begins, so its import, its upload and the edit fall in that second): the next sync sends it.
-        // Issue 82: that sync runs in the second after the edit; the one after it, with nothing
+        // That sync runs in the second after the edit; the one after it, with nothing
         // changed, sends no person.
         [Fact]
         public void SyncNowSendsAnEditMadeInTheSecondTheLastSyncEnded()
@@ -610,7 +610,7 @@ namespace FTM.Tests
             Assert.Empty(_online.Updates.Select(p => _online.Persons[(string)p["gid"]["v"]]["names"][0]["g"] + " " + string.Join(" ", ((JObject)p).Properties().Where(l => l.Value is JArray a && a.Count > 0).Select(l => l.Name))));
         }
 
-        // Issue 82: in a zone west of UTC (New York, set for the process as TZ sets it, from the
+        // In a zone west of UTC (New York, set for the process as TZ sets it, from the
         // upload on), Ann's birth place changed in the tree file after a sync now: the next sync sends it.
         [Fact]
         public void SyncNowWestOfUtcSendsAnEditMadeAfterTheLastSync()
@@ -638,7 +638,7 @@ namespace FTM.Tests
             }
         }
 
-        // Issue 78: the Lee family uploaded with a note on Ann, her birth cited by a citation of the
+        // The Lee family uploaded with a note on Ann, her birth cited by a citation of the
         // source "Parish register" in "State Archives", and a picture linked to her and to the
         // citation; then, with Ann's birth place changed in the tree file, sync now, run twice on
         // the open tree: neither run sends the citation, an evidence pointer or the note again
@@ -659,9 +659,9 @@ namespace FTM.Tests
             Assert.Single(_online.Persons[Gid("Ann")]["ep"]);
         }
 
-        // Issue 82: the picture on Ann and her citation unlinked from Ann as the media list does
+        // The picture on Ann and her citation unlinked from Ann as the media list does
         // it: the next sync now's update of Ann carries no pointer to it, as her citation still
-        // holds it (issue 88), so the online Ann keeps it; no citation is sent, so the citation
+        // holds it, so the online Ann keeps it; no citation is sent, so the citation
         // keeps it.
         [Fact]
         public void SyncNowAfterAPictureIsUnlinkedFromAPersonWhoseCitationHoldsItLeavesItOnHerOnline()
@@ -679,7 +679,7 @@ namespace FTM.Tests
             Assert.Empty(_online.Citations);
         }
 
-        // Issue 88: the picture on Ann's citation only, linked to Ann online while a death is added
+        // The picture on Ann's citation only, linked to Ann online while a death is added
         // to her in the tree file: sync now sends her update with no pointer to it, and the
         // online Ann keeps it.
         [Fact]
@@ -714,7 +714,7 @@ namespace FTM.Tests
             Assert.Null(_dm.People.Get(_cy.ID));
         }
 
-        // Issue 85: the picture on Ann and her citation, also on her birth and on Eve, who has no
+        // The picture on Ann and her citation, also on her birth and on Eve, who has no
         // family, unlinked from the birth, the citation and Eve as the media list does it, while a
         // picture is linked to Bob online and a death added to him in the tree file: sync now sends
         // the removals, so the online birth, citation and Eve hold no pointer to it and Ann keeps
@@ -749,7 +749,7 @@ namespace FTM.Tests
             Assert.Equal(bobs, ids(_online.Persons[Gid("Bob")]));
         }
 
-        // Issue 88: the picture on Ann and her citation unlinked from both as the media list does
+        // The picture on Ann and her citation unlinked from both as the media list does
         // it: the next sync now sends the two removals; the one after it, with nothing changed,
         // sends no more requests than a sync before the unlink did (no media record, no pointer).
         [Fact]

@@ -40,7 +40,7 @@ namespace FTM.Tests
 
         private static T Find<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();
 
-        // P22 from the person's Tasks tab: AddEditTaskDialog takes the text and the low priority,
+        // From the person's Tasks tab: AddEditTaskDialog takes the text and the low priority,
         // the task is made for the selected person and is his when the tree is opened again.
         [Fact]
         public void TaskAddedOnThePersonsTaskTabKeepsItsPriority()
@@ -74,7 +74,7 @@ namespace FTM.Tests
             Assert.Empty(((ITaskContainer)mary).Tasks.GetAll());
         }
 
-        // P31 web links: a link added on the person's Web Links tab through AddEditWebLinkDialog is
+        // Web links: a link added on the person's Web Links tab through AddEditWebLinkDialog is
         // listed on the tab and kept in the tree file.
         [Fact]
         public void WebLinkAddedOnThePersonsTabIsListedAndKept()
@@ -103,7 +103,7 @@ namespace FTM.Tests
         }
     
 
-        // P60 link media to a person: MediaLinkToPersonPlaceDialogController's dialog lists the
+        // Link media to a person: MediaLinkToPersonPlaceDialogController's dialog lists the
         // people by reversed name, the find box picks "Lee, Tom", and OK hands him and the media to
         // the MediaLinkMedia command (here linking as the media module's business rule links).
         [Fact]
