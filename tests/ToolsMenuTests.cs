@@ -25,7 +25,7 @@ namespace FTM.Tests
 
         private DataManager NewTree() => Open(true);
 
-        // P45: LaunchPlaceAuthority's dialog over the tree's unrecognised places: one the authority
+        // LaunchPlaceAuthority's dialog over the tree's unrecognised places: one the authority
         // knows is offered with the authority's name and code, one it doesn't know with none.
         [Fact]
         public void PlaceAuthorityOffersItsNameForAKnownPlaceAndNoneForAnUnknownOne()
@@ -80,7 +80,7 @@ namespace FTM.Tests
                 dialog.Close();
             }
         }
-            // P44: LaunchAgeCalculator's dialog with the person's birth date, then an event date: it
+            // LaunchAgeCalculator's dialog with the person's birth date, then an event date: it
         // switches to age mode and shows the age between the two and the event's week day.
         [Fact]
         public void DateCalculatorShowsTheAgeBetweenBirthAndEvent()
@@ -100,7 +100,7 @@ namespace FTM.Tests
             }
         }
 
-        // P44: LaunchSoundexCalculator with the selected person's surname: the dialog shows its code.
+        // LaunchSoundexCalculator with the selected person's surname: the dialog shows its code.
         [Fact]
         public void SoundexCalculatorShowsTheCodeOfTheSelectedPersonsSurname()
         {
@@ -110,7 +110,7 @@ namespace FTM.Tests
             Assert.Equal("T522", code);
         }
 
-        // P44: LaunchRelationshipCalculator's dialog between the home person and the selected one:
+        // LaunchRelationshipCalculator's dialog between the home person and the selected one:
         // a girl and her father's father.
         [Fact]
         public void RelationshipCalculatorNamesTheGrandparent()
@@ -134,7 +134,7 @@ namespace FTM.Tests
             }
         }
 
-        // P47: Preferences through ProgramSettingsController in the modal window workspace: the
+        // Preferences through ProgramSettingsController in the modal window workspace: the
         // Dates tab's input order changed and saved with OK is what the date authority then uses,
         // and a new Preferences window reads it back from the stored settings.
         [Fact]
@@ -167,7 +167,7 @@ namespace FTM.Tests
             }
         }
 
-        // P41: FindReplace's dialog over the tree: a word found in two people's facts is replaced
+        // FindReplace's dialog over the tree: a word found in two people's facts is replaced
         // in both, and a fact without it is left alone.
         [Fact]
         public void FindAndReplaceChangesTheWordInEveryFactHoldingIt()
@@ -207,7 +207,7 @@ namespace FTM.Tests
             Assert.Equal("Salesman", dm.Facts.Get(other).Text);
         }
 
-        // P46: ConvertNames' dialog over the tree: mixed case, then surnames in capitals, each run
+        // ConvertNames' dialog over the tree: mixed case, then surnames in capitals, each run
         // through the progress dialog's worker thread.
         [Fact]
         public void ConvertNamesGivesMixedCaseThenLastCaps()
@@ -225,7 +225,7 @@ namespace FTM.Tests
             Assert.Equal("John /SMITH/", name());
         }
 
-        // P46: after ConvertNames on the reopened tree, the Index of Individuals' row (the person
+        // After ConvertNames on the reopened tree, the Index of Individuals' row (the person
         // formatted "R", as FindPersonDialog lists it) and IPerson.Name show the converted name.
         [Fact]
         public void ConvertNamesShowsInTheIndexOfIndividuals()
@@ -239,7 +239,7 @@ namespace FTM.Tests
             Assert.Equal("Name0 Upper", person.Name.ToString());
         }
 
-        // #74 item 5: Convert Names' progress window closed with its close box part way (the window
+        // Convert Names' progress window closed with its close box part way (the window
         // system sends the system command Close, then closes the window) stops as Cancel does, and
         // the names converted so far stay converted.
         [Fact]
@@ -278,7 +278,7 @@ namespace FTM.Tests
             Assert.Equal(done, converted());
         }
 
-        // P46: SortChildrenByBirth clears the order the user gave the children (its dialog,
+        // SortChildrenByBirth clears the order the user gave the children (its dialog,
         // SortAllChildrenByBirthDialog, is not in the first commit): they then list by birth.
         [Fact]
         public void SortChildrenByBirthDropsTheUsersOrder()
@@ -299,7 +299,7 @@ namespace FTM.Tests
             Assert.Equal("Ann,Tom", children());
         }
 
-        // P41: GlobalSpellCheck's search through its presenter: a fact with a word the dictionary
+        // GlobalSpellCheck's search through its presenter: a fact with a word the dictionary
         // lacks is found, one spelled right is not.
         [Fact]
         public void GlobalSpellCheckFindsTheFactWithAMisspelledWord()

@@ -12,7 +12,7 @@ using Xunit;
 namespace FTM.Tests
 {
     /// <summary>
-    /// Issue 46: a tree the program writes opens through the program's own open (P10, P11).
+    /// A tree the program writes opens through the program's own open.
     /// </summary>
     public class TreeOpenJobTests : TreeFileTestBase
     {
@@ -48,7 +48,7 @@ namespace FTM.Tests
             }
         }
 
-        // P10, P11: a tree made in the new-tree panel is found by the factory lookup of the
+        // A tree made in the new-tree panel is found by the factory lookup of the
         // program's open (the tree format's page reserve in its header) and opens with its
         // first person.
         [Fact]

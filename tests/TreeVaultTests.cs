@@ -10,7 +10,7 @@ using Xunit;
 namespace FTM.Tests
 {
     /// <summary>
-    /// The tree's cloud copy (P92) as far as it runs without the main window: the subscription
+    /// The tree's cloud copy as far as it runs without the main window: the subscription
     /// check the tree-vault controller asks before it uploads, and the cloud-copy settings the tree
     /// file keeps.
     /// </summary>
@@ -18,7 +18,7 @@ namespace FTM.Tests
     {
         public TreeVaultTests() : base("treevault") { }
 
-        // P92 create backup: the account service stand-in finds no saved sign-in, so there is no
+        // Create backup: the account service stand-in finds no saved sign-in, so there is no
         // subscription; the controller's keep-cloud-copy step uploads only when the check is not
         // true, so nothing is uploaded.
         [Fact]
@@ -52,7 +52,7 @@ namespace FTM.Tests
             Assert.Equal(2, profile.Updates);
         }
 
-        // P92 settings: the cloud-copy choices live in the tree file and are read back when it is
+        // Settings: the cloud-copy choices live in the tree file and are read back when it is
         // opened again; clearing the backup choice asks the user again (null).
         [Fact]
         public void TreeFileKeepsItsCloudCopySettings()

@@ -19,7 +19,7 @@ namespace FTM.Tests
     {
         public UICommonTests() : base("UICommon") { }
 
-        // P21: ShowFileStatisticsDialog's dialog, added to the work item as the controller adds it:
+        // ShowFileStatisticsDialog's dialog, added to the work item as the controller adds it:
         // its presenter counts the tree in the background and the dialog shows the counts.
         [Fact]
         public void FileStatisticsShowTheTreesCounts()
@@ -47,7 +47,7 @@ namespace FTM.Tests
             }
         }
 
-        // P1: status messages raised while the main window starts wait in FTMForm's banner until
+        // Status messages raised while the main window starts wait in FTMForm's banner until
         // the start ends (RunMessageQueue), then show.
         [Fact]
         public void StatusMessagesRaisedDuringStartShowOnceTheStartEnds()
@@ -66,7 +66,7 @@ namespace FTM.Tests
             }
         }
 
-        // P34: merging a person's duplicate facts: the proposal takes the one date and the longer
+        // Merging a person's duplicate facts: the proposal takes the one date and the longer
         // text, and the merge keeps one fact with them.
         [Fact]
         public void DuplicateFactsMergeIntoOneWithTheProposedValues()
@@ -87,7 +87,7 @@ namespace FTM.Tests
             Assert.Equal(1850, left.Date.Year);
         }
 
-        // P50: ChangePlaceName's dialog: a new name typed for a place used twice is handed back
+        // ChangePlaceName's dialog: a new name typed for a place used twice is handed back
         // for all its uses, and OK takes the typed place as the one to change to.
         [Fact]
         public void ChangePlaceNameDialogHandsBackTheTypedName()

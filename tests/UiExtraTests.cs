@@ -8,7 +8,7 @@ using Xunit;
 namespace FTM.Tests
 {
     /// <summary>
-    /// FTM.UI.Extra: the download dialog's choice of a local tree file for an online tree (P90).
+    /// FTM.UI.Extra: the download dialog's choice of a local tree file for an online tree.
     /// </summary>
     public class UiExtraTests
     {

@@ -15,7 +15,7 @@ using Xunit;
 namespace FTM.Tests
 {
     /// <summary>
-    /// P40: the undo history size (Edit › change log size) over a tree file's change log.
+    /// The undo history size (Edit › change log size) over a tree file's change log.
     /// </summary>
     public class UndoHistoryTests : TreeFileTestBase
     {

@@ -20,7 +20,7 @@ using Xunit;
 namespace FTM.Tests
 {
     /// <summary>
-    /// Issue 17, the upload dialog's job (File › Upload to the online tree): the bulk upload
+    /// The upload dialog's job (File › Upload to the online tree): the bulk upload
     /// progress dialog exports the tree file into a sync project and hands it to the bulk upload
     /// entity, which makes the online tree and fills it.
     /// </summary>
@@ -73,7 +73,7 @@ namespace FTM.Tests
             }
         }
 
-        // Issue 64: a tree holding a family uploads to a service that answers each request as the
+        // A tree holding a family uploads to a service that answers each request as the
         // upload reads it, and each family link's mapping row takes the online id the service gave it.
         [Fact]
         public void TreeWithAFamilyUploadsAndItsFamilyLinksTakeTheOnlineIdsTheServiceGave()
@@ -129,7 +129,7 @@ namespace FTM.Tests
             }
         }
 
-        // Issue 69: a tree whose person has a note, a cited birth and a picture linked to her and to
+        // A tree whose person has a note, a cited birth and a picture linked to her and to
         // the citation uploads with its repository, source and picture; her media link and the
         // citation's name the media id the picture's upload gave, and so do the media link rows.
         [Fact]

@@ -13,7 +13,7 @@ namespace FTM.Tests
     {
         public UserInfoTests() : base("UserInfo") { }
 
-        // P46: ShowUserInfoDialog's path: the dialog saves its boxes on OK, the controller puts
+        // ShowUserInfoDialog's path: the dialog saves its boxes on OK, the controller puts
         // them in the tree's settings, and the tree opened again gives them back to the dialog.
         [Fact]
         public void UserInformationIsKeptInTheTreeFile()

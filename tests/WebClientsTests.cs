@@ -20,7 +20,7 @@ namespace FTM.Tests
             return FamilySearchHelper.CreateFamilySearchFact(Gedcomx.Model.Util.XmlQNameEnumUtil.GetNameValue(type), date, place);
         }
 
-        // P91: a FamilySearch person's name, gender and facts become the tree's name, sex and fact
+        // A FamilySearch person's name, gender and facts become the tree's name, sex and fact
         // data (type, parsed date, place) through the download's helper.
         [Fact]
         public void FamilySearchPersonBecomesTheTreesPerson()
@@ -66,7 +66,7 @@ namespace FTM.Tests
             Assert.True(FamilySearchHelper.IsNonameFSFactType(new Fact().SetType("data:,")));
         }
 
-        // P91 sign-in: without a browser sign-in that hands back a code, the token request gets
+        // Sign-in: without a browser sign-in that hands back a code, the token request gets
         // nothing, so the sign-in is refused and nobody is signed in.
         [Fact]
         public void FamilySearchSignInIsRefused()
@@ -75,7 +75,7 @@ namespace FTM.Tests
             Assert.False(FamilySearchSecurity.IsLoggedIn);
         }
 
-        // P91 through the FamilySearch front end the plan's FamilySearch panel uses: a call that
+        // Through the FamilySearch front end the plan's FamilySearch panel uses: a call that
         // needs a signed-in user asks for the sign-in (the registration dialog's login step); with
         // nobody signing in it answers nothing, and the download service is the tree downloader.
         [Fact]
@@ -98,7 +98,7 @@ namespace FTM.Tests
             }
         }
 
-        // P91 sign-in through the FamilySearch client the LDS views use: with no saved
+        // Sign-in through the FamilySearch client the LDS views use: with no saved
         // credentials it asks for them; a user who cancels is not signed in and the failure is kept.
         [Fact]
         public void FamilySearchClientSignInEndsWhenTheUserCancels()
@@ -132,7 +132,7 @@ namespace FTM.Tests
             Assert.True(service.IsSufficientDataForSearch(person, new Fb.Container()));
         }
     
-        // P94 DNA matches: the DNA service of an open tree asks the web site for the user's kits;
+        // DNA matches: the DNA service of an open tree asks the web site for the user's kits;
         // nobody is signed in to the site, so the request ends at the sign-in refusal with no kits.
         [Fact]
         public void DnaKitsRequestEndsWithoutKitsWhenNobodyIsSignedIn()
@@ -177,7 +177,7 @@ namespace FTM.Tests
             finally { System.IO.File.Delete(file); }
         }
     
-        // P91 download, first step: the FamilySearch reader fetches a person from the tree API
+        // Download, first step: the FamilySearch reader fetches a person from the tree API
         // (here a local server the test starts, answering as the API does) and the download's
         // helper turns its name and facts into the tree's. Without a signed-in token the reader
         // sends nothing (the sign-in test above shows the refusal), so the test signs in a token.
@@ -226,7 +226,7 @@ namespace FTM.Tests
             }
         }
     
-        // Issue 95: the FamilySearch tree API confirms a deletion with 204 No Content; the reader
+        // The FamilySearch tree API confirms a deletion with 204 No Content; the reader
         // takes that as done and sends the delete once.
         [Fact]
         public void FamilySearchDeleteConfirmedWithNoContentIsDone()
@@ -266,7 +266,7 @@ namespace FTM.Tests
             }
         }
 
-        // Hints (P94 web search's hint side): the hint client first asks for the persons' hint
+        // Hints (web search's hint side): the hint client first asks for the persons' hint
         // counts and fetches the hints only once a person's hints are no longer in process.
         [Fact]
         public async System.Threading.Tasks.Task HintsAreFetchedOnceTheCountsAreReady()
@@ -329,7 +329,7 @@ namespace FTM.Tests
 namespace FTM.Tests
 {
     /// <summary>
-    /// P91 download: a FamilySearch person, served by a local listener standing for the tree API,
+    /// Download: a FamilySearch person, served by a local listener standing for the tree API,
     /// is downloaded into a new tree file and read back.
     /// </summary>
     public class FamilySearchDownloadTests : TreeFileTestBase

@@ -102,7 +102,7 @@ namespace FTM.Tests
             }
         }
 
-        // Issue 95: the paged tree list goes on past a tree that the service lists without a name,
+        // The paged tree list goes on past a tree that the service lists without a name,
         // and the trees after it are listed too.
         [Fact]
         public void PagedTreeListGoesOnPastATreeWithoutAName()

@@ -8,7 +8,7 @@ using Xunit;
 namespace FTM.Tests
 {
     /// <summary>
-    /// P94 web search: a record is fetched through the search proxy from a local listener standing
+    /// Web search: a record is fetched through the search proxy from a local listener standing
     /// for the record service, and the record service's answer is turned into the search record.
     /// </summary>
     // Sets the online service's address and locations that the other online tests set too.
@@ -63,7 +63,7 @@ namespace FTM.Tests
             }
         }
 
-        // P94: the record asked for by its moniker comes back as the search record: the focus
+        // The record asked for by its moniker comes back as the search record: the focus
         // person's name, sex and facts, and the families of the record.
         [Fact]
         public void RecordFetchedThroughTheSearchProxyBecomesTheSearchRecord()
@@ -127,7 +127,7 @@ namespace FTM.Tests
             Assert.Equal("Salem", children.Facts.Single(f => f.Type.Name == FactTypeTypeName.MARR).Place.Name.Text);
         }
 
-        // P94 web search on the web: the search page of a web provider is made for the person
+        // Web search on the web: the search page of a web provider is made for the person
         // searched for, the names in its query.
         [Fact]
         public void WebProviderSearchPageCarriesThePersonsNames()

@@ -23,7 +23,7 @@ namespace FTM.Tests
     /// </summary>
     public class WebSessionTests
     {
-        // P91: a FamilySearch person (the online person model) becomes the tree's person through
+        // A FamilySearch person (the online person model) becomes the tree's person through
         // the FamilySearch translators: name, sex, FamilySearch id, facts with date and place.
         [Fact]
         public void FamilySearchPersonIsTranslatedIntoTheTreesPerson()
@@ -74,7 +74,7 @@ namespace FTM.Tests
             public void Disconnect() { Id = null; Status = null; }
         }
 
-        // P91 match/unmatch: the LDS strip's FamilySearch menu runs its commands, which the People
+        // Match/unmatch: the LDS strip's FamilySearch menu runs its commands, which the People
         // module handles. Match asks for the FamilySearch sign-in first (the registration dialog's
         // login step); nobody signs in, so nothing is matched. Unmatch removes the person's link.
         [Fact]
@@ -191,7 +191,7 @@ namespace FTM.Tests
             }
         }
     
-        // P94 web search: the record search for a person asks for the person's given name and
+        // Web search: the record search for a person asks for the person's given name and
         // surname (required), sex and birth year, and the father's names as a further group that
         // only refines the match.
         [Fact]
