@@ -43,7 +43,7 @@ namespace FTM.Import.FTW
     {
         uint ucBtsNode;
         public uint ucDwCount;
-        [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.ByValArray, SizeConst = 306)]
+        [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.ByValArray, SizeConst = SrcBtreeConst.SIZEOFSOURCEKEY)]
         public Char[] ucKey;
         public CBtrBranchEntry()
         {
@@ -55,8 +55,8 @@ namespace FTM.Import.FTW
             ucDwCount = mfile.ReadUInt32();
             // Each key byte is widened to one char, so the key holds single-byte text and keeps
             // any trailing padding bytes.
-            ucKey = new Char[306];
-            for (uint i = 0; i < 306; i++)
+            ucKey = new Char[SrcBtreeConst.SIZEOFSOURCEKEY];
+            for (uint i = 0; i < SrcBtreeConst.SIZEOFSOURCEKEY; i++)
                 ucKey[i] = (Char)mfile.ReadByte();
         }
 
@@ -70,21 +70,21 @@ namespace FTM.Import.FTW
     internal class CBtrBranch
     {
         public uint btsParent;
-        [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.ByValArray, SizeConst = 3)]
+        [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.ByValArray, SizeConst = SrcBtreeConst.BRANCH_FACTOR)]
         public CBtrBranchEntry[] bbeBranchEntry;
         public ushort uEntries;
         public CBtrBranch(FileObject srcfileobj, uint idx)
         {
-            byte[] bytes = new byte[1024];
+            byte[] bytes = new byte[SrcBtreeConst.uSECTORSIZE];
             // Pages are fixed at 1024 bytes, so page idx starts at byte idx * 1024. For example,
             // page 3 starts at byte 3072.
-            srcfileobj.Seek(idx * 1024, System.IO.SeekOrigin.Begin);
-            srcfileobj.Read(bytes, 0, 1024);
+            srcfileobj.Seek(idx * SrcBtreeConst.uSECTORSIZE, System.IO.SeekOrigin.Begin);
+            srcfileobj.Read(bytes, 0, SrcBtreeConst.uSECTORSIZE);
             System.IO.BinaryReader bfile = new System.IO.BinaryReader(new System.IO.MemoryStream(bytes));
             btsParent = bfile.ReadUInt32();
-            bbeBranchEntry = new CBtrBranchEntry[3];
-            for (uint i = 0; i < 3; i++)
-                bbeBranchEntry[i] = new CBtrBranchEntry(bfile.ReadBytes(314));
+            bbeBranchEntry = new CBtrBranchEntry[SrcBtreeConst.BRANCH_FACTOR];
+            for (uint i = 0; i < SrcBtreeConst.BRANCH_FACTOR; i++)
+                bbeBranchEntry[i] = new CBtrBranchEntry(bfile.ReadBytes(SrcBtreeConst.SIZEOFBRANCHENTRY));
             uEntries = bfile.ReadUInt16();
         }
     }
@@ -97,7 +97,7 @@ namespace FTM.Import.FTW
         public uint btsNext;
         public uint btsPrev;
         public uint btsParent;
-        [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.ByValArray, SizeConst = 252)]
+        [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.ByValArray, SizeConst = SrcBtreeConst.uLEAFMAX)]
         public uint[] entryEntry;
         /// <summary>
         /// Only the first uEntries slots of entryEntry are meaningful. The remaining slots are read
@@ -107,15 +107,15 @@ namespace FTM.Import.FTW
 
         public CBtrLeaf(FileObject srcfileobj, uint btsBts)
         {
-            byte[] bytes = new byte[1024];
-            srcfileobj.Seek(btsBts * 1024, System.IO.SeekOrigin.Begin);
-            srcfileobj.Read(bytes, 0, 1024);
+            byte[] bytes = new byte[SrcBtreeConst.uSECTORSIZE];
+            srcfileobj.Seek(btsBts * SrcBtreeConst.uSECTORSIZE, System.IO.SeekOrigin.Begin);
+            srcfileobj.Read(bytes, 0, SrcBtreeConst.uSECTORSIZE);
             System.IO.BinaryReader bfile = new System.IO.BinaryReader(new System.IO.MemoryStream(bytes));
             btsNext = bfile.ReadUInt32();
             btsPrev = bfile.ReadUInt32();
             btsParent = bfile.ReadUInt32();
-            entryEntry = new uint[252];
-            for (uint i = 0; i < 252; i++)
+            entryEntry = new uint[SrcBtreeConst.uLEAFMAX];
+            for (uint i = 0; i < SrcBtreeConst.uLEAFMAX; i++)
                 entryEntry[i] = bfile.ReadUInt32();
             uEntries = bfile.ReadUInt16();
         }
@@ -254,7 +254,7 @@ namespace FTM.Import.FTW
 
         public STYLE_HEADER(byte[] bytes)
         {
-            System.IO.BinaryReader mfile = new System.IO.BinaryReader(new System.IO.MemoryStream(bytes, 0, 32));
+            System.IO.BinaryReader mfile = new System.IO.BinaryReader(new System.IO.MemoryStream(bytes, 0, FtwConstant.SIZEOFSTYLEHEADER));
             stParent = mfile.ReadUInt32();
             stSelf = mfile.ReadUInt32();
             ulBlockSize = mfile.ReadUInt32();
@@ -271,13 +271,13 @@ namespace FTM.Import.FTW
     /// </summary>
     public class BitField
     {
-        [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.ByValArray, SizeConst = 64)]
+        [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.ByValArray, SizeConst = FtwConstant.BITFIELDSZ)]
         public byte[] m_bitfields;
         public BitField(byte[] bytes, uint offset)
         {
-            System.IO.BinaryReader mfile = new System.IO.BinaryReader(new System.IO.MemoryStream(bytes, (int)offset, 64));
-            m_bitfields = new byte[64];
-            m_bitfields = mfile.ReadBytes(64);
+            System.IO.BinaryReader mfile = new System.IO.BinaryReader(new System.IO.MemoryStream(bytes, (int)offset, FtwConstant.BITFIELDSZ));
+            m_bitfields = new byte[FtwConstant.BITFIELDSZ];
+            m_bitfields = mfile.ReadBytes(FtwConstant.BITFIELDSZ);
         }
     }
     public class ID
@@ -288,7 +288,7 @@ namespace FTM.Import.FTW
 
         public ID(byte[] bytes)
         {
-            System.IO.BinaryReader mfile = new System.IO.BinaryReader(new System.IO.MemoryStream(bytes, 0, 12));
+            System.IO.BinaryReader mfile = new System.IO.BinaryReader(new System.IO.MemoryStream(bytes, 0, FtwConstant.SIZEOFID));
             ind = mfile.ReadUInt32();
             inst = mfile.ReadUInt32();
             sparam = mfile.ReadUInt32();
@@ -305,7 +305,7 @@ namespace FTM.Import.FTW
         public STHASHENTRY(byte[] bytes, uint offset)
         {
             System.IO.BinaryReader mfile = new System.IO.BinaryReader(new System.IO.MemoryStream(bytes, (int)offset, 16));
-            id = new ID(mfile.ReadBytes(12));
+            id = new ID(mfile.ReadBytes(FtwConstant.SIZEOFID));
             ulData = mfile.ReadUInt32();
         }
     }
