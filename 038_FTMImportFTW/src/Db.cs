@@ -883,10 +883,10 @@ public class Db
 		}
 		public string DBGetBookTextItem(uint attch)
 		{
-			FILEID fidBroad = DBGetFileID(attch);
-			if (fidBroad.Equals(new FILEID(0, 0)))
+			FILEID fidText = DBGetFileID(attch);
+			if (fidText.Equals(new FILEID(0, 0)))
 				return string.Empty;
-			string lpFileName = fidBroad.FileIdName();
+			string lpFileName = fidText.FileIdName();
 			return DBGetRootFileObject(lpFileName);
 		}
 
