@@ -150,9 +150,9 @@ namespace FTM.UI.Places
                 sb.Append(",");
                 nextItem = nextItem.Parent;
             }
-            IEnumerable<string> stundong = sb.ToString().Trim(new char[] { ',' }).Split(',');
-            stundong = stundong.Reverse();
-            var indices = stundong.ToArray();
+            IEnumerable<string> parts = sb.ToString().Trim(new char[] { ',' }).Split(',');
+            parts = parts.Reverse();
+            var indices = parts.ToArray();
             return indices;
         }
 
