@@ -285,9 +285,9 @@ namespace FTM.UI.Places
                         else
                         {
                             var pivm = item as PersonPlaceViewModel;
-                            var nversion = node.Value as PersonPlaceViewModel;
+                            var npivm = node.Value as PersonPlaceViewModel;
 
-                            if (pivm.ID != nversion.ID)
+                            if (pivm.ID != npivm.ID)
                                 continue;
 
                             foundItem = pivm;
