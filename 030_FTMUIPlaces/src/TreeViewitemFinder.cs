@@ -152,8 +152,7 @@ namespace FTM.UI.Places
             }
             IEnumerable<string> parts = sb.ToString().Trim(new char[] { ',' }).Split(',');
             parts = parts.Reverse();
-            var indices = parts.ToArray();
-            return indices;
+            return parts.ToArray();
         }
 
         private static int GetIndex(PlacesViewModel pvm,
