@@ -10,7 +10,7 @@ using TaldaTor.Shared.Interfaces;
 namespace FTM.UI.PlanModule
 {
     /// <summary>
-    /// File › Merge (P15): the people, families and sources of another file (GEDCOM, gedzip, or a
+    /// File › Merge: the people, families and sources of another file (GEDCOM, gedzip, or a
     /// file the import helper reads) are imported into the open tree in merge mode. The file is
     /// the one in State["FileToMerge"] (a tree just downloaded), else the one the user picks.
     /// </summary>
