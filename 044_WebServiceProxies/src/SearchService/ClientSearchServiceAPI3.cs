@@ -301,10 +301,10 @@ namespace WebServiceProxies.SearchService
                         // only Year is needed, do not load drop down list for search results
                         if(this._translatorRef != null && this._translatorRef.IsAlive && this._translatorRef.Target is IEntityTranslatorService)
                         {
-                            var decKronos = (this._translatorRef.Target as IEntityTranslatorService).Translate<TaldaTor.Shared.Data.Fact>(fact);
-                            if (decKronos.Date != null)
+                            var translatedFact = (this._translatorRef.Target as IEntityTranslatorService).Translate<TaldaTor.Shared.Data.Fact>(fact);
+                            if (translatedFact.Date != null)
                             {
-                                    displayValue = decKronos.Date.Year != null ? decKronos.Date.Year.ToString() : String.Empty;
+                                    displayValue = translatedFact.Date.Year != null ? translatedFact.Date.Year.ToString() : String.Empty;
                             }
                         }
 
