@@ -428,7 +428,7 @@ namespace FTM.UI.TreeSharingModule
                     {
                         var linesInGroup = groupedLines[lineKey];
                         //combine lines
-                        bool summiereTeil = false;
+                        bool addLineToGroup = false;
                         if (lineKey.StartsWith("x"))
                             foreach (var oldLine in linesInGroup)
                             {
@@ -437,12 +437,12 @@ namespace FTM.UI.TreeSharingModule
                                 {
                                     oldLine.Y1 = overlapLine.Y1;
                                     oldLine.Y2 = overlapLine.Y2;
-                                    summiereTeil = false;
+                                    addLineToGroup = false;
                                     break;
                                 } else if( (line.Y2 <= oldLine.Y1 && line.Y1 <= oldLine.Y2) || 
                                             (line.Y2 >=oldLine.Y1 && line.Y1>= oldLine.Y2) )
                                 {
-                                    summiereTeil = true;
+                                    addLineToGroup = true;
                                 }
                             }
                         else foreach (var oldLine in linesInGroup)
@@ -452,16 +452,16 @@ namespace FTM.UI.TreeSharingModule
                                 {
                                     oldLine.X1 = overlapLine.X1;
                                     oldLine.X2 = overlapLine.X2;
-                                    summiereTeil = false;
+                                    addLineToGroup = false;
                                     break;
                                 }
                                 else if ((line.X2 <= oldLine.X1 && line.X1 <= oldLine.X2) ||
                                             (line.X2 >= oldLine.X1 && line.X1 >= oldLine.X2))
                                 {
-                                    summiereTeil = true;
+                                    addLineToGroup = true;
                                 }
                             }
-                        if (summiereTeil)
+                        if (addLineToGroup)
                         {
                             linesInGroup.Add(line);
                             groupedLines[lineKey] = linesInGroup;
