@@ -2308,7 +2308,7 @@ namespace FTM.UI.TreeSharingModule
 
         private void UpdateContextMenu()
         {
-            var addFettTSMI = GetAddFactSMCollection();
+            var addFactTSMI = GetAddFactSMCollection();
 
             var menu = new ObservableCollection<SNMenuItem>()
             {
@@ -2316,7 +2316,7 @@ namespace FTM.UI.TreeSharingModule
                 {
                     ContextMenuCommandHeader = GlobalStrings.GuestAddFactTooltip,
                     ContextMenuCommand = null,
-                    ContextMenuSubItems = addFettTSMI
+                    ContextMenuSubItems = addFactTSMI
                 },
                 new SNMenuItem()
                 {
