@@ -300,7 +300,7 @@ namespace WebServiceProxies.SyncService
             if (!string.IsNullOrEmpty(tmpTreeIdStr) && long.TryParse(tmpTreeIdStr, out treeId) && treeWithId == treeId)
             {
               // update cached MemberTreeAttributes
-              MemberTreeAttributes dearsyncAttribute = GetMemberTreeAttributesFromTree(tree, true);
+              MemberTreeAttributes syncAttribute = GetMemberTreeAttributesFromTree(tree, true);
 
               // The cache keeps only one tree: asking for a tree id that is not cached clears
               // every other entry first, so after this call the cache holds at most this tree.
@@ -309,16 +309,16 @@ namespace WebServiceProxies.SyncService
                 _cachedTreeAttribute.Clear();
               }
 
-              if (dearsyncAttribute != null)
+              if (syncAttribute != null)
               {
-                _cachedTreeAttribute.AddOrUpdate(treeWithId, dearsyncAttribute, (key, oldValue) =>
+                _cachedTreeAttribute.AddOrUpdate(treeWithId, syncAttribute, (key, oldValue) =>
                 {
-                  oldValue = dearsyncAttribute;
-                  return dearsyncAttribute;
+                  oldValue = syncAttribute;
+                  return syncAttribute;
                 });
               }
 
-              return dearsyncAttribute;
+              return syncAttribute;
             }
           }
         }
