@@ -840,7 +840,7 @@ namespace FTM.UI.TreeSharingModule
         /// </summary>
         private FTMComposeData MakeComposeDataWithoutImage(ComposeData composeInitState = null)
         {
-            MatchContact.MatchName ship = null;
+            MatchContact.MatchName guestName = null;
             string tkName = string.Empty;
             string tiName = string.Empty;
             InvitationRelationMapping ftName = InvitationRelationMapping.Empty;
@@ -852,11 +852,11 @@ namespace FTM.UI.TreeSharingModule
             {
                 try
                 {
-                    ship = new MatchContact.MatchName(SelectedGuest.PersonName ?? string.Empty);
+                    guestName = new MatchContact.MatchName(SelectedGuest.PersonName ?? string.Empty);
                 }
                 catch
                 {
-                    ship = new MatchContact.MatchName();
+                    guestName = new MatchContact.MatchName();
                 }
 
                 if (SelectedGuest.PersonID != null && SenderPerson != null)
@@ -934,9 +934,9 @@ namespace FTM.UI.TreeSharingModule
                 senderNameSuffix,
                 senderEmail,
                 null,//senderImage,
-                ship ? .GivenName ?? string.Empty,
-                ship ? .FamilyName ?? string.Empty,
-                ship?.Suffix ?? string.Empty,
+                guestName ? .GivenName ?? string.Empty,
+                guestName ? .FamilyName ?? string.Empty,
+                guestName?.Suffix ?? string.Empty,
                 null,//guestImage,
                 null,//sType,
                 ftName ? .RelationForInvitation ?? tkName,
