@@ -192,9 +192,9 @@ namespace WebServiceProxies.FamilySearch.Authorization
 					{
 						token.user_email = email.ToString();
 					}
-					if (jsonToken.Payload.TryGetValue("sub", out object audit))
+					if (jsonToken.Payload.TryGetValue("sub", out object userId))
 					{
-						token.user_id = audit.ToString();
+						token.user_id = userId.ToString();
 					}
 				}
 				catch
