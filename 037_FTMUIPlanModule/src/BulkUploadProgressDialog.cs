@@ -772,10 +772,10 @@ namespace FTM.UI.PlanModule
             int totalRequests = updateCitations.Count;
             // One worker is used per 5 requests, rounded up by the +1, with at most MAX_TASK_COUNT
             // workers. For example, 23 requests gives 23/5+1 = 5 workers.
-            int millisecondsPerUserAvger = totalRequests / 5 + 1;
-            if (millisecondsPerUserAvger > MAX_TASK_COUNT)
+            int taskCount = totalRequests / 5 + 1;
+            if (taskCount > MAX_TASK_COUNT)
             {
-                millisecondsPerUserAvger = MAX_TASK_COUNT;
+                taskCount = MAX_TASK_COUNT;
             }
             Action act = () =>
             {
@@ -834,8 +834,8 @@ namespace FTM.UI.PlanModule
                 return;
             };
 
-            Task[] tasks = new Task[millisecondsPerUserAvger];
-            for (int j = 0; j < millisecondsPerUserAvger; ++j)
+            Task[] tasks = new Task[taskCount];
+            for (int j = 0; j < taskCount; ++j)
             {
                 tasks[j] = new Task(act);
                 tasks[j].Start();
@@ -874,10 +874,10 @@ namespace FTM.UI.PlanModule
             int totalPeopleCount = people.Count;
             // One worker per 500 people, with the +1, capped at MAX_TASK_COUNT. For example, 1200
             // people gives 3 workers.
-            int millisecondsPerUserAvger = people.Count / 500 + 1;
-            if (millisecondsPerUserAvger > MAX_TASK_COUNT)
+            int taskCount = people.Count / 500 + 1;
+            if (taskCount > MAX_TASK_COUNT)
             {
-                millisecondsPerUserAvger = MAX_TASK_COUNT;
+                taskCount = MAX_TASK_COUNT;
             }
 
 
@@ -941,8 +941,8 @@ namespace FTM.UI.PlanModule
                 } while (i > -1);
                 return;
             };
-            Task[] tasks = new Task[millisecondsPerUserAvger];
-            for (int j = 0; j < millisecondsPerUserAvger; ++j)
+            Task[] tasks = new Task[taskCount];
+            for (int j = 0; j < taskCount; ++j)
             {
                 tasks[j] = new Task(act);
                 tasks[j].Start();
@@ -981,10 +981,10 @@ namespace FTM.UI.PlanModule
             var repoGidMap = new Dictionary<string, string>();
 
             int totalPeopleCount = people.Count;
-            int millisecondsPerUserAvger = people.Count / 500 + 1;
-            if (millisecondsPerUserAvger > MAX_TASK_COUNT)
+            int taskCount = people.Count / 500 + 1;
+            if (taskCount > MAX_TASK_COUNT)
             {
-                millisecondsPerUserAvger = MAX_TASK_COUNT;
+                taskCount = MAX_TASK_COUNT;
             }
 
 
@@ -1100,8 +1100,8 @@ namespace FTM.UI.PlanModule
                 } while (i > -1);
                 return;
             };
-            Task[] tasks = new Task[millisecondsPerUserAvger];
-            for (int j = 0; j < millisecondsPerUserAvger; ++j)
+            Task[] tasks = new Task[taskCount];
+            for (int j = 0; j < taskCount; ++j)
             {
                 tasks[j] = new Task(act);
                 tasks[j].Start();
