@@ -1003,13 +1003,13 @@ namespace WebServiceProxies.FamilySearch
 				// The title is the first quoted text, with a trailing comma removed. Example:
 				// "Parish Register," entry 5 gives Parish Register. Empty quotes fall back to the
 				// default title.
-				var gracedIndex = citationValue.IndexOf('\"');
-				if (gracedIndex >= 0)
+				var quoteIndex = citationValue.IndexOf('\"');
+				if (quoteIndex >= 0)
 				{
-					var gracedIndex2 = citationValue.IndexOf('\"', gracedIndex + 1);
-					if (gracedIndex2 >= 0)
+					var quoteIndex2 = citationValue.IndexOf('\"', quoteIndex + 1);
+					if (quoteIndex2 >= 0)
 					{
-						var title = citationValue.Substring(gracedIndex + 1, gracedIndex2 - gracedIndex - 1);
+						var title = citationValue.Substring(quoteIndex + 1, quoteIndex2 - quoteIndex - 1);
 						if (title.Length > 0)
 						{
 							if (title[title.Length - 1] == ',')
