@@ -728,22 +728,22 @@ namespace FTM.UI.TreeSharingModule.Views.StickyNotesTab.AddFactDialog
             int? month = origD.Month,
                 day = origD.Day;
             int? year = origD.Year;
-            DateModifier ism = origD.Modifier;
+            DateModifier origMod = origD.Modifier;
 
             if (parseNewString)
             {
                 year = nYear;
                 // The year no longer matches the EDTF text, so that flag is dropped.
-                ism &= ~DateModifier.CalendarChangeImplied;
+                origMod &= ~DateModifier.CalendarChangeImplied;
             }
             // Same rule as for the second part. A null year compares false on both sides and keeps
             // IsAbout.
             if ((cutt == 0 || !(year > cutt || year < 0)) == false)
             {
-                ism &= ~DateModifier.Uncertain;  //we're no longer certain about this date.
+                origMod &= ~DateModifier.Uncertain;  //we're no longer certain about this date.
             }
             // The first part is always rebuilt, even when its year could not be converted.
-            this._date = TaldaTor.Shared.Date.CreateInstance(SDNDate.Encode(year, month, day, ism), newDate);
+            this._date = TaldaTor.Shared.Date.CreateInstance(SDNDate.Encode(year, month, day, origMod), newDate);
 
             if (reparseOnDone)
             {
