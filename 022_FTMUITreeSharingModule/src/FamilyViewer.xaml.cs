@@ -290,7 +290,7 @@ namespace FTM.UI.TreeSharingModule
                         if (nodeValues.Length > 2)
                         {
                             IPerson person = null;
-                            PersonID personSex = (PersonID)(string)null;
+                            PersonID childId = (PersonID)(string)null;
                             if (int.Parse(nodeValues[0]) > 0)
                             {
                                 person = vmWrapper.GetPerson(nodeValues[0]);
@@ -310,7 +310,7 @@ namespace FTM.UI.TreeSharingModule
                                         Sex = isFather ? Sex.Male : Sex.Female
                                     });
                                     if (nodeValues.Length > 6)
-                                        personSex = (PersonID)nodeValues[6];
+                                        childId = (PersonID)nodeValues[6];
                                 }
                             }
 
@@ -320,7 +320,7 @@ namespace FTM.UI.TreeSharingModule
                                 // before the node enters VisualTree and binding evaluates
                                 lock (_nodesLock)
                                 {
-                                    var node = nodes[i] ?? new FamilyNodeViewModel(person, personSex); // Reuse cached node if exists
+                                    var node = nodes[i] ?? new FamilyNodeViewModel(person, childId); // Reuse cached node if exists
                                     node.Index = i;
                                     node.X = int.Parse(nodeValues[1]) + Math.Abs(xLeft) + 50;
                                     node.Y = int.Parse(nodeValues[2]) + Math.Abs(yLeft) + 50;
