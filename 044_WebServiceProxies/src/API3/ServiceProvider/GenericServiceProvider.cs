@@ -42,28 +42,28 @@ namespace WebServiceProxies.API3.ServiceProvider
             // Null is returned when GetResponse gives no response.
             U output = null;
 
-            RestResponse host = GetResponse();
+            RestResponse restResponse = GetResponse();
 
-            if (host != null)
+            if (restResponse != null)
             {
                 try
                 {
-                    ContentData = host.Content;
+                    ContentData = restResponse.Content;
                     // Without a CustomConverter, Json.NET's default conversion is used.
                     if (CustomConverter == null)
                     {
-                        output = JsonConvert.DeserializeObject<U>(host.Content);
+                        output = JsonConvert.DeserializeObject<U>(restResponse.Content);
                     }
                     else
                     {
-                        output = JsonConvert.DeserializeObject<U>(host.Content, CustomConverter);
+                        output = JsonConvert.DeserializeObject<U>(restResponse.Content, CustomConverter);
                     }
                 }
                 catch (System.Exception ex)
                 {
                     // Attaches the raw body under the ResponseContent key so callers can log what
                     // failed to parse. The bare throw keeps the original stack trace.
-                    ex.Data[ResponseContent] = host.Content;
+                    ex.Data[ResponseContent] = restResponse.Content;
                     throw;
                 }
             }

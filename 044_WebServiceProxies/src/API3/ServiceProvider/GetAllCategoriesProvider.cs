@@ -34,13 +34,13 @@ namespace WebServiceProxies.API3.ServiceProvider
         {
             CategoryNamesResponse output = null;
 
-            RestResponse host = GetResponse();
+            RestResponse restResponse = GetResponse();
 
-            if (host != null)
+            if (restResponse != null)
             {
                 // Not wrapped in a try, so a parse failure reaches the caller without the raw
                 // content attached.
-                output = JsonConvert.DeserializeObject<CategoryNamesResponse>(host.Content);
+                output = JsonConvert.DeserializeObject<CategoryNamesResponse>(restResponse.Content);
             }
 
             // Null when no response came back.

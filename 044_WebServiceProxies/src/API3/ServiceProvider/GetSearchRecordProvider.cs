@@ -32,9 +32,9 @@ namespace WebServiceProxies.API3.ServiceProvider
         /// <returns>The response content given from the server, or null if there is no response.</returns>
         public string SendRequest()
         {
-            RestResponse host = GetResponse();
+            RestResponse restResponse = GetResponse();
 
-            return host == null ? null : host.Content;
+            return restResponse == null ? null : restResponse.Content;
         }
     }
 }
