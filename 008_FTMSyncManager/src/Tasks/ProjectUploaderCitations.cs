@@ -103,9 +103,9 @@ namespace FTM.Sync.Manager.Tasks
         /// Deletes the citation ids listed in the sync manager's map, batched and retried like
         /// Delete, without progress reports.
         /// </summary>
-        private void InstrumentalDelete(List<string> engineeringDeleteIds, int numberItemsInRequest, long treeId, Action decreaseTaskCount)
+        private void InstrumentalDelete(List<string> instrumentalDeleteIds, int numberItemsInRequest, long treeId, Action decreaseTaskCount)
         {
-            if (engineeringDeleteIds == null || !engineeringDeleteIds.Any())
+            if (instrumentalDeleteIds == null || !instrumentalDeleteIds.Any())
             {
                 return;
             }
@@ -114,7 +114,7 @@ namespace FTM.Sync.Manager.Tasks
 
             API3UpdateContainerRequest updateContainerRequest = new API3UpdateContainerRequest { Container = new Container { Citations = new List<Citation>() } };
             int cont = 0;
-            foreach (string amtId in engineeringDeleteIds)
+            foreach (string amtId in instrumentalDeleteIds)
             {
                 var citation = new Citation()
                 {

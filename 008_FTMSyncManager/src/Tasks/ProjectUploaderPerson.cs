@@ -92,14 +92,14 @@ namespace FTM.Sync.Manager.Tasks
 		/// give requests of 2, 2 and 1 persons. A size of 0 never matches and puts everyone in one
 		/// request.
 		/// </summary>
-		public void InstrumentalEventDelete(List<(SyncModel.Gid, string)> engineeringDeleteList, int numberItemsInRequest, Action decreaseTaskCount)
+		public void InstrumentalEventDelete(List<(SyncModel.Gid, string)> instrumentalDeleteList, int numberItemsInRequest, Action decreaseTaskCount)
 		{
-			if (engineeringDeleteList == null || !engineeringDeleteList.Any())
+			if (instrumentalDeleteList == null || !instrumentalDeleteList.Any())
 			{
 				return;
 			}
 
-			var groups = engineeringDeleteList
+			var groups = instrumentalDeleteList
 				.GroupBy(fact => fact.Item1)
 				.Select(newGroup => newGroup);
 
@@ -214,14 +214,14 @@ namespace FTM.Sync.Manager.Tasks
 		/// <summary>
 		/// Same batching and retry rules as InstrumentalEventDelete, applied to gender facts.
 		/// </summary>
-		public void InstrumentalGenderDelete(List<(SyncModel.Gid, string)> engineeringDeleteList, int numberItemsInRequest, Action decreaseTaskCount)
+		public void InstrumentalGenderDelete(List<(SyncModel.Gid, string)> instrumentalDeleteList, int numberItemsInRequest, Action decreaseTaskCount)
 		{
-			if (engineeringDeleteList == null || !engineeringDeleteList.Any())
+			if (instrumentalDeleteList == null || !instrumentalDeleteList.Any())
 			{
 				return;
 			}
 
-			var groups = engineeringDeleteList
+			var groups = instrumentalDeleteList
 				.GroupBy(fact => fact.Item1)
 				.Select(newGroup => newGroup);
 
@@ -433,14 +433,14 @@ namespace FTM.Sync.Manager.Tasks
 		/// <summary>
 		/// Same batching and retry rules as InstrumentalEventDelete, applied to name facts.
 		/// </summary>
-		public void InstrumentalNameDelete(List<(SyncModel.Gid, string)> engineeringDeleteList, int numberItemsInRequest, Action decreaseTaskCount)
+		public void InstrumentalNameDelete(List<(SyncModel.Gid, string)> instrumentalDeleteList, int numberItemsInRequest, Action decreaseTaskCount)
 		{
-			if (engineeringDeleteList == null || !engineeringDeleteList.Any())
+			if (instrumentalDeleteList == null || !instrumentalDeleteList.Any())
 			{
 				return;
 			}
 
-			var groups = engineeringDeleteList
+			var groups = instrumentalDeleteList
 				.GroupBy(fact => fact.Item1)
 				.Select(newGroup => newGroup);
 

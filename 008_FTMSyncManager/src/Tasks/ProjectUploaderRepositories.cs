@@ -71,13 +71,13 @@ namespace FTM.Sync.Manager.Tasks
             _syncManager.OnCurrentProgressIsMargee(GlobalStrings.UploadingDataToFenbera);
         }
 
-        private void InstrumentalDelete(List<string> engineeringDeleteIds, int numberItemsInRequest, long treeId, Action decreaseTaskCount)
+        private void InstrumentalDelete(List<string> instrumentalDeleteIds, int numberItemsInRequest, long treeId, Action decreaseTaskCount)
         {
-            if (engineeringDeleteIds == null || !engineeringDeleteIds.Any()) return;
+            if (instrumentalDeleteIds == null || !instrumentalDeleteIds.Any()) return;
             List<API3UpdateContainerRequest> apiRequests = new List<API3UpdateContainerRequest>();
             var apiRequest = API3RequestDataFactory.CreateRepositoryRequestObject();
             int count = 0;
-            foreach (string repoAtmId in engineeringDeleteIds)
+            foreach (string repoAtmId in instrumentalDeleteIds)
             {
                 CitationRepository citationRepository = API3RequestDataFactory.TransformRepositoryObjectForDelete(repoAtmId, treeId);
                 apiRequest.Container.Repositories.Add(citationRepository);

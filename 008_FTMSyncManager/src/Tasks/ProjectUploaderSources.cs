@@ -78,9 +78,9 @@ namespace FTM.Sync.Manager.Tasks
         /// Removes the given online ids in batches without touching progress. Failed batches are
         /// logged and the rest still run.
         /// </summary>
-        private void InstrumentalDelete(List<string> engineeringDeleteIds, int numberItemsInRequest, long treeId, Action decreaseTaskCount)
+        private void InstrumentalDelete(List<string> instrumentalDeleteIds, int numberItemsInRequest, long treeId, Action decreaseTaskCount)
         {
-            if (engineeringDeleteIds == null || !engineeringDeleteIds.Any())
+            if (instrumentalDeleteIds == null || !instrumentalDeleteIds.Any())
             {
                 return;
             }
@@ -99,7 +99,7 @@ namespace FTM.Sync.Manager.Tasks
             // with a size of 10 give requests of 10, 10 and 5. With a size of zero or less, count
             // never matches, so everything goes into one request.
             var count = 0;
-            foreach (var amtId in engineeringDeleteIds)
+            foreach (var amtId in instrumentalDeleteIds)
             {
                 var citationSourceToDelete = new CitationSource
                 {
