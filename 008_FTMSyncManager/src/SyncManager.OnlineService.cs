@@ -893,8 +893,7 @@ namespace FTM.Sync.Manager
 			{
 				reader.Validate(data);
 			}
-			var project = reader.ReadProject(data);
-			return project;
+			return reader.ReadProject(data);
 		}
 
 		public Project ReadMappings(string filename)
@@ -906,9 +905,7 @@ namespace FTM.Sync.Manager
 				reader.Validate(filename);
 			}
 
-			var project = reader.ReadMappings(filename);
-
-			return project;
+			return reader.ReadMappings(filename);
 		}
 
 		private void ValidateFile(string filename)
