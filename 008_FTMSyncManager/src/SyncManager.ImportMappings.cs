@@ -412,13 +412,13 @@ namespace FTM.Sync.Manager
 								// In this method, reference kind 1 is used for person links, 2 for
 								// fact links and 3 for citation links. This check uses only the
 								// artifact and the person.
-								if (!dataProvider.SyncArtifactReferenceProvider.Exists(artifactRef.AmtId, personId, 1))
+								if (!dataProvider.SyncArtifactReferenceProvider.Exists(artifactRef.AmtId, personId, (int)OwnerType.Person))
 								{
 									try
 									{
 										// The (int) casts keep only the low 32 bits of ids above
 										// int.MaxValue unless checked arithmetic is on.
-										dataProvider.SyncArtifactReferenceProvider.AddArtifactReference(person.Id, artifactRef.AmtId, (int)personId, (int)personId, 1, persRef.CreateDate, persRef.UpdateDate);
+										dataProvider.SyncArtifactReferenceProvider.AddArtifactReference(person.Id, artifactRef.AmtId, (int)personId, (int)personId, (int)OwnerType.Person, persRef.CreateDate, persRef.UpdateDate);
 									}
 									catch (Exception ex)
 									{
@@ -444,11 +444,11 @@ namespace FTM.Sync.Manager
 								// aborts the import.
 								var factId = long.Parse(factComp.Id);
 
-								if (!dataProvider.SyncArtifactReferenceProvider.Exists(artifactRef.AmtId, factRef.ClientId, factId, 2))
+								if (!dataProvider.SyncArtifactReferenceProvider.Exists(artifactRef.AmtId, factRef.ClientId, factId, (int)OwnerType.Fact))
 								{
 									try
 									{
-										dataProvider.SyncArtifactReferenceProvider.AddArtifactReference(factRef.ClientId, artifactRef.AmtId, (int)personId, (int)factId, 2, factRef.CreateDate, factRef.UpdateDate);
+										dataProvider.SyncArtifactReferenceProvider.AddArtifactReference(factRef.ClientId, artifactRef.AmtId, (int)personId, (int)factId, (int)OwnerType.Fact, factRef.CreateDate, factRef.UpdateDate);
 									}
 									catch (Exception ex)
 									{
@@ -472,11 +472,11 @@ namespace FTM.Sync.Manager
 								citComp.ParseCitation(citRef.ClientId);
 								var citationId = long.Parse(citComp.Id);
 
-								if (!dataProvider.SyncArtifactReferenceProvider.Exists(artifactRef.AmtId, citRef.ClientId, citationId, 3))
+								if (!dataProvider.SyncArtifactReferenceProvider.Exists(artifactRef.AmtId, citRef.ClientId, citationId, (int)OwnerType.Citation))
 								{
 									try
 									{
-										dataProvider.SyncArtifactReferenceProvider.AddArtifactReference(citRef.ClientId, artifactRef.AmtId, (int)personId, (int)citationId, 3, citRef.CreateDate, citRef.UpdateDate);
+										dataProvider.SyncArtifactReferenceProvider.AddArtifactReference(citRef.ClientId, artifactRef.AmtId, (int)personId, (int)citationId, (int)OwnerType.Citation, citRef.CreateDate, citRef.UpdateDate);
 									}
 									catch (Exception ex)
 									{
