@@ -290,7 +290,7 @@ namespace FTM.UI.TreeSharingModule
                         if (nodeValues.Length > 2)
                         {
                             IPerson person = null;
-                            PersonID personSex = (PersonID)(string)null;
+                            PersonID childId = (PersonID)(string)null;
                             if (int.Parse(nodeValues[0]) > 0)
                             {
                                 person = vmWrapper.GetPerson(nodeValues[0]);
@@ -310,7 +310,7 @@ namespace FTM.UI.TreeSharingModule
                                         Sex = isFather ? Sex.Male : Sex.Female
                                     });
                                     if (nodeValues.Length > 6)
-                                        personSex = (PersonID)nodeValues[6];
+                                        childId = (PersonID)nodeValues[6];
                                 }
                             }
 
@@ -320,7 +320,7 @@ namespace FTM.UI.TreeSharingModule
                                 // before the node enters VisualTree and binding evaluates
                                 lock (_nodesLock)
                                 {
-                                    var node = nodes[i] ?? new FamilyNodeViewModel(person, personSex); // Reuse cached node if exists
+                                    var node = nodes[i] ?? new FamilyNodeViewModel(person, childId); // Reuse cached node if exists
                                     node.Index = i;
                                     node.X = int.Parse(nodeValues[1]) + Math.Abs(xLeft) + 50;
                                     node.Y = int.Parse(nodeValues[2]) + Math.Abs(yLeft) + 50;
@@ -428,7 +428,7 @@ namespace FTM.UI.TreeSharingModule
                     {
                         var linesInGroup = groupedLines[lineKey];
                         //combine lines
-                        bool summiereTeil = false;
+                        bool addLineToGroup = false;
                         if (lineKey.StartsWith("x"))
                             foreach (var oldLine in linesInGroup)
                             {
@@ -437,12 +437,12 @@ namespace FTM.UI.TreeSharingModule
                                 {
                                     oldLine.Y1 = overlapLine.Y1;
                                     oldLine.Y2 = overlapLine.Y2;
-                                    summiereTeil = false;
+                                    addLineToGroup = false;
                                     break;
                                 } else if( (line.Y2 <= oldLine.Y1 && line.Y1 <= oldLine.Y2) || 
                                             (line.Y2 >=oldLine.Y1 && line.Y1>= oldLine.Y2) )
                                 {
-                                    summiereTeil = true;
+                                    addLineToGroup = true;
                                 }
                             }
                         else foreach (var oldLine in linesInGroup)
@@ -452,16 +452,16 @@ namespace FTM.UI.TreeSharingModule
                                 {
                                     oldLine.X1 = overlapLine.X1;
                                     oldLine.X2 = overlapLine.X2;
-                                    summiereTeil = false;
+                                    addLineToGroup = false;
                                     break;
                                 }
                                 else if ((line.X2 <= oldLine.X1 && line.X1 <= oldLine.X2) ||
                                             (line.X2 >= oldLine.X1 && line.X1 >= oldLine.X2))
                                 {
-                                    summiereTeil = true;
+                                    addLineToGroup = true;
                                 }
                             }
-                        if (summiereTeil)
+                        if (addLineToGroup)
                         {
                             linesInGroup.Add(line);
                             groupedLines[lineKey] = linesInGroup;

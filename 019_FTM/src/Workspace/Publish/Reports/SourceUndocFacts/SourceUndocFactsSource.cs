@@ -63,7 +63,7 @@ namespace FTM.Workspace.Publish.Reports.SourceUndocFacts
             var persons = (IReadOnlyDictionary<int, TaldaTor.Shared.Interfaces.IPerson>)src;
 
             var personIds = persons.Keys;
-            var thash = ReportUtils.PersonFormatInfoFactory(new FTM.Charting.Shared.Models.IncludedItemOptions());
+            var nameFormat = ReportUtils.PersonFormatInfoFactory(new FTM.Charting.Shared.Models.IncludedItemOptions());
 
             if (!(Context.DataService.Facts is FTM.Data.IFtmFactManagerForReports factMgr))
                 return;
@@ -80,7 +80,7 @@ namespace FTM.Workspace.Publish.Reports.SourceUndocFacts
                     _prototypes = new List<SourceUndocFactsItemPrototype>();
                 }
 
-                var proto = new SourceUndocFactsItemPrototype(person, fact, thash);
+                var proto = new SourceUndocFactsItemPrototype(person, fact, nameFormat);
                 _prototypes.Add(proto);
 
                 string key = proto.HeaderID;
@@ -196,10 +196,10 @@ namespace FTM.Workspace.Publish.Reports.SourceUndocFacts
 
                 foreach (SourceUndocFactsItem factItem in factItems)
                 {
-                    using (var framily = ftable.AppendRow())
+                    using (var factRow = ftable.AppendRow())
                     {
-                        framily.CellAtIndex(0).AddParagraphText(text: factItem.FactLabel, STYLE_ID_DEFAULT_LABEL);
-                        framily.CellAtIndex(1).AddParagraphText(text: factItem.FactText, STYLE_ID_DEFAULT_PAR);
+                        factRow.CellAtIndex(0).AddParagraphText(text: factItem.FactLabel, STYLE_ID_DEFAULT_LABEL);
+                        factRow.CellAtIndex(1).AddParagraphText(text: factItem.FactText, STYLE_ID_DEFAULT_PAR);
                     }
                 }
             }
