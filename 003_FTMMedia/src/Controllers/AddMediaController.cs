@@ -69,19 +69,19 @@ namespace FTM.Media.Controllers
         /// </summary>
         protected Tuple<IList<string>, IList<(string FileName, string CapText, string DescText, string ExtraCaption)>> CopyFiles(IList<string> fileList, bool allowLink)
         {
-            var media = WorkItem.WorkItems.AddNew<ControlledWorkItem<CopyAndCategorizeViewController>>();
-            media.State["SelectedMediaFiles"] = fileList;
-            media.State["MediaAllowLinking"] = allowLink;
-            media.Run();
+            var copyAndCategorize = WorkItem.WorkItems.AddNew<ControlledWorkItem<CopyAndCategorizeViewController>>();
+            copyAndCategorize.State["SelectedMediaFiles"] = fileList;
+            copyAndCategorize.State["MediaAllowLinking"] = allowLink;
+            copyAndCategorize.Run();
 
             // The chosen categories are kept for the later Add calls.
-            categoryList = media.State["SelectedCategories"] as IList<string>;
+            categoryList = copyAndCategorize.State["SelectedCategories"] as IList<string>;
 
-            IList<string> copyFile = media.State["SelectedMediaFiles"] as IList<string>;
-            IList<(string FileName, string CapText, string DescText, string ExtraCaption)> files = media.State["SelectedMediaFromTV"] as IList<(string FileName, string CapText, string DescText, string ExtraCaption)>;
+            IList<string> copyFile = copyAndCategorize.State["SelectedMediaFiles"] as IList<string>;
+            IList<(string FileName, string CapText, string DescText, string ExtraCaption)> files = copyAndCategorize.State["SelectedMediaFromTV"] as IList<(string FileName, string CapText, string DescText, string ExtraCaption)>;
 
             // All results are read from the child work item's state before it is terminated.
-            media.Terminate();
+            copyAndCategorize.Terminate();
 
             return Tuple.Create(copyFile, files);
         }
@@ -91,24 +91,24 @@ namespace FTM.Media.Controllers
         /// </summary>
         protected Tuple<IList<string>, IList<AwTvItem>> CopyAwTvFiles(IList<AwTvItem> awTvItems)
         {
-            var media = WorkItem.WorkItems.AddNew<ControlledWorkItem<CopyAndCategorizeViewController>>();
+            var copyAndCategorize = WorkItem.WorkItems.AddNew<ControlledWorkItem<CopyAndCategorizeViewController>>();
 
             // Hack: make sure we're not keeping old references ... eg for subsequent Copy&Categorize calls
-            media.State["SelectedMedia"] = null;
-            media.RootWorkItem.State["SelectedMedia"] = null;
+            copyAndCategorize.State["SelectedMedia"] = null;
+            copyAndCategorize.RootWorkItem.State["SelectedMedia"] = null;
 
-            media.State["SelectedMediaFiles"] = null;
-            media.State["SelectedMediaFromTV"] = awTvItems;
+            copyAndCategorize.State["SelectedMediaFiles"] = null;
+            copyAndCategorize.State["SelectedMediaFromTV"] = awTvItems;
 
-            media.State["MediaAllowLinking"] = false; //HACK: we disable linking for totally unknown reason. Albumwalk won't be written, if media is linked to someone
-            media.Run();
+            copyAndCategorize.State["MediaAllowLinking"] = false; //HACK: we disable linking for totally unknown reason. Albumwalk won't be written, if media is linked to someone
+            copyAndCategorize.Run();
 
-            categoryList = media.State["SelectedCategories"] as IList<string>;
+            categoryList = copyAndCategorize.State["SelectedCategories"] as IList<string>;
 
-            IList<string> copyFile = media.State["SelectedMediaFiles"] as IList<string>;
-            IList<AwTvItem> files = media.State["SelectedMediaFromTV"] as IList<AwTvItem>;
+            IList<string> copyFile = copyAndCategorize.State["SelectedMediaFiles"] as IList<string>;
+            IList<AwTvItem> files = copyAndCategorize.State["SelectedMediaFromTV"] as IList<AwTvItem>;
 
-            media.Terminate();
+            copyAndCategorize.Terminate();
 
             return Tuple.Create(copyFile, files);
         }
