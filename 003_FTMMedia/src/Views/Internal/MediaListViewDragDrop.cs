@@ -205,10 +205,10 @@ namespace FTM.Media.Views.Internal
 				Point point = new Point(args.X, args.Y);
 				if (args.Data.GetDataPresent(MediaFormat.Name))
 				{
-					string formats = args.Data.GetDataEx(MediaFormat.Name) as string;
+					string sourceOwnerName = args.Data.GetDataEx(MediaFormat.Name) as string;
 					// A different owner name means the items came from another list, which may
 					// only link them here.
-					if (!String.IsNullOrEmpty(formats) && (formats != OwnerName))
+					if (!String.IsNullOrEmpty(sourceOwnerName) && (sourceOwnerName != OwnerName))
 					{
 						// Set effect for targets
 						args.Effect = args.AllowedEffect & DragDropEffects.Link;
@@ -281,10 +281,10 @@ namespace FTM.Media.Views.Internal
 				Point point = new Point(args.X, args.Y);
 				if (args.Data.GetDataPresent(MediaFormat.Name))
 				{
-					string formats = args.Data.GetDataEx(MediaFormat.Name) as string;
+					string sourceOwnerName = args.Data.GetDataEx(MediaFormat.Name) as string;
 					// Link and move are both processed for media data: observers are told to
 					// relink before the move notification is raised.
-					if (!String.IsNullOrEmpty(formats))
+					if (!String.IsNullOrEmpty(sourceOwnerName))
 					{
 						// Relink items
 						args.Effect = args.AllowedEffect & DragDropEffects.Link;
