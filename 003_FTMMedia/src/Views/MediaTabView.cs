@@ -1172,8 +1172,8 @@ namespace FTM.Media.Views
             buttonStories.Checked = false;
             buttonPhotos.Checked = false;
             // The button's tag goes into parentheses, for example "(Photos)".
-            var omit = "(" + button.Tag?.ToString() + ")";
-            titleLabel.Text = string.Format(GlobalStrings.TabMediaToolTip, GlobalStrings.Person, omit);
+            var filterText = "(" + button.Tag?.ToString() + ")";
+            titleLabel.Text = string.Format(GlobalStrings.TabMediaToolTip, GlobalStrings.Person, filterText);
             button.Checked = true;
         }
 
