@@ -621,8 +621,8 @@ public partial class FTMController : WorkItemController, IMsgLoopProcessor
 		using FileStatisticsDialog fileStatisticsDialog = new FileStatisticsDialog();
 		base.WorkItem.Items.Add(fileStatisticsDialog);
 		fileStatisticsDialog.FileStatInit(_dbStorage.FileName);
-		DialogResult num = fileStatisticsDialog.ShowDialog();
-		if (num == DialogResult.OK && fileStatisticsDialog.NavToPerson && fileStatisticsDialog.NavPerson != null)
+		DialogResult dialogResult = fileStatisticsDialog.ShowDialog();
+		if (dialogResult == DialogResult.OK && fileStatisticsDialog.NavToPerson && fileStatisticsDialog.NavPerson != null)
 		{
 			// The People view is shown before the person is selected, without forcing the
 			// selection.

@@ -283,9 +283,9 @@ namespace FTM
 				if (((IDbLinkObject)args.Data).TableId == NextDbMediaFileMetaData.Table.LinkTableID)
 				{
 					int mediaId = (int)((object[])args.OldValues)[2];
-					MediaEventArgs container = new MediaEventArgs(MediaEventArgs.MediaToList(dataService.Media.Get((MediaID)mediaId)));
+					MediaEventArgs mea = new MediaEventArgs(MediaEventArgs.MediaToList(dataService.Media.Get((MediaID)mediaId)));
 					WorkItem.EventTopics["MediaChanged"].Fire(sender, 
-						new EventArgs<Tuple<MediaEventArgs, bool>>(Tuple.Create(container, false)), 
+						new EventArgs<Tuple<MediaEventArgs, bool>>(Tuple.Create(mea, false)), 
 						comp, scope);
 				}
 			}
