@@ -155,11 +155,11 @@ namespace FTM.UI.Common
         _siblingList = new List<IChild>();
         // The preferred parents are listed first, and the loop skips them by Equals so they are
         // not added twice.
-        IRelationship spouses = _selectedPerson.GetPreferredParents();
-        if (spouses != null) _parentList.Add(spouses);
+        IRelationship preferredParents = _selectedPerson.GetPreferredParents();
+        if (preferredParents != null) _parentList.Add(preferredParents);
         foreach (IRelationship rel in _selectedPerson.GetParents())
         {
-          if (rel != null && !rel.Equals(spouses)) _parentList.Add(rel);
+          if (rel != null && !rel.Equals(preferredParents)) _parentList.Add(rel);
           // Siblings are gathered from every parent relationship, so half-siblings are included.
           // Anyone reached through two relationships is dropped later as a duplicate.
           if (rel != null) _siblingList.AddRange(new List<IChild>(rel.GetChildren(true)));
