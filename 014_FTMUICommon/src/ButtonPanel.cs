@@ -69,10 +69,10 @@ namespace FTM.UI.Common
 
         public void RemoveShareButton(bool remove)
         {
-            var removed = Controls.Contains(buttonShare);
+            var present = Controls.Contains(buttonShare);
             // Nothing happens when the share button is already absent and removal is asked for, or
             // already present and showing is asked for.
-            if (remove != removed) return;
+            if (remove != present) return;
 
             try
             {
