@@ -109,7 +109,7 @@ namespace FTM.Charting.Shared.Utilities
                 }
                 int givenLength = startWithFirstName ? given.Length : -1;
 
-                var parentage = _generationNumberHelper.GetGenerationNumber(name);
+                var generationNumber = _generationNumberHelper.GetGenerationNumber(name);
                 // Output reads " (A<n>, B<n>)". An empty list writes nothing, not even the
                 // brackets.
                 if (associateWritten) {
@@ -118,7 +118,7 @@ namespace FTM.Charting.Shared.Utilities
                     result.AddChunk(" (", ChunkType.Plain);
                 }
                 result.AddChunk(startWithFirstName ? personName.Substring(0, givenLength) : personName, ChunkType.AssociateName);
-                result.AddChunk(parentage, ChunkType.GenerationNumber);
+                result.AddChunk(generationNumber, ChunkType.GenerationNumber);
                 if (startWithFirstName) {
                     result.AddChunk(personName.Substring(givenLength), ChunkType.AssociateName);
                 }
