@@ -342,7 +342,7 @@ namespace FTM.UI.PlaceModule {
 		internal void SetHomePerson() {
 			// The active work item is captured before the dialog opens so that focus can be
 			// returned to it afterwards.
-			WorkItem folder = (WorkItem.Services.Get<IWorkItemActivationService>() as WorkItemActivationService).ActiveWorkItem;
+			WorkItem activeWorkItem = (WorkItem.Services.Get<IWorkItemActivationService>() as WorkItemActivationService).ActiveWorkItem;
 
 			// Show a dialog that allows use to select the "home" person
 			ControlledWorkItem findPersonDialog = base.WorkItem.WorkItems.AddNew<ControlledWorkItem>();
@@ -352,7 +352,7 @@ namespace FTM.UI.PlaceModule {
 			findPersonDialog.Run();
 
 			// Return focus to the main window
-			folder.Activate();
+			activeWorkItem.Activate();
 
 			// If the user selected a person, set the home pperson to that person			
 			var person = findPersonDialog.Controller.Person;
