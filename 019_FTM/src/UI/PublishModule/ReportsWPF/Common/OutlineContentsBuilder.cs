@@ -153,12 +153,12 @@ namespace FTM.UI.PublishModule.ReportsWPF.Common
 							continue;
 						}
 
-						var isNormalBirth = (fact.Type.Info & FactTypeInfo.HasDate) == FactTypeInfo.HasDate;
-						var isNormalDeath = (fact.Type.Info & FactTypeInfo.HasPlace) == FactTypeInfo.HasPlace;
+						var hasDate = (fact.Type.Info & FactTypeInfo.HasDate) == FactTypeInfo.HasDate;
+						var hasPlace = (fact.Type.Info & FactTypeInfo.HasPlace) == FactTypeInfo.HasPlace;
 
 						// A fact whose type carries both a date and a place is skipped when it has
 						// neither.
-						if (isNormalBirth && fact.Date == null && isNormalDeath && fact.Place == null)
+						if (hasDate && fact.Date == null && hasPlace && fact.Place == null)
 						{
 							continue;
 						}
