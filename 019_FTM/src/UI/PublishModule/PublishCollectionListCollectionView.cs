@@ -295,9 +295,9 @@ namespace FTM.UI.PublishModule
 				
 				// Show only publications that have neither the Private nor the Remote attribute
 				// set, unless the Alt override below changes it.
-				bool isPublic = (chartReportTypeInfo.Publication.Attributes & PublicationAttributes.Private) == PublicationAttributes.Private;
+				bool isPrivate = (chartReportTypeInfo.Publication.Attributes & PublicationAttributes.Private) == PublicationAttributes.Private;
                 bool isRemote = (chartReportTypeInfo.Publication.Attributes & PublicationAttributes.Remote) == PublicationAttributes.Remote;
-				bool show = (!isPublic && !isRemote);
+				bool show = (!isPrivate && !isRemote);
 
                 // check special case where ALT key is pressed, show 
                 if ((pubCategory == PublicationCategory.Chart) &&
@@ -307,9 +307,9 @@ namespace FTM.UI.PublishModule
                     bool ctrl = ((Control.ModifierKeys & Keys.Control) == Keys.Control);
                     if (shift && ctrl) // alt+ctrl+shift - show everything
                         show = true;
-                    else if (shift && !isPublic && isRemote) // alt+shift - add remote
+                    else if (shift && !isPrivate && isRemote) // alt+shift - add remote
                         show = true;
-                    else if (ctrl && isPublic) // alt+ctrl - add private
+                    else if (ctrl && isPrivate) // alt+ctrl - add private
                         show = true;
                     else
                         show = false;
