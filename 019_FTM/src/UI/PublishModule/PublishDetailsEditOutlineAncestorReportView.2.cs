@@ -177,7 +177,7 @@ namespace FTM.UI.PublishModule
             foreach (IPerson p in options.AncestorList)
             {
                 // Get just the birth year and death year
-                string sBirth = (((IFormattableEx)p.Name).ToString("LFM"));
+                string sName = (((IFormattableEx)p.Name).ToString("LFM"));
                 string sBirthYear = p.Birth != null && p.Birth.Date != null ? p.Birth.Date.Year.ToString() : string.Empty;
                 string sDeathYear = p.Death != null && p.Death.Date != null ? p.Death.Date.Year.ToString() : string.Empty;
                 string sBirthDeathYear = string.Empty;
@@ -188,7 +188,7 @@ namespace FTM.UI.PublishModule
                     sBirthDeathYear = string.Format(" ({0} - {1})", sBirthYear, sDeathYear);
                 }
 
-                ancestorList.Add(string.Format("{0}{1}", sBirth, sBirthDeathYear));
+                ancestorList.Add(string.Format("{0}{1}", sName, sBirthDeathYear));
                 // The stored ancestor is matched by ID. When no match is found, iSel stays 0 and
                 // the "All Ancestors" entry is selected.
                 if (options.AncestorID == ((IIdentifiable<PersonID>)p).ID) iSel = ancestorList.Count() - 1;
