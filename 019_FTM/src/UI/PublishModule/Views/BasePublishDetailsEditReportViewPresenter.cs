@@ -1124,8 +1124,8 @@ public abstract class BasePublishDetailsEditReportViewPresenter(
 
     public void InitReport()
     {
-        var familyMgrSvc = WorkItem.Services.Get<IFTMMessageBoxService>();
-        this._reportObject?.DoInitReport(_dbManager, familyMgrSvc);
+        var messageBoxService = WorkItem.Services.Get<IFTMMessageBoxService>();
+        this._reportObject?.DoInitReport(_dbManager, messageBoxService);
     }
 
     public virtual void SetupReportSpecificSettings()
