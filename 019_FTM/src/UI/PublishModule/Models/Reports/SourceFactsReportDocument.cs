@@ -92,7 +92,7 @@ namespace FTM.UI.PublishModule.Models.Reports
 
             // Weak-event cleanup is turned off for the duration of the parallel loop. The previous
             // setting is restored in finally, even if the loop throws.
-            bool enabled = WeakEventManagerHelper.IsCleanupDisable;
+            bool cleanupDisabled = WeakEventManagerHelper.IsCleanupDisable;
             WeakEventManagerHelper.DisableCleanup(true);
             try
             {
@@ -119,7 +119,7 @@ namespace FTM.UI.PublishModule.Models.Reports
             }
             finally
             {
-                WeakEventManagerHelper.DisableCleanup(enabled);
+                WeakEventManagerHelper.DisableCleanup(cleanupDisabled);
             }
             
 
