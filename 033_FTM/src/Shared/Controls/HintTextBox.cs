@@ -290,9 +290,9 @@ namespace FTM.Shared.Controls
 
                 // Shows one second per space-separated piece, with at least two seconds: five
                 // pieces stay for 5000 ms.
-                int seconds = outStr.Split(new char[] { ' ' }).Length * 1000 >= 2000 ? outStr.Split(new char[] { ' ' }).Length * 1000 : 2000;
+                int milliseconds = outStr.Split(new char[] { ' ' }).Length * 1000 >= 2000 ? outStr.Split(new char[] { ' ' }).Length * 1000 : 2000;
 
-                toolTip1.Show(outStr, this, new Point(13, this.Height - 3), seconds);
+                toolTip1.Show(outStr, this, new Point(13, this.Height - 3), milliseconds);
             }
         }
 

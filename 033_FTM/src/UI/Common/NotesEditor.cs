@@ -1338,12 +1338,12 @@ namespace FTM.UI.Common
         /// </summary>
         private void NormalizeBeforePasting()
         {
-            bool hasN1NT = Clipboard.ContainsText();
+            bool hasText = Clipboard.ContainsText();
             bool isRTF = Clipboard.ContainsText(TextDataFormat.Rtf);
             bool isHTML = Clipboard.ContainsText(TextDataFormat.Html);
             bool isCSV = Clipboard.ContainsText(TextDataFormat.CommaSeparatedValue);
 
-            if (!hasN1NT && !isRTF && !isHTML && !isCSV)
+            if (!hasText && !isRTF && !isHTML && !isCSV)
             {
                 Clipboard.Clear();
                 return;
