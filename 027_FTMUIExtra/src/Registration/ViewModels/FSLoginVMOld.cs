@@ -292,8 +292,8 @@ namespace FTM.UI.Extra.Registration.ViewModels
             }
             catch (API3AuthorizationTokenException)
             {
-                bool isNetworkConnected = RegistrationDialog.ConnectionManager.ConnectionState == FTM.Connectivity.ConnectionState.Offline;
-                ErrorMessage = isNetworkConnected ? GlobalStrings.NoInternetConnection : GlobalStrings.PasswordNotRecognized;
+                bool isOffline = RegistrationDialog.ConnectionManager.ConnectionState == FTM.Connectivity.ConnectionState.Offline;
+                ErrorMessage = isOffline ? GlobalStrings.NoInternetConnection : GlobalStrings.PasswordNotRecognized;
                 ErrorOccurred = true;
                 return;
 

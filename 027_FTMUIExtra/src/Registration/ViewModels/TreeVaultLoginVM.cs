@@ -952,11 +952,11 @@ namespace FTM.UI.Extra.Registration.ViewModels
                     string url = syncManagementService.GetRestorePasswordUrl(Login);
                     if (!string.IsNullOrWhiteSpace(url))
                     {
-                        var hasSignals = !string.IsNullOrWhiteSpace(Login);
+                        var hasLogin = !string.IsNullOrWhiteSpace(Login);
 
                         string appendChar = "&";
 
-                        if (!hasSignals)
+                        if (!hasLogin)
                         {
                             appendChar = "?";
                         }
