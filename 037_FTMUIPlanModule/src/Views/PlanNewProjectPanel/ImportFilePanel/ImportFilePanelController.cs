@@ -117,10 +117,10 @@ namespace FTM.UI.PlanModule.Views.PlanNewProjectPanel.ImportFilePanel
                 var fileNameOnly = Utils.CleanFileName2(destTreeNameWithoutExtention, 100, out newTreeName, true);
 
                 // Second construct a full path of the new tree
-                var noExt = Path.Combine(destinationTreePath, fileNameOnly + "." + Settings.Default.ProjectExtension);
+                var newTreePath = Path.Combine(destinationTreePath, fileNameOnly + "." + Settings.Default.ProjectExtension);
 
                 // There is a project with a same name
-                if (File.Exists(noExt))
+                if (File.Exists(newTreePath))
                 {
                     // Ask user what to do
                     if (_msgBoxFactory.Show(string.Format(GlobalStrings.PlanTreeExistsWarningFormat, destTreeNameWithoutExtention),
@@ -130,19 +130,19 @@ namespace FTM.UI.PlanModule.Views.PlanNewProjectPanel.ImportFilePanel
                         // Overwriting deletes the existing tree first. The check below catches a
                         // delete that did not take effect; the destination then stays null and
                         // nothing is imported.
-                        _presenter.DoDeleteFtmFile(noExt);
+                        _presenter.DoDeleteFtmFile(newTreePath);
 
                         // The tree has been delete
-                        if (!File.Exists(noExt))
+                        if (!File.Exists(newTreePath))
                         {
-                            destinationPath2NewImportedTree = noExt;
+                            destinationPath2NewImportedTree = newTreePath;
                         }
                     }
 
                 }
                 else// no conflict. just import with the name given
                 {
-                    destinationPath2NewImportedTree = noExt;
+                    destinationPath2NewImportedTree = newTreePath;
                 }
             }
             else// find an available project using the apParentDir and the file name of the file
