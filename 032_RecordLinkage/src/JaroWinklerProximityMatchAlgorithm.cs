@@ -26,8 +26,7 @@ namespace RecordLinkage
         {
             string xString = x as string ?? string.Empty;
             string yString = y as string ?? string.Empty;
-            var algo = JaroWinklerDistance.proximity(xString, yString);
-            return (float)algo;
+            return (float)JaroWinklerDistance.proximity(xString, yString);
         }
 
         /// <summary>
