@@ -212,22 +212,22 @@ namespace FTM.Data
                         this.GroupsForFourColor(rootP, sourcesRoot4Colors, sourcesRootMothers, sourcesRootFathers, sourcesRootSons);
                     }
 
-                    List<long> targetMothers = new List<long>();
-                    List<long> targetFathers = new List<long>();
-                    List<long> targetBrofathers = new List<long>();
-                    List<long> targetSmofathers = new List<long>();
+                    List<long> targetRoot4Colors = new List<long>();
+                    List<long> targetRootMothers = new List<long>();
+                    List<long> targetRootFathers = new List<long>();
+                    List<long> targetRootSons = new List<long>();
 
                     // Reads the currently stored membership so the update command can record both
                     // before and after states for undo.
-                    NextDB.DbPersonGroupManager.GetGroupsForFourColor(rootId, targetMothers, targetFathers, targetBrofathers, targetSmofathers);
+                    NextDB.DbPersonGroupManager.GetGroupsForFourColor(rootId, targetRoot4Colors, targetRootMothers, targetRootFathers, targetRootSons);
 
                     CommandManager.Current.Execute(new Commands.ColorCoding.ColorCodingMacroCommand(new Commands.ColorCoding.CommandUpdateFourColorGroups(
                         NextDB, 
                         rootId, 
-                        targetMothers, 
-                        targetFathers, 
-                        targetBrofathers, 
-                        targetSmofathers,                        
+                        targetRoot4Colors, 
+                        targetRootMothers, 
+                        targetRootFathers, 
+                        targetRootSons,                        
                         sourcesRoot4Colors, 
                         sourcesRootMothers, 
                         sourcesRootFathers, 
