@@ -340,9 +340,9 @@ namespace FTM.Sources.Views
           // warning is shown unless warnings are suppressed.
           if (this.Media != null && list.Contains((int)this.Media.ID))
           {
-            string sPhoto = source.ToString(formatter);
+            string sSource = source.ToString(formatter);
             IMedia mediaItem = mediaContainer.Media.Get(this.Media.ID);
-            string sWarn = string.Format(GlobalStrings.HasAlreadyBeenLinkedTo, mediaItem, sPhoto);
+            string sWarn = string.Format(GlobalStrings.HasAlreadyBeenLinkedTo, mediaItem, sSource);
 	          if(!this.MediaSupressWarnings)
 		          MessageBox.Show(sWarn, GlobalStrings.UnableToLinkMediaItem);
             bLinkAllowed = false;
