@@ -70,7 +70,7 @@ namespace WebServiceProxies.API3.ServiceProvider
         internal API3ListTreeResponse GetPortionOfListTreeResponse(int iPage, int iCountElements, bool isOwner)
         {
             // A fresh provider, so Cancel on any other provider never stops this fetch.
-            var torSvc = new TreeListServiceProvider();
+            var treeListServiceProvider = new TreeListServiceProvider();
 
             API3ListTreeResponse ret = null;
             bool retry;
@@ -86,7 +86,7 @@ namespace WebServiceProxies.API3.ServiceProvider
                 }
                 try
                 {
-                    ret = torSvc.SendRequest(iPage, iCountElements, isOwner);
+                    ret = treeListServiceProvider.SendRequest(iPage, iCountElements, isOwner);
                 }
                 catch (System.Exception ex)
                 {
