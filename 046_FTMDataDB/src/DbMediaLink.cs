@@ -413,11 +413,11 @@ namespace FTM.Data.DB
         /// </summary>
         Int32 IComparable.CompareTo(Object obj)
         {
-            IDbMediaLink identifier = obj as IDbMediaLink;
+            IDbMediaLink rhs = obj as IDbMediaLink;
             // A null argument or any object that is not an IDbMediaLink throws ArgumentException,
             // instead of sorting first as many CompareTo implementations do.
-            if (identifier != null)
-                return this.ToString().CompareTo(identifier.ToString());
+            if (rhs != null)
+                return this.ToString().CompareTo(rhs.ToString());
             else
             {
                 StringBuilder sb = new StringBuilder();
