@@ -975,7 +975,7 @@ namespace FTM.Data.DF.SQLiteImpl.DataObjectProvider
                 List<string> cols = _personDataProvider.GetColumnsInfo().Keys.ToList();
                 try
                 {
-                    string[] updmtnt = GetSoutceTableColumnDescription(conn);
+                    string[] columnDescriptions = GetSoutceTableColumnDescription(conn);
                     List<SortDescriptor> checkedSortOptions = new List<SortDescriptor>();
 
                     // Force case insensitive sorting when applicable column is marked with case insensitive collation
@@ -985,7 +985,7 @@ namespace FTM.Data.DF.SQLiteImpl.DataObjectProvider
                         // column declares NOCASE or localized_caseinsensitive collation.
                         if (sortOpt.SortOrder == SortDescriptorSortOrder.Default)
                         {
-                            var itm = updmtnt.Where(colmnDescript => colmnDescript.IndexOf(sortOpt.ColumnName + " ", StringComparison.OrdinalIgnoreCase) > -1).Take(1);
+                            var itm = columnDescriptions.Where(colmnDescript => colmnDescript.IndexOf(sortOpt.ColumnName + " ", StringComparison.OrdinalIgnoreCase) > -1).Take(1);
 
                             if ((itm.Count() == 1 && itm.First().IndexOf(" NOCASE", StringComparison.OrdinalIgnoreCase) > -1) ||
                                 itm.First().IndexOf(" localized_caseinsensitive", StringComparison.OrdinalIgnoreCase) > -1)
