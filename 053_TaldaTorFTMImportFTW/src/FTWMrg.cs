@@ -554,24 +554,24 @@ namespace TaldaTor.FTM.Import.FTW
 
             for (int i = 0; i < fcUnsortedList.Count; i++)
             {
-                FIELDCODECOUNT sorted = (FIELDCODECOUNT)fcUnsortedList[i];
-                ushort theFact = CFACT.m_MapFCtoFact(sorted.fc);
+                FIELDCODECOUNT fcc = (FIELDCODECOUNT)fcUnsortedList[i];
+                ushort theFact = CFACT.m_MapFCtoFact(fcc.fc);
 
                 // ulCount is the number of entries InsertRecord gathered for this field code, and
                 // each is fetched by its index.
-                for (ushort j = 0; j < sorted.ulCount; j++)
+                for (ushort j = 0; j < fcc.ulCount; j++)
                 {
-                    DATE date = this.CFACT_MrgGetDateNth(sorted.fc, j);
-                    string text = m_db.DBLineToStr(this.CFACT_MrgGetLineNth(sorted.fc, j), sorted.fc);
+                    DATE date = this.CFACT_MrgGetDateNth(fcc.fc, j);
+                    string text = m_db.DBLineToStr(this.CFACT_MrgGetLineNth(fcc.fc, j), fcc.fc);
 
                     List<Citation> citationsList = new List<Citation>();
 
-                    ushort numberCitations = this.DBMrgGetNumberCitations(sorted.fc, j);
+                    ushort numberCitations = this.DBMrgGetNumberCitations(fcc.fc, j);
                     for (ushort k = 0; k < numberCitations; k++)
                     {
-                        citationsList.Add(this.DBMrgGetCitationNth(sorted.fc, j, k));
+                        citationsList.Add(this.DBMrgGetCitationNth(fcc.fc, j, k));
                     }
-                    mrgFactArray.Add(new Fact(sorted.fc, date, text, citationsList));
+                    mrgFactArray.Add(new Fact(fcc.fc, date, text, citationsList));
                     
                 }
 
