@@ -989,7 +989,7 @@ namespace TaldaTor.FTM.Import.FTW
             // only when the version is not pre-90, and part 6 only for versions 16 and 2006;
             // otherwise 0 or an empty string is passed.
             bool bExtendedForm = !m_db.IsFTWVersionPre90();
-            bool bLiving = m_db.IsFTWVersion16() || m_db.IsFTWVersion2006();
+            bool bHasPid = m_db.IsFTWVersion16() || m_db.IsFTWVersion2006();
             uint line = DBIndGetCitChainNth(fc, fn);
             ushort temp = (ushort)(m_db.DBSrcCitationSize * uNth);
             Citation cit = new Citation(
@@ -1000,7 +1000,7 @@ namespace TaldaTor.FTM.Import.FTW
                 m_db.DBLineGetPointer(line, (ushort)(3 + temp)),
                 m_db.DBWCharToChain(m_db.DBLineGetPointer(line, (ushort)(4 + temp))),
                 (uint)(bExtendedForm ? m_db.DBWCharToChain(m_db.DBLineGetPointer(line, (ushort)(5 + temp))) : 0),
-                bLiving ? m_db.DBLineGetPointer(line, (ushort)(6 + temp)) : string.Empty
+                bHasPid ? m_db.DBLineGetPointer(line, (ushort)(6 + temp)) : string.Empty
                 );
             return cit;
         }

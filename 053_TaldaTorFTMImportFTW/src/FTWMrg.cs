@@ -435,8 +435,8 @@ namespace TaldaTor.FTM.Import.FTW
         {
             // Slot 5 is read only on versions from 9.0 on and slot 6 only on the 16 and 2006
             // formats; older files get 0 and an empty string.
-            bool bSecondCharset = !m_db.IsFTWVersionPre90();
-            bool bHasQuick = m_db.IsFTWVersion16() || m_db.IsFTWVersion2006();
+            bool bHasAttchChain = !m_db.IsFTWVersionPre90();
+            bool bHasPid = m_db.IsFTWVersion16() || m_db.IsFTWVersion2006();
 
             uint line = this.DBMrgGetCitChainNth(fc, fn);
 
@@ -451,8 +451,8 @@ namespace TaldaTor.FTM.Import.FTW
                 m_db.DBLineGetPointer(line, (ushort)(2 + us)),
                 m_db.DBLineGetPointer(line, (ushort)(3 + us)),
                 m_db.DBWCharToChain(m_db.DBLineGetPointer(line, (ushort)(4 + us))),
-                bSecondCharset ? m_db.DBWCharToChain(m_db.DBLineGetPointer(line, (ushort)(5 + us))) : 0,
-                bHasQuick ? m_db.DBLineGetPointer(line, (ushort)(6 + us)) : string.Empty);
+                bHasAttchChain ? m_db.DBWCharToChain(m_db.DBLineGetPointer(line, (ushort)(5 + us))) : 0,
+                bHasPid ? m_db.DBLineGetPointer(line, (ushort)(6 + us)) : string.Empty);
 
             return citation;
         }
