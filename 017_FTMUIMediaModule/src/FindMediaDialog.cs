@@ -910,7 +910,7 @@ namespace FTM.UI.MediaModule
                         {
                             if (_media != null)
                             {
-                                SelectСhosenItem(_media.FirstOrDefault());
+                                SelectChosenItem(_media.FirstOrDefault());
                                 // LastMediaLinked is cleared once the new item's row has been
                                 // selected, so later openings do not preselect it.
                                 _dialogPresenter.WorkItem.State["LastMediaLinked"] = null;
@@ -923,7 +923,7 @@ namespace FTM.UI.MediaModule
             }
         }
 
-        private void SelectСhosenItem(IMedia media)
+        private void SelectChosenItem(IMedia media)
         {
             string filterItem = GetFilterByItem(media);
             if (string.IsNullOrEmpty(filterItem))

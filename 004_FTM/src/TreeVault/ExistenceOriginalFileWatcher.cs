@@ -107,7 +107,7 @@ namespace FTM.TreeVault
 
 			_cloudSyncSrv.CloudStateReporter.UserChanged += StateReporter_UserChanged;
 
-			_cloudSyncSrv.CloudStateReporter.ConnectedToServer += StateReporter_OnСonnectedToServer;
+			_cloudSyncSrv.CloudStateReporter.ConnectedToServer += StateReporter_OnConnectedToServer;
 
 			_cloudSyncSrv.CloudStateReporter.DisconnectedFromServer += StateReporter_OnDisconnectedFromServer;
 		}
@@ -1105,7 +1105,7 @@ namespace FTM.TreeVault
 					{
 						_cloudSyncSrv.CloudStateReporter.UserChanged -= StateReporter_UserChanged;
 
-						_cloudSyncSrv.CloudStateReporter.ConnectedToServer -= StateReporter_OnСonnectedToServer;
+						_cloudSyncSrv.CloudStateReporter.ConnectedToServer -= StateReporter_OnConnectedToServer;
 
 						_cloudSyncSrv.CloudStateReporter.DisconnectedFromServer -= StateReporter_OnDisconnectedFromServer;
 					}
@@ -1288,7 +1288,7 @@ namespace FTM.TreeVault
 		}
 
 		#region Handlers
-		private void StateReporter_OnСonnectedToServer(object sender, EventArgs e)
+		private void StateReporter_OnConnectedToServer(object sender, EventArgs e)
 		{
 			if (!_isSuspended && !IsCheckInProgress)
 			{

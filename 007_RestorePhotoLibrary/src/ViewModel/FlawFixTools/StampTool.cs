@@ -66,7 +66,7 @@ namespace RestorePhotoLibrary.ViewModel.FlawFixTools
         /// <summary>
         /// Возвращает состояние, при котором пользователь может рисовать.
         /// </summary>
-        public Boolean IsSourсeDefined
+        public Boolean IsSourceDefined
         {
             get
             {
@@ -109,7 +109,7 @@ namespace RestorePhotoLibrary.ViewModel.FlawFixTools
                     IsInDefineState = false;
                 }
 
-                RaisePropertyChanged("IsSourсeDefined");
+                RaisePropertyChanged("IsSourceDefined");
             }
             else
             {
@@ -176,7 +176,7 @@ namespace RestorePhotoLibrary.ViewModel.FlawFixTools
         {
             // Once a source exists, or while painting, define state simply follows whether Alt
             // alone is held.
-            if (!IsInDefineState || IsSourсeDefined)
+            if (!IsInDefineState || IsSourceDefined)
             {
                 IsInDefineState = Keyboard.Modifiers == ModifierKeys.Alt;
             }
@@ -187,7 +187,7 @@ namespace RestorePhotoLibrary.ViewModel.FlawFixTools
         /// </summary>        
         protected override void OnActivated()
         {
-            if (!IsSourсeDefined)
+            if (!IsSourceDefined)
             {
                 IsInDefineState = true;
             }
@@ -195,7 +195,7 @@ namespace RestorePhotoLibrary.ViewModel.FlawFixTools
             // Hardness is fixed at 0.99 whenever the stamp is activated.
             BrushHardness = 0.99f;
 
-            RaisePropertyChanged("IsSourсeDefined");
+            RaisePropertyChanged("IsSourceDefined");
             base.OnActivated();
         }
         /// <summary>

@@ -47,7 +47,7 @@ namespace FTM.UI.TreeSharingModule.Views.Shared
         public Rect CropRect { get; private set; } = Rect.Empty;
         public event EventHandler<CropImageSourceArgs> LoadedImageSource;
 
-        public event EventHandler<CropRectangleArgs> FacesDetectionComplеte;
+        public event EventHandler<CropRectangleArgs> FacesDetectionComplete;
 
         public event EventHandler<FileSourceArgs> ImageSourceExistChanged;
 
@@ -112,7 +112,7 @@ namespace FTM.UI.TreeSharingModule.Views.Shared
 
         private void OnCropRectangleLoaded(object sender, CropRectangleArgs e)
         {
-            FacesDetectionComplеte?.Invoke(this, e);
+            FacesDetectionComplete?.Invoke(this, e);
         }
 
         public void SaveCropMedia(Rect cropRect, Rect imageRect)

@@ -40,7 +40,7 @@ namespace FTM.Shared.AlbumWalk.Interfaces
         string SyncableMediaPrefixAdditionalMedia { get; }
         string SyncableMediaPrefixFtmUnique { get; }
 
-        int СoverPhotoIndex { get; }
+        int CoverPhotoIndex { get; }
         int CoverTemplateID { get; }
 
         /// AlbumWalk server-side identifier

@@ -78,7 +78,7 @@ namespace FTM.Shared.AlbumWalk.SerializationModels
         /// Stays 0 when the key is absent or the text fails to parse.
         /// </summary>
         [JsonIgnore, JsonProperty(PropertyName = "coverPhotoIndex")]
-        public int СoverPhotoIndex { get; set; }
+        public int CoverPhotoIndex { get; set; }
 
         [JsonIgnore, JsonProperty(PropertyName = "coverTemplateID")]
         public int CoverTemplateID { get; set; }

@@ -26,7 +26,7 @@ namespace WebServiceProxies.API3.ServiceProvider
         public static IEnumerable<Citation> GetCitationsInfo(IList<Gid> evidenceIdList,
             int packCitationsCount, int MaxTaskCount)
         {
-            List<Citation> сitationsCollection = new List<Citation>();
+            List<Citation> citationsCollection = new List<Citation>();
             List<Gid> lstCitations = new List<Gid>();
             Queue<List<Gid>> queueOfCitations = new Queue<List<Gid>>();
             object queueOfCitationsLock = new object();
@@ -181,7 +181,7 @@ namespace WebServiceProxies.API3.ServiceProvider
                         // this lock.
                         lock (downloadTreeLock)
                         {
-                            сitationsCollection.AddRange(resGetCitationsResponse.Container.Citations);
+                            citationsCollection.AddRange(resGetCitationsResponse.Container.Citations);
                         }
                     }
 
@@ -218,7 +218,7 @@ namespace WebServiceProxies.API3.ServiceProvider
 
             // Returned only after every task ends; empty when no id was given or every batch
             // failed.
-            return сitationsCollection;
+            return citationsCollection;
         }
 
         /// <summary>

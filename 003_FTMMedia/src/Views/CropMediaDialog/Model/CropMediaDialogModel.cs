@@ -73,7 +73,7 @@ namespace FTM.Media.Views.CropMediaDialog.Model
         /// <summary>
         /// Occurs once after detecting faces
         /// </summary>
-        public event EventHandler<CropRectangleArgs> FacesDetectionComplеte;
+        public event EventHandler<CropRectangleArgs> FacesDetectionComplete;
 
         /// <summary>
         /// Occured when external attachment of file is deleted or restored
@@ -386,7 +386,7 @@ namespace FTM.Media.Views.CropMediaDialog.Model
                 _imageManager.CropRectangleLoaded += (s, e) =>
                 {
                     // occur event to create FacesRectangle with existing CropRectangles
-                    FacesDetectionComplеte?.Invoke(this, e);
+                    FacesDetectionComplete?.Invoke(this, e);
                 };
 
                 // Throws FileNotFoundException synchronously when the file is missing, and that

@@ -13,7 +13,7 @@ namespace FTM.Media.Views.CropMediaDialog.Model
     public interface ICropMediaDialogModel
     {
         event EventHandler<CropImageSourceArgs> LoadedImageSource;
-        event EventHandler<CropRectangleArgs> FacesDetectionComplеte;
+        event EventHandler<CropRectangleArgs> FacesDetectionComplete;
         event EventHandler<FileSourceArgs> ImageSourceExistChanged;
         BitmapSource ImageSource { get; }
         Rect CropRect { get; }

@@ -215,7 +215,7 @@ namespace FTM.Media.Views.CropMediaDialog.ViewModel
             // lost.
             Model.LoadedImageSource += OnLoadedImageSource;
             Model.ImageSourceExistChanged += OnImageSourceExistChanged;
-            Model.FacesDetectionComplеte += OnFacesDetectionComplеte;
+            Model.FacesDetectionComplete += OnFacesDetectionComplete;
 
             InitCommands();
 
@@ -234,7 +234,7 @@ namespace FTM.Media.Views.CropMediaDialog.ViewModel
             UpdatePictureCommand.RaiseCanExecuteChanged();
         }
 
-        private void OnFacesDetectionComplеte(object sender, EventsArgs.CropRectangleArgs e)
+        private void OnFacesDetectionComplete(object sender, EventsArgs.CropRectangleArgs e)
         {
             DetectedFaces = e.DetectedFaces;
             RaisePropertyChanged("DetectedFaces");

@@ -8,7 +8,7 @@ using TaldaTor.Shared.Interfaces;
 namespace FTM.Workspace.Publish.Reports.Calendar {
 	public class CalendarContext : BasePersonsReportContext {
         private int _fontSizeIndex;
-        private CalendarOptions _сalendarOptions;
+        private CalendarOptions _calendarOptions;
 
         /// <summary>
         /// A font size change only needs a new layout, not reloaded items.
@@ -24,19 +24,19 @@ namespace FTM.Workspace.Publish.Reports.Calendar {
 		}
 
 		public CalendarOptions CalendarOptions {
-			get { return _сalendarOptions; }
+			get { return _calendarOptions; }
 
 			set {
-                if (_сalendarOptions == null && value == null) return;
+                if (_calendarOptions == null && value == null) return;
 
                 // Going from null to a value counts as Different. Equal changes nothing, Different
                 // reloads items, and any other result only redoes the layout.
-                var cmp = _сalendarOptions?.Compare(value) ?? CalendarOptions.CompareResult.NotEqual;
+                var cmp = _calendarOptions?.Compare(value) ?? CalendarOptions.CompareResult.NotEqual;
                 if (cmp == CalendarOptions.CompareResult.Equal) return;
 
                 // Stores a clone, so later edits to the caller's object only take effect by
                 // assigning it again.
-                _сalendarOptions = (CalendarOptions)value?.Clone();
+                _calendarOptions = (CalendarOptions)value?.Clone();
                 if (cmp == CalendarOptions.CompareResult.NotEqual) InvalidateItems();
                 else InvalidateLayout();
 			}
