@@ -435,8 +435,8 @@ namespace TaldaTor.FTM.Import.FTW
         {
             // Slot 5 is read only on versions from 9.0 on and slot 6 only on the 16 and 2006
             // formats; older files get 0 and an empty string.
-            bool bSecondCharset = !m_db.IsFTWVersionPre90();
-            bool bHasQuick = m_db.IsFTWVersion16() || m_db.IsFTWVersion2006();
+            bool bHasAttchChain = !m_db.IsFTWVersionPre90();
+            bool bHasPid = m_db.IsFTWVersion16() || m_db.IsFTWVersion2006();
 
             uint line = this.DBMrgGetCitChainNth(fc, fn);
 
@@ -451,8 +451,8 @@ namespace TaldaTor.FTM.Import.FTW
                 m_db.DBLineGetPointer(line, (ushort)(2 + us)),
                 m_db.DBLineGetPointer(line, (ushort)(3 + us)),
                 m_db.DBWCharToChain(m_db.DBLineGetPointer(line, (ushort)(4 + us))),
-                bSecondCharset ? m_db.DBWCharToChain(m_db.DBLineGetPointer(line, (ushort)(5 + us))) : 0,
-                bHasQuick ? m_db.DBLineGetPointer(line, (ushort)(6 + us)) : string.Empty);
+                bHasAttchChain ? m_db.DBWCharToChain(m_db.DBLineGetPointer(line, (ushort)(5 + us))) : 0,
+                bHasPid ? m_db.DBLineGetPointer(line, (ushort)(6 + us)) : string.Empty);
 
             return citation;
         }
@@ -554,24 +554,24 @@ namespace TaldaTor.FTM.Import.FTW
 
             for (int i = 0; i < fcUnsortedList.Count; i++)
             {
-                FIELDCODECOUNT sorted = (FIELDCODECOUNT)fcUnsortedList[i];
-                ushort theFact = CFACT.m_MapFCtoFact(sorted.fc);
+                FIELDCODECOUNT fcc = (FIELDCODECOUNT)fcUnsortedList[i];
+                ushort theFact = CFACT.m_MapFCtoFact(fcc.fc);
 
                 // ulCount is the number of entries InsertRecord gathered for this field code, and
                 // each is fetched by its index.
-                for (ushort j = 0; j < sorted.ulCount; j++)
+                for (ushort j = 0; j < fcc.ulCount; j++)
                 {
-                    DATE date = this.CFACT_MrgGetDateNth(sorted.fc, j);
-                    string text = m_db.DBLineToStr(this.CFACT_MrgGetLineNth(sorted.fc, j), sorted.fc);
+                    DATE date = this.CFACT_MrgGetDateNth(fcc.fc, j);
+                    string text = m_db.DBLineToStr(this.CFACT_MrgGetLineNth(fcc.fc, j), fcc.fc);
 
                     List<Citation> citationsList = new List<Citation>();
 
-                    ushort numberCitations = this.DBMrgGetNumberCitations(sorted.fc, j);
+                    ushort numberCitations = this.DBMrgGetNumberCitations(fcc.fc, j);
                     for (ushort k = 0; k < numberCitations; k++)
                     {
-                        citationsList.Add(this.DBMrgGetCitationNth(sorted.fc, j, k));
+                        citationsList.Add(this.DBMrgGetCitationNth(fcc.fc, j, k));
                     }
-                    mrgFactArray.Add(new Fact(sorted.fc, date, text, citationsList));
+                    mrgFactArray.Add(new Fact(fcc.fc, date, text, citationsList));
                     
                 }
 
