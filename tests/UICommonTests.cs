@@ -105,5 +105,15 @@ namespace FTM.Tests
                 Assert.Equal("Salem, Essex, Massachusetts", dialog.NewPlaceName.ToString());
             }
         }
+
+        // A page in the browser view hands its scripting object's Browse a file name, not a web
+        // address: the view opens only http and https addresses, so that name is passed over
+        // (no program is asked to open a file that isn't there).
+        [Fact]
+        public void BrowserViewOpensOnlyWebAddressesThePageHandsIt()
+        {
+            using (var view = new BrowserView())
+                ((IBrowserView)view).Browse("notes-" + Guid.NewGuid().ToString("N") + ".txt");
+        }
     }
 }

@@ -72,6 +72,12 @@ namespace FTM.UI.Common
 
         void IBrowserView.Browse(string url)
         {
+            Uri uri;
+            // Only absolute http or https URLs reach Process.Start; file paths and other schemes
+            // passed in from page script are ignored.
+            if (!Uri.TryCreate(url, UriKind.Absolute, out uri)
+                || (uri.Scheme != Uri.UriSchemeHttp && uri.Scheme != Uri.UriSchemeHttps))
+                return;
             Process.Start(url);
         }
 
