@@ -66,6 +66,24 @@ namespace FTM.Tests
             Assert.Equal("{person} was apprenticed {onDate} {inPlace}", type.SentenceFormat);
         }
 
+        // Manage facts > Add confirmed with Enter while the label field still has the focus (so it
+        // is never left): the label's trailing spaces are dropped from the type saved.
+        [Fact]
+        public void CustomFactDialogTrimsTheLabelWhenOkIsPressedInTheLabelField()
+        {
+            using (var dialog = new CustomFactDialog(Open(true), null))
+            {
+                dialog.Show();
+                var label = Find<TextBox>(dialog, "txtLabel");
+                label.Focus();
+                label.Text = "Apprenticeship  ";
+                Find<Control>(dialog, "textBoxInput").Text = "{person} was apprenticed";
+                ((Button)dialog.AcceptButton).PerformClick();
+            }
+
+            Assert.Contains("Apprenticeship", Open(false).FactTypes.GetAll().Select(t => t.Label));
+        }
+
         // A label another person or shared fact type already has (in any case) is refused with a
         // message, and the dialog stays open without creating a type.
         [Fact]

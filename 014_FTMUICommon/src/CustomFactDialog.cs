@@ -327,10 +327,11 @@ namespace FTM.UI.Common
             //[FTM - 13221] -  Trim the label value while saving
             //We are trimming the whitespaces while saving so that we can use it as Type Name in XML
             //Eg: Aruba - Whitespaces in the Fact name will result in Type not found and fact will be dropped.
+            // Trimmed here as well as on leaving the label field, since Enter confirms without
+            // leaving it.
+            txtLabel.Text = txtLabel.Text.Trim();
             if (RegistryManager.IsStarterEdition && string.IsNullOrEmpty(textBoxInput.Text))
             {
-                txtLabel.Text = txtLabel.Text.Trim();
-
                 if (!textBoxInput.Enabled)
                     ResetSentence();
             }
