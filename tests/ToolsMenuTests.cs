@@ -207,6 +207,27 @@ namespace FTM.Tests
             Assert.Equal("Salesman", dm.Facts.Get(other).Text);
         }
 
+        // Find and Replace's result for a citation: once the match in the citation text has been
+        // shown highlighted, the search goes on to the citation detail and finds the word at its
+        // start there.
+        [Fact]
+        public void FindInACitationGoesOnToTheDetailAfterShowingAMatch()
+        {
+            var dm = NewTree();
+            var citation = dm.Citations.Create(new CitationData { MasterSourceID = dm.MasterSources.Create(new MasterSourceData { Title = "Register" }).ID,
+                CitationText = "Baptisms of the parish of Salem", Location = "Salem, p. 4" });
+            var type = typeof(FindAndReplaceDialog).Assembly.GetType("FTM.UI.Common.FoundCitationResult");
+            object result = Activator.CreateInstance(type, citation, new System.Text.RegularExpressions.Regex("salem", System.Text.RegularExpressions.RegexOptions.IgnoreCase));
+            Func<string, object[], object> call = (name, args) => type.GetMethod(name).Invoke(result, args);
+
+            call("DoFind", new object[] { false });
+            Assert.Contains("Salem", (string)call("WhatFound", new object[0]));
+            call("DoFind", new object[] { true });
+
+            Assert.False((bool)type.GetProperty("DoneMatching").GetValue(result));
+            Assert.Contains(GlobalStrings.CitationDetail, (string)call("WhereFound", new object[0]));
+        }
+
         // ConvertNames' dialog over the tree: mixed case, then surnames in capitals, each run
         // through the progress dialog's worker thread.
         [Fact]

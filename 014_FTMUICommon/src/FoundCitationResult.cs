@@ -139,7 +139,10 @@ namespace FTM.UI.Common
 			{
 				string highlightFmt = "<span class='highlight'>{0}</span>";
 				var thismatch = _matches[_matchIndex];
+				// The highlight is no replace, so the search position stays as it was.
+				int replacePosition = _replacePosition;
 				string fieldLookWithReplace = ReplaceText(thismatch, _fieldText, string.Format(highlightFmt, HttpUtility.HtmlEncode(thismatch.Value)));
+				_replacePosition = replacePosition;
 
 				// Calculate how far in we have to go, and put the found text on de middle
 				int qtyCharToOmit = _matches[_matchIndex].Index + highlightFmt.Length - 3;

@@ -101,7 +101,10 @@ namespace FTM.UI.Common
 
 			const string StartEndTag = "<span class='highlight'>{0}</span>";
 			Match match = _matches[_matchIndex];
+			// The highlight is no replace, so the search position stays as it was.
+			int replacePosition = _replacePosition;
 			whatFound = ReplaceText(match, _result.Text, String.Format(StartEndTag, HttpUtility.HtmlEncode(match.Value)));
+			_replacePosition = replacePosition;
 			var centerWordIndex = _matches[_matchIndex].Index + StartEndTag.Length - 3;
 			whatFound = ShortenString(whatFound, centerWordIndex);
 

@@ -17,7 +17,7 @@ namespace FTM.UI.Common
 		protected MatchCollection _matches;
 		protected bool _doneMatching;
 		/// <summary>
-		/// Offset just after the last replaced or highlighted text. Subclasses use it once to skip
+		/// Offset just after the last replaced text. Subclasses use it once to skip
 		/// past matches after a rescan.
 		/// </summary>
 		protected int _replacePosition;
@@ -70,8 +70,8 @@ namespace FTM.UI.Common
 			if (match.Index != 0)
 				newText.Append(originalText.Substring(0, match.Index));
 			newText.Append(replaceText);
-			// Records where the inserted text ends. WhatFound also calls this method, so it sets
-			// the position as well.
+			// Records where the inserted text ends. WhatFound also calls this method to highlight a
+			// match, and puts the position back afterwards.
 			_replacePosition = newText.Length;
 			// Takes the rest of the original text after the match. Match positions must refer to
 			// originalText, or Substring throws.
