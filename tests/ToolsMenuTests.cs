@@ -167,6 +167,32 @@ namespace FTM.Tests
             }
         }
 
+        // Preferences' General tab shows the stored Chromium choice, and the box unticked and
+        // saved with OK is what the settings then hold.
+        [Fact]
+        public void PreferencesShowAndSaveTheChromiumChoice()
+        {
+            bool before = FTM.Shared.Settings.Default.UseChromium;
+            try
+            {
+                bool shown = false;
+                FTM.Shared.Settings.Default.UseChromium = true;
+                ShowPreferences(form =>
+                {
+                    var box = (CheckBox)form.Controls.Find("checkBoxUseChromium", true).Single();
+                    shown = box.Checked;
+                    box.Checked = false;
+                });
+                Assert.True(shown);
+                Assert.False(FTM.Shared.Settings.Default.UseChromium);
+            }
+            finally
+            {
+                FTM.Shared.Settings.Default.UseChromium = before;
+                FTM.Shared.Settings.Default.Save();
+            }
+        }
+
         // FindReplace's dialog over the tree: a word found in two people's facts is replaced
         // in both, and a fact without it is left alone.
         [Fact]

@@ -279,6 +279,7 @@ namespace FTM.UI.Common
             checkBoxUseCaptions.Checked = Settings.Default.UseMediaCaptionInsteadOfFilename;
             checkBoxCropImages.Checked = Settings.Default.CropImages;
             checkBoxSyncWeatherBadge.Checked = Settings.Default.ShowSyncWeatherBadge;
+            checkBoxUseChromium.Checked = Settings.Default.UseChromium;
             // Keeps the designer tooltip text so that it can be restored. The tooltip is shown
             // only while index 0 (compare & merge) is selected.
             _tooltipText = toolTip1.GetToolTip(cbMergeDefault);
@@ -307,6 +308,7 @@ namespace FTM.UI.Common
                 Settings.Default.UseMediaCaptionInsteadOfFilename = checkBoxUseCaptions.Checked;
                 Settings.Default.CropImages = checkBoxCropImages.Checked;
                 Settings.Default.ShowSyncWeatherBadge = checkBoxSyncWeatherBadge.Checked;
+                Settings.Default.UseChromium = checkBoxUseChromium.Checked;
                 // Index 2 means both the Classic scheme and UseSystemColors. Load shows index 2
                 // whenever UseSystemColors is true, whatever ColorScheme holds.
                 if (comboBoxColorScheme.SelectedIndex != 2)
