@@ -33,9 +33,9 @@ namespace FTM.Sync.Manager.Tasks
 		/// Online fact ids and relations per person gid, filled by GetPersonsOnlineInfo. The shown
 		/// code only adds entries, so they stay for the life of this instance.
 		/// </summary>
-		private readonly Dictionary<SyncModel.Gid,
+		private readonly ConcurrentDictionary<SyncModel.Gid,
 			Tuple<HashSet<string>, Dictionary<SyncModel.Gid, SyncModel.FamilyRelation.TEnum>>> cacheForPersonInfo =
-			new Dictionary<SyncModel.Gid, Tuple<HashSet<string>, Dictionary<SyncModel.Gid, SyncModel.FamilyRelation.TEnum>>>();
+			new ConcurrentDictionary<SyncModel.Gid, Tuple<HashSet<string>, Dictionary<SyncModel.Gid, SyncModel.FamilyRelation.TEnum>>>();
 
 		public ProjectUploaderPerson(Project project, SyncManager syncManager, AP3TreesDataWriter writer, Action onWaitingFenbera429Response, Func<bool> wasOnlineTreeChangedSinceThrottleStart)
 		{
@@ -2609,7 +2609,7 @@ namespace FTM.Sync.Manager.Tasks
 						}
 
 						resultChecking = new Tuple<System.Collections.Generic.HashSet<string>, Dictionary<SyncModel.Gid, SyncModel.FamilyRelation.TEnum>>(attributesHashSet, relSet);
-						cacheForPersonInfo.Add(item.Gid, resultChecking);
+						cacheForPersonInfo.TryAdd(item.Gid, resultChecking);
 					}
 
 					if (cacheForPersonInfo.TryGetValue(item.Gid, out resultChecking)
