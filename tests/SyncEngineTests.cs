@@ -164,6 +164,75 @@ namespace FTM.Tests
                 WebServiceProxies.SyncService.API3ThrottleManager.SetWorkItem(null);
             }
         }
+
+        // An upload after a repository was changed and then made private (all its citations cite
+        // private facts): it is deleted online, sent once, and the repositories' progress counts it once.
+        [Fact]
+        public void ChangedRepositoryMadePrivateIsDeletedOnlineAndCountedOnce()
+        {
+            string connection = MakeTreeFile(out _);
+            var ftmId = Guid.NewGuid();
+            var project = new Project { Id = ftmId.ToString(), Name = "Lee" };
+            project.Repositories.Add(new Repository { Id = "1", AmtId = "5", Name = "State Archives", IsPrivate = true, Operation = OperationType.Modify });
+
+            // A member is signed in, and the online tree's service answers each request with an
+            // empty answer (no errors); the paths and bodies it got are kept.
+            var keptLocations = TaldaTor.Shared.LocationConfiguration.LocationProvider.Current;
+            string keptUrl = global::Sync.BRATAVO.ATM3Settings.Fenbera_API_URL;
+            WebServiceProxies.SyncService.API3ThrottleManager.SetWorkItem(new Microsoft.Practices.CompositeUI.WorkItem());
+            TaldaTor.Shared.LocationConfiguration.LocationProvider.Current = new FTM.Shared.LocationConfiguration.LocationProviders.JsonLocationProvider(
+                () => new[] { new MemoryStream(System.Text.Encoding.UTF8.GetBytes("{\"version\":\"1\"}")) });
+            var token = new API3Token { access_token = "token", token_type = "Bearer", expires_in = "3600", refresh_expires_in = "90000" };
+            WebServiceProxies.FTMSecurity.SetCredentials(new WebServiceProxies.FTMSecurityContext(
+                new System.IdentityModel.Tokens.UserNameSecurityToken("member", "secret"), token));
+            string url = UploadTests.FreeLocalUrl();
+            global::Sync.BRATAVO.ATM3Settings.Fenbera_API_URL = url;
+            var requests = new System.Collections.Generic.List<string>();
+            var server = new HttpListener();
+            server.Prefixes.Add(url + "/");
+            server.Start();
+            System.Threading.Tasks.Task.Run(() =>
+            {
+                while (server.IsListening)
+                {
+                    HttpListenerContext context;
+                    try { context = server.GetContext(); } catch (Exception) { return; }
+                    string body = new StreamReader(context.Request.InputStream).ReadToEnd();
+                    lock (requests) requests.Add(context.Request.Url.AbsolutePath + " " + body);
+                    var bytes = System.Text.Encoding.UTF8.GetBytes("{}");
+                    context.Response.ContentType = "application/json";
+                    context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                    context.Response.Close();
+                }
+            });
+            try
+            {
+                using (var engine = new SyncEngine(true))
+                {
+                    engine.OpenDatabase(connection, ftmId, true);
+                    engine.SetSyncState(new FtmSyncState { FtmId = ftmId, TreeId = 42, TreeName = "Lee" }, false);
+                    var totals = new System.Collections.Generic.List<int>();
+                    engine.CurrentProgressIsBlock += (s, e) => totals.Add(e.Data.Item2);
+
+                    new FTM.Sync.Manager.Tasks.ProjectUploaderRepositories(project, engine,
+                        new FTM.Sync.Shared.API3.AP3TreesDataWriter(FTM.Sync.Shared.SchemaType.IncrementalApi3), () => { }, () => false)
+                        .Upload(new System.Collections.Generic.Dictionary<string, string>(), 50, null);
+
+                    var request = Assert.Single(requests);
+                    Assert.StartsWith("/btas/person/updatecontainer ", request);
+                    Assert.Contains("Delete", request);
+                    Assert.Equal(new[] { 1 }, totals);
+                }
+            }
+            finally
+            {
+                server.Close();
+                global::Sync.BRATAVO.ATM3Settings.Fenbera_API_URL = keptUrl;
+                WebServiceProxies.FTMSecurity.SetCredentials(WebServiceProxies.FTMSecurity.DefaultCredentials);
+                TaldaTor.Shared.LocationConfiguration.LocationProvider.Current = keptLocations;
+                WebServiceProxies.SyncService.API3ThrottleManager.SetWorkItem(null);
+            }
+        }
 #pragma warning restore CS0618
     }
 }

@@ -46,7 +46,7 @@ namespace FTM.Sync.Manager.Tasks
             // record that was never uploaded has nothing to delete.
             List<Data.Repository> delRepoList = _project.Repositories.Where(x => (x.Operation == OperationType.Delete || x.IsPrivate) && !string.IsNullOrWhiteSpace(x.AmtId)).ToList();
             List<Data.Repository> addRepoList = _project.Repositories.Where(x => x.Operation == OperationType.Add).ToList();
-            List<Data.Repository> uptRepoList = _project.Repositories.Where(x => x.Operation ==  OperationType.Modify).ToList();
+            List<Data.Repository> uptRepoList = _project.Repositories.Where(x => x.Operation ==  OperationType.Modify && !x.IsPrivate).ToList();
 
             int totalSyncRepos = delRepoList.Count + addRepoList.Count + uptRepoList.Count;
             int syncedRepos = 0;
