@@ -555,7 +555,7 @@ namespace FTM.Export
                         Relationship reverseRel = null;
 
                         // The synthetic reverse is built from whichever side's change is missing
-                        // on the spouse. It is always marked Deleted by GetPairSpouseRelation.
+                        // on the spouse, and keeps that change's operation.
                         if (redundantRelationship[0].Operation == OperationType.Modify)
                         {
                             reverseRel = GetPairSpouseRelation(deleted);
@@ -589,13 +589,13 @@ namespace FTM.Export
         /// <returns></returns>
         private Relationship GetPairSpouseRelation(Relationship pairRelation)
         {
-            // The inverse keeps the Id, AmtId and ClientId, swaps Source and Target, and flips
+            // The inverse keeps the operation, Id, AmtId and ClientId, swaps Source and Target, and flips
             // husband and wife. Any role that is not HusbandInMarriage becomes HusbandInMarriage.
             var pair = new Relationship
             {
                 Source = pairRelation.Target,
                 Target = pairRelation.Source,
-                Operation = OperationType.Delete,
+                Operation = pairRelation.Operation,
                 Nature = pairRelation.Nature,
                 Id = pairRelation.Id,
                 AmtId = pairRelation.AmtId,
