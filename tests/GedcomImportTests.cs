@@ -93,6 +93,22 @@ namespace FTM.Tests
             Assert.Equal(new[] { "John", "Smith", "Jr" }, new[] { name.GivenName, name.FamilyName, name.NameSuffix });
         }
 
+        // Without a log file the import still counts the lines it could not read: a family
+        // record without its id is an error.
+        [Fact]
+        public void AnImportWithoutALogFileCountsItsErrors()
+        {
+            string ged = Path.Combine(_dir, "in.ged");
+            File.WriteAllBytes(ged, Encoding.UTF8.GetBytes(Header + "0 @I1@ INDI\n1 NAME Ann /Lee/\n0 FAM\n1 WIFE @I1@\n0 TRLR\n"));
+            var dm = Open(true);
+            var provider = new GedcomImportProvider(ged);
+            Assert.True(provider.InitImport(ImportMode.New, _db, dm, false));
+            Assert.True(provider.DoImport(), provider.CriticalError);
+
+            Assert.Null(provider.LogFilename);
+            Assert.Equal(1, provider.NumErrors);
+        }
+
         [Fact]
         public void ADateTheParserCannotReadIsKeptAsItsText()
         {

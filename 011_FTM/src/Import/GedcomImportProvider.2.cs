@@ -200,15 +200,15 @@ namespace FTM.Import
 				{
 					WriteLog(string.Format(ImportStrings.ImportSummaryCreatedOn, ((DateTime)_headerRecord.created).ToString("D")));
 				}
+			}
 
-				if (_headerErrors != null)
+			if (_headerErrors != null)
+			{
+				foreach (string error in _headerErrors)
 				{
-					foreach (string error in _headerErrors)
-					{
-						WriteLogError(error);
-					}
-					_headerErrors = null;
+					WriteLogError(error);
 				}
+				_headerErrors = null;
 			}
 
 			_gedcomFactTypes = new GedcomFactTypes(this.FtmDatabase, this);

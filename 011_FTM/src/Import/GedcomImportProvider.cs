@@ -291,8 +291,9 @@ namespace FTM.Import
         /// </summary>
         protected override bool Import()
         {
-            // The title is written before the buffered header errors are flushed. Clearing
-            // _headerErrors makes later LogError calls write directly.
+            // The title is written before the buffered header errors are flushed. They are
+            // counted with or without a log; clearing _headerErrors makes later LogError calls
+            // write directly.
             if (IsLogOpen)  // Log title header
             {
                WriteLog(ImportStrings.GedcomImportTitle);
@@ -304,14 +305,14 @@ namespace FTM.Import
                    DateTime date = _headerRecord.created.Value;
                    WriteLog(string.Format(ImportStrings.ImportSummaryCreatedOn, date.ToString("D")));
                }
-               if (_headerErrors != null)
-               {
-                   foreach (string str in _headerErrors)
-                   {
-                       WriteLogError(str);
-                   }
-                   _headerErrors = null;
-               }
+            }
+            if (_headerErrors != null)
+            {
+                foreach (string str in _headerErrors)
+                {
+                    WriteLogError(str);
+                }
+                _headerErrors = null;
             }
 
             // Everything written in this scope is kept out of undo history.
