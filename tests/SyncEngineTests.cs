@@ -165,15 +165,16 @@ namespace FTM.Tests
             }
         }
 
-        // An upload after a repository was changed and then made private (all its citations cite
-        // private facts): it is deleted online, sent once, and the repositories' progress counts it once.
+        // An upload after a repository and a source were changed and then made private (all their
+        // citations cite private facts): each is deleted online, sent once, and its progress counts it once.
         [Fact]
-        public void ChangedRepositoryMadePrivateIsDeletedOnlineAndCountedOnce()
+        public void ChangedRepositoryAndSourceMadePrivateAreDeletedOnlineAndCountedOnce()
         {
             string connection = MakeTreeFile(out _);
             var ftmId = Guid.NewGuid();
             var project = new Project { Id = ftmId.ToString(), Name = "Lee" };
             project.Repositories.Add(new Repository { Id = "1", AmtId = "5", Name = "State Archives", IsPrivate = true, Operation = OperationType.Modify });
+            project.Sources.Add(new Source { Id = "2", AmtId = "6", Title = "Parish book", IsPrivate = true, Operation = OperationType.Modify });
 
             // A member is signed in, and the online tree's service answers each request with an
             // empty answer (no errors); the paths and bodies it got are kept.
@@ -217,11 +218,14 @@ namespace FTM.Tests
                     new FTM.Sync.Manager.Tasks.ProjectUploaderRepositories(project, engine,
                         new FTM.Sync.Shared.API3.AP3TreesDataWriter(FTM.Sync.Shared.SchemaType.IncrementalApi3), () => { }, () => false)
                         .Upload(new System.Collections.Generic.Dictionary<string, string>(), 50, null);
+                    new FTM.Sync.Manager.Tasks.ProjectUploaderSources(project, engine,
+                        new FTM.Sync.Shared.API3.AP3TreesDataWriter(FTM.Sync.Shared.SchemaType.IncrementalApi3), () => { }, () => false)
+                        .Upload(new System.Collections.Generic.Dictionary<string, string>(), new System.Collections.Generic.Dictionary<string, string>(), 50, () => { });
 
-                    var request = Assert.Single(requests);
-                    Assert.StartsWith("/btas/person/updatecontainer ", request);
-                    Assert.Contains("Delete", request);
-                    Assert.Equal(new[] { 1 }, totals);
+                    Assert.Equal(2, requests.Count);
+                    Assert.All(requests, request => Assert.StartsWith("/btas/person/updatecontainer ", request));
+                    Assert.All(requests, request => Assert.Contains("Delete", request));
+                    Assert.Equal(new[] { 1, 1 }, totals);
                 }
             }
             finally

@@ -451,7 +451,7 @@ namespace FTM.Sync.Manager
             //Repositories
             var repsToDelete = projectData.Repositories.Where(x => (x.Operation == OperationType.Delete || x.IsPrivate) && !string.IsNullOrWhiteSpace(x.AmtId)).ToList();
             var repsToAdd = projectData.Repositories.Where(x => x.Operation == OperationType.Insert).ToList();
-            var repsToModify = projectData.Repositories.Where(x => x.Operation == OperationType.Update).ToList();
+            var repsToModify = projectData.Repositories.Where(x => x.Operation == OperationType.Update && !x.IsPrivate).ToList();
 
             int ir = 0;
             int effectiveRepCount = (repsToDelete.Count) + repsToAdd.Count + repsToModify.Count;
@@ -569,7 +569,7 @@ namespace FTM.Sync.Manager
 
             var sourcesToDelete = projectData.Sources.Where(x => (x.Operation == OperationType.Delete || x.IsPrivate) && !string.IsNullOrWhiteSpace(x.AmtId)).ToList();
             var sourcesToAdd = projectData.Sources.Where(x => x.Operation == OperationType.Insert).ToList();
-            var sourcesToModify = projectData.Sources.Where(x => x.Operation == OperationType.Update).ToList();
+            var sourcesToModify = projectData.Sources.Where(x => x.Operation == OperationType.Update && !x.IsPrivate).ToList();
 
             int isrc = 0;
             int effectiveSrcCount = sourcesToDelete.Count + sourcesToAdd.Count + sourcesToModify.Count;

@@ -44,7 +44,7 @@ namespace FTM.Sync.Manager.Tasks
             // nothing online to delete.
             var deleteSources = _project.Sources.Where(x => (x.Operation == OperationType.Delete || x.IsPrivate) && !string.IsNullOrWhiteSpace(x.AmtId)).ToList();
             var addSources = _project.Sources.Where(x => (x.Operation == OperationType.Add)).ToList();
-            var updateSources = _project.Sources.Where(x => (x.Operation == OperationType.Modify)).ToList();
+            var updateSources = _project.Sources.Where(x => (x.Operation == OperationType.Modify) && !x.IsPrivate).ToList();
             var syncedSources = 0;
             // The total covers only these three lists. The instrumental deletes below are not
             // counted and never move the progress bar.
