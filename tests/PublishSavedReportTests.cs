@@ -55,5 +55,43 @@ namespace FTM.Tests
                 Assert.Equal((int)ann.ID, report.RootPersonId);
             });
         }
+
+        // A family view report of Ann's grandfather Ned with his wife Ida, saved from its view's
+        // Save; Ned is then deleted. On the reopened tree, with Ann's father Tom selected, the
+        // saved report read back has Tom as its root and shows one of Tom's own families.
+        [Fact]
+        public void SavedFamilyViewWhoseRootIsGoneReopensWithASpouseOfTheSelectedPerson()
+        {
+            PersonID tomId = PersonID.None;
+            PublicationID saved = default;
+            ModalDialogs.OnUiThread(() =>
+            {
+                var dm = Open(true);
+                IPerson ann = PublishChartJobTests.Family(dm), tom = ann.GetParents().Single().Primary;
+                IPerson ned = tom.GetParents().Single().Primary;
+                tomId = tom.ID;
+                WorkItem root = PublishModule(dm, ned);
+                var presenter = ModuleWorkItem(root, "DetailsWorkItem").Items.AddNew<PublishDetailsEditFamilyViewReportViewPresenter>();
+                presenter.ReportOptions.RootPerson = ned;
+                presenter.LoadSpouseList();
+                ModalDialogs.Modal(() => presenter.SaveReport(null), dialog =>
+                    ((Button)dialog.Controls.Find("buttonOK", true).Single()).PerformClick());
+                saved = dm.Publications.GetAll().Last().ID;
+                dm.People.Delete(ned);
+            });
+
+            ModalDialogs.OnUiThread(() =>
+            {
+                var dm = Open(false);
+                IPerson tom = dm.People.Get(tomId);
+                WorkItem root = PublishModule(dm, tom);
+                var presenter = ModuleWorkItem(root, "DetailsWorkItem").Items.AddNew<PublishDetailsEditFamilyViewReportViewPresenter>();
+                presenter.LoadSavedReport(dm.Publications.Get(saved).Xml);
+                var options = presenter.ReportOptions;
+                Assert.Equal(tomId, options.RootPerson.ID);
+                Assert.Contains(options.Relationship, options.RelationshipList);
+                Assert.Equal(options.Relationship.ID, options.RelationshipID);
+            });
+        }
     }
 }

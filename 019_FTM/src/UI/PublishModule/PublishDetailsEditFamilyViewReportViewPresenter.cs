@@ -154,12 +154,10 @@ namespace FTM.UI.PublishModule {
 
                 }
 
-                LoadSpouseList();
-
                 // now retrieve the model
                 fv.ReportTitle = prototype.ReportTitle;
-                // Runs after LoadSpouseList, so the saved relationship overrides the default pick
-                // made there.
+                // The saved relationship is checked against the root's own relationships by
+                // LoadSpouseList at the end, which keeps it only if it is in that list.
                 fv.Relationship = _dbManager.Relationships.Get(prototype.RelationshipID);
                 fv.RelationshipID = prototype.RelationshipID;
                 fv.ExtraChildren = prototype.ExtraChildren;
@@ -171,6 +169,8 @@ namespace FTM.UI.PublishModule {
                 
             // call next up the chain...
             base.LoadSavedReport(xml);
+
+            LoadSpouseList();
         }   // end LoadSavedReport
 
 
