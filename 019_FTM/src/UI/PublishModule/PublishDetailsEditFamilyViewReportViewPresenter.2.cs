@@ -140,11 +140,10 @@ namespace FTM.UI.PublishModule
                     // couldn't find saved ID, so default to workstate
                     options.RootPerson = (IPerson)WorkItem.RootWorkItem.State["SelectedPerson"];
                 }
-                LoadSpouseList();
 
                 options.ReportTitle = reportOptions.ReportTitle;
-                // Runs after LoadSpouseList so the saved spouse overrides the default it picked;
-                // the list itself is not re-checked against this ID.
+                // The saved spouse is checked against the root's own list by LoadSpouseList at
+                // the end, which keeps it only if its ID is in that list.
                 options.Relationship = _dbManager.Relationships.Get(reportOptions.RelationshipID);
                 options.RelationshipID = reportOptions.RelationshipID;
                 options.ExtraChildren = reportOptions.ExtraChildren;
@@ -153,8 +152,10 @@ namespace FTM.UI.PublishModule
                 options.ShowBlendedFamilies = reportOptions.ShowBlendedFamilies;
             }
 
-            // Called last so the base restore sees the root person and spouse already set.
+            // Called before LoadSpouseList so the base restore sees the root person and spouse
+            // already set, and the spouse is then checked against the root restored there.
             base.LoadSavedReport(xml);
+            LoadSpouseList();
         }
 
         public void HandleExtraChildrenChanged(decimal extraChildren)
