@@ -18,7 +18,7 @@ namespace FTM.UI.PublishModule.Views
             : base(dbManager)
         {
             // The explicit cast throws InvalidCastException if the options stored for
-            // SourceDocSummary are not DocumentedFactsReportOptions.
+            // DocumentedFacts are not DocumentedFactsReportOptions.
             ReportOptions = (DocumentedFactsReportOptions)ReportUtils.RetrievePreferredOptionsForReportType(ChartReportType.DocumentedFacts, dbManager);
             // Options are loaded before the wrapper is attached, so ReportOptions is already set
             // when the wrapper is attached.
