@@ -300,6 +300,33 @@ namespace FTM.Tests
                 Assert.Equal("deed(1)", dialog.Controls.Find("textBoxFileName", true).Single().Text);
         }
 
+        // A WIA scan whose acquisition fails (the WIA stand-in finds no scanner) still ends: the
+        // scanner raises its completion, which ends the scan controller's wait loop, with the
+        // failure kept for the controller's message.
+        [Fact]
+        public void FailedWiaScanStillRaisesItsCompletion()
+        {
+            using (var scanner = new FTM.Media.Views.ScanMedia.ImageScanner())
+            {
+                bool complete = false;
+                scanner.ScanningComplete += (sender, args) => complete = true;
+                try
+                {
+                    typeof(FTM.Media.Views.ScanMedia.ImageScanner).GetMethod("ScanUsingWia", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(scanner, null);
+                }
+                // The stand-in's dialog is no COM object, so Mono refuses its release in the scan's
+                // finally block, after the scan has ended; WIA's dialog is one.
+                catch (System.Reflection.TargetInvocationException e) when (e.InnerException is ArgumentException)
+                {
+                }
+
+                Assert.True(complete);
+                Assert.True(scanner.HasErrors);
+                Assert.Equal(FTM.Media.Views.ScanMedia.DeviceException.ErrorType.CannotConnect, scanner.Exception.Error);
+                Assert.False(scanner.HasImages);
+            }
+        }
+
         // A new media item selected in the details panel's edit view, edited there; gives its id.
         private int EditInTheDetailsPanel(Action<Control> edit)
         {

@@ -198,13 +198,14 @@ namespace FTM.Media.Views.ScanMedia
                     image.SaveFile(tempFilename);
                     this.imageList.Add(tempFilename);
                 }
-                // Completion is raised only when no exception occurred; on failure the caller sees
-                // HasErrors instead.
                 this.ScanComplete();
             }
             catch (Exception exception)
             {
+                // Completion is raised on failure too, once the exception is kept, so the caller
+                // stops waiting and sees HasErrors.
                 this.lastException = new DeviceException(exception, type);
+                this.ScanComplete();
             }
             finally
             {
