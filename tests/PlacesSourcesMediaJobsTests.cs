@@ -259,5 +259,51 @@ namespace FTM.Tests
 
             Assert.Equal(new[] { media[1].ID }, Open(false).Media.GetAll().Select(m => m.ID).ToArray());
         }
+
+        private class ErrorReportRequests
+        {
+            public readonly List<bool> Send = new List<bool>();
+
+            // No handler of this topic is in the build; the publish module's share handlers of the
+            // other media reports take true for the send options and false for the export options.
+            [EventSubscription("Publish_Share_MediaErrorReport")]
+            public void OnShareMediaErrorReport(object sender, EventArgs<bool> e)
+            {
+                Send.Add(e.Data);
+            }
+        }
+
+        // The media workspace's share menu (017's button panel, a picture selected in the
+        // collection): Send asks for the media error report to be sent and Export for it to be
+        // exported, as the item and usage reports do.
+        [Fact]
+        public void ShareMenuSendsAndExportsTheMediaErrorReport()
+        {
+            var dm = Open(true);
+            var media = BusinessRules.Media.Add(dm, new List<string> { Image("ann.png", Color.Red) });
+
+            bool[] send = null;
+            OnUiThread(() =>
+            {
+                using (var main = new Form())
+                {
+                    main.Show();
+                    var root = new WorkItem();
+                    root.Services.Add<IDataService>(dm);
+                    root.Services.AddNew<FTM.Sync.Composite.SyncManager, FTM.Shared.Services.ISyncService>();
+                    var requests = root.Items.AddNew<ErrorReportRequests>();
+                    var collection = root.WorkItems.AddNew<WorkItem>();
+                    collection.Activate();
+                    var panel = collection.Items.AddNew<FTM.UI.MediaModule.MediaButtonPanel>();
+                    main.Controls.Add(panel);
+                    root.EventTopics["MediaSelected"].Fire(this, new MediaEventArgs(media), collection, PublicationScope.Global);
+                    foreach (var item in new[] { "sendMediaErrorReportToolStripMenuItem", "exportMediaErrorReportToolStripMenuItem" })
+                        ((ToolStripMenuItem)typeof(FTM.UI.MediaModule.MediaButtonPanel).GetField(item, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(panel)).PerformClick();
+                    send = requests.Send.ToArray();
+                }
+            });
+
+            Assert.Equal(new[] { true, false }, send);
+        }
     }
 }

@@ -265,12 +265,12 @@ namespace FTM.UI.MediaModule
 
         private void sendMediaErrorReportToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            _presenter.ShareMediaErrorReport(false);
+            _presenter.ShareMediaErrorReport(true);
         }
 
         private void exportMediaErrorReportToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            _presenter.ShareMediaErrorReport(true);
+            _presenter.ShareMediaErrorReport(false);
         }
     }
 }
