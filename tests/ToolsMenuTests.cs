@@ -173,6 +173,7 @@ namespace FTM.Tests
         public void PreferencesShowAndSaveTheChromiumChoice()
         {
             bool before = FTM.Shared.Settings.Default.UseChromium;
+            string outputFormat = FTM.Shared.Settings.Default.DateOutputFormatString, defaultFormat = DateFormatInfo.Default.DefaultFormat;
             try
             {
                 bool shown = false;
@@ -189,7 +190,10 @@ namespace FTM.Tests
             finally
             {
                 FTM.Shared.Settings.Default.UseChromium = before;
+                // OK also writes the Dates tab's output format into the shared settings and the date formatter.
+                FTM.Shared.Settings.Default.DateOutputFormatString = outputFormat;
                 FTM.Shared.Settings.Default.Save();
+                DateFormatInfo.Default.DefaultFormat = defaultFormat;
             }
         }
 
