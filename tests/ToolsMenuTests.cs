@@ -167,6 +167,36 @@ namespace FTM.Tests
             }
         }
 
+        // Preferences' General tab shows the stored Chromium choice, and the box unticked and
+        // saved with OK is what the settings then hold.
+        [Fact]
+        public void PreferencesShowAndSaveTheChromiumChoice()
+        {
+            bool before = FTM.Shared.Settings.Default.UseChromium;
+            string outputFormat = FTM.Shared.Settings.Default.DateOutputFormatString, defaultFormat = DateFormatInfo.Default.DefaultFormat;
+            try
+            {
+                bool shown = false;
+                FTM.Shared.Settings.Default.UseChromium = true;
+                ShowPreferences(form =>
+                {
+                    var box = (CheckBox)form.Controls.Find("checkBoxUseChromium", true).Single();
+                    shown = box.Checked;
+                    box.Checked = false;
+                });
+                Assert.True(shown);
+                Assert.False(FTM.Shared.Settings.Default.UseChromium);
+            }
+            finally
+            {
+                FTM.Shared.Settings.Default.UseChromium = before;
+                // OK also writes the Dates tab's output format into the shared settings and the date formatter.
+                FTM.Shared.Settings.Default.DateOutputFormatString = outputFormat;
+                FTM.Shared.Settings.Default.Save();
+                DateFormatInfo.Default.DefaultFormat = defaultFormat;
+            }
+        }
+
         // FindReplace's dialog over the tree: a word found in two people's facts is replaced
         // in both, and a fact without it is left alone.
         [Fact]
@@ -205,6 +235,27 @@ namespace FTM.Tests
             Assert.Equal("Farmer in Boston", dm.Facts.Get(first).Text);
             Assert.Equal("Boston miller", dm.Facts.Get(second).Text);
             Assert.Equal("Salesman", dm.Facts.Get(other).Text);
+        }
+
+        // Find and Replace's result for a citation: once the match in the citation text has been
+        // shown highlighted, the search goes on to the citation detail and finds the word at its
+        // start there.
+        [Fact]
+        public void FindInACitationGoesOnToTheDetailAfterShowingAMatch()
+        {
+            var dm = NewTree();
+            var citation = dm.Citations.Create(new CitationData { MasterSourceID = dm.MasterSources.Create(new MasterSourceData { Title = "Register" }).ID,
+                CitationText = "Baptisms of the parish of Salem", Location = "Salem, p. 4" });
+            var type = typeof(FindAndReplaceDialog).Assembly.GetType("FTM.UI.Common.FoundCitationResult");
+            object result = Activator.CreateInstance(type, citation, new System.Text.RegularExpressions.Regex("salem", System.Text.RegularExpressions.RegexOptions.IgnoreCase));
+            Func<string, object[], object> call = (name, args) => type.GetMethod(name).Invoke(result, args);
+
+            call("DoFind", new object[] { false });
+            Assert.Contains("Salem", (string)call("WhatFound", new object[0]));
+            call("DoFind", new object[] { true });
+
+            Assert.False((bool)type.GetProperty("DoneMatching").GetValue(result));
+            Assert.Contains(GlobalStrings.CitationDetail, (string)call("WhereFound", new object[0]));
         }
 
         // ConvertNames' dialog over the tree: mixed case, then surnames in capitals, each run
