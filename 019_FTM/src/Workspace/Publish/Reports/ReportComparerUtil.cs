@@ -186,9 +186,6 @@ namespace FTM.Workspace.Publish.Reports {
                 else
                     ret = !rightYear.HasValue ? -1 : leftYear.Value.CompareTo(rightYear.Value);
 
-                // Reverse if ordering is ascending.
-                ret *= youngestToOldest ? -1 : 1;
-
                 //Compare Month
                 if (ret == 0) {
                     if (!leftMonth.HasValue)
@@ -208,6 +205,9 @@ namespace FTM.Workspace.Publish.Reports {
                 //If all three are the same, sort by exact date
                 if (ret == 0)
                     ret = yDate == null ? -1 : xDate.CompareTo(yDate);
+
+                // Reverse if ordering is ascending.
+                ret *= youngestToOldest ? -1 : 1;
             }
             return ret;
         }
