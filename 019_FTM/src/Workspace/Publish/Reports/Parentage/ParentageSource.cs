@@ -147,11 +147,11 @@ namespace FTM.Workspace.Publish.Reports.Parentage {
                 var cel = row.CellAtIndex(0);
                 if(i == 0) {
                     cel.SetSpans(1, pCount * 2);
-                }
-                using(var par = cel.AddParagraph(STYLE_ID_DEFAULT_PAR)) {
-                    par.AddStyledText(item.Name, STYLE_ID_PERSON_NAME_BASE);
-                    if(renderContext is IBaseReportRenderContext brrc) {
-                        brrc.ProcessPersonIndex(par, item.PersonID);
+                    using(var par = cel.AddParagraph(STYLE_ID_DEFAULT_PAR)) {
+                        par.AddStyledText(item.Name, STYLE_ID_PERSON_NAME_BASE);
+                        if(renderContext is IBaseReportRenderContext brrc) {
+                            brrc.ProcessPersonIndex(par, item.PersonID);
+                        }
                     }
                 }
                 cel = row.CellAtIndex(1);
