@@ -149,8 +149,8 @@ namespace FTM.Workspace.Publish.Reports.SourceDocFacts
                     // The justification goes on its own line under the score.
                     if (!String.IsNullOrEmpty(evd.Justification))
                         citRatingString += "\r\n" + evd.Justification;
+                    item.SetRating(evd.Score, citRatingString);
                 }
-                item.SetRating(evd.Score, citRatingString);
             }
             
             if (ctx.IncludeCitationNotes && _citation is INoteContainer cnc)
