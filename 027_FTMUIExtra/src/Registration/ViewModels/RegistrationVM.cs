@@ -413,7 +413,7 @@ namespace FTM.UI.Extra.Registration.ViewModels
 						break;
 
 					case "SelectedCountry":
-						if (CheckIsNullOrEmpty(this.SelectedCountry))
+						if (!CheckIsNullOrEmpty(this.SelectedCountry))
 						{
 							_hasValidationError = true;
 							v = Resources.IncorrectCountryMessage;
@@ -421,14 +421,14 @@ namespace FTM.UI.Extra.Registration.ViewModels
 						break;
 
 					case "SelectedCountryState":
-						if (SelectedCountryHasStates && CheckIsNullOrEmpty(this.SelectedCountryState))
+						if (SelectedCountryHasStates && !CheckIsNullOrEmpty(this.SelectedCountryState))
 						{
 							_hasValidationError = true;
 							v = String.Format(Resources.IncorrectStateMessage, (SelectedCountry.Equals(Resources.UnitedKingdom) ? NameForState : NameForState.ToLower()));
 						}
 						break;
 					case "SelectedOldVersion":
-						if(CheckIsNullOrEmpty(this.SelectedOldVersion))
+						if(!CheckIsNullOrEmpty(this.SelectedOldVersion))
 						{
 							_hasValidationError = true;
 							v = Resources.SelectVersionMessage;
