@@ -193,6 +193,19 @@ namespace FTM.Tests
             Assert.Equal("3 Mar 1901", merged.Date);
             Assert.Equal("Boston", Fenbera.PersonModel.AttributeExtensions.City(merged.NormalizedPlace));
         }
+
+        [Fact]
+        public void PersonsMergedWithoutContributorEvidenceKeepNoCitationOfTheMergedPerson()
+        {
+            var from = new Fenbera.PersonModel.Person { Gid = new Fenbera.PersonModel.GID("1") };
+            var birth = new Fenbera.PersonModel.Event { Type = Fenbera.PersonModel.EventType.Birth, Date = "3 Mar 1901" };
+            birth.Evidence.Add(new Fenbera.PersonModel.EvidencePointer { Gid = new Fenbera.PersonModel.GID("5"), CitationGid = new Fenbera.PersonModel.GID("7") });
+            from.Events.Add(birth);
+
+            var merged = Fenbera.PersonModel.MergeExtensions.FastMergePersons(new[] { from }, null, new Fenbera.PersonModel.MergeOptions { AddContributorEvidence = false });
+
+            Assert.Null(merged.Events.Single().Evidence.Single().CitationGid);
+        }
     }
 
     /// <summary>

@@ -263,15 +263,14 @@ namespace Fenbera.PersonModel
                 }
                 else // add new
                 {
+                    // remove the citation gids on the evidence pointers as they point to evidence in the person in which it is
+                    // merged.
+                    foreach (var ep in item.Evidence)
+                    {
+                        ep.CitationGid = null;
+                    }
                     if (evidencePointer != null)
                     {
-                        // remove the citation gids on the evidence pointers as they point to evidence in the person in which it is
-                        // merged.
-                        foreach (var ep in item.Evidence)
-                        {
-                            ep.CitationGid = null;
-                        }
-
                         // if item has Id, create a new evidence pointer from template with coordinates
                         EvidencePointer ep1;
                         // An attribute Id is moved into a per-attribute clone's Coordinates so the
