@@ -223,10 +223,10 @@ namespace FTM.Data
 							throw;
 						}
 					}
+					// A copy of the keys is returned, so callers can enumerate it while saves change
+					// the counts. The copy is made under the lock the saves take.
+					return new List<string>(_descriptions.Keys);
 				}
-				// A copy of the keys is returned, so callers can enumerate it while saves change
-				// the counts. The copy is made after the lock is released.
-				return new List<string>(_descriptions.Keys);
 			}
 		}
 		private class MyPublicationManager : PublicationManager
