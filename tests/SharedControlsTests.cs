@@ -81,4 +81,38 @@ namespace FTM.Tests
             }
         }
     }
+
+    /// <summary>
+    /// FTM.Shared.Controls: the hidden menu strip that gives a dialog the edit shortcuts.
+    /// </summary>
+    public class SharedControlsHiddenMenuTests
+    {
+        // A dialog that adds the hidden menu and keeps no reference to its manager keeps the strip
+        // (and with it Cut, Copy, Paste and Select All) after a garbage collection.
+        [Fact]
+        public void HiddenMenuStaysOnTheFormWhenTheManagerIsNotKept()
+        {
+            using (var form = new System.Windows.Forms.Form())
+            {
+                AddHiddenMenu(form);
+                var strip = System.Linq.Enumerable.Single(System.Linq.Enumerable.OfType<System.Windows.Forms.MenuStrip>(form.Controls));
+                for (int i = 0; i < 3; i++)
+                {
+                    System.GC.Collect();
+                    System.GC.WaitForPendingFinalizers();
+                }
+
+                Assert.False(strip.IsDisposed);
+                Assert.Contains(strip, System.Linq.Enumerable.OfType<System.Windows.Forms.MenuStrip>(form.Controls));
+                Assert.Equal(System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.C,
+                    ((System.Windows.Forms.ToolStripMenuItem)((System.Windows.Forms.ToolStripMenuItem)strip.Items[0]).DropDownItems[1]).ShortcutKeys);
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static void AddHiddenMenu(System.Windows.Forms.Form form)
+        {
+            new FTM.Shared.Controls.HiddenMenuManager(form);
+        }
+    }
 }

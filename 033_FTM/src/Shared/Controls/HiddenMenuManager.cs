@@ -65,6 +65,8 @@ namespace FTM.Shared.Controls
             _menuStrip.Location = new Point(-10, -10);
             _menuStrip.Visible = false;
             _menuStrip.Items.Add(_menuItem);
+            // The strip holds its manager, so the finalizer cannot dispose a strip a form still hosts.
+            _menuStrip.Tag = this;
 
             _editMenuManager = new EditMenuManager();
             _editMenuManager.ConnectMenus(_menuItem);
