@@ -1027,6 +1027,7 @@ namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.Fenbera
                         {
                             DataContext = problematicMediaVm
                         };
+                        new Window { Content = problematicMediaView, SizeToContent = SizeToContent.WidthAndHeight }.ShowDialog();
                         break;
                     }
 
