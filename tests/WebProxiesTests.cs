@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -149,6 +150,32 @@ namespace FTM.Tests
                 WebServiceProxies.FTMSecurity.SetCredentials(WebServiceProxies.FTMSecurity.DefaultCredentials);
                 WebServiceProxies.SyncService.API3ThrottleManager.SetWorkItem(null);
                 server.Close();
+            }
+        }
+
+        // Download of the online changes: the change list's workers ask for pages at once, and
+        // those past its end come back empty; once the list is read, the people-loaded event
+        // gives the number of changed people, which the sync shows as the download's total.
+        [Fact]
+        public void ChangedPeopleCountIsGivenOnceTheChangeListIsRead()
+        {
+            using (new OnlineJobsTests.AtAnUnreachableServer())
+            using (var online = new SyncNowTests.OnlineTree(global::Sync.BRATAVO.ATM3Settings.Fenbera_API_URL))
+            {
+                foreach (var given in new[] { "Ann", "Bob", "Cy" })
+                    online.Add(online.Persons.Count + 1 + ":1030:4204", new Newtonsoft.Json.Linq.JObject
+                    {
+                        ["names"] = new Newtonsoft.Json.Linq.JArray(new Newtonsoft.Json.Linq.JObject { ["g"] = given, ["s"] = "Lee" })
+                    });
+                var loaded = new List<int>();
+                var provider = new DownloadChangesTreeServiceProvider(4204, null);
+                provider.OnPeopleChangesLoaded += count => { lock (loaded) loaded.Add(count); };
+
+                provider.SendRequest(true, () => false);
+
+                Assert.False(provider.HasErrors, provider.DownloadException?.ToString());
+                lock (loaded)
+                    Assert.Equal(3, Assert.Single(loaded.Distinct()));
             }
         }
     }

@@ -63,7 +63,8 @@ namespace WebServiceProxies.API3.ServiceProvider
                 lock (_changesCountLocker)
                 {
                     // Each changed-person page request increments _numberOfChangesResponses before
-                    // it is sent, and this setter is where the counter is decremented.
+                    // it is sent, and this setter is where the counter is decremented for each
+                    // page answered (a failed request decrements it where it is caught).
                     // OnPeopleChangesLoaded fires only after the end of the change list has been
                     // seen (_changesCountLoaded) and the counter is back at zero. It therefore
                     // reports the final total rather than a running one.
@@ -79,7 +80,7 @@ namespace WebServiceProxies.API3.ServiceProvider
 
         /// <summary>
         /// Incremented before each changed-person page request and decremented in the
-        /// PeopleChangesMaxCount setter.
+        /// PeopleChangesMaxCount setter, or where a failed request is caught.
         /// </summary>
         private int _numberOfChangesResponses;
         private HashSet<string> _amtOfPersonNeedToCheckForDelete = new HashSet<string>();
@@ -1165,6 +1166,8 @@ namespace WebServiceProxies.API3.ServiceProvider
                     }
                     catch (API3ResponseException<IOBaseRequest, IOContainerResponse> error)
                     {
+                        // A failed page reaches no setter, so its request is counted as answered here.
+                        Interlocked.Decrement(ref _numberOfChangesResponses);
                         SyncLog.AddLogEntry(error, "DownloadChangesTreeServiceProvider listPersonsProvider.SendRequest(): result response contains error(s)");
                         var guid = System.Guid.NewGuid();
                         SyncLog.AddLogEntry($"{guid} {personProvider.ToJson()}");
@@ -1188,6 +1191,7 @@ namespace WebServiceProxies.API3.ServiceProvider
                     }
                     catch (Exception ex)
                     {
+                        Interlocked.Decrement(ref _numberOfChangesResponses);
                         if (ex.Is429TooManyRequestsError())
                         {
                             // The page is queued before rethrowing. The retry round keeps
@@ -1220,6 +1224,12 @@ namespace WebServiceProxies.API3.ServiceProvider
                         {
                             haveItems = false;
                             _changesCountLoaded = true;
+                        }
+                        // The empty page's response is counted as received through the setter too,
+                        // which adds nothing to the total.
+                        lock (_changesCountLocker)
+                        {
+                            PeopleChangesMaxCount = PeopleChangesMaxCount;
                         }
                         break;
                     }
@@ -1268,11 +1278,15 @@ namespace WebServiceProxies.API3.ServiceProvider
                         break;
                     }
 
+                    // This adds this page's people to the running total, and through the
+                    // setter it also counts this page's response as received, also when the page
+                    // held only the excluded id.
+                    lock (_changesCountLocker)
+                    {
+                        PeopleChangesMaxCount = PeopleChangesMaxCount + downList.Count;
+                    }
                     if (downList.Any())
                     {
-                        // This adds this page's people to the running total, and through the
-                        // setter it also counts this page's response as received.
-                        PeopleChangesMaxCount = PeopleChangesMaxCount + downList.Count;
                         processingQueueConc.Enqueue(downList);
                     }
                 } while (!_cancelHandled && (haveItems || !errorPageQueue.IsEmpty || maxCount == 0));
