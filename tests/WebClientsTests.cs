@@ -417,5 +417,63 @@ namespace FTM.Tests
             Assert.Equal("Smith", john.Name.FamilyName);
             Assert.Equal(1850, ((TaldaTor.Shared.Date)john.Birth.Date).Year);
         }
+
+        // The download of a person and his wife: the couple comes into the new tree with the
+        // marriage FamilySearch holds on their relationship.
+        [Fact]
+        public async System.Threading.Tasks.Task FamilySearchCoupleIsDownloadedWithItsMarriage()
+        {
+            string Person(string id, string gender, string given) => "{\"persons\":[{\"id\":\"" + id + "\",\"gender\":{\"type\":\"http://gedcomx.org/" + gender + "\"}," +
+                "\"links\":[{\"rel\":\"notes\",\"href\":\"https://api.familysearch.org/platform/tree/persons/" + id + "/notes\"}]," +
+                "\"names\":[{\"preferred\":true,\"nameForms\":[{\"fullText\":\"" + given + " Smith\",\"parts\":[" +
+                "{\"type\":\"http://gedcomx.org/Given\",\"value\":\"" + given + "\"},{\"type\":\"http://gedcomx.org/Surname\",\"value\":\"Smith\"}]}]}]}]}";
+            const string spouses = "{\"relationships\":[{\"type\":\"http://gedcomx.org/Couple\"," +
+                "\"person1\":{\"resourceId\":\"KWQ7-ABC\"},\"person2\":{\"resourceId\":\"KWQ7-DEF\"}," +
+                "\"facts\":[{\"type\":\"http://gedcomx.org/Marriage\",\"date\":{\"original\":\"4 May 1872\"}}]}]}";
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var server = new System.Net.HttpListener();
+            server.Prefixes.Add($"http://127.0.0.1:{port}/");
+            server.Start();
+            System.Threading.Tasks.Task.Run(() =>
+            {
+                while (server.IsListening)
+                {
+                    System.Net.HttpListenerContext context;
+                    try { context = server.GetContext(); } catch (System.Exception) { return; }
+                    var path = context.Request.Url.AbsolutePath;
+                    var body = System.Text.Encoding.UTF8.GetBytes(path.EndsWith("/KWQ7-ABC") ? Person("KWQ7-ABC", "Male", "John")
+                        : path.EndsWith("/KWQ7-DEF") ? Person("KWQ7-DEF", "Female", "Mary")
+                        : path.EndsWith("/KWQ7-ABC/spouses") ? spouses
+                        : path.EndsWith("/notes") ? "{\"persons\":[{}]}" : "{}");
+                    context.Response.ContentType = "application/x-fs-v1+json";
+                    context.Response.OutputStream.Write(body, 0, body.Length);
+                    context.Response.Close();
+                }
+            });
+            typeof(FTM.Data.NextDB.DbProviderFactory).GetField("s_default", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                .SetValue(null, new FTM.Data.DB.SQLite.SQLiteProviderFactory());
+            FamilySearchSecurity.SetCredentials(new SecurityContext(null,
+                new WebServiceProxies.FamilySearch.Authorization.FsToken { access_token = "token-1", token_type = "Bearer" }));
+            bool done;
+            try
+            {
+                var service = new FamilySearchDownloadService(new LocalTreeApi(port));
+                done = await service.DownloadTreeAsync(new FTM.Shared.Controls.ResearchService.FsTreeDownloadArgs { RootId = "KWQ7-ABC", ProjectLocationText = _file, Progress = new Progress() });
+            }
+            finally
+            {
+                FamilySearchSecurity.SetCredentials((SecurityContext)null);
+                server.Close();
+            }
+
+            Assert.True(done);
+            var couple = Open(false).Relationships.GetAll().Single();
+            Assert.Equal(new[] { "John", "Mary" }, new[] { couple.Primary, couple.Secondary }.Select(p => p.Name.GivenName).OrderBy(n => n));
+            var marriage = ((IFactContainer)couple).Facts.GetAll().Single(f => f.Type.ID == FactTypeID.Marriage);
+            Assert.Equal(1872, ((TaldaTor.Shared.Date)marriage.Date).Year);
+        }
     }
 }

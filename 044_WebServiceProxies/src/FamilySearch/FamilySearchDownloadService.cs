@@ -783,18 +783,22 @@ namespace WebServiceProxies.FamilySearch
 
 			_personInfoTasks.Push(_dbTaskFactory.StartNew(() =>
 			{
-				// The relationship id is read from the mapping filled by the previous task. If
-				// neither key is found, relId stays 0.
+				// The relationship id is read from the mapping filled by the previous task, which
+				// runs first at the same priority. If neither key is found (a spouse was not
+				// stored), relId stays 0 and no relationship comes back, so no fact is written.
 				if (!_relationsMapping.TryGetValue(relKey1, out long relId))
 				{
 					_relationsMapping.TryGetValue(relKey2, out relId);
 				}
 
 				var rel = _databaseNext.DbRelationshipManager.Get((int)relId);
-				CreateSharedFacts(relationship, rel);
+				if (rel != null)
+				{
+					CreateSharedFacts(relationship, rel);
+				}
 			},
 			_dbTaskFactory.CancellationToken,
-			TaskPriority.High));
+			TaskPriority.Normal));
 		}
 
 		private IDbRelationship CreateDefaultSpouseRelationship(IDbPerson dbPerson, IDbPerson dbSpouse, Relationship relationship = null)
