@@ -266,6 +266,54 @@ namespace FTM.Tests
             }
         }
 
+        // The genealogy site's sign-in requests, sent to the site on this machine.
+        class ToLocalSite : System.Net.IWebRequestCreate
+        {
+            internal static int Port;
+            public System.Net.WebRequest Create(System.Uri uri) => System.Net.WebRequest.Create($"http://127.0.0.1:{Port}{uri.PathAndQuery}");
+        }
+
+        // Sign-in to the genealogy site with a wrong password: the site answers 401, and the
+        // sign-in ends in an authentication failure, as often as the user tries.
+        [Fact]
+        public void SiteSignInRefusedWithA401IsAnAuthenticationFailure()
+        {
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            ToLocalSite.Port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            System.Net.WebRequest.RegisterPrefix("https://www.genealogy-site.example/", new ToLocalSite());
+            var asked = new List<string>();
+            var server = new System.Net.HttpListener();
+            server.Prefixes.Add($"http://127.0.0.1:{ToLocalSite.Port}/");
+            server.Start();
+            System.Threading.Tasks.Task.Run(() =>
+            {
+                while (server.IsListening)
+                {
+                    System.Net.HttpListenerContext context;
+                    try { context = server.GetContext(); } catch (System.Exception) { return; }
+                    lock (asked) asked.Add(context.Request.HttpMethod + " " + context.Request.Url.AbsolutePath);
+                    context.Response.StatusCode = 401;
+                    context.Response.Close();
+                }
+            });
+            try
+            {
+                using (new OnlineJobsTests.AtAnUnreachableServer(false))
+                {
+                    var provider = new WebServiceProxies.FenberaWebSite.Authorization.TokenProvider();
+                    for (int attempt = 0; attempt < 3; attempt++)
+                        Assert.Throws<System.Security.Authentication.AuthenticationException>(() => provider.ReceivingToken("ann.lee", "wrong"));
+                }
+                lock (asked) Assert.Equal(Enumerable.Repeat("POST /account/signin", 3), asked);
+            }
+            finally
+            {
+                server.Close();
+            }
+        }
+
         // Hints (web search's hint side): the hint client first asks for the persons' hint
         // counts and fetches the hints only once a person's hints are no longer in process.
         [Fact]

@@ -111,8 +111,8 @@ namespace WebServiceProxies.FenberaWebSite.Authorization
         }
 
         /// <summary>
-        /// Only AggregateException is mapped through HandleException. Other exception types pass
-        /// through unchanged.
+        /// A WebException, alone or in an AggregateException, is mapped through HandleException.
+        /// Other exception types pass through unchanged.
         /// </summary>
         private static HttpWebResponse SendRequest(HttpWebRequest request, CancellationToken cancellationToken)
         {
@@ -124,6 +124,11 @@ namespace WebServiceProxies.FenberaWebSite.Authorization
             {
                 x.Handle(HandleException);
                 return null;
+            }
+            catch (WebException x)
+            {
+                HandleException(x);
+                throw;
             }
         }
 
@@ -189,6 +194,11 @@ namespace WebServiceProxies.FenberaWebSite.Authorization
                 x.Handle(HandleException);
                 return null;
             }
+            catch (WebException x)
+            {
+                HandleException(x);
+                throw;
+            }
         }
 
         private static Task<string> StreamToStringAsync(Stream stream)
@@ -212,12 +222,13 @@ namespace WebServiceProxies.FenberaWebSite.Authorization
 
         /// <summary>
         /// Predicate for AggregateException.Handle. A 401 becomes AuthenticationException, and any
-        /// other status becomes API3Exception carrying the response body and status code. An
-        /// exception without an HTTP response returns false, so Handle rethrows it.
+        /// other status becomes API3Exception carrying the response body and status code; the
+        /// error response is disposed either way. An exception without an HTTP response returns
+        /// false, so Handle rethrows it.
         /// </summary>
         private static bool HandleException(Exception x)
         {
-            var httpWebResponse = (HttpWebResponse)(x as WebException)?.Response;
+            using var httpWebResponse = (HttpWebResponse)(x as WebException)?.Response;
             if (httpWebResponse == null)
             {
                 return false;
