@@ -16,7 +16,7 @@ namespace WebServiceProxies.FamilySearch
         protected override Event BusinessToOther(IEntityTranslatorService service, IFact value)
         {
             Event result = new Event();
-            // A type unknown to the service maps to Other, so its label goes in TypeString.
+            // A type unknown to the service maps to CustomEvent, so its label goes in TypeString.
             // OtherToBusiness does not read TypeString.
             result.Type = service.Translate<EventType>(value.Type);
 
