@@ -322,4 +322,82 @@ namespace FTM.Tests
             WebServiceProxies.SyncService.API3ThrottleManager.SetWorkItem(null);
         }
     }
+
+    /// <summary>
+    /// A file sent through the transfer service (the export to the online service and the usage
+    /// log upload): the service authorizes the upload, the file is posted in chunks to the
+    /// authorized address, and each chunk's reply carries the checksum the upload checks.
+    /// </summary>
+    public class FileTransferUploadTests
+    {
+        private class TestAuthorization : FTM.Services.Authorization
+        {
+            private readonly FTM.Services.Endpoint _location;
+            public TestAuthorization(string location) { _location = new FTM.Services.Endpoint(location, "POST", "application/octet-stream"); }
+            public override FTM.Services.Endpoint Location { get { return _location; } }
+            public override string FileID { get { return "f1"; } }
+        }
+
+        private class TestTransferService : FTM.Services.ITransferService
+        {
+            private readonly string _location;
+            public string FinalizedFileId;
+            public TestTransferService(string location) { _location = location; }
+            public void AuthorizeUpload(FTM.Services.Destination dest, long fileSize, Action<bool, FTM.Services.Authorization> callback) { callback(true, new TestAuthorization(_location)); }
+            public FTM.Services.Authorization AuthorizeUpload(FTM.Services.Destination dest, long filesize) { return new TestAuthorization(_location); }
+            public void FinalizeUpload(string fileID, string mimeType, string filename, FTM.Services.Destination dest, Action<bool, FTM.Services.Endpoint> callback) { FinalizedFileId = fileID; callback(true, null); }
+            public FTM.Services.Endpoint FinalizeUpload(string fileID, string mimeType, string filename, FTM.Services.Destination dest) { FinalizedFileId = fileID; return null; }
+        }
+
+        // The upload server writes its reply to a chunk with no whitespace between the elements;
+        // the checksum it echoes is read, so the chunk is taken and the upload succeeds.
+        [Fact]
+        public void ChunkReplyWrittenWithoutWhitespaceIsReadAndTheUploadSucceeds()
+        {
+            string path = Path.GetTempFileName();
+            File.WriteAllBytes(path, new byte[] { 1, 0, 0, 0, 2, 0, 0, 0 });
+            string url = UploadTests.FreeLocalUrl();
+            var posts = new List<string>();
+            var server = new HttpListener();
+            server.Prefixes.Add(url + "/");
+            server.Start();
+            Task.Run(() =>
+            {
+                while (server.IsListening)
+                {
+                    HttpListenerContext context;
+                    try { context = server.GetContext(); } catch (Exception) { return; }
+                    long length;
+                    using (var body = new MemoryStream())
+                    {
+                        context.Request.InputStream.CopyTo(body);
+                        length = body.Length;
+                    }
+                    lock (posts) posts.Add(context.Request.Url.Query + " " + length);
+                    // The checksum of the two words 1 and 2 is 1 ^ 2 = 3.
+                    byte[] reply = System.Text.Encoding.UTF8.GetBytes(
+                        "<response><fileid>f1</fileid><offset>0</offset><bytes>8</bytes><checksum>3</checksum><time>1</time></response>");
+                    context.Response.ContentLength64 = reply.Length;
+                    context.Response.OutputStream.Write(reply, 0, reply.Length);
+                    context.Response.Close();
+                }
+            });
+            try
+            {
+                var service = new TestTransferService(url + "/upload?fileid=f1");
+                var upload = new FileTransferUpload { LocalFilePath = path, MimeType = "application/zip" };
+
+                Assert.True(upload.GetAuthorization(FTM.Services.Destination.MEDIA, service));
+
+                Assert.Equal(new[] { "?fileid=f1&offset=0 8" }, posts);
+                Assert.Equal(8, upload.Offset);
+                Assert.Equal("f1", service.FinalizedFileId);
+            }
+            finally
+            {
+                server.Stop();
+                File.Delete(path);
+            }
+        }
+    }
 }

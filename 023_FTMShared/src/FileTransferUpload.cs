@@ -270,7 +270,7 @@ namespace FTM.Shared
             // With no resolver, the reader does not fetch external DTDs or entities named in the
             // reply.
             xmlTextReader.XmlResolver = null;
-            while (xmlTextReader.Read())
+            while (!xmlTextReader.EOF)
             {
                 string data = "";
                 if (xmlTextReader.NodeType == System.Xml.XmlNodeType.Element)
@@ -278,8 +278,8 @@ namespace FTM.Shared
                     switch (xmlTextReader.Name)
                     {
                         case "fileid":
-                            // ReadInnerXml moves the reader past the element, so the next Read
-                            // continues after it.
+                            // ReadInnerXml moves the reader past the element onto the next node,
+                            // so the loop reads that node without a Read.
                             data = xmlTextReader.ReadInnerXml();
                             this.fileid = data;
                             break;
@@ -300,9 +300,12 @@ namespace FTM.Shared
                             this.time = data;
                             break;
                         default:
+                            xmlTextReader.Read();
                             break;
                     } //end switch
                 } //end if
+                else
+                    xmlTextReader.Read();
             } //end while
         } //end ctor
     } //end struct
