@@ -226,4 +226,19 @@ namespace FTM.Tests
             Assert.Equal(old, settings.DefaultExportLocation);
         }
     }
+
+    /// <summary>
+    /// FTM.Shared: text kept in the charts' and reports' XML settings, encoded when written and
+    /// decoded when read.
+    /// </summary>
+    public class SharedXmlDocUtilTests
+    {
+        // A title or path whose text holds an entity written out ("&lt;") reads back as it was.
+        [Fact]
+        public void TextHoldingAnEntityNameReadsBackAsItWasWritten()
+        {
+            string text = "Notes on &lt;b&gt; & <i> tags";
+            Assert.Equal(text, FTM.Shared.XmlUtil.XmlDocUtil.DecodeXML(FTM.Shared.XmlUtil.XmlDocUtil.EncodeXML(text)));
+        }
+    }
 }

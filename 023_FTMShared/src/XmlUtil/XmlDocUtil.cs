@@ -447,14 +447,14 @@ namespace FTM.Shared.XmlUtil
         public static string DecodeXML(string xml)
         {
             // Only these five named entities are decoded; numeric references such as "&#65;" stay
-            // as they are.
+            // as they are. "&amp;" is replaced last so entities it exposes are not decoded again.
             if (xml != System.String.Empty)
             {
-                xml = xml.Replace("&amp;", "&");
                 xml = xml.Replace("&lt;", "<");
                 xml = xml.Replace("&gt;", ">");
                 xml = xml.Replace("&quot;", "\"");
                 xml = xml.Replace("&apos;", "'");
+                xml = xml.Replace("&amp;", "&");
             }
 
             return xml;
