@@ -241,4 +241,18 @@ namespace FTM.Tests
             Assert.Equal(text, FTM.Shared.XmlUtil.XmlDocUtil.DecodeXML(FTM.Shared.XmlUtil.XmlDocUtil.EncodeXML(text)));
         }
     }
+
+    /// <summary>
+    /// FTM.Shared: the shell file information record that the shell fills for a file's icon.
+    /// </summary>
+    public class SharedShellFileInfoTests
+    {
+        // The shell writes the icon index as a 4-byte int after the icon handle, so the attributes
+        // follow it at once, in a 64-bit process too.
+        [Fact]
+        public void AttributesFollowTheFourByteIconIndex()
+        {
+            Assert.Equal(IntPtr.Size + 4, (int)System.Runtime.InteropServices.Marshal.OffsetOf(typeof(FTM.Shared.Win32.SHFILEINFO), "dwAttributes"));
+        }
+    }
 }

@@ -5,7 +5,7 @@ namespace FTM.Shared.Win32 {
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)]
     public struct SHFILEINFO {
         public IntPtr hIcon;
-        public IntPtr iIcon;
+        public int iIcon;
         public uint dwAttributes;
         /// <summary>
         /// 260 and 80 characters are the fixed buffer lengths that SHGetFileInfo fills.
