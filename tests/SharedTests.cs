@@ -226,4 +226,33 @@ namespace FTM.Tests
             Assert.Equal(old, settings.DefaultExportLocation);
         }
     }
+
+    /// <summary>
+    /// FTM.Shared: text kept in the charts' and reports' XML settings, encoded when written and
+    /// decoded when read.
+    /// </summary>
+    public class SharedXmlDocUtilTests
+    {
+        // A title or path whose text holds an entity written out ("&lt;") reads back as it was.
+        [Fact]
+        public void TextHoldingAnEntityNameReadsBackAsItWasWritten()
+        {
+            string text = "Notes on &lt;b&gt; & <i> tags";
+            Assert.Equal(text, FTM.Shared.XmlUtil.XmlDocUtil.DecodeXML(FTM.Shared.XmlUtil.XmlDocUtil.EncodeXML(text)));
+        }
+    }
+
+    /// <summary>
+    /// FTM.Shared: the shell file information record that the shell fills for a file's icon.
+    /// </summary>
+    public class SharedShellFileInfoTests
+    {
+        // The shell writes the icon index as a 4-byte int after the icon handle, so the attributes
+        // follow it at once, in a 64-bit process too.
+        [Fact]
+        public void AttributesFollowTheFourByteIconIndex()
+        {
+            Assert.Equal(IntPtr.Size + 4, (int)System.Runtime.InteropServices.Marshal.OffsetOf(typeof(FTM.Shared.Win32.SHFILEINFO), "dwAttributes"));
+        }
+    }
 }
