@@ -327,6 +327,50 @@ namespace FTM.Tests
             }
         }
 
+        // Find for a file gone missing, picked by hand, with the copy setting "ask each time" and
+        // its prompt cancelled: the media item keeps its link and the file counts as not found.
+        [Fact]
+        public void MissingFilePickedByHandKeepsItsLinkWhenTheCopyPromptIsCancelled()
+        {
+            var dm = Open(true);
+            string gone = MediaFile("census.txt");
+            var media = BusinessRules.Media.Add(dm, new List<string> { gone }).Single();
+            File.Delete(gone);
+            string picked = MediaFile("census1901.txt");
+            var root = new WorkItem();
+            root.Services.Add<IDataService>(dm);
+
+            bool found = true;
+            WithCopySetting(CopyMediaFilesWarning.AskEachTime, false, () => OnUiThread(() => Dialogs(() => found = FTM.Media.FindMediaHelper.FindMedia(root, media),
+                notFound => { ((RadioButton)notFound.Controls.Find("radioBtnManualSearch", true).Single()).Checked = true; notFound.AcceptButton.PerformClick(); },
+                open => PublishChoiceTests.SaveAs(open, picked),
+                copyPrompt => copyPrompt.CancelButton.PerformClick())));
+
+            Assert.False(found);
+            Assert.Equal(gone, media.Filename);
+        }
+
+        // Runs open, which shows modal dialogs one after another, each handled by the next step
+        // once it is up.
+        private static void Dialogs(Action open, params Action<Form>[] steps)
+        {
+            int next = 0;
+            Form last = null;
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Modal);
+                if (form == null || form == last || next == steps.Length)
+                    return;
+                last = form;
+                steps[next++](form);
+            };
+            timer.Start();
+            open();
+            timer.Dispose();
+            Assert.Equal(steps.Length, next);
+        }
+
         // A new media item selected in the details panel's edit view, edited there; gives its id.
         private int EditInTheDetailsPanel(Action<Control> edit)
         {

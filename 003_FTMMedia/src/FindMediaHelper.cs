@@ -126,8 +126,12 @@ namespace FTM.Media
 
 						helper.SelectFiles();
 
-						if ( !String.IsNullOrEmpty( helper.Filename ) ) {
-							mediaFile.Filename = FixFileLink( workItem, helper.Filename );
+						// An empty result, as when the user cancels the copy prompt, leaves the link
+						// as it was and the result false.
+						string copiedFile = String.IsNullOrEmpty( helper.Filename ) ? "" : FixFileLink( workItem, helper.Filename );
+
+						if ( !String.IsNullOrEmpty( copiedFile ) ) {
+							mediaFile.Filename = copiedFile;
 
 							wasReplaced = true;
 
