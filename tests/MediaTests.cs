@@ -350,6 +350,30 @@ namespace FTM.Tests
             Assert.Equal(gone, media.Filename);
         }
 
+        // The web player shown a story file other than the last one shown: the file is unpacked
+        // into the player's resources folder, where its page reads the story.
+        [Fact]
+        public void WebPlayerUnpacksAStoryFileOtherThanTheLastOne()
+        {
+            var dm = Open(true);
+            string story = Path.Combine(_dir, "story");
+            Directory.CreateDirectory(story);
+            File.WriteAllText(Path.Combine(story, "Data.json"), "{\"title\":\"Lee farm\"}");
+            string tap = Path.Combine(_dir, "farm.tap");
+            new ICSharpCode.SharpZipLib.Zip.FastZip().CreateZip(tap, story, false, null);
+            var media = BusinessRules.Media.Add(dm, new List<string> { tap }).Single();
+
+#pragma warning disable 612
+            var player = new AlphaMediaPlayerWeb();
+            // The player's own page package is not in this build, so its folder is set as the
+            // constructor sets it once the package is unpacked.
+            typeof(AlphaMediaPlayerWeb).GetProperty("PlayerDirectory", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, FileUtils.TempDirectory);
+#pragma warning restore 612
+            player.DisplayMedia(media);
+
+            Assert.Equal("{\"title\":\"Lee farm\"}", File.ReadAllText(Path.Combine(player.PlayerResourcesPath, "Data.json")));
+        }
+
         // Runs open, which shows modal dialogs one after another, each handled by the next step
         // once it is up.
         private static void Dialogs(Action open, params Action<Form>[] steps)

@@ -110,8 +110,8 @@ namespace FTM.Media.Views
 
         private void DisplayAwalk(string awalkFilePath)
         {
-            // Navigation happens only when the path equals the last shown file. Otherwise the
-            // resources are cleared.
+            // The last shown file is still unpacked, so only the page is reloaded. Otherwise the
+            // resources are cleared and the new file is unpacked into them before the page loads.
             if (LastAwalkfile == awalkFilePath)
             {
                 _webBrowser.Navigate(Path.Combine(PlayerDirectory, "index.html"));
@@ -119,6 +119,17 @@ namespace FTM.Media.Views
             else
             {
                 if (CleanResources())
+                {
+                    LastAwalkfile = null;
+                }
+
+                try
+                {
+                    new FastZip().ExtractZip(awalkFilePath, PlayerResourcesPath, null);
+                    LastAwalkfile = awalkFilePath;
+                    _webBrowser.Navigate(Path.Combine(PlayerDirectory, "index.html"));
+                }
+                catch (Exception)
                 {
                     LastAwalkfile = null;
                 }
