@@ -76,6 +76,8 @@ namespace FTM.Tests
             internal readonly List<JToken> Updates = new List<JToken>();
             // Called with each request's path before it is answered.
             internal Action<string> Answering;
+            // Called with each request's path and body; an answer it gives is sent instead.
+            internal Func<string, JObject, JObject> Replying;
             // The citations each updatecontainer request sent.
             internal readonly List<JToken> Citations = new List<JToken>();
             // What each citation sent holds (its media pointers), by its gid.
@@ -100,7 +102,8 @@ namespace FTM.Tests
                         string body = new StreamReader(context.Request.InputStream).ReadToEnd();
                         JObject reply;
                         Answering?.Invoke(context.Request.Url.AbsolutePath);
-                        lock (Persons) reply = Answer(context.Request.Url.AbsolutePath, body.StartsWith("{") ? JObject.Parse(body) : new JObject());
+                        var sent = body.StartsWith("{") ? JObject.Parse(body) : new JObject();
+                        lock (Persons) reply = Replying?.Invoke(context.Request.Url.AbsolutePath, sent) ?? Answer(context.Request.Url.AbsolutePath, sent);
                         var bytes = System.Text.Encoding.UTF8.GetBytes(reply.ToString());
                         context.Response.ContentType = "application/json";
                         context.Response.OutputStream.Write(bytes, 0, bytes.Length);
@@ -395,6 +398,31 @@ namespace FTM.Tests
             var sent = _online.Updates.SelectMany(p => p["events"] ?? new JArray());
             Assert.Equal(new[] { "Death CreateNew York", "Birth Update Bradford" }, sent.Select(e => e["t"] + " " + e["us"] + " " + e["det"][1]["v"]));
             Assert.Equal(_dm.People.GetAll().Count(), _online.Persons.Count);
+        }
+
+        // An online change downloaded as sync now does it, when the tree's date can't be read as the
+        // download begins and the service throttles then: once the wait notice ends, the download
+        // stops as one whose online tree changed.
+        [Fact]
+        public void SyncNowDownloadThrottledAfterTheTreesDateWasNotReadStopsAsTreeChanged()
+        {
+            UploadTheLeeFamily();
+            _online.Edit(Gid("Ann"))["events"][0]["det"][1]["v"] = "Hull";
+            var throttle = WebServiceProxies.SyncService.API3ThrottleManager.Instance;
+            _engine.Notify429Error += (s, e) => { while (throttle.IsInThrottle()) Thread.Sleep(100); e.Data.Item2.Set(); };
+            var tree = _engine.GetTreeAttributes(_engine.GetCurrentState().TreeId, true);
+            int reads = 0;
+            _online.Replying = (path, sent) =>
+            {
+                if (path != "/btas/person/gettrees" || ++reads > 1)
+                    return null;
+                throttle.SetThrottling(new WebHeaderCollection { { "Retry-After", "1" } }, new Uri(global::Sync.BRATAVO.ATM3Settings.Fenbera_API_URL));
+                return new JObject { ["Errors"] = new JObject { ["0"] = new JObject { ["Message"] = "failed" } } };
+            };
+
+            _engine.IncrementalDownload(tree);
+
+            Assert.Contains("online tree was changed", Assert.IsType<WebServiceProxies.API3.Exception.RestServiceProviderException>(_engine.Error).Message);
         }
 
         // Ann's birth place changed to Hull online and a child Di added there; sync now run twice

@@ -167,13 +167,13 @@ namespace FTM.Sync.Manager
           };
 
           // The callback reports whether the online tree changed after the request began. If the
-          // attributes cannot be read now, the null result counts as changed, because null never
-          // equals the earlier tick count.
+          // attributes could not be read before the request or cannot be read now, the tree counts
+          // as changed.
           downloadTreeResponsAP3 = this._serviceProviderAPI3.SendRequest(hasChanges, () =>
           {
             MemberTreeAttributes attributesAfterGetData = this.syncManager.GetTreeAttributes(this.syncState.TreeId, true);
 
-            return attributesAfterGetData?.DateModified.Ticks != attributesBeforeGetData.DateModified.Ticks;
+            return attributesBeforeGetData == null || attributesAfterGetData?.DateModified.Ticks != attributesBeforeGetData.DateModified.Ticks;
           });
         }
         finally
