@@ -78,6 +78,8 @@ namespace FTM.Tests
             internal Action<string> Answering;
             // Called with each request's path and body; an answer it gives is sent instead.
             internal Func<string, JObject, JObject> Replying;
+            // While set, the tree's clock stands still.
+            internal bool Still;
             // The citations each updatecontainer request sent.
             internal readonly List<JToken> Citations = new List<JToken>();
             // What each citation sent holds (its media pointers), by its gid.
@@ -112,7 +114,7 @@ namespace FTM.Tests
                 });
             }
 
-            internal DateTime Tick() => _now = _now.AddMinutes(1);
+            internal DateTime Tick() => Still ? _now : (_now = _now.AddMinutes(1));
 
             // A change made online: the person's record, its date moved on.
             internal JObject Edit(string gid)
@@ -423,6 +425,36 @@ namespace FTM.Tests
             _engine.IncrementalDownload(tree);
 
             Assert.Contains("online tree was changed", Assert.IsType<WebServiceProxies.API3.Exception.RestServiceProviderException>(_engine.Error).Message);
+        }
+
+        // Two persons added in the tree file; the service fails the request that makes both, and
+        // throttles after the first of the one-by-one requests that follow (its wait notice ends
+        // with the throttle): both still go up, under their names.
+        [Fact]
+        public void SyncNowSendsEveryAddedPersonWhenThrottledMidwayThroughMakingThemOneByOne()
+        {
+            UploadTheLeeFamily();
+            _dm.People.Create(new PersonData { Name = new PersonName("Di /Lee/"), Sex = Sex.Female });
+            _dm.People.Create(new PersonData { Name = new PersonName("Ed /Lee/"), Sex = Sex.Male });
+            var throttle = WebServiceProxies.SyncService.API3ThrottleManager.Instance;
+            _engine.Notify429Error += (s, e) => { while (throttle.IsInThrottle()) Thread.Sleep(100); e.Data.Item2.Set(); };
+            // The tree's clock stands still, so the throttle wait finds no online change.
+            _online.Still = true;
+            int singles = 0;
+            _online.Replying = (path, sent) =>
+            {
+                if (path != "/btas/person/addpersons" || ((string)sent["Persons"][0]["gid"]["v"]).StartsWith("-1:"))
+                    return null;
+                if (sent["Persons"].Count() > 1)
+                    return new JObject { ["Errors"] = new JObject { ["0"] = new JObject { ["Message"] = "failed" } } };
+                if (++singles == 1)
+                    throttle.SetThrottling(new WebHeaderCollection { { "Retry-After", "1" } }, new Uri(global::Sync.BRATAVO.ATM3Settings.Fenbera_API_URL));
+                return null;
+            };
+
+            Assert.True(SyncNow(), _engine.GetLastError()?.ToString());
+
+            Assert.Equal(new[] { "Ann", "Bob", "Cy", "Di", "Ed" }, _online.Persons.Values.Select(p => (string)p["names"][0]["g"]).OrderBy(n => n));
         }
 
         // Ann's birth place changed to Hull online and a child Di added there; sync now run twice

@@ -787,7 +787,7 @@ namespace FTM.Sync.Manager.Tasks
 		/// Creates placeholders one person per request over the range in queueItem. Only the first
 		/// map entry of each response is taken, because each request holds a single person. If
 		/// throttling is active, or a 429 arrives, queueItem is set to start at the unsent index so
-		/// the caller can requeue it. Only a 429 is returned in exOut. Returns null when nothing
+		/// the caller can requeue it, and a 429 is returned in exOut. Returns null when nothing
 		/// was created.
 		/// </summary>
 		private SyncModel.AddPersonsResponse AddEmptyPersonOneByOne(AP3TreesDataWriter writer, List<Person> people_in, long treeId_in, CancellationToken cancellationToken, ref Tuple<int, int> queueItem, out Exception exOut)
@@ -809,10 +809,11 @@ namespace FTM.Sync.Manager.Tasks
 				TimeSpan timeThrottle = TimeSpan.Zero;
 				if (API3ThrottleManager.Instance.IsInThrottle(ref timeThrottle))
 				{
-					// When the stop comes from the throttle check, exOut stays null and nothing is
-					// reported to the caller.
+					// A stop from the throttle check is reported as a 429, so the caller requeues
+					// the unsent range.
 					API3ThrottleManager.Instance.SetSuccessAfterThrottleRequestTime(lastThrottleTime);
 					queueItem = Tuple.Create(i, end);
+					exOut = new RestServiceProvider429WebException(null, null);
 					break;
 				}
 
