@@ -93,6 +93,15 @@ namespace FTM.Tests
             Assert.Equal(new[] { "John", "Smith", "Jr" }, new[] { name.GivenName, name.FamilyName, name.NameSuffix });
         }
 
+        [Fact]
+        public void ANameWithASuffixLineAloneKeepsItsGivenNameAndSurname()
+        {
+            var dm = Import("0 @I1@ INDI\n1 NAME John /Smith/\n2 NSFX Jr\n");
+
+            var name = dm.People.GetAll().Single().Name;
+            Assert.Equal(new[] { "John", "Smith", "Jr" }, new[] { name.GivenName, name.FamilyName, name.NameSuffix });
+        }
+
         // Without a log file the import still counts the lines it could not read: a family
         // record without its id is an error.
         [Fact]

@@ -103,7 +103,7 @@ namespace FTM.Import
 					surname = string.IsNullOrEmpty(Family) ? n.FamilyName : Family;
 				}
 
-				PersonName name2 = new PersonName(Given, surname, Suffix);
+				PersonName name2 = new PersonName(string.IsNullOrEmpty(Given) ? n.GivenName : Given, surname, Suffix);
 
 				name = nameAuth.ParseName(name2.Text);
 				if (!_parseFailed)
