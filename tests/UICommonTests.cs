@@ -106,6 +106,22 @@ namespace FTM.Tests
             }
         }
 
+        // The publish screens take the share button off the button panel: the four buttons left
+        // keep four different places, and showing the share button again puts every button back.
+        [Fact]
+        public void ButtonPanelKeepsItsButtonsApartWithoutTheShareButton()
+        {
+            using (var panel = new ButtonPanel())
+            {
+                var buttons = new[] { panel.buttonShare, panel.buttonPrint, panel.buttonAdd, panel.buttonDelete, panel.buttonColors };
+                var places = buttons.Select(b => b.Location).ToArray();
+                panel.RemoveShareButton(true);
+                Assert.Equal(4, buttons.Skip(1).Select(b => b.Location).Distinct().Count());
+                panel.RemoveShareButton(false);
+                Assert.Equal(places, buttons.Select(b => b.Location));
+            }
+        }
+
         // A page in the browser view hands its scripting object's Browse a file name, not a web
         // address: the view opens only http and https addresses, so that name is passed over
         // (no program is asked to open a file that isn't there).

@@ -60,9 +60,9 @@ namespace FTM.UI.Common
                 var i = Controls.IndexOf(btn);
                 if (i >= 0)
                 {
-                    // This uses the same reversed mapping, so the stored slot follows a button
-                    // that is moved.
-                    _buttonsLayout[_buttonsLayout.Count - i - 1] = btn.Location;
+                    // This uses the same reversed mapping over the controls there are now, so the
+                    // stored slot follows a button that is moved, with or without the share button.
+                    _buttonsLayout[Controls.Count - i - 1] = btn.Location;
                 }
             }
         }
