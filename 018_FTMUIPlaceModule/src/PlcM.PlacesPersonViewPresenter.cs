@@ -258,8 +258,8 @@ namespace FTM.UI.PlaceModule {
 		internal void SetRelationship() {
 
 			// Clearing the field does not stop a calculation that is still running; it only drops
-			// the reference.
-			if (null != thread && thread.IsAlive) {
+			// the reference, so that calculation shows nothing when it ends.
+			if (thread?.IsAlive == true) {
 				thread = null;
 			}
 
@@ -288,13 +288,14 @@ namespace FTM.UI.PlaceModule {
 		}
 
 		/// <summary>
-		/// Runs on the thread started by SetRelationship. It works only while the field still holds
-		/// a live thread and clears the field afterwards.
+		/// Runs on the thread started by SetRelationship. It shows its result only while the field
+		/// still holds this thread, and clears the field then; a newer selection has replaced it
+		/// otherwise.
 		/// </summary>
 		public void GetRelationshipThreaded() {
-			if (null != thread && thread.IsAlive) {
-				View.UpdateRelationship(GetRelationship(this.SelectedPerson));
-				thread = null;
+			var relationship = GetRelationship(this.SelectedPerson);
+			if (Interlocked.CompareExchange(ref thread, null, Thread.CurrentThread) == Thread.CurrentThread) {
+				View.UpdateRelationship(relationship);
 			}
 		}
 
