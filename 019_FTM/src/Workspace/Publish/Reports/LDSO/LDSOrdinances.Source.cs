@@ -64,7 +64,7 @@ namespace FTM.Workspace.Publish.Reports.LDSO
         private static bool HasMissingOrdinances(IPerson person)
         {
             var facts = new List<FactTypeID> { FactTypeID.BaptismLds , FactTypeID.ConfirmationLds , FactTypeID.InitiatoryLds,
-                FactTypeID.EndowmentLds , FactTypeID.SealToSpouseLds};
+                FactTypeID.EndowmentLds , FactTypeID.SealToParentsLds};
 
             foreach (var ft in facts)
             {
