@@ -620,6 +620,12 @@ namespace FTM.Workspace.Publish.Reports
 							{
 								source.RotateFlip(orientation);
 							}
+							// An image read from a stream may read its pixels later, so they are
+							// copied while the file is still open.
+							using (var loaded = source)
+							{
+								source = new WinF.Bitmap(loaded);
+							}
 						}
 					}
 				}
