@@ -14,6 +14,7 @@ namespace FTM.UI.PublishModule.ReportsWPF.Common
 
         private int _numGenerations;
         private int _startingGenerationNumber;
+        private bool _includeGenNumber = true;
         private int _numberOfBlanksLinesBetweenIndividuals;
         private bool _includeBirthDeathInfo;
         private bool _includeSpouses;
@@ -74,6 +75,21 @@ namespace FTM.UI.PublishModule.ReportsWPF.Common
                 if (this._startingGenerationNumber == value)
                     return;
                 this._startingGenerationNumber = value;
+                this.InvalidateLayout();
+            }
+        }
+
+        /// <summary>
+        /// When false, person lines show no generation number; spouse and child marks stay.
+        /// </summary>
+        public bool IncludeGenNumber
+        {
+            get { return this._includeGenNumber; }
+            set
+            {
+                if (this._includeGenNumber == value)
+                    return;
+                this._includeGenNumber = value;
                 this.InvalidateLayout();
             }
         }

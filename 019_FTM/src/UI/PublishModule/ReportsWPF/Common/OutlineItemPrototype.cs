@@ -42,8 +42,8 @@ namespace FTM.UI.PublishModule.ReportsWPF.Common
 		protected virtual string GetGenString(OutlineCommonContext context)
 		{
 			// The starting number is added back. For example, stored generation 2 with starting
-			// number 1 shows "3".
-			return (Generation + context.StartingGenerationNumber).ToString();
+			// number 1 shows "3". With generation numbers switched off the line shows none.
+			return context.IncludeGenNumber ? (Generation + context.StartingGenerationNumber).ToString() : string.Empty;
 		}
 
 		private string GetIndentString(OutlineCommonContext context)

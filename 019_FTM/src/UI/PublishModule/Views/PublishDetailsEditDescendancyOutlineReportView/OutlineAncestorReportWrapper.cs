@@ -23,6 +23,7 @@ namespace FTM.UI.PublishModule.Views.PublishDetailsEditDescendancyOutlineReportV
 
 			// Report options
 			reportContext.StartingGenerationNumber = options.StartingGenerationNumber;
+			reportContext.IncludeGenNumber = options.IncludeGenNumber;
 			reportContext.NumberOfCharactersPerIndent = options.NumberOfCharactersPerIndent;
 			reportContext.IndentCharacter = options.IndentCharacter;
 			reportContext.NumGenerations = options.NumGenerations;
