@@ -56,5 +56,22 @@ namespace FTM.Tests
                     Assert.Equal(new System.Drawing.Size(128, 64), thumbnail.Size);
             }
         }
+
+        // A portrait photo's thumbnail takes its top square, as the person card and tree node ask.
+        [Fact]
+        public void CropTakesTheChosenRegionOfThePicture()
+        {
+            using (var picture = new System.Drawing.Bitmap(40, 80))
+            {
+                picture.SetResolution(96, 96);
+                using (var g = System.Drawing.Graphics.FromImage(picture))
+                {
+                    g.Clear(System.Drawing.Color.Red);
+                    g.FillRectangle(System.Drawing.Brushes.Blue, 0, 40, 40, 40);
+                }
+                using (var top = (System.Drawing.Bitmap)FTM.Shared.Controls.ImageProcessing.ImageUtils.Crop(picture, new System.Drawing.Rectangle(0, 0, 40, 40)))
+                    Assert.Equal(System.Drawing.Color.Red.ToArgb(), top.GetPixel(20, 35).ToArgb());
+            }
+        }
     }
 }

@@ -398,7 +398,7 @@ namespace FTM.Shared.Controls.ImageProcessing
                     {
                         gfxTarget.InterpolationMode = InterpolationMode.HighQualityBicubic;
                         gfxTarget.PixelOffsetMode = PixelOffsetMode.HighQuality;
-                        gfxTarget.DrawImage(source, crop);
+                        gfxTarget.DrawImage(source, new Rectangle(0, 0, crop.Width, crop.Height), crop, GraphicsUnit.Pixel);
                         gfxTarget.Flush();
                     }
                 }
