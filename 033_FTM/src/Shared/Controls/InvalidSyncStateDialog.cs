@@ -209,7 +209,7 @@ namespace FTM.Shared.Controls
                         _syncService.SetStateToRestoreState();
                     }
 
-                    Settings.Default.SyncValidateState = SyncValidateState.Invalid;
+                    Settings.Default.SyncValidateState = SyncValidateState.RestoreSuccessful;
                 }
             }
 
