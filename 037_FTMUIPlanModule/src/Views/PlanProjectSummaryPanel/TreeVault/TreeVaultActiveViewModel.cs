@@ -561,6 +561,7 @@ namespace FTM.UI.PlanModule.Views.PlanProjectSummaryPanel.TreeVault
             {
                 DataContext = viewModel
             };
+            new Window { Content = view, SizeToContent = SizeToContent.WidthAndHeight }.ShowDialog();
         }
 
         private System.Collections.Generic.IList<long> GetErrorMediaList()
