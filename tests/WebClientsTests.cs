@@ -416,11 +416,14 @@ namespace FTM.Tests
             public bool IsProgressIndeterminate { get; set; }
         }
 
-        [Fact]
-        public async System.Threading.Tasks.Task FamilySearchPersonIsDownloadedIntoANewTree()
+        // A person whose answer carries no notes link is downloaded too.
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public async System.Threading.Tasks.Task FamilySearchPersonIsDownloadedIntoANewTree(bool notesLinked)
         {
-            const string person = "{\"persons\":[{\"id\":\"KWQ7-ABC\",\"gender\":{\"type\":\"http://gedcomx.org/Male\"}," +
-                "\"links\":[{\"rel\":\"notes\",\"href\":\"https://api.familysearch.org/platform/tree/persons/KWQ7-ABC/notes\"}]," +
+            string person = "{\"persons\":[{\"id\":\"KWQ7-ABC\",\"gender\":{\"type\":\"http://gedcomx.org/Male\"}," +
+                (notesLinked ? "\"links\":[{\"rel\":\"notes\",\"href\":\"https://api.familysearch.org/platform/tree/persons/KWQ7-ABC/notes\"}]," : "") +
                 "\"names\":[{\"preferred\":true,\"nameForms\":[{\"fullText\":\"John Smith\",\"parts\":[" +
                 "{\"type\":\"http://gedcomx.org/Given\",\"value\":\"John\"},{\"type\":\"http://gedcomx.org/Surname\",\"value\":\"Smith\"}]}]}]," +
                 "\"facts\":[{\"type\":\"http://gedcomx.org/Birth\",\"date\":{\"original\":\"3 March 1850\"}}]}]}";

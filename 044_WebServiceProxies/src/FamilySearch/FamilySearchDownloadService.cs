@@ -324,7 +324,8 @@ namespace WebServiceProxies.FamilySearch
                 return id;
             }
             var fsPerson = personResponse.persons[0];
-            var personNotes = await FamilySearchAPIProvider.GetResourceAsync<GetGXPersonResponse>(new Uri(fsPerson.Links?.FirstOrDefault(link => link.Rel == "notes")?.Href), cancellationToken);
+            var notesHref = fsPerson.Links?.FirstOrDefault(link => link.Rel == "notes")?.Href;
+            var personNotes = notesHref == null ? null : await FamilySearchAPIProvider.GetResourceAsync<GetGXPersonResponse>(new Uri(notesHref), cancellationToken);
             if (personNotes != null)
             {
                 fsPerson.Notes = personNotes.persons?.FirstOrDefault()?.Notes;
