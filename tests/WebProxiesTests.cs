@@ -153,6 +153,60 @@ namespace FTM.Tests
             }
         }
 
+        // Citations are asked for in batches (here 50 and 10); when the service fails on one
+        // batch, or on a citation of a batch it answered with an error and that is then asked for
+        // one by one, the lookup fails instead of giving the other batch's citations as all of them.
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void CitationLookupFailsWhenTheServiceFailsOnABatch(bool batchAnsweredWithAnError)
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            var server = new HttpListener();
+            server.Prefixes.Add($"http://127.0.0.1:{port}/");
+            server.Start();
+            Task.Run(() =>
+            {
+                while (server.IsListening)
+                {
+                    HttpListenerContext context;
+                    try { context = server.GetContext(); } catch (Exception) { return; }
+                    string asked = new StreamReader(context.Request.InputStream).ReadToEnd();
+                    string reply = asked.Contains("\"1:9000:4204\"") ? "{\"Container\":{\"Citations\":[{\"gid\":{\"v\":\"1:9000:4204\"},\"title\":\"Census\"}]}}"
+                        : batchAnsweredWithAnError && asked.Contains(",") ? "{\"Errors\":{\"ServiceException\":{\"Code\":1,\"Message\":\"failed\"}}}" : null;
+                    if (reply == null)
+                        context.Response.StatusCode = 500;
+                    else
+                    {
+                        var bytes = System.Text.Encoding.UTF8.GetBytes(reply);
+                        context.Response.ContentType = "application/json";
+                        context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                    }
+                    context.Response.Close();
+                }
+            });
+            string oldUrl = global::Sync.BRATAVO.ATM3Settings.Fenbera_API_URL;
+            try
+            {
+                global::Sync.BRATAVO.ATM3Settings.Fenbera_API_URL = $"http://127.0.0.1:{port}";
+                var token = new API3Token { access_token = "token", token_type = "Bearer", expires_in = "3600", refresh_expires_in = "90000" };
+                WebServiceProxies.FTMSecurity.SetCredentials(new WebServiceProxies.FTMSecurityContext(
+                    new System.IdentityModel.Tokens.UserNameSecurityToken("member", "secret"), token));
+                var ids = Enumerable.Range(1, 60).Select(i => new global::Sync.BRATAVO.Model.Gid(i + ":9000:4204")).ToList();
+
+                Assert.ThrowsAny<Exception>(() => GetCitationInfoProvider.GetCitationsInfo(ids, 50, 10));
+            }
+            finally
+            {
+                global::Sync.BRATAVO.ATM3Settings.Fenbera_API_URL = oldUrl;
+                WebServiceProxies.FTMSecurity.SetCredentials(WebServiceProxies.FTMSecurity.DefaultCredentials);
+                server.Close();
+            }
+        }
+
         // Download of the online changes: the change list's workers ask for pages at once, and
         // those past its end come back empty; once the list is read, the people-loaded event
         // gives the number of changed people, which the sync shows as the download's total.

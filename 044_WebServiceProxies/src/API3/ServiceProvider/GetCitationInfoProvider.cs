@@ -35,8 +35,8 @@ namespace WebServiceProxies.API3.ServiceProvider
             bool HasErrors = false;
 
             // Fallback for a failed batch: each citation is requested alone, so one bad id does
-            // not lose the others. Returns null on the first timeout or non-API exception, which
-            // drops citations already gathered for that batch.
+            // not lose the others. Returns null on the first timeout, which drops citations
+            // already gathered for that batch; a non-API exception stops all tasks and is rethrown.
             Func<List<Gid>, GetCitationsResponse> actionGetCitationsOneByOne = (listOfCitations) =>
             {
                 GetCitationsResponse resGetCitationsResponse = new GetCitationsResponse()
@@ -72,7 +72,8 @@ namespace WebServiceProxies.API3.ServiceProvider
                     }
                     catch (System.Exception)
                     {
-                        return null;
+                        HasErrors = true;
+                        throw;
                     }
 
                     if (resultRequestCitations?.Container?.Citations?.Count > 0)
@@ -169,8 +170,11 @@ namespace WebServiceProxies.API3.ServiceProvider
                     }
                     catch (System.Exception)
                     {
+                        // The other tasks stop after their current batch, and the failure reaches
+                        // the caller instead of the citations gathered so far.
                         resGetCitationsResponse = null;
                         HasErrors = true;
+                        throw;
                     }
 
                     if (resGetCitationsResponse?.Container != null &&
@@ -217,7 +221,7 @@ namespace WebServiceProxies.API3.ServiceProvider
            Task.WaitAll(RunParallelTasksWithAction(actionGetCitations, MaxTaskCount));
 
             // Returned only after every task ends; empty when no id was given or every batch
-            // failed.
+            // failed with an API error. A non-API exception in any task is thrown from WaitAll.
             return citationsCollection;
         }
 
