@@ -255,5 +255,28 @@ namespace FTM.Tests
 
             Assert.Equal(PersonID.None, dm.CurrentPerson);
         }
+
+        // A tree made without the CurrentPerson setting reads person 0, and a person set current is kept in it.
+        [Fact]
+        public void CurrentPersonSetOnATreeWithoutTheSettingIsKept()
+        {
+            var dm = Open(true);
+            int ann = AddPerson(dm, "Ann /Lee/").ID;
+            _db.Close();
+            _db = null;
+            using (var conn = new SQLiteConnection("Data Source=" + _file + ";Pooling=False"))
+            using (var cmd = conn.CreateCommand())
+            {
+                conn.Open();
+                cmd.CommandText = "DELETE FROM Setting WHERE Name = 'CurrentPerson'";
+                Assert.Equal(1, cmd.ExecuteNonQuery());
+            }
+            dm = Open(false);
+            Assert.Equal((PersonID)0, dm.CurrentPerson);
+
+            dm.CurrentPerson = (PersonID)ann;
+
+            Assert.Equal(ann, (int)Open(false).CurrentPerson);
+        }
     }
 }

@@ -673,9 +673,11 @@ namespace FTM.Data
 
                 // Don't need to check for CheckReadOnly(), we don't save when the stored value doesn't change
                 IDbSetting setting = NextDB.DbSettingsManager.Get("CurrentPerson");
-                // Saves only when the value differs, so assigning the current person again writes
-                // nothing.
-                if ((PersonID)setting.IntValue != value)
+                // A tree without the setting gets it made. Otherwise it saves only when the value
+                // differs, so assigning the current person again writes nothing.
+                if (setting == null)
+                    NextDB.DbSettingsManager.Set("CurrentPerson", ((int)value).ToString());
+                else if ((PersonID)setting.IntValue != value)
                 {
                     setting.IntValue = (int)value;
                     setting.Save();
