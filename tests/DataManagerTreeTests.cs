@@ -278,5 +278,27 @@ namespace FTM.Tests
 
             Assert.Equal(ann, (int)Open(false).CurrentPerson);
         }
+
+        // A person added with a role other than H or W takes the husband's slot (primary) when male and the wife's
+        // (secondary) when female; H and W place by role, and the second person leaves the first in place.
+        [Fact]
+        public void PersonAddedToAnEmptyFamilyTakesTheSlotOfRoleOrSex()
+        {
+            var dm = Open(true);
+            var tom = dm.People.Create(new PersonData { Name = new PersonName("Tom /Lee/"), Sex = Sex.Male });
+            var ada = dm.People.Create(new PersonData { Name = new PersonName("Ada /Ray/"), Sex = Sex.Female });
+            int[] expected = { tom.ID, ada.ID };
+
+            var bySex = dm.Relationships.Create(new RelationshipData());
+            bySex.AddPerson("E", tom);
+            Assert.Equal(tom.ID, bySex.Primary.ID);
+            bySex.AddPerson("E", ada);
+            Assert.Equal(expected, new[] { (int)bySex.Primary.ID, (int)bySex.Secondary.ID });
+
+            var byRole = dm.Relationships.Create(new RelationshipData());
+            byRole.AddPerson("H", tom);
+            byRole.AddPerson("W", ada);
+            Assert.Equal(expected, new[] { (int)byRole.Primary.ID, (int)byRole.Secondary.ID });
+        }
     }
 }

@@ -396,17 +396,17 @@ namespace FTM.Data
             }
             else if (person.Sex == Sex.Male)
             {
-                if (Record.Person2ID <= 0)
-                    rel.Secondary = person;
-                else
-                    rel.Primary = person;
-            }
-            else // female
-            {
                 if (Record.Person1ID <= 0)
                     rel.Primary = person;
                 else
                     rel.Secondary = person;
+            }
+            else // female
+            {
+                if (Record.Person2ID <= 0)
+                    rel.Secondary = person;
+                else
+                    rel.Primary = person;
             }
 
             // just for display, we need to ensure the husband is first unless thats not possible.
@@ -414,16 +414,16 @@ namespace FTM.Data
             Sex sexWife = rel.Secondary != null ? rel.Secondary.Sex : Sex.Unknown;
 
             // Husband first means a male goes in Primary and a female in Secondary. The swap is
-            // applied when a male sits in Primary and Secondary is not male, or a female sits in
-            // Secondary and Primary is not female.
+            // applied when a male sits in Secondary and Primary is not male, or a female sits in
+            // Primary and Secondary is not female.
             bool flip = false;
-            if (sexHusband == Sex.Male && sexWife != Sex.Male)
+            if (sexWife == Sex.Male && sexHusband != Sex.Male)
             {
-                flip = true; // male husband, flip
+                flip = true; // male wife, flip
             }
-            else if (sexWife == Sex.Female && sexHusband != Sex.Female)
+            else if (sexHusband == Sex.Female && sexWife != Sex.Female)
             {
-                flip = true; // female wife, flip
+                flip = true; // female husband, flip
             }
 
             if (flip)
