@@ -255,5 +255,50 @@ namespace FTM.Tests
 
             Assert.Equal(PersonID.None, dm.CurrentPerson);
         }
+
+        // A tree made without the CurrentPerson setting reads person 0, and a person set current is kept in it.
+        [Fact]
+        public void CurrentPersonSetOnATreeWithoutTheSettingIsKept()
+        {
+            var dm = Open(true);
+            int ann = AddPerson(dm, "Ann /Lee/").ID;
+            _db.Close();
+            _db = null;
+            using (var conn = new SQLiteConnection("Data Source=" + _file + ";Pooling=False"))
+            using (var cmd = conn.CreateCommand())
+            {
+                conn.Open();
+                cmd.CommandText = "DELETE FROM Setting WHERE Name = 'CurrentPerson'";
+                Assert.Equal(1, cmd.ExecuteNonQuery());
+            }
+            dm = Open(false);
+            Assert.Equal((PersonID)0, dm.CurrentPerson);
+
+            dm.CurrentPerson = (PersonID)ann;
+
+            Assert.Equal(ann, (int)Open(false).CurrentPerson);
+        }
+
+        // A person added with a role other than H or W takes the husband's slot (primary) when male and the wife's
+        // (secondary) when female; H and W place by role, and the second person leaves the first in place.
+        [Fact]
+        public void PersonAddedToAnEmptyFamilyTakesTheSlotOfRoleOrSex()
+        {
+            var dm = Open(true);
+            var tom = dm.People.Create(new PersonData { Name = new PersonName("Tom /Lee/"), Sex = Sex.Male });
+            var ada = dm.People.Create(new PersonData { Name = new PersonName("Ada /Ray/"), Sex = Sex.Female });
+            int[] expected = { tom.ID, ada.ID };
+
+            var bySex = dm.Relationships.Create(new RelationshipData());
+            bySex.AddPerson("E", tom);
+            Assert.Equal(tom.ID, bySex.Primary.ID);
+            bySex.AddPerson("E", ada);
+            Assert.Equal(expected, new[] { (int)bySex.Primary.ID, (int)bySex.Secondary.ID });
+
+            var byRole = dm.Relationships.Create(new RelationshipData());
+            byRole.AddPerson("H", tom);
+            byRole.AddPerson("W", ada);
+            Assert.Equal(expected, new[] { (int)byRole.Primary.ID, (int)byRole.Secondary.ID });
+        }
     }
 }
