@@ -28,6 +28,17 @@ namespace FTM.Tests
             Assert.Same(box, view.HitGadget(new PointF(1.8f, 1.8f)));
             Assert.Same(view, view.HitGadget(new PointF(1.6f, 1.6f)));
         }
+
+        // A segment from left of a box to above it meets the box only where it cuts the corner;
+        // passing outside the corner it crosses the edges' lines but not the edges.
+        [Theory]
+        [InlineData(-4, 6, 6, -4, true)]
+        [InlineData(-4, 2, 2, -4, false)]
+        public void LineMeetsABoxOnlyWhereItCrossesAnEdge(int ax, int ay, int bx, int by, bool meets)
+        {
+            Assert.Equal(meets, LineUtils.Intersects(new LineF(new PointF(ax, ay), new PointF(bx, by)), new RectangleF(0, 0, 10, 10)));
+            Assert.Equal(meets, LineUtils.Intersects(new Line(new Point(ax, ay), new Point(bx, by)), new Rectangle(0, 0, 10, 10)));
+        }
     }
 
     /// <summary>

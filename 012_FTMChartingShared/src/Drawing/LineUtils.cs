@@ -162,9 +162,8 @@ namespace FTM.Charting.Shared.Drawing {
 
 		/// <summary>
 		/// Both codes zero means both ends are inside the rectangle or on its edge. A shared bit
-		/// means both ends lie beyond the same side. Otherwise the result is true as soon as
-		/// Intersection returns for an edge without throwing, and Intersection works on unbounded
-		/// lines.
+		/// means both ends lie beyond the same side. Otherwise the result is true as soon as the
+		/// segment crosses an edge between the edge's ends.
 		/// </summary>
 		public static bool Intersects(LineF line, RectangleF rectangle) {
 			bool intersects = false;
@@ -182,6 +181,9 @@ namespace FTM.Charting.Shared.Drawing {
 				for(int index = 0;index < rectangleLines.Length;++index) {
 					try {
 						PointF intersectedPoint = LineUtils.Intersection(line, rectangleLines[index]);
+						if(!LineUtils.Intersects(line, rectangleLines[index]) || !LineUtils.Intersects(rectangleLines[index], line)) {
+							continue;
+						}
 						intersects = true;
 					}
 					catch {
@@ -418,6 +420,9 @@ namespace FTM.Charting.Shared.Drawing {
 					try {
 						Point intersectedPoint =
 							LineUtils.Intersection(line, rectangleLines[index]);
+						if (!LineUtils.Intersects(line, rectangleLines[index]) || !LineUtils.Intersects(rectangleLines[index], line)) {
+							continue;
+						}
 						intersects = true;
 					}
 					catch {
