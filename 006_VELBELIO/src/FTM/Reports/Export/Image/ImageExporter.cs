@@ -253,12 +253,11 @@ namespace FTM.Reports.Export.Image
             }
             catch (Exception)
             {
-                return;
+                throw;
             }
             finally
             {
-                // The index advances even when rendering or saving fails, so later pages keep
-                // their positions and file names.
+                // The index advances even when rendering or saving fails.
                 ++_curPageIndex;
             }
         }
