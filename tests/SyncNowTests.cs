@@ -428,10 +428,12 @@ namespace FTM.Tests
         }
 
         // Two persons added in the tree file; the service fails the request that makes both, and
-        // throttles after the first of the one-by-one requests that follow (its wait notice ends
-        // with the throttle): both still go up, under their names.
-        [Fact]
-        public void SyncNowSendsEveryAddedPersonWhenThrottledMidwayThroughMakingThemOneByOne()
+        // throttles with it (1) or after the first of the one-by-one requests that follow (2) (its
+        // wait notice ends with the throttle): both still go up, under their names.
+        [Theory]
+        [InlineData(1)]
+        [InlineData(2)]
+        public void SyncNowSendsEveryAddedPersonWhenThrottledWhileMakingThemOneByOne(int throttledAt)
         {
             UploadTheLeeFamily();
             _dm.People.Create(new PersonData { Name = new PersonName("Di /Lee/"), Sex = Sex.Female });
@@ -440,15 +442,15 @@ namespace FTM.Tests
             _engine.Notify429Error += (s, e) => { while (throttle.IsInThrottle()) Thread.Sleep(100); e.Data.Item2.Set(); };
             // The tree's clock stands still, so the throttle wait finds no online change.
             _online.Still = true;
-            int singles = 0;
+            int requests = 0;
             _online.Replying = (path, sent) =>
             {
                 if (path != "/btas/person/addpersons" || ((string)sent["Persons"][0]["gid"]["v"]).StartsWith("-1:"))
                     return null;
+                if (++requests == throttledAt)
+                    throttle.SetThrottling(new WebHeaderCollection { { "Retry-After", "1" } }, new Uri(global::Sync.BRATAVO.ATM3Settings.Fenbera_API_URL));
                 if (sent["Persons"].Count() > 1)
                     return new JObject { ["Errors"] = new JObject { ["0"] = new JObject { ["Message"] = "failed" } } };
-                if (++singles == 1)
-                    throttle.SetThrottling(new WebHeaderCollection { { "Retry-After", "1" } }, new Uri(global::Sync.BRATAVO.ATM3Settings.Fenbera_API_URL));
                 return null;
             };
 

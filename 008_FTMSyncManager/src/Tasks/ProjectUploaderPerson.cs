@@ -788,7 +788,7 @@ namespace FTM.Sync.Manager.Tasks
 		/// map entry of each response is taken, because each request holds a single person. If
 		/// throttling is active, or a 429 arrives, queueItem is set to start at the unsent index so
 		/// the caller can requeue it, and a 429 is returned in exOut. Returns null when nothing
-		/// was created.
+		/// was created and no 429 stopped it.
 		/// </summary>
 		private SyncModel.AddPersonsResponse AddEmptyPersonOneByOne(AP3TreesDataWriter writer, List<Person> people_in, long treeId_in, CancellationToken cancellationToken, ref Tuple<int, int> queueItem, out Exception exOut)
 		{
@@ -868,7 +868,7 @@ namespace FTM.Sync.Manager.Tasks
 				}
 			}
 
-			if(resultResponse.GidMap.Count <= 0)
+			if(resultResponse.GidMap.Count <= 0 && exOut == null)
 			{
 				return null;
 			}
