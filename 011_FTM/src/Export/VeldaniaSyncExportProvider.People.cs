@@ -615,12 +615,13 @@ namespace FTM.Export
                     try
                     {
                         // Relationship facts pass whether the relationship changed since the last
-                        // sync. A fact whose write throws is left out of the result.
+                        // sync. A fact whose write throws stops the export, so its online copy is
+                        // not sent as deleted.
                         sFact = this.WriteFact(f, ftmIdResult, otherRelId, isRelFact ? this.HasObjectChanged(rel.UpdateDate) : false, newSyncPersonFromAmt, _currentPerson, _currentSyncPerson);
                     }
                     catch (Exception)
                     {
-                        
+                        throw;
                     }
                     if (sFact != null)
                     {
