@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
+using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using FTM.Data;
 using FTM.Shared;
@@ -119,6 +121,26 @@ namespace FTM.Tests
                 Assert.Equal(4, buttons.Skip(1).Select(b => b.Location).Distinct().Count());
                 panel.RemoveShareButton(false);
                 Assert.Equal(places, buttons.Select(b => b.Location));
+            }
+        }
+
+        // Pointing at a button brings it to the front of the panel; taking the share button off
+        // after that places each button as without the pointing, and showing it again puts all back.
+        [Fact]
+        public void ButtonPanelPlacesItsButtonsAlikeAfterOneIsPointedAt()
+        {
+            using (var still = new ButtonPanel())
+            using (var panel = new ButtonPanel())
+            {
+                Func<ButtonPanel, Point[]> places = p => new[] { p.buttonShare, p.buttonPrint, p.buttonAdd, p.buttonDelete, p.buttonColors }.Select(b => b.Location).ToArray();
+                var first = places(panel);
+                typeof(Control).GetMethod("OnMouseEnter", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(panel.buttonPrint, new object[] { EventArgs.Empty });
+                still.RemoveShareButton(true);
+                panel.RemoveShareButton(true);
+                Assert.Equal(places(still), places(panel));
+                panel.RemoveShareButton(false);
+                Assert.Equal(first, places(panel));
             }
         }
 

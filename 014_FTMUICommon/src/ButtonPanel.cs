@@ -15,6 +15,7 @@ namespace FTM.UI.Common
     public class ButtonPanel : UserControl
     {
         readonly List<Point> _buttonsLayout;
+        readonly List<Control> _buttons;
 
         private IContainer components;
         public Button buttonAdd;
@@ -37,18 +38,21 @@ namespace FTM.UI.Common
             // Retrieve the original layout so we know where to put the buttons again after we remove the share button
             
             _buttonsLayout = new List<Point>(Controls.Count);
+            _buttons = new List<Control>(Controls.Count);
             foreach (var obj in Controls)
             {
                 var btn = obj as Button;
                 if (btn != null)
                 {
                     _buttonsLayout.Add(btn.Location);
+                    _buttons.Add(btn);
                     btn.LocationChanged += ButtonLocationChanged;
                 }
             }
             
-            // Controls keeps the order buttons were added, so after reversing, slot j belongs to
-            // Controls[Count - 1 - j]. RemoveShareButton walks the controls in that same order.
+            // _buttons keeps the order buttons were added (Controls changes it when a hovered
+            // button is brought to front), so after reversing, slot j belongs to the button
+            // Count - 1 - j of those present. RemoveShareButton walks them in that same order.
             _buttonsLayout.Reverse();
         }
 
@@ -57,12 +61,13 @@ namespace FTM.UI.Common
             var btn = sender as Button;
             if (btn != null)
             {
-                var i = Controls.IndexOf(btn);
+                var present = _buttons.FindAll(Controls.Contains);
+                var i = present.IndexOf(btn);
                 if (i >= 0)
                 {
-                    // This uses the same reversed mapping over the controls there are now, so the
+                    // This uses the same reversed mapping over the buttons there are now, so the
                     // stored slot follows a button that is moved, with or without the share button.
-                    _buttonsLayout[Controls.Count - i - 1] = btn.Location;
+                    _buttonsLayout[present.Count - i - 1] = btn.Location;
                 }
             }
         }
@@ -90,14 +95,15 @@ namespace FTM.UI.Common
                 }
 
                 // after we remove the button, we need to update the rest buttons locations
-                if (Controls.Count > 0)
+                var shown = _buttons.FindAll(Controls.Contains);
+                if (shown.Count > 0)
                 {
                     var j = 0;
-                    for (var i = Controls.Count - 1; i >= 0; i--)
+                    for (var i = shown.Count - 1; i >= 0; i--)
                     {
                         // The clamp keeps the index inside the list. After removal, four buttons
                         // fill slots 0 to 3 and the last slot stays unused.
-                        Controls[i].Location = _buttonsLayout[Math.Min(j, _buttonsLayout.Count - 1)];
+                        shown[i].Location = _buttonsLayout[Math.Min(j, _buttonsLayout.Count - 1)];
                         j++;
                     }
                 }
@@ -113,8 +119,8 @@ namespace FTM.UI.Common
         private void button_MouseEnter(object sender, EventArgs e)
         {
             var btn = sender as Button;
-            // BringToFront moves the button to index 0 of Controls, which shifts the indexes that
-            // the layout slots are matched against.
+            // BringToFront moves the button to index 0 of Controls; the layout slots are matched
+            // against _buttons, whose order it leaves alone.
             btn.BringToFront();
             btn.FlatStyle = FlatStyle.Standard;
             btn.BackColor =  FTM.Shared.Settings.Default.ButtonOrangeDarkLight;
