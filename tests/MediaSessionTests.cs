@@ -180,6 +180,58 @@ namespace FTM.Tests
             Assert.Equal(ann.ID, listener.Person.ID);
         }
 
+        public class PersonPicker
+        {
+            [EventPublication("PersonSelected", PublicationScope.Global)]
+            public event EventHandler<EventArgs<Tuple<IPerson, bool>>> PersonSelected;
+
+            public void Pick(IPerson person) => PersonSelected(this, new EventArgs<Tuple<IPerson, bool>>(Tuple.Create(person, false)));
+        }
+
+        // Manage, the left list viewed by family: it lists the selected person's family, and when
+        // another person is selected (the shell's state holding them first) it lists theirs.
+        [Fact]
+        public void MediaViewedByFamilyListsTheFamilyOfThePersonSelectedNext()
+        {
+            var dm = Open(true);
+            var bob = dm.People.Create(new PersonData { Name = new PersonName("Bob /Lee/"), Sex = Sex.Male });
+            dm.Relationships.Create(new RelationshipData { Primary = bob, Secondary = dm.People.Create(new PersonData { Name = new PersonName("Ann /Hall/"), Sex = Sex.Female }) });
+            var ned = dm.People.Create(new PersonData { Name = new PersonName("Ned /Cole/"), Sex = Sex.Male });
+
+            var rows = new List<string>();
+            OnUiThread(() =>
+            {
+                var root = new WorkItem();
+                root.Services.Add<IDataService>(dm);
+                root.State["MediaViewByObject"] = (int)FTM.UI.MediaModule.MediaListFilterType.All;
+                root.State["SelectedPerson"] = bob;
+                var picker = root.Items.AddNew<PersonPicker>();
+                var context = new QueueContext();
+                System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
+                System.Threading.SynchronizationContext.SetSynchronizationContext(context);
+                try
+                {
+                    using (var form = new System.Windows.Forms.Form())
+                    {
+                        var view = root.WorkItems.AddNew<WorkItem>().Items.AddNew<FTM.UI.MediaModule.MediaCollectionListView>();
+                        form.Controls.Add(view);
+                        form.Show();
+                        var lists = (System.Windows.Forms.ListView)view.Controls.Find("lstLists", true).Single();
+                        Pump(() => lists.VirtualListSize == 3, context);
+                        view.ChangeCategory((int)FTM.UI.MediaModule.MediaListFilterType.ImmediateFamily, -1);
+                        Pump(() => lists.VirtualListSize == 3 && lists.Items[0].Tag is IPerson, context);
+                        root.State["SelectedPerson"] = ned;
+                        picker.Pick(ned);
+                        Pump(() => lists.VirtualListSize == 2, context);
+                        rows.AddRange(Enumerable.Range(0, lists.VirtualListSize).Select(i => lists.Items[i].Text));
+                    }
+                }
+                finally { System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = true; }
+            });
+
+            Assert.Equal(new[] { ned.ToString("R"), GlobalStrings.MediaListUnlinked }, rows.ToArray());
+        }
+
         // Slide show: the movie of the two pictures chosen in the save dialog is an AVI of
         // one video stream, the pictures' frames in turn (the first frame red at its centre, the
         // last blue).

@@ -470,8 +470,12 @@ namespace FTM.UI.MediaModule
         {
             // Throughout this presenter, work done while the work item is Inactive happens at
             // once. Under any other status the work is deferred through _isDirty until
-            // WorkItem_Activated.
-            if (WorkItem.Status != WorkItemStatus.Inactive)
+            // WorkItem_Activated. The Family filter lists the selected person's family.
+            if (WorkItem.Status == WorkItemStatus.Inactive)
+            {
+                UpdateCurrentFilter(MediaListFilterType.ImmediateFamily);
+            }
+            else
             {
                 _isDirty = true;
             }
