@@ -255,13 +255,13 @@ namespace FTM.UI.Common
             }
             catch (Exception)
             {
+                _recordsChanged = 0;
             }
             finally
             {
                 // The progress dialog closes, on its own (UI) thread, with OK only when at least
-                // one record changed; an exception from the presenter is swallowed and leaves
-                // _recordsChanged at its previous value, so a failed run after an earlier
-                // successful one still reports OK.
+                // one record changed; an exception from the presenter is swallowed and counts no
+                // record as changed, so a failed run reports Cancel.
                 progressDlg.BeginInvoke(new MethodInvoker(() => { progressDlg.DialogResult = _recordsChanged > 0 ? DialogResult.OK : DialogResult.Cancel; }));
             }
         }
