@@ -56,7 +56,7 @@ namespace FTM.UI.Common
         private List<IFact> _threadFacts;
         private ChangeFactMoveDataAction _threadMoveAction;
         private ChangeFactPrivateAction _threadPrivateAction;
-        private SortOrder _colDateSortOrder = SortOrder.Ascending;
+        private DateRowComparer _dateRowComparer = new DateRowComparer(SortOrder.Ascending);
 
         private int _lastCellClick = -1;
 
@@ -442,20 +442,14 @@ namespace FTM.UI.Common
         {
             if (e.Column == colDate)
             {
-                this.Cursor = Cursors.WaitCursor;
-
-                // SortCompare fires per pair of rows, but this replaces the whole sort with a row
-                // comparer; the direction flips on each entry, so the date column keeps its own
-                // toggle rather than the grid's.
-                _colDateSortOrder = _colDateSortOrder == SortOrder.Ascending ? SortOrder.Descending : SortOrder.Ascending;
-                _dataGrid.Sort(new DateRowComparer(_colDateSortOrder));
-                colDate.HeaderCell.SortGlyphDirection = _colDateSortOrder;
-                this.Cursor = Cursors.Default;
+                // SortCompare fires per pair of rows: the pair's facts are compared by date in
+                // ascending order, and the grid applies the direction its header click chose.
+                e.SortResult = _dateRowComparer.Compare(_dataGrid.Rows[e.RowIndex1], _dataGrid.Rows[e.RowIndex2]);
+                e.Handled = true;
             }
             else
             {
-                // Sorting by any other column clears the date glyph, because the date order is
-                // tracked separately in _colDateSortOrder.
+                // Sorting by any other column clears the date glyph.
                 colDate.HeaderCell.SortGlyphDirection = SortOrder.None;
             }
         }
