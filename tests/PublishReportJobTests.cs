@@ -118,6 +118,22 @@ namespace FTM.Tests
             Assert.Equal((int)tom.ID, saved.RootPersonId);
         }
 
+        // A kinship report saved with death dates shown is read back, on the reopened tree, still
+        // showing them.
+        [Fact]
+        public void SavedKinshipReportKeepsItsDeathDateOption()
+        {
+            var dm = Open(true);
+            var tom = ThreeGenerations(dm).GetParents().First().Primary;
+            var options = new FTM.UI.PublishModule.Models.ReportOptions.KinshipReportOptions { RootPerson = tom, ShowDeathDate = true };
+            var xml = new FTM.UI.PublishModule.Models.PersistableReports.PersistableReport(options).GetXml();
+            var id = dm.Publications.Create(new PublicationData { Category = PublicationCategory.Report, Type = options.ReportTypeName, Name = "Kin", Xml = xml }).ID;
+
+            dm = Open(false);
+            var saved = FTM.UI.PublishModule.Models.PersistableReports.PersistableReport.Factory(dm.Publications.Get(id).Xml);
+            Assert.True(Assert.IsType<FTM.UI.PublishModule.Models.ReportOptions.KinshipReportOptions>(saved.ReportOptions).ShowDeathDate);
+        }
+
         // The change log of a sync leaves a private citation out of its citations section, also
         // when the changed person's media item is what refers to it.
         [Fact]

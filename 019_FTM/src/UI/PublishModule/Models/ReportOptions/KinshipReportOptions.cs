@@ -7,7 +7,7 @@ using TaldaTor.Shared.Interfaces;
 namespace FTM.UI.PublishModule.Models.ReportOptions
 {
     /// <summary>
-    /// Kinship report options. Five display flags are saved in the base XML.
+    /// Kinship report options. Six display flags are saved in the base XML.
     /// </summary>
     public sealed class KinshipReportOptions : SelectedIndividualReportOptions
     {
@@ -134,7 +134,8 @@ namespace FTM.UI.PublishModule.Models.ReportOptions
                                                                    "</showCivilCanon><showAKA>" + _showAka.ToString() +
                                                                    "</showAKA><showMultiple>" + _showMultiple.ToString() +
                                                                    "</showMultiple><sortByKinship>" +
-                                                                   _sortByKinship.ToString() + "</sortByKinship>");
+                                                                   _sortByKinship.ToString() + "</sortByKinship><showDeathDate>" +
+                                                                   _showDeathDate.ToString() + "</showDeathDate>");
             }
             return xml;
         }
@@ -207,6 +208,12 @@ namespace FTM.UI.PublishModule.Models.ReportOptions
                 if (nd != null)
                 {
                     _sortByKinship = Boolean.Parse(nd.InnerText);
+                }
+
+                nd = xmlUtil.GetXMLNode("//showDeathDate");
+                if (nd != null)
+                {
+                    _showDeathDate = Boolean.Parse(nd.InnerText);
                 }
             }
         }
