@@ -195,12 +195,12 @@ namespace FTM.UI.PublishModule.Reports
             xrLabelDateTime.Visible = false;
             xrLabelPageNumber.Visible = false;
 
-            // In PageNumberOnly format the book header and footer labels stay hidden. The normal
-            // date/time and page-number labels are also hidden in book mode.
-            xrLabelBookFooter.Visible = itemProperties.IncludeFooter && bookProperties.FooterFormat != BookHeaderFooterFormat.PageNumberOnly;
+            // With no header or footer format (None) the book header and footer labels stay hidden.
+            // The normal date/time and page-number labels are also hidden in book mode.
+            xrLabelBookFooter.Visible = itemProperties.IncludeFooter && bookProperties.FooterFormat != BookHeaderFooterFormat.None;
             xrLabelBookFooter.Font = bookProperties.FooterFont;
 
-            xrLabelBookHeader.Visible = itemProperties.IncludeHeader && bookProperties.HeaderFormat != BookHeaderFooterFormat.PageNumberOnly;
+            xrLabelBookHeader.Visible = itemProperties.IncludeHeader && bookProperties.HeaderFormat != BookHeaderFooterFormat.None;
             xrLabelBookHeader.Font = bookProperties.HeaderFont;
 
             SizeHeaderFooterToPageWidth(xrLabelBookHeader);

@@ -1021,6 +1021,7 @@ namespace FTM.UI.PublishModule.Utilities
                     }
                     break;
                 case BookHeaderFooterFormat.PageNumber:
+                case BookHeaderFooterFormat.PageNumberOnly:
                     if(useChapterPageNumbering)
                     {
                         returnString = Convert.ToString(chapterNumber) + " - " + pageNumberString;
@@ -1047,7 +1048,7 @@ namespace FTM.UI.PublishModule.Utilities
         public static bool FormatContainsPageNumber(BookHeaderFooterFormat format)
         {
             bool returnBool = false;
-            if ((format == BookHeaderFooterFormat.PageNumber) || (format == BookHeaderFooterFormat.BookTitle_PageNumber)
+            if ((format == BookHeaderFooterFormat.PageNumber) || (format == BookHeaderFooterFormat.PageNumberOnly) || (format == BookHeaderFooterFormat.BookTitle_PageNumber)
                 || (format == BookHeaderFooterFormat.ChapterName_PageNumber))
             {
                 returnBool = true;
