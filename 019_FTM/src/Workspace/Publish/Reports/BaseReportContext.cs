@@ -419,33 +419,35 @@ namespace FTM.Workspace.Publish.Reports
 			get
 			{
 				// The lookup is built lazily with a double-checked lock and rebuilt after
-				// ItemsOptions changes. ItemsOptions must be non-null before this is read. Add
-				// throws if two items map to the same key.
+				// ItemsOptions changes. It is filled before it is stored, so a reader that skips the
+				// lock never sees it half built. ItemsOptions must be non-null before this is read.
+				// Add throws if two items map to the same key.
 				if (_optionsByFactId == null)
 				{
 					lock (_optionsRemapMutex)
 					{
 						if (_optionsByFactId == null)
 						{
-							_optionsByFactId = new Dictionary<FactTypeID, IncludedItemOptions>();
+							var optionsByFactId = new Dictionary<FactTypeID, IncludedItemOptions>();
 							foreach (var itemOptions in ItemsOptions.IncludedItemsList)
 							{
 								if (!itemOptions.IsCustom)
 								{
-									_optionsByFactId.Add(itemOptions.FactTypeID, itemOptions);
+									optionsByFactId.Add(itemOptions.FactTypeID, itemOptions);
 								}
 								else
 								{
 									// Custom items are keyed by their CustomType cast into the
 									// FactTypeID range.
-									_optionsByFactId.Add((FactTypeID)(int)itemOptions.CustomType, itemOptions);
+									optionsByFactId.Add((FactTypeID)(int)itemOptions.CustomType, itemOptions);
 								}
 							}
 							// Always add RESERVED_UnspecifiedCustomFacts to take care of custom types that aren't in dictionary.
-							if (!_optionsByFactId.ContainsKey(FactTypeID.RESERVED_UnspecifiedCustomFacts))
+							if (!optionsByFactId.ContainsKey(FactTypeID.RESERVED_UnspecifiedCustomFacts))
 							{
-								_optionsByFactId.Add(FactTypeID.RESERVED_UnspecifiedCustomFacts, new IncludedItemOptions());
+								optionsByFactId.Add(FactTypeID.RESERVED_UnspecifiedCustomFacts, new IncludedItemOptions());
 							}
+							_optionsByFactId = optionsByFactId;
 						}
 					}
 				}
@@ -456,15 +458,17 @@ namespace FTM.Workspace.Publish.Reports
 		public List<FactTypeID> GetSharedFactTypeIds(IDataService ds)
 		{
 			// The list is built once using a double-checked lock. It holds only non-custom types
-			// whose fact type carries UserShareable, and the set mirrors it for fast lookups.
+			// whose fact type carries UserShareable, and the set mirrors it for fast lookups. Both
+			// are filled before they are stored, the set first, so a reader that skips the lock
+			// never sees them half built.
 			if (_sharedFactTypeIdsArray == null)
 			{
 				lock (_sharedFactsMutex)
 				{
 					if (_sharedFactTypeIdsArray == null) // Second check inside of lock.
 					{
-						_sharedFactTypeIdsArray = new List<FactTypeID>();
-						_sharedFactTypeIdsSet = new HashSet<FactTypeID>();
+						var sharedFactTypeIdsArray = new List<FactTypeID>();
+						var sharedFactTypeIdsSet = new HashSet<FactTypeID>();
 						foreach (var itemOptions in ItemsOptions.IncludedItemsList)
 						{
 							if (!itemOptions.IsCustom)
@@ -472,11 +476,13 @@ namespace FTM.Workspace.Publish.Reports
 								var factType = ds.FactTypes.Get(itemOptions.FactTypeID);
 								if (factType != null && factType.Info.HasFlag(FactTypeInfo.SharedFact))
 								{
-									_sharedFactTypeIdsArray.Add(itemOptions.FactTypeID);
-									_sharedFactTypeIdsSet.Add(itemOptions.FactTypeID);
+									sharedFactTypeIdsArray.Add(itemOptions.FactTypeID);
+									sharedFactTypeIdsSet.Add(itemOptions.FactTypeID);
 								}
 							}
 						}
+						_sharedFactTypeIdsSet = sharedFactTypeIdsSet;
+						_sharedFactTypeIdsArray = sharedFactTypeIdsArray;
 					} // end second check inside of lock.
 				} // end lock.
 			} // end shared list check.
