@@ -576,6 +576,7 @@ namespace FTM.UI.PublishModule
                 ReportPaginator paginator = rwrp.Paginator;
 
                 bool generationCompleted = false;
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo layoutError = null;
 
                 var context = rwrp.GetReportBase().Context as BaseReportContext;
                 if (context != null)
@@ -628,16 +629,19 @@ namespace FTM.UI.PublishModule
 
                     _lastPageSize = paginator.PageSize;
                 }
-                catch
-                { }
+                catch (Exception x)
+                {
+                    layoutError = System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(x);
+                }
                 finally
                 {
-                    // Set in finally so the page task ends even when generation throws. The
-                    // exception is swallowed, and pages produced up to that point are still added.
+                    // Set in finally so the page task ends even when generation throws. The pages
+                    // produced up to that point are still added, then the exception is passed on.
                     generationCompleted = true;
                 }
                 addPagesTask.Wait();
                 rwrp.ReportProgressUpdated = null;
+                layoutError?.Throw();
             }
         }
         private void PaginatePersistableChart(
