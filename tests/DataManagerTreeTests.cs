@@ -15,6 +15,7 @@ using FTM.Shared.Commands;
 using TaldaTor.Shared;
 using TaldaTor.Shared.Interfaces;
 using Xunit;
+using SharedPlaceAuthority = TaldaTor.Shared.PlaceAuthority;
 
 namespace FTM.Tests
 {
@@ -299,6 +300,23 @@ namespace FTM.Tests
             byRole.AddPerson("H", tom);
             byRole.AddPerson("W", ada);
             Assert.Equal(expected, new[] { (int)byRole.Primary.ID, (int)byRole.Secondary.ID });
+        }
+
+        // Two places resolved to the same county: on the reopened tree one is deleted, and a city then added in
+        // that county is a child of the other.
+        [Fact]
+        public void CityAddedAfterOneOfTwoPlacesWithTheSameCodeIsDeletedIsAChildOfTheOther()
+        {
+            SharedPlaceAuthority.Initialize(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "placeauthority.db3"));
+            var dm = Open(true);
+            var suffolk = dm.Places.Create(new PlaceName("Suffolk, Massachusetts, USA", 1201, null, null)).ID;
+            var county = dm.Places.Create(new PlaceName("Suffolk County, Massachusetts, USA", 1201, null, null)).ID;
+            dm = Open(false);
+
+            dm.Places.Delete(dm.Places.Get(county));
+            var boston = dm.Places.Create(new PlaceName("Boston, Suffolk, Massachusetts, USA", 20001, null, null));
+
+            Assert.Equal((int)boston.ID, (int)dm.Places.GetChildren(dm.Places.Get(suffolk)).Single().ID);
         }
     }
 }

@@ -545,7 +545,7 @@ namespace FTM.Data
                     {
                         DisconnectFromParent (vertex);
                         if (code > 0)
-                            _verticesByCode.Remove (code);
+                            FindVerticesByCode (code).Remove (vertex);
                         _graph.RemoveVertex (vertex);
                     }
                     if (id.IsValid)
