@@ -99,8 +99,8 @@ namespace FTM.Data.DB.DDA
             Guid pid = Guid.Empty;
 			VistaDBTable table = new VistaDBTable(vista, "Setting");
 			table.Open();
-			// Column 2 holds both the setting name for filtering and its value.
-			string filter = String.Format("{0}='ProjectID'", table.ColumnName(2));
+			// Column 1 holds the setting name for filtering and column 2 its value.
+			string filter = String.Format("{0}='ProjectID'", table.ColumnName(1));
 			if (table.SetFilter(filter))
 			{
 				// An empty filtered set leaves the result as Guid.Empty; an unparsable value also
@@ -128,7 +128,7 @@ namespace FTM.Data.DB.DDA
 				int.TryParse(table.GetString(2), out version);
 			}
 			// Revision stays 0 when no FileRevision row exists.
-			string filter = String.Format("{0}='FileRevision'", table.ColumnName(2));
+			string filter = String.Format("{0}='FileRevision'", table.ColumnName(1));
 			if (table.SetFilter(filter))
 			{
 				if (!table.EndOfSet())
