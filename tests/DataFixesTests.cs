@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using FTM.Data;
+using FTM.Data.DB;
+using FTM.Data.DB.SQLite;
 using FTM.Shared;
 using FTM.UI.PublishModule.Models.Reports;
 using TaldaTor.Shared;
@@ -72,6 +74,29 @@ namespace FTM.Tests
             var stats = new SurnameStats(dm, true, true, new List<IPerson> { dm.People.Get(id) });
             stats.GenerateData();
             Assert.Equal(1888, ((SurnameStats.SurnameInformationContainer)stats.DataSource).SurnameInfos.Single().EarliestYearEncountered);
+        }
+
+        // Analysing the file (as Plan's compact job opens it) keeps a citation linked to the person
+        // itself, beside the one on his birth fact.
+        [Fact]
+        public void AnalysingTheFileKeepsACitationLinkedToAPerson()
+        {
+            var dm = Open(true);
+            var person = AddPerson(dm, "Tom /Lee/", 1890);
+            var birth = ((IFactContainer)person).Facts.GetAll().Single(f => f.Type.ID == FactTypeID.Birth);
+            ((ICitationContainer)birth).Citations.Attach(dm.Citations.Create(new CitationData { MasterSourceID = dm.MasterSources.Create(new MasterSourceData { Title = "Register" }).ID, Location = "p. 4" }));
+            ((IFtmDatabase)_db).CreateSource(_db.DbPersonManager.Get(person.ID));
+            _db.Close();
+            _db = null;
+
+            var storage = new SQLiteProviderFactory().CreateStorageProvider(_file);
+            Assert.True(storage.OpenForAnalyze());
+            storage.CreateAnalyzer(false).Analyze(storage);
+            storage.Close();
+
+            dm = Open(false);
+            Assert.Equal((int)person.ID, _db.DbPersonManager.AllPeopleWithSources.Single().ID);
+            Assert.Single(((ICitationContainer)((IFactContainer)dm.People.Get(person.ID)).Facts.FindAll(FactTypeID.Birth).Single()).Citations.GetAll());
         }
     }
 }

@@ -1103,9 +1103,9 @@ namespace FTM.Data.DB.SQLite
 			var toDelete = new List<long>();
 			using (var cmd = connection.CreateCommand())
 			{
-				// The fact condition is part of the join, so a SourceLink row is selected whenever
-				// no fact matches it through LinkTableID 2.
-				cmd.CommandText = "SELECT sl.ID FROM SourceLink sl LEFT OUTER JOIN Fact f ON sl.LinkTableID = 2 AND sl.LinkID = f.ID WHERE f.ID IS NULL";
+				// Only a SourceLink on a fact (LinkTableID 2) whose fact row is missing is selected;
+				// links on other objects are kept.
+				cmd.CommandText = "SELECT sl.ID FROM SourceLink sl LEFT OUTER JOIN Fact f ON sl.LinkID = f.ID WHERE sl.LinkTableID = 2 AND f.ID IS NULL";
 				using (var reader = cmd.ExecuteReader())
 				{
 					while (reader.Read())
