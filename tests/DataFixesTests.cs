@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Data.SQLite;
 using System.Linq;
 using FTM.Data;
 using FTM.Data.DB;
@@ -76,6 +77,24 @@ namespace FTM.Tests
             Assert.Equal(1888, ((SurnameStats.SurnameInformationContainer)stats.DataSource).SurnameInfos.Single().EarliestYearEncountered);
         }
 
+        // Closes the tree, runs the given SQL on its file, and analyses the file as Plan's compact
+        // job opens it.
+        private void AnalyseFile(string sql)
+        {
+            _db.Close();
+            _db = null;
+            if (sql != null)
+                using (var conn = new SQLiteConnection("Data Source=" + _file + ";Pooling=False"))
+                {
+                    conn.Open();
+                    new SQLiteCommand(sql, conn).ExecuteNonQuery();
+                }
+            var storage = new SQLiteProviderFactory().CreateStorageProvider(_file);
+            Assert.True(storage.OpenForAnalyze());
+            storage.CreateAnalyzer(false).Analyze(storage);
+            storage.Close();
+        }
+
         // Analysing the file (as Plan's compact job opens it) keeps a citation linked to the person
         // itself, beside the one on his birth fact.
         [Fact]
@@ -86,17 +105,26 @@ namespace FTM.Tests
             var birth = ((IFactContainer)person).Facts.GetAll().Single(f => f.Type.ID == FactTypeID.Birth);
             ((ICitationContainer)birth).Citations.Attach(dm.Citations.Create(new CitationData { MasterSourceID = dm.MasterSources.Create(new MasterSourceData { Title = "Register" }).ID, Location = "p. 4" }));
             ((IFtmDatabase)_db).CreateSource(_db.DbPersonManager.Get(person.ID));
-            _db.Close();
-            _db = null;
-
-            var storage = new SQLiteProviderFactory().CreateStorageProvider(_file);
-            Assert.True(storage.OpenForAnalyze());
-            storage.CreateAnalyzer(false).Analyze(storage);
-            storage.Close();
+            AnalyseFile(null);
 
             dm = Open(false);
             Assert.Equal((int)person.ID, _db.DbPersonManager.AllPeopleWithSources.Single().ID);
             Assert.Single(((ICitationContainer)((IFactContainer)dm.People.Get(person.ID)).Facts.FindAll(FactTypeID.Birth).Single()).Citations.GetAll());
+        }
+
+        // A child whose parents lost the preferred mark gets them back as preferred parents from
+        // the analysis, also when he is the last child of the tree.
+        [Fact]
+        public void AnalysingTheFileMarksTheOnlyParentsOfTheLastChildPreferred()
+        {
+            var dm = Open(true);
+            var parents = dm.Relationships.Create(new RelationshipData { Primary = AddPerson(dm, "Tom /Lee/", null), Secondary = null });
+            var child = AddPerson(dm, "Sam /Lee/", null);
+            parents.AddChild(child);
+            AnalyseFile("UPDATE ChildRelationship SET Preferred = 0");
+
+            dm = Open(false);
+            Assert.Equal(parents.ID, dm.People.Get(child.ID).GetPreferredParents()?.ID);
         }
     }
 }

@@ -890,6 +890,9 @@ namespace FTM.Data.DB.SQLite
 						state.Pos++;
 						this.OnProgressChanged(state);
 					}
+
+					if (!hasPreferred)
+					{ prefEmptyRelationshipIds.Add(lastChildRelationshipId); }
 				}
 			}
 
