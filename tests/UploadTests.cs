@@ -399,5 +399,23 @@ namespace FTM.Tests
                 File.Delete(path);
             }
         }
+
+        // The sync upload's server can't be reached: once its retries run out the upload fails
+        // with the connection's error, instead of returning as if the file were sent.
+        [Fact]
+        public void SyncFileUploadToAnUnreachableServerFailsWithTheConnectionError()
+        {
+            string path = Path.GetTempFileName();
+            File.WriteAllBytes(path, new byte[] { 1, 0, 0, 0 });
+            try
+            {
+                var error = Assert.Throws<WebException>(() => new FileUploader().UploadFile(path, UploadTests.FreeLocalUrl() + "/upload?fileid=f1"));
+                Assert.Equal(WebExceptionStatus.ConnectFailure, error.Status);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
     }
 }

@@ -80,7 +80,8 @@ namespace FTM.Shared
 
         /// <summary>
         /// OnDoWork runs synchronously and sets either _uploadComplete or leaves a cancel pending,
-        /// so this wait normally ends at once. It throws if the file does not exist.
+        /// so this wait normally ends at once. It throws if the file does not exist, and with the
+        /// last error once the retries run out.
         /// </summary>
         public void UploadFile(string path, string url)
         {
@@ -203,7 +204,9 @@ namespace FTM.Shared
                         {
                             fs.Close();
                             succeed = false;
-                            break;
+                            // The last failure goes on to the caller, so a failed upload is not
+                            // taken as sent.
+                            throw;
                         }
                     }
                     #endregion
