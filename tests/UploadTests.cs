@@ -400,6 +400,48 @@ namespace FTM.Tests
             }
         }
 
+        // The user cancels after the first of two chunks: the upload is not finalized and reports
+        // failure, so the export dialog does not end as if the file were sent.
+        [Fact]
+        public void UploadCancelledAfterItsFirstChunkIsNotFinalizedAndReportsFailure()
+        {
+            string path = Path.GetTempFileName();
+            File.WriteAllBytes(path, new byte[] { 1, 0, 0, 0, 2, 0, 0, 0 });
+            string url = UploadTests.FreeLocalUrl();
+            var server = new HttpListener();
+            server.Prefixes.Add(url + "/");
+            server.Start();
+            Task.Run(() =>
+            {
+                while (server.IsListening)
+                {
+                    HttpListenerContext context;
+                    try { context = server.GetContext(); } catch (Exception) { return; }
+                    // A 4-byte chunk's checksum is its one word.
+                    var body = new BinaryReader(context.Request.InputStream).ReadBytes(4);
+                    byte[] reply = System.Text.Encoding.UTF8.GetBytes("<response><checksum>" + BitConverter.ToInt32(body, 0) + "</checksum></response>");
+                    context.Response.OutputStream.Write(reply, 0, reply.Length);
+                    context.Response.Close();
+                }
+            });
+            try
+            {
+                var service = new TestTransferService(url + "/upload?fileid=f1");
+                var upload = new FileTransferUpload { LocalFilePath = path, MimeType = "application/zip", ChunkSize = 4, AutoSetChunkSize = false };
+                upload.TotalBytesTransfered += (s, e) => upload.IsCancelling = true;
+
+                Assert.False(upload.GetAuthorization(FTM.Services.Destination.MEDIA, service));
+
+                Assert.Equal(4, upload.Offset);
+                Assert.Null(service.FinalizedFileId);
+            }
+            finally
+            {
+                server.Stop();
+                File.Delete(path);
+            }
+        }
+
         // The sync upload's server can't be reached: once its retries run out the upload fails
         // with the connection's error, instead of returning as if the file were sent.
         [Fact]

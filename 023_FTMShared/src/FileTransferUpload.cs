@@ -238,7 +238,8 @@ namespace FTM.Shared
                 while (bytesRead > 0 && !CancellationPending);
             }
 
-            _uploadSucceeded = succeed;
+            // A cancelled upload is never finalized, so it does not count as succeeded.
+            _uploadSucceeded = succeed && !CancellationPending;
             // Left false on cancellation; the callers' wait loops end through IsCancelling
             // instead.
             _uploadComplete = !CancellationPending;
