@@ -82,5 +82,55 @@ namespace FTM.Tests
                 settings.Plugins = before;
             }
         }
+        // Manage plug-ins › Browse to a plug-in's configuration file: the plug-in it names is
+        // listed with its state and location (beside the file, as the file gives none).
+        [Fact]
+        public void BrowsingToAPluginsConfigurationFileListsThePluginItNames()
+        {
+            var settings = FTM.Plugins.Properties.Settings.Default;
+            string before = settings.Plugins;
+            try
+            {
+                settings.Plugins = "<plugins />";
+                var root = new WorkItem();
+                var tools = new ToolStripMenuItem("Tools");
+                root.UIExtensionSites.RegisterSite("ToolsMenu", tools);
+                new ModuleLoaderService().Load(root, new ModuleInfo(typeof(PluginWrapper).Assembly.Location));
+                var plugins = (ToolStripMenuItem)tools.DropDownItems[1];
+                string config = Path.Combine(_dir, "maps.xml");
+                File.WriteAllText(config, "<plugins><plugin name=\"Maps\" active=\"True\" location=\"\" dll=\"Maps.dll\" /></plugins>");
+
+                string enabled = null, location = null;
+                OnUiThread(() => Modal(() => plugins.DropDownItems[1].PerformClick(), form =>
+                {
+                    // The file dialog, shown over the manager, takes the file's path.
+                    var pick = new Timer { Interval = 100 };
+                    pick.Tick += (s, e) =>
+                    {
+                        Form files = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Modal && f != form);
+                        if (files == null)
+                            return;
+                        pick.Stop();
+                        files.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = config;
+                        files.Controls.OfType<Button>().Single(b => b.Text == "Open").PerformClick();
+                    };
+                    pick.Start();
+                    ((Button)form.Controls.Find("btnBrowse", true).Single()).PerformClick();
+                    pick.Dispose();
+
+                    var installed = (ListBox)form.Controls.Find("listboxInstalled", true).Single();
+                    installed.SelectedIndex = installed.Items.Count - 1;
+                    enabled = (string)((ListBox)form.Controls.Find("listboxEnabled", true).Single()).SelectedItem;
+                    location = form.Controls.Find("txtLocation", true).Single().Text;
+                    ((Button)form.Controls.Find("btnOk", true).Single()).PerformClick();
+                }));
+                Assert.Equal("True", enabled);
+                Assert.Equal(_dir, location);
+            }
+            finally
+            {
+                settings.Plugins = before;
+            }
+        }
     }
 }

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using System.IO;
+using System.Xml;
 using Microsoft.Win32;
 using FTM.Data;
 using FTM.Shared;
@@ -81,8 +82,18 @@ namespace FTM.Plugins
 		}
 
 		#region User Interface
+		/// <summary>
+		/// Plug-ins added by Browse join the caller's list only here, so Cancel installs none.
+		/// </summary>
 		private void btnOk_Click(object sender, System.EventArgs e)
 		{
+			foreach(PluginWrapper plugin in this.listboxInstalled.Items)
+			{
+				if(!this._plugins.ContainsKey(plugin.Name))
+				{
+					this._plugins.Add(plugin.Name, plugin);
+				}
+			}
 			this.DialogResult = DialogResult.OK;
 		}
 
@@ -92,7 +103,10 @@ namespace FTM.Plugins
 		}
 
 		/// <summary>
-		/// Only an existing file is added. A missing file shows a message instead.
+		/// Only an existing file is read. A missing file shows a message instead. Each plug-in the
+		/// file names that is not installed yet is listed as a new wrapper, flagged Modified so the
+		/// controller loads it after OK. As in the plug-in folder's files, an empty location means
+		/// the DLL sits beside the file; a file that can't be read adds nothing.
 		/// </summary>
 		private void btnBrowse_Click(object sender, System.EventArgs e)
 		{
@@ -105,7 +119,33 @@ namespace FTM.Plugins
 					//File has to exist!  Make sure this is true.
 					if(this.ConfigurationFileExists(dlg.FileName) == true)
 					{
-						this.listboxInstalled.Items.Add(dlg.FileName);
+						try
+						{
+							XmlDocument doc = new XmlDocument();
+							doc.Load(dlg.FileName);
+							foreach(XmlNode pluginNode in doc.SelectNodes("plugins/plugin"))
+							{
+								string name = pluginNode.Attributes["name"].InnerText;
+								if(name.Length > 0 && !this._plugins.ContainsKey(name))
+								{
+									PluginWrapper plugin = new PluginWrapper();
+									plugin.XmlFilename = dlg.FileName;
+									plugin.Name = name;
+									plugin.Location = pluginNode.Attributes["location"].InnerText;
+									if(plugin.Location.Length == 0)
+									{
+										plugin.Location = Path.GetDirectoryName(dlg.FileName);
+									}
+									plugin.Dll = pluginNode.Attributes["dll"].InnerText;
+									bool active = false;
+									plugin.Enabled = bool.TryParse(pluginNode.Attributes["active"].InnerText, out active) && active;
+									plugin.Modified = true;
+									this.listboxInstalled.Items.Add(plugin);
+									this._itemWasModified = true;
+								}
+							}
+						}
+						catch {}
 					}
 				}
 			}
@@ -116,10 +156,12 @@ namespace FTM.Plugins
 		#region Initialize View of Plugins
 			
 		/// <summary>
-		/// The list holds the caller's wrapper objects, so edits to them reach the controller.
+		/// The list holds the caller's wrapper objects, so edits to them reach the controller; the
+		/// dictionary is kept for the plug-ins that Browse adds.
 		/// </summary>
 		public void SetPlugins(Dictionary<string,PluginWrapper> plugins)
 		{
+			this._plugins = plugins;
 			//Configure list in the this.listboxInstalled
 			foreach(KeyValuePair<string, PluginWrapper> plugin in plugins)
 			{
@@ -152,7 +194,8 @@ namespace FTM.Plugins
 
 		#region Properties
 		/// <summary>
-		/// True once any installed entry has been selected. ModuleController reads it after OK.
+		/// True once any installed entry has been selected or Browse has added a plug-in.
+		/// ModuleController reads it after OK.
 		/// </summary>
 		public bool ItemWasModified
 		{
@@ -329,6 +372,7 @@ namespace FTM.Plugins
 		#endregion Controls
 		
 		private PluginWrapper _selectedPlugin = null;
+		private Dictionary<string,PluginWrapper> _plugins = null;
 		private bool _itemWasModified = false;
 		private System.ComponentModel.Container components = null;
 		#endregion Private Members
